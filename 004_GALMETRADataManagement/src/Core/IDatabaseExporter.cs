@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using GALMETRA.DataManagement.Data;
+
+namespace GALMETRA.DataManagement.Core
+{
+    /// <summary>
+    /// Interface used to export the database which will then be used as a tempalte for a new
+    /// Groundwater Project.
+    /// </summary>
+    public interface IDatabaseExporter
+    {
+        /// <summary>
+        /// templateVersion is recorded with the template that is written.
+        /// </summary>
+        void SaveDatabaseAsTemplate(string filePath, List<Table> dataTables, int templateVersion);
+    }
+}

@@ -1,0 +1,36 @@
+using System.ComponentModel;
+
+namespace GALMETRA.DataManagement.PlotModule
+{
+    public static class PlotDataSettingsExtensions
+    {
+        /// <summary>
+        /// Copies data settings; grouping and the parameter list are rebuilt so later edits to one
+        /// settings object do not reach the other.
+        /// </summary>
+        public static void CopyFrom(this IPlotDataSettings currentSettings, IPlotDataSettings settings)
+        {
+            currentSettings.DataSource = settings.DataSource;
+            currentSettings.SampleSetId = settings.SampleSetId;
+            currentSettings.SampleId = settings.SampleId;
+            currentSettings.QueryId = settings.QueryId;
+            currentSettings.GroupingSettings = settings.GroupingSettings.Clone();
+
+            BindingList<PlotParameter> list = new BindingList<PlotParameter>();
+            foreach (PlotParameter cp in settings.Parameters)
+            {
+                // Each parameter entry is new, but the parameter objects inside it are shared
+                // between both settings.
+                PlotParameter new_cp = new PlotParameter(cp.Axis);
+                new_cp.Label = cp.Label;
+                new_cp.Parameter = cp.Parameter;
+                foreach (var p in cp.Parameters)
+                {
+                    new_cp.Parameters.Add(p);
+                }
+                list.Add(new_cp);
+            }
+            currentSettings.Parameters = list;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GALMETRA.DataManagement.PlotModule.Plots
+{
+    public enum Orientation
+    {
+        Horizontal,
+        Vertical,
+        Other
+    }
+}

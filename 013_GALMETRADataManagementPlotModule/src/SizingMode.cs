@@ -1,0 +1,8 @@
+namespace GALMETRA.DataManagement.PlotModule
+{
+    public enum SizingMode
+    {
+        Square,
+        Stretch
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Globalization;
+
+namespace GALMETRA.DataManagement.EDDTemplate {
+	public class StringParser {
+		public static void ParseStringIntoStringAndNumber(string theString, out string parsedString, out double? parsedNumber) {
+			theString = theString.Trim();
+			String NumberSeperator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+			String NegitiveSign = CultureInfo.CurrentCulture.NumberFormat.NegativeSign;
+			parsedString = theString.Trim();
+			parsedNumber = null;
+			string numberAsString = "";
+			int firstNumberCharaterIndex = -1;
+			for (int i = 0; i < theString.Length; i++) {
+				int value;
+				if (!int.TryParse(theString[i].ToString(), out value)) {
+					if (theString[i].ToString().Equals(NegitiveSign)) {
+						//Is Negitive Number
+					} else if (theString[i].ToString().Equals(NumberSeperator) && (i + 1) < theString.Length && int.TryParse(theString[i + 1].ToString(), out value)) {
+						//Is Decimal Number
+
+					} else {
+						//Not a number
+						continue;
+					}
+				}
+				//found a number
+				firstNumberCharaterIndex = i;
+				break;
+			}
+			if (firstNumberCharaterIndex == -1) {
+				//no number string so just leave as is
+				return;
+			}
+
+			if (firstNumberCharaterIndex > 0) {
+				numberAsString = theString.Substring(firstNumberCharaterIndex);
+			} else {
+				numberAsString = theString;
+			}
+
+			if (double.TryParse(numberAsString, out double number)) {
+				parsedNumber = number;
+			}
+			parsedString = theString.Replace(numberAsString, "");
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace GALMETRA.DataManagement.ImportChemicalData
+{
+    [Serializable]
+    public class OneAnalyzedValuePerRowDataFormat : DataFormat
+    {
+        /// <summary>
+        /// This layout has no checks, so validation always passes.
+        /// </summary>
+        public override void ValidateData()
+        {
+        }
+    }
+}

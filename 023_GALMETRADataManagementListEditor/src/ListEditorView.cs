@@ -1,0 +1,1471 @@
+using Infragistics.Win;
+using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinGrid;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Diagnostics.CodeAnalysis;
+using System.Drawing;
+using System.Linq;
+using System.Resources;
+using System.Text;
+using System.Windows.Forms;
+using GALMETRA.Common;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.Data.Design;
+using GALMETRA.DataManagement.Interface;
+using GALMETRA.DataManagement.ListEditorModule.Views;
+
+namespace GALMETRA.DataManagement.ListEditorModule
+{
+    /// <summary>
+    /// The UI for the list editor
+    /// </summary>
+    public class ListEditorView : UserControl, IListEditorView, ICanCloseView
+    {
+        /// <summary>
+        /// Set when a field switch is refused and the tree is pointed back at the current field. If
+        /// SelectField raises FieldSelected again, the handler clears this flag and returns at
+        /// once, so the user is not asked twice and the presenter keeps its field.
+        /// </summary>
+        private bool m_cancelFieldSelect = false;
+        /// <summary>
+        /// True while a row is being added and its cells filled in code. The grid's AfterCellUpdate
+        /// and AfterRowActivate handlers then skip UpdateControls, because it calls UpdateData on
+        /// the grid partway through filling the row. UpdateControls runs once when the row is
+        /// complete.
+        /// </summary>
+        private bool m_insertMode = false;
+        private ListEditorViewPresenter m_presenter;
+
+        private System.ComponentModel.IContainer components;
+        private Infragistics.Win.Misc.UltraButton ultraButton1;
+        private Infragistics.Win.Misc.UltraExpandableGroupBox ultraExpandableGroupBoxList;
+        private Infragistics.Win.Misc.UltraExpandableGroupBoxPanel ultraExpandableGroupBoxPanel1;
+        private System.Windows.Forms.Splitter splitter1;
+        private System.Windows.Forms.BindingNavigator bindingNavigator;
+        private System.Windows.Forms.ToolStripSeparator bindingNavigatorSeparator2;
+        private System.Windows.Forms.ToolStripButton bindingNavigatorAddNewItem;
+        private System.Windows.Forms.ToolStripButton bindingNavigatorDeleteItem;
+        private System.Windows.Forms.ToolStripButton bindingNavigatorSaveButton;
+        private System.Windows.Forms.ToolStripButton bindingNavigatorLoadFromImageButton;
+        private System.Windows.Forms.ToolStripButton bindingNavigatorImportButton;
+        private System.Windows.Forms.ToolStripButton bindingNavigatorExportButton;
+        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.Label labelListStyle;
+        private System.Windows.Forms.ContextMenuStrip contextMenuStrip;
+        private System.Windows.Forms.ToolStripMenuItem saveToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem addToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem deleteToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripButton toolStripButtonUpdateList;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
+        private System.Windows.Forms.ToolStripLabel toolStripLabel1;
+        private System.Windows.Forms.ToolStripLabel labelFieldName;
+        private System.Windows.Forms.ToolStripLabel toolStripLabel2;
+        private System.Windows.Forms.ToolStripComboBox comboBoxLists;
+        private System.Windows.Forms.Panel panel2;
+        private GALMETRA.DataManagement.Data.Design.TemplateTreeView templateTreeView;
+        private System.Windows.Forms.ToolStripButton buttonRenameList;
+        private System.Windows.Forms.ToolStripButton buttonDeleteList;
+        private System.Windows.Forms.ToolStripLabel labelListName;
+        private System.Windows.Forms.ToolStripLabel toolStripLabel3;
+        private System.Windows.Forms.ToolStripButton buttonNewList;
+        private Infragistics.Win.UltraWinGrid.UltraGrid gridListItems;
+
+        #region Properties
+
+        /// <summary>
+        /// Enables (or disables) every control in the UI
+        /// </summary>
+        public bool ControlsEnabled
+        {
+            set
+            {
+                // Only the direct child controls are toggled. The toolbar buttons inside the
+                // navigator keep their own Enabled state.
+                foreach (Control c in Controls)
+                {
+                    c.Enabled = value;
+                }
+
+                // A blanket enable would switch on buttons that the current field or list does not
+                // allow. UpdateControls sets them back per button.
+                if (value)
+                {
+                    UpdateControls();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets the name of the active list model
+        /// </summary>
+        public string ActiveListName
+        {
+            get
+            {
+                return m_presenter?.SelectedList?.Name;
+            }
+        }
+
+        private bool IsFieldSelected
+        {
+            get
+            {
+                if (m_presenter.SelectedField == null)
+                    return false;
+                else
+                    return true;
+            }
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ListEditorView"/> class
+        /// </summary>
+        public ListEditorView(IListService listService, ITemplateService templateService)
+        {
+            InitializeComponent();
+
+            m_presenter = new ListEditorViewPresenter();
+            m_presenter.View = this;
+            m_presenter.ListService = listService;
+            m_presenter.TemplateService = templateService;
+
+            RegisterTemplateTreeView();
+        }
+
+        /// <summary>
+        /// Prepares the view for display
+        /// </summary>
+        /// <param name="e">Base EventArgs</param>
+        protected override void OnLoad(EventArgs e)
+        {
+            // The presenter is readied before base.OnLoad raises Load. The Load handler reloads
+            // the lists, and that depends on the presenter.
+            m_presenter.OnViewReady();
+
+            base.OnLoad(e);
+
+            UpdateControls();
+        }
+
+        /// <summary>
+        /// Updates the UI to default state
+        /// </summary>
+        /// <remarks>
+        /// Useful when applying new testplan/template combination
+        /// </remarks>
+        public void ClearForm()
+        {
+            gridListItems.DataSource = null;
+
+            labelFieldName.Text = Properties.Resources.LabelNone;
+            labelListName.Text = Properties.Resources.LabelNone;
+        }
+
+        /// <summary>
+        /// Determines whether the view can safely be unloaded and destroyed
+        /// </summary>
+        /// <returns> Tru if the view is safe to close</returns>
+        /// <remarks> Implemented via ICanCloseView interface </remarks>
+        public bool CanCloseView()
+        {
+            return AskToSaveChanges();
+        }
+
+        /// <summary>
+        /// Programatically selects a field in the template tree and sets the proper values in the UI
+        /// </summary>
+        /// <param name="field">Field object to set</param>
+        public void SetValuesForSelectedField(Field field)
+        {
+            ultraExpandableGroupBoxList.Expanded = false;
+            ultraExpandableGroupBoxList.Visible = false;
+            panel1.Visible = false;
+            labelListName.Visible = false;
+            comboBoxLists.Visible = true;
+            buttonNewList.Visible = true;
+            buttonRenameList.Visible = true;
+            buttonDeleteList.Visible = true;
+
+            // Only selects the field if the tree's template has a table and a field with these
+            // names. The visibility changes above apply even when nothing is selected.
+            Table fieldTable = templateTreeView.Template.GetTableByName(field.Table.Name);
+
+            if (fieldTable == null)
+                return;
+            Field fld = fieldTable.GetFieldByName(field.Name);
+            if (fld != null)
+            {
+                templateTreeView.SelectField(field);
+            }
+        }
+
+        public void RegisterTemplateTreeView()
+        {
+            GALMETRA.DataManagement.Core.Services.CoreServices.Shell.RegisterTemplateTreeView(
+                templateTreeView);
+        }
+        #endregion
+
+        #region Private Methods
+        private void ListEditorView_Load(object sender, EventArgs e)
+        {
+            // With no project open every control stays disabled. ReloadLists still runs and fills
+            // the combo.
+            ControlsEnabled = CoreServices.Project.ProjectIsOpened;
+
+            ReloadLists();
+        }
+
+        /// <summary>
+        /// Reloads the combox lists
+        /// </summary>
+        private void ReloadLists()
+        {
+            // Clearing resets SelectedIndex to -1, so the selection set below always counts as a
+            // change. It raises SelectedIndexChanged, which hands the list to the presenter.
+            comboBoxLists.Items.Clear();
+            List<ProjectList> projectLists = BaseServices.Lists.GetProjectLists();
+            // Index 0 is always the "<None>" entry with Id -1. It is the fallback when the field
+            // has no list or its list is not found.
+            comboBoxLists.Items.Add(new ProjectList { Name = "<None>", Id = -1 });
+            foreach (ProjectList projectList in projectLists)
+            {
+                comboBoxLists.Items.Add(projectList);
+                if (IsFieldSelected && m_presenter.SelectedField.ListId == projectList.Id)
+                    comboBoxLists.SelectedItem = projectList;
+            }
+
+            comboBoxLists.ComboBox.DisplayMember = "Name";
+            // Nothing matched the selected field's ListId, so fall back to "<None>".
+            if (comboBoxLists.SelectedIndex < 0)
+            {
+                comboBoxLists.SelectedIndex = 0;
+            }
+        }
+
+        /// <summary>
+        /// Updates the UI to match the <see cref="Model"/> state
+        /// </summary>
+        private void UpdateControls()
+        {
+            // Commits any pending cell edit first, so the change check below sees it.
+            gridListItems.UpdateData();
+
+            if (m_presenter.SelectedField == null)
+            {
+                labelListStyle.Text = string.Format(Properties.Resources.LabelListStyle, Properties.Resources.LabelNoFieldSelected);
+                bindingNavigator.Enabled = (false);
+            }
+            else
+            {
+                if (m_presenter.SelectedField.ListStyle == ListStyle.Optional)
+                {
+                    labelListStyle.Text = string.Format(Properties.Resources.LabelListStyle, Properties.Resources.LabelOptional);
+                    bindingNavigator.Enabled = (true);
+                }
+                else if (m_presenter.SelectedField.ListStyle == ListStyle.Required)
+                {
+                    if (m_presenter.SelectedList?.ListType == ListType.MasterSoilList)
+                    {
+                        labelListStyle.Text = string.Format(Properties.Resources.LabelListStyle, Properties.Resources.RequiredSoilList);
+                    }
+                    else if (m_presenter.SelectedList?.ListType == ListType.MasterChemicalList)
+                    {
+                        labelListStyle.Text = string.Format(Properties.Resources.LabelListStyle, Properties.Resources.RequiredChemicalList);
+                    }
+                    else
+                    {
+                        labelListStyle.Text = string.Format(Properties.Resources.LabelListStyle, Properties.Resources.LabelRequired);
+                    }
+                    bindingNavigator.Enabled = (true);
+                }
+                else
+                {
+                    labelListStyle.Text = string.Format(Properties.Resources.LabelListStyle, Properties.Resources.LabelNoList);
+                    bindingNavigator.Enabled = (false);
+                }
+            }
+
+            // The grid's context menu offers the same add, delete and save actions as the
+            // navigator, so it follows the navigator's state.
+            contextMenuStrip.Enabled = bindingNavigator.Enabled;
+
+            // Items can be edited only when a field is selected and its list is either absent or
+            // Custom. A master soil or chemical list is shown but cannot be changed here.
+            bool canUpdateList = IsFieldSelected && (m_presenter.SelectedList == null || m_presenter.SelectedList.ListType == ListType.Custom);
+            bindingNavigatorAddNewItem.Enabled = canUpdateList;
+            bindingNavigatorLoadFromImageButton.Enabled = canUpdateList;
+            bindingNavigatorImportButton.Enabled = canUpdateList;
+            bindingNavigatorExportButton.Enabled = canUpdateList;
+            toolStripButtonUpdateList.Enabled = canUpdateList;
+
+            // Delete needs a target: either selected rows or an active row.
+            if ((gridListItems.Selected.Rows.Count > 0 || gridListItems.ActiveRow != null))
+            {
+                bindingNavigatorDeleteItem.Enabled = canUpdateList;
+            }
+            else
+            {
+                bindingNavigatorDeleteItem.Enabled = false;
+            }
+
+            // Save is offered only when there are pending changes and the list is editable.
+            if (m_presenter.ListHasChanges())
+            {
+                bindingNavigatorSaveButton.Enabled = (canUpdateList);
+            }
+            else
+            {
+                bindingNavigatorSaveButton.Enabled = (false);
+            }
+        }
+
+        public void SetListData(DataTable listItems)
+        {
+            BindingSource bindingSource1 = new BindingSource();
+            bindingSource1.DataSource = listItems;
+            // The grid is cleared before the new source is bound, so it binds afresh and
+            // FormatGrid works on the columns of the new table.
+            gridListItems.DataSource = null;
+            gridListItems.DataSource = bindingSource1;
+            // The navigator shares this BindingSource. A sort set through the navigator's source
+            // in AfterSortChange therefore applies to the rows the grid shows.
+            bindingNavigator.BindingSource = bindingSource1;
+            FormatGrid();
+        }
+
+        /// <summary>
+        /// Sets the grid color and sort options
+        /// </summary>
+        private void FormatGrid()
+        {
+            // Column keys are matched case-insensitively. Any column not named here is hidden and
+            // kept out of the column chooser.
+            foreach (UltraGridColumn column in gridListItems.DisplayLayout.Bands[0].Columns)
+            {
+                if (String.Compare(column.Key, "Image", true) == 0)
+                {
+                    column.Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
+                    column.Header.Caption = Properties.Resources.ListGridDibCaption;
+                    column.Hidden = false;
+                }
+                else if (String.Compare(column.Key, "Value", true) == 0)
+                {
+                    column.Header.Caption = Properties.Resources.ListGridValCaption;
+                    column.Hidden = false;
+                }
+                else if (String.Compare(column.Key, "Visible", true) == 0)
+                {
+                    column.Header.Caption = Properties.Resources.ListGridFlagCaption;
+                    column.DefaultCellValue = true;
+                    column.Hidden = false;
+                }
+                else if (String.Compare(column.Key, "Description", true) == 0)
+                {
+                    column.Header.Caption = Properties.Resources.ListGridDescriptionCaption;
+                    column.Hidden = false;
+                }
+                else if (String.Compare(column.Key, "List_Id", true) == 0)
+                {
+                    // Requires a selected field. Rows added through the grid itself default to the
+                    // current field's list.
+                    column.DefaultCellValue = m_presenter.SelectedField.ListId;
+                    column.Hidden = true;
+                    column.ExcludeFromColumnChooser = ExcludeFromColumnChooser.True;
+                }
+                else
+                {
+                    column.Hidden = true;
+                    column.ExcludeFromColumnChooser = ExcludeFromColumnChooser.True;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Asks the user if he wants to save, cancel or discard changes that were made
+        /// </summary>
+        /// <returns>true if user agrees to cancel active operation (such as switch to another list or close the list editor)</returns>
+        private bool AskToSaveChanges()
+        {
+            // With no project open or no field selected there is nothing to save, so the caller
+            // may go ahead.
+            if (!CoreServices.Project.ProjectIsOpened)
+                return true;
+
+            if (m_presenter.SelectedField == null)
+                return true;
+
+            bool result = true;
+            // Yes saves, and the caller may go ahead only if the save succeeds. A validation error
+            // or a failed save keeps the user where they are. No discards the changes. Cancel,
+            // including closing the box, stops the caller.
+            if (m_presenter.ListHasChanges())
+            {
+                DialogResult dr = MessageBox.Show(Properties.Resources.SaveChangesString, Properties.Resources.SaveChangesTitleString, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+
+                switch (dr)
+                {
+                    case DialogResult.Yes:
+                        {
+                            result = SaveChanges();
+                            break;
+                        }
+
+                    case DialogResult.No:
+                        {
+                            m_presenter.CancelChanges();
+                            break;
+                        }
+
+                    case DialogResult.Cancel:
+                        {
+                            result = false;
+                            break;
+                        }
+                }
+            }
+
+            UpdateControls();
+            return result;
+        }
+
+        /// <summary>
+        /// Saves the list items to the database
+        /// </summary>
+        /// <returns>True if save successful</returns>
+        private bool SaveChanges()
+        {
+            if (m_presenter.SelectedField == null)
+                return true;
+
+            // Commits the cell being edited, so validation and the save include it.
+            gridListItems.UpdateData();
+
+            // The list is not saved while it has errors; the user sees a message and the caller is
+            // stopped.
+            if (m_presenter.CheckListForErrors())
+            {
+                Messaging.ShowErrorMessage(Properties.Resources.ListErrorsMessage);
+                return false;
+            }
+
+            try
+            {
+                m_presenter.SaveChanges();
+
+                UpdateControls();
+
+                return true;
+            }
+            catch (QueryPermissionException qpex)
+            {
+                Logger.LogException(qpex);
+                return false;
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex, Properties.Resources.ListSaveFailure);
+
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Adds a new empty item to the list
+        /// </summary>
+        private void AddNewValue()
+        {
+            AddValue(null);
+        }
+
+        /// <summary>
+        /// Adds all values from a list to the displayed list
+        /// </summary>
+        /// <param name="values"> A list of values to add</param>
+        private void AddValueRange(System.Collections.Generic.List<string> values)
+        {
+            foreach (string value in values)
+            {
+                AddValue(value);
+            }
+        }
+
+        /// <summary>
+        /// Adds a new value to the list, either empty, or with a value specified
+        /// Creates a new list if one does not exist for the current field
+        /// </summary>
+        /// <param name="value">string representing the new value, can be null</param>
+        private void AddValue(string value)
+        {
+            // A field without a list gets one created on demand. Choice fields get it without a
+            // prompt. Numeric and date or time fields get it only if the user confirms. All other
+            // types are refused.
+            if (!m_presenter.SelectedField.ListId.HasValue)
+            {
+                if (m_presenter.SelectedField.DataType != DataType.Choice
+                    && !m_presenter.SelectedField.DataType.IsNumeric()
+                    && !m_presenter.SelectedField.DataType.IsDateAndOrTime())
+                {
+                    Messaging.ShowInformationMessage(string.Format(Properties.Resources.CannotCreateListForType, m_presenter.SelectedField.DataType.ToString()));
+                    return;
+                }
+                else if (m_presenter.SelectedField.DataType.IsNumeric()
+                        || m_presenter.SelectedField.DataType.IsDateAndOrTime())
+                {
+                    if (Messaging.ShowYesNoMessage(string.Format(Properties.Resources.CreateListForNumericField, m_presenter.SelectedField.DataType.ToString()), false) == DialogResult.No)
+                        return;
+                }
+
+                m_presenter.AddListToField(m_presenter.SelectedField);
+            }
+
+            // Re-checked because creating the list may not have given the field a ListId.
+            if (m_presenter.SelectedField.ListId.HasValue && !ValueAlreadyExists(value))
+            {
+                // List_Id, Id and Visible are set explicitly on the new row. Value is filled only
+                // for non-empty input, so a null or "" value leaves a blank row.
+                m_insertMode = true;
+                UltraGridRow row = gridListItems.DisplayLayout.Bands[0].AddNew();
+
+                row.Cells["List_Id"].Value = m_presenter.SelectedField.ListId;
+                row.Cells["Id"].Value = 0;
+                row.Cells["Visible"].Value = true;
+                if (!string.IsNullOrEmpty(value))
+                {
+                    row.Cells["Value"].Value = value;
+                }
+                m_insertMode = false;
+
+                UpdateControls();
+            }
+        }
+
+        /// <summary>
+        /// Cells holding DBNull are skipped. The match ignores case under the current culture, so
+        /// "Red" and "red" count as the same value. A null value never matches anything, so a blank
+        /// row can always be added.
+        /// </summary>
+        private bool ValueAlreadyExists(string value)
+        {
+            foreach (UltraGridRow row in gridListItems.Rows)
+            {
+                if (row.Cells["Value"].Value != System.DBNull.Value && row.Cells["Value"].Value.ToString().Equals(value, System.StringComparison.CurrentCultureIgnoreCase))
+                    return true;
+            }
+
+            return false;
+        }
+
+        [SuppressMessage("Microsoft.Globalization", "CA1309:UseOrdinalStringComparison", MessageId = "string.Compare(System.String,System.String)", Justification = "By design, ComboBoxes use the String.Compare method. See http://msdn.microsoft.com/en-us/library/system.windows.forms.listcontrol.findstring(v=vs.71).aspx")]
+        private void SelectList()
+        {
+            // An empty combo means ReloadLists has not run yet, so there is nothing to select.
+            if (comboBoxLists.Items.Count == 0)
+                return;
+
+            if (m_presenter.SelectedField == null || !m_presenter.SelectedField.ListId.HasValue)
+            {
+                comboBoxLists.SelectedIndex = 0;
+            }
+            else
+            {
+                // Selecting the matching combo item raises SelectedIndexChanged, which sets the
+                // presenter's list.
+                int id = m_presenter.SelectedField.ListId.Value;
+                bool found = false;
+                foreach (ProjectList list in comboBoxLists.Items)
+                {
+                    if (list.Id == id)
+                    {
+                        comboBoxLists.SelectedItem = list;
+                        found = true;
+                        break;
+                    }
+                }
+
+                // The field's list is not among the project lists in the combo, so the presenter
+                // is given the id directly.
+                if (found == false)
+                {
+                    m_presenter.SetList(id);
+                }
+            }
+
+            labelListName.Text = comboBoxLists.Text;
+        }
+
+        /// <summary>
+        /// Gets the value from the name input box
+        /// </summary>
+        /// <param name="name">string representing the new list name</param>
+        /// <returns></returns>
+        private bool GetNewListName(out string name)
+        {
+            name = null;
+
+            using (InputBox inputBox = new InputBox())
+            {
+                // Requires a selected list. The dialog starts with the current name.
+                inputBox.Value = m_presenter.SelectedList.Name;
+                List<string> names = new List<string>();
+                foreach (ProjectList list in comboBoxLists.Items)
+                {
+                    // The list's own current name is left out of the restricted values so that
+                    // keeping it is accepted. The "<None>" entry (Id -1) is in the combo, so its
+                    // name is restricted for every real list.
+                    if (list.Id != m_presenter.SelectedList.Id)
+                        names.Add(list.Name);
+                }
+                inputBox.RestrictedValues = names;
+
+                if (inputBox.ShowDialog() != DialogResult.OK)
+                {
+                    return false;
+                }
+
+                name = inputBox.Value;
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Adds a new list to the database
+        /// </summary>
+        private void CreateNewList()
+        {
+            string newListName;
+            // The new list is always created as Custom and attached to the selected field.
+            if (GetNewListName(out newListName))
+            {
+                int newListId = m_presenter.ListService.AddList(newListName, ListType.Custom);
+                m_presenter.SelectedField.ListId = newListId;
+            }
+
+            // Runs even if the name dialog was cancelled.
+            ReloadLists();
+        }
+
+        // Selecting a field always resets the grid data. Call save/discard first;
+        private void TemplateTreeView_FieldSelected(object sender, GALMETRA.DataManagement.Data.Design.FieldSelectedEventArgs e)
+        {
+            try
+            {
+                if (m_cancelFieldSelect)
+                {
+                    m_cancelFieldSelect = false;
+                    return;
+                }
+
+                // The user cancelled or the save failed, so the tree is put back on the current
+                // field. The flag is set first so the reselection is swallowed.
+                if (!AskToSaveChanges())
+                {
+                    m_cancelFieldSelect = true;
+                    templateTreeView.SelectField(m_presenter.SelectedField);
+                }
+                else
+                {
+                    // The field is set before SelectList, which reads the new field's ListId.
+                    m_presenter.SetField(e.Field);
+
+                    SelectList();
+
+                    labelFieldName.Text = e.Field.Alias;
+                }
+
+                UpdateControls();
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex);
+            }
+        }
+
+        #region Toolbar Event Handlers
+
+        private void BindingNavigatorSaveButton_Click(object sender, EventArgs e)
+        {
+            Cursor = Cursors.WaitCursor;
+            try
+            {
+                SaveChanges();
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex, Properties.Resources.ListSaveFailure);
+            }
+            finally
+            {
+                Cursor = Cursors.Default;
+            }
+        }
+
+        private void BindingNavigatorAddNewItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (m_presenter.SelectedField == null)
+                    return;
+
+                AddNewValue();
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex, Properties.Resources.ListAddItemFailure);
+            }
+        }
+
+        private void BindingNavigatorDeleteItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (m_presenter.SelectedField == null)
+                    return;
+
+                if (gridListItems.Selected.Rows.Count > 0)
+                {
+                    // The argument false deletes without the grid's own confirmation prompt.
+                    // Selected rows take priority over the active row.
+                    gridListItems.DeleteSelectedRows(false);
+                }
+                else
+                {
+                    if (gridListItems.ActiveRow != null)
+                    {
+                        gridListItems.ActiveRow.Delete(false);
+                    }
+                }
+                UpdateControls();
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex, Properties.Resources.ListDeleteItemFailure);
+            }
+        }
+
+        private void GridListItems_AfterSelectChange(object sender, Infragistics.Win.UltraWinGrid.AfterSelectChangeEventArgs e)
+        {
+            try
+            {
+                UpdateControls();
+            }
+            catch (Exception ex)
+            {
+                Messaging.ShowErrorMessage(ex);
+            }
+        }
+
+        private void GridListItems_AfterCellUpdate(object sender, CellEventArgs e)
+        {
+            try
+            {
+                // Cell assignments made while a row is added in code are skipped here.
+                // UpdateControls runs once after the row is filled.
+                if (m_insertMode == false)
+                {
+                    UpdateControls();
+                }
+            }
+            catch (Exception ex)
+            {
+                Messaging.ShowErrorMessage(ex);
+            }
+        }
+
+        private void GridListItems_DoubleClick(object sender, EventArgs e)
+        {
+            // Created before the try so the catch can read the file path of the image that failed.
+            System.Drawing.ImageFile image = new System.Drawing.ImageFile();
+
+            try
+            {
+                if (gridListItems.ActiveCell == null)
+                    return;
+
+                // Only byte array columns, i.e. the image column, open the image picker on
+                // double-click.
+                if (gridListItems.ActiveCell.Column.DataType == typeof(byte[]))
+                {
+                    image = System.Drawing.ImageLoader.PromptForImage();
+
+                    if (image != null && image.Image != null)
+                    {
+                        ImageConverter imgConvert = new ImageConverter();
+                        byte[] imgArray = (byte[])imgConvert.ConvertTo(image.Image, typeof(byte[]));
+                        gridListItems.ActiveCell.SetValue(imgArray, false);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException(ex);
+                string filePath = string.Empty;
+                if (image != null && !string.IsNullOrWhiteSpace(image.FilePath))
+                {
+                    filePath = image.FilePath;
+                }
+                System.Windows.Forms.MessageBox.Show(
+                  string.Format(Properties.Resources.UnsupportedFileType, filePath),
+                  Properties.Resources.UnsupportedFileTypeTitle,
+                  System.Windows.Forms.MessageBoxButtons.OK,
+                  MessageBoxIcon.Error);
+            }
+        }
+
+        private void GridListItems_AfterRowActivate(object sender, EventArgs e)
+        {
+            try
+            {
+                if (m_insertMode == false)
+                {
+                    UpdateControls();
+                }
+            }
+            catch (Exception ex)
+            {
+                Messaging.ShowErrorMessage(ex);
+            }
+        }
+
+        private void BindingNavigatorLoadFromImageButton_Click(object sender, EventArgs e)
+        {
+            if (m_presenter.SelectedField == null)
+                return;
+
+            List<System.Drawing.ImageFile> images = System.Drawing.ImageLoader.PromptForImages();
+
+            if (images == null || images.Count <= 0)
+                return;
+
+            // Unlike AddValue, images create the field's list without any check of the data type.
+            if (!m_presenter.SelectedField.ListId.HasValue)
+            {
+                m_presenter.AddListToField(m_presenter.SelectedField);
+            }
+
+            // Mutes the grid's per-cell refresh for the whole batch. It is reset in the finally
+            // block, so an exception does not leave the handlers muted.
+            m_insertMode = true;
+
+            StringBuilder sb = new StringBuilder();
+            try
+            {
+                foreach (System.Drawing.ImageFile item in images)
+                {
+                    // Each image is converted and added on its own, so an unreadable file is
+                    // logged and reported without stopping the rest.
+                    try
+                    {
+                        ImageConverter imgConvert = new ImageConverter();
+                        byte[] imgArray = (byte[])imgConvert.ConvertTo(item.Image, typeof(byte[]));
+
+                        UltraGridRow lastRow = gridListItems.DisplayLayout.Bands[0].AddNew();
+                        lastRow.Cells["Value"].Value = item.Name;
+                        lastRow.Cells["Image"].Value = imgArray;
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.LogException(ex);
+                        sb.AppendLine(string.Format(Properties.Resources.UnsupportedFileType, item.FilePath));
+                    }
+                }
+            }
+            finally
+            {
+                // Add a message denoting unsupported files
+                if (!string.IsNullOrWhiteSpace(sb.ToString()))
+                {
+                    // The failures are shown in one message under the title, one line per file.
+                    sb.Insert(0, Properties.Resources.UnsupportedFileTypeTitle);
+                    Messaging.ShowErrorMessage(sb.ToString());
+                }
+
+                m_insertMode = false;
+                UpdateControls();
+            }
+        }
+
+        private void BindingNavigatorImportButton_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog openFile = new OpenFileDialog();
+            openFile.Filter = Properties.Resources.ImportListFileFilter;
+
+            if (openFile.ShowDialog() == DialogResult.OK)
+            {
+                try
+                {
+                    // Only a successful import scrolls to the last row, where the new items are
+                    // expected to be.
+                    if (m_presenter.AddItemsFromCSV(openFile.FileName, false) == true)
+                    {
+                        gridListItems.ActiveRowScrollRegion.ScrollRowIntoView(gridListItems.Rows[gridListItems.Rows.Count - 1]);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Messaging.LogAndShowErrorMessage(ex, Properties.Resources.ListImportFailure);
+                }
+                finally
+                {
+                    UpdateControls();
+                }
+            }
+        }
+
+        private void BindingNavigatorExportButton_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                CoreServices.Export.Export(gridListItems, Properties.Resources.ListExportFilter, false);
+            }
+            catch (System.Exception ex)
+            {
+                GALMETRA.Common.Messaging.ShowErrorMessage(ex);
+            }
+        }
+
+        private void GridListItems_KeyUp(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                if (e.KeyCode == Keys.Delete)
+                {
+                    if (gridListItems.ActiveCell != null)
+                    {
+                        // Delete clears the active cell instead of removing the row. Image becomes
+                        // an empty byte array, Visible becomes false, and any other column becomes
+                        // an empty string.
+                        if (String.Compare(gridListItems.ActiveCell.Column.Key, "Image", true) == 0)
+                        {
+                            gridListItems.ActiveCell.Value = new byte[0];
+                        }
+                        else if (String.Compare(gridListItems.ActiveCell.Column.Key, "Visible", true) == 0)
+                        {
+                            gridListItems.ActiveCell.Value = false;
+                        }
+                        else
+                        {
+                            gridListItems.ActiveCell.Value = string.Empty;
+                        }
+                    }
+                }
+                else if (e.KeyCode == Keys.Return)
+                {
+                    // Return ends the cell edit, so the value is committed and the save state
+                    // updates.
+                    gridListItems.PerformAction(UltraGridAction.ExitEditMode);
+                }
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex);
+            }
+        }
+
+        private void GridListItems_CellChange(object sender, CellEventArgs e)
+        {
+            try
+            {
+                UpdateControls();
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex);
+            }
+        }
+
+        private void GridListItems_AfterSortChange(object sender, BandEventArgs e)
+        {
+            try
+            {
+                if (gridListItems.DataSource == null)
+                    return;
+
+                // Sorts the underlying binding source on the change.
+                foreach (UltraGridColumn col in e.Band.SortedColumns)
+                {
+                    // The sort string is the column key plus a direction. For example, Value
+                    // sorted descending gives "Value DESC".
+                    bool descending = col.SortIndicator == SortIndicator.Descending;
+                    string colKey = col.Key + (descending ? " DESC" : " ASC");
+                    bindingNavigator.BindingSource.Sort = colKey;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.LogException(ex);
+            }
+            finally
+            {
+                // Restores the cursor even if applying the sort throws.
+                Cursor = Cursors.Default;
+            }
+        }
+
+        private void ToolStripButtonUpdateList_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (!IsFieldSelected)
+                    return;
+
+                // Values chosen in the dialog go through AddValue one by one. So each goes through
+                // the same list-creation check and the case-insensitive duplicate check.
+                using (FormFieldDistinctValues form = new FormFieldDistinctValues(m_presenter.SelectedField))
+                {
+                    if (form.ShowDialog() != DialogResult.OK)
+                        return;
+
+                    AddValueRange(form.DistinctValues);
+                }
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex);
+            }
+        }
+
+        private void ComboBoxLists_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                // Selection changes made while no field is selected, such as ReloadLists during
+                // load, are not passed to the presenter.
+                if (!IsFieldSelected)
+                    return;
+
+                m_presenter.SetList((ProjectList)comboBoxLists.SelectedItem);
+
+                labelListName.Text = comboBoxLists.Text;
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex);
+            }
+        }
+
+        private void ButtonNewList_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                CreateNewList();
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex);
+            }
+        }
+
+        private void ButtonRenameList_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (m_presenter.SelectedList == null)
+                    return;
+
+                string newListName;
+                if (GetNewListName(out newListName))
+                {
+                    m_presenter.ListService.RenameList(m_presenter.SelectedList.Id, newListName);
+                    ReloadLists();
+                }
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex);
+            }
+        }
+
+        private void ButtonDeleteList_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (m_presenter.SelectedList == null)
+                    return;
+
+                // A list that another project refers to is never deleted from here.
+                if (m_presenter.SelectedList.OutOfProjectReference)
+                {
+                    Messaging.ShowInformationMessage(Properties.Resources.ListReferencedByOtherProject);
+                    return;
+                }
+
+                string message = Properties.Resources.ConfirmDeleteList;
+                // The confirmation lists every field using the list as "Table.Field", one per
+                // line.
+                if (m_presenter.SelectedList.UsedBy.Count > 0)
+                {
+                    message += " " + Properties.Resources.ListReferences;
+                    foreach (Field field in m_presenter.SelectedList.UsedBy)
+                    {
+                        message += "\n\t" + field.Table.Alias + "." + field.Alias;
+                    }
+                }
+
+                if (Messaging.ShowYesNoMessage(message, false) == DialogResult.Yes)
+                {
+                    m_presenter.ListService.DeleteList(m_presenter.SelectedList.Id);
+                    // Every field that used the deleted list has its ListId cleared, so none keeps
+                    // the removed id. ReloadLists then falls back to "<None>".
+                    if (IsFieldSelected)
+                    {
+                        m_presenter.SelectedField.ListId = null;
+                    }
+                    foreach (Field field in m_presenter.SelectedList.UsedBy)
+                    {
+                        field.ListId = null;
+                    }
+                    ReloadLists();
+                }
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex);
+            }
+        }
+
+        #endregion
+
+        #endregion
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                // Must remove our references to the presenter or there will be memory leaks.
+                if (m_presenter != null)
+                    m_presenter.Dispose();
+
+                if (components != null)
+                {
+                    components.Dispose();
+                }
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ListEditorView));
+            Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
+            ultraButton1 = new Infragistics.Win.Misc.UltraButton();
+            ultraExpandableGroupBoxList = new Infragistics.Win.Misc.UltraExpandableGroupBox();
+            ultraExpandableGroupBoxPanel1 = new Infragistics.Win.Misc.UltraExpandableGroupBoxPanel();
+            panel2 = new System.Windows.Forms.Panel();
+            templateTreeView = new GALMETRA.DataManagement.Data.Design.TemplateTreeView();
+            splitter1 = new System.Windows.Forms.Splitter();
+            bindingNavigator = new System.Windows.Forms.BindingNavigator(components);
+            toolStripLabel1 = new System.Windows.Forms.ToolStripLabel();
+            labelFieldName = new System.Windows.Forms.ToolStripLabel();
+            toolStripLabel2 = new System.Windows.Forms.ToolStripLabel();
+            labelListName = new System.Windows.Forms.ToolStripLabel();
+            comboBoxLists = new System.Windows.Forms.ToolStripComboBox();
+            buttonRenameList = new System.Windows.Forms.ToolStripButton();
+            buttonNewList = new System.Windows.Forms.ToolStripButton();
+            buttonDeleteList = new System.Windows.Forms.ToolStripButton();
+            bindingNavigatorSeparator2 = new System.Windows.Forms.ToolStripSeparator();
+            toolStripLabel3 = new System.Windows.Forms.ToolStripLabel();
+            bindingNavigatorAddNewItem = new System.Windows.Forms.ToolStripButton();
+            bindingNavigatorDeleteItem = new System.Windows.Forms.ToolStripButton();
+            bindingNavigatorSaveButton = new System.Windows.Forms.ToolStripButton();
+            bindingNavigatorLoadFromImageButton = new System.Windows.Forms.ToolStripButton();
+            bindingNavigatorImportButton = new System.Windows.Forms.ToolStripButton();
+            bindingNavigatorExportButton = new System.Windows.Forms.ToolStripButton();
+            toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
+            toolStripButtonUpdateList = new System.Windows.Forms.ToolStripButton();
+            contextMenuStrip = new System.Windows.Forms.ContextMenuStrip(components);
+            addToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            deleteToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            saveToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            panel1 = new System.Windows.Forms.Panel();
+            labelListStyle = new System.Windows.Forms.Label();
+            gridListItems = new Infragistics.Win.UltraWinGrid.UltraGrid();
+            ((System.ComponentModel.ISupportInitialize)(ultraExpandableGroupBoxList)).BeginInit();
+            ultraExpandableGroupBoxList.SuspendLayout();
+            ultraExpandableGroupBoxPanel1.SuspendLayout();
+            panel2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(bindingNavigator)).BeginInit();
+            bindingNavigator.SuspendLayout();
+            contextMenuStrip.SuspendLayout();
+            panel1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(gridListItems)).BeginInit();
+            SuspendLayout();
+            // 
+            // ultraButton1
+            // 
+            resources.ApplyResources(ultraButton1, "ultraButton1");
+            ultraButton1.Name = "ultraButton1";
+            // 
+            // ultraExpandableGroupBoxList
+            // 
+            ultraExpandableGroupBoxList.CaptionAlignment = GroupBoxCaptionAlignment.Center;
+            ultraExpandableGroupBoxList.Controls.Add(ultraExpandableGroupBoxPanel1);
+            resources.ApplyResources(ultraExpandableGroupBoxList, "ultraExpandableGroupBoxList");
+            ultraExpandableGroupBoxList.ExpandedSize = new Size(223, 533);
+            ultraExpandableGroupBoxList.ExpansionIndicatorCollapsed = (Image)resources.GetObject("ultraExpandableGroupBoxList.ExpansionIndicatorCollapsed");
+            ultraExpandableGroupBoxList.ExpansionIndicatorExpanded = (Image)resources.GetObject("ultraExpandableGroupBoxList.ExpansionIndicatorExpanded");
+            ultraExpandableGroupBoxList.HeaderPosition = GroupBoxHeaderPosition.BottomOutsideBorder;
+            ultraExpandableGroupBoxList.Name = "ultraExpandableGroupBoxList";
+            ultraExpandableGroupBoxList.VerticalTextOrientation = GroupBoxVerticalTextOrientation.Horizontal;
+            ultraExpandableGroupBoxList.ViewStyle = GroupBoxViewStyle.Office2007;
+            // 
+            // ultraExpandableGroupBoxPanel1
+            // 
+            ultraExpandableGroupBoxPanel1.Controls.Add(panel2);
+            resources.ApplyResources(ultraExpandableGroupBoxPanel1, "ultraExpandableGroupBoxPanel1");
+            ultraExpandableGroupBoxPanel1.Name = "ultraExpandableGroupBoxPanel1";
+            // 
+            // panel2
+            // 
+            panel2.Controls.Add(templateTreeView);
+            resources.ApplyResources(panel2, "panel2");
+            panel2.Name = "panel2";
+            // 
+            // templateTreeView
+            // 
+            templateTreeView.AllowDragAndDrop = false;
+            templateTreeView.CheckBoxStyle = GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.Single;
+            resources.ApplyResources(templateTreeView, "templateTreeView");
+            templateTreeView.DynamicSearch = false;
+            templateTreeView.InitialCheckBoxState = GALMETRA.DataManagement.Data.Design.TemplateTreeView.InitialCheckState.Checked;
+            templateTreeView.Name = "templateTreeView";
+            templateTreeView.ShowInvisibleNodes = false;
+            templateTreeView.ShowUnexposedNodes = false;
+            templateTreeView.Template = null;
+            templateTreeView.TemplateDisplayLevel = GALMETRA.DataManagement.Data.Design.DisplayLevel.Tables;
+            templateTreeView.FieldSelected += TemplateTreeView_FieldSelected;
+            // 
+            // splitter1
+            // 
+            resources.ApplyResources(splitter1, "splitter1");
+            splitter1.Name = "splitter1";
+            splitter1.TabStop = false;
+            // 
+            // bindingNavigator
+            // 
+            bindingNavigator.AddNewItem = null;
+            bindingNavigator.CountItem = null;
+            bindingNavigator.DeleteItem = null;
+            bindingNavigator.GripStyle = ToolStripGripStyle.Hidden;
+            bindingNavigator.Items.AddRange(new ToolStripItem[] { toolStripLabel1, labelFieldName, toolStripLabel2, labelListName, comboBoxLists, buttonRenameList, buttonNewList, buttonDeleteList, bindingNavigatorSeparator2, toolStripLabel3, bindingNavigatorAddNewItem, bindingNavigatorDeleteItem, bindingNavigatorSaveButton, bindingNavigatorLoadFromImageButton, bindingNavigatorImportButton, bindingNavigatorExportButton, toolStripSeparator1, toolStripButtonUpdateList });
+            resources.ApplyResources(bindingNavigator, "bindingNavigator");
+            bindingNavigator.MoveFirstItem = null;
+            bindingNavigator.MoveLastItem = null;
+            bindingNavigator.MoveNextItem = null;
+            bindingNavigator.MovePreviousItem = null;
+            bindingNavigator.Name = "bindingNavigator";
+            bindingNavigator.PositionItem = null;
+            // 
+            // toolStripLabel1
+            // 
+            resources.ApplyResources(toolStripLabel1, "toolStripLabel1");
+            toolStripLabel1.Name = "toolStripLabel1";
+            // 
+            // labelFieldName
+            // 
+            labelFieldName.Name = "labelFieldName";
+            resources.ApplyResources(labelFieldName, "labelFieldName");
+            // 
+            // toolStripLabel2
+            // 
+            resources.ApplyResources(toolStripLabel2, "toolStripLabel2");
+            toolStripLabel2.Name = "toolStripLabel2";
+            // 
+            // labelListName
+            // 
+            labelListName.Name = "labelListName";
+            resources.ApplyResources(labelListName, "labelListName");
+            // 
+            // comboBoxLists
+            // 
+            comboBoxLists.DropDownStyle = ComboBoxStyle.DropDownList;
+            comboBoxLists.Name = "comboBoxLists";
+            resources.ApplyResources(comboBoxLists, "comboBoxLists");
+            comboBoxLists.SelectedIndexChanged += ComboBoxLists_SelectedIndexChanged;
+            // 
+            // buttonRenameList
+            // 
+            buttonRenameList.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            buttonRenameList.Image = (Image)Properties.Resources.pencil_16;
+            resources.ApplyResources(buttonRenameList, "buttonRenameList");
+            buttonRenameList.Name = "buttonRenameList";
+            buttonRenameList.Click += ButtonRenameList_Click;
+            // 
+            // buttonNewList
+            // 
+            buttonNewList.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            buttonNewList.Image = (Image)Properties.Resources.plus_16;
+            resources.ApplyResources(buttonNewList, "buttonNewList");
+            buttonNewList.Name = "buttonNewList";
+            buttonNewList.Click += ButtonNewList_Click;
+            // 
+            // buttonDeleteList
+            // 
+            buttonDeleteList.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            buttonDeleteList.Image = (Image)Properties.Resources.delete_16;
+            resources.ApplyResources(buttonDeleteList, "buttonDeleteList");
+            buttonDeleteList.Name = "buttonDeleteList";
+            buttonDeleteList.Click += ButtonDeleteList_Click;
+            // 
+            // bindingNavigatorSeparator2
+            // 
+            bindingNavigatorSeparator2.Name = "bindingNavigatorSeparator2";
+            resources.ApplyResources(bindingNavigatorSeparator2, "bindingNavigatorSeparator2");
+            // 
+            // toolStripLabel3
+            // 
+            resources.ApplyResources(toolStripLabel3, "toolStripLabel3");
+            toolStripLabel3.Name = "toolStripLabel3";
+            // 
+            // bindingNavigatorAddNewItem
+            // 
+            bindingNavigatorAddNewItem.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            bindingNavigatorAddNewItem.Image = (Image)Properties.Resources.plus_16;
+            bindingNavigatorAddNewItem.Name = "bindingNavigatorAddNewItem";
+            resources.ApplyResources(bindingNavigatorAddNewItem, "bindingNavigatorAddNewItem");
+            bindingNavigatorAddNewItem.Click += BindingNavigatorAddNewItem_Click;
+            // 
+            // bindingNavigatorDeleteItem
+            // 
+            bindingNavigatorDeleteItem.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            bindingNavigatorDeleteItem.Image = (Image)Properties.Resources.delete_16;
+            bindingNavigatorDeleteItem.Name = "bindingNavigatorDeleteItem";
+            resources.ApplyResources(bindingNavigatorDeleteItem, "bindingNavigatorDeleteItem");
+            bindingNavigatorDeleteItem.Click += BindingNavigatorDeleteItem_Click;
+            // 
+            // bindingNavigatorSaveButton
+            // 
+            bindingNavigatorSaveButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            bindingNavigatorSaveButton.Image = (Image)Properties.Resources.floppy_disk_16;
+            resources.ApplyResources(bindingNavigatorSaveButton, "bindingNavigatorSaveButton");
+            bindingNavigatorSaveButton.Name = "bindingNavigatorSaveButton";
+            bindingNavigatorSaveButton.Click += BindingNavigatorSaveButton_Click;
+            // 
+            // bindingNavigatorLoadFromImageButton
+            // 
+            bindingNavigatorLoadFromImageButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            bindingNavigatorLoadFromImageButton.Image = (Image)Properties.Resources.photo_landscape_16;
+            resources.ApplyResources(bindingNavigatorLoadFromImageButton, "bindingNavigatorLoadFromImageButton");
+            bindingNavigatorLoadFromImageButton.Name = "bindingNavigatorLoadFromImageButton";
+            bindingNavigatorLoadFromImageButton.Click += BindingNavigatorLoadFromImageButton_Click;
+            // 
+            // bindingNavigatorImportButton
+            // 
+            bindingNavigatorImportButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            bindingNavigatorImportButton.Image = (Image)Properties.Resources.data_into_16;
+            resources.ApplyResources(bindingNavigatorImportButton, "bindingNavigatorImportButton");
+            bindingNavigatorImportButton.Name = "bindingNavigatorImportButton";
+            bindingNavigatorImportButton.Click += BindingNavigatorImportButton_Click;
+            // 
+            // bindingNavigatorExportButton
+            // 
+            bindingNavigatorExportButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            bindingNavigatorExportButton.Image = (Image)Properties.Resources.data_out_16;
+            resources.ApplyResources(bindingNavigatorExportButton, "bindingNavigatorExportButton");
+            bindingNavigatorExportButton.Name = "bindingNavigatorExportButton";
+            bindingNavigatorExportButton.Click += BindingNavigatorExportButton_Click;
+            // 
+            // toolStripSeparator1
+            // 
+            toolStripSeparator1.Name = "toolStripSeparator1";
+            resources.ApplyResources(toolStripSeparator1, "toolStripSeparator1");
+            // 
+            // toolStripButtonUpdateList
+            // 
+            toolStripButtonUpdateList.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            toolStripButtonUpdateList.Image = (Image)Properties.Resources.index_refresh_16;
+            resources.ApplyResources(toolStripButtonUpdateList, "toolStripButtonUpdateList");
+            toolStripButtonUpdateList.Name = "toolStripButtonUpdateList";
+            toolStripButtonUpdateList.Click += ToolStripButtonUpdateList_Click;
+            // 
+            // contextMenuStrip
+            // 
+            contextMenuStrip.Items.AddRange(new ToolStripItem[] { addToolStripMenuItem1, deleteToolStripMenuItem1, saveToolStripMenuItem1 });
+            contextMenuStrip.Name = "contextMenuStrip1";
+            resources.ApplyResources(contextMenuStrip, "contextMenuStrip");
+            // 
+            // addToolStripMenuItem1
+            // 
+            addToolStripMenuItem1.Name = "addToolStripMenuItem1";
+            resources.ApplyResources(addToolStripMenuItem1, "addToolStripMenuItem1");
+            addToolStripMenuItem1.Click += BindingNavigatorAddNewItem_Click;
+            // 
+            // deleteToolStripMenuItem1
+            // 
+            deleteToolStripMenuItem1.Name = "deleteToolStripMenuItem1";
+            resources.ApplyResources(deleteToolStripMenuItem1, "deleteToolStripMenuItem1");
+            deleteToolStripMenuItem1.Click += BindingNavigatorDeleteItem_Click;
+            // 
+            // saveToolStripMenuItem1
+            // 
+            saveToolStripMenuItem1.Name = "saveToolStripMenuItem1";
+            resources.ApplyResources(saveToolStripMenuItem1, "saveToolStripMenuItem1");
+            saveToolStripMenuItem1.Click += BindingNavigatorSaveButton_Click;
+            // 
+            // panel1
+            // 
+            panel1.Controls.Add(labelListStyle);
+            resources.ApplyResources(panel1, "panel1");
+            panel1.Name = "panel1";
+            // 
+            // labelListStyle
+            // 
+            resources.ApplyResources(labelListStyle, "labelListStyle");
+            labelListStyle.Name = "labelListStyle";
+            // 
+            // gridListItems
+            // 
+            gridListItems.ContextMenuStrip = contextMenuStrip;
+            gridListItems.DisplayLayout.Override.AllowRowFiltering = DefaultableBoolean.True;
+            appearance1.BackColor = Color.FromArgb(192, 192, 255);
+            gridListItems.DisplayLayout.Override.FilterRowAppearance = appearance1;
+            gridListItems.DisplayLayout.Override.FilterUIType = FilterUIType.FilterRow;
+            gridListItems.DisplayLayout.Override.MergedCellStyle = MergedCellStyle.Always;
+            resources.ApplyResources(gridListItems, "gridListItems");
+            gridListItems.Name = "gridListItems";
+            gridListItems.AfterCellUpdate += GridListItems_AfterCellUpdate;
+            gridListItems.AfterRowActivate += GridListItems_AfterRowActivate;
+            gridListItems.CellChange += GridListItems_CellChange;
+            gridListItems.AfterSelectChange += GridListItems_AfterSelectChange;
+            gridListItems.AfterSortChange += GridListItems_AfterSortChange;
+            gridListItems.DoubleClick += GridListItems_DoubleClick;
+            gridListItems.KeyUp += GridListItems_KeyUp;
+            // 
+            // ListEditorView
+            // 
+            resources.ApplyResources(this, "$this");
+            AutoScaleMode = AutoScaleMode.Font;
+            Controls.Add(gridListItems);
+            Controls.Add(panel1);
+            Controls.Add(bindingNavigator);
+            Controls.Add(splitter1);
+            Controls.Add(ultraExpandableGroupBoxList);
+            Name = "ListEditorView";
+            Load += ListEditorView_Load;
+            ((System.ComponentModel.ISupportInitialize)(ultraExpandableGroupBoxList)).EndInit();
+            ultraExpandableGroupBoxList.ResumeLayout(false);
+            ultraExpandableGroupBoxPanel1.ResumeLayout(false);
+            panel2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(bindingNavigator)).EndInit();
+            bindingNavigator.ResumeLayout(false);
+            bindingNavigator.PerformLayout();
+            contextMenuStrip.ResumeLayout(false);
+            panel1.ResumeLayout(false);
+            panel1.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(gridListItems)).EndInit();
+            ResumeLayout(false);
+            PerformLayout();
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using GALMETRA.DataManagement.Core.Data;
+using GALMETRA.DataManagement.Core.Data.Entities;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.DataProvider;
+using GALMETRA.DataManagement.Core.Data.Querying;
+using GALMETRA.Data.Providers;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.Core.Infrastructure;
+
+namespace GALMETRA.DataManagement.Core.Services
+{
+	/// <summary>
+	/// Base for services that run their queries through a supplied executer and that inherit
+	/// ProjectListener.
+	/// </summary>
+	public abstract class DataServiceBase : ProjectListener
+	{
+		/// <summary>
+		/// Fixed at construction; the type never replaces it.
+		/// </summary>
+		protected IQueryExecuter QueryExecuter { get; }
+
+		public DataServiceBase(IQueryExecuter queryExecuter)
+		{
+			QueryExecuter = queryExecuter;
+		}
+	}
+	
+}

@@ -1,0 +1,24 @@
+using GALMETRA.V3D.Interface;
+using GALMETRA.V3D.Interface.Constants;
+using GALMETRA.V3D.GeoCalc;
+using GALMETRA.V3D.GeoCalc.IGeometrySupport;
+
+namespace GALMETRA.V3D.Backbone.GeometrySupport
+{
+    public class PolygonGeometryObject : GeometryObject
+    {
+        /// <summary>
+        /// The schema type is fixed at construction, so every instance describes polygon geometry.
+        /// </summary>
+        public PolygonGeometryObject() 
+            : base(new GeometrySchema(GeometryShemaType.polygon))
+        {
+        }
+
+        public override IGeometrySchema ObjectSchema {
+            get {
+                return base.ObjectSchema;
+            }
+        }
+    }
+}

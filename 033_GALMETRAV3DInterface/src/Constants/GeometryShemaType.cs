@@ -1,0 +1,24 @@
+namespace GALMETRA.V3D.Interface.Constants
+{
+    /// <summary>
+    /// Defines the types of geometry that are in use within the presentation
+    /// component
+    /// </summary>
+    public enum GeometryShemaType
+    {
+        /// <summary>
+        /// Points
+        /// </summary>
+        Points = 1,
+
+        /// <summary>
+        /// Polylines
+        /// </summary>
+        Lines = 2,
+
+        /// <summary>
+        /// Polygons
+        /// </summary>
+        Polygons = 3
+    }
+}

@@ -1,0 +1,628 @@
+namespace Velroren.WellDTS
+{
+    using COORDUTILITYLib;
+    using System;
+    using System.Collections;
+    using System.Data;
+    using System.Drawing;
+    using System.Globalization;
+    using System.Windows.Forms;
+    using GALMETRA.Common;
+    using GALMETRA.DataManagement.Core.Services.BaseServices;
+    using GALMETRA.DataManagement.Data;
+
+    public class PreviewGridController
+    {
+        private CustGrid m_grid;
+        private EnvSettings m_settings;
+        private System.Collections.ArrayList m_vErrorList;
+        private WellDTSTableMapping m_tblMapping;
+        private const string STATION_TABLE = "station";
+        private const string STATION_FIELDX = "x";
+        private const string STATION_FIELDY = "y";
+        private bool[] m_IsPKCol;
+        private GALMETRA.DataManagement.Data.DataType[] m_ColDataType;
+        private StationTblInfo m_stationInfo = new StationTblInfo();
+        private const int DefaultCoordID = 0x10e6;
+
+        public PreviewGridController()
+        {
+            this.m_stationInfo.m_bIsStationTable = false;
+            this.m_stationInfo.m_xIndex = -1;
+            this.m_stationInfo.m_yIndex = -1;
+        }
+
+        private void ConfigGrid()
+        {
+            this.m_grid.ReadOnly = true;
+            this.m_grid.AllowSorting = false;
+            this.m_grid.RowHeaderVisible = false;
+            this.m_grid.OnPaintCell += new PaintCell(this.Grid_OnPaintCell);
+            this.m_grid.TableStyles[0].AllowSorting = false;
+            this.m_grid.AutoWidth();
+            this.m_grid.AutoResizeLastCol = true;
+            this.m_grid.AutoResizeLastColWidth();
+        }
+
+        private void ConvertCoord(DataTable tbl)
+        {
+            if (this.m_stationInfo.m_bIsStationTable)
+            {
+                int xIndex = this.m_stationInfo.m_xIndex;
+                int yIndex = this.m_stationInfo.m_yIndex;
+                if ((xIndex >= 0) && (yIndex >= 0))
+                {
+                    try
+                    {
+                        CoordUtilWrapper wrapper = new CoordUtilWrapper();
+                        int count = tbl.Rows.Count;
+                        for (int i = 0; i < count; i++)
+                        {
+                            string str = tbl.Rows[i][xIndex] as string;
+                            string str2 = tbl.Rows[i][yIndex] as string;
+                            wrapper.ConvertCoordStr(this.m_settings.CurrentPackageRec.DTSPackage.m_nCoordCode, DefaultCoordID, ref str, ref str2);
+                            tbl.Rows[i][xIndex] = str;
+                            tbl.Rows[i][yIndex] = str2;
+                        }
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+        }
+
+        public bool DeleteData()
+        {
+            int currentRowIndex = this.m_grid.CurrentRowIndex;
+            if (currentRowIndex < 0)
+            {
+                return false;
+            }
+            string strMsg = "Do you want to delete currently selected data?" + Environment.NewLine + "|";
+            for (int i = 0; i < this.m_grid.Cols; i++)
+            {
+                strMsg = strMsg + this.m_grid.GetCell(currentRowIndex, i).ToString() + "|";
+            }
+            if (Messaging.ShowYesNoMessage(strMsg, false) != DialogResult.Yes)
+            {
+                return false;
+            }
+            this.m_grid.DelRow(currentRowIndex);
+            this.ValidateTable();
+            return true;
+        }
+
+        private int[] GetFieldsIndex()
+        {
+            int[] numArray = null;
+            WellFieldDef[] fields = this.m_settings.DSReader.GetFields(this.m_tblMapping.m_strSrcTableName);
+            if (fields == null)
+            {
+                throw new Exception("Cannot find fields for " + this.m_tblMapping.m_strSrcTableName + "!");
+            }
+            int length = fields.Length;
+            int num2 = this.m_tblMapping.m_vFieldMappings.Count;
+            int index = -1;
+            if ((num2 <= 0) || (length <= 0))
+            {
+                throw new Exception("No fields.");
+            }
+            numArray = new int[num2];
+            for (int i = 0; i < num2; i++)
+            {
+                index = -1;
+                WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping;
+                for (int j = 0; j < length; j++)
+                {
+                    if (fields[j].m_strName.Equals(mapping.m_strSrcFieldName))
+                    {
+                        index = j;
+                        break;
+                    }
+                }
+                numArray[i] = index;
+            }
+            return numArray;
+        }
+
+        private int GetDestFieldIndex(string strMapFieldName)
+        {
+            int num = -1;
+            try
+            {
+                int count = this.m_tblMapping.m_vFieldMappings.Count;
+                for (int i = 0; i < count; i++)
+                {
+                    WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping;
+                    if ((mapping != null) && strMapFieldName.Equals(mapping.m_strDstFieldName))
+                    {
+                        num = i;
+                        break;
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return num;
+        }
+
+        private GALMETRA.DataManagement.Data.DataType[] GetColDataType(WellDTSTableMapping mtblMapping)
+        {
+            int count = mtblMapping.m_vFieldMappings.Count;
+            GALMETRA.DataManagement.Data.DataType[] typeArray = new GALMETRA.DataManagement.Data.DataType[count];
+            for (int i = 0; i < count; i++)
+            {
+                WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping;
+                typeArray[i] = TemplateService.Template.GetTableByName(this.m_tblMapping.m_strDstTableName).GetFieldByName(mapping.m_strDstFieldName).DataType;
+            }
+            return typeArray;
+        }
+
+        private double[,] GetUnitMultiplier(int iFieldMapCount)
+        {
+            double[,] numArray = null;
+            try
+            {
+                if (iFieldMapCount > 0)
+                {
+                    numArray = new double[iFieldMapCount, 2];
+                    for (int j = 0; j < iFieldMapCount; j++)
+                    {
+                        WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[j] as WellDTSFieldMapping;
+                        int num4 = CustConverter.ToInt32E(mapping.m_strSrcUnit);
+                        if (num4 == 0)
+                        {
+                            numArray[j, 0] = 1.0;
+                            numArray[j, 1] = 1.0;
+                        }
+                        else
+                        {
+                            int idUnit = TemplateService.Template.GetTableByName(this.m_tblMapping.m_strDstTableName).GetFieldByName(mapping.m_strDstFieldName).GetUnitItem().UnitId;
+                            this.m_settings.UnitManager.GetCategoryID(idUnit);
+                            double num7 = this.m_settings.UnitManager.GetUnitItem(idUnit).m_multplier;
+                            double num8 = this.m_settings.UnitManager.GetUnitItem(num4).m_multplier;
+                            numArray[j, 0] = (num8 != 0.0) ? num8 : 1.0;
+                            numArray[j, 1] = (num7 != 0.0) ? num7 : 1.0;
+                        }
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return numArray;
+        }
+
+        public void Init(CustGrid grid, EnvSettings settings, WellDTSTableMapping tblMapping)
+        {
+            this.m_grid = grid;
+            this.m_settings = settings;
+            this.m_tblMapping = tblMapping;
+            this.m_IsPKCol = this.IsPKCol();
+            this.m_ColDataType = this.GetColDataType(this.m_tblMapping);
+            this.VerifyStationMapping(this.m_tblMapping, this.m_stationInfo);
+            this.ConfigGrid();
+            this.PopulateData();
+        }
+
+        private bool[] IsPKCol()
+        {
+            int count = this.m_tblMapping.m_vFieldMappings.Count;
+            bool[] flagArray = new bool[count];
+            try
+            {
+                int rows = this.m_grid.Rows;
+                for (int i = 0; i < count; i++)
+                {
+                    string tableDesignation = this.m_tblMapping.m_strDstTableName;
+                    string fieldDesignation = (this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping).m_strDstFieldName;
+                    if (TemplateService.Template.GetTableByName(tableDesignation).GetFieldByName(fieldDesignation).PartOfPrimaryKey)
+                    {
+                        flagArray[i] = true;
+                        continue;
+                    }
+                    flagArray[i] = false;
+                }
+            }
+            catch (Exception exception)
+            {
+                throw exception;
+            }
+            return flagArray;
+        }
+
+        private bool[] IsStringTypeCol(int iCols)
+        {
+            bool[] flagArray = new bool[iCols];
+            for (int i = 0; i < iCols; i++)
+            {
+                WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping;
+                if (TemplateService.Template.GetTableByName(this.m_tblMapping.m_strDstTableName).GetFieldByName(mapping.m_strDstFieldName).DataType == GALMETRA.DataManagement.Data.DataType.STRING)
+                {
+                    flagArray[i] = true;
+                    continue;
+                }
+                flagArray[i] = false;
+            }
+            return flagArray;
+        }
+
+        public bool IsGoodPKData()
+        {
+            bool flag = true;
+            try
+            {
+                int count = this.m_tblMapping.m_vFieldMappings.Count;
+                int rows = this.m_grid.Rows;
+                for (int i = 0; i < count; i++)
+                {
+                    string tableDesignation = this.m_tblMapping.m_strDstTableName;
+                    string fieldDesignation = (this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping).m_strDstFieldName;
+                    if (!TemplateService.Template.GetTableByName(tableDesignation).GetFieldByName(fieldDesignation).PartOfPrimaryKey)
+                    {
+                        continue;
+                    }
+                    for (int j = 0; j < rows; j++)
+                    {
+                        string str = this.m_grid.GetCell(j, i).ToString();
+                        if ((str == null) || (str.Length <= 0))
+                        {
+                            flag = false;
+                            throw new Exception("The PK(Primary key) data is not prepared well!");
+                        }
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                throw exception;
+            }
+            return flag;
+        }
+
+        private bool IsNullString(string str)
+        {
+            if (str == null)
+            {
+                return true;
+            }
+            if (str.Trim().Equals("") || str.Trim().Equals(string.Empty))
+            {
+                return true;
+            }
+            return false;
+        }
+
+        private void Grid_OnPaintCell(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, int colNum, Brush backBrush, Brush foreBrush, bool alignToRight, ref bool bHandled)
+        {
+            SolidBrush brush = null;
+            SolidBrush brush2 = null;
+            Color red = Color.White;
+            Color black = Color.Black;
+            try
+            {
+                RecordErrorCode code = this.ValidateRecord(rowNum);
+                if (code == RecordErrorCode.WarningCoord)
+                {
+                    red = Color.Yellow;
+                }
+                else if ((code == RecordErrorCode.ErrType) || (code == RecordErrorCode.ErrPrimaryKey))
+                {
+                    red = Color.Red;
+                }
+                brush = new SolidBrush(red);
+                brush2 = new SolidBrush(black);
+                this.m_grid.PaintTextCell(g, bounds, source, rowNum, colNum, brush, brush2, alignToRight);
+                bHandled = true;
+            }
+            catch
+            {
+            }
+            if (brush != null)
+            {
+                brush.Dispose();
+                brush = null;
+            }
+            if (brush2 != null)
+            {
+                brush2.Dispose();
+                brush2 = null;
+            }
+        }
+
+        private void FindXYColumn(bool bIsStationTable, ref int xIndex, ref int yIndex)
+        {
+            xIndex = -1;
+            yIndex = -1;
+            if (bIsStationTable)
+            {
+                xIndex = this.GetDestFieldIndex("X");
+                yIndex = this.GetDestFieldIndex("Y");
+            }
+        }
+
+        private bool IsAStationTable(WellDTSTableMapping tblMapping)
+        {
+            return STATION_TABLE.Equals(tblMapping.m_strDstTableName);
+        }
+
+        public void PopulateData()
+        {
+            try
+            {
+                this.SetHeader();
+                this.SetData();
+            }
+            catch (Exception exception)
+            {
+                GALMETRA.Common.Messaging.ShowErrorMessage(exception.Message);
+            }
+        }
+
+        private void SetData()
+        {
+            string strSrcTableName = this.m_tblMapping.m_strSrcTableName;
+            int fieldCounts = this.m_settings.DSReader.GetFieldCounts(strSrcTableName);
+            string[] data = this.m_settings.DSReader.GetData(strSrcTableName);
+            int iFieldMapCount = (data == null) ? 0 : data.Length;
+            int count = this.m_tblMapping.m_vFieldMappings.Count;
+            int num4 = 0;
+            num4 = iFieldMapCount / fieldCounts;
+            int[] fieldsIndex = this.GetFieldsIndex();
+            int num6 = 0;
+            DataTable tbl = this.m_grid.DataSource as DataTable;
+            this.m_grid.DataSource = null;
+            try
+            {
+                tbl.Rows.Clear();
+                int num7 = fieldsIndex.Length;
+                double[,] unitMultiplier = null;
+                bool[] flagArray = null;
+                if (num7 > 0)
+                {
+                    unitMultiplier = this.GetUnitMultiplier(num7);
+                    flagArray = this.IsStringTypeCol(num7);
+                }
+                for (int i = 0; i < num4; i++)
+                {
+                    string[] itemArray = new string[num7];
+                    for (int k = 0; k < num7; k++)
+                    {
+                        int index = fieldsIndex[k];
+                        if (index >= 0)
+                        {
+                            string str2 = data[num6 + index];
+                            if ((this.IsDataTypeCorrectE(k, str2) && !this.IsNullString(str2)) && !flagArray[k])
+                            {
+                                str2 = ((CustConverter.ToDoubleE(str2) * unitMultiplier[k, 0]) / unitMultiplier[k, 1]).ToString();
+                            }
+                            itemArray[k] = str2;
+                        }
+                    }
+                    tbl.Rows.Add(itemArray);
+                    num6 += fieldCounts;
+                }
+            }
+            catch
+            {
+            }
+            this.ConvertCoord(tbl);
+            this.m_vErrorList = this.ValidateTable(tbl);
+            this.m_grid.DataSource = tbl;
+        }
+
+        private void SetHeader()
+        {
+            int count = this.m_tblMapping.m_vFieldMappings.Count;
+            this.m_grid.Cols = count;
+            this.m_grid.Rows = 0;
+            for (int i = 0; i < count; i++)
+            {
+                WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping;
+                this.m_grid.SetColHeader(i, mapping.m_strDstFieldName);
+            }
+        }
+
+        public ArrayList ErrorCodeList
+        {
+            get
+            {
+                return this.m_vErrorList;
+            }
+        }
+
+        public bool IsStationTable
+        {
+            get
+            {
+                return this.m_stationInfo.m_bIsStationTable;
+            }
+        }
+
+        public int RecordCount
+        {
+            get
+            {
+                if (this.m_grid != null)
+                {
+                    return this.m_grid.Rows;
+                }
+                return 0;
+            }
+        }
+
+        private void VerifyStationMapping(WellDTSTableMapping tblMapping, StationTblInfo stationInfo)
+        {
+            int xIndex = -1;
+            int yIndex = -1;
+            stationInfo.m_bIsStationTable = this.IsAStationTable(tblMapping);
+            this.FindXYColumn(stationInfo.m_bIsStationTable, ref xIndex, ref yIndex);
+            stationInfo.m_xIndex = xIndex;
+            stationInfo.m_yIndex = yIndex;
+        }
+
+        public bool VerifyTable()
+        {
+            int count;
+            bool flag = true;
+            ArrayList list = null;
+            this.ValidateTable();
+            list = this.m_vErrorList;
+            count = (list == null) ? 0 : list.Count;
+            for (int i = 0; i < count; i++)
+            {
+                if (((RecordErrorCode) list[i]) == RecordErrorCode.ErrPrimaryKey)
+                {
+                    flag = false;
+                    break;
+                }
+                if (((RecordErrorCode) list[i]) == RecordErrorCode.ErrType)
+                {
+                    flag = false;
+                    break;
+                }
+            }
+            return flag;
+        }
+
+        private ArrayList ValidateTable(DataTable tbl)
+        {
+            int num3;
+            RecordErrorCode code;
+            int count;
+            ArrayList list = new ArrayList();
+            bool[] errorFlags = new bool[4];
+            for (num3 = 0; num3 < 4; num3++)
+            {
+                errorFlags[num3] = false;
+            }
+            if (tbl == null)
+            {
+                return list;
+            }
+            count = tbl.Rows.Count;
+            for (num3 = 0; num3 < count; num3++)
+            {
+                code = this.ValidateRecord(tbl, num3);
+                errorFlags[(int) code] = true;
+            }
+            for (num3 = 0; num3 < 4; num3++)
+            {
+                code = (RecordErrorCode) num3;
+                if (errorFlags[num3] && (code != RecordErrorCode.OK))
+                {
+                    list.Add(code);
+                }
+            }
+            return list;
+        }
+        public void ValidateTable()
+        {
+            try
+            {
+                this.m_vErrorList = this.ValidateTable(this.m_grid.DataSource as DataTable);
+            }
+            catch
+            {
+            }
+        }
+
+        private RecordErrorCode ValidateRecord(DataTable tbl, int nRow)
+        {
+            int count = (tbl == null) ? 0 : tbl.Columns.Count;
+            for (int i = 0; i < count; i++)
+            {
+                RecordErrorCode code = this.ValidateCell(tbl, nRow, i);
+                if (code != RecordErrorCode.OK)
+                {
+                    return code;
+                }
+            }
+            return RecordErrorCode.OK;
+        }
+
+        private RecordErrorCode ValidateRecord(int nRow)
+        {
+            DataTable dataSource = this.m_grid.DataSource as DataTable;
+            int count = dataSource.Columns.Count;
+            for (int i = 0; i < count; i++)
+            {
+                RecordErrorCode code = this.ValidateCell(dataSource, nRow, i);
+                if (code != RecordErrorCode.OK)
+                {
+                    return code;
+                }
+            }
+            return RecordErrorCode.OK;
+        }
+
+        private RecordErrorCode ValidateCell(DataTable tbl, int nRow, int nCol)
+        {
+            string str = tbl.Rows[nRow][nCol] as string;
+            if (this.m_IsPKCol[nCol] && this.IsNullString(str))
+            {
+                return RecordErrorCode.ErrPrimaryKey;
+            }
+            if (!this.IsDataTypeCorrect(nCol, str))
+            {
+                return RecordErrorCode.ErrType;
+            }
+            if (!this.IsCoordCorrect(nRow))
+            {
+                return RecordErrorCode.WarningCoord;
+            }
+            return RecordErrorCode.OK;
+        }
+
+        private bool IsDataTypeCorrectE(int nCol, string str)
+        {
+            if ((this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.DOUBLE) || this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.LONG)) && !this.IsNullString(str))
+            {
+                try
+                {
+                    double num;
+                    return double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture.NumberFormat, out num);
+                }
+                catch
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        private bool IsDataTypeCorrect(int nCol, string str)
+        {
+            if ((this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.DOUBLE) || this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.LONG)) && !this.IsNullString(str))
+            {
+                try
+                {
+                    double num;
+                    return double.TryParse(str, NumberStyles.Float, CultureInfo.CurrentCulture.NumberFormat, out num);
+                }
+                catch
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        private bool IsCoordCorrect(int nRow)
+        {
+            bool flag = true;
+            if ((this.m_stationInfo.m_bIsStationTable && (this.m_stationInfo.m_xIndex >= 0)) && (this.m_stationInfo.m_yIndex >= 0))
+            {
+                double num = CustConverter.ToDouble(this.m_grid.GetCell(nRow, this.m_stationInfo.m_xIndex));
+                double num2 = CustConverter.ToDouble(this.m_grid.GetCell(nRow, this.m_stationInfo.m_yIndex));
+                if ((((num < -180.0) || (num > 180.0)) || (num2 < -90.0)) || (num2 > 90.0))
+                {
+                    flag = false;
+                }
+            }
+            return flag;
+        }
+    }
+}

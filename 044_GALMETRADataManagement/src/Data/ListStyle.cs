@@ -1,0 +1,14 @@
+namespace GALMETRA.DataManagement.Data
+{
+    /// <summary>
+    /// Whether a field offers a value list, and if choosing from it is mandatory.
+    /// </summary>
+    public enum ListStyle
+    {
+        None,
+
+        ListOptional,
+
+        ListRequired
+    }
+}

@@ -1,0 +1,75 @@
+using System.Drawing;
+
+namespace System.Drawing
+{
+  /// <summary>
+  /// A wrapper class for an image object whose source comes from a file.
+  /// </summary>
+  public class ImageFile : IDisposable
+  {
+    /// <summary>
+    /// The name of the image file without the extension.
+    /// </summary>
+    public string Name { get; set; }
+
+    /// <summary>
+    /// The full path to the file.
+    /// </summary>
+    public string FilePath { get; private set; }
+
+    /// <summary>
+    /// The image object that was created from a file.
+    /// </summary>
+    public Image Image { get; private set; }
+
+    public ImageFile() { }
+
+    /// <summary>
+    /// Loads the image immediately. Any load failure is thrown from the constructor.
+    /// </summary>
+    public ImageFile(string filePath)
+    {
+      LoadImage(filePath);
+    }
+
+    /// <summary>
+    /// Loads an image object from the specified file path.
+    /// </summary>
+    /// <param name="filePath">The full path to the image file.</param>
+    public void LoadImage(string filePath)
+    {
+      try
+      {
+        // FilePath and Name are assigned before the load, so they stay set even if Image.FromFile
+        // throws.
+        FilePath = filePath;
+        Name = IO.Path.GetFileNameWithoutExtension(FilePath);
+        Image = Image.FromFile(FilePath);
+      }
+      catch
+      {
+        throw;
+      }
+    }
+
+    /// <summary>
+    /// Converts the Image object into an array of bytes.
+    /// </summary>
+    /// <returns>An array of bytes.</returns>
+    public byte[] ToByteArray()
+    {
+      // Throws if no image has been loaded yet.
+      return Image.ToByteArray();
+    }
+
+    /// <summary>
+    /// Disposes only the image. The instance keeps its reference, so Image is not set to null after
+    /// disposal.
+    /// </summary>
+    public void Dispose()
+    {
+      if (this.Image != null)
+        this.Image.Dispose();
+    }
+  }
+}

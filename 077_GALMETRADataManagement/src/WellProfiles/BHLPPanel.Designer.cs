@@ -1,0 +1,50 @@
+using GALMETRA.DataManagement.Core.Services;
+
+namespace GALMETRA.DataManagement.WellProfiles
+{
+    partial class BHLPPanel
+    {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // BHLPPanel
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Name = "BHLPPanel";
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.BHLPPanel_MouseDown);
+            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.BHLPPanel_MouseMove);
+            this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.BHLPPanel_MouseUp);
+            this.Resize += new System.EventHandler(this.BHLPPanel_Resize);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,6 @@
+namespace telnetia.aoc.business.configuration {
+	public enum ConfigurationProperty {
+		DefaultProjectPath,
+		LastOpenFiles
+	}
+}
