@@ -70,9 +70,9 @@ namespace GALMETRA.NetCDF
         private const Int32 NC_GLOBAL = -1;
 
         /// <summary>
-        /// Error code returned when the file is in define mode (-38)
+        /// Error code returned when the file is in define mode (-39)
         /// </summary>
-        private const Int32 NC_EINDEFINE = -38;
+        private const Int32 NC_EINDEFINE = -39;
 
         /// <summary>
         /// Maximum length of a name in a netcdf file (256), excluding the terminating null character

@@ -2,7 +2,7 @@ namespace Portal.Infrastructure.Interface
 {
     using System;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     /// <summary>
     /// Process-wide holder of the one Unity container; every lookup in this class goes through the
