@@ -83,8 +83,8 @@ namespace GALMETRA.DataManagement.Data
         }
 
         /// <summary>
-        /// Returns null for SQLite or any other type that is not listed, so callers must check the
-        /// result before using it.
+        /// Returns null for any type that is not listed, so callers must check the result before
+        /// using it.
         /// </summary>
         public static DataProvider GetDataProvider(string source, DataProviderType type, TemplateType templateType)
         {
@@ -102,6 +102,9 @@ namespace GALMETRA.DataManagement.Data
                     break;
                 case DataProviderType.MSSQLServer2012LocalDB:
                     retval = new MSSQLServerDataProvider(source, templateType);
+                    break;
+                case DataProviderType.SQLite:
+                    retval = new SQLiteDataProvider(source, templateType);
                     break;
             }
 
@@ -124,6 +127,10 @@ namespace GALMETRA.DataManagement.Data
 
                 case DataProviderType.MSAccess2010:
                     retval = MSAccessDataProvider.Create(connectionString, useBaseTemplate);
+                    break;
+
+                case DataProviderType.SQLite:
+                    retval = SQLiteDataProvider.Create(connectionString, useBaseTemplate);
                     break;
 
                 default:
@@ -228,6 +235,10 @@ namespace GALMETRA.DataManagement.Data
                 case DataProviderType.MSAccess2010:
                     MSAccessDataProvider.DeleteDatabase(connectionString);
                     break;
+
+                case DataProviderType.SQLite:
+                    SQLiteDataProvider.DeleteDatabase(connectionString);
+                    break;
             }
         }
 
@@ -244,6 +255,9 @@ namespace GALMETRA.DataManagement.Data
 
                 case DataProviderType.MSAccess2010:
                     return MSAccessDataProvider.DatabaseExists(connectionString);
+
+                case DataProviderType.SQLite:
+                    return SQLiteDataProvider.DatabaseExists(connectionString);
             }
 
             return false;
@@ -263,6 +277,10 @@ namespace GALMETRA.DataManagement.Data
 
                 case DataProviderType.MSAccess2010:
                     MSAccessDataProvider.BackupDatabase(connectionString, backupPath, backupAcknowledger, options);
+                    break;
+
+                case DataProviderType.SQLite:
+                    SQLiteDataProvider.BackupDatabase(connectionString, backupPath, backupAcknowledger, options);
                     break;
             }
         }

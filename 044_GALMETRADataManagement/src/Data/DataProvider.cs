@@ -3409,7 +3409,7 @@ namespace GALMETRA.DataManagement.Data
                             {
                                 if (!newField.Nullable && !newField.Identity)
                                 {
-                                    if (newField.DefaultValue == null || !newField.IsValidDefault(newField.DefaultValue))
+                                    if (string.IsNullOrEmpty(newField.DefaultValue) || !newField.IsValidDefault(newField.DefaultValue))
                                     {
                                         fieldNames.Add(newField.Name);
                                         atLeastOneExposedField = (newField.Exposed ? true : atLeastOneExposedField);
@@ -3433,7 +3433,7 @@ namespace GALMETRA.DataManagement.Data
                                     {
                                         string confirmation = string.Format("The table '{0}' has data but requires the addition on of a non-nullable field with no default. Do you want to delete these rows? If you select 'No', the upgrade will not take place and you can inspect these rows before upgrading.", tblUpgrade.MappedTable.Name);
 
-                                        if (conflictAcknowledger.Confirm(confirmation, false, null, null) == QueryTimeoutAction.Continue)
+                                        if (conflictAcknowledger.Confirm(confirmation, false, null, null) == AcknowledgeResult.Yes)
                                         {
                                             DeleteData(tblUpgrade.MappedTable, tableData);
                                         }
@@ -3522,7 +3522,7 @@ namespace GALMETRA.DataManagement.Data
                                     {
                                         string confirmation = string.Format("The table '{0}' has NULL values in fields ({1}) that are now required to be NOT NULL. Do you want to delete these rows? If you select 'No', the upgrade will not take place and you can inspect these rows before upgrading.", tblUpgrade.MappedTable.Name, columns);
 
-                                        if (conflictAcknowledger.Confirm(confirmation, false, null, null) == QueryTimeoutAction.Continue)
+                                        if (conflictAcknowledger.Confirm(confirmation, false, null, null) == AcknowledgeResult.Yes)
                                         {
                                             DeleteData(tblUpgrade.MappedTable, tableData);
                                         }
@@ -3735,7 +3735,7 @@ namespace GALMETRA.DataManagement.Data
             {
                 string message = string.Format("The table '{0}' has values in fields ({1}) that are not in the ({2}) fields of the table '{3}'. A reference between these tables is now required. Do you want to delete these rows? If you select 'No', the upgrade will not take place and you can inspect these rows before upgrading.", fk.ReferencingTable.Name, referencingFieldsList, referencedFieldsList, fk.ReferencedTable.Name);
 
-                if (conflictAcknowledger.Confirm(message, false, null, null) == QueryTimeoutAction.Continue)
+                if (conflictAcknowledger.Confirm(message, false, null, null) == AcknowledgeResult.Yes)
                 {
                     DeleteData(fk.ReferencingTable, data);
                 }
@@ -3769,7 +3769,7 @@ namespace GALMETRA.DataManagement.Data
 
                 string message = string.Format("The table '{0}' has duplicate values in fields ({1}) that are now required to be unique. Do you want to delete these rows? If you select 'No', the upgrade will not take place and you can inspect these rows before upgrading.", table.Name, uniqueFieldList);
 
-                if (conflictAcknowledger.Confirm(message, false, null, null) == QueryTimeoutAction.Continue)
+                if (conflictAcknowledger.Confirm(message, false, null, null) == AcknowledgeResult.Yes)
                 {
                     Sql = String.Format(@"SELECT [{0}].* FROM [{0}] INNER JOIN ({1}) AS intermediateTable ON ", table.Name, Sql);
 
@@ -4303,7 +4303,7 @@ namespace GALMETRA.DataManagement.Data
 
                 if (type == DataType.String || type == DataType.DateTime || type == DataType.Time || type == DataType.Date)
                 {
-                    return string.Format("'{0}'", parameter.Value);
+                    return string.Format("'{0}'", Convert.ToString(parameter.Value).Replace("'", "''"));
                 }
             }
 
@@ -5338,7 +5338,7 @@ namespace GALMETRA.DataManagement.Data
             {
                 Logger.LogVerbose(foreignKey.ToString());
 
-                string joinClause = this.BuildAddForeignKeyQuery(foreignKey, firstCommand);
+                string joinClause = BuildAddForeignKeyQuery(foreignKey, firstCommand);
                 joinClause = joinClause.Replace(initialQuery, "");
 
                 query.Append(joinClause);

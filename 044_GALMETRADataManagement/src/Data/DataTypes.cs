@@ -13,7 +13,14 @@ namespace GALMETRA.DataManagement.Data
         /// 1 | 2 = 3, so a bitwise test for either part is true here. StructureOnly is 0 and has no
         /// bit to test.
         /// </summary>
-        Everything = StructureAndRelationships | StructureAndView
+        Everything = StructureAndRelationships | StructureAndView,
+        /// <summary>
+        /// Other names the callers use: Structure and Structural compare the structure only,
+        /// Exact compares everything.
+        /// </summary>
+        Structure = StructureOnly,
+        Structural = StructureOnly,
+        Exact = Everything
     }
 
     public enum DataProviderType

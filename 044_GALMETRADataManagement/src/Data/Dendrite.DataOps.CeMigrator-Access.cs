@@ -979,6 +979,11 @@ namespace GALMETRA.DataManagement.Data
 			return this.ExecuteDataTable();
 		}
 
+		public override void FindAndMarkDuplicates(ref DataTable table, Dictionary<string, string> fieldNameToColumnName, string duplicatedColumnName)
+		{
+			throw new NotSupportedException("The MSAccessDataProvider does not provide a dedicated method to find duplicates.");
+		}
+
 		/// <summary>
 		/// Builds the query to rename a table
 		/// </summary>

@@ -1257,6 +1257,15 @@ namespace GALMETRA.DataManagement.Data
             return retVal;
         }
 
+        /// <summary>
+        /// Checks only that item has this field's name and DataType, as Template.ContainsSubset
+        /// does for the fields of its tables.
+        /// </summary>
+        public bool ContainsSubset(Field item)
+        {
+            return this.Name.Equals(item.Name) && this.DataType == item.DataType;
+        }
+
         #endregion
 
         /// <summary>

@@ -13,6 +13,13 @@ namespace GALMETRA.DataManagement.Data
 
         Left,
 
-        Right
+        Right,
+
+        /// <summary>
+        /// No join keyword: the two tables are listed side by side, as NaturalJoin is.
+        /// </summary>
+        None,
+
+        NaturalJoin
     }
 }

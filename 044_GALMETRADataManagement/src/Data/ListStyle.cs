@@ -9,6 +9,15 @@ namespace GALMETRA.DataManagement.Data
 
         ListOptional,
 
-        ListRequired
+        ListRequired,
+
+        /// <summary>
+        /// Other names the callers use for the two list styles.
+        /// </summary>
+        Optional = ListOptional,
+
+        NotRequired = ListOptional,
+
+        Required = ListRequired
     }
 }

@@ -16,9 +16,9 @@ namespace GALMETRA.DataManagement.Data
 	{
 		private const string CURRENT_USER = "CURRENT_USER";
 
-		private SqlConnection m_connection;
+		protected SqlConnection m_connection;
 		private string m_connectionString;
-		private SqlTransaction m_transaction;
+		protected SqlTransaction m_transaction;
 		private DataProviderType m_dataProviderType;
 		private string m_databaseName;
 
@@ -105,7 +105,7 @@ namespace GALMETRA.DataManagement.Data
 			return new MSSQLServerDataProvider( connectionString, TemplateType.Generic );
 		}
 
-		private static string ExtractDataBaseFromConnectionString(string connectionString)
+		protected static string ExtractDataBaseFromConnectionString(string connectionString)
 		{
 			// Only the first matching key wins, and the match is case-sensitive with no spaces
 			// around '='. "database=x" or "Database = x" yields "".
@@ -127,7 +127,7 @@ namespace GALMETRA.DataManagement.Data
 			return "";
 		}
 
-		private static string ExtractDataSourceFromConnectionString( string connectionString )
+		protected static string ExtractDataSourceFromConnectionString( string connectionString )
 		{
 			string[] tokens = connectionString.Split( new char[] { ';' } );
 
@@ -143,7 +143,7 @@ namespace GALMETRA.DataManagement.Data
 			return "";
 		}
 
-		private static string ExtractUserNameFromConnectionString( string connectionString )
+		protected static string ExtractUserNameFromConnectionString( string connectionString )
 		{
 			string[] tokens = connectionString.Split( new char[] { ';' } );
 
@@ -163,7 +163,7 @@ namespace GALMETRA.DataManagement.Data
 			return "";
 		}
 
-		private static string ExtractPasswordFromConnectionString( string connectionString )
+		protected static string ExtractPasswordFromConnectionString( string connectionString )
 		{
 			string[] tokens = connectionString.Split( new char[] { ';' } );
 
@@ -376,7 +376,7 @@ namespace GALMETRA.DataManagement.Data
 					Logger.LogException(exMove, "Unable to move backup file from file from sql folder '" + defaultSQLServerBackupFolder + "' to user specified folder '" + userBackupPath + "'");
 					// manualCopyAcknowledger is used only on this path. It may be null when the
 					// first backup succeeds or the move works.
-					if (manualCopyAcknowledger.Confirm(string.Format(Properties.Resources.CopyBackupManually, backupFile), false) == Acknowledgment.Yes)
+					if (manualCopyAcknowledger.Confirm(string.Format(Properties.Resources.CopyBackupManually, backupFile), false) == AcknowledgeResult.Yes)
 					{
 						OpenFileInExplore(backupFile);
 					}

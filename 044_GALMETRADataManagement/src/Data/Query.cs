@@ -337,7 +337,7 @@ namespace GALMETRA.DataManagement.Data
 						returnValue.m_fields.Add(subQuery.Reparent(fields[i]).As(aliases[i]));
 					}
 				}
-				else if (fields[i].Type != FieldType.None)
+				else if (fields[i].Type != FunctionType.None)
 				{
 					// The function is rebuilt over the reparented base field so it reads the
 					// sub-query's column, keeping the original type and alias.

@@ -58,7 +58,7 @@ namespace GALMETRA.DataManagement.Data
 
         public override void Backup(string backupPath, IAcknowledger backupAcknowledger, params string[] options)
         {
-            BackupDatabase(m_connectionString, backupPath, backupAcknowledger, options);
+            BackupDatabase(m_filePath, backupPath, backupAcknowledger, options);
         }
 
 
@@ -1129,7 +1129,7 @@ namespace GALMETRA.DataManagement.Data
                             {
                                 if (!field.Nullable && !field.Identity)
                                 {
-                                    if ((field.DefaultValue == null) || !field.IsValidDefault(field.DefaultValue))
+                                    if (string.IsNullOrEmpty(field.DefaultValue) || !field.IsValidDefault(field.DefaultValue))
                                     {
                                         nullFieldNames.Add(field.Name);
                                         fieldConflictExposed = fieldConflictExposed || field.Exposed;
@@ -1159,7 +1159,7 @@ namespace GALMETRA.DataManagement.Data
                                         // For exposed fields the user decides; declining throws
                                         // OperationCanceledException so nothing is changed beyond
                                         // what the transaction rolls back.
-                                        if (conflictAcknowledger.Confirm(message, false) == AcknowledgerResponse.Yes)
+                                        if (conflictAcknowledger.Confirm(message, false) == AcknowledgeResult.Yes)
                                         {
                                             DeleteData(tableUpgrade.MappedTable, dt);
                                         }
@@ -1247,7 +1247,7 @@ namespace GALMETRA.DataManagement.Data
                                     else
                                     {
                                         string message = string.Format("The table '{0}' has NULL values in fields ({1}) that are now required to be NOT NULL. Do you want to delete these rows? If you select 'No', the upgrade will not take place and you can inspect these rows before upgrading.", tableUpgrade.MappedTable.Name, nullFields);
-                                        if (conflictAcknowledger.Confirm(message, false) == AcknowledgerResponse.Yes)
+                                        if (conflictAcknowledger.Confirm(message, false) == AcknowledgeResult.Yes)
                                         {
                                             DeleteData(tableUpgrade.MappedTable, dt);
                                         }

@@ -232,9 +232,9 @@ namespace GALMETRA.DataManagement.Data
             {
                 // Built on the ordered Fields list, so primary key fields come back in field
                 // order.
-                var c = from field in Fields.Cast<Field>()
-                        where field.PartOfPrimaryKey
-                        select field;
+                var c = from @field in Fields.Cast<Field>()
+                        where @field.PartOfPrimaryKey
+                        select @field;
                 return c.ToList().AsReadOnly();
             }
         }
@@ -1045,6 +1045,23 @@ namespace GALMETRA.DataManagement.Data
                 testKey.CascadeOnUpdate = key.CascadeOnUpdate;
             }
             return result;
+        }
+
+        /// <summary>
+        /// Checks only that every field in item exists here by name with the same DataType, as
+        /// Template.ContainsSubset does for its tables.
+        /// </summary>
+        public bool ContainsSubset(Table item)
+        {
+            foreach (Field field in item.Fields)
+            {
+                Field existingField = GetFieldByName(field.Name);
+                if (existingField == null || !existingField.ContainsSubset(field))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
         #endregion
 

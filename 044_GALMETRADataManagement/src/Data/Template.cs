@@ -5,7 +5,6 @@ using System.IO;
 using System.Xml;
 using System.Collections.ObjectModel;
 using System.Linq;
-using GALMETRA.DataManagement.Data.Adapters;
 using GALMETRA.DataManagement.Data.Properties;
 using GALMETRA.DataManagement.Internal;
 using GALMETRA.DataManagement.Data.Upgrading;

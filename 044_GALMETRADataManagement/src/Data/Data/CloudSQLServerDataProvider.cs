@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 
-namespace GALMETRA.DataManagement.Data.Data
+namespace GALMETRA.DataManagement.Data
 {
     /// <summary>
     /// How to proceed with validation of data during a bulk import

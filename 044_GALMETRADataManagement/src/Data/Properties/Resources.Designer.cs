@@ -51,6 +51,26 @@ namespace GALMETRA.DataManagement.Data.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] Check_x64 {
+            get {
+                object obj = ResourceManager.GetObject("Check_x64", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] Check_x86 {
+            get {
+                object obj = ResourceManager.GetObject("Check_x86", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Cannot add category with empty name.
         /// </summary>
         internal static string CannotAddCategoryWithEmptyName {

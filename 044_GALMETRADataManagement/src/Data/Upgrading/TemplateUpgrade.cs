@@ -382,7 +382,7 @@ namespace GALMETRA.DataManagement.Data.Upgrading
                                     }
                                     else
                                     {
-                                        if (oldField.DataType == DataTypes.Varchar && oldField.Size != newField.Size)
+                                        if (oldField.DataType == DataType.String && oldField.Size != newField.Size)
                                         {
                                             // The code treats a size of 0 as larger than any
                                             // bounded size. Old 50 to new 100 is modified, and so

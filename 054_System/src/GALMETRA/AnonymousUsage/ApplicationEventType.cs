@@ -15,7 +15,12 @@ namespace GALMETRA.AnonymousUsage
         Error = 3,
         Warning = 4,
         Information = 5,
-        UserAction = 6
+        UserAction = 6,
+        /// <summary>
+        /// Other names of Started and ShutDown: they send the same numbers.
+        /// </summary>
+        ApplicationStarted = Started,
+        ApplicationShutdown = ShutDown
     }
 
 }

@@ -132,8 +132,8 @@ namespace GALMETRA.Common
 
     public void RemoveColor(int stopNumber)
     {
-      // Lets index 0 be removed but not the last stop.
-      if (stopNumber < 0 || stopNumber > m_colors.Count - 2) return;
+      // The endpoint stops at 0 and 1 stay: only inner stops can be removed.
+      if (stopNumber < 1 || stopNumber > m_colors.Count - 2) return;
       m_colors.RemoveAt(stopNumber);
       if (ColorsChanged != null)
         ColorsChanged(this, new EventArgs());

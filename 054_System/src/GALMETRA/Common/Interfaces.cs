@@ -11,7 +11,11 @@ namespace GALMETRA.Common {
   }
 
   public enum Direction {
-    LeftToRight, RightToLeft, TopToBottom, BottomToTop
+    LeftToRight, RightToLeft, TopToBottom, BottomToTop,
+    /// <summary>
+    /// Another name of LeftToRight, used by designers.
+    /// </summary>
+    Horizontal = LeftToRight
   }
   public interface IMovable {
     /// <summary>

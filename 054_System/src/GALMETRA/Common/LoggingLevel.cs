@@ -8,6 +8,15 @@ namespace GALMETRA.Common
         Error,
         Warning,
         Information,
-        Verbose
+        Verbose,
+        /// <summary>
+        /// The levels below follow Verbose, so each is written only when the logging level is at
+        /// least as detailed: Medium and Low for minor progress notes, Debug and Analyze for
+        /// developer traces.
+        /// </summary>
+        Medium,
+        Low,
+        Debug,
+        Analyze
     }
 }

@@ -194,6 +194,14 @@ namespace GALMETRA.Common {
 		}
 
 		/// <summary>
+		/// Logs the message at the Information level.
+		/// </summary>
+		/// <param name="message">The message.</param>
+		public static void LogMessage (string message) {
+			LogMessage(message, LoggingLevel.Information);
+		}
+
+		/// <summary>
 		/// Logs a warning message.
 		/// </summary>
 		/// <param name="message">The message.</param>

@@ -53,6 +53,73 @@ namespace System.Drawing
     }
 
     /// <summary>
+    /// Returns null when the dialog is cancelled. It also returns null when the load fails,
+    /// after the error has been logged and shown.
+    /// </summary>
+    /// <remarks>Kept from the copy in 057 (GALMETRA.Common.WinForms), which this class replaces.</remarks>
+    public static ImageFile LoadImage()
+    {
+      using (Windows.Forms.OpenFileDialog ofd = new Windows.Forms.OpenFileDialog())
+      {
+        ofd.Filter = GALMETRA.Common.Properties.Resources.ImageHelperFileFilter;
+        ofd.Title = GALMETRA.Common.Properties.Resources.ImageHelperDialogTitle;
+
+        if (ofd.ShowDialog() == Windows.Forms.DialogResult.OK)
+        {
+          try
+          {
+            ImageFile image = new ImageFile(ofd.FileName);
+            return image;
+          }
+          catch (Exception ex)
+          {
+            //  Handle the potential for the file being locked by a Network share.
+            string message = string.Format(GALMETRA.Common.Properties.Resources.ImageHelperNoAccess, ofd.FileName);
+            GALMETRA.Common.Messaging.LogAndShowErrorMessage(ex, message);
+            return null;
+          }
+        }
+      }
+
+      return null;
+    }
+
+    /// <summary>
+    /// Returns an empty list on cancel. If any selected file fails to load, the whole batch
+    /// returns null.
+    /// </summary>
+    /// <remarks>Kept from the copy in 057 (GALMETRA.Common.WinForms), which this class replaces.</remarks>
+    public static Collections.Generic.List<ImageFile> LoadBatchImage()
+    {
+      Collections.Generic.List<ImageFile> images = new Collections.Generic.List<ImageFile>();
+      Windows.Forms.OpenFileDialog ofd = new Windows.Forms.OpenFileDialog();
+      ofd.Filter = GALMETRA.Common.Properties.Resources.ImageHelperFileFilter;
+      ofd.Title = GALMETRA.Common.Properties.Resources.ImageHelperDialogTitle;
+      ofd.Multiselect = true;
+
+      if (ofd.ShowDialog() == Windows.Forms.DialogResult.OK)
+      {
+        try
+        {
+          foreach (string file in ofd.FileNames)
+          {
+            ImageFile image = new ImageFile(file);
+            images.Add(image);
+          }
+        }
+        catch (Exception ex)
+        {
+          //  Handle the potential for the file being locked by a Network share.
+          string message = string.Format(GALMETRA.Common.Properties.Resources.ImageHelperNoAccess, ofd.FileName);
+          GALMETRA.Common.Messaging.LogAndShowErrorMessage(ex, message);
+          return null;
+        }
+      }
+
+      return images;
+    }
+
+    /// <summary>
     /// Converts the Image object into an array of bytes.
     /// </summary>
     /// <returns>An array of bytes.</returns>

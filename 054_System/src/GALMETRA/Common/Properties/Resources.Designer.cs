@@ -82,5 +82,62 @@ namespace GALMETRA.Common.Properties {
                 return ResourceManager.GetString("FileNameContainsInvalidChars", resourceCulture);
             }
         }
+        
+        internal static string CantNavigateToLink {
+            get {
+                return ResourceManager.GetString("CantNavigateToLink", resourceCulture);
+            }
+        }
+        
+        internal static string ImageHelperDialogTitle {
+            get {
+                return ResourceManager.GetString("ImageHelperDialogTitle", resourceCulture);
+            }
+        }
+        
+        internal static string ImageHelperFileFilter {
+            get {
+                return ResourceManager.GetString("ImageHelperFileFilter", resourceCulture);
+            }
+        }
+        
+        internal static string ImageHelperNoAccess {
+            get {
+                return ResourceManager.GetString("ImageHelperNoAccess", resourceCulture);
+            }
+        }
+        
+        internal static string InvalidEmailAddress {
+            get {
+                return ResourceManager.GetString("InvalidEmailAddress", resourceCulture);
+            }
+        }
+        
+        internal static string ValueAlreadyExists {
+            get {
+                return ResourceManager.GetString("ValueAlreadyExists", resourceCulture);
+            }
+        }
+        
+        internal static string ValueRequired {
+            get {
+                return ResourceManager.GetString("ValueRequired", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap information {
+            get {
+                object obj = ResourceManager.GetObject("information", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap sign_warning {
+            get {
+                object obj = ResourceManager.GetObject("sign_warning", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
     }
 }

@@ -8,6 +8,10 @@ using System.IO;
 
 namespace System.Windows.Forms
 {
+    // Inside System.Windows.Forms these names would bind to the namespaces System.Messaging and
+    // System.Resources.
+    using Messaging = GALMETRA.Common.Messaging;
+    using Resources = GALMETRA.Common.Properties.Resources;
     public partial class CustomMessageBox : Form
     {
         /// <summary>
@@ -20,7 +24,20 @@ namespace System.Windows.Forms
             File,
             WebLink,
             NoEmail,
-            Email
+            Email,
+            /// <summary>
+            /// Names the callers use: Folder, Path and FolderLocation select their target in
+            /// Explorer like File; HTML, VisitUrl and CustomImage open it like WebLink; NoLink and
+            /// LinkLabel do nothing on a click, like NoEmail.
+            /// </summary>
+            Folder,
+            Path,
+            FolderLocation,
+            HTML,
+            VisitUrl,
+            CustomImage,
+            NoLink,
+            LinkLabel
         }
 
         private string m_linkUrl = "";
@@ -88,12 +105,12 @@ namespace System.Windows.Forms
         {
             try
             {
-                if (this.m_linkType == LinkType.WebLink)
+                if (this.m_linkType == LinkType.WebLink || this.m_linkType == LinkType.HTML || this.m_linkType == LinkType.VisitUrl || this.m_linkType == LinkType.CustomImage)
                 {
                     ProcessStartInfo startInfo = new ProcessStartInfo(this.m_linkUrl);
                     Process.Start(startInfo);
                 }
-                else if (this.m_linkType == LinkType.File)
+                else if (this.m_linkType == LinkType.File || this.m_linkType == LinkType.Folder || this.m_linkType == LinkType.Path || this.m_linkType == LinkType.FolderLocation)
                 {
                     // "/Select, path" opens the containing folder with the item highlighted,
                     // instead of opening the file itself.

@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.Common;
+using GALMETRA.Common.Controls;
 
 namespace System.Windows.Forms
 {
+    // Inside System.Windows.Forms this name would bind to the namespace System.Messaging.
+    using Messaging = GALMETRA.Common.Messaging;
     public partial class InputBox : Form
     {
         /// <summary>
@@ -72,6 +77,48 @@ namespace System.Windows.Forms
         public Validation2 Validation2Delegate
         {
             set { this.m_validationDelegate2 = value; }
+        }
+
+        /// <summary>
+        /// Values the input may not take (compared trimmed and ignoring case), e.g. names in use.
+        /// </summary>
+        public List<string> RestrictedValues { get; set; } = new List<string>();
+
+        public string RestrictedValuesErrorMessage { get; set; }
+
+        /// <summary>
+        /// When true, OK refuses an empty or blank value.
+        /// </summary>
+        public bool ValueRequired { get; set; }
+
+        public string ValueRequiredErrorMessage { get; set; }
+
+        private readonly List<TextBoxValidation> m_validations = new List<TextBoxValidation>();
+
+        /// <summary>
+        /// Adds a rule the value must pass before OK closes the dialog.
+        /// </summary>
+        public void AddValidation(TextBoxValidation validation)
+        {
+            this.m_validations.Add(validation);
+        }
+
+        /// <summary>
+        /// Checks ValueRequired, RestrictedValues and the added rules; returns the first failure's
+        /// message, or null when the value passes them all.
+        /// </summary>
+        private string CheckRules()
+        {
+            if (this.ValueRequired && string.IsNullOrWhiteSpace(this.Value))
+                return this.ValueRequiredErrorMessage ?? GALMETRA.Common.Properties.Resources.ValueRequired;
+            if (this.RestrictedValues != null && this.RestrictedValues.Any(v => v != null && string.Equals(v.Trim(), this.Value.Trim(), StringComparison.CurrentCultureIgnoreCase)))
+                return this.RestrictedValuesErrorMessage ?? GALMETRA.Common.Properties.Resources.ValueAlreadyExists;
+            foreach (TextBoxValidation validation in this.m_validations)
+            {
+                if (!validation.ValidateData(this.textBoxInput))
+                    return validation.ErrorMessage ?? string.Empty;
+            }
+            return null;
         }
 
         public InputBox(IHelpProvider helpProvider)
@@ -148,7 +195,15 @@ namespace System.Windows.Forms
             {
                 this.errorProvider1.SetError(this.textBoxInput, string.Empty);                
 
-                string errorMessage;
+                string errorMessage = this.CheckRules();
+                if (errorMessage != null)
+                {
+                    this.errorProvider1.SetError(this.textBoxInput, errorMessage);
+                    this.textBoxInput.SelectAll();
+                    this.textBoxInput.Focus();
+                    return;
+                }
+
                 // With no validator set, OK always accepts.
                 if (this.m_validationDelegate == null && this.m_validationDelegate2 == null)
                 {
