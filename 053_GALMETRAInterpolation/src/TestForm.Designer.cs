@@ -50,7 +50,7 @@ namespace GALMETRA.Interpolation
             // 
             // visualInterpolator1
             // 
-            this.visualInterpolator1.InterpolationMethod = GALMETRA.Interpolation.Business.InterpolationMethods.bilinear;
+            this.visualInterpolator1.InterpolationMethod = GALMETRA.Interpolation.InterpolatorType.bilinear;
             this.visualInterpolator1.InterpolationSettings = ((GALMETRA.Interpolation.Business.Model.InterpolationSettings)(resources.GetObject("visualInterpolator1.InterpolationSettings")));
             this.visualInterpolator1.InterpolatorType = GALMETRA.Interpolation.Business.Dimension.BiDimensional;
             resources.ApplyResources(this.visualInterpolator1, "visualInterpolator1");

@@ -7,6 +7,7 @@ using System.Text;
 using GALMETRA.Interpolation.Business;
 using GALMETRA.Interpolation.Business.Model;
 using GALMETRA.Interpolation.Gui;
+using InterpolationMethods = GALMETRA.Interpolation.InterpolatorType;
 
 namespace GALMETRA.Interpolation
 {
@@ -172,11 +173,11 @@ namespace GALMETRA.Interpolation
         {
             get
             {
-                return InterpolatorController.Instance.InterpolatorType ;
+                return InterpolatorController.Instance.InterpolatorDimensions ;
             }
             set
             {
-                InterpolatorController.Instance.InterpolatorType = value;
+                InterpolatorController.Instance.InterpolatorDimensions = value;
             }
         }
         #endregion
@@ -269,7 +270,7 @@ namespace GALMETRA.Interpolation
                 sw.WriteLine(values.GetLength(1));
                 sw.WriteLine("X");
                 sw.WriteLine("Y");
-                if (InterpolatorController.Instance.InterpolatorType == Dimension.TriDimensional)
+                if (InterpolatorController.Instance.InterpolatorDimensions == Dimension.TriDimensional)
                 {
                     sw.WriteLine("Z");
                 }
@@ -285,7 +286,7 @@ namespace GALMETRA.Interpolation
                     // Column 2 is treated as Z and written only in TriDimensional mode, so 2D
                     // callers must still supply a Z column at index 2. Row {20, 20, 0, 30} becomes
                     // "20     20     30     ", each value followed by five spaces.
-                    if (col != 2 || InterpolatorController.Instance.InterpolatorType == Dimension.TriDimensional)
+                    if (col != 2 || InterpolatorController.Instance.InterpolatorDimensions == Dimension.TriDimensional)
                     {
                         // ToString uses the current culture, so the decimal separator follows the
                         // machine's regional settings.
@@ -311,7 +312,7 @@ namespace GALMETRA.Interpolation
             StreamReader sr = new StreamReader(filePath);
             // If the InterpolationMethod selected is the BiDimensional version and the input file is the TriDimensional one then
             // the input file will be malformed
-            if (InterpolatorController.Instance.InterpolatorType == Dimension.TriDimensional)
+            if (InterpolatorController.Instance.InterpolatorDimensions == Dimension.TriDimensional)
             {
                 throw new InterpolationException(InterpolationException.InterpolationErrorCode.Config_Sett_Err, null, "filePath", filePath);
             }
@@ -410,7 +411,7 @@ namespace GALMETRA.Interpolation
             StreamReader sr = new StreamReader(filePath);
             // If the InterpolationMethod selected is the BiDimensional version and the input file is the TriDimensional one then
             // the input file will be malformed
-            if (InterpolatorController.Instance.InterpolatorType == Dimension.TriDimensional)
+            if (InterpolatorController.Instance.InterpolatorDimensions == Dimension.TriDimensional)
             {
                 throw new InterpolationException(InterpolationException.InterpolationErrorCode.Config_Sett_Err, null, "filePath", filePath);
             }

@@ -5,6 +5,7 @@ using GALMETRA.Interpolation.Business;
 using GALMETRA.Interpolation.Business.Model;
 
 using GALMETRA.Interpolation.Internacionalization;
+using InterpolationMethods = GALMETRA.Interpolation.InterpolatorType;
 
 
 namespace GALMETRA.Interpolation.Adapters

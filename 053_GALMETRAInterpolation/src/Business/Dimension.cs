@@ -6,6 +6,10 @@ namespace GALMETRA.Interpolation.Business
     public enum Dimension
     {
         BiDimensional,
-        TriDimensional
+        TriDimensional,
+        /// <summary>
+        /// Names the settings control and the map's grid dialog use for two coordinates.
+        /// </summary>
+        XY = BiDimensional, TwoD = BiDimensional
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Xml;
-using IntFrm;
+using GALMETRA.Interpolation;
 
 namespace GALMETRA.Interpolation.Business
 {
@@ -28,7 +28,7 @@ namespace GALMETRA.Interpolation.Business
 		/// Loads from an IInterpol object
 		/// </summary>
 		/// <param name="interpol">the shared memory IInterpol object</param>
-		public override void Load(IInterpol interpol)
+		public override void Load(IInterpolator interpol)
 		{
 			base.Load(interpol);
 			// Same lookup as the path overload, applied to the document the base class built from

@@ -135,9 +135,7 @@ namespace Interpolator
                 double dy = (maxy - miny) / ((double)Rows - 1);
     
                 m_data = new Point3D[Columns, Rows];
-                // Fills only even rows, reading one row of values for each; odd rows are left
-                // null.
-                for (int row = 0; row < Rows; row += 2)
+                for (int row = 0; row < Rows; row++)
                 {
                     double py = miny + dy * row;
                     for (int col = 0; col < Columns; col++)

@@ -119,13 +119,13 @@ namespace Interpolator
             return true;
         }
 
-        public int FindFirst(double px, double py, double x, double y, double f, double distance)
+        public int FindFirst(double px, double py, ref double x, ref double y, ref double f, ref double distance)
         {
             m_marked.Clear();
-            return FindNext(px, py, x, y, f, distance);
+            return FindNext(px, py, ref x, ref y, ref f, ref distance);
         }
 
-        public int FindNext(double px, double py, double x, double y, double f, double distance)
+        public int FindNext(double px, double py, ref double x, ref double y, ref double f, ref double distance)
         {
             if (!m_initialized)
             {
@@ -218,8 +218,7 @@ namespace Interpolator
             while (minx_block_ind >= minxind || maxx_block_ind <= maxxind || miny_block_ind >= minyind || maxy_block_ind <= maxyind);
             if (!Found)
             {
-                // distance, x, y and f are value parameters, so these assignments do not reach the
-                // caller; only the returned index does.
+                // The point found and its distance go back to the caller.
                 distance = Math.Sqrt(mdist);
                 m_marked.Add(mind);
                 x = m_x[mind]; y = m_y[mind]; f = m_f[mind];

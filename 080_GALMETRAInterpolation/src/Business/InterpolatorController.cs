@@ -90,7 +90,8 @@ namespace GALMETRA.Interpolation.Business
             if (!this.disposed)
             {
 
-                CloseHandle(handle);
+                // Nothing opens a handle in this class, so a zero handle has nothing to close.
+                if (handle != IntPtr.Zero) CloseHandle(handle);
                 handle = IntPtr.Zero;
             }
             disposed = true;

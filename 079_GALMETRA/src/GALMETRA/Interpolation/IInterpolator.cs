@@ -12,14 +12,29 @@ namespace GALMETRA.Interpolation
         /// <summary>
         /// BiLinear is listed here but Interpolator.Create has no case for it.
         /// </summary>
-        InverseDistance, Kriging, NearestNeighbour, BiLinear
+        InverseDistance, Kriging, NearestNeighbour, BiLinear,
+        /// <summary>
+        /// Natural neighbour has no managed interpolator: Interpolator.Create throws for it.
+        /// </summary>
+        NaturalNeighbor,
+        /// <summary>
+        /// Other names for the same methods, as GALMETRA.Interpolation (controller, settings control,
+        /// adapters) and the plume generator spell them.
+        /// </summary>
+        INVERSE_DISTANCE = InverseDistance, KRIGING = Kriging, NATURAL_NEIGHBOR = NaturalNeighbor, BILINEAR = BiLinear,
+        Nearest = NearestNeighbour,
+        inverseDistance = InverseDistance, kriging = Kriging, naturalNeighbor = NaturalNeighbor, bilinear = BiLinear, Bilinear = BiLinear
     };
     public enum SettingsType
     {
         /// <summary>
         /// Storage format of the settings: XML or plain ASCII text.
         /// </summary>
-        stXml, stASCII
+        stXml, stASCII,
+        /// <summary>
+        /// Names the callers use for the XML store, the one TSettings.Create builds.
+        /// </summary>
+        Xml = stXml, FLOAT = stXml, Current = stXml
     };
     /// <summary>
     /// Outer contract for driving an interpolation: load settings, read data, interpolate, then

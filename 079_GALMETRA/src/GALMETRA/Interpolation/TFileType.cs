@@ -18,7 +18,14 @@ namespace GALMETRA.Interpolation
             ftVMHDF5 = 0x7,
             ftXyzGrid = 0x8,
             ftSurfer3D = 0x65,
-            ftSurfer = 0xFF
+            ftSurfer = 0xFF,
+            /// <summary>
+            /// Names the GALMETRA.Interpolation configurers use: scattered "x y value" samples
+            /// (WH3D, written "0" as bna) and Surfer 6 ASCII grids (UNF, written "1" as data).
+            /// </summary>
+            bna = ftASCII, WH3D = ftASCII,
+            data = ftSurf6Asc, UNF = ftSurf6Asc,
+            SurferGrid = ftSurfer
         }
     }
 }

@@ -455,7 +455,9 @@ namespace GALMETRA.Interpolation
                     root = prj.SelectSingleNode(part_path);
                 }
             }
-            return prj.SelectSingleNode(part_path) as XmlElement;
+            // A path without elements ("//", from a file path with no "/xml:" part) writes under
+            // the root, where Load finds the items again.
+            return (prj.SelectSingleNode(part_path) as XmlElement) ?? prj.DocumentElement;
         }
     }
 }

@@ -30,6 +30,15 @@ namespace GALMETRA.Interpolation.Interpolators
         internal double _Value_Max = 0;
         protected TBiLint _bilint = new TBiLint();
 
+        /// <summary>
+        /// Sends the engine's log (the sample readers report through InterpolatorLogger) to the
+        /// host's logger.
+        /// </summary>
+        public void SetLogger(IInterpolatorLogger logger)
+        {
+            InterpolatorLogger.Instance.SetLogger(logger);
+        }
+
         public abstract void AddSample(double x, double y, double value);
         public abstract double GetValueAt(double x, double y);
 

@@ -5,7 +5,7 @@ namespace GALMETRA.Interpolation.Interpolators {
     using System.Windows.Forms;
     using GALMETRA.Interpolation.Settings;
 
-    using Interpolator;
+    using global::Interpolator;
 
     /// <summary>
     /// Inverse-distance gridding: each node is a weighted mean of sample values, with weights of 1
@@ -231,16 +231,17 @@ namespace GALMETRA.Interpolation.Interpolators {
                 double zclp = 0;
 
                 int found;
-                found = m_cpf.FindFirst(x, y, xclp, yclp, zclp, dclp);
+                found = m_cpf.FindFirst(x, y, ref xclp, ref yclp, ref zclp, ref dclp);
 
                 // Takes at most n_neighbors points, nearest first, from the closest-point finder.
                 while (found != -1 && numfound < n_neighbors) {
                     D_AND_Z td = new D_AND_Z();
                     td.z = zclp;
-                    td.d = dclp;
+                    // The finder gives the distance itself; squared, as on the full-scan path.
+                    td.d = dclp * dclp;
                     pq.Queue(td);
                     numfound++;
-                    found = m_cpf.FindNext(x, y, xclp, yclp, zclp, dclp);
+                    found = m_cpf.FindNext(x, y, ref xclp, ref yclp, ref zclp, ref dclp);
                 }
             } else {
                 // Full scan: every sample is offered, and the queue keeps only the n_neighbors
@@ -454,7 +455,7 @@ namespace GALMETRA.Interpolation.Interpolators {
             // The reader type comes from the FileType attribute of Dat_File. Its file name comes
             // from the Value attribute, not from the translated string.
             int fileType = int.Parse(_settings.Settings["Dat_File"].Attributes["FileType"]);
-            _reader = Interpolator.TFileReader.Create((Interpolator.TFileReader.TFileType)fileType);
+            _reader = TFileReader.Create((TFileReader.TFileType)fileType);
             _reader.FileName = _settings.Settings["Dat_File"].Attributes["Value"];
             _reader.LogInt = LogInt;
 

@@ -7,7 +7,7 @@ namespace GALMETRA.Interpolation.Interpolators {
     using GALMETRA.Interpolation.Settings;
 
 
-    using Interpolator;
+    using global::Interpolator;
     /// <summary>
     /// Kriging through an external program: TranslateSettings writes its parameter file, and
     /// Interpolate runs it and reads the estimates back into the grid.
