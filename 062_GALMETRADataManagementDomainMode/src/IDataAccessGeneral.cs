@@ -40,6 +40,10 @@ namespace GALMETRA.DataManagement.DomainModel.Interface
         /// without loading the whole table.
         /// </summary>
         DataTable GetTableData(string tableName, int pageNumber, out int totalPages);
+        /// <summary>
+        /// Rows per page of the paged reads; the shell sets it from the program settings.
+        /// </summary>
+        int PageSize { get; set; }
         void CommitTableChanges(Table table, DataTable data);
         DataTable GetTable(string tableName);
         #endregion tables

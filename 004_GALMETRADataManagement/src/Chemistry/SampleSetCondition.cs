@@ -79,7 +79,7 @@ namespace GALMETRA.DataManagement.Chemistry {
 
             // This branch dereferences Parameter without a check, so a Parameter-type condition
             // needs Parameter set.
-            if(this.Type == ConditionType.Parameter) {
+            if(this.Type == ConditionType.ParameterValue) {
                 string op = Operators.Internationalize(this.Operator);
                 string field = string.Empty;
                 // Station and sample parameters have a single value, so the target field is left

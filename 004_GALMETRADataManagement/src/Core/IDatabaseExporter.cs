@@ -10,8 +10,8 @@ namespace GALMETRA.DataManagement.Core
     public interface IDatabaseExporter
     {
         /// <summary>
-        /// templateVersion is recorded with the template that is written.
+        /// templateVersion is recorded with the template that is written; moduleIds picks the module data rows kept.
         /// </summary>
-        void SaveDatabaseAsTemplate(string filePath, List<Table> dataTables, int templateVersion);
+        void SaveDatabaseAsTemplate(string filePath, List<Table> dataTables, List<int> moduleIds, int templateVersion);
     }
 }

@@ -185,9 +185,9 @@ namespace GALMETRA.DataManagement.Data
             // Decimal and byte types are not listed, so they count as non-numeric here.
             switch (field.DataType)
             {
-                case DataType.Int16:
-                case DataType.Int32:
-                case DataType.Int64:
+                case DataType.SmallInteger:
+                case DataType.Integer:
+                case DataType.BigInteger:
                 case DataType.Single:
                 case DataType.Double:
                     return true;

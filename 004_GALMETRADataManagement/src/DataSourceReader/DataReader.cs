@@ -6,11 +6,9 @@ using System.Data.OleDb;
 using System.Linq;
 
 
-using GALMETRA.DataManagement.Core.Entities.Import;
 using GALMETRA.DataManagement.Core.Import;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Data.Library;
 using GALMETRA.DataManagement.EDDTemplate;
 
 using GALMETRA.Common;

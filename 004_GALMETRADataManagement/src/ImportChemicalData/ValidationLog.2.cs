@@ -1,4 +1,3 @@
-using GALMETRA.DataManagement.ImportData.Implementations;
 using GALMETRA.DataManagement.Data;
 
 namespace GALMETRA.DataManagement.ImportChemicalData

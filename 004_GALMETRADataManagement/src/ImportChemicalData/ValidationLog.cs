@@ -4,26 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Resources;
 
-using GALMETRA.DataManagement.Core.Controls.Tables;
-using GALMETRA.DataManagement.Core.Library.Resources;
-using GALMETRA.DataManagement.Core.Base.UI;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Entities.Import;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.UI;
-using GALMETRA.DataManagement.DAL.Base;
-using GALMETRA.DataManagement.Core.Library;
-using GALMETRA.DataManagement.Core.Controls.Filters;
-using GALMETRA.DataManagement.MTE;
-using GALMETRA.DataManagement.Core.Library.Query;
-using GALMETRA.DataManagement.Core.Library.Expression;
-using GALMETRA.DataManagement.Core.Export;
-using GALMETRA.DataManagement.Core.BCExtensions;
-using GALMETRA.DataManagement.Core.Base.Data;
-using GALMETRA.DataManagement.Core.UIExtensions;
-using GALMETRA.DataManagement.Data.Library;
-using GALMETRA.DataManagement.Core.Library.Measurement;
-using GALMETRA.DataManagement.Data.Decoding;
 
 
 namespace GALMETRA.DataManagement.ImportChemicalData

@@ -13,10 +13,8 @@ using GALMETRA.DataManagement.ImportData.Interfaces;
 using GALMETRA.DataManagement.ImportChemicalData;
 using GALMETRA.DataManagement.DataSourceReader;
 using GALMETRA.DataManagement.Chemistry.Services;
-using GALMETRA.DataManagement.Data.Validators;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Data.DataTypes;
 using IDataReader = GALMETRA.DataManagement.DataSourceReader.IDataReader;
 
 namespace GALMETRA.DataManagement.ImportData

@@ -11,13 +11,12 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Import;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Services.BaseServices;
-using GALMETRA.DataManagement.Core.Services.ChemicalServices;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.DataSourceReader;
 using GALMETRA.DataManagement.ImportChemicalData;
 using GALMETRA.DataManagement.ImportData.Constants;
 using GALMETRA.DataManagement.ImportData.Interfaces;
+using IDataReader = GALMETRA.DataManagement.DataSourceReader.IDataReader;
 
 namespace GALMETRA.DataManagement.ImportData
 {
@@ -171,6 +170,21 @@ namespace GALMETRA.DataManagement.ImportData
             get
             {
                 return m_reader != null ? m_reader.Type : DataReaderTypes.Unknown;
+            }
+        }
+
+        public System.Collections.ObjectModel.ReadOnlyCollection<string> TableNames
+        {
+            get
+            {
+                if (m_reader != null)
+                {
+                    return m_reader.TableNames;
+                }
+                else
+                {
+                    return new System.Collections.ObjectModel.ReadOnlyCollection<string>(new List<string>());
+                }
             }
         }
 

@@ -1,6 +1,5 @@
 using System.Data;
 using GALMETRA.Common;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.ImportData.Interfaces;
 
 namespace GALMETRA.DataManagement.ImportData

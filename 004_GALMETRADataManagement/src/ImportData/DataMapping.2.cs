@@ -11,7 +11,6 @@ using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Import;
-using GALMETRA.DataManagement.Core.Interfaces;
 using GALMETRA.DataManagement.Core.Properties;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;

@@ -10,16 +10,11 @@ using System.Text;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Importdata.Mdb;
-using GALMETRA.DataManagement.Core.ImportData;
 using GALMETRA.DataManagement.Core.Import;
-using GALMETRA.DataManagement.Core.Import.DataMapper;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ImportChemicalData;
 using GALMETRA.DataManagement.ImportData.Interfaces;
-using GALMETRA.DataManagement.ImportData.Presenters;
-using GALMETRA.DataManagement.ImportData.Views;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Chemistry;
 
@@ -214,7 +209,7 @@ namespace GALMETRA.DataManagement.ImportData {
 					// Keys to the station ID (only when mapping by name), Unit, SYS_Sample and
 					// Parameter are typed as text in the grid.
 					if (ForceMappingToBeString(fieldTemplate)) {
-						row["colDestinationType"] = Data.DataType.Char.ToString();
+						row["colDestinationType"] = Data.DataType.String.ToString();
 					} else {
 						row["colDestinationType"] = fieldTemplate.DataType.ToString();
 					}
@@ -781,7 +776,7 @@ namespace GALMETRA.DataManagement.ImportData {
 
 						Field field = table.GetFieldByAlias(destination);
 						DataType fieldDataTypetype = field.DataType;
-						if (fieldDataTypetype != DataType.Char && !ForceMappingToBeString(field)) { // column in mapping is string to allow validation
+						if (fieldDataTypetype != DataType.String && !ForceMappingToBeString(field)) { // column in mapping is string to allow validation
 							bool sourceNotInDataTable = SourceTable.Columns.Contains(source) == false;
 							foreach (DataRow dataRow in SourceTable.Rows) {
 								string fieldValue = source;
@@ -1728,7 +1723,7 @@ namespace GALMETRA.DataManagement.ImportData {
 									table.Value.Columns["colDestinationType"].ReadOnly = false;
 									// When mapping by name, the FK receives the station name from
 									// the source, so it is typed as text.
-									row["colDestinationType"] = Data.DataType.Char.ToString();
+									row["colDestinationType"] = Data.DataType.String.ToString();
 									table.Value.Columns["colDestinationType"].ReadOnly = true;
 									break;
 								}
@@ -1814,7 +1809,7 @@ namespace GALMETRA.DataManagement.ImportData {
 			if (fieldValue == null) {
 				return fieldValue;
 			}
-			if (field == null || field.DataType == DataType.Char || field.IsStationFK()) {
+			if (field == null || field.DataType == DataType.String || field.IsStationFK()) {
 				return fieldValue.ToString().Trim();
 			}
 

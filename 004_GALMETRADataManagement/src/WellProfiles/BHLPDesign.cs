@@ -9,7 +9,6 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Properties;
-using GALMETRA.DataManagement.Core.QueryAnalyzer;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.WellProfiles;
 using GALMETRA.DataManagement.Data;

@@ -1,4 +1,3 @@
-using GALMETRA.DataManagement.WellProfiles.BoreholeLogPlot;
 
 namespace GALMETRA.DataManagement.WellProfiles
 {

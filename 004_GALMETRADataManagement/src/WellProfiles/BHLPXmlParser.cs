@@ -5,15 +5,11 @@ using System.Globalization;
 using System.Linq;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.CrossSections;
-using GALMETRA.DataManagement.Core.Legends;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.WellProfiles;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.EDD.Entities;
 using GALMETRA.DataManagement.EDDTemplate;
-using GALMETRA.DataManagement.EDDTemplate.Queries;
 using System.Xml.Linq;
-using GALMETRA.DataManagement.EDDTemplate.WellProfiles;
 
 namespace GALMETRA.DataManagement.WellProfiles
 {

@@ -9,7 +9,6 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using GALMETRA.Common;
-using GALMETRA.Common.Json;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Properties;
 using GALMETRA.DataManagement.Core.WellProfiles;

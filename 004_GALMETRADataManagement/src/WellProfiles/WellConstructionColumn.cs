@@ -8,7 +8,6 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.Core.Properties;
 using GALMETRA.DataManagement.Core.WellProfiles;
-using GALMETRA.DataManagement.DataProvider;
 using static GALMETRA.DataManagement.Core.Properties.Resources;
 using Math = System.Math;
 

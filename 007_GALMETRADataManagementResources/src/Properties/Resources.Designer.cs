@@ -3276,5 +3276,28 @@ namespace GALMETRA.DataManagement.Resources.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        // Images the theme classes read that the designer lacked.
+        internal static System.Drawing.Bitmap add_16 => (System.Drawing.Bitmap)ResourceManager.GetObject("add_16", resourceCulture);
+        internal static System.Drawing.Bitmap arrow_down_blue => (System.Drawing.Bitmap)ResourceManager.GetObject("arrow_down_blue", resourceCulture);
+        internal static System.Drawing.Bitmap arrow_up_blue => (System.Drawing.Bitmap)ResourceManager.GetObject("arrow_up_blue", resourceCulture);
+        internal static System.Drawing.Bitmap brush => (System.Drawing.Bitmap)ResourceManager.GetObject("brush", resourceCulture);
+        internal static System.Drawing.Bitmap delete => (System.Drawing.Bitmap)ResourceManager.GetObject("delete", resourceCulture);
+        internal static System.Drawing.Bitmap document_delete => (System.Drawing.Bitmap)ResourceManager.GetObject("document_delete", resourceCulture);
+        internal static System.Drawing.Bitmap document_edit => (System.Drawing.Bitmap)ResourceManager.GetObject("document_edit", resourceCulture);
+        internal static System.Drawing.Bitmap document_plain_new => (System.Drawing.Bitmap)ResourceManager.GetObject("document_plain_new", resourceCulture);
+        internal static System.Drawing.Bitmap floppy_disk => (System.Drawing.Bitmap)ResourceManager.GetObject("floppy_disk", resourceCulture);
+        internal static System.Drawing.Bitmap note_add => (System.Drawing.Bitmap)ResourceManager.GetObject("note_add", resourceCulture);
+        internal static System.Drawing.Bitmap note_delete => (System.Drawing.Bitmap)ResourceManager.GetObject("note_delete", resourceCulture);
+        internal static System.Drawing.Bitmap pencil => (System.Drawing.Bitmap)ResourceManager.GetObject("pencil", resourceCulture);
+        internal static System.Drawing.Bitmap photo_landscape => (System.Drawing.Bitmap)ResourceManager.GetObject("photo_landscape", resourceCulture);
+        internal static System.Drawing.Bitmap pin_blue => (System.Drawing.Bitmap)ResourceManager.GetObject("pin_blue", resourceCulture);
+        internal static System.Drawing.Bitmap pin_blue_32 => (System.Drawing.Bitmap)ResourceManager.GetObject("pin_blue_32", resourceCulture);
+        internal static System.Drawing.Bitmap pin_green => (System.Drawing.Bitmap)ResourceManager.GetObject("pin_green", resourceCulture);
+        internal static System.Drawing.Bitmap pin_purple => (System.Drawing.Bitmap)ResourceManager.GetObject("pin_purple", resourceCulture);
+        internal static System.Drawing.Bitmap window_next => (System.Drawing.Bitmap)ResourceManager.GetObject("window_next", resourceCulture);
+        internal static System.Drawing.Bitmap window_previous => (System.Drawing.Bitmap)ResourceManager.GetObject("window_previous", resourceCulture);
+        internal static System.Drawing.Bitmap zoom_in => (System.Drawing.Bitmap)ResourceManager.GetObject("zoom_in", resourceCulture);
+        internal static System.Drawing.Bitmap zoom_out => (System.Drawing.Bitmap)ResourceManager.GetObject("zoom_out", resourceCulture);
     }
 }

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.Infrastructure.Interface.Interfaces;
 using GALMETRA.DataManagement.Core.Project;
-using GALMETRA.DataManagement.ProjectList;
 using GALMETRA.AnonymousUsage;
 using GALMETRA.DataManagement.Core.Services;
 

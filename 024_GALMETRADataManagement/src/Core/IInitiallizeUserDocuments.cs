@@ -1,4 +1,3 @@
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.DomainModel.Interface;
 
 namespace GALMETRA.DataManagement.Core

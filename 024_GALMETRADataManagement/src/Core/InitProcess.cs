@@ -1,5 +1,4 @@
 using GALMETRA.DataManagement.Interface;
-using GALMETRA.DataManagement.ProjectList.Properties;
 
 namespace GALMETRA.DataManagement.Core
 {

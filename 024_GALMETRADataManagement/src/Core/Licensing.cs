@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using LicenseManager;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Properties;
-using GALMETRA.DataManagement.ProjectList;
 using System.Collections.Generic;
 
 namespace GALMETRA.DataManagement.Core

@@ -26,7 +26,7 @@ namespace GALMETRA.DataManagement.Core
             // called.
             ControlledWorkItem<ModuleController> controlled = _rootWorkItem.WorkItems.AddNew<ControlledWorkItem<ModuleController>>();
             // The module starts here, once, while it is loading.
-            controlled.Controller.Run();
+            controlled.Controller.Load();
         }
     }
 }

@@ -13,8 +13,6 @@ using GALMETRA.Common;
 using GALMETRA.Common.WinForms;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.DataProvider;
-using GALMETRA.DataManagement.DataProvider.Design;
 
 namespace GALMETRA.DataManagement.Core
 {

@@ -7,7 +7,6 @@ using GALMETRA.Common;
 using GALMETRA.Common.Net;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Infrastructure.Interface;
-using GALMETRA.Common.WinForms.Forms;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
 
 namespace GALMETRA.DataManagement.Core

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using GALMETRA.Common;
-using GALMETRA.DataManagement.Core.DomainModel;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;

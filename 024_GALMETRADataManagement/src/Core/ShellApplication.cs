@@ -9,7 +9,6 @@ using Infragistics;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Data.Design;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.Infrastructure.Library.Services;
 using GALMETRA.DataManagement.Internal;

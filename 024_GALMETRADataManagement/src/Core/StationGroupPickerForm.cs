@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.DataProvider;
 
 namespace GALMETRA.DataManagement.Core
 {

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using GALMETRA.Common;
-using GALMETRA.DataManagement.DataProvider;
-using GALMETRA.DataManagement.Core.Gui;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.Properties;
 

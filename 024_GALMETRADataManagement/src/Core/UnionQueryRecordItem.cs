@@ -1,6 +1,5 @@
 using System.Drawing;
 using GALMETRA.DataManagement.ProjectManager;
-using GALMETRA.DataManagement.Core.DataTable;
 
 namespace GALMETRA.DataManagement.Core
 {

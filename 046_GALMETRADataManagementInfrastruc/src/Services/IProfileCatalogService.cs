@@ -1,5 +1,4 @@
 using System;
-using GALMETRA.DataManagement.Infrastructure.Library.Model;
 
 namespace GALMETRA.DataManagement.Infrastructure.Library.Services
 {

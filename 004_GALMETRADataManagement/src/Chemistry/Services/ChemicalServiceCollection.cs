@@ -1,7 +1,6 @@
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Modeling;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Stations;
 
 namespace GALMETRA.DataManagement.Chemistry.Services
 {

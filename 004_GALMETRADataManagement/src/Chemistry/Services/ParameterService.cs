@@ -8,7 +8,6 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 
     using GALMETRA.Common;
     using GALMETRA.DataManagement.Chemistry.Data;
-    using GALMETRA.DataManagement.Chemistry.Data.Models;
     using GALMETRA.DataManagement.Core.Data;
     using GALMETRA.DataManagement.Core.Services;
     using GALMETRA.DataManagement.Data;
@@ -203,9 +202,9 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             return requiredParmetersGroup;
         }
 
-        private Data.Models.ParameterGroup StandardParametersGroup()
+        private ParameterGroup StandardParametersGroup()
         {
-            Data.Models.ParameterGroup standardParamertersGroup = new Data.Models.ParameterGroup();
+            ParameterGroup standardParamertersGroup = new ParameterGroup();
             standardParamertersGroup.Id = -8;
             standardParamertersGroup.GroupType = ParameterGroupType.Standards;
             standardParamertersGroup.GroupName = Resources.StandardGroupName;
@@ -276,7 +275,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             return Convert.ToInt32(scalarValue);
         }
 
-        private void AddGroup(Data.Models.ParameterGroup group)
+        private void AddGroup(ParameterGroup group)
         {
             try
             {
@@ -317,7 +316,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             }
         }
 
-        private void UpdateGroup(Data.Models.ParameterGroup group)
+        private void UpdateGroup(ParameterGroup group)
         {
             try
             {
@@ -355,7 +354,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             }
         }
 
-        public void Save(Data.Models.ParameterGroup group)
+        public void Save(ParameterGroup group)
         {
             // A new group
             if (group.Id == -1)
@@ -371,9 +370,9 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             this.ParameterGroupListUpdatedListUpdated?.Invoke(this, new EventArgs());
         }
 
-        public Data.Models.ParameterGroup NewGroup()
+        public ParameterGroup NewGroup()
         {
-            return new Data.Models.ParameterGroup()
+            return new ParameterGroup()
             {
                 ParameterCollection = new BindingList<IParameter>()
             };
@@ -393,7 +392,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             return this.DataRowToParameterGroup(dataTableGroup.Rows[0]);
         }
 
-        public void UpdateAutoGroup(Data.Models.ParameterGroup parameterGroup, bool commit)
+        public void UpdateAutoGroup(ParameterGroup parameterGroup, bool commit)
         {
             // Groups without an auto field are not auto-filled and are left unchanged.
             if (parameterGroup.AutoField == null || string.IsNullOrWhiteSpace(parameterGroup.AutoField))
@@ -456,7 +455,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         public List<ParameterGroup> GetParametersGroupList(
             ParameterGroupType groups = ParameterGroupType.All)
         {
-            List<ParameterGroup> parameterGroups = new List<Data.Models.ParameterGroup>();
+            List<ParameterGroup> parameterGroups = new List<ParameterGroup>();
 
             // DO NOT ADD "All Parameters". Add it to the bottom at the end of this 
             // method. Otherwise, it will show up in alphabetical order.
@@ -571,7 +570,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             return parameterGoup;
         }
 
-        public DataTable GetParameterGroupTable(Data.Models.ParameterGroup group)
+        public DataTable GetParameterGroupTable(ParameterGroup group)
         {
             // Left join to the natural ranges, so parameters without a natural range are still
             // listed, with Max and Min as DBNull. DataRowToParameter then leaves the range unset.
@@ -1230,7 +1229,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             }
         }
 
-        private void InsertParameters(Data.Models.ParameterGroup group)
+        private void InsertParameters(ParameterGroup group)
         {
             // A null group inserts nothing. So does an empty collection.
             if (group == null)

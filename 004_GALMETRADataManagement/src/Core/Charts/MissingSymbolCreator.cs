@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using GALMETRA.DataManagement.Chemistry;
+using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core.Services;
 
 namespace GALMETRA.DataManagement.Core.Charts

@@ -87,15 +87,15 @@ namespace GALMETRA.DataManagement.Core.Constants
             switch (dataSourceType)
             {
                 case MSSql:
-                    return DataProviderType.MSSql;
+                    return DataProviderType.MSSQLServer2012;
 
                 case MSSqlLocalDB:
                 // Both spellings map to LocalDB.
                 case "Local Database (MSSql 2012)":
-                    return DataProviderType.MSSqlLocalDB;
+                    return DataProviderType.MSSQLServer2012LocalDB;
 
                 case MSAccess:
-                    return DataProviderType.MSAccess;
+                    return DataProviderType.MSAccess2010;
                 case SQLite:
                     return DataProviderType.SQLite;
 

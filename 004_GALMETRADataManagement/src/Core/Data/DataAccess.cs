@@ -435,12 +435,12 @@ namespace GALMETRA.DataManagement.Core.Data
             switch (dataSourceTypeName)
             {
                 case "Microsoft SQLServer":
-                    return DataProviderType.SQLServer;
+                    return DataProviderType.MSSQLServer2012;
                 case "Local Database":
                 case "Local Database (MSSql 2012)":
-                    return DataProviderType.LocalDB;
+                    return DataProviderType.MSSQLServer2012LocalDB;
                 case "Microsoft Access":
-                    return DataProviderType.Jet4;
+                    return DataProviderType.MSAccess2010;
                 case "SQLite":
                     return DataProviderType.SQLite;
                 default:

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 
-using GALMETRA.Common.Internationalizations;
 
 namespace GALMETRA.DataManagement.Core.IO
 {

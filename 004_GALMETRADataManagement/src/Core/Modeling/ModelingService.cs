@@ -12,7 +12,6 @@ using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.IO;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Data.Extensions;
 using GALMETRA.DataManagement.Core.Properties;
 using GALMETRA.DataManagement.Chemistry.MasterChemicalsList;
 using Newtonsoft.Json;

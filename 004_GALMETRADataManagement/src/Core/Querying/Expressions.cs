@@ -88,7 +88,7 @@ namespace GALMETRA.DataManagement.Core.Querying
 
         public override IQueryField ToQueryField(HashSet<Table> queriedTables)
         {
-            string[] tokens = ExpressionParser.Tokenize(Data);
+            string[] tokens = ExpressionParser.Tokenize(Data).ToArray();
             foreach (var token in tokens)
             {
                 if (token.Contains('.'))

@@ -8,7 +8,6 @@ using System.Xml;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Data.Filtering;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.Properties;
 
@@ -2226,7 +2225,7 @@ namespace GALMETRA.DataManagement.Core.Querying
 						}
 						else if (string.IsNullOrWhiteSpace(value))
 						{
-							selectItem.Expression = new ConstantExpression(string.Empty, DataType.Char);
+							selectItem.Expression = new ConstantExpression(string.Empty, DataType.String);
 						}
 						else
 						{
@@ -2634,7 +2633,7 @@ namespace GALMETRA.DataManagement.Core.Querying
         /// </returns>
         private static bool OperatorIsUnary(Operator op)
         {
-            if (op == Operator.IsNull || op == Operator.IsNotNull)
+            if (op == Operator.Null || op == Operator.NotNull)
             {
                 return true;
             }
@@ -2656,13 +2655,13 @@ namespace GALMETRA.DataManagement.Core.Querying
             switch (functionString.ToUpper())
             {
                 case "AVG":
-                    return FunctionType.Average;
+                    return FunctionType.Avg;
                 case "COUNT":
                     return FunctionType.Count;
                 case "MAX":
-                    return FunctionType.Maximum;
+                    return FunctionType.Max;
                 case "MIN":
-                    return FunctionType.Minimum;
+                    return FunctionType.Min;
                 case "SUM":
                     return FunctionType.Sum;
                 default:
@@ -2682,28 +2681,28 @@ namespace GALMETRA.DataManagement.Core.Querying
                 case ">":
                     return Operator.GreaterThan;
                 case ">=":
-                    return Operator.GreaterThanOrEqualTo;
+                    return Operator.GreaterThanOrEqual;
                 case "IN":
                     return Operator.In;
                 case "<":
                     return Operator.LessThan;
                 case "<=":
-                    return Operator.LessThanOrEqualTo;
+                    return Operator.LessThanOrEqual;
                 case "LIKE":
                     return Operator.Like;
                 case "<>":
                 case "!=":
-                    return Operator.NotEqualTo;
+                    return Operator.NotEqual;
                 case "NOT IN":
                     return Operator.NotIn;
                 case "NOT LIKE":
                     return Operator.NotLike;
                 case "IS NOT":
-                    return Operator.IsNotNull;
+                    return Operator.NotNull;
                 case "IS":
-                    return Operator.IsNull;
+                    return Operator.Null;
                 default:
-                    return Operator.EqualTo;
+                    return Operator.Equal;
             }
         }
         #endregion Utility Methods

@@ -1,4 +1,3 @@
-using GALMETRA.DataManagement.Core.Database;
 using GALMETRA.DataManagement.Core.Data;
 
 namespace GALMETRA.DataManagement.Core.Services

@@ -1,10 +1,6 @@
 using System;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Project;
-using GALMETRA.DataManagement.Core.Project.Modules;
-using GALMETRA.DataManagement.Core.Samples;
-using GALMETRA.DataManagement.Core.Stations;
-using GALMETRA.DataManagement.Core.Stations.Queries;
 
 namespace GALMETRA.DataManagement.Core.Services
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using GALMETRA.DataManagement.Core.CrossSections;
-using GALMETRA.DataManagement.Core.Database;
 using GALMETRA.DataManagement.Data;
 
 namespace GALMETRA.DataManagement.Core.Services

@@ -11,9 +11,6 @@ using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ImportData;
-using GALMETRA.DataManagement.ImportData.ApplicationFiles;
-using GALMETRA.DataManagement.ImportExport.Services;
-using GALMETRA.DataManagement.ProjectSpecificSettings;
 
 namespace GALMETRA.DataManagement.Core.Services
 {
@@ -393,7 +390,7 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             // Values are compared as strings, both in the IN query and when matched back to the
             // source rows.
-            if (stringField.DataType != DataType.Text)
+            if (stringField.DataType != DataType.String)
             {
                 throw new InvalidOperationException("This method is intended for string fields only");
             }

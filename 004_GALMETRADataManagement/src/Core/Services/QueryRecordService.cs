@@ -7,7 +7,6 @@ using GALMETRA.DataManagement.Core.Constants;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Querying;
-using GALMETRA.DataManagement.Core.Serialization;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
 
@@ -118,7 +117,7 @@ namespace GALMETRA.DataManagement.Core.Services
 
 		public IFolder CreateNewFolder(string folderName, IFolder parentFolder = null)
 		{
-			IFolder newFolder = _folderService.CreateNewFolder(folderName, (int)ModuleId.Querying, parentFolder);
+			IFolder newFolder = _folderService.CreateNewFolder(folderName, (int)ModuleId.Query, parentFolder);
 
 			if (newFolder != null)
 			{
@@ -135,7 +134,7 @@ namespace GALMETRA.DataManagement.Core.Services
 		public void DeleteFolder(IFolder folder)
 		{
 			DeleteQueriesInFolder(folder.Id);
-			_folderService.DeleteFolder(folder, (int)ModuleId.Querying);
+			_folderService.DeleteFolder(folder, (int)ModuleId.Query);
 			QueryCollectionModified?.Invoke(this, new EventArgs());
 		}
 
@@ -145,7 +144,7 @@ namespace GALMETRA.DataManagement.Core.Services
 				return;
 
 			RemoveQueriesFromFolder(folder.Id);
-			_folderService.DeleteFolder(folder, (int)ModuleId.Querying);
+			_folderService.DeleteFolder(folder, (int)ModuleId.Query);
 			QueryCollectionModified?.Invoke(this, new EventArgs());
 		}
 
@@ -162,7 +161,7 @@ namespace GALMETRA.DataManagement.Core.Services
 
 		public List<IFolder> GetAllFolders()
 		{
-			return _folderService.GetFolderList((int)ModuleId.Querying);
+			return _folderService.GetFolderList((int)ModuleId.Query);
 		}
 
 		/// <summary>

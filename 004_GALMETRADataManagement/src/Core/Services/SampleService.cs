@@ -6,7 +6,6 @@ using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Properties;
 using GALMETRA.DataManagement.Core.Querying;
-using GALMETRA.DataManagement.Core.Qa;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Chemistry;
 using System.Data;

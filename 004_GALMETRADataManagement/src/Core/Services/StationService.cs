@@ -2,18 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using GALMETRA.Common.GUI;
-using GALMETRA.DataManagement.Access;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Filtering;
-using GALMETRA.DataManagement.Core.Management;
-using GALMETRA.DataManagement.Core.Management.Templates;
 using GALMETRA.DataManagement.Core.Properties;
 using GALMETRA.DataManagement.Core.Querying;
-using GALMETRA.DataManagement.Core.Validation;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Data.Validation;
 using IFolder = GALMETRA.DataManagement.Core.Project.IFolder;
 using GALMETRA.DataManagement.Core.Project;
 

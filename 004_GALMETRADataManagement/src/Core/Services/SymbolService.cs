@@ -8,6 +8,7 @@ namespace GALMETRA.DataManagement.Core.Services
     using System.Globalization;
     using GALMETRA.Common;
     using GALMETRA.DataManagement.Chemistry;
+    using GALMETRA.DataManagement.Chemistry.Services;
     using GALMETRA.DataManagement.Core.Charts;
     using GALMETRA.DataManagement.Core.Data;
     using GALMETRA.DataManagement.Data;
@@ -598,9 +599,9 @@ namespace GALMETRA.DataManagement.Core.Services
                 return difference;
             }
 
-            // Measured parameters keep the Real type, so their missing symbols are built as
+            // Measured parameters keep the Single (SQL real) type, so their missing symbols are built as
             // numeric ranges.
-            var dataType = DataType.Real;
+            var dataType = DataType.Single;
             if (activeGroup.Parameter.Type == ParameterType.Station)
             {
                 dataType = KnownTables.Station[activeGroup.Parameter.InternalName].DataType;
@@ -1506,7 +1507,7 @@ namespace GALMETRA.DataManagement.Core.Services
             foreach (DataRow row in table.Rows)
             {
                 var parameter = ChemicalServices.Parameters.GetParameter(Convert.ToInt32(row["ParameterId"]));
-                var dataType = DataType.Real;
+                var dataType = DataType.Single;
 
                 // determine field type
                 if (parameter.Type == ParameterType.Station)
@@ -1518,7 +1519,7 @@ namespace GALMETRA.DataManagement.Core.Services
                     dataType = KnownTables.Sample[parameter.InternalName].DataType;
                 }
 
-                if (dataType == DataType.Real)
+                if (dataType == DataType.Single)
                 {
                     // check if we need to convert
                     var valueNeedsConversion = false;

@@ -5,7 +5,6 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Properties;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.DataExchange;
 using GALMETRA.DataManagement.EDDTemplate;
 
 namespace GALMETRA.DataManagement.Core.Services

@@ -24,9 +24,9 @@ namespace GALMETRA.DataManagement.Core.WellProfiles
         /// Table and Field live in the Data namespace; look them up by name with GetTable and
         /// GetField.
         /// </summary>
-        DataTable GetStationData(Data.Table table);
+        DataTable GetStationData(DataManagement.Data.Table table);
 
-        Data.Field GetField(string tableName, string fieldName);
-        Data.Table GetTable(string tableName);
+        DataManagement.Data.Field GetField(string tableName, string fieldName);
+        DataManagement.Data.Table GetTable(string tableName);
     }
 }

@@ -46,7 +46,7 @@ namespace GALMETRA.DataManagement.ImportData.Interfaces
         /// Returns all problems found; entries marked as needing a user choice must go through
         /// ResolveProblems before Import.
         /// </summary>
-        List<ValidationLog> ValidateMapping();
+        List<ValidationLog> ValidateMapping(ImportMappingSettings settings = null);
 
         ImportTypes ImportType { get; set; }
         DataReaderTypes DataReaderType { get; }
@@ -62,7 +62,7 @@ namespace GALMETRA.DataManagement.ImportData.Interfaces
 
         #region Data Mapping
 
-        IDataMapping DataMapping { get; set; }
+        ImportData.IDataMapping DataMapping { get; set; }
 
         #endregion
 
@@ -164,9 +164,9 @@ namespace GALMETRA.DataManagement.ImportData.Interfaces
         int? GetStationIdOptimized(string stationName, IStationDisambiguator stationDisambiguator);
 
         /// <summary>
-        /// Keys are table names; each result holds counts and errors for that table.
+        /// The summary holds one result per imported file, each with its table results.
         /// </summary>
-        Dictionary<string, IDataImportResult> Import(
+        ImportSummary Import(
             IStationDisambiguator stationDisambiguator,
             ISampleDisambiguator sampleDisambiguator);
 

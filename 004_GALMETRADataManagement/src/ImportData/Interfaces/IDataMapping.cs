@@ -5,7 +5,6 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Import;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.ImportChemicalData;
-using GALMETRA.DataManagement.ImportData.Implementations;
 using GALMETRA.DataManagement.Data;
 
 namespace GALMETRA.DataManagement.ImportData.Interfaces

@@ -5,7 +5,6 @@ using System.Linq;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.WellProfiles;
-using GALMETRA.DataManagement.Core.WellProfiles.Interval;
 using GALMETRA.DataManagement.Data;
 
 namespace System.ComponentModel

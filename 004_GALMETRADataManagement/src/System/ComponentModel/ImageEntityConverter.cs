@@ -17,7 +17,7 @@ namespace System.ComponentModel
       if ( base.FieldIsApproved( field ) )
       {
         // A field with a list id qualifies whatever its data type.
-        return ( field.ListId != null ) || ( field.DataType == DataType.Raw );
+        return ( field.ListId != null ) || ( field.DataType == DataType.Image );
       }
       else
         return false;

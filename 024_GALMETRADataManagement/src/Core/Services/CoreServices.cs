@@ -1,10 +1,8 @@
 using System;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.ExportModule.Services;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Core.Data.Entities;
 
 namespace GALMETRA.DataManagement.Core.Services
 {

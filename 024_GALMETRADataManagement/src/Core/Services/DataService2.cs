@@ -1,7 +1,6 @@
 using System.Data.OleDb;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Core.Data.QueryLogic;
 using GALMETRA.DataManagement.Core.Data;
 
 namespace GALMETRA.DataManagement.Core.Services

@@ -1,11 +1,6 @@
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Data.Entities;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.DataProvider;
-using GALMETRA.DataManagement.Core.Data.Querying;
-using GALMETRA.Data.Providers;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Core.Infrastructure;
 
 namespace GALMETRA.DataManagement.Core.Services
 {

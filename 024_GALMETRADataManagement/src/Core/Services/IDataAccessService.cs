@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.DomainModel.Interface;
-using GALMETRA.DataManagement.IAMs;
 using GALMETRA.DataManagement.Data;
 
 namespace GALMETRA.DataManagement.Core.Services

@@ -6,7 +6,7 @@ using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.WinForms;
 using GALMETRA.DataManagement.Data.Design;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.AnonymousUsageAPI;
+using static GALMETRA.DataManagement.Core.AnonymousUsageAPI;
 
 namespace GALMETRA.DataManagement.Core.Services
 {
@@ -41,7 +41,7 @@ namespace GALMETRA.DataManagement.Core.Services
             string formName,
             string formTitle,
             bool singleInstance,
-            Module moduleName);
+            AnonymousUsageAPI.Module moduleName);
         void DockProjectTreeLeft();
         void DockProjectTreeRight();
         void SetProjectTree(Control control);

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using GALMETRA.DataManagement.Core.Legacy;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.Common;
 

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Data.Entities;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.DataProvider;
 
 namespace GALMETRA.DataManagement.Core.Services
 {

@@ -14,12 +14,8 @@ using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Extensions;
 using GALMETRA.DataManagement.Core.Properties;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Services.BaseServices;
-using GALMETRA.DataManagement.Core.Services.CoreServices;
-using GALMETRA.DataManagement.Core.Services.FacilityServices;
-using GALMETRA.DataManagement.Core.Services.TagServices;
-using GALMETRA.DataManagement.Core.Services.TagServices.DynamicData;
-using GALMETRA.DataManagement.Core.Utils;
+using static GALMETRA.DataManagement.Core.Services.BaseServices;
+using static GALMETRA.DataManagement.Core.Services.CoreServices;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Infrastructure.Library;
 

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using GALMETRA.Common;
-using GALMETRA.DataManagement.Core.Services.BaseServices;
+using static GALMETRA.DataManagement.Core.Services.BaseServices;
 using Infragistics.Win.SupportDialogs.FilterUIProvider;
 using GALMETRA.DataManagement.Core.Services;
 using System.Text;

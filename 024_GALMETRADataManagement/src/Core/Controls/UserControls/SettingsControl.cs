@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using GALMETRA.DataManagement.Core.Module;
 
 namespace GALMETRA.DataManagement.Core.Controls.UserControls
 {

@@ -7,9 +7,7 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Controls.Forms;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Utilities;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Data.RuleEngine2;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 
 namespace GALMETRA.DataManagement.Core.Controls.UserControls

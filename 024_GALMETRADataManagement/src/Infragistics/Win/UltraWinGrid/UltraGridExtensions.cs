@@ -12,7 +12,7 @@ namespace Infragistics.Win.UltraWinGrid
     /// <summary>
     /// Every helper here reads only band 0, so columns and filters of child bands are ignored.
     /// </summary>
-    public static class UltraGridExtensions
+    public static partial class UltraGridExtensions
     {
         public static void ExitEditMode(this UltraGrid ultraGrid)
         {

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using GALMETRA.AnonymousUsage;
+using GALMETRA.Common;
+using GALMETRA.DataManagement.Core;
+using Xunit;
+
+namespace GALMETRA.Tests.Core
+{
+    /// <summary>
+    /// A module entry class in this (test) assembly, which the loader finds by the assembly's file name.
+    /// </summary>
+    public class LoaderProbeModule : ISimpleModule
+    {
+        public static int Loads;
+
+        public void Load()
+        {
+            Loads++;
+        }
+    }
+
+    public class DependentModuleLoaderServiceTests
+    {
+        /// <summary>
+        /// A product whose catalog names the modules under test; nothing else of it is read.
+        /// </summary>
+        private class CatalogProduct : IProduct
+        {
+            public CatalogProduct(params string[] catalog) { ProfileCatalog = catalog; }
+            public IEnumerable<string> ProfileCatalog { get; }
+            public string ProductName => "LoaderTest";
+            public string ShortName => "LT";
+            public string ProductVersion => "1.0";
+            public string Edition => "";
+            public string Bitness => "";
+            public string ProjectExtension => ".lt";
+            public string ProjectFilter => "*.lt|*.lt";
+            public string DemoProjectFilesZip => null;
+            public string TutorialFilesZip => null;
+            public Version LicenseVersion => new Version(1, 0);
+            public Bitmap SplashScreen => null;
+            public Bitmap AboutScreen => null;
+            public Icon Icon => null;
+            public byte[] DemoTemplate => null;
+            public bool EnforceDataTimeStamps => false;
+            public string HelpFilePath => null;
+            public string HelpUrl => null;
+            public string ReadMeUrl => null;
+            public string RSSFeedProductName => null;
+            public string FAQWebLink => null;
+            public string YoutubeVideosLink => null;
+            public string DataTypeImportFilter => null;
+            public string[] StartUpModules => new string[0];
+            public bool ProjectionsSupported => false;
+            public ClientApplication AnonymousUsageId => default(ClientApplication);
+            public string NewFeaturesURL => null;
+            public List<string> GetSupportedDataSources() => new List<string>();
+            public void BackUpProject() { }
+            public string GetProjectFromBackup(params string[] args) => null;
+        }
+
+        [Fact]
+        public void RunLoadsACatalogModuleByFileNameAndGoesOnPastAMissingOne()
+        {
+            IProduct previous = Product.CurrentProduct;
+            Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.024");
+            Logger.LogFile = "loader.log";
+            try
+            {
+                Product.SetProduct(new CatalogProduct("GALMETRA.NoSuchModule.dll", "GALMETRA.Tests.dll"));
+                int before = LoaderProbeModule.Loads;
+
+                DependentModuleLoaderService.Run();
+
+                Assert.Equal(before + 1, LoaderProbeModule.Loads);
+                Assert.NotNull(DependentModuleLoaderService.RootWorkItem);
+                Assert.Contains("GALMETRA.NoSuchModule.dll", File.ReadAllText(Logger.LogFilePath));
+            }
+            finally
+            {
+                Product.SetProduct(previous);
+            }
+        }
+    }
+}
