@@ -80,6 +80,69 @@ namespace telnetia.aoc.business
         }
         #endregion //Serialization methods.
 
+        #region Constructors
+        /// <summary>
+        /// Default settings of a new plot named name: title shown, legend on the right, axes
+        /// at their defaults.
+        /// </summary>
+        public PlotSettings(string name)
+        {
+            m_DefaultSeriesType = SeriesType.Line;
+            plotName = name;
+            plotSize = new Size(400, 300);
+            plotLocation = new Point(0, 0);
+            backGroundColor = Color.White;
+            plotTitle = name;
+            plotTitleVisible = true;
+            plotTitleFont = new Font("Arial", 10, FontStyle.Bold);
+            plotTitleColor = Color.Black;
+            plotTitleAlignment = TitleAlignment.Center;
+            legendAlignment = Alignment.Right;
+            legendStyle = LegendStyle.Automatic;
+            legendVisible = true;
+            leftAxis = new PlotAxis(AxesLocation.Left);
+            bottomAxis = new PlotAxis(AxesLocation.Bottom);
+        }
+
+        /// <summary>
+        /// Reads back the values GetObjectData wrote, by key; keys that older versions did not
+        /// write keep their defaults.
+        /// </summary>
+        public PlotSettings(SerializationInfo info, StreamingContext context)
+        {
+            plotTitleVisible = true;
+            plotTitleColor = Color.Black;
+            foreach (SerializationEntry entry in info)
+            {
+                switch (entry.Name)
+                {
+                    case "m_DefaultSeriesType": m_DefaultSeriesType = (SeriesType)info.GetValue(entry.Name, typeof(SeriesType)); break;
+                    case "plotName": plotName = info.GetString(entry.Name); break;
+                    case "plotLocation": plotLocation = (Point)info.GetValue(entry.Name, typeof(Point)); break;
+                    case "plotSize": plotSize = (Size)info.GetValue(entry.Name, typeof(Size)); break;
+                    case "backGroundColor": backGroundColor = (Color)info.GetValue(entry.Name, typeof(Color)); break;
+                    case "plotTitle": plotTitle = info.GetString(entry.Name); break;
+                    case "plotTitleFont": plotTitleFont = (Font)info.GetValue(entry.Name, typeof(Font)); break;
+                    case "plotTitleVisible": plotTitleVisible = info.GetBoolean(entry.Name); break;
+                    case "plotTitleColor": plotTitleColor = (Color)info.GetValue(entry.Name, typeof(Color)); break;
+                    case "plotTitleAlignment": plotTitleAlignment = (TitleAlignment)info.GetValue(entry.Name, typeof(TitleAlignment)); break;
+                    case "legendAlignment": legendAlignment = (Alignment)info.GetValue(entry.Name, typeof(Alignment)); break;
+                    case "legendStyle": legendStyle = (LegendStyle)info.GetValue(entry.Name, typeof(LegendStyle)); break;
+                    case "vertSpacing": vertSpacing = info.GetInt32(entry.Name); break;
+                    case "legendInverted": legendInverted = info.GetBoolean(entry.Name); break;
+                    case "legendCheckBoxes": legendCheckBoxes = info.GetBoolean(entry.Name); break;
+                    case "legendVisible": legendVisible = info.GetBoolean(entry.Name); break;
+                    case "legendFontSeriesColor": legendFontSeriesColor = info.GetBoolean(entry.Name); break;
+                    case "leftAxis": leftAxis = (PlotAxis)info.GetValue(entry.Name, typeof(PlotAxis)); break;
+                    case "bottomAxis": bottomAxis = (PlotAxis)info.GetValue(entry.Name, typeof(PlotAxis)); break;
+                    case "filter": filter = info.GetDouble(entry.Name); break;
+                    case "filterActive": filterActive = info.GetBoolean(entry.Name); break;
+                    case "colorSchema": barColorSchema = (ColorSchema)info.GetValue(entry.Name, typeof(ColorSchema)); break;
+                }
+            }
+        }
+        #endregion //Constructors
+
         #region Get and Set methods
         public SeriesType DefaultSeriesType
         {

@@ -14,12 +14,19 @@ namespace telnetia.aoc.business {
 		Bottom,
 		Top,
 		Left,
-		Right
+		Right,
+		BOTTOM = Bottom,
+		TOP = Top,
+		LEFT = Left,
+		RIGHT = Right
 	}
 	public enum TitleAlignment {
 		Center,
 		Left,
-		Right
+		Right,
+		CENTER = Center,
+		LEFT = Left,
+		RIGHT = Right
 	}
 	public enum MarkerSymbol {
 		Triangle,
@@ -27,24 +34,46 @@ namespace telnetia.aoc.business {
 		Diamond,
 		Rectangle,
 		Star,
-		Circle
+		Circle,
+		TRIANGLE = Triangle,
+		PLUS = Cross,
+		DIAMOND = Diamond,
+		Square = Rectangle,
+		SQUARE = Rectangle,
+		STAR = Star,
+		CIRCLE = Circle
 	}
 	public enum AxesLocation {
 		Bottom,
-		Left
+		Left,
+		BottomAxis = Bottom,
+		LeftAxis = Left
 	}
 	public enum GridStyle {
 		Solid,
 		Dash,
 		Dot,
 		DashDot,
-		DashDotDot
+		DashDotDot,
+		SolidGrid = Solid,
+		DashGrid = Dash,
+		DotGrid = Dot,
+		DashDotGrid = DashDot,
+		DashDotDotGrid = DashDotDot,
+		SOLID_LINE = Solid,
+		DASH_LINE = Dash,
+		DOT_LINE = Dot,
+		DOUBLE_DASH_LINE = DashDotDot
 	}
 	public enum FormulaType {
 		Cte,
 		Log,
 		Exp,
-		Inv
+		Inv,
+		Constant = Cte,
+		Logaritmic = Log,
+		Exponential = Exp,
+		Inverse = Inv
 	}
 	public enum LegendStyle {
 		Automatic,
@@ -52,15 +81,29 @@ namespace telnetia.aoc.business {
 		SeriesValues,
 		LastValues,
 		Palette,
-		ParameterName
+		ParameterName,
+		SERIES_VALUES = Automatic,
+		SERIES = SeriesNames,
+		VALUES = SeriesValues,
+		VALUES_LAST = LastValues,
+		COLORS = Palette,
+		COLUMN_NAME = ParameterName
 	}
 	public enum BestFitType {
 		Std_Dev,
 		Mov_Aver,
-		Exp_Mov_Aver
+		Exp_Mov_Aver,
+		Linear = Std_Dev,
+		BOLLINGER = Std_Dev,
+		MovingAverage = Mov_Aver,
+		MOVING_AVERAGE = Mov_Aver,
+		ExpMovingAverage = Exp_Mov_Aver,
+		EXPONENTIAL_MOVING_AVERAGE = Exp_Mov_Aver
 	}
 	public enum SeriesType {
 		Line,
-		Bar
+		Bar,
+		LINESERIES = Line,
+		BARSERIES = Bar
 	}
 }

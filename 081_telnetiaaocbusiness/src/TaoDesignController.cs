@@ -9,6 +9,7 @@ using telnetia.aoc.business.configuration;
 using telnetia.aoc.business.internacionalization;
 using Telnetia.Aoc.Units;
 using Telnetia.Serialization;
+using ArraySerialization = Telnetia.Serialization.ArraySerialization;
 
 namespace telnetia.aoc.business
 {
@@ -2086,7 +2087,7 @@ namespace telnetia.aoc.business
 			if ( mappings[ TAoStorageFactory.xTgtIdx + 3, 1 ].Equals("") )
 				throw new AquaChartingException("business.taoDesignController.XValueNotSet");
 
-			if ( mappings[ TAoStorageFactory.xTgtIdx + 3, 1 ].Equals("") )
+			if ( mappings[ TAoStorageFactory.yTgtIdx + 3, 1 ].Equals("") )
 				throw new AquaChartingException("business.taoDesignController.YValueNotSet");
 
 			return true;

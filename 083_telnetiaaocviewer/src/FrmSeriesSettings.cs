@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Collections;
 using System.Windows.Forms;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 using System.ComponentModel;
 using Steema.TeeChart.Styles;
 using Line	= Steema.TeeChart.Styles.Line;

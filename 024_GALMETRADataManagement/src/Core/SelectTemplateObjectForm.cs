@@ -33,11 +33,11 @@ namespace GALMETRA.DataManagement.Core
 		/// These return null when nothing is selected or the selection is another kind, because of
 		/// the "as" cast.
 		/// </summary>
-		public Data.Field SelectedField => templateTreeView.SelectedTemplateObject as Data.Field;
+		public DataManagement.Data.Field SelectedField => templateTreeView.SelectedTemplateObject as DataManagement.Data.Field;
 
-		public Data.Table SelectedTable => templateTreeView.SelectedTemplateObject as Data.Table;
+		public DataManagement.Data.Table SelectedTable => templateTreeView.SelectedTemplateObject as DataManagement.Data.Table;
 
-        public Data.Category SelectedCategory => templateTreeView.SelectedTemplateObject as Data.Category;
+        public DataManagement.Data.Category SelectedCategory => templateTreeView.SelectedTemplateObject as DataManagement.Data.Category;
 
         public SelectTemplateObjectForm(TemplateSelectionMode selectionMode)
 		{

@@ -107,6 +107,12 @@ namespace telnetia.aoc.designer.controls
 		public event OnGetDateTimeValuesEvent onGetDateTimeValues;
 	
 
+		public Grid()
+		{
+			InitializeComponent();
+			controller = TaoDesignController.Instance;
+		}
+
 		#region Initialization
 		/// <summary>
 		/// Required method for Designer support.

@@ -20,7 +20,10 @@ namespace Altova.Types
             Value = newValue == null ? null : newValue.Value;
         }
 
-        public string Value { get; set; }
+        public string Value { get => myValue; set => myValue = value; }
+
+        // The generated classes and their callers also read the value through this field.
+        public string myValue;
 
         public override string ToString()
         {

@@ -238,6 +238,7 @@ namespace Infragistics.Win.UltraWinGrid
         public void Clear() { foreach (var c in band.Columns) c.RowLayoutColumnInfo.ParentGroup = null; items.Clear(); }
         public int Count => items.Count;
         public UltraGridGroup this[int index] => items[index];
+        public UltraGridGroup this[string key] => items.Find(g => g.Key == key);
         public IEnumerator<UltraGridGroup> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
     }

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
 
 namespace GALMETRA.DataManagement.Core.Import
 {

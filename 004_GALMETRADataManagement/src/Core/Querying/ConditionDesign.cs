@@ -103,9 +103,9 @@ namespace GALMETRA.DataManagement.Core.Querying
                     return Condition.Less(leftField, rightField);
                 case Operator.LessThanOrEqual:
                     return Condition.LessOrEqual(leftField, rightField);
-                case Operator.SqlLike:
+                case Operator.Like:
                     return Condition.Like(leftField, rightField);
-                case Operator.SqlNotLike:
+                case Operator.NotLike:
                     return Condition.NotLike(leftField, rightField);
                 case Operator.In:
                     // The RHS variable holds the subquery's reference

@@ -1319,7 +1319,7 @@ namespace GALMETRA.DataManagement.Core.Querying
                                         m_referencedTables.Add(selectedField.Table);
                                     }
 
-                                    if (selectedField.DataType == DataType.GEOGRAPHY || selectedField.DataType == DataType.GEOGRAPHY_POINT)
+                                    if (selectedField.DataType == DataType.Geography || selectedField.DataType == DataType.GEOGRAPHY_POINT)
                                     {
                                         exclude = true;
                                         break;
@@ -1694,7 +1694,7 @@ namespace GALMETRA.DataManagement.Core.Querying
                             {
                                 Field selectedField = m_template.GetFieldFromSafeName(candidate);
 
-                                if (selectedField == null || (selectedField.DataType != DataType.GEOGRAPHY && selectedField.DataType != DataType.GEOGRAPHY_POINT))
+                                if (selectedField == null || (selectedField.DataType != DataType.Geography && selectedField.DataType != DataType.GEOGRAPHY_POINT))
                                 {
                                     if (string.IsNullOrEmpty(item["Function"].ToString()) && !fields.Contains(expression))
                                     {

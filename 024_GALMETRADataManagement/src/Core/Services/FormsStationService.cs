@@ -7,7 +7,6 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.DomainModel;
 using GALMETRA.Common;
-using GALMETRA.DataManagement.DomainModel.Controls.UserControls;
 
 namespace GALMETRA.DataManagement.Core.Services
 {
