@@ -125,7 +125,7 @@ namespace GALMETRA.DataManagement.Chemistry
 
             foreach (var queryCondition in allConditions)
             {
-                if (queryCondition.Type == SampleSetConditionType.Property)
+                if (queryCondition.Type == ConditionType.ParameterValue)
                 {
                     if (queryCondition.Parameter.Type == ParameterType.Station)
                     {
@@ -332,7 +332,7 @@ namespace GALMETRA.DataManagement.Chemistry
                 // create our where clause.  Basically this converts each SampleSetCondition to a Condition.
                 var sampleCondition = (SampleSetCondition)part;
                 // check for and exceedence conditions, otherwise just convert parameters to where clause
-                if (sampleCondition.Type == SampleSetConditionType.Property)
+                if (sampleCondition.Type == ConditionType.ParameterValue)
                 {
                     // check for EQ/NE, LT/GT, Date, and numeric data
                     var uniqueKey = $"{sampleCondition.ParameterId}{sampleCondition.TargetField}";

@@ -322,6 +322,14 @@ namespace GALMETRA.DataManagement.Core
         /// </summary>
         public abstract void BackUpProject();
 
+        /// <summary>
+        /// The features new in this release that a product presents; none unless the product lists them.
+        /// </summary>
+        public virtual List<ProductFeature> GetNewFeatures()
+        {
+            return new List<ProductFeature>();
+        }
+
         #endregion Public Members
     }
 }

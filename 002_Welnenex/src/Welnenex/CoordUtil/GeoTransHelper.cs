@@ -213,7 +213,7 @@ namespace Welnenex.CoordUtil
             {
                 gtReturn = new GeoTransformation();
                 gtReturn.Type = (GeographicTransformationConstants)id;
-                gtReturn.Direction = bForward ? DirectionConstants.geDirectionForward : DirectionConstants.geDirectionInverse;
+                gtReturn.Direction = bForward ? DirectionConstants.moDirection_Forward : DirectionConstants.moDirection_Reverse;
             }
             catch
             {

@@ -78,13 +78,13 @@ namespace Welnenex.CoordUtil
         {
             // Default parameter id is false easting, stored as its int value so it serializes as a
             // plain attribute.
-            id = (int)ESRI.MapObjects2.Core.ParameterTypeConstants.moFalseEasting;
+            id = (int)ESRI.MapObjects2.Core.ParameterTypeConstants.moParm_FalseEasting;
             name = "";
             value = 0.0;
         }
 
         [XmlAttribute("Type")]
-        public int id = (int)ESRI.MapObjects2.Core.ParameterTypeConstants.moFalseEasting;
+        public int id = (int)ESRI.MapObjects2.Core.ParameterTypeConstants.moParm_FalseEasting;
         
         [XmlAttribute("Name")]
         public string name = "";
@@ -95,27 +95,6 @@ namespace Welnenex.CoordUtil
 
     #endregion
 
-    #region Unit
-
-    [XmlRoot("Unit")]
-    public class MapUnit
-    {
-        public MapUnit()
-        {
-            // A type of -1 makes the unit custom, so factor is used instead of a predefined unit.
-            type = -1;
-            name = "";
-            // A factor of 0 is passed through unchanged when type is not positive.
-            factor = 0.0;
-        }
-
-        [XmlAttribute("Type")]
-        public int type = -1;
-        [XmlAttribute("Name")]
-        public string name = "";
-        [XmlAttribute("Factor")]
-        public double factor = 0.0;
-    }
-	#endregion
+    // MapUnit is built from SysStorage.cs, the fuller copy.
 
 }

@@ -510,6 +510,22 @@ namespace System.Xml
             return objNode;
         }
 
+        /// <summary>
+        /// Appends the document element named strNodeName and returns it.
+        /// </summary>
+        public static XmlNode CreateRootNode(XmlDocument xml, string strNodeName)
+        {
+            return AppendRootNode(xml, strNodeName);
+        }
+
+        /// <summary>
+        /// Appends a child element named strNodeName to xNode and returns it.
+        /// </summary>
+        public static XmlNode CreateNode(XmlNode xNode, string strNodeName)
+        {
+            return AppendChildNode(xNode, strNodeName);
+        }
+
         public static XmlNode AppendRootNode(XmlDocument xml, string strNodeName)
         {
             if (xml == null)
