@@ -35,6 +35,11 @@ namespace GALMETRA.NetCDF
             ReadOnly,
 
             /// <summary>
+            /// The file will be opened readonly, as with ReadOnly
+            /// </summary>
+            READ_ONLY_BUFFERED,
+
+            /// <summary>
             /// The file must exist. Data can be written to the file
             /// </summary>
             Write,
@@ -203,6 +208,7 @@ namespace GALMETRA.NetCDF
                     CheckErrors(NetCDFWrapper.nc__open(filePath, NetCDFWrapper.NC_WRITE, out m_ncId));
                     break;
                 case FileMode.ReadOnly:
+                case FileMode.READ_ONLY_BUFFERED:
                     CheckErrors(NetCDFWrapper.nc__open(filePath, NetCDFWrapper.NC_NOWRITE, out m_ncId));
                     break;
                 // nc_create leaves the new file in define mode. nc_enddef switches it to data

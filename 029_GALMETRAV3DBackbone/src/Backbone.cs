@@ -9,7 +9,7 @@ using Portal.Infrastructure.Interface;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Resources;
-using Microsoft.Practices.Unity;
+using Unity;
 
 using GALMETRA.V3D.Exceptions;
 using GALMETRA.V3D.Backbone.Services;
@@ -1291,7 +1291,7 @@ namespace GALMETRA.V3D.Backbone
             {
                 // Resolved from the container on every call, so the registration can change
                 // between serializations.
-                return Container.Main.Resolve<IPersistence>();
+                return Portal.Infrastructure.Interface.Container.Main.Resolve<IPersistence>();
             }
         }
 

@@ -1,4 +1,3 @@
-using GALMETRA.V3D.Core;
 
 namespace GALMETRA.V3D.Backbone
 {

@@ -1,5 +1,4 @@
 using System;
-using GALMETRA.V3D.Core.Shapes;
 
 namespace GALMETRA.V3D.Backbone
 {

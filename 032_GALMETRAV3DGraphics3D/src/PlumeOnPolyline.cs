@@ -7,20 +7,10 @@ using GALMETRA.V3D.Backbone.Services;
 using GALMETRA.V3D.Backbone.Services.RenderServices;
 using GALMETRA.V3D.Backbone.Utility;
 using GALMETRA.V3D.Business.Model;
+using GALMETRA.V3D.GeoCalc;
 
 namespace GALMETRA.V3D.Graphics3D
 {
-    [Serializable]
-    public class PointD
-    {
-        public double X { get; set; }
-        public double Y { get; set; }
-        public PointD(double x, double y)
-        {
-            X = x;
-            Y = y;
-        }
-    }
     /// <summary>
     /// 沿折线绘制竖直的剖面
     /// </summary>

@@ -242,7 +242,18 @@ namespace GALMETRA.V3D.Interface
         CellFacePlugin,
         DataObject,
         ZoneBudgetZoneNumber,
-        WellModel
+        WellModel,
+        // Members the callers use.
+        ATTRIBUTE_CFVALUE_SPATIALATTRIBUTE,
+        DATA_OBJECT,
+        ELEMENT,
+        GUID,
+        MULTI,
+        OBJECT,
+        ObjectId,
+        SENDER,
+        UPDATED_DATA,
+        VIEWER
     }
 
     /// <summary>
@@ -563,6 +574,41 @@ namespace GALMETRA.V3D.Interface
         LaunchDefineZoneBudgetZone,
         LaunchCreateParticlesByPoints,
         LaunchDefinePumpingWellFromCMWorkflow,
-        ImportPumpingWellToNewWell
+        ImportPumpingWellToNewWell,
+        // Members the callers use.
+        ADD_ATTRIBUTE,
+        ALL_ITEMS,
+        ATTRIBUTES_UPDATED_BY_RELOAD_CSV_FILES,
+        CHANGE_HEAD_ATTRIBUTE_COLORING,
+        COMMAND,
+        CURRVIEW_CLEAR,
+        CUSTOM_STYLE_SETTINGS_CHANGED,
+        Change_Object_Request_Event,
+        Command,
+        DATA_REFRESHED,
+        EventChanged,
+        EventGeometryUpdated,
+        FEATUTRE_UPDATE,
+        GEOMETRY_CHANGE,
+        GraphicsChanged,
+        MODEL_UPDATED,
+        OBJECT_CHANGED,
+        OPENMI_ALL_VALUES,
+        PLUGIN_UPDATE,
+        PROJECT_LOAD_COMPLETE,
+        PluginChanged,
+        PropertyPaneChanged,
+        RELOAD_DATA,
+        REMOVE_OBJECT_FROM_VIEW,
+        REQ_2D_UPDATE,
+        SETTINGS_CHANGED,
+        STATE_CHANGED,
+        UNDO_REDO,
+        UPDATED_DATA_ALREADY_EXISTS,
+        UPDATE_OBJECT,
+        Update,
+        UpdatePlugin,
+        VIEW_SETTINGS_CHANGED,
+        VISIBILITY_CHANGE
     }
 }

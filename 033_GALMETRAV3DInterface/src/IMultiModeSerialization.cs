@@ -17,8 +17,12 @@ namespace GALMETRA.V3D.Interface
 		/// Writes less: raw data may be left out or replaced by a smaller copy, so a partial
 		/// document may not restore everything.
 		/// </summary>
-		Partial
-	}
+		Partial,
+        // Members the callers use.
+        Extended,
+        SerializeObject,
+        undefined
+    }
 	
 	/// <summary>
 	/// This interface defines a object which can serialize

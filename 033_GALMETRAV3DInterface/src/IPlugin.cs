@@ -127,6 +127,36 @@ namespace GALMETRA.V3D.Interface
         /// Highest value so far; the next type takes 84.
         /// </summary>
         ptUsgWaterTablePlugin = 83,
+        // Members the callers use.
+        ANALYTICS2D = 84,
+        BH_GW = 85,
+        BH_GWL = 86,
+        BH_HSigmaSigma = 87,
+        BH_Surface = 88,
+        BH_W = 89,
+        BH_WTInterpolator = 90,
+        BorderSurface3D = 91,
+        Clipper = 92,
+        Controller = 93,
+        Drawable = 94,
+        Graphics = 95,
+        Grid2D = 96,
+        Grid3D = 97,
+        GridPipe3D = 98,
+        IrregularTriangularPrism3D = 99,
+        Listener = 100,
+        OBJECT = 101,
+        PLUGIN_IWINDOW = 102,
+        Pipe3D = 103,
+        PlugInGridArray = 104,
+        PlugInGridIJK = 105,
+        Renderer = 106,
+        Shape3D = 107,
+        Three_dim_drawable = 108,
+        UnstructuredGridSurface = 109,
+        UnstructuredGridSurfaces = 110,
+        plugin_surface = 111,
+        ptView = 112
     }
 
     /// <summary>

@@ -905,13 +905,21 @@ namespace GALMETRA.V3D.Business.Model
         public string GetSchema()
         {
             string str =
-                "<Geometry xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" Name=\"Surface\" xmlns=\"http://schemas.example/geometry\">" +
+                "<Geometry xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" Name=\"Surface\" xmlns=\"http://schemas.example/aquamod/geometry\">" +
                 "   <Element Name=\"Surface\" Type=\"Surface\" Kind=\"quad\" xmlns=\"\">" +
                 "    <Sub Type=\"facets\" Key=\"SrfFacets\" />" +
                 "    <Sub Type=\"normals\" Key=\"SrfNormals\" />" +
                 "  </Element>" +
                 " </Geometry>";
             return str;
+        }
+
+        /// <summary>
+        /// A surface has no 2D view.
+        /// </summary>
+        public string GetSchemaFor2DView()
+        {
+            throw new NotSupportedException();
         }
 
         public double[] GetDouble(string key)

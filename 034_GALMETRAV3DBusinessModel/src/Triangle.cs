@@ -3,6 +3,7 @@ using System.Data;
 using System.Collections.Generic;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.GeoCalc.Triangulation;
+using GALMETRA.V3D.GeoCalc;
 using GALMETRA.V3D.Exceptions;
 using GALMETRA.V3D.Backbone;
 

@@ -4,6 +4,7 @@ using GALMETRA.V3D.Backbone;
 using System.Drawing;
 using System.ComponentModel;
 using GALMETRA.V3D.Backbone.Utility;
+using Utility = GALMETRA.V3D.Backbone.Utility;
 using System.Xml;
 
 namespace GALMETRA.V3D.Settings {

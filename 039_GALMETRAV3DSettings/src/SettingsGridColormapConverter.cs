@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Xml;
 using GALMETRA.V3D.Backbone;
-using GALMETRA.V3D.Backbone.Services.DataServices;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
 using GALMETRA.V3D.Backbone.Utility;
 

@@ -10,7 +10,6 @@ using GALMETRA.V3D.Backbone.Services.SettingsServices;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
 using GALMETRA.V3D.Backbone.Utility;
 
-using SchemaXML;
 
 namespace GALMETRA.V3D.Settings
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALMETRA.V3D.Schemas.General;
-using GALMETRA.V3D.Backbone.Common;
 using GALMETRA.V3D.Exceptions;
 using GALMETRA.V3D.Backbone.Services;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
@@ -11,12 +9,8 @@ using System.Xml.Serialization;
 
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.Utility;
-using GALMETRA.V3D.Schemas.VectorState;
-using GALMETRA.V3D.Backbone.TextFormatting;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Schemas.Geometry;
-using GALMETRA.V3D.Exceptions.Services;
-using GALMETRA.V3D.Schemas.FileFormat;
 using GALMETRA.V3D.Backbone.Services.SettingsServices;
 
 namespace GALMETRA.V3D.Settings

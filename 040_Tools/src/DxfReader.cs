@@ -110,6 +110,7 @@ namespace Tools
 		const int LWP_VERT_COUNT = 57;
 		const int DWGCODEPAGE = 58;
 		const int SEVENTY_THREE = 59;
+		const int FACE_3D = 60;
 		const int UNRECOGNIZED_TAG = -1;
 
 		public const int _LINE_ENTITY = 0;
@@ -158,7 +159,7 @@ namespace Tools
 			{ "BLOCK", BLOCK },{ "ONE",ONE }, {"ENDBLK", ENDBLK},
 			{ "42", FORTY_TWO }, { "43", FORTY_THREE }, { "3", THREE },
 			{"LWPOLYLINE", LWPLINE }, { "39", LWP_THICKNESS }, { "90", LWP_VERT_COUNT },
-			{"$DWGCODEPAGE", DWGCODEPAGE },
+			{"$DWGCODEPAGE", DWGCODEPAGE }, {"3DFACE", FACE_3D },
 			{"",  UNRECOGNIZED_TAG}
 		};
 
@@ -1091,6 +1092,10 @@ namespace Tools
 									parse_text(dxf, coord_type);
 									break;
 
+								case FACE_3D:
+									parse_face_3D(dxf, coord_type);
+									break;
+
 								case ENDBLK:
 									// Registered under its name, so a later block with the same
 									// name replaces the earlier one.
@@ -1734,6 +1739,18 @@ namespace Tools
 		}
 
 		/// <summary>
+		/// The next segment of a polyline: a new line on the same layer, with the same coordinate
+		/// type, as the one before.
+		/// </summary>
+		static DXF_LINE NextSegment(DXF_LINE previous, int coord_type)
+		{
+			DXF_LINE line = new DXF_LINE();
+			line.LayerName = previous.LayerName;
+			line.Coord_Type(coord_type);
+			return line;
+		}
+
+		/// <summary>
 		/// Emits one line per pair of consecutive vertices, with the current vertex as start and
 		/// the previous one as end.
 		/// </summary>
@@ -1810,16 +1827,15 @@ namespace Tools
 											m_current_block.m_entities.Add(_3dline);
 											int dxfColor = _3dline.DxfColor;
 											// A fresh line is needed because the old one now
-											// belongs to a block or a listener; only the color
-											// carries over. The layer goes back to "0" and
-											// Coord_Type to 1.
-											_3dline = new DXF_LINE();
+											// belongs to a block or a listener; its layer,
+											// coordinate type and color carry over.
+											_3dline = NextSegment(_3dline, coord_type);
 											_3dline.DxfColor = dxfColor;
 										}
 										else {
 											OnEntityParsed(this, new DxfReaderEventArgs(_3dline));
 											int dxfColor = _3dline.DxfColor;
-											_3dline = new DXF_LINE();
+											_3dline = NextSegment(_3dline, coord_type);
 											_3dline.DxfColor = dxfColor;
 										}
 									}
@@ -1828,13 +1844,13 @@ namespace Tools
 									if (m_current_block != null) {
 										m_current_block.m_entities.Add(_3dline);
 										int dxfColor = _3dline.DxfColor;
-										_3dline = new DXF_LINE();
+										_3dline = NextSegment(_3dline, coord_type);
 										_3dline.DxfColor = dxfColor;
 									}
 									else {
 										OnEntityParsed(this, new DxfReaderEventArgs(_3dline));
 										int dxfColor = _3dline.DxfColor;
-										_3dline = new DXF_LINE();
+										_3dline = NextSegment(_3dline, coord_type);
 										_3dline.DxfColor = dxfColor;
 									}
 								}
@@ -1860,13 +1876,13 @@ namespace Tools
 								if (m_current_block != null) {
 									m_current_block.m_entities.Add(_3dline);
 									int dxfColor = _3dline.DxfColor;
-									_3dline = new DXF_LINE();
+									_3dline = NextSegment(_3dline, coord_type);
 									_3dline.DxfColor = dxfColor;
 								}
 								else {
 									OnEntityParsed(this, new DxfReaderEventArgs(_3dline));
 									int dxfColor = _3dline.DxfColor;
-									_3dline = new DXF_LINE();
+									_3dline = NextSegment(_3dline, coord_type);
 									_3dline.DxfColor = dxfColor;
 								}
 							}
@@ -2224,6 +2240,9 @@ namespace Tools
 						break;
 					case TEXT:
 						parse_text(dxf, coord_type);
+						break;
+					case FACE_3D:
+						parse_face_3D(dxf, coord_type);
 						break;
 
 					case ZERO:

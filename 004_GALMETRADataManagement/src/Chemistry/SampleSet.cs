@@ -226,7 +226,6 @@ namespace GALMETRA.DataManagement.Chemistry
                         parameterJoins.Add(subquery, aliasField);
                     }
 
-                    queryCondition.Value = aliasNameMapper[subqueryField];
                 }
             }
 

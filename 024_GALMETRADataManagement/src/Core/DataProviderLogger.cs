@@ -1,6 +1,7 @@
 using System;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Internal;
+using Logger = GALMETRA.Common.Logger;
 
 namespace GALMETRA.DataManagement.Core
 {

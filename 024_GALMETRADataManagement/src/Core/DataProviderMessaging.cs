@@ -1,6 +1,7 @@
 using System;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Internal;
+using Messaging = GALMETRA.Common.Messaging;
 
 namespace GALMETRA.DataManagement.Core
 {

@@ -19,6 +19,16 @@ namespace GALMETRA.V3D.Interface.Constants
         /// <summary>
         /// Polygons
         /// </summary>
-        Polygons = 3
+        Polygons = 3,
+
+        // Other spellings the callers use for the same three kinds.
+        point = Points, POINT = Points, PointD = Points,
+        line = Lines, LINE = Lines,
+        polygon = Polygons, POLYGON = Polygons,
+
+        /// <summary>
+        /// Triangles given by their vertices
+        /// </summary>
+        VertexTriangle = 4
     }
 }

@@ -7,6 +7,9 @@ namespace GALMETRA.V3D.Interface.Constants
         /// </summary>
         XZ = 1,
         YZ = 2,
-        RANDOM = 3
+        RANDOM = 3,
+        // Members the callers use.
+        ROW = 4,
+        COLUMN = 5
     }
 }

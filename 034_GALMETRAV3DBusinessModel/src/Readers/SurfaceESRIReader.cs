@@ -75,8 +75,9 @@ namespace GALMETRA.V3D.Business.Model.Readers
                 for (int row = 0; row < m_rowCount; row++)
                 {
                     tenPercentRowCounter++;
-                    // File rows run north to south, so row 0 is at the top edge.
-                    double y = top - resolution * row;
+                    // File rows run north to south, so row 0 is the top row of cells. Each value
+                    // sits at its cell's lower-left corner, as x does, so the last row is at bot.
+                    double y = top - resolution * (row + 1);
                     tmpString = reader.ReadLine();
                     String[] tmpStringArray = tmpString.Split(new char[] { ' ' },
                                                             StringSplitOptions.RemoveEmptyEntries);

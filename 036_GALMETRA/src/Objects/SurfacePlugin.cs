@@ -1,13 +1,11 @@
 using System;
 using System.Data;
 using GALMETRA.V3D.Interface;
-using GALMETRA.V3D.Mediator;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.CFunctions;
 using GALMETRA.V3D.Business.Model;
 using System.Collections;
 using System.Collections.Generic;
-using GALMETRA.V3D.Schemas.geom;
 using GALMETRA.V3D.Backbone.Services;
 using GALMETRA.V3D.Backbone.Services.SettingsServices;
 using Portal.Infrastructure.Interface;

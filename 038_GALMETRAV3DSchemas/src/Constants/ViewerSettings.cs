@@ -23,6 +23,29 @@ namespace GALMETRA.V3D.Schemas.Constants
         PageIsosurfacesGeneral = 13,
         PageZalnevexLegendGeneral = 14,
         PageStandAloneLabel = 15,
+        // Other names the callers use for the same kinds.
+        Vertices = PageVerticesGeneral,
+        Vectices = PageVerticesGeneral,
+        Vertex3dGeneralPage = PageVerticesGeneral,
+        Edge3dGeneralPage = PageLinesGeneral,
+        Polygons = PagePolygonGeneral,
+        General = PagePolygonGeneral,
+        Colors = PageColors,
+        Vertex3dColorPage = PageColors,
+        LabelingVertices = PageLabelsGeneral,
+        Labels = PageLabelsGeneral,
+        Vertex3dLabelGeneralPage = PageLabelsGeneral,
+        Vertex3dLabelFormatPage = PageLabelsFormat,
+        Time = PageTimeGeneral,
+        DxfStyle = PageTimeGeneral,
+        Vertex3dSizeByAttributePages = PageVerticesSizeByAttribute,
+        Colormap = PageZalnevexColormapsGeneral,
+        ColorMaps = PageZalnevexColormapsGeneral,
+        Isosurfaces = PageIsosurfacesGeneral,
+        IsoSurfaces = PageIsosurfacesGeneral,
+        Legend = PageZalnevexLegendGeneral,
+        StandaloneLabel = PageStandAloneLabel,
+        Labels_General = PageStandAloneLabel,
     }
 
     /// <summary>
@@ -34,7 +57,14 @@ namespace GALMETRA.V3D.Schemas.Constants
         Points = 1,
         PolyLines = 2,
         Polygons = 3,
-        Surface = 4
+        Surface = 4,
+        // Other names the callers use for the same kinds.
+        Vertices = Points,
+        Dimension = Points,
+        PointD = Points,
+        Geometry = Points,
+        DxfLines = PolyLines,
+        DxfLinesElement = PolyLines,
     }
 
     /// <summary>
@@ -58,6 +88,17 @@ namespace GALMETRA.V3D.Schemas.Constants
         ZalnevexPlume = 13,
         Dxf = 14,
         Label = 15,
+        // Other names the callers use for the same kinds.
+        Vertices = Points,
+        Single = Points,
+        Lines = PolyLines,
+        DXF = Dxf,
+        DxfDataContainerElement = Dxf,
+        DataObject = ZalnevexCrossSection,
+        Dimensions = ZalnevexWells,
+        Multi = ZalnevexWells,
+        Plume = ZalnevexPlume,
+        Geometry = ZalnevexPlume,
     }
 
     /// <summary>

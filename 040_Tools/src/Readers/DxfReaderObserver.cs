@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALMETRA.V3D.GeoCalc.Triangulation.Gis;
-using GALMETRA.V3D.HighOrder.Native;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Tools;
 using GALMETRA.IO;
-using DxfReader;
+using static Tools.DxfReader;
 
 namespace Tools.Readers
 {
@@ -163,9 +161,8 @@ namespace Tools.Readers
                 }
 
                 // Every entity, whether its layer was just added or already known, receives the
-                // provider of the last layer in the list. It does not receive its own layer's
-                // provider.
-                entity.ZProvider = m_layers.Last().ZProvider;
+                // provider of its own layer.
+                entity.ZProvider = m_layers.First(l => l.LayerName == entity.LayerName).ZProvider;
             }
         }
 

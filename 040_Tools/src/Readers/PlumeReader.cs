@@ -11,7 +11,6 @@ using GALMETRA.NetCDF;
 using GALMETRA.NetCDF.Native;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Tools;
-using GALMETRA.V3D.Tools.Readers;
 using GALMETRA.IO;
 using Microsoft.Win32.SafeHandles;
 

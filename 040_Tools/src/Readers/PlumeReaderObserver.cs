@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALMETRA.V3D.GeoCalc.Triangulation.Gis;
-using GALMETRA.V3D.HighOrder.Native;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Tools;
 using GALMETRA.IO;

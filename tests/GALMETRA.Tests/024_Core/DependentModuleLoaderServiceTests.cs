@@ -5,6 +5,7 @@ using System.IO;
 using GALMETRA.AnonymousUsage;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
+using UserFolders = GALMETRA.DataManagement.Infrastructure.Library.FilesAndFolders;
 using Xunit;
 
 namespace GALMETRA.Tests.Core
@@ -29,9 +30,10 @@ namespace GALMETRA.Tests.Core
         /// </summary>
         private class CatalogProduct : IProduct
         {
-            public CatalogProduct(params string[] catalog) { ProfileCatalog = catalog; }
+            public CatalogProduct(params string[] catalog) : this("LoaderTest", catalog) { }
+            public CatalogProduct(string name, string[] catalog) { ProductName = name; ProfileCatalog = catalog; }
             public IEnumerable<string> ProfileCatalog { get; }
-            public string ProductName => "LoaderTest";
+            public string ProductName { get; }
             public string ShortName => "LT";
             public string ProductVersion => "1.0";
             public string Edition => "";
@@ -81,6 +83,40 @@ namespace GALMETRA.Tests.Core
             }
             finally
             {
+                Product.SetProduct(previous);
+            }
+        }
+
+        [Fact]
+        public void RunLoadsEnabledCustomModulesAndSkipsThoseInTheUnloadFile()
+        {
+            IProduct previous = Product.CurrentProduct;
+            string name = "LoaderTest" + Guid.NewGuid().ToString("N");
+            string productFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), name);
+            Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.024");
+            Logger.LogFile = name + ".log";
+            try
+            {
+                Product.SetProduct(new CatalogProduct(name, new string[0]));
+                string probe = Path.Combine(productFolder, "Modules", "Probe");
+                string off = Path.Combine(productFolder, "Modules", "Off");
+                Directory.CreateDirectory(probe);
+                Directory.CreateDirectory(off);
+                // details.txt: name, description, entry assembly, version.
+                File.WriteAllLines(Path.Combine(probe, "details.txt"), new[] { "Probe", "Test module", typeof(LoaderProbeModule).Assembly.Location, "1.0" });
+                File.WriteAllLines(Path.Combine(off, "details.txt"), new[] { "Off", "Switched off", "GALMETRA.SwitchedOff.dll", "1.0" });
+                File.WriteAllLines(Path.Combine(UserFolders.UserApplicationFolder, "unload"), new[] { "GALMETRA.SwitchedOff.dll" });
+                int before = LoaderProbeModule.Loads;
+
+                DependentModuleLoaderService.Run();
+
+                Assert.Equal(before + 1, LoaderProbeModule.Loads);
+                Assert.DoesNotContain("GALMETRA.SwitchedOff.dll", File.ReadAllText(Logger.LogFilePath));
+            }
+            finally
+            {
+                Directory.Delete(UserFolders.UserApplicationFolder, true);
+                Directory.Delete(productFolder, true);
                 Product.SetProduct(previous);
             }
         }

@@ -16,7 +16,7 @@ namespace GALMETRA.DataManagement.Core.Project
     {
         public ProjectFile()
         {
-            CreationMode = ProjectCreationMode.SCRATCH;
+            CreationMode = ProjectCreationMode.Default;
         }
 
         public string DataSourceType { get; set; }

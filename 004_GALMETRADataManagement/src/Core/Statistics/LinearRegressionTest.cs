@@ -56,9 +56,9 @@ namespace GALMETRA.DataManagement.Core.Statistics
 
             double n = result.PointCount;
 
-            // If either sum is exactly zero, the fit is reported as zero. Identical x values make
-            // the denominator zero and give a non-finite result.
-            if (xSum != 0 && ySum != 0)
+            // Identical x values (zero denominator) or constant y values leave no fit and give
+            // zero; x or y values that merely sum to zero are fitted like any others.
+            if ((n * xxSum - xSum * xSum) != 0 && (n * yySum - ySum * ySum) != 0)
             {
                 result.Y_Intercept = (ySum * xxSum - xSum * xySum) / (n * xxSum - xSum * xSum);
 

@@ -1,3 +1,5 @@
+using GALMETRA.Common;
+
 namespace GALMETRA.DataManagement.ProjectManager.ProjectTree
 {
     /// <summary>

@@ -80,7 +80,14 @@ namespace GALMETRA.V3D.Exceptions
             GetDataObjectSettingsFailed,
             NoBoundaryCondtions,
             SurfaceDoesNotCoverModelArea,
-            TimeScheduleOutOfRange
+            TimeScheduleOutOfRange,
+            // Codes the callers use.
+            ARGUMENT_BAD_VALUE,
+            BAD_DATA,
+            NAN_POINT,
+            ObjectDoesNotExist,
+            SettingsStyleAplyingError,
+            SurfaceWrongSerialization
         }
 
         #region Fields

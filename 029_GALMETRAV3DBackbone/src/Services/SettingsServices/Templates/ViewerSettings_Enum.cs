@@ -39,7 +39,10 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "Middle")]
         Middle,
         [XmlEnum(Name = "End")]
-        End
+        End,
+        // Members the callers use.
+        START = Start,
+        MIDDLE = Middle
     }
 
     [Serializable]
@@ -50,7 +53,9 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "Parallel")]
         Parallel,
         [XmlEnum(Name = "Perpendicular")]
-        Perpendicular
+        Perpendicular,
+        // Members the callers use.
+        NORMAL = Perpendicular
     }
 
     [Serializable]
@@ -64,7 +69,9 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "On the line")]
         OnTheLine,
         [XmlEnum(Name = "Below")]
-        Below
+        Below,
+        // Members the callers use.
+        ON_LINE = OnTheLine
     }
 
     [Serializable]
@@ -73,7 +80,13 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "Dash")]
         Dash,
         [XmlEnum(Name = "Solid")]
-        Solid
+        Solid,
+        // Members the callers use.
+        Dot,
+        Dotted,
+        Polyline,
+        Simple,
+        ThinSolid
     }
 
     [Serializable]
@@ -82,7 +95,11 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "Numeric")]
         Numeric,
         [XmlEnum(Name = "Scientific")]
-        Scientific
+        Scientific,
+        // Members the callers use.
+        FixDecimal,
+        Float,
+        SINGLE_PRECISION
     }
 
     [Serializable]
@@ -99,7 +116,10 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "PieChart")]
         PieChart,
         [XmlEnum(Name = "Arrow")]
-        Arrow
+        Arrow,
+        // Members the callers use.
+        TriangleMarker,
+        VerticalMarker
     }
 
     /// <summary>
@@ -135,7 +155,15 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "CrossSection")]
         CrossSection,
         [XmlEnum(Name = "Horizontal")]
-        Horizontal
+        Horizontal,
+        // Members the callers use.
+        All,
+        Slice,
+        XY,
+        XZ,
+        YZ,
+        soLayerMap,
+        ByRow = Row
     }
 
     [Serializable]
@@ -146,7 +174,13 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "Horizontal")]
         Horizontal,
         [XmlEnum(Name = "CrossSection")]
-        CrossSection
+        CrossSection,
+        // Members the callers use.
+        Polyline,
+        VerticalSlice,
+        vertical = Vertical,
+        horizontal = Horizontal,
+        crossSection = CrossSection
     }
 
     /// <summary>
@@ -186,7 +220,9 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "Cells")]
         Cells,
         [XmlEnum(Name = "Surface")]
-        Surface
+        Surface,
+        // Members the callers use.
+        Mosaic
     }
 
     /// <summary>
@@ -198,7 +234,13 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "2D")]
         Viewer2D,
         [XmlEnum(Name = "3D")]
-        Viewer3D
+        Viewer3D,
+        // Members the callers use.
+        All3D,
+        SceneViewer,
+        SceneViewerControl,
+        View3D,
+        TimeView
     }
 
     [Serializable]
@@ -209,6 +251,38 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "ByAttribute")]
         ByAttribute,
         [XmlEnum(Name = "Custom")]
-        Custom
+        Custom,
+        // Members the callers use.
+        Attribute,
+        Base,
+        CellAttribute,
+        Color,
+        ColorAttribute,
+        ColorByCondition,
+        Colored,
+        Colormap,
+        ConstColor,
+        CustomColor,
+        Default,
+        EntryDefault,
+        Fixed,
+        Gradual,
+        Homogen,
+        Normal,
+        OneColor,
+        RandomSegment,
+        STATIC,
+        SetByAttribute,
+        SingleColor,
+        Solid,
+        USEATTRIBUTE,
+        UseCustomColor,
+        UseSourceColorMap,
+        UserDefinedColor,
+        ZoneColor,
+        soAutoColor,
+        Autosegment,
+        FixedColor,
+        Specific
     }
 }

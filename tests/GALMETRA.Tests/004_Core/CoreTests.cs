@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using GALMETRA.DataManagement.Core.Import;
+using GALMETRA.DataManagement.Core.Querying;
+using GALMETRA.DataManagement.Core.Statistics;
+using Xunit;
+
+namespace GALMETRA.Tests.CoreLibrary
+{
+    public class CoreTests
+    {
+        [Fact]
+        public void RegressionFitsALine()
+        {
+            var result = LinearRegressionTest.Run(new List<double> { 1, 2, 3, 4 }, new List<double> { 3, 5, 7, 9 });
+
+            Assert.True(result.Success);
+            Assert.Equal(2.0, result.Slope, 10);
+            Assert.Equal(1.0, result.Y_Intercept, 10);
+            Assert.Equal(1.0, result.R_Squared, 10);
+        }
+
+        [Fact]
+        public void RegressionFitsXValuesThatSumToZero()
+        {
+            // Centred x values (sum 0) are an ordinary fit, not "no fit".
+            var result = LinearRegressionTest.Run(new List<double> { -1, 0, 1 }, new List<double> { 1, 3, 5 });
+
+            Assert.Equal(2.0, result.Slope, 10);
+            Assert.Equal(3.0, result.Y_Intercept, 10);
+            Assert.Equal(1.0, result.R_Squared, 10);
+        }
+
+        [Fact]
+        public void RegressionNeedsTwoPoints()
+        {
+            Assert.False(LinearRegressionTest.Run(new List<double> { 1 }, new List<double> { 2 }).Success);
+        }
+
+        [Fact]
+        public void ExpressionTokensKeepBracketedFieldNames()
+        {
+            Assert.Equal(new[] { "[a b]", "*", "2", "+", "x" }, ExpressionParser.Tokenize("[a b]*2 + x"));
+        }
+
+        [Fact]
+        public void ImportSummaryCountsAndReportsEachFile()
+        {
+            var summary = new ImportSummary();
+            summary.Results.Add(new ImportFileResult { File = "/data/a.csv", Result = FileImportResult.Success });
+            summary.Results.Add(new ImportFileResult { File = "/data/b.csv", Result = FileImportResult.MappingError });
+
+            string report = summary.GenerateReport();
+
+            Assert.Equal(1, summary.FilesImported);
+            Assert.Equal(1, summary.FilesFailed);
+            Assert.Contains("-= File 2 - b.csv =-", report);
+            Assert.Contains("Result: MappingError", report);
+            Assert.Equal("Mapping Error", FileImportResult.MappingError.GetDescription());
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.Drawing;
+using GALMETRA.V3D.Backbone;
+using GALMETRA.V3D.Backbone.Services.SettingsServices;
+using Xunit;
+
+namespace GALMETRA.Tests.Backbone
+{
+    public class BackboneTests
+    {
+        [SettingsPage("/Style")]
+        private class StylePage : PropertyTable { }
+
+        [SettingsPage("/Lines/General")]
+        private class LinePage : PropertyTable
+        {
+            public LinePage() { Properties.Add(new PropertySpec("LineWidth", typeof(int), "Style", "Line width")); }
+            public override void InitiateTable() { this["LineWidth"] = 1; }
+        }
+
+        [Fact]
+        public void ViewerSettings_AreFoundByTheirPath_ThroughNestedPages()
+        {
+            var objectSettings = new ObjectSettings();
+            Guid viewId = Guid.NewGuid();
+            objectSettings.SetViewer(viewId, "View3D", new ExternalSettings());
+            var style = new StylePage();
+            objectSettings.RegisterSettings(viewId, style, "Style", "Viewer dependent settings");
+
+            var line = new LinePage { Path = "/Style/Lines/General" };
+            line.InitiateTable();
+            style.Properties.Add(new PropertySpec(line.Path, line.GetType(), "Style", line.Path));
+            style[line.Path] = line;
+
+            PropertyTable viewerValue = objectSettings.GetExternalSettings(viewId).Value;
+            Assert.Same(style, viewerValue["/Style"]);
+            Assert.Same(line, viewerValue.GetByPath("/Style/Lines/General"));
+            Assert.Equal(1, viewerValue.GetByPath("/Style/Lines/General")["LineWidth"]);
+            Assert.Null(viewerValue.GetByPath("/Style/Polygon/General"));
+        }
+
+        [Fact]
+        public void RegisterSettings_SamePathTwice_ReplacesTheTableButKeepsOneSpec()
+        {
+            var objectSettings = new ObjectSettings();
+            var first = new StylePage();
+            var second = new StylePage();
+            objectSettings.RegisterSettings(first, "Style", "first");
+            objectSettings.RegisterSettings(second, "Other", "second");
+
+            Assert.Same(second, objectSettings.Value["/Style"]);
+            Assert.Equal(1, objectSettings.Value.Properties.Count);
+            Assert.Equal("Style", objectSettings.Value.Properties[0].Category);
+        }
+
+        private static readonly Color[] RedGreenBlue = { Color.FromArgb(255, 0, 0), Color.FromArgb(0, 255, 0), Color.FromArgb(0, 0, 255) };
+
+        [Fact]
+        public void ColorTemplate_Stretched_InterpolatesBetweenNeighbours_AndClamps()
+        {
+            var template = new ColorTemplate("rgb", ColorTemplate.ColorTemplateType.Stretched, RedGreenBlue);
+
+            // Halfway from red to green; each channel is truncated toward the first color.
+            Assert.Equal(Color.FromArgb(128, 127, 0).ToArgb(), template.GetColor(0.25).ToArgb());
+            Assert.Equal(Color.FromArgb(0, 0, 255).ToArgb(), template.GetColor(7).ToArgb());
+            Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), template.GetColor(-3).ToArgb());
+        }
+
+        [Fact]
+        public void ColorTemplate_Classified_SnapsToTheNearerClass_ZonesPickByNumber()
+        {
+            var classified = new ColorTemplate("rgb", ColorTemplate.ColorTemplateType.Classified, RedGreenBlue);
+            Assert.Equal(RedGreenBlue[0].ToArgb(), classified.GetColor(0.2).ToArgb());
+            Assert.Equal(RedGreenBlue[1].ToArgb(), classified.GetColor(0.25).ToArgb());
+
+            var zones = new ColorTemplate("rgb", ColorTemplate.ColorTemplateType.Zones, RedGreenBlue);
+            Assert.Equal(RedGreenBlue[2].ToArgb(), zones.GetColor(3).ToArgb());
+        }
+    }
+}
