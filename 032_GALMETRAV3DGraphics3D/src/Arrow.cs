@@ -1,6 +1,5 @@
 using OpenGL;
 using System;
-using GALMETRA.V3D.Model;
 
 namespace GALMETRA.V3D.Graphics3D
 {

@@ -3,10 +3,10 @@ using System.Drawing;
 
 using GALMETRA.V3D.Schemas.Geometry;
 using GALMETRA.V3D.Interface;
-using GALMETRA.V3D.Model;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.Utility;
 using GALMETRA.V3D.Backbone.Services;
+using SettingsServices = GALMETRA.V3D.Backbone.Services.SettingsServices;
 
 using OpenGL;
 

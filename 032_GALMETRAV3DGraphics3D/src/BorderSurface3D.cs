@@ -7,7 +7,6 @@ using GALMETRA.V3D.Settings;
 using OpenGL;
 using System.Xml.Serialization;
 using GALMETRA.V3D.Backbone;
-using GALMETRA.V3D.Backbone.ServiceInterface;
 using GALMETRA.V3D.Backbone.Services;
 using GALMETRA.V3D.Backbone.Services.SettingsServices;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
@@ -1091,7 +1090,7 @@ namespace GALMETRA.V3D.Graphics3D
                 AddFromTriangle(m_boundary[i], m_boundary[i + 1], m_boundary[i + 2], valsB[i], valsB[i + 1], valsB[i + 2], cutted);
             }
             double[] vs = new double[3];
-            ColorGL colorUnit = new ColorGL(Color.Olive);
+            ColorGL colorUnit = new ColorGL(System.Drawing.Color.Olive);
             // The color scale uses the attribute range reported for the owner and key. That can
             // differ from the range GetMinMax finds over the grid nodes.
             Utilities.GetMinMaxAttribute(m_refObject, m_isoCFValueKey, out m_minAttrValue, out m_maxAttrValue);

@@ -27,7 +27,7 @@ namespace GALMETRA.V3D.Graphics3D
         private int m_height;
         private Bitmap m_bmp = null;
 
-        private Color m_backgroundColor = Color.Black;
+        private Color m_backgroundColor = System.Drawing.Color.Black;
         private int m_outlineThickness;
         private int m_decimals;
         private double m_xpos; // horizontal position of the legend on screen, as a fraction of the window width
@@ -287,7 +287,7 @@ namespace GALMETRA.V3D.Graphics3D
                     float y = 1.2f * fh2 + 1.1f * i * fh1;
                     Color c = colorFunction.GetColor(val, null);
                     SolidBrush br = new SolidBrush(c);
-                    Pen p = new Pen(Color.White);
+                    Pen p = new Pen(System.Drawing.Color.White);
 
                     g.FillRectangle(br, 10, y + 0.2f * fh1, w1, fh1 / 2);
                     g.DrawRectangle(p, 10, y + 0.2f * fh1, w1, fh1 / 2);
@@ -334,7 +334,7 @@ namespace GALMETRA.V3D.Graphics3D
                     // The header offset includes 10 px, unlike the height formula above.
                     float y = 1.2f * (fh2 + 10f) + 1.1f * (counter * fh1);
 
-                    Pen p = new Pen(Color.Black);
+                    Pen p = new Pen(System.Drawing.Color.Black);
 
                     g.FillRectangle(br, x, y + 0.1f * fh1, fh1 * 2.0f, fh1 * 0.8f);
                     g.DrawRectangle(p, x, y + 0.1f * fh1, fh1 * 2.0f, fh1 * 0.8f);

@@ -4,19 +4,6 @@ using System.Drawing;
 
 namespace GALMETRA.V3D.Graphics3D
 {
-    public enum TextAlignHor
-    {
-        Left,
-        Center,
-        Right
-    }
-
-    public enum TextAlignVert
-    {
-        Top,
-        Center,
-        Bottom
-    }
     /// <summary>
     /// A direct 3D text
     /// </summary>

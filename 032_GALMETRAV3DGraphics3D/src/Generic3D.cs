@@ -251,6 +251,7 @@ namespace GALMETRA.V3D.Graphics3D
 		public Point3D WorldMinPoint
 		{
 			get { return at; }
+			set { SetWorldMinPoint(value); }
 		}
 
 		/// <summary>

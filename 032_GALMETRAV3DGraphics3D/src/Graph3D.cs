@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GALMETRA.V3D.Geometry;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -5,14 +5,9 @@ using GALMETRA.V3D.Schemas;
 using GALMETRA.V3D.Schemas.Geometry;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
-using GALMETRA.V3D.Document;
-using GALMETRA.V3D.Portal;
 using GALMETRA.V3D.Business.Model;
 using GALMETRA.V3D.Interface;
-using GALMETRA.V3D.Dictionary;
-using GALMETRA.V3D.Services.S3DResultReader;
 using OpenGL;
-using GALMETRA.V3D.Services.Database.S3DFile;
 
 namespace GALMETRA.V3D.Graphics3D
 {
@@ -51,7 +46,7 @@ namespace GALMETRA.V3D.Graphics3D
         private ColorOption m_cellsOption = ColorOption.OneColor;
         private double m_cellsTransparency = 0;
         private bool m_showOnlyActiveCells = false;
-        private Color m_cellsColor = Color.Wheat;
+        private Color m_cellsColor = System.Drawing.Color.Wheat;
 
         public GridCells3D(object refObject, Guid viewerId, IGrid3D<double> grid)
         {

@@ -4,7 +4,6 @@ namespace GALMETRA.V3D.Graphics3D
 	using System.Collections.Generic;
 	using System.Drawing;
 	using GALMETRA.V3D.Backbone;
-	using GALMETRA.V3D.Backbone.GeoSpatial;
 	using GALMETRA.V3D.Backbone.Services.SettingsServices;
 	using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
 	using GALMETRA.V3D.Business.Model;

@@ -3,14 +3,9 @@ using GALMETRA.V3D.Schemas;
 using GALMETRA.V3D.Schemas.Geometry;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
-using GALMETRA.V3D.Document;
-using GALMETRA.V3D.Portal;
 using GALMETRA.V3D.Business.Model;
 using GALMETRA.V3D.Interface;
-using GALMETRA.V3D.Dictionary;
-using GALMETRA.V3D.Services.S3DResultReader;
 using OpenGL;
-using GALMETRA.V3D.Services.Database.S3DFile;
 
 namespace GALMETRA.V3D.Graphics3D
 {

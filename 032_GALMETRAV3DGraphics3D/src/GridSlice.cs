@@ -570,7 +570,7 @@ namespace GALMETRA.V3D.Graphics3D
                 }
                 else
                 {
-                    ColorGL clr = new ColorGL(Color.Olive);
+                    ColorGL clr = new ColorGL(System.Drawing.Color.Olive);
                     clr.Colors[3] = useTransparency;
                     AddVertex(cs, 4 * 6, clr.Colors[0], clr.Colors[1], clr.Colors[2], clr.Colors[3]);
                 }

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using OpenGL;
-using GALMETRA.V3D.Model;
-using GALMETRA.V3D.Graph;
 using GALMETRA.V3D.Graphics3D;
-using GALMETRA.V3D.Cartography;
 
 namespace GALMETRA.V3D.Graphics3D
 {

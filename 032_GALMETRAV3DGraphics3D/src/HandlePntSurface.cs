@@ -7,8 +7,6 @@ using OpenGL;
 
 using GALMETRA.V3D.Interface;
 
-using Map = GALMETRA.V3D.Cartography.Map;
-using GALMETRA.V3D.Cartography;
 
 namespace GALMETRA.V3D.Graphics3D
 {
@@ -16,7 +14,7 @@ namespace GALMETRA.V3D.Graphics3D
 	/// Drags one point of a surface up or down and spreads the Z change to the points around it,
 	/// weighted by distance in XY.
 	/// </summary>
-	public class HandlePntSurface : Generic3D, IPoints, IPlugin, IModule, IListener, IControls, IMessageBus, IDraggable
+	public class HandlePntSurface : Generic3D, IPoints, IPlugin, IModule, IListener, IControls, IMessageBus, IDraggable, IModel, IEdit, IIdentifiable
 	{
 		public double SensRadius {
 			get { return m_SensRadius; }
@@ -79,7 +77,7 @@ namespace GALMETRA.V3D.Graphics3D
 		{
 			if (Graph != null)
 			{
-				Graph.Graph3D g = (Graph.Graph3D)Graph;
+				Graph3D g = (Graph3D)Graph;
 				// The marker radius follows the graph: a radius of 50 gives spheres of 0.5.
 				size = 0.01 * g.Radius;
 			}

@@ -5,8 +5,6 @@ using System.Data;
 using System.Diagnostics;
 using OpenGL;
 
-using Map = GALMETRA.V3D.Cartography.Map;
-using GALMETRA.V3D.Cartography;
 
 using GALMETRA.V3D.Interface;
 using System.Timers;

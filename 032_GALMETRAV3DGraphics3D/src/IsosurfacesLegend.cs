@@ -159,7 +159,7 @@ namespace GALMETRA.V3D.Graphics3D
                 // apart; the swatch is half a line tall, offset 0.2 line down.
                 float pos = 1.2f * strsize + 1.1f * i * textHeight;
                 var b = new SolidBrush(m_colors[i]);
-                var pen = new Pen(Color.White);
+                var pen = new Pen(System.Drawing.Color.White);
                 graphics.FillRectangle(b, 10, pos + textHeight * 0.2f, size, textHeight / 2);
                 graphics.DrawRectangle(pen, 10, pos + textHeight * 0.2f, size, textHeight / 2);
                 graphics.DrawString(m_keys[i], font2, b2, size + 20, pos);

@@ -189,7 +189,7 @@ namespace GALMETRA.V3D.Graphics3D
             return figure;
         }
 
-        public Figure2D Rectangle(GALMETRA.V3D.Backbone.Point2D point, double width, double height)
+        public Figure2D Rectangle(Point2D point, double width, double height)
         {
             Point3D[] points = new Point3D[4];
             points[0] = new Point3D();

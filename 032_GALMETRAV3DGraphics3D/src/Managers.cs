@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using GALMETRA.V3D.Interface;
-using GALMETRA.V3D.Geometry;
 using GALMETRA.V3D.Settings;
 using GALMETRA.V3D.Backbone;
-using GALMETRA.V3D.Model;
-using VIDEO;
 using System.Drawing.Drawing2D;
 using System.Drawing;
 using System.Drawing.Imaging;

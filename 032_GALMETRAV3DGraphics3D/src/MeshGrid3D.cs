@@ -2,7 +2,6 @@
   using System.Collections.Generic;
   using GALMETRA.V3D.Interface;
   using GALMETRA.V3D.Backbone;
-  using Geometry;
   using GALMETRA.V3D.Schemas;
   using GALMETRA.V3D.Schemas.Geometry;
   using System.Drawing.Drawing2D;

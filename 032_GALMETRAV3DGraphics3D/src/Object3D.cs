@@ -119,7 +119,7 @@ namespace GALMETRA.V3D.Graphics3D
                     m_points = new Points(m_refObject, elem, ViewerId);
                     // Requires at least one sub-element. Unless the first key is "ModelPolygons",
                     // all three parts start hidden.
-                    if (((TElement)elem.SubCollection[0]).Key != "ModelPolygons")
+                    if (((TSubElement)elem.SubCollection[0]).Key != "ModelPolygons")
                     { 
                         m_surface.Visible = false;
                     m_lines.Visible = false;
@@ -591,7 +591,7 @@ namespace GALMETRA.V3D.Graphics3D
                 obj.SetTime(time);
         }
 
-        public override void SetWorldMinPoint(GALMETRA.V3D.Backbone.Point3D worldMin)
+        public override void SetWorldMinPoint(Point3D worldMin)
         {
             if (m_surface != null)
                 m_surface.SetWorldMinPoint(worldMin);

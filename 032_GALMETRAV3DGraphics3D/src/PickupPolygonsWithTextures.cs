@@ -40,14 +40,14 @@ namespace GALMETRA.V3D.Graphics3D
 
             m_selected.Clear();
 
-            GALMETRA.V3D.Interface.Selector selector = new GALMETRA.V3D.Interface.Selector(geo, "");
+            Selector selector = new Selector(geo, "");
 
             string descr = selector.GetDescr(keyNo);
 
             // An empty sub-name also counts as belonging to the facets sub-object.
             bool bKeyIsProp = (selector.GetSubName(keyNo) == facetsKey || selector.GetSubName(keyNo) == "");
 
-            GALMETRA.V3D.Interface.Selector selector2 = new GALMETRA.V3D.Interface.Selector(geo, facetsKey);
+            Selector selector2 = new Selector(geo, facetsKey);
 
             int key_x = selector2.getNoByName("X");
             int key_y = selector2.getNoByName("Y");

@@ -6,10 +6,9 @@ using GALMETRA.V3D.Backbone.Services.SettingsServices;
 using GALMETRA.V3D.Backbone.Utility;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Schemas.Geometry;
-using GALMETRA.V3D.Schemas.Primitives;
 using GALMETRA.V3D.Settings;
 using static GALMETRA.V3D.Backbone.ColorTemplate;
-using static GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
+using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
 
 namespace GALMETRA.V3D.Graphics3D {
     /// <summary>

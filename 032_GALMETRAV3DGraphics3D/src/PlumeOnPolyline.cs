@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.Services;
-using GALMETRA.V3D.Backbone.Services.RenderServices;
 using GALMETRA.V3D.Backbone.Utility;
 using GALMETRA.V3D.Business.Model;
 using GALMETRA.V3D.GeoCalc;
@@ -99,7 +98,7 @@ namespace GALMETRA.V3D.Graphics3D
             string jsonStr = (string)m_settings[StringKey.JsonPolyline];
             if (string.IsNullOrEmpty(jsonStr))
                 return;
-            List<GALMETRA.V3D.Backbone.Quad3D> quads = new List<GALMETRA.V3D.Backbone.Quad3D>();
+            List<Quad3D> quads = new List<Quad3D>();
             // A malformed polyline string or failing quad build is ignored; whatever quads were
             // made before the failure are still compiled into the list.
             try
@@ -143,10 +142,10 @@ namespace GALMETRA.V3D.Graphics3D
             gl.PolygonOffset(1f, 1f);
             gl.Begin(gl.QUADS);
             double[] values = new double[4];
-            ColorGL nullColorGL = new ColorGL(Color.Olive);
+            ColorGL nullColorGL = new ColorGL(System.Drawing.Color.Olive);
             for (int j = 0; j < quads.Count; j++)
             {
-                GALMETRA.V3D.Backbone.Quad3D quad = quads[j];
+                Quad3D quad = quads[j];
                 bool nominal = false;
                 bool outBound = false;
                 for (int i = 0; i < 4; i++)
@@ -250,7 +249,7 @@ namespace GALMETRA.V3D.Graphics3D
                 gl.PolygonMode(gl.FRONT_AND_BACK, gl.LINE);
             else
                 gl.PolygonMode(gl.FRONT_AND_BACK, gl.FILL);
-            ColorGL colorGL = new ColorGL(Color.Aqua);
+            ColorGL colorGL = new ColorGL(System.Drawing.Color.Aqua);
             gl.Color3dv(colorGL.Colors);
             // Before the first Update that gets past its early returns, the list id is still 0, so
             // nothing is drawn.
@@ -261,7 +260,7 @@ namespace GALMETRA.V3D.Graphics3D
                 m_isolines.Draw();
         }
 
-        private void MakeTriangles(List<GALMETRA.V3D.Backbone.Quad3D> quads)
+        private void MakeTriangles(List<Quad3D> quads)
         {
             // transform quads to traingles
             m_triangles = new List<Triangle>();
@@ -277,7 +276,7 @@ namespace GALMETRA.V3D.Graphics3D
                 m_triangles.Add(triangle2);
             }
         }
-        private void MakeQuads(List<GALMETRA.V3D.Backbone.Quad3D> quads)
+        private void MakeQuads(List<Quad3D> quads)
         {
             if (m_lines == null)
                 return;
@@ -321,16 +320,16 @@ namespace GALMETRA.V3D.Graphics3D
                             z1 = m_minPoint.Z + outW * m;
                             double w0 = z1;
                             outL = z0;
-                            GALMETRA.V3D.Backbone.Quad3D quad = new GALMETRA.V3D.Backbone.Quad3D();
+                            Quad3D quad = new Quad3D();
                             // Corners run bottom-left, top-left, top-right, bottom-right;
                             // MakeTriangles splits them along the 0-2 diagonal and the normal is
                             // built from this order, so keep the order when changing it.
-                            quad.Points[0] = new GALMETRA.V3D.Backbone.Point3D(lastX, lastY, z0);
-                            quad.Points[1] = new GALMETRA.V3D.Backbone.Point3D(lastX, lastY, z1);
-                            quad.Points[2] = new GALMETRA.V3D.Backbone.Point3D(nextX, nextY, w0);
-                            quad.Points[3] = new GALMETRA.V3D.Backbone.Point3D(nextX, nextY, outL);
+                            quad.Points[0] = new Point3D(lastX, lastY, z0);
+                            quad.Points[1] = new Point3D(lastX, lastY, z1);
+                            quad.Points[2] = new Point3D(nextX, nextY, w0);
+                            quad.Points[3] = new Point3D(nextX, nextY, outL);
 
-                            GALMETRA.V3D.Backbone.Point3D normal = Utilities.MakeNormal(quad.Points[1] - quad.Points[2], quad.Points[1] - quad.Points[0]);
+                            Point3D normal = Utilities.MakeNormal(quad.Points[1] - quad.Points[2], quad.Points[1] - quad.Points[0]);
                             quad.Normals[0] = normal;
                             quad.Normals[1] = normal;
                             quad.Normals[2] = normal;

@@ -12,7 +12,6 @@ using GALMETRA.V3D.Schemas.Geometry;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.Services.SettingsServices;
 using System.Globalization;
-using GALMETRA.V3D.Backbone.Gui.Controls;
 using GALMETRA.V3D.Backbone.Services;
 
 namespace GALMETRA.V3D.Graphics3D
@@ -781,8 +780,8 @@ namespace GALMETRA.V3D.Graphics3D
 			{
 				// this happens if we are already disposed or the program runs into a debug point
 				ObjectSettings settings = ServiceManager.Services.SettingsService.Store.GetObject((m_refObject as IIdentifiable).Id);
-				PropertyTable props = (PropertyTable)settings.Value["/General"];
-				PropertyTable pt = (PropertyTable)props["/General/Info"];
+				PropertyTable generalProps = (PropertyTable)settings.Value["/General"];
+				PropertyTable pt = (PropertyTable)generalProps["/General/Info"];
 				if (m_colorOption == ColorOption.Default)
 					m_Color = new ColorGL((Color)pt[StringKey.Color]);
 				return;

@@ -33,8 +33,8 @@ namespace GALMETRA.V3D.Graphics3D
 		private string m_PolyPointsKey;//<Key>
 		private string m_SettingsPath;
 
-        private ColorGL m_lineColor = new ColorGL(Color.Green);
-        private ColorGL m_fillColor = new ColorGL(Color.Aqua);
+        private ColorGL m_lineColor = new ColorGL(System.Drawing.Color.Green);
+        private ColorGL m_fillColor = new ColorGL(System.Drawing.Color.Aqua);
 
 	    private PickupPolygons m_pickup = null;
 		private Bitmap m_bmp = null;
@@ -430,11 +430,11 @@ namespace GALMETRA.V3D.Graphics3D
         private void UpdateCallListWithColormapAndIsolines(List<Triangle> triangles, ICFValue field)
 		{
             int alfa = 255;
-            Color red = Color.FromArgb(alfa, 255, 0, 0);
-            Color yellow = Color.FromArgb(alfa, 255, 255, 0);
-            Color lightgreen = Color.FromArgb(alfa, 64, 255, 20);
-            Color lightblue = Color.FromArgb(alfa, 64, 255, 239);
-            Color violet = Color.FromArgb(alfa, 8, 8, 255);
+            Color red = System.Drawing.Color.FromArgb(alfa, 255, 0, 0);
+            Color yellow = System.Drawing.Color.FromArgb(alfa, 255, 255, 0);
+            Color lightgreen = System.Drawing.Color.FromArgb(alfa, 64, 255, 20);
+            Color lightblue = System.Drawing.Color.FromArgb(alfa, 64, 255, 239);
+            Color violet = System.Drawing.Color.FromArgb(alfa, 8, 8, 255);
             ColorTemplate cTemp = new ColorTemplate("test", ColorTemplate.ColorTemplateType.ColorMap,
                 new Color[] { red, yellow, lightgreen, lightblue, violet });
         
@@ -560,11 +560,11 @@ namespace GALMETRA.V3D.Graphics3D
         private void UpdateCallListWithField(List<Triangle> triangles, ICFValue field)
 		{
             int alfa = 255;
-            Color red = Color.FromArgb(alfa, 255, 0, 0);
-            Color yellow = Color.FromArgb(alfa, 255, 255, 0);
-            Color lightgreen = Color.FromArgb(alfa, 64, 255, 20);
-            Color lightblue = Color.FromArgb(alfa, 64, 255, 239);
-            Color violet = Color.FromArgb(alfa, 8, 8, 255);
+            Color red = System.Drawing.Color.FromArgb(alfa, 255, 0, 0);
+            Color yellow = System.Drawing.Color.FromArgb(alfa, 255, 255, 0);
+            Color lightgreen = System.Drawing.Color.FromArgb(alfa, 64, 255, 20);
+            Color lightblue = System.Drawing.Color.FromArgb(alfa, 64, 255, 239);
+            Color violet = System.Drawing.Color.FromArgb(alfa, 8, 8, 255);
             ColorTemplate cTemp = new ColorTemplate("test", ColorTemplate.ColorTemplateType.FieldColorMap,
                 new Color[] { red, yellow, lightgreen, lightblue, violet });
 
@@ -944,7 +944,7 @@ namespace GALMETRA.V3D.Graphics3D
                 }
                 catch (System.NullReferenceException)
                 {
-                    m_fillColor = new ColorGL(Color.Aqua);
+                    m_fillColor = new ColorGL(System.Drawing.Color.Aqua);
                     return;
                 }
 

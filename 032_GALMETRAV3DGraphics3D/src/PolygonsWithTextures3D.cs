@@ -292,7 +292,7 @@ namespace GALMETRA.V3D.Graphics3D
             m_primitives.Clear();
             m_keys.Clear();
 
-            GALMETRA.V3D.Interface.Selector selector = new GALMETRA.V3D.Interface.Selector(geo, m_PolyPointsKey);
+            Selector selector = new Selector(geo, m_PolyPointsKey);
 
             // Column positions are fixed: X, Y, Z, primary id, part key, with an optional texture
             // key at index 6.
@@ -467,7 +467,7 @@ namespace GALMETRA.V3D.Graphics3D
 
                 m_Labels.TextSize = 0.045;
 
-                m_Labels.TextColor = new ColorGL(Color.Yellow);
+                m_Labels.TextColor = new ColorGL(System.Drawing.Color.Yellow);
 
                 string[] names = (string[])anames[1];
 

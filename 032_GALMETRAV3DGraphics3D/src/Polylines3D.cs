@@ -27,7 +27,7 @@ namespace GALMETRA.V3D.Graphics3D
         private string m_SettingsPath = string.Empty;
         internal TElement m_Element;
         internal float m_lineWidth = 1.0f; 
-        private ColorGL m_lineColor = new ColorGL(Color.Bisque);
+        private ColorGL m_lineColor = new ColorGL(System.Drawing.Color.Bisque);
         private LineSymbol m_lineStyle = LineSymbol.Solid;
 
         private PickupPolylines m_pickup = null;
@@ -745,11 +745,11 @@ namespace GALMETRA.V3D.Graphics3D
                 {
                     // When no stored settings are found, the list is compiled with a default
                     // colour.
-                    m_lineColor = new ColorGL(Color.Aqua);
+                    m_lineColor = new ColorGL(System.Drawing.Color.Aqua);
                     MakeCompileList();
                     return;
                 }
-                m_lineColor = new ColorGL(Color.LightBlue);
+                m_lineColor = new ColorGL(System.Drawing.Color.LightBlue);
 
                 ExternalSettings extSettings = objSettings.GetExternalSettings(ViewerId);
 

@@ -226,7 +226,7 @@ namespace GALMETRA.V3D.Graphics3D
             // parent object.
             if ( m_isChild )
             {
-                m_ccGrid = Utilities.GetCellCenteredGridChild( m_refObject, m_childNo );
+                m_ccGrid = Utilities.GetCellCenteredGridChild( m_refObject, m_childNo ) as ICellCenteredGrid;
             }
             else
             {
@@ -264,7 +264,7 @@ namespace GALMETRA.V3D.Graphics3D
             gl.EndList();
 
             double[] values = new double[4];
-            ColorGL svColor = new ColorGL( Color.Olive );
+            ColorGL svColor = new ColorGL( System.Drawing.Color.Olive );
 
             // The slice value is truncated to an integer layer index, e.g. 3.8 becomes layer 3.
             int level = (int)m_sliceValue;

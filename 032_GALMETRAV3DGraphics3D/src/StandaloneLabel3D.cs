@@ -226,7 +226,7 @@ namespace GALMETRA.V3D.Graphics3D
 
             m_font = new DirectFont3D("Arial", 28, System.Drawing.FontStyle.Regular);
             m_size = 28;
-            m_color = Color.White;
+            m_color = System.Drawing.Color.White;
             m_scale = 1.0;
             this.ViewerId = viewerId;
 

@@ -2,11 +2,9 @@ using System;
 using System.ComponentModel;
 
 using GALMETRA.V3D.Interface;
-using GALMETRA.V3D.Model;
 using GALMETRA.V3D.Schemas.Geometry;
 
 using super = GALMETRA.V3D.Interface;
-using super2 = GALMETRA.V3D.Model;
 using AttributeType = GALMETRA.V3D.Schemas.Geometry.AttributeType;
 using CFValue = GALMETRA.V3D.Schemas.Geometry.CFValue;
 

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 
 using GALMETRA.V3D.Backbone;
-using GALMETRA.V3D.Backbone.Schemas;
 using GALMETRA.V3D.Backbone.Services;
 using GALMETRA.V3D.Backbone.Services.SettingsServices;
 using GALMETRA.V3D.Backbone.Utility;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Schemas.Geometry;
-using Geometry;
 
 namespace GALMETRA.V3D.Graphics3D
 {
@@ -31,7 +29,7 @@ namespace GALMETRA.V3D.Graphics3D
 		Point3D minPoint = new Point3D();
 		Point3D maxPoint = new Point3D();
 
-		ColorGL m_lineColor = new ColorGL(Color.Green);
+		ColorGL m_lineColor = new ColorGL(System.Drawing.Color.Green);
 
 		public Texts3D() {}
 		public Text3D this[int index]
@@ -76,7 +74,7 @@ namespace GALMETRA.V3D.Graphics3D
 			m_stringKey = CFValueKey;
 
 			m_textSize = 0.03;
-			m_textColor = new ColorGL(Color.White);
+			m_textColor = new ColorGL(System.Drawing.Color.White);
 
 			TSubElement subElem = elem.SubCollection[0];
 			m_VertexKey = subElem.Key;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using OpenGL;
 using GALMETRA.V3D.Graphics3D;
-using g3 = GALMETRA.V3D.Geometry;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.Utility;
@@ -672,7 +671,7 @@ namespace GALMETRA.V3D.Graphics3D
         m_attrValue,
         this.m_colormapColorTemplate,
         this.m_isolinesCompileList,
-        Color.White,
+        System.Drawing.Color.White,
         ColorOption.Colormap,
         this.m_WorldMinPoint, m_attributeKey,
               ViewerId);

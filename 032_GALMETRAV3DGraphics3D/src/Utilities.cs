@@ -983,10 +983,10 @@ namespace GALMETRA.V3D.Graphics3D
 			// If any of the four corners of the cell has a child grid, the value comes from the
 			// attribute object at the unclamped, unrotated point and the stored array is not read.
 			// A Guid of a matching child is written into childGuid.
-			if (grid.HasChildGridCell(layer, i1, j1, ref childGuid) ||
-				(grid.Columns > 0 && grid.HasChildGridCell(layer, i1, j1 + 1, ref childGuid)) ||
-				(grid.Rows > 0 && grid.HasChildGridCell(layer, i1 + 1, j1, ref childGuid)) ||
-				(grid.Columns > 0 && grid.Rows > 0 && grid.HasChildGridCell(layer, i1 + 1, j1 + 1, ref childGuid)))
+			if (grid.HasChildGridCell(layer, i1, j1, out childGuid) ||
+				(grid.Columns > 0 && grid.HasChildGridCell(layer, i1, j1 + 1, out childGuid)) ||
+				(grid.Rows > 0 && grid.HasChildGridCell(layer, i1 + 1, j1, out childGuid)) ||
+				(grid.Columns > 0 && grid.Rows > 0 && grid.HasChildGridCell(layer, i1 + 1, j1 + 1, out childGuid)))
 				return attrs[x, y, zz];
 
 			// When the attribute array stores rows in the opposite order from the grid, the row

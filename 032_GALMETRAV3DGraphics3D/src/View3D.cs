@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using OpenGL;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.EventBroker;
-using GALMETRA.V3D.Backbone.Options;
 using GALMETRA.V3D.Backbone.Services;
 using GALMETRA.V3D.Backbone.Services.SettingsServices;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
@@ -23,7 +22,6 @@ using Portal.Infrastructure.Interface;
 using VideoService;
 using System.Xml;
 using System.Globalization;
-using GALMETRA.V3D.Geometry;
 using org.OpenMI.Standard;
 
 namespace GALMETRA.V3D.Graphics3D
@@ -352,6 +350,11 @@ namespace GALMETRA.V3D.Graphics3D
             vd.BackgroundColor = m_backGround;
 
             vd.Save(path);
+            return true;
+        }
+        bool IPersistable.Load(string path)
+        {
+            SetSceneSettings(View3DPersistable.LoadFromFile(path));
             return true;
         }
         #endregion

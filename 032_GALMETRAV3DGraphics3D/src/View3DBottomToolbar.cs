@@ -5,15 +5,10 @@ using System.Windows.Forms;
 using System.Drawing;
 using GALMETRA.V3D.Backbone.EventBroker;
 using GALMETRA.V3D.Backbone.Utility;
-using GALMETRA.V3D.Backbone.Geometry.BasicDataObjects;
-using GALMETRA.V3D.Backbone.Geometry.BasicShapes;
-using GALMETRA.V3D.Backbone.Geometry.GeologyShapes;
-using GALMETRA.V3D.Backbone.Geometry.GeneralShapes;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.UIManagement;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Interface.UIManagement;
-using GALMETRA.V3D.Backbone.MapObjects;
 using GALMETRA.V3D.Graphics3D.Properties;
 
 

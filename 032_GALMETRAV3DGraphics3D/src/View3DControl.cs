@@ -4,10 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using GALMETRA.V3D.Backbone.Geometry.GeologyShapes;
-using GALMETRA.V3D.Backbone.Geometry.BasicShapes;
 using GALMETRA.V3D.Backbone.Utility;
-using GALMETRA.V3D.Backbone.ColourUtillity;
 using GALMETRA.V3D.Interface;
 
 namespace GALMETRA.V3D.Graphics3D

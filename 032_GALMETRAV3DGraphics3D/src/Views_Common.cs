@@ -4,8 +4,6 @@ using System.Xml.Serialization;
 using GALMETRA.V3D.Settings;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Backbone;
-using GALMETRA.V3D.Model;
-using GALMETRA.V3D.Geometry;
 
 
 namespace GALMETRA.V3D.Graphics3D

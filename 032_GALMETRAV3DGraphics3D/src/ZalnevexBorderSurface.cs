@@ -5,14 +5,9 @@ using GALMETRA.V3D.Schemas;
 using GALMETRA.V3D.Schemas.Geometry;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
-using GALMETRA.V3D.Document;
-using GALMETRA.V3D.Portal;
 using GALMETRA.V3D.Business.Model;
 using GALMETRA.V3D.Interface;
-using GALMETRA.V3D.Dictionary;
-using GALMETRA.V3D.Services.S3DResultReader;
 using OpenGL;
-using GALMETRA.V3D.Services.Database.S3DFile;
 
 namespace GALMETRA.V3D.Graphics3D
 {
@@ -228,7 +223,7 @@ namespace GALMETRA.V3D.Graphics3D
             }
 
             double[] vert = new double[3];
-            ColorGL colorGL = new ColorGL(Color.Olive);
+            ColorGL colorGL = new ColorGL(System.Drawing.Color.Olive);
             List<float> verts = new List<float>();
             List<float> norms = new List<float>();
             List<float> texts = new List<float>();

@@ -1,5 +1,4 @@
 using OpenGL;
-using RLS7000.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,10 +10,7 @@ using GALMETRA.V3D.Backbone.Utility;
 using GALMETRA.V3D.Business.Model;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Schemas;
-using GALMETRA.V3D.Schemas.Examples;
-using GALMETRA.V3D.Schemas.Geology;
 using GALMETRA.V3D.Schemas.Geometry;
-using GALMETRA.V3D.Schemas.Geometry.Core;
 using GALMETRA.V3D.Settings;
 
 

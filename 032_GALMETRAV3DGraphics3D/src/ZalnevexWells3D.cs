@@ -13,7 +13,6 @@ using GALMETRA.V3D.Backbone.Utility;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Schemas.Geometry;
 using GALMETRA.V3D.Settings;
-using GALMETRA.V3D.Settings.Style;
 
 namespace GALMETRA.V3D.Graphics3D
 {
@@ -39,7 +38,7 @@ namespace GALMETRA.V3D.Graphics3D
         private string m_SettingsPath = String.Empty;
 
         internal float m_lineWidth = 1f;
-        private ColorGL m_lineColor = new ColorGL(Color.Bisque);
+        private ColorGL m_lineColor = new ColorGL(System.Drawing.Color.Bisque);
 
         public ZalnevexWells3D(object plugin)
         {
@@ -89,7 +88,7 @@ namespace GALMETRA.V3D.Graphics3D
         public override void Update()
         {
             if (m_defaultTexture == null)
-                m_defaultTexture = GenerateBitmapFromColor(Color.FromArgb(0xC0, 0xD0, 0xC0));
+                m_defaultTexture = GenerateBitmapFromColor(System.Drawing.Color.FromArgb(0xC0, 0xD0, 0xC0));
             try
             {
                 UpdateSettings();
@@ -121,7 +120,7 @@ namespace GALMETRA.V3D.Graphics3D
                 }
                 catch (NullReferenceException)
                 {
-                    m_lineColor = new ColorGL(Color.Aqua);
+                    m_lineColor = new ColorGL(System.Drawing.Color.Aqua);
                     MakeCompileList();
                     return;
                 }

@@ -28,7 +28,7 @@ namespace GALMETRA.DataManagement.Core.Services
         #region Constructor
 
         public SoilService( IQueryExecuter queryExecuter )
-            : base( queryExecuter )
+            : base( (IDatabaseAccessor)queryExecuter )
         {
         }
 
@@ -112,7 +112,7 @@ namespace GALMETRA.DataManagement.Core.Services
 
         public DataTable GetSoilListItems( int soilListId )
         {
-            return BaseServices.Lists.GetList( soilListId, true );
+            return BaseServices.Lists.GetListData( soilListId, true );
         }
 
         public int AddSoilList( string name )

@@ -92,7 +92,7 @@ namespace GALMETRA.DataManagement.Core.Services
         private void SetActiveSymbolGroup(SymbolGroup group)
         {
             // De-activate all symbol groups
-            var update = Query.Update(KnownFields.SymbolGroup.Active, false);
+            Query update = Query.Update(KnownFields.SymbolGroup.Active, false);
             this.ExecuteNonQuery(update);
 
             // Activate this one
@@ -241,7 +241,7 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             foreach (var symbol in symbols)
             {
-                var update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
+                Query update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
                 if (applyOnlyToUnassignedSamples)
                 {
                     update = update.Where(Condition.Null(KnownFields.Sample.Symbol));
@@ -278,7 +278,7 @@ namespace GALMETRA.DataManagement.Core.Services
             object val1, val2;
             foreach (var symbol in symbols)
             {
-                var update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
+                Query update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
                 if (applyOnlyToUnassignedSamples)
                 {
                     update = update.Where(Condition.Null(KnownFields.Sample.Symbol));
@@ -348,7 +348,7 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             foreach (var symbol in symbols)
             {
-                var update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
+                Query update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
                 if (applyOnlyToUnassignedSamples)
                 {
                     update = update.Where(Condition.Null(KnownFields.Sample.Symbol));
@@ -377,7 +377,7 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             foreach (var symbol in symbols)
             {
-                var update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
+                Query update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
                 if (applyOnlyToUnassignedSamples)
                 {
                     update = update.Where(Condition.Null(KnownFields.Sample.Symbol));
@@ -421,7 +421,7 @@ namespace GALMETRA.DataManagement.Core.Services
             object val1, val2;
             foreach (var symbol in symbols)
             {
-                var update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
+                Query update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
                 if (applyOnlyToUnassignedSamples)
                 {
                     update = update.Where(Condition.Null(KnownFields.Sample.Symbol));
@@ -492,7 +492,7 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             foreach (var symbol in symbols)
             {
-                var update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
+                Query update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
                 if (applyOnlyToUnassignedSamples)
                 {
                     update = update.Where(Condition.Null(KnownFields.Sample.Symbol));
@@ -527,7 +527,7 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             foreach (var symbol in symbols)
             {
-                var update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
+                Query update = Query.Update(KnownFields.Sample.Symbol, symbol.Id);
                 if (applyOnlyToUnassignedSamples)
                 {
                     update = update.Where(Condition.Null(KnownFields.Sample.Symbol));
@@ -793,7 +793,7 @@ namespace GALMETRA.DataManagement.Core.Services
             if (!applyOnlyToUnassignedSamples)
             {
                 // First Clear the Symbols
-                var update = Query.Update(KnownFields.Sample.Symbol, 1); // 1 is the Default Symbol
+                Query update = Query.Update(KnownFields.Sample.Symbol, 1); // 1 is the Default Symbol
                 this.ExecuteNonQuery(update);  
             }
 
@@ -802,7 +802,7 @@ namespace GALMETRA.DataManagement.Core.Services
             if (symbolGroup.Parameter == null)
             {
                 // Working off of SymbolSample
-                var update = Query.Update(KnownFields.Sample.Symbol, KnownFields.SymbolSample.SymbolId)
+                Query update = Query.Update(KnownFields.Sample.Symbol, KnownFields.SymbolSample.SymbolId)
                 .LeftJoin(KnownTables.Sample, KnownTables.SymbolSample, Condition.Equal(KnownFields.Sample.Id, KnownFields.SymbolSample.SampleId))
                 .Where(Condition.Equal(KnownFields.Sample.Id, KnownFields.SymbolSample.SampleId),
                        Condition.In(KnownFields.SymbolSample.SymbolId,
@@ -899,7 +899,7 @@ namespace GALMETRA.DataManagement.Core.Services
             if (assignDefault || group.Parameter == null)
             {
                 Symbol symbol = GetDefaultSymbol();
-                var update = Query.Update(KnownFields.Sample.Symbol, symbol.Id)
+                Query update = Query.Update(KnownFields.Sample.Symbol, symbol.Id)
                     .Where(Condition.Null(KnownFields.Sample.Symbol));
 
                 this.ExecuteNonQuery(update);
@@ -964,7 +964,7 @@ namespace GALMETRA.DataManagement.Core.Services
                         this.ExecuteNonQuery(delete);
 
                         // Update to remove usages
-                        var update = Query.Update(KnownFields.Sample.Symbol, defaultSymbol.Id)
+                        Query update = Query.Update(KnownFields.Sample.Symbol, defaultSymbol.Id)
                             .Where(Condition.Equal(KnownFields.Sample.Symbol, id));
                         this.ExecuteNonQuery(update);
                     }
@@ -999,7 +999,7 @@ namespace GALMETRA.DataManagement.Core.Services
         /// <returns><c>true</c> if succesful, <c>false</c> otherwise</returns>
         public bool UpdateSymbolGroupName(SymbolGroup symbolGroup, string newName)
         {
-            var update = Query.Update(KnownFields.SymbolGroup.Name, newName)
+            Query update = Query.Update(KnownFields.SymbolGroup.Name, newName)
                 .Where(Condition.Equal(KnownFields.SymbolGroup.Id, symbolGroup.Id));
 
             return this.ExecuteNonQuery(update) > 0;

@@ -2357,6 +2357,10 @@ namespace GALMETRA.DataManagement.Core.Properties {
         internal static string FieldDoesNotBelongToTable => ResourceManager.GetString("FieldDoesNotBelongToTable", resourceCulture);
     
         // Strings the 004 core files read (core-004).
+        internal static string Category => ResourceManager.GetString("Category", resourceCulture);
+        internal static string Error => ResourceManager.GetString("Error", resourceCulture);
+        internal static string Table => ResourceManager.GetString("Table", resourceCulture);
+        internal static string field => ResourceManager.GetString("field", resourceCulture);
         internal static string AllParametersGroupName => ResourceManager.GetString("AllParametersGroupName", resourceCulture);
         internal static string AllStationsGroupDescription => ResourceManager.GetString("AllStationsGroupDescription", resourceCulture);
         internal static string AllStationsGroupName => ResourceManager.GetString("AllStationsGroupName", resourceCulture);
