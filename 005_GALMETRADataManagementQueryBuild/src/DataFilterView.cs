@@ -16,6 +16,7 @@ using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.WinForms;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Data.Design;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace GALMETRA.DataManagement.QueryBuilder
 {

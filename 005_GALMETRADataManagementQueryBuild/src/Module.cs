@@ -22,7 +22,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
             // Adding through WorkItems puts the new controlled work item under the root, so it is
             // built with injected dependencies before its controller runs.
             Interface.ControlledWorkItem<ModuleController> _controlledWI = _rootWorkItem.WorkItems.AddNew<Interface.ControlledWorkItem<ModuleController>>();
-            _controlledWI.Controller.Run();
+            _controlledWI.Controller.Load();
         }
     }
 }

@@ -3,22 +3,8 @@ using GALMETRA.Common;
 using GALMETRA.Common.WinForms;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.Configuration;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.DomainModel;
-using GALMETRA.Infragistics;
-using GALMETRA.DataManagement.Core.WinForms.Services;
-using GALMETRA.DataManagement.Core.Layout;
-using GALMETRA.DataManagement.Core.Settings;
-using GALMETRA.DataManagement.Core.WinForms.Controls;
-using GALMETRA.DataManagement.DataProvider.Interface;
-using GALMETRA.DataManagement.Core.WinForms.TypeConverter;
-using GALMETRA.Common.Windsor;
-using GALMETRA.DataManagement.Core.Interfaces;
-using CoreDefinitions = GALMETRA.DataManagement.Core.ModuleDefinitions;
-using ChemistryDefinitions = GALMETRA.DataManagement.Chemistry.ModuleDefinitions;
-using GALMETRA.DataManagement.Core.Query;
-using GALMETRA.DataManagement.Core.Query.UI.Widgets;
 
 namespace GALMETRA.DataManagement.SampleModule
 {

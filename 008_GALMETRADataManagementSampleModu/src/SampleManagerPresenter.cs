@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading.Tasks;
 using Infragistics.Win.UltraWinGrid;
 using GALMETRA.Common;
-using GALMETRA.Common.ComponentModel;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.Chemistry.Services;

@@ -32,6 +32,7 @@ using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.Interface;
 using GALMETRA.DataManagement.SampleModule.Properties;
 using GALMETRA.DataManagement.Import;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace GALMETRA.DataManagement.SampleModule
 {

@@ -28,7 +28,7 @@ namespace GALMETRA.DataManagement.StationManager
             // Runs after the upgrade so the controller reads the carried-over settings.
             _rootWorkItem.WorkItems
                 .AddNew<GALMETRA.DataManagement.Interface.ControlledWorkItem<ModuleController>>()
-                .Controller.Run();
+                .Controller.Load();
         }
     }
 }

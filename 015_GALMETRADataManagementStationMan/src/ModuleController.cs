@@ -1054,7 +1054,7 @@ namespace GALMETRA.DataManagement.StationManager
             if (stationGroup != null)
             {
                 if (m_showStationListAfterActivate 
-                    && UserSettings.Default.StationGroupActivationMode == (int)StationGroupActivationMode.ShowStationListView)
+                    && UserSettings.Default.StationGroupActivationMode == StationGroupActivationMode.ShowStationListView)
                 {
                     ShowFormStationListView();
                 }

@@ -25,6 +25,7 @@ using SqlException = System.Data.SqlClient.SqlException;
 using Resources = GALMETRA.DataManagement.StationManager.Properties.Resources;
 using GridResources = Infragistics.Win.UltraWinGrid.Resources;
 using ErrorEventArgs = Infragistics.Win.UltraWinGrid.ErrorEventArgs;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace GALMETRA.DataManagement.StationManager
 {

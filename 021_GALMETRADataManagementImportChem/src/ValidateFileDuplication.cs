@@ -5,7 +5,6 @@ using System.Linq;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ImportChemicalData.Properties;
 using GALMETRA.DataManagement.Infrastructure.Library;
-using GALMETRA.DataManagement.EDD.Library.DomainModel;
 
 namespace GALMETRA.DataManagement.ImportChemicalData
 {

@@ -20,7 +20,7 @@ namespace GALMETRA.V3D.Graphics3D
         private IGrid3D<double> m_genericGrid = null;
         private ICFValue m_Values;// данные в центрах ячеек(не предназначен для поиска значений в точке)
 
-        SliceOption m_sliceOption = null;
+        SliceOption m_sliceOption;
         private IArray3D<double> m_XValue;
         private IArray3D<double> m_YValue;
         private IArray3D<double> m_ZValue;

@@ -61,7 +61,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                ex.LogAndShowErrorMessage();
             }
         }
 
@@ -75,7 +75,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                ex.LogAndShowErrorMessage();
             }
         }
 
@@ -96,7 +96,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                ex.LogAndShowErrorMessage();
             }
         }
 
@@ -115,7 +115,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                ex.LogAndShowErrorMessage();
             }
         }
     }

@@ -1,3 +1,4 @@
+using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;

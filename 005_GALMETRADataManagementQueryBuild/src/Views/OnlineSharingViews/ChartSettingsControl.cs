@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.OnlineSharing;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.WinForms.Query;
 using GALMETRA.Common;
 
 namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews

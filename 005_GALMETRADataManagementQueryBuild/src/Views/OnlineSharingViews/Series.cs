@@ -3,18 +3,12 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.Exceptions;
 using GALMETRA.DataManagement.DomainModel.Interface;
 using GALMETRA.DataManagement.QueryBuilder.Properties;
 
 namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
 {
-    public enum SeriesType
-    {
-        Field, 
-        Constant, 
-        Settings
-    }
+    // SeriesType is built from ChartReturnType.cs (TrendLine, Field: the members ChartSettingsControl uses).
     /// <summary>
     /// One plotted series; SeriesType decides whether SourceField or ConstantValue supplies the
     /// values.
