@@ -192,7 +192,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 				stationFieldMapping = new FieldMapping
 				{
 					DestinationColumnName = "Station",
-					DestinationType = DataType.VarChar,
+					DestinationType = DataType.String,
 					IsMandatory = true,
 					IsPK = true,
 					IsStationFK = true,
@@ -238,10 +238,10 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 					};
 
 
-					// SampleId is always mapped as VarChar whatever the field's own DataType, so
+					// SampleId is always mapped as String whatever the field's own DataType, so
 					// its mapped column holds text.
 					if (field.Equals(KnownFields.SampleAnalysis.SampleId))
-						destinationFieldMapping.DestinationType = DataType.VarChar;
+						destinationFieldMapping.DestinationType = DataType.String;
 					else
 						destinationFieldMapping.DestinationType = field.DataType;
 
@@ -384,7 +384,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 
 					var destinationType = "";
 					// In EDD mode a SYS_Sample#Name column is also accepted for the sample id
-					// field, which fits the VarChar type UpdateFields gives SampleId.
+					// field, which fits the String type UpdateFields gives SampleId.
 					if (CompareFieldNames(sourceField, destinationFieldName, out destinationType) ||
 						(IsEDDInstance && ReferenceEquals(destinationField, KnownFields.SampleAnalysis.SampleId)  && sourceField.Equals(sysSampleNameColumn, StringComparison.CurrentCultureIgnoreCase)))
 					{
@@ -535,7 +535,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 
 		private DataType GetSourceFiledType(string columnName)
 		{
-			var dataType = DataType.None;
+			var dataType = DataType.Unknown;
 			foreach (DataColumn column in FileData.SelectedDataTable.Columns)
 			{
 				if (column.ColumnName == columnName)
@@ -781,7 +781,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 					foreach (var fieldMapping in DataMappingFormat.SelectedTableFieldsMapping.Where(oo => oo.DestinationColumnName == destinationDBfieldName))
 					{
 						fieldMapping.SourceColumnName = "";
-						fieldMapping.SourceType = DataType.None;
+						fieldMapping.SourceType = DataType.Unknown;
 						fieldMapping.UseField = false;
 					}
 
@@ -790,7 +790,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 						foreach (var fieldMapping in DataMappingFormat.ParentTableFieldsMapping.Where(oo => oo.DestinationColumnName == destinationDBfieldName))
 						{
 							fieldMapping.SourceColumnName = "";
-							fieldMapping.SourceType = DataType.None;
+							fieldMapping.SourceType = DataType.Unknown;
 							fieldMapping.UseField = false;
 						}
 					}

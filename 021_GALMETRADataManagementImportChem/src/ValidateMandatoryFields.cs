@@ -98,7 +98,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 // so the comparison below passes for those and fails only for other source types.
                 if (fieldMapping.IsStationFK)
                 {
-                    if (fieldMapping.SourceType.IsNumeric() || fieldMapping.SourceType == Data.DataType.TypeNotDefined)
+                    if (fieldMapping.SourceType.IsNumeric() || fieldMapping.SourceType == Data.DataType.Unknown)
                     {
                         fieldMapping.DestinationType = fieldMapping.SourceType;
                     }
@@ -127,7 +127,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 {
                     if (fieldMapping.IsStationFK)
                     {
-                        if (fieldMapping.SourceType.IsNumeric() || fieldMapping.SourceType == Data.DataType.TypeNotDefined)
+                        if (fieldMapping.SourceType.IsNumeric() || fieldMapping.SourceType == Data.DataType.Unknown)
                         {
                             fieldMapping.DestinationType = fieldMapping.SourceType;
                         }
@@ -163,7 +163,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 if (stationField == null)
                 {
                     // No Station mapping is treated as an alphanumeric key.
-                    stationFieldDataType = DataType.TypeAlphaNumeric;
+                    stationFieldDataType = DataType.String;
                 }
                 else
                 {
@@ -172,13 +172,13 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             }
             catch
             {
-                stationFieldDataType = DataType.TypeNotDefined;
+                stationFieldDataType = DataType.Unknown;
             }
             // EDD: an undefined type keys stations by name, a numeric type by id, and any other
             // type is rejected.
             if (this.IsEDDInstance)
             {
-                if (stationFieldDataType == DataType.TypeNotDefined)
+                if (stationFieldDataType == DataType.Unknown)
                 {
                     m_data.UseStationNameAsKey = true;
                 }
@@ -192,7 +192,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                     throw new ArgumentException(String.Format("'{0}' is not a valid station data type.", stationFieldDataType.ToString()));
                 }
             }
-            else if (m_data.SelectedTable.IsStationTable() || stationFieldDataType == DataType.TypeNotDefined)
+            else if (m_data.SelectedTable.IsStationTable() || stationFieldDataType == DataType.Unknown)
             {
                 m_data.UseStationNameAsKey = true;
                 if (!this.IsEDDInstance)

@@ -245,7 +245,11 @@ namespace GALMETRA.V3D.Backbone
         /// Type of the color template (Classified, Stretched or Zones).
         /// </summary>
          [Serializable]
-        public enum ColorTemplateType { Classified = 0, Stretched = 1, Zones = 2 };
+        public enum ColorTemplateType { Classified = 0, Stretched = 1, Zones = 2,
+            // The names the scene objects (032) use for the same three types.
+            Class = Classified, Step = Classified, Discreet = Classified, RainBow = Classified, Linear = Classified, ColorMap = Classified,
+            Stretch = Stretched, Varying = Stretched, Normalized = Stretched, Plateau = Stretched, Scalable = Stretched, FieldColorMap = Stretched, Custom = Stretched, Gradational = Stretched,
+            Discrete = Zones };
        
 
         private ColorTemplateType m_type;

@@ -17,6 +17,7 @@ namespace GALMETRA.V3D.Interface
         ptData = 1,
         ptProcess = 2,
         ptEdit = 3,
+        edit = ptEdit,
         pt2DView = 4,
         pt3DView = 5,
         ptCM = 6,

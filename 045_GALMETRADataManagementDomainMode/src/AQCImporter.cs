@@ -16,7 +16,6 @@ namespace GALMETRA.DataManagement.DomainModel
     using GALMETRA.DataManagement.Infrastructure.Library;
     using GALMETRA.DataManagement.Core.Services;
     using GALMETRA.DataManagement.Core;
-    using GALMETRA.DataManagement.Core.Services.Dialogs;
     using System.Globalization;
     using System.Xml.Linq;
 

@@ -12,11 +12,12 @@ namespace GALMETRA.DataManagement.DomainModel
 	using Data;
 	using DataProvider;
 	using Core;
-	using Core.Data.RemoteSessions;
 	using Core.Services;
 	using Core.Units;
+	using Core.Project;
 	using Interface;
 	using Properties;
+	using Permission = GALMETRA.DataManagement.Data.Permission;
 
 	public class ModuleController : ISimpleModule
 	{

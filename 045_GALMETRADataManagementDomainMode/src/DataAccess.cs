@@ -16,6 +16,8 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
 using Core = GALMETRA.DataManagement.Core;
+using ConnectionSettings = GALMETRA.DataManagement.DomainModel.Interface.ConnectionSettings;
+using Permission = GALMETRA.DataManagement.Data.Permission;
 using GALMETRA.DataManagement.Core.IO;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
@@ -831,9 +833,9 @@ namespace GALMETRA.DataManagement.DomainModel
                 return false;
             }
 
-            // Only a Success answer takes a backup. An answer other than Cancel or Success goes on
+            // Only a Yes answer takes a backup. An answer other than Cancel or Yes goes on
             // to upgrade without one.
-            if (response == AcknowledgeResult.Success)
+            if (response == AcknowledgeResult.Yes)
             {
                 // Backup database
                 m_dataProvider.Backup(backupPath, new DefaultAcknowledger());
@@ -980,13 +982,13 @@ namespace GALMETRA.DataManagement.DomainModel
                 Logger.LogException(ex);
                 if (acknowledger != null)
                 {
-                    // Cancel stops opening the project, Failure skips the rebuild, and any other
+                    // Cancel stops opening the project, No skips the rebuild, and any other
                     // answer rebuilds the lists and view from core data.
                     var response = acknowledger.Confirm(Properties.Resources.LoadViewFailureMessage, true, ex);
 
                     if (response == AcknowledgeResult.Cancel)
                         throw new TerminationException("The project open operation was canceled.");
-                    if (response == AcknowledgeResult.Failure)
+                    if (response == AcknowledgeResult.No)
                         return;
                 }
 
@@ -1019,7 +1021,7 @@ namespace GALMETRA.DataManagement.DomainModel
                     {
                         var response = acknowledger.Confirm(Properties.Resources.CreateViewFailureMessage, false, listsException);
 
-                        if (response != AcknowledgeResult.Success)
+                        if (response != AcknowledgeResult.Yes)
                             throw new TerminationException("The project open operation was canceled.");
                     }
                 }
@@ -1036,7 +1038,7 @@ namespace GALMETRA.DataManagement.DomainModel
                     {
                         var response = acknowledger.Confirm(Properties.Resources.CreateViewFailureMessage, false, viewException);
 
-                        if (response != AcknowledgeResult.Success)
+                        if (response != AcknowledgeResult.Yes)
                             throw new TerminationException("The project open operation was canceled.");
                     }
                 }

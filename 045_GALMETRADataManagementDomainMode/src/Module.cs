@@ -26,7 +26,7 @@ namespace GALMETRA.DataManagement.DomainModel
             // Creates a child work item that owns a new ModuleController and starts the controller
             // as soon as the module loads.
             this._rootWorkItem.WorkItems.AddNew<ControlledWorkItem<ModuleController>>()
-                                        .Controller.Run();
+                                        .Controller.Load();
         }
     }
 }

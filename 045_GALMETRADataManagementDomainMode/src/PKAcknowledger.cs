@@ -22,9 +22,9 @@ namespace GALMETRA.DataManagement.DomainModel
             // The cancelable flag, exception and help topic are not used, so closing the dialog
             // any other way returns cancel.
             if (form.ShowDialog() == DialogResult.OK)
-                return AcknowledgeResult.AcknowledgeConfirm;
+                return AcknowledgeResult.Yes;
 
-            return AcknowledgeResult.AcknowledgeCancel;
+            return AcknowledgeResult.Cancel;
         }
     }
 }

@@ -44,6 +44,11 @@ namespace GALMETRA.DataManagement.Data
         public string Name { get; set; }
         public bool EnabledByDefault { get; set; }
         public List<Table> Tables { get; } = new List<Table>();
+        /// <summary>
+        /// The module whose ModuleData rows this option saves with the template; null for an
+        /// option made of tables.
+        /// </summary>
+        public int? ModuleDataId { get; set; }
         #endregion
     }
 

@@ -88,6 +88,14 @@ namespace GALMETRA.DataManagement.ImportChemicalData
         }
 
         /// <summary>
+        /// A log that states only the issue, without a description.
+        /// </summary>
+        public ValidationLog(ValidationResultType type, string issue)
+            : this(type, issue, null)
+        {
+        }
+
+        /// <summary>
         /// Implements a validation type warning. Does not display datatable. Can be used to explain a condition
         /// </summary>
         /// <param name="type"></param>

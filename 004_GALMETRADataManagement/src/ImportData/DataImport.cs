@@ -17,6 +17,8 @@ using GALMETRA.DataManagement.ImportChemicalData;
 using GALMETRA.DataManagement.ImportData.Constants;
 using GALMETRA.DataManagement.ImportData.Interfaces;
 using IDataReader = GALMETRA.DataManagement.DataSourceReader.IDataReader;
+using static GALMETRA.DataManagement.Core.Services.BaseServices;
+using static GALMETRA.DataManagement.Core.Services.ChemicalServices;
 
 namespace GALMETRA.DataManagement.ImportData
 {
@@ -660,7 +662,7 @@ namespace GALMETRA.DataManagement.ImportData
             };
             sourceTable.Columns.Add(visDataColumn);
 
-            Data.Table viewTable = TemplateService.Template.GetTableByName("ViewListItem");
+            Data.Table viewTable = BaseServices.TemplateService.Template.GetTableByName("ViewListItem");
 
             _importHelper.CommitTableChanges(viewTable, sourceTable);
         }
@@ -1084,7 +1086,7 @@ namespace GALMETRA.DataManagement.ImportData
                 {
                     Logger.LogMessage(
                         "DataImport. Sample Analysis table is empty. Make sure your data source is not filterd.",
-                        LoggingLevel.Critical);
+                        LoggingLevel.Error);
                     // An empty mapped table is only logged; no table result is recorded for it.
                     return false;
                 }

@@ -62,7 +62,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 m_depthEntity = value;
                 // The unit is picked up from the field only for table sources. If the table or
                 // field is missing, the previous unit is kept.
-                if (DataSourceType == DataSourceFields.FieldDataSource.Tables)
+                if (DataSourceType == SourceType.Table)
                 {
                     var table = _dataProvider.GetTable(DataSource);
                     if (table == null) return;

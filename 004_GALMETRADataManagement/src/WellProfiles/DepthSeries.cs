@@ -81,7 +81,7 @@ namespace GALMETRA.DataManagement.WellProfiles
             set
             {
                 m_depthEntity = value;
-                if (DataSourceType == SourceType.DatabaseTable)
+                if (DataSourceType == SourceType.Table)
                 {
                     var table = _dataProvider.GetTable(DataSource);
                     if (table == null)
@@ -89,15 +89,15 @@ namespace GALMETRA.DataManagement.WellProfiles
                         return;
                     }
 
-                    var field = table[m_depthEntity];
-                    if (field == null)
+                    var @field = table[m_depthEntity];
+                    if (@field == null)
                     {
                         return;
                     }
 
                     // For database tables the depth unit comes from the field's metadata. If the
                     // table or field cannot be found, the earlier unit is kept.
-                    m_depthUnit = field.GetUnitItem();
+                    m_depthUnit = @field.GetUnitItem();
                 }
                 else
                 {

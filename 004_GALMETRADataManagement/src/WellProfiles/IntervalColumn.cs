@@ -11,6 +11,7 @@ using GALMETRA.DataManagement.Core.Properties;
 using GALMETRA.DataManagement.Core.WellProfiles;
 using DrawingImage = System.Drawing.Image;
 using System.Data;
+using GALMETRA.DataManagement.Data;
 
 namespace GALMETRA.DataManagement.WellProfiles
 {
@@ -84,15 +85,15 @@ namespace GALMETRA.DataManagement.WellProfiles
                 // parent depth's base unit.
                 m_topEntity = value;
 
-                if (DataSourceType == SourceType.Link)
+                if (DataSourceType == SourceType.Table)
                 {
-                    Data.Table table = _dataProvider.GetTable(DataSource);
+                    DataManagement.Data.Table table = _dataProvider.GetTable(DataSource);
                     if (table == null) { return; }
 
-                    Data.Field field = table[m_topEntity];
-                    if (field == null) { return; }
+                    DataManagement.Data.Field @field = table[m_topEntity];
+                    if (@field == null) { return; }
 
-                    m_topUnit = field.GetUnitItem();
+                    m_topUnit = @field.GetUnitItem();
                 }
                 else
                 {
@@ -136,15 +137,15 @@ namespace GALMETRA.DataManagement.WellProfiles
                 // unit changes only when it can be resolved.
                 m_bottomEntity = value; 
 
-                if (DataSourceType == SourceType.Link)
+                if (DataSourceType == SourceType.Table)
                 {
-                    Data.Table table = _dataProvider.GetTable(DataSource);
+                    DataManagement.Data.Table table = _dataProvider.GetTable(DataSource);
                     if (table == null) { return; }
 
-                    Data.Field field = table[m_bottomEntity];
-                    if (field == null) { return; }
+                    DataManagement.Data.Field @field = table[m_bottomEntity];
+                    if (@field == null) { return; }
 
-                    m_bottomUnit = field.GetUnitItem();
+                    m_bottomUnit = @field.GetUnitItem();
                 }
                 else
                 {
@@ -1123,14 +1124,14 @@ namespace GALMETRA.DataManagement.WellProfiles
                 {
                     var unitAssignmentInfo = TopEntity;
 
-                    if (DataSourceType == SourceType.Link)
+                    if (DataSourceType == SourceType.Table)
                     {
                         unitAssignmentInfo = string.Format("{0}.{1}", DataSource, TopEntity);
                     }
 
                     var message = string.Format(Resources.NoUnitAssignedToTopEntity, unitAssignmentInfo);
 
-                    if (DataSourceType == SourceType.Link)
+                    if (DataSourceType == SourceType.Table)
                     {
                         unitAssignmentInfo = message = message + " " + Resources.FixUnitInTemplateManager;
                     }
@@ -1143,14 +1144,14 @@ namespace GALMETRA.DataManagement.WellProfiles
                 {
                     var unitAssignmentInfo = BottomEntity;
 
-                    if (DataSourceType == SourceType.Link)
+                    if (DataSourceType == SourceType.Table)
                     {
                         unitAssignmentInfo = string.Format("{0}.{1}", DataSource, BottomEntity);
                     } 
 
                     var message = string.Format(Resources.NoUnitAssignedToBottomEntity, unitAssignmentInfo);
 
-                    if (DataSourceType == SourceType.Link)
+                    if (DataSourceType == SourceType.Table)
                     {
                         unitAssignmentInfo = message = message + " " + Resources.FixUnitInTemplateManager;
                     }
@@ -1217,9 +1218,9 @@ namespace GALMETRA.DataManagement.WellProfiles
         /// </remarks>
         public override void AutoMapEntites()
         {
-            if (!String.IsNullOrWhiteSpace(DataSource) && DataSourceType == SourceType.Link)
+            if (!String.IsNullOrWhiteSpace(DataSource) && DataSourceType == SourceType.Table)
             {
-                Data.Table table = _dataProvider.GetTable(DataSource);
+                DataManagement.Data.Table table = _dataProvider.GetTable(DataSource);
                 if (table == null) { return; }
 
                 // Later checks win, so "from" and "to" are preferred over "from_" and "to_" when

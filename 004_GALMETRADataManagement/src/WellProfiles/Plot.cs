@@ -264,7 +264,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 return;
             }
 
-                if (DataSourceType == SourceType.DatabaseTable)
+                if (DataSourceType == SourceType.Table)
                 {
                     var table = _dataProvider.GetTable(DataSource);
                     if (table == null)

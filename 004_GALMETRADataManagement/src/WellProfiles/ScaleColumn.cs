@@ -9,6 +9,7 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.WellProfiles;
 using GALMETRA.DataManagement.Core.Properties;
+using GALMETRA.DataManagement.Data;
 
 namespace GALMETRA.DataManagement.WellProfiles
 {
@@ -237,8 +238,8 @@ namespace GALMETRA.DataManagement.WellProfiles
                     //with this conversion, the tick marks update appropriately.
                     //but if we are automatically calulating the tick values, then don't bother!
                     //we check on the automatic calc below before drawing the ticks
-                    m_majorTickInterval = Data.UnitManager.Convert(ParentDepth.BaseUnit, m_displayUnit, m_majorTickInterval);
-                    m_minorTickInterval = Data.UnitManager.Convert(ParentDepth.BaseUnit, m_displayUnit, m_minorTickInterval);
+                    m_majorTickInterval = DataManagement.Data.UnitManager.Convert(ParentDepth.BaseUnit, m_displayUnit, m_majorTickInterval);
+                    m_minorTickInterval = DataManagement.Data.UnitManager.Convert(ParentDepth.BaseUnit, m_displayUnit, m_minorTickInterval);
                 }
             }
         }
@@ -271,7 +272,7 @@ namespace GALMETRA.DataManagement.WellProfiles
             if (curVal == 0 && MajorTickInterval == 0) //infinite loop with the below statement
                 throw new ArgumentException("intervalValue and MajorTickInterval cannot be zero!");
 
-            double intervalValue = Data.UnitManager.Convert(ParentDepth.BaseUnit, DisplayUnit, ParentDepth.Bottom);
+            double intervalValue = DataManagement.Data.UnitManager.Convert(ParentDepth.BaseUnit, DisplayUnit, ParentDepth.Bottom);
 
             //determine the maximum width of the scale labels in Pixels
             var sizeOfLabels = new SizeF(1, 1);
@@ -288,7 +289,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                     {
                         // This pass only measures label width, so the sign here does not matter;
                         // the drawn label below uses elevation minus depth.
-                        numberToWrite = numberToWrite + Data.UnitManager.Convert(m_elevationUnit, DisplayUnit, m_elevation);
+                        numberToWrite = numberToWrite + DataManagement.Data.UnitManager.Convert(m_elevationUnit, DisplayUnit, m_elevation);
                     }
 
                     SizeF stringWidth = g.MeasureString(numberToWrite.ToString(m_labelFormat, System.Globalization.CultureInfo.CurrentCulture), Font);
@@ -328,7 +329,7 @@ namespace GALMETRA.DataManagement.WellProfiles
             g.DrawLine(majorTickPen, verticalLineX, boundary.Y, verticalLineX, boundary.Y + boundary.Height);
 
             //Second, draw the minor ticks 
-            double scaleBottom = Data.UnitManager.Convert(ParentDepth.BaseUnit, DisplayUnit, ParentDepth.Top);
+            double scaleBottom = DataManagement.Data.UnitManager.Convert(ParentDepth.BaseUnit, DisplayUnit, ParentDepth.Top);
             curVal = scaleBottom;
             // A zero or negative MinorTickInterval never advances this loop.
             while (curVal <= intervalValue)
@@ -371,7 +372,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                     //count from the collar elevation, not from "top".
                     if (ShowElevation == true)
                     {
-                        double elevation = Data.UnitManager.Convert(m_elevationUnit, DisplayUnit, m_elevation);
+                        double elevation = DataManagement.Data.UnitManager.Convert(m_elevationUnit, DisplayUnit, m_elevation);
                         // Labels count down from the collar, e.g. elevation 120 and depth 15 gives
                         // 105.
                         numberToWrite = elevation - numberToWrite;
@@ -455,7 +456,7 @@ namespace GALMETRA.DataManagement.WellProfiles
             {
                 // Aims at about ten major ticks over the true depth, with five minor steps per
                 // major, both rounded to 6 places like the loop.
-                m_majorTickInterval = Data.UnitManager.Convert(ParentDepth.BaseUnit, DisplayUnit, (m_trueDepth.Bottom - m_trueDepth.Top) / 10);
+                m_majorTickInterval = DataManagement.Data.UnitManager.Convert(ParentDepth.BaseUnit, DisplayUnit, (m_trueDepth.Bottom - m_trueDepth.Top) / 10);
                 m_minorTickInterval = (m_majorTickInterval) / 5;
                 m_majorTickInterval = Math.Round(m_majorTickInterval, 6);
                 m_minorTickInterval = Math.Round(m_minorTickInterval, 6);

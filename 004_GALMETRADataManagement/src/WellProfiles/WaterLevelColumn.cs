@@ -304,7 +304,7 @@ namespace GALMETRA.DataManagement.WellProfiles
             // RightOfCasing at 60.
             if (Stacked)
             {
-                if (m_markerLocation == MarkerLocation.OutsideCasing)
+                if (m_markerLocation == MarkerLocation.OutsideDrilling)
                 {
                     point.X = boundary.Left;
                 }
@@ -351,7 +351,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 // a diameter of 2, the left wall is at 30 and the right wall at 50.
                 double scale = boundary.Width / MaxDiameter;
 
-                if (m_markerLocation == MarkerLocation.OutsideCasing)
+                if (m_markerLocation == MarkerLocation.OutsideDrilling)
                 {
                     point.X = boundary.Left;
                 }
@@ -478,13 +478,13 @@ namespace GALMETRA.DataManagement.WellProfiles
                 if (m_depthUnit == null)
                 {
                     string sourceName = DepthEntity;
-                    if (DataSourceType == WellProfileDataSourceType.Table)
+                    if (DataSourceType == SourceType.Table)
                     {
                         sourceName = string.Format("{0}.{1}", DataSource, DepthEntity);
                     }
                     string error = string.Format(Resources.NoUnitAssignedToDepthEntity, sourceName);
 
-                    if (DataSourceType == WellProfileDataSourceType.Table)
+                    if (DataSourceType == SourceType.Table)
                     {
                         error = error + " " + Resources.FixUnitInTemplateManager;
                     }

@@ -131,14 +131,14 @@ namespace GALMETRA.DataManagement.Core
                     // The change is reported while the stored flag is still true in both
                     // directions: here before it is cleared, below after it is set. Keep this
                     // order.
-                    AnonymousUsageAPI.SendUserAction(View.SendAnonymousUsage.ToString(), "Save Anonymous Usage Preference");
+                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProgramSettings, "Save Anonymous Usage Preference", new System.Collections.Generic.Dictionary<string, string> { { "SendAnonymousUsage", View.SendAnonymousUsage.ToString() } });
                     GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.SendAnonymousUsage = View.SendAnonymousUsage;
                 }
                 //User is OPTING IN (that is, True was previously False).
                 else
                 {
                     GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.SendAnonymousUsage = View.SendAnonymousUsage;
-                    AnonymousUsageAPI.SendUserAction(View.SendAnonymousUsage.ToString(), "Save Anonymous Usage Preference");
+                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProgramSettings, "Save Anonymous Usage Preference", new System.Collections.Generic.Dictionary<string, string> { { "SendAnonymousUsage", View.SendAnonymousUsage.ToString() } });
                 }
             }
             

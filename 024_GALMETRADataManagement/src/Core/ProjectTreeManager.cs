@@ -120,7 +120,7 @@ namespace GALMETRA.DataManagement.Core
         {
             // Fetched on every Show, so the menu is rebuilt against the current folder manager
             // each time.
-            m_folderManager = CoreServices.Project.GetFolderManager(KnownTables.ModuleData, ModuleId);
+            m_folderManager = CoreServices.Project.GetFolderManager(KnownTables.ModuleData, ModuleId, DeleteFolderItems);
             CreateTreeContextMenu(m_folderManager);
 
             m_treeRoot.Show();
@@ -374,6 +374,19 @@ namespace GALMETRA.DataManagement.Core
             {
                 Messaging.ShowErrorMessage(exc.ToString());
             }
+        }
+
+        /// <summary>
+        /// Deletes the items of a folder that is about to be deleted with its contents.
+        /// </summary>
+        bool DeleteFolderItems(int folderId)
+        {
+            foreach (IProjectTreeItem<T> treeItem in m_treeRoot.GetSubFolder(folderId).Items)
+            {
+                BaseServices.Projects.DeleteProjectItem(treeItem.Item);
+                ProjectItemDeleted(treeItem.Item);
+            }
+            return true;
         }
 
         void DeleteActiveFolder()

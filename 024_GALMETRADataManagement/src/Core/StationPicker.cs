@@ -6,6 +6,7 @@ using Infragistics.Win.UltraWinGrid;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.Properties;
+using Resources = GALMETRA.DataManagement.Core.Properties.Resources;
 
 namespace GALMETRA.DataManagement.Core
 {

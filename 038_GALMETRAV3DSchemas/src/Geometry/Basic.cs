@@ -26,7 +26,17 @@ namespace GALMETRA.V3D.Schemas.Geometry
         [XmlEnum(Name = "Guid")]
         Guid = 4,
         [XmlEnum(Name = "ReferencedBitmap")]
-        ReferencedBitmap = 5
+        ReferencedBitmap = 5,
+        [XmlEnum(Name = "DateTime")]
+        DateTime = 6,
+        [XmlEnum(Name = "Enumerated")]
+        Enumerated = 7,
+        // Members the callers use.
+        Integer = @int,
+        Double = @double,
+        Float = @double,
+        String = @string,
+        Bmp = ReferencedBitmap
     }
 
     /// <summary>

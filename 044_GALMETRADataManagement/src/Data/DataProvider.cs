@@ -1112,8 +1112,8 @@ namespace GALMETRA.DataManagement.Data
         /// </summary>
         /// <exception cref="ArgumentNullException">If attempt is made to add a null Table.</exception>
         /// <param name="table">Table.</param>
-        /// <param name="reloadTemplate">If set to <c>true</c>, reload template.</param>
-        public void AddTable(Table table, bool reloadTemplate)
+        /// <param name="applyView">If set to <c>true</c>, reload template.</param>
+        public void AddTable(Table table, bool applyView)
         {
             if (table == null)
             {
@@ -1133,7 +1133,7 @@ namespace GALMETRA.DataManagement.Data
                 throw;
             }
 
-            if (reloadTemplate)
+            if (applyView)
             {
                 ReloadTemplate();
             }
@@ -1209,8 +1209,8 @@ namespace GALMETRA.DataManagement.Data
         /// </summary>
         /// <param name="table">Table.</param>
         /// <param name="newName">New name.</param>
-        /// <param name="updateTemplate">If set to <c>true</c> update template.</param>
-        public virtual void RenameTable(Table table, string newName, bool updateTemplate)
+        /// <param name="applyView">If set to <c>true</c> update template.</param>
+        public virtual void RenameTable(Table table, string newName, bool applyView)
         {
             if (table == null)
             {
@@ -1223,7 +1223,7 @@ namespace GALMETRA.DataManagement.Data
             // Reset the realOriginalName
             table.OriginalName = newName;
 
-            if (updateTemplate)
+            if (applyView)
             {
                 ReloadTemplate();
             }
@@ -1244,9 +1244,9 @@ namespace GALMETRA.DataManagement.Data
         /// </summary>
         /// <param name="table">Table object</param>
         /// <param name="newAlias">New alias</param>
-        /// <param name="realoadTemplate">Informs the DataProvider if the template should be refreshed after executing 
+        /// <param name="applyView">Informs the DataProvider if the template should be refreshed after executing 
         /// the query or not. True to refresh, false to not.</param>
-        public void RenameTableAlias(Table table, string newAlias, bool realoadTemplate)
+        public void RenameTableAlias(Table table, string newAlias, bool applyView)
         {
             if (m_viewId == NO_VIEW)
             {
@@ -1273,7 +1273,7 @@ namespace GALMETRA.DataManagement.Data
                 UpdateViewTableRecord(table);
             }
 
-            if (realoadTemplate)
+            if (applyView)
             {
                 ReloadTemplate();
             }
@@ -1294,8 +1294,8 @@ namespace GALMETRA.DataManagement.Data
         /// </summary>
         /// <param name="table">Table object</param>
         /// <param name="newDescription">New name</param>
-        /// <param name="realoadTemplate">Set to true to reload the template, set to false to not reload template</param>
-        public void RenameTableDescription(Table table, string newDescription, bool realoadTemplate)
+        /// <param name="applyView">Set to true to reload the template, set to false to not reload template</param>
+        public void RenameTableDescription(Table table, string newDescription, bool applyView)
         {
             if (m_viewId == NO_VIEW)
             {
@@ -1315,7 +1315,7 @@ namespace GALMETRA.DataManagement.Data
             table.Description = newDescription;
             UpdateViewTableRecord(table);
 
-            if (realoadTemplate)
+            if (applyView)
             {
                 ReloadTemplate();
             }
@@ -1334,8 +1334,8 @@ namespace GALMETRA.DataManagement.Data
         /// Adds the foreign key.
         /// </summary>
         /// <param name="table">Table.</param>
-        /// <param name="updateTemplate">If set to <c>true</c> update template.</param>
-        public virtual void AddForeignKeys(Table table, bool updateTemplate)
+        /// <param name="applyView">If set to <c>true</c> update template.</param>
+        public virtual void AddForeignKeys(Table table, bool applyView)
         {
             if (table == null || table.ForeignKeys.Count == 0)
             {
@@ -1347,7 +1347,7 @@ namespace GALMETRA.DataManagement.Data
             Sql = BuildAddForeignKeysQuery(table);
             ExecuteNonQuery();
 
-            if (updateTemplate)
+            if (applyView)
             {
                 ReloadTemplate();
             }
@@ -1395,8 +1395,8 @@ namespace GALMETRA.DataManagement.Data
         /// <exception cref="InvalidOperationException">If reference field or fields doesn't have
         /// a unique index.</exception>
         /// <param name="foreignKey">Foreign key.</param>
-        /// <param name="updateTemplate">If set to <c>true</c> update template.</param>
-        public virtual void AddForeignKey(ForeignKey foreignKey, bool updateTemplate = true)
+        /// <param name="applyView">If set to <c>true</c> update template.</param>
+        public virtual void AddForeignKey(ForeignKey foreignKey, bool applyView = true)
         {
             if (foreignKey == null)
             {
@@ -1423,7 +1423,7 @@ namespace GALMETRA.DataManagement.Data
                 ExecuteNonQuery();
                 AutoUpdateLastModified();
 
-                if (updateTemplate)
+                if (applyView)
                 {
                     ReloadTemplate();
                 }
@@ -1443,10 +1443,10 @@ namespace GALMETRA.DataManagement.Data
         /// Removes the foreign key.
         /// </summary>
         /// <param name="foreignKey">Foreign key.</param>
-        /// <param name="updateTemplate">If set to <c>true</c> update template.</param>
-        public virtual void RemoveForeignKey(ForeignKey foreignKey, bool updateTemplate = true)
+        /// <param name="applyView">If set to <c>true</c> update template.</param>
+        public virtual void RemoveForeignKey(ForeignKey foreignKey, bool applyView = true)
         {
-            RemoveForeignKey(foreignKey, updateTemplate, false);
+            RemoveForeignKey(foreignKey, applyView, false);
         }
 
         /// <summary>
@@ -1570,7 +1570,7 @@ namespace GALMETRA.DataManagement.Data
         /// <exception cref="ArgumentException">Thrown when attempting to delete a table
         /// that is not allower to be removed.</exception>
         /// <param name="table">Table.</param>
-        public void DeleteTable(Table table, bool updateTemplate)
+        public void DeleteTable(Table table, bool applyView)
         {
             if (table == null)
             {
@@ -1586,7 +1586,7 @@ namespace GALMETRA.DataManagement.Data
             ExecuteNonQuery();
             AutoUpdateLastModified();
 
-            if (updateTemplate)
+            if (applyView)
             {
                 ReloadTemplate();
             }
@@ -1899,9 +1899,9 @@ namespace GALMETRA.DataManagement.Data
         /// </summary>
         /// <param name="field">A field instance that contains information corresponding to
         /// the field to add.</param>
-        /// <param name="updateTemplate">Whether or not to update the template to reflect the change.</param>
+        /// <param name="applyView">Whether or not to update the template to reflect the change.</param>
         /// <exception cref="ArgumentNullException">If the field parameter is null.</exception>
-        public void AddField(Field field, bool updateTemplate)
+        public void AddField(Field field, bool applyView)
         {
             if (field == null)
             {
@@ -1912,7 +1912,7 @@ namespace GALMETRA.DataManagement.Data
             ExecuteNonQuery();
             AutoUpdateLastModified();
 
-            if (updateTemplate)
+            if (applyView)
             {
                 ReloadTemplate();
             }
@@ -2213,7 +2213,7 @@ namespace GALMETRA.DataManagement.Data
             RenameField(field, newName, true);
         }
 
-        public virtual void RenameField(Field field, string newName, bool updateTemplate)
+        public virtual void RenameField(Field field, string newName, bool applyView)
         {
             if (field == null)
             {
@@ -2225,7 +2225,7 @@ namespace GALMETRA.DataManagement.Data
             field.OriginalName = newName;
             AutoUpdateLastModified();
 
-            if (updateTemplate)
+            if (applyView)
             {
                 ReloadTemplate();
             }
@@ -2289,7 +2289,7 @@ namespace GALMETRA.DataManagement.Data
         /// </summary>
         /// <param name="field">Field object in this table.</param>
         /// <exception cref="ArgumentException">If the field isn't allowed to be deleted.</exception>
-        public virtual void DeleteField(Field field, bool updateTemplate)
+        public virtual void DeleteField(Field field, bool applyView)
         {
             if (field == null)
             {
@@ -2306,7 +2306,7 @@ namespace GALMETRA.DataManagement.Data
             AutoUpdateLastModified();
             field.Table.RemoveField(field);
 
-            if (updateTemplate)
+            if (applyView)
             {
                 ReloadTemplate();
             }
@@ -2386,6 +2386,16 @@ namespace GALMETRA.DataManagement.Data
         /// </summary>
         public void ReloadTemplate()
         {
+            ReloadTemplate(m_viewId);
+        }
+
+        /// <summary>
+        /// Reloads the table structure as ReloadTemplate() does, then applies the view with the
+        /// given ID (none for NO_VIEW) and keeps it as the current view.
+        /// </summary>
+        public void ReloadTemplate(int viewId)
+        {
+            m_viewId = viewId;
             LoadTemplate(m_template);
             if (m_templateType == TemplateType.View)
             {
@@ -2424,17 +2434,37 @@ namespace GALMETRA.DataManagement.Data
 
         public void SaveDatabaseAsTemplate(string filePath, List<Table> dataTables, int versionNumber)
         {
-            // write template to temp dir, pull it into the zip file and delete the temp file
-            string dataTempPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "data.xml");
-            DataSet dataFile = new DataSet();
+            Dictionary<Table, Condition> whereConditions = new Dictionary<Table, Condition>();
             foreach (Table table in dataTables)
             {
                 if (table != null)
                 {
-                    DataTable selectResults = ExecuteDataTable(Query.SelectAllFrom(table));
-                    selectResults.TableName = table.Name;
-                    dataFile.Tables.Add(selectResults);
+                    whereConditions[table] = null;
                 }
+            }
+            SaveDatabaseAsTemplate(filePath, whereConditions, versionNumber);
+        }
+
+        /// <summary>
+        /// Saves the template with the rows of each given table; a table's condition, where it is
+        /// not null, keeps only the rows that meet it.
+        /// </summary>
+        public void SaveDatabaseAsTemplate(string filePath, Dictionary<Table, Condition> whereConditions, int versionNumber)
+        {
+            // write template to temp dir, pull it into the zip file and delete the temp file
+            string dataTempPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "data.xml");
+            DataSet dataFile = new DataSet();
+            foreach (KeyValuePair<Table, Condition> pair in whereConditions)
+            {
+                Table table = pair.Key;
+                Query query = Query.SelectAllFrom(table);
+                if (pair.Value != null)
+                {
+                    query = query.Where(pair.Value);
+                }
+                DataTable selectResults = ExecuteDataTable(query);
+                selectResults.TableName = table.Name;
+                dataFile.Tables.Add(selectResults);
             }
 
             // write the xml to the temp file.

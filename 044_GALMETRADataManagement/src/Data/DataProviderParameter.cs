@@ -28,7 +28,8 @@ namespace GALMETRA.DataManagement.Data
         {
             this.Name = name;
             this.Value = value ?? DBNull.Value;
-            this.DataType = type;
+            // Unknown binds like no type at all.
+            this.DataType = type == Data.DataType.Unknown ? (DataType?)null : type;
             this.Level = level;
         }
     }

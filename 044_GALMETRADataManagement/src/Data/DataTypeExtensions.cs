@@ -212,6 +212,7 @@ namespace GALMETRA.DataManagement.Data
 				case DataType.Binary:
 				case DataType.Image:
 				case DataType.Geometry:
+				case DataType.GEOGRAPHY_POINT:
 				case DataType.Geography:
 					// Binary and spatial kinds have no typed mapping here and come back as object.
 					cSharpType = typeof(object);

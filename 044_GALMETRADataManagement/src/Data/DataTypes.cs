@@ -28,7 +28,12 @@ namespace GALMETRA.DataManagement.Data
         MSSQLServer2012,
         MSSQLServer2012LocalDB,
         MSAccess2010,
-        SQLite
+        SQLite,
+        /// <summary>
+        /// A SQL database in the cloud, named by the core's data source type "CloudSQLDatabase".
+        /// DataManager opens no provider for it.
+        /// </summary>
+        CloudSQLDatabase
     }
 
     public static class DataProviderNames{
@@ -43,7 +48,8 @@ namespace GALMETRA.DataManagement.Data
     }
 
     /// <summary>
-    /// Values start at 0 in declaration order (String = 0, Geometry = 14).
+    /// Values start at 0 in declaration order (String = 0, Geometry = 14, Unknown = 15). No value
+    /// has a second name: ToString and the serialized templates must give the one name.
     /// </summary>
     public enum DataType
     {
@@ -61,6 +67,15 @@ namespace GALMETRA.DataManagement.Data
         Image,
         Binary,
         Geography,
-        Geometry
+        Geometry,
+        /// <summary>
+        /// No type given (a constant whose type is not known); parameters of this type are bound
+        /// without one.
+        /// </summary>
+        Unknown,
+        /// <summary>
+        /// A geography column holding points; read and written like Geography.
+        /// </summary>
+        GEOGRAPHY_POINT
     }
 }

@@ -687,6 +687,7 @@ namespace GALMETRA.DataManagement.Data
 				case DataType.Time:
 					return "time";
 
+				case DataType.GEOGRAPHY_POINT:
 				case DataType.Geography:
 				case DataType.Geometry:
 					return "oleobject";
@@ -875,8 +876,8 @@ namespace GALMETRA.DataManagement.Data
 		/// </summary>
 		/// <param name="field"></param>
 		/// <param name="newName"></param>
-		/// <param name="updateTemplate"> Should the template be automatically reloaded after the operation completes</param>
-		public override void RenameField(Field field, string newName, bool updateTemplate)
+		/// <param name="applyView"> Should the template be automatically reloaded after the operation completes</param>
+		public override void RenameField(Field field, string newName, bool applyView)
 		{
 			Microsoft.Office.Interop.Access.Dao.DBEngineClass dao = new Microsoft.Office.Interop.Access.Dao.DBEngineClass();
 			Microsoft.Office.Interop.Access.Dao.Database newAccessDb = null;
@@ -885,7 +886,7 @@ namespace GALMETRA.DataManagement.Data
 				newAccessDb = dao.OpenDatabase(m_filePath, Type.Missing, Type.Missing, Type.Missing);
 				newAccessDb.TableDefs[field.Table.Name].Fields[field.OriginalName].Name = newName;
 
-				if (updateTemplate)
+				if (applyView)
 					ReloadTemplate();
 			}
 			finally
@@ -903,8 +904,8 @@ namespace GALMETRA.DataManagement.Data
 		/// </summary>
 		/// <param name="table"></param>
 		/// <param name="newName"></param>
-		/// <param name="updateTemplate"> Should the template be automatically reloaded after the operation completes</param>
-		public override void RenameTable(Table table, string newName, bool updateTemplate)
+		/// <param name="applyView"> Should the template be automatically reloaded after the operation completes</param>
+		public override void RenameTable(Table table, string newName, bool applyView)
 		{
 			if (table == null)
 			{
@@ -925,7 +926,7 @@ namespace GALMETRA.DataManagement.Data
 			// OriginalName is set too, so later ALTER statements and DAO lookups use the new name.
 			table.OriginalName = newName;
 
-			if (updateTemplate)
+			if (applyView)
 				ReloadTemplate();
 		}
 

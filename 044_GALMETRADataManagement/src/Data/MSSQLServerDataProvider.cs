@@ -767,6 +767,7 @@ namespace GALMETRA.DataManagement.Data
 				case DataType.Time:
 					return "time";
 
+				case DataType.GEOGRAPHY_POINT:
 				case DataType.Geography:
 					return "geography";
 

@@ -483,7 +483,7 @@ namespace GALMETRA.DataManagement.Data
 		/// <param name="fields">The fields to insert.</param>
 		/// <param name="values">The values with which to insert the fields.</param>
 		/// <returns>Returns a new InsertQuery with the specified fields and values.</returns>
-		public static InsertQuery Insert(Field[] fields, object[] values)
+		public static InsertQuery Insert(Field[] fields, params object[] values)
 		{
 			return Insert(false, fields, values);
 		}
@@ -526,7 +526,7 @@ namespace GALMETRA.DataManagement.Data
 		/// <param name="fields">The fields to insert.</param>
 		/// <param name="values">The values with which to insert the fields.</param>
 		/// <returns>Returns a new InsertQuery with the specified fields and values.</returns>
-		public static InsertQuery Insert(bool allowIdentityInsert, Field[] fields, object[] values)
+		public static InsertQuery Insert(bool allowIdentityInsert, Field[] fields, params object[] values)
 		{
 			if (fields == null)
 			{

@@ -139,7 +139,7 @@ namespace GALMETRA.DataManagement.Data
             //(same text that would be provided using STGeomFromText function from sql server)
             //but this conversion will be done automatically if we pass a "string" to the SQLiteParameter without specifying
             //the DbType.
-            if (dataType == DataType.Geography || dataType == DataType.Geometry)
+            if (dataType == DataType.Geography || dataType == DataType.GEOGRAPHY_POINT || dataType == DataType.Geometry)
             {
                 parameter = new SQLiteParameter(name, value.ToString());
                 parameter.DbType = DbType.String;
@@ -349,6 +349,7 @@ namespace GALMETRA.DataManagement.Data
                 case DataType.Time:
                     return "time";
 
+                case DataType.GEOGRAPHY_POINT:
                 case DataType.Geography:
                     return "geography";
 
@@ -846,15 +847,15 @@ namespace GALMETRA.DataManagement.Data
             return string.Format("ALTER TABLE [{0}] RENAME TO [{1}]", table.OriginalName, newName);
         }
 
-        public override void DeleteField(Field field, bool reloadTemplate)
+        public override void DeleteField(Field field, bool applyView)
         {
-            RebuildTable(field.Table, new List<Field>() { field }, FieldAction.Drop, reloadTemplate);
+            RebuildTable(field.Table, new List<Field>() { field }, FieldAction.Drop, applyView);
         }
 
-        public override void RenameField(Field field, string newName, bool updateTemplate)
+        public override void RenameField(Field field, string newName, bool applyView)
         {
             field.Name = newName;
-            RebuildTable(field.Table, new List<Field>() { field }, FieldAction.Rename, updateTemplate);
+            RebuildTable(field.Table, new List<Field>() { field }, FieldAction.Rename, applyView);
         }
 
 
@@ -963,7 +964,7 @@ namespace GALMETRA.DataManagement.Data
             RebuildTable(uniqueKey.Table, new List<Field>(), FieldAction.ChangeType, updateTemplate);
         }
 
-        public override void AddForeignKeys(Table table, bool updateTemplate)
+        public override void AddForeignKeys(Table table, bool applyView)
         {
             if (table == null || table.ForeignKeys.Count == 0)
                 return;
@@ -980,13 +981,13 @@ namespace GALMETRA.DataManagement.Data
             Sql = BuildAddForeignKeysQuery(table);
             ExecuteNonQuery();
 
-            if (updateTemplate) 
+            if (applyView) 
             {
                 ReloadTemplate();
             }
         }
 
-        public override void AddForeignKey(ForeignKey foreignKey, bool updateTemplate = true)
+        public override void AddForeignKey(ForeignKey foreignKey, bool applyView = true)
         {
             if (foreignKey == null)
                 throw new ArgumentNullException("Cannot add null Foreign Key");
@@ -1002,10 +1003,10 @@ namespace GALMETRA.DataManagement.Data
                 fields = fields.TrimEnd(new char[] { ',', ' ' });
                 throw new InvalidOperationException(string.Format("Cannot create Foreign Key. Referenced field(s) '{0}' of table '{1}' must have a unique index", fields, foreignKey.ReferencedTable.Name));
             }
-            RebuildTable(foreignKey.ReferencingTable, new List<Field>(), FieldAction.ChangeType, updateTemplate);
+            RebuildTable(foreignKey.ReferencingTable, new List<Field>(), FieldAction.ChangeType, applyView);
         }
 
-        public override void RemoveForeignKey(ForeignKey foreignKey, bool updateTemplate = true)
+        public override void RemoveForeignKey(ForeignKey foreignKey, bool applyView = true)
         {
             if (foreignKey == null)
                 throw new ArgumentNullException("Cannot remove null Foreign Key");
@@ -1015,7 +1016,7 @@ namespace GALMETRA.DataManagement.Data
                 throw new InvalidOperationException("Cannot remove foreign key of required table");
 
             foreignKey.ReferencingTable.RemoveForeignKey(foreignKey);
-            RebuildTable(foreignKey.ReferencingTable, new List<Field>(), FieldAction.ChangeType, updateTemplate);
+            RebuildTable(foreignKey.ReferencingTable, new List<Field>(), FieldAction.ChangeType, applyView);
         }
 
         /// <summary>

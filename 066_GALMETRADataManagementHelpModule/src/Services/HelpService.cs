@@ -16,6 +16,7 @@ using GALMETRA.DataManagement.HelpModule.Properties;
 using GALMETRA.DataManagement.HelpModule.Views;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.Mail;
+using FilesAndFolders = GALMETRA.DataManagement.Core.IO.FilesAndFolders;
 
 namespace GALMETRA.DataManagement.HelpModule.Services
 {

@@ -7,6 +7,7 @@ namespace GALMETRA.DataManagement.Core.Modeling
   {
     Constant,
     Linear,
-    List
+    List,
+    None
   }
 }

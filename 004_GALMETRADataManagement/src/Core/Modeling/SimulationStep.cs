@@ -96,7 +96,7 @@ namespace GALMETRA.DataManagement.Core.Modeling
 			this.ReactionPressure = new ReactionProperty(ReactionPropertyType.Pressure) { Enabled = false };
 			this.ReactionTemperature = new ReactionProperty(ReactionPropertyType.Temperature) { Enabled = false };
 		}
-		private class WaterSample : Chemistry.Services.ISample
+		private class WaterSample : ISample
 		{
 			public int Id
 			{
@@ -123,7 +123,7 @@ namespace GALMETRA.DataManagement.Core.Modeling
 		/// Builds a solution from a sample's analyses and adds it to this step; pH falls back to
 		/// field, then lab, then 7 flagged as unmeasured.
 		/// </summary>
-		public Solution AddSolution(Chemistry.Services.ISample sample)
+		public Solution AddSolution(ISample sample)
 		{
 			var item = new Solution();
 			double HCO3 = 0;

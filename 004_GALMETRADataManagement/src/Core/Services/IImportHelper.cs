@@ -3,6 +3,7 @@ using System.Data;
 using GALMETRA.DataManagement.ImportData;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Core.Data;
+using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Services;
 
 namespace GALMETRA.DataManagement.Core.Services
@@ -52,6 +53,16 @@ namespace GALMETRA.DataManagement.Core.Services
 
         DataTable GetSamplesFromNames(List<string> sourceSampleNames);
         List<ISample> GetSamplesByName(string name);
+
+        /// <summary>
+        /// The station of the given name (or id); where several match, the disambiguator chooses.
+        /// </summary>
+        IStation GetStationByName(string stationName, IStationDisambiguator unambiguousStation);
+
+        /// <summary>
+        /// The sample of the given name; where several match, the disambiguator chooses.
+        /// </summary>
+        ISample GetSampleByName(string sampleName, ISampleDisambiguator unambiguousSample);
 
         /// <summary>
         /// Checks whether values in the source already exist in the target field, so duplicates can

@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Xml.XPath;
 
 using GALMETRA.Common;
+using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Data;
@@ -133,6 +134,16 @@ namespace GALMETRA.DataManagement.Core.Services
         public List<ISample> GetSamplesByName(string sampleName)
         {
             return _sampleService.GetSamplesByName(sampleName);
+        }
+
+        public IStation GetStationByName(string stationName, IStationDisambiguator unambiguousStation)
+        {
+            return _stationService.GetStationByName(stationName, unambiguousStation);
+        }
+
+        public ISample GetSampleByName(string sampleName, ISampleDisambiguator unambiguousSample)
+        {
+            return _sampleService.GetSampleByName(sampleName, unambiguousSample);
         }
 
 

@@ -1,5 +1,6 @@
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.Projection;
 
 namespace GALMETRA.DataManagement.Core.Services
 {

@@ -29,7 +29,7 @@ namespace System.ComponentModel
         return new TypeConverter.StandardValuesCollection( new List<string>() );
 
       if ( column.DataSourceType == SourceType.Query)
-        return new TypeConverter.StandardValuesCollection( UnitManager.GetUnitCategory( UnitCategory.Length ).Units );
+        return new TypeConverter.StandardValuesCollection( GALMETRA.DataManagement.Core.Units.Categories.Length.Units );
       else
         return new TypeConverter.StandardValuesCollection( new List<string>() );
     }

@@ -22,7 +22,7 @@ namespace System.ComponentModel
 
     public override TypeConverter.StandardValuesCollection GetStandardValues( ITypeDescriptorContext context )
     {
-      return new TypeConverter.StandardValuesCollection( UnitManager.GetUnitCategory( UnitCategory.Length ).Units );
+      return new TypeConverter.StandardValuesCollection( GALMETRA.DataManagement.Core.Units.Categories.Length.Units );
     }
     public override bool CanConvertFrom( ITypeDescriptorContext context, Type sourceType )
     {
@@ -41,7 +41,7 @@ namespace System.ComponentModel
       if ( value == null )
         return null;
 
-      foreach ( IUnitItem unit in UnitManager.GetUnitCategory( UnitCategory.Length ).Units )
+      foreach ( IUnitItem unit in GALMETRA.DataManagement.Core.Units.Categories.Length.Units )
         if ( unit == value )
           return unit.ShortName;
 
@@ -52,7 +52,7 @@ namespace System.ComponentModel
       System.Globalization.CultureInfo culture,
       object value )
     {
-     foreach ( IUnitItem unit in UnitManager.GetUnitCategory( UnitCategory.Length ).Units )
+     foreach ( IUnitItem unit in GALMETRA.DataManagement.Core.Units.Categories.Length.Units )
         if ( unit.ShortName.Equals( value.ToString(), StringComparison.OrdinalIgnoreCase ) )
           return unit;
 

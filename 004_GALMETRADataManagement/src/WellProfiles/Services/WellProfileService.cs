@@ -19,6 +19,8 @@ using GALMETRA.DataManagement.WellProfiles.WellProfilePanel;
 using GALMETRA.DataManagement.WellProfiles.Data;
 using GALMETRA.DataManagement.Core.Properties;
 using QueryRecordService = GALMETRA.DataManagement.Core.Services.QueryRecordService;
+using KnownFields = GALMETRA.DataManagement.WellProfiles.Data.KnownFields;
+using KnownTables = GALMETRA.DataManagement.WellProfiles.Data.KnownTables;
 
 namespace GALMETRA.DataManagement.WellProfiles.Services
 {
@@ -667,7 +669,7 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
                 // soil list, then through the correlation to the hydrogeology and model item
                 // values. Soil types without a correlation give nulls.
                 var query = Query.Select(
-                    Constant.Value(station.Id).As("Station"),
+                    new Constant(station.Id).As("Station"),
                     KnownTables.Lithology["from_"],
                     KnownTables.Lithology["to_"],
                     KnownTables.Lithology["soil_type"],
@@ -894,7 +896,7 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
             {
                 foreach (DataRow deleteRow in deleted.Rows)
                 {
-                    var query = Query.DeleteFrom(table);
+                    Query query = Query.DeleteFrom(table);
                     foreach (var pk in table.PrimaryKeyFields)
                     {
                         query = query.Where(Condition.Equal(pk, deleteRow[pk.Name, DataRowVersion.Original]));
@@ -932,7 +934,7 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
                 {
                     // An update writes only from_ and to_. Edits to other columns of a modified
                     // row are not saved.
-                    var query = Query.Update(new Field[] { table["from_"], table["to_"] },
+                    Query query = Query.Update(new Field[] { table["from_"], table["to_"] },
                         new object[] { changedRow["from_"], changedRow["to_"] });
                     foreach (var pk in table.PrimaryKeyFields)
                     {

@@ -634,7 +634,7 @@ namespace GALMETRA.DataManagement.Core.Controls
         //Type filtering means if it is all station type not allowed to drag in that area
         private bool IsAllStationNode(UltraTreeNode targetNode)
         {
-            if (targetNode != null && targetNode.Tag != null && targetNode.Tag is ProjectTreeItem<IStationGroup> && (targetNode.Tag as ProjectTreeItem<IStationGroup>).Item.Type == StationGroupType.AllStation) //Skip Station group type( all station)
+            if (targetNode != null && targetNode.Tag != null && targetNode.Tag is ProjectTreeItem<IStationGroup> && (targetNode.Tag as ProjectTreeItem<IStationGroup>).Item.Type == StationGroupType.AllStations) //Skip Station group type( all station)
             {
                 return true;
             }

@@ -2408,6 +2408,11 @@ namespace GALMETRA.DataManagement.Core.Properties {
         internal static string DefaultSymbolGroup => ResourceManager.GetString("DefaultSymbolGroup", resourceCulture);
         internal static string DepthColumnType => ResourceManager.GetString("DepthColumnType", resourceCulture);
         internal static string DepthSeries => ResourceManager.GetString("DepthSeries", resourceCulture);
+        internal static string IntervalSeries => ResourceManager.GetString("IntervalSeries", resourceCulture);
+        internal static string MarkerLocationInsideCasing => ResourceManager.GetString("MarkerLocationInsideCasing", resourceCulture);
+        internal static string MarkerLocationLeftOfCasing => ResourceManager.GetString("MarkerLocationLeftOfCasing", resourceCulture);
+        internal static string MarkerLocationOutsideDrilling => ResourceManager.GetString("MarkerLocationOutsideDrilling", resourceCulture);
+        internal static string MarkerLocationRightOfCasing => ResourceManager.GetString("MarkerLocationRightOfCasing", resourceCulture);
         internal static string Destination => ResourceManager.GetString("Destination", resourceCulture);
         internal static string DestinationType => ResourceManager.GetString("DestinationType", resourceCulture);
         internal static string DoesNotContain => ResourceManager.GetString("DoesNotContain", resourceCulture);

@@ -208,7 +208,7 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             // Station reports share the native entry point and differ only in the report type
             // value.
-            return NewDataReport(strConn, strSQLCmd, strTitle, (int)ReportType.ZALNEVEX_STATIONREPORT, reportCallback);
+            return NewDataReport(strConn, strSQLCmd, strTitle, (int)ReportType.Station, reportCallback);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace GALMETRA.DataManagement.Core.Services
         public bool NewQueryReport(string strConn, string strSQLCmd, string strTitle, ReportCallbackDelegate reportCallback)
         {
             // Query reports pass their own report type value to the same native entry point.
-            return NewDataReport(strConn, strSQLCmd, strTitle, (int)ReportType.ZALNEVEX_QUERYREPORT, reportCallback);
+            return NewDataReport(strConn, strSQLCmd, strTitle, (int)ReportType.Query, reportCallback);
         }
 
         /// <summary>

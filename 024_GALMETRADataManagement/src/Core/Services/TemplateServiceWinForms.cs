@@ -83,17 +83,17 @@ namespace GALMETRA.DataManagement.Core.Services
 
         public void ConvertToDispUnit(System.Data.DataTable table, List<string> excludedFields)
         {
-            DataTableUnitConversion.ConvertToDispUnit(table, excludedFields);
+            DataTableUnitConversion.ConvertToDispUnit(table, BaseServices.TemplateService, excludedFields);
         }
 
         public void ConvertToDispUnit(IQueryXML queryXML, System.Data.DataTable table, List<string> excludedFields)
         {
-            DataTableUnitConversion.ConvertToDispUnit(table, excludedFields, queryXML);
+            DataTableUnitConversion.ConvertToDispUnit(table, BaseServices.TemplateService, excludedFields, queryXML);
         }
 
         public void ConvertToDBUnit(System.Data.DataTable table, List<string> excludedFields)
         {
-            DataTableUnitConversion.ConvertToDBUnit(table, excludedFields);
+            DataTableUnitConversion.ConvertToDBUnit(table, BaseServices.TemplateService, excludedFields);
         }
 
         private void CheckInternalUnit(ref int idUnit)

@@ -332,7 +332,7 @@ namespace GALMETRA.DataManagement.Core.WinForms
                 // untouched.
                 if (query.GetInfoForAlias(placeholder, out tableName, out fieldName))
                 {
-                    Table table = TemplateService.GetTableByName(tableName);
+                    Table table = BaseServices.TemplateService.GetTableByName(tableName);
                     if (table == null)
                     {
                         continue;

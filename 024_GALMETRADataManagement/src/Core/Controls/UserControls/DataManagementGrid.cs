@@ -599,7 +599,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
             List<GALMETRA.DataManagement.Data.Field> fields = new List<GALMETRA.DataManagement.Data.Field>();
             if (dt != null && !string.IsNullOrWhiteSpace(dt.TableName))
             {
-                GALMETRA.DataManagement.Data.Table tab = TemplateService.GetTableByName(dt.TableName);
+                GALMETRA.DataManagement.Data.Table tab = BaseServices.TemplateService.GetTableByName(dt.TableName);
                 if (tab != null)
                 {
                     // Only fields the template marks as both Exposed and Visible are shown again.

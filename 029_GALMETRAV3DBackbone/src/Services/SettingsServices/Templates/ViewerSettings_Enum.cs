@@ -86,7 +86,9 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         Dotted,
         Polyline,
         Simple,
-        ThinSolid
+        ThinSolid,
+        Continuous = Solid,
+        Dashed = Dash
     }
 
     [Serializable]
@@ -163,7 +165,11 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         XZ,
         YZ,
         soLayerMap,
-        ByRow = Row
+        ByRow = Row,
+        Unknown = Layer,
+        RowJ = Row,
+        ColumnK = Column,
+        OnPolylines = CrossSection
     }
 
     [Serializable]
@@ -196,7 +202,10 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         [XmlEnum(Name = "Color Map")]
         ColorMap = 0,
         [XmlEnum(Name = "Image")]
-        Image = 2
+        Image = 2,
+        // Members the callers use.
+        Color = CustomColor,
+        Field = ColorMap
     }
 
     [Serializable]

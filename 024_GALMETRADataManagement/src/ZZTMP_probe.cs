@@ -1,0 +1,1 @@
+namespace PrintReady { public class Slide { } }

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Threading;
+using GALMETRA.Common;
+using GALMETRA.DataManagement.Chemistry.Services;
+using GALMETRA.DataManagement.Core.Modeling;
+using GALMETRA.DataManagement.Core.WellProfiles;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.WellProfiles;
+using Xunit;
+
+namespace GALMETRA.Tests.CoreModeling
+{
+    public class ModelingAndWellProfileTests
+    {
+        static string[] Written(Action<StreamWriter> write)
+        {
+            // A comma-decimal culture: numbers in the PHREEQC input must still use a dot.
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var stream = new MemoryStream();
+                using (var writer = new StreamWriter(stream, new UTF8Encoding(false)))
+                    write(writer);
+                return Encoding.UTF8.GetString(stream.ToArray()).Replace("\r\n", "\n").Split('\n');
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void StepWritesUseSolutionsSaveAndEnd()
+        {
+            var step = new SimulationStep { Id = 3, Description = "blend", UseSolution = true, SolutionToUse = 2, SaveSolution = true, SaveSolutionAs = 5 };
+            var solution = new Solution { StartId = 1, EndId = 4, Description = "well A", Temperature = 12.5 };
+            solution.Concentrations.Add("CA", new SolutionConcentration { Element = "Ca", Value = 40.1, Unit = "mmol/L" });
+            step.Solutions.Add(solution);
+
+            var lines = Written(step.WriteFile);
+
+            Assert.Equal(new[] { "TITLE STEP 3 blend", "USE SOLUTION\t2", "#SOLUTIONS:", "SOLUTION 1-4 well A", "\tunits\tmg/L",
+                "\tpH\t7", "\tpe\t4", "\ttemp\t12.5", "\tCa\t40.1 mmol/L", "", "SAVE SOLUTION\t5", "END #STEP 3", "" }, lines);
+        }
+
+        [Fact]
+        public void MixWritesFractionsAndNothingWhenDisabled()
+        {
+            var mix = new Mix { StartId = 3, Description = "blend" };
+            mix.Parts.Add(new MixPortion { SolutionId = 1, Fraction = 0.25 });
+            mix.Parts.Add(new MixPortion { SolutionId = 2, Fraction = 0.75 });
+
+            Assert.Equal(new[] { "MIX 3 blend", "\t1\t0.25", "\t2\t0.75", "", "" }, Written(mix.WriteFile));
+
+            mix.Enabled = false;
+            Assert.Equal(new[] { "" }, Written(mix.WriteFile));
+        }
+
+        [Fact]
+        public void HardnessDependentStandardClampsHardnessTo400()
+        {
+            var k = new Dictionary<string, double> { ["mA"] = 0.8, ["bA"] = 1.0, ["a"] = 1.1, ["b"] = 0.04 };
+            double total = Math.Exp(0.8 * Math.Log(400) + 1.0);
+
+            Assert.Equal(total, Calculations.HDS(k, 500, Calculations.HardnessDepStandardMode.AcuteTotal), 9);
+            Assert.Equal(total * (1.1 - Math.Log(400) * 0.04), Calculations.HDS(k, 500, Calculations.HardnessDepStandardMode.AcuteDissolved), 9);
+        }
+
+        class Depth : IMeasuredDepth
+        {
+            public double Top { get; set; }
+            public double Bottom { get; set; }
+            public IUnitItem BaseUnit { get; } = new UnitItem { UnitId = 300, CategoryId = 3, Name = "m" };
+            // True depth is half the measured depth (a 60 degree deviation), given in the base unit.
+            public double ToTrueDepth(double value, IUnitItem unit) { return unit == BaseUnit ? value / 2 : double.NaN; }
+        }
+
+        class NoData : IColumnDataProvider
+        {
+            public IWellProfileSettings GetWellProfileSettings() { return null; }
+            public DataTable GetIntervalData(IntervalColumn intervalColumn) { return null; }
+            public DataTable GetDepthData(DepthColumn depthColumn) { return null; }
+            public DataTable GetWaterLevelData(WaterLevelColumn depthColumn) { return null; }
+            public DataTable GetStationData(Table table) { return null; }
+            public Field GetField(string tableName, string fieldName) { return null; }
+            public Table GetTable(string tableName) { return null; }
+        }
+
+        [Fact]
+        public void DepthSeriesConvertsDepthsAndFallsBackToTheBaseUnit()
+        {
+            var series = new DepthSeries(new Depth(), new NoData()) { DepthEntity = "depth", ValueEntity = "value" };
+            series.Data = new DataTable();
+            series.Data.Columns.Add("depth", typeof(double));
+            series.Data.Columns.Add("value", typeof(double));
+            series.Data.Rows.Add(10.0, 1.0);
+            series.Data.Rows.Add(30.0, DBNull.Value);
+            // A unit that is not a length (category 3) gives a warning and the base unit is used.
+            series.DepthUnit = new UnitItem { UnitId = 1, CategoryId = 6, Name = "mg/L" };
+
+            series.UpdateTopAndBottom();
+
+            Assert.Equal(5.0, series.Top);
+            Assert.Equal(15.0, series.Bottom);
+            Assert.Equal(15.0, (double)series.Data.Rows[1]["depth"]);
+            Assert.Single(series.Warnings);
+        }
+    }
+}

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+
+using GALMETRA.V3D.Backbone;
+using GALMETRA.V3D.Graphics3D;
+using Xunit;
+
+namespace GALMETRA.Tests.Graphics3D
+{
+    public class Graphics3DTests
+    {
+        [Fact]
+        public void SceneSettingsSurviveSaveAndLoad()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            var id = Guid.NewGuid();
+            var vd = new View3DPersistable
+            {
+                Name = "scene",
+                ScaleZ = 5,
+                Modelview = new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 10, 20, 30, 1 },
+                RefObjectIds = new List<Guid> { id },
+                BackgroundColor = Color.FromArgb(128, 10, 20, 30)
+            };
+            try
+            {
+                vd.Save(path);
+                View3DPersistable back = View3DPersistable.LoadFromFile(path);
+                Assert.Equal("scene", back.Name);
+                Assert.Equal(5, back.ScaleZ);
+                Assert.Equal(30, back.Modelview[14]);
+                Assert.Equal(new[] { id }, back.RefObjectIds);
+                // Only R G B are stored: the colour comes back opaque.
+                Assert.Equal(Color.FromArgb(255, 10, 20, 30), back.BackgroundColor);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void PickingInsidePolygonCountsVertexTipsTwice()
+        {
+            // A square with a V notch cut down from the top edge to the tip (2, 1).
+            var poly = new[] { new Point2D(0, 0), new Point2D(4, 0), new Point2D(4, 4), new Point2D(2, 1), new Point2D(0, 4) };
+            Assert.True(Utilities.InsidePoly(1, 0.5, poly));
+            Assert.False(Utilities.InsidePoly(2, 3, poly));
+            // (3, 1) is level with the notch tip: both of the tip's neighbours lie above it, so the
+            // tip counts twice and the point stays inside.
+            Assert.True(Utilities.InsidePoly(3, 1, poly));
+        }
+
+        [Fact]
+        public void PaletteTextureCutsAlphaBelowLevel()
+        {
+            var template = new ColorTemplate("t", ColorTemplate.ColorTemplateType.Stretched, new[] { Color.Blue, Color.Red });
+            var palette = new PaletteGL(template, 0.25) { Opacity = 200 };
+
+            byte[] rgba = palette.GetTexture1DBytes((int)OpenGL.gl.GL_RGBA, 16, true);
+
+            Assert.Equal(64, rgba.Length);
+            Assert.Equal(0, rgba[3]);           // texel 0 is under the level
+            Assert.Equal(0, rgba[3 * 4 + 3]);   // texel 3 too (16 * 0.25 = 4 texels cut)
+            Assert.Equal(200, rgba[4 * 4 + 3]); // texel 4 keeps the opacity
+            Assert.Null(palette.GetTexture1DBytes(12345, 16, true));
+        }
+    }
+}
+
+namespace GALMETRA.Tests.Graphics3D
+{
+    using GALMETRA.V3D.Interface;
+    using OpenGL;
+
+    public class PickupSurfaceTests
+    {
+        private sealed class Facets : IGeometry
+        {
+            private readonly object[] m_facets;
+            public Facets(object[] facets) { m_facets = facets; }
+            public string GetSchema() { return null; }
+            public string GetSchemaFor2DView() { return null; }
+            public double[] GetDouble(string key) { return null; }
+            public int[] GetInteger(string key) { return null; }
+            public string[] GetString(string key) { return null; }
+            public object[] GetObject(string key) { return key == "Facets" ? m_facets : null; }
+            public System.Collections.Generic.IEnumerable<IGeometry> GetGeometries(string key) { return null; }
+        }
+
+        [Fact]
+        public void TouchPicksTheNearestTriangleUnderTheMouse()
+        {
+            // Identity camera on a 100 x 100 viewport: x, y in -1..1 fill the window, window depth is (z + 1) / 2.
+            gl.Viewport(0, 0, 100, 100);
+            gl.MatrixMode(gl.PROJECTION);
+            gl.LoadIdentity();
+            gl.MatrixMode(gl.MODELVIEW);
+            gl.LoadIdentity();
+
+            // Two triangles over the window centre: key 7 far (z = 0.5), key 9 near (z = -0.5);
+            // key 5 lies in the upper-left quarter only.
+            var x = new double[] { -1, 1, 0, -1, 1, 0, -1, -0.5, -1 };
+            var y = new double[] { -1, -1, 1, -1, -1, 1, 1, 1, 0.5 };
+            var z = new double[] { 0.5, 0.5, 0.5, -0.5, -0.5, -0.5, 0, 0, 0 };
+            var keys = new[] { 7, 7, 7, 9, 9, 9, 5, 5, 5 };
+            var pick = new PickupSurface();
+            pick.SetWorldMinPoint(new Point3D(0, 0, 0));
+            pick.Update(new Facets(new object[] { x, y, z, keys }), 3, 0, "Facets", "Normals");
+
+            double depth;
+            Assert.True(pick.Touch(50, 50, 1, out depth, SelectManipulator.PickupMode.Normal));
+            var selected = new List<ShapeIdentifier>();
+            pick.ModifySelectedList(selected);
+            Assert.Equal(9, Assert.Single(selected).Key);
+
+            // Mouse y runs top-down: (5, 10) is near the top-left corner, on key 5's triangle.
+            Assert.True(pick.Touch(5, 10, 1, out depth, SelectManipulator.PickupMode.Normal));
+            selected.Clear();
+            pick.ModifySelectedList(selected);
+            Assert.Equal(5, Assert.Single(selected).Key);
+        }
+    }
+}
