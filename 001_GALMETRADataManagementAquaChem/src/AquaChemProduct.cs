@@ -13,6 +13,7 @@ using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.DomainModel.Entities;
+using GALMETRA.DataManagement.Infrastructure.Interface.Interfaces;
 
 namespace GALMETRA.DataManagement.AquaChem
 {
@@ -294,7 +295,7 @@ namespace GALMETRA.DataManagement.AquaChem
                 {
                     // Writes an export of the LocalDb database into the temporary folder so it is
                     // included in the archive.
-                    DataManager.BackupDataProvider(ProjectFile.CurrentProject.GetConnectionString(), DataProviderType.LocalDb, tempDirectory);
+                    DataManager.BackupDataProvider(ProjectFile.CurrentProject.GetConnectionString(), DataProviderType.MSSQLServer2012LocalDB, tempDirectory, null, null);
                 }
 
                 //ZIP .aqcx project and .mdf/.accdb file to .bakx extension file

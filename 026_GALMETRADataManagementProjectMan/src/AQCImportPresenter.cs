@@ -4,7 +4,6 @@ using System. Data;
 using GALMETRA. Common;
 using GALMETRA. DataManagement. Core;
 using GALMETRA. DataManagement. Data;
-using GALMETRA. DataManagement. DataProvider;
 using GALMETRA. DataManagement. ProjectManager. Properties;
 
 
@@ -40,7 +39,7 @@ namespace GALMETRA. DataManagement. ProjectManager
         {
             m_aqcFilePath = file;
             var dataProvider = DataManager.GetDataProvider(m_aqcFilePath,
-                                                           DataProviderType. Access, false);
+                                                           DataProviderType.MSAccess2010, false);
             // Cleared first so a failed run leaves no stale table from an earlier file.
             m_conflictingSamples = null;
 
@@ -194,7 +193,7 @@ namespace GALMETRA. DataManagement. ProjectManager
             }
 
             var dataProvider = DataManager.GetDataProvider(m_aqcFilePath,
-                                                           DataProviderType.Access);
+                                                           DataProviderType.MSAccess2010);
             m_conflictingSamples = null;
             try
             {

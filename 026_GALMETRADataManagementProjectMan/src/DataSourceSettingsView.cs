@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Constants;
-using GALMETRA.DataManagement.Core.Product;
+using static GALMETRA.DataManagement.Core.Product;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.ProjectManager.Properties;

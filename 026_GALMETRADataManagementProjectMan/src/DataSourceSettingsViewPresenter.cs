@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.Product;
+using static GALMETRA.DataManagement.Core.Product;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using System.Data;

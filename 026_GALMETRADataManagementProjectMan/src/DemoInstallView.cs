@@ -5,7 +5,7 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Constants;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Product;
+using static GALMETRA.DataManagement.Core.Product;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.DomainModel;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Product;
+using static GALMETRA.DataManagement.Core.Product;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using System.Data;

@@ -12,7 +12,6 @@ using GALMETRA. Common. WinForms;
 using GALMETRA. DataManagement. Core;
 using GALMETRA. DataManagement. Core. Data;
 using GALMETRA. DataManagement. Core. Project;
-using GALMETRA. DataManagement. DataProvider;
 using GALMETRA. DataManagement. Data;
 using GALMETRA. DataManagement. ProjectManager. Properties;
 using Infragistics. Win. UltraWinGrid;

@@ -6,7 +6,6 @@ using Infragistics.Win.UltraWinGrid;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls;
-using GALMETRA.DataManagement.DataProvider.DataAccess;
 using GALMETRA.DataManagement.DomainModel.Entities;
 using GALMETRA.DataManagement.ProjectManager.Properties;
 using System.IO;

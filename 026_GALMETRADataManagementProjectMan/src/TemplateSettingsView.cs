@@ -13,7 +13,6 @@ using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Data.Design;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.DomainModel.Entities;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.ProjectManager.Properties;

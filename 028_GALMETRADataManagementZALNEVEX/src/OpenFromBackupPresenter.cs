@@ -124,7 +124,7 @@ namespace GALMETRA.DataManagement.ZALNEVEX
                 DatabaseRestoreDetails dbRestoreDetails = e.Argument as DatabaseRestoreDetails;
                 CoreServices.Data.RestoreDatabase(dbRestoreDetails.DataSourceType, dbRestoreDetails.BackupFile, dbRestoreDetails.ServerName, dbRestoreDetails.DatabaseName, dbRestoreDetails.UserName, dbRestoreDetails.Password, dbRestoreDetails.DatabaseExists);
                 restoreResult = true;
-                DataProvider dataProvider = DataManager.GetDataProvider(DomainModel.Interface.ConnectionSettings.BuildConnectionString("Microsoft SQLServer", dbRestoreDetails.ServerName, dbRestoreDetails.DatabaseName, dbRestoreDetails.UserName, dbRestoreDetails.Password), DataProviderType.SQL);
+                DataProvider dataProvider = DataManager.GetDataProvider(DomainModel.Interface.ConnectionSettings.BuildConnectionString("Microsoft SQLServer", dbRestoreDetails.ServerName, dbRestoreDetails.DatabaseName, dbRestoreDetails.UserName, dbRestoreDetails.Password), DataProviderType.MSSQLServer2012);
 
                 try
                 {

@@ -157,7 +157,7 @@ namespace GALMETRA.DataManagement.Core
             //24567: ZALNEVEX restart is not prompted when default page size is changed in program settings.
             if (m_originalRowsToLoad != Convert.ToInt32(View.RowsToLoad) && CoreServices.Project != null && CoreServices.Project.ProjectIsOpened)
             {
-                CoreServices.FireEvent(this, "OnRowsToLoadChange");
+                CoreServices.Shell.SetPageSize(GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.HghMaximumRecordsToLoad);
                 // The baseline moves only when the event fires, so a change saved with no project
                 // open is still reported on a later save made with a project open.
                 m_originalRowsToLoad = Convert.ToInt32(View.RowsToLoad);

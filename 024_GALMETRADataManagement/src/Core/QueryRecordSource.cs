@@ -156,13 +156,13 @@ namespace GALMETRA.DataManagement.Core
         public override IFolder CreateNewFolder(IFolder parentFolder)
         {
             // A blank or whitespace-only name is taken as a cancel and returns null.
-            string sFolderName = CoreServices.Shell.PromptForFolderName(ModuleId.QueryBuilder);
+            string sFolderName = CoreServices.Shell.PromptForFolderName(ModuleId.Query);
             if (string.IsNullOrWhiteSpace(sFolderName))
             {
                 return null;
             }
 
-            return BaseServices.Folders.CreateNewFolder(sFolderName, (int)ModuleId.QueryBuilder, parentFolder);
+            return BaseServices.Folders.CreateNewFolder(sFolderName, (int)ModuleId.Query, parentFolder);
         }
 
         public override System.Drawing.Image GetIcon()

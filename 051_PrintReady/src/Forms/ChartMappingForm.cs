@@ -11,6 +11,7 @@ using DocumentFormat.OpenXml.Spreadsheet;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using PrintReady.Util;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace PrintReady.Forms
 {

@@ -6,6 +6,7 @@ using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Drawing.Charts;
 using DocumentFormat.OpenXml.Packaging;
 using PrintReady.Model;
+using Chart = DocumentFormat.OpenXml.Drawing.Charts.Chart;
 
 namespace PrintReady.Util
 {

@@ -374,28 +374,14 @@ namespace PrintReady.Util
                 cellAddress = cellAddress.Remove(cellAddress.IndexOf("$"), 1);
             }
             uint rowIndex = GetRowNumber(cellAddress);
-            int currentRow = (int)rowIndex - 1;
             SheetData sheetData = wsPart.Worksheet.GetFirstChild<SheetData>();
-            // Lookup by position assumes that row n is SheetData child n-1. Filler rows are added
-            // until the requested row can be appended, or found at that position.
-            while (sheetData.ChildElements.Count < currentRow)
+            // Rows are found by their index, as templates saved by Excel leave empty rows out. New
+            // rows usually go at the end, so the last row is checked before the others.
+            Row row = sheetData.LastChild as Row;
+            if (row?.RowIndex?.Value != rowIndex)
             {
-                CreateRow(sheetData, (uint)sheetData.ChildElements.Count);
-            }
-            Row row;
-            if (sheetData.ChildElements.Count == currentRow)
-            {
-                row = CreateRow(sheetData, rowIndex);
-            }
-            else
-            {
-                row = (Row)sheetData.ChildElements[currentRow];
-                // When the row at that position has a different index, CreateRow puts a new row in
-                // RowIndex order.
-                if (row == null || row.RowIndex != rowIndex)
-                {
-                    row = CreateRow(sheetData, rowIndex);
-                }
+                row = row?.RowIndex?.Value < rowIndex ? null : sheetData.Elements<Row>().FirstOrDefault(r => r.RowIndex?.Value == rowIndex);
+                row = row ?? CreateRow(sheetData, rowIndex);
             }
             Cell cell = row.Elements<Cell>().Where(c => c.CellReference.Value.Equals(cellAddress)).FirstOrDefault();
             if (cell == null)

@@ -19,6 +19,7 @@ using NumberingFormat = DocumentFormat.OpenXml.Spreadsheet.NumberingFormat;
 using Formula = DocumentFormat.OpenXml.Drawing.Charts.Formula;
 using Run = DocumentFormat.OpenXml.Drawing.Run;
 using RunProperties = DocumentFormat.OpenXml.Drawing.RunProperties;
+using Values = DocumentFormat.OpenXml.Drawing.Charts.Values;
 
 namespace PrintReady.Util
 {

@@ -22,7 +22,7 @@ namespace Infragistics.Win
         public Color ForeColor { get; set; } = Color.Empty;
         public Color ForeColorDisabled { get; set; } = Color.Empty;
         public FontData FontData { get; } = new FontData();
-        public bool ForceApplyResources { get; set; }
+        public string ForceApplyResources { get; set; }
         public TextTrimming TextTrimming { get; set; }
         public HAlign TextHAlign { get; set; }
         public string TextHAlignAsString { get => TextHAlign.ToString(); set => TextHAlign = (HAlign)System.Enum.Parse(typeof(HAlign), value); }

@@ -182,5 +182,18 @@ namespace GALMETRA.DataManagement.Core.Services
             }
             internal set { m_permissionsService = value; }
         }
+
+        /// <summary>
+        /// Publishes the named event topic to the [EventSubscription] handlers of the modules
+        /// loaded into the root work item; does nothing before the modules are loaded.
+        /// </summary>
+        public static void FireEvent(object sender, string eventName, EventArgs e = null)
+        {
+            Microsoft.Practices.CompositeUI.WorkItem root = GALMETRA.DataManagement.Core.DependentModuleLoaderService.RootWorkItem;
+            if (root != null)
+            {
+                root.EventTopics[eventName].Fire(sender, e ?? EventArgs.Empty, root, Microsoft.Practices.CompositeUI.EventBroker.PublicationScope.Global);
+            }
+        }
     }
 }

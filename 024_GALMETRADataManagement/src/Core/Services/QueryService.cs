@@ -90,7 +90,7 @@ namespace GALMETRA.DataManagement.Core.Services
             // When there are no dependencies, deletion goes ahead without asking for confirmation.
             if (args.QueryDependencies.Count > 0)
             {
-                using (Views.DeleteQueryForm deleteForm = new Views.DeleteQueryForm(queryRecord, args.QueryDependencies))
+                using (DeleteQueryForm deleteForm = new DeleteQueryForm(queryRecord, args.QueryDependencies))
                 {
                     // Any result other than OK, including closing the form, cancels the deletion.
                     if (deleteForm.ShowDialog() != DialogResult.OK)

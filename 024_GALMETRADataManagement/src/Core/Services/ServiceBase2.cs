@@ -43,7 +43,7 @@ namespace GALMETRA.DataManagement.Core.Services
             {
                 // The id is stored before ProjectOpening runs, so overrides can already read
                 // ProjectId.
-                m_currentProjectId = GALMETRA.DataManagement.Core.CoreServices.Project.CurrentProject.Id;
+                m_currentProjectId = CoreServices.Project.CurrentProject.Id;
                 ProjectOpening();
             }
             catch (Exception ex)

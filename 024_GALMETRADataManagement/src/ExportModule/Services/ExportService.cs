@@ -1347,9 +1347,11 @@ namespace GALMETRA.DataManagement.ExportModule.Services
                     }
                 }
 
-                // The file is always opened or created as an Access 2000 database, even for an
-                // ".accdb" name.
-                provider = DataManager.CreateDataProvider(jetFileName, DataProviderType.Access2000);
+                // The file is always opened (when kept) or created through the Access provider,
+                // whatever its extension.
+                provider = File.Exists(jetFileName)
+                    ? DataManager.GetDataProvider(jetFileName, DataProviderType.MSAccess2010, false)
+                    : DataManager.CreateDataProvider(jetFileName, DataProviderType.MSAccess2010, false);
                 provider.Connect();
 
                 foreach (DataTable dataTable in ds.Tables)

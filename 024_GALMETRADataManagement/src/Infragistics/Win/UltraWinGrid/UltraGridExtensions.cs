@@ -192,7 +192,7 @@ namespace Infragistics.Win.UltraWinGrid
                 var compareValue = c.CompareValue;
                 // Only Int template fields with a value list are translated. Without a selected
                 // table, templateField is null and the display text is sent as typed.
-                if (templateField != null && templateField.DataType == GALMETRA.DataManagement.Data.DataType.Int &&
+                if (templateField != null && templateField.DataType == GALMETRA.DataManagement.Data.DataType.Integer &&
                     column?.ValueList != null)
                 {
                     // Resolve using the grid's assigned ValueList (includes filter-row lookups).

@@ -1,1 +1,0 @@
-namespace PrintReady { public class Slide { } }

@@ -1,0 +1,92 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using PrintReady;
+using PrintReady.Util;
+using Xunit;
+
+namespace GALMETRA.Tests.PrintReady
+{
+    public class ExcelPrintReadyTests
+    {
+        private static Cell Text(string reference, int sharedIndex) =>
+            new Cell { CellReference = reference, DataType = CellValues.SharedString, CellValue = new CellValue(sharedIndex.ToString()) };
+
+        // A table template: the title marker in A1 and the data marker in B3 of sheet "Data".
+        private static string WriteTemplate()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
+            using (var document = SpreadsheetDocument.Create(path, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+            {
+                var workbook = document.AddWorkbookPart();
+                workbook.Workbook = new Workbook(new Sheets());
+                workbook.AddNewPart<SharedStringTablePart>().SharedStringTable = new SharedStringTable(
+                    new SharedStringItem(new Text("#QUERY_NAME#")), new SharedStringItem(new Text("#ROW_BEGINS#")));
+                workbook.AddNewPart<WorkbookStylesPart>().Stylesheet = new Stylesheet(new CellFormats(new CellFormat()));
+                var sheet = workbook.AddNewPart<WorksheetPart>();
+                sheet.Worksheet = new Worksheet(new SheetData(
+                    new Row(Text("A1", 0)) { RowIndex = 1 },
+                    new Row(Text("B3", 1)) { RowIndex = 3 }));
+                workbook.Workbook.Sheets.AppendChild(new Sheet { Id = workbook.GetIdOfPart(sheet), SheetId = 1, Name = "Data" });
+            }
+            return path;
+        }
+
+        private static string ValueOf(SpreadsheetDocument document, string reference)
+        {
+            Cell cell = document.WorkbookPart.WorksheetParts.First().Worksheet.Descendants<Cell>().Single(c => c.CellReference == reference);
+            if (cell.DataType?.Value == CellValues.SharedString)
+                return document.WorkbookPart.SharedStringTablePart.SharedStringTable.Elements<SharedStringItem>().ElementAt(int.Parse(cell.CellValue.Text)).InnerText;
+            return cell.CellValue.Text;
+        }
+
+        [Fact]
+        public void FillsATableTemplateFromTheMarkerRowAndReplacesPlaceholders()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Station", typeof(string));
+            table.Columns.Add("Depth", typeof(double));
+            table.Columns.Add("Sampled", typeof(DateTime));
+            table.Rows.Add("MW-1", 12.5, new DateTime(2020, 1, 1));
+            table.Rows.Add("MW/2", DBNull.Value, new DateTime(2020, 1, 2));
+
+            string path = WriteTemplate();
+            try
+            {
+                // The sheet name goes through PrintReadySheet's cleaning, which leaves "Data" as is.
+                var sheet = new DataSheet
+                {
+                    SheetName = "Data", DataTable = table, BeginningRowPlaceholder = "#ROW_BEGINS#",
+                    Placeholders = new[] { new Placeholder { Name = "#QUERY_NAME#", Value = "Wells" } }
+                };
+                ExcelUtil.ExportTableData(path, sheet);
+
+                using (var document = SpreadsheetDocument.Open(path, false))
+                {
+                    Assert.Equal("Wells", ValueOf(document, "A1"));
+                    Assert.Equal(new[] { "Station", "Depth", "Sampled" }, new[] { ValueOf(document, "B3"), ValueOf(document, "C3"), ValueOf(document, "D3") });
+                    Assert.Equal(new[] { "MW-1", "12.5", "43831" }, new[] { ValueOf(document, "B4"), ValueOf(document, "C4"), ValueOf(document, "D4") });
+                    Assert.Equal("MW/2", ValueOf(document, "B5"));
+                    // The empty depth is skipped, and the date cell gets the built-in date format.
+                    Assert.DoesNotContain(document.WorkbookPart.WorksheetParts.First().Worksheet.Descendants<Cell>(), c => c.CellReference == "C5");
+                    uint style = document.WorkbookPart.WorksheetParts.First().Worksheet.Descendants<Cell>().Single(c => c.CellReference == "D5").StyleIndex;
+                    Assert.Equal(14u, document.WorkbookPart.WorkbookStylesPart.Stylesheet.CellFormats.Elements<CellFormat>().ElementAt((int)style).NumberFormatId.Value);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void SheetNamesLoseTheCharactersExcelForbids()
+        {
+            Assert.Equal("a_b_c", new DataSheet { SheetName = "a/b:c" }.SheetName);
+            Assert.Equal("a_b", new DataSheet { SheetName = "[a//b]" }.SheetName);
+        }
+    }
+}
