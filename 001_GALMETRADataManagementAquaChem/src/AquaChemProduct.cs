@@ -11,6 +11,7 @@ using GALMETRA.DataManagement.AquaChem.Properties;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Project;
+using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.DomainModel.Entities;
 using GALMETRA.DataManagement.Infrastructure.Interface.Interfaces;
@@ -228,11 +229,11 @@ namespace GALMETRA.DataManagement.AquaChem
             using (var sfd = new SaveFileDialog())
             {
                 sfd.Filter = Properties.Resources.BackupFileFilter;
-                sfd.InitialDirectory = ProjectFile.CurrentProject.ProjectFolderPath;
+                sfd.InitialDirectory = CoreServices.Project.CurrentProject.ProjectFolderPath;
                 // Suggests the project file name with a .bakx extension, e.g. "Wells.aqcx" becomes
                 // "Wells.bakx".
                 sfd.FileName =
-                    Path.ChangeExtension(ProjectFile.CurrentProject.ProjectFileName, ".bakx");
+                    Path.ChangeExtension(CoreServices.Project.CurrentProject.ProjectFileName, ".bakx");
                 // Cancelling returns before any temporary folder exists, so there is nothing to
                 // clean up.
                 if (sfd.ShowDialog() != DialogResult.OK)
@@ -266,36 +267,36 @@ namespace GALMETRA.DataManagement.AquaChem
                 }
 
                 //Copy directory structure
-                foreach (var dirPath in Directory.GetDirectories(ProjectFile.CurrentProject.ProjectFolderPath, "*",
+                foreach (var dirPath in Directory.GetDirectories(CoreServices.Project.CurrentProject.ProjectFolderPath, "*",
                     SearchOption.AllDirectories))
                 {
                     // Mirrors the folder tree first so that every File.Copy target directory
                     // exists. Paths are mapped by replacing the project folder prefix with the
                     // temporary folder.
-                    Directory.CreateDirectory(dirPath.Replace(ProjectFile.CurrentProject.ProjectFolderPath, tempDirectory));
+                    Directory.CreateDirectory(dirPath.Replace(CoreServices.Project.CurrentProject.ProjectFolderPath, tempDirectory));
                 }
 
                 //Exclude unnecessary file types
                 var excludedExtensions = new[] { ".laccdb", ".ldf", ".mdf" };
 
                 //Copy files and override if existing
-                foreach (var filePath in Directory.GetFiles(ProjectFile.CurrentProject.ProjectFolderPath, "*.*",
+                foreach (var filePath in Directory.GetFiles(CoreServices.Project.CurrentProject.ProjectFolderPath, "*.*",
                     SearchOption.AllDirectories))
                 {
                     // Lock files and SQL Server data and log files are skipped. For LocalDb, the
                     // data is exported separately below.
                     if (!excludedExtensions.Contains(Path.GetExtension(filePath)))
                     {
-                        File.Copy(filePath, filePath.Replace(ProjectFile.CurrentProject.ProjectFolderPath, tempDirectory), true);
+                        File.Copy(filePath, filePath.Replace(CoreServices.Project.CurrentProject.ProjectFolderPath, tempDirectory), true);
                     }
                 }
 
                 //Export LocalDb to be able to backup the .mdf file
-                if (ProjectFile.CurrentProject.DataSourceType == "Local Database")
+                if (CoreServices.Project.CurrentProject.DataSourceType == "Local Database")
                 {
                     // Writes an export of the LocalDb database into the temporary folder so it is
                     // included in the archive.
-                    DataManager.BackupDataProvider(ProjectFile.CurrentProject.GetConnectionString(), DataProviderType.MSSQLServer2012LocalDB, tempDirectory, null, null);
+                    DataManager.BackupDataProvider(CoreServices.Project.CurrentProject.GetConnectionString(), DataProviderType.MSSQLServer2012LocalDB, tempDirectory, null, null);
                 }
 
                 //ZIP .aqcx project and .mdf/.accdb file to .bakx extension file

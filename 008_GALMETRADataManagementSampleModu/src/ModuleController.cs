@@ -675,7 +675,7 @@ namespace GALMETRA.DataManagement.SampleModule
             List<int> folderIds = m_projectTreeRoot.GetExpandedFolderIds();
             m_projectTreeRoot.Clear();
 
-            List<IFolder> folderList = BaseServices.Folders.GetFolderList((int)ModuleId.SampleModule);
+            List<IFolder> folderList = BaseServices.Folders.GetFolderList((int)ModuleId.Sample);
             // Folders are populated before any sample set is added, so GetSubFolder can find the
             // target folder for each set.
             m_projectTreeRoot.PopulateFolders(folderList);
@@ -920,7 +920,7 @@ namespace GALMETRA.DataManagement.SampleModule
                 // The folder manager is recreated for each project, with DeleteFolderItems as its
                 // callback for deleting folder contents.
                 SamplesFolderManager = CoreServices.Project.GetFolderManager(KnownTables.SampleSets,
-                                                                            ModuleId.SampleModule,
+                                                                            ModuleId.Sample,
                                                                              DeleteFolderItems);
                 CreateTreeContextMenu(SamplesFolderManager);
                 // Show tree if it was hidden.
@@ -1255,7 +1255,7 @@ namespace GALMETRA.DataManagement.SampleModule
                 var subFolder = folder.Folders[i];
                 DeleteFolderItems(subFolder.Item.Id);
             }
-            BaseServices.Folders.DeleteFolder(folder.Item, (int)ModuleId.SampleModule);
+            BaseServices.Folders.DeleteFolder(folder.Item, (int)ModuleId.Sample);
             return true;
         }
         /// <summary>

@@ -10,7 +10,7 @@ namespace GALMETRA.DataManagement.SampleModule
     using Core.Data;
     using Core.Project;
     using Core.Services;
-    using Core.Services.BaseServices;
+    using static Core.Services.BaseServices;
     using Core.Exceptions;
     using Core;
 
@@ -565,7 +565,7 @@ namespace GALMETRA.DataManagement.SampleModule
             // The folder manager is created on first show, with DeleteFolderItems as its delete
             // callback. Later shows reuse it.
             if (FolderManager == null)
-                FolderManager = CoreServices.Project.GetFolderManager(KnownTables.ReportSettings, ModuleId.SampleModule, DeleteFolderItems);
+                FolderManager = CoreServices.Project.GetFolderManager(KnownTables.ReportSettings, ModuleId.Sample, DeleteFolderItems);
 
             m_treeRoot.Show();
             // Showing the tree always rebuilds it from the services, so the nodes reflect the
@@ -767,7 +767,7 @@ namespace GALMETRA.DataManagement.SampleModule
             List<int> expandedFolderIds = m_treeRoot.GetExpandedFolderIds();
             m_treeRoot.Clear();
 
-            var exceedenceReportFolders = Folders.GetFolderList(ModuleId.SampleModule);
+            var exceedenceReportFolders = Folders.GetFolderList((int)ModuleId.Sample);
             m_treeRoot.PopulateFolders(exceedenceReportFolders);
 
             foreach (IReportSettings settings in CoreServices.ReportSettingsService.GetReportSettingsByType(ImportModule.ImportModuleProvider.ReportType_ExceedanceReport))

@@ -19,7 +19,7 @@ namespace GALMETRA.DataManagement.SampleModule
         
         protected override ModuleId ModuleId
         {
-            get { return ModuleId.Modeling; }
+            get { return ModuleId.Simulations; }
         }
 
         protected override string ItemName

@@ -8,6 +8,7 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.ParametersEditor.Properties;
 using GALMETRA.DataManagement.Interface;
+using Resources = GALMETRA.DataManagement.ParametersEditor.Properties.Resources;
 
 namespace GALMETRA.DataManagement.ParametersEditor
 {

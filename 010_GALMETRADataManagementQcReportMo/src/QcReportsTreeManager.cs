@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.AnonymousUsageAPI;
+using static GALMETRA.DataManagement.Core.AnonymousUsageAPI;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;

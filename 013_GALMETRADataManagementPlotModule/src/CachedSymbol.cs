@@ -1,6 +1,5 @@
 using System.Drawing;
 
-using GALMETRA.DataManagement.Core.DataClasses;
 
 using GALMETRA.DataManagement.Core.WinForms;
 

@@ -7,7 +7,6 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 
 namespace GALMETRA.DataManagement.PlotModule
@@ -97,7 +96,7 @@ namespace GALMETRA.DataManagement.PlotModule
 				    {
 				        // Parameters that are neither sample nor station fields default to INT,
 				        // which falls to the numeric branch.
-				        DataType parameterType = DataType.INT;
+				        DataType parameterType = DataType.Integer;
 
 				        if (parameter.Type == ParameterType.Sample)
 				        {
@@ -108,11 +107,11 @@ namespace GALMETRA.DataManagement.PlotModule
 				            parameterType = KnownTables.Station.GetFieldByName(parameter.InternalName).DataType;
 				        }
 
-				        if (parameterType == DataType.DATETIME)
+				        if (parameterType == DataType.DateTime)
 				        {
 				            Data.Rows[i][columnMap[parameter.Id]] = plotSample[parameter.Id].DateTimeValue;
 				        }
-				        else if (parameterType == DataType.VARCHAR)
+				        else if (parameterType == DataType.String)
 				        {
 				            Data.Rows[i][columnMap[parameter.Id]] = plotSample[parameter.Id].StringValue;
 				        }

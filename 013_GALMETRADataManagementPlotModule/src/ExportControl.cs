@@ -7,11 +7,12 @@ using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.Common.WinForms;
 using GALMETRA.DataManagement.Core.Reporting;
+using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.ExportModule.Views;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.Infrastructure.Library.Utility;
 using GALMETRA.DataManagement.PlotModule.Properties;
-using GALMETRA.DataManagement.ReportModule.Views;
 using Font = System.Drawing.Font;
 using Layout = GALMETRA.DataManagement.Core.Reporting.Layout;
 using Orientation = GALMETRA.DataManagement.Core.Reporting.Orientation;
@@ -65,9 +66,9 @@ namespace GALMETRA.DataManagement.PlotModule
             if (this.IsDesignerHosted())
                 return;
 
-            comboBoxUnit.Items.Add(LayoutUnit.Inches);
-            comboBoxUnit.Items.Add(LayoutUnit.Centimeters);
-            comboBoxUnit.Items.Add(LayoutUnit.Pixels);
+            comboBoxUnit.Items.Add(LayoutUnit.inch);
+            comboBoxUnit.Items.Add(LayoutUnit.cm);
+            comboBoxUnit.Items.Add(LayoutUnit.pixel);
 
             comboBoxPaper.Items.Add(LayoutType.Letter);
             comboBoxPaper.Items.Add(LayoutType.Legal);
@@ -378,7 +379,7 @@ namespace GALMETRA.DataManagement.PlotModule
 
                 m_effectiveLayout.Unit = selectedUnit;
 
-                if (m_effectiveLayout.Unit == LayoutUnit.Pixels)
+                if (m_effectiveLayout.Unit == LayoutUnit.pixel)
                 {
                     upDownWidth.DecimalPlaces = 0;
                     upDownHeight.DecimalPlaces = 0;

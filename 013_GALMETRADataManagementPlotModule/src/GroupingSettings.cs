@@ -1,4 +1,3 @@
-using GALMETRA.DataManagement.PlotModule.DataClasses;
 
 namespace GALMETRA.DataManagement.PlotModule
 {

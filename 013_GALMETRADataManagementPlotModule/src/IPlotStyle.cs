@@ -1,3 +1,4 @@
+using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.PlotModule.Plots;
 using GALMETRA.DataManagement.Core.Services;
 using System.Collections.Generic;

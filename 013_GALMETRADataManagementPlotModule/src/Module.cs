@@ -17,7 +17,7 @@ namespace GALMETRA.DataManagement.PlotModule {
             base.Load();
             //Initialize and run main controller
             var mainController = this._rootWorkItem.WorkItems.AddNew<ControlledWorkItem<ModuleController>>();
-            mainController.Controller.Run();
+            mainController.Controller.Load();
         }
     }
 }

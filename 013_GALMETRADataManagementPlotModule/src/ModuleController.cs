@@ -4,20 +4,16 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.Common;
-using GALMETRA.DataManagement.Chemistry.Elements;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.WinForms.Interface;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 using GALMETRA.DataManagement.Infrastructure.Interface.Interfaces;
 using GALMETRA.DataManagement.Interface;
 using GALMETRA.DataManagement.PlotModule.Data;
-using GALMETRA.DataManagement.PlotModule.Views.PlotViewer;
 using GALMETRA.DataManagement.PlotModule.Views.ProjectSettings;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
-using GALMETRA.Infragistics;
 
 namespace GALMETRA.DataManagement.PlotModule
 {
@@ -235,7 +231,7 @@ namespace GALMETRA.DataManagement.PlotModule
 				m_plotTreeRoot.Clear();
 				m_currentPlotCollection = null;
 
-				var folders = BaseServices.Folders.GetFolderList((int)ModuleId.Plots);
+				var folders = BaseServices.Folders.GetFolderList((int)ModuleId.Plot);
 				m_plotTreeRoot.PopulateFolders(folders);
 
 				foreach (var plotCollection in PlotService.GetPlotCollections())
@@ -300,7 +296,7 @@ namespace GALMETRA.DataManagement.PlotModule
 				// deleted on the line below.
 				DeleteFolderItems(subfolder.Item.Id);
 			}
-			BaseServices.Folders.DeleteFolder(folder.Item, (int)ModuleId.Plots);
+			BaseServices.Folders.DeleteFolder(folder.Item, (int)ModuleId.Plot);
 			return true;
 		}
 
@@ -360,7 +356,7 @@ namespace GALMETRA.DataManagement.PlotModule
                 // The folder manager is created per project and receives DeleteFolderItems as the
                 // routine for deleting folder contents. Folder commands depend on this field being
                 // set.
-                m_folderManager = CoreServices.Project.GetFolderManager(KnownTables.PlotCollection, ModuleId.Plots, DeleteFolderItems);
+                m_folderManager = CoreServices.Project.GetFolderManager(KnownTables.PlotCollection, ModuleId.Plot, DeleteFolderItems);
                 EnableMenuItems(true);
                 RebuildTreeNode();
                 m_plotTreeRoot.Show();

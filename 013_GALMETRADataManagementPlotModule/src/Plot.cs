@@ -8,9 +8,7 @@ using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Chemistry;
-using GALMETRA.DataManagement.Core.Logic;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Services.ChemistryImplementation;
 using GALMETRA.DataManagement.Core.Statistics;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Interface;
@@ -550,7 +548,7 @@ namespace GALMETRA.DataManagement.PlotModule
 
                 // Square sizing uses the smaller bound for both sides; for example 600 wide by 400
                 // high becomes 400 by 400.
-                if ((Settings.SizingMode == PlotSizingMode.Square) || (PlotTypeExtensions.SquareSizingOnly(PlotType)))
+                if ((Settings.SizingMode == SizingMode.Square) || (PlotTypeExtensions.SquareSizingOnly(PlotType)))
                 {
                     float maxBound = boundedWidth;
                     if (boundedWidth > boundedHeight)
@@ -571,7 +569,7 @@ namespace GALMETRA.DataManagement.PlotModule
 
                 // In square mode the title follows the plot width and the whole block of title,
                 // plot and vertical legend is centred vertically.
-                if ((Settings.SizingMode == PlotSizingMode.Square) || (PlotTypeExtensions.SquareSizingOnly(PlotType)))
+                if ((Settings.SizingMode == SizingMode.Square) || (PlotTypeExtensions.SquareSizingOnly(PlotType)))
                 {
                     titleArea.Width = m_plotArea.Width;
                     titleArea.X = m_plotArea.X;
@@ -898,7 +896,7 @@ namespace GALMETRA.DataManagement.PlotModule
                 else if (nonDetect)
                 {
                     var rendering = ChemicalServices.Samples.GetNonDetectSettings().Rendering;
-                    if (rendering == NonDetectRendering.Half)
+                    if (rendering == NonDetectRendering.HalfSize)
                     {
                         // Integer division halves the size downward, so a size of 7 becomes 3.
                         series.Symbol.Size = series.Symbol.Size / 2;

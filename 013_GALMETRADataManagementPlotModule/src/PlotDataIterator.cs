@@ -6,6 +6,7 @@ using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
+using KnownTables = GALMETRA.DataManagement.Core.Data.KnownTables;
 
 namespace GALMETRA.DataManagement.PlotModule
 {

@@ -10,6 +10,7 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
+using KnownTables = GALMETRA.DataManagement.Core.Data.KnownTables;
 
 namespace GALMETRA.DataManagement.PlotModule
 {
@@ -125,7 +126,7 @@ namespace GALMETRA.DataManagement.PlotModule
             {
                 // Calculated parameters are computed from this iterator's current analyses, so the
                 // extraction loop above must run first.
-                if (m_parameters[key].Type == ParameterType.CalculatedCommon)
+                if (m_parameters[key].Type == ParameterType.Calculated)
                 {
                     next.Analyses.Add(key, new PlotValue() { Parameter = m_parameters[key] });
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using GALMETRA.Chemistry;
 using GALMETRA.Common;
 using GALMETRA.Common.Controls;
 using GALMETRA.DataManagement.Chemistry.Data;
@@ -925,7 +924,7 @@ namespace GALMETRA.DataManagement.PlotModule
             {
                 foreach (Plot plot in Plots)
                 {
-                    if (plot.DataSettings.DataSource == PlotDataSource.ActiveStationGroup)
+                    if (plot.DataSettings.DataSource == PlotDataSource.ActiveSampleSet)
                     {
                         PlotDataFiller.FillPlot(plot, this);
                     }

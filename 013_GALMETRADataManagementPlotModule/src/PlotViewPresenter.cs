@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.IO;
-using GALMETRA.DataManagement.Core.Module;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.PlotModule.Properties;
 

@@ -8,7 +8,7 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.AnonymousUsageAPI;
+using static GALMETRA.DataManagement.Core.AnonymousUsageAPI;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
@@ -18,7 +18,6 @@ using GALMETRA.DataManagement.Infrastructure.Interface;
 using GALMETRA.DataManagement.Infrastructure.Interface.Interfaces;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
-using GALMETRA.Infragistics;
 
 namespace GALMETRA.DataManagement.StationManager
 {
@@ -421,7 +420,7 @@ namespace GALMETRA.DataManagement.StationManager
             m_deleteFolderToolStripMenuItem.Visible = false;
             // Editing the query is offered only for groups of type DynamicQuery.
             bool isDynamicStationGroup = m_selectedStationGroup != null 
-                ? m_selectedStationGroup.Type == StationGroupType.DynamicQuery
+                ? m_selectedStationGroup.Type == StationGroupType.Dynamic
                 : false;
             m_editDynamicToolStripMenuItem.Visible = isDynamicStationGroup;
 
@@ -552,7 +551,7 @@ namespace GALMETRA.DataManagement.StationManager
                     // The folder manager and the menu are created per project because the folder
                     // manager depends on the open project's station group table. The tree is shown
                     // and filled afterwards.
-                    m_folderManager = CoreServices.Project.GetFolderManager(KnownTables.StationGroup, ModuleId.StationManager, DeleteFolderItems);
+                    m_folderManager = CoreServices.Project.GetFolderManager(KnownTables.StationGroup, ModuleId.Station, DeleteFolderItems);
                     CreateStationContextMenu(m_folderManager);
                     m_projectTreeRoot.Show();
                     RebuildTreeNode();
@@ -695,7 +694,7 @@ namespace GALMETRA.DataManagement.StationManager
             // yet, and only then is a new form built under the same key.
             if (!CoreServices.Shell.SelectTab("StationData"))
             {
-                CoreServices.Shell.CreateModuleForm(new StationDataView(), "StationData", Properties.Resources.StationDataViewTitle, true, Module.StationData);
+                CoreServices.Shell.CreateModuleForm(new StationDataView(), "StationData", Properties.Resources.StationDataViewTitle, true, AnonymousUsageAPI.Module.StationData);
             }
         }
 
@@ -704,7 +703,7 @@ namespace GALMETRA.DataManagement.StationManager
         {
             if (!CoreServices.Shell.SelectTab("NonStationData"))
             {
-                CoreServices.Shell.CreateModuleForm(new NonStationDataView(), "NonStationData", Properties.Resources.NonStationDataViewTitle, true, Module.NonStationData);
+                CoreServices.Shell.CreateModuleForm(new NonStationDataView(), "NonStationData", Properties.Resources.NonStationDataViewTitle, true, AnonymousUsageAPI.Module.NonStationData);
             }
         }
 
@@ -713,7 +712,7 @@ namespace GALMETRA.DataManagement.StationManager
         {
             if (!CoreServices.Shell.SelectTab("StationList"))
             {
-                CoreServices.Shell.CreateModuleForm(new StationManagerView(), "StationList", Properties.Resources.StationListViewTitle, true, Module.StationList);
+                CoreServices.Shell.CreateModuleForm(new StationManagerView(), "StationList", Properties.Resources.StationListViewTitle, true, AnonymousUsageAPI.Module.StationManager);
             }
         }
 
@@ -756,14 +755,14 @@ namespace GALMETRA.DataManagement.StationManager
             m_projectTreeRoot.PopulateFolders(folders);
             foreach (Core.IStationGroup stationGroup in BaseServices.Stations.GetAllStationGroups(true))
             {
-                // The image key defaults to the static icon. Only the All and DynamicQuery types
+                // The image key defaults to the static icon. Only the AllStations and Dynamic types
                 // get other icons, and these keys must match the ones registered in Initiallize.
                 string groupType = "StaticStationGroup";
-                if (stationGroup.Type == StationGroupType.All)
+                if (stationGroup.Type == StationGroupType.AllStations)
                 {
                     groupType = "AllStationsGroup";
                 }
-                else if (stationGroup.Type == StationGroupType.DynamicQuery)
+                else if (stationGroup.Type == StationGroupType.Dynamic)
                 {
                     groupType = "DynamicStationGroup";
                 }
@@ -925,7 +924,7 @@ namespace GALMETRA.DataManagement.StationManager
             }
             catch (Exception ex)
             {
-                Messaging.LogAndShowErrorMessage(ex, Properties.Resources.UnableToDeleteFolder.Format(folder.Name));
+                Messaging.LogAndShowErrorMessage(ex, string.Format(Properties.Resources.UnableToDeleteFolder, folder.Name));
             }
         }
         #endregion
@@ -951,7 +950,7 @@ namespace GALMETRA.DataManagement.StationManager
             if (item == null) { return; }
 
             string name = (item as IGroupedItem).Name;
-            if (Messaging.ShowYesNoMessage(Properties.Resources.msgConfirmDeletion.Format(name), false) == DialogResult.Yes)
+            if (Messaging.ShowYesNoMessage(string.Format(Properties.Resources.msgConfirmDeletion, name), false) == DialogResult.Yes)
             {
                 if (BaseServices.Stations.DeleteStationGroup(item))
                 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.ApplicationEvents;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.StationManager.Properties;

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using GALMETRA.DataManagement.Data;
 using Infragistics.Win.UltraWinGrid;
+using Resources = GALMETRA.DataManagement.StationManager.Properties.Resources;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;

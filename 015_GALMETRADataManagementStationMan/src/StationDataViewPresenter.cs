@@ -1,12 +1,12 @@
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.WinForms.Services;
 using System.Data;
 using System.Windows.Forms;
 using System;
 using Infragistics;
 using Infragistics.Win.UltraWinGrid;
+using Resources = GALMETRA.DataManagement.StationManager.Properties.Resources;
 using System.Collections.Generic;
 using GALMETRA.DataManagement.StationManager.Properties;
 using System.IO;

@@ -55,7 +55,7 @@ namespace GALMETRA.DataManagement.StationManager
 		public override void PopulateTreeNode(IProjectTreeFolder<QueryItem> rootNode, bool foldersOnly, List<string> whiteList = null)
 		{
 			// Get folders for Stations
-			List<IFolder> folders = BaseServices.Folders.GetFolderList(ModuleId.Stations);
+			List<IFolder> folders = BaseServices.Folders.GetFolderList((int)ModuleId.Station);
 			// Folders must be in the tree before the groups are added, so that GetSubFolder can
 			// find each group's folder.
 			rootNode.PopulateFolders(folders);
@@ -131,7 +131,7 @@ namespace GALMETRA.DataManagement.StationManager
 		public override IFolder CreateNewFolder(IFolder parentFolder)
 		{
 			// Prompt for the new folder name
-			string folderName = CoreServices.Shell.PromptForFolderName(ModuleId.Stations);
+			string folderName = CoreServices.Shell.PromptForFolderName(ModuleId.Station);
 
 			// An empty or whitespace name means nothing was entered, so no folder is created and
 			// null is returned.
@@ -139,7 +139,7 @@ namespace GALMETRA.DataManagement.StationManager
 				return null;
 
 			// Create  a new folder
-			return BaseServices.Folders.CreateNewFolder(folderName, ModuleId.Stations, parentFolder);
+			return BaseServices.Folders.CreateNewFolder(folderName, (int)ModuleId.Station, parentFolder);
 		}
 
 		public override Image GetIcon()

@@ -7,7 +7,6 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Data.Datasets;
 using GALMETRA.DataManagement.DomainModel.Interface;
 using DataTable = System.Data.DataTable;
 

@@ -518,7 +518,7 @@ namespace GALMETRA.DataManagement.StationManager
             // built from the project without a station condition.
             if (IsStationRelatedTable && stationId.HasValue)
             {
-                stationDataInQueryRecord = CoreServices.Queries.GetFilteredQueryFromDatabase(table, pageableGrid.Conditions);
+                stationDataInQueryRecord = BaseServices.Queries.GetFilteredQueryFromDatabase(table, pageableGrid.Conditions);
 
                 WhereCondition condition = new WhereCondition();
                 if (table.IsStationTable())
@@ -545,11 +545,11 @@ namespace GALMETRA.DataManagement.StationManager
             }
             else
             {
-                stationDataInQueryRecord = CoreServices.Queries.GetFilteredQueryFromProject(table, pageableGrid.Conditions);
+                stationDataInQueryRecord = BaseServices.Queries.GetFilteredQueryFromProject(table, pageableGrid.Conditions);
             }
             
             stationDataInQueryRecord.Design.RebuildXML(CoreServices.QueryExecuter);
-            dt = CoreServices.Queries.ExecuteQuery(stationDataInQueryRecord, m_currentPage, out m_totalPages);
+            dt = BaseServices.Queries.ExecuteQuery(stationDataInQueryRecord, m_currentPage, out m_totalPages);
             
             // Clamps the page to the last one the query reports. For example, with m_currentPage 5
             // and m_totalPages 3 the page becomes 2. When the query reports 0 pages the page
@@ -743,7 +743,7 @@ namespace GALMETRA.DataManagement.StationManager
             if (tbl == null || tbl.TableName.Equals("station", StringComparison.InvariantCultureIgnoreCase) || !IsStationRelatedTable)
                 return;
 
-            int activeStationId = CoreServices.Stations.ActiveStation.Id;
+            int activeStationId = BaseServices.Stations.ActiveStation.Id;
             foreach (DataRow row in tbl.Rows)
             {
                 if (row.RowState != DataRowState.Deleted)
@@ -828,7 +828,7 @@ namespace GALMETRA.DataManagement.StationManager
                         // Added rows of the station table keep their own values. Rows of other
                         // tables receive the active station id before insert.
                         if (!m_stationRelated.TableName.Equals("station", StringComparison.CurrentCultureIgnoreCase))
-                            row[m_stationFieldFK.Name] = CoreServices.Stations.ActiveStation.Id;
+                            row[m_stationFieldFK.Name] = BaseServices.Stations.ActiveStation.Id;
                     }
                 }
 
@@ -1032,7 +1032,7 @@ namespace GALMETRA.DataManagement.StationManager
             List<Field> visibleExposedFieldsList = new List<Field>();
             if (table != null && !string.IsNullOrWhiteSpace(table.TableName))
             {
-                Table t = CoreServices.TemplateService.GetTableByName(table.TableName);
+                Table t = BaseServices.TemplateService.GetTableByName(table.TableName);
                 if (t != null)
                     visibleExposedFieldsList = t.Fields.Where(f => f.Exposed && f.Visible).ToList();
             }
@@ -1090,7 +1090,7 @@ namespace GALMETRA.DataManagement.StationManager
             }
             try
             {
-                Dictionary<Field, object> defaults = CoreServices.TemplateService.GetDefaultValues(m_table);
+                Dictionary<Field, object> defaults = BaseServices.TemplateService.GetDefaultValues(m_table);
                 UltraGridRow row = pageableGrid.UltraGrid.DisplayLayout.Bands[0].AddNew();
                 foreach (var f in defaults.Keys)
                 {
@@ -1105,7 +1105,7 @@ namespace GALMETRA.DataManagement.StationManager
                 {
                     // The station id is set so a new row is never fully empty and the user is
                     // prompted for the remaining fields.
-                    row.Cells[m_stationFieldFK.Name].Value = CoreServices.Stations.ActiveStation.Id;
+                    row.Cells[m_stationFieldFK.Name].Value = BaseServices.Stations.ActiveStation.Id;
                 }
             }
             catch (Exception ex) // just in case there's an error
@@ -1119,7 +1119,7 @@ namespace GALMETRA.DataManagement.StationManager
                 // if we don't do that, the row will be empty and the user will just be there dumb 
                 if (IsStationRelatedTable)
                 {
-                    row.Cells[m_stationFieldFK.Name].Value = CoreServices.Stations.ActiveStation.Id;
+                    row.Cells[m_stationFieldFK.Name].Value = BaseServices.Stations.ActiveStation.Id;
                 }
 
                 return;
@@ -1217,9 +1217,9 @@ namespace GALMETRA.DataManagement.StationManager
         public void RefreshGrid()
         {
             int? stationId = null;
-            if (IsStationRelatedTable && CoreServices.Stations.ActiveStation != null)
+            if (IsStationRelatedTable && BaseServices.Stations.ActiveStation != null)
             {
-                stationId = CoreServices.Stations.ActiveStation.Id;
+                stationId = BaseServices.Stations.ActiveStation.Id;
             }
             GetTableData(m_table, stationId);
             // The key is removed after each load so editing does not trip over uniqueness or null

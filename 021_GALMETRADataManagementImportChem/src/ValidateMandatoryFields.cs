@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ImportChemicalData.Properties;
-using GALMETRA.DataManagement.EDD.Library.DomainModel;
 
 namespace GALMETRA.DataManagement.ImportChemicalData
 {

@@ -271,11 +271,11 @@ namespace GALMETRA.DataManagement.ListEditorModule
                 }
                 else if (m_presenter.SelectedField.ListStyle == ListStyle.Required)
                 {
-                    if (m_presenter.SelectedList?.ListType == ListType.MasterSoilList)
+                    if (m_presenter.SelectedList?.ListType == ListType.Soil)
                     {
                         labelListStyle.Text = string.Format(Properties.Resources.LabelListStyle, Properties.Resources.RequiredSoilList);
                     }
-                    else if (m_presenter.SelectedList?.ListType == ListType.MasterChemicalList)
+                    else if (m_presenter.SelectedList?.ListType == ListType.Chemical)
                     {
                         labelListStyle.Text = string.Format(Properties.Resources.LabelListStyle, Properties.Resources.RequiredChemicalList);
                     }
@@ -298,7 +298,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
 
             // Items can be edited only when a field is selected and its list is either absent or
             // Custom. A master soil or chemical list is shown but cannot be changed here.
-            bool canUpdateList = IsFieldSelected && (m_presenter.SelectedList == null || m_presenter.SelectedList.ListType == ListType.Custom);
+            bool canUpdateList = IsFieldSelected && (m_presenter.SelectedList == null || m_presenter.SelectedList.ListType == ListType.Generic);
             bindingNavigatorAddNewItem.Enabled = canUpdateList;
             bindingNavigatorLoadFromImageButton.Enabled = canUpdateList;
             bindingNavigatorImportButton.Enabled = canUpdateList;
@@ -503,12 +503,12 @@ namespace GALMETRA.DataManagement.ListEditorModule
         /// <param name="value">string representing the new value, can be null</param>
         private void AddValue(string value)
         {
-            // A field without a list gets one created on demand. Choice fields get it without a
+            // A field without a list gets one created on demand. Text fields get it without a
             // prompt. Numeric and date or time fields get it only if the user confirms. All other
             // types are refused.
             if (!m_presenter.SelectedField.ListId.HasValue)
             {
-                if (m_presenter.SelectedField.DataType != DataType.Choice
+                if (m_presenter.SelectedField.DataType != DataType.String
                     && !m_presenter.SelectedField.DataType.IsNumeric()
                     && !m_presenter.SelectedField.DataType.IsDateAndOrTime())
                 {
@@ -643,7 +643,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
             // The new list is always created as Custom and attached to the selected field.
             if (GetNewListName(out newListName))
             {
-                int newListId = m_presenter.ListService.AddList(newListName, ListType.Custom);
+                int newListId = m_presenter.ListService.AddList(newListName, ListType.Generic);
                 m_presenter.SelectedField.ListId = newListId;
             }
 

@@ -204,7 +204,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
                     // If this is the first row, we need to map the list fields to the CSV fields
                     if (isHeader)
                     {
-                        using (ValueListItemMapping map = new ValueListItemMapping(fields, ValueListItemMapping.ListType.SimpleWithImage))
+                        using (ValueListItemMapping map = new ValueListItemMapping(fields, ValueListItemMapping.ListType.ListEditor))
                         {
                             // Register the mapping help event to display the help for the list editor
                             map.MappingHelpButtonClicked += new EventHandler(Map_MappingHelpButtonClicked);

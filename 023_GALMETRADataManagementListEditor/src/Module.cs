@@ -27,7 +27,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
             // AddNew builds the child work item and its controller, so Controller is set before
             // Run.
             ControlledWorkItem<ModuleController> moduleController = this._rootWorkItem.WorkItems.AddNew<ControlledWorkItem<ModuleController>>();
-            moduleController.Controller.Run();
+            moduleController.Controller.Load();
         }
 
         private WorkItem _rootWorkItem;

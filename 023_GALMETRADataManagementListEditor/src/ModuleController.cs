@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.AnonymousUsageAPI;
+using static GALMETRA.DataManagement.Core.AnonymousUsageAPI;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.ListEditorModule.Properties;
 
@@ -47,7 +47,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
 
         private void AddServices()
         {
-            BaseServices.TemplateService.AddSupportedListType(ListType.User);
+            BaseServices.TemplateService.AddSupportedListType(ListType.Generic);
         }
 
         private void ExtendMenu()
@@ -120,7 +120,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
             {
                 //Create a new List Editor View user control
                 ListEditorView listEditorView = new ListEditorView(BaseServices.Lists, BaseServices.TemplateService);
-                CoreServices.Shell.CreateModuleForm(listEditorView, "ListEditor", Resources.ListEditorViewText, true, Module.ListEditor);
+                CoreServices.Shell.CreateModuleForm(listEditorView, "ListEditor", Resources.ListEditorViewText, true, AnonymousUsageAPI.Module.ListEditor);
             }
         }
 

@@ -60,7 +60,7 @@ namespace GALMETRA. DataManagement. ProjectManager
 
                     // Blocks Next and the whole control until the worker finishes, so neither
                     // StartAction nor a second browse can run against half-filled presenter data.
-                    CanContinue = false;
+                    FormWizard.NextEnabled = false;
                     Enabled = false;
                     labelProcessing.Text = GALMETRA. DataManagement. ProjectManager. Properties. Resources.ProcessingSamples;
                     labelProcessing.Visible = true;
@@ -221,7 +221,7 @@ namespace GALMETRA. DataManagement. ProjectManager
             }
             finally
             {
-                CanContinue = true;
+                FormWizard.NextEnabled = true;
                 Enabled = true;
             }
         }

@@ -49,8 +49,8 @@ namespace GALMETRA.DataManagement.ProjectManager
 
 				// The flag is taken now because the demo files are unpacked only after the data
 				// store and project files exist, so they land in the finished folder.
-				bool isDemoInstall = Project.CreationMode == ProjectCreationMode.DemoProject;
-				if (Project.CreationMode == ProjectCreationMode.DemoProject)
+				bool isDemoInstall = Project.CreationMode == ProjectCreationMode.Demo;
+				if (Project.CreationMode == ProjectCreationMode.Demo)
 				{
 					AnonymousUsageAPI.SendInformation(AnonymousUsageAPI.Module.ProjectManager, "Installing demo", null);
 					Project.Id = 1;
@@ -64,11 +64,11 @@ namespace GALMETRA.DataManagement.ProjectManager
 						Project.ProjectFolderPath = Path.Combine(CoreServices.Project.DefaultProjectFolder, Project.Name);
 					}
 				}
-				else if(Project.CreationMode == ProjectCreationMode.NewProject)
+				else if(Project.CreationMode == ProjectCreationMode.Default)
 				{
 					AnonymousUsageAPI.SendInformation(AnonymousUsageAPI.Module.ProjectManager, "Creating new project", null);
 				}
-				else if(Project.CreationMode == ProjectCreationMode.ImportAQCProject)
+				else if(Project.CreationMode == ProjectCreationMode.ImportAQC)
 				{
 					AnonymousUsageAPI.SendInformation(AnonymousUsageAPI.Module.ProjectManager, "Importing AQC", null);
 				}
@@ -115,7 +115,7 @@ namespace GALMETRA.DataManagement.ProjectManager
 
 		private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			bool isAQCImport = Project.CreationMode == ProjectCreationMode.ImportAQCProject;
+			bool isAQCImport = Project.CreationMode == ProjectCreationMode.ImportAQC;
 
 			// The result defaults to "Failure" and is set to "Success" only once no error came
 			// back.

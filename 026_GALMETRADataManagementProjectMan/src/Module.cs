@@ -37,7 +37,7 @@ namespace GALMETRA.DataManagement.ProjectManager
 
             // Each call adds a new child work item with its own ModuleController and starts it at
             // once.
-            _rootWorkItem.WorkItems.AddNew<ControlledWorkItem<ModuleController>>().Controller.Run();
+            _rootWorkItem.WorkItems.AddNew<ControlledWorkItem<ModuleController>>().Controller.Load();
         }
     }
 }

@@ -50,7 +50,7 @@ namespace GALMETRA.DataManagement.ProjectManager
 
 			// The project service must exist before the menu and views are built, because AddViews
 			// casts it to IProjectTreeService.
-			CoreServices.Project = new ProjectService(CoreServices.QueryExecuter, BaseServices.Projects);
+			CoreServices.Project = new Services.ProjectService(CoreServices.QueryExecuter, BaseServices.Projects);
 
 			ExtendMenu();
 			ExtendToolStrip();

@@ -8,6 +8,7 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls;
 using GALMETRA.DataManagement.DomainModel.Entities;
 using GALMETRA.DataManagement.ProjectManager.Properties;
+using Resources = GALMETRA.DataManagement.ProjectManager.Properties.Resources;
 using System.IO;
 
 namespace GALMETRA.DataManagement.ProjectManager

@@ -118,11 +118,11 @@ namespace GALMETRA.DataManagement.ProjectManager
 
         /// <summary>
         /// XmlSerializer also calls this constructor, and CreationMode is not serialized, so loaded
-        /// projects report SCRATCH too.
+        /// projects report Default too.
         /// </summary>
         public Project()
         {
-            CreationMode = ProjectCreationMode.SCRATCH;
+            CreationMode = ProjectCreationMode.Default;
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace GALMETRA.DataManagement.ProjectManager
         {
             // Built fresh from the current fields on each call; the ConnectionString property is
             // neither read nor set here.
-            return ConnectionSettings.BuildConnectionString(DataSourceType, DataSource, Database, UserName, Password);
+            return Core.Data.ConnectionSettings.BuildConnectionString(DataSourceType, DataSource, Database, UserName, Password);
         }
     }
 }

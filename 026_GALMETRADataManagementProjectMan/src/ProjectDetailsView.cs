@@ -221,7 +221,7 @@ namespace GALMETRA.DataManagement.ProjectManager
                 // A local system locks the selector. A projected one disables only the Local
                 // option, and it is found by name when a name is stored and by EPSG code when it
                 // is not.
-                if (projectionType == CoordinateType.Local)
+                if (projectionType == CoordinateType.NonEarth)
                 {
                     existingProjectCoordinateSystem = CoordinateSystems.Local;
                     projectionSelector.Enabled = false;
@@ -242,7 +242,7 @@ namespace GALMETRA.DataManagement.ProjectManager
                 existingProjectCoordinateSystem.Unit = GALMETRA.DataManagement.Data.UnitManager.GetUnitItem(unitID);
                 projectionSelector.SelectCoordinateSystem(existingProjectCoordinateSystem);
 
-                if (existingProjectCoordinateSystem.CoordinateType == CoordinateType.LatLong)
+                if (existingProjectCoordinateSystem.CoordinateType == CoordinateType.Geographic)
                 {
                     labelSceneViewerWarning.Visible = true;
                 }
@@ -354,7 +354,7 @@ namespace GALMETRA.DataManagement.ProjectManager
         {
             try
             {
-                labelSceneViewerWarning.Visible = projectionSelector.SelectedCoordinateSystem.CoordinateType == CoordinateType.LatLong;
+                labelSceneViewerWarning.Visible = projectionSelector.SelectedCoordinateSystem.CoordinateType == CoordinateType.Geographic;
             }
             catch (Exception ex)
             {

@@ -45,7 +45,6 @@ namespace GALMETRA.DataManagement.ProjectManager
         {
             this.Project.ProjectFolderPath = View.ProjectPath;
             this.Project.Name = View.ProjectName;
-            this.Project.ProjectFileName = View.ProjectName + ".zalnevex";
         }
 
         /// <summary>

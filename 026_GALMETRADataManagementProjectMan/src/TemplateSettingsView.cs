@@ -387,10 +387,10 @@ namespace GALMETRA.DataManagement.ProjectManager
                 if (!isValid)
                 {
                     labelTemplateIncompatible.Visible = true;
-                    CanContinue = false;
+                    FormWizard.NextEnabled = false;
                 }
                 else
-                    CanContinue = true;
+                    FormWizard.NextEnabled = true;
                 UpdatingTemplateTree = false;
             }
             catch (Exception ex)

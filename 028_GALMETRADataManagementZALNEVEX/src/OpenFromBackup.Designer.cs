@@ -128,7 +128,6 @@ namespace GALMETRA.DataManagement.ZALNEVEX
             resources.ApplyResources(this.dataSourcePicker, "dataSourcePicker");
             this.dataSourcePicker.Database = "";
             this.dataSourcePicker.DataSource = "";
-            this.dataSourcePicker.DataSourceType = null;
             this.dataSourcePicker.Name = "dataSourcePicker";
             this.dataSourcePicker.TestConnectionVisible = false;
             // 

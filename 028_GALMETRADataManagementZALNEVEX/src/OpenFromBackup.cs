@@ -159,7 +159,7 @@ namespace GALMETRA.DataManagement.ZALNEVEX
             Project projectInfo = Project.ReadProjectFile(projectFilePath);
             if (string.IsNullOrWhiteSpace(dataSourcePicker.DataSourceType))
             {
-                dataSourcePicker.DataSourceType = projectInfo.DataSourceType;
+                dataSourcePicker.SetDataSourceType(projectInfo.DataSourceType);
             }
             if (string.IsNullOrWhiteSpace(textBoxProjectName.Text))
             {

@@ -122,7 +122,7 @@ namespace GALMETRA.DataManagement.ZALNEVEX
             try
             {
                 DatabaseRestoreDetails dbRestoreDetails = e.Argument as DatabaseRestoreDetails;
-                CoreServices.Data.RestoreDatabase(dbRestoreDetails.DataSourceType, dbRestoreDetails.BackupFile, dbRestoreDetails.ServerName, dbRestoreDetails.DatabaseName, dbRestoreDetails.UserName, dbRestoreDetails.Password, dbRestoreDetails.DatabaseExists);
+                CoreServices.Data.RestoreDatabase(dbRestoreDetails.DataSourceType, dbRestoreDetails.BackupFile, dbRestoreDetails.ServerName, dbRestoreDetails.DatabaseName, dbRestoreDetails.UserName, dbRestoreDetails.Password, dbRestoreDetails.DatabaseExists, m_projectToRestore.ProjectFolderPath);
                 restoreResult = true;
                 DataProvider dataProvider = DataManager.GetDataProvider(DomainModel.Interface.ConnectionSettings.BuildConnectionString("Microsoft SQLServer", dbRestoreDetails.ServerName, dbRestoreDetails.DatabaseName, dbRestoreDetails.UserName, dbRestoreDetails.Password), DataProviderType.MSSQLServer2012);
 

@@ -523,7 +523,7 @@ namespace GALMETRA.DataManagement.DomainModel
                 // column names, so that parameters line up with the fields of the target tables.
                 ParameterType parType = (ParameterType)Convert.ToInt32(row["Type"]);
                 string shName = row["ShortName"].ToString();
-                if (parType == ParameterType.Location)
+                if (parType == ParameterType.Station)
                 {
                     //type is LOCATION
                     if (shName.Equals(d_stationName, StringComparison.InvariantCultureIgnoreCase))
@@ -531,7 +531,7 @@ namespace GALMETRA.DataManagement.DomainModel
                         row["ShortName"] = "Name";
                     }
                 }
-                else if (parType == ParameterType.SampleValue)
+                else if (parType == ParameterType.Sample)
                 {
                     //type is FIELD, LONGITUDE, LATITUDE
                     if (shName.Equals(d_sampleId, StringComparison.InvariantCultureIgnoreCase))
@@ -554,7 +554,7 @@ namespace GALMETRA.DataManagement.DomainModel
                         row["ShortName"] = "SampleDate";
                     }
                 }
-                else if (parType == ParameterType.ChemResult)
+                else if (parType == ParameterType.Measured)
                 {
                     //type is Analysis values - fix fkeys
                     if (shName.Equals(d_analysisSample, StringComparison.InvariantCultureIgnoreCase))
@@ -603,7 +603,7 @@ namespace GALMETRA.DataManagement.DomainModel
 
             foreach (GALMETRA.DataManagement.Data.Field fld in sysSampleAnalysisTable.Fields)
             {
-                if (fld.Exposed && fld.Name.ToLower().Equals("id") == false && !parameters.Any(row => fld.Name.Equals(row.Field<string>("ShortName"), StringComparison.InvariantCultureIgnoreCase) && row.Field<int>("Type") == (int)ParameterType.ChemResult))
+                if (fld.Exposed && fld.Name.ToLower().Equals("id") == false && !parameters.Any(row => fld.Name.Equals(row.Field<string>("ShortName"), StringComparison.InvariantCultureIgnoreCase) && row.Field<int>("Type") == (int)ParameterType.Measured))
                 {
 
                     int? parameterId = null;
@@ -621,7 +621,7 @@ namespace GALMETRA.DataManagement.DomainModel
                     newRow["Name"] = fld.Alias;
                     newRow["Description"] = fld.Description;
                     newRow["Unit_ID"] = parameterId.HasValue ? parameterId.Value : System.DBNull.Value;
-                    newRow["Type"] = ParameterType.ChemResult;
+                    newRow["Type"] = ParameterType.Measured;
                     parametersTable.Rows.Add(newRow);
                 }
             }

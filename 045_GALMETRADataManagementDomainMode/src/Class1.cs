@@ -8,9 +8,7 @@ namespace GALMETRA.DataManagement.DomainModel
 	using System.Data;
 	using Common;
 	using Core.Data;
-	using DataProvider.Design;
 	using Data;
-	using DataProvider;
 	using Core;
 	using Core.Services;
 	using Core.Units;
@@ -18,6 +16,7 @@ namespace GALMETRA.DataManagement.DomainModel
 	using Interface;
 	using Properties;
 	using Permission = GALMETRA.DataManagement.Data.Permission;
+	using ConnectionSettings = GALMETRA.DataManagement.DomainModel.Interface.ConnectionSettings;
 
 	public class ModuleController : ISimpleModule
 	{
@@ -420,7 +419,7 @@ namespace GALMETRA.DataManagement.DomainModel
 			if (!System.IO.File.Exists(templatePath))
 				return;
 
-			var ac = DataManager.GetDataProvider(templatePath, DataProviderType.jetOLEDB);
+			var ac = DataManager.GetDataProvider(templatePath, DataProviderType.MSAccess2010);
 			try
 			{
 				ac.Connect();

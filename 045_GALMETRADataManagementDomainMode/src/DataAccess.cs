@@ -19,6 +19,7 @@ using Core = GALMETRA.DataManagement.Core;
 using ConnectionSettings = GALMETRA.DataManagement.DomainModel.Interface.ConnectionSettings;
 using Permission = GALMETRA.DataManagement.Data.Permission;
 using GALMETRA.DataManagement.Core.IO;
+using FilesAndFolders = GALMETRA.DataManagement.Core.IO.FilesAndFolders;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.WellProfiles;
@@ -46,6 +47,7 @@ namespace GALMETRA.DataManagement.DomainModel
         protected static DataAccess m_dataAccess;
         protected int m_templateID;
         protected int m_pageSize;
+        public int PageSize { get => m_pageSize; set => m_pageSize = value; }
         
         private static byte[] m_demoTemplateBinary;
         private static bool m_enforceTimeStampFields;
@@ -201,8 +203,8 @@ namespace GALMETRA.DataManagement.DomainModel
         public bool ClassicModulesSupported { get {
                 switch (m_dataProviderType)
                 {
-                    case DataProviderType.MicrosoftSqlServer:
-                    case DataProviderType.LocalDB:
+                    case DataProviderType.MSSQLServer2012:
+                    case DataProviderType.MSSQLServer2012LocalDB:
                         return true;
                     default:
                         return false;
@@ -680,7 +682,7 @@ namespace GALMETRA.DataManagement.DomainModel
 
         public void InsertDataIntoDB(string tableName, string[] fieldNames, object[] fieldValues)
         {
-            Table tbl = CoreServices.TemplateService.Template.GetTableByName(tableName);
+            Table tbl = BaseServices.TemplateService.Template.GetTableByName(tableName);
             List<Field> fields = new List<Field>();
             List<object> values = new List<object>();
             // Null and empty values are left out of the insert, and so are identity fields and
@@ -719,7 +721,7 @@ namespace GALMETRA.DataManagement.DomainModel
 
             // Primary key fields are never in the SET list; they can only appear in the WHERE
             // conditions.
-            var table = CoreServices.TemplateService.GetTableByName(tableName);
+            var table = BaseServices.TemplateService.GetTableByName(tableName);
             for (int i = 0; i < fieldNames.Length; i++)
             {
                 var field = table.GetFieldByName(fieldNames[i]);
@@ -739,7 +741,7 @@ namespace GALMETRA.DataManagement.DomainModel
             // arrays.
             for (int i = 0; i < whereFieldValues.Length; i++)
             {
-                updateQuery = updateQuery.Where(
+                updateQuery = (UpdateQuery)updateQuery.Where(
                     Condition.Equal(table.GetFieldByName(whereFieldNames[i]), whereFieldValues[i])
                     );
             }
@@ -825,7 +827,7 @@ namespace GALMETRA.DataManagement.DomainModel
             }
 
             var response = upgradeAcknowledger.Confirm(string.Format(Properties.Resources.UpgradeRequired,
-                Product.CurrentProduct.ProductName));
+                Product.CurrentProduct.ProductName), true);
 
             if (response == AcknowledgeResult.Cancel)
             {
@@ -863,8 +865,8 @@ namespace GALMETRA.DataManagement.DomainModel
                 var inTransaction = false;
                 if ((m_dataProvider.IsInTransaction))
                 {
-                    if (m_dataProvider.DataProviderType == DataProviderType.MicrosoftAccess
-                        || m_dataProvider.DataProviderType == DataProviderType.Sqlite)
+                    if (m_dataProvider.DataProviderType == DataProviderType.MSAccess2010
+                        || m_dataProvider.DataProviderType == DataProviderType.SQLite)
                     {
                         m_dataProvider.CommitTransaction();    
                         inTransaction = true;
@@ -1648,9 +1650,10 @@ namespace GALMETRA.DataManagement.DomainModel
             {
                 // Demo and new-model modes always build their own database. Other modes add a
                 // project when the database already exists and otherwise create one.
-                if (project.CreationMode == ProjectCreationMode.OpenDemo)
+                if (project.CreationMode == ProjectCreationMode.Demo)
                     CreateDemoProject(project, settings);
-                else if (project.CreationMode == ProjectCreationMode.NewHydrogeologyModel)
+                // The core's ProjectCreationMode holds no NewHydrogeologyModel value: the mode is matched by name.
+                else if (project.CreationMode.ToString() == "NewHydrogeologyModel")
                     CreateNewProjectDatabase(project, settings);
                 else
                 {
@@ -1714,7 +1717,7 @@ namespace GALMETRA.DataManagement.DomainModel
                 var sqlOptions = new Dictionary<string, string>();
 
                 //this parameter only for localDB
-                if (GetDataProviderType(project.DataSourceType) == DataProviderType.LocalDB)
+                if (GetDataProviderType(project.DataSourceType) == DataProviderType.MSSQLServer2012LocalDB)
                     sqlOptions.Add(SQLServerCreateOptions.FileLocation, project.ProjectFolderPath);
                 
 
@@ -1842,7 +1845,7 @@ namespace GALMETRA.DataManagement.DomainModel
             //If we are going to use the Drilling table, we should check for default drilling Inclination/drilling azimuth fields and load them if they exist.
             if (!string.IsNullOrWhiteSpace(settings.DrillingTable))
             {
-                var drillingTable = CoreServices.TemplateService.GetTableByName(settings.DrillingTable);
+                var drillingTable = BaseServices.TemplateService.GetTableByName(settings.DrillingTable);
                 if (string.IsNullOrWhiteSpace(settings.DrillingInclination) && drillingTable.GetFieldByName("inclination") != null)
                 {
                     settings.DrillingInclination = "inclination";
@@ -1908,7 +1911,7 @@ namespace GALMETRA.DataManagement.DomainModel
                 var sqlOptions = new Dictionary<string, string>();
 
                 //this parameter only for localDB
-                if (GetDataProviderType(project.DataSourceType) == DataProviderType.LocalDB)
+                if (GetDataProviderType(project.DataSourceType) == DataProviderType.MSSQLServer2012LocalDB)
                     sqlOptions.Add(SQLServerCreateOptions.FileLocation, project.ProjectFolderPath);
 
                 dataprovider = DataManager.CreateDataProvider(currentConnectionString, GetDataProviderType(project.DataSourceType), false, settings.MergedTemplate, sqlOptions);
@@ -2068,7 +2071,7 @@ namespace GALMETRA.DataManagement.DomainModel
                 // temporary file that is then copied back over the original. Here the connection
                 // string is a file path, which is why it is used with Path.GetExtension and
                 // File.Copy. The provider must already be disconnected, or the file is locked.
-                if (dataprovider.DataProviderType == DataProviderType.MicrosoftAccess)
+                if (dataprovider.DataProviderType == DataProviderType.MSAccess2010)
                 {
                     Access.DBEngine dbEngine = new Access.DBEngine();
                     var compactedDbFilePath = Path.Combine(FilesAndFolders.TemporaryFolderPath, "compactedDB" + Path.GetExtension(currentConnectionString));
@@ -2413,7 +2416,7 @@ namespace GALMETRA.DataManagement.DomainModel
         {
             // Only conventional (local grid) coordinates need this. The station X and Y view
             // fields are given the project's projection unit.
-            if (projectionType != CoordinateType.Conventional)
+            if (projectionType != CoordinateType.NonEarth)
                 return;
             
             dataProvider.ReloadTemplate();
@@ -2552,7 +2555,7 @@ namespace GALMETRA.DataManagement.DomainModel
                     }
                     if (idField == null)
                     {
-                        idField = table.AddNewField(idFieldName, DataType.Long);
+                        idField = table.AddNewField(idFieldName, DataType.Integer);
                         idField.Identity = true;
                         idField.Nullable = false;
                         m_dataProvider.AddField(idField, false);
@@ -2640,7 +2643,7 @@ namespace GALMETRA.DataManagement.DomainModel
 
         private List<string> GetPrimaryKeyFieldsForTable(string tableName)
         {
-            Table table = CoreServices.TemplateService.Template.GetTableByName(tableName);
+            Table table = BaseServices.TemplateService.Template.GetTableByName(tableName);
             List<string> result = new List<string>();
             if (table != null)
             {
@@ -2654,7 +2657,7 @@ namespace GALMETRA.DataManagement.DomainModel
 
         private string GetIdentityFieldForTable(string tableName)
         {
-            Table table = CoreServices.TemplateService.Template.GetTableByName(tableName);
+            Table table = BaseServices.TemplateService.Template.GetTableByName(tableName);
            
 
             if (table != null)
@@ -2812,17 +2815,17 @@ namespace GALMETRA.DataManagement.DomainModel
             switch (dataSourceTypeName)
             {
                 case "Microsoft SQLServer":
-                    return DataProviderType.MicrosoftSqlServer;
+                    return DataProviderType.MSSQLServer2012;
 
                 case "Local Database":
                 case "Local Database (MSSql 2012)":
-                    return DataProviderType.LocalDB;
+                    return DataProviderType.MSSQLServer2012LocalDB;
 
                 case "Microsoft Access":
-                    return DataProviderType.MicrosoftAccess;
+                    return DataProviderType.MSAccess2010;
 
                 case "SQLite":
-                    return DataProviderType.Sqlite;
+                    return DataProviderType.SQLite;
 
                 case "Oracle":
                 default:
@@ -3180,7 +3183,7 @@ namespace GALMETRA.DataManagement.DomainModel
                                         if (listAttribute == 0)
                                         {
                                             tempField.ListId = null;
-                                            tempField.ListStyle = ListStyle.Text;
+                                            tempField.ListStyle = ListStyle.None;
                                         }
                                         else if (listAttribute == 2) // This is a generic list.. find or create the needed structures.
                                         {
@@ -3189,8 +3192,8 @@ namespace GALMETRA.DataManagement.DomainModel
                                             // Determine if this is a locked or exclusive list
                                             tempField.ListStyle = field.Attribute("OnlyList") != null &&
                                                                   field.Attribute("OnlyList").Value == "Yes"
-                                                                      ? ListStyle.Exclusive
-                                                                      : ListStyle.Flexible;
+                                                                      ? ListStyle.Required
+                                                                      : ListStyle.Optional;
                                         }
                                         else
                                         {
@@ -3203,8 +3206,8 @@ namespace GALMETRA.DataManagement.DomainModel
                                             // Determine if this is a locked or exclusive list
                                             tempField.ListStyle = field.Attribute("OnlyList") != null &&
                                                                   field.Attribute("OnlyList").Value == "Yes"
-                                                                      ? ListStyle.Exclusive
-                                                                      : ListStyle.Flexible;
+                                                                      ? ListStyle.Required
+                                                                      : ListStyle.Optional;
                                         }
 
                                         // Non-numeric fields never carry a unit (-1). Numeric
@@ -3424,7 +3427,7 @@ namespace GALMETRA.DataManagement.DomainModel
 
             try
             {   
-                templateDataProvider = DataManager.GetDataProvider(destintionPath, DataProviderType.MicrosoftAccess, true);
+                templateDataProvider = DataManager.GetDataProvider(destintionPath, DataProviderType.MSAccess2010, true);
                 templateDataProvider.Connect();
 
                 var soilListTable = templateDataProvider.Template.GetTableByName("ViewListItem");
@@ -3488,7 +3491,7 @@ namespace GALMETRA.DataManagement.DomainModel
                     templateDataProvider.Disconnect();
                     // The temporary mdb copy is deleted on every path, and so is the generated
                     // XML.
-                    DataManager.DeleteDataProvider(destintionPath, DataProviderType.MicrosoftAccess);
+                    DataManager.DeleteDataProvider(destintionPath, DataProviderType.MSAccess2010);
                 }
 
                 if (File.Exists(copiedXmlFile))
@@ -3591,7 +3594,7 @@ namespace GALMETRA.DataManagement.DomainModel
                                 if (listAttribute == 0)
                                 {
                                     tempField.ListId = null;
-                                    tempField.ListStyle = ListStyle.Text;
+                                    tempField.ListStyle = ListStyle.None;
                                 }
                                 else if (listAttribute == 2) // This is a generic list.. find or create the needed structures.
                                 {
@@ -3601,8 +3604,8 @@ namespace GALMETRA.DataManagement.DomainModel
                                     // Determine if this is a locked or exclusive list
                                     tempField.ListStyle = field.Attribute("OnlyList") != null &&
                                                           field.Attribute("OnlyList").Value == "Yes"
-                                                              ? ListStyle.Exclusive
-                                                              : ListStyle.Flexible;
+                                                              ? ListStyle.Required
+                                                              : ListStyle.Optional;
                                 }
                                 else
                                 {
@@ -3615,8 +3618,8 @@ namespace GALMETRA.DataManagement.DomainModel
                                     // Determine if this is a locked or exclusive list
                                     tempField.ListStyle = field.Attribute("OnlyList") != null &&
                                                           field.Attribute("OnlyList").Value == "Yes"
-                                                              ? ListStyle.Exclusive
-                                                              : ListStyle.Flexible;
+                                                              ? ListStyle.Required
+                                                              : ListStyle.Optional;
                                 }
 
                                 tempField.UnitId = field.Attribute("Unit") != null &&
@@ -3916,7 +3919,7 @@ namespace GALMETRA.DataManagement.DomainModel
             // Conventional systems update only the location name.
             Field[] fields;
             object[] values;
-            if (coordinateSystem.CoordinateType != CoordinateType.Conventional)
+            if (coordinateSystem.CoordinateType != CoordinateType.NonEarth)
             {
                 fields = new[] { KnownFields.ProjectLocation.Name, KnownFields.ProjectLocation.CoordinateType, KnownFields.ProjectLocation.CoordinateId, KnownFields.ProjectLocation.Unit, KnownFields.ProjectLocation.Projection };
                 values = new Object[] { location, coordinateSystem.CoordinateType, coordinateSystem.Id, unit, coordinateSystem.GetProjectionString() };
@@ -3954,8 +3957,8 @@ namespace GALMETRA.DataManagement.DomainModel
 
         public bool SupportsGeoPoint(DataProvider dataProvider)
         {
-            if (dataProvider.DataProviderType == DataProviderType.MicrosoftSqlServer ||
-                dataProvider.DataProviderType == DataProviderType.LocalDB)
+            if (dataProvider.DataProviderType == DataProviderType.MSSQLServer2012 ||
+                dataProvider.DataProviderType == DataProviderType.MSSQLServer2012LocalDB)
                 return true;
 
             return false;
@@ -4015,7 +4018,7 @@ namespace GALMETRA.DataManagement.DomainModel
                 // The raw column value is checked with Enum.IsDefined before the cast. The cast
                 // unboxes the value, so the column must hold an int.
                 if (Enum.IsDefined(typeof(CoordinateType), row["CoordinateType"]) &&
-                    (CoordinateType)row["CoordinateType"] == CoordinateType.Conventional)
+                    (CoordinateType)row["CoordinateType"] == CoordinateType.NonEarth)
                 {
                     fieldType = DataType.Geometry;
                     zalnevexType = "geometry";
@@ -4135,7 +4138,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
             DataTable deletedRecords = stationRelatedDataTable.GetChanges(DataRowState.Deleted);
             if (deletedRecords == null || deletedRecords.Rows.Count <= 0)
                 return;
-            Table tbl = CoreServices.TemplateService.Template.GetTableByName(stationRelatedDataTable.TableName);
+            Table tbl = BaseServices.TemplateService.Template.GetTableByName(stationRelatedDataTable.TableName);
             if (tbl == null)
                 return;
 
@@ -4445,7 +4448,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
         public void EditStation(DataTable editedRecords)
         {
             var tableName = editedRecords.TableName;
-            Table tbl = CoreServices.TemplateService.Template.GetTableByName(tableName);
+            Table tbl = BaseServices.TemplateService.Template.GetTableByName(tableName);
             if (tbl == null)
                 return;
 
@@ -4474,7 +4477,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
                 }
 
                 var updateQuery = Query.Update(fieldsToChange.ToArray(), changeValues.ToArray());
-                updateQuery = updateQuery.Where(wherePKConditions.ToArray());
+                updateQuery = (UpdateQuery)updateQuery.Where(wherePKConditions.ToArray());
 
                 ((IQueryExecuter)Core.Services.CoreServices.Data.General).ExecuteNonQuery(updateQuery);
             }
@@ -4482,7 +4485,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
 
         private void SetupUpdateStatementForSelectedFields(string tableName, List<string> fieldsToChange, out string sql, out List<string> fieldsToChangeWithIDs, out Table table)
         {
-            table = CoreServices.TemplateService.Template.GetTableByName(tableName);
+            table = BaseServices.TemplateService.Template.GetTableByName(tableName);
             if (table == null)
                 throw new ArgumentException("ZALNEVEX could not find a definition for table {0}", tableName);
 
@@ -4533,7 +4536,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
 
             string sql = string.Empty;
             var tableName = editedRecords.TableName;
-            Table tbl = CoreServices.TemplateService.Template.GetTableByName(tableName);
+            Table tbl = BaseServices.TemplateService.Template.GetTableByName(tableName);
             if (tbl != null)
             {
                 var fieldsToChange = new List<string>();
@@ -4590,7 +4593,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
 
                 bool bFirstRow = true;
 
-                var table = CoreServices.TemplateService.Template.GetTableByName(tbl.TableName);
+                var table = BaseServices.TemplateService.Template.GetTableByName(tbl.TableName);
 
                 foreach (DataRow editRow in tbl.Rows)
                 {
@@ -4744,7 +4747,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
         {
             var executeString = string.Empty;
             var tableName = changesDatatable.TableName;
-            var table = CoreServices.TemplateService.GetTableByName(tableName);
+            var table = BaseServices.TemplateService.GetTableByName(tableName);
             executeString = GetAddNewRecordsSqlStatement(table);
             var visibleFields = GetListOfVisibleFields(table);
             var m_dataProviderArgumentList = new List<Dictionary<string, object>>();
@@ -5182,7 +5185,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
             var sqlStatement = string.Format("delete from {0} where 1 = 1 ", tableName);
 
             var subSql = string.Empty;
-            var tbl = CoreServices.TemplateService.Template.GetTableByName(tableName);
+            var tbl = BaseServices.TemplateService.Template.GetTableByName(tableName);
             if (tbl == null)
                 return string.Empty;
 
@@ -5234,7 +5237,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
         {
             var tableName = row.Table.TableName;
 
-            var tbl = CoreServices.TemplateService.GetTableByName(tableName);
+            var tbl = BaseServices.TemplateService.GetTableByName(tableName);
             if (tbl.PrimaryKeyFields == null || tbl.PrimaryKeyFields.Count <= 0)
                 return false;
 

@@ -239,7 +239,7 @@ namespace GALMETRA.DataManagement.DomainModel
         {
             try
             {
-                Services.CoreServices.Help.ShowHelpTopic(this, "connection_problems.htm");
+                CoreServices.Help.ShowHelpTopic(this, "connection_problems.htm");
             }
             catch (Exception ex) { Messaging.LogAndShowErrorMessage(ex); }
         }

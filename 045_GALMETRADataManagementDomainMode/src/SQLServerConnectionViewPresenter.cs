@@ -5,6 +5,7 @@ using System.Data;
 using System.IO;
 
 using GALMETRA.Common;
+using GALMETRA.Common.Net;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Infrastructure;
 using GALMETRA.DataManagement.Core.Services;

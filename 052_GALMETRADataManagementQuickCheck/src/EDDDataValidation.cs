@@ -43,7 +43,7 @@ namespace GALMETRA.DataManagement.QuickChecker
 
                 // The unique check runs once per column before the per-cell rules, so duplicates
                 // are marked even when the cells are otherwise valid.
-                if (sheetColumn.Rules.Where(oo => oo.Type == ValidationRule.ValidationRuleType.UniqueValue)
+                if (sheetColumn.Rules.Where(oo => oo.Type == ValidationRule.ValidationRuleType.Unique)
                     .FirstOrDefault() != null)
                 {
                     // Validate unique values.
@@ -157,7 +157,7 @@ namespace GALMETRA.DataManagement.QuickChecker
             // Check every rule assigned to the column.
             foreach (var validationRule in templateColumn.Rules)
             {
-                if (validationRule.Type == ValidationRule.ValidationRuleType.ContainedInListValues)
+                if (validationRule.Type == ValidationRule.ValidationRuleType.FromList)
                 {
                     // The list comparison ignores case, so "yes" matches "Yes".
                     if (IsNull(data) || validationRule.ListValues.Contains(data.ToString(), StringComparer.OrdinalIgnoreCase))
@@ -170,7 +170,7 @@ namespace GALMETRA.DataManagement.QuickChecker
                         return false;
                     }
                 }
-                else if (validationRule.Type == ValidationRule.ValidationRuleType.HasValue)
+                else if (validationRule.Type == ValidationRule.ValidationRuleType.NotNull)
                 {
                     if (!IsNull(data))
                     {
@@ -200,7 +200,7 @@ namespace GALMETRA.DataManagement.QuickChecker
                         return false;
                     }
                 }
-                else if (validationRule.Type == ValidationRule.ValidationRuleType.Range)
+                else if (validationRule.Type == ValidationRule.ValidationRuleType.Between)
                 {
                     double tmpValue;
                     // Non-numeric values are skipped here so that only the Numeric rule reports
@@ -242,7 +242,7 @@ namespace GALMETRA.DataManagement.QuickChecker
                         return false;
                     }
                 }
-                else if (validationRule.Type == ValidationRule.ValidationRuleType.GreaterThanOrEqual)
+                else if (validationRule.Type == ValidationRule.ValidationRuleType.GreaterThanOrEqualTo)
                 {
                     double tmpValue;
                     if (IsNull(data)
@@ -278,7 +278,7 @@ namespace GALMETRA.DataManagement.QuickChecker
                         return false;
                     }
                 }
-                else if (validationRule.Type == ValidationRule.ValidationRuleType.LessThanOrEqual)
+                else if (validationRule.Type == ValidationRule.ValidationRuleType.LessThanOrEqualTo)
                 {
                     double tmpValue;
                     if (IsNull(data)
@@ -309,7 +309,7 @@ namespace GALMETRA.DataManagement.QuickChecker
                     LogError(row, cellError, ValidationCode.NotDateTime, String.Format(Properties.Resources.InvalidDateTime, data), data);
                     return false;
                 }
-                else if (validationRule.Type == ValidationRule.ValidationRuleType.ParameterCondition)
+                else if (validationRule.Type == ValidationRule.ValidationRuleType.Parameters)
                 {
                     // A cell that is empty both in the row and in the typed text has nothing to
                     // resolve.
@@ -344,7 +344,7 @@ namespace GALMETRA.DataManagement.QuickChecker
                         LogError(row, cellError, ValidationCode.DataNotInTheList, String.Format(Properties.Resources.ParameterNotInTheList, cellText), cellText);
                     }
                 }
-                else if (validationRule.Type == ValidationRule.ValidationRuleType.UnitCondition)
+                else if (validationRule.Type == ValidationRule.ValidationRuleType.Units)
                 {
                     // Needs both the parameter and unit columns in the table; otherwise the unit
                     // is not checked.
@@ -397,7 +397,7 @@ namespace GALMETRA.DataManagement.QuickChecker
                     LogError(row, cellError, ValidationCode.DataNotInTheList, String.Format(Properties.Resources.UnitNotInTheList, cellText, parameterItem.Name), data);
                     return false;
                 }
-                else if (validationRule.Type == ValidationRule.ValidationRuleType.CustomCondition)
+                else if (validationRule.Type == ValidationRule.ValidationRuleType.Custom)
                 {
                     throw new NotSupportedException(Properties.Resources.CustomConditionNoLongerSupported);
                 }

@@ -386,7 +386,8 @@ namespace GALMETRA.DataManagement.QuickChecker
             }
             m_excelReader.HeaderRow = mapping.ExcelHeaderRow;
             m_excelReader.StartDataRow = mapping.ExcelStartDataRow;
-            DataTable dtResults = m_excelReader.ReadData(mapping.ExcelTableName);
+            m_excelReader.SelectedTableName = mapping.ExcelTableName;
+            DataTable dtResults = m_excelReader.ReadData();
             dtResults.TableName = mapping.TemplateTableName;
 
             // Walks backwards so RemoveAt does not shift columns not yet visited.

@@ -389,7 +389,7 @@ namespace GALMETRA.DataManagement.QuickChecker
                     // duplicates in other rows. All uniqueness errors in the column are cleared,
                     // then the column is checked again across the full table.
                     if (templateColumn.Rules.Where(oo =>
-                        oo.Type == ValidationRule.ValidationRuleType.IsUniqueValue).FirstOrDefault() != null)
+                        oo.Type == ValidationRule.ValidationRuleType.Unique).FirstOrDefault() != null)
                     {
                         this.ClearUniqueError?.Invoke(this.SheetTabIndex, e.Cell.Column.Key);
                         CleanColumnUniqueErrors(e.Cell.Column.Key);

@@ -1,7 +1,6 @@
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.ObjectBuilder;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.Presentation;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.Interface;
 

@@ -6,7 +6,7 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
-using GALMETRA.DataManagement.Core.Presentation;
+using GALMETRA.DataManagement.Core.Services;
 
 namespace GALMETRA.DataManagement.ExternalProgramsModule
 {

@@ -120,7 +120,7 @@ namespace GALMETRA.DataManagement.HelpModule
 		{
 			try
 			{
-				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.HelpModule, "Open");
+				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.HelpContents, "Open");
 
 				// The first open form is taken as the owner. With no form open the index throws
 				// and the catch shows the error.
@@ -137,7 +137,7 @@ namespace GALMETRA.DataManagement.HelpModule
 		{
 			try
 			{
-				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.HelpModule_About, "Open");
+				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.HelpAbout, "Open");
 
 				CoreServices.Shell.ShowAboutForm();
 			}
@@ -148,7 +148,7 @@ namespace GALMETRA.DataManagement.HelpModule
 			finally
 			{
 				// Close is reported even when showing the about form threw.
-				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.HelpModule_About, "Close");
+				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.HelpAbout, "Close");
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace GALMETRA.DataManagement.HelpModule
 
 				// Open is reported only after the launch succeeded. On failure the message names
 				// the URL that could not be opened.
-				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.HelpModule_ReleaseNotes, "Open");
+				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.HelpReleaseNotes, "Open");
 			}
 			catch (Exception ex)
 			{
@@ -190,7 +190,7 @@ namespace GALMETRA.DataManagement.HelpModule
 				}
 
 				// Reported whether the log was opened or reported missing.
-				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.HelpModule_ViewLog, "Open");
+				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ViewLogFile, "Open");
 			}
 			catch (Exception ex)
 			{
@@ -202,7 +202,7 @@ namespace GALMETRA.DataManagement.HelpModule
 		{
 			try
 			{
-				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.HelpModule_EmailLog, "Open");
+				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EmailLogFile, "Open");
 
 				CoreServices.Help.SendLogFileByEMail("support@helpdesk.example");
 			}

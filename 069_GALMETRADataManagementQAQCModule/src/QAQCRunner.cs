@@ -96,12 +96,12 @@ namespace GALMETRA.DataManagement.QAQCModule
 
         public void ShowQAQCReferenceDialog()
         {
-            Infrastructure.Library.Utility.AnonymousUsageAPI.SendUserAction("Lab Quality Control - QAQC References", "Opened");
+            Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.LabQAQC, "Opened", new System.Collections.Generic.Dictionary<string, string> { { "Window", "Lab Quality Control - QAQC References" } });
             using (QAQCReferenceDialog dialog = new QAQCReferenceDialog(this.m_qaqcsql_runner))
             {
                 dialog.Excecute();
             }
-            Infrastructure.Library.Utility.AnonymousUsageAPI.SendUserAction("Lab Quality Control - QAQC References", "Closed");
+            Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.LabQAQC, "Closed", new System.Collections.Generic.Dictionary<string, string> { { "Window", "Lab Quality Control - QAQC References" } });
         }
 
         public bool ProjectReferencesAreValid()

@@ -456,8 +456,8 @@ namespace GALMETRA.DataManagement.QAQCModule
 
             if (data.Rows.Count > 0)
             {
-                methodFieldID = data.Rows[0][Core.Data.Structure.Project.method_name].ToString();
-                chemicalFieldID = data.Rows[0][Core.Data.Structure.Project.chemical_name].ToString();
+                methodFieldID = data.Rows[0][Core.Data.Structure.Projects.MethodName].ToString();
+                chemicalFieldID = data.Rows[0][Core.Data.Structure.Projects.ChemicalName].ToString();
             }
 
 

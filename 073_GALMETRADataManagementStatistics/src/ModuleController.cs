@@ -8,29 +8,18 @@ using System.Reflection;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.AnonymousUsageAPI;
-using GALMETRA.DataManagement.Core.Communication;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.ModuleExtensions.ModuleData;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Services.Project;
-using GALMETRA.DataManagement.Core.Services.Project.Aggregations;
-using GALMETRA.DataManagement.Core.Services.Project.ModuleData;
-using GALMETRA.DataManagement.Core.Services.ViewManagement;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
 using GALMETRA.DataManagement.StatisticsModule.Statistics.Views;
 using GALMETRA.DataManagement.StatisticsModule.Views;
 using GALMETRA.DataManagement.StatisticsModule.Statistics.Manager;
 using System.IO.Compression;
 using GALMETRA.DataManagement.StatisticsModule.Data;
-using RDotNet;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 using GALMETRA.DataManagement.Infrastructure.Interface.Interfaces;
-using GALMETRA.DataManagement.Core.ModuleIntegration;
-using GALMETRA.DataManagement.Core.Services.Project.Changesets;
-using GALMETRA.DataManagement.Core.Services.Project.Dialogs;
 
 namespace GALMETRA.DataManagement.StatisticsModule
 {
@@ -265,7 +254,7 @@ namespace GALMETRA.DataManagement.StatisticsModule
             StatisticsConsole console = new StatisticsConsole(scriptItem);
 
             Form consoleForm = CoreServices.Shell.CreateModuleForm(console, statisticsView,
-                statisticsView, false, Module.Statistics);
+                statisticsView, false, AnonymousUsageAPI.Module.RConsole);
 
             // The form is registered before its close handler is attached, so the handler always
             // finds it in the map.

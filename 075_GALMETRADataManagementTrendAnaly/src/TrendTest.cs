@@ -8,7 +8,6 @@ using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Services.SystemsServices;
 using GALMETRA.DataManagement.Core.Statistics;
 
 namespace GALMETRA.DataManagement.TrendAnalysis
@@ -97,7 +96,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 		{
             // With no averaging the raw arrays are copied into the preallocated aggregate arrays.
             // These must be at least as long as RawData or CopyTo throws.
-            if (interval == AveragingInterval.NoAveraging)
+            if (interval == AveragingInterval.None)
             {
                 RawDates.CopyTo(AggregateDates, 0);
                 RawData.CopyTo(AggregateValues, 0);
@@ -608,7 +607,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 		{
 			if (isNonDetect == false) return value;
 			// This checks if the "selected non detect factor should be used * factor"
-			if (Settings.NDMethod == NonDetectMethod.MDLFactor)
+			if (Settings.NDMethod == NonDetectMethod.Factor)
 				return value * Settings.NDFactor;
 			// This return just the selected value
 			else

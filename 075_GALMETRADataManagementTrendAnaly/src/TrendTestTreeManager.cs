@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Services.SystemsServices;
 using GALMETRA.DataManagement.Core.WinForms;
 using GALMETRA.DataManagement.TrendAnalysis.Views;
 

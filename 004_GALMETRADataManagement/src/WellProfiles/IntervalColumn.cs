@@ -81,7 +81,7 @@ namespace GALMETRA.DataManagement.WellProfiles
             set 
             {
                 // The field name is stored before the lookup, so an unknown table or field keeps
-                // the new name but leaves the previous unit in place. Non-link sources take the
+                // the new name but leaves the previous unit in place. Non-table sources take the
                 // parent depth's base unit.
                 m_topEntity = value;
 

@@ -254,7 +254,7 @@ namespace GALMETRA.DataManagement.PlotModule.Data
 						targetUnits.Add(key.Id, plotAxis.Unit);
 					}
 				}
-				else if (key.Type == ParameterType.SampleParameter)
+				else if (key.Type == ParameterType.Sample)
 				{
 					// Each column is aliased to the parameter Id as text, so it can be found by
 					// that Id later.
@@ -262,7 +262,7 @@ namespace GALMETRA.DataManagement.PlotModule.Data
 				}
 				else
 				{
-					if (key.Type != ParameterType.StationParameter)
+					if (key.Type != ParameterType.Station)
 					{
 						continue;
 					}
@@ -291,7 +291,7 @@ namespace GALMETRA.DataManagement.PlotModule.Data
 			{
 				selectQuery.LeftJoin(CoreFields.Sample.Id, symbolQuery, symbolQuery[0]);
 			}
-			if (plotDataSettings.DataSource == PlotDataSource.ActiveLoadset)
+			if (plotDataSettings.DataSource == PlotDataSource.ActiveSampleSet)
 			{
 				IStationGroup activeSampleSet = ChemistryServices.Samples.ActiveSampleSet;
 				if (activeSampleSet == null)
@@ -511,7 +511,7 @@ namespace GALMETRA.DataManagement.PlotModule.Data
 			{
 				try
 				{
-					Plot plot = PlotSettings.Deserialize(row["Data"].ToString()).ToPlot(fillDefaults: false);
+					Plot plot = PlotSettings.Deserialize(row["Data"].ToString()).ToPlot(applyTheme: false);
 					plot.Id = Convert.ToInt32(row["Id"]);
 					plotCollection.Plots.Add(plot);
 					// Validation runs after the plot has been added, so a failure here still
@@ -572,7 +572,7 @@ namespace GALMETRA.DataManagement.PlotModule.Data
 					KnownFields.PlotCollection.Data,
 					KnownFields.PlotCollection.Name,
 					KnownFields.PlotCollection.FolderId
-				}, settingsData, plotCollection.Name, plotCollection.FolderId).Where(Condition.Equal(KnownFields.PlotCollection.Id, plotCollection.Id));
+				}, new object[] { settingsData, plotCollection.Name, plotCollection.FolderId }).Where(Condition.Equal(KnownFields.PlotCollection.Id, plotCollection.Id));
 				CoreServices.QueryExecuter.ExecuteNonQuery(query);
 			}
 			else
@@ -630,7 +630,7 @@ namespace GALMETRA.DataManagement.PlotModule.Data
 				{
 					KnownFields.Plot.Data,
 					KnownFields.Plot.Order
-				}, settingsData, order).Where(Condition.Equal(KnownFields.Plot.Id, plot.Id));
+				}, new object[] { settingsData, order }).Where(Condition.Equal(KnownFields.Plot.Id, plot.Id));
 				CoreServices.QueryExecuter.ExecuteNonQuery(updateQuery);
 				return;
 			}

@@ -9,7 +9,6 @@ using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Data.Math;
 using GALMETRA.DataManagement.PlotModule.Plots;
 using Newtonsoft.Json;
 
@@ -337,7 +336,7 @@ namespace GALMETRA.DataManagement.PlotModule.Data
                                     parameter = new QueryParameter(par.Id, par.Name);
                                     if (queryTable != null && par.Id < queryTable.Columns.Count)
                                     {
-                                        parameter.Tag = GALMETRA.DataManagement.Data.DataType.Text.ConvertFromCSharpType(queryTable.Columns[par.Id].DataType);
+                                        parameter.Tag = GALMETRA.DataManagement.Data.DataType.String.ConvertFromCSharpType(queryTable.Columns[par.Id].DataType);
                                     }
 
 

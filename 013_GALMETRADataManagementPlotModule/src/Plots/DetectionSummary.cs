@@ -254,7 +254,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 Pen pen = new Pen(axis.Color, axis.MajorTickMarks.Thickness);
 
                 float tickX = from.X;
-                if (axis.MajorTickMarks.Location == TickLocation.Inside)
+                if (axis.MajorTickMarks.Location == TickLocation.In)
                 {
                     tickX -= axis.MajorTickMarks.Length;
                 }

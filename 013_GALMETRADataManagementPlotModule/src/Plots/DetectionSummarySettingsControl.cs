@@ -3,9 +3,8 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
     using System;
     using System.Windows.Forms;
     using GALMETRA.Common;
-    using GALMETRA.DataManagement.Infrastructure.Chart;
     using GALMETRA.DataManagement.Infrastructure.Library;
-    using GALMETRA.Infragistics;
+    using Infragistics;
 
     /// <summary>
     /// Panel that edits a DetectionSummarySettings object; the panels' back colours hold the picked

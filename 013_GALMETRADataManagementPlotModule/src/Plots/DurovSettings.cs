@@ -5,21 +5,15 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 	using Chemistry;
 	using Chemistry.Data;
 
-	using Controls;
 
-	using Core.Model;
 	using Core.Services;
 	using Core.Units;
 	using Core.WinForms;
-	using Core.WinForms.Density;
-	using Core.WinForms.View.Interfaces;
-	using Core.WinForms.ViewSelection;
 
 	using Infragistics.Win.UltraWinGrid;
 
 	using Newtonsoft.Json;
 
-	using Views.Filters;
 	using Views.PlotSettings;
 
 	/// <summary>

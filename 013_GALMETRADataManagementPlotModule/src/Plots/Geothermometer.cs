@@ -5,7 +5,6 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 	using Chemistry;
 	using Chemistry.Data;
 
-	using Core.WinForms.BasePlot;
 
 	using Views.PlotSettings;
 

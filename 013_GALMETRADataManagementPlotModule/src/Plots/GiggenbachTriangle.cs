@@ -10,23 +10,16 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 	using Chemistry;
 	using Chemistry.Data;
 
-	using Controls;
 
-	using Core.Model;
 	using Core.Services;
 	using Core.Units;
 	using Core.WinForms;
-	using Core.WinForms.Density;
-	using Core.WinForms.Equality;
-	using Core.WinForms.View.Interfaces;
-	using Core.WinForms.ViewSelection;
 
 	using Infragistics.Win.UltraWinGrid;
 
 	using Newtonsoft.Json;
 
 	using Symbol = DataManagement.Core.Services.Symbol;
-	using Views.Filters;
 	using Views.PlotSettings;
 
 	public class GiggenbachTriangle : Ternary

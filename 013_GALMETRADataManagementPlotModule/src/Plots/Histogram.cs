@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using GALMETRA.Common;
-using GALMETRA.DataManagement.DataProvider.Data;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.PlotModule.Properties;
@@ -16,7 +15,6 @@ using GALMETRA.DataManagement.Core.WinForms;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 
 using Color = System.Drawing.Color;
-using GALMETRA.DataManagement.Core.Module;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.Common.WinForms;
 

@@ -4,7 +4,6 @@ using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.Units;
-using GALMETRA.DataManagement.PlotModule.Analysis;
 using GALMETRA.DataManagement.PlotModule.Properties;
 using GALMETRA.DataManagement.PlotModule.Views.PlotSettings;
 

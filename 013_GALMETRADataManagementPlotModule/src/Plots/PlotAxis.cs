@@ -503,12 +503,12 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             {
                 DataType dataType = GALMETRA.DataManagement.Data.DataType.String; // Initially set as none numeric data in case it doesn't match any of the if statements below
                 // Strings?
-                if (parameter.Type == ParameterType.SampleProperty || parameter.Type == ParameterType.Station || parameter.Type == ParameterType.CalculatedInfo)
+                if (parameter.Type == ParameterType.Sample || parameter.Type == ParameterType.Station || parameter.Type == ParameterType.Calculated)
                 {
                     // Only sample, station and calculated-info parameters have their own field
                     // types; every other parameter type makes the axis numeric.
-                    dataType = GALMETRA.DataManagement.Data.DataType.Real;
-                    if (parameter.Type == ParameterType.SampleProperty)
+                    dataType = GALMETRA.DataManagement.Data.DataType.Double;
+                    if (parameter.Type == ParameterType.Sample)
                         dataType = GALMETRA.DataManagement.Core.Data.KnownTables.Sample.GetFieldByName(parameter.InternalName).DataType;
                     else if (parameter.Type == ParameterType.Station)
                         dataType = GALMETRA.DataManagement.Core.Data.KnownTables.Station.GetFieldByName(parameter.InternalName).DataType;
@@ -528,7 +528,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                             TickLabels.Format = "dd-MM-yyyy";
                         }
                     }
-                    else if (dataType == GALMETRA.DataManagement.Data.DataType.Real)
+                    else if (dataType == GALMETRA.DataManagement.Data.DataType.Double)
                     {
                         DataType = AxisType.Numeric;
                         TickLabels.Format = "0.0";

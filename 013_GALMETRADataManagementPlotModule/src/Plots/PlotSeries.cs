@@ -12,6 +12,7 @@ using GALMETRA.DataManagement.PlotModule.Properties;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
 using System.Text.RegularExpressions;
+using KnownTables = GALMETRA.DataManagement.Core.Data.KnownTables;
 
 namespace GALMETRA.DataManagement.PlotModule.Plots
 {
@@ -165,9 +166,9 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 					{
 						foreach (ParMeta meta in parIndex[parId])
 						{
-							// Count parameters have no concentration unit, so they are added
+							// Dynamic (count) parameters have no concentration unit, so they are added
 							// unconverted.
-							if (meta.Parameter.Type == ParameterType.Count)
+							if (meta.Parameter.Type == ParameterType.Dynamic)
 							{
 								// Values add up, so several parameters mapped to one slot plot as
 								// their sum.
@@ -501,7 +502,7 @@ plot.DataSettings.DataSource == PlotDataSource.Query)
 					{
 						foreach (ParMeta meta in parIndex[parId])
 						{
-							if (meta.Parameter.Type == ParameterType.Count)
+							if (meta.Parameter.Type == ParameterType.Dynamic)
 							{
 								sample[meta.TargetIndex] += val;
 							}

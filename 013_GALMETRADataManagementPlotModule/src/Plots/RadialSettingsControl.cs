@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using GALMETRA.Common;
-using GALMETRA.DataManagement.PlotModule.Serialization;
 
 
 namespace GALMETRA.DataManagement.PlotModule.Plots

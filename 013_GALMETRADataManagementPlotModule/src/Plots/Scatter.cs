@@ -3,17 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using GALMETRA.Chemistry;
-using GALMETRA.Chemistry.Data;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Extensions;
-using GALMETRA.DataManagement.DataProvider.DataSets;
-using GALMETRA.DataManagement.Infrastructure.Interface.DTO;
-using GALMETRA.DataManagement.PlotModule.Events;
-using GALMETRA.DataManagement.PlotModule.Graphics;
-using GALMETRA.DataManagement.PlotModule.Layout;
 using GALMETRA.DataManagement.PlotModule.Properties;
 using GALMETRA.DataManagement.PlotModule.Views.PlotSettings;
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.PlotModule.Views.PlotSettings;
 namespace GALMETRA.DataManagement.PlotModule.Plots
 {
@@ -103,7 +102,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 					Size symbol_size = series.Symbol.GetImage().Size;
 					pen = new Pen(series.Symbol.LineColor, series.Symbol.LineThickness) { DashStyle = (System.Drawing.Drawing2D.DashStyle)series.Symbol.LineStyle };
 				}
-				PlotPoint null_point = Plot.NullPoint;
+				PointF null_point = Plot.NullPoint;
 				List<PointF> points = new List<PointF>();
 				foreach (PlotPoint point in series.Points)
 				{

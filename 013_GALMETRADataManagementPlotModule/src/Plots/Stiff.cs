@@ -4,11 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
-using GALMETRA.DataManagement.Core.Model.RecordTypes;
-using GALMETRA.DataManagement.Core.ObjectModel;
 using GALMETRA.DataManagement.Core.Units;
-using GALMETRA.DataManagement.Infrastructure.Data;
-using GALMETRA.DataManagement.Infrastructure.DataInteraction;
 using GALMETRA.DataManagement.PlotModule.Properties;
 using GALMETRA.DataManagement.PlotModule.Views;
 using GALMETRA.DataManagement.PlotModule.Views.PlotSettings;
@@ -241,7 +237,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
                 if (Axis.AxisTitle.Show)
                 {
-                    var brush = new SolidBrush(Axis.AxisTitle.Color);
+                    var titleBrush = new SolidBrush(Axis.AxisTitle.Color);
                     var text = Axis.AxisTitle.Text;
                     if (Axis.AxisTitle.AppendUnit)
                     {
@@ -254,7 +250,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                     // Only half the text height is used, so the vertically centred title ends near
                     // the bottom of the boundary.
                     float dropDown = g.MeasureString(Axis.AxisTitle.Text, Axis.AxisTitle.Font).Height / 2.0F;
-                    g.DrawText(text, Axis.AxisTitle.Font, brush, textxStart, boundary.Bottom - dropDown, ContentAlignment.MiddleCenter);
+                    g.DrawText(text, Axis.AxisTitle.Font, titleBrush, textxStart, boundary.Bottom - dropDown, ContentAlignment.MiddleCenter);
                 }
 
                 float x = 0;

@@ -1,3 +1,4 @@
+using GALMETRA.DataManagement.Chemistry.Services;
 using Infragistics;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;

@@ -332,6 +332,33 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 
         #region Public Methods
 
+        /// <summary>
+        /// Makes the group the active one and gives every sample the symbol of the range its
+        /// parameter value falls in (samples first reset to the default symbol, id 1).
+        /// </summary>
+        public void ApplySymbolGroup(SymbolGroup symbolGroup)
+        {
+            SetActiveSymbolGroup(symbolGroup);
+            QueryExecuter.ExecuteNonQuery(Query.Update(KnownFields.Sample.Symbol, 1));
+            if (symbolGroup.Parameter == null)
+                return;
+            var symbols = GetGroupSymbols(symbolGroup);
+            var table = symbolGroup.Parameter.Type == ParameterType.Sample ? KnownTables.Sample
+                      : symbolGroup.Parameter.Type == ParameterType.Station ? KnownTables.Station : null;
+            if (table == null)
+            {
+                ApplyNumericMeasuredParameterSymbols(symbols, symbolGroup.Parameter);
+                return;
+            }
+            var field = table.GetFieldByName(symbolGroup.Parameter.InternalName);
+            if (field == null || !(field.IsDateAndOrTime() || field.DataType == DataType.String))
+                throw new InvalidOperationException($"Unable to apply symbol group '{symbolGroup.Name}' to parameter '{symbolGroup.Parameter.InternalName}'");
+            if (table == KnownTables.Sample && field.IsDateAndOrTime()) ApplyDateTimeSampleParameterSymbols(symbols, field);
+            else if (table == KnownTables.Sample) ApplyStringSampleParameterSymbols(symbols, field);
+            else if (field.IsDateAndOrTime()) ApplyDateTimeStationParameterSymbols(symbols, field);
+            else ApplyStringStationParameterSymbols(symbols, field);
+        }
+
         public bool DeleteSymbolGroup(SymbolGroup symbolGroup)
         {
             var query = Query.DeleteFrom(KnownTables.SymbolGroup)

@@ -228,14 +228,14 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 							{
 								xmlWriter.WriteAttributeString("Well", "Yes");
 							}
-							// Unconstrained fields get ListId 0 unless they are well-profile
+							// Fields with no list style get ListId 0 unless they are well-profile
 							// fields; those are always written as lists, with 2 for user-defined
 							// lists and 1 for any other list type.
-							if (field.ListStyle == ListStyle.Unconstrained && !flag)
+							if (field.ListStyle == ListStyle.None && !flag)
 							{
 								xmlWriter.WriteAttributeString("ListId", "0");
 							}
-							else if (BaseServices.Lists.GetListType(field.ListId) == ListType.UserDefined)
+							else if (BaseServices.Lists.GetListType(field.ListId) == ListType.Generic)
 							{
 								xmlWriter.WriteAttributeString("List", "2");
 							}
@@ -428,10 +428,10 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 		{
 			Query query = Query.Select(KnownTables.ProjectLocation["CoordinateType"]).Where(Condition.Equal(KnownTables.ProjectLocation["ID"], base.ProjectId));
 			CoordinateType coordinateType = (CoordinateType)Convert.ToInt32(base.QueryExecuter.ExecuteScalar(query));
-			// Lat/long and unknown coordinate types are both reported as Unprojected.
-			if (coordinateType == CoordinateType.XYLatLong || coordinateType == CoordinateType.Unknown)
+			// A stored coordinate type that is not known is reported as non-earth (local).
+			if (!Enum.IsDefined(typeof(CoordinateType), coordinateType))
 			{
-				coordinateType = CoordinateType.Unprojected;
+				coordinateType = CoordinateType.NonEarth;
 			}
 			return coordinateType;
 		}
@@ -505,9 +505,9 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 				{
 					formWizard.AddWizardUserControl(control);
 				}
-				formWizard.AddWizardUserControl(new InstallingProjectView(showDatabaseServerLogin: false));
+				formWizard.AddWizardUserControl(new InstallingProjectView(importAQC: false));
 				formWizard.Text = Resources.NewProjectWizardTitle;
-				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectMenu, "Open", new Dictionary<string, string>
+				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectManager, "Open", new Dictionary<string, string>
 				{
 					{
 						"Feature",
@@ -531,7 +531,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 						m_projectIsOpened = false;
 					}
 				}
-				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectMenu, "Close", new Dictionary<string, string>
+				AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectManager, "Close", new Dictionary<string, string>
 				{
 					{
 						"Feature",
@@ -575,7 +575,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			}
 			formWizard.AddWizardUserControl(new UnitResolutionView());
 			formWizard.AddWizardUserControl(new PHREEQCSettingsView());
-			formWizard.AddWizardUserControl(new InstallingProjectView(showDatabaseServerLogin: true));
+			formWizard.AddWizardUserControl(new InstallingProjectView(importAQC: true));
 			formWizard.Text = Resources.ImportAQCProjectTitle;
 			if (formWizard.ShowDialog() == DialogResult.OK)
 			{
@@ -610,9 +610,9 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 		/// <inheritdoc/>
 		public void BackupProject()
 		{
-			AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Backup, "Open");
+			AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectManager, "Open");
 			Product.CurrentProduct.BackUpProject();
-			AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Backup, "Close");
+			AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectManager, "Close");
 		}
 
 		/// <inheritdoc/>
@@ -643,7 +643,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 					// Root nodes are rebuilt only after the opened event, so hosts see the new
 					// project data.
 					ReloadProjectTree();
-					AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectMenu, "Open", new Dictionary<string, string>
+					AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectManager, "Open", new Dictionary<string, string>
 					{
 						{
 							"FromBackup",
@@ -715,7 +715,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			{
 				return false;
 			}
-			AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectMenu, "Close");
+			AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectManager, "Close");
 			BaseServices.ProjectEventManager.FireProjectClosing();
 			m_projectIsOpened = false;
 			CoreServices.Data.CloseDatabaseConnection();
@@ -756,11 +756,11 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			try
 			{
 				ProjectFile projectFile = new ProjectFile();
-				projectFile.CreationMode = ProjectCreationMode.InstallDemo;
+				projectFile.CreationMode = ProjectCreationMode.Demo;
 				projectFile.Name = Product.CurrentProduct.ShortName + " " + Product.CurrentProduct.ProductVersion + " Demo";
 				using (FormWizard formWizard = new FormWizard())
 				{
-					AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectMenu, "Open", new Dictionary<string, string>
+					AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectManager, "Open", new Dictionary<string, string>
 					{
 						{
 							"Feature",
@@ -778,7 +778,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 					{
 						formWizard.AddWizardUserControl(control);
 					}
-					formWizard.AddWizardUserControl(new InstallingProjectView(showDatabaseServerLogin: false));
+					formWizard.AddWizardUserControl(new InstallingProjectView(importAQC: false));
 					formWizard.Text = Resources.InstallDemoProjectWizardTitle;
 					DialogResult dialogResult = formWizard.ShowDialog();
 					if (dialogResult == DialogResult.OK)
@@ -787,7 +787,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 					}
 					else if (dialogResult == DialogResult.Cancel)
 					{
-						AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectMenu, "Cancel", new Dictionary<string, string>
+						AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectManager, "Cancel", new Dictionary<string, string>
 						{
 							{
 								"Feature",
@@ -800,7 +800,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			catch (Exception exception)
 			{
 				Messaging.LogAndShowErrorMessage(exception);
-				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "Failed to install demo project. " + exception.Message + ".");
+				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "Failed to install demo project. " + exception.Message + ".");
 			}
 		}
 
@@ -867,7 +867,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 							m_projectSettingsListeners[num].GetProjectSettings(projectSettings);
 						}
 					}
-					AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.SettingsControlPanel, "Open");
+					AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectProperties, "Open");
 					// A reload happens only when a settings page asks for one, and only then does
 					// the method return true.
 					if (projectSettings.ShowDialog() == DialogResult.OK && projectSettings.ProjectReloadRequired)
@@ -875,7 +875,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 						CoreServices.Project.ReloadProject();
 						result = true;
 					}
-					AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.SettingsControlPanel, "Close");
+					AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectProperties, "Close");
 				}
 				return result;
 			}
@@ -1019,7 +1019,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 				}
 				catch (Exception ex)
 				{
-					AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "File cannot be read. " + ex.Message);
+					AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "File cannot be read. " + ex.Message);
 					Common.Logger.LogException(ex);
 					throw new ProjectReadException("File cannot be read", ex);
 				}
@@ -1034,7 +1034,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 				}
 				catch (UnauthorizedAccessException ex2)
 				{
-					AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "Unauthorized Access. " + ex2.Message);
+					AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "Unauthorized Access. " + ex2.Message);
 					Messaging.ShowWarningMessage(string.Format(CultureInfo.CurrentCulture, Resources.UnauthorizedAccess, new object[1]
 					{
 						CurrentProject.ProjectFolderPath
@@ -1063,7 +1063,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			}
 			catch (UpgradeException ex3)
 			{
-				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "Upgrade exception - " + ex3.Message);
+				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "Upgrade exception - " + ex3.Message);
 				string message = "support@vendor.example";
 				Messaging.ShowLinkInfoMessageBox(string.Format(CultureInfo.CurrentCulture, Resources.UnableToUpgradeDatabase, new object[1]
 				{
@@ -1074,7 +1074,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			}
 			catch (DuplicateAliasException ex4)
 			{
-				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "DuplicateAliasException - " + ex4.Message);
+				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "DuplicateAliasException - " + ex4.Message);
 				Messaging.ShowWarningMessage(string.Format(CultureInfo.CurrentCulture, Resources.DuplicatedAliasWarning, new object[3]
 				{
 					ex4.DuplicateFieldName1,
@@ -1086,19 +1086,19 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			}
 			catch (XmlException ex5)
 			{
-				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "XmlException - " + ex5.Message);
+				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "XmlException - " + ex5.Message);
 				Messaging.LogAndShowErrorMessage(ex5, Resources.msgProjectContainsTemplateCorruptedDataError);
 				loadProjectResult = LoadProjectResult.Failure;
 			}
 			catch (TerminationException)
 			{
-				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "The user specifically asked to stop opening the project");
+				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "The user specifically asked to stop opening the project");
 				flag = false;
 				loadProjectResult = LoadProjectResult.Cancel;
 			}
 			catch (FutureVersionException ex6)
 			{
-				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "FutureVersionException - " + ex6.Message);
+				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "FutureVersionException - " + ex6.Message);
 				Common.Logger.LogException(ex6);
 				Messaging.ShowErrorMessage(string.Format(CultureInfo.CurrentCulture, Resources.ProjectCreatedInNewerProduct, new object[1]
 				{
@@ -1108,14 +1108,14 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			}
 			catch (UnsupportedDataSourceException ex7)
 			{
-				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "UnsupportedDataSourceException - user attempted to open project with unsupported data source - " + ex7.Message);
+				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "UnsupportedDataSourceException - user attempted to open project with unsupported data source - " + ex7.Message);
 				Common.Logger.LogException(ex7);
 				Messaging.ShowErrorMessage(Resources.ErrorUnsupportedDataSource);
 				loadProjectResult = LoadProjectResult.Failure;
 			}
 			catch (ProjectReadException ex8)
 			{
-				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "ProjectReadException - " + ex8.Message);
+				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "ProjectReadException - " + ex8.Message);
 				string text = string.Format(CultureInfo.CurrentCulture, Resources.msgErrorReadingProjectFile, path, CoreServices.Data.ConnectionString);
 				// A missing file gets the system message, which names the file, instead of the
 				// generic text with the connection string.
@@ -1129,7 +1129,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			}
 			catch (DataProviderConnectionException ex9)
 			{
-				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "ConnectionException - " + ex9.Message);
+				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "ConnectionException - " + ex9.Message);
 				string text2 = string.Format(CultureInfo.CurrentCulture, Resources.msgErrorConnectingToDatabase, new object[2]
 				{
 					CurrentProject.Database,
@@ -1143,7 +1143,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			}
 			catch (UnauthorizedAccessException ex10)
 			{
-				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "UnauthorizedAccessException - " + ex10.Message);
+				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "UnauthorizedAccessException - " + ex10.Message);
 				string text3 = string.Format(CultureInfo.CurrentCulture, Resources.PermissionRequiredToUpdate);
 				loadProjectResult = LoadProjectResult.Failure;
 				flag = false;
@@ -1152,7 +1152,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			}
 			catch (Exception ex11)
 			{
-				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectMenu, "Exception - " + ex11.Message);
+				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "Exception - " + ex11.Message);
 				flag = false;
 				string text4 = string.Format(CultureInfo.CurrentCulture, Resources.msgErrorCheckDatabase);
 				loadProjectResult = LoadProjectResult.Failure;
@@ -1165,7 +1165,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 				// reach it.
 				if (loadProjectResult == LoadProjectResult.Success)
 				{
-					AnonymousUsageAPI.SendInformation(AnonymousUsageAPI.Module.ProjectMenu, "Sucessful");
+					AnonymousUsageAPI.SendInformation(AnonymousUsageAPI.Module.ProjectManager, "Sucessful");
 					UpdateHistory();
 					// A file with the ".vbh" extension is rewritten as the current project file,
 					// then the old file and its history entry are removed. This runs after

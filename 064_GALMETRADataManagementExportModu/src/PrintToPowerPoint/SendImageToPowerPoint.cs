@@ -6,8 +6,8 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.IO;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.WinForms;
-using GALMETRA.DataManagement.Core.WinForms.Forms;
 using GALMETRA.DataManagement.Core.WinForms.Reporting;
+using GALMETRA.DataManagement.ExportModule.Views;
 using GALMETRA.DataManagement.ExportModule.Properties;
 
 namespace GALMETRA.DataManagement.ExportModule.PrintToPowerPoint

@@ -43,8 +43,7 @@ namespace GALMETRA.DataManagement.ExportModule.PrintToPowerPoint
             {
                 if (Path.GetInvalidFileNameChars().Contains(ch))
                 {
-                    errorMessage = string.Format(Resources.DirecoryDoesntExists, directoryPath,
-                       string.Format(Resources.InvalidReportName, ch));
+                    errorMessage = string.Format(Resources.InvalidReportName, ch);
                     return false;
                 }
             }
@@ -65,7 +64,7 @@ namespace GALMETRA.DataManagement.ExportModule.PrintToPowerPoint
             // The report is written into a copy, so the template stays untouched; an existing file
             // at outputPath is overwritten.
             File.Copy(selectedTemplatePath, outputPath, true);
-            Services.Reports.CreatePowerPointReport(outputPath, new[] { slide }, true);
+            CoreServices.Reports.CreatePowerPointReport(outputPath, new[] { slide }, true);
 
             // Opens the finished file with whatever application is associated with it.
             if (launchOutput)

@@ -6,6 +6,7 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.IO;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.WinForms.Reporting;
+using GALMETRA.DataManagement.ExportModule.Views;
 using GALMETRA.DataManagement.Data;
 using Infragistics;
 using GALMETRA.DataManagement.ExportModule.Properties;

@@ -6,7 +6,7 @@ namespace GALMETRA.DataManagement.QAQCModule.Data
 	/// Tables are fetched by their Structure name through the core table registry on every access.
 	/// Renaming a TableName constant changes which table these resolve to.
 	/// </summary>
-	public class KnownTables : GALMETRA.DataManagement.Chemistry.Data.KnownTables
+	public class KnownTables : GALMETRA.DataManagement.Core.Data.KnownTables
 	{
         public static Table QAQCTemplate
         {

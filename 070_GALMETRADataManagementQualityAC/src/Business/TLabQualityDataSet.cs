@@ -4,7 +4,6 @@ using System.Collections;
 
 namespace GALMETRA.DataManagement.QualityAC.Business
 {
-	using TResourceManager = GALMETRA.Common.WinForms.TResourceManager;
 
 	using TMappingCollection = GALMETRA.DataManagement.QualityAC.Persistence.TMappingCollection;
 	using TMapping = GALMETRA.DataManagement.QualityAC.Persistence.TMapping;
@@ -252,7 +251,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business
 
 		private void AddResultColumnsToTable(ref DataTable dataTable)
 		{
-			TResourceManager rm = GALMETRA.Common.WinForms.TResourceManager.GetInstance();
+			TResourceManager rm = TResourceManager.GetInstance();
 			DataColumn[] resultColumns = new DataColumn[] {
 				 BuildDataColumn(DUPLICATE_RPD_COLUMN, rm.GetResource(TResourceManager.LanguageResources.RELATIVE_PERCENT_DIFFERENCE), "System.Decimal", false)
 				,BuildDataColumn(DUPLICATE_RPD_VIOLATION_COLUMN, DUPLICATE_RPD_VIOLATION_COLUMN, "System.Boolean", false)

@@ -4,10 +4,7 @@ using System.Collections;
 
 namespace GALMETRA.DataManagement.QualityAC.Business
 {
-	using TResourceManager = GALMETRA.Common.WinForms.TResourceManager;
 
-	using TDataEntityDetail = GALMETRA.DataManagement.QualityAC.Persistence.TDataEntityDetail;
-	using TDataEntityDetailsCollection = GALMETRA.DataManagement.QualityAC.Persistence.TDataEntityDetailsCollection;
 
 	[System.Runtime.InteropServices.ComVisible(false)]
 	public class TMappingDataSet
@@ -62,7 +59,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business
 
 			#endregion
 
-			TResourceManager rm = GALMETRA.Common.WinForms.TResourceManager.GetInstance();
+			TResourceManager rm = TResourceManager.GetInstance();
 
 			DataColumn[] dataEntitiesColumns = new DataColumn[] {
 				 BuildDataColumn(DATA_ENTITY, rm.GetResource(TResourceManager.LanguageResources.DATA_ENTITY), "System.String", dataEntitiesTableReadOnly)
@@ -99,7 +96,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business
 
 		private DataTable BuildDataSourcesTable(ICollection dataEntitySources)
 		{
-			TResourceManager rm = GALMETRA.Common.WinForms.TResourceManager.GetInstance();
+			TResourceManager rm = TResourceManager.GetInstance();
 
 			DataColumn[] dataSourcesColumns = new DataColumn[] {
 				 BuildDataColumn(DATA_ENTITY_SOURCE, rm.GetResource(TResourceManager.LanguageResources.DATA_ENTITY_SOURCE), "System.String", true)

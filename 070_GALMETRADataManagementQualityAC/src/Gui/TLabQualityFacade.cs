@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using GALMETRA.Common;
-using GALMETRA.DataManagement.Core.Module;
+using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.QualityAC.Business;
 using GALMETRA.DataManagement.QualityAC.Io;
 using GALMETRA.DataManagement.Infrastructure.Library.Utility;
@@ -182,7 +182,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
                 Logger.LogInformation("EditLabQualityTemplates: Template names received, launching editor");
                 // The list is built only at verbose level and only when there are names. Each name
                 // is wrapped in angle brackets, so { "A", "B" } logs as "<A> <B> ".
-                if (Logger.LoggingLevel == LoggingLevel.VERBOSE && templateNames.Length > 0) {
+                if (Logger.LoggingLevel == LoggingLevel.Verbose && templateNames.Length > 0) {
                     string templates = "";
                     foreach (string name in templateNames) {
                         templates += "<";
@@ -195,7 +195,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
                 // blocks until the user closes it.
                 editor.TemplateNames = templateNames;
 
-                AnonymousUsageAPI.SendUserAction("Lab Quality Control - Lab QAQC Templates", "Opened");
+                Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.LabQAQC, "Opened", new System.Collections.Generic.Dictionary<string, string> { { "Window", "Lab Quality Control - Lab QAQC Templates" } });
                 editor.ShowDialog();
 
                 Logger.LogInformation("EditLabQualityTemplates: Template editing completed");
@@ -210,7 +210,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
             {
                 // This also runs when read access is denied, so "Closed" can be sent even though
                 // the editor never opened.
-                AnonymousUsageAPI.SendUserAction("Lab Quality Control - Lab QAQC Templates", "Closed");
+                Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.LabQAQC, "Closed", new System.Collections.Generic.Dictionary<string, string> { { "Window", "Lab Quality Control - Lab QAQC Templates" } });
             }
         }
 
@@ -251,7 +251,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
                 Logger.LogInformation("SelectLabQualityTemplateForApplication: Template names received, launching selector");
                 // Unlike the editor, there is no length check here. The empty case has already
                 // returned above.
-                if (Logger.LoggingLevel == LoggingLevel.VERBOSE)
+                if (Logger.LoggingLevel == LoggingLevel.Verbose)
                 {
                     string templates = "";
                     foreach (string name in templateNames)
@@ -264,7 +264,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
                 }
                 templateApplication.TemplateNames = templateNames;
 
-                AnonymousUsageAPI.SendUserAction("Lab Quality Control - Lab QAQC Assessment", "Opened");
+                Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.LabQAQC, "Opened", new System.Collections.Generic.Dictionary<string, string> { { "Window", "Lab Quality Control - Lab QAQC Assessment" } });
 
                 DialogResult result = templateApplication.ShowDialog();
                 // Only OK returns true. Any other result leaves the try, runs the finally, and
@@ -285,7 +285,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
             {
                 // This runs on every path out of the try, including the access and empty-list
                 // returns. So a "Closed" action can be sent without a matching "Opened".
-                AnonymousUsageAPI.SendUserAction("Lab Quality Control - Lab QAQC Assessment", "Closed");
+                Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.LabQAQC, "Closed", new System.Collections.Generic.Dictionary<string, string> { { "Window", "Lab Quality Control - Lab QAQC Assessment" } });
             }
 
             Logger.LogInformation("SelectLabQualityTemplateForApplication: Template selection cancelled or failed");
@@ -312,7 +312,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 
                 // Set data to selected template
                 Logger.LogInformation("ValidateLabQualityUsingSelectedTemplate: Loading data to lab quality controller");
-                if (Logger.LoggingLevel == LoggingLevel.VERBOSE)
+                if (Logger.LoggingLevel == LoggingLevel.Verbose)
                 {
                     string headers = "";
                     // Each header is written with ToString, so a null entry in dataHeaders throws
@@ -346,7 +346,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
                     return false;
                 }
 
-                if (Logger.LoggingLevel == LoggingLevel.VERBOSE)
+                if (Logger.LoggingLevel == LoggingLevel.Verbose)
                 {
                     string codes = "";
                     foreach (string code in qualityCodes)

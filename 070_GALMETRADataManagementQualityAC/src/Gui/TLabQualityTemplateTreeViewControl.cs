@@ -7,7 +7,6 @@ using Altova.Types;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using System.Collections.Generic;
-using GALMETRA.DataManagement.DataProvider;
 
 using GALMETRA.DataManagement.QualityAC.Business;
 

@@ -546,7 +546,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 
 			if(labQualityController == null)
 			{
-				Common.Logger.LogMessage("SetupResultsTypes: Lab quality controller null", Common.LoggingLevel.Normal);
+				Common.Logger.LogMessage("SetupResultsTypes: Lab quality controller null", Common.LoggingLevel.Information);
 				throw(new Exception("SetupResultsTypes: Lab quality controller null"));
 			}
 
@@ -683,12 +683,12 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 		{
 			if(labQualityController == null)
 			{
-				Common.Logger.LogMessage("SetupViolationAppearances: Lab quality controller null", Common.LoggingLevel.Normal);
+				Common.Logger.LogMessage("SetupViolationAppearances: Lab quality controller null", Common.LoggingLevel.Information);
 				return;
 			}
 			if(m_data_grid == null)
 			{
-				Common.Logger.LogMessage("SetupViolationAppearances: Data grid null", Common.LoggingLevel.Normal);
+				Common.Logger.LogMessage("SetupViolationAppearances: Data grid null", Common.LoggingLevel.Information);
 				return;
 			}
 
@@ -780,7 +780,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 		{
 			if(null == columnName)
 			{
-				Common.Logger.LogMessage("ShowColumnInResultsGrid: Column name null", Common.LoggingLevel.Normal);
+				Common.Logger.LogMessage("ShowColumnInResultsGrid: Column name null", Common.LoggingLevel.Information);
 				return;
 			}
 
@@ -944,7 +944,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 			}
 			tabControl1.SelectedIndex = 0;
 			//send user usage data
-			Infrastructure.Library.Utility.AnonymousUsageAPI.SendUserAction("Lab Quality Control - Lab Quality Validation Results", "Opened");
+			Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.LabQAQC, "Opened", new System.Collections.Generic.Dictionary<string, string> { { "Window", "Lab Quality Control - Lab Quality Validation Results" } });
 		}
 
 		private void closeButton_Click(object sender, System.EventArgs e)
@@ -996,17 +996,17 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 
 			if(null == e)
 			{
-				Common.Logger.LogMessage("labQualityController_ViolationFound: Violation event null", Common.LoggingLevel.Normal);
+				Common.Logger.LogMessage("labQualityController_ViolationFound: Violation event null", Common.LoggingLevel.Information);
 				return;
 			}
 			if(null == e.ViolatingRow)
 			{
-				Common.Logger.LogMessage("labQualityController_ViolationFound: Violation event null", Common.LoggingLevel.Normal);
+				Common.Logger.LogMessage("labQualityController_ViolationFound: Violation event null", Common.LoggingLevel.Information);
 				return;
 			}
 			if(m_data_grid == null)
 			{
-				Common.Logger.LogMessage("labQualityController_ViolationFound: Data grid null", Common.LoggingLevel.Normal);
+				Common.Logger.LogMessage("labQualityController_ViolationFound: Data grid null", Common.LoggingLevel.Information);
 				return;
 			}
 			
@@ -1433,7 +1433,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 			else
 			{
 					//anonymous usage usage stats send
-					Infrastructure.Library.Utility.AnonymousUsageAPI.SendUserAction("Lab Quality Control - Lab Quality Validation Results", "Closed");
+					Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.LabQAQC, "Closed", new System.Collections.Generic.Dictionary<string, string> { { "Window", "Lab Quality Control - Lab Quality Validation Results" } });
 			}
 
 		}

@@ -231,7 +231,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
       {
         // Only non-key text columns are offered. Key columns cannot be overwritten, and the
         // comma-joined flag string fits the column.
-        if (!col.PartOfForeignKey && !col.PartOfPrimaryKey && col.DataType == DataType.Text)
+        if (!col.PartOfForeignKey && !col.PartOfPrimaryKey && col.DataType == DataType.String)
           comboBoxFields.Items.Add(col.Name);
       }
 
@@ -242,7 +242,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
         sampleTable = BaseServices.TemplateService.Template.GetTableByName("parameter_sample");
       foreach (Field col in sampleTable.Fields)
       {
-        if (!col.PartOfPrimaryKey && !col.PartOfForeignKey && col.DataType == DataType.Text)
+        if (!col.PartOfPrimaryKey && !col.PartOfForeignKey && col.DataType == DataType.String)
           comboBoxSampleFields.Items.Add(col.Name);
       }
 

@@ -562,7 +562,7 @@ namespace GALMETRA.DataManagement.QualityAC.Persistence
 	/// String type restricted to the five comparison operators in sEnumValues.
 	/// </summary>
 	[System.Runtime.InteropServices.ComVisible(false)]	// Designed for use within Altova only
-	public class TBoundOperation : Altova.Types.SchemaString
+	public partial class TBoundOperation : Altova.Types.SchemaString
 	{
 		[System.Runtime.InteropServices.ComVisible(false)]	// Designed for use within Altova only
 		public enum EnumValues

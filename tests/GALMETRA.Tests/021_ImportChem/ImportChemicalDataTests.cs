@@ -122,5 +122,20 @@ namespace GALMETRA.Tests.ImportChem
             using (var form = new ChemicalSpreadSheetConverter())
                 Assert.Throws<NotSupportedException>(() => form.ReadSpreadsheet("data.pdf"));
         }
+
+        [Fact]
+        public void MandatoryFieldsValidatorRefusesAnUnmappedKey()
+        {
+            var (data, _) = Map(WriteCsv("Station,Parameter,Value", "MW-1,pH,7.1"), "Station", "SampleDate", "Parameter");
+            var logs = new List<ValidationLog>();
+            var validator = new ValidateMandatoryFields();
+            validator.validated += logs.Add;
+
+            validator.Validate(data);
+
+            ValidationLog error = Assert.Single(logs, l => l.ValidationResultType == ValidationResultType.Error);
+            Assert.Contains("SampleDate", error.ValidationLogDescription);
+            Assert.Equal(logs.Count, validator.GetValidations().Count);
+        }
     }
 }

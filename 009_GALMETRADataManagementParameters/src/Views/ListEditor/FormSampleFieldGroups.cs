@@ -57,7 +57,7 @@ namespace GALMETRA.DataManagement.ParametersEditor.Views.ListEditor
                 {
                     // Id, ParameterId and SampleId are excluded, and only numeric or text fields
                     // are offered.
-                    if (field != KnownFields.SampleAnalysis.Id && field != KnownFields.SampleAnalysis.ParameterId && field != KnownFields.SampleAnalysis.SampleId && (field.DataType.IsNumeric() || field.DataType == DataType.Text))
+                    if (field != KnownFields.SampleAnalysis.Id && field != KnownFields.SampleAnalysis.ParameterId && field != KnownFields.SampleAnalysis.SampleId && (field.DataType.IsNumeric() || field.DataType == DataType.String))
                     {
                         listBoxFields.Items.Add(field.Alias);
                         // The list shows aliases, which map back to their Field. Dictionary.Add

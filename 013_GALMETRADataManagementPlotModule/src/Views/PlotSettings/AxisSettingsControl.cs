@@ -1087,6 +1087,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
             try
             {
                 using (var colorDialog = new Infragistics.UltraColorDialog
+                using Resources = GALMETRA.DataManagement.PlotModule.Properties.Resources;
                 {
                     Color = m_axis.AxisTitle.Color,
                     StartPosition = FormStartPosition.CenterParent

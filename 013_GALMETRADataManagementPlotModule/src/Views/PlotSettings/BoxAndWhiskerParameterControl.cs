@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.Common;
-using GALMETRA.Common.WinForms.Forms;
 using GALMETRA.DataManagement.Chemistry.Design;
 using GALMETRA.DataManagement.PlotModule.Plots;
 using GALMETRA.DataManagement.PlotModule.Properties;

@@ -10,7 +10,6 @@ using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.WinForms.Query;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.PlotModule.Plots;
 
@@ -596,7 +595,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
 						labelSeriesField.Text = Properties.Resources.None;
 						// The old grouping index pointed at a column of the previous query, so it
 						// is reset to -1.
-						if (GroupingSetting.GroupType == PlotGroupType.Parameter)
+						if (GroupingSetting.GroupType == SeriesGrouping.Parameter)
 							GroupingSetting.GroupingParameter = -1;
 
 						ClearParameters();

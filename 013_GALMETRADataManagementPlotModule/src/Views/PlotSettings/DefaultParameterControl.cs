@@ -8,6 +8,7 @@ using GALMETRA.DataManagement.Chemistry.Design;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.PlotModule.Plots;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
 {
@@ -15,7 +16,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
     /// Grid-based parameter editor. Each row is a PlotParameter with an axis, its chosen parameters
     /// and a label, and a panel sets series grouping from the row at GroupingParameter.
     /// </summary>
-    public class DefaultParameterControl : ParameterControl
+    public partial class DefaultParameterControl : ParameterControl
     {
         private GroupingSettings m_groupingSettings;
 
@@ -386,11 +387,11 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
             foreach (Chemistry.IParameter p in param.Parameters)
             {
                 Field fld = null;
-                if (p.Type == Chemistry.ParameterType.EnvironmentalSample)
+                if (p.Type == Chemistry.ParameterType.Station)
                 {
                     fld = KnownTables.Station.GetFieldByName(p.InternalName);
                 }
-                else if (p.Type == Chemistry.ParameterType.DiscreteSample)
+                else if (p.Type == Chemistry.ParameterType.Sample)
                 {
                     fld = KnownTables.Sample.GetFieldByName(p.InternalName);
                 }

@@ -85,7 +85,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
                     dialog.ShowStationParameters = false;
                     dialog.ShowSampleParameters = false;
                     dialog.UseCustomGroups = true;
-                    dialog.CustomSelection = ParameterGroupType.LudwigLangelierCation;
+                    dialog.CustomSelection = ParameterGroupType.Cations;
                     result = dialog.ShowDialog();
                     // The selection is read inside the using block, before the dialog is disposed.
                     parameters = dialog.GetSelectedParameters();
@@ -151,7 +151,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
                     dialog.ShowStationParameters = false;
                     dialog.ShowSampleParameters = false;
                     dialog.UseCustomGroups = true;
-                    dialog.CustomSelection = ParameterGroupType.LudwigLangelierAnion;
+                    dialog.CustomSelection = ParameterGroupType.Anions;
                     result = dialog.ShowDialog();
                     parameters = dialog.GetSelectedParameters();
                 }

@@ -8,6 +8,7 @@ using GALMETRA.DataManagement.Chemistry.Design;
 using GALMETRA.DataManagement.PlotModule.Properties;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.PlotModule.Data;
+using Resources = GALMETRA.DataManagement.PlotModule.Properties.Resources;
 
 namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
 {

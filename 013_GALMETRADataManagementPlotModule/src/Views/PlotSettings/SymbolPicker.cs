@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.PlotModule.Properties;
 using GALMETRA.Common;
-using GALMETRA.Common.Extensions;
 using GALMETRA.DataManagement.Core.Services;
 
 namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings

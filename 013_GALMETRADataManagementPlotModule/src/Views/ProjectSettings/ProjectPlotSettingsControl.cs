@@ -69,14 +69,14 @@ namespace GALMETRA.DataManagement.PlotModule.Views.ProjectSettings
             get
             {
                 if (radioButtonNoAction.Checked)
-                    return NonDetectRendering.NoAction;
+                    return NonDetectRendering.DoNothing;
                 // No Fill is the fallback when neither of the other two buttons is checked.
                 return radioButtonHalf.Checked ? NonDetectRendering.HalfSize : NonDetectRendering.NoFill;
             }
             set
             {
                 // Any value other than No Action or Half Size selects No Fill.
-                if (value == NonDetectRendering.NoAction)
+                if (value == NonDetectRendering.DoNothing)
                     radioButtonNoAction.Checked = true;
                 else if (value == NonDetectRendering.HalfSize)
                     radioButtonHalf.Checked = true;
@@ -164,7 +164,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.ProjectSettings
                 foreach (Field f in KnownTables.SampleAnalysis.Fields)
                 {
                     // Only text fields can hold a qualifier, so only their aliases are offered.
-                    if (f.DataType == DataType.Text)
+                    if (f.DataType == DataType.String)
                         comboBoxQualifierField.Items.Add(f.Alias);
                 }
 

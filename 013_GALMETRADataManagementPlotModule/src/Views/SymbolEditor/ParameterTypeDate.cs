@@ -1,3 +1,4 @@
+using GALMETRA.DataManagement.Chemistry.Services;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,3 +1,4 @@
+using GALMETRA.DataManagement.Chemistry.Services;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -9,6 +10,7 @@ using GALMETRA.DataManagement.PlotModule.Properties;
 using Infragistics.Win.UltraWinGrid;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Data;
+using Resources = GALMETRA.DataManagement.PlotModule.Properties.Resources;
 
 
 namespace GALMETRA.DataManagement.PlotModule.Views.SymbolEditor
@@ -153,18 +155,18 @@ namespace GALMETRA.DataManagement.PlotModule.Views.SymbolEditor
 
 					break;
 
-				case ParameterType.SampleParameter:
+				case ParameterType.Measured:
 
 					if (distinct)
 					{
 						query = Query.SelectDistinct(Core.Data.KnownFields.SampleAnalysis.Value)
-												 .Where(Data.Condition.Equal(Core.Data.KnownFields.SampleAnalysis.ParameterId, parameter.Id))
+												 .Where(GALMETRA.DataManagement.Data.Condition.Equal(Core.Data.KnownFields.SampleAnalysis.ParameterId, parameter.Id))
 												 .OrderByAscending(Core.Data.KnownFields.SampleAnalysis.Value);
 					}
 					else
 					{
 						query = Query.Select(Core.Data.KnownFields.SampleAnalysis.Value)
-												 .Where(Data.Condition.Equal(Core.Data.KnownFields.SampleAnalysis.ParameterId, parameter.Id))
+												 .Where(GALMETRA.DataManagement.Data.Condition.Equal(Core.Data.KnownFields.SampleAnalysis.ParameterId, parameter.Id))
 												 .OrderByAscending(Core.Data.KnownFields.SampleAnalysis.Value);
 					}
 					break;

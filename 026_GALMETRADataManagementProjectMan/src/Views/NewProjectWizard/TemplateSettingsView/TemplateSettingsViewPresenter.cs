@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Constants;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
@@ -177,7 +178,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Views.NewProjectWizard.Template
         {
             MergedTemplate = CoreServices.Data.GetDatabaseTemplate(Project);
             TemplatePath = string.Empty;
-            TemplateName = Project.DatabaseName;
+            TemplateName = Project.Database;
             AvailableProjectViews = new Dictionary<int, string>();
             foreach (GALMETRA.DataManagement.Data.View view in MergedTemplate.Views)
             {

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using GALMETRA.AnonymousUsage;
+using GALMETRA.Common;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Data;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.DomainModel.Entities;
+using GALMETRA.DataManagement.ProjectManager;
+using Xunit;
+using InternalLog = GALMETRA.DataManagement.Internal;
+
+namespace GALMETRA.Tests.DomainModel
+{
+    public class DomainModelProjectDatabaseTests
+    {
+        private class SQLiteProduct : IProduct
+        {
+            public IEnumerable<string> ProfileCatalog => new string[0];
+            public string ProductName => "DomainModelTest";
+            public string ShortName => "DM";
+            public string ProductVersion => "1.0";
+            public string Edition => "";
+            public string Bitness => "";
+            public string ProjectExtension => ".dm";
+            public string ProjectFilter => "*.dm|*.dm";
+            public string DemoProjectFilesZip => null;
+            public string TutorialFilesZip => null;
+            public Version LicenseVersion => new Version(1, 0);
+            public Bitmap SplashScreen => null;
+            public Bitmap AboutScreen => null;
+            public Icon Icon => null;
+            public byte[] DemoTemplate => null;
+            public bool EnforceDataTimeStamps => false;
+            public string HelpFilePath => null;
+            public string HelpUrl => null;
+            public string ReadMeUrl => null;
+            public string RSSFeedProductName => null;
+            public string FAQWebLink => null;
+            public string YoutubeVideosLink => null;
+            public string DataTypeImportFilter => null;
+            public string[] StartUpModules => new string[0];
+            public bool ProjectionsSupported => false;
+            public ClientApplication AnonymousUsageId => default(ClientApplication);
+            public string NewFeaturesURL => null;
+            public List<string> GetSupportedDataSources() => new List<string> { "SQLite" };
+            public void BackUpProject() { }
+            public string GetProjectFromBackup(params string[] args) => null;
+        }
+
+        private class GeographicSystem : ICoordinateSystem
+        {
+            public int Id => 4326;
+            public string Name => "WGS 84";
+            public string GetProjectionString() => "4326";
+            public CoordinateType CoordinateType { get; set; } = CoordinateType.Geographic;
+            public IUnitItem Unit { get; set; }
+        }
+
+        [Fact]
+        public void LoadedModuleCreatesASQLiteProjectDatabaseFromTheCoreTemplate()
+        {
+            IProduct previous = Product.CurrentProduct;
+            Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.045");
+            Logger.LogFile = "domainmodel.log";
+            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
+            string folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.045", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                Product.SetProduct(new SQLiteProduct());
+                DependentModuleLoaderService.Run();
+                Assert.Equal("GALMETRA.DataManagement.DomainModel.DataAccessService", CoreServices.Data.GetType().FullName);
+
+                var project = new Project { DataSourceType = "SQLite", DataSource = folder, Database = "core.db", Name = "Core", ProjectFolderPath = folder };
+                var settings = new NewProjectSettings { CoordinateSystem = new GeographicSystem(), ProjectionUnit = new UnitItem(), UnitIds = new Dictionary<string, int>() };
+                CoreServices.Data.CreateProject(project, settings);
+
+                // Without the provider's base template: applying it to this database loops (see report).
+                CoreServices.Data.ConnectToDatabase(project, false);
+                var unitCategories = CoreServices.Data.General.GetTableData("UnitCategory");
+                var projects = CoreServices.Data.General.GetTableData("projects");
+
+                // The shipped core data holds no unit rows: the table stands with its columns.
+                Assert.True(unitCategories.Columns.Contains("Description"));
+                Assert.Equal("Core", projects.Rows[0]["Name"]);
+                // The licence stand-in refuses chemistry, so the core template brings no sample tables.
+                Assert.Null(CoreServices.Data.General.Template.GetTableByName("SYS_Sample"));
+            }
+            finally
+            {
+                CoreServices.Data.CloseDatabaseConnection();
+                Product.SetProduct(previous);
+            }
+        }
+    }
+}

@@ -1,0 +1,131 @@
+using System.Collections;
+using System.Data;
+using System.Xml;
+using Altova.Types;
+using GALMETRA.DataManagement.QualityAC.Business;
+using GALMETRA.DataManagement.QualityAC.Business.Validation;
+using GALMETRA.DataManagement.QualityAC.Persistence;
+using Xunit;
+
+namespace GALMETRA.Tests.QualityAC
+{
+    public class QualityACTests
+    {
+        private static TDataSchemaField Field(string name, string type)
+        {
+            var field = new TDataSchemaField();
+            field.AddName(new SchemaString(name));
+            field.AddCaption(new SchemaString(name));
+            field.AddDataType(new SchemaString(type));
+            return field;
+        }
+
+        /// <summary>A lab data set of one batch at one station, its columns named as the entities;
+        /// each row is sample, chemical, quality code, value, detection limit.</summary>
+        private static TLabQualityDataSet Data(params object[][] rows)
+        {
+            string[] names = { "StationIDs", "BatchIDs", "SampleIDs", "ParameterNames", "QualityCodeIDs", "ParameterValues", "DetectionLimits" };
+            var schema = new Hashtable();
+            foreach (string n in names)
+                schema[n] = Field(n, n == "ParameterValues" || n == "DetectionLimits" ? "DOUBLE" : "STRING");
+            object[] cols = new object[names.Length];
+            for (int c = 0; c < names.Length; c++)
+            {
+                var col = new object[rows.Length];
+                for (int r = 0; r < rows.Length; r++)
+                    col[r] = c == 0 ? "MW-1" : c == 1 ? "B1" : c >= 5 ? (object)System.Convert.ToDecimal(rows[r][c - 2]) : rows[r][c - 2];
+                cols[c] = col;
+            }
+            object[] headers = names;
+            return new TLabQualityDataSet(ref headers, ref cols, schema, new TMappingCollection());
+        }
+
+        private static void NewFlagDocument()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<?xml version='1.0'?><root><Data/></root>");
+            TLabQualityController.m_qaqc_flag_doc = doc;
+        }
+
+        [Fact]
+        public void BlankAboveDetectionLimitIsFlagged()
+        {
+            NewFlagDocument();
+            TLabQualityDataSet data = Data(new object[] { "S0", "Lead", "B", 0.6, 0.5 }, new object[] { "S1", "Lead", "B", 0.5, 0.5 }, new object[] { "S2", "Lead", "B", 0.1, 0.5 });
+            var strategy = new TLabQualityBlanksValidationStrategy("B");
+            strategy.SetDataSet(data);
+            int violations = 0;
+            strategy.ViolationFound += (s, e) => violations++;
+            strategy.Validate();
+
+            DataRow[] rows = data.LabQualityDataTable.Select("", "SampleIDs");
+            Assert.True((bool)rows[0][TLabQualityDataSet.BLANK_MEASUREMENT_VIOLATION_COLUMN]);
+            // The default comparison is strict: a blank equal to the limit passes.
+            Assert.False((bool)rows[1][TLabQualityDataSet.BLANK_MEASUREMENT_VIOLATION_COLUMN]);
+            Assert.False((bool)rows[2][TLabQualityDataSet.BLANK_MEASUREMENT_VIOLATION_COLUMN]);
+            Assert.Equal(1, violations);
+            var item = (XmlElement)TLabQualityController.m_qaqc_flag_doc.SelectSingleNode("root/Data/Item");
+            Assert.Equal("S0", item.GetAttribute("Sample"));
+            Assert.Equal("Blank", item.GetAttribute("Report"));
+        }
+
+        [Fact]
+        public void SpikeRecoveryBelowTheTemplateMinimumIsFlagged()
+        {
+            NewFlagDocument();
+            // The template as the spike settings control builds it: a percent recovery rule bounded at 80.
+            var rule = new TRule();
+            rule.AddRuleID(new SchemaString(TLabQualityController.LabQualityIDs.PercentRecovery));
+            var bound = new TBound();
+            bound.AddOperation(new TBoundOperation(new SchemaString(TBoundOperation.GetEnumerationValue((int)TBoundOperation.OperationSymbol.Range))));
+            rule.AddBound(bound);
+            rule.Bound.SetValue(new SchemaDecimal(80.0));
+            var rules = new TRuleCollection();
+            rules.AddRule(rule);
+            var template = new TTemplate();
+            template.AddRules(rules);
+
+            TLabQualityDataSet data = Data(
+                new object[] { "T1", "Lead", "ST", 10.0, 0.1 }, new object[] { "T1", "Zinc", "ST", 10.0, 0.1 },
+                new object[] { "M1", "Lead", "SM", 7.0, 0.1 }, new object[] { "M1", "Zinc", "SM", 9.5, 0.1 });
+            // The strategy reads its result precision from the lab quality configuration file.
+            string config = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(config, "<configuration><configSections><sectionGroup name='LabQuality'>" +
+                "<section name='ResultPrecisions' type='System.Configuration.NameValueSectionHandler, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089'/>" +
+                "</sectionGroup></configSections><LabQuality><ResultPrecisions>" +
+                "<add key='ResultPrecisions.Spikes.PercentRecovery' value='1'/></ResultPrecisions></LabQuality></configuration>");
+            TConfigurationSettings.GetInstance().ConfigurationSettingsFileName = config;
+            var strategy = new TLabQualitySpikesValidationStrategy("ST", "SM");
+            strategy.SetTemplate(template);
+            strategy.SetDataSet(data);
+            strategy.Validate();
+
+            DataRow lead = data.LabQualityDataTable.Select("QualityCodeIDs = 'SM' AND ParameterNames = 'Lead'")[0];
+            DataRow zinc = data.LabQualityDataTable.Select("QualityCodeIDs = 'SM' AND ParameterNames = 'Zinc'")[0];
+            Assert.Equal(70m, (decimal)lead[TLabQualityDataSet.SPIKE_PR_COLUMN]);
+            Assert.Equal(95m, (decimal)zinc[TLabQualityDataSet.SPIKE_PR_COLUMN]);
+            Assert.True((bool)lead[TLabQualityDataSet.SPIKE_PR_VIOLATION_COLUMN]);
+            Assert.False((bool)zinc[TLabQualityDataSet.SPIKE_PR_VIOLATION_COLUMN]);
+            var item = (XmlElement)TLabQualityController.m_qaqc_flag_doc.SelectSingleNode("root/Data/Item");
+            Assert.Equal("Lead", item.GetAttribute("Chemical"));
+            Assert.Equal("Spike", item.GetAttribute("Report"));
+        }
+
+        [Fact]
+        public void MappingCollectionRoundTripsThroughXml()
+        {
+            var collection = new TMappingCollection();
+            var mapping = new TMapping();
+            mapping.AddEntity(new SchemaString("SampleIDs"));
+            mapping.AddEntitySource(new SchemaString("sample_id"));
+            collection.AddMapping(mapping);
+
+            string xml = collection.getDOMNode().OuterXml;
+            var back = new TMappingCollection(new TQualityACDoc().LoadFromString(xml));
+
+            Assert.Equal(1, back.GetMappingCount());
+            Assert.Equal("SampleIDs", back.GetMappingAt(0).Entity.ToString());
+            Assert.Equal("sample_id", back.GetMappingAt(0).EntitySource.ToString());
+        }
+    }
+}

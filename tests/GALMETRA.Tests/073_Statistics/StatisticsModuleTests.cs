@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using GALMETRA.AnonymousUsage;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.StatisticsModule.Views;
+using GALMETRA.Tests.ModuleFakes;
+using Xunit;
+
+namespace GALMETRA.Tests.Statistics
+{
+    public class StatisticsModuleTests
+    {
+        private class CatalogProduct : IProduct
+        {
+            public IEnumerable<string> ProfileCatalog => new string[0];
+            public string ProductName => "StatisticsLoadTest";
+            public string ShortName => "HL";
+            public string ProductVersion => "1.0";
+            public string Edition => "";
+            public string Bitness => "";
+            public string ProjectExtension => ".hl";
+            public string ProjectFilter => "*.hl|*.hl";
+            public string DemoProjectFilesZip => null;
+            public string TutorialFilesZip => null;
+            public Version LicenseVersion => new Version(1, 0);
+            public Bitmap SplashScreen => null;
+            public Bitmap AboutScreen => null;
+            public Icon Icon => null;
+            public byte[] DemoTemplate => null;
+            public bool EnforceDataTimeStamps => false;
+            public string HelpFilePath => null;
+            public string HelpUrl => null;
+            public string ReadMeUrl => null;
+            public string RSSFeedProductName => null;
+            public string FAQWebLink => null;
+            public string YoutubeVideosLink => null;
+            public string DataTypeImportFilter => null;
+            public string[] StartUpModules => new string[0];
+            public bool ProjectionsSupported => false;
+            public ClientApplication AnonymousUsageId => default(ClientApplication);
+            public string NewFeaturesURL => null;
+            public List<string> GetSupportedDataSources() => new List<string>();
+            public void BackUpProject() { }
+            public string GetProjectFromBackup(params string[] args) => null;
+        }
+
+        internal static void SetInternal(Type type, string property, object value)
+        {
+            type.GetProperty(property, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetSetMethod(true).Invoke(null, new[] { value });
+        }
+
+        internal static object GetInternal(Type type, string property)
+        {
+            return type.GetProperty(property, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetGetMethod(true).Invoke(null, null);
+        }
+
+        [Fact]
+        public void LoadRegistersTheTreeImagesTheHiddenScriptsNodeAndADisabledMenuItem()
+        {
+            var project = new ServiceFake<IProjectService>();
+            object previous = GetInternal(typeof(CoreServices), "Project");
+            IProduct previousProduct = Product.CurrentProduct;
+            Product.SetProduct(new CatalogProduct());
+            SetInternal(typeof(CoreServices), "Project", project.Object);
+            try
+            {
+                // The shell has fetched its form before modules load (AddModuleButton relies on it).
+                typeof(ShellService).GetProperty("Shell", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                new GALMETRA.DataManagement.StatisticsModule.ModuleController().Load();
+
+                Assert.Equal(2, project.Count("AddProjectTreeImage"));
+                var node = project.Calls.Single(c => c.Key == "CreateProjectTreeNode");
+                Assert.Equal("R Scripts", node.Value[0]);
+                var menu = ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
+                    .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Last(i => i.Text == "Statistics");
+                Assert.False(menu.Enabled);
+            }
+            finally
+            {
+                Product.SetProduct(previousProduct);
+                SetInternal(typeof(CoreServices), "Project", previous);
+            }
+        }
+
+        [Fact]
+        public void QueryMacroWritesTheColumnAsRValuesWithNaForNullsAndQuotedText()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Value", typeof(double));
+            table.Columns.Add("Station", typeof(string));
+            table.Rows.Add(1.5, "W1");
+            table.Rows.Add(DBNull.Value, DBNull.Value);
+            table.Rows.Add(3.0, "W2");
+            var queries = new ServiceFake<IQueryRecordService>();
+            queries.Handlers["GetQuery"] = args => "Q1".Equals(args[0]) ? new ServiceFake<IQueryRecord>().Object : null;
+            queries.Handlers["ExecuteQuery"] = args => table;
+            var services = new ServiceFake<ICoreServiceCollection>();
+            services.Handlers["get_Queries"] = args => queries.Object;
+            object previous = GetInternal(typeof(BaseServices), "Services");
+            SetInternal(typeof(BaseServices), "Services", services.Object);
+            try
+            {
+                var parser = new QueryParser();
+
+                Assert.Equal("QUERY", parser.KeyString);
+                Assert.Equal("1.5, NA, 3", parser.Parse("Q1(Value)"));
+                Assert.Equal("\"W1\", NA, \"W2\"", parser.Parse("Q1(Station)"));
+                var missing = Assert.Throws<Exception>(() => parser.Parse("Q2(Value)"));
+                Assert.Contains("Q2(Value)", missing.Message);
+            }
+            finally
+            {
+                SetInternal(typeof(BaseServices), "Services", previous);
+            }
+        }
+    }
+}
