@@ -28,41 +28,6 @@ namespace GALMETRA.Tests.Core
         /// <summary>
         /// A product whose catalog names the modules under test; nothing else of it is read.
         /// </summary>
-        private class CatalogProduct : IProduct
-        {
-            public CatalogProduct(params string[] catalog) : this("LoaderTest", catalog) { }
-            public CatalogProduct(string name, string[] catalog) { ProductName = name; ProfileCatalog = catalog; }
-            public IEnumerable<string> ProfileCatalog { get; }
-            public string ProductName { get; }
-            public string ShortName => "LT";
-            public string ProductVersion => "1.0";
-            public string Edition => "";
-            public string Bitness => "";
-            public string ProjectExtension => ".lt";
-            public string ProjectFilter => "*.lt|*.lt";
-            public string DemoProjectFilesZip => null;
-            public string TutorialFilesZip => null;
-            public Version LicenseVersion => new Version(1, 0);
-            public Bitmap SplashScreen => null;
-            public Bitmap AboutScreen => null;
-            public Icon Icon => null;
-            public byte[] DemoTemplate => null;
-            public bool EnforceDataTimeStamps => false;
-            public string HelpFilePath => null;
-            public string HelpUrl => null;
-            public string ReadMeUrl => null;
-            public string RSSFeedProductName => null;
-            public string FAQWebLink => null;
-            public string YoutubeVideosLink => null;
-            public string DataTypeImportFilter => null;
-            public string[] StartUpModules => new string[0];
-            public bool ProjectionsSupported => false;
-            public ClientApplication AnonymousUsageId => default(ClientApplication);
-            public string NewFeaturesURL => null;
-            public List<string> GetSupportedDataSources() => new List<string>();
-            public void BackUpProject() { }
-            public string GetProjectFromBackup(params string[] args) => null;
-        }
 
         [Fact]
         public void RunLoadsACatalogModuleByFileNameAndGoesOnPastAMissingOne()
@@ -72,7 +37,7 @@ namespace GALMETRA.Tests.Core
             Logger.LogFile = "loader.log";
             try
             {
-                Product.SetProduct(new CatalogProduct("GALMETRA.NoSuchModule.dll", "GALMETRA.Tests.dll"));
+                Product.SetProduct(new TestProduct("LoaderTest", new[] { "GALMETRA.NoSuchModule.dll", "GALMETRA.Tests.dll" }));
                 int before = LoaderProbeModule.Loads;
 
                 DependentModuleLoaderService.Run();
@@ -97,7 +62,7 @@ namespace GALMETRA.Tests.Core
             Logger.LogFile = name + ".log";
             try
             {
-                Product.SetProduct(new CatalogProduct(name, new string[0]));
+                Product.SetProduct(new TestProduct(name, new string[0]));
                 string probe = Path.Combine(productFolder, "Modules", "Probe");
                 string off = Path.Combine(productFolder, "Modules", "Off");
                 Directory.CreateDirectory(probe);

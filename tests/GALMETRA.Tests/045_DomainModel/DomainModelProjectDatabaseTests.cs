@@ -17,39 +17,6 @@ namespace GALMETRA.Tests.DomainModel
 {
     public class DomainModelProjectDatabaseTests
     {
-        private class SQLiteProduct : IProduct
-        {
-            public IEnumerable<string> ProfileCatalog => new string[0];
-            public string ProductName => "DomainModelTest";
-            public string ShortName => "DM";
-            public string ProductVersion => "1.0";
-            public string Edition => "";
-            public string Bitness => "";
-            public string ProjectExtension => ".dm";
-            public string ProjectFilter => "*.dm|*.dm";
-            public string DemoProjectFilesZip => null;
-            public string TutorialFilesZip => null;
-            public Version LicenseVersion => new Version(1, 0);
-            public Bitmap SplashScreen => null;
-            public Bitmap AboutScreen => null;
-            public Icon Icon => null;
-            public byte[] DemoTemplate => null;
-            public bool EnforceDataTimeStamps => false;
-            public string HelpFilePath => null;
-            public string HelpUrl => null;
-            public string ReadMeUrl => null;
-            public string RSSFeedProductName => null;
-            public string FAQWebLink => null;
-            public string YoutubeVideosLink => null;
-            public string DataTypeImportFilter => null;
-            public string[] StartUpModules => new string[0];
-            public bool ProjectionsSupported => false;
-            public ClientApplication AnonymousUsageId => default(ClientApplication);
-            public string NewFeaturesURL => null;
-            public List<string> GetSupportedDataSources() => new List<string> { "SQLite" };
-            public void BackUpProject() { }
-            public string GetProjectFromBackup(params string[] args) => null;
-        }
 
         private class GeographicSystem : ICoordinateSystem
         {
@@ -71,7 +38,7 @@ namespace GALMETRA.Tests.DomainModel
             Directory.CreateDirectory(folder);
             try
             {
-                Product.SetProduct(new SQLiteProduct());
+                Product.SetProduct(new TestProduct("DomainModelTest", new string[0], "SQLite"));
                 DependentModuleLoaderService.Run();
                 Assert.Equal("GALMETRA.DataManagement.DomainModel.DataAccessService", CoreServices.Data.GetType().FullName);
 

@@ -15,39 +15,6 @@ namespace GALMETRA.Tests.Help
 {
     public class HelpModuleLoadTests
     {
-        private class CatalogProduct : IProduct
-        {
-            public IEnumerable<string> ProfileCatalog => new[] { "GALMETRA.DataManagement.HelpModule.dll" };
-            public string ProductName => "HelpLoadTest";
-            public string ShortName => "HL";
-            public string ProductVersion => "1.0";
-            public string Edition => "";
-            public string Bitness => "";
-            public string ProjectExtension => ".hl";
-            public string ProjectFilter => "*.hl|*.hl";
-            public string DemoProjectFilesZip => null;
-            public string TutorialFilesZip => null;
-            public Version LicenseVersion => new Version(1, 0);
-            public Bitmap SplashScreen => null;
-            public Bitmap AboutScreen => null;
-            public Icon Icon => null;
-            public byte[] DemoTemplate => null;
-            public bool EnforceDataTimeStamps => false;
-            public string HelpFilePath => "help.chm";
-            public string HelpUrl => "http://127.0.0.1:9/";
-            public string ReadMeUrl => null;
-            public string RSSFeedProductName => null;
-            public string FAQWebLink => null;
-            public string YoutubeVideosLink => null;
-            public string DataTypeImportFilter => null;
-            public string[] StartUpModules => new string[0];
-            public bool ProjectionsSupported => false;
-            public ClientApplication AnonymousUsageId => default(ClientApplication);
-            public string NewFeaturesURL => null;
-            public List<string> GetSupportedDataSources() => new List<string>();
-            public void BackUpProject() { }
-            public string GetProjectFromBackup(params string[] args) => null;
-        }
 
         [Fact]
         public void LoadingTheModuleRegistersTheHelpServiceAndAddsItsMenus()
@@ -57,7 +24,7 @@ namespace GALMETRA.Tests.Help
             Logger.LogFile = "load.log";
             try
             {
-                Product.SetProduct(new CatalogProduct());
+                Product.SetProduct(new TestProduct("HelpLoadTest", new[] { "GALMETRA.DataManagement.HelpModule.dll" }));
                 // Other tests may have loaded modules into the same shell before.
                 int buttonsBefore = FeedbackButtons();
 

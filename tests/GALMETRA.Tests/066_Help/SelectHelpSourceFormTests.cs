@@ -16,39 +16,6 @@ namespace GALMETRA.Tests.Help
         /// <summary>
         /// The dialog reads only the product's name.
         /// </summary>
-        private class HelpProduct : IProduct
-        {
-            public IEnumerable<string> ProfileCatalog => new string[0];
-            public string ProductName => "HelpTest";
-            public string ShortName => "HT";
-            public string ProductVersion => "1.0";
-            public string Edition => "";
-            public string Bitness => "";
-            public string ProjectExtension => ".ht";
-            public string ProjectFilter => "*.ht|*.ht";
-            public string DemoProjectFilesZip => null;
-            public string TutorialFilesZip => null;
-            public Version LicenseVersion => new Version(1, 0);
-            public Bitmap SplashScreen => null;
-            public Bitmap AboutScreen => null;
-            public Icon Icon => null;
-            public byte[] DemoTemplate => null;
-            public bool EnforceDataTimeStamps => false;
-            public string HelpFilePath => "help.chm";
-            public string HelpUrl => "http://127.0.0.1:9/";
-            public string ReadMeUrl => null;
-            public string RSSFeedProductName => null;
-            public string FAQWebLink => null;
-            public string YoutubeVideosLink => null;
-            public string DataTypeImportFilter => null;
-            public string[] StartUpModules => new string[0];
-            public bool ProjectionsSupported => false;
-            public ClientApplication AnonymousUsageId => default(ClientApplication);
-            public string NewFeaturesURL => null;
-            public List<string> GetSupportedDataSources() => new List<string>();
-            public void BackUpProject() { }
-            public string GetProjectFromBackup(params string[] args) => null;
-        }
 
         [Fact]
         public void OkStoresTheChosenSourceAndOnlineIsPreselected()
@@ -57,7 +24,7 @@ namespace GALMETRA.Tests.Help
             bool previousChoice = UserSettings.Default.UseOnlineHelp;
             try
             {
-                Product.SetProduct(new HelpProduct());
+                Product.SetProduct(new TestProduct("HelpTest", new string[0]));
                 using (var form = new SelectHelpSourceForm())
                 {
                     var online = (RadioButton)Field(form, "radioButtonOnlineHelp");

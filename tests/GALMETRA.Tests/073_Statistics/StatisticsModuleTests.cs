@@ -16,39 +16,6 @@ namespace GALMETRA.Tests.Statistics
 {
     public class StatisticsModuleTests
     {
-        private class CatalogProduct : IProduct
-        {
-            public IEnumerable<string> ProfileCatalog => new string[0];
-            public string ProductName => "StatisticsLoadTest";
-            public string ShortName => "HL";
-            public string ProductVersion => "1.0";
-            public string Edition => "";
-            public string Bitness => "";
-            public string ProjectExtension => ".hl";
-            public string ProjectFilter => "*.hl|*.hl";
-            public string DemoProjectFilesZip => null;
-            public string TutorialFilesZip => null;
-            public Version LicenseVersion => new Version(1, 0);
-            public Bitmap SplashScreen => null;
-            public Bitmap AboutScreen => null;
-            public Icon Icon => null;
-            public byte[] DemoTemplate => null;
-            public bool EnforceDataTimeStamps => false;
-            public string HelpFilePath => null;
-            public string HelpUrl => null;
-            public string ReadMeUrl => null;
-            public string RSSFeedProductName => null;
-            public string FAQWebLink => null;
-            public string YoutubeVideosLink => null;
-            public string DataTypeImportFilter => null;
-            public string[] StartUpModules => new string[0];
-            public bool ProjectionsSupported => false;
-            public ClientApplication AnonymousUsageId => default(ClientApplication);
-            public string NewFeaturesURL => null;
-            public List<string> GetSupportedDataSources() => new List<string>();
-            public void BackUpProject() { }
-            public string GetProjectFromBackup(params string[] args) => null;
-        }
 
         internal static void SetInternal(Type type, string property, object value)
         {
@@ -66,7 +33,7 @@ namespace GALMETRA.Tests.Statistics
             var project = new ServiceFake<IProjectService>();
             object previous = GetInternal(typeof(CoreServices), "Project");
             IProduct previousProduct = Product.CurrentProduct;
-            Product.SetProduct(new CatalogProduct());
+            Product.SetProduct(new TestProduct("StatisticsLoadTest", new string[0]));
             SetInternal(typeof(CoreServices), "Project", project.Object);
             try
             {
