@@ -10,7 +10,7 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
         /// <summary>
         /// Keeps the default when no type is passed; the constructor always overwrites it.
         /// </summary>
-        public CoordinateType CoordinateType { get; set; } = CoordinateType.Coordinates;
+        public CoordinateType CoordinateType { get; set; } = CoordinateType.Projected;
 
         public CoordinateSystem(CoordinateType type, int id, string name)
         {

@@ -1,6 +1,7 @@
 using System;
 using DotSpatial.Positioning;
 using DotSpatial.Projections;
+using Datum = DotSpatial.Positioning.Datum;
 
 namespace GALMETRA.DataManagement.DotSpatialProjection
 {

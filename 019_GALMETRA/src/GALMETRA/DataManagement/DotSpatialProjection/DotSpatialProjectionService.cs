@@ -55,7 +55,7 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
         /// </summary>
         public bool IsLocalCoordinateSystem
         {
-            get { return m_projectCoordinateSystem.CoordinateType == CoordinateType.Local; }
+            get { return m_projectCoordinateSystem.CoordinateType == CoordinateType.NonEarth; }
         }
 
         #region local
@@ -602,7 +602,7 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
             }
 
             // if the passed is a local coordinate system, we're done
-            if (coordinateSystem.CoordinateType == CoordinateType.Local)
+            if (coordinateSystem.CoordinateType == CoordinateType.NonEarth)
             {
                 newX = (double[])oldX.Clone();
                 newY = (double[])oldY.Clone();
@@ -782,9 +782,9 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
             {
                 m_projectProjection = EpsgMap.GetProjection(coordinateSystemId);
 
-                // A geocentric projection is classified as Geographic, and every other projection
+                // A latitude/longitude system is classified as Geographic, and every other one
                 // as Projected.
-                CoordinateType coordType = m_projectProjection.IsGeocentric
+                CoordinateType coordType = m_projectProjection.IsLatLon
                                                ? CoordinateType.Geographic
                                                : CoordinateType.Projected;
                 m_projectCoordinateSystem = new CoordinateSystem(coordType, coordinateSystemId,
@@ -820,7 +820,7 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
             // was.
             m_projectProjection = ProjectionInfo.FromEsriString(esriString);
 
-            CoordinateType coordType = m_projectProjection.IsGeocentric ? CoordinateType.Geographic : CoordinateType.Projected;
+            CoordinateType coordType = m_projectProjection.IsLatLon ? CoordinateType.Geographic : CoordinateType.Projected;
             m_projectCoordinateSystem = new CoordinateSystem(coordType, 0, m_projectProjection.Name)
             { Projection = m_projectProjection };
 
@@ -870,7 +870,7 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
         /// <returns></returns>
         public CoordTransformationResult CheckTransformationForCoordId(ICoordinateSystem coordinateSystem)
         {
-            return CoordTransformationResult.Successful;
+            return CoordTransformationResult.SUPPORTED;
         }
 
        
@@ -1119,7 +1119,7 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
             if (projection == null)
                 return null;
 
-            CoordinateType coordType = projection.IsGeocentric ? CoordinateType.Geographic : CoordinateType.Projected;
+            CoordinateType coordType = projection.IsLatLon ? CoordinateType.Geographic : CoordinateType.Projected;
 
             // The name comes from the datum description, not the projection name. The unit is
             // degrees for geographic systems and meters otherwise.
@@ -1142,7 +1142,7 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
         {
             // The result always has id 0, and no unit is set.
             var projection = ProjectionInfo.FromEsriString(coordinateSystemString);
-            return new CoordinateSystem(projection.IsGeocentric ? CoordinateType.Geographic
+            return new CoordinateSystem(projection.IsLatLon ? CoordinateType.Geographic
                 : CoordinateType.Projected, 0, projection.Name)
             { Projection = projection };
         }
@@ -1418,7 +1418,7 @@ public Dictionary<CoordinateType,string> CoordinateTypeNames
                     m_coordinateTypeNames = new Dictionary<CoordinateType, string>();
                     m_coordinateTypeNames.Add(CoordinateType.Geographic, Properties.Resources.CoordinateTypeGeographic);
                     m_coordinateTypeNames.Add(CoordinateType.Projected, Properties.Resources.CoordinateTypeProjected);
-                    m_coordinateTypeNames.Add(CoordinateType.Local, Properties.Resources.CoordinateTypeNonEarth);
+                    m_coordinateTypeNames.Add(CoordinateType.NonEarth, Properties.Resources.CoordinateTypeNonEarth);
                 }
                 return m_coordinateTypeNames;
             }
