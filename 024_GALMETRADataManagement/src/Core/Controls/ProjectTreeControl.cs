@@ -92,6 +92,15 @@ namespace GALMETRA.DataManagement.Core.Controls
         }
 
         /// <summary>
+        /// Shows or hides the tool strip (collapse, expand and the node filter) above the tree.
+        /// </summary>
+        public bool ToolStripVisible
+        {
+            get { return this.projectToolStrip.Visible; }
+            set { this.projectToolStrip.Visible = value; }
+        }
+
+        /// <summary>
         /// This function hides the node passed as a parameter. The node hiding operations have to be done through this
         /// function as the hidden nodes are stored in a list so that they are never shown later.
         /// </summary>
