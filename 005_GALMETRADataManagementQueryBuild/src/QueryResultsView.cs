@@ -18,6 +18,7 @@ using GALMETRA.DataManagement.Core.WinForms;
 using GALMETRA.DataManagement.Core.WinForms.Reporting;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.QueryBuilder.Properties;
+using GALMETRA.DataManagement.ExportModule.Views;
 using GALMETRA.DataManagement.ReportModule.Views.CreateReportTemplate;
 using Resources = GALMETRA.DataManagement.QueryBuilder.Properties.Resources;
 

@@ -186,7 +186,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
                 System.IO.File.Delete(fileName);    
             }
             
-            CoreServices.Export.ExportDataTableToFile(data, ExportFileType.Asccess, fileName);
+            CoreServices.Export.ExportDataTableToFile(data, ExportFileType.MDB, fileName);
         }
 
         #region Context Menu

@@ -264,7 +264,7 @@ namespace GALMETRA.DataManagement.StationManager
 			// buttonCompare
 			// 
 			this.buttonCompare.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			this.buttonCompare.Image = global::GALMETRA.DataManagement.StationManager.Properties.Resources.pins2_blue_16;
+			this.buttonCompare.Image = global::GALMETRA.DataManagement.StationManager.Properties.Resources.pin2_blue_16;
 			resources.ApplyResources(this.buttonCompare, "buttonCompare");
 			this.buttonCompare.Name = "buttonCompare";
 			this.buttonCompare.Click += new System.EventHandler(this.ButtonCompare_Click);

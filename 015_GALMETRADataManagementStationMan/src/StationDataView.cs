@@ -785,7 +785,7 @@ namespace GALMETRA.DataManagement.StationManager
 		/// </summary>
 		private void ChangeCompareStation()
 		{
-			using (StationPicker pStationPicker = new StationPicker(true, false) { AllowMultiSelect = false })
+			using (StationPicker pStationPicker = new StationPicker(true) { AllowMultiSelect = false })
 			{
 				// Cancelling or picking nothing leaves the existing compare station unchanged.
 				if (pStationPicker.ShowDialog() != DialogResult.OK) return;
@@ -1620,7 +1620,7 @@ namespace GALMETRA.DataManagement.StationManager
 				}
 
 				StationDataTransferMode moveMode = CopyRecords ? StationDataTransferMode.Copy : StationDataTransferMode.Move;
-				StationDataTransferScope scope = MoveSelectedRecords ? StationDataTransferScope.SelectedRows : StationDataTransferScope.AllRows;
+				StationDataTransferScope scope = MoveSelectedRecords ? StationDataTransferScope.Selected : StationDataTransferScope.All;
 
 				// Track the number of source records being transferred, along with selected records.
 				Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.StationManager, "Compare Stations", 

@@ -8,6 +8,7 @@ using Infragistics;
 using Infragistics.Win.UltraWinGrid;
 using Resources = GALMETRA.DataManagement.StationManager.Properties.Resources;
 using System.Collections.Generic;
+using System.Linq;
 using GALMETRA.DataManagement.StationManager.Properties;
 using System.IO;
 using GALMETRA.DataManagement.Data;
@@ -473,6 +474,112 @@ namespace GALMETRA.DataManagement.StationManager
 
         #endregion
 
+        /// <summary>
+        /// Copies or moves records of a station table from one station to another: all records of
+        /// the source station, or the selected ones (their values in the order of the table's
+        /// exposed fields, as the grid shows them). A record the target station already holds (same
+        /// key values) is skipped; records that other tables refer to are not moved.
+        /// </summary>
+        public StationDataTransferResult TransferRecords(StationDataTransferRequest request)
+        {
+            Table table = request.Table;
+            Field stationField = table.GetStationIdField();
+            if (stationField == null)
+            {
+                throw new InvalidOperationException(string.Format("The table {0} holds no station records.", table.Alias));
+            }
+
+            List<DataRow> candidates = ReadStationRecords(table, stationField, request.SourceStation.Id).Rows.Cast<DataRow>().ToList();
+            if (request.Scope == StationDataTransferScope.Selected)
+            {
+                List<Field> exposed = table.Fields.Where(f => f.Exposed).ToList();
+                List<Field> rowKey = table.PrimaryKeyFields.Count > 0 && table.PrimaryKeyFields.All(exposed.Contains)
+                    ? table.PrimaryKeyFields.ToList() : GetRecordKeyFields(table, stationField);
+                candidates = candidates.Where(row => (request.SelectedRows ?? new List<object[]>()).Any(values =>
+                    rowKey.All(f => exposed.IndexOf(f) >= 0 && exposed.IndexOf(f) < values.Length
+                        && SameValue(row[f.Name], values[exposed.IndexOf(f)])))).ToList();
+            }
+
+            if (request.Mode == StationDataTransferMode.Move && HasChildRecords(table, candidates))
+            {
+                return new StationDataTransferResult(candidates.Count, 0, 0, true);
+            }
+
+            List<Field> keyFields = GetRecordKeyFields(table, stationField);
+            DataTable targetRecords = ReadStationRecords(table, stationField, request.TargetStation.Id);
+            int transferred = 0;
+            int skipped = 0;
+            foreach (DataRow candidate in candidates)
+            {
+                bool duplicate = targetRecords.Rows.Cast<DataRow>().Any(target => keyFields.All(f => SameValue(target[f.Name], candidate[f.Name])));
+                if (duplicate)
+                {
+                    skipped++;
+                    continue;
+                }
+
+                if (request.Mode == StationDataTransferMode.Copy)
+                {
+                    Field[] fields = table.Fields.Where(f => !f.Identity).ToArray();
+                    object[] values = fields.Select(f => f == stationField ? request.TargetStation.Id : candidate[f.Name]).ToArray();
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(fields, values));
+                }
+                else
+                {
+                    List<Field> rowKey = table.PrimaryKeyFields.Count > 0 ? table.PrimaryKeyFields.ToList() : keyFields.Concat(new[] { stationField }).ToList();
+                    Condition[] where = rowKey.Select(f => Condition.Equal(f, f == stationField ? request.SourceStation.Id : candidate[f.Name])).ToArray();
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Update(new[] { stationField }, new object[] { request.TargetStation.Id }).Where(where));
+                }
+                transferred++;
+            }
+
+            return new StationDataTransferResult(candidates.Count, transferred, skipped, false);
+        }
+
+        private static DataTable ReadStationRecords(Table table, Field stationField, int stationId)
+        {
+            return CoreServices.QueryExecuter.ExecuteDataTable(Query.SelectAllFrom(table).Where(Condition.Equal(stationField, stationId)));
+        }
+
+        /// <summary>
+        /// The fields that tell two records of one station apart: the key fields other than an
+        /// identity or the station; for a table keyed by an identity alone, every plain field.
+        /// </summary>
+        private static List<Field> GetRecordKeyFields(Table table, Field stationField)
+        {
+            List<Field> key = table.PrimaryKeyFields.Where(f => !f.Identity && f != stationField).ToList();
+            if (key.Count == 0)
+            {
+                key = table.Fields.Where(f => !f.Identity && f != stationField && f.DataType != DataType.Image && f.DataType != DataType.Binary).ToList();
+            }
+            return key;
+        }
+
+        private static bool HasChildRecords(Table table, List<DataRow> records)
+        {
+            foreach (Table child in BaseServices.TemplateService.Template.GetChildTables(table))
+            {
+                foreach (ForeignKey key in child.ForeignKeys.Where(k => k.ReferencedTable.Name.Equals(table.Name, StringComparison.OrdinalIgnoreCase)))
+                {
+                    foreach (DataRow record in records)
+                    {
+                        Condition[] where = key.ReferencingFields.Select((f, i) => Condition.Equal(f, record[key.ReferencedFields[i].Name])).ToArray();
+                        if (CoreServices.QueryExecuter.ExecuteDataTable(Query.SelectAllFrom(child).Where(where)).Rows.Count > 0)
+                        {
+                            return true;
+                        }
+                    }
+                }
+            }
+            return false;
+        }
+
+        private static bool SameValue(object a, object b)
+        {
+            return string.Equals(Convert.ToString(a, System.Globalization.CultureInfo.InvariantCulture),
+                Convert.ToString(b, System.Globalization.CultureInfo.InvariantCulture));
+        }
+
         private void ExportStationData2MDB(DataTable data, string fileName)
         {
             // An existing file is removed before export so the new file holds only the current
@@ -482,7 +589,7 @@ namespace GALMETRA.DataManagement.StationManager
                 System.IO.File.Delete(fileName);
             }
 
-            StationModel.Instance.ExportToFile(data, ExportFileType.Access_2000_2003_MDB, fileName);
+            StationModel.Instance.ExportToFile(data, ExportFileType.MDB, fileName);
         }
     }
 }

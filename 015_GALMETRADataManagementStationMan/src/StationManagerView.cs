@@ -2276,7 +2276,7 @@ namespace GALMETRA.DataManagement.StationManager
                 }
 
                 // Because activecellcoloringform does not seem to handle the conversion from TimeSpan to DateTime correctly
-                if (StationModel.Instance.GetStationTable().GetFieldByName(cell.Column.Key).DataType == DataType.DateAndTime)
+                if (StationModel.Instance.GetStationTable().GetFieldByName(cell.Column.Key).DataType == DataType.DateTime)
                 {
                     DateTime date;
                     bool dateParsed = DateTime.TryParse(cell.Text, out date);

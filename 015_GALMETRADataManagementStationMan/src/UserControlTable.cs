@@ -52,8 +52,13 @@ namespace GALMETRA.DataManagement.StationManager
         private PageableGrid pageableGrid;
         private System.Windows.Forms.Label labelMandatoryHidenFields;
 
-        public UserControlTable(Table table, IStatusListener statusListener)
+        /// <summary>
+        /// specificStationId, when given, shows and edits that station's records (the compare
+        /// station) instead of the active station's.
+        /// </summary>
+        public UserControlTable(Table table, IStatusListener statusListener, int? specificStationId = null)
         {
+            SpecificStationId = specificStationId;
             Cursor = Cursors.WaitCursor;
             m_statusListener = statusListener;
             m_statusListener?.SetStatusText(string.Format(Resources.msgLoadingUserControlTable, table.Alias));
@@ -673,7 +678,7 @@ namespace GALMETRA.DataManagement.StationManager
 
         }
 
-        private void RejectGridChanges()
+        public void RejectGridChanges()
         {
             if (pageableGrid.UltraGrid.ActiveCell != null)
             {
@@ -723,7 +728,7 @@ namespace GALMETRA.DataManagement.StationManager
                 // Saving rows of a station related table can change what the station list shows,
                 // so that list is reloaded.
                 if (IsStationRelatedTable)
-                    CoreServices.StationList.ReloadList();
+                    BaseServices.StationList.ReloadList();
               
                 // The grid is reloaded after inserts into an identity table so the new rows show
                 // the values the database generated.
@@ -743,7 +748,7 @@ namespace GALMETRA.DataManagement.StationManager
             if (tbl == null || tbl.TableName.Equals("station", StringComparison.InvariantCultureIgnoreCase) || !IsStationRelatedTable)
                 return;
 
-            int activeStationId = BaseServices.Stations.ActiveStation.Id;
+            int activeStationId = StationId;
             foreach (DataRow row in tbl.Rows)
             {
                 if (row.RowState != DataRowState.Deleted)
@@ -828,7 +833,7 @@ namespace GALMETRA.DataManagement.StationManager
                         // Added rows of the station table keep their own values. Rows of other
                         // tables receive the active station id before insert.
                         if (!m_stationRelated.TableName.Equals("station", StringComparison.CurrentCultureIgnoreCase))
-                            row[m_stationFieldFK.Name] = BaseServices.Stations.ActiveStation.Id;
+                            row[m_stationFieldFK.Name] = StationId;
                     }
                 }
 
@@ -854,6 +859,11 @@ namespace GALMETRA.DataManagement.StationManager
         {
             if (HasDeletedRecords())
             {
+                if (SpecificStationId.HasValue && IsStationRelatedTable && !m_table.IsStationTable())
+                {
+                    StationModel.Instance.DeletedSelectedRecordsFromDB(m_stationRelated, SpecificStationId.Value);
+                    return true;
+                }
                 StationDataController.Instance.DeleteSelectedRecordsFromDB(m_stationRelated);
                 return true;
             }
@@ -1105,7 +1115,7 @@ namespace GALMETRA.DataManagement.StationManager
                 {
                     // The station id is set so a new row is never fully empty and the user is
                     // prompted for the remaining fields.
-                    row.Cells[m_stationFieldFK.Name].Value = BaseServices.Stations.ActiveStation.Id;
+                    row.Cells[m_stationFieldFK.Name].Value = StationId;
                 }
             }
             catch (Exception ex) // just in case there's an error
@@ -1119,7 +1129,7 @@ namespace GALMETRA.DataManagement.StationManager
                 // if we don't do that, the row will be empty and the user will just be there dumb 
                 if (IsStationRelatedTable)
                 {
-                    row.Cells[m_stationFieldFK.Name].Value = BaseServices.Stations.ActiveStation.Id;
+                    row.Cells[m_stationFieldFK.Name].Value = StationId;
                 }
 
                 return;
@@ -1217,9 +1227,9 @@ namespace GALMETRA.DataManagement.StationManager
         public void RefreshGrid()
         {
             int? stationId = null;
-            if (IsStationRelatedTable && BaseServices.Stations.ActiveStation != null)
+            if (IsStationRelatedTable && (SpecificStationId.HasValue || BaseServices.Stations.ActiveStation != null))
             {
-                stationId = BaseServices.Stations.ActiveStation.Id;
+                stationId = StationId;
             }
             GetTableData(m_table, stationId);
             // The key is removed after each load so editing does not trip over uniqueness or null
@@ -1364,7 +1374,7 @@ namespace GALMETRA.DataManagement.StationManager
                     Messaging.ShowErrorMessage(Resources.errMsgCannotDeleteRecordsToStationOnStationDataTab);
                     e.Cancel = true;
                 }
-                else
+                else if (!SuppressDeleteConfirmation)
                 {
                     if (Messaging.ShowYesNoMessage(string.Format(Resources.msgConfirmRecordsDeletion, m_table.Alias), false) != DialogResult.Yes)
                     {
@@ -1772,7 +1782,7 @@ namespace GALMETRA.DataManagement.StationManager
                 }
                 if (pageableGrid.UltraGrid.ActiveCell == null)
                 {
-                    Logger.LogMessage("UserControlTable.pageableGrid.UltraGrid_AfterExitEditMode - ultraGridStationList.ActiveCell == null", LoggingLevel.Info);
+                    Logger.LogMessage("UserControlTable.pageableGrid.UltraGrid_AfterExitEditMode - ultraGridStationList.ActiveCell == null", LoggingLevel.Information);
                     return;
                 }
             
@@ -1815,7 +1825,7 @@ namespace GALMETRA.DataManagement.StationManager
                 bool valueFixed = true;
                 // Time fields accept any text DateTime.TryParse understands and keep only the time
                 // of day. For example, "14:30" is stored as 14:30:00.
-                if (field.DataType == Data.DataType.time)
+                if (field.DataType == Data.DataType.Time)
                 {
                     
                     DateTime date;                   
@@ -1833,7 +1843,7 @@ namespace GALMETRA.DataManagement.StationManager
                 }
                 // Any other type, or unparsable time text, gets one message here and no second one
                 // from UltraGrid_Error.
-                if (!valueFixed || field.DataType != Data.DataType.time)
+                if (!valueFixed || field.DataType != Data.DataType.Time)
                 {
                     Messaging.ShowInformationMessage(
                         string.Format(Resources.GridInvalidInput, cell.Text, cell.Column.Header.Caption));
@@ -2006,6 +2016,25 @@ namespace GALMETRA.DataManagement.StationManager
         }
 
         public bool ValidadeDataGrid { get; set; } = false;
+
+        /// <summary>
+        /// The station whose records the grid shows instead of the active station's; null for the
+        /// active station.
+        /// </summary>
+        public int? SpecificStationId { get; set; }
+
+        /// <summary>
+        /// When set, deleting rows does not ask the user first.
+        /// </summary>
+        public bool SuppressDeleteConfirmation { get; set; }
+
+        /// <summary>
+        /// The station the records belong to: the specific station, else the active one.
+        /// </summary>
+        private int StationId
+        {
+            get { return SpecificStationId ?? BaseServices.Stations.ActiveStation.Id; }
+        }
 
         #region events
         public event GridColumnOrderedHandler OnGridColumnOrdered;

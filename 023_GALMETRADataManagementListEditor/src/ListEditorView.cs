@@ -1235,7 +1235,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
             // templateTreeView
             // 
             templateTreeView.AllowDragAndDrop = false;
-            templateTreeView.CheckBoxStyle = GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.Single;
+            templateTreeView.CheckBoxStyle = GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.None;
             resources.ApplyResources(templateTreeView, "templateTreeView");
             templateTreeView.DynamicSearch = false;
             templateTreeView.InitialCheckBoxState = GALMETRA.DataManagement.Data.Design.TemplateTreeView.InitialCheckState.Checked;

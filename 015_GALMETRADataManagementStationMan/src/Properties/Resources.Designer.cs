@@ -1224,5 +1224,86 @@ namespace GALMETRA.DataManagement.StationManager.Properties {
                 return ResourceManager.GetString("WarnStationCreatedWithSampleSet", resourceCulture);
             }
         }
+            
+        /// <summary>
+        ///   Looks up a localized string similar to The records cannot be moved or copied to the same station. Choose another compare station..
+        /// </summary>
+        internal static string CannotMoveRecordsSameStation {
+            get {
+                return ResourceManager.GetString("CannotMoveRecordsSameStation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Records of the station table itself cannot be moved or copied..
+        /// </summary>
+        internal static string CannotMoveStationRecords {
+            get {
+                return ResourceManager.GetString("CannotMoveStationRecords", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No records are selected to move or copy..
+        /// </summary>
+        internal static string NoRecordsSelectedToMove {
+            get {
+                return ResourceManager.GetString("NoRecordsSelectedToMove", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The records cannot be moved because records of other tables refer to them..
+        /// </summary>
+        internal static string Info_CannotMoveRecordsWithChildData {
+            get {
+                return ResourceManager.GetString("Info_CannotMoveRecordsWithChildData", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The records already exist for the target station; nothing was moved or copied..
+        /// </summary>
+        internal static string Info_RecordsAlreadyExistInTargetTable {
+            get {
+                return ResourceManager.GetString("Info_RecordsAlreadyExistInTargetTable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Some records already existed for the target station; only the other records were moved or copied..
+        /// </summary>
+        internal static string Info_OnlyNotDuplicatedRowsAdded {
+            get {
+                return ResourceManager.GetString("Info_OnlyNotDuplicatedRowsAdded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copy the records to the other station?.
+        /// </summary>
+        internal static string ConfirmCopyStationData {
+            get {
+                return ResourceManager.GetString("ConfirmCopyStationData", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Move the records to the other station?.
+        /// </summary>
+        internal static string ConfirmMoveStationData {
+            get {
+                return ResourceManager.GetString("ConfirmMoveStationData", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to From {0} to {1}.
+        /// </summary>
+        internal static string MoveFromXtoY {
+            get {
+                return ResourceManager.GetString("MoveFromXtoY", resourceCulture);
+            }
+        }
     }
 }

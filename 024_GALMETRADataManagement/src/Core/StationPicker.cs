@@ -49,9 +49,9 @@ namespace GALMETRA.DataManagement.Core
         {
             try
             {
-                // Extended selection lets several rows be chosen, and SelectedStations returns all
-                // of them.
-                e.Layout.Override.SelectTypeRow = SelectType.ExtendedAutoDrag;
+                // Extended selection (unless AllowMultiSelect is off) lets several rows be chosen,
+                // and SelectedStations returns all of them.
+                e.Layout.Override.SelectTypeRow = AllowMultiSelect ? SelectType.ExtendedAutoDrag : SelectType.Single;
                 e.Layout.Override.HeaderClickAction = HeaderClickAction.SortMulti;
                 e.Layout.ViewStyle = Infragistics.Win.UltraWinGrid.ViewStyle.SingleBand;
                 // Combined with AllowUpdate False below, cell text can be selected and copied but
@@ -81,6 +81,11 @@ namespace GALMETRA.DataManagement.Core
         #endregion
 
         #region properties
+
+        /// <summary>
+        /// False lets only one station be picked.
+        /// </summary>
+        public bool AllowMultiSelect { get; set; } = true;
 
         /// <summary>
         /// Throws InvalidOperationException when no data is bound or no row is selected. After an

@@ -59,9 +59,9 @@ namespace GALMETRA.DataManagement.Core.Services
         /// Database and project variants differ in whether results are limited to the current
         /// project.
         /// </summary>
-        IQueryRecord GetFilteredQueryFromDatabase(Table table, List<WhereCondition> conditions);
-        IQueryRecord GetFilteredQueryFromProject(Table table, List<WhereCondition> conditions);
-        IQueryRecord GetFilteredQuery(Table table, IStationGroup stationGroup, List<WhereCondition> conditions);
+        IQueryRecord GetFilteredQueryFromDatabase(Table table, List<WhereCondition> conditions = null);
+        IQueryRecord GetFilteredQueryFromProject(Table table, List<WhereCondition> conditions = null);
+        IQueryRecord GetFilteredQuery(Table table, IStationGroup stationGroup, List<WhereCondition> conditions = null);
 
         bool SaveQuery(IQueryRecord query);
         /// <summary>

@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.OnlineSharing;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Core.WinForms.Query;
 using GALMETRA.Common;
 
 namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
@@ -61,7 +62,7 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
             // and page are still published.
             if(toPublishSettings.Count == 0)
             {
-                return PublishResult.NoPublish;
+                return PublishResult.Skip;
             }
 
             TreeView publishedTree = new TreeView();
@@ -95,7 +96,7 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
                     else
                     {
                         // Answering No aborts the whole publish; Yes skips just this chart.
-                        return PublishResult.Error;
+                        return PublishResult.Cancel;
                     }
                 }
 
@@ -235,7 +236,7 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
                                 }
                                 else
                                 {
-                                    return PublishResult.Error;
+                                    return PublishResult.Cancel;
                                 }
                             }
                             
@@ -294,7 +295,7 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
                         Messaging.LogAndShowErrorMessage(e, errorMessage);
                         // A failure in any row ends the whole publish, not only this chart. Data
                         // already handed to the process for earlier charts stays.
-                        return PublishResult.Error;
+                        return PublishResult.Cancel;
                     }
                 }
 
@@ -395,7 +396,7 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
             htmlRelacements = htmlRelacements.Replace("$VAR_CHART_DATA_HASH$", chartJsDataHash);
 
             process.PublishRootHtml(htmlRelacements);
-            return PublishResult.Succeeded;
+            return PublishResult.Continue;
         }
 
         private List<ChartSettings> GetCurrentChartSettings()

@@ -95,7 +95,7 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
                         return PublishResult.Cancel;
                 }
 
-            return PublishResult.Success;
+            return PublishResult.Continue;
         }
 
         private void ExportQuery(IPublishProcess process, IQueryRecord query)

@@ -78,7 +78,7 @@ namespace GALMETRA.DataManagement.Core.Controls
 
         #region IProjectTree
 
-        public IProjectTreeFolder<T> CreateProjectTreeNode<T>(string nodeName, string imageKey, IProjectTreeListener<T> listener, IProjectTreeListener<GALMETRA.DataManagement.Core.Project.IFolder> folderListener, IFolder folder = null)
+        public IProjectTreeFolder<T> CreateProjectTreeNode<T>(string nodeName, string imageKey, IProjectTreeListener<T> listener, IProjectTreeListener<GALMETRA.DataManagement.Core.Project.IFolder> folderListener = null, IFolder folder = null)
         {
             // Each node key is a new GUID, so keys never collide even when node names repeat.
             return new ProjectTreeFolder<T>(ultraTree.Nodes.Add(Guid.NewGuid().ToString(), nodeName), imageKey, folder, listener, folderListener, this);

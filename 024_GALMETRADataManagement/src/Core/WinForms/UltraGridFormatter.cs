@@ -18,6 +18,8 @@ using static GALMETRA.DataManagement.Core.Services.BaseServices;
 using static GALMETRA.DataManagement.Core.Services.CoreServices;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Infrastructure.Library;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
+using Resources = GALMETRA.DataManagement.Core.Properties.Resources;
 
 namespace GALMETRA.DataManagement.Core.WinForms
 {
@@ -218,10 +220,10 @@ namespace GALMETRA.DataManagement.Core.WinForms
                 #endregion
 
                 SetGridHeaderFormat(grid, dataField.Name, dataField);
-                // The branches are exclusive and checked in priority order. A hyperlink VarChar
+                // The branches are exclusive and checked in priority order. A hyperlink String
                 // field never gets a list or FK dropdown, and a list field wins over a foreign
                 // key.
-                if (dataField.Hyperlink && dataField.DataType == DataType.VarChar)
+                if (dataField.Hyperlink && dataField.DataType == DataType.String)
                 {
                     grid.ApplyHyperlinkColumn(columnName);
                 }
@@ -246,7 +248,7 @@ namespace GALMETRA.DataManagement.Core.WinForms
                     AddReferenceDropDownList(grid, columnName, dataField);
                 }
                 else if (dataField.DataType == DataType.DateTime ||
-                    dataField.DataType == DataType.SmallDateTime)
+                    dataField.DataType == DataType.Date)
                 {
                     SetGridColumnDateTimeFormat(grid.DisplayLayout.Bands[0].Columns[columnName],
                         dataField);
@@ -356,7 +358,7 @@ namespace GALMETRA.DataManagement.Core.WinForms
                         ultraGridColumn.TipStyleCell = TipStyle.Show;
                     }
 
-                    if (field.Hyperlink && field.DataType == DataType.VarChar)
+                    if (field.Hyperlink && field.DataType == DataType.String)
                     {
                         grid.ApplyHyperlinkColumn(placeholder);
                     }
@@ -416,7 +418,7 @@ namespace GALMETRA.DataManagement.Core.WinForms
                 grid.DisplayLayout.Bands[0].Columns[columnName].CellActivation = Activation.NoEdit;
             }
 
-            if (field.Hyperlink && field.DataType == DataType.VarChar)
+            if (field.Hyperlink && field.DataType == DataType.String)
             {
                 grid.ApplyHyperlinkColumn(columnName);
             }
@@ -437,7 +439,7 @@ namespace GALMETRA.DataManagement.Core.WinForms
                 AddReferenceDropDownList(grid, columnName, field);
             }
             else if (field.DataType == DataType.DateTime ||
-                field.DataType == DataType.SmallDateTime)
+                field.DataType == DataType.Date)
             {
                 SetGridColumnDateTimeFormat(grid.DisplayLayout.Bands[0].Columns[columnName],
                     field);
@@ -556,7 +558,7 @@ namespace GALMETRA.DataManagement.Core.WinForms
                     column.MaskInput = field.DisplayFormat.ToLower();
                 }
             }
-            else if (field.DataType == DataType.SmallDateTime)
+            else if (field.DataType == DataType.Date)
             {
                 column.Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Date;
 
@@ -705,7 +707,7 @@ namespace GALMETRA.DataManagement.Core.WinForms
         private static void AddListFieldImages(UltraGrid grid, string columnName, Field field)
         {
             DataTable dataTable = CoreServices.QueryExecuter.ExecuteDataTable(
-                Query.SelectAllFrom(KnownTables.ViewListItem)
+                GALMETRA.DataManagement.Data.Query.SelectAllFrom(KnownTables.ViewListItem)
                 .Where(
                     Condition.Equal(KnownFields.ViewListItem.List_Id, field.ListId),
                     Condition.NotNull(KnownFields.ViewListItem.Image)
@@ -846,7 +848,7 @@ namespace GALMETRA.DataManagement.Core.WinForms
             grid.DisplayLayout.Bands[0].Columns[columnName].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList;
         }
 
-        public static void AddForeignkeyDropDownList(UltraGrid grid, string columnName, Field valueField, Field displayField)
+        public static void AddForeignkeyDropDownList(this UltraGrid grid, string columnName, Field valueField, Field displayField)
         {
             // With no active station there is no FK dropdown, and the column keeps whatever value
             // list it had.
@@ -931,9 +933,9 @@ namespace GALMETRA.DataManagement.Core.WinForms
 
         private static void SetCorrectDropDownListType(UltraGrid grid, string columnName, Field field)
         {
-            // ListEditable gets DropDownList and every other style gets DropDown. These are set
+            // ListRequired gets DropDownList and every other style gets DropDown. These are set
             // exactly as the code assigns them.
-            if (field.ListStyle == ListStyle.ListEditable)
+            if (field.ListStyle == ListStyle.ListRequired)
             {
                 grid.DisplayLayout.Bands[0].Columns[columnName].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList;
             }

@@ -43,7 +43,7 @@ namespace System.Drawing
     /// Adds columns containing images to a DataTable
     /// </summary>
     /// <param name="table">The DataTable to add image columns to.</param>
-    public static void AddImageAsBitMapColumnToDataTable(DataTable table)
+    public static void AddImageAsBitMapColumnToDataTable(this DataTable table)
     {
       Dictionary<string, DataColumn> imageColumns = new Dictionary<string, DataColumn>();
       string exceptionMessages = "";
