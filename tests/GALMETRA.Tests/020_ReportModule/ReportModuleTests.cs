@@ -13,20 +13,18 @@ namespace GALMETRA.Tests.ReportModule
 {
     public class ReportModuleTests : IDisposable
     {
-        private readonly object m_previousProject;
+        private readonly ShellState m_state = new ShellState(null);
         private readonly ServiceFake<IProjectService> m_project = new ServiceFake<IProjectService>();
         private readonly string m_folder = Path.Combine(Path.GetTempPath(), "GalmetraReports" + Guid.NewGuid().ToString("N"));
 
         public ReportModuleTests()
         {
-            var property = typeof(CoreServices).GetProperty("Project");
-            m_previousProject = property.GetValue(null);
-            property.GetSetMethod(true).Invoke(null, new object[] { m_project.Object });
+            typeof(CoreServices).GetProperty("Project").GetSetMethod(true).Invoke(null, new object[] { m_project.Object });
         }
 
         public void Dispose()
         {
-            typeof(CoreServices).GetProperty("Project").GetSetMethod(true).Invoke(null, new[] { m_previousProject });
+            m_state.Dispose();
             if (Directory.Exists(m_folder)) Directory.Delete(m_folder, true);
         }
 

@@ -32,12 +32,10 @@ namespace GALMETRA.Tests.Core
         [Fact]
         public void RunLoadsACatalogModuleByFileNameAndGoesOnPastAMissingOne()
         {
-            IProduct previous = Product.CurrentProduct;
-            Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.024");
-            Logger.LogFile = "loader.log";
-            try
+            using (new ShellState(new TestProduct("LoaderTest", new[] { "GALMETRA.NoSuchModule.dll", "GALMETRA.Tests.dll" })))
             {
-                Product.SetProduct(new TestProduct("LoaderTest", new[] { "GALMETRA.NoSuchModule.dll", "GALMETRA.Tests.dll" }));
+                Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.024");
+                Logger.LogFile = "loader.log";
                 int before = LoaderProbeModule.Loads;
 
                 DependentModuleLoaderService.Run();
@@ -46,23 +44,18 @@ namespace GALMETRA.Tests.Core
                 Assert.NotNull(DependentModuleLoaderService.RootWorkItem);
                 Assert.Contains("GALMETRA.NoSuchModule.dll", File.ReadAllText(Logger.LogFilePath));
             }
-            finally
-            {
-                Product.SetProduct(previous);
-            }
         }
 
         [Fact]
         public void RunLoadsEnabledCustomModulesAndSkipsThoseInTheUnloadFile()
         {
-            IProduct previous = Product.CurrentProduct;
             string name = "LoaderTest" + Guid.NewGuid().ToString("N");
             string productFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), name);
+            var state = new ShellState(new TestProduct(name, new string[0]));
             Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.024");
             Logger.LogFile = name + ".log";
             try
             {
-                Product.SetProduct(new TestProduct(name, new string[0]));
                 string probe = Path.Combine(productFolder, "Modules", "Probe");
                 string off = Path.Combine(productFolder, "Modules", "Off");
                 Directory.CreateDirectory(probe);
@@ -82,7 +75,7 @@ namespace GALMETRA.Tests.Core
             {
                 Directory.Delete(UserFolders.UserApplicationFolder, true);
                 Directory.Delete(productFolder, true);
-                Product.SetProduct(previous);
+                state.Dispose();
             }
         }
     }

@@ -56,7 +56,7 @@ namespace GALMETRA.Tests.Core
         [Fact]
         public void StartLogsTheRefusedLicenceAndReturnsWithoutAWindow()
         {
-            IProduct previous = Product.CurrentProduct;
+            var state = new ShellState(null);
             string directory = Environment.CurrentDirectory;
             string name = "StartTest" + Guid.NewGuid().ToString("N");
             // Any window Start opens (an error box included) is closed and counted, so a fault
@@ -90,7 +90,7 @@ namespace GALMETRA.Tests.Core
                 {
                     Directory.Delete(UserFolders.UserApplicationFolder, true);
                 }
-                Product.SetProduct(previous);
+                state.Dispose();
             }
         }
     }

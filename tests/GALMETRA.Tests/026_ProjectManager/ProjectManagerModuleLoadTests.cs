@@ -17,13 +17,11 @@ namespace GALMETRA.Tests.ProjectManager
         [Fact]
         public void LoadingTheModuleSetsTheProjectServiceWithNoProjectOpen()
         {
-            IProduct previous = Product.CurrentProduct;
-            Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.026");
-            Logger.LogFile = "load.log";
-            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
-            try
+            using (new ShellState(new TestProduct("ProjectManagerLoadTest", new[] { "GALMETRA.DataManagement.ProjectManager.dll" }, "SQLite")))
             {
-                Product.SetProduct(new TestProduct("ProjectManagerLoadTest", new[] { "GALMETRA.DataManagement.ProjectManager.dll" }, "SQLite"));
+                Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.026");
+                Logger.LogFile = "load.log";
+                InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
                 int menuItems = ShellForm.Instance.MainMenuStrip.Items.Count;
 
                 DependentModuleLoaderService.Run();
@@ -31,10 +29,6 @@ namespace GALMETRA.Tests.ProjectManager
                 Assert.Equal("GALMETRA.DataManagement.ProjectManager.Services.ProjectService", CoreServices.Project.GetType().FullName);
                 Assert.False(CoreServices.Project.ProjectIsOpened);
                 Assert.True(ShellForm.Instance.MainMenuStrip.Items.Count > menuItems);
-            }
-            finally
-            {
-                Product.SetProduct(previous);
             }
         }
     }

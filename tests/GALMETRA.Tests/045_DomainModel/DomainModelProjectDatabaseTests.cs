@@ -30,7 +30,7 @@ namespace GALMETRA.Tests.DomainModel
         [Fact]
         public void LoadedModuleCreatesASQLiteProjectDatabaseFromTheCoreTemplate()
         {
-            IProduct previous = Product.CurrentProduct;
+            var state = new ShellState(new TestProduct("DomainModelTest", new string[0], "SQLite"));
             Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.045");
             Logger.LogFile = "domainmodel.log";
             InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
@@ -38,7 +38,6 @@ namespace GALMETRA.Tests.DomainModel
             Directory.CreateDirectory(folder);
             try
             {
-                Product.SetProduct(new TestProduct("DomainModelTest", new string[0], "SQLite"));
                 DependentModuleLoaderService.Run();
                 Assert.Equal("GALMETRA.DataManagement.DomainModel.DataAccessService", CoreServices.Data.GetType().FullName);
 
@@ -59,8 +58,8 @@ namespace GALMETRA.Tests.DomainModel
             }
             finally
             {
-                CoreServices.Data.CloseDatabaseConnection();
-                Product.SetProduct(previous);
+                CoreServices.Data?.CloseDatabaseConnection();
+                state.Dispose();
             }
         }
     }

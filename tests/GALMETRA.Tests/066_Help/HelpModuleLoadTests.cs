@@ -19,13 +19,10 @@ namespace GALMETRA.Tests.Help
         [Fact]
         public void LoadingTheModuleRegistersTheHelpServiceAndAddsItsMenus()
         {
-            IProduct previous = Product.CurrentProduct;
-            Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.066");
-            Logger.LogFile = "load.log";
-            try
+            using (new ShellState(new TestProduct("HelpLoadTest", new[] { "GALMETRA.DataManagement.HelpModule.dll" })))
             {
-                Product.SetProduct(new TestProduct("HelpLoadTest", new[] { "GALMETRA.DataManagement.HelpModule.dll" }));
-                // Other tests may have loaded modules into the same shell before.
+                Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.066");
+                Logger.LogFile = "load.log";
                 int buttonsBefore = FeedbackButtons();
 
                 DependentModuleLoaderService.Run();
@@ -37,10 +34,6 @@ namespace GALMETRA.Tests.Help
                 Assert.Contains(items, i => i.DropDownItems.Count == 10);
                 Assert.Equal(buttonsBefore + 2, FeedbackButtons());
                 Assert.Equal("help.chm", ((HelpService)CoreServices.Help).HelpFileName);
-            }
-            finally
-            {
-                Product.SetProduct(previous);
             }
         }
 

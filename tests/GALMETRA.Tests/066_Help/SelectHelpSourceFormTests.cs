@@ -20,11 +20,10 @@ namespace GALMETRA.Tests.Help
         [Fact]
         public void OkStoresTheChosenSourceAndOnlineIsPreselected()
         {
-            IProduct previousProduct = Product.CurrentProduct;
+            var state = new ShellState(new TestProduct("HelpTest", new string[0]));
             bool previousChoice = UserSettings.Default.UseOnlineHelp;
             try
             {
-                Product.SetProduct(new TestProduct("HelpTest", new string[0]));
                 using (var form = new SelectHelpSourceForm())
                 {
                     var online = (RadioButton)Field(form, "radioButtonOnlineHelp");
@@ -45,7 +44,7 @@ namespace GALMETRA.Tests.Help
             finally
             {
                 UserSettings.Default.UseOnlineHelp = previousChoice;
-                Product.SetProduct(previousProduct);
+                state.Dispose();
             }
         }
 

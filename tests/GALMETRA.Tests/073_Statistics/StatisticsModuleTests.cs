@@ -31,12 +31,9 @@ namespace GALMETRA.Tests.Statistics
         public void LoadRegistersTheTreeImagesTheHiddenScriptsNodeAndADisabledMenuItem()
         {
             var project = new ServiceFake<IProjectService>();
-            object previous = GetInternal(typeof(CoreServices), "Project");
-            IProduct previousProduct = Product.CurrentProduct;
-            Product.SetProduct(new TestProduct("StatisticsLoadTest", new string[0]));
-            SetInternal(typeof(CoreServices), "Project", project.Object);
-            try
+            using (new ShellState(new TestProduct("StatisticsLoadTest", new string[0])))
             {
+                SetInternal(typeof(CoreServices), "Project", project.Object);
                 // The shell has fetched its form before modules load (AddModuleButton relies on it).
                 typeof(ShellService).GetProperty("Shell", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                 new GALMETRA.DataManagement.StatisticsModule.ModuleController().Load();
@@ -47,11 +44,6 @@ namespace GALMETRA.Tests.Statistics
                 var menu = ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
                     .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Last(i => i.Text == "Statistics");
                 Assert.False(menu.Enabled);
-            }
-            finally
-            {
-                Product.SetProduct(previousProduct);
-                SetInternal(typeof(CoreServices), "Project", previous);
             }
         }
 
@@ -69,10 +61,9 @@ namespace GALMETRA.Tests.Statistics
             queries.Handlers["ExecuteQuery"] = args => table;
             var services = new ServiceFake<ICoreServiceCollection>();
             services.Handlers["get_Queries"] = args => queries.Object;
-            object previous = GetInternal(typeof(BaseServices), "Services");
-            SetInternal(typeof(BaseServices), "Services", services.Object);
-            try
+            using (new ShellState(null))
             {
+                SetInternal(typeof(BaseServices), "Services", services.Object);
                 var parser = new QueryParser();
 
                 Assert.Equal("QUERY", parser.KeyString);
@@ -80,10 +71,6 @@ namespace GALMETRA.Tests.Statistics
                 Assert.Equal("\"W1\", NA, \"W2\"", parser.Parse("Q1(Station)"));
                 var missing = Assert.Throws<Exception>(() => parser.Parse("Q2(Value)"));
                 Assert.Contains("Q2(Value)", missing.Message);
-            }
-            finally
-            {
-                SetInternal(typeof(BaseServices), "Services", previous);
             }
         }
     }
