@@ -211,8 +211,8 @@ namespace GALMETRA.DataManagement.AquaChem
         public override List<string> GetSupportedDataSources()
         {
             // "Local Database" must match the DataSourceType test in BackUpProject, or LocalDb
-            // data is not exported into the backup.
-            return new List<string>() { "Microsoft Access", "Local Database" };
+            // data is not exported into the backup. "SQLite" is the other kind NewProjectView makes.
+            return new List<string>() { "Microsoft Access", "Local Database", "SQLite" };
         }
 
         public override bool ProjectionsSupported

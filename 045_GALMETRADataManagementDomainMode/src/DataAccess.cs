@@ -2859,6 +2859,7 @@ namespace GALMETRA.DataManagement.DomainModel
 
             var unitCategory = unitData.Tables["UnitCategory"];
             var unit = unitData.Tables["Unit"];
+            Core.Units.UnitManagerExtensions.Reload(unitCategory, unit);
         }
 
         public void InsertCoreData()

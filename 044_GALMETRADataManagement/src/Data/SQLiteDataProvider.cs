@@ -1278,8 +1278,8 @@ namespace GALMETRA.DataManagement.Data
                     CommitTransaction();
                 }
 
-                //Sqlite does not permit adding unique keys, removing foreign keys and adding unique keys, so we use an workaround here
-                int totalKeyModifications = upgrade.PrimaryKeysToAdd.Count + upgrade.UniqueKeysToAdd.Count + upgrade.ForeignKeysToRemove.Count;
+                //Sqlite does not permit adding primary keys, adding unique keys, or adding or removing foreign keys, so we use an workaround here
+                int totalKeyModifications = upgrade.PrimaryKeysToAdd.Count + upgrade.UniqueKeysToAdd.Count + upgrade.ForeignKeysToAdd.Count + upgrade.ForeignKeysToRemove.Count;
                 if (fieldsWereModified || totalKeyModifications > 0)
                 {
                     // The clone is merged with the target so tables that exist now but are absent

@@ -181,6 +181,26 @@ namespace GALMETRA.Tests.Data
         }
 
         [Fact]
+        public void UpgradeMakesAForeignKeyTheNewerTemplateAddsSoNoUpgradeIsLeft()
+        {
+            Template older = StationTemplate();
+            Table oldSample = older.GetTableByName("Sample");
+            oldSample.RemoveForeignKey(oldSample.ForeignKeys.Single());
+            DataProvider provider = CreateDatabase(older);
+            AddStations(provider);
+            Template newer = StationTemplate();
+
+            TemplateUpgrade upgrade = provider.Template.GetUpgrade(newer);
+            Assert.Single(upgrade.ForeignKeysToAdd);
+            provider.ApplyUpgrade(upgrade);
+
+            Assert.Single(provider.Template.GetTableByName("Sample").ForeignKeys);
+            Assert.False(provider.Template.GetUpgrade(newer).UpgradeRequired);
+            Assert.Equal(3, provider.ExecuteDataTable(Query.SelectAllFrom(provider.Template.GetTableByName("Station"))).Rows.Count);
+            provider.Disconnect();
+        }
+
+        [Fact]
         public void DecliningToDropRowsForANewRequiredFieldCancelsTheUpgrade()
         {
             DataProvider provider = CreateDatabase(StationTemplate());

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using GALMETRA.AnonymousUsage;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
@@ -45,13 +46,13 @@ namespace GALMETRA.Tests.DomainModel
                 var settings = new NewProjectSettings { CoordinateSystem = new GeographicSystem(), ProjectionUnit = new UnitItem(), UnitIds = new Dictionary<string, int>() };
                 CoreServices.Data.CreateProject(project, settings);
 
-                // Without the provider's base template: applying it to this database loops (see report).
-                CoreServices.Data.ConnectToDatabase(project, false);
-                var unitCategories = CoreServices.Data.General.GetTableData("UnitCategory");
+                // With the provider's base template, as a connection with a template reload makes it.
+                CoreServices.Data.ConnectToDatabase(project, true);
+                var units = CoreServices.Data.General.GetTableData("Unit");
                 var projects = CoreServices.Data.General.GetTableData("projects");
 
-                // The shipped core data holds no unit rows: the table stands with its columns.
-                Assert.True(unitCategories.Columns.Contains("Description"));
+                // The default units of the core data: meters is the length category's base unit.
+                Assert.Contains(units.Rows.Cast<System.Data.DataRow>(), r => "m".Equals(r["ShortName"]) && Convert.ToInt32(r["UnitCategory_Id"]) == 3);
                 Assert.Equal("Core", projects.Rows[0]["Name"]);
                 // The licence stand-in refuses chemistry, so the core template brings no sample tables.
                 Assert.Null(CoreServices.Data.General.Template.GetTableByName("SYS_Sample"));

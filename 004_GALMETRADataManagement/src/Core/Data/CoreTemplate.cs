@@ -18,6 +18,9 @@ namespace GALMETRA.DataManagement.Core.Data
         public static ITemplate GetTemplate(bool chemistryAvailable)
         {
             ITemplate template = new Template();
+            // The version every creation path stamps as ZALNEVEXTemplateVersion ("1"): opening a
+            // project refuses a database of a higher version than this.
+            template.Version = 1;
 
             // The provider's own property table (version stamps), created here as the core
             // template is applied without the provider's base template.
@@ -137,8 +140,10 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(projectLocation, "Unit", DataType.Integer);
             Add(projectLocation, "Projection", DataType.String, 0);
 
-            var projectTemplate = NewTable(template, "tproject", null);
+            // The legacy template rows (ProjectService.UpdateLegacyXML writes ID, Project, Name, XML).
+            var projectTemplate = NewTable(template, "tproject", "ID");
             Reference(projectTemplate, "project", projects);
+            Add(projectTemplate, "Name", DataType.String, 100);
             Add(projectTemplate, "xml", DataType.String, 0);
 
             var projectSettings = NewTable(template, "ProjectSettings", null);
@@ -188,8 +193,9 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(reportSettings, "Data", DataType.String, 0);
 
             // Geology and cross-sections
+            // One correlation per project.
             var geologyCorrelation = NewTable(template, "SYS_GeologicalCorrelation", null);
-            Reference(geologyCorrelation, "Project_Id", projects);
+            geologyCorrelation.SetPrimaryKey(Reference(geologyCorrelation, "Project_Id", projects));
             Add(geologyCorrelation, "Geology_Item_Id", DataType.Integer);
             Add(geologyCorrelation, "Hydrogeology_Item_Id", DataType.Integer);
             Add(geologyCorrelation, "Model_Item_Id", DataType.Integer);
@@ -229,14 +235,12 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(contourVertex, "Z", DataType.Double);
 
             var crossSectionWell = NewTable(template, "xsection_well", null);
-            Reference(crossSectionWell, "xsection", crossSection);
-            Reference(crossSectionWell, "station", station);
+            crossSectionWell.SetPrimaryKey(Reference(crossSectionWell, "xsection", crossSection), Reference(crossSectionWell, "station", station));
             Add(crossSectionWell, "xmap", DataType.Double);
             Add(crossSectionWell, "ymap", DataType.Double);
 
             var crossSectionStation = NewTable(template, "xsection_station", null);
-            Reference(crossSectionStation, "station", station);
-            Reference(crossSectionStation, "layer", layer);
+            crossSectionStation.SetPrimaryKey(Reference(crossSectionStation, "station", station), Reference(crossSectionStation, "layer", layer));
             Add(crossSectionStation, "top_elevation", DataType.Double);
             Add(crossSectionStation, "thickness", DataType.Double);
 
