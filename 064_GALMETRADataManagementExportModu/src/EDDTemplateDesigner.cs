@@ -10,6 +10,7 @@ using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.EDDTemplate;
 using GALMETRA.DataManagement.ExportModule.Properties;
+using UnitItem = GALMETRA.DataManagement.EDDTemplate.UnitItem;
 
 namespace GALMETRA.DataManagement.ExportModule
 {
@@ -688,11 +689,11 @@ namespace GALMETRA.DataManagement.ExportModule
 
         public void ClearRangeRules()
         {
-            RemoveRule(ValidationRule.ValidationRuleType.VALRULE_MaxValue);
-            RemoveRule(ValidationRule.ValidationRuleType.VALRULE_MaxExcl);
-            RemoveRule(ValidationRule.ValidationRuleType.VALRULE_MinValue);
-            RemoveRule(ValidationRule.ValidationRuleType.VALRULE_MinExcl);
-            RemoveRule(ValidationRule.ValidationRuleType.VALRULE_Dynamic);
+            RemoveRule(ValidationRule.ValidationRuleType.LessThanOrEqualTo);
+            RemoveRule(ValidationRule.ValidationRuleType.LessThan);
+            RemoveRule(ValidationRule.ValidationRuleType.GreaterThanOrEqualTo);
+            RemoveRule(ValidationRule.ValidationRuleType.GreaterThan);
+            RemoveRule(ValidationRule.ValidationRuleType.Between);
         }
 
         public void RemoveRule(ValidationRule.ValidationRuleType ruleType)

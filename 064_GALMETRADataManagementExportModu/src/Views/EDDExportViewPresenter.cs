@@ -12,8 +12,6 @@ namespace GALMETRA.DataManagement.ExportModule.Views
     using GALMETRA.DataManagement.Core.Data;
     using GALMETRA.DataManagement.Core;
     using Data;
-    using DataProvider.Providers;
-    using GALMETRA.DataManagement.Core.Module.Views;
     using Mail;
 
     #endregion
@@ -92,10 +90,10 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             {
                 AddFieldToTemplate(KnownFields.SampleAnalysis.ParameterId, table, true);
 
-                m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.ExistOnDatabase, "Parameters");
+                m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Parameters, "Parameters");
 
                 AddFieldToTemplate(KnownFields.Parameter.UnitId, table);
-                m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.ExistOnDatabaseOrEmpty, "Units");
+                m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Units, "Units");
 
                 AddFieldToTemplate(KnownFields.SampleAnalysis.Value, table, true);
             }
@@ -186,46 +184,46 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             // A non-nullable field gets the Required rule even when the column itself is not
             // flagged required.
             if (required || !field.Nullable)
-                m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Required);
+                m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.NotNull);
 
             switch(field.DataType)
             {
-                case DataType.SmallDateTime:
-                    m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Date);
+                case DataType.Date:
+                case DataType.DateTime:
+                    m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.DateTime);
                     break;
-                case DataType.TinyInt:
-                case DataType.Int:
-                case DataType.BigInt:
-                case DataType.Float:
-                case DataType.Decimal:
-                    m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Number);
+                case DataType.Byte:
+                case DataType.SmallInteger:
+                case DataType.Integer:
+                case DataType.BigInteger:
+                case DataType.Single:
+                case DataType.Double:
+                    m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Numeric);
                     // Unit 9102 marks a field held in angular degrees; only then do the names "y"
                     // and "x" get latitude (-90..90) and longitude (-180..180) ranges, and any
                     // other unit leaves just the Number rule.
                     if (field.UnitId == 9102 && field.Name.Equals("y", StringComparison.CurrentCultureIgnoreCase))
-                        m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.NumberRange, "-90,90");
+                        m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Between, "-90,90");
                     else if(field.UnitId == 9102 && field.Name.Equals("x", StringComparison.CurrentCultureIgnoreCase))
-                        m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.NumberRange, "-180,180");
+                        m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Between, "-180,180");
                     break;
-                case DataType.NVarchar:
-                case DataType.VarChar:
-                case DataType.Text:
-                    m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Varchar);
+                case DataType.String:
+                    m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.StringSize, field.Size.ToString());
                     break;
             }
 
             String listName = m_eddTemplateDesigner.BuildListName(field.Name, field.Table.Name, targetSheet.Name);
 
-            // Fields without a list get no value list. With a list, a Drop style gives a List rule
-            // and any other style a Range rule, and both point at the same named list built above.
+            // Fields without a list get no value list. With a list, a required list gives a FromList rule
+            // and any other style a FromOptionalList rule, and both point at the same named list built above.
             if (field.ListId.HasValue)
             {
                 List<String> fieldValues = field.GetListValues(false);
 
-                if (field.ListStyle == ListStyle.Drop)
-                    m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.List, listName);
+                if (field.ListStyle == ListStyle.ListRequired)
+                    m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.FromList, listName);
                 else
-                    m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Range, listName);
+                    m_eddTemplateDesigner.AddRule(ValidationRule.ValidationRuleType.FromOptionalList, listName);
 
                 m_eddTemplateDesigner.AddList(fieldValues, listName);
             }

@@ -434,7 +434,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             this.treeViewCategories.CheckBoxStyle = GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.None;
             resources.ApplyResources(this.treeViewCategories, "treeViewCategories");
             this.treeViewCategories.DynamicSearch = false;
-            this.treeViewCategories.InitialCheckBoxState = GALMETRA.DataManagement.Data.Design.TemplateTreeView.InitialCheckState.Unchecked;
+            this.treeViewCategories.InitialCheckBoxState = GALMETRA.DataManagement.Data.Design.TemplateTreeView.InitialCheckState.NotChecked;
             this.treeViewCategories.Name = "treeViewCategories";
             this.treeViewCategories.ShowInvisibleNodes = false;
             this.treeViewCategories.ShowUnexposedNodes = false;

@@ -14,13 +14,11 @@ using GALMETRA.DataManagement.ExportModule.Properties;
 using GALMETRA.DataManagement.EDDTemplate;
 using GALMETRA.DataManagement.Chemistry.Design;
 using GALMETRA.DataManagement.Infrastructure.Library;
-using GALMETRA.DataManagement.Infrastructure.WinForm;
-using GALMETRA.Helpers.Extensions;
 using GALMETRA.Mail;
 
 using static GALMETRA.DataManagement.Core.AnonymousUsageAPI;
 using ValidationRule = GALMETRA.DataManagement.EDDTemplate.ValidationRule;
-using GALMETRA.DataManagement.Core.Services.Interface;
+using Module = GALMETRA.DataManagement.Core.AnonymousUsageAPI.Module;
 
 namespace GALMETRA.DataManagement.ExportModule.Views
 {
@@ -687,11 +685,11 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                 m_presenter.TemplateDesigner.SetCurrentRules(m_selectedField.Name, m_selectedField.Table.Name, m_selectedField.Table.Alias);
                 if (checkBoxRequired.Checked)
                 {
-                    m_presenter.TemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Required, "");
+                    m_presenter.TemplateDesigner.AddRule(ValidationRule.ValidationRuleType.NotNull, "");
                 }
                 else
                 {
-                    m_presenter.TemplateDesigner.RemoveRule(ValidationRule.ValidationRuleType.Required);
+                    m_presenter.TemplateDesigner.RemoveRule(ValidationRule.ValidationRuleType.NotNull);
                 }
                 UpdateFormTitle();
             }
@@ -764,15 +762,15 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                         checkBoxList.Checked = false;
                         return;
                     }
-                    m_presenter.TemplateDesigner.AddRule(ValidationRule.ValidationRuleType.List, listName);
+                    m_presenter.TemplateDesigner.AddRule(ValidationRule.ValidationRuleType.FromList, listName);
                     m_presenter.TemplateDesigner.AddList(m_selectedField.GetListValues(), listName);
                 }
                 else
                 {
                     // Unticking removes the List and ValuePair rules together with the list
                     // itself.
-                    m_presenter.TemplateDesigner.RemoveRule(ValidationRule.ValidationRuleType.List);
-                    m_presenter.TemplateDesigner.RemoveRule(ValidationRule.ValidationRuleType.ValuePair);
+                    m_presenter.TemplateDesigner.RemoveRule(ValidationRule.ValidationRuleType.FromList);
+                    m_presenter.TemplateDesigner.RemoveRule(ValidationRule.ValidationRuleType.FromOptionalList);
                     m_presenter.TemplateDesigner.RemoveList(listName);
                 }
 
@@ -889,7 +887,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                 // The end value is used only for Between, and it is stored as "start,end", for
                 // example "0,100".
                 if (checkBoxRange.Checked && comboBoxRange.Text.Equals(ValidationRuleDisplayNames.Between))
-                    m_presenter.TemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Range, $"{textBoxRangeStart.Text},{textBoxRangeEnd.Text}");
+                    m_presenter.TemplateDesigner.AddRule(ValidationRule.ValidationRuleType.Between, $"{textBoxRangeStart.Text},{textBoxRangeEnd.Text}");
 
                 UpdateFormTitle();
             }
@@ -1296,11 +1294,11 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             checkBoxNumeric.Checked = m_selectedField.IsNumeric();
 
             // A field with a list is checked by default. The user can only untick it when the list
-            // style is TypeIn.
+            // style is ListOptional.
             if ((m_selectedField.ListId != null) && (m_selectedField.ListId > 0))
             {
                 checkBoxList.Checked = true;
-                checkBoxList.Enabled = m_selectedField.ListStyle == ListStyle.TypeIn ? true : false;
+                checkBoxList.Enabled = m_selectedField.ListStyle == ListStyle.ListOptional ? true : false;
             }
             else
             {
@@ -1324,7 +1322,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             {
                 switch (rule.Type)
                 {
-                    case ValidationRule.ValidationRuleType.Required:
+                    case ValidationRule.ValidationRuleType.NotNull:
                         checkBoxRequired.Checked = true;
                         break;
                     case ValidationRule.ValidationRuleType.Numeric:
@@ -1336,9 +1334,9 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                     // A comparison rule stores a single value in the start box, so the end box and
                     // "and" label are hidden.
                     case ValidationRule.ValidationRuleType.GreaterThan:
-                    case ValidationRule.ValidationRuleType.GreaterThanOrEqual:
+                    case ValidationRule.ValidationRuleType.GreaterThanOrEqualTo:
                     case ValidationRule.ValidationRuleType.LessThan:
-                    case ValidationRule.ValidationRuleType.LessThanOrEqual:
+                    case ValidationRule.ValidationRuleType.LessThanOrEqualTo:
                         {
                             checkBoxRange.Checked = true;
                             string data = m_presenter.TemplateDesigner.GetRuleData(rule.Type);
@@ -1350,10 +1348,10 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                         }
                     // Range data is "start,end" split at the first comma. For example, "0,100"
                     // gives a start of "0" and an end of "100".
-                    case ValidationRule.ValidationRuleType.Range:
+                    case ValidationRule.ValidationRuleType.Between:
                         {
                             checkBoxRange.Checked = true;
-                            string data = m_presenter.TemplateDesigner.GetRuleData(ValidationRule.ValidationRuleType.Range);
+                            string data = m_presenter.TemplateDesigner.GetRuleData(ValidationRule.ValidationRuleType.Between);
                             comboBoxRange.Text = ValidationRuleDisplayNames.Between;
                             textBoxRangeStart.Text = data.Substring(0, data.IndexOf(','));
                             textBoxRangeEnd.Text = data.Substring(data.IndexOf(',') + 1);
@@ -1367,12 +1365,12 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                         }
                     // These rule types are listed so they don't reach the default branch. They
                     // have no control in this panel.
-                    case ValidationRule.ValidationRuleType.ValuePair:
-                    case ValidationRule.ValidationRuleType.List:
-                    case ValidationRule.ValidationRuleType.HasValue:
+                    case ValidationRule.ValidationRuleType.FromOptionalList:
+                    case ValidationRule.ValidationRuleType.FromList:
+                    case ValidationRule.ValidationRuleType.StringSize:
                     case ValidationRule.ValidationRuleType.DateTime:
-                    case ValidationRule.ValidationRuleType.DateTimeWithoutSeconds:
-                    case ValidationRule.ValidationRuleType.DateTimeOrDate:
+                    case ValidationRule.ValidationRuleType.Parameters:
+                    case ValidationRule.ValidationRuleType.Units:
                         break;
                     // Any rule type not handled above stops the load with an ArgumentException.
                     default:
@@ -1392,7 +1390,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             if (comboBoxRange.Text.Equals(ValidationRuleDisplayNames.Between))
             {
                 m_presenter.TemplateDesigner.AddRule(
-                    ValidationRule.ValidationRuleType.Range,
+                    ValidationRule.ValidationRuleType.Between,
                     $"{textBoxRangeStart.Text},{textBoxRangeEnd.Text}");
             }
             else
@@ -1414,13 +1412,13 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             {
                 case ValidationRule.ValidationRuleType.GreaterThan:
                     return ValidationRuleDisplayNames.GreaterThan;
-                case ValidationRule.ValidationRuleType.GreaterThanOrEqual:
+                case ValidationRule.ValidationRuleType.GreaterThanOrEqualTo:
                     return ValidationRuleDisplayNames.GreaterThanOrEqualTo;
                 case ValidationRule.ValidationRuleType.LessThan:
                     return ValidationRuleDisplayNames.LessThan;
-                case ValidationRule.ValidationRuleType.LessThanOrEqual:
+                case ValidationRule.ValidationRuleType.LessThanOrEqualTo:
                     return ValidationRuleDisplayNames.LessThanOrEqualTo;
-                case ValidationRule.ValidationRuleType.Range:
+                case ValidationRule.ValidationRuleType.Between:
                     return ValidationRuleDisplayNames.Between;
                 default:
                     throw new ArgumentException(Resources.ErrorNotRangeType, nameof(rangeValidationRuleType));
@@ -1439,7 +1437,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             }
             if (rangeType == ValidationRuleDisplayNames.GreaterThanOrEqualTo)
             {
-                return ValidationRule.ValidationRuleType.GreaterThanOrEqual;
+                return ValidationRule.ValidationRuleType.GreaterThanOrEqualTo;
             }
             if (rangeType == ValidationRuleDisplayNames.LessThan)
             {
@@ -1447,11 +1445,11 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             }
             if (rangeType == ValidationRuleDisplayNames.LessThanOrEqualTo)
             {
-                return ValidationRule.ValidationRuleType.LessThanOrEqual;
+                return ValidationRule.ValidationRuleType.LessThanOrEqualTo;
             }
             if (rangeType == ValidationRuleDisplayNames.Between)
             {
-                return ValidationRule.ValidationRuleType.Range;
+                return ValidationRule.ValidationRuleType.Between;
             }
 
             throw new ArgumentException(Resources.ErrorNotValidationRuleType, nameof(rangeType));

@@ -40,7 +40,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                 var publishDestination = new PublishDestinationInfo();
                 // Starts on the hosted FTP destination, matching the radio button that the
                 // designer checks.
-                publishDestination.DestinationType = OnlinePublishDestinationType.AltalixFtp;          
+                publishDestination.DestinationType = OnlinePublishDestinationType.SWSFTP;          
                 // Default link folder is the project name, an underscore, then the template file
                 // name without extension. For example, project "Harbor" and template
                 // "C:\T\Wells.xml" give "Harbor_Wells".
@@ -400,7 +400,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                 // checked. Only the newly checked button updates the GUI.
                 if (radioButtonALTALIXFtp.Checked)
                 {
-                    UpdateGui(OnlinePublishDestinationType.AltalixFtp);
+                    UpdateGui(OnlinePublishDestinationType.SWSFTP);
                 }
             }
             catch (Exception ex)
@@ -416,7 +416,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                 // Same rule as the hosted FTP handler: the button being unchecked does nothing.
                 if (radiobuttonPublicFtp.Checked)
                 {
-                    UpdateGui(OnlinePublishDestinationType.PublicFtp);
+                    UpdateGui(OnlinePublishDestinationType.PublicFTP);
                 }
             }
             catch (Exception ex)
@@ -553,12 +553,12 @@ namespace GALMETRA.DataManagement.ExportModule.Views
 
             switch (destinationType)
             {
-                case OnlinePublishDestinationType.LocalFolder:
+                case OnlinePublishDestinationType.Folder:
                     panelFolder.Visible = true;
                     panelPublicFTP.Visible = false;
                     break;
 
-                case OnlinePublishDestinationType.PublicFtp:
+                case OnlinePublishDestinationType.PublicFTP:
                     panelFolder.Visible = false;
                     panelPublicFTP.Visible = true;
                     labelWebUrlSample.Visible = true;
@@ -580,7 +580,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                     textBoxWebURL.ReadOnly = false;
                     break;
 
-                case OnlinePublishDestinationType.AltalixFtp:
+                case OnlinePublishDestinationType.SWSFTP:
                     panelFolder.Visible = false;
                     panelPublicFTP.Visible = true;
                     labelWebUrlSample.Visible = false;
@@ -631,7 +631,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             // For the hosted FTP destination only the link folder, host and folder come from the
             // GUI. Local folder, port and credentials are left as they already are in
             // m_publishDestinationInfo.
-            if (m_publishDestinationInfo.DestinationType == OnlinePublishDestinationType.AltalixFtp)
+            if (m_publishDestinationInfo.DestinationType == OnlinePublishDestinationType.SWSFTP)
             {
                 return;
             }
@@ -750,7 +750,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
         /// </summary>
         private void UpdateOkButton()
         {
-            if (m_publishDestinationInfo.DestinationType == OnlinePublishDestinationType.PublicFtp)
+            if (m_publishDestinationInfo.DestinationType == OnlinePublishDestinationType.PublicFTP)
             {
                 if (!string.IsNullOrWhiteSpace(textBoxLinkFolder.Text) &&
                     !string.IsNullOrWhiteSpace(textBoxWebURL.Text) &&
@@ -768,7 +768,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             }
             else
             {
-                if (m_publishDestinationInfo.DestinationType == OnlinePublishDestinationType.AltalixFtp)
+                if (m_publishDestinationInfo.DestinationType == OnlinePublishDestinationType.SWSFTP)
                 {
                     if (!string.IsNullOrWhiteSpace(textBoxLinkFolder.Text))
                     {

@@ -111,17 +111,17 @@ namespace GALMETRA.DataManagement.ExportModule.Views
         {
             switch (publishInfo.DestinationType)
             {
-                case OnlinePublishDestinationType.MobileDataCollection:
+                case OnlinePublishDestinationType.Folder:
                     publishInfo.LocalFolder = CoreServices.Export.MobileDataCollectionDefaultProjectFolder;
                     break;
-                case OnlinePublishDestinationType.Generic:
+                case OnlinePublishDestinationType.PublicFTP:
                     // Resets the fields to a blank template the user must fill in; only the scheme
                     // is pre-entered.
                     publishInfo.FTPSite.WebURL = "http://";
                     publishInfo.FTPSite.UserName = string.Empty;
                     publishInfo.FTPSite.Password = string.Empty;
                     break;
-                case OnlinePublishDestinationType.VelbeniaOnline:
+                case OnlinePublishDestinationType.SWSFTP:
                     // The copy from SwsFtpInfo replaces the whole FTPSite object, including any
                     // values the user typed before.
                     publishInfo.FTPSite = SwsFtpInfo;
@@ -216,14 +216,14 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             // validate all data fields
             switch (data.DestinationType)
             {
-                case OnlinePublishDestinationType.MobileDataCollection:
+                case OnlinePublishDestinationType.Folder:
                     if (string.IsNullOrEmpty(data.LocalFolder))
                     {
                         errorMessages.Add(Properties.Resources.FileFolderEmpty);
                     }
                     break;
-                case OnlinePublishDestinationType.Generic:
-                case OnlinePublishDestinationType.VelbeniaOnline:
+                case OnlinePublishDestinationType.PublicFTP:
+                case OnlinePublishDestinationType.SWSFTP:
                     if (string.IsNullOrEmpty(data.FTPSite.FTPSite))
                     {
                         errorMessages.Add(Properties.Resources.FtpAddressEmpty);
@@ -255,12 +255,12 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                         }
 
                         //No subfolders on SWS
-                        if (data.DestinationType == OnlinePublishDestinationType.VelbeniaOnline && data.LinkFolder.Contains("/"))
+                        if (data.DestinationType == OnlinePublishDestinationType.SWSFTP && data.LinkFolder.Contains("/"))
                         {
                             errorMessages.Add(Properties.Resources.LinkFolderSwsError);
                         }
 
-                        if (data.DestinationType == OnlinePublishDestinationType.Generic)
+                        if (data.DestinationType == OnlinePublishDestinationType.PublicFTP)
                         {
                             //No starting with "/"
                             if (data.LinkFolder.Substring(0, 1) == "/")
@@ -570,7 +570,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             finally
             {
                 // log all output from the transfer
-                Logger.LogMessage(ftp.LogInfo.ToString(), LoggingLevel.Diagnostic);
+                Logger.LogMessage(ftp.LogInfo.ToString(), LoggingLevel.Debug);
                 
                 ftp.Disconnect();
             }
