@@ -53,10 +53,10 @@ namespace GALMETRA.DataManagement.DatabaseManager
       // The presenter created here is replaced by a new one in OnLoad, so this instance never
       // receives OnViewReady.
       _presenter = new ManageDatabasesViewPresenter {View = this};
-      labelProjects.Text = Resources.NoDatabaseSelectedLabel;
+      labelProjects.Text = Properties.Resources.NoDatabaseSelectedLabel;
 
-      toolStripComboBox.Items.Add(Resources.DeleteDataOnly);
-      toolStripComboBox.Items.Add(Resources.DeleteProjectFolderAndData);
+      toolStripComboBox.Items.Add(Properties.Resources.DeleteDataOnly);
+      toolStripComboBox.Items.Add(Properties.Resources.DeleteProjectFolderAndData);
       // Index 0 makes data-only deletion the default, so folders are deleted only when the user
       // picks the other entry.
       toolStripComboBox.SelectedIndex = 0;
@@ -94,7 +94,7 @@ namespace GALMETRA.DataManagement.DatabaseManager
     {
       // Compared against the resource text, so the combo items and this check must use the same
       // resource string.
-      get { return toolStripComboBox.Text.Equals(Resources.DeleteProjectFolderAndData); }
+      get { return toolStripComboBox.Text.Equals(Properties.Resources.DeleteProjectFolderAndData); }
     }
 
     public DataTable Projects
@@ -113,7 +113,7 @@ namespace GALMETRA.DataManagement.DatabaseManager
 
         // Label takes the database name, so it reads from the picker at the time the table
         // arrives.
-        labelProjects.Text = string.Format(Resources.ProjectsLabel, dataSourcePicker.Database);
+        labelProjects.Text = string.Format(Properties.Resources.ProjectsLabel, dataSourcePicker.Database);
       }
     }
 
@@ -194,12 +194,12 @@ namespace GALMETRA.DataManagement.DatabaseManager
             projPath = ultraGridProjects.ActiveRow.Cells["Path"].Value.ToString();
 
           }
-          result = Common.Messaging.ShowYesNoMessage(string.Format(Resources.DeleteProjectFolderAndDataConfrim, 
+          result = Common.Messaging.ShowYesNoMessage(string.Format(Properties.Resources.DeleteProjectFolderAndDataConfrim, 
             projPath, ultraGridProjects.ActiveRow.Cells["Name"].Value.ToString()));
         }
         else
         {
-          result = Common.Messaging.ShowYesNoMessage(string.Format(Resources.DeleteDataOnlyConfirm, 
+          result = Common.Messaging.ShowYesNoMessage(string.Format(Properties.Resources.DeleteDataOnlyConfirm, 
             ultraGridProjects.ActiveRow.Cells[1].Value.ToString()));
         }
 
@@ -233,7 +233,7 @@ namespace GALMETRA.DataManagement.DatabaseManager
         // even if the user then says No.
         if (DeleteProjectFolder)
         {
-          result = Common.Messaging.ShowYesNoMessage(string.Format(Resources.DeleteAllDataAndFoldersConfirm, dataSourcePicker.Database));
+          result = Common.Messaging.ShowYesNoMessage(string.Format(Properties.Resources.DeleteAllDataAndFoldersConfirm, dataSourcePicker.Database));
 
           FoldersToDelete = new List<string>();
           if (ultraGridProjects.DisplayLayout.Bands[0].Columns.Exists("Path"))
@@ -249,7 +249,7 @@ namespace GALMETRA.DataManagement.DatabaseManager
         else
         {
           result = Common.Messaging.ShowYesNoMessage(string.Format(
-            Resources.DeleteAllDataOnlyConfirm, dataSourcePicker.Database));
+            Properties.Resources.DeleteAllDataOnlyConfirm, dataSourcePicker.Database));
 
         }
 

@@ -37,12 +37,12 @@ namespace GALMETRA.DataManagement.DatabaseManager
     {
       try
       {
-        AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.DataManagement, "Open");
+        AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ManageDatabases, "Open");
 
         // The short-circuit means the close prompt is shown only when a project is open; answering
         // No still opens the manager with the project left open.
         if (BaseServices.Projects.ProjectIsOpen &&
-          Common.Messaging.ShowYesNoMessage(Resources.PromptToCloseProject) == DialogResult.Yes)
+          Common.Messaging.ShowYesNoMessage(Properties.Resources.PromptToCloseProject) == DialogResult.Yes)
         {
           CoreServices.Project.CloseProject();
         }
@@ -52,7 +52,7 @@ namespace GALMETRA.DataManagement.DatabaseManager
         {
           view.ShowDialog();
         }
-        AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.DataManagement, "Close");
+        AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ManageDatabases, "Close");
       }
       catch (Exception x)
       {

@@ -40,7 +40,10 @@ namespace GALMETRA.Tests
                 m_ticks.TryGetValue(form, out int ticks);
                 m_ticks[form] = ++ticks;
                 if (m_seen.Add(form)) Texts.Add(form.GetType().Name + " '" + form.Text + "': " + TextOf(form));
-                if (ticks < 2 || Handle(form, ticks)) continue;
+                bool handled;
+                try { handled = Handle(form, ticks); }
+                catch (Exception ex) { Texts.Add("handler failed: " + ex); handled = false; }
+                if (ticks < 2 || handled) continue;
                 form.DialogResult = form.GetType().Name == "MessageBoxForm" ? DialogResult.OK : DialogResult.Cancel;
                 form.Close();
             }

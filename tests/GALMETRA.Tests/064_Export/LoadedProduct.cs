@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.AnonymousUsage;
+using GALMETRA.Common;
+using GALMETRA.DataManagement.Core;
+using InternalLog = GALMETRA.DataManagement.Internal;
+
+namespace GALMETRA.Tests
+{
+    /// <summary>
+    /// A test product whose ProfileCatalog names the given module DLLs, loaded as the shell loads
+    /// them (DependentModuleLoaderService.Run); the previous product is put back on Dispose.
+    /// Command finds a module's menu or toolbar item in the shell by its text.
+    /// </summary>
+    internal sealed class LoadedProduct : IDisposable
+    {
+        private readonly IProduct m_previous = Product.CurrentProduct;
+
+        public LoadedProduct(string name, params string[] catalog)
+        {
+            Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests." + name);
+            Logger.LogFile = name + ".log";
+            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
+            Product.SetProduct(new TestProduct(name, catalog, "SQLite"));
+            DependentModuleLoaderService.Run();
+        }
+
+        private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+                if (item is ToolStripDropDownItem dropDown)
+                    foreach (ToolStripItem sub in Items(dropDown.DropDownItems)) yield return sub;
+            }
+        }
+
+        /// <summary>The last command added under this text (each load adds its own).</summary>
+        public ToolStripItem Command(string text)
+        {
+            ShellForm shell = ShellForm.Instance;
+            return Items(shell.MainMenuStrip.Items).Concat(Items(shell.MainToolStrip.Items))
+                .Last(i => (i.Text ?? "").Replace("&", "") == text);
+        }
+
+        public void Dispose()
+        {
+            Product.SetProduct(m_previous);
+        }
+    }
+}
