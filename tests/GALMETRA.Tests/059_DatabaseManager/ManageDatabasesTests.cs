@@ -19,7 +19,9 @@ namespace GALMETRA.Tests.DatabaseManager
                 dialogs.Handle = (form, ticks) =>
                 {
                     if (!(form is ManageDatabasesView)) return false;
-                    if (ticks < 3) return true;
+                    // The picker looks for SQL servers in the background; the view stays open until
+                    // that search has reported (Mono has no server enumerator: a message says so).
+                    if (ticks < 3 || (ticks < 40 && !dialogs.Texts.Any(t => t.StartsWith("MessageBoxForm")))) return true;
                     var picker = form.Controls.OfType<DataSourcePicker>().Single();
                     var grid = form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<UltraGrid>()).Single();
                     seen = form.Text + "|" + picker.DataSourceType + "|" + (grid.Rows?.Count ?? 0);
