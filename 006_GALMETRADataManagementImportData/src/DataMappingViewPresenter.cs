@@ -299,7 +299,7 @@ namespace GALMETRA.DataManagement.ImportData
 
             // Dummy project coordinates rule out conversion, so XY fields count only when the
             // project has a real coordinate system.
-            return table.IsStationTable() && field.IsStationXorY() && CoreServices.Projection.ProjectCoordinateSystem.CoordinateType != CoordinateType.DUMMY_COORDS;
+            return table.IsStationTable() && field.IsStationXorY() && CoreServices.Projection.ProjectCoordinateSystem.CoordinateType != CoordinateType.NonEarth;
         }
 
         public bool IsFieldRequired(String tableAlias, String destinationColValue)
@@ -361,7 +361,7 @@ namespace GALMETRA.DataManagement.ImportData
                 (_importer.DataMapping as IDataMappingSampleAnalysis).SourceParameterUnitColumnName = value;
                 // Once the unit column changes, the unit mapping step, when the wizard has one,
                 // reloads its units. The column must be set first because GetSourceUnits reads it.
-                BaseWizardStep stepOfType = View.FormWizard.GetStepOfType<UnitMappingStep>();
+                WizardUserControl stepOfType = View.FormWizard.GetStepOfType<UnitMappingStep>();
                 UnitMappingStep step = stepOfType as UnitMappingStep;
 
                 if (step != null)
@@ -400,7 +400,7 @@ namespace GALMETRA.DataManagement.ImportData
         /// </summary>
         public bool IsProjectionConversionNeeded()
         {
-            if (CoreServices.Data.Projects.GetCoordinateType() == CoordinateType.DUMMY_COORDS)
+            if (CoreServices.Data.Projects.GetCoordinateType() == CoordinateType.NonEarth)
             {
                 _importer.CoordinateTransformationNeeded = false;
                 _importer.CoordinateVerificationNeeded = false;

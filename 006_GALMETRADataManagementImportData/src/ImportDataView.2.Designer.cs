@@ -12,7 +12,7 @@ namespace GALMETRA.DataManagement.ImportData
         /// </summary>
         private IContainer components = null;
 
-        private ToolTip toolTip;
+        private System.Windows.Forms.ToolTip toolTip;
 
         private Label labelStartImportUsingRow;
 

@@ -100,7 +100,7 @@ namespace GALMETRA.DataManagement.ImportData
 
                 this.m_presenter.OnViewReady();
                 // The sample file layout choice is shown only for BetaStation imports.
-                this.panelSampleFileFormat.Visible = this.Importer.ImportType == Constants.ImportTypes.BetaStation;
+                this.panelSampleFileFormat.Visible = this.Importer.ImportType == Constants.ImportTypes.Samples;
                 this.ultraGrid.DisplayLayout.Override.AllowAddNew = Infragistics.Win.UltraWinGrid.AllowAddNew.No;
                 this.ultraGrid.DisplayLayout.Override.AllowUpdate = Infragistics.Win.DefaultableBoolean.False;
                 this.ultraGrid.DisplayLayout.Override.AllowDelete = Infragistics.Win.DefaultableBoolean.False;
@@ -428,7 +428,7 @@ namespace GALMETRA.DataManagement.ImportData
         /// <param name="table">The <see cref="DataTable"/>.</param>
         public void PopulateView(DataTable table)
         {
-            var isText = this.m_presenter.DataSourceType == Core.Import.DataReaderTypes.Text;
+            var isText = this.m_presenter.DataSourceType == Core.Import.DataReaderTypes.TextReader;
             this.groupBoxText.Visible = isText;
             this.groupBoxTables.Visible = !isText;
 
@@ -436,7 +436,7 @@ namespace GALMETRA.DataManagement.ImportData
             // reselected by name.
             this.comboBoxTable.DataSource = this.m_presenter.GetTableNames();
             this.comboBoxTable.SelectedItem = table.TableName;
-            if (this.m_presenter.DataSourceType == Core.Import.DataReaderTypes.Excel)
+            if (this.m_presenter.DataSourceType == Core.Import.DataReaderTypes.ExcelReader)
             {
                 this.groupBoxTables.Text = Properties.Resources.Worksheet;
             }

@@ -67,7 +67,7 @@ namespace GALMETRA.DataManagement.ImportData
         public bool HideHeaderRow()
         {
             // Only Excel and Text sources have a selectable header row.
-            return !(this.DataSourceType == DataReaderTypes.Excel || this.DataSourceType == DataReaderTypes.Text);
+            return !(this.DataSourceType == DataReaderTypes.ExcelReader || this.DataSourceType == DataReaderTypes.TextReader);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace GALMETRA.DataManagement.ImportData
             dataReader.HeaderRow = this.View.HeaderRow;
             dataReader.StartDataRow = this.View.StartDataRow;
             dataReader.ColumnToSplit = this.View.ColumnToSplit;
-            if (dataReader.Type == DataReaderTypes.Text)
+            if (dataReader.Type == DataReaderTypes.TextReader)
             {
                 (dataReader as TextDataReader).Delimiters = this.View.Delimiters;
             }

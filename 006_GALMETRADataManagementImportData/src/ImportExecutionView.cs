@@ -16,6 +16,7 @@ using GALMETRA.DataManagement.Infrastructure.Library;
 using Infragistics.Win.UltraWinGrid;
 using System.Drawing;
 using GALMETRA.DataManagement.ImportData.Properties;
+using Resources = GALMETRA.DataManagement.ImportData.Properties.Resources;
 
 namespace GALMETRA.DataManagement.ImportData
 {
@@ -186,7 +187,7 @@ namespace GALMETRA.DataManagement.ImportData
             tabControlResults.TabPages.Add(summaryTab);
 
             // Add other tabs
-            if (importResults.Result == FileImportResult.FileSchemaNotMatch)
+            if (importResults.Result == FileImportResult.MappingError)
             {
                 // A schema mismatch replaces the summary columns with Error and Details. Only the
                 // first validation issue is shown.
@@ -342,7 +343,7 @@ namespace GALMETRA.DataManagement.ImportData
                                 TreeNode node = new TreeNode(Path.GetFileName(import.File)) { Tag = import };
                                 // ImportSuccessful shows the ok icon (0), ImportError the warning
                                 // icon (2), and any other result the error icon (1).
-                                node.ImageIndex = import.Result == FileImportResult.ImportSuccessful ? 0 : import.Result == FileImportResult.ImportError ? 2 : 1;
+                                node.ImageIndex = import.Result == FileImportResult.Success ? 0 : import.Result == FileImportResult.DataError ? 2 : 1;
                                 node.SelectedImageIndex = node.ImageIndex;
                                 treeViewFiles.Nodes.Add(node);
                             }

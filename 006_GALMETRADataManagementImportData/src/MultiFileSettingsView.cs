@@ -10,8 +10,8 @@ using GALMETRA.DataManagement.ImportData.Properties;
 namespace GALMETRA.DataManagement.ImportData
 {
     /// <summary>
-    /// Wizard step for importing several files. The user picks how duplicate (DOUBLE_DATA) problems
-    /// are resolved, and the choice is stored in the importer's ResolutionSettings.
+    /// Wizard step for importing several files. The user picks how duplicates
+    /// (TableContainsDuplication_ReplaceOrReject) are resolved, and the choice is stored in the importer's ResolutionSettings.
     /// </summary>
     public class MultiFileSettingsView : WizardUserControl
     {
@@ -33,8 +33,8 @@ namespace GALMETRA.DataManagement.ImportData
             _importer = importer;
             // Only these two choices are offered. Index 0 makes DataOverlap the default until a
             // stored choice is restored.
-            comboBoxDuplicateAction.Items.Add(ValidationUserSelection.DataOverlap);
-            comboBoxDuplicateAction.Items.Add(ValidationUserSelection.LabIDInUse);
+            comboBoxDuplicateAction.Items.Add(ValidationUserSelection.Replace);
+            comboBoxDuplicateAction.Items.Add(ValidationUserSelection.Reject);
             comboBoxDuplicateAction.SelectedIndex = 0;
         }
 
@@ -43,11 +43,11 @@ namespace GALMETRA.DataManagement.ImportData
         {
             try
             {
-                if (_importer.ResolutionSettings.ContainsKey(ValidationLogActionRequiredType.DOUBLE_DATA))
+                if (_importer.ResolutionSettings.ContainsKey(ValidationLogActionRequiredType.TableContainsDuplication_ReplaceOrReject))
                 {
                     // A stored choice is restored only when one exists. Otherwise the current
                     // selection stays.
-                    comboBoxDuplicateAction.SelectedItem = _importer.ResolutionSettings[ValidationLogActionRequiredType.DOUBLE_DATA];
+                    comboBoxDuplicateAction.SelectedItem = _importer.ResolutionSettings[ValidationLogActionRequiredType.TableContainsDuplication_ReplaceOrReject];
                 }
             }
             catch (Exception ex)
@@ -67,15 +67,15 @@ namespace GALMETRA.DataManagement.ImportData
             {
                 // Overwrites an existing entry and adds one otherwise, so the key holds exactly
                 // one choice.
-                if (_importer.ResolutionSettings.ContainsKey(ValidationLogActionRequiredType.DOUBLE_DATA))
+                if (_importer.ResolutionSettings.ContainsKey(ValidationLogActionRequiredType.TableContainsDuplication_ReplaceOrReject))
                 {
                     // The combo is a DropDownList holding only ValidationUserSelection items, with
                     // one selected from construction, so the cast applies.
-                    _importer.ResolutionSettings[ValidationLogActionRequiredType.DOUBLE_DATA] = (ValidationUserSelection)comboBoxDuplicateAction.SelectedItem;
+                    _importer.ResolutionSettings[ValidationLogActionRequiredType.TableContainsDuplication_ReplaceOrReject] = (ValidationUserSelection)comboBoxDuplicateAction.SelectedItem;
                 }
                 else
                 {
-                    _importer.ResolutionSettings.Add(ValidationLogActionRequiredType.DOUBLE_DATA, (ValidationUserSelection)comboBoxDuplicateAction.SelectedItem);
+                    _importer.ResolutionSettings.Add(ValidationLogActionRequiredType.TableContainsDuplication_ReplaceOrReject, (ValidationUserSelection)comboBoxDuplicateAction.SelectedItem);
                 }
 
                 // The step finishes only after the choice is stored. On any exception the error is

@@ -87,7 +87,7 @@ namespace GALMETRA.DataManagement.EDDLoader
         /// <summary>
         /// Coordinate Type of the Open Project
         /// </summary>
-        public CoordinateType ProjectCoordinateType { get; set; } = CoordinateType.None;
+        public CoordinateType ProjectCoordinateType { get; set; } = default(CoordinateType);
 
         /// <summary>
         /// Coordinate System Id of the Open Project
@@ -146,7 +146,7 @@ namespace GALMETRA.DataManagement.EDDLoader
         /// <param name="success">Was the operation successfull or not?</param>
         private void FireValidatedEvent(string messageValidation, string messageValidationLog, bool success)
         {
-            ValidationResultType validationResult = success ? ValidationResultType.Success : ValidationResultType.Error;
+            ValidationResultType validationResult = success ? ValidationResultType.Ok : ValidationResultType.Error;
 
             Validated?.Invoke(new ValidationLog(validationResult, messageValidation, messageValidationLog));
         }
@@ -170,7 +170,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             var messageValidation = Resources.msgValidationValidSelectedFile;
             var messageValidationLog = "";
             var success = true;
-            var log = new ValidationLog(ValidationResultType.Success, messageValidation, messageValidationLog);
+            var log = new ValidationLog(ValidationResultType.Ok, messageValidation, messageValidationLog);
 
             if (!File.Exists(m_selectedFile))
             {
@@ -676,7 +676,7 @@ namespace GALMETRA.DataManagement.EDDLoader
 
             var dataTableHasCoordinates = dataTable.Columns.Contains(StationXField) || dataTable.Columns.Contains(StationYField);
 
-            if (this.ProjectCoordinateType == CoordinateType.None || this.ProjectCoordinateSystemId == -1)
+            if (this.ProjectCoordinateType == default(CoordinateType) || this.ProjectCoordinateSystemId == -1)
             { return false; }
 
             if (coordinateSystem.Id == 4326) { return false; } 

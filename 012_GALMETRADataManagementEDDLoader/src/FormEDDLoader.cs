@@ -96,8 +96,8 @@ namespace GALMETRA.DataManagement.EDDLoader
                 InitializeComponent();
                 comboBoxDuplicates.DataSource = new Dictionary<ValidationUserSelection, string>
                 {
-                    { ValidationUserSelection.ReplaceExistingRecords, Properties.Resources.DuplicateResolutionReplace },
-                    { ValidationUserSelection.RejectAll, Properties.Resources.DuplicateResolutionReject },
+                    { ValidationUserSelection.Replace, Properties.Resources.DuplicateResolutionReplace },
+                    { ValidationUserSelection.Reject, Properties.Resources.DuplicateResolutionReject },
                     { ValidationUserSelection.SkipFile, Properties.Resources.DuplicateResolutionSkipFile },
                 }.ToList();
                 comboBoxDuplicates.ValueMember = "Key";
@@ -209,7 +209,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             m_projectCoordinateSystem = _projectionService.ProjectCoordinateSystem;
             projectionSelector.SelectCoordinateSystem(m_projectCoordinateSystem);
 
-            bool isLocal = m_projectCoordinateSystem.CoordinateType == GALMETRA.DataManagement.Core.Services.CoordinateType.Local;
+            bool isLocal = m_projectCoordinateSystem.CoordinateType == GALMETRA.DataManagement.Core.Services.CoordinateType.NonEarth;
             projectionSelector.EnableCoordinateSystemChange(!isLocal);
             panelLocation.Visible = false;
         }
@@ -449,7 +449,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                     {
                         filesSkipped++;
                     }
-                    else if (_validationLogs[importer].Last().ValidationResultType != ValidationResultType.Success)
+                    else if (_validationLogs[importer].Last().ValidationResultType != ValidationResultType.Ok)
                     {
                         filesSkipped++;
                     }
@@ -476,7 +476,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                             switch (log.ValidationResultType)
                             {
                                 case ValidationResultType.Error:    icon = "✘"; break;
-                                case ValidationResultType.Success:  icon = "✔"; break;
+                                case ValidationResultType.Ok:  icon = "✔"; break;
                                 default:                            icon = "!"; break;
                             }
                             text.AppendLine($"\t{icon} {log.ValidationIssue} \t{log.ValidationLogDescription}");
@@ -599,7 +599,7 @@ namespace GALMETRA.DataManagement.EDDLoader
         {
             validator.AutoResolutions.Clear();
             validator.AutoResolutions.Add(
-                ValidationLogActionRequiredType.DuplicateExactMatchInCurrentProject,
+                ValidationLogActionRequiredType.TableContainsDuplication_ReplaceOrReject,
                 (ValidationUserSelection)comboBoxDuplicates.SelectedValue);
         }
 
@@ -925,7 +925,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                             importer.Commit();
                             // This Success entry is what ButtonSummary_Click uses to count the
                             // file as imported.
-                            _validationLogs[importer].Add(new ValidationLog(ValidationResultType.Success, Properties.Resources.MultiFileImportFileImported));
+                            _validationLogs[importer].Add(new ValidationLog(ValidationResultType.Ok, Properties.Resources.MultiFileImportFileImported));
                             AddValidationToGrid(fileName, Properties.Resources.MultiFileImportFileImported, Properties.Resources.check);
                         }
                         // Only files that reach the data-content check advance the bar, so it may

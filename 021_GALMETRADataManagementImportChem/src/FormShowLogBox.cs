@@ -77,7 +77,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
         {
             foreach (ValidationLog log in ValidationLogs)
             {
-                if (log.ValidationResultType == ValidationResultType.Error || (log.ValidationResultType == ValidationResultType.QuestionVersioning && log.ValidationUserSelection == ValidationUserSelection.NoUserSelection))
+                if (log.ValidationResultType == ValidationResultType.Error || (log.ValidationResultType == ValidationResultType.Warning && log.ValidationUserSelection == ValidationUserSelection.Select))
                 {
                     return true;
                 }
@@ -99,7 +99,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 
             foreach (ValidationLog log in ValidationLogs)
             {
-                if (log.ValidationResultType == ValidationResultType.QuestionVersioning)
+                if (log.ValidationResultType == ValidationResultType.Warning)
                 {
                     questions = questions + 1;
                     continue;
@@ -248,7 +248,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             {
                 var validationAction = e.Row.Cells[GridColumn.ActionRequiredType].Value;
 
-                if (validationAction == null || Convert.ToInt32(validationAction).Equals((int)ValidationLogActionRequiredType.Undo) || Convert.ToInt32(validationAction).Equals((int)ValidationLogActionRequiredType.NotValidate))
+                if (validationAction == null || Convert.ToInt32(validationAction).Equals((int)ValidationLogActionRequiredType.NoUserActionNeeded) || Convert.ToInt32(validationAction).Equals((int)ValidationLogActionRequiredType.NoUserActionNeeded))
                 {
                     e.Row.Cells[GridColumn.UserSelection].Appearance.ForeColor = Color.White;
                 }
@@ -311,46 +311,46 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                         band.Layout.ValueLists.Remove(ValueListUserActionOptions);
                     }
 
-                    if (type == ValidationLogActionRequiredType.AddNovelWChemistriesToStructureFileAppend ||
-                        type == ValidationLogActionRequiredType.AddNovelWChemistryToStructureFileRowsAppend)
+                    if (type == ValidationLogActionRequiredType.StationMissingInDB_AppendOrReject ||
+                        type == ValidationLogActionRequiredType.ListItem_AppendOrReject)
                     {
                         var list = e.Cell.Band.Layout.ValueLists.Add(ValueListUserActionOptions);
                         // Every list starts with NoUserSelection shown as blank, so an unanswered
                         // row still counts as unanswered.
-                        list.ValueListItems.Add(ValidationUserSelection.NoUserSelection, string.Empty);
-                        list.ValueListItems.Add(ValidationUserSelection.AppendToSelection,
+                        list.ValueListItems.Add(ValidationUserSelection.Select, string.Empty);
+                        list.ValueListItems.Add(ValidationUserSelection.Append,
                             Properties.Resources.dropdownOptionAppend);
-                        list.ValueListItems.Add(ValidationUserSelection.RejectProperties,
+                        list.ValueListItems.Add(ValidationUserSelection.Reject,
                             Properties.Resources.dropdownOptionReject);
                         band.Columns[GridColumn.UserSelection].ValueList = band.Layout.ValueLists[ValueListUserActionOptions];
                         e.Cell.Row.Cells[GridColumn.UserSelection].Activation = Infragistics.Win.UltraWinGrid.Activation.AllowEdit;
                     }
-                    else if (type == ValidationLogActionRequiredType.BatchesRegistrationMultipleConfirmations)
+                    else if (type == ValidationLogActionRequiredType.UserConfirmationRequired)
                     {
                         var list = e.Cell.Band.Layout.ValueLists.Add(ValueListUserActionOptions);
-                        list.ValueListItems.Add(ValidationUserSelection.NoUserSelection, string.Empty);
-                        list.ValueListItems.Add(ValidationUserSelection.UserConfirmation,
+                        list.ValueListItems.Add(ValidationUserSelection.Select, string.Empty);
+                        list.ValueListItems.Add(ValidationUserSelection.Agreed,
                             Properties.Resources.UserConfirmation);
                         band.Columns[GridColumn.UserSelection].ValueList = band.Layout.ValueLists[ValueListUserActionOptions];
                         e.Cell.Row.Cells[GridColumn.UserSelection].Activation = Infragistics.Win.UltraWinGrid.Activation.AllowEdit;
                     }
-                    else if (type == ValidationLogActionRequiredType.BatchChemistryMultipleUpdates)
+                    else if (type == ValidationLogActionRequiredType.TableContainsDuplication_ReplaceOrReject)
                     {
                         var list = e.Cell.Band.Layout.ValueLists.Add(ValueListUserActionOptions);
-                        list.ValueListItems.Add(ValidationUserSelection.NoUserSelection, string.Empty);
-                        list.ValueListItems.Add(ValidationUserSelection.UpdateAnyway,
+                        list.ValueListItems.Add(ValidationUserSelection.Select, string.Empty);
+                        list.ValueListItems.Add(ValidationUserSelection.Replace,
                             Properties.Resources.dropdownOptionUpdate);
-                        list.ValueListItems.Add(ValidationUserSelection.RejectProperties,
+                        list.ValueListItems.Add(ValidationUserSelection.Reject,
                             Properties.Resources.dropdownOptionReject);
                         band.Columns[GridColumn.UserSelection].ValueList = band.Layout.ValueLists[ValueListUserActionOptions];
                         e.Cell.Row.Cells[GridColumn.UserSelection].Activation = Infragistics.Win.UltraWinGrid.Activation.AllowEdit;
                     }
-                    else if (type == ValidationLogActionRequiredType.AddNovelWChemistriesToStructureFileOverwrite ||
-                        type == ValidationLogActionRequiredType.AddNovelWChemistryToStructureFileRowsOverwrite)
+                    else if (type == ValidationLogActionRequiredType.RemoveMappedTableRowsWithErrors ||
+                        type == ValidationLogActionRequiredType.RemoveSourceTableRowsWithErrors)
                     {
                         var list = e.Cell.Band.Layout.ValueLists.Add(ValueListUserActionOptions);
-                        list.ValueListItems.Add(ValidationUserSelection.NoUserSelection, string.Empty);
-                        list.ValueListItems.Add(ValidationUserSelection.RejectProperties,
+                        list.ValueListItems.Add(ValidationUserSelection.Select, string.Empty);
+                        list.ValueListItems.Add(ValidationUserSelection.Reject,
                             Properties.Resources.dropdownOptionReject);
                         band.Columns[GridColumn.UserSelection].ValueList = band.Layout.ValueLists[ValueListUserActionOptions];
                         e.Cell.Row.Cells[GridColumn.UserSelection].Activation = Infragistics.Win.UltraWinGrid.Activation.AllowEdit;

@@ -1,4 +1,3 @@
-using GALMETRA.DataManagement.ImportChemicalData.ImportShared;
 
 namespace GALMETRA.DataManagement.ImportChemicalData
 {

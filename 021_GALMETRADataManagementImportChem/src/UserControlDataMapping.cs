@@ -14,7 +14,6 @@ using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.EDDTemplate;
-using GALMETRA.DataProvider;
 
 namespace GALMETRA.DataManagement.ImportChemicalData
 {
@@ -25,6 +24,17 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 		public List<string> LogErrors { get; set; }
 		public bool IsEDDInstance { get; set; }
 		public List<ValidationLog> ValidationLogs { get; set; }
+
+		/// <summary>
+		/// Choices given beforehand by action type (the EDD loader's duplicate rule); they answer
+		/// the matching logs without asking.
+		/// </summary>
+		public Dictionary<ValidationLogActionRequiredType, ValidationUserSelection> AutoResolutions { get; } = new Dictionary<ValidationLogActionRequiredType, ValidationUserSelection>();
+
+		/// <summary>
+		/// Set when an automatic choice skipped the whole file; PerformValidation then fails.
+		/// </summary>
+		public bool FileSkipped { get; private set; }
 
 		/// <summary>
 		/// Last file, sheet and column count the grids were built for; see
@@ -145,11 +155,11 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 			var unitFieldMapping = new FieldMapping
 			{
 				DestinationColumnName = m_unitColumnName,
-				DestinationType = DataType.Lookup,
+				DestinationType = DataType.String,
 			};
 			var destinationDataRow = m_destinationTableStructure.NewRow();
 			destinationDataRow[COLUMN_DESTINATION_FIELD_NAME] = m_unitColumnName;
-			destinationDataRow[COLUMN_DESTINATION_DATA_TYPE] = DataType.Lookup;
+			destinationDataRow[COLUMN_DESTINATION_DATA_TYPE] = DataType.String;
 			destinationDataRow[COLUMN_DESTINATION_TABLE] = DataMappingFormat.SelectedTable.Name;
 			m_destinationTableStructure.Rows.Add(destinationDataRow);
 			return unitFieldMapping;
@@ -295,7 +305,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 				// named exactly Parameter#Unit_ID, ignoring case, maps to it.
 				if(destinationFieldName.Equals(m_unitColumnName, StringComparison.CurrentCultureIgnoreCase) && sourceField.Equals(destinationFieldName, StringComparison.CurrentCultureIgnoreCase))
 				{
-					destinationType = DataType.Lookup.ToString();
+					destinationType = DataType.String.ToString();
 					return true;
 				}
 				
@@ -1133,6 +1143,17 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 					validateDbDup.Validate(ProjectID, DataMappingFormat, FileData);
 				}
 
+				FileSkipped = false;
+				foreach (var validationLog in ValidationLogs.Where(l => AutoResolutions.ContainsKey(l.ValidationLogResultActionRequiredType)))
+				{
+					validationLog.ValidationUserSelection = AutoResolutions[validationLog.ValidationLogResultActionRequiredType];
+					if (validationLog.ValidationUserSelection == ValidationUserSelection.SkipFile)
+					{
+						FileSkipped = true;
+						return false;
+					}
+				}
+
 				// If the user cancels or aborts the log dialog, validation fails and no choice is
 				// applied.
 				if (!ShowValidationLog())
@@ -1142,13 +1163,13 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 				// Each log entry's user choice is applied only after the dialog returns OK.
 				foreach (var validationLog in ValidationLogs)
 				{
-					if (validationLog.ValidationLogResultActionRequiredType == ValidationLogActionRequiredType.Station)
+					if (validationLog.ValidationLogResultActionRequiredType == ValidationLogActionRequiredType.StationMissingInDB_AppendOrReject)
 					{
-						if (validationLog.ValidationUserSelection == ValidationUserSelection.AppendIt)
+						if (validationLog.ValidationUserSelection == ValidationUserSelection.Append)
 						{
 							DataMappingFormat.AutoCreateNewStations = true;
 						}
-						else if (validationLog.ValidationUserSelection == ValidationUserSelection.Remove)
+						else if (validationLog.ValidationUserSelection == ValidationUserSelection.Reject)
 						{
 							//we need to remove all the records from the list that contains this station that we dont want to create on the database
 							DataMappingFormat.AutoCreateNewStations = false;
@@ -1161,13 +1182,13 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 							throw new ArgumentOutOfRangeException("Station Missing can only be appended or rejected, not " + validationLog.ValidationUserSelection);
 						}
 					}
-					else if (validationLog.ValidationLogResultActionRequiredType == ValidationLogActionRequiredType.PrimaryKey)
+					else if (validationLog.ValidationLogResultActionRequiredType == ValidationLogActionRequiredType.TableContainsDuplication_ReplaceOrReject)
 					{
 						if (validationLog.ValidationUserSelection == ValidationUserSelection.Replace)
 						{
 							DataMappingFormat.ReplaceDuplicatedPKsOnSelectedTable = true;
 						}
-						else if (validationLog.ValidationUserSelection == ValidationUserSelection.Remove)
+						else if (validationLog.ValidationUserSelection == ValidationUserSelection.Reject)
 						{
 							// we need to remove all the duplicated records from the list that we dont want to write on the database
 							DataMappingFormat.ReplaceDuplicatedPKsOnSelectedTable = false;
@@ -1179,10 +1200,10 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 							throw new ArgumentOutOfRangeException("Duplications can only be replaced or rejected, not " + validationLog.ValidationUserSelection);
 						}
 					}
-					else if (validationLog.ValidationLogResultActionRequiredType == ValidationLogActionRequiredType.DataTypeCast)
+					else if (validationLog.ValidationLogResultActionRequiredType == ValidationLogActionRequiredType.RemoveMappedTableRowsWithErrors)
 					{
 						// For type errors only Remove acts; any other choice keeps the rows.
-						if (validationLog.ValidationUserSelection == ValidationUserSelection.Remove)
+						if (validationLog.ValidationUserSelection == ValidationUserSelection.Reject)
 						{
 							DataMappingFormat.RemoveRecordsWithErrorsFromSelectedTable();
 						}

@@ -19,11 +19,12 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.WinForms;
-using GALMETRA.DataManagement.Core.WinForms.Controls;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.DomainModel.Interface;
 using GALMETRA.DataManagement.ImportChemicalData.Properties;
 using GALMETRA.DataManagement.Infrastructure.Library;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
+using Resources = GALMETRA.DataManagement.ImportChemicalData.Properties.Resources;
 
 namespace GALMETRA.DataManagement.ImportChemicalData
 {
@@ -442,7 +443,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             string[] fullFields = null;
             object[] fullValues = null;
             var indexOfName = Array.IndexOf(fields, "Name");
-            var s = CoreServices.Stations.GetStationByName(values[indexOfName]?.ToString(), this);
+            var s = BaseServices.Stations.GetStationByName(values[indexOfName]?.ToString(), this);
             if (s == null)
             {
                 if (!fields.Contains("ID"))
@@ -498,7 +499,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             foreach (var k in DataMappingFormat.FKsMissingOnDBByTable.Keys)
             {
                 var tableName = k;
-                var tableParent = CoreServices.TemplateService.Template.GetTableByName(tableName);
+                var tableParent = BaseServices.TemplateService.Template.GetTableByName(tableName);
                 // check if table cannot be included on the parent table because it has required fields with no default value
                 var requiredFields = tableParent.NotNullableFieldNamesOtherThanPks;
 
@@ -604,7 +605,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             }
 
             // Surrounding single quotes are removed only for the service lookup.
-            var newStation = CoreServices.Stations.GetStationByName(stationName.Trim('\''), this);
+            var newStation = BaseServices.Stations.GetStationByName(stationName.Trim('\''), this);
             if (newStation == null)
             {
                 return null;

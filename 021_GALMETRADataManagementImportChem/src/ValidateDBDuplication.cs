@@ -9,7 +9,6 @@ using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.ImportChemicalData.Properties;
 using GALMETRA.DataManagement.DomainModel.Interface;
-using GALMETRA.DataManagement.DomainModel.Interface.Data;
 using Environment = System.Environment;
 
 namespace GALMETRA.DataManagement.ImportChemicalData
@@ -175,7 +174,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             missSamples.AcceptChanges();
 
             // Missing samples have to be skipped by the user. They are never created here.
-            FireValidatedEvent(ValidationResultType.Missing, Resources.SamplesMissingInDb, Resources.SamplesMissing, missSamples, ValidationLogActionRequiredType.SkipDataOrParentDataRecord);
+            FireValidatedEvent(ValidationResultType.Warning, Resources.SamplesMissingInDb, Resources.SamplesMissing, missSamples, ValidationLogActionRequiredType.RemoveMappedTableRowsWithErrors);
                                 
             return false; //---force the end of everything
         }
@@ -253,10 +252,10 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                     }
                 }
 
-                FireValidatedEvent(ValidationResultType.Missing, Resources.msgValidatingStationKeyFromFileAlreadyExists,
+                FireValidatedEvent(ValidationResultType.Warning, Resources.msgValidatingStationKeyFromFileAlreadyExists,
                     string.Format(Properties.Resources.msgLocationDoesNotExistIncludeOrSkip, stationKeyName),
                     ConvertListOfStringToDataTable(m_data.StationsMissingOnDB, stationKeyName),
-                    ValidationLogActionRequiredType.IncludeOrSkip);
+                    ValidationLogActionRequiredType.StationMissingInDB_AppendOrReject);
             }
 
             return true;
@@ -350,7 +349,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                         m_data.FKsMissingOnDBByTable[fk.ReferencedTable.Name][0].Values.Count > 0 && !IsEDDInstance)
                     {
                         string val = string.Format(Resources.msgFieldDoesNotExistOKorCancel, columns);
-                        FireValidatedEvent(ValidationResultType.Information, Resources.InformationIssue, val, missingData, ValidationLogActionRequiredType.CancelImport);
+                        FireValidatedEvent(ValidationResultType.Information, Resources.InformationIssue, val, missingData, ValidationLogActionRequiredType.UserConfirmationRequired);
                     }
                 }
             }
@@ -370,7 +369,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             }
             // The coordinate range check below runs only when the project does not use decimal
             // degrees.
-            bool isUsingDecimalDegrees = CoreServices.Project.GetCurrentProjectCoordinateType() == CoordinateType.DecimalDegrees;
+            bool isUsingDecimalDegrees = CoreServices.Project.GetCurrentProjectCoordinateType() == CoordinateType.Geographic;
             List<string> keyColumns = new List<string>();
             string pkFields = m_data.PKFieldsSeparatedByComma;
             bool existStationWithNullKey = false;
@@ -613,7 +612,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 
                 // The duplicates go to the user, whose confirmation is needed before they are
                 // overwritten.
-                FireValidatedEvent(ValidationResultType.Missing, Resources.ConfirmationIssue, msg , dupRecords, ValidationLogActionRequiredType.IgnoreDuplicates);
+                FireValidatedEvent(ValidationResultType.Warning, Resources.ConfirmationIssue, msg , dupRecords, ValidationLogActionRequiredType.TableContainsDuplication_ReplaceOrReject);
             }
             return true;
         }

@@ -23,7 +23,11 @@ namespace GALMETRA.DataManagement.ImportChemicalData
         Append,
         Agreed,
         Replace,
-        Reject
+        Reject,
+        /// <summary>
+        /// The EDD loader's answer to duplicates: the whole file is left out.
+        /// </summary>
+        SkipFile
     }
 
     /// <summary>

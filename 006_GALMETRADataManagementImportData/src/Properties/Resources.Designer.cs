@@ -1275,5 +1275,53 @@ namespace GALMETRA.DataManagement.ImportData.Properties {
                 return ResourceManager.GetString("Worksheet", resourceCulture);
             }
         }
-    }
+            
+        /// <summary>
+        ///   Looks up a localized string similar to Multiple Files.
+        /// </summary>
+        internal static string MultiFileSettingsTitle {
+            get {
+                return ResourceManager.GetString("MultiFileSettingsTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Some files were not imported. Would you like to save the import summary?.
+        /// </summary>
+        internal static string PromptToSaveImportSummary {
+            get {
+                return ResourceManager.GetString("PromptToSaveImportSummary", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap error_16 {
+            get {
+                object obj = ResourceManager.GetObject("error_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ok_16 {
+            get {
+                object obj = ResourceManager.GetObject("ok_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap sign_warning_16 {
+            get {
+                object obj = ResourceManager.GetObject("sign_warning_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+}
 }

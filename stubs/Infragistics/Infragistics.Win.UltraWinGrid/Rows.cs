@@ -210,7 +210,11 @@ namespace Infragistics.Win.UltraWinGrid
         public bool IsDataCell => true;
         public bool IsFilterRowCell => false;
         public bool IsInEditMode => Grid != null && Grid.IsEditing(this);
-        public bool Activated => Grid?.ActiveCell == this;
+        public bool Activated
+        {
+            get => Grid?.ActiveCell == this;
+            set { if (Grid == null) return; if (value) Grid.ActiveCell = this; else if (Grid.ActiveCell == this) { Grid.View.EndEdit(); Grid.ActiveCell = null; } }
+        }
         public bool Selected { get => Grid?.IsSelected(this) ?? false; set => Grid?.SelectCell(this, value); }
         public bool DroppedDown { get => Grid?.IsDroppedDown(this) ?? false; set => Grid?.DropDown(this, value); }
         public string SelText => IsInEditMode ? Grid.EditSelText : "";

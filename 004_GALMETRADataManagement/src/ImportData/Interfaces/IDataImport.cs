@@ -64,6 +64,26 @@ namespace GALMETRA.DataManagement.ImportData.Interfaces
 
         ImportData.IDataMapping DataMapping { get; set; }
 
+        /// <summary>
+        /// Adds the mapping grid of one template table, filled from the saved mapping when given.
+        /// </summary>
+        DataTable CreateMappingTable(Table tableTemplate, ImportMappingSettings savedMapping);
+
+        /// <summary>
+        /// Builds the mapped tables from the mapping grids, for every file of the import.
+        /// </summary>
+        void SyncDataMapping();
+
+        /// <summary>
+        /// True once more than one file is imported with the same mapping.
+        /// </summary>
+        bool IsMultiFileImport { get; }
+
+        /// <summary>
+        /// Choices given beforehand by action type; they answer the logs of every file.
+        /// </summary>
+        Dictionary<ValidationLogActionRequiredType, ValidationUserSelection> ResolutionSettings { get; }
+
         #endregion
 
         #region Coordinate Transformation

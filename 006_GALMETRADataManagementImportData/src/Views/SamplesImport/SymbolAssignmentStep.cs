@@ -4,6 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
+using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
@@ -67,15 +68,15 @@ namespace GALMETRA.DataManagement.ImportData.Views.SamplesImport
             // sample-analysis table.
             string assignParentTable = KnownTables.SampleAnalysis.Alias;
 
-            if ( activeSymbolGroup.Parameter.Type == ParameterType.eSite )
+            if ( activeSymbolGroup.Parameter.Type == ParameterType.Station )
             {
-                DataTypes dataType = KnownTables.Station[ activeSymbolGroup.Parameter.InternalName ].DataType;
+                Data.DataType dataType = KnownTables.Station[ activeSymbolGroup.Parameter.InternalName ].DataType;
 
                 assignParentTable = KnownTables.Station.Alias;
             }
-            else if ( activeSymbolGroup.Parameter.Type == ParameterType.eSample )
+            else if ( activeSymbolGroup.Parameter.Type == ParameterType.Sample )
             {
-                DataTypes dataType = KnownTables.Sample[ activeSymbolGroup.Parameter.InternalName ].DataType;
+                Data.DataType dataType = KnownTables.Sample[ activeSymbolGroup.Parameter.InternalName ].DataType;
                 assignParentTable = KnownTables.Sample.Alias;
             }
 

@@ -748,9 +748,9 @@ namespace Velroren.MONDTS
 
                                 // Date and time columns are reformatted after the numeric step, so
                                 // each column takes at most one of the two conversions.
-                                if (m_importTable.ColDataType[j] == DataType.DATE
-                                    || m_importTable.ColDataType[j] == DataType.TIME
-                                    || m_importTable.ColDataType[j] == DataType.DATETIME)
+                                if (m_importTable.ColDataType[j] == DataType.Date
+                                    || m_importTable.ColDataType[j] == DataType.Time
+                                    || m_importTable.ColDataType[j] == DataType.DateTime)
                                 {
                                     sData = Util.FormatTime(sData);
                                 }

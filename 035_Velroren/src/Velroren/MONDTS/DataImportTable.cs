@@ -5,7 +5,6 @@ using System.Data.OleDb;
 using System.Globalization;
 
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.Core.Services;
 
 namespace Velroren.MONDTS
@@ -416,11 +415,11 @@ namespace Velroren.MONDTS
                 {
                     return "''";
                 }
-                else if (dType == DataType.Int16)
+                else if (dType == DataType.SmallInteger)
                 {
                     return "null";
                 }
-                else if (dType == DataType.Int32)
+                else if (dType == DataType.Integer)
                 {
                     return "null";
                 }
@@ -573,11 +572,11 @@ namespace Velroren.MONDTS
                     {
                         return "''";
                     }
-                    else if (sDataType == DataType.Int16)
+                    else if (sDataType == DataType.SmallInteger)
                     {
                         return "null";
                     }
-                    else if (sDataType == DataType.Int32)
+                    else if (sDataType == DataType.Integer)
                     {
                         return "null";
                     }
@@ -595,11 +594,11 @@ namespace Velroren.MONDTS
                     {
                         return "'" + Data.Replace("'", "''") + "'";
                     }
-                    else if (sDataType == DataType.Int32)
+                    else if (sDataType == DataType.Integer)
                     {
                         return SqlLiteral(sDataType, Data);
                     }
-                    else if (sDataType == DataType.Int16)
+                    else if (sDataType == DataType.SmallInteger)
                     {
                         return SqlLiteral(sDataType, Data);
                     }
@@ -1279,7 +1278,7 @@ namespace Velroren.MONDTS
             try
             {
                 string strID = "screen_id";
-                Field[] fldPKs = dBTableDef.PrimaryKeyFields;
+                var fldPKs = dBTableDef.PrimaryKeyFields;
                 foreach (Field fld in fldPKs)
                 {
                     if (string.Compare(fld.Name, strID, true) == 0)

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.DataProvider.Design;
 
 
 namespace Velroren.MONDTS

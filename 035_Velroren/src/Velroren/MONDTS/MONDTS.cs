@@ -1,5 +1,4 @@
 using System;
-using GALMETRA.DataManagement.DataProvider;
 
 // WellDTS Importer
 namespace Velroren.MONDTS

@@ -5,6 +5,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Data;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace Velroren.MONDTS
 {
