@@ -1,6 +1,5 @@
 using System;
 using COORDUTILITYLib;
-using GALMETRA.DataManagement.DataProvider;
 
 namespace Velroren.WellDTS
 {
@@ -219,8 +218,9 @@ namespace Velroren.WellDTS
     //*****************************************
     private void InitDSReader()
     {
-      CUSTDATAREADERLib.ICustDataReader tempDSReader = new LASDATAREADERLib.CoLASDataReaderClass() as CUSTDATAREADERLib.ICustDataReader;
-      // The reader comes from an "as" cast, so it is null if the object lacks ICustDataReader.
+      // The LAS reader of the type library (LASDATAREADERLib's CoLASDataReader) is this part's
+      // LASFileReader, which implements the custom-data reader interface.
+      CUSTDATAREADERLib.ICustDataReader tempDSReader = new LASFileReader() as CUSTDATAREADERLib.ICustDataReader;
       m_settings.DSReader.Init(tempDSReader);
     }
 

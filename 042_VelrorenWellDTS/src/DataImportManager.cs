@@ -446,7 +446,7 @@ namespace Velroren.WellDTS
         public string GetStationID = "select ISNULL(max([ID]),0)+1 from station ";
 
         bool[] m_isPKCol = null;
-        System.Data.OleDb.OleDbDataReader m_repeatPKData = null;
+        System.Data.Common.DbDataReader m_repeatPKData = null;
         bool[] m_IsInsertData = null;
 
         Table m_table;
@@ -1450,7 +1450,7 @@ namespace Velroren.WellDTS
             }
         }
 
-        public System.Data.OleDb.OleDbDataReader RepeatPKData
+        public System.Data.Common.DbDataReader RepeatPKData
         {
             set
             {

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Core.Services.BaseServices;
+using GALMETRA.DataManagement.Core.Services;
 
 namespace Velroren.WellDTS
 {

@@ -9,9 +9,6 @@ using GALMETRA.DataManagement.Data;
 using Velroren.WellDTS.Properties;
 using GALMETRA.DataManagement.Data.Design;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.DataProvider;
-using GALMETRA.DataManagement.DataProvider.Design;
-using GALMETRA.DataManagement.DataProvider.ADO;
 
 namespace Velroren.WellDTS
 {

@@ -7,7 +7,7 @@ using System.IO;
 namespace Velroren.WellDTS
 {
     //--- Classes
-    public class LASFileReader
+    public class LASFileReader : CUSTDATAREADERLib.ICustDataReader
     {
         /// <summary>
         /// Each load starts with a fresh data object, so sections from an earlier file do not carry
@@ -36,6 +36,45 @@ namespace Velroren.WellDTS
         {
             return m_data.GetData(tableName).ToArray();
         }
+
+        #region ICustDataReader: the custom-data reader interface WellDataReader reads through
+
+        void CUSTDATAREADERLib.ICustDataReader.LoadData(ref object varFile)
+        {
+            LoadData(varFile as string);
+        }
+
+        /// <summary>
+        /// The file's text outside its sections (~O and other lines).
+        /// </summary>
+        void CUSTDATAREADERLib.ICustDataReader.GetDescription(out string pDescription)
+        {
+            pDescription = m_data.GetOtherInfo();
+        }
+
+        void CUSTDATAREADERLib.ICustDataReader.GetTableList(ref string[] tables)
+        {
+            tables = GetTableList();
+        }
+
+        void CUSTDATAREADERLib.ICustDataReader.GetFields(string table, out CUSTDATAREADERLib.CustField[] fields)
+        {
+            fields = GetFields(table).Select(f => new CUSTDATAREADERLib.CustField
+            {
+                strName = f.m_strName,
+                strDesc = f.m_strDesc,
+                nType = f.m_nType,
+                strUnit = f.m_strUnit,
+                strFormat = f.m_strFormat
+            }).ToArray();
+        }
+
+        void CUSTDATAREADERLib.ICustDataReader.GetData(string table, ref string[] data)
+        {
+            data = GetData(table);
+        }
+
+        #endregion
 
         //--- Private
         CLASReader m_reader;

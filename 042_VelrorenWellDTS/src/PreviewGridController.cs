@@ -8,7 +8,7 @@ namespace Velroren.WellDTS
     using System.Globalization;
     using System.Windows.Forms;
     using GALMETRA.Common;
-    using GALMETRA.DataManagement.Core.Services.BaseServices;
+    using static GALMETRA.DataManagement.Core.Services.BaseServices;
     using GALMETRA.DataManagement.Data;
 
     public class PreviewGridController
@@ -239,7 +239,7 @@ namespace Velroren.WellDTS
             for (int i = 0; i < iCols; i++)
             {
                 WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping;
-                if (TemplateService.Template.GetTableByName(this.m_tblMapping.m_strDstTableName).GetFieldByName(mapping.m_strDstFieldName).DataType == GALMETRA.DataManagement.Data.DataType.STRING)
+                if (TemplateService.Template.GetTableByName(this.m_tblMapping.m_strDstTableName).GetFieldByName(mapping.m_strDstFieldName).DataType == GALMETRA.DataManagement.Data.DataType.String)
                 {
                     flagArray[i] = true;
                     continue;
@@ -578,7 +578,7 @@ namespace Velroren.WellDTS
 
         private bool IsDataTypeCorrectE(int nCol, string str)
         {
-            if ((this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.DOUBLE) || this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.LONG)) && !this.IsNullString(str))
+            if ((this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.Double) || this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.Integer)) && !this.IsNullString(str))
             {
                 try
                 {
@@ -595,7 +595,7 @@ namespace Velroren.WellDTS
 
         private bool IsDataTypeCorrect(int nCol, string str)
         {
-            if ((this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.DOUBLE) || this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.LONG)) && !this.IsNullString(str))
+            if ((this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.Double) || this.m_ColDataType[nCol].Equals(GALMETRA.DataManagement.Data.DataType.Integer)) && !this.IsNullString(str))
             {
                 try
                 {
