@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ServiceProcess;
 using GALMETRA.DataManagement.Core.Properties;
@@ -19,8 +20,16 @@ namespace GALMETRA.DataManagement.Core
         public static void GetLocalSQLServices(ref List<string> names, ref List<string> status)
         {
             // Lists every Windows service on this machine. Only named SQL Server instances are
-            // kept.
-            ServiceController[] scServices = ServiceController.GetServices();
+            // kept. Mono has no service controller: no service, so no SQL Server, is listed there.
+            ServiceController[] scServices;
+            try
+            {
+                scServices = ServiceController.GetServices();
+            }
+            catch (NotImplementedException)
+            {
+                return;
+            }
 
             foreach (ServiceController scTemp in scServices)
             {
