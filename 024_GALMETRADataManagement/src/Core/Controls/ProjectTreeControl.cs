@@ -78,7 +78,7 @@ namespace GALMETRA.DataManagement.Core.Controls
 
         #region IProjectTree
 
-        public IProjectTreeFolder<T> CreateProjectTreeNode<T>(string nodeName, string imageKey, IProjectTreeListener<T> listener, IProjectTreeListener<GALMETRA.DataManagement.Core.Project.IFolder> folderListener, IFolder folder = null)
+        public IProjectTreeFolder<T> CreateProjectTreeNode<T>(string nodeName, string imageKey, IProjectTreeListener<T> listener, IProjectTreeListener<GALMETRA.DataManagement.Core.Project.IFolder> folderListener = null, IFolder folder = null)
         {
             // Each node key is a new GUID, so keys never collide even when node names repeat.
             return new ProjectTreeFolder<T>(ultraTree.Nodes.Add(Guid.NewGuid().ToString(), nodeName), imageKey, folder, listener, folderListener, this);
@@ -89,6 +89,15 @@ namespace GALMETRA.DataManagement.Core.Controls
         public UltraTree UltraTree
         {
             get { return this.ultraTree; }
+        }
+
+        /// <summary>
+        /// Shows or hides the tool strip (collapse, expand and the node filter) above the tree.
+        /// </summary>
+        public bool ToolStripVisible
+        {
+            get { return this.projectToolStrip.Visible; }
+            set { this.projectToolStrip.Visible = value; }
         }
 
         /// <summary>
