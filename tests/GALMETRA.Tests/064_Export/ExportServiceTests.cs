@@ -29,7 +29,7 @@ namespace GALMETRA.Tests.Export
         [Fact]
         public void TheExportServiceWritesATableAndAGridToEachFormat()
         {
-            IProduct previous = Product.CurrentProduct;
+            var state = new ShellState(new TestProduct("ExportTest", new string[0], "SQLite"));
             Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.064");
             Logger.LogFile = "export.log";
             InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
@@ -37,7 +37,6 @@ namespace GALMETRA.Tests.Export
             Directory.CreateDirectory(folder);
             try
             {
-                Product.SetProduct(new TestProduct("ExportTest", new string[0], "SQLite"));
                 DependentModuleLoaderService.Run();
                 IExportService export = CoreServices.Export;
 
@@ -68,7 +67,7 @@ namespace GALMETRA.Tests.Export
             }
             finally
             {
-                Product.SetProduct(previous);
+                state.Dispose();
                 Directory.Delete(folder, true);
             }
         }

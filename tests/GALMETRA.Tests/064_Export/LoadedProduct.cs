@@ -12,19 +12,19 @@ namespace GALMETRA.Tests
 {
     /// <summary>
     /// A test product whose ProfileCatalog names the given module DLLs, loaded as the shell loads
-    /// them (DependentModuleLoaderService.Run); the previous product is put back on Dispose.
+    /// them (DependentModuleLoaderService.Run) into a fresh shell state, which Dispose puts back.
     /// Command finds a module's menu or toolbar item in the shell by its text.
     /// </summary>
     internal sealed class LoadedProduct : IDisposable
     {
-        private readonly IProduct m_previous = Product.CurrentProduct;
+        private readonly ShellState m_state;
 
         public LoadedProduct(string name, params string[] catalog)
         {
+            m_state = new ShellState(new TestProduct(name, catalog, "SQLite"));
             Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests." + name);
             Logger.LogFile = name + ".log";
             InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
-            Product.SetProduct(new TestProduct(name, catalog, "SQLite"));
             DependentModuleLoaderService.Run();
         }
 
@@ -38,7 +38,7 @@ namespace GALMETRA.Tests
             }
         }
 
-        /// <summary>The last command added under this text (each load adds its own).</summary>
+        /// <summary>The last command added under this text.</summary>
         public ToolStripItem Command(string text)
         {
             ShellForm shell = ShellForm.Instance;
@@ -48,7 +48,7 @@ namespace GALMETRA.Tests
 
         public void Dispose()
         {
-            Product.SetProduct(m_previous);
+            m_state.Dispose();
         }
     }
 }
