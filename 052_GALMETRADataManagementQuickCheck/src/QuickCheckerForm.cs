@@ -59,6 +59,7 @@ namespace GALMETRA.DataManagement.QuickChecker
                     m_sheets[log.CellError.TabPageIndex].SelectErrorCell(log.CellError);
                 }
             };
+            listBoxErrors.FormattingEnabled = true;
             listBoxErrors.Format += (s, e) => e.Value = ((ValidationLog)e.ListItem).ValidationLogDescription;
 
             Controls.Add(tabControlSheets);
@@ -66,6 +67,13 @@ namespace GALMETRA.DataManagement.QuickChecker
             Controls.Add(menu);
             MainMenuStrip = menu;
             FormClosed += (s, e) => m_presenter.Close();
+        }
+
+        private void ClearSheets()
+        {
+            tabControlSheets.TabPages.Clear();
+            listBoxErrors.Items.Clear();
+            m_sheets.Clear();
         }
 
         private SheetControl CurrentSheet => tabControlSheets.SelectedIndex < 0 ? null : m_sheets[tabControlSheets.SelectedIndex];
@@ -88,6 +96,8 @@ namespace GALMETRA.DataManagement.QuickChecker
             {
                 if (dialog.ShowDialog(this) != DialogResult.OK) return;
 
+                // The presenter forgets the open file as the new one loads: its sheets go too.
+                ClearSheets();
                 string excelFilePath = dialog.ExcelFileName;
                 if (m_presenter.OpenQuickCheckerFile(dialog.TemplateFileName))
                 {
@@ -160,9 +170,7 @@ namespace GALMETRA.DataManagement.QuickChecker
         /// </summary>
         public void PopulateView(TemplateExcelMappingCollection mapping)
         {
-            tabControlSheets.TabPages.Clear();
-            listBoxErrors.Items.Clear();
-            m_sheets.Clear();
+            ClearSheets();
             foreach (TemplateSheet templateSheet in m_presenter.TemplateSheets)
             {
                 var tableMapping = mapping?.Mappings?.FirstOrDefault(m => m.TemplateTableName == templateSheet.TableName);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
+using System.IO;
 
 using GALMETRA.DataManagement.Core.Import;
 using GALMETRA.DataManagement.Core.Properties;
@@ -48,6 +49,11 @@ namespace GALMETRA.DataManagement.DataSourceReader
             m_tableNames = new List<string>();
             try
             {
+                if (IsOpenXmlWorkbook)
+                {
+                    m_tableNames = GALMETRA.Common.Excel.ExcelReader.ReadSheetNames(m_dataSource);
+                    return;
+                }
                 connection = OpenConnection(connection);
                 allWorksheets = connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
 
@@ -110,10 +116,19 @@ namespace GALMETRA.DataManagement.DataSourceReader
             OleDbConnection connection = null;
 
             m_tableNames = new List<string>();
+            DataSet workbook = null;
             try
             {
-                connection = OpenConnection(connection);
-                allWorksheets = connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                if (IsOpenXmlWorkbook)
+                {
+                    workbook = GALMETRA.Common.Excel.ExcelReader.ReadFile(m_dataSource);
+                    allWorksheets = GetWorksheetNames(workbook);
+                }
+                else
+                {
+                    connection = OpenConnection(connection);
+                    allWorksheets = connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                }
 
                 if (allWorksheets == null || allWorksheets.Rows.Count <= 0)
                 {
@@ -160,7 +175,12 @@ namespace GALMETRA.DataManagement.DataSourceReader
 
                 #region Fetch Data
 
-                using (OleDbDataAdapter adapter = new OleDbDataAdapter(sql, connection))
+                if (workbook != null)
+                {
+                    toReturn = FillFromWorkbook(workbook, HeaderRow - 1, MaxRecords, SelectedTableName);
+                    SetHeaderColumns(ref toReturn);
+                }
+                else using (OleDbDataAdapter adapter = new OleDbDataAdapter(sql, connection))
                 {
                     DataSet ds = new DataSet();
                     // Starts filling at the header row (zero-based), so the header becomes row 0
@@ -232,10 +252,19 @@ namespace GALMETRA.DataManagement.DataSourceReader
             DataTable allWorksheets = null;
             OleDbConnection connection = null;
             m_tableNames = new List<string>();
+            DataSet workbook = null;
             try
             {
-                connection = OpenConnection(connection);
-                allWorksheets = connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                if (IsOpenXmlWorkbook)
+                {
+                    workbook = GALMETRA.Common.Excel.ExcelReader.ReadFile(m_dataSource);
+                    allWorksheets = GetWorksheetNames(workbook);
+                }
+                else
+                {
+                    connection = OpenConnection(connection);
+                    allWorksheets = connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                }
 
                 if (allWorksheets == null || allWorksheets.Rows.Count <= 0)
                 {
@@ -259,6 +288,16 @@ namespace GALMETRA.DataManagement.DataSourceReader
                     if (tables.Values[i])
                     {
                         sql = "Select * from ['" + tableName + "$']";
+                    }
+
+                    if (workbook != null)
+                    {
+                        int rows = workbook.Tables[tableName].Rows.Count;
+                        DataTable sheet = FillFromWorkbook(workbook, Math.Min(HeaderRow, rows) - 1, 1, tableName);
+                        sheet.ExtendedProperties.Add(NUMBER_OF_ROWS, rows);
+                        toReturn.Tables.Add(sheet);
+                        SetHeaderColumns(ref sheet);
+                        continue;
                     }
 
                     using (OleDbDataAdapter adapter = new OleDbDataAdapter(sql, connection))
@@ -438,6 +477,48 @@ namespace GALMETRA.DataManagement.DataSourceReader
                     m_startDataRow = m_headerRow + 1;
                 }
             }
+        }
+
+        /// <summary>
+        /// Mono has no OLE DB providers: .xlsx and .xlsm workbooks are read through
+        /// GALMETRA.Common.Excel, as the chemical-data import does, and .xls through OLE DB.
+        /// </summary>
+        private bool IsOpenXmlWorkbook
+        {
+            get
+            {
+                string extension = Path.GetExtension(m_dataSource).ToLowerInvariant();
+                return extension == ".xlsx" || extension == ".xlsm";
+            }
+        }
+
+        /// <summary>
+        /// The sheet names of a workbook as the OLE DB schema gives them: TABLE_NAME ending in "$".
+        /// </summary>
+        private static DataTable GetWorksheetNames(DataSet workbook)
+        {
+            DataTable worksheets = new DataTable();
+            worksheets.Columns.Add("TABLE_NAME", typeof(string));
+            foreach (DataTable sheet in workbook.Tables)
+            {
+                worksheets.Rows.Add(sheet.TableName + "$");
+            }
+            return worksheets;
+        }
+
+        /// <summary>
+        /// What the OLE DB adapter's Fill(dataSet, startRecord, maxRecords, tableName) gives: at most
+        /// maxRecords rows of the sheet from the zero-based startRecord on.
+        /// </summary>
+        private static DataTable FillFromWorkbook(DataSet workbook, int startRecord, int maxRecords, string tableName)
+        {
+            DataTable sheet = workbook.Tables[tableName];
+            DataTable table = sheet.Clone();
+            for (int i = Math.Max(startRecord, 0); i < sheet.Rows.Count && i - startRecord < maxRecords; i++)
+            {
+                table.ImportRow(sheet.Rows[i]);
+            }
+            return table;
         }
 
         /// <summary>

@@ -3,6 +3,7 @@
 // activation, selection, sorting, deletion, insertion, list drop-downs, data errors).
 using System;
 using System.ComponentModel;
+using System.Data;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -273,8 +274,11 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>Commits the edit in progress and the active row's pending changes to the data source.</summary>
         public void UpdateData()
         {
+            var cm = View.DataSource != null ? BindingContext[View.DataSource] as CurrencyManager : null;
+            // A new row the user entered but left untouched stays uncommitted: it is no record.
+            if (!View.IsCurrentCellDirty && cm?.Current is DataRowView item && item.IsNew && item.Row.Table.Columns.Cast<DataColumn>().All(c => Equals(item.Row[c], c.DefaultValue))) return;
             View.EndEdit();
-            if (View.DataSource != null) (BindingContext[View.DataSource] as CurrencyManager)?.EndCurrentEdit();
+            cm?.EndCurrentEdit();
             if (rowDirty) { rowDirty = false; if (ActiveRow != null) AfterRowUpdate?.Invoke(this, new RowEventArgs(ActiveRow)); }
         }
 

@@ -91,12 +91,14 @@ namespace Infragistics.Win.UltraWinGrid
             DisplayLayout.Bands.Add(band);
             var props = ListBindingHelper.GetListItemProperties(list);
             var children = new List<PropertyDescriptor>();
+            // A table's columns show their captions, as the real grid does.
+            var table = (list as DataView ?? (list as BindingSource)?.List as DataView)?.Table;
             foreach (PropertyDescriptor p in props)
             {
                 if (typeof(IList).IsAssignableFrom(p.PropertyType) && p.PropertyType != typeof(byte[])) { children.Add(p); continue; }
                 var col = template != null && template.Columns.Exists(p.Name) ? template.Columns[p.Name] : new UltraGridColumn(p.Name);
                 col.Property = p;
-                if (col.Header.Caption == col.Key && !string.IsNullOrEmpty(p.DisplayName)) col.Header.Caption = p.DisplayName;
+                if (col.Header.Caption == col.Key && !string.IsNullOrEmpty(p.DisplayName)) col.Header.Caption = table != null && table.Columns.Contains(p.Name) ? table.Columns[p.Name].Caption : p.DisplayName;
                 band.Columns.Insert(col);
             }
             if (template != null) foreach (var c in template.Columns.ToList()) if (c.Property == null && !band.Columns.Exists(c.Key)) band.Columns.Insert(c);
