@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.EDDTemplate;
@@ -189,20 +188,21 @@ namespace GALMETRA.DataManagement.QuickChecker
         }
 
         /// <summary>
-        /// Lists the sheets whose mapping is incomplete and lets the user go on or stop.
+        /// Each sheet whose mapping is incomplete is mapped by hand; Cancel stops the opening.
         /// </summary>
         public bool GetMappingConfirmation(ref TemplateExcelMappingCollection mappings, DataSet excelStructure)
         {
-            var message = new StringBuilder();
             foreach (var tableMapping in mappings.Mappings)
             {
-                if (!tableMapping.MappingCompleted(out string error))
+                if (tableMapping.MappingCompleted(out string error)) continue;
+                using (var form = new TemplateMappingForm((headerRow, startDataRow) => m_presenter.ReadExcelStructure(m_presenter.ExcelFileName, headerRow, startDataRow)))
                 {
-                    message.AppendLine(tableMapping.TemplateTableAlias + ":").AppendLine(error);
+                    form.UpdateMappingView(tableMapping, excelStructure, tableMapping.ExcelHeaderRow, tableMapping.ExcelStartDataRow, tableMapping.TemplateTableAlias, tableMapping.ExcelTableName);
+                    if (form.ShowDialog(this) != DialogResult.OK) return false;
+                    form.GetTableMapping();
                 }
             }
-            if (message.Length == 0) return true;
-            return MessageBox.Show(this, message.ToString(), Text, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK;
+            return true;
         }
 
         /// <summary>

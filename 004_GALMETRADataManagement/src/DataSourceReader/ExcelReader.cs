@@ -116,19 +116,10 @@ namespace GALMETRA.DataManagement.DataSourceReader
             OleDbConnection connection = null;
 
             m_tableNames = new List<string>();
-            DataSet workbook = null;
+            DataSet workbook;
             try
             {
-                if (IsOpenXmlWorkbook)
-                {
-                    workbook = GALMETRA.Common.Excel.ExcelReader.ReadFile(m_dataSource);
-                    allWorksheets = GetWorksheetNames(workbook);
-                }
-                else
-                {
-                    connection = OpenConnection(connection);
-                    allWorksheets = connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
-                }
+                allWorksheets = OpenWorksheets(ref connection, out workbook);
 
                 if (allWorksheets == null || allWorksheets.Rows.Count <= 0)
                 {
@@ -252,19 +243,10 @@ namespace GALMETRA.DataManagement.DataSourceReader
             DataTable allWorksheets = null;
             OleDbConnection connection = null;
             m_tableNames = new List<string>();
-            DataSet workbook = null;
+            DataSet workbook;
             try
             {
-                if (IsOpenXmlWorkbook)
-                {
-                    workbook = GALMETRA.Common.Excel.ExcelReader.ReadFile(m_dataSource);
-                    allWorksheets = GetWorksheetNames(workbook);
-                }
-                else
-                {
-                    connection = OpenConnection(connection);
-                    allWorksheets = connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
-                }
+                allWorksheets = OpenWorksheets(ref connection, out workbook);
 
                 if (allWorksheets == null || allWorksheets.Rows.Count <= 0)
                 {
@@ -490,6 +472,22 @@ namespace GALMETRA.DataManagement.DataSourceReader
                 string extension = Path.GetExtension(m_dataSource).ToLowerInvariant();
                 return extension == ".xlsx" || extension == ".xlsm";
             }
+        }
+
+        /// <summary>
+        /// The worksheets as the OLE DB schema lists them. An .xlsx or .xlsm workbook is read whole
+        /// into workbook instead, and no connection is opened.
+        /// </summary>
+        private DataTable OpenWorksheets(ref OleDbConnection connection, out DataSet workbook)
+        {
+            workbook = null;
+            if (IsOpenXmlWorkbook)
+            {
+                workbook = GALMETRA.Common.Excel.ExcelReader.ReadFile(m_dataSource);
+                return GetWorksheetNames(workbook);
+            }
+            connection = OpenConnection(connection);
+            return connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
         }
 
         /// <summary>

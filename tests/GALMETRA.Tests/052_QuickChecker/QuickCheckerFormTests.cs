@@ -43,9 +43,30 @@ namespace GALMETRA.Tests.QuickChecker
             return sheet;
         }
 
+        private string WriteTemplate()
+        {
+            var template = new DataTemplate();
+            template.Sheets.Add(Sheet());
+            string path = Path.Combine(m_folder, "edd.tmpl");
+            template.SaveTemplate(path);
+            return path;
+        }
+
+        private string WriteWorkbook(string sheet, params string[][] cells)
+        {
+            var workbook = new Workbook(WorkbookFormat.Excel2007);
+            Worksheet worksheet = workbook.Worksheets.Add(sheet);
+            for (int r = 0; r < cells.Length; r++)
+                for (int c = 0; c < cells[r].Length; c++)
+                    worksheet.Rows[r].Cells[c].Value = cells[r][c];
+            string path = Path.Combine(m_folder, sheet + ".xlsx");
+            workbook.Save(path);
+            return path;
+        }
+
         // Answers each modal window the form opens while the action runs: the open dialog gets the
-        // two files, message boxes are noted and closed.
-        private static List<string> WithDialogs(Action action, string template, string excel)
+        // two files, the mapping form is handed to map, message boxes are noted and closed.
+        private static List<string> WithDialogs(Action action, string template, string excel, Action<TemplateMappingForm> map = null)
         {
             var messages = new List<string>();
             var timer = new Timer { Interval = 100 };
@@ -58,6 +79,11 @@ namespace GALMETRA.Tests.QuickChecker
                         form.Controls.Find("textBoxTemplateFile", true)[0].Text = template;
                         form.Controls.Find("textBoxExcel", true)[0].Text = excel;
                         ((Button)form.Controls.Find("btnOK", true)[0]).PerformClick();
+                    }
+                    else if (form is TemplateMappingForm mapping && map != null)
+                    {
+                        map(mapping);
+                        ((Button)mapping.AcceptButton).PerformClick();
                     }
                     else
                     {
@@ -84,17 +110,8 @@ namespace GALMETRA.Tests.QuickChecker
         [Fact]
         public void AnExcelWorkbookIsCheckedSavedReopenedAndSubmitted()
         {
-            var template = new DataTemplate();
-            template.Sheets.Add(Sheet());
-            string templatePath = Path.Combine(m_folder, "edd.tmpl"), excelPath = Path.Combine(m_folder, "samples.xlsx");
-            template.SaveTemplate(templatePath);
-            var workbook = new Workbook(WorkbookFormat.Excel2007);
-            Worksheet worksheet = workbook.Worksheets.Add("Samples");
-            string[][] cells = { new[] { "Name", "Depth (m)" }, new[] { "MW-1", "12.5" }, new[] { "MW-2", "deep" }, new[] { "", "3" } };
-            for (int r = 0; r < cells.Length; r++)
-                for (int c = 0; c < 2; c++)
-                    worksheet.Rows[r].Cells[c].Value = cells[r][c];
-            workbook.Save(excelPath);
+            string templatePath = WriteTemplate();
+            string excelPath = WriteWorkbook("Samples", new[] { "Name", "Depth (m)" }, new[] { "MW-1", "12.5" }, new[] { "MW-2", "deep" }, new[] { "", "3" });
 
             using (var form = new QuickCheckerForm(m_folder))
             {
@@ -129,6 +146,29 @@ namespace GALMETRA.Tests.QuickChecker
                 File.WriteAllText(broken, "not a workbook");
                 Assert.Single(WithDialogs(() => Click(form, "&File", "&New..."), templatePath, broken));
                 Assert.Empty(form.Controls.OfType<TabControl>().Single().TabPages);
+            }
+        }
+
+        // A workbook whose sheet and name column match nothing is mapped by hand: the sheet is
+        // chosen and each template field given its column.
+        [Fact]
+        public void AWorkbookThatMatchesNothingIsMappedByHand()
+        {
+            string templatePath = WriteTemplate();
+            string excelPath = WriteWorkbook("Data", new[] { "Well", "m" }, new[] { "MW-1", "12.5" }, new[] { "MW-2", "7" });
+
+            using (var form = new QuickCheckerForm(m_folder))
+            {
+                form.Show();
+                WithDialogs(() => Click(form, "&File", "&New..."), templatePath, excelPath, mapping =>
+                {
+                    mapping.Controls.OfType<ComboBox>().Single().SelectedItem = "Data";
+                    var fields = (DataTable)mapping.Controls.OfType<DataGridView>().Single().DataSource;
+                    fields.Rows[0][TemplateMappingViewPresenter.EXCEL_COLUMN_NAME] = "Well";
+                    fields.Rows[1][TemplateMappingViewPresenter.EXCEL_COLUMN_NAME] = "m";
+                });
+                var sheet = (SheetControl)form.Controls.OfType<TabControl>().Single().TabPages[0].Controls[0];
+                Assert.Equal(new object[] { "MW-2", "7" }, sheet.GetGridDataTable().Rows[1].ItemArray);
             }
         }
 

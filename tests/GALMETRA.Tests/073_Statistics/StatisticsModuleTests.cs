@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.StatisticsModule.Statistics.Views;
 using GALMETRA.DataManagement.StatisticsModule.Views;
 using GALMETRA.Tests.ModuleFakes;
 using Xunit;
@@ -44,6 +45,39 @@ namespace GALMETRA.Tests.Statistics
                 var menu = ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
                     .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Last(i => i.Text == "Statistics");
                 Assert.False(menu.Enabled);
+            }
+        }
+
+        // Loaded as the shell loads it, the module's command opens an R console; Run expands the
+        // query macro and shows what R prints for the script.
+        [Fact]
+        public void TheConsoleRunsItsScriptInRWithTheQueryValues()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Value", typeof(double));
+            table.Rows.Add(1.5);
+            table.Rows.Add(DBNull.Value);
+            table.Rows.Add(3.0);
+            var queries = new ServiceFake<IQueryRecordService>();
+            queries.Handlers["GetQuery"] = args => new ServiceFake<IQueryRecord>().Object;
+            queries.Handlers["ExecuteQuery"] = args => table;
+            var services = new ServiceFake<ICoreServiceCollection>();
+            services.Handlers["get_Queries"] = args => queries.Object;
+            using (new ShellState(new TestProduct("StatisticsRunTest", new[] { "GALMETRA.DataManagement.StatisticsModule.dll" }, "SQLite")))
+            {
+                DependentModuleLoaderService.Run();
+                SetInternal(typeof(BaseServices), "Services", services.Object);
+
+                ModuleIdentity.AvailableModules.Single(m => m.Id == "Statistics").ShowTab();
+
+                var console = ShellForm.Instance.MdiChildren.SelectMany(f => f.Controls.OfType<StatisticsConsole>()).Single();
+                var boxes = console.Controls.OfType<SplitContainer>().Single();
+                boxes.Panel1.Controls.OfType<TextBox>().Single().Text = "x <- c(QUERY(Wells(Value)))\nmean(x, na.rm = TRUE)";
+                console.Controls.OfType<ToolStrip>().Single().Items["Run"].PerformClick();
+
+                string output = boxes.Panel2.Controls.OfType<TextBox>().Single().Text;
+                Assert.Contains("> x <- c(1.5, NA, 3)", output);
+                Assert.Contains("[1] 2.25", output);
             }
         }
 
