@@ -39,7 +39,8 @@ namespace Infragistics.Win.UltraWinGrid
         public Selected Selected { get; }
         public RowScrollRegion ActiveRowScrollRegion { get; }
         internal RowScrollRegionsCollection RowScrollRegions { get; }
-        public RowsCollection Rows { get; private set; } = null;
+        /// <summary>Empty (never null) until a data source is bound, as the real grid.</summary>
+        public RowsCollection Rows { get; private set; } = new RowsCollection(null, new object[0], null);
         internal int RowHeight => View.RowTemplate.Height;
 
         object dataSource; string dataMember = "";
@@ -70,7 +71,7 @@ namespace Infragistics.Win.UltraWinGrid
             filterBoxes.Clear();
             View.DataSource = null;
             View.Columns.Clear();
-            Rows = null;
+            Rows = new RowsCollection(null, new object[0], null);
             if (list == null) return;
             var band0 = BuildBand(list, ListBindingHelper.GetListName(list, null), -1, null);
             Rows = new RowsCollection(band0, list, null);
@@ -113,7 +114,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         void List_ListChanged(object sender, ListChangedEventArgs e)
         {
-            if (Rows == null) return;
+            if (Rows?.Band == null) return;
             if (e.ListChangedType == ListChangedType.ItemChanged)
             {
                 if (e.NewIndex >= 0 && e.NewIndex < Rows.List.Count) { var r = Rows.Find(Rows.List[e.NewIndex]); if (r != null) FireInitializeRow(r); }
@@ -407,7 +408,7 @@ namespace Infragistics.Win.UltraWinGrid
         // ---- sorting and filtering ----
         internal void ApplySort(UltraGridBand band)
         {
-            if (band.Index != 0 || Rows == null) return;
+            if (band.Index != 0 || Rows?.Band == null) return;
             View.EndEdit();
             var sorted = band.SortedColumns.Where(c => c.Property != null).ToList();
             if (Rows.List is DataView dv)
@@ -425,7 +426,7 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>Marks the rows that the bands' column filters leave out and hides them.</summary>
         internal void ApplyFilters()
         {
-            if (Rows == null) return;
+            if (Rows?.Band == null) return;
             View.EndEdit();
             var filters = DisplayLayout.Bands[0].ColumnFilters.Active.ToList();
             foreach (var r in Rows) r.IsFilteredOut = !filters.All(f => f.Passes(r));

@@ -163,6 +163,7 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(station, "X", DataType.Double);
             Add(station, "Y", DataType.Double);
             Add(station, "Elevation", DataType.Double);
+            Add(station, "TOC", DataType.Double);
             Add(station, "depth", DataType.Double);
 
             var projectStations = NewTable(template, "pstation", null);

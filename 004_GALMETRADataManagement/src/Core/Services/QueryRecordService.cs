@@ -240,11 +240,12 @@ namespace GALMETRA.DataManagement.Core.Services
 				return null;
 
 			// The new id is the maximum id across all projects plus one, or 1 when the table is
-			// empty or MAX returns no int (for example DBNull). Example: if the largest id is 41,
-			// the new query gets 42. Two inserts running at once can compute the same id.
+			// empty (MAX gives DBNull). Example: if the largest id is 41, the new query gets 42.
+			// The maximum comes back as Int64 from SQLite and Int32 from SQL Server. Two inserts
+			// running at once can compute the same id.
 			Query idQuery = Query.Select(Function.Max(KnownFields.Query.Id));
 			object result = ExecuteScalar(idQuery);
-			if (result is int)
+			if (result != null && result != DBNull.Value)
 			{
 				query.Id = Convert.ToInt32(result) + 1;
 			}

@@ -1,0 +1,286 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.Common;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Data;
+using GALMETRA.DataManagement.Core.Project;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.DomainModel.Entities;
+using InternalLog = GALMETRA.DataManagement.Internal;
+
+namespace GALMETRA.Tests.QueryBuilder
+{
+    /// <summary>
+    /// The shell with its modules loaded as the loader loads them (the core modules and the given
+    /// catalog), on a new SQLite project made and opened as the new-project wizard and the open
+    /// command do: the core template with one station table (water samples of a station), three
+    /// stations and their samples. Modal dialogs the code opens are answered by Dialogs. Disposing
+    /// closes the project and puts the shell state back.
+    /// </summary>
+    internal sealed class ModuleProject : IDisposable
+    {
+        private readonly ShellState m_state;
+
+        public ModuleProject(string name, params string[] catalog)
+        {
+            m_state = new ShellState(new TestProduct(name, catalog, "SQLite"));
+            Folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.Modules", name + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            Logger.LogFileFolder = Folder;
+            Logger.LogFile = "shell.log";
+            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
+            Dialogs = new Dialogs();
+            try
+            {
+                DependentModuleLoaderService.Run();
+                // As the program's Application.Run: the shell window is shown (its load fires the
+                // modules-loaded event) before anything else happens.
+                ShellForm.Instance.Show();
+                Application.DoEvents();
+
+                var project = new ProjectFile
+                {
+                    DataSourceType = "SQLite",
+                    DataSource = Folder,
+                    Database = name + ".db",
+                    UserName = "",
+                    Password = "",
+                    UsesIntegratedSecurity = true,
+                    ProjectFolderPath = Folder,
+                    Name = name
+                };
+                // As the new-project command: the core units first (the wizard offers meters).
+                System.Data.DataSet coreData = CoreServices.Data.GetCoreData();
+                GALMETRA.DataManagement.Core.Units.UnitManagerExtensions.Reload(coreData.Tables["UnitCategory"], coreData.Tables["Unit"]);
+                ITemplate template = CoreServices.Data.GetCoreTemplate();
+                AddWaterSamples(template);
+                var settings = new NewProjectSettings
+                {
+                    TemplatePath = string.Empty,
+                    MergedTemplate = template,
+                    CopyExistingStations = false,
+                    CoordinateSystem = CoordinateSystems.Local,
+                    ProjectionUnit = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters,
+                    UnitIds = new Dictionary<string, int>()
+                };
+                CoreServices.Data.CreateProject(project, settings);
+                project.SaveProjectFile();
+                CoreServices.Project.OpenProjectFile(project.FullProjectPath);
+                if (!CoreServices.Project.ProjectIsOpened)
+                {
+                    throw new InvalidOperationException("The project did not open: " + string.Join(" | ", Dialogs.Seen));
+                }
+                Dialogs.Seen.Clear();
+
+                foreach (string station in new[] { "MW-1", "MW-2", "MW-3" })
+                {
+                    StationIds.Add(AddStation(station));
+                }
+                // Nitrate 2, 4 and 8 at each station: rows above 6 are one per station.
+                Table samples = Samples;
+                foreach (int id in StationIds)
+                {
+                    foreach (double value in new[] { 2.0, 4.0, 8.0 })
+                    {
+                        CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                            new[] { samples["StationID"], samples["SampleDate"], samples["Parameter"], samples["Value"] },
+                            id, new DateTime(2020, 1, (int)value), "Nitrate", value));
+                    }
+                }
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
+        }
+
+        public string Folder { get; }
+
+        public Dialogs Dialogs { get; }
+
+        public List<int> StationIds { get; } = new List<int>();
+
+        public Table Samples
+        {
+            get { return BaseServices.TemplateService.Template.GetTableByName("WaterSamples"); }
+        }
+
+        public static Table Station
+        {
+            get { return BaseServices.TemplateService.Template.GetTableByName("station"); }
+        }
+
+        public int AddStation(string name)
+        {
+            CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.Station.Name }, name));
+            int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
+            CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId },
+                id, CoreServices.Project.CurrentProject.Id));
+            return id;
+        }
+
+        /// <summary>
+        /// A station data table: water samples, each of one station.
+        /// </summary>
+        private static void AddWaterSamples(ITemplate template)
+        {
+            Table station = template.GetTableByName("station");
+            Category category = template.AddNewCategory("Station data");
+            template.MoveTableToCategory(station, category);
+            Table samples = template.AddNewTable("WaterSamples", "Water Samples", category);
+            Field id = samples.AddNewField("ID", DataType.Integer);
+            id.Identity = true;
+            samples.SetPrimaryKey(id);
+            Field stationId = samples.AddNewField("StationID", DataType.Integer);
+            samples.AddForeignKey(stationId, station, station.GetFieldByName("ID"));
+            samples.AddNewField("SampleDate", DataType.DateTime);
+            samples.AddNewField("Parameter", DataType.String).Size = 50;
+            samples.AddNewField("Value", DataType.Double);
+        }
+
+        /// <summary>
+        /// The tab the shell shows under the given name; null when none is open.
+        /// </summary>
+        public static Form Tab(string name)
+        {
+            return ShellForm.Instance.MdiChildren.FirstOrDefault(f => f.Name == name);
+        }
+
+        public static ToolStripItem ToolbarButton(string text)
+        {
+            return ShellForm.Instance.MainToolStrip.Items.Cast<ToolStripItem>().First(i => i.Text == text);
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                if (CoreServices.Project != null && CoreServices.Project.ProjectIsOpened)
+                {
+                    CoreServices.Project.CloseProject();
+                }
+                CoreServices.Data?.CloseDatabaseConnection();
+            }
+            finally
+            {
+                Dialogs.Dispose();
+                m_state.Dispose();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Answers the modal dialogs the code under test opens (on the UI thread's timer, inside their
+    /// own message loop): a scripted answer for the first dialog it matches, else the dialog is
+    /// closed. Seen holds each dialog's title and text.
+    /// </summary>
+    internal sealed class Dialogs : IDisposable
+    {
+        private readonly Timer m_timer = new Timer { Interval = 100 };
+        private readonly List<KeyValuePair<Func<Form, bool>, Action<Form>>> m_answers = new List<KeyValuePair<Func<Form, bool>, Action<Form>>>();
+
+        public Dialogs()
+        {
+            m_timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                {
+                    Seen.Add(form.Text + ": " + Text(form));
+                    var answer = m_answers.FirstOrDefault(a => a.Key(form));
+                    if (answer.Value != null)
+                    {
+                        m_answers.Remove(answer);
+                        answer.Value(form);
+                    }
+                    else
+                    {
+                        form.DialogResult = DialogResult.Cancel;
+                        form.Close();
+                    }
+                }
+            };
+            m_timer.Start();
+        }
+
+        public List<string> Seen { get; } = new List<string>();
+
+        /// <summary>
+        /// The next dialog of the given type name is answered by the action.
+        /// </summary>
+        public void Answer(string typeName, Action<Form> action)
+        {
+            m_answers.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f.GetType().Name == typeName, action));
+        }
+
+        /// <summary>
+        /// The next input box gets the value and OK; the box's error, if it refuses the value, is
+        /// added to Seen and the box is cancelled.
+        /// </summary>
+        public void Type(string value)
+        {
+            Answer("InputBox", form =>
+            {
+                var input = (InputBox)form;
+                input.Value = value;
+                Button ok = (Button)Find(form, "buttonOK");
+                ok.PerformClick();
+                if (input.DialogResult != DialogResult.OK)
+                {
+                    var errors = (ErrorProvider)typeof(InputBox).GetField("errorProvider1", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(input);
+                    Seen.Add("refused '" + value + "': " + errors.GetError(Find(form, "textBoxInput")));
+                    input.DialogResult = DialogResult.Cancel;
+                    input.Close();
+                }
+            });
+        }
+
+        /// <summary>
+        /// The next message box is answered with the given button.
+        /// </summary>
+        public void Press(DialogResult result)
+        {
+            m_answers.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f.GetType().Name == "MessageBoxForm", f =>
+            {
+                f.DialogResult = result;
+                f.Close();
+            }));
+        }
+
+        private static string Text(Control control)
+        {
+            var field = control.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            if (field != null)
+            {
+                return Convert.ToString(field.GetValue(control));
+            }
+            return string.Join(" ", control.Controls.Cast<Control>().Where(c => c is Label).Select(c => c.Text));
+        }
+
+        private static Control Find(Control root, string name)
+        {
+            foreach (Control child in root.Controls)
+            {
+                if (child.Name == name)
+                {
+                    return child;
+                }
+                Control inner = Find(child, name);
+                if (inner != null)
+                {
+                    return inner;
+                }
+            }
+            return null;
+        }
+
+        public void Dispose()
+        {
+            m_timer.Dispose();
+        }
+    }
+}
