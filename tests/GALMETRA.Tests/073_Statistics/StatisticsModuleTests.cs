@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.StatisticsModule.Statistics.Views;
 using GALMETRA.DataManagement.StatisticsModule.Views;
 using GALMETRA.Tests.ModuleFakes;
 using Xunit;
@@ -31,12 +32,9 @@ namespace GALMETRA.Tests.Statistics
         public void LoadRegistersTheTreeImagesTheHiddenScriptsNodeAndADisabledMenuItem()
         {
             var project = new ServiceFake<IProjectService>();
-            object previous = GetInternal(typeof(CoreServices), "Project");
-            IProduct previousProduct = Product.CurrentProduct;
-            Product.SetProduct(new TestProduct("StatisticsLoadTest", new string[0]));
-            SetInternal(typeof(CoreServices), "Project", project.Object);
-            try
+            using (new ShellState(new TestProduct("StatisticsLoadTest", new string[0])))
             {
+                SetInternal(typeof(CoreServices), "Project", project.Object);
                 // The shell has fetched its form before modules load (AddModuleButton relies on it).
                 typeof(ShellService).GetProperty("Shell", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                 new GALMETRA.DataManagement.StatisticsModule.ModuleController().Load();
@@ -48,10 +46,38 @@ namespace GALMETRA.Tests.Statistics
                     .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Last(i => i.Text == "Statistics");
                 Assert.False(menu.Enabled);
             }
-            finally
+        }
+
+        // Loaded as the shell loads it, the module's command opens an R console; Run expands the
+        // query macro and shows what R prints for the script.
+        [Fact]
+        public void TheConsoleRunsItsScriptInRWithTheQueryValues()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Value", typeof(double));
+            table.Rows.Add(1.5);
+            table.Rows.Add(DBNull.Value);
+            table.Rows.Add(3.0);
+            var queries = new ServiceFake<IQueryRecordService>();
+            queries.Handlers["GetQuery"] = args => new ServiceFake<IQueryRecord>().Object;
+            queries.Handlers["ExecuteQuery"] = args => table;
+            var services = new ServiceFake<ICoreServiceCollection>();
+            services.Handlers["get_Queries"] = args => queries.Object;
+            using (new ShellState(new TestProduct("StatisticsRunTest", new[] { "GALMETRA.DataManagement.StatisticsModule.dll" }, "SQLite")))
             {
-                Product.SetProduct(previousProduct);
-                SetInternal(typeof(CoreServices), "Project", previous);
+                DependentModuleLoaderService.Run();
+                SetInternal(typeof(BaseServices), "Services", services.Object);
+
+                ModuleIdentity.AvailableModules.Single(m => m.Id == "Statistics").ShowTab();
+
+                var console = ShellForm.Instance.MdiChildren.SelectMany(f => f.Controls.OfType<StatisticsConsole>()).Single();
+                var boxes = console.Controls.OfType<SplitContainer>().Single();
+                boxes.Panel1.Controls.OfType<TextBox>().Single().Text = "x <- c(QUERY(Wells(Value)))\nmean(x, na.rm = TRUE)";
+                console.Controls.OfType<ToolStrip>().Single().Items["Run"].PerformClick();
+
+                string output = boxes.Panel2.Controls.OfType<TextBox>().Single().Text;
+                Assert.Contains("> x <- c(1.5, NA, 3)", output);
+                Assert.Contains("[1] 2.25", output);
             }
         }
 
@@ -69,10 +95,9 @@ namespace GALMETRA.Tests.Statistics
             queries.Handlers["ExecuteQuery"] = args => table;
             var services = new ServiceFake<ICoreServiceCollection>();
             services.Handlers["get_Queries"] = args => queries.Object;
-            object previous = GetInternal(typeof(BaseServices), "Services");
-            SetInternal(typeof(BaseServices), "Services", services.Object);
-            try
+            using (new ShellState(null))
             {
+                SetInternal(typeof(BaseServices), "Services", services.Object);
                 var parser = new QueryParser();
 
                 Assert.Equal("QUERY", parser.KeyString);
@@ -80,10 +105,6 @@ namespace GALMETRA.Tests.Statistics
                 Assert.Equal("\"W1\", NA, \"W2\"", parser.Parse("Q1(Station)"));
                 var missing = Assert.Throws<Exception>(() => parser.Parse("Q2(Value)"));
                 Assert.Contains("Q2(Value)", missing.Message);
-            }
-            finally
-            {
-                SetInternal(typeof(BaseServices), "Services", previous);
             }
         }
     }
