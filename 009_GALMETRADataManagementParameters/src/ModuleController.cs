@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using GALMETRA.Infragistics.Utility;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Infrastructure.Library;
 
@@ -199,7 +198,7 @@ namespace GALMETRA.DataManagement.ParametersEditor
 					"ParameterListEditor",
 					Resources.ParameterGroupEditorTitle,
 					true,
-					Core.AnonymousUsageAPI.Module.ParameterListEditor
+					Core.AnonymousUsageAPI.Module.ParameterEditor
 				);
 			}
 		}

@@ -63,7 +63,7 @@ namespace GALMETRA.DataManagement.Chemistry
         {
             ChemistryServices.Samples.UpdateSampleSet(m_sampleSet);
 
-            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Chemistry, "Save", new Dictionary<string, string>()
+            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.SampleSetEditor, "Save", new Dictionary<string, string>()
             {
                 { "QueryType", "Dynamic sample set query" }
             });

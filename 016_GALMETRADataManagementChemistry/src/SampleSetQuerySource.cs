@@ -72,7 +72,7 @@ namespace GALMETRA.DataManagement.Chemistry
 
         public override void PopulateTreeNode(IProjectTreeFolder<QueryItem> rootNode, bool foldersOnly, List<string> whiteList)
         {
-            List<IFolder> subFolders = BaseServices.Folders.GetFolderList(ModuleId.Chemistry);
+            List<IFolder> subFolders = BaseServices.Folders.GetFolderList((int)ModuleId.Sample);
             rootNode.PopulateFolders(subFolders);
 
             if (!foldersOnly)
@@ -125,13 +125,13 @@ namespace GALMETRA.DataManagement.Chemistry
 
         public override IFolder CreateNewFolder(IFolder parentFolder)
         {
-            string folderName = CoreServices.Shell.PromptForFolderName(ModuleId.Chemistry);
+            string folderName = CoreServices.Shell.PromptForFolderName(ModuleId.Sample);
 
             // A cancelled or blank prompt creates no folder and returns null.
             if (string.IsNullOrWhiteSpace(folderName))
                 return null;
 
-            return BaseServices.Folders.CreateNewFolder(folderName, ModuleId.Chemistry, parentFolder);
+            return BaseServices.Folders.CreateNewFolder(folderName, (int)ModuleId.Sample, parentFolder);
         }
 
         public override Image GetIcon()

@@ -114,5 +114,36 @@ namespace GALMETRA.DataManagement.Infrastructure.Library
 
             return result.ToString();
         }
+
+        /// <summary>
+        /// A display format offered in a format list: the text shown, the format stored (the same
+        /// traditional pattern for numbers), and the kind of value it formats.
+        /// </summary>
+        public class FieldFormat
+        {
+            public string DisplayFormat { get; set; }
+
+            public string Format { get; set; }
+
+            public string Type { get; set; }
+        }
+
+        /// <summary>
+        /// The usual number formats: fixed decimals, thousands separators, scientific and percent.
+        /// With includeEmptyFormat, an empty format (none) comes first.
+        /// </summary>
+        public static List<FieldFormat> GetDefaultListOfNumericFormats(bool includeEmptyFormat)
+        {
+            var formats = new List<FieldFormat>();
+            if (includeEmptyFormat)
+            {
+                formats.Add(new FieldFormat { DisplayFormat = string.Empty, Format = string.Empty, Type = "Numeric" });
+            }
+            foreach (string format in new[] { "0", "0.0", "0.00", "0.000", "0.0000", "#,##0", "#,##0.00", "0.00E+00", "0.0%" })
+            {
+                formats.Add(new FieldFormat { DisplayFormat = format, Format = format, Type = "Numeric" });
+            }
+            return formats;
+        }
     }
 }

@@ -22,6 +22,7 @@ using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.ParametersEditor.Properties;
 using static GALMETRA.DataManagement.Infrastructure.Library.UtilDisplayFormat;
+using KnownFields = GALMETRA.DataManagement.Chemistry.Data.KnownFields;
 
 namespace GALMETRA.DataManagement.ParametersEditor.Views
 {
@@ -786,7 +787,7 @@ namespace GALMETRA.DataManagement.ParametersEditor.Views
             foreach (var p in parameters)
             {
                 //although modeled is not visible, user could potetentially get to it with code.
-                var existing = ChemicalServices.Parameters.GetParameter(key: p.Name, type: ParameterType.Any);
+                var existing = ChemicalServices.Parameters.GetParameter(shortName: p.Name, type: ParameterType.All);
                 // When a parameter with the same name already exists and is not Modeled, the user
                 // is offered a conversion instead of a duplicate. Declining skips that parameter.
                 // No match, or a match that is already Modeled, goes to creation.

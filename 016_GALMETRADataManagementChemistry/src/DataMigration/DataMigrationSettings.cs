@@ -14,9 +14,9 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
 
         public bool ReplaceTablesWithViews { get; set; }
 
-        public Data.Table SourceSampleTable { get; set; }
+        public DataManagement.Data.Table SourceSampleTable { get; set; }
         
-        public Data.Table SourceAnalysisTable { get; set; }
+        public DataManagement.Data.Table SourceAnalysisTable { get; set; }
 
         public string NewSampleTableName { get; set; }
 

@@ -10,7 +10,6 @@ using Infragistics.Win.SupportDialogs.FilterUIProvider;
 using Infragistics.Win.UltraWinGrid;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 
 namespace GALMETRA.DataManagement.Chemistry.DataMigration

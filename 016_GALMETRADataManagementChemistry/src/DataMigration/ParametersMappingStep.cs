@@ -17,6 +17,7 @@ using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.SmartMatching;
 using GALMETRA.DataManagement.SmartMatching.Models;
+using Resources = GALMETRA.DataManagement.Chemistry.Properties.Resources;
 
 namespace GALMETRA.DataManagement.Chemistry.DataMigration
 {
@@ -217,7 +218,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
 
         private void AssignUnitToCell(Infragistics.Win.UltraWinGrid.ClickCellEventArgs e)
         {
-            using (UnitPickerForm unitPickerForm = new UnitPickerForm(UnitManager.GetUnitCategory((int)UnitCategories.Chemistry)))
+            using (UnitPickerForm unitPickerForm = new UnitPickerForm(Core.Units.Categories.Concentration))
             {
                 unitPickerForm.LockCategory = false;
                 // Offers an empty unit option in the picker.

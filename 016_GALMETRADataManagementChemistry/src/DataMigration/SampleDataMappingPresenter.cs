@@ -4,11 +4,11 @@ using System.ComponentModel;
 using System.Linq;
 using Infragistics.Win.UltraWinGrid;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.DataProvider;
 using GALMETRA.DataManagement.Core.Import;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Chemistry.Properties;
+using Resources = GALMETRA.DataManagement.Chemistry.Properties.Resources;
 
 namespace GALMETRA.DataManagement.Chemistry.DataMigration
 {

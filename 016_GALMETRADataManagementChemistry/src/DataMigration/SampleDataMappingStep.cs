@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.SupportDialogs.FilterUIProvider;
 using Infragistics.Win.UltraWinGrid;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls;
@@ -14,6 +15,7 @@ using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Import;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
+using Resources = GALMETRA.DataManagement.Chemistry.Properties.Resources;
 
 namespace GALMETRA.DataManagement.Chemistry.DataMigration
 {
@@ -332,7 +334,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                     {
                         row.SetColumnError(SourceFieldKey, string.Format(Properties.Resources.NumericMapping, row.DestinationField.Alias));
                     }
-                    else if (row.DestinationField.DataType == DataType.BinaryStream && newSourceField.DataType != DataType.BinaryStream)
+                    else if (row.DestinationField.DataType == DataType.Image && newSourceField.DataType != DataType.Image)
                     {
                         row.SetColumnError(SourceFieldKey, string.Format(Properties.Resources.ImageMapping, row.DestinationField.Alias));
                     }
@@ -458,7 +460,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                 using (var tt = new TemplateTreeForm())
                 {
                     tt.SelectedTemplateObject = m_presenter.SourceTable;
-                    tt.TemplateDisplayLevel = TemplateDisplayLevel.Tables;
+                    tt.TemplateDisplayLevel = TemplateDisplayLevel.Table;
                     if (tt.ShowDialog() == DialogResult.OK)
                     {
                         if (tt.SelectedTemplateObject is Table table)

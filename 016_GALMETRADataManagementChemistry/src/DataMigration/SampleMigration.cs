@@ -57,7 +57,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
             }
 
             // all fields have been mapped
-            var insertQuery = Query.Select(sampleFields.ToArray());
+            Query insertQuery = Query.Select(sampleFields.ToArray());
             CoreServices.QueryExecuter.ParseQuery(insertQuery);
             var result = CoreServices.QueryExecuter.ExecuteDataTable(insertQuery);
             CoreServices.Data.General.InsertData(KnownTables.Sample, result);

@@ -251,7 +251,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
 
                 // The picker opens on the concentration category, but LockCategory is false so
                 // another category can be chosen.
-                using (UnitPickerForm selectUnitForm = new UnitPickerForm(UnitManager.GetUnitCategory(QuantityType.Concentration)) { LockCategory = false })
+                using (UnitPickerForm selectUnitForm = new UnitPickerForm(Core.Units.Categories.Concentration) { LockCategory = false })
                 {
                     selectUnitForm.AddEmptyUnitOption = true;
                     if (selectUnitForm.ShowDialog() == DialogResult.OK)

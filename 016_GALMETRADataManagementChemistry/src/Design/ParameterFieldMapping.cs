@@ -5,9 +5,9 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Infragistics;
+using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using GALMETRA.Common;
-using GALMETRA.DataManagement.Core.Module;
 
 namespace GALMETRA.DataManagement.Chemistry.Design
 {

@@ -157,7 +157,7 @@ namespace GALMETRA.DataManagement.Chemistry.Design
             // parameterPicker
             // 
             this.parameterPicker.AllowMultiSelect = false;
-            this.parameterPicker.CustomSelection = GALMETRA.DataManagement.Chemistry.Design.ParameterGroupType.All;
+            this.parameterPicker.CustomSelection = GALMETRA.DataManagement.Chemistry.ParameterGroupType.All;
             this.parameterPicker.Dock = System.Windows.Forms.DockStyle.Fill;
             this.parameterPicker.HighlightRequiredParameters = false;
             this.parameterPicker.Location = new System.Drawing.Point(0, 17);

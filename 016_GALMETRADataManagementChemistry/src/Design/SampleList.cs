@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.DomainModel.Interface;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 using GALMETRA.DataManagement.Infrastructure.Library;

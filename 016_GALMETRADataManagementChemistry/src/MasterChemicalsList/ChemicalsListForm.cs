@@ -11,6 +11,7 @@ using GALMETRA.DataManagement.Chemistry.Properties;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Infrastructure.Library;
+using Resources = GALMETRA.DataManagement.Chemistry.Properties.Resources;
 
 namespace GALMETRA.DataManagement.Chemistry.MasterChemicalsList
 {

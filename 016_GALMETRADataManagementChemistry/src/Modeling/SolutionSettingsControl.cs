@@ -7,6 +7,7 @@ using GALMETRA.Common;
 using GALMETRA.Common.WinForms.Controls;
 using System.ComponentModel;
 using Infragistics.Win.UltraWinGrid;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace GALMETRA.DataManagement.Chemistry.Modeling
 {
@@ -50,7 +51,7 @@ namespace GALMETRA.DataManagement.Chemistry.Modeling
                 // Checking a radio button raises its CheckedChanged handler, which writes the same
                 // method back. For the Equilibrium button it also enables the phase box and SI
                 // entry, which are disabled in the designer.
-                if (m_solution.PH.Method == PHMethod.Equilibrium)
+                if (m_solution.PH.Method == PHMethod.Equilibration)
                 {
                     radioButtonEquilibriumpH.Checked = true;
                 }
@@ -78,7 +79,7 @@ namespace GALMETRA.DataManagement.Chemistry.Modeling
 
 
                 entryPE.Value = m_solution.PE.Value;
-                if (m_solution.PE.Method == PEMethod.Equilibrium)
+                if (m_solution.PE.Method == PEMethod.Equilibration)
                 {
                     radioButtonEquilibriumPE.Checked = true;
                 }
@@ -202,7 +203,7 @@ namespace GALMETRA.DataManagement.Chemistry.Modeling
             {
                 if (radioButtonEquilibriumpH.Checked)
                 {
-                    m_solution.PH.Method = PHMethod.Equilibrium;
+                    m_solution.PH.Method = PHMethod.Equilibration;
                 }
                 // This runs on both check and uncheck, so the phase box and SI entry are enabled
                 // exactly while this option is selected.
@@ -263,7 +264,7 @@ namespace GALMETRA.DataManagement.Chemistry.Modeling
             {
                 if (radioButtonEquilibriumPE.Checked)
                 {
-                    m_solution.PE.Method = PEMethod.Equilibrium;
+                    m_solution.PE.Method = PEMethod.Equilibration;
                 }
                 comboBoxPEPhase.Enabled = radioButtonEquilibriumPE.Checked;
                 entryPESI.Enabled = radioButtonEquilibriumPE.Checked;

@@ -149,8 +149,8 @@ namespace GALMETRA.DataManagement.Chemistry.Modeling
         m_surfaceAssemblage.DiffusionMode = (LayerDiffusion)comboBoxDiffusion.SelectedIndex;
         // Thickness and counter-ion options only apply to the diffuse-layer calculation, so they
         // are disabled for the other modes.
-        this.entryThickness.Enabled = (m_surfaceAssemblage.DiffusionMode == LayerDiffusion.DiffuseLayerCalculation);
-        this.checkBoxCounterIons.Enabled = (m_surfaceAssemblage.DiffusionMode == LayerDiffusion.DiffuseLayerCalculation);
+        this.entryThickness.Enabled = (m_surfaceAssemblage.DiffusionMode == LayerDiffusion.Include);
+        this.checkBoxCounterIons.Enabled = (m_surfaceAssemblage.DiffusionMode == LayerDiffusion.Include);
       }
       catch (Exception ex)
       {

@@ -4,14 +4,14 @@ using GALMETRA.DataManagement.Core.Services;
 namespace GALMETRA.DataManagement.Chemistry.Services
 {
     /// <summary>
-    /// Chemistry services of the forms: samples and sample sets, the sample list, parameters and
-    /// symbols. Each getter creates its service on first use.
+    /// Chemistry services of the forms: samples and sample sets, the sample list and parameters.
+    /// Each getter creates its service on first use.
     /// </summary>
     public static class ChemistryServices
     {
         private static ISampleService m_sampleService;
         private static IFormsParameterService m_parameterService;
-        private static ISymbolService m_symbolService;
+        private static ISampleListService m_sampleListService;
 
         /// <summary>
         /// Samples, sample sets and water quality standards of the open project.
@@ -29,9 +29,19 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         }
 
         /// <summary>
-        /// The paged sample list. Stays null until a list service is assigned.
+        /// The paged list of the active sample set's samples.
         /// </summary>
-        public static ISampleListService SampleList { get; set; }
+        public static ISampleListService SampleList
+        {
+            get
+            {
+                if (m_sampleListService == null)
+                {
+                    m_sampleListService = new SampleListService(Samples);
+                }
+                return m_sampleListService;
+            }
+        }
 
         /// <summary>
         /// Keeps the Parameter table in step with the station, sample and result fields.
@@ -45,21 +55,6 @@ namespace GALMETRA.DataManagement.Chemistry.Services
                     m_parameterService = new FormsParameterService();
                 }
                 return m_parameterService;
-            }
-        }
-
-        /// <summary>
-        /// Plot symbols of the open project.
-        /// </summary>
-        public static ISymbolService Symbols
-        {
-            get
-            {
-                if (m_symbolService == null)
-                {
-                    m_symbolService = new SymbolService(DataAccess.Instance);
-                }
-                return m_symbolService;
             }
         }
     }

@@ -138,7 +138,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
                         {
                             foreach (string fieldName in pForm.FieldsToBeAdded)
                             {
-                                var field = table.AddNewField(fieldName);
+                                var field = table.AddNewField(fieldName, GALMETRA.DataManagement.Data.DataType.String);
                                 GALMETRA.DataManagement.Core.Services.BaseServices.TemplateService.AddField(field, true);
                             }
                             structureChanged = true;

@@ -235,7 +235,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         public DataTable GetStationGroupSampleData(IStationGroup stationGroup)
         {
             var dt = new DataTable();
-            var query = Query.SelectAllFrom(KnownTables.Sample);
+            Query query = Query.SelectAllFrom(KnownTables.Sample);
 
             if (!stationGroup.IsAllStationsGroup())
             {
@@ -657,32 +657,32 @@ FROM [Parameter] LEFT JOIN(SELECT * FROM [SYS_SampleAnalysis] WHERE " + sampleRe
   ON [Parameter].[Id] = [SYS_SampleAnalysis].[Parameter_Id]
   WHERE [Parameter].[Type] = 0"; /* 0 = Actual Parameters */
 
-            if (resultSet == (int)ParameterGroupType.AnionResultSet)
+            if (resultSet == (int)ParameterGroupType.Anions)
             {
                 sql += " AND [Parameter].[Valency] < 0 ";
             }
-            else if (resultSet == (int)ParameterGroupType.CationResultSet)
+            else if (resultSet == (int)ParameterGroupType.Cations)
             {
                 sql += " AND [Parameter].[Valency] > 0 ";
             }
-            else if (resultSet == (int)ParameterGroupType.ChargedResultSet)
+            else if (resultSet == (int)ParameterGroupType.Ions)
             {
                 sql += " AND [Parameter].[Valency] <> 0 ";
             }
-            else if (resultSet == (int)ParameterGroupType.MineralResultSet)
+            else if (resultSet == (int)ParameterGroupType.Analyzed)
             {
                 // Filtering on the joined Value turns the left join into an inner one, so this set
                 // only lists parameters that have a result.
                 sql += " AND [SYS_SampleAnalysis].[Value] IS NOT NULL ";
             }
-            else if (resultSet == (int)ParameterGroupType.GroupResultSet)
+            else if (resultSet == (int)ParameterGroupType.User)
             {
                 sql +=
                     string.Format(
                         " AND [Parameter].[Id] in (select parameter_id from [ParameterGroup_Parameter] where [parameterGroup_ID] = {0} )",
                         parameterGroupId);
             }
-            else if (resultSet == (int)ParameterGroupType.CalculatableResultSet)
+            else if (resultSet == (int)ParameterGroupType.UserCalculated)
             {
                 sql += " AND [Parameter].[IsCalculatable] <> 0";
             }
@@ -722,7 +722,7 @@ FROM [Parameter] LEFT JOIN(SELECT * FROM [SYS_SampleAnalysis] WHERE " + sampleRe
 
             if (parameterGroup == null)
             {
-                dt = GetSampleResults(sampleId, (int) ParameterGroupType.AllResultSet, -1);
+                dt = GetSampleResults(sampleId, (int) ParameterGroupType.AllParameters, -1);
             }
             else
             {
@@ -979,7 +979,7 @@ FROM [Parameter] LEFT JOIN(SELECT * FROM [SYS_SampleAnalysis] WHERE " + sampleRe
                 string backupPath = project.ProjectFolderPath +
                                     string.Format(" Backup {0}", DateTime.Now.ToString("yyyy_MM_dd hh_mm_ss_tt"));
                 CoreServices.Data.BackupDatabase(backupPath, project.DataSourceType, project.DataSource,
-                    project.Database);
+                    project.Database, new string[0]);
                 Messaging.ShowLinkInfoMessageBox(Resources.ProjectBackupMessage, backupPath, string.Empty,
                     CustomMessageBox.LinkType.FolderLocation, Resources.ProjectBackupTitle);
             }
@@ -1016,7 +1016,7 @@ FROM [Parameter] LEFT JOIN(SELECT * FROM [SYS_SampleAnalysis] WHERE " + sampleRe
             // mapping, parameters, units, clean-up, migrate.
             using (var f = new FormWizard())
             {
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.LegacyUpgrade, "Open", null);
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ProjectManager, "Open", null);
 
                 f.HelpTopic = "zalnevex_upgrading-projects-to-hgap.htm";
                 f.Text = Resources.MigrationWizardTitle;
@@ -1650,7 +1650,7 @@ FROM [Parameter] LEFT JOIN(SELECT * FROM [SYS_SampleAnalysis] WHERE " + sampleRe
                 {
                     m_sampleSetEditor = new SampleSetEditor();
                     CoreServices.Shell.CreateModuleForm(m_sampleSetEditor, "SampleSetEditor",
-                        Resources.SampleSetEditorName, true, Core.AnonymousUsageAPI.Module.BatchManager);
+                        Resources.SampleSetEditorName, true, Core.AnonymousUsageAPI.Module.SampleSetEditor);
                 }
 
                 if (sampleSet != null)

@@ -850,9 +850,12 @@ namespace GALMETRA.DataManagement.Chemistry.Services
                 Query queryParameter = Query.SelectAllFrom(KnownTables.Parameter)
                     .Select(querySelectParameterRanges, querySelectParameterRanges[KnownFields.ParameterRanges.Max], querySelectParameterRanges[KnownFields.ParameterRanges.Min])
                     .LeftJoin(KnownFields.Parameter.Id, querySelectParameterRanges, querySelectParameterRanges[KnownFields.ParameterRanges.ParameterId])
-                    .Where(
-                        Condition.Equal(field, shortName),
-                        Condition.Equal(KnownFields.Parameter.Type, (int)type));
+                    .Where(Condition.Equal(field, shortName));
+                // ParameterType.All looks through every type.
+                if (type != ParameterType.All)
+                {
+                    queryParameter.Where(Condition.Equal(KnownFields.Parameter.Type, (int)type));
+                }
                 this.ParseQuery(queryParameter);
                 DataTable parameters = this.ExecuteDataTable(queryParameter);
 

@@ -10,7 +10,7 @@ namespace GALMETRA.DataManagement.Core.Services
     /// The station list shown page by page: the stations of the active station group (all
     /// stations when none is active), in project coordinates, filtered by the list's conditions.
     /// </summary>
-    internal class StationListService : IStationListService
+    public class StationListService : IStationListService
     {
         /// <summary>
         /// Rows per page.
@@ -112,7 +112,7 @@ namespace GALMETRA.DataManagement.Core.Services
         /// The conditions as a DataView filter: "[Field] op 'value'" joined by each condition's
         /// logic link (the last link is not used), with the conditions' brackets.
         /// </summary>
-        internal static string BuildRowFilter(List<WhereCondition> conditions)
+        public static string BuildRowFilter(List<WhereCondition> conditions)
         {
             if (conditions == null || conditions.Count == 0)
                 return null;
