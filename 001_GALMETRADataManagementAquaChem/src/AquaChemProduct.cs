@@ -324,6 +324,12 @@ namespace GALMETRA.DataManagement.AquaChem
         {
             using (var ofb = new Views.OpenFromBackupForm())
             {
+                // A caller that made the backup (Clone Project) passes it: it is restored beside itself.
+                if (args != null && args.Length > 0 && !string.IsNullOrWhiteSpace(args[0]))
+                {
+                    ofb.BackupFilePath = args[0];
+                    ofb.RestoreFolder = Path.Combine(Path.GetDirectoryName(args[0]), Path.GetFileNameWithoutExtension(args[0]));
+                }
                 // Returns null when the user cancels.
                 if (ofb.ShowDialog() == DialogResult.OK)
                 {

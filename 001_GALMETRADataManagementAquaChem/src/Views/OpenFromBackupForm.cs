@@ -5,6 +5,8 @@ using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Constants;
+using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.AquaChem.Properties;
 
 namespace GALMETRA.DataManagement.AquaChem.Views
@@ -93,6 +95,14 @@ namespace GALMETRA.DataManagement.AquaChem.Views
             if (projectFile == null)
             {
                 throw new FileNotFoundException(Resources.InvalidBackupFile, BackupFilePath);
+            }
+            // A file database travels in the archive: the project file is pointed at the restored
+            // copy, not at the folder the backup was taken from.
+            ProjectFile project = ProjectFile.ReadProjectFile(projectFile);
+            if (DataSourceTypes.IsFileBased(project.DataSourceType))
+            {
+                project.DataSource = RestoreFolder;
+                project.SaveProjectFile();
             }
             return projectFile;
         }

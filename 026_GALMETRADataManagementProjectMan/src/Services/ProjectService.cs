@@ -458,13 +458,15 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			if (includeProjectFiles)
 			{
 				CoreServices.Data.BackupDatabase(text, CoreServices.Project.CurrentProject.DataSourceType, CoreServices.Project.CurrentProject.DataSource, CoreServices.Project.CurrentProject.Database, options);
-				// Database and lock files are skipped, since the database is taken from
-				// BackupDatabase rather than from the live files.
-				string[] ignoreFileExtensions = new string[4]
+				// Database, lock and backup files are skipped, since the database is taken from
+				// BackupDatabase rather than from the live files (an older database backup in the
+				// project folder would clash with the one BackupDatabase just wrote).
+				string[] ignoreFileExtensions = new string[5]
 				{
 					".laccdb",
 					".ldf",
 					".mdf",
+					".bak",
 					".bakx"
 				};
 				CopyTo(new DirectoryInfo(CoreServices.Project.CurrentProject.ProjectFolderPath), text, ignoreFileExtensions);
@@ -1154,7 +1156,7 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			{
 				AnonymousUsageAPI.SendError(AnonymousUsageAPI.Module.ProjectManager, "Exception - " + ex11.Message);
 				flag = false;
-				string text4 = string.Format(CultureInfo.CurrentCulture, Resources.msgErrorCheckDatabase);
+				string text4 = string.Format(CultureInfo.CurrentCulture, Resources.msgErrorCheckDatabase, CurrentProject.Database, CurrentProject.DataSource);
 				loadProjectResult = LoadProjectResult.Failure;
 				Common.Logger.LogException(ex11);
 				Messaging.ShowErrorMessage(text4);

@@ -14,34 +14,34 @@ namespace GALMETRA.Tests.DotSpatialProjection
     public class DotSpatialProjectionModuleTests
     {
         /// <summary>
-        /// Loads the module as a product whose catalog names it. Its service looks for
+        /// Loads the module as a product whose catalog names it, into a fresh shell state the caller
+        /// puts back. Its service looks for
         /// CoordSettings.xml in the working folder or the program's folder; the program's folder is
         /// bin/ for the shell, so the test works from there while it loads.
         /// </summary>
-        private static IProjectionService LoadModule()
+        private static ShellState LoadModule(out IProjectionService projection)
         {
-            IProduct previous = Product.CurrentProduct;
             string folder = Environment.CurrentDirectory;
+            var state = new ShellState(new TestProduct("ProjectionLoadTest", new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll" }));
             Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.019");
             Logger.LogFile = "load.log";
             try
             {
                 Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-                Product.SetProduct(new TestProduct("ProjectionLoadTest", new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll" }));
                 DependentModuleLoaderService.Run();
             }
             finally
             {
                 Environment.CurrentDirectory = folder;
-                Product.SetProduct(previous);
             }
-            return CoreServices.Projection;
+            projection = CoreServices.Projection;
+            return state;
         }
 
         [Fact]
         public void ProjectUtmCoordinatesConvertToLatLongAndBack()
         {
-            IProjectionService projection = LoadModule();
+            using ShellState state = LoadModule(out IProjectionService projection);
             try
             {
                 // NAD 1983 UTM zone 11N (EPSG 26911). By hand (Snyder's inverse series, GRS 1980):
@@ -66,7 +66,7 @@ namespace GALMETRA.Tests.DotSpatialProjection
         [Fact]
         public void ACoordinateSystemIsReadFromAPrjFileAndSetByItsEsriText()
         {
-            IProjectionService projection = LoadModule();
+            using ShellState state = LoadModule(out IProjectionService projection);
             string prj = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.019.prj");
             try
             {
@@ -90,7 +90,7 @@ namespace GALMETRA.Tests.DotSpatialProjection
         [Fact]
         public void ALatLongSystemIsGeographicAndAUtmSystemProjected()
         {
-            IProjectionService projection = LoadModule();
+            using ShellState state = LoadModule(out IProjectionService projection);
 
             Assert.Equal(CoordinateType.Geographic, projection.GetCoordinateSystem(4326).CoordinateType);
             Assert.Equal(CoordinateType.Projected, projection.GetCoordinateSystem(26911).CoordinateType);
@@ -100,7 +100,7 @@ namespace GALMETRA.Tests.DotSpatialProjection
         [Fact]
         public void TheDefaultGeotransformationShiftsNad1927ToWgs1984()
         {
-            IProjectionService projection = LoadModule();
+            using ShellState state = LoadModule(out IProjectionService projection);
             try
             {
                 // NAD 1927 UTM zone 11N (EPSG 26711) through "NAD 1927 To WGS 1984 4" (EPSG 1173,

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GALMETRA.Common;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Project;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.DomainModel.Entities;
+using InternalLog = GALMETRA.DataManagement.Internal;
+using UserFolders = GALMETRA.DataManagement.Infrastructure.Library.FilesAndFolders;
+
+namespace GALMETRA.Tests
+{
+    /// <summary>
+    /// A product's shell as ShellApplication.Start leaves it behind the licence check: the product
+    /// set, its project extension, every module of its catalog loaded by DependentModuleLoaderService
+    /// into a fresh shell state (put back on Dispose), and a user who answers the windows the
+    /// commands open (Dialogs: a Yes/No question with Yes, other message boxes with OK; a file
+    /// dialog with the path set in FileName).
+    /// </summary>
+    internal sealed class ProductShell : IDisposable
+    {
+        private readonly ShellState m_state;
+
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.Shell", Guid.NewGuid().ToString("N"));
+        public readonly DialogAnswerer Dialogs;
+
+        // A window stands open as the shell's does in the program (messages are owned by the last
+        // one); the shell form itself is not shown, as its Load reads the program's build version,
+        // which the test runner's is not.
+        private readonly Form m_window = new Form { ShowInTaskbar = false, Text = "shell" };
+
+        /// <summary>The path the next file dialog is answered with.</summary>
+        public string FileName;
+
+        public ProductShell(IProduct product)
+        {
+            m_state = new ShellState(product);
+            Directory.CreateDirectory(Folder);
+            Logger.LogFileFolder = Folder;
+            Logger.LogFile = product.ProductName + ".log";
+            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
+            UserFolders.ProjectExtension = product.ProjectExtension;
+            UserFolders.ProjectFilter = product.ProjectFilter;
+            DependentModuleLoaderService.Run();
+            m_window.Show();
+            Dialogs = new DialogAnswerer { Handle = Answer };
+        }
+
+        /// <summary>Answers and closes the form, or returns false to leave it to Handle.</summary>
+        public Func<Form, int, bool> Handle = (f, n) => false;
+
+        private bool Answer(Form form, int ticks)
+        {
+            if (Handle(form, ticks)) return true;
+            if (ticks < 2) return true;
+            if (form.GetType().Name == "MessageBoxForm")
+            {
+                Button yes = Controls(form).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes);
+                if (yes == null) return false;
+                Click(yes);
+                return true;
+            }
+            FieldInfo owner = form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (owner?.GetValue(form) is FileDialog dialog && FileName != null)
+            {
+                // Mono lists the folder on a thread of its own, which must be done before the
+                // dialog closes.
+                if (ticks < 6) return true;
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = FileName;
+                FileName = null;
+                Click((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog));
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Clicks the button once the answering tick has returned, so a window the click opens is
+        /// answered by the next ticks.
+        /// </summary>
+        public static void Click(IButtonControl button)
+        {
+            ((Control)button).BeginInvoke(new MethodInvoker(button.PerformClick));
+        }
+
+        /// <summary>What the user saw and the program logged, for a failing assertion.</summary>
+        public string Seen => Dialogs.All + "\n" + (File.Exists(Logger.LogFilePath) ? File.ReadAllText(Logger.LogFilePath) : "");
+
+        public static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandchild in Controls(child)) yield return grandchild;
+            }
+        }
+
+        private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+                if (item is ToolStripDropDownItem dropDown)
+                    foreach (ToolStripItem sub in Items(dropDown.DropDownItems)) yield return sub;
+            }
+        }
+
+        /// <summary>A menu or toolbar command of the shell by its text.</summary>
+        public ToolStripItem Command(string text)
+        {
+            ShellForm shell = ShellForm.Instance;
+            return Items(shell.MainMenuStrip.Items).Concat(Items(shell.MainToolStrip.Items))
+                .First(i => (i.Text ?? "").Replace("&", "") == text);
+        }
+
+        /// <summary>
+        /// A SQLite project made as the new-project wizard's install page makes it (the core template
+        /// alone, a local coordinate system in meters); returns its project file.
+        /// </summary>
+        public string NewProject(string name)
+        {
+            string folder = Path.Combine(Folder, name);
+            Directory.CreateDirectory(folder);
+            CoreServices.Data.LoadDefaultUnits();
+            var project = new ProjectFile { Name = name, ProjectFolderPath = folder, DataSourceType = "SQLite", DataSource = folder, Database = name + ".db", UsesIntegratedSecurity = true };
+            CoreServices.Data.CreateProject(project, new NewProjectSettings
+            {
+                MergedTemplate = CoreServices.Data.GetCoreTemplate(),
+                CoordinateSystem = CoordinateSystems.Local,
+                ProjectionUnit = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters
+            });
+            project.SaveProjectFile();
+            return project.FullProjectPath;
+        }
+
+        public void Dispose()
+        {
+            Dialogs.Dispose();
+            if (CoreServices.Project != null && CoreServices.Project.ProjectIsOpened)
+            {
+                CoreServices.Project.CloseProject();
+            }
+            m_window.Dispose();
+            m_state.Dispose();
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+    }
+}
