@@ -39,6 +39,7 @@ namespace GALMETRA.Tests.QueryBuilder
                 DependentModuleLoaderService.Run();
                 // As the program's Application.Run: the shell window is shown (its load fires the
                 // modules-loaded event) before anything else happens.
+                Dialogs.Start();
                 ShellForm.Instance.Show();
                 Application.DoEvents();
 
@@ -74,7 +75,7 @@ namespace GALMETRA.Tests.QueryBuilder
                 {
                     throw new InvalidOperationException("The project did not open: " + string.Join(" | ", Dialogs.Seen));
                 }
-                Dialogs.Seen.Clear();
+                Dialogs.Clear();
 
                 foreach (string station in new[] { "MW-1", "MW-2", "MW-3" })
                 {
@@ -175,68 +176,69 @@ namespace GALMETRA.Tests.QueryBuilder
     }
 
     /// <summary>
-    /// Answers the modal dialogs the code under test opens (on the UI thread's timer, inside their
-    /// own message loop): a scripted answer for the first dialog it matches, else the dialog is
-    /// closed. Seen holds each dialog's title and text.
+    /// Answers the dialogs the code under test opens (through the shared DialogAnswerer, inside
+    /// their own message loop): a scripted answer for the first dialog it matches, else the
+    /// answerer's default. Seen holds each dialog's title and text, and each refused input.
     /// </summary>
     internal sealed class Dialogs : IDisposable
     {
-        private readonly Timer m_timer = new Timer { Interval = 100 };
+        private DialogAnswerer m_answerer;
         private readonly List<KeyValuePair<Func<Form, bool>, Action<Form>>> m_answers = new List<KeyValuePair<Func<Form, bool>, Action<Form>>>();
-
-        public Dialogs()
-        {
-            m_timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                {
-                    Seen.Add(form.Text + ": " + Text(form));
-                    var answer = m_answers.FirstOrDefault(a => a.Key(form));
-                    if (answer.Value != null)
-                    {
-                        m_answers.Remove(answer);
-                        answer.Value(form);
-                    }
-                    else
-                    {
-                        form.DialogResult = DialogResult.Cancel;
-                        form.Close();
-                    }
-                }
-            };
-            m_timer.Start();
-        }
-
-        public List<string> Seen { get; } = new List<string>();
+        private readonly List<string> m_refused = new List<string>();
 
         /// <summary>
-        /// The next dialog of the given type name is answered by the action.
+        /// Starts answering; the shell window is left alone.
         /// </summary>
-        public void Answer(string typeName, Action<Form> action)
+        public void Start()
         {
-            m_answers.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f.GetType().Name == typeName, action));
+            m_answerer = new DialogAnswerer();
+            m_answerer.Handle = (form, ticks) =>
+            {
+                if (form is ShellForm)
+                {
+                    return true;
+                }
+                var answer = m_answers.FirstOrDefault(a => a.Key(form));
+                if (answer.Value == null)
+                {
+                    return false;
+                }
+                m_answers.Remove(answer);
+                answer.Value(form);
+                return true;
+            };
+        }
+
+        public List<string> Seen
+        {
+            get { return (m_answerer?.Texts ?? new List<string>()).Concat(m_refused).ToList(); }
+        }
+
+        public void Clear()
+        {
+            m_answerer?.Texts.Clear();
+            m_refused.Clear();
         }
 
         /// <summary>
-        /// The next input box gets the value and OK; the box's error, if it refuses the value, is
+        /// The next input box gets the value and OK; if the box refuses the value, its error is
         /// added to Seen and the box is cancelled.
         /// </summary>
         public void Type(string value)
         {
-            Answer("InputBox", form =>
+            m_answers.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f is InputBox, form =>
             {
                 var input = (InputBox)form;
                 input.Value = value;
-                Button ok = (Button)Find(form, "buttonOK");
-                ok.PerformClick();
+                ((Button)Find(form, "buttonOK")).PerformClick();
                 if (input.DialogResult != DialogResult.OK)
                 {
                     var errors = (ErrorProvider)typeof(InputBox).GetField("errorProvider1", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(input);
-                    Seen.Add("refused '" + value + "': " + errors.GetError(Find(form, "textBoxInput")));
+                    m_refused.Add("refused '" + value + "': " + errors.GetError(Find(form, "textBoxInput")));
                     input.DialogResult = DialogResult.Cancel;
                     input.Close();
                 }
-            });
+            }));
         }
 
         /// <summary>
@@ -249,16 +251,6 @@ namespace GALMETRA.Tests.QueryBuilder
                 f.DialogResult = result;
                 f.Close();
             }));
-        }
-
-        private static string Text(Control control)
-        {
-            var field = control.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            if (field != null)
-            {
-                return Convert.ToString(field.GetValue(control));
-            }
-            return string.Join(" ", control.Controls.Cast<Control>().Where(c => c is Label).Select(c => c.Text));
         }
 
         private static Control Find(Control root, string name)
@@ -280,7 +272,7 @@ namespace GALMETRA.Tests.QueryBuilder
 
         public void Dispose()
         {
-            m_timer.Dispose();
+            m_answerer?.Dispose();
         }
     }
 }
