@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Drawing;
+using GALMETRA.DataManagement.Core.Reporting;
+
 namespace GALMETRA.DataManagement.PlotModule
 {
     /// <summary>
@@ -6,5 +10,16 @@ namespace GALMETRA.DataManagement.PlotModule
     /// </summary>
     public class PlotExportSettings : ExportSettings
     {
+        public bool SinglePlot { get; set; }
+        public bool SinglePage { get; set; }
+        /// <summary>
+        /// The page grid as columns by rows.
+        /// </summary>
+        public Size PageLayout { get; set; }
+        public bool SinglePlotPerImage { get; set; }
+        /// <summary>
+        /// Created here with no public setter, so callers fill this same list.
+        /// </summary>
+        public List<Plot> Plots { get; private set; } = new List<Plot>();
     }
 }

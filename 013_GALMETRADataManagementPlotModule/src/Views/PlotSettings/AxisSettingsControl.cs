@@ -12,6 +12,7 @@ using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.PlotModule.Plots;
 using GALMETRA.DataManagement.PlotModule.Properties;
+using Resources = GALMETRA.DataManagement.PlotModule.Properties.Resources;
 
 namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
 {
@@ -1087,7 +1088,6 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
             try
             {
                 using (var colorDialog = new Infragistics.UltraColorDialog
-                using Resources = GALMETRA.DataManagement.PlotModule.Properties.Resources;
                 {
                     Color = m_axis.AxisTitle.Color,
                     StartPosition = FormStartPosition.CenterParent

@@ -1,4 +1,4 @@
-namespace GALMETRA.DataManagement.PlotModule
+namespace GALMETRA.DataManagement.Core.Controls.UserControls
 {
     partial class ExportControl
     {
@@ -70,15 +70,6 @@ namespace GALMETRA.DataManagement.PlotModule
             this.textBoxFolder = new System.Windows.Forms.TextBox();
             this.buttonBrowse = new System.Windows.Forms.Button();
             this.label2 = new System.Windows.Forms.Label();
-            this.panelImages = new System.Windows.Forms.Panel();
-            this.label14 = new System.Windows.Forms.Label();
-            this.radioButtonPerPlot = new System.Windows.Forms.RadioButton();
-            this.radioButtonPerPage = new System.Windows.Forms.RadioButton();
-            this.panelPlots = new System.Windows.Forms.Panel();
-            this.label15 = new System.Windows.Forms.Label();
-            this.radioButtonCollection = new System.Windows.Forms.RadioButton();
-            this.radioButtonSingle = new System.Windows.Forms.RadioButton();
-            this.radioButtonPage = new System.Windows.Forms.RadioButton();
             this.panelReportSettings = new System.Windows.Forms.Panel();
             this.labelTemplateWarning = new System.Windows.Forms.Label();
             this.panelTemplate = new System.Windows.Forms.Panel();
@@ -105,8 +96,6 @@ namespace GALMETRA.DataManagement.PlotModule
             this.panelResolution.SuspendLayout();
             this.panelFileType.SuspendLayout();
             this.panelPath.SuspendLayout();
-            this.panelImages.SuspendLayout();
-            this.panelPlots.SuspendLayout();
             this.panelReportSettings.SuspendLayout();
             this.panelTemplate.SuspendLayout();
             this.panelButtons.SuspendLayout();
@@ -454,70 +443,6 @@ namespace GALMETRA.DataManagement.PlotModule
             resources.ApplyResources(this.label2, "label2");
             this.label2.Name = "label2";
             // 
-            // panelImages
-            // 
-            this.panelImages.Controls.Add(this.label14);
-            this.panelImages.Controls.Add(this.radioButtonPerPlot);
-            this.panelImages.Controls.Add(this.radioButtonPerPage);
-            resources.ApplyResources(this.panelImages, "panelImages");
-            this.panelImages.Name = "panelImages";
-            // 
-            // label14
-            // 
-            resources.ApplyResources(this.label14, "label14");
-            this.label14.Name = "label14";
-            // 
-            // radioButtonPerPlot
-            // 
-            resources.ApplyResources(this.radioButtonPerPlot, "radioButtonPerPlot");
-            this.radioButtonPerPlot.Checked = true;
-            this.radioButtonPerPlot.Name = "radioButtonPerPlot";
-            this.radioButtonPerPlot.TabStop = true;
-            this.radioButtonPerPlot.UseVisualStyleBackColor = true;
-            // 
-            // radioButtonPerPage
-            // 
-            resources.ApplyResources(this.radioButtonPerPage, "radioButtonPerPage");
-            this.radioButtonPerPage.Name = "radioButtonPerPage";
-            this.radioButtonPerPage.UseVisualStyleBackColor = true;
-            // 
-            // panelPlots
-            // 
-            this.panelPlots.Controls.Add(this.label15);
-            this.panelPlots.Controls.Add(this.radioButtonCollection);
-            this.panelPlots.Controls.Add(this.radioButtonSingle);
-            this.panelPlots.Controls.Add(this.radioButtonPage);
-            resources.ApplyResources(this.panelPlots, "panelPlots");
-            this.panelPlots.Name = "panelPlots";
-            // 
-            // label15
-            // 
-            resources.ApplyResources(this.label15, "label15");
-            this.label15.Name = "label15";
-            // 
-            // radioButtonCollection
-            // 
-            resources.ApplyResources(this.radioButtonCollection, "radioButtonCollection");
-            this.radioButtonCollection.Checked = true;
-            this.radioButtonCollection.Name = "radioButtonCollection";
-            this.radioButtonCollection.TabStop = true;
-            this.radioButtonCollection.UseVisualStyleBackColor = true;
-            this.radioButtonCollection.CheckedChanged += new System.EventHandler(this.RadioButtonPlots_CheckedChanged);
-            // 
-            // radioButtonSingle
-            // 
-            resources.ApplyResources(this.radioButtonSingle, "radioButtonSingle");
-            this.radioButtonSingle.Name = "radioButtonSingle";
-            this.radioButtonSingle.UseVisualStyleBackColor = true;
-            this.radioButtonSingle.CheckedChanged += new System.EventHandler(this.RadioButtonPlots_CheckedChanged);
-            // 
-            // radioButtonPage
-            // 
-            resources.ApplyResources(this.radioButtonPage, "radioButtonPage");
-            this.radioButtonPage.Name = "radioButtonPage";
-            this.radioButtonPage.UseVisualStyleBackColor = true;
-            this.radioButtonPage.CheckedChanged += new System.EventHandler(this.RadioButtonPlots_CheckedChanged);
-            // 
             // panelReportSettings
             // 
             resources.ApplyResources(this.panelReportSettings, "panelReportSettings");
@@ -595,8 +520,6 @@ namespace GALMETRA.DataManagement.PlotModule
             // panelAllSettings
             // 
             resources.ApplyResources(this.panelAllSettings, "panelAllSettings");
-            this.panelAllSettings.Controls.Add(this.panelImages);
-            this.panelAllSettings.Controls.Add(this.panelPlots);
             this.panelAllSettings.Controls.Add(this.panelReportSettings);
             this.panelAllSettings.Controls.Add(this.panelImageSettings);
             this.panelAllSettings.Controls.Add(this.panelLayout);
@@ -668,10 +591,6 @@ namespace GALMETRA.DataManagement.PlotModule
             this.panelFileType.PerformLayout();
             this.panelPath.ResumeLayout(false);
             this.panelPath.PerformLayout();
-            this.panelImages.ResumeLayout(false);
-            this.panelImages.PerformLayout();
-            this.panelPlots.ResumeLayout(false);
-            this.panelPlots.PerformLayout();
             this.panelReportSettings.ResumeLayout(false);
             this.panelTemplate.ResumeLayout(false);
             this.panelTemplate.PerformLayout();
@@ -724,15 +643,6 @@ namespace GALMETRA.DataManagement.PlotModule
         private System.Windows.Forms.Label label13;
         private System.Windows.Forms.TextBox textBoxFolder;
         private System.Windows.Forms.Button buttonBrowse;
-        private System.Windows.Forms.Panel panelImages;
-        private System.Windows.Forms.Label label14;
-        private System.Windows.Forms.RadioButton radioButtonPerPlot;
-        private System.Windows.Forms.RadioButton radioButtonPerPage;
-        private System.Windows.Forms.Panel panelPlots;
-        private System.Windows.Forms.Label label15;
-        private System.Windows.Forms.RadioButton radioButtonCollection;
-        private System.Windows.Forms.RadioButton radioButtonSingle;
-        private System.Windows.Forms.RadioButton radioButtonPage;
         private System.Windows.Forms.Label labelTemplateWarning;
         private System.Windows.Forms.Panel panelAllSettings;
         private System.Windows.Forms.Panel panelTemplate;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -8,23 +9,25 @@ using GALMETRA.Common;
 using GALMETRA.Common.WinForms;
 using GALMETRA.DataManagement.Core.Reporting;
 using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Properties;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.ExportModule.Views;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.Infrastructure.Library.Utility;
-using GALMETRA.DataManagement.PlotModule.Properties;
 using Font = System.Drawing.Font;
 using Layout = GALMETRA.DataManagement.Core.Reporting.Layout;
 using Orientation = GALMETRA.DataManagement.Core.Reporting.Orientation;
 
-namespace GALMETRA.DataManagement.PlotModule
+namespace GALMETRA.DataManagement.Core.Controls.UserControls
 {
     /// <summary>
-    /// User control for exporting a plot to an image or a PowerPoint file.
+    /// User control for exporting a view (plots, cross sections) to an image or a PowerPoint file.
+    /// The view's own choices come from the ExportSettingsControls added with AddExportControl;
+    /// they copy them into Settings before the Printer exports.
     /// </summary>
     public partial class ExportControl : UserControl
     {
-        private Plot m_activePlot;
+        private readonly List<ExportSettingsControl> m_exportControls = new List<ExportSettingsControl>();
         /// <summary>
         /// Holds Letter until a paper is chosen. A preset choice replaces this object, while Custom
         /// and None only change its Type.
@@ -33,7 +36,8 @@ namespace GALMETRA.DataManagement.PlotModule
         private Layout m_intialLayout;
         private bool m_changingPageType = false;
         private bool m_loadingLayout = false;
-        private string m_activePlotName = Resources.Figure;
+        private bool m_showLayout = true;
+        private bool m_showFileTypeOption = true;
 
         /// <summary>
         /// Order matters: the first entry is the default file type, and the save dialog filters
@@ -108,15 +112,6 @@ namespace GALMETRA.DataManagement.PlotModule
 
             // Index 0 is Png, the first entry of m_supportedFormats.
             comboBoxFileType.SelectedIndex = 0;
-
-            // ActivePlot must be set before Load. Otherwise the default figure name is used and
-            // the single-plot label keeps its text.
-            if (m_activePlot != null)
-            {
-                m_activePlotName = m_activePlot.GetEffectiveTitle();
-
-                radioButtonSingle.Text += " (" + m_activePlotName + ")";
-            }
 
             // Templates load before the layout, so labelTemplateWarning is current before any
             // export.
@@ -313,13 +308,6 @@ namespace GALMETRA.DataManagement.PlotModule
             panelLayoutSettings.Visible = hasLayout;
             panelResolution.Visible = !hasLayout;
             labelNoLayout.Visible = !hasLayout;
-            radioButtonSingle.Enabled = !hasLayout;
-            radioButtonPerPage.Checked = hasLayout;
-
-            if (radioButtonSingle.Checked && !hasLayout)
-                radioButtonPage.Checked = true;
-
-            panelImages.Visible = !hasLayout;
         }
 
         /// <summary>
@@ -504,7 +492,7 @@ namespace GALMETRA.DataManagement.PlotModule
         {
             if (radioButtonImage.Checked)
             {
-                if (radioButtonSingle.Checked)
+                if (SingleImage)
                 {
                     if (string.IsNullOrWhiteSpace(textBoxFolder.Text))
                     {
@@ -524,7 +512,7 @@ namespace GALMETRA.DataManagement.PlotModule
                 }
 
                 // Every mode other than a single plot takes a folder in the same text box.
-                if (!radioButtonSingle.Checked && string.IsNullOrWhiteSpace(textBoxFolder.Text))
+                if (!SingleImage && string.IsNullOrWhiteSpace(textBoxFolder.Text))
                 {
                     Messaging.ShowInformationMessage(Resources.EnterFolder);
                     return false;
@@ -540,33 +528,13 @@ namespace GALMETRA.DataManagement.PlotModule
         }
 
         /// <summary>
-        /// Event handler for the output more radio buttons chenged.
-        /// </summary>
-        private void RadioButtonPlots_CheckedChanged(object sender, EventArgs e)
-        {
-            try
-            {
-                panelImages.Enabled = !radioButtonSingle.Checked;
-                panelFileType.Visible = !radioButtonSingle.Checked;
-                // The box holds a file path in single-plot mode and a folder otherwise, so it is
-                // cleared whenever the mode changes. This handler runs for the button being
-                // unchecked as well as for the one being checked.
-                textBoxFolder.Text = string.Empty;
-            }
-            catch (Exception ex)
-            {
-                Messaging.LogAndShowErrorMessage(ex);
-            }
-        }
-
-        /// <summary>
         /// Lets the user choose the image file or the folder to export to.
         /// </summary>
         private void ButtonBrowse_Click(object sender, EventArgs e)
         {
             try
             {
-                if (radioButtonSingle.Checked)
+                if (SingleImage)
                 {
                     var imageFormatList = string.Empty;
 
@@ -583,7 +551,7 @@ namespace GALMETRA.DataManagement.PlotModule
                         saveFileDialog.OverwritePrompt = false;
                         // The default name uses the plot title and .png, which matches the first
                         // filter entry.
-                        saveFileDialog.FileName = m_activePlotName + ".png";
+                        saveFileDialog.FileName = SingleImageName + ".png";
                         saveFileDialog.Filter = imageFormatList;
 
                         if (saveFileDialog.ShowDialog() == DialogResult.OK)
@@ -675,8 +643,7 @@ namespace GALMETRA.DataManagement.PlotModule
                     if (result != DialogResult.OK)
                         return;
 
-                    var folder = Path.Combine(CoreServices.Export.OfficeTemplatesFolderPath,
-                        Constants.FilesAndFolders.PPTPlotTemplatesFolder);
+                    var folder = TemplateSourceFolder;
 
                     if (!Directory.Exists(folder))
                         Directory.CreateDirectory(folder);
@@ -710,9 +677,7 @@ namespace GALMETRA.DataManagement.PlotModule
         /// </summary>
         private void ReloadTemplates()
         {
-            var files = FilesAndFolders.GetPowerPointTemplates(Path.Combine(
-                CoreServices.Export.OfficeTemplatesFolderPath,
-                Constants.FilesAndFolders.PPTPlotTemplatesFolder));
+            var files = FilesAndFolders.GetPowerPointTemplates(TemplateSourceFolder);
 
             comboTemplates.DisplayMember = "Text";
             comboTemplates.ValueMember = "Value";
@@ -767,13 +732,7 @@ namespace GALMETRA.DataManagement.PlotModule
                     if (!AreImageSettingsValid())
                         return;
 
-                    Settings = new ExportSettings
-                    {
-                        Path = textBoxFolder.Text,
-                        SinglePlot = radioButtonSingle.Checked,
-                        SinglePage = radioButtonPage.Checked,
-                        SinglePlotPerImage = radioButtonPerPlot.Checked
-                    };
+                    Settings.Path = textBoxFolder.Text;
 
                     if (UseLayout)
                     {
@@ -819,9 +778,11 @@ namespace GALMETRA.DataManagement.PlotModule
                     // is hidden and follows the extension chosen in the browse dialog.
                     Settings.ImageFormat = (comboBoxFileType.SelectedItem as ImageType).Format;
 
+                    ApplyExportControlSettings();
+
                     Printer?.PrintToImage(Settings);
 
-                    AnonymousUsageAPI.SendUserAction("Plot Export Layout", "ExportImage");
+                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Plot, "ExportImage");
                 }
                 else
                 {
@@ -858,16 +819,10 @@ namespace GALMETRA.DataManagement.PlotModule
 
                     // 800×600 is used when no paper layout is selected. The image resolution
                     // controls do not apply to slide export.
-                    Settings = new ExportSettings
-                    {
-                        Path = filePath,
-                        TemplatePath = templatePath,
-                        Resolution = new Size(800, 600),
-                        ResolutionWithMargins = new Size(800, 600),
-                        SinglePlot = radioButtonSingle.Checked,
-                        SinglePage = radioButtonPage.Checked,
-                        SinglePlotPerImage = radioButtonPerPlot.Checked
-                    };
+                    Settings.Path = filePath;
+                    Settings.TemplatePath = templatePath;
+                    Settings.Resolution = new Size(800, 600);
+                    Settings.ResolutionWithMargins = new Size(800, 600);
 
                     if (UseLayout)
                     {
@@ -887,9 +842,11 @@ namespace GALMETRA.DataManagement.PlotModule
                         }
                     }
 
+                    ApplyExportControlSettings();
+
                     Printer?.PrintToPPT(Settings);
 
-                    AnonymousUsageAPI.SendUserAction("Plot Export Layout", "ExportPPT");
+                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Plot, "ExportPPT");
                 }
             }
             catch (Exception ex)
@@ -916,15 +873,75 @@ namespace GALMETRA.DataManagement.PlotModule
         public IPrintPreview Printer { get; set; }
 
         /// <summary>
-        /// Sets the active plot to export when in collection mode.
+        /// Adds the view's own export choices below the export settings.
         /// </summary>
-        public Plot ActivePlot
+        public void AddExportControl(ExportSettingsControl control)
         {
-            // Read only in Load, so it must be set before the control is first shown.
+            control.ExportParent = this;
+            control.Dock = DockStyle.Top;
+            m_exportControls.Add(control);
+            panelAllSettings.Controls.Add(control);
+            // Docked last, so it stands below the settings already shown.
+            panelAllSettings.Controls.SetChildIndex(control, 0);
+        }
+
+        /// <summary>
+        /// Lets each added control copy its choices into Settings.
+        /// </summary>
+        private void ApplyExportControlSettings()
+        {
+            foreach (var control in m_exportControls)
+                control.ApplySettings(Settings);
+        }
+
+        /// <summary>
+        /// Gets whether an added control asks for one image only: the path is then a file.
+        /// </summary>
+        private bool SingleImage => m_exportControls.Any(c => c.SingleImage);
+
+        /// <summary>
+        /// Gets the name offered for the single image.
+        /// </summary>
+        private string SingleImageName => m_exportControls.FirstOrDefault(c => c.SingleImage)?.SingleImageName ?? Resources.Image;
+
+        /// <summary>
+        /// Gets or sets the folder the PowerPoint templates are read from and copied to.
+        /// </summary>
+        public string TemplateSourceFolder { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the page layout settings are shown.
+        /// </summary>
+        public bool ShowLayout
+        {
+            get { return m_showLayout; }
             set
             {
-                m_activePlot = value;
+                m_showLayout = value;
+                panelLayout.Visible = value;
             }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the image file type can be chosen.
+        /// </summary>
+        public bool ShowFileTypeOption
+        {
+            get { return m_showFileTypeOption; }
+            set
+            {
+                m_showFileTypeOption = value;
+                panelFileType.Visible = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the image file or folder to export to.
+        /// </summary>
+        public string OutputPath
+        {
+            get { return textBoxFolder.Text; }
+            set { textBoxFolder.Text = value; }
         }
 
         /// <summary>
@@ -933,8 +950,9 @@ namespace GALMETRA.DataManagement.PlotModule
         private bool UseLayout => ((LayoutType)comboBoxPaper.SelectedItem) != LayoutType.None;
 
         /// <summary>
-        /// Gets the export settings collected from the user.
+        /// Gets or sets the export settings the user's choices are copied into; the view sets
+        /// its own kind of settings.
         /// </summary>
-        public ExportSettings Settings { get; private set; }
+        public ExportSettings Settings { get; set; }
     }
 }
