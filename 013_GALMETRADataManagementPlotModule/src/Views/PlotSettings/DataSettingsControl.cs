@@ -10,6 +10,7 @@ using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Core.WinForms.Query;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.PlotModule.Plots;
 
