@@ -152,7 +152,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
                 if (Axes[1].AxisTitle.Auto)
                 {
                     if (MultiParameter)
-                        Axes[1].AxisTitle.Text = Data.UnitManager.GetUnitCategory(Axes[1].Unit.CategoryId).Name;//parameter label
+                        Axes[1].AxisTitle.Text = GALMETRA.DataManagement.Data.UnitManager.GetUnitCategory(Axes[1].Unit.CategoryId).Name;//parameter label
                     else
                         Axes[1].AxisTitle.Text = this.Parameters[0].Parameter;
                 }

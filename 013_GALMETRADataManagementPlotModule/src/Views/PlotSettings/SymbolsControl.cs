@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.PlotModule.Data;
 using GALMETRA.DataManagement.PlotModule.Properties;
