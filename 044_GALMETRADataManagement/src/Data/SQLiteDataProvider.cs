@@ -1300,8 +1300,10 @@ namespace GALMETRA.DataManagement.Data
                         // tables with no current counterpart are skipped.
                         if (Template.GetTableByName(targetTable.Name) != null) //is a table with data or new table to be upgraded to
                         {
+                            // Copied with their identity values, so rows keep their ids and the
+                            // keys that refer to them.
                             System.Data.DataTable table = this.GetEntireTable(targetTable.Name);
-                            tempDataProvider.InsertData(targetTable, table);
+                            tempDataProvider.InsertData(targetTable, table, true);
                         }
                     }
                     tempDataProvider.Sql = "PRAGMA foreign_keys = on";

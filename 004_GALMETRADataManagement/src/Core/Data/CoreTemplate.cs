@@ -98,7 +98,8 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(parameter, "Solubility", DataType.Double);
             Add(parameter, "DisplayFormat", DataType.String, 50);
             Add(parameter, "Key", DataType.String, 100);
-            Add(parameter, "IsCalculatable", DataType.Boolean);
+            // Inserts that leave it out (the required measured parameters) read back as false.
+            Add(parameter, "IsCalculatable", DataType.Boolean).DefaultValue = "0";
 
             var parameterGroup = NewTable(template, "ParameterGroup", "ID");
             Add(parameterGroup, "Name", DataType.String, 255);
