@@ -1411,7 +1411,16 @@ namespace GALMETRA.DataManagement.DomainModel
             Logger.LogMessage("Retrieving list of data servers.", LoggingLevel.Medium);
             
             var servers = new List<string>();
-            DataTable dataSources = System.Data.Sql.SqlDataSourceEnumerator.Instance.GetDataSources();
+            DataTable dataSources;
+            try
+            {
+                dataSources = System.Data.Sql.SqlDataSourceEnumerator.Instance.GetDataSources();
+            }
+            catch (NotImplementedException)
+            {
+                // Mono does not search the network for SQL Server instances: none is found.
+                dataSources = new DataTable();
+            }
 
             string serverName = "";
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -5,6 +6,9 @@ using GALMETRA.DataManagement.AquaChem;
 using GALMETRA.DataManagement.AquaChem.Views;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.DomainModel;
+using GALMETRA.DataManagement.ProjectManager;
+using GALMETRA.DataManagement.Projection.Design;
 using Xunit;
 
 namespace GALMETRA.Tests.AquaChem
@@ -14,6 +18,58 @@ namespace GALMETRA.Tests.AquaChem
     /// </summary>
     public class AquaChemProjectJobsTests
     {
+        /// <summary>
+        /// Answers the new-project wizard as a user would: SQLite in the data source page, the
+        /// template page as it comes (the core template alone), the name and folder in the project
+        /// page with a local coordinate system in meters, then Finish.
+        /// </summary>
+        internal static System.Func<Form, int, bool> NewProjectWizard(string name, string folder, List<string> pages)
+        {
+            var done = new HashSet<WizardUserControl>();
+            return (form, ticks) =>
+            {
+                if (!(form is FormWizard wizard)) return false;
+                WizardUserControl step = ProductShell.Controls(wizard).OfType<WizardUserControl>().FirstOrDefault(c => c.Visible);
+                if (step == null || done.Contains(step) || ticks < 3) return true;
+                done.Add(step);
+                pages.Add(step.GetType().Name);
+                if (step is DataSourceSettingsView)
+                {
+                    var picker = ProductShell.Field<DataSourcePicker>(step, "dataSourcePicker");
+                    picker.SetDataSourceType("SQLite");
+                    picker.Database = name;
+                }
+                else if (step is ProjectDetailsView)
+                {
+                    ProductShell.Field<TextBox>(step, "textBoxProjectName").Text = name;
+                    ProductShell.Field<TextBox>(step, "textBoxProjectLocation").Text = folder;
+                    // A local coordinate system in meters.
+                    ProductShell.Field<ProjectionSelector>(step, "projectionSelector").SetDefaults(CoordinateSystems.Local, false);
+                }
+                ProductShell.Click(ProductShell.Field<Button>(wizard, "buttonNext"));
+                return true;
+            };
+        }
+
+        [Fact]
+        public void TheNewProjectWizardMakesAndOpensASQLiteProjectInTheFolderAndUnitChosen()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                string folder = Path.Combine(shell.Folder, "Site A");
+                var pages = new List<string>();
+                shell.Handle = NewProjectWizard("Site A", folder, pages);
+
+                shell.Command("New Project").PerformClick();
+
+                Assert.True(CoreServices.Project.ProjectIsOpened, string.Join(", ", pages) + "\n" + shell.Seen);
+                Assert.Equal(new[] { "DataSourceSettingsView", "TemplateSettingsView", "ProjectDetailsView", "InstallingProjectView" }, pages);
+                Assert.Equal("Site A", CoreServices.Project.CurrentProject.Name);
+                Assert.True(File.Exists(Path.Combine(folder, "Site A.aqcdb")));
+                Assert.Equal(300, CoreServices.Data.Projects.GetCoordinateSystemUnitId());
+            }
+        }
+
         [Fact]
         public void AnOpenProjectClosesAndReopensFromTheRecentList()
         {

@@ -87,6 +87,16 @@ namespace GALMETRA.Tests
             ((Control)button).BeginInvoke(new MethodInvoker(button.PerformClick));
         }
 
+        public static T Field<T>(object owner, string name)
+        {
+            for (System.Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
         /// <summary>What the user saw and the program logged, for a failing assertion.</summary>
         public string Seen => Dialogs.All + "\n" + (File.Exists(Logger.LogFilePath) ? File.ReadAllText(Logger.LogFilePath) : "");
 
