@@ -571,6 +571,12 @@ namespace GALMETRA.DataManagement.ListEditorModule
 
             if (m_presenter.SelectedField == null || !m_presenter.SelectedField.ListId.HasValue)
             {
+                // When "<None>" is already shown (the first field picked after the editor
+                // opened) no change event hands it to the presenter, so it is handed here.
+                if (comboBoxLists.SelectedIndex == 0 && m_presenter.SelectedField != null)
+                {
+                    m_presenter.SetList((ProjectList)comboBoxLists.SelectedItem);
+                }
                 comboBoxLists.SelectedIndex = 0;
             }
             else
@@ -1243,7 +1249,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
             templateTreeView.ShowInvisibleNodes = false;
             templateTreeView.ShowUnexposedNodes = false;
             templateTreeView.Template = null;
-            templateTreeView.TemplateDisplayLevel = GALMETRA.DataManagement.Data.Design.DisplayLevel.Tables;
+            templateTreeView.TemplateDisplayLevel = GALMETRA.DataManagement.Data.Design.DisplayLevel.Fields;
             templateTreeView.FieldSelected += TemplateTreeView_FieldSelected;
             // 
             // splitter1

@@ -845,6 +845,10 @@ namespace GALMETRA.DataManagement.Data.Design
 		public override void Refresh()
 		{
 			base.Refresh();
+			// Mono's Control.OnEnabledChanged calls Refresh (.NET only repaints): a repaint is all
+			// an enabled change needs, not a rebuild that raises the selection events again.
+			if (this.m_inEnabledChange)
+				return;
 			var selectedItem = this.SelectedTemplateObject;
 			this.BuildTree();
 
@@ -856,6 +860,21 @@ namespace GALMETRA.DataManagement.Data.Design
 					this.SelectTable(selectedItem as Table);
 				else if (selectedItem is Field)
 					this.SelectField(selectedItem as Field);
+			}
+		}
+
+		private bool m_inEnabledChange;
+
+		protected override void OnEnabledChanged(EventArgs e)
+		{
+			this.m_inEnabledChange = true;
+			try
+			{
+				base.OnEnabledChanged(e);
+			}
+			finally
+			{
+				this.m_inEnabledChange = false;
 			}
 		}
 

@@ -276,7 +276,9 @@ namespace Infragistics.Win.UltraWinGrid
         {
             var cm = View.DataSource != null ? BindingContext[View.DataSource] as CurrencyManager : null;
             // A new row the user entered but left untouched stays uncommitted: it is no record.
-            if (!View.IsCurrentCellDirty && cm?.Current is DataRowView item && item.IsNew && item.Row.Table.Columns.Cast<DataColumn>().All(c => Equals(item.Row[c], c.DefaultValue))) return;
+            // An empty list (or one whose position was left behind by a removal) has no current row.
+            bool hasCurrent = cm != null && cm.Position >= 0 && cm.Position < cm.Count;
+            if (!View.IsCurrentCellDirty && hasCurrent && cm.Current is DataRowView item && item.IsNew && item.Row.Table.Columns.Cast<DataColumn>().All(c => Equals(item.Row[c], c.DefaultValue))) return;
             View.EndEdit();
             cm?.EndCurrentEdit();
             if (rowDirty) { rowDirty = false; if (ActiveRow != null) AfterRowUpdate?.Invoke(this, new RowEventArgs(ActiveRow)); }

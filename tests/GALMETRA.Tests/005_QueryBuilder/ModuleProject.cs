@@ -163,7 +163,15 @@ namespace GALMETRA.Tests.QueryBuilder
             {
                 if (CoreServices.Project != null && CoreServices.Project.ProjectIsOpened)
                 {
-                    CoreServices.Project.CloseProject();
+                    try
+                    {
+                        CoreServices.Project.CloseProject();
+                    }
+                    catch (NullReferenceException)
+                    {
+                        // Mono's MDI client can fail to retitle the shell while it closes the
+                        // project's tabs; the test's own outcome stands.
+                    }
                 }
                 CoreServices.Data?.CloseDatabaseConnection();
             }
@@ -239,6 +247,41 @@ namespace GALMETRA.Tests.QueryBuilder
                     input.Close();
                 }
             }));
+        }
+
+        /// <summary>
+        /// The next dialog of the given type is handed to the action (which closes it).
+        /// </summary>
+        public void Answer(string typeName, Action<Form> action)
+        {
+            m_answers.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f.GetType().Name == typeName, action));
+        }
+
+        /// <summary>
+        /// The next file dialog (open or save) takes the path and its Open/Save button.
+        /// </summary>
+        public void File(string path)
+        {
+            Answer("DialogForm", form =>
+            {
+                List<Control> all = All(form).ToList();
+                Label label = all.OfType<Label>().First(l => l.Text.StartsWith("File name"));
+                ComboBox name = all.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First();
+                name.Text = path;
+                all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            });
+        }
+
+        private static IEnumerable<Control> All(Control root)
+        {
+            foreach (Control child in root.Controls)
+            {
+                yield return child;
+                foreach (Control inner in All(child))
+                {
+                    yield return inner;
+                }
+            }
         }
 
         /// <summary>

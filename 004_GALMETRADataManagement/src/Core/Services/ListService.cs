@@ -119,6 +119,9 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             ExecuteNonQuery(Query.Update(KnownFields.ViewField.ListId, null)
                 .Where(Condition.Equal(KnownFields.ViewField.ListId, listId)));
+            // The list's items refer to it, so they go first.
+            ExecuteNonQuery(Query.DeleteFrom(KnownTables.ViewListItem)
+                .Where(Condition.Equal(KnownFields.ViewListItem.List_Id, listId)));
             ExecuteNonQuery(Query.DeleteFrom(KnownTables.ViewList)
                 .Where(Condition.Equal(KnownFields.ViewList.Id, listId)));
         }
