@@ -262,13 +262,17 @@ namespace GALMETRA.Tests.QueryBuilder
         /// </summary>
         public void File(string path)
         {
+            // Mono's file dialog opens in the desktop folder and refuses any path while that folder is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             Answer("DialogForm", form =>
             {
                 List<Control> all = All(form).ToList();
                 Label label = all.OfType<Label>().First(l => l.Text.StartsWith("File name"));
                 ComboBox name = all.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First();
                 name.Text = path;
-                all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                // Clicked after this tick: a message box the dialog opens is then answered by the next one.
+                Button button = all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
+                form.BeginInvoke((Action)button.PerformClick);
             });
         }
 
