@@ -126,6 +126,11 @@ namespace GALMETRA.DataManagement.Infrastructure.Library
             public string Format { get; set; }
 
             public string Type { get; set; }
+
+            /// <summary>
+            /// A list that shows the object itself (a combo with no display member) shows the format.
+            /// </summary>
+            public override string ToString() => Format;
         }
 
         /// <summary>
@@ -144,6 +149,36 @@ namespace GALMETRA.DataManagement.Infrastructure.Library
                 formats.Add(new FieldFormat { DisplayFormat = format, Format = format, Type = "Numeric" });
             }
             return formats;
+        }
+
+        private static readonly DateTime s_sampleDate = new DateTime(2020, 12, 31, 13, 45, 30);
+
+        /// <summary>
+        /// The date formats (.NET patterns), an empty format (none) first; each shown as a sample date.
+        /// </summary>
+        public static List<FieldFormat> GetDefaultListOfDateFormats()
+        {
+            return DateFormats("Date", "yyyy-MM-dd", "dd/MM/yyyy", "MM/dd/yyyy", "dd-MMM-yy", "MMM yyyy", "yyyy");
+        }
+
+        public static List<FieldFormat> GetDefaultListOfDateTimeFormats()
+        {
+            return DateFormats("DateTime", "yyyy-MM-dd HH:mm", "dd/MM/yyyy HH:mm", "MM/dd/yyyy hh:mm tt");
+        }
+
+        public static List<FieldFormat> GetDefaultListOfTimeFormats()
+        {
+            return DateFormats("Time", "HH:mm", "HH:mm:ss", "hh:mm tt");
+        }
+
+        private static List<FieldFormat> DateFormats(string type, params string[] formats)
+        {
+            var list = new List<FieldFormat> { new FieldFormat { DisplayFormat = string.Empty, Format = string.Empty, Type = type } };
+            foreach (string format in formats)
+            {
+                list.Add(new FieldFormat { DisplayFormat = s_sampleDate.ToString(format), Format = format, Type = type });
+            }
+            return list;
         }
     }
 }

@@ -194,6 +194,29 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(reportSettings, "Type", DataType.String, 100);
             Add(reportSettings, "Data", DataType.String, 0);
 
+            // Plots (013's PlotService): collections, their plots, the default plot of each type
+            // and the themes; each Data column holds the JSON of the matching Serialize method.
+            var plotCollection = NewTable(template, "SYS_PlotCollection", "Id");
+            Add(plotCollection, "Name", DataType.String, 255);
+            Reference(plotCollection, "Project", projects);
+            Add(plotCollection, "Data", DataType.String, 0);
+            Add(plotCollection, "FolderId", DataType.Integer);
+
+            var plot = NewTable(template, "SYS_Plot", "Id");
+            Add(plot, "Collection_Id", DataType.Integer);
+            Add(plot, "Name", DataType.String, 255);
+            Add(plot, "Data", DataType.String, 0);
+            Add(plot, "Order", DataType.Integer);
+
+            var plotTemplate = NewTable(template, "SYS_PlotTemplate", null);
+            plotTemplate.SetPrimaryKey(Reference(plotTemplate, "Project", projects), Add(plotTemplate, "Type", DataType.Integer));
+            Add(plotTemplate, "Data", DataType.String, 0);
+
+            var plotTheme = NewTable(template, "SYS_PlotTheme", "Id");
+            Add(plotTheme, "Name", DataType.String, 255);
+            Reference(plotTheme, "Project", projects);
+            Add(plotTheme, "Data", DataType.String, 0);
+
             // Geology and cross-sections
             // One correlation per project.
             var geologyCorrelation = NewTable(template, "SYS_GeologicalCorrelation", null);
@@ -330,9 +353,11 @@ namespace GALMETRA.DataManagement.Core.Data
             var symbol = NewTable(template, "SYS_Symbol", "Id");
             Reference(symbol, "Group_Id", symbolGroup);
             Add(symbol, "Label", DataType.String, 100);
-            Add(symbol, "Value1", DataType.Double);
-            Add(symbol, "Value2", DataType.Double);
-            Add(symbol, "Shape", DataType.Integer);
+            // A symbol's range bounds or category (numbers, dates or text) and its shape letter
+            // ("A" to "P") are text.
+            Add(symbol, "Value1", DataType.String, 255);
+            Add(symbol, "Value2", DataType.String, 255);
+            Add(symbol, "Shape", DataType.String, 10);
             Add(symbol, "SymbolSize", DataType.Double);
             Add(symbol, "SymbolColor", DataType.Integer);
             Add(symbol, "OutlineColor", DataType.Integer);
