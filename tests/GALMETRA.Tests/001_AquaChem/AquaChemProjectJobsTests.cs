@@ -19,20 +19,43 @@ namespace GALMETRA.Tests.AquaChem
     public class AquaChemProjectJobsTests
     {
         /// <summary>
-        /// Answers the new-project wizard as a user would: SQLite in the data source page, the
-        /// template page as it comes (the core template alone), the name and folder in the project
-        /// page with a local coordinate system in meters, then Finish.
+        /// Goes through a wizard as a user does: on each page in turn, fill does what the user does
+        /// there, then Next (Finish on the last page); a page that stays up 15 s closes the wizard.
         /// </summary>
-        internal static System.Func<Form, int, bool> NewProjectWizard(string name, string folder, List<string> pages)
+        internal static System.Func<Form, int, bool> Wizard(List<string> pages, System.Action<WizardUserControl> fill)
         {
-            var done = new HashSet<WizardUserControl>();
+            WizardUserControl current = null;
+            int since = 0;
             return (form, ticks) =>
             {
                 if (!(form is FormWizard wizard)) return false;
                 WizardUserControl step = ProductShell.Controls(wizard).OfType<WizardUserControl>().FirstOrDefault(c => c.Visible);
-                if (step == null || done.Contains(step) || ticks < 3) return true;
-                done.Add(step);
-                pages.Add(step.GetType().Name);
+                if (step != current)
+                {
+                    current = step;
+                    since = ticks;
+                    return true;
+                }
+                if (step == null) return true;
+                if (ticks - since == 3)
+                {
+                    pages.Add(step.GetType().Name);
+                    fill(step);
+                    ProductShell.Click(ProductShell.Field<Button>(wizard, "buttonNext"));
+                }
+                return ticks - since < 75;
+            };
+        }
+
+        /// <summary>
+        /// The new-project wizard's pages as a user fills them: SQLite in the data source page, the
+        /// template page as it comes (the core template alone), the name and folder in the project
+        /// page with a local coordinate system in meters.
+        /// </summary>
+        internal static System.Func<Form, int, bool> NewProjectWizard(string name, string folder, List<string> pages)
+        {
+            return Wizard(pages, step =>
+            {
                 if (step is DataSourceSettingsView)
                 {
                     var picker = ProductShell.Field<DataSourcePicker>(step, "dataSourcePicker");
@@ -43,12 +66,43 @@ namespace GALMETRA.Tests.AquaChem
                 {
                     ProductShell.Field<TextBox>(step, "textBoxProjectName").Text = name;
                     ProductShell.Field<TextBox>(step, "textBoxProjectLocation").Text = folder;
-                    // A local coordinate system in meters.
                     ProductShell.Field<ProjectionSelector>(step, "projectionSelector").SetDefaults(CoordinateSystems.Local, false);
                 }
-                ProductShell.Click(ProductShell.Field<Button>(wizard, "buttonNext"));
-                return true;
-            };
+            });
+        }
+
+        /// <summary>
+        /// The product, with the demo files it ships beside the program taken from there: the test
+        /// runner is the program here, so the program's folder is the runner's.
+        /// </summary>
+        private class AquaChemInBin : AquaChemProduct
+        {
+            public override string DemoProjectFilesZip => Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, base.DemoProjectFilesZip);
+        }
+
+        [Fact]
+        public void InstallDemoProjectBuildsTheDemoWithItsWellsAndReportAndOpensIt()
+        {
+            using (var shell = new ProductShell(new AquaChemInBin()))
+            {
+                string folder = Path.Combine(shell.Folder, "Demo");
+                var pages = new List<string>();
+                shell.Handle = Wizard(pages, step =>
+                {
+                    if (step is DemoInstallView)
+                    {
+                        ProductShell.Field<DataSourcePicker>(step, "dataSourcePicker").SetDataSourceType("SQLite");
+                        ProductShell.Field<TextBox>(step, "textBoxPath").Text = folder;
+                    }
+                });
+
+                shell.Command("Install Demo Project").PerformClick();
+
+                Assert.True(CoreServices.Project.ProjectIsOpened, string.Join(", ", pages) + "\n" + shell.Seen);
+                Assert.Equal("AQC 14 Demo", CoreServices.Project.CurrentProject.Name);
+                Assert.Equal(4, BaseServices.Stations.GetGroupStations(BaseServices.Stations.AllStationsGroup, false).Count);
+                Assert.True(File.Exists(Path.Combine(folder, "Reports", "Wells.xlsx")));
+            }
         }
 
         [Fact]
@@ -67,6 +121,8 @@ namespace GALMETRA.Tests.AquaChem
                 Assert.Equal("Site A", CoreServices.Project.CurrentProject.Name);
                 Assert.True(File.Exists(Path.Combine(folder, "Site A.aqcdb")));
                 Assert.Equal(300, CoreServices.Data.Projects.GetCoordinateSystemUnitId());
+                // The project's view came with it: opening asks nothing.
+                Assert.DoesNotContain(shell.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
             }
         }
 
