@@ -12,9 +12,7 @@ using System.Xml.Serialization;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.AnonymousUsageAPI;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using EventPlanningModule = GALMETRA.DataManagement.EventPlanningModule.Properties;
 

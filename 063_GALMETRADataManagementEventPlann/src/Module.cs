@@ -24,7 +24,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
 				Properties.Settings.Default.Upgrade();
 
 			var wi = _rootWorkItem.WorkItems.AddNew<ControlledWorkItem<ModuleController>>();
-			wi.Controller.Run();
+			wi.Controller.Load();
 		}
 	}
 }

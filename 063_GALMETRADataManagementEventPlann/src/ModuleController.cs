@@ -3,16 +3,13 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.Common;
-using GALMETRA.Common.ExtensionsWinForms;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.AnonymousUsageAPI;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.EventPlanningModule.Data;
 using GALMETRA.DataManagement.EventPlanningModule.Views;
 using GALMETRA.DataManagement.Infrastructure.Library;
-using GALMETRA.Infragistics;
 using EventPlanningModule = GALMETRA.DataManagement.EventPlanningModule.Properties;
 using Resources = GALMETRA.DataManagement.EventPlanningModule.Properties.Resources;
 
@@ -32,7 +29,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             // Carries user settings over from an earlier install when the shell asks for it.
             if (ShellApplication.UpgradeUserSettings)
             {
-                EventPlanningModule.Settings.Default.Upgrade();
+                Properties.Settings.Default.Upgrade();
             }
 
             CreateModuleInfo();
@@ -147,7 +144,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             {
                 var samplePlanningView = new SamplePlanningView();
                 CoreServices.Shell.CreateModuleForm(samplePlanningView, "EventPlanner", Resources.EventPlannerViewText,
-                    true, Module.EventPlanner);
+                    true, AnonymousUsageAPI.Module.EventPlanner);
             }
         }
 

@@ -7,7 +7,6 @@ using GALMETRA.DataManagement.EventPlanningModule.Data;
 using GALMETRA.Common;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core.Controls.Forms;
-using GALMETRA.DataManagement.Core.AnonymousUsageAPI;
 using GALMETRA.DataManagement.EventPlanningModule.Properties;
 
 namespace GALMETRA.DataManagement.EventPlanningModule
@@ -124,7 +123,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         {
             using (FormBaseUserControlHost fc = new FormBaseUserControlHost())
             {
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Eventplanning, "Open", new Dictionary<string, string>() { { "Feature", "Rescheduler" }});
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, "Open", new Dictionary<string, string>() { { "Feature", "Rescheduler" }});
                 SampleScheduler sampleScheduler = new SampleScheduler();
                 // Only the stations found by UpdateView are passed, so UpdateView must run first
                 // or nothing is offered.
@@ -143,7 +142,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
                 }
                 // Sent after the dialog closes, whether or not it was cancelled, pairing with the
                 // "Open" action.
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Eventplanning, "Close", new Dictionary<string, string>() { { "Feature", "Rescheduler" } });
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, "Close", new Dictionary<string, string>() { { "Feature", "Rescheduler" } });
             }
         }
         #endregion

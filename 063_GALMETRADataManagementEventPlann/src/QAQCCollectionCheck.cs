@@ -6,9 +6,9 @@ using Infragistics.Win.UltraWinGrid;
 using GALMETRA.Common;
 using GALMETRA.Common.WinForms;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.DomainModel.Validation;
 using GALMETRA.DataManagement.EventPlanningModule.Properties;
 
+using Resources = GALMETRA.DataManagement.EventPlanningModule.Properties.Resources;
 namespace GALMETRA.DataManagement.EventPlanningModule
 {
     public partial class QAQCCollectionCheck : WizardUserControl, IQAQCCollectionCheck

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.EventPlanningModule.Properties;
 
 namespace GALMETRA.DataManagement.EventPlanningModule

@@ -3,11 +3,9 @@ using Infragistics.Win.UltraWinGrid;
 using System.Windows.Forms;
 using Infragistics.Win;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.Common;
-using GALMETRA.Infragistics;
 
 namespace GALMETRA.DataManagement.EventPlanningModule
 {

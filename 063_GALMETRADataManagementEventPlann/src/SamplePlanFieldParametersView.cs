@@ -358,7 +358,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             {
                 // buttonParameterEditor and buttonSelectField both open this dialog; cancelling
                 // leaves the current field and list unchanged.
-                using (var form = new SelectTemplateObjectForm(SelectTemplateObjectForm.TemplateSelectionMode.ModalTable))
+                using (var form = new SelectTemplateObjectForm(SelectTemplateObjectForm.TemplateSelectionMode.Field))
                 {
                     if (form.ShowDialog() != DialogResult.OK)
                     {

@@ -15,9 +15,9 @@ using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.EventPlanningModule.Properties;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.DomainModel.Interface;
 
+using Resources = GALMETRA.DataManagement.EventPlanningModule.Properties.Resources;
 namespace GALMETRA.DataManagement.EventPlanningModule
 {
     public class SamplePlanFieldParametersViewPresenter : Presenter<ISamplePlanFieldParametersView>

@@ -14,6 +14,8 @@ using GALMETRA.DataManagement.EventPlanningModule.Properties;
 using GALMETRA.DataManagement.EventPlanningModule.Views.EventPlanningWizard;
 using GALMETRA.DataManagement.Infrastructure.Library.Design;
 
+using Resources = GALMETRA.DataManagement.EventPlanningModule.Properties.Resources;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 namespace GALMETRA.DataManagement.EventPlanningModule
 {
 	public class SamplePlanQAQCView : WizardUserControl, ISamplePlanQAQCView

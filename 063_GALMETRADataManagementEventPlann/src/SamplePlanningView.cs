@@ -3,25 +3,18 @@ using Infragistics.Win.UltraWinSchedule;
 using GALMETRA.Common;
 using GALMETRA.Common.WinForms;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.Controls.Controllers;
 using GALMETRA.DataManagement.Core.Controls.Forms;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.DataProvider.Mapper.SamplingPlan;
 using GALMETRA.DataManagement.EventPlanningModule.Data;
-using GALMETRA.DataManagement.EventPlanningModule.Models;
 using GALMETRA.DataManagement.EventPlanningModule.Properties;
-using GALMETRA.DataManagement.EventPlanningModule.Report;
 using GALMETRA.DataManagement.EventPlanningModule.Services;
 using GALMETRA.DataManagement.EventPlanningModule.Views;
-using GALMETRA.DataManagement.EventPlanningModule.Wizards;
-using GALMETRA.Infragistics.Reports.ZALNEVEX.Sample;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using GALMETRA.DataManagement.EventPlanningModule.Extentions;
 using Infragistics.Win.UltraWinTabControl;
 
 namespace GALMETRA.DataManagement.EventPlanningModule
@@ -128,7 +121,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
                     // for example to fill in a generated ID.
                     DataAccess.UpdateSchedule(ref evtSchedule);
 
-                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Edit,
+                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Edit,
                         new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.EditType, "Appointment updated via calendar" } });
                 }
                 else
@@ -154,7 +147,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
 
                     DataAccess.InsertEventSchedule(ref schedule);
 
-                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Edit,
+                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Edit,
                     new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.EditType, "Appointment inserted via calendar" } });
 
                     // Only newly inserted schedules are exported to the calendar. Updates through
@@ -178,7 +171,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
                 // deleted. If any step throws, the catch below cancels the removal so the calendar
                 // stays in step with the stored data.
                 DataAccess.DeleteSchedule(DataAccess.GetEventSchedule(Convert.ToInt32(e.Appointment.Tag)).ID);
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Edit,
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Edit,
                     new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.EditType, "Appointment removed" } });
             }
             catch (Exception ex)
@@ -196,7 +189,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             {
                 using (FormBaseUserControlHost frm = new FormBaseUserControlHost())
                 {
-                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Open,
+                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Open,
                                 new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.Feature, "Sample scheduler" } });
 
                     SampleScheduler scheduler = new SampleScheduler();
@@ -221,7 +214,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             {
                 // Sent from finally, so each Open event is paired with a Close event even when
                 // showing the scheduler throws.
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Close,
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Close,
                                 new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.Feature, "Sample scheduler" } });
             }
         }
@@ -230,7 +223,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         {
             try
             {
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Open,
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Open,
                                 new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.Feature, "Event plan wizard" } });
 
                 CreateSamplePlanningWizard();
@@ -241,7 +234,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             }
             finally
             {
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Close,
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Close,
                                 new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.Feature, "Event plan wizard" } });
             }
         }
@@ -261,7 +254,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
 
                 if (e.IsExistingAppointment)
                 {
-                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Edit,
+                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Edit,
                         new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.EditType, "Appointment updated via calendar" } });
 
                     using (FormBaseUserControlHost frm = new FormBaseUserControlHost())
@@ -446,7 +439,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         {
             try
             {
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Open,
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Open,
                                 new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.Feature, "Plan manager" } });
 
                 CreateSamplePlanningClosureWizard();
@@ -457,7 +450,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             }
             finally
             {
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Close,
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Close,
                                 new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.Feature, "Plan manager" } });
             }
         }
@@ -466,7 +459,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         {
             try
             {
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Open,
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Open,
                                 new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.Feature, "Event plan picker" } });
                 using (EventPlanPickerForm frm = new EventPlanPickerForm())
                 {
@@ -484,7 +477,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             }
             finally
             {
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.Event_plan_and_review, AnonymousUsageAPI.ActionType.Close,
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, AnonymousUsageAPI.Actions.Close,
                                 new Dictionary<string, string> { { AnonymousUsageAPI.ParameterName.Feature, "Event plan picker" } });
             }
         }

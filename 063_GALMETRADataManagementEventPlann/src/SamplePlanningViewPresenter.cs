@@ -8,7 +8,6 @@ using System.Linq;
 using GALMETRA.DataManagement.Core.Controls.Forms;
 using GALMETRA.DataManagement.EventPlanningModule.Views;
 using System.Windows.Forms;
-using GALMETRA.DataManagement.Core.AnonymousUsageAPI;
 using GALMETRA.DataManagement.EventPlanningModule.Properties;
 
 namespace GALMETRA.DataManagement.EventPlanningModule

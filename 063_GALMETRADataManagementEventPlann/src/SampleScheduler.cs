@@ -15,10 +15,10 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.EventPlanningModule.Services;
 using GALMETRA.DataManagement.EventPlanningModule.Data;
-using GALMETRA.DataManagement.Core.Grid;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.Common.WinForms;
 
+using ViewStyle = Infragistics.Win.UltraWinGrid.ViewStyle;
 namespace GALMETRA.DataManagement.EventPlanningModule
 {
     public class SampleScheduler : WizardUserControl, ISampleScheduler
@@ -133,7 +133,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
                 DeleteSampleSchedule(false);
 
                 // 2.7 to track which actions users take most often
-                Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.EventPlanning, "Edit", new Dictionary<string, string> { { "Feature", "Appointment removed" } });
+                Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.EventPlanner, "Edit", new Dictionary<string, string> { { "Feature", "Appointment removed" } });
 
                 // Stops the following AfterCloseAppointmentDialog from exporting just because of
                 // this removal.

@@ -93,7 +93,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         public SerParameter()
         {
             Id = -1;
-            Type = ParameterType.NotCalculated;
+            Type = ParameterType.Measured;
             OrderID = 0;
         }
 

@@ -12,7 +12,6 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.DataProvider.Project.ProjectModel;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 using GALMETRA.DataManagement.Infrastructure.Interface.Properties;
 using GALMETRA.DataManagement.Infrastructure.Library;
@@ -157,7 +156,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
 					formPublish.GetData(m_destinationInfo);
 					// For the hosted destination the link folder is always the generated id,
 					// whatever the dialog returned.
-					if (m_destinationInfo.DestinationType == OnlinePublishDestinationType.InHouseURL)
+					if (m_destinationInfo.DestinationType == OnlinePublishDestinationType.SWSFTP)
 					{
 						m_destinationInfo.LinkFolder = m_idUserLog;
 					}
@@ -284,7 +283,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
 			DetermineFTPSubFolder();
 			EnableGUI(enabled: false);
 			string publishFolder;
-			if (m_destinationInfo.DestinationType == OnlinePublishDestinationType.LocalComputer)
+			if (m_destinationInfo.DestinationType == OnlinePublishDestinationType.Folder)
 			{
 				publishFolder = m_destinationInfo.LocalFolder;
 			}
@@ -301,7 +300,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
 			m_folderPublisher.ModuleControls = m_settingsControls.Values.ToList();
 			PublishProcess folderPublisher = m_folderPublisher;
 			OnlinePublishDestinationType destinationType = m_destinationInfo.DestinationType;
-			folderPublisher.DestinationIsInHouse = (destinationType == OnlinePublishDestinationType.InHouseURL);
+			folderPublisher.DestinationIsInHouse = (destinationType == OnlinePublishDestinationType.SWSFTP);
 			toolStripProgressBar.Minimum = 0;
 			// Progress values reported by the publisher must stay within 0..TotalSteps. Otherwise
 			// setting Value throws, and the error is caught in UpdateProgress.
@@ -386,10 +385,10 @@ namespace GALMETRA.DataManagement.OnlineSharing
 			string webUrl = "";
 			switch (m_destinationInfo.DestinationType)
 			{
-			case OnlinePublishDestinationType.LocalComputer:
+			case OnlinePublishDestinationType.Folder:
 				webUrl = Path.Combine(m_folderPublisher.OutputFolder, "index.html");
 				break;
-			case OnlinePublishDestinationType.WebURL:
+			case OnlinePublishDestinationType.PublicFTP:
 			{
 				// Substring keeps the leading slash. For example, "a/b/site" yields "/site", which
 				// is then combined with the web address.
@@ -398,7 +397,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
 				webUrl = UtilPath.CombineURL(m_destinationInfo.FTPSite.WebURL, webFolder);
 				break;
 			}
-			case OnlinePublishDestinationType.InHouseURL:
+			case OnlinePublishDestinationType.SWSFTP:
 				webUrl = UtilPath.CombineURL(WelnenexHydroGeologicFTPInfo.WebURL, m_ftpSubFolder);
 				webUrl = UtilPath.CombineURL(webUrl, "index.html");
 				break;
@@ -478,10 +477,10 @@ namespace GALMETRA.DataManagement.OnlineSharing
 				}
 				switch (m_destinationInfo.DestinationType)
 				{
-				case OnlinePublishDestinationType.LocalComputer:
+				case OnlinePublishDestinationType.Folder:
 					CompletePublish();
 					break;
-				case OnlinePublishDestinationType.WebURL:
+				case OnlinePublishDestinationType.PublicFTP:
 					// Publishing to a web address runs in two stages. The folder publisher builds
 					// the site in the temporary folder, and its finish event starts the upload.
 					// The upload publisher's finish event then completes the publish. The sender
@@ -496,7 +495,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
 						CompletePublish();
 					}
 					break;
-				case OnlinePublishDestinationType.InHouseURL:
+				case OnlinePublishDestinationType.SWSFTP:
 				{
 					// Stage two of a hosted publish. The hosted connection is copied in, then the
 					// site value is split after its scheme is stripped. For example,
@@ -551,7 +550,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
 			}
 			// After every completed publish the user is offered the chance to save the current
 			// settings.
-			if (Messaging.ShowYesNoMessage(Resources.ConfirmConfigurationChanges, showWarning: false) == DialogResult.Yes)
+			if (Messaging.ShowYesNoMessage(Resources.ConfirmConfigurationChanges, false) == DialogResult.Yes)
 			{
 				SaveSettings();
 			}
@@ -562,13 +561,13 @@ namespace GALMETRA.DataManagement.OnlineSharing
 			string publishedURL = "";
 			switch (m_destinationInfo.DestinationType)
 			{
-			case OnlinePublishDestinationType.LocalComputer:
+			case OnlinePublishDestinationType.Folder:
 				publishedURL = m_destinationInfo.LocalFolder;
 				break;
-			case OnlinePublishDestinationType.WebURL:
+			case OnlinePublishDestinationType.PublicFTP:
 				publishedURL = m_destinationInfo.FTPSite.WebURL;
 				break;
-			case OnlinePublishDestinationType.InHouseURL:
+			case OnlinePublishDestinationType.SWSFTP:
 			{
 				int lastSlashIndex = m_destinationInfo.LinkFolder.LastIndexOf('/');
 				string webFolder = m_destinationInfo.LinkFolder.Substring(lastSlashIndex);
@@ -594,14 +593,14 @@ namespace GALMETRA.DataManagement.OnlineSharing
 		private void DetermineFTPSubFolder()
 		{
 			OnlinePublishDestinationType destinationType = m_destinationInfo.DestinationType;
-			if (destinationType == OnlinePublishDestinationType.WebURL)
+			if (destinationType == OnlinePublishDestinationType.PublicFTP)
 			{
 				m_ftpSubFolder = m_destinationInfo.LinkFolder;
 				return;
 			}
 			// The hosted upload uses the generated id both as its subfolder and as its link
 			// folder.
-			if (destinationType == OnlinePublishDestinationType.InHouseURL)
+			if (destinationType == OnlinePublishDestinationType.SWSFTP)
 			{
 				m_ftpSubFolder = m_idUserLog;
 				m_destinationInfo.LinkFolder = m_idUserLog;

@@ -82,9 +82,9 @@ namespace GALMETRA.DataManagement.OnlineSharing
             // Set up radio button group
             //
             m_radioGroupPublishOptions = new RadioButtonGroup();
-            m_radioGroupPublishOptions.AddButton(this.radioButtonLocalFolder, (int)(OnlinePublishDestinationType.LocalFolder));
-            m_radioGroupPublishOptions.AddButton(this.radioButtonPublisFtp, (int)(OnlinePublishDestinationType.Ftp));
-            m_radioGroupPublishOptions.AddButton(this.radioButtonWHFtp, (int)(OnlinePublishDestinationType.ShareToWH));
+            m_radioGroupPublishOptions.AddButton(this.radioButtonLocalFolder, (int)(OnlinePublishDestinationType.Folder));
+            m_radioGroupPublishOptions.AddButton(this.radioButtonPublisFtp, (int)(OnlinePublishDestinationType.PublicFTP));
+            m_radioGroupPublishOptions.AddButton(this.radioButtonWHFtp, (int)(OnlinePublishDestinationType.SWSFTP));
             
         }
 
@@ -137,7 +137,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
                 // Update controls according to selected radio button
                 switch (m_publishData.DestinationType)
                 {
-                    case OnlinePublishDestinationType.LocalFolder:
+                    case OnlinePublishDestinationType.Folder:
                         this.panelFolder.Visible = true;
                         this.panelPublicFTP.Visible = false;
                         this.panelWHServer.Visible = false;
@@ -146,14 +146,14 @@ namespace GALMETRA.DataManagement.OnlineSharing
                         this.panelFolder.Dock = DockStyle.Fill;
                         break;
 
-                    case OnlinePublishDestinationType.Ftp:
+                    case OnlinePublishDestinationType.PublicFTP:
                         this.panelFolder.Visible = false;
                         this.panelPublicFTP.Visible = true;
                         this.panelWHServer.Visible = false;
 
                         this.panelPublicFTP.Dock = DockStyle.Fill;
                         break;
-                    case OnlinePublishDestinationType.ShareToWH:
+                    case OnlinePublishDestinationType.SWSFTP:
                         this.panelFolder.Visible = false;
                         this.panelPublicFTP.Visible = false;
                         this.panelWHServer.Visible = true;
@@ -227,12 +227,12 @@ namespace GALMETRA.DataManagement.OnlineSharing
 
             switch (data.DestinationType)
             {
-                case OnlinePublishDestinationType.LocalFolder:
+                case OnlinePublishDestinationType.Folder:
                     {
                         isValid = ValidateDataFolder(data);
                     }
                     break;
-                case OnlinePublishDestinationType.Ftp:
+                case OnlinePublishDestinationType.PublicFTP:
                     {
                         // Short-circuits, so at most one error message is shown.
                         isValid = ValidateDataPublicFTP(data) && ValidateWebLink(data);
@@ -273,7 +273,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
             data.FTPSite.WebURL = this.textBoxWebURL.Text.Trim();
             data.LinkFolder = this.textBoxWebLinkFolder.Text.Trim();
 
-            if (data.DestinationType == OnlinePublishDestinationType.Ftp)
+            if (data.DestinationType == OnlinePublishDestinationType.PublicFTP)
             {
                 int port;
                 // Only requires an integer; no port range is applied here, so 70000 or -1 are
@@ -360,7 +360,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
                 return false;
             }
             
-            if (m_publishData.DestinationType == OnlinePublishDestinationType.Ftp)     // Public sharing requires web link
+            if (m_publishData.DestinationType == OnlinePublishDestinationType.PublicFTP)     // Public sharing requires web link
             {
                 if (string.IsNullOrEmpty(data.LinkFolder))
                 {

@@ -22,7 +22,8 @@ namespace GALMETRA.DataManagement.OnlineSharing
 {
     public class ModuleController : WorkItemController,
                                     IProjectTreeListener<IFolder>,
-                                    IProjectTreeListener<IOnlineSharingConfiguration>
+                                    IProjectTreeListener<IOnlineSharingConfiguration>,
+                                    IProjectTreeRootNodeHost
     {
         #region Fields
 
@@ -86,8 +87,9 @@ namespace GALMETRA.DataManagement.OnlineSharing
             CoreServices.Project.AddProjectTreeImage(Properties.Resources.environment_16, this.m_onlineSharingImageKey);
 
             // This controller handles both the configuration nodes and the folder nodes.
-            this.m_onlineSharingRoot = CoreServices.Project.CreateProjectTreeNode(Properties.Resources.OnlineSharingNode,
+            this.m_onlineSharingRoot = CoreServices.Project.CreateProjectTreeNode<IOnlineSharingConfiguration>(Properties.Resources.OnlineSharingNode,
                                                                                             this.m_onlineSharingImageKey,
+                                                                                            this,
                                                                                             this,
                                                                                             this,
                                                                                             null
@@ -321,7 +323,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
             try
             {
                 // Passes the callback that deletes a folder together with its contents.
-                this.m_onlineSharingFolderManager = CoreServices.Project.GetFolderManager(KnownTables.OnlineSharing, ZALNEVEXModule.OnlineSharing, DeleteOnlineSharingFolder);
+                this.m_onlineSharingFolderManager = CoreServices.Project.GetFolderManager(KnownTables.OnlineSharing, ModuleId.OnlineSharing, DeleteOnlineSharingFolder);
                 CreateOnlineSharingContextMenu(this.m_onlineSharingFolderManager);
                 this.m_onlineSharingRoot.Show();
                 RefreshOnlineSharingTree();
@@ -381,11 +383,11 @@ namespace GALMETRA.DataManagement.OnlineSharing
                     new OnlineSharingLaunchingEventArgs(form as IOnlineSharingHost), null, PublicationScope.Global);
 
                 // Mark the feature as used, for analytics
-                AnonymousUsageAPI.SendUserAction("Online Sharing", "Opened");
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.OnlineSharing, "Opened");
 
                 form.ShowDialog();
 
-                AnonymousUsageAPI.SendUserAction("Online Sharing", "Closed");
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.OnlineSharing, "Closed");
             }
         }
 
@@ -660,6 +662,14 @@ namespace GALMETRA.DataManagement.OnlineSharing
             {
                 Cursor.Current = cursor;
             }
+        }
+
+        /// <summary>
+        /// The project tree reloads its root nodes through their hosts.
+        /// </summary>
+        public void RebuildTreeNode()
+        {
+            RefreshOnlineSharingTree();
         }
         #endregion Refresh Project Tree
         #endregion ProjectTree

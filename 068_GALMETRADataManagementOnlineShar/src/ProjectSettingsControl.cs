@@ -9,7 +9,6 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.OnlineSharing;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.DomainModel.Interface;
 
 
@@ -190,7 +189,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
             process.PublishData(this.GetProjectData(), "Project.xml");
             process.PublishRootHtml(html);
 
-            return PublishResult.ok;
+            return PublishResult.Continue;
         }
 
         /// <summary>

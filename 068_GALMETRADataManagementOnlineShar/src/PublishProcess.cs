@@ -133,14 +133,14 @@ namespace GALMETRA.DataManagement.OnlineSharing
                     PagesEntry.AppendChildNode("Label", m_currentPublishTitle);
 
                     var eRet = moduleControl.Publish(this);
-                    if (eRet == PublishResult.Abandoned)
+                    if (eRet == PublishResult.Cancel)
                     {
                         throw new TerminationException();
                     }
 
                     // A skipped module leaves no page entry and no tab; files it already wrote
                     // stay in the output folder.
-                    if (eRet == PublishResult.Skipped)
+                    if (eRet == PublishResult.Skip)
                     {
                         // Remove the page entry
                         xmlPages.RemoveChild(PagesEntry);

@@ -15,10 +15,11 @@ using GALMETRA.DataManagement.ReportEditor.Data;
 using GALMETRA.DataManagement.ReportEditor.Services;
 
 using GALMETRA.DataManagement.ReportEditor.Tools;
+using ReportType = GALMETRA.DataManagement.ReportEditor.Data.ReportType;
 
 namespace GALMETRA.DataManagement.ReportEditor
 {
-    public class ModuleController : WorkItemController, IProjectTreeListener<IReport>, IProjectTreeListener<IFolder>
+    public class ModuleController : WorkItemController, IProjectTreeListener<IReport>, IProjectTreeListener<IFolder>, IProjectTreeRootNodeHost
     {
         /// <summary>
         /// Every report node and the root use this key, so it must match the image registered in
@@ -54,6 +55,7 @@ namespace GALMETRA.DataManagement.ReportEditor
         #region Base Layer Implementations
         public override void Run()
         {
+            CreateModuleInfo();
             AddViews();
             Initiallize();
         }
@@ -80,7 +82,7 @@ namespace GALMETRA.DataManagement.ReportEditor
         {
             CoreServices.Project.AddProjectTreeImage(Properties.Resources.report_16, m_reportImageKey);
             // This controller is passed as the listener for both reports and folders.
-            m_projectTreeRoot = CoreServices.Project.CreateProjectTreeNode<IReport>(Properties.Resources.ClassicReports, m_reportImageKey, this, this);
+            m_projectTreeRoot = CoreServices.Project.CreateProjectTreeNode<IReport>(Properties.Resources.ClassicReports, m_reportImageKey, this, this, this);
             // The root stays hidden until a refresh adds at least one item.
             m_projectTreeRoot.Hide();
             InitializeReportNodesStructure();
@@ -118,10 +120,13 @@ namespace GALMETRA.DataManagement.ReportEditor
                 ReportEditorControl reportEditor = WorkItem.SmartParts.AddNew<ReportEditorControl>();
                 // Fire an Event to allow for adding custom tools
                 WorkItem.RootWorkItem.EventTopics[CoreEventTopicNames.ReportEditorLaunching].Fire(this, new ReportEditorLaunchingEventArgs(reportEditor), null, PublicationScope.Global);
+                // The modules that add their tools through the core's report service (the query
+                // builder's data tools) get the editor from it.
+                CoreServices.Reports.AddReportEditorControls(reportEditor);
 
                 // The launching event fires before the form is created, so subscribers, including
                 // ReportEditorLaunching below, add their tools before the editor is shown.
-                CoreServices.Shell.CreateModuleForm(reportEditor, ReportEditorViewKey, Properties.Resources.ReportEditorTitle, true);
+                CoreServices.Shell.CreateModuleForm(reportEditor, ReportEditorViewKey, Properties.Resources.ReportEditorTitle, true, AnonymousUsageAPI.Module.ReportEditor);
 
             }
         }
@@ -276,6 +281,15 @@ namespace GALMETRA.DataManagement.ReportEditor
             {
                 Messaging.LogAndShowErrorMessage(ex);
             }
+        }
+
+        /// <summary>
+        /// The project tree reloads its root nodes through their hosts: the same refresh as a
+        /// reload request.
+        /// </summary>
+        public void RebuildTreeNode()
+        {
+            UpdateTreeViewNode(this, null);
         }
 
 
@@ -1012,7 +1026,7 @@ namespace GALMETRA.DataManagement.ReportEditor
                 // Only the root element's OuterXml is stored. An XML declaration and any comments
                 // or processing instructions outside the root element are dropped. A file that is
                 // not well-formed XML fails here, before the user is asked for a name.
-                fileContent = UtilXML.LoadXml(fileName).DocumentElement.OuterXml;
+                fileContent = System.Xml.UtilXML.LoadXml(fileName).DocumentElement.OuterXml;
             }
             catch (Exception e)
             {

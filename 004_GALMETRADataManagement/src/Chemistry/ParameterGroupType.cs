@@ -24,6 +24,10 @@ namespace GALMETRA.DataManagement.Chemistry
         UserCalculated = 1024,
         Modeled = 2048,
         /// <summary>
+        /// The parameter groups of an event plan (kept in the plan, outside All).
+        /// </summary>
+        EventPlanGroup = 4096,
+        /// <summary>
         /// Check for All with equality: a value that holds only some of the bits is not All.
         /// </summary>
         All = AllParameters | Measured | Calculated | User | Cations | Anions | Ions | Required | Standards | Analyzed | UserCalculated | Modeled

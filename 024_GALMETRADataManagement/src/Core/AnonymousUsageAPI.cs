@@ -185,6 +185,15 @@ namespace GALMETRA.DataManagement.Core
         }
 
         /// <summary>
+        /// Keys of the details sent with an action.
+        /// </summary>
+        public class ParameterName
+        {
+            public const string EditType = "EditType";
+            public const string Feature = "Feature";
+        }
+
+        /// <summary>
         /// Details may be null. Only the module label is sent then.
         /// </summary>
         public static void SendUserAction(Module sourceModule, string userAction, Dictionary<string, string> details = null)

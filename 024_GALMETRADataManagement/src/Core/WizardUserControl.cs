@@ -84,9 +84,9 @@ namespace GALMETRA.DataManagement.Core
         /// <summary>
         /// Reports the end of the step's action to the wizard.
         /// </summary>
-        public void FinishAction(bool success)
+        public void FinishAction(bool resultCode)
         {
-            ActionFinished?.Invoke(success);
+            ActionFinished?.Invoke(resultCode);
         }
     }
 }

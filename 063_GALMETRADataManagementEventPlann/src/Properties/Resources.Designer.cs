@@ -488,6 +488,24 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Properties {
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Preview.
+        /// </summary>
+        internal static string PlanPreviewTitle {
+            get {
+                return ResourceManager.GetString("PlanPreviewTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Print Report.
+        /// </summary>
+        internal static string PrintReport {
+            get {
+                return ResourceManager.GetString("PrintReport", resourceCulture);
+            }
+        }
+        
         internal static string ExportToCalendar {
             get {
                 return ResourceManager.GetString("ExportToCalendar", resourceCulture);

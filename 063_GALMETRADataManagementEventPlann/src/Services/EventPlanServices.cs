@@ -9,7 +9,6 @@ using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.EventPlanningModule.Data;
 using GALMETRA.DataManagement.EventPlanningModule.Properties;
 using GALMETRA.DataManagement.EventPlanningModule.Views.EventPlanningWizard;
-using GALMETRA.DataManagement.DataProvider;
 using GALMETRA.DataManagement.Infrastructure.Library.Services;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -228,7 +227,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Services
             Process.Start(fileName);
             appointment.Description = originalDescription;
 
-            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanning, "Export", new Dictionary<string, string>() { { "Format", "ics" } });
+            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.EventPlanner, "Export", new Dictionary<string, string>() { { "Format", "ics" } });
         }
 
         /// <summary>

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALMETRA.DataManagement.Chemistry;
-using GALMETRA.DataManagement.Core.Module.Models;
 
 namespace GALMETRA.DataManagement.EventPlanningModule.Services
 {

@@ -11,10 +11,10 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Services
 			get
 			{
 				// Throws when WorkItem is unset, instead of failing later with a null reference.
-				if (WorkItem == null)
+				if (Core.DependentModuleLoaderService.RootWorkItem == null)
 					throw new InvalidOperationException("Work item has not been set");
 
-				return WorkItem.Services.Get<IEventPlanServices>();
+				return Core.DependentModuleLoaderService.RootWorkItem.Services.Get<IEventPlanServices>();
 			}
 		}
 	}

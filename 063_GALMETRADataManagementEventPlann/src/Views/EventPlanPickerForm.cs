@@ -8,6 +8,7 @@ using GALMETRA.DataManagement.EventPlanningModule.Properties;
 using GALMETRA.DataManagement.EventPlanningModule.Services;
 using System.Linq;
 
+using Resources = GALMETRA.DataManagement.EventPlanningModule.Properties.Resources;
 namespace GALMETRA.DataManagement.EventPlanningModule.Views
 {
     public partial class EventPlanPickerForm : Form

@@ -12,27 +12,32 @@ namespace GALMETRA.DataManagement.OnlineSharing.Data
 		{
 			public static Field Id
 			{
-				get { return KnownTables.OnlineSharing["Id"]; }
+				get { return KnownTables.OnlineSharing[Structure.OnlineSharing.Id]; }
 			}
 
 			public static Field Project
 			{
-				get { return KnownTables.OnlineSharing["Project"]; }
+				get { return KnownTables.OnlineSharing[Structure.OnlineSharing.Project]; }
 			}
 
 			public static Field FolderId
 			{
-				get { return KnownTables.OnlineSharing["FolderId"]; }
+				get { return KnownTables.OnlineSharing[Structure.OnlineSharing.FolderId]; }
 			}
 
 			public static Field Configuration
 			{
-				get { return KnownTables.OnlineSharing["Configuration"]; }
+				get { return KnownTables.OnlineSharing[Structure.OnlineSharing.Configuration]; }
 			}
 
 			public static Field Name
 			{
-				get { return KnownTables.OnlineSharing["Name"]; }
+				get { return KnownTables.OnlineSharing[Structure.OnlineSharing.Name]; }
+			}
+
+			public static Field ModuleId
+			{
+				get { return KnownTables.OnlineSharing[Structure.OnlineSharing.ModuleId]; }
 			}
 		}
 	}

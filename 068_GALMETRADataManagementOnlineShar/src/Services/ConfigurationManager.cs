@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
@@ -14,15 +15,17 @@ namespace GALMETRA.DataManagement.OnlineSharing.Services
 		{
 			int projectId = CoreServices.Project.CurrentProject.Id;
 
-			Field[] fields = { KnownTables.OnlineSharing["Project"],
-								KnownTables.OnlineSharing["Name"],
-								KnownTables.OnlineSharing["FolderId"],
-								KnownTables.OnlineSharing["Configuration"] };
+			Field[] fields = { KnownFields.OnlineSharing.Project,
+								KnownFields.OnlineSharing.Name,
+								KnownFields.OnlineSharing.FolderId,
+								KnownFields.OnlineSharing.Configuration,
+								KnownFields.OnlineSharing.ModuleId };
 
 			object[] values = { projectId,
 								name,
 								folder != null ? (object)folder.Id : DBNull.Value,
-								data };
+								data,
+								(int)ModuleId.OnlineSharing };
 
 			Query q = Query.Insert(fields, values);
 
@@ -85,7 +88,7 @@ namespace GALMETRA.DataManagement.OnlineSharing.Services
 		public static void RenameConfiguration(IOnlineSharingConfiguration configuration, string newName)
 		{
 			// Changes only the Name column; name uniqueness is not checked here.
-			Query q = Query.Update(KnownTables.OnlineSharing["Name"], newName).Where(Condition.Equal(KnownTables.OnlineSharing["Id"], configuration.Id));
+			Query q = Query.Update(KnownFields.OnlineSharing.Name, newName).Where(Condition.Equal(KnownFields.OnlineSharing.Id, configuration.Id));
 
 			CoreServices.QueryExecuter.ExecuteNonQuery(q);
 		}
@@ -108,7 +111,8 @@ namespace GALMETRA.DataManagement.OnlineSharing.Services
 
 			int projectId = CoreServices.Project.CurrentProject.Id;
 
-			Query q = Query.SelectAllFrom(KnownTables.OnlineSharing).Where(Condition.Equal(KnownFields.OnlineSharing.Project, projectId));
+			Query q = Query.SelectAllFrom(KnownTables.OnlineSharing).Where(Condition.Equal(KnownFields.OnlineSharing.Project, projectId),
+				Condition.Equal(KnownFields.OnlineSharing.ModuleId, (int)ModuleId.OnlineSharing));
 			// A null, empty or whitespace name lists every configuration of the current project.
 			if (!string.IsNullOrWhiteSpace(name))
 			{
@@ -127,21 +131,21 @@ namespace GALMETRA.DataManagement.OnlineSharing.Services
 			foreach (DataRow i in dt.Rows)
 			{
 				OnlineSharingConfiguration configuration = new OnlineSharingConfiguration();
-				configuration.Id = Convert.ToInt32(i["Id"]);
+				configuration.Id = Convert.ToInt32(i[Structure.OnlineSharing.Id]);
 				configuration.Name = i["Name"].ToString();
 				// Taken from the current project rather than the row, since the query already
 				// filters on it.
 				configuration.ProjectId = projectId;
-				configuration.Data = i["Configuration"].ToString();
+				configuration.Data = i[Structure.OnlineSharing.Configuration].ToString();
 
 				// DBNull.ToString() returns an empty string, so a NULL FolderId maps to null.
-				if (string.IsNullOrEmpty(i["FolderId"].ToString()))
+				if (string.IsNullOrEmpty(i[Structure.OnlineSharing.FolderId].ToString()))
 				{
 					configuration.FolderId = null;
 				}
 				else
 				{
-					configuration.FolderId = Convert.ToInt32(i["FolderId"]);
+					configuration.FolderId = Convert.ToInt32(i[Structure.OnlineSharing.FolderId]);
 				}
 
 				configurations.Add(configuration);

@@ -4,6 +4,7 @@ using System.Linq;
 using GALMETRA.DataManagement.ReportEditor.Data;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Core.Services;
+using ReportType = GALMETRA.DataManagement.ReportEditor.Data.ReportType;
 
 namespace GALMETRA.DataManagement.ReportEditor.Services
 {

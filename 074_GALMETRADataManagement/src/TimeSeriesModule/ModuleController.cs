@@ -23,6 +23,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
     public class ModuleController : WorkItemController
         , IProjectTreeListener<IPlotDesign>
         , IProjectTreeListener<IFolder>
+        , IProjectTreeRootNodeHost
     {
         #region Implementation
         private IFolderManager m_folderManager = null;
@@ -87,7 +88,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
         {
             CoreServices.Project.AddProjectTreeImage(Properties.Resources.timeseries_16, m_timeSeriesImageKey);
             // The root node stays hidden until a project that contains plots is opened.
-            m_projectTreeRoot = CoreServices.Project.CreateProjectTreeNode<IPlotDesign>(ProjectManager.Properties.Resources.PlotsNode, m_timeSeriesImageKey, this, this, null);
+            m_projectTreeRoot = CoreServices.Project.CreateProjectTreeNode<IPlotDesign>(ProjectManager.Properties.Resources.PlotsNode, m_timeSeriesImageKey, this, this, this, null);
             m_projectTreeRoot.Hide();
         }
 
@@ -431,7 +432,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
                 // each plot can find its subfolder.
                 m_projectTreeRoot.Clear();
 
-                var folderList = BaseServices.Folders.GetFolderList(ZALNEVEXModule.TimeSeriesModule);
+                var folderList = BaseServices.Folders.GetFolderList((int)ModuleId.TimeSeries);
                 m_projectTreeRoot.PopulateFolders(folderList);
 
                 List<IPlotDesign> plots = TimeSeriesService.GetPlots();
@@ -497,7 +498,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
                 if (!CheckForDotNet())
                     return;
 
-                AnonymousUsageAPI.SendUserAction("Time Series - Open existing", "Opened");
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.TimeSeries, "Open existing - Opened");
 
                 // Open Plot
                 ClassicInterface.open_plot(plot.Name);
@@ -511,7 +512,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
             {
                 // The finally block runs on every path after the null check, including the early
                 // return, so "Closed" is sent even when nothing was opened.
-                AnonymousUsageAPI.SendUserAction("Time Series - Open existing", "Closed");
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.TimeSeries, "Open existing - Closed");
             }
         }
 
@@ -544,7 +545,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
                 if (!CheckForDotNet())
                     return;
 
-                AnonymousUsageAPI.SendUserAction("Time Series - Open New", "Opened");
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.TimeSeries, "Open New - Opened");
 
                 // Create new template
                 ClassicInterface.new_plot_advanced(newPlotName);
@@ -555,7 +556,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
             }
             finally
             {
-                AnonymousUsageAPI.SendUserAction("Time Series - Open New", "Closed");
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.TimeSeries, "Open New - Closed");
             }
         }
 
@@ -657,7 +658,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
                 DeleteFolderItems(subFolder.Item.Id);
             }
 
-            BaseServices.Folders.DeleteFolder(folder.Item, ZALNEVEXModule.TimeSeriesModule);
+            BaseServices.Folders.DeleteFolder(folder.Item, (int)ModuleId.TimeSeries);
             return true;
         }
 
@@ -701,6 +702,15 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
             this.PlotRefreshToolStripMenuItem_Click(sender, null);
         }
 
+        /// <summary>
+        /// The project tree reloads its root nodes through their hosts: the same refresh as a
+        /// reload request.
+        /// </summary>
+        public void RebuildTreeNode()
+        {
+            UpdateTreeViewNode(this, null);
+        }
+
         #endregion
 
         #region Event Handlers
@@ -723,7 +733,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
 
                     // Must come before CreatePlotContextMenu, which builds its folder entries from
                     // this manager.
-                    m_folderManager = CoreServices.Project.GetFolderManager(KnownTables.PlotDesign, ZALNEVEXModule.TimeSeriesModule, DeleteFolderItems);
+                    m_folderManager = CoreServices.Project.GetFolderManager(KnownTables.PlotDesign, ModuleId.TimeSeries, DeleteFolderItems);
 
                     CreatePlotContextMenu(m_folderManager);
                     m_projectTreeRoot.Show();

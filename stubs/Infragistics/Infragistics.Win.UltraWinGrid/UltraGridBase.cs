@@ -73,7 +73,7 @@ namespace Infragistics.Win.UltraWinGrid
             View.Columns.Clear();
             Rows = new RowsCollection(null, new object[0], null);
             if (list == null) return;
-            var band0 = BuildBand(list, ListBindingHelper.GetListName(list, null), -1, null);
+            var band0 = BuildBand(list, ListBindingHelper.GetListName(list, null), -1, null, new List<Type>());
             Rows = new RowsCollection(band0, list, null);
             watched = list as IBindingList;
             if (watched != null) watched.ListChanged += List_ListChanged;
@@ -85,7 +85,12 @@ namespace Infragistics.Win.UltraWinGrid
             SyncAll();
         }
 
-        UltraGridBand BuildBand(IList list, string key, int parentIndex, string relation)
+        /// <summary>
+        /// A band with its child bands, down to MaxBandDepth bands. The real grid makes the bands of a
+        /// recursive list as its rows are expanded; here an item type already on the path (path
+        /// holds the item types of the bands above) gets no further band, so it ends.
+        /// </summary>
+        UltraGridBand BuildBand(IList list, string key, int parentIndex, string relation, List<Type> path)
         {
             var template = DisplayLayout.BandsSerializer.Count > DisplayLayout.Bands.Count ? DisplayLayout.BandsSerializer[DisplayLayout.Bands.Count] : null;
             var band = new UltraGridBand(key, parentIndex) { RelationName = relation };
@@ -104,12 +109,15 @@ namespace Infragistics.Win.UltraWinGrid
             }
             if (template != null) foreach (var c in template.Columns.ToList()) if (c.Property == null && !band.Columns.Exists(c.Key)) band.Columns.Insert(c);
             int index = DisplayLayout.Bands.Count - 1;
+            var itemType = ListBindingHelper.GetListItemType(list);
+            if (path.Count + 1 >= DisplayLayout.MaxBandDepth || (!(list is DataView) && path.Contains(itemType))) return band;
+            path = new List<Type>(path) { itemType };
             foreach (var p in children)
             {
                 IList childList = null;
                 if (list is DataView dv && dv.Table?.ChildRelations.Contains(p.Name) == true) childList = dv.Table.ChildRelations[p.Name].ChildTable.DefaultView;
                 else { var t = ListBindingHelper.GetListItemType(p.PropertyType); childList = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(t)); }
-                BuildBand(childList, p.Name, index, list is DataView ? p.Name : null);
+                BuildBand(childList, p.Name, index, list is DataView ? p.Name : null, path);
             }
             return band;
         }

@@ -269,6 +269,60 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(crossSectionStation, "top_elevation", DataType.Double);
             Add(crossSectionStation, "thickness", DataType.Double);
 
+            // Event plans (063): the plans (serialized), their schedules (the appointment's bytes)
+            // and the stations of each schedule.
+            var eventPlan = NewTable(template, "EventPlan", "ID");
+            Add(eventPlan, "Name", DataType.String, 255);
+            Add(eventPlan, "SerializedPlan", DataType.String, 0);
+            Add(eventPlan, "isClosed", DataType.Boolean);
+
+            var eventSchedules = NewTable(template, "EventSchedules", "ID");
+            Reference(eventSchedules, "Project_ID", projects);
+            Add(eventSchedules, "Name", DataType.String, 255);
+            Add(eventSchedules, "StartDate", DataType.DateTime);
+            Add(eventSchedules, "EndDate", DataType.DateTime);
+            Add(eventSchedules, "Appointment", DataType.Image);
+            Add(eventSchedules, "EventPlan_Id", DataType.Integer);
+
+            var eventScheduleStations = NewTable(template, "EventSchedules_Stations", null);
+            eventScheduleStations.SetPrimaryKey(Add(eventScheduleStations, "EventSchedule_ID", DataType.Integer), Add(eventScheduleStations, "Station_ID", DataType.Integer));
+
+            // The classic reports (072) and time series plots (074) and their templates, which the
+            // native report and plot programs draw.
+            var report = NewTable(template, "treport", "ID");
+            Reference(report, "Project", projects);
+            Add(report, "Name", DataType.String, 100);
+            Add(report, "Report", DataType.String, 0);
+            Add(report, "Type", DataType.Integer);
+            Add(report, "XML", DataType.String, 0);
+            Add(report, "Description", DataType.String, 255);
+            Add(report, "zlib", DataType.Integer);
+
+            var reportTemplate = NewTable(template, "ttemplate", "ID");
+            Reference(reportTemplate, "Project", projects);
+            Add(reportTemplate, "report_default", DataType.Integer);
+            Add(reportTemplate, "Name", DataType.String, 100);
+            Add(reportTemplate, "report", DataType.String, 0);
+            Add(reportTemplate, "Type", DataType.Integer);
+            Add(reportTemplate, "Description", DataType.String, 255);
+            Add(reportTemplate, "zlib", DataType.Integer);
+
+            var plotType = NewTable(template, "plottype", null);
+            plotType.SetPrimaryKey(Add(plotType, "Id", DataType.Integer));
+            Add(plotType, "Description", DataType.String, 100);
+
+            var plotDesign = NewTable(template, "plotdesign", "id");
+            Reference(plotDesign, "Project", projects);
+            Add(plotDesign, "Name", DataType.String, 100);
+            Add(plotDesign, "Design", DataType.String, 0);
+            Add(plotDesign, "FolderID", DataType.Integer);
+
+            var timeSeriesTemplate = NewTable(template, "plottemplate", "id");
+            Reference(timeSeriesTemplate, "Project", projects);
+            Add(timeSeriesTemplate, "PlotTypeId", DataType.Integer);
+            Add(timeSeriesTemplate, "Name", DataType.String, 100);
+            Add(timeSeriesTemplate, "Template", DataType.String, 0);
+
             if (chemistryAvailable)
                 AddChemistryTables(template, projects, station, parameter);
 

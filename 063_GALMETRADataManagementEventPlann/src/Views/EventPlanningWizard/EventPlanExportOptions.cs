@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using GALMETRA.DataManagement.EventPlanningModule.Constants;
 using GALMETRA.DataManagement.EventPlanningModule.Properties;
-using GALMETRA.DataManagement.ExportModule.Entities;
 
 namespace GALMETRA.DataManagement.EventPlanningModule.Views.EventPlanningWizard
 {
