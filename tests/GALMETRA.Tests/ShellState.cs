@@ -12,8 +12,8 @@ namespace GALMETRA.Tests
     /// <summary>
     /// The process-wide state that the shell and its modules set: the product, the CoreServices and
     /// BaseServices services (and the handlers modules attach to them), the shell window and its
-    /// menus, the loader's root work item, the registered module tabs, the project extension and the
-    /// log file. A test that loads modules or sets any of it creates this first, which saves the
+    /// menus, the loader's root work item, the registered module tabs, the domain model's data
+    /// access, the project extension and the log file. A test that loads modules or sets any of it creates this first, which saves the
     /// state and starts the test on a fresh one with the given product, and disposes it last, which
     /// closes the shell window the test made and puts the saved state back: test order then does not
     /// matter.
@@ -26,7 +26,9 @@ namespace GALMETRA.Tests
         private static readonly FieldInfo[] s_reset = new[]
             {
                 typeof(Product), typeof(CoreServices), typeof(BaseServices), typeof(ShellForm), typeof(ShellService),
-                typeof(DependentModuleLoaderService), typeof(ModuleIdentity)
+                typeof(DependentModuleLoaderService), typeof(ModuleIdentity),
+                // The domain model's data access takes the product's demo template when it is made.
+                typeof(GALMETRA.DataManagement.DomainModel.DataAccessService).Assembly.GetType("GALMETRA.DataManagement.DomainModel.DataAccess", true)
             }
             .SelectMany(t => t.GetFields(AnyStatic)).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
 

@@ -37,7 +37,9 @@ namespace GALMETRA.Tests.AquaChem
                     return true;
                 }
                 if (step == null) return true;
-                if (ticks - since == 3)
+                // The page is filled once it has loaded (its Load sets its defaults).
+                if (!step.Created) since = ticks;
+                else if (ticks - since == 3)
                 {
                     pages.Add(step.GetType().Name);
                     fill(step);
