@@ -2068,6 +2068,9 @@ namespace GALMETRA.DataManagement.DomainModel
                 ApplyImportChanges(dataprovider, project.Id, settings);
 
                 AquireProjectView(dataprovider, project.Id);
+                // Data without a view (the core template alone) gives the project the view of its template.
+                if (!dataprovider.GetViewIds().Contains(project.Id))
+                    dataprovider.CreateView(project.Id, settings.MergedTemplate, true);
 
                 UpdateProjectCoordinates(dataprovider, settings.CoordinateSystem.CoordinateType, settings.ProjectionUnit);
 
