@@ -3,7 +3,6 @@ using System.Drawing;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.DomainModel.Interface;
 using GALMETRA.DataManagement.MaterialSpecificationModule.Properties;
-using GALMETRA.DataManagement.MaterialSpecificationModule.Services;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Infrastructure.Interface;
@@ -70,12 +69,12 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
 
         private void AddServices()
         {
-            ISoilService soilService = new SoilService(CoreServices.QueryExecuter);
+            ISoilService soilService = CoreServices.Soil;
             // The soil service is added to the root work item so that it can be reached outside
             // this module's own work item.
             WorkItem.RootWorkItem.Services.Add<ISoilService>(soilService);
 
-            BaseServices.TemplateService.AddSupportedListType(ListType.MaterialSpecification);
+            BaseServices.TemplateService.AddSupportedListType(ListType.Soil);
         }
 
         private void ExtendMenu()
@@ -149,7 +148,7 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
             SoilSpecificationView soilSpecificationView = WorkItem.SmartParts.AddNew<SoilSpecificationView>();
             // The tab id passed here must match the one checked above and the module Id, so a
             // second launch selects this tab instead of opening a duplicate.
-            CoreServices.Shell.CreateModuleForm(soilSpecificationView, "MaterialSpecificationEditor", Resources.MaterialSpecificationViewName, true, null);
+            CoreServices.Shell.CreateModuleForm(soilSpecificationView, "MaterialSpecificationEditor", Resources.MaterialSpecificationViewName, true, AnonymousUsageAPI.Module.SoilSpecification);
         }
 
         public void GetProjectSettings(ISettingsHost settingsHost)

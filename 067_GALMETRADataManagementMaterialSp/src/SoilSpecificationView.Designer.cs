@@ -5,6 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using Microsoft.Practices.CompositeUI.SmartParts;
+using Microsoft.Practices.ObjectBuilder;
 using System.Windows.Forms;
 using GALMETRA.Common.WinForms;
 using GALMETRA.Common;

@@ -322,8 +322,7 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
                 && currentSpecification.Equals(specificationName, StringComparison.OrdinalIgnoreCase))
             {
                 //raise the event to indicate the soil specification has changed!!!
-                WorkItem.RootWorkItem.EventTopics["ProjectSoilSpecificationChanged"]
-                    .Fire(this, null, null, PublicationScope.Global);
+                CoreServices.FireEvent(this, "ProjectSoilSpecificationChanged");
             }
         }
 
@@ -446,7 +445,7 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
                     {
                         // Only the first record is sent to the mapper. It decides the column
                         // mapping and whether that record is a header.
-                        using (ValueListItemMapping mapper = new ValueListItemMapping(fields, ValueListItemMapping.ListType.Other))
+                        using (ValueListItemMapping mapper = new ValueListItemMapping(fields, ValueListItemMapping.ListType.MaterialSpecification))
                         {
 							// require a Help event when user clicked "Question Mark"
 							mapper.MappingHelpButtonClicked +=Map_MappingHelpButtonClicked;

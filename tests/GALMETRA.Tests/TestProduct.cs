@@ -33,7 +33,7 @@ namespace GALMETRA.Tests
         public Version LicenseVersion => new Version(1, 0);
         public Bitmap SplashScreen => null;
         public Bitmap AboutScreen => null;
-        public Icon Icon => null;
+        public Icon Icon => SystemIcons.Application;
         public byte[] DemoTemplate => null;
         public bool EnforceDataTimeStamps => false;
         public string HelpFilePath => "help.chm";

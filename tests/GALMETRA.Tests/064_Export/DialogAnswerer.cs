@@ -7,7 +7,8 @@ using System.Windows.Forms;
 namespace GALMETRA.Tests
 {
     /// <summary>
-    /// Answers the windows the code under test opens, as a user would: each new top-level form is
+    /// Answers the windows the code under test opens, as a user would: each new top-level form (not
+    /// the shell window) is
     /// recorded (its type, title and text); a form the test handles (Handle returns true) is left
     /// to it, any other one is closed with its default answer. Runs on the UI thread's timer, so it
     /// acts inside ShowDialog's message loop.
@@ -19,6 +20,9 @@ namespace GALMETRA.Tests
         private readonly HashSet<Form> m_seen = new HashSet<Form>();
 
         public readonly List<string> Texts = new List<string>();
+
+        /// <summary>The button a message box is answered with.</summary>
+        public DialogResult MessageAnswer = DialogResult.OK;
 
         /// <summary>Given a form and how many ticks it has been open, acts on it and returns true, or returns false to have it closed.</summary>
         public Func<Form, int, bool> Handle = (f, n) => false;
@@ -36,7 +40,7 @@ namespace GALMETRA.Tests
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (m_ignored.Contains(form) || !form.Visible || !form.TopLevel) continue;
+                if (m_ignored.Contains(form) || form.IsMdiContainer || !form.Visible || !form.TopLevel) continue;
                 m_ticks.TryGetValue(form, out int ticks);
                 m_ticks[form] = ++ticks;
                 if (m_seen.Add(form)) Texts.Add(form.GetType().Name + " '" + form.Text + "': " + TextOf(form));
@@ -44,7 +48,21 @@ namespace GALMETRA.Tests
                 try { handled = Handle(form, ticks); }
                 catch (Exception ex) { Texts.Add("handler failed: " + ex); handled = false; }
                 if (ticks < 2 || handled) continue;
-                form.DialogResult = form.GetType().Name == "MessageBoxForm" ? DialogResult.OK : DialogResult.Cancel;
+                if (form.GetType().Name == "MessageBoxForm")
+                {
+                    // The box's own button for the answer, as a click.
+                    Button button = form.Controls.OfType<Button>().FirstOrDefault(c => c.DialogResult == MessageAnswer);
+                    if (button != null)
+                    {
+                        button.PerformClick();
+                        continue;
+                    }
+                    form.DialogResult = MessageAnswer;
+                }
+                else
+                {
+                    form.DialogResult = DialogResult.Cancel;
+                }
                 form.Close();
             }
         }

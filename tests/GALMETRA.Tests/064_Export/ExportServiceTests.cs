@@ -3,14 +3,10 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using GALMETRA.AnonymousUsage;
-using GALMETRA.Common;
-using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using Infragistics.Documents.Excel;
 using Infragistics.Win.UltraWinGrid;
 using Xunit;
-using InternalLog = GALMETRA.DataManagement.Internal;
 
 namespace GALMETRA.Tests.Export
 {
@@ -29,46 +25,41 @@ namespace GALMETRA.Tests.Export
         [Fact]
         public void TheExportServiceWritesATableAndAGridToEachFormat()
         {
-            IProduct previous = Product.CurrentProduct;
-            Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.064");
-            Logger.LogFile = "export.log";
-            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
             string folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.064", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             try
             {
-                Product.SetProduct(new TestProduct("ExportTest", new string[0], "SQLite"));
-                DependentModuleLoaderService.Run();
-                IExportService export = CoreServices.Export;
-
-                string csv = Path.Combine(folder, "r.csv"), xls = Path.Combine(folder, "r.xls"), xlsx = Path.Combine(folder, "r.xlsx"), htm = Path.Combine(folder, "r.htm");
-                Assert.True(export.ExportDataTableToFile(Results(), ExportFileType.CSV, csv));
-                Assert.True(export.ExportDataTableToFile(Results(), ExportFileType.XLS, xls));
-                Assert.True(export.ExportDataTableToFile(Results(), ExportFileType.XLSX, xlsx));
-                Assert.True(export.ExportDataTableToFile(Results(), ExportFileType.HTML, htm));
-
-                Assert.Equal(new[] { "Station,Value", "MW-1,1.5", "MW-2,2.25" }, File.ReadAllLines(csv));
-                foreach (string excel in new[] { xls, xlsx })
+                using (new LoadedProduct("ExportTest"))
                 {
-                    Worksheet sheet = Workbook.Load(excel).Worksheets[0];
-                    Assert.Equal("Station", sheet.Rows[0].Cells[0].Value);
-                    Assert.Equal("MW-2", sheet.Rows[2].Cells[0].Value);
-                    Assert.Equal(2.25, Convert.ToDouble(sheet.Rows[2].Cells[1].Value));
+                    IExportService export = CoreServices.Export;
+
+                    string csv = Path.Combine(folder, "r.csv"), xls = Path.Combine(folder, "r.xls"), xlsx = Path.Combine(folder, "r.xlsx"), htm = Path.Combine(folder, "r.htm");
+                    Assert.True(export.ExportDataTableToFile(Results(), ExportFileType.CSV, csv));
+                    Assert.True(export.ExportDataTableToFile(Results(), ExportFileType.XLS, xls));
+                    Assert.True(export.ExportDataTableToFile(Results(), ExportFileType.XLSX, xlsx));
+                    Assert.True(export.ExportDataTableToFile(Results(), ExportFileType.HTML, htm));
+
+                    Assert.Equal(new[] { "Station,Value", "MW-1,1.5", "MW-2,2.25" }, File.ReadAllLines(csv));
+                    foreach (string excel in new[] { xls, xlsx })
+                    {
+                        Worksheet sheet = Workbook.Load(excel).Worksheets[0];
+                        Assert.Equal("Station", sheet.Rows[0].Cells[0].Value);
+                        Assert.Equal("MW-2", sheet.Rows[2].Cells[0].Value);
+                        Assert.Equal(2.25, Convert.ToDouble(sheet.Rows[2].Cells[1].Value));
+                    }
+                    Assert.Contains("<td align='left' valign='top'>MW-1</td>", File.ReadAllText(htm));
+
+                    // A grid exports what it shows: its hidden column stays out.
+                    var grid = new UltraGrid { BindingContext = new BindingContext(), DataSource = Results() };
+                    grid.DataBind();
+                    grid.DisplayLayout.Bands[0].Columns["Value"].Hidden = true;
+                    string gridCsv = Path.Combine(folder, "grid.csv");
+                    Assert.True(export.ExportUltraGridToFile(grid, ExportFileType.CSV, gridCsv, false));
+                    Assert.Equal(new[] { "Station", "MW-1", "MW-2" }, File.ReadAllLines(gridCsv).Select(l => l.TrimEnd(',')));
                 }
-                Assert.Contains("<td align='left' valign='top'>MW-1</td>", File.ReadAllText(htm));
-
-                // A grid exports what it shows: its hidden column stays out.
-                var grid = new UltraGrid { BindingContext = new BindingContext(), DataSource = Results() };
-                grid.DataBind();
-                grid.DisplayLayout.Bands[0].Columns["Value"].Hidden = true;
-                string gridCsv = Path.Combine(folder, "grid.csv");
-                Assert.True(export.ExportUltraGridToFile(grid, ExportFileType.CSV, gridCsv, false));
-                Assert.Equal(new[] { "Station", "MW-1", "MW-2" }, File.ReadAllLines(gridCsv).Select(l => l.TrimEnd(',')));
-
             }
             finally
             {
-                Product.SetProduct(previous);
                 Directory.Delete(folder, true);
             }
         }

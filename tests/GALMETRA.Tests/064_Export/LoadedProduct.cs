@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using GALMETRA.AnonymousUsage;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using InternalLog = GALMETRA.DataManagement.Internal;
@@ -12,19 +11,20 @@ namespace GALMETRA.Tests
 {
     /// <summary>
     /// A test product whose ProfileCatalog names the given module DLLs, loaded as the shell loads
-    /// them (DependentModuleLoaderService.Run); the previous product is put back on Dispose.
-    /// Command finds a module's menu or toolbar item in the shell by its text.
+    /// them (DependentModuleLoaderService.Run) on a fresh shell state (ShellState), which Dispose
+    /// puts back. Command finds a module's menu or toolbar item in the shell by its text; Show
+    /// shows the shell window, which module views open in.
     /// </summary>
     internal sealed class LoadedProduct : IDisposable
     {
-        private readonly IProduct m_previous = Product.CurrentProduct;
+        private readonly ShellState m_state;
 
         public LoadedProduct(string name, params string[] catalog)
         {
             Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests." + name);
             Logger.LogFile = name + ".log";
             InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
-            Product.SetProduct(new TestProduct(name, catalog, "SQLite"));
+            m_state = new ShellState(new TestProduct(name, catalog, "SQLite"));
             DependentModuleLoaderService.Run();
         }
 
@@ -38,17 +38,24 @@ namespace GALMETRA.Tests
             }
         }
 
-        /// <summary>The last command added under this text (each load adds its own).</summary>
+        /// <summary>The menu item under this text, else the toolbar button.</summary>
         public ToolStripItem Command(string text)
         {
             ShellForm shell = ShellForm.Instance;
             return Items(shell.MainMenuStrip.Items).Concat(Items(shell.MainToolStrip.Items))
-                .Last(i => (i.Text ?? "").Replace("&", "") == text);
+                .First(i => (i.Text ?? "").Replace("&", "") == text);
+        }
+
+        public LoadedProduct Show()
+        {
+            ShellForm.Instance.Show();
+            Application.DoEvents();
+            return this;
         }
 
         public void Dispose()
         {
-            Product.SetProduct(m_previous);
+            m_state.Dispose();
         }
     }
 }

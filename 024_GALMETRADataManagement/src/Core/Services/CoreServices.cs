@@ -24,6 +24,7 @@ namespace GALMETRA.DataManagement.Core.Services
         private static IFormsStationService m_stationService;
         private static IQueryService m_queryBuilderService;
         private static IPermissionsService m_permissionsService;
+        private static ISoilService m_soilService;
 
         /// <summary>
         /// Falls back to a ReportSettingService when nothing has been assigned.
@@ -181,6 +182,23 @@ namespace GALMETRA.DataManagement.Core.Services
                 return m_permissionsService;
             }
             internal set { m_permissionsService = value; }
+        }
+
+        /// <summary>
+        /// The soil lists (material specifications) of the open project; the default is the
+        /// core's SoilService over the project's data access, as the other core services.
+        /// </summary>
+        public static ISoilService Soil
+        {
+            get
+            {
+                if (m_soilService == null)
+                {
+                    m_soilService = new SoilService(DataAccess.Instance);
+                }
+                return m_soilService;
+            }
+            internal set { m_soilService = value; }
         }
 
         /// <summary>

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.MaterialSpecificationModule;
+using Xunit;
+
+namespace GALMETRA.Tests.MaterialSpecification
+{
+    public class MaterialSpecificationTests
+    {
+        private static T Child<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
+
+        private static void Click(Control root, string navigator, string button)
+        {
+            ToolStripItem item = Child<ToolStrip>(root, navigator).Items[button];
+            Assert.True(item.Enabled, button + " is disabled");
+            item.PerformClick();
+        }
+
+        private static byte[] Png(System.Drawing.Color color)
+        {
+            using (var bitmap = new System.Drawing.Bitmap(4, 4))
+            using (var stream = new MemoryStream())
+            {
+                bitmap.SetPixel(0, 0, color);
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
+
+        [Fact]
+        public void TheEditorCreatesImportsSavesAndDeletesASpecificationOfTheOpenProject()
+        {
+            using (var dialogs = new DialogAnswerer())
+            using (var product = new LoadedProduct("MaterialTest", "GALMETRA.DataManagement.MaterialSpecificationModule.dll").Show())
+            using (var project = new OpenProject())
+            {
+                string csv = Path.Combine(project.Folder, "soils.csv");
+                byte[] sand = Png(System.Drawing.Color.Khaki), clay = Png(System.Drawing.Color.Sienna);
+                File.WriteAllLines(csv, new[] { "Name,Image", "Sand," + Convert.ToBase64String(sand), "Clay," + Convert.ToBase64String(clay), "Sand," + Convert.ToBase64String(clay) });
+
+                // The project's material specification (the core data holds no soil lists).
+                CoreServices.Soil.SetActiveSoilList(CoreServices.Soil.AddSoilList("USCS"));
+
+                ToolStripItem command = product.Command("Material Specification Editor");
+                Assert.True(command.Enabled, dialogs.All);
+                command.PerformClick();
+                var view = ShellForm.Instance.MdiChildren.Single(f => f.Name == "MaterialSpecificationEditor").Controls.OfType<SoilSpecificationView>().Single();
+                var presenter = (SoilSpecificationViewPresenter)typeof(SoilSpecificationView).GetField("_presenter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+
+                Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonNewSpecification");
+                Child<TextBox>(view, "textBoxSpecificationName").Text = "Site soils";
+                // The import command's file dialog hands its file to the presenter.
+                Assert.True(presenter.ImportCSV(csv));
+                // "Sand" twice: the list is refused with a message and nothing is stored.
+                dialogs.Texts.Clear();
+                Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonSave");
+                Assert.Contains("every item needs a name that no other item", dialogs.All);
+                Assert.DoesNotContain("Site soils", CoreServices.Soil.GetSoilListNames());
+
+                presenter.ActiveSoilItems.Rows[2].Delete();
+                Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonSave");
+                int id = CoreServices.Soil.GetSoilLists().Rows.Cast<System.Data.DataRow>().Where(r => "Site soils".Equals(r["Name"])).Select(r => Convert.ToInt32(r["Id"])).Single();
+                var items = CoreServices.Soil.GetSoilListItems(id).Rows.Cast<System.Data.DataRow>().ToList();
+                Assert.Equal(new[] { "Clay", "Sand" }, items.Select(r => r["Value"].ToString()).OrderBy(n => n));
+                Assert.Equal(sand, (byte[])items.Single(r => "Sand".Equals(r["Value"]))["Image"]);
+
+                var specifications = Child<ComboBox>(view, "comboBoxSpecifications");
+                specifications.SelectedItem = "Site soils";
+                dialogs.MessageAnswer = DialogResult.Yes;
+                Click(view, "bindingNavigatorExistingSpecification", "toolStripButtonDeleteSpecification");
+                Assert.DoesNotContain("Site soils", CoreServices.Soil.GetSoilListNames());
+            }
+        }
+    }
+}
