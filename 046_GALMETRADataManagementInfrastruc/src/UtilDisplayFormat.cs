@@ -114,5 +114,71 @@ namespace GALMETRA.DataManagement.Infrastructure.Library
 
             return result.ToString();
         }
+
+        /// <summary>
+        /// A display format offered in a format list: the text shown, the format stored (the same
+        /// traditional pattern for numbers), and the kind of value it formats.
+        /// </summary>
+        public class FieldFormat
+        {
+            public string DisplayFormat { get; set; }
+
+            public string Format { get; set; }
+
+            public string Type { get; set; }
+
+            /// <summary>
+            /// A list that shows the object itself (a combo with no display member) shows the format.
+            /// </summary>
+            public override string ToString() => Format;
+        }
+
+        /// <summary>
+        /// The usual number formats: fixed decimals, thousands separators, scientific and percent.
+        /// With includeEmptyFormat, an empty format (none) comes first.
+        /// </summary>
+        public static List<FieldFormat> GetDefaultListOfNumericFormats(bool includeEmptyFormat)
+        {
+            var formats = new List<FieldFormat>();
+            if (includeEmptyFormat)
+            {
+                formats.Add(new FieldFormat { DisplayFormat = string.Empty, Format = string.Empty, Type = "Numeric" });
+            }
+            foreach (string format in new[] { "0", "0.0", "0.00", "0.000", "0.0000", "#,##0", "#,##0.00", "0.00E+00", "0.0%" })
+            {
+                formats.Add(new FieldFormat { DisplayFormat = format, Format = format, Type = "Numeric" });
+            }
+            return formats;
+        }
+
+        private static readonly DateTime s_sampleDate = new DateTime(2020, 12, 31, 13, 45, 30);
+
+        /// <summary>
+        /// The date formats (.NET patterns), an empty format (none) first; each shown as a sample date.
+        /// </summary>
+        public static List<FieldFormat> GetDefaultListOfDateFormats()
+        {
+            return DateFormats("Date", "yyyy-MM-dd", "dd/MM/yyyy", "MM/dd/yyyy", "dd-MMM-yy", "MMM yyyy", "yyyy");
+        }
+
+        public static List<FieldFormat> GetDefaultListOfDateTimeFormats()
+        {
+            return DateFormats("DateTime", "yyyy-MM-dd HH:mm", "dd/MM/yyyy HH:mm", "MM/dd/yyyy hh:mm tt");
+        }
+
+        public static List<FieldFormat> GetDefaultListOfTimeFormats()
+        {
+            return DateFormats("Time", "HH:mm", "HH:mm:ss", "hh:mm tt");
+        }
+
+        private static List<FieldFormat> DateFormats(string type, params string[] formats)
+        {
+            var list = new List<FieldFormat> { new FieldFormat { DisplayFormat = string.Empty, Format = string.Empty, Type = type } };
+            foreach (string format in formats)
+            {
+                list.Add(new FieldFormat { DisplayFormat = s_sampleDate.ToString(format), Format = format, Type = type });
+            }
+            return list;
+        }
     }
 }

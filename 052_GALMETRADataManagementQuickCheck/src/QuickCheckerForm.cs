@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.EDDTemplate;
@@ -59,6 +58,7 @@ namespace GALMETRA.DataManagement.QuickChecker
                     m_sheets[log.CellError.TabPageIndex].SelectErrorCell(log.CellError);
                 }
             };
+            listBoxErrors.FormattingEnabled = true;
             listBoxErrors.Format += (s, e) => e.Value = ((ValidationLog)e.ListItem).ValidationLogDescription;
 
             Controls.Add(tabControlSheets);
@@ -66,6 +66,13 @@ namespace GALMETRA.DataManagement.QuickChecker
             Controls.Add(menu);
             MainMenuStrip = menu;
             FormClosed += (s, e) => m_presenter.Close();
+        }
+
+        private void ClearSheets()
+        {
+            tabControlSheets.TabPages.Clear();
+            listBoxErrors.Items.Clear();
+            m_sheets.Clear();
         }
 
         private SheetControl CurrentSheet => tabControlSheets.SelectedIndex < 0 ? null : m_sheets[tabControlSheets.SelectedIndex];
@@ -88,6 +95,8 @@ namespace GALMETRA.DataManagement.QuickChecker
             {
                 if (dialog.ShowDialog(this) != DialogResult.OK) return;
 
+                // The presenter forgets the open file as the new one loads: its sheets go too.
+                ClearSheets();
                 string excelFilePath = dialog.ExcelFileName;
                 if (m_presenter.OpenQuickCheckerFile(dialog.TemplateFileName))
                 {
@@ -160,9 +169,7 @@ namespace GALMETRA.DataManagement.QuickChecker
         /// </summary>
         public void PopulateView(TemplateExcelMappingCollection mapping)
         {
-            tabControlSheets.TabPages.Clear();
-            listBoxErrors.Items.Clear();
-            m_sheets.Clear();
+            ClearSheets();
             foreach (TemplateSheet templateSheet in m_presenter.TemplateSheets)
             {
                 var tableMapping = mapping?.Mappings?.FirstOrDefault(m => m.TemplateTableName == templateSheet.TableName);
@@ -181,20 +188,21 @@ namespace GALMETRA.DataManagement.QuickChecker
         }
 
         /// <summary>
-        /// Lists the sheets whose mapping is incomplete and lets the user go on or stop.
+        /// Each sheet whose mapping is incomplete is mapped by hand; Cancel stops the opening.
         /// </summary>
         public bool GetMappingConfirmation(ref TemplateExcelMappingCollection mappings, DataSet excelStructure)
         {
-            var message = new StringBuilder();
             foreach (var tableMapping in mappings.Mappings)
             {
-                if (!tableMapping.MappingCompleted(out string error))
+                if (tableMapping.MappingCompleted(out string error)) continue;
+                using (var form = new TemplateMappingForm((headerRow, startDataRow) => m_presenter.ReadExcelStructure(m_presenter.ExcelFileName, headerRow, startDataRow)))
                 {
-                    message.AppendLine(tableMapping.TemplateTableAlias + ":").AppendLine(error);
+                    form.UpdateMappingView(tableMapping, excelStructure, tableMapping.ExcelHeaderRow, tableMapping.ExcelStartDataRow, tableMapping.TemplateTableAlias, tableMapping.ExcelTableName);
+                    if (form.ShowDialog(this) != DialogResult.OK) return false;
+                    form.GetTableMapping();
                 }
             }
-            if (message.Length == 0) return true;
-            return MessageBox.Show(this, message.ToString(), Text, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK;
+            return true;
         }
 
         /// <summary>

@@ -21,10 +21,10 @@ namespace GALMETRA.Tests
 
         public LoadedProduct(string name, params string[] catalog)
         {
+            m_state = new ShellState(new TestProduct(name, catalog, "SQLite"));
             Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests." + name);
             Logger.LogFile = name + ".log";
             InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
-            m_state = new ShellState(new TestProduct(name, catalog, "SQLite"));
             DependentModuleLoaderService.Run();
         }
 

@@ -100,7 +100,8 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(parameter, "Solubility", DataType.Double);
             Add(parameter, "DisplayFormat", DataType.String, 50);
             Add(parameter, "Key", DataType.String, 100);
-            Add(parameter, "IsCalculatable", DataType.Boolean);
+            // Inserts that leave it out (the required measured parameters) read back as false.
+            Add(parameter, "IsCalculatable", DataType.Boolean).DefaultValue = "0";
 
             var parameterGroup = NewTable(template, "ParameterGroup", "ID");
             Add(parameterGroup, "Name", DataType.String, 255);
@@ -165,6 +166,7 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(station, "X", DataType.Double);
             Add(station, "Y", DataType.Double);
             Add(station, "Elevation", DataType.Double);
+            Add(station, "TOC", DataType.Double);
             Add(station, "depth", DataType.Double);
 
             var projectStations = NewTable(template, "pstation", null);
@@ -193,6 +195,29 @@ namespace GALMETRA.DataManagement.Core.Data
             Reference(reportSettings, "ProjectId", projects);
             Add(reportSettings, "Type", DataType.String, 100);
             Add(reportSettings, "Data", DataType.String, 0);
+
+            // Plots (013's PlotService): collections, their plots, the default plot of each type
+            // and the themes; each Data column holds the JSON of the matching Serialize method.
+            var plotCollection = NewTable(template, "SYS_PlotCollection", "Id");
+            Add(plotCollection, "Name", DataType.String, 255);
+            Reference(plotCollection, "Project", projects);
+            Add(plotCollection, "Data", DataType.String, 0);
+            Add(plotCollection, "FolderId", DataType.Integer);
+
+            var plot = NewTable(template, "SYS_Plot", "Id");
+            Add(plot, "Collection_Id", DataType.Integer);
+            Add(plot, "Name", DataType.String, 255);
+            Add(plot, "Data", DataType.String, 0);
+            Add(plot, "Order", DataType.Integer);
+
+            var plotTemplate = NewTable(template, "SYS_PlotTemplate", null);
+            plotTemplate.SetPrimaryKey(Reference(plotTemplate, "Project", projects), Add(plotTemplate, "Type", DataType.Integer));
+            Add(plotTemplate, "Data", DataType.String, 0);
+
+            var plotTheme = NewTable(template, "SYS_PlotTheme", "Id");
+            Add(plotTheme, "Name", DataType.String, 255);
+            Reference(plotTheme, "Project", projects);
+            Add(plotTheme, "Data", DataType.String, 0);
 
             // Geology and cross-sections
             // One correlation per project.
@@ -330,9 +355,11 @@ namespace GALMETRA.DataManagement.Core.Data
             var symbol = NewTable(template, "SYS_Symbol", "Id");
             Reference(symbol, "Group_Id", symbolGroup);
             Add(symbol, "Label", DataType.String, 100);
-            Add(symbol, "Value1", DataType.Double);
-            Add(symbol, "Value2", DataType.Double);
-            Add(symbol, "Shape", DataType.Integer);
+            // A symbol's range bounds or category (numbers, dates or text) and its shape letter
+            // ("A" to "P") are text.
+            Add(symbol, "Value1", DataType.String, 255);
+            Add(symbol, "Value2", DataType.String, 255);
+            Add(symbol, "Shape", DataType.String, 10);
             Add(symbol, "SymbolSize", DataType.Double);
             Add(symbol, "SymbolColor", DataType.Integer);
             Add(symbol, "OutlineColor", DataType.Integer);
