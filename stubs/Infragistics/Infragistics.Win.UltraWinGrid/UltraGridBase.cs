@@ -158,7 +158,7 @@ namespace Infragistics.Win.UltraWinGrid
                 : c.Style == ColumnStyle.Button ? new DataGridViewButtonColumn()
                 : WantsLink(c) ? new DataGridViewLinkColumn()
                 : t == typeof(bool) ? new CheckColumn()
-                : t == typeof(byte[]) || typeof(Image).IsAssignableFrom(t) ? new DataGridViewImageColumn()
+                : t == typeof(byte[]) || typeof(Image).IsAssignableFrom(t) ? new ImageColumn()
                 : (DataGridViewColumn)new TextColumn();
             vc.Name = c.Key; vc.DataPropertyName = c.Property?.Name ?? ""; vc.SortMode = DataGridViewColumnSortMode.Programmatic;
             if (c.Property != null) vc.ValueType = c.Property.PropertyType;
@@ -170,6 +170,18 @@ namespace Infragistics.Win.UltraWinGrid
         // View cells hand each committed edit to the grid (Commit), whatever order the runtime raises its events in.
         sealed class TextColumn : DataGridViewTextBoxColumn { public TextColumn() { CellTemplate = new TextCell(); } }
         sealed class CheckColumn : DataGridViewCheckBoxColumn { public CheckColumn() { CellTemplate = new CheckCell(); } }
+        sealed class ImageColumn : DataGridViewImageColumn { public ImageColumn() { CellTemplate = new ImageCell(); } }
+        /// <summary>Mono's image cell converts every value to an image and throws on an empty one
+        /// (DBNull, no bytes) or bytes that hold no image: such a cell shows no image.</summary>
+        sealed class ImageCell : DataGridViewImageCell
+        {
+            protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+            {
+                if (value == null || value is DBNull || value is byte[] bytes && bytes.Length == 0) return null;
+                try { return base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context); }
+                catch (ArgumentException) { return null; }
+            }
+        }
         sealed class TextCell : DataGridViewTextBoxCell
         {
             public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter) =>

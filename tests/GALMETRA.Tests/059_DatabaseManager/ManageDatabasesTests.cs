@@ -12,26 +12,26 @@ namespace GALMETRA.Tests.DatabaseManager
         [Fact]
         public void TheManageDatabasesCommandOpensTheManagerOnServerDatabasesOnly()
         {
-            using (var product = new LoadedProduct("DatabaseManagerTest", "GALMETRA.DataManagement.DatabaseManager.dll"))
-            using (var dialogs = new DialogAnswerer())
+            using (var shell = new ProductShell(new TestProduct("DatabaseManagerTest", new[] { "GALMETRA.DataManagement.DatabaseManager.dll" }, "SQLite")))
             {
                 string seen = null;
-                dialogs.Handle = (form, ticks) =>
+                shell.Handle = (form, ticks) =>
                 {
                     if (!(form is ManageDatabasesView)) return false;
                     // The picker looks for SQL servers in the background; the view stays open until
-                    // that search has reported (Mono has no server enumerator: a message says so).
-                    if (ticks < 3 || (ticks < 40 && !dialogs.Texts.Any(t => t.StartsWith("MessageBoxForm")))) return true;
+                    // that search is done.
+                    var servers = ProductShell.Controls(form).Single(c => c.GetType().Name == "SQLServerConnectionView");
+                    if (ticks < 3 || (bool)ProductShell.Field<object>(servers, "m_presenter").GetType().GetProperty("IsBusy").GetValue(ProductShell.Field<object>(servers, "m_presenter"))) return true;
                     var picker = form.Controls.OfType<DataSourcePicker>().Single();
                     var grid = form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<UltraGrid>()).Single();
                     seen = form.Text + "|" + picker.DataSourceType + "|" + (grid.Rows?.Count ?? 0);
                     return false;
                 };
 
-                product.Command("Manage Databases").PerformClick();
+                shell.Command("Manage Databases").PerformClick();
 
                 // SQLite projects are files: the manager lists server databases alone.
-                Assert.True(seen != null, dialogs.All);
+                Assert.True(seen != null, shell.Seen);
                 Assert.Equal("Manage Databases|Microsoft SQLServer|0", seen);
             }
         }

@@ -29,7 +29,7 @@ namespace GALMETRA.Tests.Export
             Directory.CreateDirectory(folder);
             try
             {
-                using (new LoadedProduct("ExportTest"))
+                using (new ProductShell(new TestProduct("ExportTest", new string[0], "SQLite")))
                 {
                     IExportService export = CoreServices.Export;
 

@@ -35,45 +35,53 @@ namespace GALMETRA.Tests.MaterialSpecification
         [Fact]
         public void TheEditorCreatesImportsSavesAndDeletesASpecificationOfTheOpenProject()
         {
-            using (var dialogs = new DialogAnswerer())
-            using (var product = new LoadedProduct("MaterialTest", "GALMETRA.DataManagement.MaterialSpecificationModule.dll").Show())
-            using (var project = new OpenProject())
+            using (var shell = new ProductShell(new TestProduct("MaterialTest", new[] { "GALMETRA.DataManagement.MaterialSpecificationModule.dll" }, "SQLite")))
             {
-                string csv = Path.Combine(project.Folder, "soils.csv");
+                DialogAnswerer dialogs = shell.Dialogs;
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                string csv = Path.Combine(shell.Folder, "soils.csv");
                 byte[] sand = Png(System.Drawing.Color.Khaki), clay = Png(System.Drawing.Color.Sienna);
                 File.WriteAllLines(csv, new[] { "Name,Image", "Sand," + Convert.ToBase64String(sand), "Clay," + Convert.ToBase64String(clay), "Sand," + Convert.ToBase64String(clay) });
 
-                // The project's material specification (the core data holds no soil lists).
-                CoreServices.Soil.SetActiveSoilList(CoreServices.Soil.AddSoilList("USCS"));
+                // The material specification the new-project wizard's project page picks: USCS.
+                CoreServices.Soil.SetActiveSoilList(CoreServices.Soil.GetSoilLists().Rows.Cast<System.Data.DataRow>().Where(r => "USCS".Equals(r["Name"])).Select(r => Convert.ToInt32(r["Id"])).Single());
 
-                ToolStripItem command = product.Command("Material Specification Editor");
+                ToolStripItem command = shell.Command("Material Specification Editor");
                 Assert.True(command.Enabled, dialogs.All);
                 command.PerformClick();
+                // The view opens as a tab of the shell's window, which a test does not show (its
+                // first start asks for the user's folders): it is shown in a window of its own.
                 var view = ShellForm.Instance.MdiChildren.Single(f => f.Name == "MaterialSpecificationEditor").Controls.OfType<SoilSpecificationView>().Single();
-                var presenter = (SoilSpecificationViewPresenter)typeof(SoilSpecificationView).GetField("_presenter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                using (var window = new Form { Size = new System.Drawing.Size(900, 500) })
+                {
+                    window.Controls.Add(view);
+                    shell.Handle = (form, ticks) => form == window;
+                    window.Show();
+                    var presenter = (SoilSpecificationViewPresenter)typeof(SoilSpecificationView).GetField("_presenter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
 
-                Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonNewSpecification");
-                Child<TextBox>(view, "textBoxSpecificationName").Text = "Site soils";
-                // The import command's file dialog hands its file to the presenter.
-                Assert.True(presenter.ImportCSV(csv));
-                // "Sand" twice: the list is refused with a message and nothing is stored.
-                dialogs.Texts.Clear();
-                Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonSave");
-                Assert.Contains("every item needs a name that no other item", dialogs.All);
-                Assert.DoesNotContain("Site soils", CoreServices.Soil.GetSoilListNames());
+                    Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonNewSpecification");
+                    Child<TextBox>(view, "textBoxSpecificationName").Text = "Site soils";
+                    // The import command's file dialog hands its file to the presenter.
+                    Assert.True(presenter.ImportCSV(csv));
+                    // "Sand" twice: the list is refused with a message and nothing is stored.
+                    dialogs.Texts.Clear();
+                    Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonSave");
+                    Assert.Contains("every item needs a name that no other item", dialogs.All);
+                    Assert.DoesNotContain("Site soils", CoreServices.Soil.GetSoilListNames());
 
-                presenter.ActiveSoilItems.Rows[2].Delete();
-                Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonSave");
-                int id = CoreServices.Soil.GetSoilLists().Rows.Cast<System.Data.DataRow>().Where(r => "Site soils".Equals(r["Name"])).Select(r => Convert.ToInt32(r["Id"])).Single();
-                var items = CoreServices.Soil.GetSoilListItems(id).Rows.Cast<System.Data.DataRow>().ToList();
-                Assert.Equal(new[] { "Clay", "Sand" }, items.Select(r => r["Value"].ToString()).OrderBy(n => n));
-                Assert.Equal(sand, (byte[])items.Single(r => "Sand".Equals(r["Value"]))["Image"]);
+                    presenter.ActiveSoilItems.Rows[2].Delete();
+                    Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonSave");
+                    int id = CoreServices.Soil.GetSoilLists().Rows.Cast<System.Data.DataRow>().Where(r => "Site soils".Equals(r["Name"])).Select(r => Convert.ToInt32(r["Id"])).Single();
+                    var items = CoreServices.Soil.GetSoilListItems(id).Rows.Cast<System.Data.DataRow>().ToList();
+                    Assert.Equal(new[] { "Clay", "Sand" }, items.Select(r => r["Value"].ToString()).OrderBy(n => n));
+                    Assert.Equal(sand, (byte[])items.Single(r => "Sand".Equals(r["Value"]))["Image"]);
 
-                var specifications = Child<ComboBox>(view, "comboBoxSpecifications");
-                specifications.SelectedItem = "Site soils";
-                dialogs.MessageAnswer = DialogResult.Yes;
-                Click(view, "bindingNavigatorExistingSpecification", "toolStripButtonDeleteSpecification");
-                Assert.DoesNotContain("Site soils", CoreServices.Soil.GetSoilListNames());
+                    var specifications = Child<ComboBox>(view, "comboBoxSpecifications");
+                    specifications.SelectedItem = "Site soils";
+                    dialogs.MessageAnswer = DialogResult.Yes;
+                    Click(view, "bindingNavigatorExistingSpecification", "toolStripButtonDeleteSpecification");
+                    Assert.DoesNotContain("Site soils", CoreServices.Soil.GetSoilListNames());
+                }
             }
         }
     }

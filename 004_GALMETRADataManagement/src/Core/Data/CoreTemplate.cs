@@ -50,8 +50,6 @@ namespace GALMETRA.DataManagement.Core.Data
 
             var viewListItem = NewTable(template, "ViewListItem", "Id");
             Required(Reference(viewListItem, "List_Id", viewList));
-            // A list's items go with it: ListService.DeleteList deletes only the ViewList row.
-            viewListItem.ForeignKeys[0].CascadeOnDelete = true;
             Add(viewListItem, "Value", DataType.String, 255);
             Add(viewListItem, "Description", DataType.String, 255);
             Add(viewListItem, "Image", DataType.Image);
