@@ -11,6 +11,7 @@ using GALMETRA.DataManagement.UserManagerModule.Properties;
 
 using GALMETRA.Common;
 using System.Data.SqlClient;
+using Resources = GALMETRA.DataManagement.UserManagerModule.Properties.Resources;
 
 namespace GALMETRA.DataManagement.UserManagerModule
 {

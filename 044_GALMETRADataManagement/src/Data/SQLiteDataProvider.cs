@@ -207,7 +207,7 @@ namespace GALMETRA.DataManagement.Data
         public override User GetCurrentUser()
         {
             if (m_currentLogin == null)
-                m_currentLogin = new User() { LoginName = System.Environment.UserName, IsDBOwner = true, IsSchemaEditor = true, IsReader = true, IsWriter = true};
+                m_currentLogin = new User() { LoginName = System.Environment.UserName, UserName = System.Environment.UserName, IsDBOwner = true, IsSchemaEditor = true, IsReader = true, IsWriter = true};
 
             return m_currentLogin;
         }
