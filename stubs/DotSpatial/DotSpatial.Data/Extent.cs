@@ -39,6 +39,12 @@ namespace DotSpatial.Data
         public double MaxX { get; set; }
         public double MaxY { get; set; }
 
+        /// <summary>The left edge (MinX).</summary>
+        public double X => MinX;
+
+        /// <summary>The top edge (MaxY).</summary>
+        public double Y => MaxY;
+
         public double Width => MaxX - MinX;
 
         public double Height => MaxY - MinY;

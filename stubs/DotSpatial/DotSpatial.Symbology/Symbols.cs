@@ -65,6 +65,7 @@ namespace DotSpatial.Symbology
 
     public interface ISymbol
     {
+        /// <summary>Pixels right (X) and up (Y) from the point to the centre of the symbol.</summary>
         Position2D Offset { get; set; }
         Size2D Size { get; set; }
         /// <summary>Draws the symbol centred on the origin of g, its size multiplied by scale.</summary>
@@ -80,7 +81,7 @@ namespace DotSpatial.Symbology
         public void Draw(Graphics g, double scale)
         {
             GraphicsState state = g.Save();
-            g.TranslateTransform((float)(Offset.X * scale), (float)(Offset.Y * scale));
+            g.TranslateTransform((float)(Offset.X * scale), (float)(-Offset.Y * scale));
             OnDraw(g, (float)(Size.Width * scale), (float)(Size.Height * scale));
             g.Restore(state);
         }

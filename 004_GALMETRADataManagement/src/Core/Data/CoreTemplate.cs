@@ -194,6 +194,14 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(reportSettings, "Type", DataType.String, 100);
             Add(reportSettings, "Data", DataType.String, 0);
 
+            // Maps of the map viewer: each map's layers and view as JSON in Data (MapManager's Structure.Map).
+            var map = NewTable(template, "Map", "id");
+            Reference(map, "Project", projects);
+            Add(map, "Name", DataType.String, 255);
+            Add(map, "FolderID", DataType.Integer);
+            Add(map, "Data", DataType.String, 0);
+            Add(map, "Version", DataType.Integer);
+
             // Geology and cross-sections
             // One correlation per project.
             var geologyCorrelation = NewTable(template, "SYS_GeologicalCorrelation", null);
