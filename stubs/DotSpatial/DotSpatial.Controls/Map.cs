@@ -239,6 +239,12 @@ namespace DotSpatial.Controls
         public Bitmap Render(Size size)
         {
             var bitmap = new Bitmap(Math.Max(1, size.Width), Math.Max(1, size.Height));
+            // A bitmap made on Windows carries the screen's 96 dpi; Mono's carries none, and the
+            // map scale divides by it.
+            if (bitmap.HorizontalResolution <= 0)
+            {
+                bitmap.SetResolution(96, 96);
+            }
             using (Graphics g = Graphics.FromImage(bitmap))
             {
                 g.Clear(BackColor);

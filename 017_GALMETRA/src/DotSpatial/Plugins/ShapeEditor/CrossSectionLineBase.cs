@@ -135,11 +135,11 @@ namespace DotSpatial.Plugins.ShapeEditor
             // Only the reported method label differs between picked and drawn lines.
             if ( UseExistingFeature )
             {
-                AnonymousUsageAPI.SendUserAction( AnonymousUsageAPI.Module.CrossSections, "Create", new Dictionary<string, string>{{"Method","Map line selection"}});
+                AnonymousUsageAPI.SendUserAction( AnonymousUsageAPI.Module.CrossSectionViewer, "Create", new Dictionary<string, string>{{"Method","Map line selection"}});
             }
             else
             {
-                AnonymousUsageAPI.SendUserAction( AnonymousUsageAPI.Module.CrossSections, "Create", new Dictionary<string, string>{{"Method","Map line drawing"}});
+                AnonymousUsageAPI.SendUserAction( AnonymousUsageAPI.Module.CrossSectionViewer, "Create", new Dictionary<string, string>{{"Method","Map line drawing"}});
             }
 
             ModuleServices.CrossSections.ViewerService.OpenNewCrossSection( points, wells, surface );

@@ -284,7 +284,7 @@ namespace GALMETRA.DataManagement.MapManager
             this.sampleSetPicker.Location = new System.Drawing.Point(0, 161);
             this.sampleSetPicker.Name = "sampleSetPicker";
             this.sampleSetPicker.Padding = new System.Windows.Forms.Padding(12, 5, 5, 0);
-            this.sampleSetPicker.SampleSetType = GALMETRA.DataManagement.Chemistry.Design.SampleSetTypes.StationGroup;
+            this.sampleSetPicker.SampleSetType = GALMETRA.DataManagement.Chemistry.Design.SampleSetTypes.All;
             this.sampleSetPicker.Size = new System.Drawing.Size(384, 286);
             this.sampleSetPicker.TabIndex = 7;
             // 

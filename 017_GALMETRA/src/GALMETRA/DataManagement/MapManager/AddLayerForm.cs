@@ -6,6 +6,9 @@ using GALMETRA.DataManagement.MapManager.Properties;
 
 namespace GALMETRA.DataManagement.MapManager
 {
+    // The 007 namespace GALMETRA.DataManagement.Resources would hide this module's resources.
+    using Resources = GALMETRA.DataManagement.MapManager.Properties.Resources;
+
     public partial class AddLayerForm : Form
     {
         private IMapViewer m_mapViewer;

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
+using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
@@ -16,6 +17,9 @@ using GALMETRA.DataManagement.PlotModule.Plots;
 using GALMETRA.DataManagement.PlotModule.Views.PlotSettings;
 
 namespace GALMETRA.DataManagement.MapManager {
+// The 007 namespace GALMETRA.DataManagement.Resources would hide this module's resources.
+using Resources = GALMETRA.DataManagement.MapManager.Properties.Resources;
+
 #pragma warning disable S3871
     /// <summary>
     /// Dialog that edits a PlotCalloutLayer. Changes go into PlotTemplate and the form's controls,
@@ -209,7 +213,7 @@ namespace GALMETRA.DataManagement.MapManager {
                 // Null when the plot type has no custom control; CustomSettings then stays as it
                 // was.
                 if (m_settingsControl != null) {
-                    PlotTemplate.CustomSettings = m_settingsControl.Apply();
+                    PlotTemplate.CustomSettings = m_settingsControl.GetSettings().Serialize();
                 }
             }
 
@@ -298,9 +302,9 @@ namespace GALMETRA.DataManagement.MapManager {
             if (PlotTemplate != null && m_settingsControl != null) {
                 if (!m_storedSettings.ContainsKey(PlotTemplate.PlotType)) {
                     // Stored under the old type, since PlotTemplate has not been replaced yet.
-                    m_storedSettings.Add(PlotTemplate.PlotType, m_settingsControl.Apply());
+                    m_storedSettings.Add(PlotTemplate.PlotType, m_settingsControl.GetSettings().Serialize());
                 } else {
-                    m_storedSettings[PlotTemplate.PlotType] = m_settingsControl.Apply();
+                    m_storedSettings[PlotTemplate.PlotType] = m_settingsControl.GetSettings().Serialize();
                 }
             }
             if (PlotTemplate == null || plotType != PlotTemplate.PlotType) {
@@ -367,10 +371,9 @@ namespace GALMETRA.DataManagement.MapManager {
                 m_axes.AddRange(PlotTemplate.Settings.Axes.ToArray());
                 // Don't display orientation axes in the list to not confuse the user
                 foreach (var axis in m_axes) {
-                    // North arrow axes stay in m_axes, so Apply and HideText still handle them.
-                    if (axis.Style != AxisStyle.NorthArrow) {
-                        comboBoxAxes.Items.Add(axis);
-                    }
+                    // 013's plots have no north arrow (orientation) axis style any more: every
+                    // axis is listed.
+                    comboBoxAxes.Items.Add(axis);
                 }
             }
             // Make sure the combo box has an item selected
@@ -393,13 +396,7 @@ namespace GALMETRA.DataManagement.MapManager {
                 if (!tabControl.TabPages.Contains(tabPagePlotType)) {
                     tabControl.TabPages.Add(tabPagePlotType);
                 }
-                if (plotType == PlotType.WIND_COMPASS_ROSE) {
-                    // Added to the newly created parameter control. The lambda reads
-                    // m_settingsControl and PlotTemplate when the event fires.
-                    parameterControl.ParametersChanged += (s,e) => {
-                        m_settingsControl.UpdateUI(PlotTemplate.DataSettings);
-                    };
-                }
+                // 013 has no wind compass rose plot, whose parameter changes its page followed.
             }
             // Hide the text in this plot
             if (resetSettings) {
@@ -854,14 +851,14 @@ namespace GALMETRA.DataManagement.MapManager {
             // 
             // generalSettings
             // 
-            generalSettings.ActivePlotType = PlotType.PIE;
+            generalSettings.ActivePlotType = PlotType.Pie;
             generalSettings.AutoTitle = false;
             generalSettings.BackgroundColor = Color.Transparent;
             resources.ApplyResources(generalSettings, "generalSettings");
             generalSettings.LineColor = Color.Transparent;
             generalSettings.Name = "generalSettings";
             generalSettings.ShowTitle = false;
-            generalSettings.SizingMode = SizingMode.Fixed;
+            generalSettings.SizingMode = SizingMode.Square;
             generalSettings.Title = "";
             generalSettings.TitleAlignment = StringAlignment.Center;
             generalSettings.TitleColor = Color.Transparent;

@@ -19,7 +19,7 @@ namespace GALMETRA.DataManagement.MapManager
             m_sourceLayer = layer;
             labelRange.Text = $"{layer.MinValue} - {layer.MaxValue}";
 
-            var interval = new IntervalCalculator(layer.MaxValue - layer.MinValue, targetInterval: 10);
+            var interval = new IntervalCalculator(layer.MaxValue - layer.MinValue, maxNumberOfTicks: 10);
             numericEditorFrom.Value = Convert.ToDecimal(interval.NearestIntervalAbove(layer.MinValue));
             numericEditorTo.Value = Convert.ToDecimal(interval.NearestIntervalBelow(layer.MaxValue));
             numericEditorStep.Value = Convert.ToDecimal(interval.Interval);

@@ -105,7 +105,7 @@ namespace GALMETRA.DataManagement.MapManager
             // visualInterpolator
             // 
             this.visualInterpolator.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-            this.visualInterpolator.InterpolationMethod = GALMETRA.Interpolation.InterpolatorType.MinimumCurvature;
+            this.visualInterpolator.InterpolationMethod = GALMETRA.Interpolation.InterpolatorType.InverseDistance;
             this.visualInterpolator.InterpolationSettings = ((GALMETRA.Interpolation.Business.Model.InterpolationSettings)(resources.GetObject("visualInterpolator.InterpolationSettings")));
             this.visualInterpolator.InterpolatorType = GALMETRA.Interpolation.Business.Dimension.TwoD;
             this.visualInterpolator.Location = new System.Drawing.Point(24, 181);

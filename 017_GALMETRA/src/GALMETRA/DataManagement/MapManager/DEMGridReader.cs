@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using GALMETRA.DataManagement.Infrastructure.Interface;
+using Point3D = Interpolator.Point3D;
 
 namespace GALMETRA.DataManagement.MapManager
 {

@@ -1,6 +1,7 @@
 using System.IO;
 
 using GALMETRA.DataManagement.Infrastructure.Interface;
+using Point3D = Interpolator.Point3D;
 
 /// ESRIGridReader
 namespace GALMETRA.DataManagement.MapManager

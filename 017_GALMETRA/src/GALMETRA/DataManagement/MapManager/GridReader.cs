@@ -1,4 +1,5 @@
 using GALMETRA.DataManagement.Infrastructure.Interface;
+using Point3D = Interpolator.Point3D;
 
 namespace GALMETRA.DataManagement.MapManager
 {

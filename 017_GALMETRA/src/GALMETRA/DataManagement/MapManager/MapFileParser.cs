@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using GALMETRA.Common;
+using GALMETRA.DataManagement.Interface;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.MapManager.Data;
@@ -70,7 +71,7 @@ namespace GALMETRA.DataManagement.MapManager
 
                 // A station layer name is matched first against station groups and then against
                 // queries; if neither matches, the layer is dropped.
-                if(layerType == LayerType.StationLayer)
+                if(layerType == LayerType.Station)
                 {
                     //find the station group
                     IStationGroup sg = BaseServices.Stations.GetStationGroupByName(mapLayer.Name, false);

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Interface;
 
 namespace GALMETRA.DataManagement.MapManager
 {

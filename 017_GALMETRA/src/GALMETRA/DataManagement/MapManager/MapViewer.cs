@@ -24,7 +24,6 @@ using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.DataProvider.Design;
 using GALMETRA.DataManagement.Interface;
 using GALMETRA.DataManagement.MapManager.Data;
 using GALMETRA.DataManagement.MapManager.Layers;
@@ -34,6 +33,9 @@ using GALMETRA.DataManagement.Projection.Design;
 
 namespace GALMETRA.DataManagement.MapManager
 {
+    // The 007 namespace GALMETRA.DataManagement.Resources would hide this module's resources.
+    using Resources = GALMETRA.DataManagement.MapManager.Properties.Resources;
+
     public partial class MapViewer : UserControl, IMapViewer, ICanCloseView, IProblemReporter
     {
         #region Private fields
@@ -148,7 +150,7 @@ namespace GALMETRA.DataManagement.MapManager
                 ProjectLocationLayer.IgnoreSelectionEvents = true;
                 foreach (var layer in m_stationLayerIndex.Values)
                 {
-                    if (layer.AggregateMethod == AggregateMethod.None)
+                    if (layer.AggregateMethod == SampleAggregation.Station)
                     {
                         layer.FeatureLayer.Selection.Clear();
                         layer.FeatureLayer.Selection.SelectionMode = DotSpatial.Symbology.SelectionMode.ContainsCentroid;
@@ -189,7 +191,7 @@ namespace GALMETRA.DataManagement.MapManager
                 ProjectLocationLayer.IgnoreSelectionEvents = true;
                 foreach (var layer in m_stationLayerIndex.Values)
                 {
-                    if (layer.AggregateMethod != AggregateMethod.None)
+                    if (layer.AggregateMethod != SampleAggregation.Station)
                     {
                         layer.FeatureLayer.Selection.Clear();
                         layer.FeatureLayer.Selection.SelectionMode = DotSpatial.Symbology.SelectionMode.ContainsCentroid;
@@ -2899,7 +2901,7 @@ namespace GALMETRA.DataManagement.MapManager
                     List<IFeature> features = (stationLayerFromTextRecord.FeatureLayer as IFeatureLayer).Selection.ToFeatureList();
                     // Aggregated layers hold one row per sample, so the station id comes from the
                     // "Station" column, not "ID".
-                    string idField = stationLayerFromTextRecord.AggregateMethod == AggregateMethod.None ? "ID" : "Station";
+                    string idField = stationLayerFromTextRecord.AggregateMethod == SampleAggregation.Station ? "ID" : "Station";
                     foreach (IFeature feature in features)
                     {
                         stationsToAdd.Add(Convert.ToInt32(feature.DataRow[idField]));

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
+using System.Xml;
 using GALMETRA.Common;
-using GALMETRA.Common.Controls.UserControls;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.Project;
@@ -398,7 +398,7 @@ namespace GALMETRA.DataManagement.MapManager
                 IProjectTreeFolder<IMapFile> subFolder = folder.Folders[i];
                 DeleteFolderItems(subFolder.Item.Id);
             }
-            BaseServices.Folders.DeleteFolder(folder.Item, (int)ModuleId.MapManager);
+            BaseServices.Folders.DeleteFolder(folder.Item, (int)ModuleId.Map);
             
             return true;
         }
@@ -527,7 +527,7 @@ namespace GALMETRA.DataManagement.MapManager
 
                 // Hands DeleteFolderItems to the folder manager, so deleting a folder also deletes
                 // every map and subfolder under it.
-                m_folderManager = CoreServices.Project.GetFolderManager(KnownTables.Map, ModuleId.MapManager, new DeleteItemsBeforeDeleteFolder(DeleteFolderItems));
+                m_folderManager = CoreServices.Project.GetFolderManager(KnownTables.Map, ModuleId.Map, new DeleteItemsBeforeDeleteFolder(DeleteFolderItems));
 
                 CreateMapContextMenu(m_folderManager);
 
@@ -617,7 +617,7 @@ namespace GALMETRA.DataManagement.MapManager
                 List<int> expandedFolderIds = m_projectTreeRoot.GetExpandedFolderIds();
                 m_projectTreeRoot.Clear();
 
-                IList<IFolder> folders = BaseServices.Folders.GetFolderList((int)ModuleId.MapManager);
+                IList<IFolder> folders = BaseServices.Folders.GetFolderList((int)ModuleId.Map);
                 // Folders are added in the order the list returns them. A child whose parent has
                 // not been added yet gets no parent node and lands at the root.
                 foreach (IFolder folder in folders)

@@ -15,6 +15,9 @@ using GALMETRA.DataManagement.PlotModule.Plots;
 
 namespace GALMETRA.DataManagement.MapManager
 {
+	// The 007 namespace GALMETRA.DataManagement.Resources would hide this module's resources.
+	using Resources = GALMETRA.DataManagement.MapManager.Properties.Resources;
+
 	//=================================================================================
 	/// <summary>
 	/// Callout layer for showing plots.
@@ -108,7 +111,7 @@ namespace GALMETRA.DataManagement.MapManager
 			// overwritten before each callout is drawn.
 			this.Plot.DataSettings.DataSource = this.m_sourceLayer.PlotSource;
 
-			if (this.Plot.DataSettings.DataSource == PlotDataSource.StationGroup || this.Plot.DataSettings.DataSource == PlotDataSource.StationSeries)
+			if (this.Plot.DataSettings.DataSource == PlotDataSource.StationGroup || this.Plot.DataSettings.DataSource == PlotDataSource.SampleSet)
 			{
 				this.Plot.DataSettings.StationId = stationId;
 			}
@@ -150,7 +153,7 @@ namespace GALMETRA.DataManagement.MapManager
 					this.Plot.Title = feature.DataRow["Name"].ToString();
 				}
 
-				if (this.m_sourceLayer.PlotSource == PlotDataSource.StationGroup || this.m_sourceLayer.PlotSource == PlotDataSource.StationSeries)
+				if (this.m_sourceLayer.PlotSource == PlotDataSource.StationGroup || this.m_sourceLayer.PlotSource == PlotDataSource.SampleSet)
 				{
 					if (this.ApplyGlobalPlotExtents)
 					{
@@ -209,7 +212,7 @@ namespace GALMETRA.DataManagement.MapManager
 				ranges.Add(axis.Name, new Range() { Maximum = double.MinValue, Minimum = double.MaxValue });
 			}
 
-			if (this.Plot.DataSettings.DataSource == PlotDataSource.StationGroup || this.Plot.DataSettings.DataSource == PlotDataSource.StationSeries)
+			if (this.Plot.DataSettings.DataSource == PlotDataSource.StationGroup || this.Plot.DataSettings.DataSource == PlotDataSource.SampleSet)
 			{
 				this.series.Clear();
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using DotSpatial.Controls;
 using DotSpatial.Data;
-using DotSpatial.Projections.Forms;
 using DotSpatial.Serialization;
 using DotSpatial.Symbology;
 using GALMETRA.Common;
@@ -27,7 +26,7 @@ namespace GALMETRA.DataManagement.MapManager
     /// Represents a DotSpatial map feature layer to which station based features are added.
     /// </summary>
     //=================================================================================
-    public abstract class ProjectLocationLayer : CalloutHost, IRampableSymbolLayer, ICalloutSource
+    public abstract partial class ProjectLocationLayer : CalloutHost, IRampableSymbolLayer, ICalloutSource
     {
         /// <summary>
         /// Stores the features of the layer.

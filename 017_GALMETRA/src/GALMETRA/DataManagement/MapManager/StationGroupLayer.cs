@@ -42,7 +42,7 @@ namespace GALMETRA.DataManagement.MapManager
                 }
                 else
                 {
-                    return PlotDataSource.StationSeries;
+                    return PlotDataSource.SampleSet;
                 }
             }
         }

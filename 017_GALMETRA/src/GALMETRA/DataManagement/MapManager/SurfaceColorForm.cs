@@ -1,5 +1,8 @@
 namespace GALMETRA.DataManagement.MapManager
 {
+    // The 007 namespace GALMETRA.DataManagement.Resources would hide this module's resources.
+    using Resources = GALMETRA.DataManagement.MapManager.Properties.Resources;
+
     using Infragistics.Win;
     using Infragistics.Win.UltraWinGrid;
     using System;

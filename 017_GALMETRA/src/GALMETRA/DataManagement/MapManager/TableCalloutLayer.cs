@@ -8,10 +8,14 @@ using System.Windows.Forms;
 using DotSpatial.Controls;
 using DotSpatial.Data;
 using DotSpatial.Symbology;
+using GALMETRA.DataManagement.MapManager.Layers;
 using GALMETRA.DataManagement.MapManager.Properties;
 
 namespace GALMETRA.DataManagement.MapManager
 {
+    // The 007 namespace GALMETRA.DataManagement.Resources would hide this module's resources.
+    using Resources = GALMETRA.DataManagement.MapManager.Properties.Resources;
+
     //=================================================================================
     /// <summary>
     /// Callout layer to show table data from another layer.

@@ -100,7 +100,7 @@ namespace GALMETRA.DataManagement.MapManager.Services
 
             UpdateMapMngInfo();
             ZALNEVEX_OpenMapProjectByName(CoreServices.Project.CurrentProject.FullProjectPath, CoreServices.Data.ClassicConnectionString, CoreServices.Project.CurrentProject.Id, CoreServices.Project.CurrentProject.Name, mapProjectFile);
-            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.MapGeographyModule, "Open", new Dictionary<string, string>() { { "Legacy", "true" } });
+            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.MapManager, "Open", new Dictionary<string, string>() { { "Legacy", "true" } });
         }
 
         public void OpenCrossSection(int id)
@@ -112,7 +112,7 @@ namespace GALMETRA.DataManagement.MapManager.Services
 
             UpdateMapMngInfo();
             ZALNEVEX_OpenXSection(CoreServices.Project.CurrentProject.FullProjectPath, CoreServices.Data.ClassicConnectionString, CoreServices.Project.CurrentProject.Id, CoreServices.Project.CurrentProject.Name, id);
-            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.CrossSectionModule, "Open", new Dictionary<string, string>() { { "Legacy", "true" } });
+            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.CrossSectionViewer, "Open", new Dictionary<string, string>() { { "Legacy", "true" } });
         }
 
         public void ShowPage(int idPage)
@@ -129,7 +129,7 @@ namespace GALMETRA.DataManagement.MapManager.Services
 
             UpdateMapMngInfo();
             ZALNEVEX_NewMapProjectWithName(CoreServices.Project.CurrentProject.FullProjectPath, CoreServices.Data.ClassicConnectionString, CoreServices.Project.CurrentProject.Id, CoreServices.Project.CurrentProject.Name, file);
-            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.MapGeographyModule, "Create", new Dictionary<string, string>() { { "Legacy", "true" } });
+            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.MapManager, "Create", new Dictionary<string, string>() { { "Legacy", "true" } });
         }
 
         public bool IsMapMngRunning()
@@ -374,7 +374,7 @@ namespace GALMETRA.DataManagement.MapManager.Services
             // Only database-stored maps carry a version; setting it makes GetMaps keep the row
             // even with no .vmp file.
             mapFile.Version = 1;
-            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.MapModule, "Save", null);
+            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.MapViewer, "Save", null);
         }
 
         public MapData GetMapData(IMapFile mapFile)
@@ -432,12 +432,12 @@ namespace GALMETRA.DataManagement.MapManager.Services
                 mapFile.FolderId = folder.Id;
             }
             var viewer = new MapViewer();
-            Form f = CoreServices.Shell.CreateModuleForm(viewer, name, name, false, AnonymousUsageAPI.Module.MapModule);
+            Form f = CoreServices.Shell.CreateModuleForm(viewer, name, name, false, AnonymousUsageAPI.Module.MapViewer);
             m_views.Add(f, viewer);
             f.FormClosed += Form_FormClosed;
             f.Activate();
             viewer.OpenMap(mapFile);
-            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.MapModule, "Create", new Dictionary<string, string>() { { "Legacy", "false" } });
+            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.MapViewer, "Create", new Dictionary<string, string>() { { "Legacy", "false" } });
         }
 
         public void RenameMap(IMapFile mapFile, string newName)
@@ -476,7 +476,7 @@ namespace GALMETRA.DataManagement.MapManager.Services
             if (!CoreServices.Shell.SelectTab(mapFile.Name))
             {
                 MapViewer viewer = new MapViewer();
-                Form f = CoreServices.Shell.CreateModuleForm(viewer, mapFile.Name, mapFile.Name, false, AnonymousUsageAPI.Module.MapModule);
+                Form f = CoreServices.Shell.CreateModuleForm(viewer, mapFile.Name, mapFile.Name, false, AnonymousUsageAPI.Module.MapViewer);
                 f.Activate();
                 viewer.OpenMap(mapFile);
                 m_views.Add(f, viewer);
@@ -541,7 +541,7 @@ namespace GALMETRA.DataManagement.MapManager.Services
             // Works on a copy, so adding the aggregate parameter below never changes the caller's
             // dictionary.
             Dictionary<IParameter, IUnitItem> additionalParameters = new Dictionary<IParameter, IUnitItem>(sourceAdditionalParameters);
-            if (aggregateMethod == SampleAggregation.None)
+            if (aggregateMethod == SampleAggregation.Station)
             {
                 result = BaseServices.Stations.GetGroupStationsData(stationGroup, false);
                 if (additionalParameters.Count > 0)

@@ -13,6 +13,9 @@ using GALMETRA.DataManagement.MapManager.Services;
 
 namespace GALMETRA.DataManagement.MapManager.Views.OnlineSharing
 {
+	// The 007 namespace GALMETRA.DataManagement.Resources would hide this module's resources.
+	using Resources = GALMETRA.DataManagement.MapManager.Properties.Resources;
+
 	public class MapSettingsControl : GALMETRA.DataManagement.Core.Controls.UserControls.OnlineSharingSettingsControl
 	{
 		#region Fields
@@ -123,9 +126,9 @@ namespace GALMETRA.DataManagement.MapManager.Views.OnlineSharing
 			// These checks come before anything is written, so cancelling or having no map adds no
 			// pages.
 			if (process.CancellationPending)
-				return PublishResult.Cancelled;
+				return PublishResult.Cancel;
 			if (m_selectedMap == null)
-				return PublishResult.NothingToDo;
+				return PublishResult.Skip;
 			process.PublishRootHtml(Resources.MapHtml);
 			process.PublishHtml(Resources.WaterLevelsHtml, "WaterLevels.html");
 
@@ -133,7 +136,7 @@ namespace GALMETRA.DataManagement.MapManager.Views.OnlineSharing
 			process.SetTabIcon(Resources.earth_16);
 
 			// write map data file
-			GALMETRA.DataManagement.MapManager.Views.PublishMapData d = new GALMETRA.DataManagement.MapManager.Views.PublishMapData(process);
+			PublishMapData d = new PublishMapData(process);
 			List<int> timeSeriesToPublish = new List<int>();
 			GALMETRA.DataManagement.MapManager.MapProject p = MapFileParser.ParseFile(m_selectedMap.FilePath);
 			// Any state but Checked, including Indeterminate, filters layers by checked name. The
@@ -171,7 +174,7 @@ namespace GALMETRA.DataManagement.MapManager.Views.OnlineSharing
 			// The path must match the file name passed to ExportMap above, under the Title folder.
 			xmlMap.InnerText = $"{Title}/{encodedName}.xml";
 
-			return PublishResult.Done;
+			return PublishResult.Continue;
 		}
 
 		private void LoadMaps()

@@ -489,7 +489,7 @@ namespace GALMETRA.DataManagement.MapManager.Views.OnlineSharing
 
             // Flattens every vertex of every shape into parallel X/Y arrays. Their results are
             // then written back in the same order.
-            ShapePointUpdater.GetXYArray(v, ref arrX, ref arrY);
+            ShapePointUpdater.GetXYArray(v, out arrX, out arrY);
 
             CoreServices.Projection.ConvertCoordinateSystemToLatLong(strCoordSys, arrX, arrY, out arrLongX, out arrLatY);
 
