@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GALMETRA.Common;
+using GALMETRA.DataManagement.Chemistry;
+using GALMETRA.DataManagement.Chemistry.Data;
+using GALMETRA.DataManagement.Chemistry.Services;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Data;
+using GALMETRA.DataManagement.Core.Project;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.DomainModel.Entities;
+using GALMETRA.DataManagement.Infrastructure.Library;
+using InternalLog = GALMETRA.DataManagement.Internal;
+using KnownFields = GALMETRA.DataManagement.Core.Data.KnownFields;
+
+namespace GALMETRA.Tests.Chemistry
+{
+    /// <summary>
+    /// The shell with its modules loaded as the loader loads them (the core modules and the given
+    /// catalog), on a new SQLite project made and opened as the new-project wizard and the open
+    /// command do, with the chemistry tables (the template the core gives when the chemistry
+    /// feature check answers yes: the try begins behind that check). The project holds the required
+    /// parameters, three stations and twelve samples with major ions and pH (in mg/L). Dialogs
+    /// answers the windows the code opens. Disposing closes the project and puts back the shell
+    /// state, the chemistry services and the chemicals list setting.
+    /// </summary>
+    internal sealed class ChemistryProject : IDisposable
+    {
+        private const BindingFlags AnyStatic = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <summary>The chemistry services and caches kept in statics, reset for the test.</summary>
+        private static readonly FieldInfo[] s_chemistryStatics = new[]
+            {
+                typeof(ChemistryServices), typeof(ChemicalServices), typeof(KnownParameters), typeof(Functions),
+                typeof(GALMETRA.DataManagement.Chemistry.SmartMatching.MasterChemicalListLoader)
+            }
+            .SelectMany(t => t.GetFields(AnyStatic)).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+
+        /// <summary>Ca, Mg, Na, K, Cl, SO4, HCO3 (mg/L) and pH of the samples S1 to S12.</summary>
+        public static readonly double[][] Analyses =
+        {
+            new double[] { 80, 20, 25, 3, 40, 60, 250, 7.4 },
+            new double[] { 40, 10, 120, 5, 150, 50, 200, 7.9 },
+            new double[] { 100, 30, 30, 4, 60, 150, 300, 7.2 },
+            new double[] { 20, 5, 200, 8, 300, 40, 180, 8.1 },
+            new double[] { 60, 15, 20, 2, 30, 40, 220, 7.5 },
+            new double[] { 90, 25, 40, 3, 70, 120, 280, 7.3 },
+            new double[] { 30, 8, 90, 4, 110, 30, 150, 7.8 },
+            new double[] { 70, 18, 35, 3, 50, 80, 240, 7.4 },
+            new double[] { 55, 12, 60, 3, 80, 60, 210, 7.6 },
+            new double[] { 110, 35, 45, 5, 90, 200, 310, 7.1 },
+            new double[] { 25, 6, 150, 6, 200, 35, 160, 8.0 },
+            new double[] { 65, 16, 30, 2, 45, 70, 230, 7.5 },
+        };
+
+        public static readonly string[] Keys = { ParameterNames.Ca, ParameterNames.Mg, ParameterNames.Na, ParameterNames.K, ParameterNames.Cl, ParameterNames.SO4, ParameterNames.HCO3, ParameterNames.pH_Field };
+
+        private readonly ShellState m_state;
+        private readonly Dictionary<FieldInfo, object> m_savedChemistry;
+        private readonly string m_savedChemicalsList;
+
+        public ChemistryProject(string name, params string[] catalog)
+        {
+            m_state = new ShellState(new TestProduct(name, catalog, "SQLite"));
+            m_savedChemistry = s_chemistryStatics.ToDictionary(f => f, f => f.GetValue(null));
+            foreach (FieldInfo field in s_chemistryStatics)
+            {
+                Type type = field.FieldType;
+                field.SetValue(null, type.IsValueType || (type.IsGenericType && !type.IsInterface) ? Activator.CreateInstance(type) : null);
+            }
+            typeof(KnownParameters).GetField("m_lastLoadTime", AnyStatic).SetValue(null, DateTime.MinValue);
+            m_savedChemicalsList = UserSettings.Default.MasterChemicalsDatabasePath;
+            // The list the build packs beside the program (the runner's folder is not the program's).
+            UserSettings.Default.MasterChemicalsDatabasePath = Path.Combine(Path.GetDirectoryName(typeof(ChemistryServices).Assembly.Location), "ChemicalsList.dmt");
+
+            Folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.Chemistry", name + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            Logger.LogFileFolder = Folder;
+            Logger.LogFile = "shell.log";
+            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
+            Dialogs = new DialogAnswerer();
+            try
+            {
+                DependentModuleLoaderService.Run();
+                ShellForm.Instance.Show();
+                Application.DoEvents();
+
+                var project = new ProjectFile
+                {
+                    DataSourceType = "SQLite",
+                    DataSource = Folder,
+                    Database = name + ".db",
+                    UserName = "",
+                    Password = "",
+                    UsesIntegratedSecurity = true,
+                    ProjectFolderPath = Folder,
+                    Name = name
+                };
+                System.Data.DataSet coreData = CoreServices.Data.GetCoreData();
+                GALMETRA.DataManagement.Core.Units.UnitManagerExtensions.Reload(coreData.Tables["UnitCategory"], coreData.Tables["Unit"]);
+                ITemplate template = CoreTemplate.GetTemplate(true);
+                ExtendTemplate?.Invoke(template);
+                var settings = new NewProjectSettings
+                {
+                    TemplatePath = string.Empty,
+                    MergedTemplate = template,
+                    CopyExistingStations = false,
+                    CoordinateSystem = CoordinateSystems.Local,
+                    ProjectionUnit = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters,
+                    UnitIds = new Dictionary<string, int>()
+                };
+                CoreServices.Data.CreateProject(project, settings);
+                project.SaveProjectFile();
+                CoreServices.Project.OpenProjectFile(project.FullProjectPath);
+                if (!CoreServices.Project.ProjectIsOpened)
+                {
+                    throw new InvalidOperationException("The project did not open: " + Dialogs.All);
+                }
+
+                ChemicalServices.Parameters.CreateRequiredMeasuredParameters();
+                List<IParameter> parameters = Keys.Select(k => KnownParameters.GetParameter(k)).ToList();
+                for (int s = 0; s < Analyses.Length; s++)
+                {
+                    if (s % 4 == 0)
+                    {
+                        StationIds.Add(AddStation("MW-" + (s / 4 + 1)));
+                    }
+                    ISample sample = ChemistryServices.Samples.AddSample(StationIds.Last(), "S" + (s + 1));
+                    SampleIds.Add(sample.Id);
+                    for (int p = 0; p < parameters.Count; p++)
+                    {
+                        CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                            new[] { KnownFields.SampleAnalysis.SampleId, KnownFields.SampleAnalysis.ParameterId, KnownFields.SampleAnalysis.Value },
+                            sample.Id, parameters[p].Id, Analyses[s][p]));
+                    }
+                }
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
+        }
+
+        /// <summary>Set before construction to add tables to the project's template.</summary>
+        [ThreadStatic]
+        public static Action<ITemplate> ExtendTemplate;
+
+        public string Folder { get; }
+
+        public DialogAnswerer Dialogs { get; }
+
+        public List<int> StationIds { get; } = new List<int>();
+
+        public List<int> SampleIds { get; } = new List<int>();
+
+        public int AddStation(string name)
+        {
+            CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.Station.Name }, name));
+            int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
+            CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId },
+                id, CoreServices.Project.CurrentProject.Id));
+            return id;
+        }
+
+        public static ToolStripMenuItem MenuItem(string text)
+        {
+            return ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
+                .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).First(i => i.Text == text);
+        }
+
+        /// <summary>A private field of a form or control, e.g. one of its buttons.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                if (CoreServices.Project != null && CoreServices.Project.ProjectIsOpened)
+                {
+                    CoreServices.Project.CloseProject();
+                }
+                CoreServices.Data?.CloseDatabaseConnection();
+            }
+            finally
+            {
+                Dialogs.Dispose();
+                UserSettings.Default.MasterChemicalsDatabasePath = m_savedChemicalsList;
+                foreach (KeyValuePair<FieldInfo, object> saved in m_savedChemistry)
+                {
+                    saved.Key.SetValue(null, saved.Value);
+                }
+                m_state.Dispose();
+            }
+        }
+    }
+}
