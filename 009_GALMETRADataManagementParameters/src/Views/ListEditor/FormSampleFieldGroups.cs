@@ -90,11 +90,13 @@ namespace GALMETRA.DataManagement.ParametersEditor.Views.ListEditor
                 // The subquery holds distinct (value, ParameterId) pairs, so each value is counted
                 // once per parameter. For example, the pairs (5,P1), (5,P2) and (7,P1) preview as
                 // 5 → 2 and 7 → 1.
+                // The value column is named through the aliases, as SelectFromSubQuery keeps only
+                // the sub-query's own fields and functions over them.
                 var query = Data.Query.SelectFromSubQuery(unique, new IQueryField[]
                 {
-                    uniqueField.As(Properties.Resources.Value),
+                    uniqueField,
                     Function.Count(uniqueField).As(Properties.Resources.UniqueParameterCount)
-                });
+                }, new[] { Properties.Resources.Value, Properties.Resources.UniqueParameterCount });
                 // Query data
                 CoreServices.QueryExecuter.ParseQuery(query);
                 GroupData = CoreServices.QueryExecuter.ExecuteDataTable(query);

@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.Common.Controls;
+using GALMETRA.DataManagement.Chemistry;
+using GALMETRA.DataManagement.Chemistry.Design;
+using GALMETRA.DataManagement.Chemistry.MasterChemicalsList;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Controls.UserControls;
+using GALMETRA.DataManagement.Core.Data;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.ParametersEditor;
+using GALMETRA.DataManagement.ParametersEditor.Views.ListEditor;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.ParametersEditor.Views;
+using GALMETRA.Tests.Chemistry;
+using Infragistics.Win.UltraWinGrid;
+using Xunit;
+
+namespace GALMETRA.Tests.ParametersEditor
+{
+    public class ParameterEditorTests
+    {
+        private const string Catalog = "GALMETRA.DataManagement.ParametersEditor.dll";
+
+        /// <summary>Runs the click after the answerer's tick, from the message loop (a modal it opens must not block the tick).</summary>
+        private static void Click(Control owner, ToolStripItem item) => owner.BeginInvoke(new MethodInvoker(item.PerformClick));
+
+        private static void Click(Control owner, Button button) => owner.BeginInvoke(new MethodInvoker(button.PerformClick));
+
+        [Fact]
+        public void ParametersMenuAddsAChemicalPickedFromTheMasterChemicalsList()
+        {
+            using (var project = new ChemistryProject("MasterList", Catalog))
+            {
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form is ParameterEditorView editor)
+                    {
+                        if (ticks == 2) Click(editor, ChemistryProject.Field<ToolStripButton>(editor, "buttonAddParameter"));
+                        if (ticks == 6) Click(editor, ChemistryProject.Field<Button>(editor, "buttonClose"));
+                        return true;
+                    }
+                    if (form is ChemicalsListForm list)
+                    {
+                        UltraGrid grid = ChemistryProject.Field<DataManagementGrid>(list, "dataManagementGrid").UltraGrid;
+                        UltraGridRow benzene = grid.Rows.Cast<UltraGridRow>().FirstOrDefault(r => "Benzene".Equals(r.Cells["ShortName"].Value));
+                        if (benzene != null && !list.Disposing && list.DialogResult == DialogResult.None)
+                        {
+                            grid.ActiveRow = benzene;
+                            benzene.Selected = true;
+                            Click(list, ChemistryProject.Field<Button>(list, "buttonSelect"));
+                        }
+                        return true;
+                    }
+                    return false;
+                };
+
+                ChemistryProject.MenuItem("Parameters").PerformClick();
+
+                IParameter added = ChemicalServices.Parameters.GetParameter("Benzene");
+                Assert.Equal("71-43-2", added.CASRegistryNumber);
+                Assert.Equal("C6H6", added.Formula);
+                Assert.Equal("µg/L", added.Unit.ShortName);
+            }
+        }
+
+        [Fact]
+        public void ParameterEditorCreatesEditsAndDeletesAParameterAndRefusesATakenShortName()
+        {
+            using (var project = new ChemistryProject("EditParameters", Catalog))
+            {
+                string refusal = null, savedDescription = null;
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form is ParameterEditorView editor)
+                    {
+                        if (ticks == 2) Click(editor, ChemistryProject.Field<ToolStripButton>(editor, "buttonCreateParameter"));
+                        if (ticks == 8)
+                        {
+                            ChemistryProject.Field<TextBox>(editor, "textBoxDescription").Text = "Strontium (dissolved)";
+                            Click(editor, ChemistryProject.Field<ToolStripButton>(editor, "buttonSave"));
+                        }
+                        if (ticks == 10)
+                        {
+                            savedDescription = ChemicalServices.Parameters.GetParameter("Sr").Description;
+                            Click(editor, ChemistryProject.Field<ToolStripButton>(editor, "buttonDelete"));
+                        }
+                        if (ticks == 14) Click(editor, ChemistryProject.Field<Button>(editor, "buttonClose"));
+                        return true;
+                    }
+                    if (form is NewParameterForm create)
+                    {
+                        var shortName = ChemistryProject.Field<ValidatingTextBox>(create, "textBoxShortName");
+                        if (ticks == 2)
+                        {
+                            shortName.Value = "Ca";
+                            create.AcceptButton.PerformClick();
+                        }
+                        if (ticks == 3)
+                        {
+                            refusal = shortName.ErrorMessage;
+                            shortName.Value = "Sr";
+                            ChemistryProject.Field<ValidatingTextBox>(create, "textBoxDisplayName").Value = "Strontium";
+                            ChemistryProject.Field<ValidatingTextBox>(create, "textBoxFormula").Value = "Sr";
+                            ChemistryProject.Field<ValidatingTextBox>(create, "textBoxCAS").Value = "7440-24-6";
+                            ChemistryProject.Field<Button>(create, "buttonCalculate").PerformClick();
+                            create.AcceptButton.PerformClick();
+                        }
+                        return true;
+                    }
+                    if (form.GetType().Name == "MessageBoxForm" && DialogAnswerer.TextOf(form) == "Delete this parameter?")
+                    {
+                        form.DialogResult = DialogResult.Yes;
+                        form.Close();
+                        return true;
+                    }
+                    return false;
+                };
+
+                ChemistryProject.MenuItem("Parameters").PerformClick();
+
+                Assert.Equal("A parameter with this short name already exists.", refusal);
+                Assert.Equal("Strontium (dissolved)", savedDescription);
+                Assert.Null(ChemicalServices.Parameters.GetParameter("Sr"));
+            }
+        }
+
+        [Fact]
+        public void ParameterGroupsTabMakesAGroupFromPickedParametersAndGroupsFromASampleField()
+        {
+            using (var project = new ChemistryProject("ParameterGroups", Catalog))
+            {
+                // The analyses of Ca and Mg come from lab A, those of Cl from lab B.
+                foreach (var (key, lab) in new[] { ("KEY_Ca", "Lab A"), ("KEY_Mg", "Lab A"), ("KEY_Cl", "Lab B") })
+                {
+                    int id = GALMETRA.DataManagement.Chemistry.Data.KnownParameters.GetParameter(key).Id;
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Update(KnownFields.SampleAnalysis.QCFlag, lab)
+                        .Where(Condition.Equal(KnownFields.SampleAnalysis.ParameterId, id)));
+                }
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form is FormSampleFieldGroups fieldGroups)
+                    {
+                        ListBox fields = ChemistryProject.Field<ListBox>(fieldGroups, "listBoxFields");
+                        if (ticks == 2) fieldGroups.BeginInvoke(new MethodInvoker(() => fields.SelectedItem = KnownFields.SampleAnalysis.QCFlag.Alias));
+                        if (ticks == 4) Click(fieldGroups, ChemistryProject.Field<Button>(fieldGroups, "buttonOk"));
+                        return ticks < 8;
+                    }
+                    if (ticks != 2) return form is InputBox;
+                    if (form is InputBox input)
+                    {
+                        input.Value = "Major cations";
+                        ChemistryProject.Field<Button>(input, "buttonOK").PerformClick();
+                        return true;
+                    }
+                    return false;
+                };
+
+                ChemistryProject.MenuItem("Parameter Groups").PerformClick();
+                Form tab = ShellForm.Instance.MdiChildren.Single(f => f.Name == "ParameterListEditor");
+                var view = ControlsOf(tab).OfType<ParameterListEditorView>().Single();
+                ChemistryProject.Field<ToolStripButton>(view, "m_buttonNewGroup").PerformClick();
+                ToolStripComboBox allGroups = ChemistryProject.Field<ToolStripComboBox>(view, "m_comboBoxAllGroups");
+                allGroups.SelectedItem = allGroups.Items.Cast<ParameterGroup>().Single(g => g.GroupType == ParameterGroupType.Cations);
+                UltraGrid existing = ChemistryProject.Field<UltraGrid>(view, "m_gridExistingData");
+                foreach (UltraGridRow row in existing.Rows)
+                {
+                    row.Selected = true;
+                }
+                ChemistryProject.Field<Button>(view, "m_buttonAddSelectedParameters").PerformClick();
+                ChemistryProject.Field<ToolStripButton>(view, "m_buttonSave").PerformClick();
+                ChemistryProject.Field<ToolStripButton>(view, "m_buttonGenerateGroup").PerformClick();
+
+                Dictionary<string, string[]> groups = ChemicalServices.Parameters.GetParametersGroupList(ParameterGroupType.User)
+                    .ToDictionary(g => g.GroupName, g => g.ParameterCollection.Select(p => p.InternalName).OrderBy(n => n).ToArray());
+                Assert.Equal(new[] { "Ca", "K", "Mg", "Na" }, groups["Major cations"]);
+                string qcFlag = KnownFields.SampleAnalysis.QCFlag.Alias;
+                Assert.Equal(new[] { "Ca", "Mg" }, groups[qcFlag + " - Lab A"]);
+                Assert.Equal(new[] { "Cl" }, groups[qcFlag + " - Lab B"]);
+            }
+        }
+
+        private static IEnumerable<Control> ControlsOf(Control root)
+        {
+            foreach (Control child in root.Controls)
+            {
+                yield return child;
+                foreach (Control inner in ControlsOf(child))
+                {
+                    yield return inner;
+                }
+            }
+        }
+    }
+}
