@@ -181,7 +181,9 @@ namespace Infragistics.Win.UltraWinGrid
         internal UltraGridLayout Layout { get; }
         public void Add(UltraGridBand band) { band.Layout = Layout; band.Override.Changed = () => Layout?.Grid?.SyncAll(); items.Add(band); }
         internal void Clear() => items.Clear();
-        public UltraGridBand this[int index] => items[index];
+        UltraGridBand unboundRoot;
+        /// <summary>Band 0 is there before the grid is bound too (with no columns), as the real grid's root band.</summary>
+        public UltraGridBand this[int index] => index == 0 && items.Count == 0 ? (unboundRoot ?? (unboundRoot = new UltraGridBand("", -1) { Layout = Layout })) : items[index];
         public UltraGridBand this[string key] => items.FirstOrDefault(b => b.Key == key) ?? throw new ArgumentException("No band " + key);
         public bool Exists(string key) => items.Any(b => b.Key == key);
         public int Count => items.Count;

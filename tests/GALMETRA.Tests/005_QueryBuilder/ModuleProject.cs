@@ -265,10 +265,12 @@ namespace GALMETRA.Tests.QueryBuilder
             Answer("DialogForm", form =>
             {
                 List<Control> all = All(form).ToList();
-                Label label = all.OfType<Label>().First(l => l.Text.StartsWith("File name"));
-                ComboBox name = all.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First();
+                // The file name box is the editable combo (the file type one is a drop-down list).
+                ComboBox name = all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
                 name.Text = path;
-                all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                // Posted, so a message the dialog shows is answered on a later tick.
+                Button accept = all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
+                form.BeginInvoke(new MethodInvoker(accept.PerformClick));
             });
         }
 

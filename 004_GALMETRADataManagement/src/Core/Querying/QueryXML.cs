@@ -680,9 +680,11 @@ namespace GALMETRA.DataManagement.Core.Querying
         /// <param name="fieldName">Name of the field.</param>
         public void RemoveDisplayField(string tableName, string fieldName)
         {
+            // The names may come bracketed, as the select items hold them ("[station]").
+            string expression = String.Format(TableFieldFormat, StripSquareBrackes(tableName), StripSquareBrackes(fieldName));
             foreach (DataRow row in m_displayFields.Rows)
             {
-                if (row["Expression"].ToString().Equals(String.Format(TableFieldFormat, tableName, fieldName)))
+                if (row["Expression"].ToString().Equals(expression))
                 {
                     DisplayFields.Rows.Remove(row);
                     break;

@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Infragistics.Win.UltraWinTree;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Controls;
+using GALMETRA.DataManagement.Core.Controls.UserControls;
+using GALMETRA.DataManagement.Core.OnlineSharing;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Core.WinForms.Query;
+using GALMETRA.DataManagement.ProjectManager.ProjectTree;
+using GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews;
+using Xunit;
+
+namespace GALMETRA.Tests.QueryBuilder
+{
+    public class QuerySharingJobTests
+    {
+        private static T Field<T>(object owner, string name) => QueryBuilderJobTests.Field<T>(owner, name);
+
+        /// <summary>
+        /// What the online-sharing wizard hands each settings page: it keeps what is published.
+        /// </summary>
+        private sealed class PublishProcess : IPublishProcess
+        {
+            private readonly XmlDocument m_pages = new XmlDocument();
+
+            public PublishProcess()
+            {
+                PagesEntry = m_pages.AppendChild(m_pages.CreateElement("Page"));
+            }
+
+            public Dictionary<string, string> Data { get; } = new Dictionary<string, string>();
+            public string RootHtml { get; private set; }
+            public XmlNode PagesEntry { get; }
+            public bool CancellationPending => false;
+            public string PathFromHtmlToData => "../data";
+            public string PathFromDataToHtml => "../html";
+            public bool DestinationIsInHouse => true;
+            public void PublishData(string dataFile) => Data[dataFile] = System.IO.File.ReadAllText(dataFile);
+            public void PublishData(string data, string fileName, params string[] subFolders) => Data[fileName] = data;
+            public void PublishRootHtml(string htmlData) => RootHtml = htmlData;
+            public void PublishHtml(string htmlFile) { }
+            public void PublishHtml(string htmlData, string fileName, params string[] subFolders) { }
+            public void SetTabIcon(Image image) { }
+        }
+
+        private sealed class SettingsHost : IOnlineSharingHost
+        {
+            public List<OnlineSharingSettingsControl> Controls { get; } = new List<OnlineSharingSettingsControl>();
+            public void AddSettingsControl(OnlineSharingSettingsControl control) => Controls.Add(control);
+        }
+
+        [Fact]
+        public void TheSharingPagesPublishTheChosenQueriesAndAChartOfAQuery()
+        {
+            using (var project = new ModuleProject("QuerySharingJob", "GALMETRA.DataManagement.QueryBuilder.dll"))
+            {
+                QueryItem item = QueryRecordSource.Instance.CreateNewQueryItem("Nitrate", null);
+                item.Design.DisplayFields.Clear();
+                item.Design.AddDisplayField("WaterSamples", "SampleDate");
+                item.Design.AddDisplayField("WaterSamples", "Value");
+                item.QueryRecord.SQL = item.Design.RebuildXML(CoreServices.QueryExecuter);
+                item.Save();
+                int queryId = item.Id;
+
+                var host = new SettingsHost();
+                CoreServices.Shell.GetOnlineSharingControls(host);
+                Assert.True(host.Controls.Count == 2, string.Join(" | ", project.Dialogs.Seen));
+                var queries = host.Controls.OfType<QuerySettingsControl>().Single();
+                var charts = host.Controls.OfType<ChartSettingsControl>().Single();
+                using (var form = new Form())
+                {
+                    form.Controls.Add(queries);
+                    form.Controls.Add(charts);
+                    form.Show();
+
+                    // The query page: its tree offers the query; checked, it is kept by id and
+                    // published as data with a page entry.
+                    queries.DeserializeSettings("[" + queryId + "]");
+                    Assert.Equal("[" + queryId + "]", queries.SerializeSettings());
+                    var process = new PublishProcess();
+                    Assert.Equal(PublishResult.Continue, queries.Publish(process));
+                    Assert.Contains("<Value>8</Value>", process.Data["Nitrate.xml"]);
+                    Assert.Equal("Nitrate", process.PagesEntry.SelectSingleNode("Query/@Label").Value);
+
+                    // The chart page: a new chart on the query (picked in the query picker), x the
+                    // sample date, one series of the values.
+                    project.Dialogs.Type("Nitrate chart");
+                    project.Dialogs.Answer("QueryPickerForm", picker =>
+                    {
+                        var tree = QueryBuilderJobTests.FindControl<ProjectTreeControl>(picker);
+                        UltraTreeNode node = tree.UltraTree.Nodes.Cast<UltraTreeNode>().SelectMany(n => n.Nodes.Cast<UltraTreeNode>()).First(n => n.Text == "Nitrate");
+                        ((IActivable)node.Tag).Select();
+                        ((Button)picker.AcceptButton).PerformClick();
+                    });
+                    Field<ToolStripItem>(charts, "buttonAddChart").PerformClick();
+                    Field<ComboBox>(charts, "comboBoxXAxis").SelectedItem = "SampleDate";
+                    Field<ToolStripItem>(charts, "buttonAddSeries").PerformClick();
+                    // The series' source field, as the property grid sets it.
+                    object series = Field<PropertyGrid>(charts, "propertyGrid").SelectedObject;
+                    System.ComponentModel.TypeDescriptor.GetProperties(series)["SourceField"].SetValue(series, "Value");
+
+                    process = new PublishProcess();
+                    Assert.Equal(PublishResult.Continue, charts.Publish(process));
+                    Assert.Contains("<Chart>Nitrate_x0020_chart</Chart>", process.Data["Charts.xml"]);
+                    var chart = new XmlDocument();
+                    chart.LoadXml(process.Data["Nitrate_x0020_chart.xml"]);
+                    Assert.Equal(new[] { "8", "8", "8" }, chart.SelectNodes("Chart/Series/Record/@Y").Cast<XmlNode>().Select(n => n.Value).Where(v => v == "8"));
+                    Assert.Contains("Nitrate chart", process.RootHtml);
+                }
+            }
+        }
+    }
+}
