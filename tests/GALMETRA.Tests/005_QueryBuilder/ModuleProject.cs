@@ -199,6 +199,9 @@ namespace GALMETRA.Tests.QueryBuilder
         /// </summary>
         public void Start()
         {
+            // Mono's file dialog opens on the desktop folder and refuses any name while that
+            // folder is missing (a fresh home has none).
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             m_answerer = new DialogAnswerer();
             m_answerer.Handle = (form, ticks) =>
             {

@@ -46,6 +46,7 @@ namespace GALMETRA.Tests.QueryBuilder
                 string csv = Path.Combine(project.Folder, "samples.csv");
                 project.Dialogs.File(csv);
                 Field<ToolStripItem>(view, "toolStripButtonExport").PerformClick();
+                Assert.True(File.Exists(csv), string.Join(" | ", project.Dialogs.Seen));
                 string[] lines = File.ReadAllLines(csv);
                 Assert.Equal(10, lines.Length);
                 Assert.Contains("MW-2", lines[2] + lines[5] + lines[8]);
