@@ -16,7 +16,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
     class TrendTestTreeManager : ProjectTreeManager<ModuleDataRecord<TrendTestSettings>>, ITreeReload
     {
         TrendAnalysisControl m_activeControl;
-        protected override ModuleId ModuleId => ModuleId.TrendAnalysis;
+        protected override ModuleId ModuleId => ModuleId.TrendTest;
         protected override string ItemName => Properties.Resources.TrendTestTreeNode;
         public TrendTestTreeManager() : base(Properties.Resources.TrendTestTreeNode, "TrendTestSettings ") { }
 
@@ -27,7 +27,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 			if (!CoreServices.Shell.SelectTab("TrendAnalysis"))
 			{
 				m_activeControl = new TrendAnalysisControl(this, item);
-				CoreServices.Shell.CreateModuleForm(m_activeControl, "TrendAnalysis", Properties.Resources.TrendAnalysisModuleName, true, Core.AnonymousUsageAPI.Module.Trends);
+				CoreServices.Shell.CreateModuleForm(m_activeControl, "TrendAnalysis", Properties.Resources.TrendAnalysisModuleName, true, Core.AnonymousUsageAPI.Module.TrendAnalysis);
 			}
 			else
 			{
@@ -57,7 +57,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 			if (!CoreServices.Shell.SelectTab("TrendAnalysis"))
 			{
 				m_activeControl = new TrendAnalysisControl(this);
-				CoreServices.Shell.CreateModuleForm(m_activeControl, "TrendAnalysis", Properties.Resources.TrendAnalysisModuleName, true, Core.AnonymousUsageAPI.Module.Trends);
+				CoreServices.Shell.CreateModuleForm(m_activeControl, "TrendAnalysis", Properties.Resources.TrendAnalysisModuleName, true, Core.AnonymousUsageAPI.Module.TrendAnalysis);
 			}
 			else
 			{

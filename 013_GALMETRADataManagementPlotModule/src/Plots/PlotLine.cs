@@ -129,6 +129,21 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             return float.NaN;
         }
 
+        /// <summary>
+        /// A time-series line given as y = slope * x + intercept with x an OLE Automation date (days
+        /// since 30 December 1899), as trend tests report it.
+        /// </summary>
+        public static PlotLine NewOADateTimeSeries(float slope, float intercept)
+        {
+            double slopePerTick = slope / (double)TimeSpan.TicksPerDay;
+            return new PlotLine
+            {
+                Equation = LineEquation.TimeSeries,
+                Param1 = (float)slopePerTick,
+                Param2 = (float)(intercept - slopePerTick * DateTime.FromOADate(0).Ticks)
+            };
+        }
+
         public PlotLine Clone()
         {
             return (PlotLine)MemberwiseClone();

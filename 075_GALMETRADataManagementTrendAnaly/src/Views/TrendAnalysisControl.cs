@@ -795,10 +795,10 @@ namespace GALMETRA.DataManagement.TrendAnalysis.Views
           var parameter = row.Cells[Col.ParameterName].Value.ToString();
           var station = row.Cells[Col.StationName].Value.ToString();
 
-          var newPlot = plotView.AddPlot(PlotType.XYTimeAndFlow);
+          var newPlot = plotView.AddPlot(PlotType.TimeSeries);
           newPlot.Title = station + " - " + parameter;
           newPlot.Settings.AutoTitle = false;
-          newPlot.DataSettings.DataSource = PlotDataSource.SampleData;
+          newPlot.DataSettings.DataSource = PlotDataSource.Station;
           // Stations are matched by display name, and the first match wins. If none matches,
           // StationId is left unset.
           foreach (var test in CurrentSettings.Stations)
