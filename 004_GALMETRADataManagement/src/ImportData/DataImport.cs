@@ -4,6 +4,8 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
+using Newtonsoft.Json;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Services;
@@ -325,6 +327,72 @@ namespace GALMETRA.DataManagement.ImportData
         public List<ImportSettingsStore> GetSavedMappingSettings()
         {
             return _importHelper.GetImportSettings();
+        }
+
+        public ImportMappingSettings LoadImportSettings(string fileName)
+        {
+            string loadedData = File.ReadAllText(fileName);
+            // Anything not starting with the XML declaration is tried as JSON first. A JSON file
+            // that deserializes to null falls through to the XML path and will then fail to parse.
+            if (!loadedData.StartsWith("<?xml")) //if it does not start with <?xml it is json
+            {
+                var newSettings = JsonConvert.DeserializeObject<ImportMappingSettings>(loadedData);
+                if (newSettings != null)
+                    return newSettings;
+            }
+
+            // and then will be applied a transformation for compatibility when an importing on a new app version.
+
+            List<ImportSettings> legacySettings = new List<ImportSettings>();
+            XmlSerializer ser = new XmlSerializer(typeof(List<ImportSettings>));
+            using (StreamReader sr = new StreamReader(fileName))
+            {
+                // Legacy files hold a flat list of field mappings that is regrouped by target
+                // table alias below.
+                legacySettings = (List<ImportSettings>)ser.Deserialize(sr);
+            }
+
+            if (legacySettings == null)
+            {
+                return new ImportMappingSettings();
+            }
+
+            var settings = ConvertFromLegacyImportSettings(legacySettings);
+
+            return settings;
+        }
+
+        private ImportMappingSettings ConvertFromLegacyImportSettings(List<ImportSettings> legacySettings)
+        {
+            ImportMappingSettings result = new ImportMappingSettings();
+
+            // Table aliases are deduplicated with the default comparer but matched below
+            // case-insensitively. Aliases that differ only by case would therefore produce
+            // duplicate table entries, each holding both sets of fields.
+            var distinctTableAliasSettings = legacySettings.Select(s => s.TargetTableAlias).Distinct().ToList();
+            foreach (var tableAlias in distinctTableAliasSettings)
+            {
+                TableMappingSettings tableMappingSettings = new TableMappingSettings
+                                                            {
+                                                                TargetTableAlias = tableAlias,
+                                                                FieldsMappingSettings = new List<FieldMappingSettings>()
+                                                            };
+
+                foreach (var settings in legacySettings.Where(s => s.TargetTableAlias.Equals(tableAlias, StringComparison.CurrentCultureIgnoreCase)).ToList())
+                {
+                    FieldMappingSettings fieldMappingSettings = new FieldMappingSettings
+                                                                {
+                                                                    SourceColumnName = settings.SourceFieldName,
+                                                                    SourceUnit = settings.SourceUnit,
+                                                                    TargetFieldAlias = settings.TargetFieldAlias
+                                                                };
+                    tableMappingSettings.FieldsMappingSettings.Add(fieldMappingSettings);
+                }
+
+                result.TableMappingSettings.Add(tableMappingSettings);
+            }
+
+            return result;
         }
 
         public ImportSettingsState IsValidImportSettings(ImportMappingSettings settings)

@@ -1323,5 +1323,59 @@ namespace GALMETRA.DataManagement.ImportData.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to General Data....
+        /// </summary>
+        internal static string MenuImportGeneral {
+            get {
+                return ResourceManager.GetString("MenuImportGeneral", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Images....
+        /// </summary>
+        internal static string MenuImportImages {
+            get {
+                return ResourceManager.GetString("MenuImportImages", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Chemical Data....
+        /// </summary>
+        internal static string MenuImportChemical {
+            get {
+                return ResourceManager.GetString("MenuImportChemical", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to EDD Packs....
+        /// </summary>
+        internal static string MenuImportEDD {
+            get {
+                return ResourceManager.GetString("MenuImportEDD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Diver Logger Files (MON)....
+        /// </summary>
+        internal static string MenuImportMON {
+            get {
+                return ResourceManager.GetString("MenuImportMON", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Well Log Files (LAS)....
+        /// </summary>
+        internal static string MenuImportLAS {
+            get {
+                return ResourceManager.GetString("MenuImportLAS", resourceCulture);
+            }
+        }
 }
 }

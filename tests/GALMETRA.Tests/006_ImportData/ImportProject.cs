@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GALMETRA.Common;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Data;
+using GALMETRA.DataManagement.Core.Project;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Core.Units;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.DomainModel.Entities;
+using InternalLog = GALMETRA.DataManagement.Internal;
+using Timer = System.Windows.Forms.Timer;
+
+namespace GALMETRA.Tests.ImportData
+{
+    /// <summary>
+    /// A SQLite project opened the way the shell opens one: the core modules loaded, a project
+    /// created from the core template (with the chemistry tables, as a chemistry licence gives,
+    /// plus any tables a test adds), its file saved and opened through the project service. The
+    /// import module is loaded by its DLL name as the shell loads a catalog module. Disposing
+    /// closes the project and puts the shell state back.
+    /// </summary>
+    internal sealed class ImportProject : IDisposable
+    {
+        private readonly ShellState m_state;
+        private readonly Form m_owner = new Form { Text = "owner", ShowInTaskbar = false };
+
+        public string Folder { get; } = Path.Combine(Path.GetTempPath(), "GalmetraImport" + Guid.NewGuid().ToString("N"));
+
+        public ImportProject(Action<ITemplate> addTables = null)
+        {
+            m_state = new ShellState(new TestProduct("ImportTest", new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll" }, "SQLite"));
+            Logger.LogFileFolder = Folder;
+            Logger.LogFile = "import.log";
+            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
+            Directory.CreateDirectory(Folder);
+            DependentModuleLoaderService.Run();
+
+            CoreServices.Data.General.LoadDefaultUnits();
+            ITemplate template = CoreTemplate.GetTemplate(true);
+            addTables?.Invoke(template);
+            var project = new ProjectFile
+            {
+                DataSourceType = "SQLite", DataSource = Folder, Database = "import.db", Name = "Import",
+                ProjectFolderPath = Folder, UserName = "", Password = "", UsesIntegratedSecurity = true
+            };
+            var settings = new NewProjectSettings
+            {
+                CoordinateSystem = CoordinateSystems.Local, ProjectionUnit = LengthUnits.Meters,
+                UnitIds = new Dictionary<string, int>(), MergedTemplate = template, TemplatePath = string.Empty
+            };
+            CoreServices.Data.CreateProject(project, settings);
+            project.SaveProjectFile();
+            // Opening asks questions in message boxes (a project view to create), answered OK as
+            // the shell's user would; a shown window stands for the shell as their owner.
+            m_owner.Show();
+            Answering(() => CoreServices.Project.OpenProjectFile(project.FullProjectPath), form => { OpenDialogs.Add(MessageText(form)); form.DialogResult = DialogResult.OK; form.Close(); });
+        }
+
+        /// <summary>
+        /// Loads a module assembly by file name from the program folder, as the shell loads the
+        /// DLLs its catalog names.
+        /// </summary>
+        public static void LoadModule(string dll)
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll);
+            typeof(DependentModuleLoaderService).GetMethod("LoadModule", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { Assembly.LoadFrom(file) });
+        }
+
+        /// <summary>
+        /// A command of the shell's "Import Data" menu.
+        /// </summary>
+        public static ToolStripMenuItem ImportCommand(string text)
+        {
+            ToolStripMenuItem menu = ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "Import Data");
+            return menu.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == text);
+        }
+
+        /// <summary>
+        /// Clicks a command that opens modal windows: on every tick of a timer running in the modal
+        /// loop, each open window (the shell aside) is handed to the script, which moves it on
+        /// (and may open further windows, handed over in turn). A script call still running when
+        /// the next tick comes is not entered again.
+        /// </summary>
+        public static void RunModal(ToolStripItem command, Action<Form> script)
+        {
+            Answering(command.PerformClick, script);
+        }
+
+        public readonly List<string> OpenDialogs = new List<string>();
+
+        /// <summary>
+        /// The text a message box or dialog shows.
+        /// </summary>
+        public static string MessageText(Form form)
+        {
+            FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return form.Text + ": " + (text != null ? Convert.ToString(text.GetValue(form)) : string.Join(" | ", Texts(form)));
+        }
+
+        private static IEnumerable<string> Texts(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                if ((child is Label || child is TextBox) && !string.IsNullOrWhiteSpace(child.Text))
+                {
+                    yield return child.Text;
+                }
+                foreach (string text in Texts(child))
+                {
+                    yield return text;
+                }
+            }
+        }
+
+        private static void Answering(Action action, Action<Form> script)
+        {
+            var busy = new HashSet<Form>();
+            Exception failure = null;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.TopLevel && f != ShellForm.Instance && f.Text != "owner" && !busy.Contains(f)).ToList())
+                    {
+                        busy.Add(form);
+                        try
+                        {
+                            script(form);
+                        }
+                        catch (Exception ex)
+                        {
+                            failure = failure ?? ex;
+                            form.Close();
+                        }
+                        finally
+                        {
+                            busy.Remove(form);
+                        }
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            if (failure != null)
+            {
+                throw new Exception("script failed", failure);
+            }
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                CoreServices.Project.CloseProject();
+                CoreServices.Data?.CloseDatabaseConnection();
+            }
+            finally
+            {
+                m_owner.Dispose();
+                m_state.Dispose();
+            }
+        }
+    }
+}
