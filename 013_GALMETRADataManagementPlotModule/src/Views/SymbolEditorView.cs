@@ -24,6 +24,7 @@ using GALMETRA.DataManagement.Interface;
 using GALMETRA.DataManagement.PlotModule.Views.SymbolEditor;
 using GALMETRA.Common.WinForms.Controls;
 using GALMETRA.DataManagement.PlotModule.Properties;
+using Resources = GALMETRA.DataManagement.PlotModule.Properties.Resources;
 
 namespace GALMETRA.DataManagement.PlotModule.Views
 {
@@ -405,10 +406,10 @@ namespace GALMETRA.DataManagement.PlotModule.Views
                 else if (symbolGroup.Parameter.Type == ParameterType.Calculated) {
                     m_parameterType = new ParameterTypeDouble();
                 }
-                else if (symbolGroup.Parameter?.Type == ParameterType.Field) {
+                else if (symbolGroup.Parameter?.Type == ParameterType.Sample) {
                     m_parameterType = GetParameterType(symbolGroup, KnownTables.Sample, symbolGroup.Parameter.InternalName);
                 }
-                else if (symbolGroup.Parameter?.Type == ParameterType.StationInfo) {
+                else if (symbolGroup.Parameter?.Type == ParameterType.Station) {
                     m_parameterType = GetParameterType(symbolGroup, KnownTables.Station, symbolGroup.Parameter.InternalName);
                 }
 
