@@ -194,6 +194,29 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(reportSettings, "Type", DataType.String, 100);
             Add(reportSettings, "Data", DataType.String, 0);
 
+            // Plots (013's PlotService): collections, their plots, the default plot of each type
+            // and the themes; each Data column holds the JSON of the matching Serialize method.
+            var plotCollection = NewTable(template, "SYS_PlotCollection", "Id");
+            Add(plotCollection, "Name", DataType.String, 255);
+            Reference(plotCollection, "Project", projects);
+            Add(plotCollection, "Data", DataType.String, 0);
+            Add(plotCollection, "FolderId", DataType.Integer);
+
+            var plot = NewTable(template, "SYS_Plot", "Id");
+            Add(plot, "Collection_Id", DataType.Integer);
+            Add(plot, "Name", DataType.String, 255);
+            Add(plot, "Data", DataType.String, 0);
+            Add(plot, "Order", DataType.Integer);
+
+            var plotTemplate = NewTable(template, "SYS_PlotTemplate", null);
+            plotTemplate.SetPrimaryKey(Reference(plotTemplate, "Project", projects), Add(plotTemplate, "Type", DataType.Integer));
+            Add(plotTemplate, "Data", DataType.String, 0);
+
+            var plotTheme = NewTable(template, "SYS_PlotTheme", "Id");
+            Add(plotTheme, "Name", DataType.String, 255);
+            Reference(plotTheme, "Project", projects);
+            Add(plotTheme, "Data", DataType.String, 0);
+
             // Geology and cross-sections
             // One correlation per project.
             var geologyCorrelation = NewTable(template, "SYS_GeologicalCorrelation", null);
@@ -245,6 +268,60 @@ namespace GALMETRA.DataManagement.Core.Data
             crossSectionStation.SetPrimaryKey(Reference(crossSectionStation, "station", station), Reference(crossSectionStation, "layer", layer));
             Add(crossSectionStation, "top_elevation", DataType.Double);
             Add(crossSectionStation, "thickness", DataType.Double);
+
+            // Event plans (063): the plans (serialized), their schedules (the appointment's bytes)
+            // and the stations of each schedule.
+            var eventPlan = NewTable(template, "EventPlan", "ID");
+            Add(eventPlan, "Name", DataType.String, 255);
+            Add(eventPlan, "SerializedPlan", DataType.String, 0);
+            Add(eventPlan, "isClosed", DataType.Boolean);
+
+            var eventSchedules = NewTable(template, "EventSchedules", "ID");
+            Reference(eventSchedules, "Project_ID", projects);
+            Add(eventSchedules, "Name", DataType.String, 255);
+            Add(eventSchedules, "StartDate", DataType.DateTime);
+            Add(eventSchedules, "EndDate", DataType.DateTime);
+            Add(eventSchedules, "Appointment", DataType.Image);
+            Add(eventSchedules, "EventPlan_Id", DataType.Integer);
+
+            var eventScheduleStations = NewTable(template, "EventSchedules_Stations", null);
+            eventScheduleStations.SetPrimaryKey(Add(eventScheduleStations, "EventSchedule_ID", DataType.Integer), Add(eventScheduleStations, "Station_ID", DataType.Integer));
+
+            // The classic reports (072) and time series plots (074) and their templates, which the
+            // native report and plot programs draw.
+            var report = NewTable(template, "treport", "ID");
+            Reference(report, "Project", projects);
+            Add(report, "Name", DataType.String, 100);
+            Add(report, "Report", DataType.String, 0);
+            Add(report, "Type", DataType.Integer);
+            Add(report, "XML", DataType.String, 0);
+            Add(report, "Description", DataType.String, 255);
+            Add(report, "zlib", DataType.Integer);
+
+            var reportTemplate = NewTable(template, "ttemplate", "ID");
+            Reference(reportTemplate, "Project", projects);
+            Add(reportTemplate, "report_default", DataType.Integer);
+            Add(reportTemplate, "Name", DataType.String, 100);
+            Add(reportTemplate, "report", DataType.String, 0);
+            Add(reportTemplate, "Type", DataType.Integer);
+            Add(reportTemplate, "Description", DataType.String, 255);
+            Add(reportTemplate, "zlib", DataType.Integer);
+
+            var plotType = NewTable(template, "plottype", null);
+            plotType.SetPrimaryKey(Add(plotType, "Id", DataType.Integer));
+            Add(plotType, "Description", DataType.String, 100);
+
+            var plotDesign = NewTable(template, "plotdesign", "id");
+            Reference(plotDesign, "Project", projects);
+            Add(plotDesign, "Name", DataType.String, 100);
+            Add(plotDesign, "Design", DataType.String, 0);
+            Add(plotDesign, "FolderID", DataType.Integer);
+
+            var timeSeriesTemplate = NewTable(template, "plottemplate", "id");
+            Reference(timeSeriesTemplate, "Project", projects);
+            Add(timeSeriesTemplate, "PlotTypeId", DataType.Integer);
+            Add(timeSeriesTemplate, "Name", DataType.String, 100);
+            Add(timeSeriesTemplate, "Template", DataType.String, 0);
 
             if (chemistryAvailable)
                 AddChemistryTables(template, projects, station, parameter);
@@ -330,9 +407,11 @@ namespace GALMETRA.DataManagement.Core.Data
             var symbol = NewTable(template, "SYS_Symbol", "Id");
             Reference(symbol, "Group_Id", symbolGroup);
             Add(symbol, "Label", DataType.String, 100);
-            Add(symbol, "Value1", DataType.Double);
-            Add(symbol, "Value2", DataType.Double);
-            Add(symbol, "Shape", DataType.Integer);
+            // A symbol's range bounds or category (numbers, dates or text) and its shape letter
+            // ("A" to "P") are text.
+            Add(symbol, "Value1", DataType.String, 255);
+            Add(symbol, "Value2", DataType.String, 255);
+            Add(symbol, "Shape", DataType.String, 10);
             Add(symbol, "SymbolSize", DataType.Double);
             Add(symbol, "SymbolColor", DataType.Integer);
             Add(symbol, "OutlineColor", DataType.Integer);
