@@ -173,11 +173,11 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             {
                 stationFieldDataType = DataType.Unknown;
             }
-            // EDD: an undefined type keys stations by name, a numeric type by id, and any other
-            // type is rejected.
+            // EDD: an undefined or alphanumeric type keys stations by name, a numeric type by id,
+            // and any other type is rejected.
             if (this.IsEDDInstance)
             {
-                if (stationFieldDataType == DataType.Unknown)
+                if (stationFieldDataType == DataType.Unknown || stationFieldDataType == DataType.String)
                 {
                     m_data.UseStationNameAsKey = true;
                 }

@@ -408,6 +408,8 @@ namespace Infragistics.Win.UltraWinGrid
             cell.Appearance.ApplyTo(e.CellStyle, f);
             if (cell.ActivationResolved == Activation.Disabled && !cell.Appearance.ForeColorDisabled.IsEmpty) e.CellStyle.ForeColor = cell.Appearance.ForeColorDisabled;
             var vc = View.Columns[e.ColumnIndex];
+            // An empty image cell shows nothing, as on .NET (Mono's image cell cannot format DBNull).
+            if (vc is DataGridViewImageColumn && e.Value is DBNull) { e.Value = null; e.FormattingApplied = true; }
             if (vc is DataGridViewCheckBoxColumn || vc is DataGridViewImageColumn) return;
             if (vc.DataPropertyName.Length == 0) { e.Value = cell.unboundValue; }
             if (View.Rows[e.RowIndex].Cells[e.ColumnIndex] is DataGridViewComboBoxCell || cell.ValueListResolved != null || cell.Column.Format == null && cell.Editor?.Owner?.Settings?.Format != null)

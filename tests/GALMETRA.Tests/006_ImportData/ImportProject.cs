@@ -92,6 +92,29 @@ namespace GALMETRA.Tests.ImportData
             Answering(command.PerformClick, script);
         }
 
+        private static readonly HashSet<Form> s_answered = new HashSet<Form>();
+
+        /// <summary>
+        /// Answers a file dialog (Mono's open or save window) with the given name (several
+        /// files quoted and apart) once; false when the window is no file dialog.
+        /// </summary>
+        public static bool AnswerFileDialog(Form form, string fileName)
+        {
+            Label label = form.Controls.OfType<Label>().FirstOrDefault(l => l.Text == "File name:");
+            if (label == null)
+            {
+                return false;
+            }
+            if (!s_answered.Add(form))
+            {
+                return true;
+            }
+            form.Controls.OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = fileName;
+            Button open = form.Controls.OfType<Button>().Single(b => b.Text == "Open" || b.Text == "Save");
+            form.BeginInvoke(new MethodInvoker(open.PerformClick));
+            return true;
+        }
+
         public readonly List<string> OpenDialogs = new List<string>();
 
         /// <summary>
