@@ -1273,7 +1273,9 @@ namespace GALMETRA.DataManagement.MapManager
             if (stationLayerData != null)
             {
                 newLayer.AggregateMethod = stationLayerData.AggregationMethod;
-                newLayer.AggregateParameter = ChemicalServices.Parameters.GetParameter(stationLayerData.AggregationParameterId);
+                // -1 is the mark MapData writes for no aggregation parameter; a project without
+                // the chemistry tables has no parameters to look it up in.
+                newLayer.AggregateParameter = stationLayerData.AggregationParameterId == -1 ? null : ChemicalServices.Parameters.GetParameter(stationLayerData.AggregationParameterId);
                 foreach (var additionalParameterDisplay in stationLayerData.AdditionalParameterUnits)
                 {
                     newLayer.AdditionalParameters.Add(ChemicalServices.Parameters.GetParameter(additionalParameterDisplay.Key), GALMETRA.DataManagement.Data.UnitManager.GetUnitItem(additionalParameterDisplay.Value));

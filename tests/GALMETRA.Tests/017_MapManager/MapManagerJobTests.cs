@@ -1,0 +1,334 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using DotSpatial.Controls;
+using DotSpatial.Symbology;
+using GALMETRA.Common.Controls;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Controls.UserControls;
+using GALMETRA.DataManagement.Core.OnlineSharing;
+using GALMETRA.DataManagement.Core.Project;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.MapManager;
+using ModuleController = GALMETRA.DataManagement.MapManager.ModuleController;
+using GALMETRA.DataManagement.MapManager.Data;
+using GALMETRA.DataManagement.MapManager.Services;
+using GALMETRA.Tests.QueryBuilder;
+using Xunit;
+
+namespace GALMETRA.Tests.MapManager
+{
+    /// <summary>
+    /// The map module's jobs as the shell joins it: loaded by its catalog DLL name on a UTM
+    /// project with stations, reached from its toolbar button, the Maps node of the project tree
+    /// and the map viewer's own buttons.
+    /// </summary>
+    public class MapManagerJobTests
+    {
+        private static Map MapOf(MapViewer viewer) => MapProject.Field<Map>(viewer, "map");
+
+        [Fact]
+        public void TheMapsNodeMakesSavesRenamesFilesAndDeletesMaps()
+        {
+            using (var project = new MapProject("MapTree"))
+            {
+                ModuleController maps = MapProject.Controller;
+
+                // New from the Maps node: the default map projection is the project's, the new
+                // map opens in a viewer in that projection.
+                MapProject.Click(maps.GetProjectTreeItemContextMenu((IFolder)null), "_newToolStripMenuItem");
+                MapViewer viewer = MapProject.Viewers.Single();
+                Assert.Equal("NAD_1983_UTM_Zone_11N", MapOf(viewer).Projection.Name);
+                Assert.True(MapService.Instance.DefaultMapProjectionSet());
+
+                // Saved under the name typed; the map is a row of the project with its layers as JSON.
+                project.Dialogs.Type("Site map");
+                MapProject.Press(viewer, "ButtonSave");
+                IMapFile map = MapService.Instance.GetMaps().Single();
+                Assert.Equal("Site map", map.Name);
+                Assert.Equal(1, map.Version);
+                MapData data = MapService.Instance.GetMapData(map);
+                Assert.NotNull(data);
+
+                // Renamed from its node.
+                maps.ProjectTreeItemSelected(map);
+                project.Dialogs.Type("Wells map");
+                MapProject.Click(maps.GetProjectTreeItemContextMenu(map), "_renameToolStripMenuItem");
+                map = MapService.Instance.GetMaps().Single();
+                Assert.Equal("Wells map", map.Name);
+
+                // Filed in a new folder, which then goes with the maps in it.
+                project.Dialogs.Type("Site maps");
+                MapProject.Click(maps.GetProjectTreeItemContextMenu((IFolder)null), "newFolderToolStripMenuItem");
+                IFolder folder = BaseServices.Folders.GetFolderList((int)ModuleId.Map).Single();
+                Assert.Equal("Site maps", folder.Name);
+                maps.MoveItemToFolder(map, folder);
+                MapProject.Click(maps.GetProjectTreeItemContextMenu((IFolder)null), "_refreshToolStripMenuItem");
+                Assert.Equal(folder.Id, MapService.Instance.GetMaps().Single().FolderId);
+
+                maps.ProjectTreeItemSelected(folder);
+                project.Dialogs.Press(DialogResult.Yes);
+                project.Dialogs.Press(DialogResult.Yes);
+                MapProject.Click(maps.GetProjectTreeItemContextMenu(folder), "deleteFolderToolStripMenuItem");
+                Assert.Empty(MapService.Instance.GetMaps());
+                Assert.Empty(BaseServices.Folders.GetFolderList((int)ModuleId.Map));
+                Assert.DoesNotContain(project.Dialogs.Seen, s => s.Contains("Exception") || s.Contains("Error"));
+            }
+        }
+
+        [Fact]
+        public void AMapOfStationsAShapefileAndASurfaceIsSavedReopenedFromTheTreeAndExportedToAnImage()
+        {
+            using (var project = new MapProject("MapLayers"))
+            {
+                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
+                MapViewer viewer = MapProject.Viewers.Single();
+                Assert.NotNull(viewer.AddColorShadeLayer(new ColorShadeLayerData { FilePath = project.Grid, Visible = true, SourceProjectionString = "26911" }));
+                Assert.NotNull(viewer.AddShapeFileLayer(new ShapeFileLayerData { FilePath = project.Shapefile, Visible = true }));
+                Assert.Equal(3, ((IMapFeatureLayer)viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup)).DataSet.Features.Count);
+                // The harmless mistake: a layer whose file is gone is reported, not added.
+                string gone = Path.Combine(project.Project.Folder, "gone.shp");
+                Assert.Null(viewer.AddShapeFileLayer(new ShapeFileLayerData { FilePath = gone, Visible = true }));
+                Assert.Contains(MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems, p => p.Contains(gone));
+                project.Dialogs.Type("Site map");
+                MapProject.Press(viewer, "ButtonSave");
+                viewer.ParentForm.Close();
+                Application.DoEvents();
+
+                IMapFile map = MapService.Instance.GetMaps().Single();
+                MapProject.Controller.ProjectTreeItemActivated(map);
+                viewer = MapProject.Viewers.Single();
+                Map mapControl = MapOf(viewer);
+                string[] layers = mapControl.Layers.Where(l => l.LegendItemVisible).Select(l => l.GetType().Name + ":" + l.LegendText).ToArray();
+                Assert.Contains("MapSurfaceLayer:heads", layers);
+                Assert.Contains("MapPolygonLayer:site", layers);
+                var stations = (IMapFeatureLayer)mapControl.Layers.Single(l => l is IMapPointLayer && l.LegendItemVisible);
+                Assert.Equal(3, stations.DataSet.Features.Count);
+                // The stations come back at their UTM positions.
+                var first = stations.DataSet.Features.Select(f => f.Geometry.Coordinate).OrderBy(c => c.X).First();
+                Assert.Equal(MapProject.Eastings[0], first.X, 0.5);
+                Assert.Equal(MapProject.Northings[0], first.Y, 0.5);
+
+                // Export the map as drawn, with a world file placing it on the ground.
+                string png = Path.Combine(project.Project.Folder, "site.png");
+                project.Dialogs.Answer("ExportMapForm", form =>
+                {
+                    ((ExportMapForm)form).FilePath = png;
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                MapProject.Press(viewer, "buttonExportToImage");
+                Assert.True(File.Exists(png), string.Join(" | ", project.Dialogs.Seen));
+                using (var image = new Bitmap(png))
+                {
+                    Assert.Equal(mapControl.BufferedImage.Size, image.Size);
+                    // Not blank: the surface's colours are drawn.
+                    Assert.True(Enumerable.Range(0, image.Width).Any(x => image.GetPixel(x, image.Height / 2).ToArgb() != Color.White.ToArgb()));
+                }
+                string[] world = File.ReadAllLines(Path.ChangeExtension(png, ".pgw"));
+                double left = double.Parse(world[4], System.Globalization.CultureInfo.InvariantCulture);
+                Assert.True(left > mapControl.ViewExtents.MinX && left < mapControl.ViewExtents.MinX + 100);
+            }
+        }
+
+        [Fact]
+        public void StationValuesAreGriddedContouredAndColoured()
+        {
+            using (var project = new MapProject("MapGrid"))
+            {
+                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
+                MapViewer viewer = MapProject.Viewers.Single();
+                viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
+
+                // The station layer (the active one) gridded on its elevations (100, 110, 120 m)
+                // by inverse distance, through the interpolation engine.
+                project.Dialogs.Answer("CreateGridForm", form =>
+                {
+                    var field = MapProject.Field<ComboBox>(form, "comboBoxField");
+                    field.SelectedItem = field.Items.Cast<object>().First(i => i.ToString() == "Elevation");
+                    MapProject.Field<Button>(form, "buttonCreate").PerformClick();
+                });
+                MapProject.Press(viewer, "buttonCreateGrid");
+                Map mapControl = MapOf(viewer);
+                var surface = MapProject.Field<Dictionary<ILayer, ColorShadeLayer>>(viewer, "m_colorShadeLayerIndex").Values.Single();
+                Assert.True(File.Exists(surface.SourceFile), string.Join(" | ", project.Dialogs.Seen));
+                Assert.Equal(".grd", Path.GetExtension(surface.SourceFile));
+                Assert.InRange(surface.MinValue, 99.9, 110);
+                Assert.InRange(surface.MaxValue, 110, 120.1);
+
+                // Contours every 5 m from 100 to 120: lines at 105, 110 and 115 cross the grid.
+                project.Dialogs.Answer("CreateContoursForm", form =>
+                {
+                    MapProject.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorFrom").Value = 105;
+                    MapProject.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorTo").Value = 115;
+                    MapProject.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorStep").Value = 5;
+                    MapProject.Field<Button>(form, "buttonAddRange").PerformClick();
+                    MapProject.Field<CheckBox>(form, "checkBoxMajor").Checked = true;
+                    MapProject.Field<Button>(form, "buttonCreate").PerformClick();
+                    form.Close();
+                });
+                MapProject.Press(viewer, "buttonCreateContours");
+                Assert.Equal(new[] { 105.0, 110.0, 115.0 }, surface.MajorContours.Values);
+                Assert.NotEmpty(surface.MajorContours.Layer.DataSet.Features);
+
+                // Coloured in five classes, half transparent.
+                project.Dialogs.Answer("SurfaceColorForm", form =>
+                {
+                    MapProject.Field<ToolStripComboBox>(form, "comboBoxColorCount").SelectedIndex = 3;
+                    MapProject.Field<ToolStripItem>(form, "buttonSetClasses").PerformClick();
+                    MapProject.Field<ToolStripItem>(form, "buttonClassify").PerformClick();
+                    MapProject.Field<NumericUpDown>(form, "upDownOpacity").Value = 50;
+                    MapProject.Field<Button>(form, "buttonApply").PerformClick();
+                    form.Close();
+                });
+                MapProject.Press(viewer, "buttonColors");
+                Assert.Equal(0.5f, surface.Opacity);
+                Assert.Equal(5, surface.ColorRamp.ColorBlocks + 1);
+
+                // Saved with the surface, its contours and colours.
+                project.Dialogs.Type("Heads");
+                MapProject.Press(viewer, "ButtonSave");
+                ColorShadeLayerData saved = MapService.Instance.GetMapData(MapService.Instance.GetMaps().Single()).ColorShadeLayers.Single();
+                Assert.Equal(new[] { 105.0, 110.0, 115.0 }, saved.MajorContours.Values);
+                Assert.Equal(0.5f, saved.Opacity);
+            }
+        }
+
+        [Fact]
+        public void TheProjectionButtonReprojectsTheLayersByEpsgCodeAndByPrjFile()
+        {
+            using (var project = new MapProject("MapProjection"))
+            {
+                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
+                MapViewer viewer = MapProject.Viewers.Single();
+                var stations = (IMapFeatureLayer)viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
+                var site = (IMapFeatureLayer)viewer.AddShapeFileLayer(new ShapeFileLayerData { FilePath = project.Shapefile, Visible = true });
+                Map map = MapOf(viewer);
+                Func<IMapFeatureLayer, NetTopologySuite.Geometries.Coordinate> west = layer => layer.DataSet.Features.SelectMany(f => f.Geometry.Coordinates).OrderBy(c => c.X).ThenBy(c => c.Y).First();
+
+                // By EPSG code: WGS 1984 latitude/longitude. E 500000 N 4000000 lies on the zone's
+                // central meridian, 117 W; its latitude by the meridian arc (GRS 1980, k0 0.9996)
+                // is 36.1447 N.
+                project.Dialogs.Answer("MapFrameProjectionDialog", form =>
+                {
+                    MapProject.Field<TextBox>(form, "m_text").Text = "4326";
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                MapProject.Press(viewer, "buttonProjection");
+                Assert.True(map.Projection.IsLatLon, string.Join(" | ", project.Dialogs.Seen));
+                Assert.Equal(-117.0, west(stations).X, 6);
+                Assert.Equal(36.1447, west(stations).Y, 4);
+                Assert.InRange(west(site).X, -117.01, -117.0);
+
+                // Back by the shapefile's .prj (ESRI text written by the projection service).
+                project.Dialogs.File(Path.ChangeExtension(project.Shapefile, ".prj"));
+                project.Dialogs.Answer("MapFrameProjectionDialog", form =>
+                {
+                    // Clicked after this answer returns, so the file dialog it opens is answered too.
+                    Button open = MapProject.All(form).OfType<Button>().First(b => b.Text == "Open .prj...");
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        open.PerformClick();
+                        ((Button)form.AcceptButton).PerformClick();
+                    }));
+                });
+                MapProject.Press(viewer, "buttonProjection");
+                Assert.Equal("NAD_1983_UTM_Zone_11N", map.Projection.Name);
+                Assert.Equal(MapProject.Eastings[0], west(stations).X, 0.01);
+                Assert.Equal(499200, west(site).X, 0.01);
+            }
+        }
+
+        /// <summary>
+        /// What the online-sharing wizard hands each settings page: it keeps what is published.
+        /// </summary>
+        private sealed class PublishRecorder : IPublishProcess
+        {
+            private readonly XmlDocument m_pages = new XmlDocument();
+
+            public PublishRecorder()
+            {
+                PagesEntry = m_pages.AppendChild(m_pages.CreateElement("Page"));
+            }
+
+            public Dictionary<string, string> Data { get; } = new Dictionary<string, string>();
+            public string RootHtml { get; private set; }
+            public XmlNode PagesEntry { get; }
+            public bool CancellationPending => false;
+            public string PathFromHtmlToData => "../data";
+            public string PathFromDataToHtml => "../html";
+            public bool DestinationIsInHouse => true;
+            public void PublishData(string dataFile) => Data[dataFile] = File.ReadAllText(dataFile);
+            public void PublishData(string data, string fileName, params string[] subFolders) => Data[fileName] = data;
+            public void PublishRootHtml(string htmlData) => RootHtml = htmlData;
+            public void PublishHtml(string htmlFile) { }
+            public void PublishHtml(string htmlData, string fileName, params string[] subFolders) { }
+            public void SetTabIcon(Image image) { }
+        }
+
+        private sealed class SharingHost : IOnlineSharingHost
+        {
+            public List<OnlineSharingSettingsControl> Controls { get; } = new List<OnlineSharingSettingsControl>();
+            public void AddSettingsControl(OnlineSharingSettingsControl control) => Controls.Add(control);
+        }
+
+        [Fact]
+        public void AClassicMapFileOpensInTheViewerAndIsPublishedForOnlineSharing()
+        {
+            using (var project = new MapProject("MapClassic"))
+            {
+                // A map of the classic map manager: an XML .vmp file in the project's Map folder,
+                // its layers' paths relative to it, its surface 30 % transparent.
+                Directory.CreateDirectory(MapService.Instance.MapFolder);
+                File.WriteAllText(Path.Combine(MapService.Instance.MapFolder, "Legacy site.vmp"),
+                    "<root Name=\"Legacy site\" Coordinate=\"26911\" Extent_X1=\"499000\" Extent_X2=\"503000\" Extent_Y1=\"3999000\" Extent_Y2=\"4002000\"><Layers>"
+                    + "<Layer Name=\"site\" Path=\"$(cur_map)/../site.shp\" LayerType=\"1\" Visible=\"True\" SymbolColor=\"255\" OutlineColor=\"0\" Outline=\"True\" SymbolSize=\"4\" SymbolStyle=\"0\" SymbolChar=\"0\" />"
+                    + "<Layer Name=\"heads\" Path=\"$(cur_map)/../heads.grd\" LayerType=\"6\" Visible=\"True\" SymbolColor=\"0\" OutlineColor=\"0\"><ColorShadeSettings Rows=\"9\" Cols=\"11\" Transparency=\"30\"><ValueColors>"
+                    + "<ValueColor Value=\"90\" Color=\"16711680\" /><ValueColor Value=\"130\" Color=\"255\" /></ValueColors></ColorShadeSettings></Layer>"
+                    + "</Layers><Layouts /></root>");
+                MapProject.Click(MapProject.Controller.GetProjectTreeItemContextMenu((IFolder)null), "_refreshToolStripMenuItem");
+                IMapFile classic = MapService.Instance.GetMaps().Single();
+                Assert.Equal(0, classic.Version);
+
+                // In this 64-bit process a classic map opens in the map viewer, as a new map.
+                MapProject.Controller.ProjectTreeItemActivated(classic);
+                MapViewer viewer = MapProject.Viewers.Single();
+                Map map = MapOf(viewer);
+                Assert.Contains(map.Layers, l => l is IMapPolygonLayer && l.LegendText == "site");
+                var surface = MapProject.Field<Dictionary<ILayer, ColorShadeLayer>>(viewer, "m_colorShadeLayerIndex").Values.Single();
+                Assert.Equal(0.7f, surface.Opacity, 3);
+                Assert.NotEqual("Legacy site", MapProject.Field<IMapFile>(viewer, "m_mapFile").Name);
+
+                // The sharing page of the map module publishes the map's surface layer; its
+                // centre is the middle of the map's corners in latitude/longitude.
+                var host = new SharingHost();
+                CoreServices.Shell.GetOnlineSharingControls(host);
+                var page = host.Controls.OfType<GALMETRA.DataManagement.MapManager.Views.OnlineSharing.MapSettingsControl>().Single();
+                using (var form = new Form())
+                {
+                    form.Controls.Add(page);
+                    form.Show();
+                    // The map picked in the page's list, its surface layer checked.
+                    MapProject.Field<ListBox>(page, "listBoxMaps").SelectedItem = "Legacy site";
+                    var layers = MapProject.Field<CheckedListBox>(page, "checkedListBoxLayers");
+                    Assert.Equal(new[] { "site", "heads" }, layers.Items.Cast<string>());
+                    layers.SetItemChecked(1, true);
+                    Assert.Contains("\"SelectedLayers\":[\"heads\"]", page.SerializeSettings());
+                    var process = new PublishRecorder();
+                    Assert.Equal(PublishResult.Continue, page.Publish(process));
+                    var published = new XmlDocument();
+                    published.LoadXml(process.Data["Legacy_x0020_site.xml"]);
+                    XmlNode root = published.SelectSingleNode("Map");
+                    Assert.InRange(double.Parse(root.Attributes["XCenter"].Value, System.Globalization.CultureInfo.InvariantCulture), -117.02, -116.96);
+                    Assert.InRange(double.Parse(root.Attributes["YCenter"].Value, System.Globalization.CultureInfo.InvariantCulture), 36.13, 36.17);
+                    Assert.Equal(new[] { "heads" }, root.SelectNodes("Layers/Layer/@Name").Cast<XmlNode>().Select(n => n.Value));
+                    Assert.Equal("Legacy site", process.PagesEntry.SelectSingleNode("Maps/Map/@Label").Value);
+                    Assert.False(string.IsNullOrEmpty(process.RootHtml));
+                }
+            }
+        }
+    }
+}
