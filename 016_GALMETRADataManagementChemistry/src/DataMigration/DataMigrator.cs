@@ -71,7 +71,8 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                 m_settings.AnalysisMigration.DeleteNewlyCreatedFields();
                 m_settings.SampleMigration.DeleteNewlyCreatedFields();
 
-                throw ex;
+                // Rethrown as it is, so the log keeps where it failed.
+                throw;
             }
         }
 
@@ -110,6 +111,15 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
             }
         }
 
+        private static void RemoveLastComma(StringBuilder sql)
+        {
+            int comma = sql.ToString().LastIndexOf(',');
+            if (comma >= 0)
+            {
+                sql.Remove(comma, 1);
+            }
+        }
+
         private void CreateLegacyViews()
         {
             StringBuilder sbSample = new StringBuilder();
@@ -127,10 +137,9 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                 }
             }
 
-            // AppendLine ends each column line with a comma and a two-character newline, so the
-            // character three from the end is the last comma; removing it leaves valid SQL before
-            // FROM.
-            sbSample.Remove(sbSample.Length - 3, 1);
+            // The last column line's comma goes, leaving valid SQL before FROM (found, not
+            // counted back: the newline is one character on Mono, two on Windows).
+            RemoveLastComma(sbSample);
             sbSample.AppendLine("FROM SYS_Sample");
 
             StringBuilder sbAnalysis = new StringBuilder();
@@ -157,9 +166,8 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                 }
             }
 
-            // Same trim as the sample view: the third character from the end is the trailing comma
-            // of the last column.
-            sbAnalysis.Remove(sbAnalysis.Length - 3, 1);
+            // Same trim as the sample view.
+            RemoveLastComma(sbAnalysis);
             sbAnalysis.AppendLine("FROM SYS_SampleAnalysis");
             // Left joins keep analysis rows whose parameter, sample or unit is missing; those
             // columns come back as null.

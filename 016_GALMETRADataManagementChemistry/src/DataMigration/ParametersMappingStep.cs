@@ -212,6 +212,8 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                     }
 
                     e.Cell.Value = selectedParameter;
+                    // The picked parameter comes with its unit, as a matched one does.
+                    e.Cell.Row.Cells[ColumnUnit].Value = selectedParameter.Unit;
                 }
             }
         }

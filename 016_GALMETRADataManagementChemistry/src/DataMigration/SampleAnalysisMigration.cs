@@ -98,9 +98,9 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                     // rows.
                     if(!processedChemicalNames.Contains(chemicalName))
                     { 
-                        // A null unit on either side compares as null, so a parameter with no unit
-                        // and no user choice is skipped, while differing units trigger the update.
-                        if(mapped.DestinationParameter.Unit?.UnitId != mapped.UserSelectedUnit?.UnitId)
+                        // The parameter takes the unit the user chose when it differs; with no
+                        // unit chosen it keeps its own.
+                        if(mapped.UserSelectedUnit != null && mapped.DestinationParameter.Unit?.UnitId != mapped.UserSelectedUnit.UnitId)
                         {
                             var updateQuery = Query.Update(KnownFields.Parameter.UnitId, mapped.UserSelectedUnit.UnitId)
                                 .Where(Condition.Equal(KnownFields.Parameter.Id, mapped.DestinationParameter.Id));

@@ -97,7 +97,7 @@ namespace Infragistics.Win.UltraWinGrid
             var upd = DisplayLayout.Bands[0].Override.AllowUpdate != DefaultableBoolean.Default ? DisplayLayout.Bands[0].Override.AllowUpdate : DisplayLayout.Override.AllowUpdate;
             if (cell.ActivationResolved != Activation.AllowEdit || upd == DefaultableBoolean.False) { e.Cancel = true; return; }
             if (View.Rows[e.RowIndex].Cells[e.ColumnIndex] is DataGridViewComboBoxCell cc) FillCombo(cc.Items, cell.ValueListResolved);
-            editingCell = cell;
+            editingCell = cell; changedText = null;
         }
 
         internal override bool OnCommitting(UltraGridCell cell, object newValue)
@@ -145,7 +145,10 @@ namespace Infragistics.Win.UltraWinGrid
                 cb.DropDownClosed -= Combo_Closed; cb.DropDownClosed += Combo_Closed;
             }
         }
-        void EditingControl_TextChanged(object sender, EventArgs e) { if (editingCell != null && View.IsCurrentCellInEditMode) CellChange?.Invoke(this, new CellEventArgs(editingCell)); }
+        void EditingControl_TextChanged(object sender, EventArgs e) { if (editingCell != null && View.IsCurrentCellInEditMode) RaiseCellChange(((Control)sender).Text); }
+        /// <summary>The editor text CellChange was last raised for in this edit.</summary>
+        string changedText;
+        void RaiseCellChange(string text) { if (text == changedText) return; changedText = text; CellChange?.Invoke(this, new CellEventArgs(editingCell)); }
         void Combo_DropDown(object sender, EventArgs e)
         {
             if (editingCell == null) return;
@@ -164,6 +167,8 @@ namespace Infragistics.Win.UltraWinGrid
             if (editingCell.ValueListResolved is ValueList vl) vl.SelectedItemIndex = ((ComboBox)sender).SelectedIndex;
             else if (editingCell.ValueListResolved != null) editingCell.ValueListResolved.SelectedItemIndex = ((ComboBox)sender).SelectedIndex;
             CellListSelect?.Invoke(this, new CellEventArgs(editingCell));
+            // Picking an item changes the cell's text (Mono's drop-down list raises no TextChanged).
+            if (editingCell != null && View.IsCurrentCellInEditMode) RaiseCellChange(((ComboBox)sender).Text);
         }
         void Combo_Closed(object sender, EventArgs e) { if (editingCell != null) AfterCellListCloseUp?.Invoke(this, new CellEventArgs(editingCell)); }
 

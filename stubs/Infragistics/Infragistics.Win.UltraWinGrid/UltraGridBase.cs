@@ -269,7 +269,10 @@ namespace Infragistics.Win.UltraWinGrid
                 int i = -1;
                 object v = cell.ValueListResolved?.GetValue(text, ref i);
                 if (i < 0) v = text.Length == 0 ? null : text;
-                var type = System.Nullable.GetUnderlyingType(ValueType ?? typeof(object)) ?? ValueType ?? typeof(object);
+                // The bound property's type (Mono's combo cell reports string whatever its column's
+                // type, so an object picked from the list was committed as its text).
+                var declared = cell.Column.Property?.PropertyType ?? ValueType ?? typeof(object);
+                var type = System.Nullable.GetUnderlyingType(declared) ?? declared;
                 if (v == null) return Commit(this, cell.Column.Property == null ? null : (object)DBNull.Value);
                 return Commit(this, type.IsInstanceOfType(v) || type == typeof(object) ? v : type.IsEnum ? Enum.ToObject(type, v) : TypeDescriptor.GetConverter(type).ConvertFrom(null, System.Globalization.CultureInfo.CurrentCulture, v is string ? v : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)));
             }
@@ -528,7 +531,16 @@ namespace Infragistics.Win.UltraWinGrid
             public bool IsInEditMode => grid.IsEditing(cell);
             public object Value
             {
-                get => IsInEditMode ? (cell.Column.DataType == typeof(Color) && grid.View.CurrentCell.EditedFormattedValue is string s && s.Length > 0 ? (object)ColorTranslator.FromHtml(s) : grid.View.CurrentCell.EditedFormattedValue) : cell.Value;
+                get
+                {
+                    if (!IsInEditMode) return cell.Value;
+                    object edited = grid.View.CurrentCell.EditedFormattedValue;
+                    if (cell.Column.DataType == typeof(Color) && edited is string s && s.Length > 0) return ColorTranslator.FromHtml(s);
+                    // An item picked from the cell's value list is its data value, as in the real grid.
+                    int index = -1;
+                    object listed = edited is string text ? cell.ValueListResolved?.GetValue(text, ref index) : null;
+                    return index >= 0 ? listed : edited;
+                }
                 set { if (IsInEditMode && grid.View.EditingControl != null) grid.View.EditingControl.Text = Convert.ToString(value); else cell.Value = value; }
             }
             public bool ExitEditMode(bool forceExit, bool applyChanges)

@@ -24,7 +24,7 @@ namespace GALMETRA.Tests.Chemistry
     /// The shell with its modules loaded as the loader loads them (the core modules and the given
     /// catalog), on a new SQLite project made and opened as the new-project wizard and the open
     /// command do, with the chemistry tables (the template the core gives when the chemistry
-    /// feature check answers yes: the try begins behind that check). The project holds the required
+    /// feature check answers yes: the try begins behind that check, with a full licence held). The project holds the required
     /// parameters, three stations and twelve samples with major ions and pH (in mg/L). Dialogs
     /// answers the windows the code opens. Disposing closes the project and puts back the shell
     /// state, the chemistry services and the chemicals list setting.
@@ -63,6 +63,11 @@ namespace GALMETRA.Tests.Chemistry
         private readonly ShellState m_state;
         private readonly Dictionary<FieldInfo, object> m_savedChemistry;
         private readonly string m_savedChemicalsList;
+        private readonly object m_savedLicense;
+        private readonly HashSet<string> m_savedRefusedFeatures;
+
+        private static readonly FieldInfo s_license = typeof(Licensing).GetField("_license", BindingFlags.Instance | BindingFlags.NonPublic);
+        private static readonly FieldInfo s_refusedFeatures = typeof(Licensing).GetField("m_featureBlackList", BindingFlags.Instance | BindingFlags.NonPublic);
 
         public ChemistryProject(string name, params string[] catalog)
         {
@@ -74,6 +79,13 @@ namespace GALMETRA.Tests.Chemistry
                 field.SetValue(null, type.IsValueType || (type.IsGenericType && !type.IsInterface) ? Activator.CreateInstance(type) : null);
             }
             typeof(KnownParameters).GetField("m_lastLoadTime", AnyStatic).SetValue(null, DateTime.MinValue);
+            // The chemistry feature is licensed: the licence the checkout holds is a full one (the
+            // build's licence manager refuses every checkout, so the try begins behind that check).
+            m_savedLicense = s_license.GetValue(Licensing.Instance);
+            var refused = (HashSet<string>)s_refusedFeatures.GetValue(Licensing.Instance);
+            m_savedRefusedFeatures = new HashSet<string>(refused);
+            refused.Remove("Chemistry");
+            s_license.SetValue(Licensing.Instance, Activator.CreateInstance(s_license.FieldType, true, false, "HGAP-TEST"));
             m_savedChemicalsList = UserSettings.Default.MasterChemicalsDatabasePath;
             // The list the build packs beside the program (the runner's folder is not the program's).
             UserSettings.Default.MasterChemicalsDatabasePath = Path.Combine(Path.GetDirectoryName(typeof(ChemistryServices).Assembly.Location), "ChemicalsList.dmt");
@@ -130,6 +142,10 @@ namespace GALMETRA.Tests.Chemistry
                     {
                         StationIds.Add(AddStation("MW-" + (s / 4 + 1)));
                     }
+                    if (WithoutSamples)
+                    {
+                        continue;
+                    }
                     ISample sample = ChemistryServices.Samples.AddSample(StationIds.Last(), "S" + (s + 1));
                     SampleIds.Add(sample.Id);
                     for (int p = 0; p < parameters.Count; p++)
@@ -150,6 +166,10 @@ namespace GALMETRA.Tests.Chemistry
         /// <summary>Set before construction to add tables to the project's template.</summary>
         [ThreadStatic]
         public static Action<ITemplate> ExtendTemplate;
+
+        /// <summary>Set before construction to make the stations only, without samples.</summary>
+        [ThreadStatic]
+        public static bool WithoutSamples;
 
         public string Folder { get; }
 
@@ -202,6 +222,10 @@ namespace GALMETRA.Tests.Chemistry
             {
                 Dialogs.Dispose();
                 UserSettings.Default.MasterChemicalsDatabasePath = m_savedChemicalsList;
+                s_license.SetValue(Licensing.Instance, m_savedLicense);
+                var refused = (HashSet<string>)s_refusedFeatures.GetValue(Licensing.Instance);
+                refused.Clear();
+                refused.UnionWith(m_savedRefusedFeatures);
                 foreach (KeyValuePair<FieldInfo, object> saved in m_savedChemistry)
                 {
                     saved.Key.SetValue(null, saved.Value);
