@@ -494,6 +494,12 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 
         public int DeleteWaterQualityStandard(IWaterQualityStandard standard)
         {
+            // Its limits go first: they refer to the standard (the database refused the delete
+            // while any were left).
+            ExecuteNonQuery(
+                Query.DeleteFrom(KnownTables.WaterQualityStandardItem)
+                    .Where(Condition.Equal(KnownFields.WaterQualityStandardItem.StandardId, standard.Id)));
+
             int returnValue =
                 ExecuteNonQuery(
                     Query.DeleteFrom(KnownTables.WaterQualityStandard)

@@ -16,6 +16,9 @@ using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.ParametersEditor.Views;
 using GALMETRA.Tests.Chemistry;
 using Infragistics.Win.UltraWinGrid;
+using GALMETRA.DataManagement.Infrastructure.Library;
+using GALMETRA.DataManagement.ParametersEditor.Views.ParameterSettings;
+using GALMETRA.DataManagement.Chemistry.Services;
 using Xunit;
 
 namespace GALMETRA.Tests.ParametersEditor
@@ -191,6 +194,100 @@ namespace GALMETRA.Tests.ParametersEditor
                 {
                     yield return inner;
                 }
+            }
+        }
+
+        [Fact]
+        public void ProgramSettingsPageSetsTheChemicalsListAndRefusesAMissingFile()
+        {
+            using (var project = new ChemistryProject("ParameterSettings", Catalog))
+            {
+                bool savedWarning = UserSettings.Default.ShowParameterEditorSaveWarning;
+                string copy = System.IO.Path.Combine(project.Folder, "MyChemicals.dmt");
+                System.IO.File.Copy(UserSettings.Default.MasterChemicalsDatabasePath, copy);
+                string shownPath = null;
+                try
+                {
+                    project.Dialogs.Handle = (form, ticks) =>
+                    {
+                        if (!(form is ProgramSettings settings)) return false;
+                        ListBox pages = ChemistryProject.Field<ListBox>(settings, "listBoxPages");
+                        var page = pages.Items.OfType<ParameterSettingsControl>().Single();
+                        if (ticks == 2) pages.SelectedItem = page;
+                        if (ticks == 4)
+                        {
+                            shownPath = ChemistryProject.Field<TextBox>(page, "textBoxChemicalsList").Text;
+                            ChemistryProject.Field<TextBox>(page, "textBoxChemicalsList").Text = System.IO.Path.Combine(project.Folder, "missing.dmt");
+                            Click(settings, ChemistryProject.Field<Button>(settings, "buttonOK"));
+                        }
+                        if (ticks == 8)
+                        {
+                            ChemistryProject.Field<TextBox>(page, "textBoxChemicalsList").Text = copy;
+                            ChemistryProject.Field<CheckBox>(page, "checkBoxReloadWarning").Checked = false;
+                            Click(settings, ChemistryProject.Field<Button>(settings, "buttonOK"));
+                        }
+                        return true;
+                    };
+
+                    ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
+                        .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).First(i => i.Text.StartsWith("Program Settings")).PerformClick();
+
+                    Assert.Equal(System.IO.Path.GetFullPath(UserSettings.Default.MasterChemicalsDatabasePath), System.IO.Path.GetFullPath(copy));
+                    Assert.Equal(copy, ChemistryServices.Parameter.MasterChemicalListPath);
+                    Assert.False(UserSettings.Default.ShowParameterEditorSaveWarning);
+                    Assert.EndsWith("ChemicalsList.dmt", shownPath);
+                    Assert.Contains(project.Dialogs.Texts, t => t.Contains("missing.dmt' does not exist"));
+                }
+                finally
+                {
+                    UserSettings.Default.ShowParameterEditorSaveWarning = savedWarning;
+                }
+            }
+        }
+
+        [Fact]
+        public void AddListFindsPastedNamesShortNamesAndCasNumbersInTheMasterListAndAddsThem()
+        {
+            using (var project = new ChemistryProject("BulkImport", Catalog))
+            {
+                List<string> matched = null;
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form is ParameterEditorView editor)
+                    {
+                        if (ticks == 2) Click(editor, ChemistryProject.Field<ToolStripButton>(editor, "buttonAddList"));
+                        if (ticks == 14) Click(editor, ChemistryProject.Field<Button>(editor, "buttonClose"));
+                        return true;
+                    }
+                    if (form is BulkImportForm bulk)
+                    {
+                        if (ticks == 2)
+                        {
+                            // Iron by its name, toluene by its CAS number, TCE by its short name;
+                            // Ca is in the project already and nothing is called Unobtainium.
+                            ChemistryProject.Field<TextBox>(bulk, "textBox").Text = "Iron\r\n108-88-3\r\nTCE\r\nCa\r\nUnobtainium\r\n";
+                            foreach (string box in new[] { "checkBoxName", "checkBoxShortName", "checkBoxCAS" }) ChemistryProject.Field<CheckBox>(bulk, box).Checked = true;
+                            Click(bulk, ChemistryProject.Field<Button>(bulk, "buttonMap"));
+                        }
+                        if (ticks == 4)
+                        {
+                            UltraGrid grid = ChemistryProject.Field<DataManagementGrid>(bulk, "dataManagementGrid").UltraGrid;
+                            matched = grid.Rows.Cast<UltraGridRow>().Select(r => r.Cells["ShortName"].Value.ToString()).ToList();
+                            Click(bulk, ChemistryProject.Field<Button>(bulk, "buttonImport"));
+                        }
+                        if (ticks == 8) Click(bulk, ChemistryProject.Field<Button>(bulk, "buttonCancel"));
+                        return true;
+                    }
+                    return false;
+                };
+
+                ChemistryProject.MenuItem("Parameters").PerformClick();
+
+                Assert.Equal(new[] { "Fe", "TCE", "Toluene" }, matched.OrderBy(n => n, StringComparer.Ordinal));
+                Assert.Equal("7439-89-6", ChemicalServices.Parameters.GetParameter("Fe").CASRegistryNumber);
+                Assert.Equal("Trichloroethylene", ChemicalServices.Parameters.GetParameter("TCE").Name);
+                Assert.NotNull(ChemicalServices.Parameters.GetParameter("Toluene"));
+                Assert.Contains(project.Dialogs.Texts, t => t.Contains("3 parameters"));
             }
         }
     }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.Chemistry.Design;
+using GALMETRA.DataManagement.Chemistry.MasterChemicalsList;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Project;
@@ -93,6 +94,103 @@ namespace GALMETRA.Tests.Chemistry
                 Assert.True(calcium.IsDynamic);
                 Assert.Equal(new[] { "S1", "S3", "S6", "S10" }, ChemistryServices.Samples.GetSetSamples(calcium).Select(s => s.Name).OrderBy(n => int.Parse(n.Substring(1))));
                 Assert.Contains("InputBox", project.Dialogs.All);
+            }
+        }
+
+        [Fact]
+        public void WaterQualityStandardIsMadeEditedAndFlagsTheSamplesAboveItsLimits()
+        {
+            using (var project = new ChemistryProject("Standards"))
+            {
+                GALMETRA.DataManagement.Chemistry.Services.ISampleService samples = ChemistryServices.Samples;
+                IWaterQualityStandard standard = samples.AddWaterQualityStandard("Drinking water");
+                Assert.True(samples.WaterQualityStandardNameExists("Drinking water"));
+                Assert.False(samples.WaterQualityStandardNameExists("Irrigation"));
+
+                // Limits: Na at most 200 mg/L, Cl at most 250 mg/L, pH between 6.5 and 8.5.
+                DataTable items = samples.GetStandardParameters(standard);
+                void Limit(string key, object lower, object upper)
+                {
+                    DataRow row = items.NewRow();
+                    row["Standard_Id"] = standard.Id;
+                    row["Parameter_Id"] = KnownParameters.GetParameter(key).Id;
+                    row["StandardLowerLimit"] = row["EffectiveLowerLimit"] = lower ?? DBNull.Value;
+                    row["StandardUpperLimit"] = row["EffectiveUpperLimit"] = upper ?? DBNull.Value;
+                    items.Rows.Add(row);
+                }
+                Limit(ParameterNames.Na, null, 200.0);
+                Limit(ParameterNames.Cl, null, 250.0);
+                Limit(ParameterNames.pH_Field, 6.5, 8.5);
+                standard.ShortName = "DW";
+                samples.UpdateWaterQualityStandard(standard, items);
+                Assert.Equal("DW", samples.GetWaterQualityStandard(standard.Id).ShortName);
+                Assert.Equal(3, samples.GetStandardParameters(standard).Rows.Count);
+
+                // S4 has Na 200 (a limit is reached when equalled) and Cl 300; pH 8.1 is within.
+                ISample s4 = samples.GetSample(project.SampleIds[3]);
+                Assert.Equal(new[] { ParameterNames.Na, ParameterNames.Cl }.Select(k => KnownParameters.GetParameter(k).Id).OrderBy(i => i),
+                    samples.GetSampleExceedances(s4).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Parameter_Id"])).OrderBy(i => i));
+                Assert.Empty(samples.GetSampleExceedances(samples.GetSample(project.SampleIds[0])).Rows.Cast<DataRow>());
+
+                // The sample's results show each limit in the standard's column.
+                DataTable results = samples.GetSampleResults(s4, null, new List<IWaterQualityStandard> { standard });
+                string LimitOf(string key) => results.Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["Parameter_Id"]) == KnownParameters.GetParameter(key).Id)["DW"].ToString();
+                Assert.Equal("< 200", LimitOf(ParameterNames.Na));
+                Assert.Equal("6.5 - 8.5", LimitOf(ParameterNames.pH_Field));
+                Assert.Equal("", LimitOf(ParameterNames.Ca));
+
+                // A factor of 0.5 halves the limits: S1's pH 7.4 now lies above 4.25.
+                standard.Factor = 0.5;
+                samples.UpdateWaterQualityStandard(standard, samples.GetStandardParameters(standard));
+                Assert.Equal(new[] { KnownParameters.GetParameter(ParameterNames.pH_Field).Id },
+                    samples.GetSampleExceedances(samples.GetSample(project.SampleIds[0])).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Parameter_Id"])));
+
+                // An inactive standard flags nothing; a deleted one is gone.
+                standard.Active = false;
+                samples.UpdateWaterQualityStandard(standard, samples.GetStandardParameters(standard));
+                Assert.Empty(samples.GetActiveWaterQualityStandards());
+                Assert.Empty(samples.GetSampleExceedances(s4).Rows.Cast<DataRow>());
+                Assert.Equal(1, samples.DeleteWaterQualityStandard(standard));
+                Assert.Empty(samples.GetWaterQualityStandards());
+            }
+        }
+
+        [Fact]
+        public void SampleResultsAreListedByParameterGroup()
+        {
+            using (var project = new ChemistryProject("ResultGroups"))
+            {
+                ISample s1 = ChemistryServices.Samples.GetSample(project.SampleIds[0]);
+                string[] Listed(ParameterGroupType type) => ChemistryServices.Samples
+                    .GetSampleResults(s1, new ParameterGroup { GroupType = type }, null).Rows.Cast<DataRow>()
+                    .Select(r => ChemicalServices.Parameters.GetParameter(Convert.ToInt32(r["Parameter_Id"])).Name).OrderBy(n => n).ToArray();
+
+                Assert.Equal(new[] { "Ca", "K", "Mg", "Na" }, Listed(ParameterGroupType.Cations));
+                Assert.Equal(new[] { "Cl", "HCO3", "SO4" }, Listed(ParameterGroupType.Anions).Where(n => n != "CO3" && n != "NO3" && n != "OH").ToArray());
+                // Analyzed: the eight measured in S1, each with its value.
+                DataTable analyzed = ChemistryServices.Samples.GetSampleResults(s1, new ParameterGroup { GroupType = ParameterGroupType.Analyzed }, null);
+                Assert.Equal(8, analyzed.Rows.Count);
+                Assert.Equal(80.0, Convert.ToDouble(analyzed.Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["Parameter_Id"]) == KnownParameters.Ca.Id)["Value"]));
+            }
+        }
+
+        [Fact]
+        public void MasterListShippedWithTheProgramBridgesKnownChemicalsAndProposesNewOnes()
+        {
+            using (var project = new ChemistryProject("MasterList"))
+            {
+                IReadOnlyList<MasterParameter> master = GALMETRA.DataManagement.Chemistry.SmartMatching.MasterChemicalListLoader.Load();
+                Assert.Contains(master, m => m.Name == "Benzene" && m.CASRegistryNumber == "71-43-2");
+
+                // Calcium is the project's Ca (same CAS in both); iron and the misspelt toluene
+                // are proposed from the list; nothing is called Unobtainium.
+                var result = new GALMETRA.DataManagement.Chemistry.SmartMatching.MasterFallbackResolver(master).Resolve(
+                    new[] { "Calcium", "Iron", "Tolune", "Unobtainium" }, null, ChemicalServices.Parameters.GetAllParameters(), null);
+                Assert.Equal(KnownParameters.Ca.Id, result.Bridged["Calcium"].Id);
+                Assert.Single(result.Bridged);
+                Assert.Equal("Fe", result.Additions["Iron"].Master.Name);
+                Assert.Equal("Toluene", result.Additions["Tolune"].Master.Name);
+                Assert.Equal(2, result.Additions.Count);
             }
         }
     }

@@ -91,6 +91,18 @@ namespace GALMETRA.Tests.Chemistry
                 .Invoke(view, new object[] { new DataGridViewCellEventArgs(column, cell.Row.Index) });
         }
 
+        /// <summary>Plain SQL run as a query record is.</summary>
+        private sealed class RawSql : IExecutable
+        {
+            public bool IsDesigned => false;
+            public string SQL { get; set; }
+            public IQueryXML Design => null;
+            public bool IsStale => false;
+            public void DeleteDesign() { }
+        }
+
+        private static DataTable Sql(string sql) => CoreServices.QueryExecuter.ExecuteDataTable(new RawSql { SQL = sql });
+
         [Fact]
         public void MigrationWizardMovesTheOldSampleTablesIntoTheChemistryTables()
         {
@@ -291,6 +303,8 @@ namespace GALMETRA.Tests.Chemistry
                 Assert.False(CoreServices.Data.General.TableExists("parameter_sample"));
                 Assert.True(CoreServices.Data.General.TableExists("parameter_sample", true));
                 Assert.True(CoreServices.Data.General.TableExists("parameter_result", true));
+                Assert.Equal(new[] { "L1 spring round", "L2 autumn round" }, Sql("SELECT sample_id, comment FROM parameter_sample ORDER BY sample_id").Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]));
+                Assert.Equal(new[] { "L2 Ca 45", "L2 SO4 0.4" }, Sql("SELECT sample_id, chemical_name, result_value FROM parameter_result WHERE sample_id = 'L2' ORDER BY chemical_name").Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + Convert.ToDouble(r[2]).ToString(System.Globalization.CultureInfo.InvariantCulture)));
                 Assert.False(ChemistryServices.Samples.IsMigrationCandidate());
             }
         }
