@@ -381,6 +381,9 @@ namespace GALMETRA.DataManagement.OnlineSharing
                 // Errors from subscribers come back as an EventTopicException.
                 WorkItem.RootWorkItem.EventTopics["OnlineSharingLaunching"].Fire(this,
                     new OnlineSharingLaunchingEventArgs(form as IOnlineSharingHost), null, PublicationScope.Global);
+                // The modules that add their pages through the shell service (the query builder's
+                // queries and charts, the map manager's maps) get the host from it.
+                CoreServices.Shell.GetOnlineSharingControls(form);
 
                 // Mark the feature as used, for analytics
                 AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.OnlineSharing, "Opened");

@@ -174,9 +174,8 @@ namespace GALMETRA.DataManagement.OnlineSharing
 
                 CheckCanContinue();
                 FireEventUpdateStatus(Resources.PublishProcess_CreateXml);
-                // Saved under "Data" while module data goes under "data"; both name the same
-                // folder on a case-insensitive file system.
-                UtilXML.SaveXml(Path.Combine(OutputFolder, "Data", FilePublishMetaData), doc);
+                // Saved in the folder of the modules' data.
+                UtilXML.SaveXml(Path.Combine(OutputFolder, "data", FilePublishMetaData), doc);
 
                 // Update TAB info
                 var strHtml = File.ReadAllText(Path.Combine(OutputFolder, "index.html"));

@@ -156,9 +156,9 @@ namespace GALMETRA.DataManagement.ReportEditor
                     for (var pageIndex = 0; pageIndex < m_template.Pages.Count; ++pageIndex)
                     {
                         // A break goes before every page but the first, so three pages give two
-                        // breaks.
+                        // breaks; Word takes a break only inside a run of a paragraph.
                         if (pageIndex != 0)
-                            body.AppendChild(new Break{Type=BreakValues.Page});
+                            body.AppendChild(new Paragraph(new Run(new Break{Type=BreakValues.Page})));
                         foreach (var c in m_template.Pages[pageIndex].Components)
                         {
                             // Components whose element is null or not an Open XML element add

@@ -49,7 +49,10 @@ namespace GALMETRA.DataManagement.ReportEditor
         private void ReportPagePanel_Resize(object sender, EventArgs e)
         {
             // Only a resize recomputes the scale; setting Page just repaints. SetScale reads Page,
-            // so Page must be set before the first resize.
+            // so Page must be set before the first resize (Mono resizes the panel as its layout
+            // resumes in InitializeComponent, before the editor sets a page).
+            if (Page == null)
+                return;
             SetScale();
             Invalidate();
         }

@@ -208,7 +208,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Services
                 }
             }
 
-            string folderPath = Path.Combine(CoreServices.Project.DefaultProjectFolder, CoreServices.Project.CurrentProject.Name, "OutlookCalendar");
+            string folderPath = Path.Combine(CoreServices.Project.CurrentProject.ProjectFolderPath, "OutlookCalendar");
 
             if (!Directory.Exists(folderPath))
             {

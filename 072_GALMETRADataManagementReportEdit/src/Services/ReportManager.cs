@@ -158,11 +158,11 @@ namespace GALMETRA.DataManagement.ReportEditor.Services
         {
             int projectId = CoreServices.Project.CurrentProject.Id;
             // The new ID is one above the largest ID in the whole table, across all projects. For
-            // example, a maximum of 41 gives 42. Only an int result is used, so a null maximum
-            // from an empty table leaves the ID at 1.
+            // example, a maximum of 41 gives 42. A null maximum from an empty table leaves the ID
+            // at 1; the maximum is any integer type the database returns.
             int id = 1;
             object o = CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Report.Id)));
-            if (o is int)
+            if (o != null && o != DBNull.Value)
             {
                 id = Convert.ToInt32(o) + 1;
             }
@@ -184,7 +184,7 @@ namespace GALMETRA.DataManagement.ReportEditor.Services
             int projectId = CoreServices.Project.CurrentProject.Id;
             int id = 1;
             object o = CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.ReportTemplate.Id)));
-            if (o is int)
+            if (o != null && o != DBNull.Value)
             {
                 id = Convert.ToInt32(o) + 1;
             }

@@ -16,14 +16,14 @@ namespace GALMETRA.DataManagement.ReportEditor.Tools
         }
 
         /// <summary>
-        /// Builds a DrawingML paragraph from the Drawing namespace, not a WordprocessingML one,
-        /// holding all text in one run.
+        /// Builds a WordprocessingML paragraph (the body of the exported document takes no
+        /// other), holding all text in one run.
         /// </summary>
         public object GetElement()
         {
-            return new Paragraph(
-                new Run(
-                    new Text(this.Text)));
+            return new DocumentFormat.OpenXml.Wordprocessing.Paragraph(
+                new DocumentFormat.OpenXml.Wordprocessing.Run(
+                    new DocumentFormat.OpenXml.Wordprocessing.Text(this.Text)));
         }
     }
 }

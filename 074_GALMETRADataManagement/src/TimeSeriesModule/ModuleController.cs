@@ -248,7 +248,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
                 using (InputBox frm = new InputBox(CoreServices.Help))
                 {
                     List<string> RestrictedValues = new List<string>();
-                    List<IPlotDesign> plotTemplates = TimeSeriesService.GetPlotTemplates();
+                    List<IPlotDesign> plotTemplates = TimeSeriesService.GetPlots();
                     foreach (IPlotDesign plot in plotTemplates)
                         RestrictedValues.Add(plot.Name);
                     //
@@ -352,7 +352,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
                 using (InputBox frm = new InputBox(CoreServices.Help))
                 {
                     List<string> RestrictedValues = new List<string>();
-                    List<IPlotDesign> plotTemplates = TimeSeriesService.GetPlotTemplates();
+                    List<IPlotDesign> plotTemplates = TimeSeriesService.GetPlots();
                     foreach (IPlotDesign plot in plotTemplates)
                         if (!plot.Name.Equals(item.Name))
                             RestrictedValues.Add(plot.Name);

@@ -116,11 +116,19 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 IList childList = null;
                 if (list is DataView dv && dv.Table?.ChildRelations.Contains(p.Name) == true) childList = dv.Table.ChildRelations[p.Name].ChildTable.DefaultView;
-                else { var t = ListBindingHelper.GetListItemType(p.PropertyType); childList = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(t)); }
+                else { var t = ItemType(p.PropertyType); childList = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(t)); }
                 BuildBand(childList, p.Name, index, list is DataView ? p.Name : null, path);
             }
             return band;
         }
+
+        /// <summary>
+        /// The item type of a list type (Mono's ListBindingHelper.GetListItemType answers
+        /// RuntimeType for a Type).
+        /// </summary>
+        static Type ItemType(Type listType) => listType.IsArray ? listType.GetElementType()
+            : new[] { listType }.Concat(listType.GetInterfaces()).Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>))
+                .Select(i => i.GetGenericArguments()[0]).FirstOrDefault() ?? typeof(object);
 
         void List_ListChanged(object sender, ListChangedEventArgs e)
         {

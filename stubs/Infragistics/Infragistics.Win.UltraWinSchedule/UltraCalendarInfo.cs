@@ -141,6 +141,7 @@ namespace Infragistics.Win.UltraWinSchedule
             items.Add(appointment);
             appointment.CalendarInfo = owner;
             owner?.OnAppointmentAdded(appointment);
+            owner?.DataBindingsForAppointments.AddItemFor(appointment);
             return appointment;
         }
 
@@ -221,6 +222,25 @@ namespace Infragistics.Win.UltraWinSchedule
         void ListChanged(object sender, ListChangedEventArgs e) => Refresh();
 
         readonly List<Appointment> bound = new List<Appointment>();
+        readonly Dictionary<object, Appointment> added = new Dictionary<object, Appointment>();
+
+        /// <summary>
+        /// An appointment added to the calendar (not one of the bound list's) gets a new item in a
+        /// bound list that takes new items: the list raises ItemAdded, the item takes the
+        /// appointment's start and subject, and the appointment stands for it from then on.
+        /// </summary>
+        internal void AddItemFor(Appointment appointment)
+        {
+            if (!(dataSource is IBindingList list) || !list.AllowNew || string.IsNullOrEmpty(startMember) || bound.Contains(appointment)) return;
+            bound.Add(appointment);
+            object item = list.AddNew();
+            added[item] = appointment;
+            var props = TypeDescriptor.GetProperties(item);
+            if (props[startMember] != null && !props[startMember].IsReadOnly && !(props[startMember].GetValue(item) is DateTime d && d == appointment.StartDateTime)) props[startMember].SetValue(item, appointment.StartDateTime);
+            if (subjectMember != null && props[subjectMember] != null && !props[subjectMember].IsReadOnly && props[subjectMember].GetValue(item) == null) props[subjectMember].SetValue(item, appointment.Subject);
+            (list as ICancelAddNew)?.EndNew(list.IndexOf(item));
+            Refresh();
+        }
 
         void Refresh()
         {
@@ -230,6 +250,7 @@ namespace Infragistics.Win.UltraWinSchedule
             if (items != null)
                 foreach (object item in items)
                 {
+                    if (added.TryGetValue(item, out var own)) { made.Add(own); continue; }
                     var props = TypeDescriptor.GetProperties(item);
                     if (!(props[startMember]?.GetValue(item) is DateTime start)) continue;
                     made.Add(new Appointment(start, start.AddHours(1)) { Subject = subjectMember == null ? "" : Convert.ToString(props[subjectMember]?.GetValue(item)), Tag = item });

@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.EventPlanningModule;
+using GALMETRA.DataManagement.EventPlanningModule.Data;
 using GALMETRA.Tests.QueryBuilder;
 using Xunit;
 
@@ -9,15 +13,100 @@ namespace GALMETRA.Tests.EventPlanning
 {
     public class EventPlannerJobTests
     {
-        [Fact]
-        public void TheEventPlannerButtonOpensTheCalendar()
+        internal const string Module = "GALMETRA.DataManagement.EventPlanningModule.dll";
+
+        /// <summary>
+        /// Drives the wizard: each step's actions run one per tick, then Next is pressed; the
+        /// script ends when Finish is pressed on the last step.
+        /// </summary>
+        internal static Func<Form, bool> Wizard(Dictionary<string, Queue<Action<Control>>> steps, string lastStep)
         {
-            using (var project = new ModuleProject("EventPlannerJob", "GALMETRA.DataManagement.EventPlanningModule.dll"))
+            return form =>
             {
+                var step = form.Controls.Find("panelSteps", true)[0].Controls.OfType<WizardUserControl>().Single(c => c.Visible);
+                string name = step.GetType().Name;
+                if (steps.TryGetValue(name, out var actions) && actions.Count > 0)
+                {
+                    actions.Dequeue()(step);
+                    return false;
+                }
+                ModalScript.Find<Button>(form, "buttonNext").PerformClick();
+                return name == lastStep;
+            };
+        }
+
+        internal static void Click(Control root, string button)
+        {
+            ModalScript.Find<Button>(root, button).PerformClick();
+        }
+
+        /// <summary>
+        /// The "New Event Plan" button of the calendar with its wizard driven: the plan's name, all
+        /// stations (after Next without stations, which is refused), no parameters (the question is
+        /// answered Yes), a checklist, and, when asked, one schedule whose calendar export question
+        /// gets the given answer; Finish saves the plan.
+        /// </summary>
+        internal static void MakePlan(ModalScript script, SamplePlanningView view, string name, DialogResult? schedule)
+        {
+            var steps = new Dictionary<string, Queue<Action<Control>>>
+            {
+                ["SamplePlanBasicsView"] = new Queue<Action<Control>>(new Action<Control>[]
+                {
+                    s => ModalScript.Find<TextBox>(s, "textBoxName").Text = name,
+                    s => ModalScript.Find<TextBox>(s, "textBoxComments").Text = "Quarterly round",
+                }),
+                ["SampleScheduleDueQuery"] = new Queue<Action<Control>>(new Action<Control>[]
+                {
+                    s => Click(s.FindForm(), "buttonNext"),
+                    s => Click(s, "buttonAddAllStations"),
+                }),
+                ["SamplePlanFieldParametersView"] = new Queue<Action<Control>>(new Action<Control>[]
+                {
+                    s => script.Press(DialogResult.Yes),
+                }),
+                ["CheckListView"] = new Queue<Action<Control>>(new Action<Control>[]
+                {
+                    s => ModalScript.Find<RichTextBox>(s, "richTextBoxCheckList").Text = "Bring a cooler\nCalibrate the meter",
+                }),
+            };
+            if (schedule.HasValue)
+            {
+                steps["SampleScheduler"] = new Queue<Action<Control>>(new Action<Control>[]
+                {
+                    s =>
+                    {
+                        // The appointment gets the plan text (export options dialog: OK), is saved
+                        // in its dialog, and the export question is answered.
+                        script.On("FormEventPlanExportOptions", f => { Click(f, "buttonOK"); return true; });
+                        script.On("AppointmentDialog", f => { script.Press(schedule.Value); ((IButtonControl)f.AcceptButton).PerformClick(); return true; });
+                        ModalScript.Find<ToolStrip>(s).Items["buttonNew"].PerformClick();
+                    },
+                });
+            }
+            script.On("FormWizard", Wizard(steps, "PlanPreviewView"));
+            ModalScript.Find<ToolStrip>(view).Items["toolStripButtonPlanning"].PerformClick();
+        }
+
+        [Fact]
+        public void TheEventPlannerTabMakesAPlanThroughTheWizardAndStoresItWithItsStationsAndSchedule()
+        {
+            using (var script = new ModalScript())
+            using (var project = new ModuleProject("EventPlannerJob", Module))
+            {
+                project.Dialogs.Dispose();
                 ModuleProject.ToolbarButton("Event Planner").PerformClick();
                 var view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
-                Assert.NotNull(view);
-                Assert.Empty(project.Dialogs.Seen);
+
+                MakePlan(script, view, "Spring round", DialogResult.No);
+
+                Assert.Contains(script.Seen, s => s.Contains("No stations have been selected."));
+                EventPlanModel plan = DataAccess.GetEventPlanCollection().Single();
+                Assert.Equal("Spring round", plan.EventPlanName);
+                Assert.Equal(new[] { "MW-1", "MW-2", "MW-3" }, plan.StationsWithoutApplyToAllStations.Select(s => s.Name).OrderBy(n => n));
+                Assert.Equal(new[] { "Bring a cooler", "Calibrate the meter" }, plan.Checklist.Select(c => c.Item));
+                Assert.False(plan.Closed);
+                EventSchedule schedule = plan.Schedules.Single();
+                Assert.Equal(new[] { "MW-1", "MW-2", "MW-3" }, schedule.Stations.Select(s => s.Name).OrderBy(n => n));
             }
         }
     }
