@@ -164,6 +164,14 @@ namespace GALMETRA.DataManagement.ImportData
                 {
                     m_presenter.SourceParameterUnitColumn = comboBoxUnitColumn.SelectedIndex > 0 ? comboBoxUnitColumn.Text : string.Empty;
                 }
+                // The mapping itself first: required fields and the units of numeric fields
+                // mapped, source types that fit; an error there keeps the step.
+                List<ValidationLog> mappingProblems = _importer.ValidateMapping();
+                if (!ShowProblems(mappingProblems))
+                {
+                    return false;
+                }
+                m_presenter.TakeUserActions(mappingProblems);
                 m_presenter.IsProjectionConversionNeeded();
                 m_presenter.CreateMappedTables();
                 if (m_presenter.IsSampleAnalysisTableMapped)
@@ -174,14 +182,9 @@ namespace GALMETRA.DataManagement.ImportData
                 List<ValidationLog> problems = m_presenter.ValidateMappedData();
                 if (problems.Count > 0)
                 {
-                    using (FormShowLogBox logBox = new FormShowLogBox(CoreServices.Help))
+                    if (!ShowProblems(problems))
                     {
-                        logBox.ValidationLogs = problems;
-                        logBox.FormTitle = Resources.PerformingValidation;
-                        if (logBox.ShowDialog(this) != DialogResult.OK)
-                        {
-                            return false;
-                        }
+                        return false;
                     }
                     m_presenter.TakeUserActions(problems);
                 }
@@ -200,6 +203,24 @@ namespace GALMETRA.DataManagement.ImportData
             finally
             {
                 Cursor = Cursors.Default;
+            }
+        }
+
+        /// <summary>
+        /// The problems in the validation log, where the user makes the choices they ask for;
+        /// false when the user leaves it (an error leaves no other way).
+        /// </summary>
+        private bool ShowProblems(List<ValidationLog> problems)
+        {
+            if (problems == null || problems.Count == 0)
+            {
+                return true;
+            }
+            using (FormShowLogBox logBox = new FormShowLogBox(CoreServices.Help))
+            {
+                logBox.ValidationLogs = problems;
+                logBox.FormTitle = Resources.PerformingValidation;
+                return logBox.ShowDialog(this) == DialogResult.OK;
             }
         }
 

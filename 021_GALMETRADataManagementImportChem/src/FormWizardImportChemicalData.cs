@@ -20,6 +20,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 
         private string m_ProjectID = "1";
         private string m_ConnectionString = string.Empty;
+        private string m_FileName;
         private WizardController m_wizardControler;
 
 
@@ -41,11 +42,15 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 }
             }
             // When arguments are given, the first is the connection string and the second the
-            // project ID; otherwise the project ID stays "1".
+            // project ID; otherwise the project ID stays "1". A third is the file to import.
             if (pars.Length > 0)
             {
                 m_ConnectionString = pars[0];
                 m_ProjectID = pars[1];
+            }
+            if (pars.Length > 2)
+            {
+                m_FileName = pars[2];
             }
 
             m_wizardControler = new WizardController(userControlCount);
@@ -67,6 +72,10 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 {
                     // Validation is off because this first move has no current page to check.
                     this.UpdateWizard(m_wizardControler.NextStep(), false);
+                    if (m_FileName != null)
+                    {
+                        userControlSelectDataSource1.SelectFile(m_FileName);
+                    }
                 }
                 else
                 {

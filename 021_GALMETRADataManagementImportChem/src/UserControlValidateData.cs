@@ -654,7 +654,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             }
 
             var unitColumn = "Parameter#Unit_ID";
-            if (!DataMappingFormat.SelectedTableFieldsMapping.Any(f => f.SourceColumnName.Equals(unitColumn, StringComparison.CurrentCultureIgnoreCase)))
+            if (!DataMappingFormat.SelectedTableFieldsMapping.Any(f => string.Equals(f.SourceColumnName, unitColumn, StringComparison.CurrentCultureIgnoreCase)))
             {
                 return;
             }

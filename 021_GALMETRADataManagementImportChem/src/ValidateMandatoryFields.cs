@@ -191,7 +191,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                     throw new ArgumentException(String.Format("'{0}' is not a valid station data type.", stationFieldDataType.ToString()));
                 }
             }
-            else if (m_data.SelectedTable.IsStationTable() || stationFieldDataType == DataType.Unknown)
+            else if (m_data.SelectedTable.IsStationTable() || stationFieldDataType == DataType.Unknown || stationFieldDataType == DataType.String)
             {
                 m_data.UseStationNameAsKey = true;
                 if (!this.IsEDDInstance)

@@ -109,6 +109,15 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             }
         }
 
+        /// <summary>
+        /// Reads the given file as the Select File button reads the one chosen.
+        /// </summary>
+        public void SelectFile(string fileName)
+        {
+            this.textBoxFileName.Text = fileName;
+            ReadFile();
+        }
+
         private void ComboBoxTable_SelectedIndexChanged(object sender, EventArgs e)
         {
             try

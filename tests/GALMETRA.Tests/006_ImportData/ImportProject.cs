@@ -92,6 +92,14 @@ namespace GALMETRA.Tests.ImportData
             Answering(command.PerformClick, script);
         }
 
+        /// <summary>
+        /// As RunModal for a command, for an action that opens modal windows.
+        /// </summary>
+        public static void RunModal(Action action, Action<Form> script)
+        {
+            Answering(action, script);
+        }
+
         private static readonly HashSet<Form> s_answered = new HashSet<Form>();
 
         /// <summary>

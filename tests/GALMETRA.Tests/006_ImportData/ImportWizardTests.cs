@@ -8,20 +8,24 @@ using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.ImportChemicalData;
+using GALMETRA.DataManagement.Core.Units;
+using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ImportData;
+using GALMETRA.DataManagement.ImportData.Interfaces;
 using Xunit;
 
 namespace GALMETRA.Tests.ImportData
 {
     /// <summary>
     /// Moves a FormWizard on: each step shown is given once to its script, then Next is pressed
-    /// (posted, so that the windows Next opens are handed over too). Other windows go to the dialog
-    /// script, or are recorded and closed.
+    /// (posted, so that the windows Next opens are handed over too); a step that Next does not
+    /// leave ends the run. Other windows are recorded and closed.
     /// </summary>
     internal sealed class WizardDriver
     {
         private readonly Dictionary<Type, Action<WizardUserControl>> m_steps;
         private readonly HashSet<WizardUserControl> m_done = new HashSet<WizardUserControl>();
+        private bool m_posted;
         public readonly List<string> Steps = new List<string>();
         public readonly List<string> Dialogs = new List<string>();
         public readonly List<ValidationLog> Logs = new List<ValidationLog>();
@@ -36,8 +40,16 @@ namespace GALMETRA.Tests.ImportData
             if (form is FormWizard wizard)
             {
                 WizardUserControl step = All(wizard).OfType<WizardUserControl>().FirstOrDefault(c => c.Visible);
-                if (step == null || !m_done.Add(step))
+                if (step == null || m_posted)
                 {
+                    return;
+                }
+                if (!m_done.Add(step))
+                {
+                    // Next has run and the step is still shown: the run ends here.
+                    Steps.Add("stuck at " + step.GetType().Name);
+                    m_posted = true;
+                    wizard.BeginInvoke(new MethodInvoker(wizard.Close));
                     return;
                 }
                 Steps.Add(step.GetType().Name);
@@ -45,19 +57,43 @@ namespace GALMETRA.Tests.ImportData
                 {
                     script(step);
                 }
-                wizard.BeginInvoke(new MethodInvoker(() => typeof(FormWizard).GetMethod("ButtonNext_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, new object[] { null, EventArgs.Empty })));
+                m_posted = true;
+                wizard.BeginInvoke(new MethodInvoker(() =>
+                {
+                    typeof(FormWizard).GetMethod("ButtonNext_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, new object[] { null, EventArgs.Empty });
+                    m_posted = false;
+                }));
                 return;
             }
             if (form is FormShowLogBox logBox)
             {
-                // The problems are accepted with the choices the log offers first.
                 Logs.AddRange(logBox.ValidationLogs);
-                logBox.DialogResult = DialogResult.OK;
-                logBox.Close();
+                Continue(logBox, Answers);
                 return;
             }
             Dialogs.Add(ImportProject.MessageText(form));
             form.Close();
+        }
+
+        /// <summary>
+        /// The choices made in the validation log, by the kind of question.
+        /// </summary>
+        public readonly Dictionary<ValidationLogActionRequiredType, ValidationUserSelection> Answers = new Dictionary<ValidationLogActionRequiredType, ValidationUserSelection>();
+
+        /// <summary>
+        /// Leaves the validation log with Continue, the given choices made, when it lets the user
+        /// go on, else with Cancel.
+        /// </summary>
+        public static void Continue(FormShowLogBox logBox, Dictionary<ValidationLogActionRequiredType, ValidationUserSelection> answers = null)
+        {
+            foreach (ValidationLog log in logBox.ValidationLogs.Where(l => answers != null && answers.ContainsKey(l.ValidationLogResultActionRequiredType)))
+            {
+                log.ValidationUserSelection = answers[log.ValidationLogResultActionRequiredType];
+            }
+            // The state the list gives the button once its choices are made.
+            typeof(FormShowLogBox).GetMethod("SetContinueButtonState", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(logBox, null);
+            Button go = Find<Button>(logBox, "buttonContinue");
+            (go.Enabled ? go : Find<Button>(logBox, "buttonCancel")).PerformClick();
         }
 
         public static T Find<T>(Control root, string name) where T : Control
@@ -81,9 +117,28 @@ namespace GALMETRA.Tests.ImportData
     public class ImportWizardTests
     {
         /// <summary>
+        /// The station table mapped by name; X and Y, in the project's length unit, given in
+        /// that unit, as picked in the source unit lists.
+        /// </summary>
+        private static void MapStations(DataMappingView view)
+        {
+            Table station = BaseServices.TemplateService.Template.GetTableByName("station");
+            view.AddParentAndTableTabs(station.Alias, null);
+            var importer = (IDataImport)typeof(DataMappingView).GetField("_importer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            foreach (DataRow row in importer.DataMapping.MappingTables[station.Alias].Rows)
+            {
+                Field field = station.GetFieldByAlias(row["colDestination"].ToString());
+                if (field.IsStationXorY() && field.UnitId > 0)
+                {
+                    row["colSourceUnit"] = UnitManager.GetUnitItem(field.UnitId).ShortName;
+                }
+            }
+        }
+
+        /// <summary>
         /// The shell's Import Data, General Data command on a csv of stations: the comma delimiter
-        /// picked, the station table mapped by name, the station whose X is not a number reported as
-        /// one without coordinates and imported without them, all in one run.
+        /// picked, the station table mapped by name with the unit of X and Y; the station whose X
+        /// is not a number reported and its row rejected, the others imported, in one run.
         /// </summary>
         [Fact]
         public void GeneralImportWizardImportsStationsFromTheShellCommand()
@@ -96,18 +151,20 @@ namespace GALMETRA.Tests.ImportData
                 var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
                 {
                     { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(csv); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
-                    { typeof(DataMappingView), s => ((DataMappingView)s).AddParentAndTableTabs(BaseServices.TemplateService.Template.GetTableByName("station").Alias, null) },
+                    { typeof(DataMappingView), s => MapStations((DataMappingView)s) },
                 });
+                driver.Answers.Add(ValidationLogActionRequiredType.RemoveSourceTableRowsWithErrors, ValidationUserSelection.Reject);
 
                 ImportProject.RunModal(ImportProject.ImportCommand("General Data..."), driver.Tick);
 
                 Assert.Equal(new[] { "DataSourceView", "DataMappingView", "ImportExecutionView" }, driver.Steps);
                 Assert.Empty(driver.Dialogs);
-                // X "abc" is no number: the station is reported as one without coordinates.
+                // X "abc" is no number: the row is reported, then rejected.
                 ValidationLog log = Assert.Single(driver.Logs);
-                Assert.Contains(log.ValidationData.Rows.Cast<DataRow>(), r => r.ItemArray.Contains("MW-3"));
+                Assert.Equal(ValidationLogActionRequiredType.RemoveSourceTableRowsWithErrors, log.ValidationLogResultActionRequiredType);
+                Assert.Equal("MW-3", Assert.Single(log.ValidationData.Rows.Cast<DataRow>())["Name"]);
                 DataTable stations = CoreServices.Data.General.GetTableData("station");
-                Assert.Equal(new[] { "MW-1 1.5", "MW-2 3", "MW-3 " }, stations.Rows.Cast<DataRow>().Select(r => r["Name"] + " " + r["X"]));
+                Assert.Equal(new[] { "MW-1 1.5 2.5", "MW-2 3 4" }, stations.Rows.Cast<DataRow>().Select(r => r["Name"] + " " + r["X"] + " " + r["Y"]));
             }
         }
     }

@@ -97,10 +97,9 @@ namespace GALMETRA.Tests.EDDLoader
                 }
                 if (form is FormShowLogBox logBox)
                 {
-                    // Questions left open are answered with the choices the log offers first.
+                    // The choices the loader made for the questions stand.
                     grid.AddRange(logBox.ValidationLogs.Select(l => "question " + l.ValidationIssue + ": " + l.ValidationLogDescription));
-                    logBox.DialogResult = DialogResult.OK;
-                    logBox.Close();
+                    WizardDriver.Continue(logBox);
                     return;
                 }
                 if (form is ImportPreview preview)
