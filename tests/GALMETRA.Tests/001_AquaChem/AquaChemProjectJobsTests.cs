@@ -151,6 +151,49 @@ namespace GALMETRA.Tests.AquaChem
         }
 
         [Fact]
+        public void EveryModuleOfTheCatalogLoads()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                string log = File.ReadAllText(GALMETRA.Common.Logger.LogFilePath);
+                foreach (string module in new AquaChemProduct().ProfileCatalog)
+                    Assert.Contains("Loading module " + module, log);
+                Assert.DoesNotContain("Failed to load module", log);
+            }
+        }
+
+        [Fact]
+        public void CloneProjectOpensACopyOfTheProjectBesideTheCloneFile()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                // The first open of a new SQLite project leaves the copy its upgrade started from (.bak).
+                Assert.NotEmpty(Directory.GetFiles(Path.Combine(shell.Folder, "Wells"), "*.bak"));
+                string clone = Path.Combine(shell.Folder, "Wells copy.zip");
+                string restoredFrom = null;
+                shell.Handle = (form, ticks) =>
+                {
+                    if (ticks < 2) return false;
+                    if (form.GetType().Name == "CloneProjectForm")
+                        ProductShell.Field<TextBox>(form, "textBoxFile").Text = clone;
+                    else if (form is OpenFromBackupForm restore)
+                        restoredFrom = restore.BackupFilePath;
+                    else
+                        return false;
+                    ProductShell.Click(form.AcceptButton);
+                    return true;
+                };
+                shell.Command("Clone Project").PerformClick();
+
+                Assert.True(clone == restoredFrom, shell.Seen);
+                Assert.True(CoreServices.Project.ProjectIsOpened, shell.Seen);
+                Assert.Equal(Path.Combine(shell.Folder, "Wells copy"), CoreServices.Project.CurrentProject.ProjectFolderPath);
+                Assert.Equal(Path.Combine(shell.Folder, "Wells copy"), CoreServices.Project.CurrentProject.DataSource);
+            }
+        }
+
+        [Fact]
         public void ABackupRestoredIntoAnotherFolderOpensItsOwnDatabase()
         {
             using (var shell = new ProductShell(new AquaChemProduct()))

@@ -59,7 +59,7 @@ namespace GALMETRA.Tests
             if (ticks < 2) return true;
             if (form.GetType().Name == "MessageBoxForm")
             {
-                Button yes = Controls(form).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes);
+                Button yes = Controls(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
                 if (yes == null) return false;
                 Click(yes);
                 return true;

@@ -81,11 +81,8 @@ namespace GALMETRA.DataManagement.Projection.Design
             if (coordinateSystem == null) return;
             if (comboBoxType.Items.Count == 0) FillTypes();
             SelectItem(comboBoxType, (CoordinateType t) => t == coordinateSystem.CoordinateType);
-            if (!SelectItem(comboBoxSystem, (ICoordinateSystem cs) => cs.Id == coordinateSystem.Id))
-            {
-                comboBoxSystem.Items.Add(new Item<ICoordinateSystem>(coordinateSystem, coordinateSystem.Name));
-                comboBoxSystem.SelectedIndex = comboBoxSystem.Items.Count - 1;
-            }
+            // The system shown is the one given (callers compare the selection with it).
+            Show(comboBoxSystem, coordinateSystem, (ICoordinateSystem cs) => cs.Id == coordinateSystem.Id, coordinateSystem.Name);
             SelectUnit(coordinateSystem.Unit);
         }
 
@@ -181,11 +178,26 @@ namespace GALMETRA.DataManagement.Projection.Design
         private void SelectUnit(IUnitItem unit)
         {
             if (unit == null) return;
-            if (!SelectItem(comboBoxUnit, (IUnitItem u) => u.UnitId == unit.UnitId))
+            Show(comboBoxUnit, unit, (IUnitItem u) => u.UnitId == unit.UnitId, unit.Name);
+        }
+
+        /// <summary>
+        /// Selects the given value, in the place of the item that matches it or else added last.
+        /// </summary>
+        private static void Show<T>(ComboBox comboBox, T value, Func<T, bool> match, string text)
+        {
+            var item = new Item<T>(value, text);
+            for (int i = 0; i < comboBox.Items.Count; i++)
             {
-                comboBoxUnit.Items.Add(new Item<IUnitItem>(unit, unit.Name));
-                comboBoxUnit.SelectedIndex = comboBoxUnit.Items.Count - 1;
+                if (comboBox.Items[i] is Item<T> existing && match(existing.Value))
+                {
+                    comboBox.Items[i] = item;
+                    comboBox.SelectedIndex = i;
+                    return;
+                }
             }
+            comboBox.Items.Add(item);
+            comboBox.SelectedIndex = comboBox.Items.Count - 1;
         }
 
         private static IUnitItem DefaultUnit(CoordinateType type)

@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.AquaChem;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Services;
+using Xunit;
+
+namespace GALMETRA.Tests.ProjectManager
+{
+    /// <summary>
+    /// The settings dialogs of the AquaChem shell, with the pages its modules add.
+    /// </summary>
+    public class SettingsJobsTests
+    {
+        /// <summary>Notes the pages of a settings dialog and closes it with OK.</summary>
+        private static System.Func<Form, int, bool> OkSettings(string typeName, List<string> pages)
+        {
+            return (form, ticks) =>
+            {
+                if (form.GetType().Name != typeName) return false;
+                if (ticks != 3) return true;
+                pages.AddRange(ProductShell.Field<ListBox>(form, "listBoxPages").Items.Cast<Control>().Select(c => c.Text));
+                ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
+                return true;
+            };
+        }
+
+        [Fact]
+        public void ProjectSettingsShowsTheGeneralPageAndThePagesModulesAddAndSaves()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                var pages = new List<string>();
+                shell.Handle = OkSettings("ProjectSettings", pages);
+
+                shell.Command("Project Settings").PerformClick();
+
+                Assert.Equal("General", pages.First());
+                Assert.True(pages.Count > 1, string.Join(", ", pages) + "\n" + shell.Seen);
+                Assert.DoesNotContain(shell.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
+            }
+        }
+
+        [Fact]
+        public void ProgramSettingsShowsItsPagesAndThePagesModulesAddAndSaves()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                var pages = new List<string>();
+                shell.Handle = OkSettings("ProgramSettings", pages);
+
+                shell.Command("Program Settings").PerformClick();
+
+                Assert.Equal(new[] { "General", "Help", "Start Page", "Templates" }, pages.Take(4));
+                Assert.True(pages.Contains("Modules"), string.Join(", ", pages) + "\n" + shell.Seen);
+                Assert.DoesNotContain(shell.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
+            }
+        }
+    }
+}
