@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.AquaChem;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Controls;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.ProjectManager.ProjectTree;
+using Infragistics.Win.UltraWinTree;
+using Xunit;
+
+namespace GALMETRA.Tests.ProjectManager
+{
+    public class ProjectTreeJobsTests
+    {
+        private static UltraTree Tree()
+        {
+            Control panel = ProductShell.Field<Control>(ShellForm.Instance, "panelTree");
+            return ProductShell.Controls(panel).OfType<ProjectTreeControl>().Single().UltraTree;
+        }
+
+        private static IEnumerable<UltraTreeNode> Nodes(TreeNodesCollection nodes) => nodes.Cast<UltraTreeNode>();
+
+        /// <summary>Right-clicks the node and clicks the command of that name in its menu.</summary>
+        private static void Command(UltraTreeNode node, string name)
+        {
+            ContextMenuStrip menu = ((IActivable)node.Tag).GetContextMenu();
+            ToolStripItem item = menu.Items.Cast<ToolStripItem>().FirstOrDefault(i => (i.Name ?? "").Trim() == name);
+            Assert.True(item != null, node.Text + ": " + string.Join(", ", menu.Items.Cast<ToolStripItem>().Select(i => i.Text)));
+            item.PerformClick();
+        }
+
+        [Fact]
+        public void TheStartPageOpensFromTheViewMenuWithTheRecentProjects()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                shell.Command("Start Page").PerformClick();
+
+                Form tab = ShellForm.Instance.MdiChildren.SingleOrDefault(f => f.Name == "StartPage");
+                Assert.True(tab != null, shell.Seen);
+                var page = ProductShell.Controls(tab).OfType<GALMETRA.DataManagement.ProjectManager.StartPage>().Single();
+                // The page lists a project as it opens.
+                string file = shell.NewProject("Wells");
+                CoreServices.Project.OpenProjectFile(file);
+                var recent = ProductShell.Field<FlowLayoutPanel>(page, "flowLayoutPanelHistory").Controls.OfType<Button>();
+                Assert.Contains(recent, b => file.Equals(b.Tag));
+                Assert.DoesNotContain(shell.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
+            }
+        }
+
+        [Fact]
+        public void AnOpenProjectShowsTheModulesRootNodesAndTheirFolderCommandsWork()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                string name = "Site A";
+                shell.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name != "InputBox" || ticks < 2) return false;
+                    ProductShell.Field<TextBox>(form, "textBoxInput").Text = name;
+                    ProductShell.Click(form.AcceptButton);
+                    return true;
+                };
+                Assert.DoesNotContain(Nodes(Tree().Nodes), n => n.Visible);
+
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+
+                var roots = Nodes(Tree().Nodes).Where(n => n.Visible).Select(n => n.Text).ToList();
+                Assert.Equal(new[] { "R Scripts", "Plot collections", "Office Reports" }, roots);
+                UltraTreeNode plots = Nodes(Tree().Nodes).First(n => n.Text == "Plot collections");
+
+                Command(plots, "newFolderToolStripMenuItem");
+                UltraTreeNode folder = Nodes(plots.Nodes).Single();
+                Assert.Equal("Site A", folder.Text);
+
+                name = "Site B";
+                Command(folder, "renameFolderToolStripMenuItem");
+                Assert.Equal("Site B", Nodes(plots.Nodes).Single().Text);
+
+                Command(Nodes(plots.Nodes).Single(), "deleteFolderToolStripMenuItem");
+                Assert.Empty(Nodes(plots.Nodes));
+                Assert.Empty(BaseServices.Folders.GetFolderList((int)ModuleId.Plot));
+            }
+        }
+    }
+}
