@@ -66,8 +66,11 @@ namespace GALMETRA.Tests.ProjectManager
 
                 CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
 
-                var roots = Nodes(Tree().Nodes).Where(n => n.Visible).Select(n => n.Text).ToList();
-                Assert.Equal(new[] { "R Scripts", "Plot collections", "Office Reports" }, roots);
+                // Every module's root shows once a project is open (those of the statistics, plot
+                // and report modules among them).
+                var roots = Nodes(Tree().Nodes).ToList();
+                Assert.All(roots, n => Assert.True(n.Visible, n.Text));
+                Assert.Subset(new HashSet<string>(roots.Select(n => n.Text)), new HashSet<string> { "R Scripts", "Plot collections", "Office Reports" });
                 UltraTreeNode plots = Nodes(Tree().Nodes).First(n => n.Text == "Plot collections");
 
                 Command(plots, "newFolderToolStripMenuItem");
