@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -125,6 +126,35 @@ namespace GALMETRA.Tests.AquaChem
                 Assert.Equal(300, CoreServices.Data.Projects.GetCoordinateSystemUnitId());
                 // The project's view came with it: opening asks nothing.
                 Assert.DoesNotContain(shell.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
+            }
+        }
+
+        [Fact]
+        public void TheWizardsProjectPageKeepsTheFolderBoxClearOfItsBrowseButton()
+        {
+            // The wizard's step panel had no size of its own, so a page went into a 200-pixel panel
+            // first: Mono's anchoring squeezed the folder box below nothing there and it came back
+            // too wide, over the Browse button.
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                var pages = new List<string>();
+                Rectangle box = Rectangle.Empty, browse = Rectangle.Empty;
+                var fill = NewProjectWizard("Site B", Path.Combine(shell.Folder, "Site B"), pages);
+                shell.Handle = (form, tick) =>
+                {
+                    foreach (var step in ProductShell.Controls(form).OfType<ProjectDetailsView>().Where(c => c.Visible && c.Created))
+                    {
+                        box = ProductShell.Field<TextBox>(step, "textBoxProjectLocation").Bounds;
+                        browse = ProductShell.Field<Button>(step, "buttonBrowse").Bounds;
+                    }
+                    return fill(form, tick);
+                };
+
+                shell.Command("New Project").PerformClick();
+
+                Assert.Contains("ProjectDetailsView", pages);
+                Assert.False(box.IsEmpty);
+                Assert.True(box.Right < browse.Left, box + " runs into " + browse);
             }
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -92,10 +93,21 @@ namespace GALMETRA.Tests.ZALNEVEX
 
                 Assert.True(File.Exists(backup), shell.Seen);
 
-                // Restoring is SQL Server's own restore: its dialog opens, and is left.
-                shell.Handle = (form, ticks) => false;
+                // Restoring is SQL Server's own restore: its dialog opens, laid out and worded,
+                // and is left.
+                Rectangle box = Rectangle.Empty, browse = Rectangle.Empty;
+                shell.Handle = (form, ticks) =>
+                {
+                    if (form is OpenFromBackup dialog)
+                    {
+                        box = ProductShell.Field<TextBox>(dialog, "textBoxBackupFile").Bounds;
+                        browse = ProductShell.Field<Button>(dialog, "buttonBrowseBackup").Bounds;
+                    }
+                    return false;
+                };
                 shell.Command("Restore Database from Backup").PerformClick();
-                Assert.Contains(shell.Dialogs.Texts, t => t.StartsWith("OpenFromBackup"));
+                Assert.Contains(shell.Dialogs.Texts, t => t.StartsWith("OpenFromBackup 'Restore Project from Backup'") && t.Contains("Database backup file:"));
+                Assert.True(box.Width > 100 && box.Right < browse.Left, box + " / " + browse);
             }
         }
     }

@@ -18,7 +18,7 @@ namespace GALMETRA.DataManagement.Projection.Design
         private const int LengthCategoryId = 3;
         private const int AngleCategoryId = 26;
 
-        private readonly TableLayoutPanel layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, AutoSize = true };
+        private readonly TableLayoutPanel layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 3 };
         private readonly ComboBox comboBoxType = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
         private readonly ComboBox comboBoxSystem = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
         private readonly ComboBox comboBoxUnit = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
@@ -32,6 +32,7 @@ namespace GALMETRA.DataManagement.Projection.Design
         {
             layout.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
             layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            for (int row = 0; row < 3; row++) layout.RowStyles.Add(new RowStyle(SizeType.Absolute, 28));
             AddRow("Type", comboBoxType);
             AddRow("Coordinate system", comboBoxSystem);
             AddRow("Unit", comboBoxUnit);
