@@ -120,7 +120,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             m_loadedSet = set;
             DataTable table = set == null ? new DataTable() : (m_samples.GetSampleData(set) ?? new DataTable());
             string filter = StationListService.BuildRowFilter(m_conditions);
-            if (!string.IsNullOrEmpty(filter))
+            if (!string.IsNullOrEmpty(filter) && table.Columns.Count > 0)
             {
                 table = new DataView(table) { RowFilter = filter }.ToTable();
             }

@@ -12,6 +12,7 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using Xunit;
+using KnownFields = GALMETRA.DataManagement.Core.Data.KnownFields;
 
 namespace GALMETRA.Tests.Chemistry
 {
@@ -191,6 +192,52 @@ namespace GALMETRA.Tests.Chemistry
                 Assert.Equal("Fe", result.Additions["Iron"].Master.Name);
                 Assert.Equal("Toluene", result.Additions["Tolune"].Master.Name);
                 Assert.Equal(2, result.Additions.Count);
+            }
+        }
+
+        [Fact]
+        public void SampleListShowsTheActiveSetPageByPageAndItsSelectionWraps()
+        {
+            // The active set's stations are shown in project coordinates: the catalogs' projection module.
+            using (var project = new ChemistryProject("SampleList", "GALMETRA.DataManagement.DotSpatialProjection.dll"))
+            {
+                int savedPageSize = GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.HghMaximumRecordsToLoad;
+                GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.HghMaximumRecordsToLoad = 5;
+                try
+                {
+                    IStationGroup all = ChemistryServices.Samples.CreateStaticSampleSet("All", null);
+                    ChemistryServices.Samples.AddSamplesToSet(all, project.SampleIds);
+                    ChemistryServices.Samples.SetActiveSampleSet(all);
+                    ISampleListService list = ChemistryServices.SampleList;
+                    string[] Shown() => list.Data.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()).ToArray();
+
+                    // Twelve samples, five a page.
+                    list.ReloadList();
+                    Assert.Equal(3, list.TotalPages);
+                    Assert.Equal(new[] { "S1", "S2", "S3", "S4", "S5" }, Shown());
+                    Assert.True(list.GoToLastPage());
+                    Assert.Equal(new[] { "S11", "S12" }, Shown());
+                    Assert.False(list.GoToNextPage());
+                    Assert.Equal(3, list.CurrentPage);
+
+                    // The next sample after the last is the first, shown on its page.
+                    list.SelectLastSample();
+                    Assert.Equal("S12", ChemistryServices.Samples.SelectedSamples.Single().Name);
+                    list.SelectNextSample();
+                    Assert.Equal("S1", ChemistryServices.Samples.SelectedSamples.Single().Name);
+                    Assert.Equal(1, list.CurrentPage);
+                    list.SelectPreviousSample();
+                    Assert.Equal("S12", ChemistryServices.Samples.SelectedSamples.Single().Name);
+
+                    // A condition on the list: the samples whose name starts with S1.
+                    list.ReloadList(new List<WhereCondition> { new WhereCondition(KnownFields.Sample.Name, "LIKE", "S1%", "AND") });
+                    Assert.Equal(1, list.TotalPages);
+                    Assert.Equal(new[] { "S1", "S10", "S11", "S12" }, Shown());
+                }
+                finally
+                {
+                    GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.HghMaximumRecordsToLoad = savedPageSize;
+                }
             }
         }
     }
