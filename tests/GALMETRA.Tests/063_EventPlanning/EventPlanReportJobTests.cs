@@ -65,7 +65,7 @@ namespace GALMETRA.Tests.EventPlanning
                         EventPlannerJobTests.Click(f, "buttonCancel");
                         return true;
                     });
-                    ModalScript.Find<ToolStrip>(view).Items["toolStripButtonManageEvents"].PerformClick();
+                    QueryBuilderJobTests.FindControl<ToolStrip>(view).Items["toolStripButtonManageEvents"].PerformClick();
 
                     string docx = Directory.GetFiles(Path.Combine(project.Folder, "Event Plan Folder"), "Autumn round_*.docx").OrderBy(f => f).Last();
                     var values = ContentControls(docx);

@@ -79,12 +79,12 @@ namespace GALMETRA.Tests.EventPlanning
                         // in its dialog, and the export question is answered.
                         script.On("FormEventPlanExportOptions", f => { Click(f, "buttonOK"); return true; });
                         script.On("AppointmentDialog", f => { script.Press(schedule.Value); ((IButtonControl)f.AcceptButton).PerformClick(); return true; });
-                        ModalScript.Find<ToolStrip>(s).Items["buttonNew"].PerformClick();
+                        QueryBuilderJobTests.FindControl<ToolStrip>(s).Items["buttonNew"].PerformClick();
                     },
                 });
             }
             script.On("FormWizard", Wizard(steps, "PlanPreviewView"));
-            ModalScript.Find<ToolStrip>(view).Items["toolStripButtonPlanning"].PerformClick();
+            QueryBuilderJobTests.FindControl<ToolStrip>(view).Items["toolStripButtonPlanning"].PerformClick();
         }
 
         [Fact]

@@ -128,23 +128,6 @@ namespace GALMETRA.Tests.EventPlanning
             return null;
         }
 
-        public static T Find<T>(Control root) where T : Control
-        {
-            foreach (Control child in root.Controls)
-            {
-                if (child is T found)
-                {
-                    return found;
-                }
-                T inner = Find<T>(child);
-                if (inner != null)
-                {
-                    return inner;
-                }
-            }
-            return null;
-        }
-
         public void Dispose()
         {
             m_timer.Dispose();

@@ -138,5 +138,52 @@ namespace GALMETRA.Tests.OnlineSharing
                 Assert.Empty(QueryBuilderJobTests.TreeItems(Node));
             }
         }
+
+        // The web server destination: the site is built in the temporary folder, then the upload
+        // through SSH.NET fails to connect to this machine's closed port with its error.
+        [Fact]
+        public void APublishToAWebServerThatDoesNotAnswerEndsInItsConnectionError()
+        {
+            using (var script = new ModalScript())
+            using (var project = new ModuleProject("OnlineSharingFtp", "GALMETRA.DataManagement.OnlineSharing.dll"))
+            {
+                project.Dialogs.Dispose();
+                new ServiceOverride<IExportService>(CoreServices.Export)
+                {
+                    Answers = { ["OnlineSharingScriptsZipSource"] = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OnlineSharing.zip") }
+                }.Install("Export");
+                int step = 0;
+                script.On("FormExportOnlineSharing", f =>
+                {
+                    if (step++ == 0)
+                    {
+                        script.On("FormPublish", p =>
+                        {
+                            ModalScript.Find<RadioButton>(p, "radioButtonPublisFtp").Checked = true;
+                            ModalScript.Find<TextBox>(p, "textBoxFTPSite").Text = "127.0.0.1";
+                            ModalScript.Find<TextBox>(p, "textBoxPort").Text = "1";
+                            ModalScript.Find<TextBox>(p, "textBoxUserName").Text = "field";
+                            ModalScript.Find<TextBox>(p, "textBoxPassword").Text = "secret";
+                            ModalScript.Find<TextBox>(p, "textBoxWebURL").Text = "http://127.0.0.1/";
+                            ModalScript.Find<TextBox>(p, "textBoxWebLinkFolder").Text = "/survey";
+                            ModalScript.Find<Button>(p, "btnOK").PerformClick();
+                            return true;
+                        });
+                        ModalScript.Find<Button>(f, "buttonPublish").PerformClick();
+                        return false;
+                    }
+                    if (Publishing(f) || Application.OpenForms.Cast<Form>().Any(o => o.Modal && o != f && o.Visible))
+                    {
+                        return false;
+                    }
+                    ModalScript.Find<Button>(f, "buttonCancel").PerformClick();
+                    return true;
+                });
+                MenuItem("Online Sharing").PerformClick();
+
+                Assert.Contains(script.Seen, s => s.Contains("refused"));
+                Assert.True(File.Exists(Path.Combine(CoreServices.Export.OnlineSharingTemporaryFolder, "index.html")));
+            }
+        }
     }
 }
