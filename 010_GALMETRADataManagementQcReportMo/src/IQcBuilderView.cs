@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GALMETRA.DataManagement.Chemistry.Services;
-using GALMETRA.DataManagement.Core.Module.Config;
 using Newtonsoft.Json.Linq;
 
 namespace GALMETRA.DataManagement.QcReportModule

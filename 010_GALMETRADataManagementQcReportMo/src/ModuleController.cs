@@ -1,7 +1,6 @@
 using System;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.Models;
 using GALMETRA.DataManagement.Core.Services;
 
 namespace GALMETRA.DataManagement.QcReportModule

@@ -11,6 +11,7 @@ using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using Newtonsoft.Json.Linq;
+using ColumnStyle = System.Windows.Forms.ColumnStyle;
 
 namespace GALMETRA.DataManagement.QcReportModule
 {
@@ -71,7 +72,7 @@ namespace GALMETRA.DataManagement.QcReportModule
             Dock = DockStyle.Fill,
             Enabled = false,
             IncludeStationGroups = true,
-            SampleSetType = SampleSetTypes.Both
+            SampleSetType = SampleSetTypes.All
         };
 
         private readonly UltraGrid _grid = new UltraGrid { Dock = DockStyle.Fill };
@@ -675,7 +676,7 @@ namespace GALMETRA.DataManagement.QcReportModule
             try
             {
                 // A negative set id is treated the same as the current selection.
-                if (selection.Source == QcSampleSource.Current || selection.SampleSetId < 0)
+                if (selection.Source == QcSampleSource.CurrentSelection || selection.SampleSetId < 0)
                 {
                     _pickedSetId = -1;
                     _srcCurrent.Checked = true;

@@ -28,8 +28,8 @@ namespace GALMETRA.DataManagement.QcReportModule
             // run.
             double? sumAnions = ToNull(Calculations.SumOfAnions(A, ConcentrationUnits.meqPerL, out string note));
             double? sumCations = ToNull(Calculations.SumOfCations(A, ConcentrationUnits.meqPerL, out note));
-            double? electroneutrality = ToNull(Calculations.Electroneutrality(A, ref note));
-            double? calcTds = ToNull(Calculations.TotalDissolvedSolids(A, ConcentrationUnits.mgPerL, ref note));
+            double? electroneutrality = ToNull(Calculations.Electroneutrality(A, out note));
+            double? calcTds = ToNull(Calculations.TotalDissolvedSolids(A, ConcentrationUnits.mgPerL, out note));
             double? measTds = Conc(KnownParameters.TDS, ConcentrationUnits.mgPerL);
             // Conductivity is taken in its stored unit without conversion. The TDS/Conductivity
             // and Conductivity/Cation ranges are compared against this raw number.
@@ -181,7 +181,7 @@ namespace GALMETRA.DataManagement.QcReportModule
         public static IReadOnlyList<IParameter> MajorIonParams { get; } = new IParameter[]
         { KnownParameters.Na, KnownParameters.K, KnownParameters.Ca, KnownParameters.Mg,
           KnownParameters.Cl, KnownParameters.SO4,
-          KnownParameters.GetParameter("KEY_NO3", ParameterType.Normal), KnownParameters.HCO3 }
+          KnownParameters.GetParameter("KEY_NO3", ParameterType.Measured), KnownParameters.HCO3 }
             .Where(p => p != null).ToList();
 
         /// <summary>All native ion ratios.</summary>

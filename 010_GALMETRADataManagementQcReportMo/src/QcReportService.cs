@@ -8,6 +8,8 @@ using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
+using KnownFields = GALMETRA.DataManagement.Chemistry.Data.KnownFields;
+using KnownTables = GALMETRA.DataManagement.Chemistry.Data.KnownTables;
 
 namespace GALMETRA.DataManagement.QcReportModule
 {
@@ -192,7 +194,7 @@ namespace GALMETRA.DataManagement.QcReportModule
         }
 
         private static IParameter ResolveBr()
-            => KnownParameters.GetParameter(QcBrOptionalKey, ParameterType.Analysis) ?? KnownParameters.FindParameter("Br");
+            => KnownParameters.GetParameter(QcBrOptionalKey, ParameterType.Measured) ?? KnownParameters.FindParameter("Br");
 
         // An unset analysis date (DateTime.MinValue) is treated as unknown.
         private static DateTime? ToNullable(DateTime d) => d > DateTime.MinValue ? d : (DateTime?) null;

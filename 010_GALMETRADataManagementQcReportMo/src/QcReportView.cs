@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Chemistry.Services;
-using GALMETRA.DataManagement.QcReportModule.Preview;
 
 namespace GALMETRA.DataManagement.QcReportModule
 {

@@ -13,6 +13,7 @@ using GALMETRA.DataManagement.Infrastructure.Interface;
 using GALMETRA.DataManagement.Infrastructure.Interface.Interfaces;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
 using GALMETRA.DataManagement.QcReportModule.Properties;
+using Module = GALMETRA.DataManagement.Core.AnonymousUsageAPI.Module;
 
 namespace GALMETRA.DataManagement.QcReportModule
 {

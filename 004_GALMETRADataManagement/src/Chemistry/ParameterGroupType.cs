@@ -28,6 +28,13 @@ namespace GALMETRA.DataManagement.Chemistry
         /// </summary>
         EventPlanGroup = 4096,
         /// <summary>
+        /// The sample, station and result fields (the sample-side columns a report may show), each
+        /// a group of its own, outside All.
+        /// </summary>
+        Sample = 8192,
+        Station = 16384,
+        Result = 32768,
+        /// <summary>
         /// Check for All with equality: a value that holds only some of the bits is not All.
         /// </summary>
         All = AllParameters | Measured | Calculated | User | Cations | Anions | Ions | Required | Standards | Analyzed | UserCalculated | Modeled

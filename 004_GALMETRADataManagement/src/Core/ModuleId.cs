@@ -27,6 +27,7 @@ namespace GALMETRA.DataManagement.Core
         ReportSettings,
         Simulations,
         Import,
-        TrendTest
+        TrendTest,
+        QcReportModule
     }
 }

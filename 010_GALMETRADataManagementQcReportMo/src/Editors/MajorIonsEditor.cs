@@ -12,7 +12,7 @@ namespace GALMETRA.DataManagement.QcReportModule.Editors
         /// The defaults are the field-value parameters of the catalog's major ions.
         /// </summary>
         private static readonly IReadOnlyList<QcParameterRef> s_defaults =
-            QcReportCatalog.MajorIonParams.Select(p => QcParameterRef.Of(p.InternalName, ParameterType.FieldValue)).ToList();
+            QcReportCatalog.MajorIonParams.Select(p => QcParameterRef.Of(p.InternalName, ParameterType.Measured)).ToList();
 
         protected override IReadOnlyList<QcParameterRef> Defaults => s_defaults;
 

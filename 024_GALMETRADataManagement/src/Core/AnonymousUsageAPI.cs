@@ -140,6 +140,8 @@ namespace GALMETRA.DataManagement.Core
             PHREEQCi,
             [Description("Exceedence Report")]
             ExceedenceReport,
+            [Description("QC Report")]
+            QcReport,
             [Description("Water Quality Data")]
             WaterQualityData,
 

@@ -532,6 +532,20 @@ namespace GALMETRA.DataManagement.Chemistry.Services
                 }
             }
 
+            // The sample, station and result fields, each as one group.
+            if (groups.HasFlag(ParameterGroupType.Sample))
+            {
+                parameterGroups.Add(this.FieldParametersGroup(ParameterGroupType.Sample, "Sample fields", -20, this.GetSampleParameters));
+            }
+            if (groups.HasFlag(ParameterGroupType.Station))
+            {
+                parameterGroups.Add(this.FieldParametersGroup(ParameterGroupType.Station, "Station fields", -21, this.GetStationParameters));
+            }
+            if (groups.HasFlag(ParameterGroupType.Result))
+            {
+                parameterGroups.Add(this.FieldParametersGroup(ParameterGroupType.Result, "Result fields", -22, this.GetResultParameters));
+            }
+
             // DO NOT REMOVE THIS, put this one as the last item. Otherwise it will show up
             // in alphabetical order (tested).
             if (groups.HasFlag(ParameterGroupType.AllParameters))
@@ -540,6 +554,14 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             }
 
             return parameterGroups;
+        }
+
+        private ParameterGroup FieldParametersGroup(ParameterGroupType type, string name, int id, Func<IList<IParameter>> parameters)
+        {
+            ParameterGroup group = new ParameterGroup { Id = id, GroupType = type, GroupName = name };
+            group.ReloadAction = () => group.ParameterCollection = new BindingList<IParameter>(parameters());
+            group.ReloadParameterCollection();
+            return group;
         }
 
         private ParameterGroup DataRowToParameterGroup(DataRow row)

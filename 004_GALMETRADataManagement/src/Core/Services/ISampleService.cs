@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Services;
@@ -48,6 +49,11 @@ namespace GALMETRA.DataManagement.Core.Services
         /// Which fields hold the QC type and duplicate id can be changed at run time through these
         /// getters and setters.
         /// </summary>
+        /// <summary>
+        /// The sample's analysis date; DateTime.MinValue when it has none.
+        /// </summary>
+        DateTime GetAnalysisDate(int sampleId);
+
         Field GetQCTypeField();
 
         void SetQCTypeField(Field field);

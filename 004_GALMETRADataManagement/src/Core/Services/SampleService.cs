@@ -372,6 +372,21 @@ namespace GALMETRA.DataManagement.Core.Services
             return sampleList;
         }
 
+        /// <summary>
+        /// The sample's analysis date (the sample table's AnalysisDate column); DateTime.MinValue
+        /// when the table has no such column or the sample has no date.
+        /// </summary>
+        public DateTime GetAnalysisDate(int sampleId)
+        {
+            Field field = KnownTables.Sample.GetFieldByName("AnalysisDate");
+            if (field == null)
+                return DateTime.MinValue;
+            var dt = ExecuteDataTable(Query.Select(field).Where(Condition.Equal(KnownFields.Sample.Id, sampleId)));
+            if (dt.Rows.Count == 0 || dt.Rows[0][0] == DBNull.Value)
+                return DateTime.MinValue;
+            return Convert.ToDateTime(dt.Rows[0][0]);
+        }
+
         public Field GetQCTypeField()
         {
             return _qcTypeField;

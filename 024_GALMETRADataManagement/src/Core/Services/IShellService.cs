@@ -29,6 +29,10 @@ namespace GALMETRA.DataManagement.Core.Services
         void AddViewMenuItem(ToolStripMenuItem button);
         void AddMenuItem(ToolStripMenuItem menuItem);
         /// <summary>
+        /// Puts menuItem into the main menu named menuText, after the item named afterItemText.
+        /// </summary>
+        void AddMenuItemToMenu(string menuText, ToolStripMenuItem menuItem, string afterItemText);
+        /// <summary>
         /// Returns the button so it can be passed to RemoveModuleButton later.
         /// </summary>
         ToolStripButton AddModuleButton(ModuleIdentity module);

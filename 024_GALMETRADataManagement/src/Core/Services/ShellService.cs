@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
 using System.Drawing;
@@ -131,6 +132,23 @@ namespace GALMETRA.DataManagement.Core.Services
         public void AddMenuItem(ToolStripMenuItem menuItem)
         {
             Shell.MainMenuStrip.Items.Add(menuItem);
+        }
+
+        /// <summary>
+        /// Adds a menu item into the main menu named menuText, right after its item named
+        /// afterItemText (at the end when there is none). Names are compared without their '&amp;'.
+        /// </summary>
+        public void AddMenuItemToMenu(string menuText, ToolStripMenuItem menuItem, string afterItemText)
+        {
+            ToolStripMenuItem menu = Shell.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
+                .FirstOrDefault(m => m.Text.Replace("&", "") == menuText);
+            if (menu == null)
+            {
+                return;
+            }
+            ToolStripItem after = menu.DropDownItems.Cast<ToolStripItem>()
+                .FirstOrDefault(i => i.Text != null && i.Text.Replace("&", "") == afterItemText);
+            menu.DropDownItems.Insert(after == null ? menu.DropDownItems.Count : menu.DropDownItems.IndexOf(after) + 1, menuItem);
         }
 
         /// <summary>

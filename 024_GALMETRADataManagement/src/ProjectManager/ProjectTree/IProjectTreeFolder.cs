@@ -7,7 +7,7 @@ namespace GALMETRA.DataManagement.ProjectManager.ProjectTree
     /// A folder node of the project tree (a module's root node or one of its folders), holding
     /// items of type <typeparamref name="T"/> and sub-folders.
     /// </summary>
-    public interface IProjectTreeFolder<T> : IProjectTreeItem<IFolder>
+    public interface IProjectTreeFolder<T> : IProjectTreeItem<IFolder>, IExpandableCollapsible
     {
         List<IProjectTreeFolder<T>> Folders { get; }
 
