@@ -810,8 +810,9 @@ namespace GALMETRA.DataManagement.TrendAnalysis.Views
             }
           }
 
-          // The parameter is looked up by its display name as a sample parameter.
-          var dbParam = KnownParameters.GetParameter(parameter, ParameterType.Sample);
+          // The parameter is looked up by its display name as a measured parameter, the kind the
+          // test's parameter picker offers.
+          var dbParam = KnownParameters.GetParameter(parameter, ParameterType.Measured);
           newPlot.DataSettings.Parameters[1].Parameters = new List<IParameter> { dbParam };
           newPlot.DataSettings.Parameters[1].Label = dbParam.Name;
           newPlot.DataSettings.Parameters[1].Parameter = dbParam.Name;

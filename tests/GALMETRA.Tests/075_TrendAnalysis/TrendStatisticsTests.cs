@@ -3,8 +3,6 @@ using Xunit;
 
 namespace GALMETRA.Tests.TrendAnalysis
 {
-    // The Mann-Kendall probabilities use System.Web.DataVisualization's normal distribution,
-    // which Mono does not ship, so only Sen's slope runs here.
     public class TrendStatisticsTests
     {
         [Fact]
