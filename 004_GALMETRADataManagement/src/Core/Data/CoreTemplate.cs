@@ -194,6 +194,14 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(reportSettings, "Type", DataType.String, 100);
             Add(reportSettings, "Data", DataType.String, 0);
 
+            // Maps of the map viewer: each map's layers and view as JSON in Data (MapManager's Structure.Map).
+            var map = NewTable(template, "Map", "id");
+            Reference(map, "Project", projects);
+            Add(map, "Name", DataType.String, 255);
+            Add(map, "FolderID", DataType.Integer);
+            Add(map, "Data", DataType.String, 0);
+            Add(map, "Version", DataType.Integer);
+
             // Plots (013's PlotService): collections, their plots, the default plot of each type
             // and the themes; each Data column holds the JSON of the matching Serialize method.
             var plotCollection = NewTable(template, "SYS_PlotCollection", "Id");
