@@ -119,7 +119,7 @@ namespace GALMETRA.DataManagement.AquiferTestModule
                     Process.Start(proc);
 
                   // The usage event is sent only after the process start returns without throwing.
-                  AnonymousUsageAPI.SendUserAction("AquiferTest", "Opened");
+                  AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.AquiferTest, "Opened");
                 }
             }
             catch (Exception ex)

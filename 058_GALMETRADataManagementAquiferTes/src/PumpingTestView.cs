@@ -19,6 +19,7 @@ using GALMETRA.DataManagement.Core.Services;
 
 using GALMETRA.DataManagement.Core.WinForms.Query;
 using GALMETRA.DataManagement.Data;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace GALMETRA.DataManagement.AquiferTestModule
 {
@@ -563,7 +564,7 @@ namespace GALMETRA.DataManagement.AquiferTestModule
                     if (m_allQueryDataList[i].Xml != null)
                     {
                         m_allValueLists.Add(GenerateValueList(
-                            _presenter.GetColumnNamesListFromType(m_allQueryDataList[i].Xml, DataType.Name)));
+                            _presenter.GetColumnNamesListFromType(m_allQueryDataList[i].Xml, DataType.String)));
 
                         // Query columns can be x coord
                         m_allValueLists.Add(GenerateValueList(
@@ -571,7 +572,7 @@ namespace GALMETRA.DataManagement.AquiferTestModule
           
                         // Query columns can be start time or end time
                         m_allValueLists.Add(GenerateValueList(
-                            _presenter.GetColumnNamesListFromType(m_allQueryDataList[i].Xml, DataType.StartTime)));
+                            _presenter.GetColumnNamesListFromType(m_allQueryDataList[i].Xml, DataType.DateTime)));
 
                         // Query columns can be discharge
                         m_allValueLists.Add(GenerateValueList(

@@ -232,9 +232,9 @@ namespace GALMETRA.DataManagement.AquiferTestModule
                     Field field = table.GetFieldByName(querySelectItem.OriginalField);
                     if (field != null)
                     {
-                        // When dtNumber is requested, integer and real fields also match.
+                        // When Double is requested, integer and single fields also match.
                         if (field.DataType.Equals(type)
-                            || (type == DataType.dtNumber && (field.DataType == DataType.dtInteger || field.DataType == DataType.dtReal)))
+                            || (type == DataType.Double && (field.DataType == DataType.Integer || field.DataType == DataType.Single)))
                         {
                             columnNames.Add(querySelectItem.Alias);
                         }

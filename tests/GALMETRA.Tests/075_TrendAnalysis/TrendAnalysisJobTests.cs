@@ -110,7 +110,9 @@ namespace GALMETRA.Tests.TrendAnalysis
                     // The trend lines over the station's samples, in a new plot window.
                     results.Rows[0].Activate();
                     toolStrip.Items["buttonPlot"].PerformClick();
-                    var plotView = ShellForm.Instance.MdiChildren.SelectMany(f => f.Controls.OfType<PlotView>()).Single();
+                    var plotViews = ShellForm.Instance.MdiChildren.SelectMany(f => f.Controls.OfType<PlotView>()).ToList();
+                    Assert.True(plotViews.Count == 1, shell.Dialogs.All);
+                    var plotView = plotViews[0];
                     var plot = ProductShell.Field<IPlotCollection>(plotView, "m_collection").Plots.Single();
                     Assert.Equal("MW-1 - Nitrate", plot.Title);
                     Assert.True(plot.Lines.Count == 2, shell.Dialogs.All);
@@ -122,7 +124,9 @@ namespace GALMETRA.Tests.TrendAnalysis
                     }
 
                     toolStrip.Items["buttonSave"].PerformClick();
-                    var saved = ChemicalServices.TrendTest.GetAllTrendTests().Single();
+                    var tests = ChemicalServices.TrendTest.GetAllTrendTests();
+                    Assert.True(tests.Count == 1, shell.Dialogs.All);
+                    var saved = tests[0];
                     Assert.Equal(new[] { station }, saved.Data.StationIds);
 
                     shell.Dialogs.MessageAnswer = DialogResult.Yes;
