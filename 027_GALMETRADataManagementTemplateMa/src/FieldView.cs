@@ -6,18 +6,18 @@ using System.Linq;
 using System.Windows.Forms;
 
 using GALMETRA.Common;
-using GALMETRA.Common.Forms.KISS;
+
 using GALMETRA.DataManagement.DomainModel.Interface;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Data.Util;
+
 using GALMETRA.DataManagement.Infrastructure.Library;
-using GALMETRA.DataManagement.Infrastructure.Library.UtilDisplayFormat;
-using GALMETRA.DataManagement.Infrastructure.WinForms.Resources;
+using static GALMETRA.DataManagement.Infrastructure.Library.UtilDisplayFormat;
+
 using GALMETRA.DataManagement.Interface;
 using GALMETRA.DataManagement.ListEditorModule;
-using GALMETRA.DataManagement.Presenter;
+
 
 namespace GALMETRA.DataManagement.TemplateManager
 {
@@ -223,7 +223,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
                 using( Form frm = new Form() )
                 {
-                    if ( comboBoxListTypes.SelectedIndex == Convert.ToInt16(ListType.Default))
+                    if ( comboBoxListTypes.SelectedIndex == Convert.ToInt16(ListType.Generic))
                     {
                         m_listEditor = new GALMETRA.DataManagement.ListEditorModule.ListEditorView(BaseServices.Lists,
                             BaseServices.TemplateService);
@@ -338,7 +338,7 @@ namespace GALMETRA.DataManagement.TemplateManager
                 ListType listT = (ListType)this.comboBoxListTypes.SelectedItem;
                 switch (listT)
                 {
-                    case ListType.Default:
+                    case ListType.Generic:
                         // Switching to the default type drops any list already assigned, so a soil
                         // list is not kept under the default type; closing stays blocked until a
                         // list is picked in the editor.

@@ -115,7 +115,7 @@ namespace GALMETRA.DataManagement.TemplateManager
             // A string, bool or date/time field that already has a unit keeps the unit controls
             // enabled. Without this its existing unit could not be changed or cleared.
             if ((View.Field.UnitId > 0 && View.Field.DataType == DataType.String) ||
-                (View.Field.UnitId > 0 && View.Field.DataType == DataType.Bool) ||
+                (View.Field.UnitId > 0 && View.Field.DataType == DataType.Boolean) ||
                 (View.Field.UnitId > 0 && View.Field.DataType.IsDateAndOrTime()))
             {
                 return true;
@@ -156,7 +156,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
             if (View.Field.IsStationXorY())
             {
-                result = ProjectService.GetCoordinateType() != CoordinateType.Local;
+                result = ProjectService.GetCoordinateType() != CoordinateType.NonEarth;
             }
 
             return result;
@@ -168,7 +168,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
             if (View.Field.IsStationXorY())
             {
-                result = ProjectService.GetCoordinateType() == CoordinateType.Local;
+                result = ProjectService.GetCoordinateType() == CoordinateType.NonEarth;
             }
 
             return result;
@@ -213,7 +213,7 @@ namespace GALMETRA.DataManagement.TemplateManager
         public void UpdateFieldExposedStatus(bool exposed)
         {
             // Show mode is read-only, and a missing field has nothing to update.
-            if (View.Field == null || View.ViewMode == ViewMode.Show)
+            if (View.Field == null || View.ViewMode == ViewMode.Load)
             {
                 return;
             }
@@ -229,7 +229,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
         public void UpdateFieldRequiredStatus(bool required)
         {
-            if (View.Field == null || View.ViewMode == ViewMode.Show)
+            if (View.Field == null || View.ViewMode == ViewMode.Load)
             {
                 return;
             }
@@ -353,7 +353,7 @@ namespace GALMETRA.DataManagement.TemplateManager
         {
             errorMessage = string.Empty;
 
-            if (View.ViewMode == ViewMode.Show)
+            if (View.ViewMode == ViewMode.Load)
             {
                 return true;
             }
@@ -398,7 +398,7 @@ namespace GALMETRA.DataManagement.TemplateManager
         {
             errorMessage = string.Empty;
 
-            if (View.ViewMode == ViewMode.Show)
+            if (View.ViewMode == ViewMode.Load)
             {
                 return true;
             }
@@ -489,7 +489,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
         public void RenameField(string name)
         {
-            if (View.ViewMode == ViewMode.Show)
+            if (View.ViewMode == ViewMode.Load)
             {
                 return;
             }
@@ -499,7 +499,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
         public void UpdateDisplayFormat(string displayFormat)
         {
-            if (View.ViewMode == ViewMode.Show)
+            if (View.ViewMode == ViewMode.Load)
             {
                 return;
             }
@@ -510,7 +510,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
         public void UpdateFieldDescription(string description)
         {
-            if (View.ViewMode == ViewMode.Show)
+            if (View.ViewMode == ViewMode.Load)
             {
                 return;
             }
@@ -521,7 +521,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
         public void UpdateFieldList(int? list)
         {
-            if (View.ViewMode == ViewMode.Show)
+            if (View.ViewMode == ViewMode.Load)
             {
                 return;
             }
@@ -530,19 +530,13 @@ namespace GALMETRA.DataManagement.TemplateManager
 
             // Choosing a template list changes only the current view. Any other list type is
             // written to the field in all views.
-            if (View.SelectedListType == ListType.SpeciesTemplateList || View.SelectedListType == ListType.TemplateList)
-            {
-                TemplateService.UpdateFieldListIdForCurrentView(View.Field);
-            }
-            else
-            {
-                TemplateService.UpdateFieldListIdInAllViews(View.Field);
-            }
+            // This version's list types (generic, soil, chemical) hold no template lists.
+            TemplateService.UpdateFieldListIdInAllViews(View.Field);
         }
 
         public void UpdateFieldListStyle(ListStyle listStyle)
         {
-            if (View.ViewMode == ViewMode.Show)
+            if (View.ViewMode == ViewMode.Load)
             {
                 return;
             }
@@ -553,7 +547,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
         public void UpdateFieldDefaultValue(string defaultValue)
         {
-            if (View.ViewMode == ViewMode.Show)
+            if (View.ViewMode == ViewMode.Load)
             {
                 return;
             }
@@ -565,7 +559,7 @@ namespace GALMETRA.DataManagement.TemplateManager
         public void UpdateFieldUnit(int unitID, bool forceUpdate = false)
         {
             // forceUpdate lets VerifyUnit fix station coordinate units even in Show mode.
-            if (View.ViewMode == ViewMode.Show && !forceUpdate)
+            if (View.ViewMode == ViewMode.Load && !forceUpdate)
             {
                 return;
             }
@@ -575,7 +569,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
         public void UpdateFieldAlias(string alias)
         {
-            if (View.ViewMode == ViewMode.Show)
+            if (View.ViewMode == ViewMode.Load)
             {
                 return;
             }
@@ -586,7 +580,7 @@ namespace GALMETRA.DataManagement.TemplateManager
         public void UpdateFieldDataType(DataType type, int size)
         {
             // Nothing is sent to the service when both type and size are unchanged.
-            if (View.ViewMode == ViewMode.Show || (type == View.Field.DataType && size == View.Field.Size))
+            if (View.ViewMode == ViewMode.Load || (type == View.Field.DataType && size == View.Field.Size))
             {
                 return;
             }
@@ -613,7 +607,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
         public void UpdateFieldNullable(bool nullable)
         {
-            if (View.ViewMode == ViewMode.Show)
+            if (View.ViewMode == ViewMode.Load)
             {
                 return;
             }
@@ -636,7 +630,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
         public void UpdateHyperlink(bool isHyperlink)
         {
-            if (View.ViewMode == ViewMode.Show)
+            if (View.ViewMode == ViewMode.Load)
             {
                 return;
             }

@@ -2,10 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.Infragistics;
+using Infragistics;
 using GALMETRA.DataManagement.TemplateManager.Properties;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.Services.BaseServices;
+using static GALMETRA.DataManagement.Core.Services.BaseServices;
 using GALMETRA.Common;
 
 namespace GALMETRA.DataManagement.TemplateManager {
@@ -140,7 +140,7 @@ namespace GALMETRA.DataManagement.TemplateManager {
         /// </summary>
         public void UpdateTableExposedStatus(bool exposed)
         {
-            if (View.Table == null || View.ViewMode == ViewMode.Create)
+            if (View.Table == null || View.ViewMode == ViewMode.Insert)
             {
                 return;
             }
@@ -158,7 +158,7 @@ namespace GALMETRA.DataManagement.TemplateManager {
         /// </summary>
         public void UpdateTableRequiredStatus(bool required)
         {
-            if (View.Table == null || View.ViewMode == ViewMode.Create)
+            if (View.Table == null || View.ViewMode == ViewMode.Insert)
             {
                 return;
             }

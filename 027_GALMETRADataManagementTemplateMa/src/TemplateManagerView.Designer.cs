@@ -141,11 +141,11 @@ namespace GALMETRA.DataManagement.TemplateManager
             // templateTreeView
             // 
             this.templateTreeView.AllowDragAndDrop = true;
-            this.templateTreeView.CheckBoxStyle = GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.CheckBox;
+            this.templateTreeView.CheckBoxStyle = GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.All;
             this.templateTreeView.ContextMenuStrip = this.contextMenuStripTree;
             resources.ApplyResources(this.templateTreeView, "templateTreeView");
             this.templateTreeView.DynamicSearch = false;
-            this.templateTreeView.InitialCheckBoxState = GALMETRA.DataManagement.Data.Design.TemplateTreeView.InitialCheckState.Visible;
+            this.templateTreeView.InitialCheckBoxState = GALMETRA.DataManagement.Data.Design.TemplateTreeView.InitialCheckState.ComponentIsVisible;
             this.templateTreeView.Name = "templateTreeView";
             this.templateTreeView.ShowInvisibleNodes = true;
             this.templateTreeView.ShowUnexposedNodes = false;

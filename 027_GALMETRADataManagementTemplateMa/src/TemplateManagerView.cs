@@ -75,7 +75,7 @@ namespace GALMETRA.DataManagement.TemplateManager
             // The check box is hidden for the product whose short name is "AQC".
             checkBoxHideFromQueryBuilder.Visible = !Product.CurrentProduct.ShortName.Equals("AQC");
 
-            AnonymousUsageAPI.SendUserAction(Module.Template, "Open", null);
+            AnonymousUsageAPI.SendUserAction(Module.TemplateManager, "Open", null);
         }
 
         /// <summary>
@@ -811,7 +811,7 @@ namespace GALMETRA.DataManagement.TemplateManager
                 // Closing is cancelled if any of the three editors declines. The unhidden fields
                 // are handed to GridSettings in either case.
                 if (m_categoryView.CanCloseView() && m_tableView.CanCloseView() && m_fieldView.CanCloseView())
-                    AnonymousUsageAPI.SendUserAction(Module.Template, "Close", null);
+                    AnonymousUsageAPI.SendUserAction(Module.TemplateManager, "Close", null);
                 else e.Cancel = true;
                 
                 GridSettings.UnhiddenFields = m_unhiddenFields;

@@ -427,7 +427,7 @@ namespace GALMETRA.DataManagement.TemplateManager
             field.DefaultValue = defaultValue;
             // Only Number fields may be identity fields. For every other type the request is
             // ignored.
-            if (type != DataType.Number)
+            if (type != DataType.Integer)
             {
                 field.Identity = false;
             }
@@ -551,7 +551,7 @@ namespace GALMETRA.DataManagement.TemplateManager
             var conditions = new List<Condition>();
             conditions.Add(Condition.NotNull(field));
             // For text fields an empty string does not count as data. Nulls never count.
-            if (field.DataType == DataType.Text)
+            if (field.DataType == DataType.String)
             {
                 conditions.Add(Condition.NotEqual(field, ""));
             }

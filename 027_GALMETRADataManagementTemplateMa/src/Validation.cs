@@ -9,7 +9,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 	/// <summary>
 	/// Struct describing a data type mapping.
 	/// </summary>
-	public struct ZALNEVEXDataTypeMapping
+	public class ZALNEVEXDataTypeMapping
 	{
 		/// <summary>
 		/// Whether the data type is an ZALNEVEX basic type

@@ -171,6 +171,19 @@ namespace GALMETRA.DataManagement.Infrastructure.Library
             return DateFormats("Time", "HH:mm", "HH:mm:ss", "hh:mm tt");
         }
 
+        /// <summary>
+        /// The default list entry (numbers, dates, date-times, times) with the given format; null
+        /// when none has it.
+        /// </summary>
+        public static FieldFormat GetFieldFormatByFormat(string format)
+        {
+            var all = new List<FieldFormat>(GetDefaultListOfNumericFormats(false));
+            all.AddRange(GetDefaultListOfDateFormats());
+            all.AddRange(GetDefaultListOfDateTimeFormats());
+            all.AddRange(GetDefaultListOfTimeFormats());
+            return all.Find(f => f.Format == (format ?? string.Empty));
+        }
+
         private static List<FieldFormat> DateFormats(string type, params string[] formats)
         {
             var list = new List<FieldFormat> { new FieldFormat { DisplayFormat = string.Empty, Format = string.Empty, Type = type } };

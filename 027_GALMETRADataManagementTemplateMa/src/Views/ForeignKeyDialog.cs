@@ -8,10 +8,12 @@ using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.Services.BaseServices;
+using static GALMETRA.DataManagement.Core.Services.BaseServices;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.TemplateManager.Properties;
-using GALMETRA.Infragistics;
+using Resources = GALMETRA.DataManagement.TemplateManager.Properties.Resources;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
+using Infragistics;
 
 namespace GALMETRA.DataManagement.TemplateManager.Views
 {
@@ -116,8 +118,8 @@ namespace GALMETRA.DataManagement.TemplateManager.Views
 
             // The key is built only after the shared-parent check has passed or been overridden.
             var fk = new ForeignKey(this.ChildTable, parentTable);
-            fk.OnDelete = (ConstraintRule)comboBoxDeleteRule.SelectedValue;
-            fk.OnUpdate = (ConstraintRule)comboBoxUpdateRule.SelectedValue;
+            fk.CascadeOnDelete = (ConstraintRule)comboBoxDeleteRule.SelectedValue == ConstraintRule.Cascade;
+            fk.CascadeOnUpdate = (ConstraintRule)comboBoxUpdateRule.SelectedValue == ConstraintRule.Cascade;
 
             // get rows from columns grid
             foreach (UltraGridRow rowView in ultraGridColumns.Rows)
@@ -193,7 +195,7 @@ namespace GALMETRA.DataManagement.TemplateManager.Views
 
             ultraGridColumns.DataSource = m_foreignKeyFields;
             ultraGridColumns.Enabled = true;
-            ultraGridColumns.DisplayLayout.Bands[0].Columns[0].ValueList = GALMETRA.Infragistics.UltraGridHelper.GetDropdownItems(selectedParent.Fields, "Alias");
+            ultraGridColumns.DisplayLayout.Bands[0].Columns[0].ValueList = Infragistics.UltraGridHelper.GetDropdownItems(selectedParent.Fields, "Alias");
         }
 
         private List<Table> GetCandidateParentTables()
@@ -255,11 +257,11 @@ namespace GALMETRA.DataManagement.TemplateManager.Views
                 // SetAsParentTable supplies it later.
                 if (this.comboBoxParentTable.SelectedIndex >= 0)
                 {
-                    e.Layout.Bands[0].Columns[0].ValueList = GALMETRA.Infragistics.UltraGridHelper.GetDropdownItems((this.comboBoxParentTable.SelectedItem as Table).Fields, "Alias");
+                    e.Layout.Bands[0].Columns[0].ValueList = Infragistics.UltraGridHelper.GetDropdownItems((this.comboBoxParentTable.SelectedItem as Table).Fields, "Alias");
                 }
 
                 e.Layout.Bands[0].Columns[1].Style = ColumnStyle.DropDownList;
-                e.Layout.Bands[0].Columns[1].ValueList = GALMETRA.Infragistics.UltraGridHelper.GetDropdownItems(this.ChildTable.Fields, "Alias");
+                e.Layout.Bands[0].Columns[1].ValueList = Infragistics.UltraGridHelper.GetDropdownItems(this.ChildTable.Fields, "Alias");
             }
             catch (Exception ex)
             {

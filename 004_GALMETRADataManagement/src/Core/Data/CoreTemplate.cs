@@ -331,6 +331,21 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(timeSeriesTemplate, "Name", DataType.String, 100);
             Add(timeSeriesTemplate, "Template", DataType.String, 0);
 
+            // The lab quality control (069): the project's QC templates (XML) and the reference
+            // methods with their detection limits and holding times, as QAQCSQLRunner writes them.
+            var qaqcTemplate = NewTable(template, "QAQCTemplate", "ID");
+            Reference(qaqcTemplate, "Project", projects);
+            Add(qaqcTemplate, "Name", DataType.String, 255);
+            Add(qaqcTemplate, "type", DataType.Integer);
+            Add(qaqcTemplate, "template", DataType.String, 0);
+
+            var referenceMethod = NewTable(template, "REF_Method", null);
+            referenceMethod.SetPrimaryKey(Add(referenceMethod, "ID", DataType.Integer));
+            Add(referenceMethod, "MethodName", DataType.String, 255);
+            Add(referenceMethod, "ChemicalName", DataType.String, 255);
+            Add(referenceMethod, "MDL", DataType.String, 50);
+            Add(referenceMethod, "HoldingTime", DataType.String, 50);
+
             if (chemistryAvailable)
                 AddChemistryTables(template, projects, station, parameter);
 

@@ -1,0 +1,66 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.TemplateManager;
+using Xunit;
+
+namespace GALMETRA.Tests.TemplateManager
+{
+    public class TemplateManagerTests
+    {
+        /// <summary>
+        /// The template manager is a library nothing in the program opens: as its example, it is
+        /// opened on the open project's template, a table and a field are added through its own
+        /// dialogs and the template is saved to a file.
+        /// </summary>
+        [Fact]
+        public void TheTemplateManagerAddsATableAndAFieldAndSavesTheTemplate()
+        {
+            using (var shell = new ProductShell(new TestProduct("TemplateManagerJob", new string[0], "SQLite")))
+            {
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                string file = Path.Combine(shell.Folder, "wells.tmpl");
+                shell.Handle = (form, ticks) =>
+                {
+                    if (ticks < 3) return form is FormAddTable || form is AddNewFieldForm || form is ExportTemplateForm;
+                    if (form is FormAddTable addTable && ticks == 3)
+                    {
+                        ProductShell.Controls(form).OfType<TextBox>().First().Text = "Pumps";
+                        ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text == "OK"));
+                        return true;
+                    }
+                    if (form is AddNewFieldForm && ticks == 3)
+                    {
+                        ProductShell.Controls(form).OfType<TextBox>().First().Text = "Rate";
+                        ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text == "OK"));
+                        return true;
+                    }
+                    if (form is ExportTemplateForm export && ticks == 3)
+                    {
+                        export.FileName = file;
+                        ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text == "Save"));
+                        return true;
+                    }
+                    return ticks < 6 && !(form.GetType().Name == "MessageBoxForm");
+                };
+                using (var view = new TemplateManagerView(BaseServices.TemplateService, BaseServices.TemplateService.GetTemplateSaveOptions()))
+                {
+                    view.Show();
+                    Application.DoEvents();
+                    var tree = ProductShell.Field<GALMETRA.DataManagement.Data.Design.TemplateTreeView>(view, "templateTreeView");
+                    ProductShell.Field<ToolStripButton>(view, "toolStripButtonAddTable").PerformClick();
+                    Assert.True(CoreServices.Data.General.TableExists("Pumps"), shell.Seen);
+
+                    tree.SelectTable(BaseServices.TemplateService.GetTableByName("Pumps"), false);
+                    ProductShell.Field<ToolStripButton>(view, "toolStripButtonAddField").PerformClick();
+                    Assert.True(CoreServices.Data.General.GetTableData("Pumps").Columns.Contains("Rate"), shell.Seen);
+
+                    ProductShell.Field<ToolStripButton>(view, "toolStripButtonSaveAs").PerformClick();
+                    Assert.True(File.Exists(file), shell.Seen);
+                    view.Close();
+                }
+            }
+        }
+    }
+}
