@@ -100,7 +100,7 @@ namespace GALMETRA.DataManagement.ImportData
                 {
                     comboBoxUnitColumn.Items.Clear();
                     comboBoxUnitColumn.Items.Add(Resources.None);
-                    comboBoxUnitColumn.Items.AddRange(m_presenter.GetSourceFieldNames().ToArray());
+                    comboBoxUnitColumn.Items.AddRange(m_presenter.GetSourceFieldNames().Where(n => !string.IsNullOrEmpty(n)).ToArray());
                     comboBoxUnitColumn.SelectedIndex = 0;
                     AddParentAndTableTabs(KnownTables.SampleAnalysis.Alias, null);
                 }
@@ -176,6 +176,12 @@ namespace GALMETRA.DataManagement.ImportData
                 m_presenter.CreateMappedTables();
                 if (m_presenter.IsSampleAnalysisTableMapped)
                 {
+                    // Parameters tab never opened: the source's parameter names matched as it
+                    // would match them.
+                    if (m_parameterMappings.Mappings.Count == 0 && tabControlMappings.TabPages.ContainsKey(PARAMETERS_TAB))
+                    {
+                        RefreshParameterMappings(tabControlMappings.TabPages[PARAMETERS_TAB].Controls.OfType<UltraGrid>().First());
+                    }
                     ((IDataMappingSampleAnalysis)_importer.DataMapping).UpdateMappedTableWithParameterId(m_parameterMappings.Mappings);
                 }
 

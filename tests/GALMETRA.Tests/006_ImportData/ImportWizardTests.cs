@@ -12,6 +12,8 @@ using GALMETRA.DataManagement.Core.Units;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ImportData;
 using GALMETRA.DataManagement.ImportData.Interfaces;
+using GALMETRA.DataManagement.ImportData.Views;
+using GALMETRA.DataManagement.Data.Design;
 using Xunit;
 
 namespace GALMETRA.Tests.ImportData
@@ -35,6 +37,30 @@ namespace GALMETRA.Tests.ImportData
             m_steps = steps;
         }
 
+        /// <summary>
+        /// Set by a step script that has posted work of its own (which may open windows); Next
+        /// waits until it is cleared.
+        /// </summary>
+        public bool Hold;
+
+        /// <summary>
+        /// Handles a window other than the wizard and the validation log; false leaves it to be
+        /// recorded and closed.
+        /// </summary>
+        public Func<Form, bool> Dialog;
+
+        private WizardUserControl m_held;
+
+        private void PostNext(FormWizard wizard)
+        {
+            m_posted = true;
+            wizard.BeginInvoke(new MethodInvoker(() =>
+            {
+                typeof(FormWizard).GetMethod("ButtonNext_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, new object[] { null, EventArgs.Empty });
+                m_posted = false;
+            }));
+        }
+
         public void Tick(Form form)
         {
             if (form is FormWizard wizard)
@@ -42,6 +68,15 @@ namespace GALMETRA.Tests.ImportData
                 WizardUserControl step = All(wizard).OfType<WizardUserControl>().FirstOrDefault(c => c.Visible);
                 if (step == null || m_posted)
                 {
+                    return;
+                }
+                if (m_held == step)
+                {
+                    if (!Hold)
+                    {
+                        m_held = null;
+                        PostNext(wizard);
+                    }
                     return;
                 }
                 if (!m_done.Add(step))
@@ -57,12 +92,16 @@ namespace GALMETRA.Tests.ImportData
                 {
                     script(step);
                 }
-                m_posted = true;
-                wizard.BeginInvoke(new MethodInvoker(() =>
+                if (Hold)
                 {
-                    typeof(FormWizard).GetMethod("ButtonNext_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, new object[] { null, EventArgs.Empty });
-                    m_posted = false;
-                }));
+                    m_held = step;
+                    return;
+                }
+                PostNext(wizard);
+                return;
+            }
+            if (Dialog != null && Dialog(form))
+            {
                 return;
             }
             if (form is FormShowLogBox logBox)
@@ -165,6 +204,145 @@ namespace GALMETRA.Tests.ImportData
                 Assert.Equal("MW-3", Assert.Single(log.ValidationData.Rows.Cast<DataRow>())["Name"]);
                 DataTable stations = CoreServices.Data.General.GetTableData("station");
                 Assert.Equal(new[] { "MW-1 1.5 2.5", "MW-2 3 4" }, stations.Rows.Cast<DataRow>().Select(r => r["Name"] + " " + r["X"] + " " + r["Y"]));
+            }
+        }
+
+        /// <summary>
+        /// The shell's Import Data, Images command: two pictures named after stations, put by
+        /// station name into the station table's image field picked from the template.
+        /// </summary>
+        [Fact]
+        public void ImagesNamedAfterStationsGoIntoTheStationImageField()
+        {
+            using (var project = new ImportProject(template => template.GetTableByName("station").AddNewField("Photo", DataManagement.Data.DataType.Image)))
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                foreach (var (id, name) in new[] { ("1", "MW-1"), ("2", "MW-2") })
+                {
+                    CoreServices.Data.General.InsertDataIntoDB("station", new[] { "id", "name" }, new[] { id, name });
+                    CoreServices.Data.General.InsertDataIntoDB("pstation", new[] { "ID", "SID", "prj_sys" }, new[] { CoreServices.Project.CurrentProject.Id.ToString(), id, CoreServices.Project.CurrentProject.Id.ToString() });
+                }
+                var files = new List<string>();
+                foreach (var (name, color) in new[] { ("MW-1", System.Drawing.Color.Red), ("MW-2", System.Drawing.Color.Blue) })
+                {
+                    string file = Path.Combine(project.Folder, name + ".png");
+                    using (var bitmap = new System.Drawing.Bitmap(4, 3))
+                    {
+                        using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                        {
+                            g.Clear(color);
+                        }
+                        bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                    files.Add(file);
+                }
+                Field photo = BaseServices.TemplateService.Template.GetTableByName("station").GetFieldByName("Photo");
+                WizardDriver driver = null;
+                driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
+                {
+                    { typeof(SelectImages), s => WizardDriver.Find<ListBox>(s, "listBoxFiles").Items.AddRange(files.ToArray()) },
+                    { typeof(ConfigureImages), s =>
+                        {
+                            ((ConfigureImages)s).IsImportUsingStationName = true;
+                            driver.Hold = true;
+                            s.BeginInvoke(new MethodInvoker(() =>
+                            {
+                                typeof(ConfigureImages).GetMethod("ButtonSelectField_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s, new object[] { null, EventArgs.Empty });
+                                driver.Hold = false;
+                            }));
+                        } },
+                });
+                driver.Dialog = form =>
+                {
+                    if (!(form is SelectTemplateObjectForm picker))
+                    {
+                        return false;
+                    }
+                    WizardDriver.All(picker).OfType<TemplateTreeView>().Single().SelectField(photo);
+                    picker.BeginInvoke(new MethodInvoker(WizardDriver.Find<Button>(picker, "buttonOK").PerformClick));
+                    return true;
+                };
+
+                ImportProject.RunModal(ImportProject.ImportCommand("Images..."), driver.Tick);
+
+                Assert.Equal(new[] { "SelectImages", "ConfigureImages" }, driver.Steps);
+                Assert.Contains("Image successfully Imported", Assert.Single(driver.Dialogs));
+                DataTable stations = CoreServices.Data.General.GetTableData("station");
+                var colors = stations.Rows.Cast<DataRow>().ToDictionary(r => (string)r["Name"], r =>
+                {
+                    using (var image = new System.Drawing.Bitmap(new MemoryStream((byte[])r["Photo"])))
+                    {
+                        return image.GetPixel(1, 1).ToArgb();
+                    }
+                });
+                Assert.Equal(System.Drawing.Color.Red.ToArgb(), colors["MW-1"]);
+                Assert.Equal(System.Drawing.Color.Blue.ToArgb(), colors["MW-2"]);
+            }
+        }
+
+        private static IEnumerable<string> Rows(string table, params string[] columns)
+        {
+            return CoreServices.Data.General.GetTableData(table).Rows.Cast<DataRow>().Select(r => string.Join(" ", columns.Select(c => r[c]))).OrderBy(r => r);
+        }
+
+        /// <summary>
+        /// Maps the given source columns to fields of the tables' mapping tabs, as picked in their
+        /// source lists.
+        /// </summary>
+        private static void MapColumns(DataMappingView view, Dictionary<string, Dictionary<string, string>> tables)
+        {
+            var importer = (IDataImport)typeof(DataMappingView).GetField("_importer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            foreach (var table in tables)
+            {
+                string alias = BaseServices.TemplateService.Template.GetTableByName(table.Key).Alias;
+                foreach (DataRow row in importer.DataMapping.MappingTables[alias].Rows)
+                {
+                    Field field = BaseServices.TemplateService.Template.GetTableByName(table.Key).GetFieldByAlias(row["colDestination"].ToString());
+                    row["colSource"] = table.Value.TryGetValue(field.Name, out string source) ? source : "";
+                }
+            }
+        }
+
+        /// <summary>
+        /// The shell's Import Data, Import Samples command on a csv of analysed values with their
+        /// units: samples and their stations added, each value under the project parameter its
+        /// name matches (the parameters tab left as matched), the symbol step passed with the
+        /// default symbols (a new project has no active symbol group).
+        /// </summary>
+        [Fact]
+        public void SamplesImportAddsSamplesAndTheirValues()
+        {
+            using (var project = new ImportProject())
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                ChemicalServices.Parameters.CreateNewMeasuredParameter("Ca", "Ca", null, null, null, null, null, null, null, null);
+                ChemicalServices.Parameters.CreateNewMeasuredParameter("Mg", "Mg", null, null, null, null, null, null, null, null);
+                string csv = Path.Combine(project.Folder, "samples.csv");
+                File.WriteAllLines(csv, new[] { "Station,Sample,Date,Parameter,Value,Unit", "MW-1,S1,2024-01-02,Ca,10,mg/L", "MW-1,S1,2024-01-02,Mg,1.5,mg/L", "MW-2,S2,2024-01-03,Ca,12,mg/L" });
+                var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
+                {
+                    { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(csv); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
+                    { typeof(DataMappingView), s =>
+                        {
+                            MapColumns((DataMappingView)s, new Dictionary<string, Dictionary<string, string>>
+                            {
+                                { "SYS_SampleAnalysis", new Dictionary<string, string> { { "Parameter_Id", "Parameter" }, { "Value", "Value" }, { "Sample_Id", "Sample" } } },
+                                { "SYS_Sample", new Dictionary<string, string> { { "Name", "Sample" }, { "SampleDate", "Date" }, { "Station", "Station" } } },
+                            });
+                            ((ComboBox)typeof(DataMappingView).GetField("comboBoxUnitColumn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s)).SelectedItem = "Unit";
+                        } },
+                });
+                driver.Answers.Add(ValidationLogActionRequiredType.StationMissingInDB_AppendOrReject, ValidationUserSelection.Append);
+
+                ImportProject.RunModal(ImportProject.ImportCommand("Import Samples."), driver.Tick);
+
+                Assert.Equal(new[] { "DataSourceView", "DataMappingView", "UnitMappingStep", "SymbolAssignmentStep", "ImportExecutionView" }, driver.Steps);
+                Assert.Empty(driver.Dialogs);
+                Assert.Equal(new[] { "MW-1", "MW-2" }, Rows("station", "Name"));
+                Assert.Equal(new[] { "S1 MW-1", "S2 MW-2" }, CoreServices.Data.General.GetTableData("SYS_Sample").Rows.Cast<DataRow>()
+                    .Select(r => r["Name"] + " " + BaseServices.Stations.GetStationById(Convert.ToInt32(r["Station"]), false).Name));
+                int ca = ChemicalServices.Parameters.GetParameter("Ca").Id, mg = ChemicalServices.Parameters.GetParameter("Mg").Id;
+                Assert.Equal(new[] { $"1 {ca} 10", $"1 {mg} 1.5", $"2 {ca} 12" }, Rows("SYS_SampleAnalysis", "Sample_Id", "Parameter_Id", "Value"));
             }
         }
     }
