@@ -246,9 +246,9 @@ namespace GALMETRA.V3D.Backbone
         /// </summary>
          [Serializable]
         public enum ColorTemplateType { Classified = 0, Stretched = 1, Zones = 2,
-            // The names the scene objects (032) use for the same three types.
+            // The names the scene objects (032, 048) use for the same three types.
             Class = Classified, Step = Classified, Discreet = Classified, RainBow = Classified, Linear = Classified, ColorMap = Classified,
-            Stretch = Stretched, Varying = Stretched, Normalized = Stretched, Plateau = Stretched, Scalable = Stretched, FieldColorMap = Stretched, Custom = Stretched, Gradational = Stretched,
+            Stretch = Stretched, Varying = Stretched, Normalized = Stretched, Plateau = Stretched, Scalable = Stretched, FieldColorMap = Stretched, Custom = Stretched, Gradational = Stretched, Smooth = Stretched,
             Discrete = Zones };
        
 

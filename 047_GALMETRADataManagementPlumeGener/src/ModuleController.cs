@@ -124,9 +124,9 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
                     // The Open and Close usage events bracket the modal dialog. Close is sent only
                     // if ShowDialog returns without throwing.
-                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.PlumeGenerator, "Open");
+                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module._3DPlumeGenerator, "Open");
                     plumeGenerator.ShowDialog();
-                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.PlumeGenerator, "Close");
+                    AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module._3DPlumeGenerator, "Close");
 
                     // The query builder opens only after the plume dialog closes, using the query
                     // the view holds at that point.

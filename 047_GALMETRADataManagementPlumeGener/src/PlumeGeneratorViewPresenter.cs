@@ -13,10 +13,11 @@ using GALMETRA.DataManagement.Core.IO;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.PlumeGeneratorModule.Properties;
 using GALMETRA.Interpolation;
-using GALMETRA.Interpolation.Interpolators;
 
 namespace GALMETRA.DataManagement.PlumeGeneratorModule
 {
+    using GALMETRA.Interpolation.Interpolators;
+
     public class PlumeGeneratorViewPresenter : Presenter<IPlumeGeneratorView>
     {
         private const string Kriging = "Kriging";

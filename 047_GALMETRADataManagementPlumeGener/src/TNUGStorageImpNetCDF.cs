@@ -24,7 +24,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 			{
 			case TStorageFileMode.sfmReadOnly:
 
-				if (NetCDFWrapper.nc_create(m_path, CreateMode.NC_NOWRITE, ref m_id) != 0)
+				if (NetCDFWrapper.nc_create(m_path, CreateMode.NC_NOWRITE, out m_id) != 0)
 				{
 					throw (new Exception("File does not exist"));
 				}
@@ -37,7 +37,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
 			case TStorageFileMode.sfmWrite:
 
-				if (NetCDFWrapper.nc_create(m_path, CreateMode.NC_WRITE, ref m_id) != 0)
+				if (NetCDFWrapper.nc_create(m_path, CreateMode.NC_WRITE, out m_id) != 0)
 				{
 					throw (new Exception("File does not exist"));
 				}
@@ -50,7 +50,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
 			case TStorageFileMode.sfmReplace:
 
-				if (NetCDFWrapper.nc_create(m_path, CreateMode.NC_NOWRITE, ref m_id) != 0)
+				if (NetCDFWrapper.nc_create(m_path, CreateMode.NC_NOWRITE, out m_id) != 0)
 				{
 					throw (new Exception("Cannot create file"));
 				}
@@ -59,7 +59,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
 			case TStorageFileMode.sfmNew:
 
-				if (NetCDFWrapper.nc_create(m_path, CreateMode.NC_NOCLOBBER, ref m_id) != 0)
+				if (NetCDFWrapper.nc_create(m_path, CreateMode.NC_NOCLOBBER, out m_id) != 0)
 				{
 					throw (new Exception("Cannot create file"));
 				}
@@ -185,7 +185,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 			{
 				return status;
 			}
-			status = NetCDFWrapper.nc_inq_dim(m_id, dim_id, new StringBuilder(), ref length);
+			status = NetCDFWrapper.nc_inq_dim(m_id, dim_id, new StringBuilder(), out length);
 			CheckResult(status, ref status);
 			return status;
 		}
@@ -320,7 +320,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 				int dim_id = dimids[i];
 				ulong length = 0;
 				builder = new StringBuilder();
-				status = NetCDFWrapper.nc_inq_dim(m_id, dim_id, builder, ref length);
+				status = NetCDFWrapper.nc_inq_dim(m_id, dim_id, builder, out length);
 				if (!CheckResult(status, ref err_code))
 				{
 					return -1;

@@ -6,14 +6,11 @@ using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls;
-using GALMETRA.DataManagement.Core.Controls.Dialogs;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.DataTools;
 using GALMETRA.Common;
-using GALMETRA.DataManagement.ExportModule.ManageProperties;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 using GALMETRA.DataManagement.Infrastructure.Interface.Interfaces;
 using GALMETRA.DataManagement.Infrastructure.Library;
@@ -389,7 +386,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
 
                 m_sceneTreeRoot.Clear();
 
-                var moduleId = (int)ModuleId.Scene;
+                var moduleId = (int)ModuleId._3DScene;
                 var folders = BaseServices.Folders.GetFolderList(moduleId);
                 // Folders are placed in list order. A child is nested only if its parent node was
                 // already added; otherwise it falls back to the root, so a child listed before its
@@ -515,7 +512,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 DeleteSceneFolderItems(subFolder.Item.Id);
             }
 
-            BaseServices.Folders.DeleteFolder(folder.Item, (int)ModuleId.Scene);
+            BaseServices.Folders.DeleteFolder(folder.Item, (int)ModuleId._3DScene);
             return true;
         }
 
@@ -605,7 +602,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                     Messaging.ShowInformationMessage(Resources._3DViewMigrationFailed, ex);
                 }
 
-                m_sceneFolderManager = CoreServices.Project.GetFolderManager(KnownTables.ModuleData, ModuleId.Scene, DeleteSceneFolderItems);
+                m_sceneFolderManager = CoreServices.Project.GetFolderManager(KnownTables.ModuleData, ModuleId._3DScene, DeleteSceneFolderItems);
                 Create3DSceneContextMenu(m_sceneFolderManager);
 
                 m_sceneTreeRoot.Show();
@@ -785,7 +782,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 }
 
                 SceneManager.Instance.Rename3DScene(item.Id, input.Value);
-                if (string.IsNullOrWhiteSpace(item.FileName.RenameFile(input.Value)))
+                if (string.IsNullOrWhiteSpace(UtilFile.RenameFile(item.FileName, input.Value)))
                 {
                     Messaging.ShowErrorMessage(String.Format(Resources.UnableToRenameScene, oldName));
                     return;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
 using GALMETRA.DataManagement.SceneViewerModule.Geometries;
-using GALMETRA.DataManagement.SceneViewerModule.Settings;
 
 namespace GALMETRA.DataManagement.SceneViewerModule
 {

@@ -649,7 +649,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 var form = Core.Services.CoreServices.Shell.CreateModuleForm(
                     newView,
                     "SceneViewer" + System.Guid.NewGuid().ToString(),
-                    Properties.Resources.SceneViewerModuleName, false, Core.AnonymousUsageAPI.Module.Scene_Viewer);
+                    Properties.Resources.SceneViewerModuleName, false, Core.AnonymousUsageAPI.Module.SceneViewer);
                 // The form must be in m_views before OpenScene runs, so name checks during opening
                 // already see this window.
                 form.FormClosed += Form_FormClosed;

@@ -15,7 +15,6 @@ using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.Core.Geometry;
 using GALMETRA.DataManagement.Core.IO;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Services.ModuleServices.CrossSections;
 using GALMETRA.DataManagement.ExportModule.PrintToPowerPoint;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 using GALMETRA.DataManagement.Interface;
@@ -1577,9 +1576,9 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             {
                 var g = crossSections[i];
                 List<string> unused;
-                var cs = ViewerService.GetCrossSectionData(g.CrossSectionFile, out unused);
+                var cs = ModuleServices.CrossSections.ViewerService.GetCrossSectionData(g.CrossSectionFile, out unused);
 
-                foreach (Point3D p in cs.CrossSectionLine)
+                foreach (Core.Geometry.Point3D p in cs.CrossSectionLine)
                 {
                     if (p.X < result.MinX)
                     {

@@ -655,7 +655,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 {
                     foreach (Map map in vbhReader.VBH.Maps)
                     {
-                        if (map.Type == GALMETRA.V3D.Schemas.vbh.Type.Image)
+                        if (map.Type == GALMETRA.V3D.Schemas.vbh.Type.bmp)
                         {
                             // Image and surface paths keep only the file name and are resolved
                             // inside the project folders. Site map names are used as stored.
@@ -666,7 +666,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                                 sceneObjects.Add(addObject);
                             }
                         }
-                        else if (map.Type == GALMETRA.V3D.Schemas.vbh.Type.MapInfoSiteMap)
+                        else if (map.Type == GALMETRA.V3D.Schemas.vbh.Type.dxf)
                         {
                             string siteMapFilePath = map.Name;
                             ISceneObject addObject = AddSiteMapToScene(siteMapFilePath);
@@ -719,7 +719,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         private bool ValidateProjectionType()
         {
             bool rtn = true;
-            if (CoreServices.Data.Projects.GetCoordinateType() == Core.Services.CoordinateType.Cartesian)
+            if (CoreServices.Data.Projects.GetCoordinateType() == Core.Services.CoordinateType.NonEarth)
             {
                 View.ReportError(Resources.msgErrorProjectionTypeDoesNotSupport);
                 rtn = false;
@@ -758,7 +758,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             {
                 // An object counts as already loaded when its file name matches, ignoring the
                 // folder. The comparison is case-sensitive.
-                SiteMapGeometry oldObject = CurrentScene.GetSiteMaps().
+                FileBasedGeometry oldObject = CurrentScene.GetSiteMaps().
                     Where(o => Path.GetFileName(o.SourceFilePath).Equals(Path.GetFileName(file))).FirstOrDefault();
                 if (oldObject != null)
                 {

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
-using Settings;
 
 namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 {

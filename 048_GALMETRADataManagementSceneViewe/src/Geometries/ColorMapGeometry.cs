@@ -8,7 +8,6 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.SceneViewerModule.Geometries;
-using GALMETRA.Geometries;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
 using GALMETRA.V3D.Backbone.Utility;
 using GALMETRA.V3D.Settings;

@@ -12,6 +12,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
     /// </summary>
     public abstract class ContourableGeometry : FileBasedGeometry
     {
+        private List<SurfaceGeometry> m_availableSurfaces;
+
         #region Constructors
 
         /// <summary>

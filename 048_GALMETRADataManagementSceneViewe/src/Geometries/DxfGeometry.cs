@@ -13,7 +13,6 @@ using GALMETRA.V3D.Settings;
 
 namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 {
-    using GALMETRA.Common.WinForms.Extensions;
     using System.ComponentModel;
     using System.Drawing.Design;
     using GALMETRA.V3D.Backbone.Services;
@@ -819,7 +818,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 
             // Running the composer feeds the reader's events into the observer. After this, the
             // observer holds the layers and entities.
-            new ObserverComposer<GALMETRA.DataManagement.SceneViewerModule.Tools.Readers.DxfReaderObserver, GALMETRA.DataManagement.SceneViewerModule.Tools.DxfReader, GALMETRA.DataManagement.SceneViewerModule.Tools.IDxfReaderEvents>(dxfObserver, dxfReader).Run();
+            new ObserverComposer<global::Tools.Readers.DxfReaderObserver, global::Tools.DxfReader, global::Tools.IDxfReaderEvents>(dxfObserver, dxfReader).Run();
 
             this.m_reader = dxfObserver;
 

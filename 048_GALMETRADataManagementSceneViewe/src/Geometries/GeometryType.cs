@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using GALMETRA.DataManagement.Core;
-using GALMETRA.DataManagement.Core.Resources;
 
 namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 {

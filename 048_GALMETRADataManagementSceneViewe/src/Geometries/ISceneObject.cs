@@ -1,8 +1,6 @@
 using GALMETRA.V3D.Backbone;
-using GALMETRA.V3D.Objects;
 using System.Collections.Generic;
 using System;
-using GALMETRA.DataManagement.DataProvider.Interpolation;
 using GALMETRA.V3D.Interface;
 
 namespace GALMETRA.DataManagement.SceneViewerModule.Geometries

@@ -655,7 +655,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries {
 			}
 
 			// Nans and the O flags declared up front are never read after this point.
-			double Nans = CF.GetNans();
+			double[] Nans = CF.GetNans();
 			double MinZ = ((IMinMax)surface).GetMinZ();
 			double MaxZ = ((IMinMax)surface).GetMaxZ();
 			bool O1 = false;

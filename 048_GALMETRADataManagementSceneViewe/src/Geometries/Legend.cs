@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using GALMETRA.V3D.Settings;
 using GALMETRA.V3D.Backbone;
-using GALMETRA.V3D.Backbone.Graphics;
 using GALMETRA.V3D.Backbone.Services;
 using GALMETRA.V3D.Backbone.Services.SettingsServices;
 using GALMETRA.V3D.Backbone.Utility;

@@ -23,6 +23,7 @@ using GALMETRA.V3D.Settings;
 using GALMETRA.DataManagement.SceneViewerModule.Views;
 using org.OpenMI.Standard;
 using org.OpenMI.DevelopmentSupport;
+using GALMETRA.DataManagement.SceneViewerModule.InputForms;
 
 namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 {

@@ -199,7 +199,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                             IPoint point = points.GetPoint(k);
 
                             // The attributes are read but not used here.
-                            string[] attributes = point.Attributes();
+                            var attributes = point.Attributes();
 
                             locationIds[count] = primaryId;
                             x[count] = point.X;

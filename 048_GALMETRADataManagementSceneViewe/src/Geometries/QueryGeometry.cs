@@ -12,6 +12,7 @@ using org.OpenMI.Backbone;
 using org.OpenMI.Standard;
 using GALMETRA.V3D.Backbone.Services;
 using GALMETRA.V3D.Backbone.Services.SettingsServices;
+using Templates = GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
 using GALMETRA.V3D.Backbone.Utility;
 using org.OpenMI.DevelopmentSupport;
 

@@ -8,7 +8,7 @@ using System.IO;
 using System.Xml.Linq;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters;
-using GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters.ShapeLib;
+using ShapeType = GALMETRA.ShapeFiles.ShapeLib.ShapeType;
 using GALMETRA.DataManagement.SceneViewerModule.Properties;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;

@@ -8,7 +8,6 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.WellProfiles;
-using GALMETRA.DataManagement.Infrastructure.View3DControl.Geometries;
 using GALMETRA.DataManagement.WellProfiles;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.Services;
@@ -33,6 +32,8 @@ using System.Data;
 
 namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 {
+    using Services = GALMETRA.DataManagement.Core.Services;
+
     public class StationGroupGeometry : SceneObject, IStyleSettings, ITextureProvider, ICustomStyleSettings, ITextureList
     {
         /* Constantes */
@@ -100,7 +101,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                 {
                     return GALMETRA.DataManagement.SceneViewerModule.Geometries.GeometryType.AllStationsGroup;
                 }
-                else if (m_stationGroup.Type == StationGroupType.DYNAMIC)
+                else if (m_stationGroup.Type == StationGroupType.Dynamic)
                 {
                     return GALMETRA.DataManagement.SceneViewerModule.Geometries.GeometryType.DynamicStationGroup;
                 }

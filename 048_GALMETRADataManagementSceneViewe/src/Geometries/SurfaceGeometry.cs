@@ -10,14 +10,11 @@ using System.Security.Cryptography;
 using GALMETRA.Common;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.CFunctions;
-using GALMETRA.V3D.Backbone.CFunctions.Edges;
-using GALMETRA.V3D.Backbone.Objects;
 using GALMETRA.V3D.Backbone.Services;
 using GALMETRA.V3D.Backbone.Services.SettingsServices;
 using GALMETRA.V3D.Backbone.Utility;
 using GALMETRA.V3D.Business.Model;
 using GALMETRA.V3D.Business.Model.Readers;
-using GALMETRA.V3D.Graphics3DWrapper;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Tools;
 

@@ -7,7 +7,6 @@ using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.SceneViewerModule.Geometries;
 using GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters;
-using GALMETRA.V3D.Readers;
 using GALMETRA.V3D.Schemas.vbh;
 
 namespace GALMETRA.DataManagement.SceneViewerModule.Services
@@ -56,9 +55,9 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Services
 
                 if (crossSectionReader.VBH?.Maps != null && crossSectionReader.VBH.Maps.Count > 0)
                 {
-                    foreach (var map in crossSectionReader.VBH.Maps)
+                    foreach (var map in crossSectionReader.VBH.Maps.Map)
                     {
-                        if (map.Type == GALMETRA.V3D.Schemas.vbh.Type.IMG)
+                        if (map.Type == GALMETRA.V3D.Schemas.vbh.Type.bmp)
                         {
                             // Only the file name of the stored image path is kept, so the image is
                             // expected in the 3D scene folder wherever it was originally.
@@ -72,7 +71,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Services
                                 RelativePath = UtilPath.GetRelativePath(filePath, SceneManager.Instance._3DViewFolderPath)
                             });
                         }
-                        else if (map.Type == GALMETRA.V3D.Schemas.vbh.Type.DXF)
+                        else if (map.Type == GALMETRA.V3D.Schemas.vbh.Type.dxf)
                             result.DXFSceneSettings.Add(new DxfSceneSettings()
                             {
                                 DXFFileName = map.Name,
@@ -82,7 +81,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Services
                 }
 
                 if (crossSectionReader.VBH?.Surfaces != null && crossSectionReader.VBH.Surfaces.Count > 0)
-                    foreach (var surface in crossSectionReader.VBH.Surfaces)
+                    foreach (var surface in crossSectionReader.VBH.Surfaces.Surface)
                     {
                         // Only surfaces of type "grd" are taken; the comparison is case-sensitive.
                         if (surface.Type == "grd")
@@ -94,10 +93,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Services
 
                 //Add Source
                 if (crossSectionReader.VBH?.Data_Sources != null && crossSectionReader.VBH.Data_Sources.Count > 0)
-                    foreach (var dataSource in crossSectionReader.VBH.Data_Sources)
+                    foreach (var dataSource in crossSectionReader.VBH.Data_Sources.Data_Source)
                     {
                         var filePath = Path.Combine(sceneFolder, "Plumes", Path.GetFileName(dataSource.Name));
-                        var geometry = new PlumeGeometry(filePath);
+                        var geometry = new PlumeGeometry(filePath, new System.Collections.Generic.List<CrossSectionGeometry>(), null);
                         var plumeSceneSettings = new PlumeSceneSettings() { SourceFileName = filePath };
                         // The plume's value range is split into about 10 intervals.
                         var interval = new IntervalCalculator(geometry.Max - geometry.Min, 10);

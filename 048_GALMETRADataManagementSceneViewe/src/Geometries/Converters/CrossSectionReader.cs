@@ -13,6 +13,7 @@ using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core;
 using System.Data.Common;
 using GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters.CrossSection;
+using Layer = GALMETRA.V3D.Schemas.vbh.Layer;
 using GALMETRA.DataManagement.SceneViewerModule.Properties;
 
 namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters

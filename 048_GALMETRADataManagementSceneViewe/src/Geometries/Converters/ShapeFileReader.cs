@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using GALMETRA.V3D.Interface;
+using GALMETRA.ShapeFiles;
 
 namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
 {
@@ -437,7 +438,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
                                     dRow[j] = dateValue;
 								break;
 							case ShapeLib.DBFFieldType.FTString:
-								string strValue = Marshal.PtrToStringAnsi(ShapeLib.DBFReadStringAttribute(m_dbfHandle, i, j));
+								string strValue = ShapeLib.DBFReadStringAttribute(m_dbfHandle, i, j);
 								dRow[j] = strValue;
 								break;
 							case ShapeLib.DBFFieldType.FTLogical:
