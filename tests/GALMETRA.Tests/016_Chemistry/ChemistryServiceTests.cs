@@ -11,6 +11,7 @@ using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
 using Xunit;
 using KnownFields = GALMETRA.DataManagement.Core.Data.KnownFields;
 
@@ -238,6 +239,26 @@ namespace GALMETRA.Tests.Chemistry
                 {
                     GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.HghMaximumRecordsToLoad = savedPageSize;
                 }
+            }
+        }
+
+        [Fact]
+        public void DuplicateAnalysesSetListsOnlyTheSamplesWithAParameterTwice()
+        {
+            using (var project = new ChemistryProject("Duplicates", "GALMETRA.DataManagement.DotSpatialProjection.dll"))
+            {
+                // S3 has a second Ca result (the harmless mistake Find Duplicate Analyses looks for).
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                    new[] { KnownFields.SampleAnalysis.SampleId, KnownFields.SampleAnalysis.ParameterId, KnownFields.SampleAnalysis.Value },
+                    project.SampleIds[2], KnownParameters.Ca.Id, 101.0));
+
+                // As the sample module does on project open (which makes the sample service), then
+                // the Samples menu's Find Duplicate Analyses.
+                ChemicalServices.Samples.GetDuplicateIdField();
+                BaseServices.Stations.SetActiveStationGroup(SpecialSampleSets.SamplesWithDuplicateAnalyses());
+                Assert.Equal(SpecialSampleSets.SamplesWithDuplicateAnalysesId, ChemistryServices.Samples.ActiveSampleSet.Id);
+                ChemistryServices.SampleList.ReloadList();
+                Assert.Equal(new[] { "S3" }, ChemistryServices.SampleList.Data.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()));
             }
         }
     }
