@@ -25,7 +25,7 @@ namespace GALMETRA.Tests.TrendAnalysis
         private static T Child<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
 
         /// <summary>A project with the chemistry tables, as it is made once the chemistry licence check has passed.</summary>
-        private static string NewChemistryProject(ProductShell shell)
+        internal static string NewChemistryProject(ProductShell shell)
         {
             string folder = Path.Combine(shell.Folder, "Wells");
             Directory.CreateDirectory(folder);
