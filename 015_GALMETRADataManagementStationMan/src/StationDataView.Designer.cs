@@ -470,30 +470,12 @@ namespace GALMETRA.DataManagement.StationManager
 
 		#endregion
 
-		private System.Windows.Forms.ComboBox comboBoxCategory;
-		private System.Windows.Forms.GroupBox groupBoxDataCategory;
-		private System.Windows.Forms.TabControl tabControlCategory;
 		private Infragistics.Win.SupportDialogs.FilterUIProvider.UltraGridFilterUIProvider ultraGridFilterUIProvider;
-		protected System.Windows.Forms.BindingNavigator bindingNavigatorPage;
-		protected System.Windows.Forms.ToolStripButton bindingNavigatorAddNewItem;
-		protected System.Windows.Forms.ToolStripSeparator separatorPaging;
-		protected System.Windows.Forms.ToolStripButton bindingNavigatorDeleteItem;
-		protected System.Windows.Forms.ToolStripButton toolStripButtonSave;
-		protected System.Windows.Forms.ToolStripButton toolStripButtonRefresh;
-		protected System.Windows.Forms.ToolStripButton toolStripButtonColumnChooser;
-		protected System.Windows.Forms.ToolStripButton toolStripButtonExport;
-		protected System.Windows.Forms.ToolStripButton toolStripButtonExportToExcel;
 		private System.Windows.Forms.ToolStripButton toolStripButtonFirstPage;
 		private System.Windows.Forms.ToolStripButton toolStripButtonPreviousPage;
 		private System.Windows.Forms.ToolStripLabel toolStripLabelPage;
 		private System.Windows.Forms.ToolStripButton toolStripButtonNextPage;
 		private System.Windows.Forms.ToolStripButton toolStripButtonLastPage;
-		private System.Windows.Forms.TabPage tabPage1;
-		private System.Windows.Forms.Label labelNoVisibleCategory;
-		private System.Windows.Forms.CheckBox checkBoxMultilineTabs;
-		private System.Windows.Forms.ToolStripLabel labelStationHeader;
-		private System.Windows.Forms.ToolStripLabel labelSelectedStation;
-		private System.Windows.Forms.ToolStripSeparator separatorStationName;
 		private System.Windows.Forms.ToolStripButton buttonCancelChanges;
 		private System.Windows.Forms.SplitContainer splitContainer;
 		private System.Windows.Forms.TabControl tabControlCompare;

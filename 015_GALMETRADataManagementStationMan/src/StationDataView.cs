@@ -22,8 +22,6 @@ namespace GALMETRA.DataManagement.StationManager
 
 		private StationDataViewPresenter _presenter;
 
-		private const int FIRST_TAB = 0;
-
 		/// <summary>
 		/// The meaning depends on the designer item order. Index 0 of comboBoxMoveType is copy,
 		/// anything else is move.
@@ -60,18 +58,6 @@ namespace GALMETRA.DataManagement.StationManager
 			}
 		}
 
-		private bool m_isCategoryPopulated;
-
-		public bool IsTabControlCategoryPopulated
-		{
-			get
-			{
-				// A tab with no Table in its Tag, such as the designer's placeholder page, does
-				// not count as populated.
-				return tabControlCategory.TabCount > 0 && tabControlCategory.SelectedTab != null && tabControlCategory.SelectedTab.Tag != null;
-			}
-		}
-
 		/// <summary>
 		/// Returns selected category index if exist other wise 0
 		/// </summary>
@@ -85,16 +71,6 @@ namespace GALMETRA.DataManagement.StationManager
 					return tabControlCategory.SelectedIndex;
 				return 0;
 			}
-		}
-
-		public bool IsCategoryPopulated { get { return m_isCategoryPopulated; } }
-
-		private Dictionary<string, int> m_lastTabSelectedPerCategory = new Dictionary<string, int>();
-		private int m_previousSelectedCategory = -1;
-
-		public virtual bool IsNonStationDataTab
-		{
-			get { return false; }
 		}
 
 		#endregion Fields
@@ -112,11 +88,6 @@ namespace GALMETRA.DataManagement.StationManager
 				Properties.Settings.Default.Save();
 			}
 		}
-
-		/// <summary>
-		/// Current selected station
-		/// </summary>
-		public IStation CurrentStation { get; private set; }
 
 		/// <summary>
 		/// Station selected for comparison
@@ -172,16 +143,6 @@ namespace GALMETRA.DataManagement.StationManager
         #endregion Overriden Methods
 
 		#region Public Methods
-		public DialogResult AskUserToCommitChangesIfAny()
-		{
-			return AskUserToCommitChangesIfAny(tabControlCategory.SelectedIndex);
-		}
-
-		public void SelectCategory(string categoryName)
-		{
-			comboBoxCategory.SelectedValue = categoryName;
-		}
-
 		/// <summary>
 		/// update tool strip controls
 		/// </summary>
@@ -316,24 +277,6 @@ namespace GALMETRA.DataManagement.StationManager
             }
 
             _presenter.UpdateSelectedCategory((this.comboBoxCategory.SelectedItem as Category), selectedTab, true);
-        }
-
-        /// <summary>
-        /// Refreshes the station data based on data in database.
-        /// Asks the user to commit changes (if any) before refreshing 
-        /// though changes not commited are lost in case user clicks 
-        /// No when asked.
-        /// </summary>
-        public void RefreshStationRelatedTabs()
-        {
-            if (tabControlCategory.SelectedTab == null || IsNonStationDataTab)
-                return;
-
-            // Cancel keeps the unsaved edits and skips the reload.
-            if (this.AskUserToCommitChangesIfAny() == DialogResult.Cancel)
-                return;
-
-            this.RefreshSelectedCategoryTables();
         }
 
         /// <summary>
@@ -1680,25 +1623,5 @@ namespace GALMETRA.DataManagement.StationManager
 
 		#endregion Events
 
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
-		protected override void Dispose(bool disposing)
-		{
-			// The presenter is disposed together with the view that owns it.
-			if (disposing)
-			{
-				if (_presenter != null)
-				{
-					_presenter.Dispose();
-				}
-				if (components != null)
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose(disposing);
-		}
 	}
 }

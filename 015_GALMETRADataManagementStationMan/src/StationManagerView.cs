@@ -1078,9 +1078,9 @@ namespace GALMETRA.DataManagement.StationManager
                     }
                 }
 
-                // OpenOrCreate does not truncate. If the new layout is shorter than the old one,
-                // bytes from the old file stay after it.
-                using (FileStream fs = new FileStream(FilesAndFolders.GridStationListViewSettingsFilePath(CoreServices.Project.CurrentProject.Name), FileMode.OpenOrCreate))
+                // Create truncates: with OpenOrCreate a shorter layout left the old file's tail
+                // after it, and the next load failed on it.
+                using (FileStream fs = new FileStream(FilesAndFolders.GridStationListViewSettingsFilePath(CoreServices.Project.CurrentProject.Name), FileMode.Create))
                 {
                     fs.Seek(0, SeekOrigin.Begin);
                     pageableGrid.UltraGrid.DisplayLayout.Save(fs);

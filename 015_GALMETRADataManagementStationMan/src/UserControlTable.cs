@@ -920,7 +920,9 @@ namespace GALMETRA.DataManagement.StationManager
             try
             {
                 //if the only pk column is autoincrement, disregard the primary key and return true
-                if (pks.Count == 1 && pks[0].AutoIncrement)
+                // (an identity of the template counts too: a SQLite read does not mark the column
+                // as autoincrement, and new rows have no id until they are stored)
+                if (pks.Count == 1 && (pks[0].AutoIncrement || m_table.GetFieldByName(pks[0].ColumnName)?.Identity == true))
                 {
                     return true;
                 }

@@ -108,7 +108,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
             this.templateTreeView.CheckBoxStyle = GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.None;
             resources.ApplyResources(this.templateTreeView, "templateTreeView");
             this.templateTreeView.DynamicSearch = false;
-            this.templateTreeView.InitialCheckBoxState = GALMETRA.DataManagement.Data.Design.TemplateTreeView.InitialCheckState.Unchecked;
+            this.templateTreeView.InitialCheckBoxState = GALMETRA.DataManagement.Data.Design.TemplateTreeView.InitialCheckState.NotChecked;
             this.templateTreeView.Name = "templateTreeView";
             this.templateTreeView.ShowInvisibleNodes = false;
             this.templateTreeView.ShowUnexposedNodes = false;

@@ -23,57 +23,8 @@ namespace GALMETRA.DataManagement.ListEditorModule
     /// <summary>
     /// The UI for the list editor
     /// </summary>
-    public class ListEditorView : UserControl, IListEditorView, ICanCloseView
+    public partial class ListEditorView : UserControl, IListEditorView, ICanCloseView
     {
-        /// <summary>
-        /// Set when a field switch is refused and the tree is pointed back at the current field. If
-        /// SelectField raises FieldSelected again, the handler clears this flag and returns at
-        /// once, so the user is not asked twice and the presenter keeps its field.
-        /// </summary>
-        private bool m_cancelFieldSelect = false;
-        /// <summary>
-        /// True while a row is being added and its cells filled in code. The grid's AfterCellUpdate
-        /// and AfterRowActivate handlers then skip UpdateControls, because it calls UpdateData on
-        /// the grid partway through filling the row. UpdateControls runs once when the row is
-        /// complete.
-        /// </summary>
-        private bool m_insertMode = false;
-        private ListEditorViewPresenter m_presenter;
-
-        private System.ComponentModel.IContainer components;
-        private Infragistics.Win.Misc.UltraButton ultraButton1;
-        private Infragistics.Win.Misc.UltraExpandableGroupBox ultraExpandableGroupBoxList;
-        private Infragistics.Win.Misc.UltraExpandableGroupBoxPanel ultraExpandableGroupBoxPanel1;
-        private System.Windows.Forms.Splitter splitter1;
-        private System.Windows.Forms.BindingNavigator bindingNavigator;
-        private System.Windows.Forms.ToolStripSeparator bindingNavigatorSeparator2;
-        private System.Windows.Forms.ToolStripButton bindingNavigatorAddNewItem;
-        private System.Windows.Forms.ToolStripButton bindingNavigatorDeleteItem;
-        private System.Windows.Forms.ToolStripButton bindingNavigatorSaveButton;
-        private System.Windows.Forms.ToolStripButton bindingNavigatorLoadFromImageButton;
-        private System.Windows.Forms.ToolStripButton bindingNavigatorImportButton;
-        private System.Windows.Forms.ToolStripButton bindingNavigatorExportButton;
-        private System.Windows.Forms.Panel panel1;
-        private System.Windows.Forms.Label labelListStyle;
-        private System.Windows.Forms.ContextMenuStrip contextMenuStrip;
-        private System.Windows.Forms.ToolStripMenuItem saveToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem addToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem deleteToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripButton toolStripButtonUpdateList;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.Windows.Forms.ToolStripLabel toolStripLabel1;
-        private System.Windows.Forms.ToolStripLabel labelFieldName;
-        private System.Windows.Forms.ToolStripLabel toolStripLabel2;
-        private System.Windows.Forms.ToolStripComboBox comboBoxLists;
-        private System.Windows.Forms.Panel panel2;
-        private GALMETRA.DataManagement.Data.Design.TemplateTreeView templateTreeView;
-        private System.Windows.Forms.ToolStripButton buttonRenameList;
-        private System.Windows.Forms.ToolStripButton buttonDeleteList;
-        private System.Windows.Forms.ToolStripLabel labelListName;
-        private System.Windows.Forms.ToolStripLabel toolStripLabel3;
-        private System.Windows.Forms.ToolStripButton buttonNewList;
-        private Infragistics.Win.UltraWinGrid.UltraGrid gridListItems;
-
         #region Properties
 
         /// <summary>
@@ -99,17 +50,6 @@ namespace GALMETRA.DataManagement.ListEditorModule
             }
         }
 
-        /// <summary>
-        /// Gets the name of the active list model
-        /// </summary>
-        public string ActiveListName
-        {
-            get
-            {
-                return m_presenter?.SelectedList?.Name;
-            }
-        }
-
         private bool IsFieldSelected
         {
             get
@@ -123,60 +63,6 @@ namespace GALMETRA.DataManagement.ListEditorModule
         #endregion
 
         #region Methods
-        /// <summary>
-        /// Initializes a new instance of the <see cref="ListEditorView"/> class
-        /// </summary>
-        public ListEditorView(IListService listService, ITemplateService templateService)
-        {
-            InitializeComponent();
-
-            m_presenter = new ListEditorViewPresenter();
-            m_presenter.View = this;
-            m_presenter.ListService = listService;
-            m_presenter.TemplateService = templateService;
-
-            RegisterTemplateTreeView();
-        }
-
-        /// <summary>
-        /// Prepares the view for display
-        /// </summary>
-        /// <param name="e">Base EventArgs</param>
-        protected override void OnLoad(EventArgs e)
-        {
-            // The presenter is readied before base.OnLoad raises Load. The Load handler reloads
-            // the lists, and that depends on the presenter.
-            m_presenter.OnViewReady();
-
-            base.OnLoad(e);
-
-            UpdateControls();
-        }
-
-        /// <summary>
-        /// Updates the UI to default state
-        /// </summary>
-        /// <remarks>
-        /// Useful when applying new testplan/template combination
-        /// </remarks>
-        public void ClearForm()
-        {
-            gridListItems.DataSource = null;
-
-            labelFieldName.Text = Properties.Resources.LabelNone;
-            labelListName.Text = Properties.Resources.LabelNone;
-        }
-
-        /// <summary>
-        /// Determines whether the view can safely be unloaded and destroyed
-        /// </summary>
-        /// <returns> Tru if the view is safe to close</returns>
-        /// <remarks> Implemented via ICanCloseView interface </remarks>
-        public bool CanCloseView()
-        {
-            return AskToSaveChanges();
-        }
-
         /// <summary>
         /// Programatically selects a field in the template tree and sets the proper values in the UI
         /// </summary>
@@ -213,15 +99,6 @@ namespace GALMETRA.DataManagement.ListEditorModule
         #endregion
 
         #region Private Methods
-        private void ListEditorView_Load(object sender, EventArgs e)
-        {
-            // With no project open every control stays disabled. ReloadLists still runs and fills
-            // the combo.
-            ControlsEnabled = CoreServices.Project.ProjectIsOpened;
-
-            ReloadLists();
-        }
-
         /// <summary>
         /// Reloads the combox lists
         /// </summary>
@@ -294,7 +171,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
 
             // The grid's context menu offers the same add, delete and save actions as the
             // navigator, so it follows the navigator's state.
-            contextMenuStrip.Enabled = bindingNavigator.Enabled;
+            contextMenuStrip1.Enabled = bindingNavigator.Enabled;
 
             // Items can be edited only when a field is selected and its list is either absent or
             // Custom. A master soil or chemical list is shown but cannot be changed here.
@@ -474,14 +351,6 @@ namespace GALMETRA.DataManagement.ListEditorModule
 
                 return false;
             }
-        }
-
-        /// <summary>
-        /// Adds a new empty item to the list
-        /// </summary>
-        private void AddNewValue()
-        {
-            AddValue(null);
         }
 
         /// <summary>
@@ -694,66 +563,6 @@ namespace GALMETRA.DataManagement.ListEditorModule
         }
 
         #region Toolbar Event Handlers
-
-        private void BindingNavigatorSaveButton_Click(object sender, EventArgs e)
-        {
-            Cursor = Cursors.WaitCursor;
-            try
-            {
-                SaveChanges();
-            }
-            catch (Exception ex)
-            {
-                Messaging.LogAndShowErrorMessage(ex, Properties.Resources.ListSaveFailure);
-            }
-            finally
-            {
-                Cursor = Cursors.Default;
-            }
-        }
-
-        private void BindingNavigatorAddNewItem_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                if (m_presenter.SelectedField == null)
-                    return;
-
-                AddNewValue();
-            }
-            catch (Exception ex)
-            {
-                Messaging.LogAndShowErrorMessage(ex, Properties.Resources.ListAddItemFailure);
-            }
-        }
-
-        private void BindingNavigatorDeleteItem_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                if (m_presenter.SelectedField == null)
-                    return;
-
-                if (gridListItems.Selected.Rows.Count > 0)
-                {
-                    // The argument false deletes without the grid's own confirmation prompt.
-                    // Selected rows take priority over the active row.
-                    gridListItems.DeleteSelectedRows(false);
-                }
-                else
-                {
-                    if (gridListItems.ActiveRow != null)
-                    {
-                        gridListItems.ActiveRow.Delete(false);
-                    }
-                }
-                UpdateControls();
-            }
-            catch (Exception ex)
-            {
-                Messaging.LogAndShowErrorMessage(ex, Properties.Resources.ListDeleteItemFailure);
-            }
-        }
 
         private void GridListItems_AfterSelectChange(object sender, Infragistics.Win.UltraWinGrid.AfterSelectChangeEventArgs e)
         {
@@ -974,18 +783,6 @@ namespace GALMETRA.DataManagement.ListEditorModule
             }
         }
 
-        private void GridListItems_CellChange(object sender, CellEventArgs e)
-        {
-            try
-            {
-                UpdateControls();
-            }
-            catch (Exception ex)
-            {
-                Messaging.LogAndShowErrorMessage(ex);
-            }
-        }
-
         private void GridListItems_AfterSortChange(object sender, BandEventArgs e)
         {
             try
@@ -1139,339 +936,5 @@ namespace GALMETRA.DataManagement.ListEditorModule
         #endregion
 
         #endregion
-
-        /// <summary>
-        /// Clean up any resources being used.
-        /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                // Must remove our references to the presenter or there will be memory leaks.
-                if (m_presenter != null)
-                    m_presenter.Dispose();
-
-                if (components != null)
-                {
-                    components.Dispose();
-                }
-            }
-            base.Dispose(disposing);
-        }
-
-        private void InitializeComponent()
-        {
-            components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ListEditorView));
-            Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
-            ultraButton1 = new Infragistics.Win.Misc.UltraButton();
-            ultraExpandableGroupBoxList = new Infragistics.Win.Misc.UltraExpandableGroupBox();
-            ultraExpandableGroupBoxPanel1 = new Infragistics.Win.Misc.UltraExpandableGroupBoxPanel();
-            panel2 = new System.Windows.Forms.Panel();
-            templateTreeView = new GALMETRA.DataManagement.Data.Design.TemplateTreeView();
-            splitter1 = new System.Windows.Forms.Splitter();
-            bindingNavigator = new System.Windows.Forms.BindingNavigator(components);
-            toolStripLabel1 = new System.Windows.Forms.ToolStripLabel();
-            labelFieldName = new System.Windows.Forms.ToolStripLabel();
-            toolStripLabel2 = new System.Windows.Forms.ToolStripLabel();
-            labelListName = new System.Windows.Forms.ToolStripLabel();
-            comboBoxLists = new System.Windows.Forms.ToolStripComboBox();
-            buttonRenameList = new System.Windows.Forms.ToolStripButton();
-            buttonNewList = new System.Windows.Forms.ToolStripButton();
-            buttonDeleteList = new System.Windows.Forms.ToolStripButton();
-            bindingNavigatorSeparator2 = new System.Windows.Forms.ToolStripSeparator();
-            toolStripLabel3 = new System.Windows.Forms.ToolStripLabel();
-            bindingNavigatorAddNewItem = new System.Windows.Forms.ToolStripButton();
-            bindingNavigatorDeleteItem = new System.Windows.Forms.ToolStripButton();
-            bindingNavigatorSaveButton = new System.Windows.Forms.ToolStripButton();
-            bindingNavigatorLoadFromImageButton = new System.Windows.Forms.ToolStripButton();
-            bindingNavigatorImportButton = new System.Windows.Forms.ToolStripButton();
-            bindingNavigatorExportButton = new System.Windows.Forms.ToolStripButton();
-            toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-            toolStripButtonUpdateList = new System.Windows.Forms.ToolStripButton();
-            contextMenuStrip = new System.Windows.Forms.ContextMenuStrip(components);
-            addToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            deleteToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            saveToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            panel1 = new System.Windows.Forms.Panel();
-            labelListStyle = new System.Windows.Forms.Label();
-            gridListItems = new Infragistics.Win.UltraWinGrid.UltraGrid();
-            ((System.ComponentModel.ISupportInitialize)(ultraExpandableGroupBoxList)).BeginInit();
-            ultraExpandableGroupBoxList.SuspendLayout();
-            ultraExpandableGroupBoxPanel1.SuspendLayout();
-            panel2.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(bindingNavigator)).BeginInit();
-            bindingNavigator.SuspendLayout();
-            contextMenuStrip.SuspendLayout();
-            panel1.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(gridListItems)).BeginInit();
-            SuspendLayout();
-            // 
-            // ultraButton1
-            // 
-            resources.ApplyResources(ultraButton1, "ultraButton1");
-            ultraButton1.Name = "ultraButton1";
-            // 
-            // ultraExpandableGroupBoxList
-            // 
-            ultraExpandableGroupBoxList.CaptionAlignment = GroupBoxCaptionAlignment.Center;
-            ultraExpandableGroupBoxList.Controls.Add(ultraExpandableGroupBoxPanel1);
-            resources.ApplyResources(ultraExpandableGroupBoxList, "ultraExpandableGroupBoxList");
-            ultraExpandableGroupBoxList.ExpandedSize = new Size(223, 533);
-            ultraExpandableGroupBoxList.ExpansionIndicatorCollapsed = (Image)resources.GetObject("ultraExpandableGroupBoxList.ExpansionIndicatorCollapsed");
-            ultraExpandableGroupBoxList.ExpansionIndicatorExpanded = (Image)resources.GetObject("ultraExpandableGroupBoxList.ExpansionIndicatorExpanded");
-            ultraExpandableGroupBoxList.HeaderPosition = GroupBoxHeaderPosition.BottomOutsideBorder;
-            ultraExpandableGroupBoxList.Name = "ultraExpandableGroupBoxList";
-            ultraExpandableGroupBoxList.VerticalTextOrientation = GroupBoxVerticalTextOrientation.Horizontal;
-            ultraExpandableGroupBoxList.ViewStyle = GroupBoxViewStyle.Office2007;
-            // 
-            // ultraExpandableGroupBoxPanel1
-            // 
-            ultraExpandableGroupBoxPanel1.Controls.Add(panel2);
-            resources.ApplyResources(ultraExpandableGroupBoxPanel1, "ultraExpandableGroupBoxPanel1");
-            ultraExpandableGroupBoxPanel1.Name = "ultraExpandableGroupBoxPanel1";
-            // 
-            // panel2
-            // 
-            panel2.Controls.Add(templateTreeView);
-            resources.ApplyResources(panel2, "panel2");
-            panel2.Name = "panel2";
-            // 
-            // templateTreeView
-            // 
-            templateTreeView.AllowDragAndDrop = false;
-            templateTreeView.CheckBoxStyle = GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.None;
-            resources.ApplyResources(templateTreeView, "templateTreeView");
-            templateTreeView.DynamicSearch = false;
-            templateTreeView.InitialCheckBoxState = GALMETRA.DataManagement.Data.Design.TemplateTreeView.InitialCheckState.Checked;
-            templateTreeView.Name = "templateTreeView";
-            templateTreeView.ShowInvisibleNodes = false;
-            templateTreeView.ShowUnexposedNodes = false;
-            templateTreeView.Template = null;
-            templateTreeView.TemplateDisplayLevel = GALMETRA.DataManagement.Data.Design.DisplayLevel.Fields;
-            templateTreeView.FieldSelected += TemplateTreeView_FieldSelected;
-            // 
-            // splitter1
-            // 
-            resources.ApplyResources(splitter1, "splitter1");
-            splitter1.Name = "splitter1";
-            splitter1.TabStop = false;
-            // 
-            // bindingNavigator
-            // 
-            bindingNavigator.AddNewItem = null;
-            bindingNavigator.CountItem = null;
-            bindingNavigator.DeleteItem = null;
-            bindingNavigator.GripStyle = ToolStripGripStyle.Hidden;
-            bindingNavigator.Items.AddRange(new ToolStripItem[] { toolStripLabel1, labelFieldName, toolStripLabel2, labelListName, comboBoxLists, buttonRenameList, buttonNewList, buttonDeleteList, bindingNavigatorSeparator2, toolStripLabel3, bindingNavigatorAddNewItem, bindingNavigatorDeleteItem, bindingNavigatorSaveButton, bindingNavigatorLoadFromImageButton, bindingNavigatorImportButton, bindingNavigatorExportButton, toolStripSeparator1, toolStripButtonUpdateList });
-            resources.ApplyResources(bindingNavigator, "bindingNavigator");
-            bindingNavigator.MoveFirstItem = null;
-            bindingNavigator.MoveLastItem = null;
-            bindingNavigator.MoveNextItem = null;
-            bindingNavigator.MovePreviousItem = null;
-            bindingNavigator.Name = "bindingNavigator";
-            bindingNavigator.PositionItem = null;
-            // 
-            // toolStripLabel1
-            // 
-            resources.ApplyResources(toolStripLabel1, "toolStripLabel1");
-            toolStripLabel1.Name = "toolStripLabel1";
-            // 
-            // labelFieldName
-            // 
-            labelFieldName.Name = "labelFieldName";
-            resources.ApplyResources(labelFieldName, "labelFieldName");
-            // 
-            // toolStripLabel2
-            // 
-            resources.ApplyResources(toolStripLabel2, "toolStripLabel2");
-            toolStripLabel2.Name = "toolStripLabel2";
-            // 
-            // labelListName
-            // 
-            labelListName.Name = "labelListName";
-            resources.ApplyResources(labelListName, "labelListName");
-            // 
-            // comboBoxLists
-            // 
-            comboBoxLists.DropDownStyle = ComboBoxStyle.DropDownList;
-            comboBoxLists.Name = "comboBoxLists";
-            resources.ApplyResources(comboBoxLists, "comboBoxLists");
-            comboBoxLists.SelectedIndexChanged += ComboBoxLists_SelectedIndexChanged;
-            // 
-            // buttonRenameList
-            // 
-            buttonRenameList.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            buttonRenameList.Image = (Image)Properties.Resources.pencil_16;
-            resources.ApplyResources(buttonRenameList, "buttonRenameList");
-            buttonRenameList.Name = "buttonRenameList";
-            buttonRenameList.Click += ButtonRenameList_Click;
-            // 
-            // buttonNewList
-            // 
-            buttonNewList.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            buttonNewList.Image = (Image)Properties.Resources.plus_16;
-            resources.ApplyResources(buttonNewList, "buttonNewList");
-            buttonNewList.Name = "buttonNewList";
-            buttonNewList.Click += ButtonNewList_Click;
-            // 
-            // buttonDeleteList
-            // 
-            buttonDeleteList.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            buttonDeleteList.Image = (Image)Properties.Resources.delete_16;
-            resources.ApplyResources(buttonDeleteList, "buttonDeleteList");
-            buttonDeleteList.Name = "buttonDeleteList";
-            buttonDeleteList.Click += ButtonDeleteList_Click;
-            // 
-            // bindingNavigatorSeparator2
-            // 
-            bindingNavigatorSeparator2.Name = "bindingNavigatorSeparator2";
-            resources.ApplyResources(bindingNavigatorSeparator2, "bindingNavigatorSeparator2");
-            // 
-            // toolStripLabel3
-            // 
-            resources.ApplyResources(toolStripLabel3, "toolStripLabel3");
-            toolStripLabel3.Name = "toolStripLabel3";
-            // 
-            // bindingNavigatorAddNewItem
-            // 
-            bindingNavigatorAddNewItem.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            bindingNavigatorAddNewItem.Image = (Image)Properties.Resources.plus_16;
-            bindingNavigatorAddNewItem.Name = "bindingNavigatorAddNewItem";
-            resources.ApplyResources(bindingNavigatorAddNewItem, "bindingNavigatorAddNewItem");
-            bindingNavigatorAddNewItem.Click += BindingNavigatorAddNewItem_Click;
-            // 
-            // bindingNavigatorDeleteItem
-            // 
-            bindingNavigatorDeleteItem.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            bindingNavigatorDeleteItem.Image = (Image)Properties.Resources.delete_16;
-            bindingNavigatorDeleteItem.Name = "bindingNavigatorDeleteItem";
-            resources.ApplyResources(bindingNavigatorDeleteItem, "bindingNavigatorDeleteItem");
-            bindingNavigatorDeleteItem.Click += BindingNavigatorDeleteItem_Click;
-            // 
-            // bindingNavigatorSaveButton
-            // 
-            bindingNavigatorSaveButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            bindingNavigatorSaveButton.Image = (Image)Properties.Resources.floppy_disk_16;
-            resources.ApplyResources(bindingNavigatorSaveButton, "bindingNavigatorSaveButton");
-            bindingNavigatorSaveButton.Name = "bindingNavigatorSaveButton";
-            bindingNavigatorSaveButton.Click += BindingNavigatorSaveButton_Click;
-            // 
-            // bindingNavigatorLoadFromImageButton
-            // 
-            bindingNavigatorLoadFromImageButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            bindingNavigatorLoadFromImageButton.Image = (Image)Properties.Resources.photo_landscape_16;
-            resources.ApplyResources(bindingNavigatorLoadFromImageButton, "bindingNavigatorLoadFromImageButton");
-            bindingNavigatorLoadFromImageButton.Name = "bindingNavigatorLoadFromImageButton";
-            bindingNavigatorLoadFromImageButton.Click += BindingNavigatorLoadFromImageButton_Click;
-            // 
-            // bindingNavigatorImportButton
-            // 
-            bindingNavigatorImportButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            bindingNavigatorImportButton.Image = (Image)Properties.Resources.data_into_16;
-            resources.ApplyResources(bindingNavigatorImportButton, "bindingNavigatorImportButton");
-            bindingNavigatorImportButton.Name = "bindingNavigatorImportButton";
-            bindingNavigatorImportButton.Click += BindingNavigatorImportButton_Click;
-            // 
-            // bindingNavigatorExportButton
-            // 
-            bindingNavigatorExportButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            bindingNavigatorExportButton.Image = (Image)Properties.Resources.data_out_16;
-            resources.ApplyResources(bindingNavigatorExportButton, "bindingNavigatorExportButton");
-            bindingNavigatorExportButton.Name = "bindingNavigatorExportButton";
-            bindingNavigatorExportButton.Click += BindingNavigatorExportButton_Click;
-            // 
-            // toolStripSeparator1
-            // 
-            toolStripSeparator1.Name = "toolStripSeparator1";
-            resources.ApplyResources(toolStripSeparator1, "toolStripSeparator1");
-            // 
-            // toolStripButtonUpdateList
-            // 
-            toolStripButtonUpdateList.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            toolStripButtonUpdateList.Image = (Image)Properties.Resources.index_refresh_16;
-            resources.ApplyResources(toolStripButtonUpdateList, "toolStripButtonUpdateList");
-            toolStripButtonUpdateList.Name = "toolStripButtonUpdateList";
-            toolStripButtonUpdateList.Click += ToolStripButtonUpdateList_Click;
-            // 
-            // contextMenuStrip
-            // 
-            contextMenuStrip.Items.AddRange(new ToolStripItem[] { addToolStripMenuItem1, deleteToolStripMenuItem1, saveToolStripMenuItem1 });
-            contextMenuStrip.Name = "contextMenuStrip1";
-            resources.ApplyResources(contextMenuStrip, "contextMenuStrip");
-            // 
-            // addToolStripMenuItem1
-            // 
-            addToolStripMenuItem1.Name = "addToolStripMenuItem1";
-            resources.ApplyResources(addToolStripMenuItem1, "addToolStripMenuItem1");
-            addToolStripMenuItem1.Click += BindingNavigatorAddNewItem_Click;
-            // 
-            // deleteToolStripMenuItem1
-            // 
-            deleteToolStripMenuItem1.Name = "deleteToolStripMenuItem1";
-            resources.ApplyResources(deleteToolStripMenuItem1, "deleteToolStripMenuItem1");
-            deleteToolStripMenuItem1.Click += BindingNavigatorDeleteItem_Click;
-            // 
-            // saveToolStripMenuItem1
-            // 
-            saveToolStripMenuItem1.Name = "saveToolStripMenuItem1";
-            resources.ApplyResources(saveToolStripMenuItem1, "saveToolStripMenuItem1");
-            saveToolStripMenuItem1.Click += BindingNavigatorSaveButton_Click;
-            // 
-            // panel1
-            // 
-            panel1.Controls.Add(labelListStyle);
-            resources.ApplyResources(panel1, "panel1");
-            panel1.Name = "panel1";
-            // 
-            // labelListStyle
-            // 
-            resources.ApplyResources(labelListStyle, "labelListStyle");
-            labelListStyle.Name = "labelListStyle";
-            // 
-            // gridListItems
-            // 
-            gridListItems.ContextMenuStrip = contextMenuStrip;
-            gridListItems.DisplayLayout.Override.AllowRowFiltering = DefaultableBoolean.True;
-            appearance1.BackColor = Color.FromArgb(192, 192, 255);
-            gridListItems.DisplayLayout.Override.FilterRowAppearance = appearance1;
-            gridListItems.DisplayLayout.Override.FilterUIType = FilterUIType.FilterRow;
-            gridListItems.DisplayLayout.Override.MergedCellStyle = MergedCellStyle.Always;
-            resources.ApplyResources(gridListItems, "gridListItems");
-            gridListItems.Name = "gridListItems";
-            gridListItems.AfterCellUpdate += GridListItems_AfterCellUpdate;
-            gridListItems.AfterRowActivate += GridListItems_AfterRowActivate;
-            gridListItems.CellChange += GridListItems_CellChange;
-            gridListItems.AfterSelectChange += GridListItems_AfterSelectChange;
-            gridListItems.AfterSortChange += GridListItems_AfterSortChange;
-            gridListItems.DoubleClick += GridListItems_DoubleClick;
-            gridListItems.KeyUp += GridListItems_KeyUp;
-            // 
-            // ListEditorView
-            // 
-            resources.ApplyResources(this, "$this");
-            AutoScaleMode = AutoScaleMode.Font;
-            Controls.Add(gridListItems);
-            Controls.Add(panel1);
-            Controls.Add(bindingNavigator);
-            Controls.Add(splitter1);
-            Controls.Add(ultraExpandableGroupBoxList);
-            Name = "ListEditorView";
-            Load += ListEditorView_Load;
-            ((System.ComponentModel.ISupportInitialize)(ultraExpandableGroupBoxList)).EndInit();
-            ultraExpandableGroupBoxList.ResumeLayout(false);
-            ultraExpandableGroupBoxPanel1.ResumeLayout(false);
-            panel2.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(bindingNavigator)).EndInit();
-            bindingNavigator.ResumeLayout(false);
-            bindingNavigator.PerformLayout();
-            contextMenuStrip.ResumeLayout(false);
-            panel1.ResumeLayout(false);
-            panel1.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(gridListItems)).EndInit();
-            ResumeLayout(false);
-            PerformLayout();
-        }
     }
 }

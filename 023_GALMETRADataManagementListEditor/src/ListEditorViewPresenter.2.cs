@@ -16,7 +16,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
     /// <summary>
     /// Provides the controller for <see cref="ListEditorView "/>.
     /// </summary>
-    public class ListEditorViewPresenter : Presenter<IListEditorView>
+    public partial class ListEditorViewPresenter : Presenter<IListEditorView>
     {
         #region Constructors
 
@@ -150,29 +150,6 @@ namespace GALMETRA.DataManagement.ListEditorModule
         }
 
         /// <summary>
-        /// Sets the supplied list as the selected list.
-        /// </summary>
-        /// <param name="list">The list.</param>
-        public void SetList(ProjectList list)
-        {
-            SelectedList = list; 
-            if (SelectedField != null)
-            {
-                // Ids below 1 are taken to mean no list, so the field's ListId is cleared rather
-                // than set to that id.
-                if (list.Id < 1)
-                    SelectedField.ListId = null;
-                else
-                    SelectedField.ListId = list.Id;
-
-            }
-            // Replaces the table, so any unsaved edits to the previous list are no longer held by
-            // this presenter.
-            m_dataTableListItems = m_listService.GetListData(list.Id, true);
-            View.SetListData(m_dataTableListItems);
-        }
-
-        /// <summary>
         /// Adds a list to the specified <see cref="Field "/>
         /// </summary>
         /// <param name="field">The field.</param>
@@ -192,144 +169,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
 
         #region Import Columns From CSV
 
-        /// <summary>
-        /// Imports rows from a comma-delimited file into the current list table. Only the first
-        /// record opens the column-mapping dialog; its result applies to every later record.
-        /// Returns false only when the user cancels the dialog. Rows added before a later exception
-        /// stay in the table as unsaved additions.
-        /// </summary>
-        public bool AddItemsFromCSV(string filePath, bool autoMapWithOnlyRequiredFields = false)
-        {
-            bool first = true;
-            int csvValueMappedField = -1;
-            int csvDescriptionMappedField = -1;
-            int csvImageMappedField = -1;
-            int csvVisibleMappedField = -1;
-
-
-            // A field without a list gets one first, so every imported row can carry a List_Id.
-            if (!this.SelectedField.ListId.HasValue)
-            {
-                this.AddListToField(this.SelectedField);
-            }
-
-            TextFieldParser csvParser = null;
-            try
-            {
-                csvParser = new TextFieldParser(filePath);
-                csvParser.TextFieldType = FieldType.Delimited;
-                csvParser.SetDelimiters(",");
-
-                while (!csvParser.EndOfData)
-                {
-                    string[] dataFields = csvParser.ReadFields();
-                    if (first)
-                    {
-                        using (ValueListItemMapping map = new ValueListItemMapping(dataFields, ValueListItemMapping.ListType.List))
-                        {
-                            map.MappingHelpButtonClicked += new EventHandler(Map_MappingHelpButtonClicked);
-
-                            bool showMappingForm = true;
-
-                            // The dialog is skipped when every column auto-mapped, or when only
-                            // the required ones did and the caller allows that.
-                            if (map.AutoMappedAll)
-                            {
-                                showMappingForm = false;
-                            }
-                            else if (map.AllRequiredFieldsAutoMapped && autoMapWithOnlyRequiredFields)
-                            {
-                                showMappingForm = false;
-                            }
-
-                            if (showMappingForm)
-                            {
-                                // Cancelling leaves the table untouched, because no row has been
-                                // added yet; the finally block still closes the parser.
-                                if (map.ShowDialog() != DialogResult.OK)
-                                    return false;
-                            }
-
-                            csvValueMappedField = map.CSVValueMappedField;
-                            csvDescriptionMappedField = map.CSVDescriptionMappedField;
-                            csvImageMappedField = map.CSVImageMappedField;
-
-                            csvVisibleMappedField = map.CSVVisibleMappedField;
-
-                            // Cleared before the header check, so the dialog opens only once even
-                            // when the first record is skipped.
-                            first = false;
-
-                            // Skip the header row
-                            if (map.CSVHasHeader)
-                            {
-                                // Without a header the first record is imported as data, which is
-                                // why it falls through to the row-building code below.
-                                continue;
-                            }
-                        }
-                    }
-
-                    DataRow row = this.m_dataTableListItems.NewRow();
-                    row["List_Id"] = this.m_selectedField.ListId;
-
-                    #region Set Csv Value
-                    // Checked on every row rather than once after mapping, so a missing Value
-                    // mapping fails on the first data row. The exception aborts the import.
-                    if (csvValueMappedField <= -1)
-                    {
-                        throw new IndexOutOfRangeException("Value (Name) field is a required field and must be mapped in order to continue the import");
-                    }
-                    row["Value"] = dataFields[csvValueMappedField];
-                    #endregion // Set Csv Value
-
-                    #region Set Csv Description
-                    if (csvDescriptionMappedField > -1)
-                    {
-                        row["Description"] = dataFields[csvDescriptionMappedField];
-                    }
-                    #endregion // Set Csv Description
-
-                    #region Set Csv Visible
-                    if (csvVisibleMappedField > -1)
-                    {
-                        // Only a case-insensitive "True" gives true; "1", "yes" or a blank give
-                        // false. Compare the unmapped case below, which defaults to true.
-                        row["Visible"] = dataFields[csvVisibleMappedField].Equals("True", System.StringComparison.CurrentCultureIgnoreCase) == true ? true : false;
-                    }
-                    else
-                    {
-                        // Default Visible value is true
-                        row["Visible"] = true;
-                    }
-                    #endregion // Set Csv Visible
-
-                    #region Set Csv Image
-                    // Blank or whitespace cells leave Image unset. Non-blank text must be valid
-                    // Base64, or Convert.FromBase64String throws a FormatException and the import
-                    // stops part way.
-                    if (csvImageMappedField > -1 && !string.IsNullOrWhiteSpace(dataFields[csvImageMappedField]))
-                    {
-                        row["Image"] = Convert.FromBase64String(dataFields[csvImageMappedField]);
-                    }
-                    #endregion // Set Csv Image
-
-                    this.m_dataTableListItems.Rows.Add(row);
-                }
-
-                return true;
-            }
-            finally
-            {
-                // Null when the TextFieldParser constructor itself threw, for example on a missing
-                // file.
-                if (csvParser != null)
-                {
-                    csvParser.Close();
-                    csvParser.Dispose();
-                }
-            }
-        }
+        // The CSV import (AddItemsFromCSV) stands in ListEditorViewPresenter.cs.
 
         #endregion; // Import Columns From CSV
 

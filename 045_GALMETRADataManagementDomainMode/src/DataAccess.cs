@@ -4772,7 +4772,9 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
                 var dictionary = new Dictionary<string, object>();
                 foreach (var field in visibleFields)
                 {
-                    if (field.Identity)
+                    // The station id is handed out here even where the template makes it an
+                    // identity: the new id is written to pstation below.
+                    if (field.Identity && !(table.IsStationTable() && field == KnownFields.Station.Id))
                     {
                         continue;
                     }
@@ -4869,7 +4871,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
             var changeFieldsList = new List<string>();
             foreach (Field item in table.Fields.Where(oo => oo.Visible || oo.Nullable == false))
             {
-                if (!item.Identity)
+                if (!item.Identity || (table.IsStationTable() && item == KnownFields.Station.Id))
                 {
                     changeFieldsList.Add(item.Name);
                 }
@@ -5141,6 +5143,10 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
                     usedStations.Add(id);
             }
 
+            // Their memberships of projects and static groups go first: the core template's keys
+            // to the station table do not cascade.
+            m_dataProvider.ExecuteNonQuery(Query.DeleteFrom(KnownTables.ProjectStations).Where(Condition.In(KnownFields.ProjectStations.StationId, usedStations)));
+            m_dataProvider.ExecuteNonQuery(Query.DeleteFrom(KnownTables.StationGroupStations).Where(Condition.In(KnownFields.StationGroupStations.StationId, usedStations)));
 
             var deleteQueury = Query.DeleteFrom(KnownTables.Station).Where(Condition.In(KnownFields.Station.Id, usedStations));
             m_dataProvider.ExecuteNonQuery(deleteQueury);

@@ -234,17 +234,17 @@ namespace GALMETRA.DataManagement.Core
     internal static IStationGroup FromDataRow(DataRow row, ITemplate template, IStationService stationService)
     {
       var group = new StationGroup();
-      // The unboxing casts require the ID and Project columns to hold int values. Any other
-      // numeric type throws at runtime.
-      group.Id = (int)row["ID"];
+      // Converted, not unboxed: a SQLite project gives its integer columns as Int64.
+      group.Id = Convert.ToInt32(row["ID"]);
       // FolderID is optional, so tables without that column still load, with FolderId left null.
       if (row.Table.ContainsColumn("FolderID"))
-        group.FolderId = row["FolderID"] == DBNull.Value ? (int?)null : (int)row["FolderID"];
-      group.Project = (int)row["Project"];
+        group.FolderId = row["FolderID"] == DBNull.Value ? (int?)null : Convert.ToInt32(row["FolderID"]);
+      group.Project = Convert.ToInt32(row["Project"]);
       group.Name = row["Name"].ToString();
-      // A parent value of -1 marks the all-stations group. Every other value makes the group
-      // Dynamic and therefore designed.
-      group.Type = row.GetValueAsInteger("parent")==-1?StationGroupType.AllStations:StationGroupType.Dynamic;
+      // A parent value of -1 marks a dynamic (designed) group, as CreateNewStationGroup and
+      // SaveStationGroup store it and GetDynamicStationGroups reads it; any other value a static
+      // one. (The all-stations group has no record.)
+      group.Type = row.GetValueAsInteger("parent")==-1?StationGroupType.Dynamic:StationGroupType.Static;
       group.Description = row["Description"].ToString();
       group.SQL = row["Source"].ToString();
       if (group.IsDesigned)

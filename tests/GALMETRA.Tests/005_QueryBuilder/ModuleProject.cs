@@ -27,7 +27,8 @@ namespace GALMETRA.Tests.QueryBuilder
 
         public ModuleProject(string name, params string[] catalog)
         {
-            m_state = new ShellState(new TestProduct(name, catalog, "SQLite"));
+            // As the products' catalogs: the projection module serves the station coordinates.
+            m_state = new ShellState(new TestProduct(name, catalog.Concat(new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll" }).ToArray(), "SQLite"));
             Folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.Modules", name + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
             Logger.LogFileFolder = Folder;
@@ -55,8 +56,7 @@ namespace GALMETRA.Tests.QueryBuilder
                     Name = name
                 };
                 // As the new-project command: the core units first (the wizard offers meters).
-                System.Data.DataSet coreData = CoreServices.Data.GetCoreData();
-                GALMETRA.DataManagement.Core.Units.UnitManagerExtensions.Reload(coreData.Tables["UnitCategory"], coreData.Tables["Unit"]);
+                CoreServices.Data.LoadDefaultUnits();
                 ITemplate template = CoreServices.Data.GetCoreTemplate();
                 AddWaterSamples(template);
                 var settings = new NewProjectSettings
@@ -70,7 +70,8 @@ namespace GALMETRA.Tests.QueryBuilder
                 };
                 CoreServices.Data.CreateProject(project, settings);
                 project.SaveProjectFile();
-                CoreServices.Project.OpenProjectFile(project.FullProjectPath);
+                ProjectFile = project.FullProjectPath;
+                CoreServices.Project.OpenProjectFile(ProjectFile);
                 if (!CoreServices.Project.ProjectIsOpened)
                 {
                     throw new InvalidOperationException("The project did not open: " + string.Join(" | ", Dialogs.Seen));
@@ -92,6 +93,9 @@ namespace GALMETRA.Tests.QueryBuilder
                             id, new DateTime(2020, 1, (int)value), "Nitrate", value));
                     }
                 }
+                // The stations were written past the services: their list is read again, as its
+                // refresh does.
+                BaseServices.StationList.ReloadList();
             }
             catch
             {
@@ -101,6 +105,8 @@ namespace GALMETRA.Tests.QueryBuilder
         }
 
         public string Folder { get; }
+
+        public string ProjectFile { get; private set; }
 
         public Dialogs Dialogs { get; }
 
@@ -118,15 +124,18 @@ namespace GALMETRA.Tests.QueryBuilder
 
         public int AddStation(string name)
         {
-            CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.Station.Name }, name));
-            int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
+            // As the product adds a station: the next id after the largest.
+            object max = CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id)));
+            int id = (max == null || max == DBNull.Value ? 0 : Convert.ToInt32(max)) + 1;
+            CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.Station.Id, KnownFields.Station.Name }, id, name));
             CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId },
                 id, CoreServices.Project.CurrentProject.Id));
             return id;
         }
 
         /// <summary>
-        /// A station data table: water samples, each of one station.
+        /// A station data table, water samples (each of one station), and a table of no station,
+        /// laboratories.
         /// </summary>
         private static void AddWaterSamples(ITemplate template)
         {
@@ -142,6 +151,13 @@ namespace GALMETRA.Tests.QueryBuilder
             samples.AddNewField("SampleDate", DataType.DateTime);
             samples.AddNewField("Parameter", DataType.String).Size = 50;
             samples.AddNewField("Value", DataType.Double);
+
+            // Non-station data: the laboratories, of no station.
+            Table labs = template.AddNewTable("Laboratories", "Laboratories", template.AddNewCategory("Reference data"));
+            Field labId = labs.AddNewField("ID", DataType.Integer);
+            labId.Identity = true;
+            labs.SetPrimaryKey(labId);
+            labs.AddNewField("Name", DataType.String).Size = 100;
         }
 
         /// <summary>
@@ -215,7 +231,18 @@ namespace GALMETRA.Tests.QueryBuilder
                     return false;
                 }
                 m_answers.Remove(answer);
-                answer.Value(form);
+                try
+                {
+                    answer.Value(form);
+                }
+                catch (Exception ex)
+                {
+                    // A failed answer is told in Seen and its dialog is cancelled, so the test
+                    // goes on to its assertions instead of waiting on the dialog.
+                    m_refused.Add("answer to " + form.GetType().Name + " failed: " + ex.Message);
+                    form.DialogResult = DialogResult.Cancel;
+                    form.Close();
+                }
                 return true;
             };
         }

@@ -171,6 +171,11 @@ namespace GALMETRA.DataManagement.Core.Data
             var projectStationsProject = Reference(projectStations, "ID", projects);
             var projectStationsStation = Reference(projectStations, "SID", station);
             projectStations.SetPrimaryKey(projectStationsProject, projectStationsStation);
+            // The station's WGS84 coordinates and coordinate system in the project (Structure's
+            // ProjectStations columns), which the station list writes with each new station.
+            Add(projectStations, "x", DataType.Double).Required = false;
+            Add(projectStations, "y", DataType.Double).Required = false;
+            Add(projectStations, "prj_sys", DataType.Integer).Required = false;
 
             var stationGroup = NewGroupTable(template, "selection", projects);
             var groupStations = NewTable(template, "sstation", null);
@@ -330,6 +335,11 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(timeSeriesTemplate, "PlotTypeId", DataType.Integer);
             Add(timeSeriesTemplate, "Name", DataType.String, 100);
             Add(timeSeriesTemplate, "Template", DataType.String, 0);
+
+            // The core tables made so far are the program's own: the data views and template trees
+            // leave them out, but for the station table (the chemistry tables below are shown).
+            foreach (Table table in template.Tables)
+                table.Visible = table == station;
 
             if (chemistryAvailable)
                 AddChemistryTables(template, projects, station, parameter);

@@ -357,7 +357,14 @@ namespace GALMETRA.DataManagement.Core.Services
             // about closing.
             Form activeForm = Shell.ActiveMdiChild;
 
+            // A copy: a host that asks (a message box) opens a form while the list is walked.
+            var openForms = new List<Form>();
             foreach (Form f in Application.OpenForms)
+            {
+                openForms.Add(f);
+            }
+
+            foreach (Form f in openForms)
             {
                CanCloseHostForm chf = f as CanCloseHostForm;
                if (chf != null)
