@@ -1,0 +1,214 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.SceneViewerModule;
+using GALMETRA.DataManagement.WellProfiles;
+using GALMETRA.Tests.EventPlanning;
+using GALMETRA.Tests.OnlineSharing;
+using GALMETRA.Tests.QueryBuilder;
+using GALMETRA.Tests.ReportEditor;
+using Xunit;
+
+namespace GALMETRA.Tests.SceneViewer
+{
+    public class SceneViewerJobTests
+    {
+        /// <summary>
+        /// The interval tables of well profiles (lithology, hydrogeology, drilling, casing,
+        /// filling, screen, water level) added to the open project's template as the template
+        /// manager adds a table, and chosen in the project's well profile settings: scenes open
+        /// only in a project that has them.
+        /// </summary>
+        internal static void WellProfileTables()
+        {
+            var template = BaseServices.TemplateService.Template;
+            Table station = template.GetTableByName("station");
+            Category category = template.Categories.First();
+            Action<string, string, string[]> add = (name, field, numbers) =>
+            {
+                Table table = template.AddNewTable(name, name, category);
+                Field id = table.AddNewField("ID", DataType.Integer);
+                id.Identity = true;
+                table.SetPrimaryKey(id);
+                Field stationId = table.AddNewField("StationID", DataType.Integer);
+                table.AddForeignKey(stationId, station, station.GetFieldByName("ID"));
+                table.AddNewField("From", DataType.Double);
+                table.AddNewField("To", DataType.Double);
+                table.AddNewField(field, DataType.String).Size = 50;
+                foreach (string number in numbers)
+                {
+                    table.AddNewField(number, DataType.Double);
+                }
+                BaseServices.TemplateService.AddTable(table);
+            };
+            add("Lithology", "Description", new string[0]);
+            add("Hydrogeology", "Description", new string[0]);
+            add("Drilling", "Method", new[] { "Azimuth", "Inclination" });
+            add("Casing", "Material", new string[0]);
+            add("Filling", "Material", new string[0]);
+            add("Screen", "Type", new string[0]);
+            add("WaterLevel", "Type", new[] { "Depth" });
+            ModuleServices.WellProfiles.SaveWellProfileSettings(new WellProfileSettings
+            {
+                LithologyTable = "Lithology", LithologyDescription = "Description",
+                HydrogeologyTable = "Hydrogeology", HydrogeologyDescription = "Description",
+                DrillingTable = "Drilling", DrillingMethod = "Method", DrillingAzimuth = "Azimuth", DrillingInclination = "Inclination",
+                CasingTable = "Casing", CasingMaterial = "Material", FillingTable = "Filling", FillingMaterial = "Material",
+                ScreenTable = "Screen", ScreenType = "Type", WaterLevelTable = "WaterLevel", WaterLevelType = "Type", WaterLevelDepth = "Depth"
+            });
+        }
+
+        private const string Dll = "GALMETRA.DataManagement.SceneViewerModule.dll";
+
+        /// <summary>
+        /// The 3D viewer reads its installed settings where the program starts; the test host is
+        /// that program here, so the file shipped in bin/ is put beside it once.
+        /// </summary>
+        internal static void ViewerSettingsBesideHost()
+        {
+            string installed = Path.Combine(Application.StartupPath, "Settings.config");
+            if (!File.Exists(installed))
+            {
+                File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ISceneManager).Assembly.Location), "Settings.config"), installed);
+            }
+        }
+
+        /// <summary>
+        /// Runs the test with the module's scene manager made anew for the test's project and put
+        /// back after it (the manager is made once and keeps the query executer it was made with).
+        /// </summary>
+        internal static void WithSceneManager(Action test)
+        {
+            FieldInfo instance = typeof(ISceneManager).Assembly.GetType("GALMETRA.DataManagement.SceneViewerModule.SceneManager").GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic);
+            object saved = instance.GetValue(null);
+            instance.SetValue(null, null);
+            try
+            {
+                test();
+            }
+            finally
+            {
+                instance.SetValue(null, saved);
+            }
+        }
+
+        /// <summary>
+        /// The tool strip item of that name on any tool strip of the control.
+        /// </summary>
+        internal static ToolStripItem Button(Control root, string name)
+        {
+            foreach (Control child in root.Controls)
+            {
+                ToolStripItem item = child is ToolStrip strip ? strip.Items.Cast<ToolStripItem>().FirstOrDefault(i => i.Name == name) : Button(child, name);
+                if (item != null)
+                {
+                    return item;
+                }
+            }
+            return null;
+        }
+
+        internal static Form SceneTab(string name)
+        {
+            return ShellForm.Instance.MdiChildren.FirstOrDefault(f => f.Text == "Scene - " + name);
+        }
+
+        // Job 1: the module button opens a new scene; saved under a name it is a .3scene file in
+        // the project's Scene folder and an item of the Scene node, which opens, renames (a name
+        // in use is refused) and deletes it; a folder holds scenes.
+        [Fact]
+        public void ScenesAreMadeSavedOpenedRenamedAndDeletedFromTheProjectTree()
+        {
+            WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new ModuleProject("SceneJob", Dll))
+                {
+                    project.Dialogs.Dispose();
+                    WellProfileTables();
+                    ViewerSettingsBesideHost();
+                    string folder = Path.Combine(project.Folder, "Scene");
+
+                    foreach (string name in new[] { "Site", "Plume area" })
+                    {
+                        ModuleProject.ToolbarButton("3DView").PerformClick();
+                        Form tab = SceneTab("New Scene 1");
+                        Assert.NotNull(tab);
+                        OnlineSharingJobTests.Type(script, name);
+                        Button(tab, "toolStripButtonSave").PerformClick();
+                        tab.Close();
+                        Assert.True(File.Exists(Path.Combine(folder, name + ".3scene")));
+                    }
+                    Assert.Equal(new[] { "Plume area", "Site" }, QueryBuilderJobTests.TreeItems("Scene").OrderBy(n => n));
+
+                    ReportEditorJobTests.Command("Scene", "Site", "Open");
+                    Assert.NotNull(SceneTab("Site"));
+                    SceneTab("Site").Close();
+
+                    OnlineSharingJobTests.Type(script, "Plume area");
+                    ReportEditorJobTests.Command("Scene", "Site", "Rename");
+                    Assert.Contains(script.Seen, s => s.StartsWith("refused 'Plume area'"));
+                    OnlineSharingJobTests.Type(script, "Site plan");
+                    ReportEditorJobTests.Command("Scene", "Site", "Rename");
+                    Assert.True(File.Exists(Path.Combine(folder, "Site plan.3scene")));
+
+                    script.Press(DialogResult.Yes);
+                    ReportEditorJobTests.Command("Scene", "Plume area", "Delete");
+                    Assert.False(File.Exists(Path.Combine(folder, "Plume area.3scene")));
+                    Assert.Equal(new[] { "Site plan" }, QueryBuilderJobTests.TreeItems("Scene"));
+                }
+            });
+        }
+
+        // Job 5: the module's page in Program Settings saves the driver and virtual-grid choices
+        // and hands the grid quality to the 3D viewer's settings.
+        [Fact]
+        public void TheProgramSettingsPageSavesTheViewerChoices()
+        {
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(ISceneManager).Assembly.GetType("GALMETRA.DataManagement.SceneViewerModule.Properties.Settings").GetProperty("Default").GetValue(null);
+            WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new ModuleProject("SceneSettingsJob", Dll))
+                {
+                    project.Dialogs.Dispose();
+                    ViewerSettingsBesideHost();
+                    try
+                    {
+                        string[] pages = null;
+                        script.On("ProgramSettings", f =>
+                        {
+                            var list = QueryBuilderJobTests.Field<ListBox>(f, "listBoxPages");
+                            pages = list.Items.Cast<Control>().Select(c => c.Text).ToArray();
+                            var page = list.Items.Cast<Control>().First(c => c.Text == "3DView");
+                            list.SelectedItem = page;
+                            ModalScript.Find<CheckBox>(page, "checkBoxUseVirtualGrid").Checked = true;
+                            ModalScript.Find<NumericUpDown>(page, "numericUpDownQuality").Value = 40;
+                            ModalScript.Find<RadioButton>(page, "radioButtonUseHardDriver").Checked = true;
+                            QueryBuilderJobTests.Field<Button>(f, "buttonOK").PerformClick();
+                            return true;
+                        });
+                        OnlineSharingJobTests.MenuItem("Program Settings").PerformClick();
+
+                        Assert.Contains("3DView", pages);
+                        settings.Reload();
+                        Assert.True((bool)settings["UseVirtualGrid"]);
+                        Assert.Equal(40, (int)settings["VirtualGridQuality"]);
+                        Assert.False((bool)settings["UseMsDriver"]);
+                        Assert.Equal(40, GALMETRA.V3D.Backbone.Defaults.GetCurrentSurfaceQuality());
+                    }
+                    finally
+                    {
+                        settings.Reset();
+                        settings.Save();
+                    }
+                }
+            });
+        }
+    }
+}
