@@ -42,12 +42,12 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 GridResult.Y.Add(settings.Extents.MinY + i * deltaY);
             }
 
-            // zIndex stays 0 because the grid is built with a depth of 1. Z is filled column by
-            // column, with every Y for each X.
+            // zIndex stays 0 because the grid is built with a depth of 1. Z is filled row by row,
+            // with every X for each Y, the order SurfaceGRDWriter writes.
             int zIndex = 0;
-            for(int i = 0; i <= settings.NumberOfCols; i++)
+            for (int j = 0; j <= settings.NumberOfRows; j++)
             {
-                for (int j = 0; j <= settings.NumberOfRows; j++)
+                for(int i = 0; i <= settings.NumberOfCols; i++)
                 {
                     GridResult.Z.Add(interpolatedValues[zIndex, j, i]);
                 }

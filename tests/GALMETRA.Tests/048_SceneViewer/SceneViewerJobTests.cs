@@ -210,5 +210,52 @@ namespace GALMETRA.Tests.SceneViewer
                 }
             });
         }
+
+        // Job 4's surface: interpreted points (here rising with X) gridded by the interpolator
+        // named in 3Dint.vmf and written as a Surfer 6 ASCII grid that the engine's grid reader
+        // reads back with each value at its node: on a grid wider than high, X and Y must not be
+        // swapped.
+        [Fact]
+        public void ASurfaceOfInterpretedPointsIsWrittenAsASurferGridAndReadBack()
+        {
+            GALMETRA.Tests.PlumeGenerator.PlumeGeneratorJobTests.BesideHost("3Dint.vmf");
+            var points = new GALMETRA.DataManagement.Core.Geometry.Point3DCollection();
+            foreach (double[] p in new[] { new[] { 0.0, 0, 0 }, new[] { 100.0, 0, 100 }, new[] { 0.0, 50, 0 }, new[] { 100.0, 50, 100 }, new[] { 50.0, 25, 50 } })
+            {
+                points.Points.Add(new GALMETRA.DataManagement.Core.Geometry.Point3D(p[0], p[1], p[2]));
+            }
+            var settings = new GALMETRA.DataManagement.SceneViewerModule.Surfaces.InterpolationSettings
+            {
+                NumberOfCols = 4,
+                NumberOfRows = 2,
+                Extents = new GALMETRA.DataManagement.SceneViewerModule.Surfaces.Extents { MinX = 0, MaxX = 100, MinY = 0, MaxY = 50 },
+                SourcePoints = points,
+                InterpolationType = GALMETRA.Interpolation.InterpolatorType.NearestNeighbour
+            };
+            string file = Path.Combine(Path.GetTempPath(), "surface_" + Guid.NewGuid().ToString("N") + ".grd");
+            try
+            {
+                var grid = SurfaceInterpolator.CreateSurface(settings, "Top");
+                Assert.True(SurfaceGRDWriter.WriteSurferGrid(file, grid), SurfaceGRDWriter.Errors.ToString());
+
+                var read = new global::Interpolator.SurferGridReader().Read(file);
+                Assert.Equal(5, read.GetLength(0));
+                Assert.Equal(3, read.GetLength(1));
+                for (int col = 0; col < 5; col++)
+                {
+                    for (int row = 0; row < 3; row++)
+                    {
+                        Assert.Equal(col * 25.0, read[col, row].X);
+                        Assert.Equal(row * 25.0, read[col, row].Y);
+                        // Nearest point: the corners' X, or the middle point for the middle node.
+                        Assert.Equal(col < 2 ? (col == 1 && row == 1 ? 50 : 0) : col > 2 ? (col == 3 && row == 1 ? 50 : 100) : 50, read[col, row].Z);
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }

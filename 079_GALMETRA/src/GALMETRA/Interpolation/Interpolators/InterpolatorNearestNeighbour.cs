@@ -1,6 +1,7 @@
 namespace GALMETRA.Interpolation.Interpolators {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using GALMETRA.Interpolation.Settings;
 
     /// <summary>
@@ -31,6 +32,9 @@ namespace GALMETRA.Interpolation.Interpolators {
         protected double Y_Start;
         protected double X_End;
         protected double Y_End;
+        protected int Z_Nodes;
+        protected double Z_Start;
+        protected double Z_End;
 
         List<TRIPLE> sp = new List<TRIPLE>();
 
@@ -93,6 +97,9 @@ namespace GALMETRA.Interpolation.Interpolators {
         }
 
         public override bool Interpolate() {
+            if (Z_Nodes > 1) {
+                return Interpolate3D();
+            }
             _reader.Open();
             bool rd = ReadData();
             _reader.Close();
@@ -147,6 +154,12 @@ namespace GALMETRA.Interpolation.Interpolators {
             Y_Start = _settings.Settings["Y_Start"].TranslateToDouble();
             X_End = _settings.Settings["X_End"].TranslateToDouble();
             Y_End = _settings.Settings["Y_End"].TranslateToDouble();
+            // A grid with more than one Z node is a 3D grid (plumes); 2D settings have none or one.
+            Z_Nodes = _settings.Settings.ContainsKey("Z_Nodes") ? _settings.Settings["Z_Nodes"].TranslateToInt() : 0;
+            if (Z_Nodes > 0) {
+                Z_Start = _settings.Settings["Z_Start"].TranslateToDouble();
+                Z_End = _settings.Settings["Z_End"].TranslateToDouble();
+            }
 
             if (Grid_Type != (int)TGrid.TGridType.Regular) {
                 throw new InvalidOperationException("INTERPOLIMPID_CPP_NON_RECTANGULAR_G");
@@ -165,6 +178,60 @@ namespace GALMETRA.Interpolation.Interpolators {
                 imp.SetY(j, Y_Nodes == 1 ? Y_Start : Y_Start + (Y_End - Y_Start) / (Y_Nodes - 1) * j);
             }
             _bilint.Implementation = imp;
+        }
+    
+        /// <summary>
+        /// 3D grid: the data file holds X, Y, Z and the value on each line (further columns are
+        /// ignored); each node takes the value of the nearest sample in space. The grid is written to Grd_File as a
+        /// Surfer ASCII 3D grid: DSAA, columns rows layers, the X, Y, Z and value ranges, then the values
+        /// layer by layer, column by column, row by row.
+        /// </summary>
+        private bool Interpolate3D() {
+            var samples = new List<double[]>();
+            foreach (string line in System.IO.File.ReadAllLines(_settings.Settings["Dat_File"].Attributes["Value"])) {
+                string[] parts = line.Split(new[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries);
+                double x, y, z, v;
+                if (parts.Length >= 4
+                    && double.TryParse(parts[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
+                    && double.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y)
+                    && double.TryParse(parts[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out z)
+                    && double.TryParse(parts[3], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v)) {
+                    samples.Add(new[] { x, y, z, v });
+                }
+            }
+            if (samples.Count == 0) {
+                return false;
+            }
+            double[] xs = GetXLocations(), ys = GetYLocations(), zs = GetZLocations();
+            var values = new List<double>();
+            foreach (double z in zs) {
+                foreach (double x in xs) {
+                    foreach (double y in ys) {
+                        double best = double.MaxValue, value = double.NaN;
+                        foreach (double[] sample in samples) {
+                            double d = (x - sample[0]) * (x - sample[0]) + (y - sample[1]) * (y - sample[1]) + (z - sample[2]) * (z - sample[2]);
+                            if (d < best) {
+                                best = d;
+                                value = sample[3];
+                            }
+                        }
+                        values.Add(value);
+                    }
+                }
+            }
+            Func<double, string> f = d => d.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+            var text = new System.Text.StringBuilder();
+            text.AppendLine("DSAA");
+            text.AppendLine(xs.Length + " " + ys.Length + " " + zs.Length);
+            text.AppendLine(f(X_Start) + " " + f(X_End));
+            text.AppendLine(f(Y_Start) + " " + f(Y_End));
+            text.AppendLine(f(Z_Start) + " " + f(Z_End));
+            text.AppendLine(f(values.Min()) + " " + f(values.Max()));
+            foreach (double value in values) {
+                text.AppendLine(f(value));
+            }
+            System.IO.File.WriteAllText(Grd_File, text.ToString());
+            return true;
         }
     }
 }

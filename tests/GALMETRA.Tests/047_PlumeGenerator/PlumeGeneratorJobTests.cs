@@ -1,0 +1,159 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Controls;
+using GALMETRA.DataManagement.Core.Controls.UserControls;
+using GALMETRA.DataManagement.Core.Data;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.ProjectManager.ProjectTree;
+using GALMETRA.NetCDF;
+using GALMETRA.Tests.EventPlanning;
+using GALMETRA.Tests.OnlineSharing;
+using GALMETRA.Tests.QueryBuilder;
+using Infragistics.Win.UltraWinTree;
+using Xunit;
+
+namespace GALMETRA.Tests.PlumeGenerator
+{
+    public class PlumeGeneratorJobTests
+    {
+        /// <summary>
+        /// A file the program reads where it starts (Application.StartupPath), shipped in bin/: the
+        /// test host is that program here, so the file is put beside it once.
+        /// </summary>
+        internal static void BesideHost(string file)
+        {
+            string installed = Path.Combine(Application.StartupPath, file);
+            if (!File.Exists(installed))
+            {
+                File.Copy(Path.Combine(Path.GetDirectoryName(typeof(QueryItem).Assembly.Location), file), installed);
+            }
+        }
+
+        /// <summary>
+        /// Four wells at the corners of a 100 m square, screened at elevations 10 and 20, with a
+        /// nitrate value at each, and a saved query of their X, Y, elevation and value.
+        /// </summary>
+        private static void WellsAndQuery(ModuleProject project)
+        {
+            Table samples = project.Samples;
+            double[][] wells = { new[] { 10.0, 10, 10, 1 }, new[] { 110.0, 10, 10, 2 }, new[] { 10.0, 110, 20, 3 }, new[] { 110.0, 110, 20, 4 } };
+            for (int i = 0; i < wells.Length; i++)
+            {
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                    new[] { KnownFields.Station.Name, KnownFields.Station.X, KnownFields.Station.Y, KnownFields.Station.Elevation },
+                    "PW-" + (i + 1), wells[i][0], wells[i][1], wells[i][2]));
+                int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId },
+                    id, CoreServices.Project.CurrentProject.Id));
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                    new[] { samples["StationID"], samples["SampleDate"], samples["Parameter"], samples["Value"] },
+                    id, new DateTime(2021, 5, 1), "Nitrate", wells[i][3]));
+            }
+            QueryItem item = QueryRecordSource.Instance.CreateNewQueryItem("Plume wells", null);
+            item.Design.DisplayFields.Clear();
+            item.Design.AddDisplayField("station", "X");
+            item.Design.AddDisplayField("station", "Y");
+            item.Design.AddDisplayField("station", "Elevation");
+            item.Design.AddDisplayField("WaterSamples", "Value");
+            item.QueryRecord.SQL = item.Design.RebuildXML(CoreServices.QueryExecuter);
+            item.Save();
+        }
+
+        // Job 6: from the menu, the query picked, a plume of its values is interpolated (nearest
+        // neighbour, the view's method) on a 3 x 3 x 2 grid and written to
+        // <project>/Plumes/<query>.nc with its 3D catalog; the query's settings are kept in
+        // Plumes/QuerySettings.xml. A second run under the same name asks before overwriting
+        // (declined: nothing is redone).
+        [Fact]
+        public void APlumeOfAQueryIsInterpolatedIntoANetCDFFile()
+        {
+            using (var script = new ModalScript())
+            using (var project = new ModuleProject("PlumeJob", "GALMETRA.DataManagement.PlumeGeneratorModule.dll", "GALMETRA.DataManagement.QueryBuilder.dll", "GALMETRA.DataManagement.DotSpatialProjection.dll"))
+            {
+                project.Dialogs.Dispose();
+                BesideHost("3Dint.vmf");
+                WellsAndQuery(project);
+
+                Action pick = () => script.On("QueryPickerForm", picker =>
+                {
+                    var tree = QueryBuilderJobTests.FindControl<ProjectTreeControl>(picker);
+                    UltraTreeNode node = tree.UltraTree.Nodes.Cast<UltraTreeNode>().SelectMany(n => n.Nodes.Cast<UltraTreeNode>()).First(n => n.Text == "Plume wells");
+                    ((IActivable)node.Tag).Select();
+                    ((Button)picker.AcceptButton).PerformClick();
+                    return true;
+                });
+                int step = 0;
+                Func<Form, bool> fill = view =>
+                {
+                    Func<string, Control> c = name => QueryBuilderJobTests.Field<Control>(view, name);
+                    if (step++ == 0)
+                    {
+                        ((ComboBox)c("comboBoxDataSource")).SelectedItem = "Value";
+                        c("textBoxPlumeName").Text = "Nitrate";
+                        ((ComboBox)c("comboBoxX")).SelectedItem = "X";
+                        ((ComboBox)c("comboBoxY")).SelectedItem = "Y";
+                        ((ComboBox)c("comboBoxZ")).SelectedItem = "Elevation";
+                        return false;
+                    }
+                    if (!c("buttonOK").Enabled)
+                    {
+                        return false;
+                    }
+                    c("textBoxXNodes").Text = "3";
+                    c("textBoxYNodes").Text = "3";
+                    c("textBoxZNodes").Text = "2";
+                    ((Button)c("buttonOK")).PerformClick();
+                    return true;
+                };
+                pick();
+                script.On("PlumeGeneratorView", fill);
+                OnlineSharingJobTests.MenuItem("3D Plume Generator").PerformClick();
+
+                string folder = Path.Combine(project.Folder, "Plumes");
+                string nc = Path.Combine(folder, "Plume_wells.nc");
+                Assert.True(File.Exists(nc), string.Join(" | ", script.Seen));
+                Assert.True(File.Exists(Path.Combine(folder, "QuerySettings.xml")));
+                using (var file = new NCFile(nc, NCFile.FileMode.ReadOnly))
+                {
+                    NCDimension[] dimensions;
+                    file.GetDimensions(out dimensions);
+                    Assert.Equal(new ulong[] { 3, 3 }, dimensions.Where(d => d.Name.StartsWith("Region")).Select(d => d.Size));
+                    Assert.Equal(new[] { 10.0, 60, 110 }, file.ReadVarData("Region_x"));
+                    // Two layers, at the lowest and highest elevation of the query's rows (the
+                    // project's first wells have elevation 0), each a constant surface.
+                    Assert.Equal(0, file.ReadVarData("Region_5").Distinct().Single());
+                    Assert.Equal(20, file.ReadVarData("Region_6").Distinct().Single());
+                    // By hand: the node at (10, 10) on the lowest layer is nearest PW-1 (1), the
+                    // node at (110, 110) on the highest is PW-4 itself (4).
+                    Assert.Equal(1, file.ReadVarData("Region_7").First());
+                    Assert.Equal(4, file.ReadVarData("Region_8").Last());
+                    string catalog;
+                    file.GetStringAttribute(null, "Catalog3D", out catalog);
+                    Assert.Contains("RefName=\"Region_x\"", catalog);
+                }
+                DateTime written = File.GetLastWriteTimeUtc(nc);
+
+                // The same plume again: the overwrite question is declined, nothing is redone.
+                step = 0;
+                pick();
+                script.On("PlumeGeneratorView", view =>
+                {
+                    if (!fill(view))
+                    {
+                        return false;
+                    }
+                    ((Button)QueryBuilderJobTests.Field<Control>(view, "buttonCancel")).PerformClick();
+                    return true;
+                });
+                script.Press(DialogResult.No);
+                OnlineSharingJobTests.MenuItem("3D Plume Generator").PerformClick();
+                Assert.Contains(script.Seen, t => t.Contains("The plume Plume_wells.nc already exists."));
+                Assert.Equal(written, File.GetLastWriteTimeUtc(nc));
+            }
+        }
+    }
+}
