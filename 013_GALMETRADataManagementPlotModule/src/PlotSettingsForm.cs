@@ -74,6 +74,7 @@ namespace GALMETRA.DataManagement.PlotModule
         private IPlotStyle m_style;
         private IPlotDataSettings m_data;
         private CustomSettingsControl m_customControl;
+        private TabPage m_lastTab;
 
         public PlotSettingsForm(IPlotView view)
         {
@@ -116,6 +117,7 @@ namespace GALMETRA.DataManagement.PlotModule
             tabPageLabels.Controls.Add(annotationSettings);
             tabPageSymbols.Controls.Add(symbolsControl);
             tabPageThemes.Controls.Add(themeSettings);
+            tabControl.SelectedIndexChanged += (s, e) => Run(() => TabControl_SelectedIndexChanged(s, e));
             tabPageCustom.AutoScroll = true;
 
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 38, Padding = new Padding(3) };
@@ -170,6 +172,7 @@ namespace GALMETRA.DataManagement.PlotModule
             m_data.StationId = m_plot.DataSettings.StationId;
             m_data.SymbolId = m_plot.DataSettings.SymbolId;
 
+            m_lastTab = null;
             tabControl.TabPages.Clear();
 
             // Data: the plot type decides the sources offered, then its parameter page is shown.
@@ -182,45 +185,24 @@ namespace GALMETRA.DataManagement.PlotModule
             dataSettingsControl.SampleId = m_data.SampleId;
             dataSettingsControl.SymbolId = m_data.SymbolId;
             dataSettingsControl.QueryId = m_data.QueryId;
+            // The parameter rows first: the counts, the axes and the grouping work on them.
+            dataSettingsControl.Axes = m_style.Axes;
+            dataSettingsControl.AxesOptions = m_plot.GetAxesOptions();
+            dataSettingsControl.Parameters = m_data.Parameters;
             dataSettingsControl.MinimumParameterCount = m_plot.MinimumNumberOfParameters;
             dataSettingsControl.MaximumParameterCount = m_plot.MaximumNumberOfParameters;
             dataSettingsControl.ParameterCountLocked = m_plot.MinimumNumberOfParameters == m_plot.MaximumNumberOfParameters;
-            dataSettingsControl.Axes = m_style.Axes;
-            dataSettingsControl.AxesOptions = m_plot.GetAxesOptions();
             dataSettingsControl.GroupingSetting = m_data.GroupingSettings;
             dataSettingsControl.ShowGroupingOptions = m_plot.PlotType.SupportsGrouping();
-            dataSettingsControl.Parameters = m_data.Parameters;
             dataSettingsControl.SymbolGroup = m_style.SymbolGroup;
             tabControl.TabPages.Add(tabPageData);
 
-            LoadGeneralPage();
+            LoadStylePages();
             tabControl.TabPages.Add(tabPageGeneral);
-
-            listBoxAxes.Items.Clear();
-            foreach (var axis in m_style.Axes)
-                listBoxAxes.Items.Add(axis);
             if (listBoxAxes.Items.Count > 0)
-            {
-                listBoxAxes.SelectedIndex = 0;
                 tabControl.TabPages.Add(tabPageAxes);
-            }
-
             if (m_plot.SupportsLegend)
-            {
-                legendSettingsControl.ShowLegend = m_style.ShowLegend;
-                legendSettingsControl.LegendLocation = m_style.LegendLocation;
-                legendSettingsControl.LegendAnchor = m_style.LegendAnchor;
-                legendSettingsControl.LegendHorizontalPosition = m_style.LegendHorizontalPosition;
-                legendSettingsControl.LegendVerticalPosition = m_style.LegendVerticalPosition;
-                legendSettingsControl.LegendFont = m_style.LegendFont;
-                legendSettingsControl.LegendColumns = m_style.LegendColumns;
-                legendSettingsControl.ActualSymbolSize = m_style.ActualSymbolSizeInLegend;
-                legendSettingsControl.TextColor = m_style.LegendTextColor;
-                legendSettingsControl.BackgroundColor = m_style.LegendBackgroundColor;
-                legendSettingsControl.OutlineColor = m_style.LegendOutlineColor;
-                legendSettingsControl.OutlineThickness = m_style.LegendOutlineThickness;
                 tabControl.TabPages.Add(tabPageLegend);
-            }
 
             var lineAxes = m_plot.SupportedLineAxes;
             if (m_plot.SupportsLines && lineAxes != null && lineAxes.Count > 0)
@@ -238,11 +220,7 @@ namespace GALMETRA.DataManagement.PlotModule
             }
 
             if (m_plot.SupportsSymbols)
-            {
-                symbolsControl.SpecifySymbols = m_style.SpecifySymbols;
-                symbolsControl.SpecifiedSymbolGroup = m_style.SpecifiedSymbolGroupId;
                 tabControl.TabPages.Add(tabPageSymbols);
-            }
 
             if (m_customControl != null)
             {
@@ -289,32 +267,14 @@ namespace GALMETRA.DataManagement.PlotModule
             dataSettingsControl.AfterParametersUpdated();
             m_style.SymbolGroup = dataSettingsControl.SymbolGroup ?? m_style.SymbolGroup;
 
-            ApplyGeneralPage();
-
-            if (tabControl.TabPages.Contains(tabPageLegend))
-            {
-                m_style.ShowLegend = legendSettingsControl.ShowLegend;
-                m_style.LegendLocation = legendSettingsControl.LegendLocation;
-                m_style.LegendAnchor = legendSettingsControl.LegendAnchor;
-                m_style.LegendHorizontalPosition = legendSettingsControl.LegendHorizontalPosition;
-                m_style.LegendVerticalPosition = legendSettingsControl.LegendVerticalPosition;
-                m_style.LegendFont = legendSettingsControl.LegendFont;
-                m_style.LegendColumns = legendSettingsControl.LegendColumns;
-                m_style.ActualSymbolSizeInLegend = legendSettingsControl.ActualSymbolSize;
-                m_style.LegendTextColor = legendSettingsControl.TextColor;
-                m_style.LegendBackgroundColor = legendSettingsControl.BackgroundColor;
-                m_style.LegendOutlineColor = legendSettingsControl.OutlineColor;
-                m_style.LegendOutlineThickness = legendSettingsControl.OutlineThickness;
-            }
+            // A theme just applied on the Themes page is shown on the style pages first.
+            if (tabControl.SelectedTab == tabPageThemes)
+                LoadStylePages();
+            ApplyStylePages();
             if (tabControl.TabPages.Contains(tabPageLines))
                 m_plot.Lines = lineSettings.GetLines();
             if (tabControl.TabPages.Contains(tabPageLabels))
                 m_plot.Labels = annotationSettings.GetLabelSettings();
-            if (tabControl.TabPages.Contains(tabPageSymbols))
-            {
-                m_style.SpecifySymbols = symbolsControl.SpecifySymbols;
-                m_style.SpecifiedSymbolGroupId = symbolsControl.SpecifiedSymbolGroup;
-            }
             if (m_customControl != null)
                 m_plot.CustomSettings = m_customControl.GetSettings().Serialize();
 
@@ -494,6 +454,86 @@ namespace GALMETRA.DataManagement.PlotModule
             Row("Sizing", comboBoxSizing);
             Row("Padding", upDownPadding);
             tabPageGeneral.Controls.Add(table);
+        }
+
+        /// <summary>
+        /// Fills the style pages (general, axes, legend, symbols) from the working style.
+        /// </summary>
+        private void LoadStylePages()
+        {
+            LoadGeneralPage();
+
+            listBoxAxes.Items.Clear();
+            foreach (var axis in m_style.Axes)
+                listBoxAxes.Items.Add(axis);
+            if (listBoxAxes.Items.Count > 0)
+                listBoxAxes.SelectedIndex = 0;
+
+            if (m_plot.SupportsLegend)
+            {
+                legendSettingsControl.ShowLegend = m_style.ShowLegend;
+                legendSettingsControl.LegendLocation = m_style.LegendLocation;
+                legendSettingsControl.LegendAnchor = m_style.LegendAnchor;
+                legendSettingsControl.LegendHorizontalPosition = m_style.LegendHorizontalPosition;
+                legendSettingsControl.LegendVerticalPosition = m_style.LegendVerticalPosition;
+                legendSettingsControl.LegendFont = m_style.LegendFont;
+                legendSettingsControl.LegendColumns = m_style.LegendColumns;
+                legendSettingsControl.ActualSymbolSize = m_style.ActualSymbolSizeInLegend;
+                legendSettingsControl.TextColor = m_style.LegendTextColor;
+                legendSettingsControl.BackgroundColor = m_style.LegendBackgroundColor;
+                legendSettingsControl.OutlineColor = m_style.LegendOutlineColor;
+                legendSettingsControl.OutlineThickness = m_style.LegendOutlineThickness;
+            }
+
+            if (m_plot.SupportsSymbols)
+            {
+                symbolsControl.SpecifySymbols = m_style.SpecifySymbols;
+                symbolsControl.SpecifiedSymbolGroup = m_style.SpecifiedSymbolGroupId;
+            }
+        }
+
+        /// <summary>
+        /// Copies the style pages into the working style (the axes page edits its axes in place).
+        /// </summary>
+        private void ApplyStylePages()
+        {
+            ApplyGeneralPage();
+
+            if (tabControl.TabPages.Contains(tabPageLegend))
+            {
+                m_style.ShowLegend = legendSettingsControl.ShowLegend;
+                m_style.LegendLocation = legendSettingsControl.LegendLocation;
+                m_style.LegendAnchor = legendSettingsControl.LegendAnchor;
+                m_style.LegendHorizontalPosition = legendSettingsControl.LegendHorizontalPosition;
+                m_style.LegendVerticalPosition = legendSettingsControl.LegendVerticalPosition;
+                m_style.LegendFont = legendSettingsControl.LegendFont;
+                m_style.LegendColumns = legendSettingsControl.LegendColumns;
+                m_style.ActualSymbolSizeInLegend = legendSettingsControl.ActualSymbolSize;
+                m_style.LegendTextColor = legendSettingsControl.TextColor;
+                m_style.LegendBackgroundColor = legendSettingsControl.BackgroundColor;
+                m_style.LegendOutlineColor = legendSettingsControl.OutlineColor;
+                m_style.LegendOutlineThickness = legendSettingsControl.OutlineThickness;
+            }
+            if (tabControl.TabPages.Contains(tabPageSymbols))
+            {
+                m_style.SpecifySymbols = symbolsControl.SpecifySymbols;
+                m_style.SpecifiedSymbolGroupId = symbolsControl.SpecifiedSymbolGroup;
+            }
+        }
+
+        /// <summary>
+        /// The Themes page saves and applies the working style: on the way in it takes the style
+        /// pages as they stand; on the way out the pages show the theme applied there.
+        /// </summary>
+        private void TabControl_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (m_plot == null)
+                return;
+            if (tabControl.SelectedTab == tabPageThemes)
+                ApplyStylePages();
+            else if (m_lastTab == tabPageThemes)
+                LoadStylePages();
+            m_lastTab = tabControl.SelectedTab;
         }
 
         private void LoadGeneralPage()

@@ -72,7 +72,8 @@ namespace Infragistics.Win.UltraWinGrid
             View.DataSource = null;
             View.Columns.Clear();
             Rows = new RowsCollection(null, new object[0], null);
-            if (list == null) return;
+            // Unbound, the grid still has its first band (with no columns), as the real grid does.
+            if (list == null) { DisplayLayout.Bands.Add(new UltraGridBand(string.Empty, -1)); return; }
             var band0 = BuildBand(list, ListBindingHelper.GetListName(list, null), -1, null, new List<Type>());
             Rows = new RowsCollection(band0, list, null);
             watched = list as IBindingList;

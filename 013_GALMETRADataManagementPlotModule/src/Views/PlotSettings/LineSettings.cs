@@ -981,7 +981,9 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings {
 
         private void UpDownLowerCutoff_ValueChanged(object sender, EventArgs e) {
             try {
-                if (this.m_loading) {
+                // Closing the dialog validates the entries even when no line is selected (their
+                // panel hidden): there is no line to set then.
+                if (this.m_loading || this.m_selectedLine == null) {
                     return;
                 }
 
@@ -999,7 +1001,9 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings {
 
         private void UpDownUpperCutoff_ValueChanged(object sender, EventArgs e) {
             try {
-                if (this.m_loading) {
+                // Closing the dialog validates the entries even when no line is selected (their
+                // panel hidden): there is no line to set then.
+                if (this.m_loading || this.m_selectedLine == null) {
                     return;
                 }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
@@ -357,7 +358,8 @@ namespace GALMETRA.DataManagement.Core.Services
             // about closing.
             Form activeForm = Shell.ActiveMdiChild;
 
-            foreach (Form f in Application.OpenForms)
+            // A copy: a view asked to close may open a message box, which joins the open forms.
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
                CanCloseHostForm chf = f as CanCloseHostForm;
                if (chf != null)

@@ -1,0 +1,342 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.PlotModule;
+using GALMETRA.DataManagement.Chemistry.Data;
+using GALMETRA.DataManagement.PlotModule.Data;
+using GALMETRA.DataManagement.PlotModule.Plots;
+using GALMETRA.Tests.QueryBuilder;
+using Xunit;
+
+namespace GALMETRA.Tests.PlotModule
+{
+    public class PlotJobTests
+    {
+        /// <summary>
+        /// A time series of the query "Calcium" made as the data page makes it: its source and its
+        /// two columns (date, Ca) on the axes.
+        /// </summary>
+        internal static void PlotQuery(Plot plot, int queryId)
+        {
+            plot.DataSettings.DataSource = PlotDataSource.Query;
+            plot.DataSettings.QueryId = queryId;
+            plot.DataSettings.Parameters[0].Parameters = new List<DataManagement.Chemistry.IParameter> { new QueryParameter(0, "SampleDate") { Tag = DataManagement.Data.DataType.DateTime } };
+            plot.DataSettings.Parameters[0].Parameter = "SampleDate";
+            plot.DataSettings.Parameters[1].Parameters = new List<DataManagement.Chemistry.IParameter> { new QueryParameter(1, "Ca") { Tag = DataManagement.Data.DataType.Double } };
+            plot.DataSettings.Parameters[1].Parameter = "Ca";
+        }
+
+        [Fact]
+        public void NewPlotCollectionFromThePlotsMenuIsAPageGridSavedToTheProjectTreeAndRenamedAndDeletedThere()
+        {
+            using (var project = new PlotProject("PlotCollections"))
+            {
+                PlotProject.MenuItem("New plot collection").PerformClick();
+                PlotView view = PlotProject.View();
+                Assert.NotNull(view);
+
+                // A time series from the New button's list (its settings dialog left with Cancel)
+                // set on the query, a 2 x 2 page and a clone.
+                project.Dialogs.Answer("PlotSettingsForm", f => f.Close());
+                var buttonNew = PlotProject.Field<ToolStripSplitButton>(view, "buttonNew");
+                buttonNew.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Time Series").PerformClick();
+                var plots = PlotProject.Field<List<Plot>>(view, "Plots");
+                PlotQuery(plots[0], project.CalciumQueryId);
+                PlotProject.Field<ToolStripButton>(view, "buttonAddRow").PerformClick();
+                PlotProject.Field<ToolStripButton>(view, "buttonAddColumn").PerformClick();
+                PlotProject.Field<ToolStripButton>(view, "buttonClone").PerformClick();
+                Assert.Equal(2, plots.Count);
+                Assert.Equal(12, plots[1].Series.Sum(s => s.Points.Count));
+                var contents = PlotProject.Field<TreeView>(view, "treeViewContents");
+                Assert.Equal(new[] { "Page 1" }, contents.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(2, contents.Nodes[0].Nodes.Count);
+
+                project.Dialogs.Type("Water types");
+                PlotProject.Field<ToolStripButton>(view, "buttonSave").PerformClick();
+                Assert.Contains("Water types", QueryBuilderJobTests.TreeItems("Plot collections"));
+                IPlotCollection saved = PlotService.GetPlotCollection(PlotService.GetPlotCollections().Single().Id);
+                Assert.Equal(2, saved.Plots.Count);
+                Assert.Equal(2, saved.HorizontalPlots);
+                Assert.Equal(2, saved.VerticalPlots);
+                Assert.Equal(PlotDataSource.Query, saved.Plots[1].DataSettings.DataSource);
+
+                project.Dialogs.Type("Ions");
+                QueryBuilderJobTests.TreeCommand("Plot collections", "Water types", "renameToolStripMenuItem");
+                Assert.Equal(new[] { "Ions" }, QueryBuilderJobTests.TreeItems("Plot collections"));
+                project.Dialogs.Press(DialogResult.Yes);
+                QueryBuilderJobTests.TreeCommand("Plot collections", "Ions", "deleteToolStripMenuItem");
+                Assert.Empty(PlotService.GetPlotCollections());
+                Assert.Empty(QueryBuilderJobTests.TreeItems("Plot collections"));
+            }
+        }
+
+        /// <summary>
+        /// Empty parameter slots get ions in turn, as the parameter page's picker fills them; each
+        /// slot's unit and title go on its axis as the page puts them.
+        /// </summary>
+        internal static void PickIons(Plot plot)
+        {
+            var ions = new[] { KnownParameters.Ca, KnownParameters.Mg, KnownParameters.Na, KnownParameters.Cl, KnownParameters.HCO3, KnownParameters.SO4 };
+            if (plot.DataSettings.Parameters.Count == 0)
+            {
+                // The detection summary's default compounds are not measured here.
+                foreach (var ion in ions.Take(3))
+                {
+                    plot.DataSettings.Parameters.Add(new PlotParameter(plot.Settings.Axes[1].Name) { Parameter = ion.Name, Label = ion.Name, Parameters = new List<DataManagement.Chemistry.IParameter> { ion } });
+                }
+            }
+            int next = 0;
+            foreach (PlotParameter slot in plot.DataSettings.Parameters.Where(p => p.Parameters.Count == 0))
+            {
+                var ion = plot.PlotType == PlotType.TimeSeries && next == 0 ? KnownParameters.SampleDate : ions[next % ions.Length];
+                next++;
+                slot.Parameters.Add(ion);
+                slot.Parameter = ion.Name;
+                slot.Label = ion.Name;
+            }
+            foreach (PlotParameter slot in plot.DataSettings.Parameters)
+            {
+                plot.Settings.GetAxis(slot.Axis)?.ApplyParameterSettings(slot);
+            }
+        }
+
+        [Fact]
+        public void EveryPlotTypeDrawsTheSampleSetsAnalyses()
+        {
+            using (var project = new PlotProject("PlotTypes"))
+            {
+                PlotProject.MenuItem("New plot collection").PerformClick();
+                PlotView view = PlotProject.View();
+                var empty = new List<string>();
+                // Behind the licence check: every type the code has (the chemistry ones need the
+                // chemistry feature, which the licence stand-in refuses). Depth and Geothermometer
+                // are the legacy ones the New list leaves out.
+                foreach (PlotType type in System.Enum.GetValues(typeof(PlotType)).Cast<PlotType>().Where(t => t != PlotType.Depth && t != PlotType.Geothermometer))
+                {
+                    var plot = (Plot)view.AddPlot(type);
+                    plot.DataSettings.DataSource = PlotDataSource.SampleSet;
+                    plot.DataSettings.SampleSetId = project.SampleSetId;
+                    PickIons(plot);
+                    PlotDataFiller.FillPlot(plot, view);
+                    using (var bitmap = new Bitmap(640, 480))
+                    using (var graphics = Graphics.FromImage(bitmap))
+                    {
+                        plot.Draw(graphics, new RectangleF(0, 0, 640, 480));
+                    }
+                    if (plot.Series.Sum(s => s.Points.Count) == 0)
+                    {
+                        empty.Add(type.ToString());
+                    }
+                }
+                Assert.Empty(empty);
+                Assert.Empty(PlotProject.Field<List<string>>(view, "m_errors").Where(e => !e.Contains("active sample set")));
+            }
+        }
+
+        private static readonly List<string> s_failures = new List<string>();
+
+        /// <summary>
+        /// Runs the clicks from the dialog's own loop (a message box they open is then answered
+        /// there); a failure is kept for the test to report.
+        /// </summary>
+        private static void Post(Form form, System.Action clicks)
+        {
+            form.BeginInvoke((MethodInvoker)(() =>
+            {
+                try
+                {
+                    clicks();
+                }
+                catch (System.Exception ex)
+                {
+                    s_failures.Add(ex.ToString());
+                    form.Close();
+                }
+            }));
+        }
+
+        private static Button DialogButton(Form form, string text)
+        {
+            return form.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<Button>()).First(b => b.Text == text);
+        }
+
+        [Fact]
+        public void ThePlotSettingsDialogChangesTheDrawnPlotRefusesAnEmptyParameterAndKeepsDefaultsAndThemes()
+        {
+            using (var project = new PlotProject("PlotSettings"))
+            {
+                PlotProject.MenuItem("New plot collection").PerformClick();
+                PlotView view = PlotProject.View();
+                var piper = (Plot)view.AddPlot(PlotType.Piper);
+                piper.DataSettings.DataSource = PlotDataSource.SampleSet;
+                piper.DataSettings.SampleSetId = project.SampleSetId;
+                PlotDataFiller.FillPlot(piper, view);
+                var settingsButton = PlotProject.Field<ToolStripButton>(view, "buttonSettings");
+                int cations = piper.DataSettings.Parameters[0].Parameters.Count;
+
+                // The harmless mistake: a parameter slot left empty. OK says so and keeps the dialog.
+                // (Clicks are posted: the message box they open is answered from the dialog's loop.)
+                string refused = null;
+                bool stayedOpen = false;
+                project.Dialogs.Answer("PlotSettingsForm", form =>
+                {
+                    var data = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.DataSettingsControl>(form, "dataSettingsControl");
+                    data.Parameters[0].Parameters.Clear();
+                    project.Dialogs.Answer("MessageBoxForm", box => { refused = DialogAnswerer.TextOf(box); box.Close(); });
+                    Post(form, (() =>
+                    {
+                        DialogButton(form, "OK").PerformClick();
+                        stayedOpen = form.Visible;
+                        form.Close();
+                    }));
+                });
+                settingsButton.PerformClick();
+                Assert.True(s_failures.Count == 0, string.Join("\n", s_failures));
+                Assert.Equal("Every parameter slot needs a parameter.", refused);
+                Assert.True(stayedOpen);
+                Assert.Equal(cations, piper.DataSettings.Parameters[0].Parameters.Count);
+
+                // The legend below the plot, a typed title, a horizontal reference line; then the
+                // settings kept as the Piper default and saved as a theme.
+                project.Dialogs.Answer("PlotSettingsForm", form =>
+                {
+                    PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.LegendSettingsControl>(form, "legendSettingsControl").LegendLocation = LegendLocation.Bottom;
+                    PlotProject.Field<CheckBox>(form, "checkBoxAutoTitle").Checked = false;
+                    PlotProject.Field<TextBox>(form, "textBoxTitle").Text = "Water types";
+                    project.Dialogs.Type("Report theme");
+                    project.Dialogs.Press(DialogResult.Yes);
+                    var themes = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.ThemeSettings>(form, "themeSettings");
+                    var tabs = PlotProject.Field<TabControl>(form, "tabControl");
+                    Post(form, (() =>
+                    {
+                        tabs.SelectedTab = PlotProject.Field<TabPage>(form, "tabPageThemes");
+                        PlotProject.Field<Button>(themes, "buttonSaveTheme").PerformClick();
+                        DialogButton(form, "Save as default").PerformClick();
+                        DialogButton(form, "OK").PerformClick();
+                    }));
+                });
+                settingsButton.PerformClick();
+                Assert.True(s_failures.Count == 0, string.Join("\n", s_failures));
+                Assert.Equal(LegendLocation.Bottom, piper.Settings.LegendLocation);
+                Assert.Equal("Water types", piper.GetEffectiveTitle());
+                Assert.Equal(LegendLocation.Bottom, PlotService.GetPlotDefault(PlotType.Piper).Settings.LegendLocation);
+                Assert.Equal(LegendLocation.Bottom, ((Plot)view.AddPlot(PlotType.Piper)).Settings.LegendLocation);
+                Assert.True(PlotService.GetPlotThemes().Any(t => t.Name == "Report theme"), string.Join(" | ", project.Dialogs.Seen));
+
+                // The theme read back from the project and applied to a Schoeller plot.
+                var schoeller = (Plot)view.AddPlot(PlotType.Schoeller);
+                Assert.NotEqual(LegendLocation.Bottom, schoeller.Settings.LegendLocation);
+                project.Dialogs.Answer("PlotSettingsForm", form =>
+                {
+                    var themes = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.ThemeSettings>(form, "themeSettings");
+                    var tabs = PlotProject.Field<TabControl>(form, "tabControl");
+                    Post(form, (() =>
+                    {
+                        tabs.SelectedTab = PlotProject.Field<TabPage>(form, "tabPageThemes");
+                        var combo = PlotProject.Field<ComboBox>(themes, "comboBoxThemes");
+                        combo.SelectedItem = combo.Items.Cast<PlotTheme>().Single(t => t.Name == "Report theme");
+                        PlotProject.Field<Button>(themes, "buttonLoadTheme").PerformClick();
+                        DialogButton(form, "OK").PerformClick();
+                    }));
+                });
+                settingsButton.PerformClick();
+                Assert.True(s_failures.Count == 0, string.Join("\n", s_failures));
+                Assert.Equal(LegendLocation.Bottom, schoeller.Settings.LegendLocation);
+            }
+        }
+
+        private static Bitmap Draw(Plot plot)
+        {
+            var bitmap = new Bitmap(640, 480);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                plot.Draw(graphics, new RectangleF(0, 0, 640, 480));
+            }
+            return bitmap;
+        }
+
+        private static bool SamePicture(Bitmap a, Bitmap b)
+        {
+            for (int x = 0; x < a.Width; x += 2)
+            {
+                for (int y = 0; y < a.Height; y += 2)
+                {
+                    if (a.GetPixel(x, y) != b.GetPixel(x, y))
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
+
+        /// <summary>Raises a control's Validated event, as leaving it does.</summary>
+        private static void Leave(Control control)
+        {
+            typeof(Control).GetMethod("OnValidated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { System.EventArgs.Empty });
+        }
+
+        [Fact]
+        public void TheAxisLineAndLabelPagesChangeTheDrawnScatterPlot()
+        {
+            using (var project = new PlotProject("PlotPages"))
+            {
+                PlotProject.MenuItem("New plot collection").PerformClick();
+                PlotView view = PlotProject.View();
+                var scatter = (Plot)view.AddPlot(PlotType.Scatter);
+                scatter.DataSettings.DataSource = PlotDataSource.SampleSet;
+                scatter.DataSettings.SampleSetId = project.SampleSetId;
+                PickIons(scatter);
+                PlotDataFiller.FillPlot(scatter, view);
+                Bitmap before = Draw(scatter);
+
+                project.Dialogs.Answer("PlotSettingsForm", form =>
+                {
+                    var tabs = PlotProject.Field<TabControl>(form, "tabControl");
+                    Post(form, (() =>
+                    {
+                        // The y axis: fixed from 0 to 1000.
+                        tabs.SelectedTab = PlotProject.Field<TabPage>(form, "tabPageAxes");
+                        PlotProject.Field<ListBox>(form, "listBoxAxes").SelectedIndex = 1;
+                        var axis = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.AxisSettingsControl>(form, "axisSettingsControl");
+                        PlotProject.Field<CheckBox>(axis, "checkBoxAuto").Checked = false;
+                        var min = PlotProject.Field<TextBox>(axis, "textBoxMin");
+                        min.Text = "0";
+                        Leave(min);
+                        var max = PlotProject.Field<TextBox>(axis, "textBoxMax");
+                        max.Text = "1000";
+                        Leave(max);
+
+                        // A horizontal line at 250.
+                        tabs.SelectedTab = PlotProject.Field<TabPage>(form, "tabPageLines");
+                        var lines = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.LineSettings>(form, "lineSettings");
+                        PlotProject.Field<ToolStripButton>(lines, "buttonAdd").PerformClick();
+                        var param1 = PlotProject.Field<TextBox>(lines, "entryParam1");
+                        param1.Text = "250";
+                        Leave(param1);
+
+                        // Every point labelled.
+                        tabs.SelectedTab = PlotProject.Field<TabPage>(form, "tabPageLabels");
+                        var labels = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.AnnotationSettings>(form, "annotationSettings");
+                        PlotProject.Field<RadioButton>(labels, "radioButtonShow").Checked = true;
+                        DialogButton(form, "OK").PerformClick();
+                    }));
+                });
+                PlotProject.Field<ToolStripButton>(view, "buttonSettings").PerformClick();
+                Assert.True(s_failures.Count == 0, string.Join("\n", s_failures));
+
+                PlotAxis y = scatter.Settings.Axes[1];
+                Assert.False(y.Auto);
+                Assert.Equal(0f, y.Min);
+                Assert.Equal(1000f, y.Max);
+                PlotLine line = Assert.Single(scatter.Lines);
+                Assert.Equal(LineEquation.Horizontal, line.Equation);
+                Assert.Equal(250f, line.Param1);
+                Assert.True(scatter.Labels.DefaultShow);
+                Assert.False(SamePicture(before, Draw(scatter)));
+            }
+        }
+    }
+}
