@@ -199,6 +199,9 @@ namespace GALMETRA.Tests.QueryBuilder
         /// </summary>
         public void Start()
         {
+            // Mono's file dialog opens on the desktop folder and refuses any name while that
+            // folder is missing (a fresh home has none).
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             m_answerer = new DialogAnswerer();
             m_answerer.Handle = (form, ticks) =>
             {
@@ -262,13 +265,17 @@ namespace GALMETRA.Tests.QueryBuilder
         /// </summary>
         public void File(string path)
         {
+            // Mono's file dialog opens in the desktop folder and refuses any path while that folder is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             Answer("DialogForm", form =>
             {
                 List<Control> all = All(form).ToList();
-                Label label = all.OfType<Label>().First(l => l.Text.StartsWith("File name"));
-                ComboBox name = all.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First();
+                // The file name box is the editable combo (the file type one is a drop-down list).
+                ComboBox name = all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
                 name.Text = path;
-                all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                // Posted, so a message the dialog shows is answered on a later tick.
+                Button accept = all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
+                form.BeginInvoke(new MethodInvoker(accept.PerformClick));
             });
         }
 
