@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -129,6 +130,35 @@ namespace GALMETRA.Tests.AquaChem
         }
 
         [Fact]
+        public void TheWizardsProjectPageKeepsTheFolderBoxClearOfItsBrowseButton()
+        {
+            // The wizard's step panel had no size of its own, so a page went into a 200-pixel panel
+            // first: Mono's anchoring squeezed the folder box below nothing there and it came back
+            // too wide, over the Browse button.
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                var pages = new List<string>();
+                Rectangle box = Rectangle.Empty, browse = Rectangle.Empty;
+                var fill = NewProjectWizard("Site B", Path.Combine(shell.Folder, "Site B"), pages);
+                shell.Handle = (form, tick) =>
+                {
+                    foreach (var step in ProductShell.Controls(form).OfType<ProjectDetailsView>().Where(c => c.Visible && c.Created))
+                    {
+                        box = ProductShell.Field<TextBox>(step, "textBoxProjectLocation").Bounds;
+                        browse = ProductShell.Field<Button>(step, "buttonBrowse").Bounds;
+                    }
+                    return fill(form, tick);
+                };
+
+                shell.Command("New Project").PerformClick();
+
+                Assert.Contains("ProjectDetailsView", pages);
+                Assert.False(box.IsEmpty);
+                Assert.True(box.Right < browse.Left, box + " runs into " + browse);
+            }
+        }
+
+        [Fact]
         public void AnOpenProjectClosesAndReopensFromTheRecentList()
         {
             using (var shell = new ProductShell(new AquaChemProduct()))
@@ -147,6 +177,49 @@ namespace GALMETRA.Tests.AquaChem
                 recent.DropDownItems.Cast<ToolStripItem>().First(i => i.Text.EndsWith(file)).PerformClick();
                 Assert.True(CoreServices.Project.ProjectIsOpened, shell.Seen);
                 Assert.Equal("Wells", CoreServices.Project.CurrentProject.Name);
+            }
+        }
+
+        [Fact]
+        public void EveryModuleOfTheCatalogLoads()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                string log = File.ReadAllText(GALMETRA.Common.Logger.LogFilePath);
+                foreach (string module in new AquaChemProduct().ProfileCatalog)
+                    Assert.Contains("Loading module " + module, log);
+                Assert.DoesNotContain("Failed to load module", log);
+            }
+        }
+
+        [Fact]
+        public void CloneProjectOpensACopyOfTheProjectBesideTheCloneFile()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                // The first open of a new SQLite project leaves the copy its upgrade started from (.bak).
+                Assert.NotEmpty(Directory.GetFiles(Path.Combine(shell.Folder, "Wells"), "*.bak"));
+                string clone = Path.Combine(shell.Folder, "Wells copy.zip");
+                string restoredFrom = null;
+                shell.Handle = (form, ticks) =>
+                {
+                    if (ticks < 2) return false;
+                    if (form.GetType().Name == "CloneProjectForm")
+                        ProductShell.Field<TextBox>(form, "textBoxFile").Text = clone;
+                    else if (form is OpenFromBackupForm restore)
+                        restoredFrom = restore.BackupFilePath;
+                    else
+                        return false;
+                    ProductShell.Click(form.AcceptButton);
+                    return true;
+                };
+                shell.Command("Clone Project").PerformClick();
+
+                Assert.True(clone == restoredFrom, shell.Seen);
+                Assert.True(CoreServices.Project.ProjectIsOpened, shell.Seen);
+                Assert.Equal(Path.Combine(shell.Folder, "Wells copy"), CoreServices.Project.CurrentProject.ProjectFolderPath);
+                Assert.Equal(Path.Combine(shell.Folder, "Wells copy"), CoreServices.Project.CurrentProject.DataSource);
             }
         }
 

@@ -18,7 +18,7 @@ namespace GALMETRA.DataManagement.Projection.Design
         private const int LengthCategoryId = 3;
         private const int AngleCategoryId = 26;
 
-        private readonly TableLayoutPanel layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, AutoSize = true };
+        private readonly TableLayoutPanel layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 3 };
         private readonly ComboBox comboBoxType = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
         private readonly ComboBox comboBoxSystem = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
         private readonly ComboBox comboBoxUnit = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
@@ -32,6 +32,7 @@ namespace GALMETRA.DataManagement.Projection.Design
         {
             layout.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
             layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            for (int row = 0; row < 3; row++) layout.RowStyles.Add(new RowStyle(SizeType.Absolute, 28));
             AddRow("Type", comboBoxType);
             AddRow("Coordinate system", comboBoxSystem);
             AddRow("Unit", comboBoxUnit);
@@ -81,11 +82,8 @@ namespace GALMETRA.DataManagement.Projection.Design
             if (coordinateSystem == null) return;
             if (comboBoxType.Items.Count == 0) FillTypes();
             SelectItem(comboBoxType, (CoordinateType t) => t == coordinateSystem.CoordinateType);
-            if (!SelectItem(comboBoxSystem, (ICoordinateSystem cs) => cs.Id == coordinateSystem.Id))
-            {
-                comboBoxSystem.Items.Add(new Item<ICoordinateSystem>(coordinateSystem, coordinateSystem.Name));
-                comboBoxSystem.SelectedIndex = comboBoxSystem.Items.Count - 1;
-            }
+            // The system shown is the one given (callers compare the selection with it).
+            Show(comboBoxSystem, coordinateSystem, (ICoordinateSystem cs) => cs.Id == coordinateSystem.Id, coordinateSystem.Name);
             SelectUnit(coordinateSystem.Unit);
         }
 
@@ -181,11 +179,26 @@ namespace GALMETRA.DataManagement.Projection.Design
         private void SelectUnit(IUnitItem unit)
         {
             if (unit == null) return;
-            if (!SelectItem(comboBoxUnit, (IUnitItem u) => u.UnitId == unit.UnitId))
+            Show(comboBoxUnit, unit, (IUnitItem u) => u.UnitId == unit.UnitId, unit.Name);
+        }
+
+        /// <summary>
+        /// Selects the given value, in the place of the item that matches it or else added last.
+        /// </summary>
+        private static void Show<T>(ComboBox comboBox, T value, Func<T, bool> match, string text)
+        {
+            var item = new Item<T>(value, text);
+            for (int i = 0; i < comboBox.Items.Count; i++)
             {
-                comboBoxUnit.Items.Add(new Item<IUnitItem>(unit, unit.Name));
-                comboBoxUnit.SelectedIndex = comboBoxUnit.Items.Count - 1;
+                if (comboBox.Items[i] is Item<T> existing && match(existing.Value))
+                {
+                    comboBox.Items[i] = item;
+                    comboBox.SelectedIndex = i;
+                    return;
+                }
             }
+            comboBox.Items.Add(item);
+            comboBox.SelectedIndex = comboBox.Items.Count - 1;
         }
 
         private static IUnitItem DefaultUnit(CoordinateType type)
