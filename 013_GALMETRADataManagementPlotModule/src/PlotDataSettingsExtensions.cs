@@ -12,7 +12,12 @@ namespace GALMETRA.DataManagement.PlotModule
         {
             currentSettings.DataSource = settings.DataSource;
             currentSettings.SampleSetId = settings.SampleSetId;
+            // Every source pick goes with the copy: a cloned plot of a station group, a station
+            // or a symbol draws the same data.
+            currentSettings.StationGroupId = settings.StationGroupId;
+            currentSettings.StationId = settings.StationId;
             currentSettings.SampleId = settings.SampleId;
+            currentSettings.SymbolId = settings.SymbolId;
             currentSettings.QueryId = settings.QueryId;
             currentSettings.GroupingSettings = settings.GroupingSettings.Clone();
 

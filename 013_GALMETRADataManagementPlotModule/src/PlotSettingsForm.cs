@@ -168,9 +168,6 @@ namespace GALMETRA.DataManagement.PlotModule
             m_style.SymbolGroup = m_plot.Settings.SymbolGroup;
             m_data = new PlotDataSettings();
             m_data.CopyFrom(m_plot.DataSettings);
-            m_data.StationGroupId = m_plot.DataSettings.StationGroupId;
-            m_data.StationId = m_plot.DataSettings.StationId;
-            m_data.SymbolId = m_plot.DataSettings.SymbolId;
 
             m_lastTab = null;
             tabControl.TabPages.Clear();
@@ -280,9 +277,6 @@ namespace GALMETRA.DataManagement.PlotModule
 
             // The plot takes copies, so the pages go on editing their own.
             m_plot.DataSettings.CopyFrom(m_data);
-            m_plot.DataSettings.StationGroupId = m_data.StationGroupId;
-            m_plot.DataSettings.StationId = m_data.StationId;
-            m_plot.DataSettings.SymbolId = m_data.SymbolId;
             m_plot.Settings.CopyFrom(m_style);
             m_plot.Settings.SymbolGroup = m_style.SymbolGroup;
 

@@ -606,6 +606,16 @@ plot.DataSettings.DataSource == PlotDataSource.Query)
 
 			GroupingSettings settings = plot.DataSettings.GroupingSettings;
 
+			// A slot still empty (a new plot before its parameters are picked) has nothing to
+			// group: no series, rather than a failed fill.
+			var slots = plot.DataSettings.Parameters;
+			int measuredSlot = settings.SingleParameter ? settings.GroupingParameter : settings.GroupingParameter + 1;
+			if (settings.GroupingParameter < 0 || measuredSlot >= slots.Count ||
+				slots[settings.GroupingParameter].Parameters.Count == 0 || slots[measuredSlot].Parameters.Count == 0)
+			{
+				return series.Values.ToList();
+			}
+
 			// The grouping parameter is the first parameter of the plot parameter at
 			// GroupingParameter; when not single-parameter, the plot parameter after it is the
 			// measured one.

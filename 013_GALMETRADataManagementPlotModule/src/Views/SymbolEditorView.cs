@@ -209,6 +209,10 @@ namespace GALMETRA.DataManagement.PlotModule.Views
 
             ChemicalServices.Symbols.UpdateSymbols(symbolGroup, copyTable);
             dataManagementGrid.UpdateGuiAfterSave();
+            // Rebound from the project, so new rows carry the ids they were saved under: a later
+            // delete or reset of the ranges then finds them.
+            dataManagementGrid.UltraGrid.DataSource = ChemicalServices.Symbols.GetSymbolsByGroup(symbolGroup);
+            dataManagementGrid.UltraGrid.DisplayLayout.Bands[0].Columns["Id"].CellActivation = Activation.NoEdit;
             return true;
         }
 

@@ -1,5 +1,8 @@
+using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
+using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Services;
 using System.Collections.Generic;
 
@@ -25,6 +28,8 @@ namespace GALMETRA.DataManagement.Core
 		public DeleteQueryForm(IQueryRecord queryToDelete, IReadOnlyDictionary<string, List<IQueryDependency>> dependencies)
 		{
 			InitializeComponent();
+			buttonDeleteSelected.Click += ButtonDeleteSelected_Click;
+			buttonDeleteAll.Click += ButtonDeleteAll_Click;
 
 			labelQueryName.Text = queryToDelete.Name;
 
@@ -41,6 +46,41 @@ namespace GALMETRA.DataManagement.Core
 			// Expanded so every dependency shows without clicking. A category with no records
 			// stays as a childless node.
 			treeView.ExpandAll();
+		}
+
+		/// <summary>
+		/// Deletes the selected item, or every item of a selected category.
+		/// </summary>
+		private void ButtonDeleteSelected_Click(object sender, EventArgs e)
+		{
+			if (treeView.SelectedNode != null)
+				Delete(treeView.SelectedNode);
+		}
+
+		private void ButtonDeleteAll_Click(object sender, EventArgs e)
+		{
+			foreach (TreeNode category in treeView.Nodes.Cast<TreeNode>().ToList())
+				Delete(category);
+		}
+
+		/// <summary>
+		/// Deletes the node's item and its children's items; a node whose items are all gone is
+		/// taken from the list.
+		/// </summary>
+		private static void Delete(TreeNode node)
+		{
+			try
+			{
+				foreach (TreeNode child in node.Nodes.Cast<TreeNode>().ToList())
+					Delete(child);
+				(node.Tag as IQueryDependency)?.Delete();
+				if (node.Nodes.Count == 0)
+					node.Remove();
+			}
+			catch (Exception ex)
+			{
+				Messaging.LogAndShowErrorMessage(ex);
+			}
 		}
 
 		protected override void Dispose(bool disposing)

@@ -6,6 +6,9 @@ using GALMETRA.DataManagement.PlotModule;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.PlotModule.Data;
 using GALMETRA.DataManagement.PlotModule.Plots;
+using GALMETRA.DataManagement.Core.Chemistry;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Core;
 using GALMETRA.Tests.QueryBuilder;
 using Xunit;
 
@@ -336,6 +339,144 @@ namespace GALMETRA.Tests.PlotModule
                 Assert.Equal(250f, line.Param1);
                 Assert.True(scatter.Labels.DefaultShow);
                 Assert.False(SamePicture(before, Draw(scatter)));
+            }
+        }
+
+        [Fact]
+        public void TheSymbolEditorMakesAGroupOfSampleDateRangesSavesItAndAppliesItToThePlottedSamples()
+        {
+            using (var project = new PlotProject("PlotSymbols"))
+            {
+                PlotProject.MenuItem("Symbol editor").PerformClick();
+                var editor = PlotProject.Find<DataManagement.PlotModule.Views.SymbolEditorView>(ShellForm.Instance.MdiChildren.Last());
+
+                // A new group of sample dates (the Add button stands behind the chemistry feature
+                // check: its handler is called), filled with date ranges and saved.
+                project.Dialogs.Answer("NewSymbolGroupForm", form =>
+                {
+                    var newGroup = (DataManagement.PlotModule.Views.SymbolEditor.NewSymbolGroupForm)form;
+                    newGroup.GroupName = "By date";
+                    newGroup.Parameter = KnownParameters.SampleDate;
+                    form.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                });
+                editor.GetType().GetMethod("ButtonAddGroup_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(editor, new object[] { null, System.EventArgs.Empty });
+                Assert.DoesNotContain(project.Dialogs.Seen, t => t.StartsWith("MessageBoxForm"));
+                var group = ChemicalServices.Symbols.GetGroups().Single(g => g.Name == "By date");
+                Assert.Single(ChemicalServices.Symbols.GetGroupSymbols(group));
+
+                // Ranges by quarter instead of the one category it starts with, saved: the four
+                // quarters of 2019 the samples were taken in.
+                PlotProject.Field<ComboBox>(editor, "comboBoxOptions").SelectedIndex = 2;
+                PlotProject.Field<Button>(editor, "buttonResetNumCategories").PerformClick();
+                PlotProject.Field<ToolStripButton>(editor, "buttonSaveChangs").PerformClick();
+                Assert.Equal(new[] { "2019 Q1", "2019 Q2", "2019 Q3", "2019 Q4" }, ChemicalServices.Symbols.GetGroupSymbols(group).Select(x => x.Label));
+
+                PlotProject.Field<ToolStripButton>(editor, "buttonApply").PerformClick();
+                Assert.DoesNotContain(project.Dialogs.Seen, t => t.StartsWith("MessageBoxForm"));
+                PlotProject.MenuItem("New plot collection").PerformClick();
+                var piper = (Plot)PlotProject.View().AddPlot(PlotType.Piper);
+                piper.DataSettings.DataSource = PlotDataSource.SampleSet;
+                piper.DataSettings.SampleSetId = project.SampleSetId;
+                PlotDataFiller.FillPlot(piper, PlotProject.View());
+                var groupSymbolIds = ChemicalServices.Symbols.GetGroupSymbols(group).Select(s => s.Id).ToList();
+                Assert.True(piper.Series.Count > 1);
+                Assert.All(piper.Series, s => Assert.Contains(s.Symbol.Id, groupSymbolIds));
+            }
+        }
+
+        [Fact]
+        public void TheExportPageWritesAnImageOfEachPlot()
+        {
+            using (var project = new PlotProject("PlotExport"))
+            {
+                PlotProject.MenuItem("New plot collection").PerformClick();
+                PlotView view = PlotProject.View();
+                foreach (PlotType type in new[] { PlotType.Piper, PlotType.TimeSeries })
+                {
+                    var plot = (Plot)view.AddPlot(type);
+                    plot.DataSettings.DataSource = PlotDataSource.SampleSet;
+                    plot.DataSettings.SampleSetId = project.SampleSetId;
+                    PickIons(plot);
+                    PlotDataFiller.FillPlot(plot, view);
+                }
+
+                // The export button opens the export page; one image per plot (its default) as PNG.
+                PlotProject.Field<ToolStripButton>(view, "buttonExport").PerformClick();
+                Application.DoEvents();
+                var export = PlotProject.Field<DataManagement.Core.Controls.UserControls.ExportControl>(view, "exportControl");
+                PlotProject.Field<TextBox>(export, "textBoxFolder").Text = project.Folder;
+                project.Dialogs.Press(DialogResult.No);
+                PlotProject.Field<Button>(export, "buttonExport").PerformClick();
+
+                Assert.DoesNotContain(project.Dialogs.Seen, t => !t.Contains("open their folder"));
+                foreach (string figure in new[] { "Figure 00001.Png", "Figure 00002.Png" })
+                {
+                    using (var image = new Bitmap(System.IO.Path.Combine(project.Folder, figure)))
+                    {
+                        Assert.Equal(new Size(800, 600), image.Size);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void ThePlotPageOfProjectSettingsSavesTheNonDetectRendering()
+        {
+            using (var project = new PlotProject("PlotProjectSettings"))
+            {
+                project.Dialogs.Answer("ProjectSettings", form =>
+                {
+                    var page = (Control)PlotProject.Field<ListBox>(form, "listBoxPages").SelectedItem;
+                    Assert.Equal("Plot settings", page.Text);
+                    Post(form, () =>
+                    {
+                        PlotProject.Field<RadioButton>(page, "radioButtonHalf").Checked = true;
+                        PlotProject.Field<TextBox>(page, "textBoxNonDetectQualifer").Text = "<";
+                        PlotProject.Field<Button>(form, "buttonOK").PerformClick();
+                    });
+                });
+                // As the modules open a page of their own (the product's menu opens the first).
+                CoreServices.Project.ShowSettings("PlotSettings");
+
+                Assert.True(s_failures.Count == 0, string.Join("\n", s_failures));
+                var nonDetect = ChemicalServices.Samples.GetNonDetectSettings();
+                Assert.Equal(NonDetectRendering.HalfSize, nonDetect.Rendering);
+                Assert.Equal("<", nonDetect.Qualifier);
+            }
+        }
+
+        [Fact]
+        public void DeletingAQueryListsThePlotCollectionsThatPlotIt()
+        {
+            using (var project = new PlotProject("PlotQueryDependency"))
+            {
+                PlotProject.MenuItem("New plot collection").PerformClick();
+                PlotView view = PlotProject.View();
+                PlotQuery((Plot)view.AddPlot(PlotType.TimeSeries), project.CalciumQueryId);
+                project.Dialogs.Type("Calcium trend");
+                PlotProject.Field<ToolStripButton>(view, "buttonSave").PerformClick();
+
+                // The dialog lists the collection; Cancel keeps both, Delete all and OK delete both.
+                string[] listed = null;
+                project.Dialogs.Answer("DeleteQueryForm", form =>
+                {
+                    listed = PlotProject.Field<TreeView>(form, "treeView").Nodes.Cast<TreeNode>()
+                        .SelectMany(n => n.Nodes.Cast<TreeNode>().Select(c => n.Text + "/" + c.Text)).ToArray();
+                    form.DialogResult = DialogResult.Cancel;
+                });
+                var query = BaseServices.Queries.GetQuery(project.CalciumQueryId);
+                Assert.False(CoreServices.QueryBuilder.DeleteQuery(query));
+                Assert.Equal(new[] { "Plots/Calcium trend" }, listed);
+                Assert.Single(PlotService.GetPlotCollections());
+
+                project.Dialogs.Answer("DeleteQueryForm", form =>
+                {
+                    PlotProject.Field<ToolStripButton>(form, "buttonDeleteAll").PerformClick();
+                    form.DialogResult = DialogResult.OK;
+                });
+                Assert.True(CoreServices.QueryBuilder.DeleteQuery(query));
+                Assert.Empty(PlotService.GetPlotCollections());
+                Assert.Null(BaseServices.Queries.GetQuery(project.CalciumQueryId));
             }
         }
     }
