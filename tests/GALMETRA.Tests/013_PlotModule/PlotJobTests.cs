@@ -64,13 +64,23 @@ namespace GALMETRA.Tests.PlotModule
                 Assert.Equal(2, saved.VerticalPlots);
                 Assert.Equal(PlotDataSource.Query, saved.Plots[1].DataSettings.DataSource);
 
+                // A folder, a copy saved as another name, a rename and a delete from the tree.
+                project.Dialogs.Type("Reports");
+                QueryBuilderJobTests.TreeCommand("Plot collections", null, "newFolderToolStripMenuItem");
+                project.Dialogs.Type("Water types copy");
+                QueryBuilderJobTests.TreeCommand("Plot collections", "Water types", "saveAsToolStripMenuItem");
+                Assert.Equal(2, PlotService.GetPlotCollection(PlotService.GetPlotCollections().Single(c => c.Name == "Water types copy").Id).Plots.Count);
                 project.Dialogs.Type("Ions");
                 QueryBuilderJobTests.TreeCommand("Plot collections", "Water types", "renameToolStripMenuItem");
-                Assert.Equal(new[] { "Ions" }, QueryBuilderJobTests.TreeItems("Plot collections"));
+                Assert.Equal(new[] { "Reports", "Ions", "Water types copy" }, QueryBuilderJobTests.TreeItems("Plot collections"));
                 project.Dialogs.Press(DialogResult.Yes);
                 QueryBuilderJobTests.TreeCommand("Plot collections", "Ions", "deleteToolStripMenuItem");
-                Assert.Empty(PlotService.GetPlotCollections());
-                Assert.Empty(QueryBuilderJobTests.TreeItems("Plot collections"));
+                Assert.Equal(new[] { "Water types copy" }, PlotService.GetPlotCollections().Select(c => c.Name));
+
+                // The toolbar's plot viewer button opens another page grid.
+                int views = ShellForm.Instance.MdiChildren.Length;
+                ShellForm.Instance.MainToolStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Plots").PerformClick();
+                Assert.Equal(views + 1, ShellForm.Instance.MdiChildren.Length);
             }
         }
 
@@ -282,7 +292,7 @@ namespace GALMETRA.Tests.PlotModule
         }
 
         [Fact]
-        public void TheAxisLineAndLabelPagesChangeTheDrawnScatterPlot()
+        public void TheAxisLineAndLabelPagesChangeTheDrawnScatterPlotAndFitItsTrend()
         {
             using (var project = new PlotProject("PlotPages"))
             {
@@ -320,6 +330,11 @@ namespace GALMETRA.Tests.PlotModule
                         param1.Text = "250";
                         Leave(param1);
 
+                        // A linear trend fitted to the first series.
+                        PlotProject.Field<ToolStripButton>(lines, "buttonAdd").PerformClick();
+                        PlotProject.Field<ComboBox>(lines, "comboBoxType").SelectedItem = LineEquation.Linear;
+                        PlotProject.Field<Button>(lines, "buttonTrendLine").PerformClick();
+
                         // Every point labelled.
                         tabs.SelectedTab = PlotProject.Field<TabPage>(form, "tabPageLabels");
                         var labels = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.AnnotationSettings>(form, "annotationSettings");
@@ -334,9 +349,17 @@ namespace GALMETRA.Tests.PlotModule
                 Assert.False(y.Auto);
                 Assert.Equal(0f, y.Min);
                 Assert.Equal(1000f, y.Max);
-                PlotLine line = Assert.Single(scatter.Lines);
+                Assert.Equal(2, scatter.Lines.Count);
+                PlotLine line = scatter.Lines[0];
                 Assert.Equal(LineEquation.Horizontal, line.Equation);
                 Assert.Equal(250f, line.Param1);
+                // Least squares of the first series' points: slope and intercept.
+                var points = scatter.Series[0].Points;
+                double mx = points.Average(p => p[0]), my = points.Average(p => p[1]);
+                double slope = points.Sum(p => (p[0] - mx) * (p[1] - my)) / points.Sum(p => (p[0] - mx) * (p[0] - mx));
+                Assert.Equal(LineEquation.Linear, scatter.Lines[1].Equation);
+                Assert.Equal(slope, scatter.Lines[1].Param1, 3);
+                Assert.Equal(my - slope * mx, scatter.Lines[1].Param2, 2);
                 Assert.True(scatter.Labels.DefaultShow);
                 Assert.False(SamePicture(before, Draw(scatter)));
             }
@@ -381,6 +404,13 @@ namespace GALMETRA.Tests.PlotModule
                 var groupSymbolIds = ChemicalServices.Symbols.GetGroupSymbols(group).Select(s => s.Id).ToList();
                 Assert.True(piper.Series.Count > 1);
                 Assert.All(piper.Series, s => Assert.Contains(s.Symbol.Id, groupSymbolIds));
+
+                // A plot of the samples of one symbol: the first quarter's, one sample per station.
+                var quarter = (Plot)PlotProject.View().AddPlot(PlotType.Piper);
+                quarter.DataSettings.DataSource = PlotDataSource.Symbol;
+                quarter.DataSettings.SymbolId = groupSymbolIds[0];
+                PlotDataFiller.FillPlot(quarter, PlotProject.View());
+                Assert.Equal(3, quarter.Series.Sum(s => s.Points.Count));
             }
         }
 
