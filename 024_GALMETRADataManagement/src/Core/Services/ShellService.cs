@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -376,8 +375,14 @@ namespace GALMETRA.DataManagement.Core.Services
             // about closing.
             Form activeForm = Shell.ActiveMdiChild;
 
-            // A copy: a view asked to close may open a message box, which joins the open forms.
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            // A copy: a host that asks (a message box) opens a form while the list is walked.
+            var openForms = new List<Form>();
+            foreach (Form f in Application.OpenForms)
+            {
+                openForms.Add(f);
+            }
+
+            foreach (Form f in openForms)
             {
                CanCloseHostForm chf = f as CanCloseHostForm;
                if (chf != null)
