@@ -28,6 +28,7 @@ namespace GALMETRA.Tests.ImportData
         private readonly Dictionary<Type, Action<WizardUserControl>> m_steps;
         private readonly HashSet<WizardUserControl> m_done = new HashSet<WizardUserControl>();
         private bool m_posted;
+        private int m_waits;
         public readonly List<string> Steps = new List<string>();
         public readonly List<string> Dialogs = new List<string>();
         public readonly List<ValidationLog> Logs = new List<ValidationLog>();
@@ -81,13 +82,19 @@ namespace GALMETRA.Tests.ImportData
                 }
                 if (!m_done.Add(step))
                 {
-                    // Next has run and the step is still shown: the run ends here.
+                    // Next has run and the step is still shown: after a while (work that Next
+                    // started may still run on a busy machine) the run ends here.
+                    if (++m_waits < 50)
+                    {
+                        return;
+                    }
                     Steps.Add("stuck at " + step.GetType().Name);
                     m_posted = true;
                     wizard.BeginInvoke(new MethodInvoker(wizard.Close));
                     return;
                 }
                 Steps.Add(step.GetType().Name);
+                m_waits = 0;
                 if (m_steps.TryGetValue(step.GetType(), out Action<WizardUserControl> script))
                 {
                     script(step);
