@@ -17,49 +17,61 @@ namespace GALMETRA.Tests.TemplateManager
         [Fact]
         public void TheTemplateManagerAddsATableAndAFieldAndSavesTheTemplate()
         {
-            using (var shell = new ProductShell(new TestProduct("TemplateManagerJob", new string[0], "SQLite")))
+            // Closing the manager hands its unhidden fields to the shell's grids (a global).
+            var unhiddenFields = GALMETRA.DataManagement.Core.GridSettings.UnhiddenFields;
+            try
             {
-                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
-                string file = Path.Combine(shell.Folder, "wells.tmpl");
-                shell.Handle = (form, ticks) =>
+                using (var shell = new ProductShell(new TestProduct("TemplateManagerJob", new string[0], "SQLite")))
                 {
-                    if (ticks < 3) return form is FormAddTable || form is AddNewFieldForm || form is ExportTemplateForm;
-                    if (form is FormAddTable addTable && ticks == 3)
+                    CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                    string file = Path.Combine(shell.Folder, "wells.tmpl");
+                    shell.Handle = (form, ticks) =>
                     {
-                        ProductShell.Controls(form).OfType<TextBox>().First().Text = "Pumps";
-                        ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text == "OK"));
-                        return true;
-                    }
-                    if (form is AddNewFieldForm && ticks == 3)
+                        if (ticks < 3) return form is FormAddTable || form is AddNewFieldForm || form is ExportTemplateForm;
+                        if (form is FormAddTable addTable && ticks == 3)
+                        {
+                            ProductShell.Controls(form).OfType<TextBox>().First().Text = "Pumps";
+                            ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text == "OK"));
+                            return true;
+                        }
+                        if (form is AddNewFieldForm && ticks == 3)
+                        {
+                            ProductShell.Controls(form).OfType<TextBox>().First().Text = "Rate";
+                            ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text == "OK"));
+                            return true;
+                        }
+                        if (form is ExportTemplateForm export && ticks == 3)
+                        {
+                            export.FileName = file;
+                            ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text == "Save"));
+                            return true;
+                        }
+                        return ticks < 6 && !(form.GetType().Name == "MessageBoxForm");
+                    };
+                    using (var view = new TemplateManagerView(BaseServices.TemplateService, BaseServices.TemplateService.GetTemplateSaveOptions()))
                     {
-                        ProductShell.Controls(form).OfType<TextBox>().First().Text = "Rate";
-                        ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text == "OK"));
-                        return true;
-                    }
-                    if (form is ExportTemplateForm export && ticks == 3)
-                    {
-                        export.FileName = file;
-                        ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text == "Save"));
-                        return true;
-                    }
-                    return ticks < 6 && !(form.GetType().Name == "MessageBoxForm");
-                };
-                using (var view = new TemplateManagerView(BaseServices.TemplateService, BaseServices.TemplateService.GetTemplateSaveOptions()))
-                {
-                    view.Show();
-                    Application.DoEvents();
-                    var tree = ProductShell.Field<GALMETRA.DataManagement.Data.Design.TemplateTreeView>(view, "templateTreeView");
-                    ProductShell.Field<ToolStripButton>(view, "toolStripButtonAddTable").PerformClick();
-                    Assert.True(CoreServices.Data.General.TableExists("Pumps"), shell.Seen);
+                        view.Show();
+                        Application.DoEvents();
+                        var tree = ProductShell.Field<GALMETRA.DataManagement.Data.Design.TemplateTreeView>(view, "templateTreeView");
+                        ProductShell.Field<ToolStripButton>(view, "toolStripButtonAddTable").PerformClick();
+                        Assert.True(CoreServices.Data.General.TableExists("Pumps"), shell.Seen);
 
-                    tree.SelectTable(BaseServices.TemplateService.GetTableByName("Pumps"), false);
-                    ProductShell.Field<ToolStripButton>(view, "toolStripButtonAddField").PerformClick();
-                    Assert.True(CoreServices.Data.General.GetTableData("Pumps").Columns.Contains("Rate"), shell.Seen);
+                        tree.SelectTable(BaseServices.TemplateService.GetTableByName("Pumps"), false);
+                        Assert.Equal("Pumps", ProductShell.Field<TextBox>(ProductShell.Field<TableView>(view, "m_tableView"), "textBoxTableName").Text);
+                        ProductShell.Field<ToolStripButton>(view, "toolStripButtonAddField").PerformClick();
+                        Assert.True(CoreServices.Data.General.GetTableData("Pumps").Columns.Contains("Rate"), shell.Seen);
 
-                    ProductShell.Field<ToolStripButton>(view, "toolStripButtonSaveAs").PerformClick();
-                    Assert.True(File.Exists(file), shell.Seen);
-                    view.Close();
+                        ProductShell.Field<ToolStripButton>(view, "toolStripButtonSaveAs").PerformClick();
+                        Assert.True(File.Exists(file), shell.Seen);
+                        // The table and field editors laid out their rows (no layout error was shown).
+                        Assert.DoesNotContain(shell.Dialogs.Texts, t => t.Contains("Index was out of range"));
+                        view.Close();
+                    }
                 }
+            }
+            finally
+            {
+                GALMETRA.DataManagement.Core.GridSettings.UnhiddenFields = unhiddenFields;
             }
         }
     }
