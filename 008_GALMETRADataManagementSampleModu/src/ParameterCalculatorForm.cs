@@ -198,10 +198,16 @@ namespace GALMETRA.DataManagement.SampleModule
 
         /// <summary>
         /// Writes the listed values: an analysis row of the target for each sample (a measured
-        /// parameter's row is added, as only samples without one were calculated).
+        /// parameter's row is added, as only samples without one were calculated), or the sample's
+        /// field for a sample parameter, once the user agrees.
         /// </summary>
         private void ButtonOK_Click(object sender, EventArgs e)
         {
+            // A sample-field target overwrites what was entered in the sample's own field.
+            if (m_resultTarget.Type == ParameterType.Sample && Messaging.ShowYesNoMessage(Resources.ConfirmSampleFieldWrite) != DialogResult.Yes)
+            {
+                return;
+            }
             foreach (KeyValuePair<ISample, double> result in m_results)
             {
                 if (m_resultTarget.Type == ParameterType.Measured)
