@@ -26,6 +26,10 @@ using GALMETRA.DataManagement.SampleModule.Properties;
 using GALMETRA.DataManagement.SampleModule.Views;
 using GALMETRA.DataManagement.SampleModule.Views.SampleSetSettings;
 using static GALMETRA.DataManagement.Core.AnonymousUsageAPI;
+using KnownFields = GALMETRA.DataManagement.Chemistry.Data.KnownFields;
+using KnownTables = GALMETRA.DataManagement.Chemistry.Data.KnownTables;
+using Module = GALMETRA.DataManagement.Core.AnonymousUsageAPI.Module;
+using FilesAndFolders = GALMETRA.DataManagement.Core.IO.FilesAndFolders;
 
 namespace GALMETRA.DataManagement.SampleModule
 {
@@ -716,7 +720,7 @@ namespace GALMETRA.DataManagement.SampleModule
             if (!CoreServices.Shell.SelectTab("SampleListView"))
             {
                 m_sampleManager = new SampleManagerView();
-                CoreServices.Shell.CreateModuleForm(m_sampleManager, "SampleListView", Resources.SampleListViewTitle, false, Module.SampleListView);
+                CoreServices.Shell.CreateModuleForm(m_sampleManager, "SampleListView", Resources.SampleListViewTitle, false, Module.SampleManager);
             }
         }
 
@@ -725,7 +729,7 @@ namespace GALMETRA.DataManagement.SampleModule
             if (!CoreServices.Shell.SelectTab("AnalysisViewer"))
             {
                 SampleDataView sampleDataView = new SampleDataView();
-                CoreServices.Shell.CreateModuleForm(sampleDataView, "AnalysisViewer", Resources.AnalysisViewerName, false, Module.AnalysisViewer);
+                CoreServices.Shell.CreateModuleForm(sampleDataView, "AnalysisViewer", Resources.AnalysisViewerName, false, Module.SampleAnalysisViewer);
             }
         }
 
@@ -749,7 +753,7 @@ namespace GALMETRA.DataManagement.SampleModule
             if (!CoreServices.Shell.SelectTab("WaterQualityStandardsView"))
             {
                 WaterQualityStandardsView view = new WaterQualityStandardsView();
-                CoreServices.Shell.CreateModuleForm(view, "WaterQualityStandardsView", Resources.WaterQualityStandardsViewTitle, true, Module.WaterQualityStandardsView);
+                CoreServices.Shell.CreateModuleForm(view, "WaterQualityStandardsView", Resources.WaterQualityStandardsViewTitle, true, Module.WaterQualityStandards);
             }
         }
 
@@ -902,6 +906,12 @@ namespace GALMETRA.DataManagement.SampleModule
         /// </summary>
         protected override void OnProjectOpened()
         {
+            // Without the chemistry feature Load made no menus or trees: the project events leave
+            // the module alone.
+            if (m_sampleMenuItem == null)
+            {
+                return;
+            }
             try
             {
                 // Lets grids show the sample name for the duplicate-id field. OnProjectClosed
@@ -963,6 +973,12 @@ namespace GALMETRA.DataManagement.SampleModule
         /// </summary>
         protected override void OnProjectClosed()
         {
+            // Without the chemistry feature Load made no menus or trees: the project events leave
+            // the module alone.
+            if (m_sampleMenuItem == null)
+            {
+                return;
+            }
             try
             {
                 // The reverse of OnProjectOpened: items are disabled and all three trees are
@@ -1466,7 +1482,7 @@ namespace GALMETRA.DataManagement.SampleModule
                 simulation.WriteFile();
 
                 // The usage event carries only the number of samples, not their data.
-                AnonymousUsageAPI.SendUserAction(Module.PHREEQCExport, "Open", new Dictionary<string, string>()
+                AnonymousUsageAPI.SendUserAction(Module.PHREEQCi, "Open", new Dictionary<string, string>()
                 {
                     {"SampleCount", $"{samples.Count}" }
                 });

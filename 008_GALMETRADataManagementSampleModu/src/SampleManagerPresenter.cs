@@ -17,6 +17,9 @@ using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.Units;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.SampleModule.Properties;
+using Resources = GALMETRA.DataManagement.SampleModule.Properties.Resources;
+using KnownFields = GALMETRA.DataManagement.Chemistry.Data.KnownFields;
+using KnownTables = GALMETRA.DataManagement.Chemistry.Data.KnownTables;
 
 namespace GALMETRA.DataManagement.SampleModule
 {
@@ -59,7 +62,7 @@ namespace GALMETRA.DataManagement.SampleModule
 
     public List<ParameterGroup> GetParameterResultGroups()
     {
-      ParameterGroupType groupType = ParameterGroupType.SampleAnalysisResults;
+      ParameterGroupType groupType = ParameterGroupType.Result;
       return ChemicalServices.Parameters.GetParametersGroupList(groupType);
     }
 

@@ -19,7 +19,6 @@ using GALMETRA.DataManagement.Chemistry.Design;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls;
-using GALMETRA.DataManagement.Core.Controls.Design;
 using GALMETRA.DataManagement.Core.Controls.Forms;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.Data;
@@ -31,8 +30,8 @@ using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.Interface;
 using GALMETRA.DataManagement.SampleModule.Properties;
-using GALMETRA.DataManagement.Import;
 using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
+using Resources = GALMETRA.DataManagement.SampleModule.Properties.Resources;
 
 namespace GALMETRA.DataManagement.SampleModule
 {
@@ -245,7 +244,7 @@ namespace GALMETRA.DataManagement.SampleModule
         {
             try
             {
-                UltraGridFormatter.FormatColumn(grid, KnownFields.SampleAnalysis.ParameterId, FormatOptions.Lookup, KnownFields.Parameter.Name);
+                UltraGridFormatter.FormatColumn(grid, KnownFields.SampleAnalysis.ParameterId, FormatOptions.None, KnownFields.Parameter.Name);
                 FormatGrid(grid);
 
                 // Header renamed after FormatColumn sets up the parameter lookup on this column.
@@ -333,7 +332,7 @@ namespace GALMETRA.DataManagement.SampleModule
 
         void FormatUnitColumn(UltraGrid grid)
         {
-            UltraGridFormatter.FormatUnitColumn(grid, KnownFields.Parameter.UnitId, FormatOptions.Lookup);
+            UltraGridFormatter.FormatUnitColumn(grid, KnownFields.Parameter.UnitId, FormatOptions.None);
             grid.DisplayLayout.Bands[0].Columns["Unit_ID"].Header.Caption = Resources.Unit;
         }
 
@@ -1195,7 +1194,7 @@ namespace GALMETRA.DataManagement.SampleModule
         {
             try
             {
-                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.WaterQuality, "Execute", new Dictionary<string, string>
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.WaterQualityData, "Execute", new Dictionary<string, string>
                 {
                     ["Source"] = "Single sample"
                 });
@@ -1298,10 +1297,10 @@ namespace GALMETRA.DataManagement.SampleModule
             LoadSamplesGridSettings();
             UltraGridFormatter.Format(samplesGrid.UltraGrid, data, table);
 
-            UltraGridFormatter.FormatColumn(samplesGrid.UltraGrid, KnownFields.Sample.StationId, FormatOptions.Default, KnownFields.Station.Name);
+            UltraGridFormatter.FormatColumn(samplesGrid.UltraGrid, KnownFields.Sample.StationId, FormatOptions.None, KnownFields.Station.Name);
             if (ChemicalServices.Samples.GetDuplicateIdField() != null)
             {
-                UltraGridFormatter.FormatColumn(samplesGrid.UltraGrid, ChemicalServices.Samples.GetDuplicateIdField(), FormatOptions.Default, KnownFields.Station.Name);
+                UltraGridFormatter.FormatColumn(samplesGrid.UltraGrid, ChemicalServices.Samples.GetDuplicateIdField(), FormatOptions.None, KnownFields.Station.Name);
             }
             samplesGrid.UltraGrid.DisplayLayout.Bands[0].Columns[KnownFields.Sample.StationId.Name].CellActivation = Activation.AllowEdit;
 
@@ -1570,7 +1569,7 @@ namespace GALMETRA.DataManagement.SampleModule
                 IStationGroup sampleSet;
                 using (SampleSetPickerForm f = new SampleSetPickerForm())
                 {
-                    f.SampleSetType = SampleSetTypes.SampleSetsWithoutAll;
+                    f.SampleSetType = SampleSetTypes.All;
                     f.IncludeStationGroups = false;
                     if (f.ShowDialog() != DialogResult.OK)
                     {
@@ -2203,7 +2202,7 @@ namespace GALMETRA.DataManagement.SampleModule
             try
             {
                 var state = samplesGrid.AskUserToCommitChangesIfAny();
-                if (state == DataManagementGrid.DataGridState.Cancelled)
+                if (state == DataManagementGrid.DataGridState.CancelOperation)
                 {
                     return false;
                 }
@@ -2214,7 +2213,7 @@ namespace GALMETRA.DataManagement.SampleModule
                     return SaveSamples();
                 }
 
-                if(state == DataManagementGrid.DataGridState.Discard)
+                if(state == DataManagementGrid.DataGridState.DontSaveIt)
                 {
                     samplesGrid.RejectGridChanges();
                 }
@@ -2242,7 +2241,7 @@ namespace GALMETRA.DataManagement.SampleModule
             try
             {
                 var state = gridMeasuredResults.AskUserToCommitChangesIfAny();
-                if (state == DataManagementGrid.DataGridState.Cancelled)
+                if (state == DataManagementGrid.DataGridState.CancelOperation)
                 {
                     return false;
                 }
@@ -2251,7 +2250,7 @@ namespace GALMETRA.DataManagement.SampleModule
                 {
                     SaveSampleMeasuredValues();
                 }
-                else if(state == DataManagementGrid.DataGridState.Discard)
+                else if(state == DataManagementGrid.DataGridState.DontSaveIt)
                 {
                     gridMeasuredResults.RejectGridChanges();
                 }
@@ -2362,7 +2361,7 @@ namespace GALMETRA.DataManagement.SampleModule
             try
             {
                 var state = gridModeledResults.AskUserToCommitChangesIfAny();
-                if (state == DataManagementGrid.DataGridState.Cancelled)
+                if (state == DataManagementGrid.DataGridState.CancelOperation)
                 {
                     return false;
                 }
@@ -2371,7 +2370,7 @@ namespace GALMETRA.DataManagement.SampleModule
                 {
                     SaveSampleModeledValues();
                 }
-                else if(state == DataManagementGrid.DataGridState.Discard)
+                else if(state == DataManagementGrid.DataGridState.DontSaveIt)
                 {
                     gridModeledResults.RejectGridChanges();
                 }

@@ -11,17 +11,13 @@ namespace GALMETRA.DataManagement.SampleModule
     using Core.Project;
     using Core.Services;
     using static Core.Services.BaseServices;
-    using Core.Exceptions;
     using Core;
 
-    using GALMETRA.Infragistics.WinForms;
     using GALMETRA.DataManagement.SampleModule.Views.Exceedance;
-    using Core.Assembly;
     using Common;
     using Infrastructure.Interface.Interfaces;
     using Infrastructure.Interface;
     using ProjectManager.ProjectTree;
-    using DataProvider;
 
     #endregion Using Directives
 
@@ -590,7 +586,7 @@ namespace GALMETRA.DataManagement.SampleModule
             // letter case from an existing report still counts as taken.
             report.Name = names.GetUniqueValue(Properties.Resources.NewSampleReportName, StringComparison.InvariantCultureIgnoreCase);
             SamplesReportView report_view = new SamplesReportView(report);
-            var wnd = CoreServices.Shell.CreateModuleForm(report_view, "SampleReport", String.Format(Properties.Resources.SampleReportViewTitle, report.Name), false, Core.AnonymousUsageAPI.Module.SampleModule);
+            var wnd = CoreServices.Shell.CreateModuleForm(report_view, "SampleReport", String.Format(Properties.Resources.SampleReportViewTitle, report.Name), false, Core.AnonymousUsageAPI.Module.SampleReport);
             wnd.FormClosed += Sform_FormClosed;
             // Each window is tracked with its report until its FormClosed handler removes it.
             m_views.Add(wnd, report);
@@ -620,7 +616,7 @@ namespace GALMETRA.DataManagement.SampleModule
 
 
             SamplesReportView report_view = new SamplesReportView(report);
-            var wnd = CoreServices.Shell.CreateModuleForm(report_view, "SampleReport", String.Format(Properties.Resources.SampleReportViewTitle, report.Name), false, Core.AnonymousUsageAPI.Module.SampleModule);
+            var wnd = CoreServices.Shell.CreateModuleForm(report_view, "SampleReport", String.Format(Properties.Resources.SampleReportViewTitle, report.Name), false, Core.AnonymousUsageAPI.Module.SampleReport);
             wnd.FormClosed += Sform_FormClosed;
             m_views.Add(wnd, report);
         
@@ -755,7 +751,7 @@ namespace GALMETRA.DataManagement.SampleModule
             }
 
             // Delete the Folder itself
-            Folders.DeleteFolder(f.Item, KnownTables.ReportSettings);
+            Folders.DeleteFolder(f.Item, (int)ModuleId.Sample);
 
             return true;
         }

@@ -27,7 +27,7 @@ namespace GALMETRA.DataManagement.SampleModule
 				using (ParameterConditionForm f = new ParameterConditionForm(null))
 				{
 					if (f.ShowDialog() != DialogResult.OK) return;
-					if (f.ConditionType == ConditionType.Parameter)
+					if (f.ConditionType == ConditionType.ParameterValue)
 					{
 						// Station and sample parameters are columns on their own tables, so one
 						// direct condition is enough. Any other parameter lives in analysis rows
@@ -58,7 +58,7 @@ namespace GALMETRA.DataManagement.SampleModule
 							m_activeDesign.AddWhereClauses(new List<WhereCondition>() { condition3 });
 						}
 					}
-					else if (f.ConditionType == ConditionType.StandardParameter)
+					else if (f.ConditionType == ConditionType.Exceedence)
 					{
 						// A value at or below the effective lower limit, or at or above the
 						// effective upper limit, counts as exceeding.

@@ -382,7 +382,7 @@ namespace GALMETRA.DataManagement.SampleModule
       resources.ApplyResources(this.sampleSetPicker, "sampleSetPicker");
       this.sampleSetPicker.IncludeStationGroups = true;
       this.sampleSetPicker.Name = "sampleSetPicker";
-      this.sampleSetPicker.SampleSetType = GALMETRA.DataManagement.Chemistry.Design.SampleSetTypes.SampleComparisonSampleSet;
+      this.sampleSetPicker.SampleSetType = GALMETRA.DataManagement.Chemistry.Design.SampleSetTypes.All;
       this.sampleSetPicker.SampleSetSelected += new System.EventHandler(this.SampleSetPicker_SampleSetSelected);
       this.sampleSetPicker.SampleSetActivated += new System.EventHandler(this.SampleSetPicker_SampleSetActivated);
       // 

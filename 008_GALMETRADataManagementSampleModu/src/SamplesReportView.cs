@@ -260,7 +260,7 @@ namespace GALMETRA.DataManagement.SampleModule
       int rows = dataManagementGridPivot.UltraGrid.Rows.Count;
       int cols = dataManagementGridPivot.UltraGrid.DisplayLayout.Bands[0].Columns.Count;
       Logger.LogVerbose($"Run exceedance report with #rows={rows} and #columns={cols}");
-      AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedanceReports, "Execute", null);
+      AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedenceReport, "Execute", null);
 
       return true;
     }
@@ -550,7 +550,7 @@ namespace GALMETRA.DataManagement.SampleModule
       {
         // A report that has not been saved yet (negative Id) starts with Qualifier and Value as
         // its result fields, which the pivot layout expects in each sample block.
-        sampleReport.SelectedResultFields = new List<IParameter>{ KnownParameters.GetParameter(m_qualifierConstant, ParameterType.ResultField) , KnownParameters.GetParameter("Value" , ParameterType.ResultField) };
+        sampleReport.SelectedResultFields = new List<IParameter>{ KnownParameters.GetParameter(m_qualifierConstant, ParameterType.Result) , KnownParameters.GetParameter("Value" , ParameterType.Result) };
       }
 
       labelSampleSet.Text = String.Empty;
@@ -822,7 +822,7 @@ namespace GALMETRA.DataManagement.SampleModule
 
         UpdateViewTitle(m_sampleReport.Name);
 
-        AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedanceReports, "Open", null);
+        AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedenceReport, "Open", null);
       }
       catch (Exception exc)
       {
@@ -1051,13 +1051,13 @@ namespace GALMETRA.DataManagement.SampleModule
             if (dr == DialogResult.Yes)
             {
               ExportPivotGridDataAsCSV();
-              AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedanceReports, "Export",new Dictionary<string , string> { { "Format" , ".csv" } , { "Pivot" , "false" } });
+              AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedenceReport, "Export",new Dictionary<string , string> { { "Format" , ".csv" } , { "Pivot" , "false" } });
 
             }
             else if (dr == DialogResult.No)
             {
               dataManagementGridPivot.ExportGridData();
-              AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedanceReports, "Export" , new Dictionary<string , string> { { "Format" , ".csv" } , { "Pivot" , "true" } });
+              AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedenceReport, "Export" , new Dictionary<string , string> { { "Format" , ".csv" } , { "Pivot" , "true" } });
 
             }
             else if (dr == DialogResult.Cancel)
@@ -1068,13 +1068,13 @@ namespace GALMETRA.DataManagement.SampleModule
           else
           {
             dataManagementGridPivot.ExportGridData();
-            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedanceReports , "Export" , new Dictionary<string , string> { { "Format" , ".csv" } , { "Pivot" , "true" } });
+            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedenceReport , "Export" , new Dictionary<string , string> { { "Format" , ".csv" } , { "Pivot" , "true" } });
           }
         }
         else
         {
           dataManagementGridTabular.ExportGridData();
-          AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedanceReports , "Export" , new Dictionary<string , string> { { "Format" , ".csv" } , { "Pivot" , "false" } });
+          AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.ExceedenceReport , "Export" , new Dictionary<string , string> { { "Format" , ".csv" } , { "Pivot" , "false" } });
         }
       }
       catch (Exception exc)

@@ -162,7 +162,7 @@ namespace GALMETRA.DataManagement.SampleModule
 
                 // The event is raised only for a typed item; the presenter is expected to update
                 // CurrentStandard in response.
-                if (toolStripComboBoxStandard.SelectedItem is Common.ComboBoxItem<IWaterQualityStandard> item)
+                if (toolStripComboBoxStandard.SelectedItem is ComboBoxItem<IWaterQualityStandard> item)
                 {
                     // Invoke is called directly, so it throws when no handler is attached; the
                     // catch below then reports that error.

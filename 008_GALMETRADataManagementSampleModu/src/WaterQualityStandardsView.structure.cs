@@ -116,7 +116,7 @@ namespace GALMETRA.DataManagement.SampleModule
                 toolStripComboBoxStandard.Items.Clear();
                 foreach (var standard in m_presenter.Standards)
                 {
-                    toolStripComboBoxStandard.Items.Add(new Common.ComboBoxItem<IWaterQualityStandard>(standard.ShortName, standard));
+                    toolStripComboBoxStandard.Items.Add(new ComboBoxItem<IWaterQualityStandard>(standard.ShortName, standard));
 
                     if (standard.Id == selectedStandardId)
                     {

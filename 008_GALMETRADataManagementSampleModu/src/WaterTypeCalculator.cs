@@ -11,6 +11,8 @@ using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.Units;
 using GALMETRA.DataManagement.Data;
+using KnownFields = GALMETRA.DataManagement.Chemistry.Data.KnownFields;
+using KnownTables = GALMETRA.DataManagement.Chemistry.Data.KnownTables;
 
 namespace GALMETRA.DataManagement.SampleModule
 {
@@ -145,7 +147,7 @@ namespace GALMETRA.DataManagement.SampleModule
                         continue;
 
                     double value = System.Convert.ToDouble(row["Value"]);
-                    IParameter parameter = KnownParameters.GetParameter(row["ShortName"].ToString(), Chemistry.ParameterType.Analysis);
+                    IParameter parameter = KnownParameters.GetParameter(row["ShortName"].ToString(), Chemistry.ParameterType.Measured);
 
                     double convertedValue = ConcentrationConverter.Convert(parameter.Unit, ConcentrationUnits.meqPerL, value, parameter);
                     // Values that cannot be converted to meq/L are left out of both the ion lists
@@ -214,7 +216,7 @@ namespace GALMETRA.DataManagement.SampleModule
 
             // One usage event is sent per call, even for an empty list. It is not sent when the
             // field is missing.
-            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.SampleModule, "Execute");
+            AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.CalculateWaterType, "Execute");
         }
     }
 }

@@ -14,6 +14,7 @@ using GALMETRA.DataManagement.Core.Controls.UserControls;
 using System.IO;
 using Infragistics.Win.UltraWinGrid;
 using GALMETRA.DataManagement.SampleModule.Properties;
+using Resources = GALMETRA.DataManagement.SampleModule.Properties.Resources;
 
 namespace GALMETRA.DataManagement.SampleModule.Views
 {
@@ -155,7 +156,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
                 columns["Parameter"].Hidden = false;
                 columns["Parameter"].Header.VisiblePosition = 2;
 
-                UltraGridFormatter.FormatColumn(this.ultraGridSpecies, "Parameter", KnownFields.PHREEQCMasterSpecies.ParameterId, FormatOptions.DropDownList, KnownFields.Parameter.ShortName);
+                UltraGridFormatter.FormatColumn(this.ultraGridSpecies, "Parameter", KnownFields.PHREEQCMasterSpecies.ParameterId, FormatOptions.None, KnownFields.Parameter.ShortName);
 
                 // Run on load so that conflicting mappings in a stored database are shown at once.
                 CheckForDuplicateMappings();
@@ -243,7 +244,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                LogAndShowErrorMessage(this, ex);
             }
         }
 
@@ -290,7 +291,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                LogAndShowErrorMessage(this, ex);
             }
         }
 
@@ -310,7 +311,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                LogAndShowErrorMessage(this, ex);
             }
         }
 
@@ -340,7 +341,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                LogAndShowErrorMessage(this, ex);
             }
         }
 
@@ -353,7 +354,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                LogAndShowErrorMessage(this, ex);
             }
         }
 
@@ -377,7 +378,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
                 {
                     form.ShowStationParameters = false;
                     form.UseCustomGroups = true;
-                    form.CustomSelection = ParameterGroupType.Measurements;
+                    form.CustomSelection = ParameterGroupType.Measured;
                     form.AllowMutliSelect = false;
                     form.ShowEmptyParameter = true;
                     form.StartPosition = FormStartPosition.CenterParent;
@@ -412,7 +413,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                LogAndShowErrorMessage(this, ex);
             }
         }
 
@@ -460,7 +461,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                LogAndShowErrorMessage(this, ex);
             }
         }
 
@@ -472,7 +473,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                LogAndShowErrorMessage(this, ex);
             }
         }
 
@@ -486,7 +487,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             }
             catch (Exception ex)
             {
-                LogAndShowErrorMessage(ex);
+                LogAndShowErrorMessage(this, ex);
             }
         }
     }

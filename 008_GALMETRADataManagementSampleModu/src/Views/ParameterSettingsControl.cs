@@ -15,6 +15,9 @@ using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
+using Resources = GALMETRA.DataManagement.SampleModule.Properties.Resources;
+using KnownFields = GALMETRA.DataManagement.Chemistry.Data.KnownFields;
+using KnownTables = GALMETRA.DataManagement.Chemistry.Data.KnownTables;
 
 namespace GALMETRA.DataManagement.SampleModule.Views
 {
@@ -427,8 +430,8 @@ namespace GALMETRA.DataManagement.SampleModule.Views
         {
             m_sampleFieldRoles = new List<SampleFieldRole>
             {
-                MakeSampleFieldRole("Sampling date", KnownTables.Sample, ParameterType.Chemical, "SampleDate"),
-                MakeSampleFieldRole("Analysis date", KnownTables.Sample, ParameterType.Chemical, "AnalysisDate"),
+                MakeSampleFieldRole("Sampling date", KnownTables.Sample, ParameterType.Sample, "SampleDate"),
+                MakeSampleFieldRole("Analysis date", KnownTables.Sample, ParameterType.Sample, "AnalysisDate"),
                 MakeSampleFieldRole("MDL", KnownTables.SampleAnalysis, ParameterType.Measured, "MDL")
             };
 
@@ -512,7 +515,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
             // Chemical roles pick from the sample table's columns and the rest from
             // sample-analysis columns, matching the tables given in PopulateSampleFieldsGrid.
             // Example: MDL is Measured and gets "analysisCols".
-            string listKey = m_sampleFieldRoles[index].Type == ParameterType.Chemical ? "sampleCols" : "analysisCols";
+            string listKey = m_sampleFieldRoles[index].Type == ParameterType.Sample ? "sampleCols" : "analysisCols";
             e.Row.Cells["Database column"].ValueList = m_sampleFieldsGrid.DisplayLayout.ValueLists[listKey];
         }
 

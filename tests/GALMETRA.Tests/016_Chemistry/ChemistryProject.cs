@@ -87,6 +87,7 @@ namespace GALMETRA.Tests.Chemistry
             try
             {
                 DependentModuleLoaderService.Run();
+                BehindLicenceCheck?.Invoke();
                 ShellForm.Instance.Show();
                 Application.DoEvents();
 
@@ -146,6 +147,10 @@ namespace GALMETRA.Tests.Chemistry
                 throw;
             }
         }
+
+        /// <summary>Set before construction to run, after the loader, what a module's refused feature-licence check skipped in its Load.</summary>
+        [ThreadStatic]
+        public static Action BehindLicenceCheck;
 
         /// <summary>Set before construction to add tables to the project's template.</summary>
         [ThreadStatic]
