@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
@@ -25,32 +24,16 @@ namespace GALMETRA.Tests.SampleModule
     public class SampleModuleJobTests
     {
         /// <summary>
-        /// The chemistry project with 008 loaded from the catalog; its Load stops at the refused
-        /// chemistry feature licence, so the steps after that check run as Load runs them.
+        /// The chemistry project with 008 loaded from the catalog (and the projection module),
+        /// reopened as a user opens a project that has its parameters and samples.
         /// </summary>
         internal static ChemistryProject Open(string name)
         {
-            ChemistryProject.BehindLicenceCheck = () =>
-            {
-                var controller = new ModuleController();
-                foreach (string step in new[] { "CreateModuleInfo", "ExtendMenu", "AddViews", "Initiallize" })
-                {
-                    typeof(ModuleController).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(controller, null);
-                }
-            };
-            try
-            {
-                var project = new ChemistryProject(name, "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.SampleModule.dll");
-                // Reopened as a user opens a project that has its parameters and samples.
-                string file = System.IO.Directory.GetFiles(project.Folder, "*" + GALMETRA.DataManagement.Infrastructure.Library.FilesAndFolders.ProjectExtension).Single();
-                CoreServices.Project.CloseProject();
-                CoreServices.Project.OpenProjectFile(file);
-                return project;
-            }
-            finally
-            {
-                ChemistryProject.BehindLicenceCheck = null;
-            }
+            var project = new ChemistryProject(name, "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.SampleModule.dll");
+            string file = Directory.GetFiles(project.Folder, "*" + GALMETRA.DataManagement.Infrastructure.Library.FilesAndFolders.ProjectExtension).Single();
+            CoreServices.Project.CloseProject();
+            CoreServices.Project.OpenProjectFile(file);
+            return project;
         }
 
         [Fact]
@@ -70,6 +53,54 @@ namespace GALMETRA.Tests.SampleModule
                 ChemistryProject.MenuItem("Find duplicate analyses").PerformClick();
                 Assert.Equal(new[] { "S2" }, ChemistryServices.Samples.GetSetSamples(ChemistryServices.Samples.ActiveSampleSet).Select(s => s.Name));
                 Assert.Equal(1, grid.UltraGrid.Rows.Count);
+            }
+        }
+    
+        [Fact]
+        public void AStandardImportedInTheViewerFlagsTheExceedancesOfTheSampleReport()
+        {
+            using (var project = Open("Exceedance"))
+            {
+                // The limits file: Na above 180 and Cl above 250 mg/L exceed; only S4 (Na 200, Cl 300) does.
+                string file = Path.Combine(project.Folder, "limits.csv");
+                File.WriteAllLines(file, new[] { "Parameter,Unit,Upper limit,Lower limit,CAS", "Na,mg/L,180,,", "Cl,mg/L,250,," });
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (ticks != 2) return form is ImportStandardDialog || form is StringMappingForm;
+                    if (form is ImportStandardDialog dialog)
+                    {
+                        ChemistryProject.Field<TextBox>(dialog, "textBoxName").Text = "Drinking water";
+                        dialog.FileName = file;
+                    }
+                    if (!(form is SampleDialog)) return false;
+                    form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(form, "buttonOk").PerformClick()));
+                    return true;
+                };
+                ChemistryProject.MenuItem("Water Quality Standards").PerformClick();
+                WaterQualityStandardsView standards = OpenView<WaterQualityStandardsView>();
+                ChemistryProject.Field<ToolStripButton>(standards, "toolStripButtonImport").PerformClick();
+                ChemistryProject.Field<ToolStripButton>(standards, "toolStripButtonSave").PerformClick();
+                IWaterQualityStandard standard = ChemistryServices.Samples.GetWaterQualityStandards().SingleOrDefault(s => s.Name == "Drinking water");
+                Assert.True(standard != null, project.Dialogs.All);
+                Assert.True(2 == ChemistryServices.Samples.GetStandardParameters(standard).Rows.Count, project.Dialogs.All);
+
+                ChemistryServices.Samples.ReplaceSampleSelection(project.SampleIds);
+                ChemistryProject.MenuItem("Sample reports").PerformClick();
+                SamplesReportView report = OpenView<SamplesReportView>();
+                var settings = ChemistryProject.Field<ISampleReport>(report, "m_sampleReport");
+                settings.UseCurrentSelectedSamples = true;
+                settings.SelectedParameters = new List<IParameter> { KnownParameters.Na, KnownParameters.Cl };
+                settings.SelectedStandardsIds = new List<int> { standard.Id };
+                report.LoadSampleReportSettings(settings);
+                ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonExecute").PerformClick();
+
+                var tabular = (DataTable)ChemistryProject.Field<DataManagementGrid>(report, "dataManagementGridTabular").UltraGrid.DataSource;
+                Assert.True(tabular != null, project.Dialogs.All);
+                Assert.Equal(new[] { "Na S4", "Cl S4" }.OrderBy(x => x),
+                    tabular.Rows.Cast<DataRow>().Where(r => Convert.ToInt32(r["IsExceedance"]) == 1).Select(r => r["Parameter"] + " " + r["Sample"]).OrderBy(x => x));
+                var pivot = (DataTable)ChemistryProject.Field<DataManagementGrid>(report, "dataManagementGridPivot").UltraGrid.DataSource;
+                Assert.Equal(new[] { "Na", "Cl" }, pivot.Rows.Cast<DataRow>().Select(r => r["Parameter"].ToString()));
+                Assert.Equal(200.0, pivot.Rows[0]["S4 " + project.SampleIds[3] + " Value"]);
             }
         }
     
@@ -99,6 +130,30 @@ namespace GALMETRA.Tests.SampleModule
             finally
             {
                 ChemistryProject.ExtendTemplate = null;
+            }
+        }
+    
+        [Fact]
+        public void TheRegionalChemistryAndWaterTypePagesOfTheProjectSettingsStoreTheirValues()
+        {
+            using (var project = Open("Settings"))
+            {
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name != "ProjectSettings") return false;
+                    if (ticks != 2) return true;
+                    ListBox pages = ChemistryProject.Field<ListBox>(form, "listBoxPages");
+                    var regional = pages.Items.OfType<RegionalChemistrySettingsControl>().Single();
+                    ((RegionalChemistrySettings)ChemistryProject.Field<PropertyGrid>(regional, "m_grid").SelectedObject).AreaOfStudy = "North valley";
+                    var waterType = pages.Items.OfType<WaterTypeSettings>().Single();
+                    ChemistryProject.Field<NumericUpDown>(waterType, "m_threshold").Value = 20;
+                    form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(form, "buttonOK").PerformClick()));
+                    return true;
+                };
+                CoreServices.Project.ShowSettings("RegionalChemistrySettings");
+
+                Assert.True("North valley" == ChemicalServices.Samples.GetRegionalSettings().AreaOfStudy, project.Dialogs.All);
+                Assert.Contains("\"MajorIonThreshold\":20", CoreServices.Data.Projects.GetProjectProperty("WaterTypeCalculationSettings"));
             }
         }
     }

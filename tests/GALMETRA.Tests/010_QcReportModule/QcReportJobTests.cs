@@ -48,6 +48,16 @@ namespace GALMETRA.Tests.QcReportModule
                 Assert.Equal("S1", model.Metadata.SampleId);
                 Assert.Equal(2.460, model.Calculated.Single(c => c.Key == "electroneutrality").Value.Value, 3);
                 Assert.Equal("MW-1", model.Metadata.Station);
+
+                // Export > Save as Word writes the rendered pages into a .docx (OpenXml).
+                string docx = System.IO.Path.Combine(project.Folder, "QC S1.docx");
+                project.Dialogs.Handle = (form, ticks) => ticks >= 2 && GALMETRA.Tests.ImportData.ImportProject.AnswerFileDialog(form, docx);
+                var export = ChemistryProject.Field<ToolStripDropDownButton>(view, "_export");
+                export.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Save as Word…").PerformClick();
+                using (var document = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(docx, false))
+                {
+                    Assert.NotEmpty(document.MainDocumentPart.ImageParts);
+                }
             }
         }
     }

@@ -375,7 +375,9 @@ namespace GALMETRA.DataManagement.Core.Services
             // about closing.
             Form activeForm = Shell.ActiveMdiChild;
 
-            foreach (Form f in Application.OpenForms)
+            // A copy: a question a form asks opens a window (Mono's message box is a form), which
+            // changes the open forms.
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
                CanCloseHostForm chf = f as CanCloseHostForm;
                if (chf != null)
