@@ -16,7 +16,7 @@ namespace GALMETRA.DataManagement.SampleModule
     /// </summary>
     public class AdvancedSimulationForm : SampleDialog
     {
-        private readonly ComboBox comboBoxDatabase = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Description" };
+        private readonly ThermodynamicDatabaseBox comboBoxDatabase = new ThermodynamicDatabaseBox();
         private readonly SampleChecklist listSamples = new SampleChecklist();
         private readonly TextBox textBoxInput = new TextBox();
 
@@ -26,18 +26,9 @@ namespace GALMETRA.DataManagement.SampleModule
             AddRow("Samples:", listSamples, 160);
             AddRow("Input file:", textBoxInput);
             textBoxInput.Text = Path.Combine(GALMETRA.DataManagement.Core.IO.FilesAndFolders.TemporaryFolderPath, "PHREEQCI", "simulation.pqi");
-            ThermodynamicDatabase defaultDatabase = CoreChemistry.Modeling.GetDefaultThermodynamicDatabase();
-            foreach (ThermodynamicDatabase database in CoreChemistry.Modeling.GetThermodynamicDatabases())
-            {
-                comboBoxDatabase.Items.Add(database);
-                if (defaultDatabase != null && database.Id == defaultDatabase.Id)
-                {
-                    comboBoxDatabase.SelectedItem = database;
-                }
-            }
         }
 
-        public ThermodynamicDatabase Database => comboBoxDatabase.SelectedItem as ThermodynamicDatabase;
+        public ThermodynamicDatabase Database => comboBoxDatabase.Database;
 
         public string InputPath => textBoxInput.Text.Trim();
 

@@ -16,7 +16,7 @@ namespace GALMETRA.DataManagement.SampleModule
     /// </summary>
     public class SaturationIndiciesAndActivitesForm : SampleDialog
     {
-        private readonly ComboBox comboBoxDatabase = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Description" };
+        private readonly ThermodynamicDatabaseBox comboBoxDatabase = new ThermodynamicDatabaseBox();
         private readonly SampleChecklist listSamples = new SampleChecklist();
         private readonly Button buttonRun = new Button { Text = "Calculate" };
         private readonly ListView listResults = new ListView { View = View.Details, FullRowSelect = true };
@@ -31,15 +31,6 @@ namespace GALMETRA.DataManagement.SampleModule
             buttonCancel.Text = "Close";
             listResults.Columns.Add("Sample", 150);
             listResults.Columns.Add("Result", 330);
-            ThermodynamicDatabase defaultDatabase = CoreChemistry.Modeling.GetDefaultThermodynamicDatabase();
-            foreach (ThermodynamicDatabase database in CoreChemistry.Modeling.GetThermodynamicDatabases())
-            {
-                comboBoxDatabase.Items.Add(database);
-                if (defaultDatabase != null && database.Id == defaultDatabase.Id)
-                {
-                    comboBoxDatabase.SelectedItem = database;
-                }
-            }
             buttonRun.Click += (s, e) => Run();
         }
 
@@ -47,7 +38,7 @@ namespace GALMETRA.DataManagement.SampleModule
         {
             try
             {
-                var database = comboBoxDatabase.SelectedItem as ThermodynamicDatabase;
+                var database = comboBoxDatabase.Database;
                 if (database == null || listSamples.CheckedSamples.Count == 0)
                 {
                     Messaging.ShowInformationMessage("Choose the database and at least one sample.");

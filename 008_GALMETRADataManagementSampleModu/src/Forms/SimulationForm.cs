@@ -20,7 +20,7 @@ namespace GALMETRA.DataManagement.SampleModule
         private readonly IPHREEQCSettings m_settings;
         private readonly ISimulationSettings m_simulation;
         private readonly TextBox textBoxName = new TextBox();
-        private readonly ComboBox comboBoxDatabase = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Description" };
+        private readonly ThermodynamicDatabaseBox comboBoxDatabase;
         private readonly SampleChecklist listSamples = new SampleChecklist();
         private readonly Button buttonRun = new Button { Text = "Run" };
         private readonly TextBox textBoxOutput = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false };
@@ -30,28 +30,19 @@ namespace GALMETRA.DataManagement.SampleModule
             m_tree = tree;
             m_settings = settings;
             m_simulation = simulation;
+            comboBoxDatabase = new ThermodynamicDatabaseBox(simulation != null ? CoreChemistry.Modeling.GetSimulationData(simulation)?.Database : null);
             AddRow("Name:", textBoxName);
             AddRow("Database:", comboBoxDatabase);
             AddRow("Samples:", listSamples, 120);
             AddRow(null, buttonRun);
             AddRow(null, textBoxOutput, 180);
             textBoxName.Text = simulation?.Name ?? "New Simulation";
-            ThermodynamicDatabase selected = simulation != null ? CoreChemistry.Modeling.GetSimulationData(simulation)?.Database : null;
-            selected = selected ?? CoreChemistry.Modeling.GetDefaultThermodynamicDatabase();
-            foreach (ThermodynamicDatabase database in CoreChemistry.Modeling.GetThermodynamicDatabases())
-            {
-                comboBoxDatabase.Items.Add(database);
-                if (selected != null && database.Id == selected.Id)
-                {
-                    comboBoxDatabase.SelectedItem = database;
-                }
-            }
             buttonRun.Click += (s, e) => Run();
         }
 
         private PHREEQCSimulation Build()
         {
-            var database = comboBoxDatabase.SelectedItem as ThermodynamicDatabase;
+            var database = comboBoxDatabase.Database;
             if (database == null || textBoxName.Text.Trim().Length == 0)
             {
                 Messaging.ShowInformationMessage("Enter the name and choose the database.");

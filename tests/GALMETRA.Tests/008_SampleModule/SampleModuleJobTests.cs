@@ -16,6 +16,8 @@ using GALMETRA.DataManagement.SampleModule.Views;
 using GALMETRA.DataManagement.SampleModule.Views.Exceedance;
 using GALMETRA.DataManagement.SampleModule.Views.Standards;
 using GALMETRA.Tests.Chemistry;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.ProjectManager.ProjectTree;
 using Xunit;
 using static GALMETRA.Tests.QcReportModule.QcReportJobTests;
 
@@ -154,6 +156,41 @@ namespace GALMETRA.Tests.SampleModule
 
                 Assert.True("North valley" == ChemicalServices.Samples.GetRegionalSettings().AreaOfStudy, project.Dialogs.All);
                 Assert.Contains("\"MajorIonThreshold\":20", CoreServices.Data.Projects.GetProjectProperty("WaterTypeCalculationSettings"));
+            }
+        }
+    
+        [Fact]
+        public void ASampleSetMadeInAFolderOfTheTreeDrivesTheSampleList()
+        {
+            using (var project = Open("SampleSetTree"))
+            {
+                var names = new Queue<string>(new[] { "Wells", "North wells" });
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (!(form is InputBox input)) return false;
+                    if (ticks == 2)
+                    {
+                        input.Value = names.Dequeue();
+                        form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(input, "buttonOK").PerformClick()));
+                    }
+                    return true;
+                };
+                var root = (IActivable)GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Node("Sample sets", "").Tag;
+                root.Select();
+                Assert.True(root.GetContextMenu().Items.Cast<ToolStripItem>().Any(i => i.Text == "Create a New Folder" && i.Available),
+                    string.Join(", ", root.GetContextMenu().Items.Cast<ToolStripItem>().Select(i => i.Text + ":" + i.Available)) + "\n" + project.Dialogs.All);
+                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample sets", "", "Create a New Folder");
+                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample sets", "Wells", "New static sample set");
+                IStationGroup set = ChemistryServices.Samples.GetSampleSets().SingleOrDefault(g => g.Name == "North wells");
+                Assert.True(set != null, project.Dialogs.All);
+                ChemistryServices.Samples.AddSamplesToSet(set, project.SampleIds.Take(2).ToList());
+
+                // Opening the set from the tree makes it the active set; the sample list shows its samples.
+                ChemistryProject.MenuItem("Sample List").PerformClick();
+                ((IActivable)GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Node("Sample sets", "Wells/North wells").Tag).Activate();
+                Assert.Equal("North wells", ChemistryServices.Samples.ActiveSampleSet.Name);
+                DataManagementGrid grid = ChemistryProject.Field<DataManagementGrid>(OpenView<SampleManagerView>(), "samplesGrid");
+                Assert.Equal(2, grid.UltraGrid.Rows.Count);
             }
         }
     }
