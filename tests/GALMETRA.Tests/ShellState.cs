@@ -12,7 +12,7 @@ namespace GALMETRA.Tests
     /// <summary>
     /// The process-wide state that the shell and its modules set: the product, the CoreServices and
     /// BaseServices services (and the handlers modules attach to them), the shell window and its
-    /// menus, the loader's root work item, the registered module tabs and query builder extensions, the domain model's data
+    /// menus, the loader's root work item, the registered module tabs, query builder extensions and grid display mappings, the domain model's data
     /// access, the project extension and the log file. A test that loads modules or sets any of it creates this first, which saves the
     /// state and starts the test on a fresh one with the given product, and disposes it last, which
     /// closes the shell window the test made and puts the saved state back: test order then does not
@@ -26,7 +26,7 @@ namespace GALMETRA.Tests
         private static readonly FieldInfo[] s_reset = new[]
             {
                 typeof(Product), typeof(CoreServices), typeof(BaseServices), typeof(ShellForm), typeof(ShellService),
-                typeof(DependentModuleLoaderService), typeof(ModuleIdentity), typeof(QueryBuilderExtensionProvider), typeof(ChemicalServices),
+                typeof(DependentModuleLoaderService), typeof(ModuleIdentity), typeof(QueryBuilderExtensionProvider), typeof(GALMETRA.DataManagement.Core.WinForms.UltraGridFormatter), typeof(ChemicalServices),
                 // The domain model's data access takes the product's demo template when it is made.
                 typeof(GALMETRA.DataManagement.DomainModel.DataAccessService).Assembly.GetType("GALMETRA.DataManagement.DomainModel.DataAccess", true)
             }
