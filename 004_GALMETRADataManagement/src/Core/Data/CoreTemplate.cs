@@ -410,7 +410,7 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(standardItem, "StandardParameter", DataType.String, 255);
             Add(standardItem, "StandardLowerLimit", DataType.Double);
             Add(standardItem, "StandardUpperLimit", DataType.Double);
-            Add(standardItem, "StandardUnit", DataType.Integer);
+            Add(standardItem, "StandardUnit", DataType.String, 50);
             Add(standardItem, "EffectiveLowerLimit", DataType.Double);
             Add(standardItem, "EffectiveUpperLimit", DataType.Double);
 
