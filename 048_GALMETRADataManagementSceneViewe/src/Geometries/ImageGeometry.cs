@@ -460,7 +460,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries {
 		public override string GetSchema() {
 			return "<Geometry xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\""
 				+ "http://www.w3.org/2001/XMLSchema\" Name=\"Polygon\" xmlns=\"http://" +
-				"schemas.geometry.example/geometry\">" +
+				"schemas.example/aquamod/geometry\">" +
 			"   <Element Name=\"Polygon\" Type=\"Polygon\" xmlns=\"\">" +
 			"    <Sub Type=\"Points\" Key=\"PolygonNodes\"><SettingsPath>/Style/Vertices/General</SettingsPath></Sub>" +
 			"    <Sub Type=\"Polyline\" Key=\"PolygonOutline\"><SettingsPath>/Style/Lines/General</SettingsPath></Sub>" +

@@ -257,5 +257,56 @@ namespace GALMETRA.Tests.SceneViewer
                 File.Delete(file);
             }
         }
+
+        // Job 2 (files): the scene's Add button takes a Surfer grid and a georeferenced image
+        // chosen in the add dialog; each is read into the scene's object list
+        // with its extent, and the saved scene names them.
+        [Fact]
+        public void FilesAddedToASceneAreReadIntoItsObjects()
+        {
+            WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new ModuleProject("SceneFilesJob", Dll))
+                {
+                    project.Dialogs.Dispose();
+                    WellProfileTables();
+                    ViewerSettingsBesideHost();
+                    string grd = Path.Combine(project.Folder, "top.grd");
+                    File.WriteAllText(grd, "DSAA\n3 2\n0 100\n0 50\n5 30\n5 10 20\n10 20 30\n");
+                    string png = Path.Combine(project.Folder, "photo.png");
+                    using (var bitmap = new System.Drawing.Bitmap(4, 2))
+                    {
+                        bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                    File.WriteAllText(Path.Combine(project.Folder, "photo.pgw"), "25\n0\n0\n-25\n0\n50\n");
+
+                    ModuleProject.ToolbarButton("3DView").PerformClick();
+                    Form tab = SceneTab("New Scene 1");
+                    script.On("AddSceneObjectForm", f =>
+                    {
+                        var files = QueryBuilderJobTests.Field<ListBox>(f, "listBoxFiles");
+                        files.Items.AddRange(new object[] { grd, png });
+                        ((Button)f.AcceptButton ?? ModalScript.Find<Button>(f, "buttonOK")).PerformClick();
+                        return true;
+                    });
+                    Button(tab, "toolStripButtonAddFileToView").PerformClick();
+
+                    var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                    var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                    Assert.True(scene.Surfaces.Count == 1, string.Join(" | ", script.Seen));
+                    Assert.Equal(new[] { 0.0, 100, 0, 50, 5, 30 }, new[] { scene.Surfaces[0].GetMinX(), scene.Surfaces[0].GetMaxX(), scene.Surfaces[0].GetMinY(), scene.Surfaces[0].GetMaxY(), scene.Surfaces[0].GetMinZ(), scene.Surfaces[0].GetMaxZ() });
+                    Assert.True(scene.Images.Count == 1, "image " + string.Join(" | ", script.Seen));
+                    Assert.Empty(scene.Images[0].Errors);
+
+                    OnlineSharingJobTests.Type(script, "Site");
+                    Button(tab, "toolStripButtonSave").PerformClick();
+                    string saved = File.ReadAllText(Path.Combine(project.Folder, "Scene", "Site.3scene"));
+                    Assert.Contains("top.grd", saved);
+                    Assert.Contains("photo.png", saved);
+                    tab.Close();
+                }
+            });
+        }
     }
 }
