@@ -49,6 +49,8 @@ namespace Velroren.WellDTS
 			m_style.MappingName = TABLE_NAME;
 			m_style.AllowSorting = false;
 			TableStyles.Add(m_style);
+			// Rows come from the controllers only (Rows, DelRow): the grid shows no new-row line.
+			m_table.DefaultView.AllowNew = false;
 			DataSource = m_table;
 			CaptionVisible = false;
 

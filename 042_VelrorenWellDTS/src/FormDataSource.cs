@@ -1464,9 +1464,9 @@ namespace Velroren.WellDTS
     {
       bool bConfirm = false;
 
-      // Next and None close without asking, and the Cancel button leaves m_result at None. Only
-      // Previous reaches the prompt, and confirming it turns the result into Cancel.
-      if (m_result == NavigationResult.Next || m_result == NavigationResult.None)
+      // Next and Previous close without asking; the Cancel button and the title bar (result
+      // None) reach the prompt, and confirming it turns the result into Cancel.
+      if (m_result == NavigationResult.Next || m_result == NavigationResult.Previous)
       {
         return true;
       }

@@ -663,14 +663,13 @@ namespace Velroren.WellDTS
 		#endregion
 
 		/// <summary>
-		/// Only a Previous (or earlier Cancel) result asks the user. Next and None close silently,
-		/// and the Cancel button leaves m_result at None. Answering Yes turns the result into
-		/// Cancel; answering No keeps the form open with the result unchanged.
+		/// Next and Previous close silently; the Cancel button and the title bar (result None) ask
+		/// the user. Answering Yes turns the result into Cancel; answering No keeps the form open.
 		/// </summary>
 		private bool ConfirmClose()
 		{
 			bool bNeedAppendix = false;
-			if(m_result == NavigationResult.Next || m_result == NavigationResult.None)
+			if(m_result == NavigationResult.Next || m_result == NavigationResult.Previous)
 			{
 				return true;
 			}

@@ -29,7 +29,7 @@ namespace Velroren.WellDTS
 		public DataTable ExecuteSql2DataTable(string strConn, string strSql)
 		{
 			DataProvider provider = Provider();
-			provider.Sql = strSql;
+			provider.Sql = Dialect(provider, strSql);
 			return provider.ExecuteDataTable() ?? new DataTable();
 		}
 
@@ -48,7 +48,7 @@ namespace Velroren.WellDTS
 				{
 					continue;
 				}
-				provider.Sql = statement;
+				provider.Sql = Dialect(provider, statement);
 				provider.ExecuteNonQuery();
 			}
 		}
@@ -59,7 +59,7 @@ namespace Velroren.WellDTS
 		public int ExecuteSQLScale()
 		{
 			DataProvider provider = Provider();
-			provider.Sql = strCmm;
+			provider.Sql = Dialect(provider, strCmm);
 			object value = provider.ExecuteScalar();
 			return value == null || value == DBNull.Value ? 0 : Convert.ToInt32(value);
 		}
@@ -67,7 +67,7 @@ namespace Velroren.WellDTS
 		public DbDataReader ExecuteSqlReader1()
 		{
 			DataProvider provider = Provider();
-			provider.Sql = strCmm;
+			provider.Sql = Dialect(provider, strCmm);
 			return (DbDataReader)provider.ExecuteDataReader();
 		}
 
@@ -96,6 +96,15 @@ namespace Velroren.WellDTS
 		public void Close()
 		{
 			Rollback();
+		}
+
+		/// <summary>
+		/// The import's queries are written for SQL Server; on a SQLite project its ISNULL (a
+		/// keyword there) is SQLite's IFNULL.
+		/// </summary>
+		private static string Dialect(DataProvider provider, string sql)
+		{
+			return provider.DataProviderType == DataProviderType.SQLite ? sql.Replace("ISNULL(", "IFNULL(") : sql;
 		}
 
 		private DataProvider Provider()

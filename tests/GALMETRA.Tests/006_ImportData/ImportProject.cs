@@ -33,7 +33,9 @@ namespace GALMETRA.Tests.ImportData
 
         public ImportProject(Action<ITemplate> addTables = null)
         {
-            m_state = new ShellState(new TestProduct("ImportTest", new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll" }, "SQLite"));
+            // Named per process: a shell empties its product's temporary folder when it starts,
+            // and test runs of other checkouts may run at the same time.
+            m_state = new ShellState(new TestProduct("ImportTest" + System.Diagnostics.Process.GetCurrentProcess().Id, new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll" }, "SQLite"));
             Logger.LogFileFolder = Folder;
             Logger.LogFile = "import.log";
             InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
@@ -100,11 +102,12 @@ namespace GALMETRA.Tests.ImportData
             Answering(action, script);
         }
 
-        private static readonly HashSet<Form> s_answered = new HashSet<Form>();
+        private static readonly Dictionary<Form, DateTime> s_answered = new Dictionary<Form, DateTime>();
 
         /// <summary>
         /// Answers a file dialog (Mono's open or save window) with the given name (several
-        /// files quoted and apart) once; false when the window is no file dialog.
+        /// files quoted and apart) once, again when it is still open seconds later (a busy machine
+        /// may drop the first answer); false when the window is no file dialog.
         /// </summary>
         public static bool AnswerFileDialog(Form form, string fileName)
         {
@@ -113,10 +116,11 @@ namespace GALMETRA.Tests.ImportData
             {
                 return false;
             }
-            if (!s_answered.Add(form))
+            if (s_answered.TryGetValue(form, out DateTime answered) && (DateTime.Now - answered).TotalSeconds < 3)
             {
                 return true;
             }
+            s_answered[form] = DateTime.Now;
             form.Controls.OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = fileName;
             Button open = form.Controls.OfType<Button>().Single(b => b.Text == "Open" || b.Text == "Save");
             form.BeginInvoke(new MethodInvoker(open.PerformClick));

@@ -51,12 +51,15 @@ namespace GALMETRA.Tests.ImportData
 
         private WizardUserControl m_held;
 
+        private readonly System.Diagnostics.Stopwatch m_sinceNext = new System.Diagnostics.Stopwatch();
+
         private void PostNext(FormWizard wizard)
         {
             m_posted = true;
             wizard.BeginInvoke(new MethodInvoker(() =>
             {
                 typeof(FormWizard).GetMethod("ButtonNext_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, new object[] { null, EventArgs.Empty });
+                m_sinceNext.Restart();
                 m_posted = false;
             }));
         }
@@ -81,7 +84,12 @@ namespace GALMETRA.Tests.ImportData
                 }
                 if (!m_done.Add(step))
                 {
-                    // Next has run and the step is still shown: the run ends here.
+                    // Next has run and the step is still shown (a busy machine may take a while
+                    // to finish its work): the run ends here.
+                    if (m_sinceNext.Elapsed.TotalSeconds < 10)
+                    {
+                        return;
+                    }
                     Steps.Add("stuck at " + step.GetType().Name);
                     m_posted = true;
                     wizard.BeginInvoke(new MethodInvoker(wizard.Close));

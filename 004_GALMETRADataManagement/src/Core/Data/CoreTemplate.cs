@@ -185,6 +185,14 @@ namespace GALMETRA.DataManagement.Core.Data
 
             NewGroupTable(template, "tQuery", projects);
 
+            // The mapping packages of the MON and well data (LAS) import wizards, as XML.
+            var importPackages = NewTable(template, "welldts_import", "ID");
+            Add(importPackages, "Name", DataType.String, 255);
+            Add(importPackages, "Description", DataType.String, 255).Required = false;
+            Add(importPackages, "XML", DataType.String, 0);
+            Add(importPackages, "Project", DataType.Integer);
+            Add(importPackages, "DSType", DataType.Integer);
+
             var moduleData = NewTable(template, "SYS_ModuleData", "Id");
             Add(moduleData, "Name", DataType.String, 255);
             Add(moduleData, "ModuleId", DataType.String, 100);
