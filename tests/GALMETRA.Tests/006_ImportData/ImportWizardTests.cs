@@ -28,7 +28,6 @@ namespace GALMETRA.Tests.ImportData
         private readonly Dictionary<Type, Action<WizardUserControl>> m_steps;
         private readonly HashSet<WizardUserControl> m_done = new HashSet<WizardUserControl>();
         private bool m_posted;
-        private int m_waits;
         public readonly List<string> Steps = new List<string>();
         public readonly List<string> Dialogs = new List<string>();
         public readonly List<ValidationLog> Logs = new List<ValidationLog>();
@@ -52,12 +51,15 @@ namespace GALMETRA.Tests.ImportData
 
         private WizardUserControl m_held;
 
+        private readonly System.Diagnostics.Stopwatch m_sinceNext = new System.Diagnostics.Stopwatch();
+
         private void PostNext(FormWizard wizard)
         {
             m_posted = true;
             wizard.BeginInvoke(new MethodInvoker(() =>
             {
                 typeof(FormWizard).GetMethod("ButtonNext_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, new object[] { null, EventArgs.Empty });
+                m_sinceNext.Restart();
                 m_posted = false;
             }));
         }
@@ -82,9 +84,9 @@ namespace GALMETRA.Tests.ImportData
                 }
                 if (!m_done.Add(step))
                 {
-                    // Next has run and the step is still shown: after a while (work that Next
-                    // started may still run on a busy machine) the run ends here.
-                    if (++m_waits < 50)
+                    // Next has run and the step is still shown (a busy machine may take a while
+                    // to finish its work): the run ends here.
+                    if (m_sinceNext.Elapsed.TotalSeconds < 10)
                     {
                         return;
                     }
@@ -94,7 +96,6 @@ namespace GALMETRA.Tests.ImportData
                     return;
                 }
                 Steps.Add(step.GetType().Name);
-                m_waits = 0;
                 if (m_steps.TryGetValue(step.GetType(), out Action<WizardUserControl> script))
                 {
                     script(step);
