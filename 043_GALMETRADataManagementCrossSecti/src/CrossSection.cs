@@ -1,5 +1,5 @@
 using GALMETRA.DataManagement.CrossSectionViewer.Data;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.Core;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer

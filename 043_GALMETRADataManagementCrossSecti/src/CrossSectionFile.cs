@@ -1,5 +1,5 @@
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using System.IO;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer

@@ -1,3 +1,4 @@
+using GALMETRA.DataManagement.Core.Data;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -11,7 +12,7 @@ using GALMETRA.DataManagement.Resources;
 using GALMETRA.DataManagement.ProjectManager;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
 using GALMETRA.DataManagement.Infrastructure.Interface;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.CrossSectionViewer.Data;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.CrossSectionViewer.Services;
@@ -24,12 +25,16 @@ using GALMETRA.DataManagement.Infrastructure.Interface.Interfaces;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer
 {
+    using ContextMenuStripEventArgs = GALMETRA.DataManagement.Core.Services.ContextMenuStripEventArgs;
+
     /// <summary>
     /// This class contains the functions provided by the CrossSection (Editor) module.
     /// </summary>
     public class ModuleController : WorkItemController
         , IProjectTreeListener<ICrossSection>
         , IProjectTreeListener<IFolder>
+        , IProjectTreeRootNodeHost
+        , IProjectSettingsListener
     {
         #region Constants
 
@@ -139,7 +144,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer
                     = new ModuleIdentity
                     {
                         Name = Properties.Resources.CrossSectionEditorTitle,
-                        Icon = CrossSection.ModuleIcon,
+                        Icon = Resources.CrossSection.ModuleIcon,
                         AllowOnStartup = false,
                         AllowOnToolStrip = true,
                         Id = "CrossSectionEditor"
@@ -241,11 +246,20 @@ namespace GALMETRA.DataManagement.CrossSectionViewer
             // modules is opened.
             m_projectTreeRoot
                 = CoreServices.Project.CreateProjectTreeNode<ICrossSection>(ProjectManager.Properties.Resources.CrossSectionsNode,
-                        m_crossSectionImageKey, this, this, null);
+                        m_crossSectionImageKey, this, this, this, null);
 
             m_projectTreeRoot.Hide();
 
             CrossSectionService.Instance.OnCrossSectionsModified += RefreshStationGroupTreeHandler;
+            CoreServices.Project.RegisterProjectSettings(this);
+        }
+
+        /// <summary>
+        /// The project settings show the viewer's page (axes, topology, legend of the project's sections).
+        /// </summary>
+        public void GetProjectSettings(ISettingsHost settingsHost)
+        {
+            settingsHost.AddSettingsControl(new Views.ProjectSettings.ProjectCrossSectionSettingsControl());
         }
 
         /// <summary>
@@ -274,7 +288,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer
             m_crossSectionEditorMenuItem.Enabled = false;
 
             m_crossSectionViewerMenuItem = new ToolStripMenuItem("&Cross Section Viewer");
-            m_crossSectionViewerMenuItem.Image = CrossSection.ModuleIcon;
+            m_crossSectionViewerMenuItem.Image = Resources.CrossSection.ModuleIcon;
             m_crossSectionViewerMenuItem.Click += LaunchCrossSectionViewerClickHandler;
             CoreServices.Shell.AddModuleMenuItem(m_crossSectionViewerMenuItem);
             m_crossSectionViewerMenuItem.Visible = m_showCrossSectionViewer;
@@ -570,6 +584,14 @@ namespace GALMETRA.DataManagement.CrossSectionViewer
             {
                 Common.Messaging.LogAndShowErrorMessage(ex);
             }
+        }
+
+        /// <summary>
+        /// The project tree asks the root node to be built again.
+        /// </summary>
+        public void RebuildTreeNode()
+        {
+            RefreshCrossSectionTreeView();
         }
 
         /// <summary>
@@ -927,7 +949,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer
                     // folder also removes its contents through this controller.
                     m_folderManager = CoreServices.Project.GetFolderManager(
                         KnownTables.CrossSection,
-                        ZALNEVEXModule.CrossSection,
+                        ModuleId.CrossSection,
                         DeleteFolderItems
                         );
                     CreateContextMenu(m_folderManager);

@@ -25,7 +25,7 @@ namespace GALMETRA.Tests
         /// <summary>Fields reset to a fresh value for the test.</summary>
         private static readonly FieldInfo[] s_reset = new[]
             {
-                typeof(Product), typeof(CoreServices), typeof(BaseServices), typeof(ShellForm), typeof(ShellService),
+                typeof(Product), typeof(CoreServices), typeof(BaseServices), typeof(ModuleServices), typeof(ShellForm), typeof(ShellService),
                 typeof(DependentModuleLoaderService), typeof(ModuleIdentity), typeof(ChemicalServices),
                 // The domain model's data access takes the product's demo template when it is made.
                 typeof(GALMETRA.DataManagement.DomainModel.DataAccessService).Assembly.GetType("GALMETRA.DataManagement.DomainModel.DataAccess", true)

@@ -423,6 +423,15 @@ namespace GALMETRA.DataManagement.ProjectManager.Properties {
                 return ResourceManager.GetString("CrosstabsNode", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cross Sections.
+        /// </summary>
+        public static string CrossSectionsNode {
+            get {
+                return ResourceManager.GetString("CrossSectionsNode", resourceCulture);
+            }
+        }
         
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.

@@ -16,11 +16,13 @@ using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Infrastructure.Interface;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters.CrossSection;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Data
 {
+    using Resources = GALMETRA.DataManagement.CrossSectionViewer.Properties.Resources;
+
     /// <summary>
     /// Class to read and parse the Cross Section information to be loaded
     /// </summary>

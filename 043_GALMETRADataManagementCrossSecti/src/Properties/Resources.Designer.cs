@@ -928,5 +928,42 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Properties
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+            internal static string CrossSections {
+            get {
+                return ResourceManager.GetString("CrossSections", resourceCulture);
+            }
+        }
+        
+        internal static string DefaultHorizontalAxisTitle {
+            get {
+                return ResourceManager.GetString("DefaultHorizontalAxisTitle", resourceCulture);
+            }
+        }
+        
+        internal static string DefaultVerticalAxisTitle {
+            get {
+                return ResourceManager.GetString("DefaultVerticalAxisTitle", resourceCulture);
+            }
+        }
+        
+        internal static string ConfirmUpdateLine {
+            get {
+                return ResourceManager.GetString("ConfirmUpdateLine", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap pin2_blue_16 {
+            get {
+                object obj = ResourceManager.GetObject("pin2_blue_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap surface_16 {
+            get {
+                object obj = ResourceManager.GetObject("surface_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

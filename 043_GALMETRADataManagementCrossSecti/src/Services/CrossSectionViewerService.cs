@@ -1,3 +1,4 @@
+using GALMETRA.DataManagement.Core.Data;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -8,7 +9,6 @@ using Newtonsoft.Json;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Geometry;
-using GALMETRA.DataManagement.Core.AnonymousUsageAPI;
 using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
@@ -18,6 +18,9 @@ using GALMETRA.DataManagement.CrossSectionViewer.Views;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Services
 {
+    using Resources = GALMETRA.DataManagement.CrossSectionViewer.Properties.Resources;
+    using Module = GALMETRA.DataManagement.Core.AnonymousUsageAPI.Module;
+
     /// <summary>
     /// Opens one window per cross section, loads and saves sections and caches the per-project
     /// viewer settings.

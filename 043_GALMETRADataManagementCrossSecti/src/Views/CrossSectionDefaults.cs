@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.CrossSectionViewer.Data;
 using GALMETRA.DataManagement.CrossSectionViewer.Services;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views
 {

@@ -34,7 +34,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
         /// <summary>
         /// Gets or sets the type of the interpretation.
         /// </summary>
-        public InterpretationType InterpretationType { get; set; } = InterpretationType.InterpretationProcalculator;
+        public InterpretationType InterpretationType { get; set; } = InterpretationType.Model;
 
         /// <summary>
         /// Gets or sets the exaggeration to use.

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.Common;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views

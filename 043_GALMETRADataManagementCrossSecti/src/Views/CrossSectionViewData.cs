@@ -4,9 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
-using GALMETRA.Common.Generic;
-using GALMETRA.Common.Misc;
+using GALMETRA.DataManagement.Core.CrossSections;
 using Infragistics.Win.UltraWinGrid;
 using GALMETRA.DataManagement.CrossSectionViewer.Services;
 
@@ -25,7 +23,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
         {
             get
             {
-                return SourceData.Wells;
+                return ((CrossSectionData)SourceData).CrossSectionWells;
             }
         }
 

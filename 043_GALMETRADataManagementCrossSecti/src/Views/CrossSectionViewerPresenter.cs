@@ -5,10 +5,12 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.CrossSectionViewer.Properties;
 using GALMETRA.DataManagement.CrossSectionViewer.Services;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views
 {
+    using Resources = GALMETRA.DataManagement.CrossSectionViewer.Properties.Resources;
+
     /// <summary>
     /// This class is the presenter class of the Cross Section Viewer.
     /// </summary>

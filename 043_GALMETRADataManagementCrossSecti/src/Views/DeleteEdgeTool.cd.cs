@@ -2,7 +2,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
 {
     using System;
     using System.Drawing;
-    using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+    using GALMETRA.DataManagement.Core.CrossSections;
 
     /// <summary>
     /// Marks the edge nearest the pointer for deletion, but only if it lies within 5 pixels.

@@ -1,4 +1,4 @@
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;

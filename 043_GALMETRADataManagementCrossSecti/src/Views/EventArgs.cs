@@ -1,5 +1,5 @@
 using System;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views
 {
   /// <summary>

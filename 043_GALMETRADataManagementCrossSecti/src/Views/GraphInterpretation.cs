@@ -1,4 +1,4 @@
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,6 +37,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
         public string Name { get; set; }
         public int Order { get; set; }
         public int? ListId { get; set; }
+        public InterpretationType InterpretationType { get; set; }
 
         #endregion Properties
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using GALMETRA.DataManagement.CrossSectionViewer.Services;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.WellProfiles;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views

@@ -11,12 +11,14 @@ using GALMETRA.DataManagement.CrossSectionViewer.Services;
 using GALMETRA.DataManagement.Data.Design;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using Field = GALMETRA.DataManagement.Data.Field;
 using Query = GALMETRA.DataManagement.Data.Query;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views
 {
+    using Resources = GALMETRA.DataManagement.CrossSectionViewer.Properties.Resources;
+
     /// <summary>
     /// Dialog for naming an interpretation and choosing its texture source. SelectedListId holds
     /// the chosen list; null means the custom table m_customTextures.
@@ -369,7 +371,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
 
             if (SelectedListId.HasValue)
             {
-                m_textureTable = BaseServices.Lists.GetList(SelectedListId, false);
+                m_textureTable = BaseServices.Lists.GetListData(SelectedListId, false);
             }
             else
             {

@@ -4,10 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using GALMETRA.DataManagement.CrossSectionViewer.Services;
-using GALMETRA.DataManagement.DataProvider.Services;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
-using GALMETRA.DataManagement.Infrastructure.Interface.Services;
-using GALMETRA.DataManagement.ProjectManager.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views
 {
@@ -93,6 +90,14 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
             // again.
             LineThickness = source.LineThickness;
             CopySettings( source );
+        }
+
+        /// <summary>
+        /// The crossing's intervals are cut from the other section's active interpretation, whatever the type asked.
+        /// </summary>
+        public List<IWellInterval> GetIntervals(InterpretationType interpretationType)
+        {
+            return Intervals.ConvertAll(i => (IWellInterval)i);
         }
     }
 }

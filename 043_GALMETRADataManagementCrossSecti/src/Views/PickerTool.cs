@@ -1,5 +1,5 @@
 using GALMETRA.DataManagement.CrossSectionViewer.Services;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,4 +1,4 @@
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

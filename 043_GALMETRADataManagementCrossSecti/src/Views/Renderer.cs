@@ -25,7 +25,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
     LegendSettings m_legendSettings;
     ViewerSettings m_viewerSetings;
     HashSet<ITexture> m_textures = new HashSet<ITexture>();
-    InterpretationType m_interpretation = InterpretationType.Simple;
+    InterpretationType m_interpretation = InterpretationType.Model;
 
     public Renderer(ViewerSettings viewerSettings, InterpretationType interpretationType)
     {

@@ -1,6 +1,6 @@
 using System;
 using GALMETRA.DataManagement.Core.Geometry;
-using static GALMETRA.DataManagement.CrossSectionViewer.Interpolator;
+using Interpolator;
 using System.IO;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views

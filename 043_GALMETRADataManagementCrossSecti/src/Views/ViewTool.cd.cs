@@ -1,7 +1,7 @@
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views
 {
     using System.Drawing;
-    using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+    using GALMETRA.DataManagement.Core.CrossSections;
 
     public class ViewTool : CrossSectionTool
     {

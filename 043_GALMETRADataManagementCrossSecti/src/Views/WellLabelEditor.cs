@@ -9,7 +9,7 @@ using GALMETRA.DataManagement.CrossSectionViewer.Views;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views
 {

@@ -171,10 +171,10 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
             // treeViewCategories
             // 
 			this.treeViewCategories.AllowDragAndDrop = false;
-			this.treeViewCategories.CheckBoxStyle = GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.Radio;
+			this.treeViewCategories.CheckBoxStyle = GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.None;
 			resources.ApplyResources(this.treeViewCategories, "treeViewCategories");
 			this.treeViewCategories.DynamicSearch = false;
-			this.treeViewCategories.InitialCheckBoxState = GALMETRA.DataManagement.Data.Design.TemplateTreeView.InitialCheckState.CheckAll;
+			this.treeViewCategories.InitialCheckBoxState = GALMETRA.DataManagement.Data.Design.TemplateTreeView.InitialCheckState.Checked;
 			this.treeViewCategories.Name = "treeViewCategories";
 			this.treeViewCategories.ShowInvisibleNodes = false;
 			this.treeViewCategories.ShowUnexposedNodes = false;

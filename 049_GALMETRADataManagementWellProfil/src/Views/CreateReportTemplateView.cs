@@ -11,6 +11,8 @@ using GALMETRA.DataManagement.WellProfileModule.Properties;
 
 namespace GALMETRA.DataManagement.WellProfileModule.Views
 {
+    using Resources = GALMETRA.DataManagement.WellProfileModule.Properties.Resources;
+
     public partial class CreateReportTemplateView : Form
     {
         #region FIELDS
@@ -262,7 +264,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
 
             this.treeViewCategories.ShowInvisibleNodes = false;
             this.treeViewCategories.ShowUnexposedNodes = false;
-            this.treeViewCategories.CheckBoxStyle = global::GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.Radio;
+            this.treeViewCategories.CheckBoxStyle = global::GALMETRA.DataManagement.Data.Design.TemplateTreeView.CheckStyle.None;
             this.treeViewCategories.Template = template;
         }
 

@@ -10,12 +10,14 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.WinForms;
 using GALMETRA.DataManagement.CrossSectionViewer;
-using GALMETRA.DataManagement.ReportModule.Views;
+using GALMETRA.DataManagement.ExportModule.Views;
 using GALMETRA.DataManagement.WellProfileModule.Properties;
 using GALMETRA.DataManagement.WellProfileModule.Views.PrintReportToPowePoint;
 
 namespace GALMETRA.DataManagement.WellProfileModule.Views
 {
+    using Resources = GALMETRA.DataManagement.WellProfileModule.Properties.Resources;
+
     public partial class ExportWellProfileView : BaseForm
     {
         private ExportWellProfileViewPresenter m_presenter;

@@ -3,7 +3,7 @@ using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Services.CoreServices;
+using static GALMETRA.DataManagement.Core.Services.CoreServices;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.WellProfileModule.Properties;
@@ -15,9 +15,12 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using GALMETRA.DataManagement.Core.WellProfiles;
 
 namespace GALMETRA.DataManagement.WellProfileModule.Views
 {
+    using Resources = GALMETRA.DataManagement.WellProfileModule.Properties.Resources;
+
     /// <summary>
     /// Builds well profile slides or image files for one station or a station group. The mapping
     /// table and station table list are filled once per instance and are read by

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 using GALMETRA.DataManagement.WellProfiles;
+using GALMETRA.DataManagement.Core.WellProfiles;
 
 namespace GALMETRA.DataManagement.WellProfileModule.Views {
 

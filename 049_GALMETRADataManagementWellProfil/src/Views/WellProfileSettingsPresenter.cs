@@ -5,6 +5,7 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 using GALMETRA.DataManagement.WellProfiles.Services;
+using GALMETRA.DataManagement.Core.WellProfiles;
 
 
 namespace GALMETRA.DataManagement.WellProfileModule.Views

@@ -1,6 +1,7 @@
 namespace GALMETRA.DataManagement.WellProfiles
 {
     using System;
+    using GALMETRA.DataManagement.Core.WellProfiles;
 
     /// <summary>
     /// Carries the annotation a notification is about to its handlers.

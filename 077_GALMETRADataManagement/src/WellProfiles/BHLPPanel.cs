@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Core.WellProfiles;
 
 namespace GALMETRA.DataManagement.WellProfiles
 {

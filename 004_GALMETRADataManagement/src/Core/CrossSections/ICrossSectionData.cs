@@ -47,6 +47,7 @@ namespace GALMETRA.DataManagement.Core.CrossSections
         /// ListId may be null.
         /// </summary>
         IInterpretation AddInterpretation(string name, InterpretationType type, int? ListId);
+        IInterpretation AddInterpretation(string name, int? listId);
 
         void DeleteInterpretation(IInterpretation interpretation);
 
@@ -71,6 +72,7 @@ namespace GALMETRA.DataManagement.Core.CrossSections
         /// location.
         /// </summary>
         float GetDistanceAlongCrossSectionLine(System.Drawing.PointF location);
+        float GetDistanceAlongCrossSectionLine(System.Drawing.PointF location, List<Point3D> line);
         Point3D Get3DLocation(System.Drawing.PointF location);
 
         /// <summary>

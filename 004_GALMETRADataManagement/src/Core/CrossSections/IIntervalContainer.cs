@@ -9,5 +9,9 @@ namespace GALMETRA.DataManagement.Core.CrossSections
     {
         float DistanceAlongCrossSection { get; }
         List<IWellInterval> GetIntervals(InterpretationType interpretationType);
+        /// <summary>
+        /// The intervals the column shows now, top first (what the viewer draws and matches).
+        /// </summary>
+        List<WellInterval> Intervals { get; }
     }
 }

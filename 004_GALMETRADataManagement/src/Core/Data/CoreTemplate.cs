@@ -258,6 +258,21 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(crossSection, "Data", DataType.String, 0);
             Add(crossSection, "Version", DataType.Integer);
 
+            // Well profile (borehole log) templates, and their annotations per station
+            // (WellProfiles.Data.Structure).
+            var wellProfile = NewTable(template, "BHLP", "id");
+            Reference(wellProfile, "Project", projects);
+            Add(wellProfile, "Name", DataType.String, 100);
+            Add(wellProfile, "Design", DataType.String, 0);
+            Add(wellProfile, "Type", DataType.Integer);
+            Add(wellProfile, "Description", DataType.String, 255);
+            Add(wellProfile, "FolderID", DataType.Integer);
+
+            var wellProfileAnnotation = NewTable(template, "WellProfileAnnotation", "id");
+            Add(wellProfileAnnotation, "Station_Id", DataType.Integer);
+            Add(wellProfileAnnotation, "Template_Id", DataType.Integer);
+            Add(wellProfileAnnotation, "Annotations", DataType.String, 0);
+
             var crossSectionLayer = NewTable(template, "xsection_layer", "id");
             Reference(crossSectionLayer, "XSection", crossSection);
             Reference(crossSectionLayer, "Layer", layer);

@@ -1023,6 +1023,36 @@ namespace GALMETRA.DataManagement.Core.Data {
 			}
 		}
 		/// <summary>
+		/// Cross sections (table XSection); Data holds a section saved as JSON, Version its format.
+		/// </summary>
+		public static class CrossSection{
+			public static Field Id{
+				get{
+					return KnownTables.CrossSection["id"];
+				}
+			}
+			public static Field Name{
+				get{
+					return KnownTables.CrossSection["Name"];
+				}
+			}
+			public static Field Data{
+				get{
+					return KnownTables.CrossSection["Data"];
+				}
+			}
+			public static Field Version{
+				get{
+					return KnownTables.CrossSection["Version"];
+				}
+			}
+			public static Field Project{
+				get{
+					return KnownTables.CrossSection["Project"];
+				}
+			}
+		}
+		/// <summary>
 		/// Cross-section contours; Id reads the lowercase "id" column.
 		/// </summary>
 		public static class XSectionContour{

@@ -157,6 +157,10 @@ namespace GALMETRA.DataManagement.Core.Data
         {
             get { return GetTable("UnitCategory"); }
         }
+        public static WDMData.Table CrossSection
+        {
+            get { return GetTable("XSection"); }
+        }
         public static WDMData.Table XSectionContour
         {
             get { return GetTable("xsection_contour"); }

@@ -81,5 +81,12 @@ namespace GALMETRA.DataManagement.Core.Geometry
             set => m_z = value;
         }
         #endregion
+
+        /// <summary>
+        /// The cross-section views keep a line point as a PointF (map X/Y); Z stays 0 one way and
+        /// is dropped the other.
+        /// </summary>
+        public static implicit operator Point3D(System.Drawing.PointF point) => new Point3D(point.X, point.Y);
+        public static implicit operator System.Drawing.PointF(Point3D point) => new System.Drawing.PointF((float)point.X, (float)point.Y);
     }
 }

@@ -116,8 +116,8 @@ namespace GALMETRA.DataManagement.Core.Services
                     item = new CrossSectionFile() { Path = row["Path"].ToString() };
                 }
 
-                item.Id = (int)row["ID"];
-                item.ProjectId = (int)row["Project"];
+                item.Id = Convert.ToInt32(row["ID"]);
+                item.ProjectId = Convert.ToInt32(row["Project"]);
                 item.Name = row["Name"].ToString();
                 // An empty or DBNull folder value maps to null, meaning the section is not in any
                 // folder.
@@ -158,8 +158,8 @@ namespace GALMETRA.DataManagement.Core.Services
                     item = new CrossSectionFile() { Path = row["Path"].ToString() };
                 }
 
-                item.Id = (int)row["ID"];
-                item.ProjectId = (int)row["Project"];
+                item.Id = Convert.ToInt32(row["ID"]);
+                item.ProjectId = Convert.ToInt32(row["Project"]);
                 item.Name = row["Name"].ToString();
                 if (string.IsNullOrEmpty(row["FolderID"].ToString()))
                 {
@@ -192,8 +192,8 @@ namespace GALMETRA.DataManagement.Core.Services
             foreach (System.Data.DataRow row in results.Rows)
             {
                 CrossSectionFile item = new CrossSectionFile();
-                item.Id = (int)row["ID"];
-                item.ProjectId = (int)row["Project"];
+                item.Id = Convert.ToInt32(row["ID"]);
+                item.ProjectId = Convert.ToInt32(row["Project"]);
                 item.Name = row["Name"].ToString();
                 item.Path = row["Path"].ToString();
 

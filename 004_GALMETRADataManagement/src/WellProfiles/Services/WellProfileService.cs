@@ -45,6 +45,11 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
 
         public event EventHandler WellProfileListModified;
 
+        /// <summary>
+        /// The well-profile service of the modules (ModuleServices creates it).
+        /// </summary>
+        public static WellProfileService Instance => (WellProfileService)ModuleServices.WellProfiles;
+
         #endregion
 
         #region Constructor

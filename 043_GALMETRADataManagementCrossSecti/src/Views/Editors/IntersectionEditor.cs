@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using GALMETRA.Common;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views.Editors

@@ -7,6 +7,8 @@ using GALMETRA.DataManagement.CrossSectionViewer.Properties;
 
 namespace GALMETRA.DataManagement.CrossSectionViewer.Views.Editors
 {
+    using Resources = GALMETRA.DataManagement.CrossSectionViewer.Properties.Resources;
+
     public partial class LineEditor : UserControl, IKeyboardListener
     {
         private ICrossSectionViewer m_host;

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.WellProfiles;
+using GALMETRA.DataManagement.Core.WellProfiles;
 
 namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 {

@@ -4,6 +4,7 @@ using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.WellProfiles;
 using IStation = GALMETRA.DataManagement.Core.IStation;
 using IStationGroup = GALMETRA.DataManagement.Core.IStationGroup;
+using GALMETRA.DataManagement.Core.WellProfiles;
 
 namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 {

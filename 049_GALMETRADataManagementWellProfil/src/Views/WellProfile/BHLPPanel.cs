@@ -12,6 +12,8 @@ using GALMETRA.DataManagement.WellProfiles;
 
 namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 {
+    using Resources = GALMETRA.DataManagement.WellProfileModule.Properties.Resources;
+
     /// <summary>
     /// Draws a borehole profile through a WellProfileRenderer and handles mouse editing: column
     /// resize, column drag, and placing, moving and resizing annotations. Coordinates from mouse

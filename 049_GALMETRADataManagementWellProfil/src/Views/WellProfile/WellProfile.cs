@@ -13,12 +13,13 @@ using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.CrossSectionViewer.Services;
 using GALMETRA.DataManagement.Infrastructure.Interface;
-using GALMETRA.DataManagement.Infrastructure.Interface.Entities;
+using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.Infrastructure.Library.Utility;
 using GALMETRA.DataManagement.Interface;
 using GALMETRA.DataManagement.WellProfileModule.Constants;
 using GALMETRA.DataManagement.WellProfiles;
 using GALMETRA.DataManagement.WellProfiles.Services;
+using GALMETRA.DataManagement.Core.WellProfiles;
 
 namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 {
@@ -339,7 +340,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 			}
 		}
 
-        void BhlpPanel_AnnotationAdded(object sender, AnnotationEventArgs e)
+        void BhlpPanel_AnnotationAdded(object sender, WellProfiles.AnnotationEventArgs e)
         {
             try
             {
@@ -351,7 +352,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
             }
         }
 
-        void BhlpPanel_AnnotationSelected(object sender, AnnotationEventArgs e)
+        void BhlpPanel_AnnotationSelected(object sender, WellProfiles.AnnotationEventArgs e)
         {
             try
             {
@@ -520,12 +521,12 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 				List<object> columns = new List<object>();
 				// One candidate of each column type is offered. Only the one the user picks is
 				// added.
-				columns.Add(new ScaleColumn(this.bhlpPanel.Design, this.bhlpPanel.Design.TrueExtents));
-				columns.Add(new LithologyColumn(this.bhlpPanel.Design, this._presenter.WellProfileSettings));
-				columns.Add(new IntervalColumn(this.bhlpPanel.Design));
-				columns.Add(new DepthColumn(this.bhlpPanel.Design));
-				columns.Add(new WellConstructionColumn(this.bhlpPanel.Design, this.bhlpPanel.Design.TrueExtents, this._presenter.WellProfileSettings));
-				var plotColumn = new PlotColumn(this.bhlpPanel.Design, this.bhlpPanel.Design.TrueExtents);
+				columns.Add(new ScaleColumn(this.bhlpPanel.Design, this.bhlpPanel.Design.TrueExtents, this.bhlpPanel.Design));
+				columns.Add(new LithologyColumn(this.bhlpPanel.Design, this.bhlpPanel.Design, this._presenter.WellProfileSettings));
+				columns.Add(new IntervalColumn(this.bhlpPanel.Design, this.bhlpPanel.Design));
+				columns.Add(new DepthColumn(this.bhlpPanel.Design, this.bhlpPanel.Design));
+				columns.Add(new WellConstructionColumn(this.bhlpPanel.Design, this.bhlpPanel.Design.TrueExtents, this.bhlpPanel.Design, this._presenter.WellProfileSettings));
+				var plotColumn = new PlotColumn(this.bhlpPanel.Design, this.bhlpPanel.Design.TrueExtents, this.bhlpPanel.Design);
 				columns.Add(plotColumn);
 				var result = OptionsBox.Show(Properties.Resources.NewColumnTitle, Properties.Resources.NewColumnText, columns);
 
@@ -1147,7 +1148,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 				this._presenter.Dirty = false;
 				this._presenter.ReloadBHLPTemplateList();
 
-                AnonymousUsageAPI.SendUserAction("WellProfile", "Saved");
+                AnonymousUsageAPI.SendUserAction(AnonymousUsageAPI.Module.WellProfileModule, "Saved");
 			}
 			catch (Exception ex)
 			{
@@ -1617,7 +1618,8 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
             // 
             // imageListErrors
             // 
-            this.imageListErrors.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListErrors.ImageStream")));
+            // The error and warning images (the form's resx with their image stream was missing).
+            this.imageListErrors.Images.AddRange(new System.Drawing.Image[] { System.Drawing.SystemIcons.Error.ToBitmap(), System.Drawing.SystemIcons.Warning.ToBitmap() });
             this.imageListErrors.TransparentColor = System.Drawing.Color.Transparent;
             this.imageListErrors.Images.SetKeyName(0, "error");
             this.imageListErrors.Images.SetKeyName(1, "warning");

@@ -7,10 +7,11 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Services.BaseServices;
+using static GALMETRA.DataManagement.Core.Services.BaseServices;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 using GALMETRA.DataManagement.WellProfiles;
 using GALMETRA.DataManagement.WellProfiles.Services;
+using GALMETRA.DataManagement.Core.WellProfiles;
 
 namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 {
@@ -20,7 +21,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 	/// </summary>
 	public class WellProfileViewPresenter : Presenter<IWellProfileView>
 	{
-    public GALMETRA.DataManagement.Infrastructure.Interface.IWellProfileSettings WellProfileSettings
+    public IWellProfileSettings WellProfileSettings
     {
       get
       {

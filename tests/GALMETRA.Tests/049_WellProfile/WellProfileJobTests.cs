@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Core.WellProfiles;
+using GALMETRA.DataManagement.WellProfiles;
+using GALMETRA.DataManagement.WellProfiles.Services;
+using GALMETRA.Tests.CrossSectionViewer;
+using GALMETRA.Tests.MapManager;
+using GALMETRA.Tests.QueryBuilder;
+using WellProfileView = GALMETRA.DataManagement.WellProfileModule.Views.WellProfile.WellProfile;
+using Xunit;
+
+namespace GALMETRA.Tests.WellProfile
+{
+    /// <summary>
+    /// The well-profile module's jobs as the shell joins it: loaded by its catalog DLL name on the
+    /// project of the cross-section tests (three stations with sand over clay), its "Well Profile"
+    /// button opening the view with its templates.
+    /// </summary>
+    public class WellProfileJobTests
+    {
+        private const string Module = "GALMETRA.DataManagement.WellProfileModule.dll";
+
+        private static WellProfileView View =>
+            ShellForm.Instance.MdiChildren.Select(f => MapProject.Find<WellProfileView>(f)).Single(v => v != null);
+
+        private static void Press(WellProfileView view, string button)
+        {
+            MapProject.Field<ToolStripItem>(view, button).PerformClick();
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void TheWellProfileViewMakesSavesRenamesAndDeletesTemplatesWithColumns()
+        {
+            using (var project = new CrossSectionProject("WellProfileTemplates", Module))
+            {
+                // A project with no template asks for one when the view opens.
+                project.Dialogs.Type("Log A");
+                ModuleProject.ToolbarButton("Well Profile").PerformClick();
+                WellProfileView view = View;
+                Assert.Equal(new[] { "Log A" }, WellProfileService.Instance.GetTemplates().Select(t => t.Name).ToArray());
+
+                // The harmless mistake: a second template under the same name is refused.
+                project.Dialogs.Type("Log A");
+                Press(view, "toolStripButtonNewTemplate");
+                Assert.Contains(project.Dialogs.Seen, s => s.Contains("already exists"));
+                Assert.Single(WellProfileService.Instance.GetTemplates());
+
+                // The view shows the profile of the active station.
+                BaseServices.Stations.SetActiveStation(project.Project.StationIds[0]);
+                Application.DoEvents();
+                Assert.NotNull(MapProject.Field<BHLPPanel>(view, "bhlpPanel").Design);
+
+                // A lithology column picked from the offered ones; saved, it is in the design.
+                project.Dialogs.Answer("OptionsBox", form =>
+                {
+                    var list = MapProject.Field<ListBox>(form, "listOptions");
+                    list.SelectedItem = list.Items.Cast<object>().Single(o => o is LithologyColumn);
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                Press(view, "toolStripButtonAdd");
+                Press(view, "toolStripButtonSave");
+                IBoreholeTemplate template = WellProfileService.Instance.GetTemplates().Single();
+                IBHLPDesign design = WellProfileService.Instance.GetDesign(template);
+                Assert.Contains(design.Columns, c => c is LithologyColumn);
+
+                // The column reads the lithology table the well-profile settings name.
+                var lithology = design.Columns.OfType<LithologyColumn>().Single();
+                Assert.Equal("Lithology", lithology.DataSource);
+
+                // Renamed, then deleted.
+                project.Dialogs.Type("Log B");
+                Press(view, "toolStripButtonRename");
+                Assert.Equal("Log B", WellProfileService.Instance.GetTemplates().Single().Name);
+                project.Dialogs.Press(DialogResult.Yes);
+                Press(view, "toolStripButtonDeleteTemplate");
+                Assert.Empty(WellProfileService.Instance.GetTemplates());
+            }
+        }
+            [Fact]
+        public void AProfileIsExportedToAnImageAndSentToACrossSection()
+        {
+            using (var project = new CrossSectionProject("WellProfileExport", Module))
+            {
+                project.Dialogs.Type("Log A");
+                ModuleProject.ToolbarButton("Well Profile").PerformClick();
+                WellProfileView view = View;
+                BaseServices.Stations.SetActiveStation(project.Project.StationIds[1]);
+                Application.DoEvents();
+
+                // To an image of the active station, through the export dialog.
+                string bmp = System.IO.Path.Combine(project.Project.Folder, "MW-2.bmp");
+                project.Dialogs.Answer("ExportWellProfileView", form =>
+                {
+                    MapProject.Field<RadioButton>(form, "radioButtonStation").Checked = true;
+                    var stations = MapProject.Field<ComboBox>(form, "comboBoxStation");
+                    stations.SelectedItem = stations.Items.Cast<IStation>().Single(s => s.Name == "MW-2");
+                    MapProject.Field<TextBox>(form, "textBoxImagePath").Text = bmp;
+                    // Posted, so the message boxes the export opens are answered by the next tick.
+                    form.BeginInvoke((Action)(() => MapProject.Field<Button>(form, "buttonOK").PerformClick()));
+                });
+                Press(view, "toolStripButtonToImage");
+                // One image a page of the profile (MW-2_1.bmp, ...).
+                Assert.NotEmpty(System.IO.Directory.GetFiles(project.Project.Folder, "MW-2*.bmp"));
+
+                // Sent to a cross section: there the station shows this template's profile.
+                ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(
+                    new List<GALMETRA.DataManagement.Core.Geometry.Point2D> { new GALMETRA.DataManagement.Core.Geometry.Point2D(950, 1000), new GALMETRA.DataManagement.Core.Geometry.Point2D(1250, 1000) },
+                    project.Stations.Take(1).ToList(), null);
+                var viewer = CrossSectionProject.Viewers.Single();
+                project.Dialogs.Type("A-A'");
+                CrossSectionProject.Press(viewer, "toolStripButtonSave");
+                viewer.ParentForm.Close();
+                Application.DoEvents();
+                var section = ModuleServices.CrossSections.GetCrossSections().Single();
+
+                project.Dialogs.Answer("ExportToCrossSectionForm", form =>
+                {
+                    MapProject.Field<CheckedListBox>(form, "listCrossSections").SetItemChecked(0, true);
+                    form.BeginInvoke((Action)(() => ((Button)form.AcceptButton).PerformClick()));
+                });
+                Press(view, "toolStripButtonCrossSection");
+                var data = ModuleServices.CrossSections.ViewerService.GetCrossSectionData(section, out List<string> errors);
+                var sent = data.Stations.Single(s => s.Station.Name == "MW-2");
+                Assert.True(sent.ShowWellProfile);
+                Assert.Equal("Log A", sent.WellProfileTemplate.Name);
+            }
+        }
+    }
+}
