@@ -25,8 +25,8 @@ namespace GALMETRA.Tests
         /// <summary>Fields reset to a fresh value for the test.</summary>
         private static readonly FieldInfo[] s_reset = new[]
             {
-                typeof(Product), typeof(CoreServices), typeof(BaseServices), typeof(ModuleServices), typeof(ShellForm), typeof(ShellService),
-                typeof(DependentModuleLoaderService), typeof(ModuleIdentity), typeof(ChemicalServices),
+                typeof(Product), typeof(CoreServices), typeof(BaseServices), typeof(ShellForm), typeof(ShellService),
+                typeof(DependentModuleLoaderService), typeof(ModuleIdentity), typeof(ModuleServices), typeof(ChemicalServices),
                 // The domain model's data access takes the product's demo template when it is made.
                 typeof(GALMETRA.DataManagement.DomainModel.DataAccessService).Assembly.GetType("GALMETRA.DataManagement.DomainModel.DataAccess", true)
             }
