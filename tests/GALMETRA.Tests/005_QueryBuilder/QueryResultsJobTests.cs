@@ -1,5 +1,7 @@
+using System;
 using System.Data;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
@@ -33,6 +35,23 @@ namespace GALMETRA.Tests.QueryBuilder
             return BaseServices.Queries.GetQuery("All samples");
         }
 
+        /// <summary>
+        /// Clicks the button once the form is ready for it.
+        /// </summary>
+        private static void WhenReady(Func<bool> ready, Button button)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                if (ready())
+                {
+                    timer.Dispose();
+                    button.PerformClick();
+                }
+            };
+            timer.Start();
+        }
+
         [Fact]
         public void TheResultsOfASavedQueryAreExportedAndTheFilteredViewIsSavedAsANewQuery()
         {
@@ -50,6 +69,32 @@ namespace GALMETRA.Tests.QueryBuilder
                 string[] lines = File.ReadAllLines(csv);
                 Assert.Equal(10, lines.Length);
                 Assert.Contains("MW-2", lines[2] + lines[5] + lines[8]);
+
+                // Print-ready: the rows into the program's Excel table template (picked by the
+                // template form's browse dialog), saved where the user says.
+                string template = Path.Combine(project.Folder, "Table.xlsx");
+                using (ZipArchive zip = ZipFile.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates_ZALNEVEX.zip")))
+                {
+                    zip.GetEntry("Office/Excel Tables/Table.xlsx").ExtractToFile(template);
+                }
+                project.Dialogs.File(template);
+                string xlsx = Path.Combine(project.Folder, "samples.xlsx");
+                // The template form asks for a template while it is shown (none is installed here);
+                // OK follows once the template's sheet is listed. The export form fills the copy in
+                // the background; its button then closes it.
+                project.Dialogs.Answer("OpenOfficeTemplateForm", form => WhenReady(() => Field<ComboBox>(form, "comboBoxSheets").SelectedItem != null, Field<Button>(form, "buttonOK")));
+                project.Dialogs.Answer("ExportForm", form => WhenReady(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy, Field<Button>(form, "buttonCancel")));
+                project.Dialogs.Answer("SaveReportDialog", form =>
+                {
+                    Field<TextBox>(form, "textBoxFilePath").Text = xlsx;
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                Field<ToolStripItem>(view, "toolStripButtonPrintReady").PerformClick();
+                Assert.True(File.Exists(xlsx), string.Join(" | ", project.Dialogs.Seen));
+                using (var document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(xlsx, false))
+                {
+                    Assert.Contains("MW-2", document.WorkbookPart.SharedStringTablePart.SharedStringTable.InnerText);
+                }
 
                 // Save the view as a query: the parameter column hidden and values filtered > 5.
                 var grid = Field<PageableGrid>(view, "pageableGrid").UltraGrid;
