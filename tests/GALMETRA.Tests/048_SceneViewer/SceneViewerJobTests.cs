@@ -210,5 +210,103 @@ namespace GALMETRA.Tests.SceneViewer
                 }
             });
         }
+
+        // Job 4's surface: interpreted points (here rising with X) gridded by the interpolator
+        // named in 3Dint.vmf and written as a Surfer 6 ASCII grid that the engine's grid reader
+        // reads back with each value at its node: on a grid wider than high, X and Y must not be
+        // swapped.
+        [Fact]
+        public void ASurfaceOfInterpretedPointsIsWrittenAsASurferGridAndReadBack()
+        {
+            GALMETRA.Tests.PlumeGenerator.PlumeGeneratorJobTests.BesideHost("3Dint.vmf");
+            var points = new GALMETRA.DataManagement.Core.Geometry.Point3DCollection();
+            foreach (double[] p in new[] { new[] { 0.0, 0, 0 }, new[] { 100.0, 0, 100 }, new[] { 0.0, 50, 0 }, new[] { 100.0, 50, 100 }, new[] { 50.0, 25, 50 } })
+            {
+                points.Points.Add(new GALMETRA.DataManagement.Core.Geometry.Point3D(p[0], p[1], p[2]));
+            }
+            var settings = new GALMETRA.DataManagement.SceneViewerModule.Surfaces.InterpolationSettings
+            {
+                NumberOfCols = 4,
+                NumberOfRows = 2,
+                Extents = new GALMETRA.DataManagement.SceneViewerModule.Surfaces.Extents { MinX = 0, MaxX = 100, MinY = 0, MaxY = 50 },
+                SourcePoints = points,
+                InterpolationType = GALMETRA.Interpolation.InterpolatorType.NearestNeighbour
+            };
+            string file = Path.Combine(Path.GetTempPath(), "surface_" + Guid.NewGuid().ToString("N") + ".grd");
+            try
+            {
+                var grid = SurfaceInterpolator.CreateSurface(settings, "Top");
+                Assert.True(SurfaceGRDWriter.WriteSurferGrid(file, grid), SurfaceGRDWriter.Errors.ToString());
+
+                var read = new global::Interpolator.SurferGridReader().Read(file);
+                Assert.Equal(5, read.GetLength(0));
+                Assert.Equal(3, read.GetLength(1));
+                for (int col = 0; col < 5; col++)
+                {
+                    for (int row = 0; row < 3; row++)
+                    {
+                        Assert.Equal(col * 25.0, read[col, row].X);
+                        Assert.Equal(row * 25.0, read[col, row].Y);
+                        // Nearest point: the corners' X, or the middle point for the middle node.
+                        Assert.Equal(col < 2 ? (col == 1 && row == 1 ? 50 : 0) : col > 2 ? (col == 3 && row == 1 ? 50 : 100) : 50, read[col, row].Z);
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        // Job 2 (files): the scene's Add button takes a Surfer grid and a georeferenced image
+        // chosen in the add dialog; each is read into the scene's object list
+        // with its extent, and the saved scene names them.
+        [Fact]
+        public void FilesAddedToASceneAreReadIntoItsObjects()
+        {
+            WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new ModuleProject("SceneFilesJob", Dll))
+                {
+                    project.Dialogs.Dispose();
+                    WellProfileTables();
+                    ViewerSettingsBesideHost();
+                    string grd = Path.Combine(project.Folder, "top.grd");
+                    File.WriteAllText(grd, "DSAA\n3 2\n0 100\n0 50\n5 30\n5 10 20\n10 20 30\n");
+                    string png = Path.Combine(project.Folder, "photo.png");
+                    using (var bitmap = new System.Drawing.Bitmap(4, 2))
+                    {
+                        bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                    File.WriteAllText(Path.Combine(project.Folder, "photo.pgw"), "25\n0\n0\n-25\n0\n50\n");
+
+                    ModuleProject.ToolbarButton("3DView").PerformClick();
+                    Form tab = SceneTab("New Scene 1");
+                    script.On("AddSceneObjectForm", f =>
+                    {
+                        var files = QueryBuilderJobTests.Field<ListBox>(f, "listBoxFiles");
+                        files.Items.AddRange(new object[] { grd, png });
+                        ((Button)f.AcceptButton ?? ModalScript.Find<Button>(f, "buttonOK")).PerformClick();
+                        return true;
+                    });
+                    Button(tab, "toolStripButtonAddFileToView").PerformClick();
+
+                    var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                    var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                    Assert.True(scene.Surfaces.Count == 1, string.Join(" | ", script.Seen));
+                    Assert.Equal(new[] { 0.0, 100, 0, 50, 5, 30 }, new[] { scene.Surfaces[0].GetMinX(), scene.Surfaces[0].GetMaxX(), scene.Surfaces[0].GetMinY(), scene.Surfaces[0].GetMaxY(), scene.Surfaces[0].GetMinZ(), scene.Surfaces[0].GetMaxZ() });
+                    Assert.True(scene.Images.Count == 1, "image " + string.Join(" | ", script.Seen));
+                    Assert.Empty(scene.Images[0].Errors);
+
+                    OnlineSharingJobTests.Type(script, "Site");
+                    Button(tab, "toolStripButtonSave").PerformClick();
+                    string saved = File.ReadAllText(Path.Combine(project.Folder, "Scene", "Site.3scene"));
+                    Assert.Contains("top.grd", saved);
+                    Assert.Contains("photo.png", saved);
+                    tab.Close();
+                }
+            });
+        }
     }
 }

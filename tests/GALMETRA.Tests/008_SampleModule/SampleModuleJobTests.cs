@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.Chemistry.Services;
+using GALMETRA.DataManagement.Core.Controls.UserControls;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Chemistry;
+using GALMETRA.DataManagement.Chemistry.Data;
+using GALMETRA.DataManagement.SampleModule;
+using GALMETRA.DataManagement.Data;
+using KnownFields = GALMETRA.DataManagement.Core.Data.KnownFields;
+using GALMETRA.DataManagement.SampleModule.Views;
+using GALMETRA.DataManagement.SampleModule.Views.Exceedance;
+using GALMETRA.DataManagement.SampleModule.Views.Standards;
+using GALMETRA.Tests.Chemistry;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.ProjectManager.ProjectTree;
+using Xunit;
+using static GALMETRA.Tests.QcReportModule.QcReportJobTests;
+
+namespace GALMETRA.Tests.SampleModule
+{
+    public class SampleModuleJobTests
+    {
+        /// <summary>
+        /// The chemistry project with 008 loaded from the catalog (and the projection module),
+        /// reopened as a user opens a project that has its parameters and samples.
+        /// </summary>
+        internal static ChemistryProject Open(string name)
+        {
+            var project = new ChemistryProject(name, "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.SampleModule.dll");
+            string file = Directory.GetFiles(project.Folder, "*" + GALMETRA.DataManagement.Infrastructure.Library.FilesAndFolders.ProjectExtension).Single();
+            CoreServices.Project.CloseProject();
+            CoreServices.Project.OpenProjectFile(file);
+            return project;
+        }
+
+        [Fact]
+        public void TheSampleListListsTheProjectsSamples()
+        {
+            using (var project = Open("SampleList"))
+            {
+                ChemistryProject.MenuItem("Sample List").PerformClick();
+                SampleManagerView view = OpenView<SampleManagerView>();
+                DataManagementGrid grid = ChemistryProject.Field<DataManagementGrid>(view, "samplesGrid");
+                Assert.True(12 == grid.UltraGrid.Rows.Count, project.Dialogs.All);
+
+                // S2 with Ca twice: "Find duplicate analyses" makes its set active and the list shows it.
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                    new[] { KnownFields.SampleAnalysis.SampleId, KnownFields.SampleAnalysis.ParameterId, KnownFields.SampleAnalysis.Value },
+                    project.SampleIds[1], KnownParameters.Ca.Id, 41.0));
+                ChemistryProject.MenuItem("Find duplicate analyses").PerformClick();
+                Assert.Equal(new[] { "S2" }, ChemistryServices.Samples.GetSetSamples(ChemistryServices.Samples.ActiveSampleSet).Select(s => s.Name));
+                Assert.Equal(1, grid.UltraGrid.Rows.Count);
+            }
+        }
+    
+        [Fact]
+        public void AStandardImportedInTheViewerFlagsTheExceedancesOfTheSampleReport()
+        {
+            using (var project = Open("Exceedance"))
+            {
+                // The limits file: Na above 180 and Cl above 250 mg/L exceed; only S4 (Na 200, Cl 300) does.
+                string file = Path.Combine(project.Folder, "limits.csv");
+                File.WriteAllLines(file, new[] { "Parameter,Unit,Upper limit,Lower limit,CAS", "Na,mg/L,180,,", "Cl,mg/L,250,," });
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (ticks != 2) return form is ImportStandardDialog || form is StringMappingForm;
+                    if (form is ImportStandardDialog dialog)
+                    {
+                        ChemistryProject.Field<TextBox>(dialog, "textBoxName").Text = "Drinking water";
+                        dialog.FileName = file;
+                    }
+                    if (!(form is SampleDialog)) return false;
+                    form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(form, "buttonOk").PerformClick()));
+                    return true;
+                };
+                ChemistryProject.MenuItem("Water Quality Standards").PerformClick();
+                WaterQualityStandardsView standards = OpenView<WaterQualityStandardsView>();
+                ChemistryProject.Field<ToolStripButton>(standards, "toolStripButtonImport").PerformClick();
+                ChemistryProject.Field<ToolStripButton>(standards, "toolStripButtonSave").PerformClick();
+                IWaterQualityStandard standard = ChemistryServices.Samples.GetWaterQualityStandards().SingleOrDefault(s => s.Name == "Drinking water");
+                Assert.True(standard != null, project.Dialogs.All);
+                Assert.True(2 == ChemistryServices.Samples.GetStandardParameters(standard).Rows.Count, project.Dialogs.All);
+
+                ChemistryServices.Samples.ReplaceSampleSelection(project.SampleIds);
+                ChemistryProject.MenuItem("Sample reports").PerformClick();
+                SamplesReportView report = OpenView<SamplesReportView>();
+                var settings = ChemistryProject.Field<ISampleReport>(report, "m_sampleReport");
+                settings.UseCurrentSelectedSamples = true;
+                settings.SelectedParameters = new List<IParameter> { KnownParameters.Na, KnownParameters.Cl };
+                settings.SelectedStandardsIds = new List<int> { standard.Id };
+                report.LoadSampleReportSettings(settings);
+                ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonExecute").PerformClick();
+
+                var tabular = (DataTable)ChemistryProject.Field<DataManagementGrid>(report, "dataManagementGridTabular").UltraGrid.DataSource;
+                Assert.True(tabular != null, project.Dialogs.All);
+                Assert.Equal(new[] { "Na S4", "Cl S4" }.OrderBy(x => x),
+                    tabular.Rows.Cast<DataRow>().Where(r => Convert.ToInt32(r["IsExceedance"]) == 1).Select(r => r["Parameter"] + " " + r["Sample"]).OrderBy(x => x));
+                var pivot = (DataTable)ChemistryProject.Field<DataManagementGrid>(report, "dataManagementGridPivot").UltraGrid.DataSource;
+                Assert.Equal(new[] { "Na", "Cl" }, pivot.Rows.Cast<DataRow>().Select(r => r["Parameter"].ToString()));
+                Assert.Equal(200.0, pivot.Rows[0]["S4 " + project.SampleIds[3] + " Value"]);
+            }
+        }
+    
+        [Fact]
+        public void TheWaterTypeOfAllSamplesListsTheMajorIonsAboveTheThreshold()
+        {
+            ChemistryProject.ExtendTemplate = template => template.GetTableByName("SYS_Sample").AddNewField("WaterType", DataType.String).Size = 50;
+            try
+            {
+                using (var project = Open("WaterType"))
+                {
+                    // The project settings page keeps the field, the long names and the 10 % threshold.
+                    var page = new WaterTypeSettings();
+                    ChemistryProject.Field<ComboBox>(page, "m_field").SelectedItem = "WaterType";
+                    Assert.True(page.SaveChanges());
+
+                    ChemistryProject.MenuItem("Calculate water type").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "For all samples").PerformClick();
+
+                    // S1 in meq/L: Ca 3.99, Mg 1.65, Na 1.09, K 0.08, HCO3 4.10, SO4 1.25, Cl 1.13 (sum
+                    // 13.28): Ca 30 %, Mg 12 %, HCO3 31 % reach 10 %; Na 8 % and SO4 9 % do not.
+                    object type = CoreServices.QueryExecuter.ExecuteScalar(Query.Select(KnownTables.Sample["WaterType"])
+                        .Where(Condition.Equal(KnownTables.Sample["Id"], project.SampleIds[0])));
+                    Assert.True(Convert.ToString(type).Length > 0, project.Dialogs.All);
+                    Assert.Equal("Ca-Mg-HCO3", type);
+                }
+            }
+            finally
+            {
+                ChemistryProject.ExtendTemplate = null;
+            }
+        }
+    
+        [Fact]
+        public void TheRegionalChemistryAndWaterTypePagesOfTheProjectSettingsStoreTheirValues()
+        {
+            using (var project = Open("Settings"))
+            {
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name != "ProjectSettings") return false;
+                    if (ticks != 2) return true;
+                    ListBox pages = ChemistryProject.Field<ListBox>(form, "listBoxPages");
+                    var regional = pages.Items.OfType<RegionalChemistrySettingsControl>().Single();
+                    ((RegionalChemistrySettings)ChemistryProject.Field<PropertyGrid>(regional, "m_grid").SelectedObject).AreaOfStudy = "North valley";
+                    var waterType = pages.Items.OfType<WaterTypeSettings>().Single();
+                    ChemistryProject.Field<NumericUpDown>(waterType, "m_threshold").Value = 20;
+                    form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(form, "buttonOK").PerformClick()));
+                    return true;
+                };
+                CoreServices.Project.ShowSettings("RegionalChemistrySettings");
+
+                Assert.True("North valley" == ChemicalServices.Samples.GetRegionalSettings().AreaOfStudy, project.Dialogs.All);
+                Assert.Contains("\"MajorIonThreshold\":20", CoreServices.Data.Projects.GetProjectProperty("WaterTypeCalculationSettings"));
+            }
+        }
+    
+        [Fact]
+        public void ASampleSetMadeInAFolderOfTheTreeDrivesTheSampleList()
+        {
+            using (var project = Open("SampleSetTree"))
+            {
+                var names = new Queue<string>(new[] { "Wells", "North wells" });
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (!(form is InputBox input)) return false;
+                    if (ticks == 2)
+                    {
+                        input.Value = names.Dequeue();
+                        form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(input, "buttonOK").PerformClick()));
+                    }
+                    return true;
+                };
+                var root = (IActivable)GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Node("Sample sets", "").Tag;
+                root.Select();
+                Assert.True(root.GetContextMenu().Items.Cast<ToolStripItem>().Any(i => i.Text == "Create a New Folder" && i.Available),
+                    string.Join(", ", root.GetContextMenu().Items.Cast<ToolStripItem>().Select(i => i.Text + ":" + i.Available)) + "\n" + project.Dialogs.All);
+                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample sets", "", "Create a New Folder");
+                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample sets", "Wells", "New static sample set");
+                IStationGroup set = ChemistryServices.Samples.GetSampleSets().SingleOrDefault(g => g.Name == "North wells");
+                Assert.True(set != null, project.Dialogs.All);
+                ChemistryServices.Samples.AddSamplesToSet(set, project.SampleIds.Take(2).ToList());
+
+                // Opening the set from the tree makes it the active set; the sample list shows its samples.
+                ChemistryProject.MenuItem("Sample List").PerformClick();
+                ((IActivable)GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Node("Sample sets", "Wells/North wells").Tag).Activate();
+                Assert.Equal("North wells", ChemistryServices.Samples.ActiveSampleSet.Name);
+                DataManagementGrid grid = ChemistryProject.Field<DataManagementGrid>(OpenView<SampleManagerView>(), "samplesGrid");
+                Assert.Equal(2, grid.UltraGrid.Rows.Count);
+            }
+        }
+    }
+}
