@@ -13,6 +13,7 @@ using GALMETRA.NetCDF;
 using GALMETRA.Tests.EventPlanning;
 using GALMETRA.Tests.OnlineSharing;
 using GALMETRA.Tests.QueryBuilder;
+using GALMETRA.Tests.SceneViewer;
 using Infragistics.Win.UltraWinTree;
 using Xunit;
 
@@ -71,8 +72,10 @@ namespace GALMETRA.Tests.PlumeGenerator
         [Fact]
         public void APlumeOfAQueryIsInterpolatedIntoANetCDFFile()
         {
+            SceneViewerJobTests.WithSceneManager(() =>
+            {
             using (var script = new ModalScript())
-            using (var project = new ModuleProject("PlumeJob", "GALMETRA.DataManagement.PlumeGeneratorModule.dll", "GALMETRA.DataManagement.QueryBuilder.dll", "GALMETRA.DataManagement.DotSpatialProjection.dll"))
+            using (var project = new ModuleProject("PlumeJob", "GALMETRA.DataManagement.PlumeGeneratorModule.dll", "GALMETRA.DataManagement.QueryBuilder.dll", "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.SceneViewerModule.dll"))
             {
                 project.Dialogs.Dispose();
                 BesideHost("3Dint.vmf");
@@ -153,7 +156,27 @@ namespace GALMETRA.Tests.PlumeGenerator
                 OnlineSharingJobTests.MenuItem("3D Plume Generator").PerformClick();
                 Assert.Contains(script.Seen, t => t.Contains("The plume Plume_wells.nc already exists."));
                 Assert.Equal(written, File.GetLastWriteTimeUtc(nc));
+
+                // The plume in a scene: read from its file with its value range.
+                SceneViewerJobTests.WellProfileTables();
+                SceneViewerJobTests.ViewerSettingsBesideHost();
+                ModuleProject.ToolbarButton("3DView").PerformClick();
+                Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
+                script.On("AddSceneObjectForm", f =>
+                {
+                    QueryBuilderJobTests.Field<ListBox>(f, "listBoxFiles").Items.Add(nc);
+                    ((Button)f.AcceptButton).PerformClick();
+                    return true;
+                });
+                SceneViewerJobTests.Button(tab, "toolStripButtonAddFileToView").PerformClick();
+                var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                var scene = QueryBuilderJobTests.Field<GALMETRA.DataManagement.SceneViewerModule.SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                Assert.True(scene.Plumes.Count == 1, string.Join(" | ", script.Seen));
+                Assert.Equal(new[] { 1.0, 4 }, new[] { scene.Plumes[0].Min, scene.Plumes[0].Max });
+                script.Press(DialogResult.No);
+                tab.Close();
             }
+            });
         }
     }
 }
