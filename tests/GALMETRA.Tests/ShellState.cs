@@ -26,7 +26,7 @@ namespace GALMETRA.Tests
         private static readonly FieldInfo[] s_reset = new[]
             {
                 typeof(Product), typeof(CoreServices), typeof(BaseServices), typeof(ShellForm), typeof(ShellService),
-                typeof(DependentModuleLoaderService), typeof(ModuleIdentity), typeof(ModuleServices), typeof(QueryBuilderExtensionProvider), typeof(GALMETRA.DataManagement.Core.WinForms.UltraGridFormatter), typeof(ChemicalServices),
+                typeof(DependentModuleLoaderService), typeof(ModuleIdentity), typeof(ModuleServices), typeof(QueryBuilderExtensionProvider), typeof(GALMETRA.DataManagement.Core.WinForms.UltraGridFormatter), typeof(ChemicalServices), typeof(QuerySource),
                 // The domain model's data access takes the product's demo template when it is made.
                 typeof(GALMETRA.DataManagement.DomainModel.DataAccessService).Assembly.GetType("GALMETRA.DataManagement.DomainModel.DataAccess", true)
             }
