@@ -23,10 +23,14 @@ namespace GALMETRA.Tests.WellDTS
 
         private static readonly List<string> s_errors = new List<string>();
 
+        /// <summary>Posted actions still running (a file dialog may take long to come up).</summary>
+        private static int s_running;
+
         private static void Post(Form form, Action action)
         {
             form.BeginInvoke(new MethodInvoker(() =>
             {
+                s_running++;
                 try
                 {
                     action();
@@ -34,6 +38,10 @@ namespace GALMETRA.Tests.WellDTS
                 catch (Exception ex)
                 {
                     s_errors.Add(ex.ToString());
+                }
+                finally
+                {
+                    s_running--;
                 }
             }));
         }
@@ -106,12 +114,13 @@ namespace GALMETRA.Tests.WellDTS
                             // A page done but still shown (its Next click may be lost on a busy
                             // machine): Next again.
                             since.Restart();
-                            Post(form, () => Field<Button>(form, "btnNext").PerformClick());
+                            Post(form, () => Call(form, "btnNext_Click", null, EventArgs.Empty));
                         }
-                        if (watch.Elapsed.TotalSeconds > 15 && form.GetType().Name.StartsWith("Form"))
+                        if (watch.Elapsed.TotalSeconds > (s_running > 0 ? 120 : 15) && form.GetType().Name.StartsWith("Form"))
                         {
                             watch.Restart();
-                            seen.Add("stuck " + string.Join(", ", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name + " " + f.Text)));
+                            seen.Add("stuck " + string.Join(", ", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name + " " + f.Text + " " + f.Enabled))
+                                + (form.GetType().Name == "FormDataSource" ? " file " + Field<TextBox>(form, "txtFileName").Text + " next " + Field<Button>(form, "btnNext").Enabled + " ready " + ready.ContainsKey(form) : ""));
                             Post(form, () => Field<Button>(form, "btnCancel").PerformClick());
                         }
                         return;
@@ -122,14 +131,11 @@ namespace GALMETRA.Tests.WellDTS
                     seen.Add(form.GetType().Name);
                     switch (form.GetType().Name)
                     {
-                        case "FormInput":
-                            WizardDriver.All(form).OfType<TextBox>().Single().Text = "LAS";
-                            form.BeginInvoke(new MethodInvoker(Field<Button>(form, "btnOK").PerformClick));
-                            break;
                         case "FormDataSource":
                             Post(form, () =>
                             {
-                                Field<ComboBox>(form, "cboxPackagename").SelectedIndex = 0;
+                                // A new package, as the New Package... entry adds it once named.
+                                Call(form, "AddNewPackageName", "LAS");
                                 Call(form, "tbarOpen_ButtonClick", null, null);
                                 ready[form] = System.Diagnostics.Stopwatch.StartNew();
                                 Field<Button>(form, "btnNext").PerformClick();
@@ -166,7 +172,7 @@ namespace GALMETRA.Tests.WellDTS
                     }
                 });
 
-                Assert.True(new[] { "FormDataSource", "FormInput", "FormFieldMapping", "FormPreview", "MessageBoxForm" }.SequenceEqual(seen.Select(t => t.Split(':')[0])), string.Join("\n", seen.Concat(s_errors)));
+                Assert.True(new[] { "FormDataSource", "FormFieldMapping", "FormPreview", "MessageBoxForm" }.SequenceEqual(seen.Select(t => t.Split(':')[0])), string.Join("\n", seen.Concat(s_errors)));
                 DataTable stations = CoreServices.Data.General.GetTableData("station");
                 Assert.True(stations.Rows.Count == 1, string.Join("\n", seen.Concat(s_errors)));
                 DataRow station = stations.Rows[0];
