@@ -330,5 +330,95 @@ namespace GALMETRA.Tests.MapManager
                 }
             }
         }
+
+        [Fact]
+        public void TableCalloutsShowEachStationsNameAndElevationBesideIt()
+        {
+            using (var project = new MapProject("MapCallouts"))
+            {
+                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
+                MapViewer viewer = MapProject.Viewers.Single();
+                viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
+
+                // The callout list of the (active) station layer: a table callout layer with the
+                // Name and Elevation columns.
+                project.Dialogs.Answer("CalloutEditorForm", form =>
+                {
+                    var columns = MapProject.Field<CheckedListBox>(form, "listBoxColumns");
+                    foreach (string column in new[] { "Name", "Elevation" })
+                    {
+                        columns.SetItemChecked(columns.Items.IndexOf(column), true);
+                    }
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                project.Dialogs.Answer("CalloutLayersForm", form =>
+                {
+                    Button add = MapProject.Field<Button>(form, "buttonAddTable");
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        add.PerformClick();
+                        ((Button)form.AcceptButton).PerformClick();
+                    }));
+                });
+                MapProject.Press(viewer, "buttonCallout");
+                var stations = MapProject.Field<Dictionary<ILayer, StationGroupLayer>>(viewer, "m_stationLayerIndex").Values.Single();
+                var table = (TableCalloutLayer)stations.CalloutLayers.Single();
+                Assert.Equal(new[] { "Elevation", "Name" }, table.VisibleColumns.OrderBy(c => c));
+                var callouts = MapProject.Field<DotSpatial.Data.FeatureSet>(table, "m_callouts");
+                Assert.Equal(3, callouts.Features.Count);
+            }
+        }
+
+        [Fact]
+        public void ThePlotCalloutEditorOpensOnAChemistryProject()
+        {
+            // A project with the chemistry tables (and so the symbol groups the editor lists).
+            string folder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            GALMETRA.Tests.Chemistry.ChemistryProject project;
+            try
+            {
+                project = new GALMETRA.Tests.Chemistry.ChemistryProject("MapPlots", "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.MapManager.dll");
+            }
+            finally
+            {
+                Environment.CurrentDirectory = folder;
+            }
+            using (project)
+            {
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name != "CalloutLayersForm" || ticks != 2)
+                    {
+                        return false;
+                    }
+                    Button plot = MapProject.Field<Button>(form, "buttonAddPlot");
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        plot.PerformClick();
+                        ((Button)form.AcceptButton).PerformClick();
+                    }));
+                    return true;
+                };
+                CoreServices.Projection.SetCoordinateSystem(26911, GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId);
+                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
+                MapViewer viewer = MapProject.Viewers.Single();
+                try
+                {
+                    viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
+                    project.Dialogs.Texts.Clear();
+                    MapProject.Press(viewer, "buttonCallout");
+                    // The editor of the new plot callout layer opened (and was cancelled), with the
+                    // project's symbol groups in its list.
+                    Assert.Contains(project.Dialogs.Texts, t => t.StartsWith("ChartSymbolForm"));
+                    Assert.DoesNotContain(project.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
+                }
+                finally
+                {
+                    viewer.ParentForm.Dispose();
+                    CoreServices.Projection.SetCoordinateSystem(-1, 0);
+                }
+            }
+        }
     }
 }

@@ -170,15 +170,16 @@ namespace GALMETRA.DataManagement.MapManager
                 feature.DataRow["ID"] = id;
                 feature.DataRow["Width"] = width;
                 feature.DataRow["Height"] = height;
-                // The picture is centred on its point; at a screen offset its lower left corner sits
-                // the settings' offset right of and above the station, unless it was moved.
+                // The picture is centred on its point, and what it shows (width by height) is
+                // centred in it; at a screen offset that content's lower left corner sits the
+                // settings' offset right of and above the station, unless it was moved.
                 var symbol = new PictureSymbol(image, image.Width);
                 symbol.Size = new Size2D(image.Width, image.Height);
                 if (CalloutSettings.UseScreenOffset)
                 {
                     symbol.Offset = hasOwn
                         ? new Position2D(own.X, own.Y)
-                        : new Position2D(CalloutSettings.XOffset + image.Width / 2.0, CalloutSettings.YOffset + image.Height / 2.0);
+                        : new Position2D(CalloutSettings.XOffset + width / 2.0, CalloutSettings.YOffset + height / 2.0);
                 }
                 var category = new PointCategory(new PointSymbolizer(symbol)) { LegendItemVisible = false, FilterExpression = "[ID]=" + id };
                 scheme.AddCategory(category);

@@ -140,6 +140,9 @@ using Resources = GALMETRA.DataManagement.MapManager.Properties.Resources;
                 }
             };
 
+            // Mono fills a combo from its data source only through a binding context, which the
+            // combo hosted in the tool strip does not reach: it takes the form's.
+            comboBoxSymbolGroups.ComboBox.BindingContext = BindingContext;
             comboBoxSymbolGroups.ComboBox.DataSource = Core.Services.ChemicalServices.Symbols.GetGroups();
             // Selecting index 0 needs at least one group; on an empty list the combo throws. The
             // change handler exits here because no parameter control exists yet.
