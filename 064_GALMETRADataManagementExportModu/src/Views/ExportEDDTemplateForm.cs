@@ -956,8 +956,8 @@ namespace GALMETRA.DataManagement.ExportModule.Views
         {
             var saveSuccess = false;
 
-            //Validate and save the parameters
-            if (m_presenter.TemplateDesigner.ColumnExists(KnownFields.SampleAnalysis.ParameterId, "SYS_SampleAnalysis"))
+            //Validate and save the parameters (a project without the sample-analysis table has no such column)
+            if (KnownTables.SampleAnalysis != null && m_presenter.TemplateDesigner.ColumnExists(KnownFields.SampleAnalysis.ParameterId, "SYS_SampleAnalysis"))
             {
                 // A template with the sample-analysis Parameter_Id column needs at least one
                 // parameter before it can be saved. If m_selectedParameters is null, the lifted

@@ -11,16 +11,23 @@ namespace GALMETRA.Tests.Export
     public class EDDTemplateDesignerTests
     {
         [Fact]
-        public void TheDesignerMenuBuildsAnEDDTemplateFromTheProjectsStationTableAndSavesIt()
+        public void TheDesignerMenuBuildsAnEDDTemplateFromTheStationTableAndSavesItOnAProjectWithoutChemistry()
         {
             using (var shell = new ProductShell(new TestProduct("EDDDesignerJob", new string[0], "SQLite")))
             {
-                CoreServices.Project.OpenProjectFile(TrendAnalysis.TrendAnalysisJobTests.NewChemistryProject(shell));
+                // The core template alone: no sample-analysis table.
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
                 string file = Path.Combine(shell.Folder, "wells-edd.xml");
                 shell.FileName = file;
-                bool added = false;
+                bool added = false, closing = false;
                 shell.Handle = (form, ticks) =>
                 {
+                    // Closing asks to save the changes: not again.
+                    if (closing && form.GetType().Name == "MessageBoxForm" && ticks >= 2)
+                    {
+                        ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "No"));
+                        return true;
+                    }
                     if (!(form is ExportEDDTemplateForm)) return false;
                     if (ticks < 3) return true;
                     if (!added)
@@ -33,8 +40,9 @@ namespace GALMETRA.Tests.Export
                         form.BeginInvoke(new MethodInvoker(save.PerformClick));
                         return true;
                     }
-                    if (!File.Exists(file)) return ticks < 60;
-                    form.Close();
+                    if (!File.Exists(file) && ticks < 60) return true;
+                    if (!closing) form.BeginInvoke(new MethodInvoker(form.Close));
+                    closing = true;
                     return true;
                 };
 
