@@ -13,6 +13,7 @@ using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ImportData;
 using GALMETRA.DataManagement.ImportData.Interfaces;
 using GALMETRA.DataManagement.ImportData.Views;
+using GALMETRA.DataManagement.ImportData.SmartMatching;
 using GALMETRA.DataManagement.Data.Design;
 using Xunit;
 
@@ -351,6 +352,152 @@ namespace GALMETRA.Tests.ImportData
                     .Select(r => r["Name"] + " " + BaseServices.Stations.GetStationById(Convert.ToInt32(r["Station"]), false).Name));
                 int ca = ChemicalServices.Parameters.GetParameter("Ca").Id, mg = ChemicalServices.Parameters.GetParameter("Mg").Id;
                 Assert.Equal(new[] { $"1 {ca} 10", $"1 {mg} 1.5", $"2 {ca} 12" }, Rows("SYS_SampleAnalysis", "Sample_Id", "Parameter_Id", "Value"));
+            }
+        }
+
+        /// <summary>
+        /// Runs the shell's General Data command on a source, its mapping step given to the script.
+        /// </summary>
+        private static WizardDriver RunGeneralImport(string source, Action<DataMappingView, WizardDriver> map)
+        {
+            WizardDriver driver = null;
+            driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
+            {
+                { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(source.Split('|')); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
+                { typeof(DataMappingView), s =>
+                    {
+                        // The mapping buttons open windows: their clicks are posted and Next waits.
+                        driver.Hold = true;
+                        s.BeginInvoke(new MethodInvoker(() => { map((DataMappingView)s, driver); driver.Hold = false; }));
+                    } },
+            });
+            ImportProject.RunModal(ImportProject.ImportCommand("General Data..."), driver.Tick);
+            return driver;
+        }
+
+        private static void Click(Control step, string name)
+        {
+            typeof(DataMappingView).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(step, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// General Data on an xlsx of stations: at the slider's strictest Smart Match maps X and Y
+        /// alone, at its loosest its button maps Names to Name too; the mapping is saved as
+        /// a .dts file and opened in a second run on a csv, then a legacy XML settings file in a
+        /// third run.
+        /// </summary>
+        [Fact]
+        public void XlsxImportMappingIsSavedAsDtsAndReloadedWithLegacyXml()
+        {
+            using (var project = new ImportProject())
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                string xlsx = GALMETRA.Tests.ImportChem.ChemicalImportTests.WriteWorkbook(project.Folder, new object[] { "Names", "X", "Y" }, new object[] { "MW-1", 1.5, 2.5 });
+                string dts = Path.Combine(project.Folder, "stations.dts");
+                var matched = new List<string>();
+                WizardDriver first = RunGeneralImport(xlsx, (view, driver) =>
+                {
+                    var toolbar = WizardDriver.All(view).OfType<SmartMatchToolbar>().Single();
+                    toolbar.Threshold = 100;
+                    MapStations(view);
+                    var importer = (IDataImport)typeof(DataMappingView).GetField("_importer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                    Func<string> mapped = () => string.Join(",", importer.DataMapping.MappingTables.Values.Single().Rows.Cast<DataRow>().Where(r => r["colSource"].ToString().Length > 0 && r["colSource"].ToString() != "<None>").Select(r => r["colDestination"] + "=" + r["colSource"]));
+                    matched.Add(mapped());
+                    toolbar.Threshold = 50;
+                    WizardDriver.All(toolbar).OfType<Button>().Single().PerformClick();
+                    matched.Add(mapped());
+                    driver.Dialog = form => ImportProject.AnswerFileDialog(form, dts);
+                    Click(view, "ButtonSaveFile_Click");
+                    driver.Dialog = null;
+                });
+                Assert.Equal(new[] { "X=X,Y=Y", "Name=Names,X=X,Y=Y" }, matched);
+                Assert.Contains("Name <- Names", Assert.Single(first.Dialogs));
+
+                string csv = Path.Combine(project.Folder, "more.csv");
+                File.WriteAllLines(csv, new[] { "Names,X,Y", "MW-2,3,4" });
+                RunGeneralImport(csv, (view, driver) =>
+                {
+                    driver.Dialog = form => ImportProject.AnswerFileDialog(form, dts);
+                    Click(view, "ButtonLoadFile_Click");
+                    driver.Dialog = null;
+                });
+
+                string xml = Path.Combine(project.Folder, "legacy.xml");
+                File.WriteAllText(xml, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<ArrayOfImportSettings>\n"
+                    + "  <ImportSettings><TargetTableAlias>Station</TargetTableAlias><SourceFieldName>Names</SourceFieldName><TargetFieldAlias>Name</TargetFieldAlias></ImportSettings>\n"
+                    + "  <ImportSettings><TargetTableAlias>Station</TargetTableAlias><SourceFieldName>X</SourceFieldName><SourceUnit>m</SourceUnit><TargetFieldAlias>X</TargetFieldAlias></ImportSettings>\n"
+                    + "</ArrayOfImportSettings>\n");
+                File.WriteAllLines(csv, new[] { "Names,X,Y", "MW-3,5,6" });
+                RunGeneralImport(csv, (view, driver) =>
+                {
+                    driver.Dialog = form => ImportProject.AnswerFileDialog(form, xml);
+                    Click(view, "ButtonLoadFile_Click");
+                    driver.Dialog = null;
+                });
+
+                Assert.Equal(new[] { "MW-1 1.5 2.5", "MW-2 3 4", "MW-3 5 " }, Rows("station", "Name", "X", "Y"));
+            }
+        }
+
+        /// <summary>
+        /// General Data on two csv files naming the same station: the second file's row is a
+        /// duplicate of the first's, rejected as chosen on the multi-file step (Replace is the
+        /// step's default).
+        /// </summary>
+        [Fact]
+        public void SecondFileOfAMultiFileImportRejectsItsDuplicates()
+        {
+            using (var project = new ImportProject())
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                string a = Path.Combine(project.Folder, "a.csv"), b = Path.Combine(project.Folder, "b.csv");
+                File.WriteAllLines(a, new[] { "Name,X,Y", "MW-1,1,1", "MW-2,2,2" });
+                File.WriteAllLines(b, new[] { "Name,X,Y", "MW-1,7,7" });
+                var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
+                {
+                    { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(a, b); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
+                    { typeof(DataMappingView), s => MapStations((DataMappingView)s) },
+                    { typeof(MultiFileSettingsView), s => WizardDriver.Find<ComboBox>(s, "comboBoxDuplicateAction").SelectedItem = ValidationUserSelection.Reject },
+                });
+
+                ImportProject.RunModal(ImportProject.ImportCommand("General Data..."), driver.Tick);
+
+                Assert.Equal(new[] { "DataSourceView", "DataMappingView", "MultiFileSettingsView", "ImportExecutionView" }, driver.Steps);
+                Assert.Equal(new[] { "MW-1 1 1", "MW-2 2 2" }, Rows("station", "Name", "X", "Y"));
+            }
+        }
+
+        /// <summary>
+        /// General Data on an Access database picked in the source step's file dialog: the
+        /// Access reader cannot open it here (no OleDb provider), and the step says so.
+        /// </summary>
+        [Fact]
+        public void AccessSourceIsRefusedOnTheSourceStep()
+        {
+            using (var project = new ImportProject())
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                string mdb = Path.Combine(project.Folder, "data.mdb");
+                File.WriteAllBytes(mdb, new byte[16]);
+                WizardDriver driver = null;
+                driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
+                {
+                    { typeof(DataSourceView), s =>
+                        {
+                            driver.Hold = true;
+                            driver.Dialog = form => ImportProject.AnswerFileDialog(form, mdb);
+                            s.BeginInvoke(new MethodInvoker(() =>
+                            {
+                                typeof(DataSourceView).GetMethod("ButtonSelectFile_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s, new object[] { null, EventArgs.Empty });
+                                s.FindForm().Close();
+                            }));
+                        } },
+                });
+
+                ImportProject.RunModal(ImportProject.ImportCommand("General Data..."), driver.Tick);
+
+                Assert.Contains("OleDb is not implemented", Assert.Single(driver.Dialogs));
+                Assert.Empty(CoreServices.Data.General.GetTableData("station").Rows);
             }
         }
     }

@@ -115,7 +115,7 @@ namespace GALMETRA.Tests.ImportChem
             return log;
         }
 
-        private static string WriteWorkbook(string folder, params object[][] cells)
+        internal static string WriteWorkbook(string folder, params object[][] cells)
         {
             var workbook = new Workbook(WorkbookFormat.Excel2007);
             Worksheet worksheet = workbook.Worksheets.Add("Results");
