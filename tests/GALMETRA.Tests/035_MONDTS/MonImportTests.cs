@@ -3,7 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Data;
 using System.Windows.Forms;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.Data.Design;
 using GALMETRA.Tests.ImportData;
 using Xunit;
 
@@ -16,45 +20,69 @@ namespace GALMETRA.Tests.MONDTS
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
+        private static readonly string[] MonFile =
+        {
+            "Data file for DataLogger.",
+            "==============================================================================",
+            "COMPANY      : Test",
+            "DATE         : 15/08/2017",
+            "Created by   : Diver-Office 2017",
+            "=====================================BEGINNING OF DATA==========================",
+            "[Logger settings]",
+            "  Instrument type    =2",
+            "  Location           =MW-1",
+            "  Number of channels =2",
+            "[Channel 1]",
+            "  Identification     =PRESSURE",
+            "  Range              =    1000 cm",
+            "[Series settings]",
+            "  Serial number      =AB123",
+            "  Location           =MW-1",
+            "[Data]",
+            "      2",
+            "2017/08/15 16:47:10     1012.5     10.2",
+            "2017/08/15 17:47:10     1013.0     10.3",
+            "END OF DATA FILE OF DATALOGGER FOR WINDOWS",
+        };
+
         /// <summary>
-        /// The shell's Import Data, Diver Logger Files (MON) command: a Diver file opened on the
-        /// data file page is checked (its creator), listed and read section by section (header
-        /// only: the logger, channel and series settings), and Next goes on to the mapping page
-        /// (whose packages, and the import, go through OleDb to the database).
+        /// The whole MON import on a SQLite project that has screens and a table of readings:
+        /// the file read, the logger's location mapped to the station name and the data's time,
+        /// level and temperature to the readings table (the mapping package saved in the
+        /// project), the file's station and screen found by its location, and the readings
+        /// written by the import.
         /// </summary>
         [Fact]
-        public void MonFileIsReadOnTheDataFilePage()
+        public void MonReadingsAreImportedIntoTheProject()
         {
-            using (var project = new ImportProject())
+            using (var project = new ImportProject(template =>
+            {
+                Table station = template.GetTableByName("station");
+                Table screen = template.AddNewTable("screen");
+                screen.AddForeignKey(screen.AddNewField("Station", DataType.Integer), station, station.PrimaryKeyFields[0]);
+                screen.AddNewField("Screen_id", DataType.Integer);
+                screen.AddNewField("from_", DataType.Double);
+                screen.AddNewField("to_", DataType.Double);
+                screen.SetPrimaryKey(screen.GetFieldByName("Station"), screen.GetFieldByName("Screen_id"));
+                Table readings = template.AddNewTable("readings");
+                readings.AddForeignKey(readings.AddNewField("Station", DataType.Integer), station, station.PrimaryKeyFields[0]);
+                readings.AddNewField("Screen_id", DataType.Integer);
+                readings.AddNewField("Time", DataType.DateTime);
+                readings.AddNewField("Level", DataType.Double);
+                readings.AddNewField("Temperature", DataType.Double);
+                readings.SetPrimaryKey(readings.GetFieldByName("Station"), readings.GetFieldByName("Screen_id"), readings.GetFieldByName("Time"));
+            }))
             {
                 ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                string projectId = CoreServices.Project.CurrentProject.Id.ToString();
+                CoreServices.Data.General.InsertDataIntoDB("station", new[] { "id", "name" }, new[] { "1", "MW-1" });
+                CoreServices.Data.General.InsertDataIntoDB("pstation", new[] { "ID", "SID", "prj_sys" }, new[] { projectId, "1", projectId });
+                CoreServices.Data.General.InsertDataIntoDB("screen", new[] { "Station", "Screen_id", "from_", "to_" }, new[] { "1", "1", "2", "4" });
                 string mon = Path.Combine(project.Folder, "mw1.MON");
-                File.WriteAllLines(mon, new[]
-                {
-                    "Data file for DataLogger.",
-                    "==============================================================================",
-                    "COMPANY      : Test",
-                    "DATE         : 15/08/2017",
-                    "Created by   : Diver-Office 2017",
-                    "=====================================BEGINNING OF DATA==========================",
-                    "[Logger settings]",
-                    "  Instrument type    =DI240",
-                    "  Location           =MW-1",
-                    "  Number of channels =2",
-                    "[Channel 1]",
-                    "  Identification     =PRESSURE",
-                    "  Range              =    1000 cm",
-                    "[Series settings]",
-                    "  Serial number      =AB123",
-                    "[Data]",
-                    "      2",
-                    "2017/08/15 16:47:10     1012.5     10.2",
-                    "2017/08/15 17:47:10     1013.0     10.3",
-                    "END OF DATA FILE OF DATALOGGER FOR WINDOWS",
-                });
+                File.WriteAllLines(mon, MonFile);
                 var seen = new List<string>();
                 var done = new HashSet<Form>();
-                string[] listed = null, tables = null, location = null;
+                ITemplate template = BaseServices.TemplateService.Template;
                 ImportProject.RunModal(ImportProject.ImportCommand("Diver Logger Files (MON)..."), form =>
                 {
                     if (ImportProject.AnswerFileDialog(form, mon) || !done.Add(form))
@@ -68,29 +96,58 @@ namespace GALMETRA.Tests.MONDTS
                             form.BeginInvoke(new MethodInvoker(() =>
                             {
                                 form.GetType().GetMethod("TBarOpen_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
-                                listed = Field<ListBox>(form, "lstboxFileName").Items.Cast<object>().Select(i => i.ToString()).ToArray();
-                                dynamic settings = Field<object>(form, "m_settings");
-                                tables = ((string[])settings.DSReader.GetTableList()).ToArray();
-                                location = (string[])settings.DSReader.GetData("Logger settings");
                                 Field<Button>(form, "btnNext").PerformClick();
                             }));
                             break;
                         case "FormEditMapping":
-                            form.BeginInvoke(new MethodInvoker(Field<Button>(form, "btnCancel").PerformClick));
+                            form.BeginInvoke(new MethodInvoker(() =>
+                            {
+                                TreeView file = Field<TreeView>(form, "tvFileSectionField");
+                                var fields = Field<TemplateTreeView>(form, "templateTreeView");
+                                foreach (var (section, item, table, field) in new[] { ("Logger settings", "Location", "station", "Name"), ("Data", "Data_DateTime", "readings", "Time"), ("Data", "Level", "readings", "Level"), ("Data", "Temperature", "readings", "Temperature") })
+                                {
+                                    file.SelectedNode = Nodes(file.Nodes).First(n => n.Text == item && n.Parent?.Text == section && n.Nodes.Count == 0);
+                                    fields.SelectField(template.GetTableByName(table).GetFieldByName(field));
+                                    form.GetType().GetMethod("ButtonMap_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                                }
+                                Field<CheckBox>(form, "chkSaveMapping").Checked = true;
+                                Field<Button>(form, "btnNext").PerformClick();
+                            }));
+                            break;
+                        case "FormImportData":
+                            form.BeginInvoke(new MethodInvoker(Field<Button>(form, "btnImport").PerformClick));
                             break;
                         default:
                             seen[seen.Count - 1] += ": " + ImportProject.MessageText(form);
                             form.DialogResult = DialogResult.Yes;
                             form.BeginInvoke(new MethodInvoker(form.Close));
+                            // The import's report: the wizard is done.
+                            Form import = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FormImportData");
+                            if (import != null)
+                            {
+                                import.BeginInvoke(new MethodInvoker(Field<Button>(import, "btnCancel").PerformClick));
+                            }
                             break;
                     }
                 });
 
-                // The mapping page reads its packages through OleDb, which Mono lacks: it says so.
-                Assert.Equal(new[] { "FormDataFile", "FormEditMapping" }, seen.Where(s => s.StartsWith("Form")));
-                Assert.Equal(new[] { Path.GetFileName(mon) }, listed.Select(Path.GetFileName));
-                Assert.Equal(new[] { "Comment", "Logger settings", "Channel 1", "Series settings" }, tables);
-                Assert.Equal(new[] { "DI240", "MW-1", "2" }, location);
+                Assert.Equal(new[] { "FormDataFile", "FormEditMapping", "FormImportData" }, seen.Where(s => s.StartsWith("Form")));
+                Assert.Contains("were imported successfully", Assert.Single(seen, s => !s.StartsWith("Form")));
+                Assert.Equal(new[] { "1 1 2017-08-15 16:47:10 1012.5 10.2", "1 1 2017-08-15 17:47:10 1013 10.3" },
+                    CoreServices.Data.General.GetTableData("readings").Rows.Cast<DataRow>().Select(r => $"{r["Station"]} {r["Screen_id"]} {(DateTime)r["Time"]:yyyy-MM-dd HH:mm:ss} {r["Level"]} {r["Temperature"]}"));
+                Assert.Single(CoreServices.Data.General.GetTableData("welldts_import").Rows);
+            }
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (TreeNode child in Nodes(node.Nodes))
+                {
+                    yield return child;
+                }
             }
         }
     }

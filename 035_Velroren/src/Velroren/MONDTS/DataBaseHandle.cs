@@ -1,15 +1,20 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using GALMETRA.DataManagement.Core.Data;
+using GALMETRA.DataManagement.Data;
 
 namespace Velroren.MONDTS
 {
+    /// <summary>
+    /// Runs the import's SQL on the open project's database (whose connection string the import
+    /// is handed) through the project's data provider, which keeps the connection open.
+    /// </summary>
     public class DataBaseHandle
     {
-        OleDbConnection m_oleCnn;
-        OleDbTransaction m_oleTrans;
-        OleDbCommand m_oleCmm;
         string m_strCmm;
 
         public DataBaseHandle()
@@ -18,36 +23,28 @@ namespace Velroren.MONDTS
 
         /// <summary>
         /// Wraps the statement in a named transaction in one batch, which needs a SQL Server–style
-        /// provider. On error it shows a message box and returns an empty table, and nothing is
-        /// rethrown.
+        /// provider (on a SQLite project the statements run one by one, see RunBatch). On error
+        /// it shows a message box and returns an empty table, and nothing is rethrown.
         /// </summary>
         public DataTable ExecuteSql2DataTable(string connStr, string SqlStatement)
         {
             DataTable dtTb = new DataTable();
             try
             {
-
-                OleDbConnection oleCnn = new OleDbConnection(connStr);
+                DataProvider provider = Provider();
+                if (provider.DataProviderType == DataProviderType.SQLite)
+                {
+                    return RunBatch(provider, SqlStatement);
+                }
 
                 //开始执行事务
-                OleDbCommand oleCmm = new OleDbCommand();
-                oleCmm.Connection = oleCnn;
-                oleCmm.CommandText = "DECLARE @TranName VARCHAR(20)" + Environment.NewLine;
-                oleCmm.CommandText += "SELECT @TranName='MyTranSection'" + Environment.NewLine;
-                oleCmm.CommandText += "BEGIN TRANSACTION @TranName" + Environment.NewLine;
-                oleCmm.CommandText += SqlStatement + Environment.NewLine;
-                oleCmm.CommandText += "COMMIT TRANSACTION @TranName";
+                provider.Sql = "DECLARE @TranName VARCHAR(20)" + Environment.NewLine;
+                provider.Sql += "SELECT @TranName='MyTranSection'" + Environment.NewLine;
+                provider.Sql += "BEGIN TRANSACTION @TranName" + Environment.NewLine;
+                provider.Sql += SqlStatement + Environment.NewLine;
+                provider.Sql += "COMMIT TRANSACTION @TranName";
 
-                OleDbDataAdapter oleDA = new OleDbDataAdapter();
-                oleDA.SelectCommand = oleCmm;
-                DataSet dataSet = new DataSet();
-                // Fill opens and closes the connection itself, so no explicit Open is needed.
-                oleDA.Fill(dataSet);
-                if (dataSet.Tables.Count > 0)
-                {
-                    dtTb = dataSet.Tables[0];
-                }
-                return dtTb;
+                return provider.ExecuteDataTable() ?? dtTb;
             }
             catch (Exception ex)
             {
@@ -63,14 +60,8 @@ namespace Velroren.MONDTS
         {
             try
             {
-                m_oleCnn = new OleDbConnection(strCnn);
-                m_oleCnn.Open();
-
                 //开始执行事务
-                m_oleTrans = m_oleCnn.BeginTransaction();
-
-                m_oleCmm = m_oleCnn.CreateCommand();
-                m_oleCmm.Transaction = m_oleTrans;
+                Provider().BeginTransaction();
             }
             catch (Exception ex)
             {
@@ -85,8 +76,14 @@ namespace Velroren.MONDTS
         {
             try
             {
-                m_oleCmm.CommandText = m_strCmm;
-                m_oleCmm.ExecuteNonQuery();
+                DataProvider provider = Provider();
+                if (provider.DataProviderType == DataProviderType.SQLite)
+                {
+                    RunBatch(provider, m_strCmm);
+                    return;
+                }
+                provider.Sql = m_strCmm;
+                provider.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -99,18 +96,8 @@ namespace Velroren.MONDTS
             DataTable pTable = new DataTable();
             try
             {
-                m_oleCmm.CommandText = m_strCmm;
-
-                OleDbDataAdapter oleDA = new OleDbDataAdapter();
-                oleDA.SelectCommand = m_oleCmm;
-                DataSet pDataSet = new DataSet();
-
-                oleDA.Fill(pDataSet);
-                if (pDataSet.Tables.Count > 0)
-                {
-                    pTable = pDataSet.Tables[0];
-                }
-                return pTable;
+                Provider().Sql = m_strCmm;
+                return Provider().ExecuteDataTable() ?? pTable;
 
             }
             catch (Exception ex)
@@ -123,13 +110,13 @@ namespace Velroren.MONDTS
         /// The returned reader keeps the connection busy, so it must be closed before another
         /// command is run.
         /// </summary>
-        public OleDbDataReader ExecuteSqlReader1()
+        public DbDataReader ExecuteSqlReader1()
         {
             try
             {
-                m_oleCmm.CommandText = m_strCmm;
+                Provider().Sql = m_strCmm;
 
-                return m_oleCmm.ExecuteReader();
+                return (DbDataReader)Provider().ExecuteDataReader();
 
             }
             catch (Exception ex)
@@ -145,7 +132,7 @@ namespace Velroren.MONDTS
         {
             try
             {
-                m_oleTrans.Commit();
+                Provider().CommitTransaction();
             }
             catch (Exception ex)
             {
@@ -160,9 +147,9 @@ namespace Velroren.MONDTS
         {
             try
             {
-                if (m_oleTrans != null)
+                if (Provider().IsInTransaction)
                 {
-                    m_oleTrans.Rollback();
+                    Provider().RollbackTransaction();
                 }
             }
             catch (Exception ex)
@@ -172,16 +159,14 @@ namespace Velroren.MONDTS
         }
 
         /// <summary>
-        /// 关闭数据库联接
+        /// 关闭数据库联接: the project's connection stays open; a transaction still open ends as
+        /// closing its connection ended it.
         /// </summary>
         public void Close()
         {
             try
             {
-                if (m_oleCnn != null)
-                {
-                    m_oleCnn.Close();
-                }
+                Rollback();
             }
             catch (Exception ex)
             {
@@ -190,14 +175,13 @@ namespace Velroren.MONDTS
         }
 
         /// <summary>
-        /// 释放资源
+        /// 释放资源: the connection and its command are the project's.
         /// </summary>
         public void Dispose()
         {
             try
             {
-                m_oleCmm.Dispose();
-                m_oleCnn.Dispose();
+                Close();
             }
             catch (Exception ex)
             {
@@ -209,6 +193,51 @@ namespace Velroren.MONDTS
         {
             get { return m_strCmm; }
             set { m_strCmm = value; }
+        }
+
+        /// <summary>
+        /// A T-SQL batch on SQLite, which runs one statement at a time and has no local
+        /// variables: each statement (a line opening with a keyword) runs in turn, ISNULL as
+        /// IFNULL; DECLARE is dropped and "select @v=expr" gives @v the value of "select expr",
+        /// handed to later statements as a parameter. The last statement's rows are returned.
+        /// </summary>
+        private static DataTable RunBatch(DataProvider provider, string batch)
+        {
+            DataTable result = new DataTable();
+            Dictionary<string, object> variables = new Dictionary<string, object>();
+            foreach (string statement in Regex.Split(batch, @"\r?\n(?=\s*(?:select|insert|update|delete|declare)\b)", RegexOptions.IgnoreCase))
+            {
+                string sql = statement.Trim().Replace("ISNULL(", "IFNULL(");
+                if (sql.Length == 0 || sql.StartsWith("DECLARE", StringComparison.OrdinalIgnoreCase))
+                {
+                    continue;
+                }
+                Match assignment = Regex.Match(sql, @"^select\s*(@\w+)\s*=", RegexOptions.IgnoreCase);
+                provider.Sql = assignment.Success ? "select " + sql.Substring(assignment.Length) : sql;
+                foreach (KeyValuePair<string, object> variable in variables)
+                {
+                    if (provider.Sql.Contains(variable.Key))
+                    {
+                        provider.AddParameter(variable.Key, variable.Value);
+                    }
+                }
+                result = provider.ExecuteDataTable() ?? new DataTable();
+                if (assignment.Success)
+                {
+                    variables[assignment.Groups[1].Value] = result.Rows[0][0];
+                }
+            }
+            return result;
+        }
+
+        private static DataProvider Provider()
+        {
+            DataProvider provider = DataAccess.Instance.DataProvider;
+            if (provider == null)
+            {
+                throw new InvalidOperationException("No project is open.");
+            }
+            return provider;
         }
     }
 }

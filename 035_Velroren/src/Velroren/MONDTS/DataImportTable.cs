@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
 using System.Globalization;
 
 using GALMETRA.DataManagement.Data;
@@ -37,7 +37,7 @@ namespace Velroren.MONDTS
         /// Reader over rows whose key values already exist; it is consumed by the DataIsInsOrUpdate
         /// methods and cannot be read twice.
         /// </summary>
-        private OleDbDataReader m_RepeatPKData;
+        private DbDataReader m_RepeatPKData;
         /// <summary>
         /// One flag per source row: true means emit an insert, false an update. Every row starts as
         /// true.
@@ -1436,7 +1436,7 @@ namespace Velroren.MONDTS
             }
         }
 
-        public OleDbDataReader RepeatPKData
+        public DbDataReader RepeatPKData
         {
             get
             {
