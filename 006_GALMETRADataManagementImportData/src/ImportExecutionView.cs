@@ -12,6 +12,7 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Import;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.ImportData.Interfaces;
+using GALMETRA.DataManagement.ImportData.Views.SamplesImport;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using Infragistics.Win.UltraWinGrid;
 using System.Drawing;
@@ -335,6 +336,8 @@ namespace GALMETRA.DataManagement.ImportData
 
                         _importSummary = e.Result as ImportSummary;
                         treeViewFiles.Nodes.Clear();
+                        // The new samples of a samples import take the symbols the symbol step chose.
+                        (FormWizard.GetStepOfType<SymbolAssignmentStep>() as SymbolAssignmentStep)?.AssignSymbols();
 
                         if (_importSummary != null)
                         {

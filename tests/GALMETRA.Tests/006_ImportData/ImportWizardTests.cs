@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.ImportChemicalData;
 using GALMETRA.DataManagement.Core.Units;
@@ -315,8 +316,8 @@ namespace GALMETRA.Tests.ImportData
         /// <summary>
         /// The shell's Import Data, Import Samples command on a csv of analysed values with their
         /// units: samples and their stations added, each value under the project parameter its
-        /// name matches (the parameters tab left as matched), the symbol step passed with the
-        /// default symbols (a new project has no active symbol group).
+        /// name matches (the parameters tab left as matched); the active symbol group (by Ca)
+        /// given the symbol a new value needs, and the new samples their symbols.
         /// </summary>
         [Fact]
         public void SamplesImportAddsSamplesAndTheirValues()
@@ -326,6 +327,7 @@ namespace GALMETRA.Tests.ImportData
                 ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Ca", "Ca", null, null, null, null, null, null, null, null);
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Mg", "Mg", null, null, null, null, null, null, null, null);
+                ChemicalServices.Symbols.ApplySymbolGroup(ChemicalServices.Symbols.CreateSymbolGroup("By calcium", ChemicalServices.Parameters.GetParameter("Ca"), new List<Tuple<string, string, string>> { Tuple.Create("Low", "0", "11") }));
                 string csv = Path.Combine(project.Folder, "samples.csv");
                 File.WriteAllLines(csv, new[] { "Station,Sample,Date,Parameter,Value,Unit", "MW-1,S1,2024-01-02,Ca,10,mg/L", "MW-1,S1,2024-01-02,Mg,1.5,mg/L", "MW-2,S2,2024-01-03,Ca,12,mg/L" });
                 var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
@@ -352,6 +354,10 @@ namespace GALMETRA.Tests.ImportData
                     .Select(r => r["Name"] + " " + BaseServices.Stations.GetStationById(Convert.ToInt32(r["Station"]), false).Name));
                 int ca = ChemicalServices.Parameters.GetParameter("Ca").Id, mg = ChemicalServices.Parameters.GetParameter("Mg").Id;
                 Assert.Equal(new[] { $"1 {ca} 10", $"1 {mg} 1.5", $"2 {ca} 12" }, Rows("SYS_SampleAnalysis", "Sample_Id", "Parameter_Id", "Value"));
+                // Ca 12 is past the group's one range: its symbol is made, and each sample takes
+                // the symbol of its Ca value.
+                Assert.Equal(new[] { "1 Low", "2 Ca 11 - 22" }, Rows(KnownTables.Symbol.Name, "Id", "Label"));
+                Assert.Equal(new[] { "S1 1", "S2 2" }, Rows(KnownTables.Sample.Name, "Name", "Symbol"));
             }
         }
 

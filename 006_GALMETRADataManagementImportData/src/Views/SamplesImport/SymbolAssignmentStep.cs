@@ -138,6 +138,15 @@ namespace GALMETRA.DataManagement.ImportData.Views.SamplesImport
         }
 
         /// <summary>
+        /// Gives the imported samples that have no symbol the default symbol, or the symbol the
+        /// active group's rules give them, as chosen on this step.
+        /// </summary>
+        public void AssignSymbols ( )
+        {
+            ChemicalServices.Symbols.ApplyMissingSymbols( this.radioButtonDefault.Checked );
+        }
+
+        /// <summary>
         /// Performs the validation.
         /// </summary>
         /// <returns></returns>
