@@ -173,6 +173,11 @@ namespace GALMETRA.Tests.MapManager
                 MapProject.Press(viewer, "buttonCreateContours");
                 Assert.Equal(new[] { 105.0, 110.0, 115.0 }, surface.MajorContours.Values);
                 Assert.NotEmpty(surface.MajorContours.Layer.DataSet.Features);
+                // Shown on the map: black lines over the surface's colours.
+                Assert.Contains(mapControl.Layers, l => l == surface.MajorContours.Layer);
+                mapControl.Invalidate();
+                Bitmap drawn = mapControl.BufferedImage;
+                Assert.Contains(Enumerable.Range(0, drawn.Width * drawn.Height), i => drawn.GetPixel(i % drawn.Width, i / drawn.Width).ToArgb() == Color.Black.ToArgb());
 
                 // Coloured in five classes, half transparent.
                 project.Dialogs.Answer("SurfaceColorForm", form =>
@@ -194,6 +199,112 @@ namespace GALMETRA.Tests.MapManager
                 ColorShadeLayerData saved = MapService.Instance.GetMapData(MapService.Instance.GetMaps().Single()).ColorShadeLayers.Single();
                 Assert.Equal(new[] { 105.0, 110.0, 115.0 }, saved.MajorContours.Values);
                 Assert.Equal(0.5f, saved.Opacity);
+            }
+        }
+
+        [Fact]
+        public void AnImageLayerWithItsWorldFileIsAddedBelowTheStationsAndShapefileAndKeptWithTheMap()
+        {
+            using (var project = new MapProject("MapImage"))
+            {
+                // An air photo of the site: 80 x 60 pixels of 50 m, placed by its world file.
+                string photo = Path.Combine(project.Project.Folder, "aerial.png");
+                using (var bitmap = new Bitmap(80, 60))
+                {
+                    for (int x = 0; x < 80; x++)
+                    {
+                        for (int y = 0; y < 60; y++)
+                        {
+                            bitmap.SetPixel(x, y, Color.FromArgb(120 + x, 160 + y, 90));
+                        }
+                    }
+                    bitmap.Save(photo, System.Drawing.Imaging.ImageFormat.Png);
+                }
+                File.WriteAllLines(Path.ChangeExtension(photo, ".pgw"), new[] { "50", "0", "0", "-50", "499025", "4001975" });
+
+                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
+                MapViewer viewer = MapProject.Viewers.Single();
+                // Add Layer, Image: the file asked for is the photo.
+                project.Dialogs.Answer("AddLayerForm", form =>
+                {
+                    MapProject.Field<RadioButton>(form, "radioButtonImage").Checked = true;
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        MapProject.Field<Button>(form, "buttonOk").PerformClick();
+                        MapProject.Field<Button>(form, "buttonClose").PerformClick();
+                    }));
+                });
+                project.Dialogs.File(photo);
+                MapProject.Press(viewer, "toolStripButtonAddLayer");
+                Map mapControl = MapOf(viewer);
+                var image = (IMapImageLayer)mapControl.Layers.Single(l => l is IMapImageLayer);
+                Assert.Equal(499000, image.Extent.MinX, 3);
+                Assert.Equal(4002000, image.Extent.MaxY, 3);
+                viewer.AddShapeFileLayer(new ShapeFileLayerData { FilePath = project.Shapefile, Visible = true });
+                viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
+                mapControl.ZoomToMaxExtent();
+
+                string png = Path.Combine(project.Project.Folder, "site.png");
+                project.Dialogs.Answer("ExportMapForm", form =>
+                {
+                    ((ExportMapForm)form).FilePath = png;
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                MapProject.Press(viewer, "buttonExportToImage");
+                using (var picture = new Bitmap(png))
+                {
+                    // The photo's colours fill the ground outside the site's outline.
+                    Point corner = mapControl.ProjToPixel(new NetTopologySuite.Geometries.Coordinate(499100, 4001900));
+                    Color c = picture.GetPixel(corner.X, corner.Y);
+                    Assert.Equal(90, c.B);
+                    Assert.InRange(c.R, 120, 124);
+                }
+
+                // Saved with the map and back when it is opened again.
+                project.Dialogs.Type("Photo map");
+                MapProject.Press(viewer, "ButtonSave");
+                viewer.ParentForm.Close();
+                Application.DoEvents();
+                MapProject.Controller.ProjectTreeItemActivated(MapService.Instance.GetMaps().Single());
+                Assert.Contains(MapOf(MapProject.Viewers.Single()).Layers, l => l is IMapImageLayer && l.LegendText == "aerial");
+                Assert.DoesNotContain(project.Dialogs.Seen, s => s.Contains("Exception") || s.Contains("Error"));
+            }
+        }
+
+        [Fact]
+        public void ACrossSectionLineDrawnFromStationToStationOpensANewCrossSection()
+        {
+            using (var project = new MapProject("MapSection", "GALMETRA.DataManagement.CrossSectionViewer.dll"))
+            {
+                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
+                MapViewer viewer = MapProject.Viewers.Single();
+                viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
+                Map map = MapOf(viewer);
+                map.ZoomToMaxExtent();
+
+                // Clicks at the first two stations, a right click ends the line; the third
+                // station lies 1118 m off it, outside the 100 m buffer.
+                string stations = null;
+                project.Dialogs.Answer("NewCrossSectionLineForm", form =>
+                {
+                    stations = MapProject.Field<Label>(form, "labelStations").Text;
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                MapProject.Press(viewer, "buttonDrawCrossSection");
+                var mouseDown = typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                Action<int, MouseButtons> click = (i, button) =>
+                {
+                    Point at = map.ProjToPixel(new NetTopologySuite.Geometries.Coordinate(MapProject.Eastings[i], MapProject.Northings[i]));
+                    mouseDown.Invoke(map, new object[] { new MouseEventArgs(button, 1, at.X, at.Y, 0) });
+                    Application.DoEvents();
+                };
+                click(0, MouseButtons.Left);
+                click(1, MouseButtons.Left);
+                click(1, MouseButtons.Right);
+
+                Assert.Equal("2", stations);
+                Assert.Contains(ShellForm.Instance.MdiChildren, f => MapProject.All(f).Any(c => c.GetType().FullName == "GALMETRA.DataManagement.CrossSectionViewer.Views.CrossSectionViewer"));
+                Assert.DoesNotContain(project.Dialogs.Seen, s => s.Contains("Exception") || s.Contains("Error"));
             }
         }
 
@@ -400,6 +511,9 @@ namespace GALMETRA.Tests.MapManager
                     }));
                     return true;
                 };
+                // The station and sample field parameters the chemistry forms service makes.
+                GALMETRA.DataManagement.Chemistry.ChemistryServices.Parameter.CreateRequiredStationParameters(out _);
+                GALMETRA.DataManagement.Chemistry.ChemistryServices.Parameter.CreateRequiredSampleParameters(out _);
                 CoreServices.Projection.SetCoordinateSystem(26911, GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId);
                 ModuleProject.ToolbarButton("Map Viewer").PerformClick();
                 MapViewer viewer = MapProject.Viewers.Single();

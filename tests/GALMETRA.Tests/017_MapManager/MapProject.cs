@@ -32,14 +32,14 @@ namespace GALMETRA.Tests.MapManager
 
         public readonly ModuleProject Project;
 
-        public MapProject(string name)
+        public MapProject(string name, params string[] moreModules)
         {
             // The projection service reads CoordSettings.xml from the program's folder.
             string folder = Environment.CurrentDirectory;
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             try
             {
-                Project = new ModuleProject(name, "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.MapManager.dll");
+                Project = new ModuleProject(name, new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.MapManager.dll" }.Concat(moreModules).ToArray());
             }
             finally
             {
