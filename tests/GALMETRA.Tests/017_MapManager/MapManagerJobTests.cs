@@ -512,8 +512,8 @@ namespace GALMETRA.Tests.MapManager
                     return true;
                 };
                 // The station and sample field parameters the chemistry forms service makes.
-                GALMETRA.DataManagement.Chemistry.ChemistryServices.Parameter.CreateRequiredStationParameters(out _);
-                GALMETRA.DataManagement.Chemistry.ChemistryServices.Parameter.CreateRequiredSampleParameters(out _);
+                GALMETRA.DataManagement.Chemistry.Services.ChemistryServices.Parameter.CreateRequiredStationParameters(out _);
+                GALMETRA.DataManagement.Chemistry.Services.ChemistryServices.Parameter.CreateRequiredSampleParameters(out _);
                 CoreServices.Projection.SetCoordinateSystem(26911, GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId);
                 ModuleProject.ToolbarButton("Map Viewer").PerformClick();
                 MapViewer viewer = MapProject.Viewers.Single();
