@@ -166,6 +166,7 @@ namespace GALMETRA.V3D.Settings
                 case "/ZalnevexColormaps/General": table = new SettingPlumeColormapStyle(); break;
                 case "/Legend/General": table = new SettingsZalnevexLegend(); break;
                 case "/Bitmap": table = new SettingsBitmapStyle(); break;
+                case "/StandaloneLabel/General": table = new SettingsStandaloneLabel(); break;
 
             }
 

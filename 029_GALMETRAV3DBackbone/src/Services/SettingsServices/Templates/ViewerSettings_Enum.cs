@@ -244,12 +244,13 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates
         Viewer2D,
         [XmlEnum(Name = "3D")]
         Viewer3D,
-        // Members the callers use.
-        All3D,
-        SceneViewer,
-        SceneViewerControl,
-        View3D,
-        TimeView
+        // Members the callers use. The 3D view registers objects' settings as View3D and the
+        // objects look for their own name of it: one kind of view, one name in settings.
+        All3D = Viewer3D,
+        SceneViewer = Viewer3D,
+        SceneViewerControl = Viewer3D,
+        View3D = Viewer3D,
+        TimeView = 2
     }
 
     [Serializable]

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.SceneViewerModule;
+using GALMETRA.Tests.EventPlanning;
+using GALMETRA.Tests.QueryBuilder;
+using Xunit;
+
+namespace GALMETRA.Tests.SceneViewer
+{
+    /// <summary>
+    /// Scene objects of each kind read from their sources into a scene of the module loaded by
+    /// its DLL name, as the scene's Add button reads them.
+    /// </summary>
+    public class SceneObjectTests
+    {
+        private const string Dll = "GALMETRA.DataManagement.SceneViewerModule.dll";
+
+        /// <summary>
+        /// Opens a new scene in a new project, runs the test on it and closes it.
+        /// </summary>
+        private static void InNewScene(string name, Action<ModalScript, ModuleProject, Form, SceneViewerPresenter> test)
+        {
+            SceneViewerJobTests.WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new ModuleProject(name, Dll))
+                {
+                    project.Dialogs.Dispose();
+                    SceneViewerJobTests.WellProfileTables();
+                    SceneViewerJobTests.ViewerSettingsBesideHost();
+                    ModuleProject.ToolbarButton("3DView").PerformClick();
+                    Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
+                    var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                    try
+                    {
+                        test(script, project, tab, QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter"));
+                    }
+                    finally
+                    {
+                        tab.Close();
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// The files picked in the Add dialog, read into the scene; the problems the scene shows.
+        /// </summary>
+        private static string AddFiles(ModalScript script, Form tab, params string[] files)
+        {
+            script.On("AddSceneObjectForm", f =>
+            {
+                QueryBuilderJobTests.Field<ListBox>(f, "listBoxFiles").Items.AddRange(files);
+                ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                return true;
+            });
+            SceneViewerJobTests.Button(tab, "toolStripButtonAddFileToView").PerformClick();
+            var problems = QueryBuilderJobTests.FindControl<GALMETRA.Common.Controls.ProblemsPanel>(tab);
+            return string.Join(" | ", problems.Problems.Concat(script.Seen));
+        }
+
+        /// <summary>
+        /// The scene's extent as its 3D view computes it from the objects shown.
+        /// </summary>
+        private static double[] Extent(Form tab)
+        {
+            var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+            var min = viewer.GraphMin;
+            var max = viewer.GraphMax;
+            return new[] { min.X, max.X, min.Y, max.Y, min.Z, max.Z };
+        }
+
+        // The scene's time label gets its label table in the view's settings, where the renderer
+        // reads its text and colours.
+        [Fact]
+        public void ASceneHasItsTimeLabel()
+        {
+            InNewScene("SceneLabel", (script, project, tab, presenter) =>
+            {
+                var label = presenter.CurrentScene.TimeLabel;
+                label.Text = "1 May 2020";
+                var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                var style = GALMETRA.V3D.Backbone.Services.ServiceManager.Services.SettingsService.Store.GetObject(label.Id).GetExternalSettings(viewer.View3DId).Value.GetByPath("/Style");
+                var table = (GALMETRA.V3D.Backbone.PropertyTable)style["/Style/StandaloneLabel/General"];
+                Assert.Equal("1 May 2020", table[GALMETRA.V3D.Backbone.Utility.StringKey.Value]);
+            });
+        }
+
+        // A drawing's layers get their style tables in the scene's view settings; its lines are
+        // read with the layer's Z.
+        [Fact]
+        public void ADrawingIsReadIntoTheSceneWithItsLayers()
+        {
+            InNewScene("SceneDxf", (script, project, tab, presenter) =>
+            {
+                string dxf = Path.Combine(project.Folder, "roads.dxf");
+                File.WriteAllText(dxf, string.Join("\n", "0", "SECTION", "2", "ENTITIES",
+                    "0", "LINE", "8", "Roads", "10", "10", "20", "20", "30", "0", "11", "110", "21", "70", "31", "0",
+                    "0", "LINE", "8", "Creek", "10", "2", "20", "5", "30", "0", "11", "50", "21", "60", "31", "0",
+                    "0", "ENDSEC", "0", "EOF", ""));
+                string problems = AddFiles(script, tab, dxf);
+                var scene = presenter.CurrentScene;
+                Assert.True(scene.Dxfs.Count == 1, problems);
+                Assert.Equal(2, scene.Dxfs[0].LayersCount);
+                Assert.Equal(new[] { 2.0, 110, 5, 70, 0, 0 }, Extent(tab));
+                var layer = (GALMETRA.V3D.Backbone.PropertyTable)scene.Dxfs[0].VisualSettings["/Style/Layer/Roads"];
+                Assert.Equal("Roads", layer[GALMETRA.V3D.Backbone.Utility.StringKey.Name]);
+                scene.Dxfs[0].UseCustomColor = true;
+                Assert.True((bool)layer[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomColor]);
+            });
+        }
+    }
+}
