@@ -270,7 +270,7 @@ namespace GALMETRA.V3D.Graphics3D
             // Settings hold X and Y as whole percent; 25 becomes 0.25 of the viewport.
             this.XPosition = Convert.ToDouble((int)m_table[GALMETRA.V3D.Backbone.Utility.StringKey.X]) / 100.0;
             this.YPosition = Convert.ToDouble((int)m_table[GALMETRA.V3D.Backbone.Utility.StringKey.Y]) / 100.0;
-            this.Size = (int)m_table[GALMETRA.V3D.Backbone.Utility.StringKey.FontSize];
+            this.Size = Convert.ToInt32(m_table[GALMETRA.V3D.Backbone.Utility.StringKey.FontSize]);
             this.m_outlineThickness = (int)m_table[GALMETRA.V3D.Backbone.Utility.StringKey.OutlineThickness];
             this.m_color = (Color)m_table[GALMETRA.V3D.Backbone.Utility.StringKey.FontColor];
             this.m_background = (Color)m_table[GALMETRA.V3D.Backbone.Utility.StringKey.BackgroundColor];

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.SceneViewerModule;
+using GALMETRA.ShapeFiles;
 using GALMETRA.Tests.EventPlanning;
 using GALMETRA.Tests.QueryBuilder;
 using Xunit;
@@ -72,8 +73,52 @@ namespace GALMETRA.Tests.SceneViewer
             return new[] { min.X, max.X, min.Y, max.Y, min.Z, max.Z };
         }
 
+        /// <summary>
+        /// A shapefile of one shape of that type through its vertices, with a Name column.
+        /// </summary>
+        private static string WriteShapeFile(string folder, string name, ShapeLib.ShapeType type, double[] x, double[] y)
+        {
+            string shp = Path.Combine(folder, name + ".shp");
+            IntPtr file = ShapeLib.SHPCreate(shp, type);
+            for (int i = 0; i < (type == ShapeLib.ShapeType.Point ? x.Length : 1); i++)
+            {
+                IntPtr shape = type == ShapeLib.ShapeType.Point
+                    ? ShapeLib.SHPCreateSimpleObject(type, 1, new[] { x[i] }, new[] { y[i] }, null)
+                    : ShapeLib.SHPCreateSimpleObject(type, x.Length, x, y, null);
+                ShapeLib.SHPWriteObject(file, -1, shape);
+                ShapeLib.SHPDestroyObject(shape);
+            }
+            ShapeLib.SHPClose(file);
+            IntPtr table = ShapeLib.DBFCreate(Path.ChangeExtension(shp, ".dbf"));
+            ShapeLib.DBFAddField(table, "Name", ShapeLib.DBFFieldType.FTString, 20, 0);
+            for (int i = 0; i < (type == ShapeLib.ShapeType.Point ? x.Length : 1); i++)
+            {
+                ShapeLib.DBFWriteStringAttribute(table, i, 0, name + i);
+            }
+            ShapeLib.DBFClose(table);
+            return shp;
+        }
+
+        // Shapefiles of points, lines and polygons are each read by their own kind of scene
+        // object, with the extent of their vertices.
+        [Fact]
+        public void ShapefilesOfPointsLinesAndPolygonsAreReadIntoTheScene()
+        {
+            InNewScene("SceneShapes", (script, project, tab, presenter) =>
+            {
+                string wells = WriteShapeFile(project.Folder, "wells", ShapeLib.ShapeType.Point, new[] { 10.0, 40, 90 }, new[] { 20.0, 60, 30 });
+                string road = WriteShapeFile(project.Folder, "road", ShapeLib.ShapeType.PolyLine, new[] { 5.0, 50, 120 }, new[] { 10.0, 80, 40 });
+                string site = WriteShapeFile(project.Folder, "site", ShapeLib.ShapeType.Polygon, new[] { 20.0, 20, 60, 60, 20 }, new[] { 15.0, 50, 50, 15, 15 });
+                string problems = AddFiles(script, tab, wells, road, site);
+                var shapes = presenter.CurrentScene.ShapeFiles;
+                Assert.True(shapes.Count == 3, problems);
+                Assert.Equal(new[] { "PointShapeFileGeometry", "PolylineShapeFileGeometry", "PolygonShapeFileGeometry" }, shapes.Select(s => s.GetType().Name));
+                Assert.Equal(new[] { 5.0, 120, 10, 80 }, Extent(tab).Take(4));
+            });
+        }
+
         // The scene's time label gets its label table in the view's settings, where the renderer
-        // reads its text and colours.
+        // reads its text, size and colours, and is shown in the view.
         [Fact]
         public void ASceneHasItsTimeLabel()
         {
@@ -85,6 +130,7 @@ namespace GALMETRA.Tests.SceneViewer
                 var style = GALMETRA.V3D.Backbone.Services.ServiceManager.Services.SettingsService.Store.GetObject(label.Id).GetExternalSettings(viewer.View3DId).Value.GetByPath("/Style");
                 var table = (GALMETRA.V3D.Backbone.PropertyTable)style["/Style/StandaloneLabel/General"];
                 Assert.Equal("1 May 2020", table[GALMETRA.V3D.Backbone.Utility.StringKey.Value]);
+                Assert.Contains(label, QueryBuilderJobTests.Field<GALMETRA.V3D.Graphics3D.View3DControl>(viewer, "view3DControl").VisibleObjects);
             });
         }
 
