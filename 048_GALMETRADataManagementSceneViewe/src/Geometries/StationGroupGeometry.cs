@@ -160,11 +160,13 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             // name.
             m_lithologyFieldName = m_wellProfileSettings.LithologyDescription;
             var stations  = Services.BaseServices.Stations.GetGroupStations(m_stationGroup, true);
+            var invalidStations = new List<string>();
             foreach (var station in stations)
             {
                 if(!ValidateStation(station))
                 {
                     nInvalidStations++;
+                    invalidStations.Add(station.Name);
                     continue;
                 }
                 DataTable lithologyData = GetStationLithology(station.Id);
@@ -213,7 +215,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             }
             if (nInvalidStations > 0)
             {
-                this.Warnings.Add(string.Format(Properties.Resources.View3DInvalidStations, nInvalidStations));
+                // "Station{0} {1} contain{3} invalid data values ({2})": the stations, and the values
+                // a well head needs.
+                bool several = nInvalidStations > 1;
+                this.Warnings.Add(string.Format(Properties.Resources.View3DInvalidStations, several ? "s" : "", string.Join(", ", invalidStations), "X, Y, Elevation", several ? "" : "s"));
             }
         }
 

@@ -4,6 +4,10 @@ using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.SceneViewerModule;
 using GALMETRA.ShapeFiles;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Core.Data;
+using GALMETRA.DataManagement.Data;
 using GALMETRA.Tests.EventPlanning;
 using GALMETRA.Tests.QueryBuilder;
 using Xunit;
@@ -21,12 +25,12 @@ namespace GALMETRA.Tests.SceneViewer
         /// <summary>
         /// Opens a new scene in a new project, runs the test on it and closes it.
         /// </summary>
-        private static void InNewScene(string name, Action<ModalScript, ModuleProject, Form, SceneViewerPresenter> test)
+        private static void InNewScene(string name, Action<ModalScript, ModuleProject, Form, SceneViewerPresenter> test, params string[] catalog)
         {
             SceneViewerJobTests.WithSceneManager(() =>
             {
                 using (var script = new ModalScript())
-                using (var project = new ModuleProject(name, Dll))
+                using (var project = new ModuleProject(name, catalog.Concat(new[] { Dll }).ToArray()))
                 {
                     project.Dialogs.Dispose();
                     SceneViewerJobTests.WellProfileTables();
@@ -115,6 +119,67 @@ namespace GALMETRA.Tests.SceneViewer
                 Assert.Equal(new[] { "PointShapeFileGeometry", "PolylineShapeFileGeometry", "PolygonShapeFileGeometry" }, shapes.Select(s => s.GetType().Name));
                 Assert.Equal(new[] { 5.0, 120, 10, 80 }, Extent(tab).Take(4));
             });
+        }
+
+        // A station group picked in the Add dialog's project tree is read with each station's
+        // position and elevation and its lithology intervals down the well; the stations legend
+        // comes with it; stations without a position are left out and named.
+        [Fact]
+        public void AStationGroupIsReadWithItsLithology()
+        {
+            InNewScene("SceneStations", (script, project, tab, presenter) =>
+            {
+                var lithology = BaseServices.TemplateService.Template.GetTableByName("Lithology");
+                // The project's soil list gives each lithology its image.
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ViewList.Name }, "Soils"));
+                int soils = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.ViewList.Id))));
+                foreach (var soil in new[] { new { Name = "Sand", Color = System.Drawing.Color.Yellow }, new { Name = "Clay", Color = System.Drawing.Color.Brown } })
+                {
+                    using (var image = new System.Drawing.Bitmap(2, 2))
+                    using (var bytes = new MemoryStream())
+                    {
+                        image.SetPixel(0, 0, soil.Color);
+                        image.Save(bytes, System.Drawing.Imaging.ImageFormat.Png);
+                        CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ViewListItem.List_Id, KnownFields.ViewListItem.Value, KnownFields.ViewListItem.Image }, soils, soil.Name, bytes.ToArray()));
+                    }
+                }
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Update(new[] { KnownFields.Project.SoilListId }, new object[] { soils }).Where(Condition.Equal(KnownFields.Project.Id, CoreServices.Project.CurrentProject.Id)));
+                // Stations keep longitude and latitude; the scene shows them in the project's
+                // coordinate system (UTM 11N here).
+                int meters = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId;
+                CoreServices.Data.Projects.UpdateProjectLocations("Site", CoreServices.Projection.GetCoordinateSystem(26911), meters);
+                CoreServices.Projection.SetCoordinateSystem(26911, meters);
+                double[][] wells = { new[] { 500100.0, 4000200, 50 }, new[] { 500300.0, 4000250, 40 } };
+                for (int i = 0; i < wells.Length; i++)
+                {
+                    CoreServices.Projection.ConvertProjectCoordinateSystemToLatLong(wells[i][0], wells[i][1], out double lon, out double lat);
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                        new[] { KnownFields.Station.Name, KnownFields.Station.X, KnownFields.Station.Y, KnownFields.Station.Elevation },
+                        "BH-" + (i + 1), lon, lat, wells[i][2]));
+                    int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId },
+                        id, CoreServices.Project.CurrentProject.Id));
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["StationID"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 0.0, 5.0, "Sand"));
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["StationID"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 5.0, 12.0, "Clay"));
+                }
+                script.On("AddSceneObjectForm", f =>
+                {
+                    var tree = QueryBuilderJobTests.Field<Infragistics.Win.UltraWinTree.UltraTree>(f, "ultraTreeProjectObjects");
+                    var group = tree.Nodes[0].Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().First();
+                    group.Selected = true;
+                    SceneViewerJobTests.Button(f, "toolStripButtonAddProjectObject").PerformClick();
+                    ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                    return true;
+                });
+                SceneViewerJobTests.Button(tab, "toolStripButtonAddFileToView").PerformClick();
+                var problems = QueryBuilderJobTests.FindControl<GALMETRA.Common.Controls.ProblemsPanel>(tab);
+                var scene = presenter.CurrentScene;
+                Assert.True(scene.StationGroups.Count == 1, string.Join(" | ", problems.Problems.Concat(script.Seen)));
+                Assert.Equal(new[] { 500100.0, 500300, 4000200, 4000250, 28, 50 }, Extent(tab).Select(v => Math.Round(v)).ToArray());
+                Assert.NotNull(scene.GetLegend("Stations"));
+                // The project's stations of no position are named in a warning.
+                Assert.Contains("Stations MW-1, MW-2, MW-3 contain invalid data values (X, Y, Elevation).", problems.Problems);
+            }, "GALMETRA.DataManagement.DotSpatialProjection.dll");
         }
 
         // The scene's time label gets its label table in the view's settings, where the renderer

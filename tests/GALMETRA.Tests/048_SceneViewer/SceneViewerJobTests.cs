@@ -37,8 +37,8 @@ namespace GALMETRA.Tests.SceneViewer
                 table.SetPrimaryKey(id);
                 Field stationId = table.AddNewField("StationID", DataType.Integer);
                 table.AddForeignKey(stationId, station, station.GetFieldByName("ID"));
-                table.AddNewField("From", DataType.Double);
-                table.AddNewField("To", DataType.Double);
+                table.AddNewField("from_", DataType.Double);
+                table.AddNewField("to_", DataType.Double);
                 table.AddNewField(field, DataType.String).Size = 50;
                 foreach (string number in numbers)
                 {
