@@ -121,6 +121,22 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
+        // A text grid other than Surfer's (.txt, .asc: the ESRI ASCII reader) is read as a surface
+        // with the extent of its cells' corners and its value range.
+        [Fact]
+        public void AnEsriTextGridIsReadAsASurface()
+        {
+            InNewScene("SceneEsri", (script, project, tab, presenter) =>
+            {
+                string txt = Path.Combine(project.Folder, "bedrock.txt");
+                File.WriteAllText(txt, "ncols 3\nnrows 2\nxllcorner 100\nyllcorner 200\ncellsize 10\nNODATA_value -1\n7 8 9\n4 5 6\n");
+                string problems = AddFiles(script, tab, txt);
+                var surfaces = presenter.CurrentScene.Surfaces;
+                Assert.True(surfaces.Count == 1, problems);
+                Assert.Equal(new[] { 100.0, 120, 200, 210, 4, 9 }, new[] { surfaces[0].GetMinX(), surfaces[0].GetMaxX(), surfaces[0].GetMinY(), surfaces[0].GetMaxY(), surfaces[0].GetMinZ(), surfaces[0].GetMaxZ() });
+            });
+        }
+
         // A station group picked in the Add dialog's project tree is read with each station's
         // position and elevation and its lithology intervals down the well; the stations legend
         // comes with it; stations without a position are left out and named.
@@ -180,6 +196,52 @@ namespace GALMETRA.Tests.SceneViewer
                 // The project's stations of no position are named in a warning.
                 Assert.Contains("Stations MW-1, MW-2, MW-3 contain invalid data values (X, Y, Elevation).", problems.Problems);
             }, "GALMETRA.DataManagement.DotSpatialProjection.dll");
+        }
+
+        // Job 1's legacy scenes: a 3D view of an older version (v3d/<name>.3xs, its drawing and its
+        // grid in the project's Surface folder) is made a scene when the project opens; the old
+        // folder is kept under Scene/v3d, and the scene opens from the tree with its objects.
+        [Fact]
+        public void ALegacyViewIsMadeASceneWhenTheProjectOpens()
+        {
+            SceneViewerJobTests.WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new ModuleProject("SceneLegacy", Dll))
+                {
+                    project.Dialogs.Dispose();
+                    SceneViewerJobTests.WellProfileTables();
+                    SceneViewerJobTests.ViewerSettingsBesideHost();
+                    string v3d = Directory.CreateDirectory(Path.Combine(project.Folder, "v3d")).FullName;
+                    string dxf = Path.Combine(project.Folder, "roads.dxf");
+                    File.WriteAllText(dxf, string.Join("\n", "0", "SECTION", "2", "ENTITIES",
+                        "0", "LINE", "8", "Roads", "10", "10", "20", "20", "30", "0", "11", "110", "21", "70", "31", "0", "0", "ENDSEC", "0", "EOF", ""));
+                    Directory.CreateDirectory(Path.Combine(project.Folder, "Surface"));
+                    File.WriteAllText(Path.Combine(project.Folder, "Surface", "top.grd"), "DSAA\n3 2\n0 100\n0 50\n5 30\n5 10 20\n10 20 30\n");
+                    File.WriteAllText(Path.Combine(v3d, "Site.3xs"), "<VBH_DATA Name=\"Site\"><Maps><Map Type=\"dxf\" Name=\"" + dxf + "\" /></Maps>" +
+                        "<Surfaces><Surface Type=\"grd\" Name=\"C:\\Old project\\Surface\\top.grd\" /></Surfaces></VBH_DATA>");
+                    File.WriteAllText(Path.Combine(v3d, "Site.txt"), "notes");
+
+                    CoreServices.Project.CloseProject();
+                    CoreServices.Project.OpenProjectFile(project.ProjectFile);
+
+                    string scenes = Path.Combine(project.Folder, "Scene");
+                    Assert.True(File.Exists(Path.Combine(scenes, "Site.3scene")), string.Join(" | ", script.Seen));
+                    Assert.True(File.Exists(Path.Combine(scenes, "Site.txt")));
+                    Assert.True(File.Exists(Path.Combine(scenes, "v3d", "Site.3xs")));
+                    Assert.False(Directory.Exists(v3d));
+                    Assert.Equal(new[] { "Site" }, QueryBuilderJobTests.TreeItems("Scene"));
+
+                    GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Scene", "Site", "Open");
+                    Form tab = SceneViewerJobTests.SceneTab("Site");
+                    var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                    var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                    Assert.Single(scene.Dxfs);
+                    Assert.Single(scene.Surfaces);
+                    Assert.Equal(30, scene.Surfaces[0].GetMaxZ());
+                    tab.Close();
+                }
+            });
         }
 
         // The scene's time label gets its label table in the view's settings, where the renderer
