@@ -244,7 +244,7 @@ namespace Objects
 
 		public string GetSchema()
         {
-            string schema = "<Geometry xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" Name=\"Surface\" xmlns=\"http://www.velroren.com/welnenex/aquamod/geometry\">" +
+            string schema = "<Geometry xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" Name=\"Surface\" xmlns=\"http://schemas.example/aquamod/geometry\">" +
                             "   <Element Name=\"Surface\" Type=\"Surface\" Kind=\"quad\" xmlns=\"\">" +
                             "    <Sub Type=\"facets\" Key=\"SrfFacets\" />" +
                             "    <Sub Type=\"normals\" Key=\"SrfNormals\" />" +
