@@ -9,6 +9,7 @@ using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.Tests.EventPlanning;
+using GALMETRA.Tests.OnlineSharing;
 using GALMETRA.Tests.QueryBuilder;
 using Xunit;
 
@@ -175,8 +176,8 @@ namespace GALMETRA.Tests.SceneViewer
                     int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
                     CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId },
                         id, CoreServices.Project.CurrentProject.Id));
-                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["StationID"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 0.0, 5.0, "Sand"));
-                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["StationID"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 5.0, 12.0, "Clay"));
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["Station"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 0.0, 5.0, "Sand"));
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["Station"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 5.0, 12.0, "Clay"));
                 }
                 script.On("AddSceneObjectForm", f =>
                 {
@@ -240,6 +241,57 @@ namespace GALMETRA.Tests.SceneViewer
                     Assert.Single(scene.Surfaces);
                     Assert.Equal(30, scene.Surfaces[0].GetMaxZ());
                     tab.Close();
+                }
+            });
+        }
+
+        // A cross section saved by the cross-section viewer, picked in the Add dialog's project
+        // tree, is read with its line and the fence panels of its interpretation.
+        [Fact]
+        public void ACrossSectionIsReadWithItsFencePanels()
+        {
+            SceneViewerJobTests.WithSceneManager(() =>
+            {
+                using (var project = new GALMETRA.Tests.CrossSectionViewer.CrossSectionProject("SceneSection", Dll))
+                using (var script = new ModalScript())
+                {
+                    project.Dialogs.Dispose();
+                    SceneViewerJobTests.WellProfileTables("soil_type");
+                    SceneViewerJobTests.ViewerSettingsBesideHost();
+                    var line = new System.Collections.Generic.List<GALMETRA.DataManagement.Core.Geometry.Point2D> { new GALMETRA.DataManagement.Core.Geometry.Point2D(950, 1000), new GALMETRA.DataManagement.Core.Geometry.Point2D(1250, 1000) };
+                    ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(line, project.Stations, null);
+                    var sectionViewer = GALMETRA.Tests.CrossSectionViewer.CrossSectionProject.Viewers.Single();
+                    script.Press(DialogResult.Yes);
+                    GALMETRA.Tests.CrossSectionViewer.CrossSectionProject.Press(sectionViewer, "toolStripButtonGenerate");
+                    OnlineSharingJobTests.Type(script, "A-A'");
+                    GALMETRA.Tests.CrossSectionViewer.CrossSectionProject.Press(sectionViewer, "toolStripButtonSave");
+                    sectionViewer.ParentForm.Close();
+                    Application.DoEvents();
+                    Assert.Single(ModuleServices.CrossSections.GetCrossSections());
+
+                    ModuleProject.ToolbarButton("3DView").PerformClick();
+                    Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
+                    try
+                    {
+                        var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                        var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                        script.On("AddSceneObjectForm", f =>
+                        {
+                            var tree = QueryBuilderJobTests.Field<Infragistics.Win.UltraWinTree.UltraTree>(f, "ultraTreeProjectObjects");
+                            tree.Nodes[1].Nodes[0].Selected = true;
+                            SceneViewerJobTests.Button(f, "toolStripButtonAddProjectObject").PerformClick();
+                            ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                            return true;
+                        });
+                        SceneViewerJobTests.Button(tab, "toolStripButtonAddFileToView").PerformClick();
+                        var problems = QueryBuilderJobTests.FindControl<GALMETRA.Common.Controls.ProblemsPanel>(tab);
+                        Assert.True(scene.CrossSections.Count == 1, string.Join(" | ", problems.Problems.Concat(script.Seen)));
+                        Assert.Equal(new[] { 950.0, 1250, 1000, 1000, 88, 104 }, Extent(tab).Select(v => Math.Round(v)).ToArray());
+                    }
+                    finally
+                    {
+                        tab.Close();
+                    }
                 }
             });
         }

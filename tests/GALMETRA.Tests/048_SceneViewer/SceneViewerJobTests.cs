@@ -22,20 +22,24 @@ namespace GALMETRA.Tests.SceneViewer
         /// The interval tables of well profiles (lithology, hydrogeology, drilling, casing,
         /// filling, screen, water level) added to the open project's template as the template
         /// manager adds a table, and chosen in the project's well profile settings: scenes open
-        /// only in a project that has them.
+        /// only in a project that has them. A lithology table the project has already is kept.
         /// </summary>
-        internal static void WellProfileTables()
+        internal static void WellProfileTables(string lithologyDescription = "Description")
         {
             var template = BaseServices.TemplateService.Template;
             Table station = template.GetTableByName("station");
             Category category = template.Categories.First();
             Action<string, string, string[]> add = (name, field, numbers) =>
             {
+                if (template.GetTableByName(name) != null)
+                {
+                    return;
+                }
                 Table table = template.AddNewTable(name, name, category);
                 Field id = table.AddNewField("ID", DataType.Integer);
                 id.Identity = true;
                 table.SetPrimaryKey(id);
-                Field stationId = table.AddNewField("StationID", DataType.Integer);
+                Field stationId = table.AddNewField("Station", DataType.Integer);
                 table.AddForeignKey(stationId, station, station.GetFieldByName("ID"));
                 table.AddNewField("from_", DataType.Double);
                 table.AddNewField("to_", DataType.Double);
@@ -55,7 +59,7 @@ namespace GALMETRA.Tests.SceneViewer
             add("WaterLevel", "Type", new[] { "Depth" });
             ModuleServices.WellProfiles.SaveWellProfileSettings(new WellProfileSettings
             {
-                LithologyTable = "Lithology", LithologyDescription = "Description",
+                LithologyTable = "Lithology", LithologyDescription = lithologyDescription,
                 HydrogeologyTable = "Hydrogeology", HydrogeologyDescription = "Description",
                 DrillingTable = "Drilling", DrillingMethod = "Method", DrillingAzimuth = "Azimuth", DrillingInclination = "Inclination",
                 CasingTable = "Casing", CasingMaterial = "Material", FillingTable = "Filling", FillingMaterial = "Material",
