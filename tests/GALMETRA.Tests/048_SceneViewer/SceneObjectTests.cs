@@ -62,6 +62,28 @@ namespace GALMETRA.Tests.SceneViewer
                 ModalScript.Find<Button>(f, "buttonOK").PerformClick();
                 return true;
             });
+            return Add(script, tab);
+        }
+
+        /// <summary>
+        /// The first project item of a category of the Add dialog's tree (0 station groups, 1
+        /// cross sections) moved to the scene list and read into the scene; the problems shown.
+        /// </summary>
+        private static string AddProjectItem(ModalScript script, Form tab, int category)
+        {
+            script.On("AddSceneObjectForm", f =>
+            {
+                var tree = QueryBuilderJobTests.Field<Infragistics.Win.UltraWinTree.UltraTree>(f, "ultraTreeProjectObjects");
+                tree.Nodes[category].Nodes[0].Selected = true;
+                SceneViewerJobTests.Button(f, "toolStripButtonAddProjectObject").PerformClick();
+                ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                return true;
+            });
+            return Add(script, tab);
+        }
+
+        private static string Add(ModalScript script, Form tab)
+        {
             SceneViewerJobTests.Button(tab, "toolStripButtonAddFileToView").PerformClick();
             var problems = QueryBuilderJobTests.FindControl<GALMETRA.Common.Controls.ProblemsPanel>(tab);
             return string.Join(" | ", problems.Problems.Concat(script.Seen));
@@ -179,23 +201,13 @@ namespace GALMETRA.Tests.SceneViewer
                     CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["Station"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 0.0, 5.0, "Sand"));
                     CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["Station"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 5.0, 12.0, "Clay"));
                 }
-                script.On("AddSceneObjectForm", f =>
-                {
-                    var tree = QueryBuilderJobTests.Field<Infragistics.Win.UltraWinTree.UltraTree>(f, "ultraTreeProjectObjects");
-                    var group = tree.Nodes[0].Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().First();
-                    group.Selected = true;
-                    SceneViewerJobTests.Button(f, "toolStripButtonAddProjectObject").PerformClick();
-                    ModalScript.Find<Button>(f, "buttonOK").PerformClick();
-                    return true;
-                });
-                SceneViewerJobTests.Button(tab, "toolStripButtonAddFileToView").PerformClick();
-                var problems = QueryBuilderJobTests.FindControl<GALMETRA.Common.Controls.ProblemsPanel>(tab);
+                string problems = AddProjectItem(script, tab, 0);
                 var scene = presenter.CurrentScene;
-                Assert.True(scene.StationGroups.Count == 1, string.Join(" | ", problems.Problems.Concat(script.Seen)));
+                Assert.True(scene.StationGroups.Count == 1, problems);
                 Assert.Equal(new[] { 500100.0, 500300, 4000200, 4000250, 28, 50 }, Extent(tab).Select(v => Math.Round(v)).ToArray());
                 Assert.NotNull(scene.GetLegend("Stations"));
                 // The project's stations of no position are named in a warning.
-                Assert.Contains("Stations MW-1, MW-2, MW-3 contain invalid data values (X, Y, Elevation).", problems.Problems);
+                Assert.Contains("Stations MW-1, MW-2, MW-3 contain invalid data values (X, Y, Elevation).", problems);
             }, "GALMETRA.DataManagement.DotSpatialProjection.dll");
         }
 
@@ -275,17 +287,8 @@ namespace GALMETRA.Tests.SceneViewer
                     {
                         var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
                         var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
-                        script.On("AddSceneObjectForm", f =>
-                        {
-                            var tree = QueryBuilderJobTests.Field<Infragistics.Win.UltraWinTree.UltraTree>(f, "ultraTreeProjectObjects");
-                            tree.Nodes[1].Nodes[0].Selected = true;
-                            SceneViewerJobTests.Button(f, "toolStripButtonAddProjectObject").PerformClick();
-                            ModalScript.Find<Button>(f, "buttonOK").PerformClick();
-                            return true;
-                        });
-                        SceneViewerJobTests.Button(tab, "toolStripButtonAddFileToView").PerformClick();
-                        var problems = QueryBuilderJobTests.FindControl<GALMETRA.Common.Controls.ProblemsPanel>(tab);
-                        Assert.True(scene.CrossSections.Count == 1, string.Join(" | ", problems.Problems.Concat(script.Seen)));
+                        string problems = AddProjectItem(script, tab, 1);
+                        Assert.True(scene.CrossSections.Count == 1, problems);
                         Assert.Equal(new[] { 950.0, 1250, 1000, 1000, 88, 104 }, Extent(tab).Select(v => Math.Round(v)).ToArray());
                     }
                     finally
