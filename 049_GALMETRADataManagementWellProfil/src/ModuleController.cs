@@ -18,6 +18,7 @@ namespace GALMETRA.DataManagement.WellProfileModule
 
         private ToolStripButton m_wellProfileToolStripButton;
         private ToolStripMenuItem m_wellProfileMenuItem;
+        private ToolStripMenuItem m_intervalValidatorMenuItem;
 
         public void Load()
         {
@@ -40,6 +41,11 @@ namespace GALMETRA.DataManagement.WellProfileModule
             };
             m_wellProfileMenuItem.Click += OpenWellProfile;
             CoreServices.Shell.AddModuleMenuItem(m_wellProfileMenuItem);
+
+            // The interval validator (its own module for the usage log) checks the interval tables.
+            m_intervalValidatorMenuItem = new ToolStripMenuItem("&Interval Validator") { Enabled = false };
+            m_intervalValidatorMenuItem.Click += OpenIntervalValidator;
+            CoreServices.Shell.AddModuleMenuItem(m_intervalValidatorMenuItem);
             CoreServices.Project.RegisterProjectSettings(this);
         }
 
@@ -54,11 +60,13 @@ namespace GALMETRA.DataManagement.WellProfileModule
         protected override void OnProjectOpened()
         {
             m_wellProfileMenuItem.Enabled = true;
+            m_intervalValidatorMenuItem.Enabled = true;
         }
 
         protected override void OnProjectClosed()
         {
             m_wellProfileMenuItem.Enabled = false;
+            m_intervalValidatorMenuItem.Enabled = false;
         }
 
         private void OpenWellProfile(object sender, EventArgs e)
@@ -71,6 +79,23 @@ namespace GALMETRA.DataManagement.WellProfileModule
                 }
                 WellProfile view = DependentModuleLoaderService.RootWorkItem.SmartParts.AddNew<WellProfile>();
                 CoreServices.Shell.CreateModuleForm(view, FormName, "Well Profile", true, AnonymousUsageAPI.Module.WellProfileModule);
+            }
+            catch (Exception ex)
+            {
+                Messaging.LogAndShowErrorMessage(ex);
+            }
+        }
+
+        private void OpenIntervalValidator(object sender, EventArgs e)
+        {
+            try
+            {
+                if (!CoreServices.Project.ProjectIsOpened)
+                {
+                    return;
+                }
+                Views.IntervalValidator view = DependentModuleLoaderService.RootWorkItem.SmartParts.AddNew<Views.IntervalValidator>();
+                CoreServices.Shell.CreateModuleForm(view, "IntervalValidatorView", "Interval Validator", true, AnonymousUsageAPI.Module.IntervalValidator);
             }
             catch (Exception ex)
             {

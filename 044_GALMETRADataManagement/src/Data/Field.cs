@@ -843,7 +843,7 @@ namespace GALMETRA.DataManagement.Data
         }
 
         /// <summary>
-        /// Format letters are substituted in turn: T becomes the bracketed table name, t the bare
+        /// Format letters are substituted in one pass (letters of the names put in are kept): T becomes the bracketed table name, t the bare
         /// table name, F the bracketed field name and f the bare field name. Example with table
         /// Orders and field Id: "T.F" gives "[Orders].[Id]". A non-blank format needs Table set.
         /// </summary>
@@ -852,11 +852,10 @@ namespace GALMETRA.DataManagement.Data
             if (string.IsNullOrWhiteSpace(format))
                 return ToString();
             else
-                return format
-                    .Replace("T", "[" + this.Table.Name + "]")
-                    .Replace("t", this.Table.Name ?? "")
-                    .Replace("F", "[" + this.Name + "]")
-                    .Replace("f", this.Name);
+                return System.Text.RegularExpressions.Regex.Replace(format, "[TtFf]", m =>
+                    m.Value == "T" ? "[" + this.Table.Name + "]" :
+                    m.Value == "t" ? this.Table.Name ?? "" :
+                    m.Value == "F" ? "[" + this.Name + "]" : this.Name);
         }
 
         /// <summary>

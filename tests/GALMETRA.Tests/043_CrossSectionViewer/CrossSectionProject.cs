@@ -78,8 +78,9 @@ namespace GALMETRA.Tests.CrossSectionViewer
             lithology.SetPrimaryKey(id);
             Field stationId = lithology.AddNewField("Station", DataType.Integer);
             lithology.AddForeignKey(stationId, station, station.GetFieldByName("ID"));
-            lithology.AddNewField("from_", DataType.Double);
-            lithology.AddNewField("to_", DataType.Double);
+            // Depths in metres (the profiles' interval columns need a unit).
+            lithology.AddNewField("from_", DataType.Double).UnitId = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId;
+            lithology.AddNewField("to_", DataType.Double).UnitId = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId;
             lithology.AddNewField("soil_type", DataType.String).Size = 50;
             BaseServices.TemplateService.AddTable(lithology);
             foreach (int stationKey in Project.StationIds)

@@ -11,6 +11,10 @@ using GALMETRA.Tests.CrossSectionViewer;
 using GALMETRA.Tests.MapManager;
 using GALMETRA.Tests.QueryBuilder;
 using WellProfileView = GALMETRA.DataManagement.WellProfileModule.Views.WellProfile.WellProfile;
+using GALMETRA.DataManagement.Core.Controls.UserControls;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.WellProfileModule.Views;
+using BHLPPanelView = GALMETRA.DataManagement.WellProfileModule.Views.WellProfile.BHLPPanel;
 using Xunit;
 
 namespace GALMETRA.Tests.WellProfile
@@ -128,6 +132,70 @@ namespace GALMETRA.Tests.WellProfile
                 var sent = data.Stations.Single(s => s.Station.Name == "MW-2");
                 Assert.True(sent.ShowWellProfile);
                 Assert.Equal("Log A", sent.WellProfileTemplate.Name);
+            }
+        }
+
+        [Fact]
+        public void TheIntervalValidatorMarksAGapAndSavesItsCorrection()
+        {
+            using (var project = new CrossSectionProject("IntervalValidator", Module))
+            {
+                // A gap at the first station: clay starts at 5 m under sand ending at 4 m.
+                Table lithology = BaseServices.TemplateService.Template.GetTableByName("Lithology");
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Update(new[] { lithology["from_"] }, new object[] { 5.0 })
+                    .Where(Condition.Equal(lithology["Station"], project.Project.StationIds[0]), Condition.Equal(lithology["soil_type"], "Clay")));
+                BaseServices.Stations.SetActiveStation(project.Project.StationIds[0]);
+
+                // The module menu opens the validator on the settings' lithology table and the
+                // active station; its interval column marks the gap in its legend.
+                GALMETRA.Tests.OnlineSharing.OnlineSharingJobTests.MenuItem("Interval Validator").PerformClick();
+                var view = ShellForm.Instance.MdiChildren.Select(f => MapProject.Find<IntervalValidator>(f)).Single(v => v != null);
+                Func<IEnumerable<string>> legend = () =>
+                {
+                    var panel = MapProject.Field<BHLPPanelView>(view, "bhlpPanel");
+                    using (var image = new System.Drawing.Bitmap(panel.Width, panel.Height))
+                        panel.DrawToBitmap(image, new System.Drawing.Rectangle(0, 0, panel.Width, panel.Height));
+                    return MapProject.Field<Dictionary<string, System.Drawing.Brush>>(MapProject.Field<IntervalColumn>(view, "m_column"), "m_legendItems").Keys;
+                };
+                Assert.Contains("Gap", legend());
+
+                // Corrected in the grid and saved: the table holds it and the gap is gone.
+                var grid = MapProject.Field<DataGridView>(view, "dataGridViewIntervals");
+                grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["soil_type"].Value == "Clay").Cells["from_"].Value = 4.0;
+                MapProject.Field<ToolStripItem>(view, "toolStripButtonSave").PerformClick();
+                var saved = CoreServices.QueryExecuter.ExecuteDataTable(Query.SelectAllFrom(lithology)
+                    .Where(Condition.Equal(lithology["Station"], project.Project.StationIds[0]), Condition.Equal(lithology["soil_type"], "Clay")));
+                Assert.Equal(4.0, Convert.ToDouble(saved.Rows[0]["from_"]));
+                Assert.DoesNotContain("Gap", legend());
+            }
+        }
+
+        [Fact]
+        public void TheSettingsPageShowsTheSavedTablesAndStoresTheChosenOnes()
+        {
+            using (var project = new CrossSectionProject("WellProfileSettings", Module))
+            {
+                project.Dialogs.Answer("ProjectSettings", form =>
+                {
+                    var pages = MapProject.Field<Dictionary<SettingsControl, int>>(form, "m_settingsControls").Keys;
+                    var boxes = MapProject.Field<Dictionary<string, ComboBox>>(pages.OfType<WellProfileSettingsView>().Single(), "m_boxes");
+                    Application.DoEvents();
+                    // The lithology table is offered (an interval table with a text field) and shown
+                    // with its saved description; the water level table is not offered.
+                    Assert.Contains("Lithology", boxes["LithologyTable"].Items.Cast<string>());
+                    Assert.Empty(boxes["WaterLevelTable"].Items);
+                    Assert.Equal("Lithology", boxes["LithologyTable"].Text);
+                    Assert.Equal("soil_type", boxes["LithologyDescription"].Text);
+                    boxes["HydrogeologyTable"].Text = "Lithology";
+                    Assert.Contains("soil_type", boxes["HydrogeologyDescription"].Items.Cast<string>());
+                    boxes["HydrogeologyDescription"].Text = "soil_type";
+                    MapProject.Field<Button>(form, "buttonOK").PerformClick();
+                });
+                CoreServices.Project.ShowSettings("WellProfileSettings");
+                var settings = WellProfileService.Instance.GetWellProfileSettings();
+                Assert.Equal("Lithology", settings.HydrogeologyTable);
+                Assert.Equal("soil_type", settings.HydrogeologyDescription);
+                Assert.Equal("soil_type", settings.LithologyDescription);
             }
         }
     }
