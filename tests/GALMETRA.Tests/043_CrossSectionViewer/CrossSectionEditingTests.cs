@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.Core.CrossSections;
+using GALMETRA.DataManagement.Core.Geometry;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.CrossSectionViewer.Views;
+using GALMETRA.Tests.MapManager;
+using Xunit;
+
+namespace GALMETRA.Tests.CrossSectionViewer
+{
+    /// <summary>
+    /// The viewer's interpretation editing: its tools driven by the mouse on the drawing, the
+    /// interpretation dialog's texture sources and a polygon's fill chosen in its editor.
+    /// </summary>
+    public class CrossSectionEditingTests
+    {
+        private static readonly List<Point2D> Line = new List<Point2D> { new Point2D(950, 1000), new Point2D(1250, 1000) };
+
+        private static void Mouse(Control control, string method, Point p)
+        {
+            control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null)
+                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
+        }
+
+        private static void Hover(Control panel, Point p)
+        {
+            Mouse(panel, "OnMouseMove", p);
+        }
+
+        private static void Click(Control panel, Point p)
+        {
+            Mouse(panel, "OnMouseMove", p);
+            Mouse(panel, "OnMouseClick", p);
+        }
+
+        private static Point Screen(CrossSectionPanel panel, float x, float y) => panel.DomainToScreen(x, y);
+
+        private static IPolygon PolygonAt(IInterpretation interpretation, float x, float y) => ((GraphInterpretation)interpretation).GetPolygonAt(x, y);
+
+        [Fact]
+        public void TheToolsInsertMoveSplitAndMergeAndTheDialogsTexturesFillAPolygon()
+        {
+            using (var project = new CrossSectionProject("XSectionEditing"))
+            {
+                ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
+                var viewer = CrossSectionProject.Viewers.Single();
+                var data = MapProject.Field<CrossSectionViewData>(viewer, "m_data");
+                var panel = MapProject.Field<CrossSectionPanel>(viewer, "crossSectionPanel");
+                project.Dialogs.Press(DialogResult.Yes);
+                CrossSectionProject.Press(viewer, "toolStripButtonGenerate");
+                IInterpretation interpretation = data.ActiveInterpretation;
+                int nodes = interpretation.Nodes.Count(), polygons = interpretation.Polygons.Count();
+
+                // A node inserted on the top edge of the sand between MW-1 (50 m) and MW-2 (150 m).
+                CrossSectionProject.Press(viewer, "buttonInsertNode");
+                Click(panel, Screen(panel, 100, 102));
+                Assert.Equal(nodes + 1, interpretation.Nodes.Count());
+                INode inserted = interpretation.Nodes.Single(n => Math.Abs(n.X - 100) < 2 && Math.Abs(n.Y - 102) < 0.5);
+
+                // Picked and dragged up.
+                CrossSectionProject.Press(viewer, "buttonPickMode");
+                Point from = Screen(panel, inserted.X, inserted.Y);
+                Hover(panel, from);
+                Mouse(panel, "OnMouseDown", from);
+                Hover(panel, new Point(from.X, from.Y - 15));
+                Mouse(panel, "OnMouseUp", new Point(from.X, from.Y - 15));
+                Assert.True(inserted.Y > 102.3);
+
+                // An edge across the clay left of MW-1 splits it in two.
+                CrossSectionProject.Press(viewer, "buttonAddEdge");
+                Click(panel, Screen(panel, 0, 90));
+                Click(panel, Screen(panel, 50, 96));
+                Assert.Equal(polygons + 1, interpretation.Polygons.Count());
+
+                // The two sand polygons either side of MW-2 merge into one.
+                CrossSectionProject.Press(viewer, "buttonMergePolygons");
+                IPolygon left = PolygonAt(interpretation, 100, 100), right = PolygonAt(interpretation, 200, 99);
+                Assert.NotSame(left, right);
+                Click(panel, Screen(panel, 100, 100));
+                Click(panel, Screen(panel, 200, 99));
+                Assert.Equal(polygons, interpretation.Polygons.Count());
+                Assert.Same(PolygonAt(interpretation, 100, 100), PolygonAt(interpretation, 200, 99));
+
+                // A new interpretation: the dialog offers the project's lithology list, a soil list
+                // and custom textures; a custom one of sand and gravel is made.
+                project.Dialogs.Answer("InterpretationForm", form =>
+                {
+                    var type = MapProject.Field<ToolStripComboBox>(form, "comboBoxType");
+                    Func<string[]> textures = () => ((InterpretationForm)form).GetTextures().Select(t => t.Name).OrderBy(n => n).ToArray();
+                    Assert.Equal(new[] { "Clay", "Sand" }, textures());
+                    // A soil list: the first (the default one) until the site's is chosen.
+                    type.SelectedIndex = 1;
+                    Assert.Contains("CL", textures());
+                    MapProject.Field<ToolStripComboBox>(form, "comboBoxSoilList").SelectedItem = "Site soils";
+                    Assert.Equal(new[] { "Clay", "Sand" }, textures());
+                    type.SelectedIndex = 3;
+                    Assert.Empty(textures());
+                    foreach (var texture in new[] { Tuple.Create("Sand", Color.Khaki), Tuple.Create("Gravel", Color.SeaGreen) })
+                    {
+                        MapProject.Field<ToolStripButton>(form, "buttonAddTexture").PerformClick();
+                        var rows = MapProject.Field<System.Data.DataTable>(form, "m_textureTable").Rows;
+                        rows[rows.Count - 1]["Value"] = texture.Item1;
+                        using (var image = new Texture(0, texture.Item2).Bitmap)
+                            rows[rows.Count - 1]["Image"] = ((InterpretationForm)form).ToByteArray(image);
+                    }
+                    MapProject.Field<ToolStripTextBox>(form, "textBoxName").Text = "Gravel lens";
+                    MapProject.Field<Button>(form, "buttonOK").PerformClick();
+                });
+                CrossSectionProject.Press(viewer, "buttonNewInterpretation");
+                IInterpretation custom = data.ActiveInterpretation;
+                Assert.Equal("Gravel lens", custom.Name);
+                Assert.Null(custom.ListId);
+
+                // Interpreted from the columns, then the polygon picked under MW-2's sand is filled
+                // with gravel in its editor.
+                project.Dialogs.Press(DialogResult.Yes);
+                CrossSectionProject.Press(viewer, "toolStripButtonGenerate");
+                CrossSectionProject.Press(viewer, "buttonPickMode");
+                Click(panel, Screen(panel, 100, 100));
+                var polygonEditor = MapProject.Field<PolygonEditor>(viewer, "m_polygonEditor");
+                Assert.True(polygonEditor.Visible);
+                var fill = MapProject.Field<ComboBox>(polygonEditor, "comboBoxTexture");
+                fill.SelectedItem = fill.Items.Cast<ITexture>().Single(t => t.Name == "Gravel");
+                Assert.Equal("Gravel", PolygonAt(custom, 100, 100).Texture.Name);
+                panel.DrawToBitmapFile(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "XSectionEditing.png"));
+            }
+        }
+    }
+}
+
