@@ -36,11 +36,17 @@ namespace GALMETRA.Tests.PlumeGenerator
 
         /// <summary>
         /// Four wells at the corners of a 100 m square, screened at elevations 10 and 20, with a
-        /// nitrate value at each, and a saved query of their X, Y, elevation and value.
+        /// nitrate value at each, and a saved query of their X, Y, elevation and value; with a second
+        /// date, each well is sampled again then (ten times the value), the query shows the date and
+        /// the project's first samples (of stations without coordinates, other dates) are removed.
         /// </summary>
-        private static void WellsAndQuery(ModuleProject project)
+        internal static void WellsAndQuery(ModuleProject project, DateTime? second = null)
         {
             Table samples = project.Samples;
+            if (second != null)
+            {
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.DeleteFrom(samples));
+            }
             double[][] wells = { new[] { 10.0, 10, 10, 1 }, new[] { 110.0, 10, 10, 2 }, new[] { 10.0, 110, 20, 3 }, new[] { 110.0, 110, 20, 4 } };
             for (int i = 0; i < wells.Length; i++)
             {
@@ -53,6 +59,12 @@ namespace GALMETRA.Tests.PlumeGenerator
                 CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
                     new[] { samples["StationID"], samples["SampleDate"], samples["Parameter"], samples["Value"] },
                     id, new DateTime(2021, 5, 1), "Nitrate", wells[i][3]));
+                if (second != null)
+                {
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                        new[] { samples["StationID"], samples["SampleDate"], samples["Parameter"], samples["Value"] },
+                        id, second.Value, "Nitrate", wells[i][3] * 10));
+                }
             }
             QueryItem item = QueryRecordSource.Instance.CreateNewQueryItem("Plume wells", null);
             item.Design.DisplayFields.Clear();
@@ -60,8 +72,62 @@ namespace GALMETRA.Tests.PlumeGenerator
             item.Design.AddDisplayField("station", "Y");
             item.Design.AddDisplayField("station", "Elevation");
             item.Design.AddDisplayField("WaterSamples", "Value");
+            if (second != null)
+            {
+                item.Design.AddDisplayField("WaterSamples", "SampleDate");
+            }
             item.QueryRecord.SQL = item.Design.RebuildXML(CoreServices.QueryExecuter);
             item.Save();
+        }
+
+        /// <summary>
+        /// The next query picker picks the saved query "Plume wells".
+        /// </summary>
+        internal static void PickPlumeQuery(ModalScript script)
+        {
+            script.On("QueryPickerForm", picker =>
+            {
+                var tree = QueryBuilderJobTests.FindControl<ProjectTreeControl>(picker);
+                UltraTreeNode node = tree.UltraTree.Nodes.Cast<UltraTreeNode>().SelectMany(n => n.Nodes.Cast<UltraTreeNode>()).First(n => n.Text == "Plume wells");
+                ((IActivable)node.Tag).Select();
+                ((Button)picker.AcceptButton).PerformClick();
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// Fills the plume generator view: the value, X, Y and elevation columns (and the date
+        /// column, when given, for time steps), a 3 x 3 x 2 grid, then OK once the data is read.
+        /// </summary>
+        internal static Func<Form, bool> FillPlumeView(string dateColumn)
+        {
+            int step = 0;
+            return view =>
+            {
+                Func<string, Control> c = name => QueryBuilderJobTests.Field<Control>(view, name);
+                if (step++ == 0)
+                {
+                    ((ComboBox)c("comboBoxDataSource")).SelectedItem = "Value";
+                    c("textBoxPlumeName").Text = "Nitrate";
+                    ((ComboBox)c("comboBoxX")).SelectedItem = "X";
+                    ((ComboBox)c("comboBoxY")).SelectedItem = "Y";
+                    ((ComboBox)c("comboBoxZ")).SelectedItem = "Elevation";
+                    if (dateColumn != null)
+                    {
+                        ((ComboBox)c("comboBoxDateField")).SelectedItem = dateColumn;
+                    }
+                    return false;
+                }
+                if (!c("buttonOK").Enabled)
+                {
+                    return false;
+                }
+                c("textBoxXNodes").Text = "3";
+                c("textBoxYNodes").Text = "3";
+                c("textBoxZNodes").Text = "2";
+                ((Button)c("buttonOK")).PerformClick();
+                return true;
+            };
         }
 
         // Job 6: from the menu, the query picked, a plume of its values is interpolated (nearest
@@ -81,37 +147,8 @@ namespace GALMETRA.Tests.PlumeGenerator
                 BesideHost("3Dint.vmf");
                 WellsAndQuery(project);
 
-                Action pick = () => script.On("QueryPickerForm", picker =>
-                {
-                    var tree = QueryBuilderJobTests.FindControl<ProjectTreeControl>(picker);
-                    UltraTreeNode node = tree.UltraTree.Nodes.Cast<UltraTreeNode>().SelectMany(n => n.Nodes.Cast<UltraTreeNode>()).First(n => n.Text == "Plume wells");
-                    ((IActivable)node.Tag).Select();
-                    ((Button)picker.AcceptButton).PerformClick();
-                    return true;
-                });
-                int step = 0;
-                Func<Form, bool> fill = view =>
-                {
-                    Func<string, Control> c = name => QueryBuilderJobTests.Field<Control>(view, name);
-                    if (step++ == 0)
-                    {
-                        ((ComboBox)c("comboBoxDataSource")).SelectedItem = "Value";
-                        c("textBoxPlumeName").Text = "Nitrate";
-                        ((ComboBox)c("comboBoxX")).SelectedItem = "X";
-                        ((ComboBox)c("comboBoxY")).SelectedItem = "Y";
-                        ((ComboBox)c("comboBoxZ")).SelectedItem = "Elevation";
-                        return false;
-                    }
-                    if (!c("buttonOK").Enabled)
-                    {
-                        return false;
-                    }
-                    c("textBoxXNodes").Text = "3";
-                    c("textBoxYNodes").Text = "3";
-                    c("textBoxZNodes").Text = "2";
-                    ((Button)c("buttonOK")).PerformClick();
-                    return true;
-                };
+                Action pick = () => PickPlumeQuery(script);
+                Func<Form, bool> fill = FillPlumeView(null);
                 pick();
                 script.On("PlumeGeneratorView", fill);
                 OnlineSharingJobTests.MenuItem("3D Plume Generator").PerformClick();
@@ -141,7 +178,7 @@ namespace GALMETRA.Tests.PlumeGenerator
                 DateTime written = File.GetLastWriteTimeUtc(nc);
 
                 // The same plume again: the overwrite question is declined, nothing is redone.
-                step = 0;
+                fill = FillPlumeView(null);
                 pick();
                 script.On("PlumeGeneratorView", view =>
                 {

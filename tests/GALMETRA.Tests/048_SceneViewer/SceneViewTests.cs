@@ -1,0 +1,239 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.SceneViewerModule;
+using GALMETRA.Tests.EventPlanning;
+using GALMETRA.Tests.OnlineSharing;
+using GALMETRA.Tests.PlumeGenerator;
+using GALMETRA.Tests.QueryBuilder;
+using Infragistics.Win.UltraWinTree;
+using Xunit;
+
+namespace GALMETRA.Tests.SceneViewer
+{
+    public class SceneViewTests
+    {
+        /// <summary>
+        /// Opens the property grid's editor of the labelled property of the grid's object, as its
+        /// ellipsis button does.
+        /// </summary>
+        private static void EditInGrid(PropertyGrid grid, string label)
+        {
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null)
+            {
+                root = root.Parent;
+            }
+            Func<GridItem, IEnumerable<GridItem>> all = null;
+            all = item => new[] { item }.Concat(item.GridItems.Cast<GridItem>().SelectMany(all));
+            GridItem found = all(root).FirstOrDefault(i => i.Label == label);
+            Assert.True(found != null, grid.SelectedObject + ": " + string.Join(", ", all(root).Select(i => i.Label)));
+            grid.SelectedGridItem = found;
+            object view = typeof(PropertyGrid).GetField("property_grid_view", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid);
+            found.GetType().GetMethod("EditValue").Invoke(found, new[] { view });
+        }
+
+        // Job 3: a scene of a plume with two time steps (from the plume generator), a grid and an
+        // image: the object tree hides and shows an object, the filter leaves the matching nodes,
+        // the time settings step the scene through the plume's dates, the image is raised to a
+        // constant elevation, the surface's palette is edited, the vertical exaggeration is set;
+        // saved, saved as a second scene that opens with the same objects and exaggeration; the
+        // view exported to a bitmap and to a PowerPoint slide (the OpenGL stand-in draws nothing,
+        // so both images are blank).
+        [Fact]
+        public void TheSceneViewShowsStepsEditsSavesAndExportsItsObjects()
+        {
+            SceneViewerJobTests.WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new ModuleProject("SceneViewJob", "GALMETRA.DataManagement.PlumeGeneratorModule.dll", "GALMETRA.DataManagement.QueryBuilder.dll", "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.SceneViewerModule.dll"))
+                {
+                    project.Dialogs.Dispose();
+                    PlumeGeneratorJobTests.BesideHost("3Dint.vmf");
+                    SceneViewerJobTests.WellProfileTables();
+                    SceneViewerJobTests.ViewerSettingsBesideHost();
+                    PlumeGeneratorJobTests.WellsAndQuery(project, new DateTime(2021, 8, 1));
+                    PlumeGeneratorJobTests.PickPlumeQuery(script);
+                    script.On("PlumeGeneratorView", PlumeGeneratorJobTests.FillPlumeView("SampleDate"));
+                    OnlineSharingJobTests.MenuItem("3D Plume Generator").PerformClick();
+                    string nc = Path.Combine(project.Folder, "Plumes", "Plume_wells.nc");
+                    Assert.True(File.Exists(nc), string.Join(" | ", script.Seen));
+
+                    string grd = Path.Combine(project.Folder, "top.grd");
+                    File.WriteAllText(grd, "DSAA\n3 2\n0 100\n0 50\n5 30\n5 10 20\n10 20 30\n");
+                    string png = Path.Combine(project.Folder, "photo.png");
+                    using (var bitmap = new System.Drawing.Bitmap(4, 2))
+                    {
+                        bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                    File.WriteAllText(Path.Combine(project.Folder, "photo.pgw"), "25\n0\n0\n-25\n0\n50\n");
+
+                    ModuleProject.ToolbarButton("3DView").PerformClick();
+                    Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
+                    script.On("AddSceneObjectForm", f =>
+                    {
+                        QueryBuilderJobTests.Field<ListBox>(f, "listBoxFiles").Items.AddRange(new object[] { nc, grd, png });
+                        ((Button)f.AcceptButton).PerformClick();
+                        return true;
+                    });
+                    SceneViewerJobTests.Button(tab, "toolStripButtonAddFileToView").PerformClick();
+                    var viewer = QueryBuilderJobTests.FindControl<DataManagement.SceneViewerModule.SceneViewer>(tab);
+                    var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                    Assert.True(scene.Plumes.Count == 1 && scene.Surfaces.Count == 1 && scene.Images.Count == 1, string.Join(" | ", script.Seen));
+
+                    // The tree: unchecking the surface's node hides it, checking shows it again.
+                    var tree = QueryBuilderJobTests.Field<UltraTree>(viewer, "ultraTree");
+                    Func<UltraTreeNode, IEnumerable<UltraTreeNode>> all = null;
+                    all = n => new[] { n }.Concat(n.Nodes.Cast<UltraTreeNode>().SelectMany(all));
+                    // The tree is built anew on each refresh.
+                    Func<List<UltraTreeNode>> nodes = () => tree.Nodes.Cast<UltraTreeNode>().SelectMany(all).ToList();
+                    Action<object> select = tag =>
+                    {
+                        // As a click: the node alone is selected.
+                        nodes().ForEach(n => n.Selected = false);
+                        nodes().First(n => n.Tag == tag).Selected = true;
+                    };
+                    UltraTreeNode surfaceNode = nodes().First(n => n.Tag == scene.Surfaces[0]);
+                    surfaceNode.CheckedState = CheckState.Unchecked;
+                    Assert.False(scene.Surfaces[0].Visible);
+                    surfaceNode.CheckedState = CheckState.Checked;
+                    Assert.True(scene.Surfaces[0].Visible);
+
+                    // The filter keeps the nodes whose text holds it (and their parents).
+                    SceneViewerJobTests.Button(viewer, "toolStripButtonFilter").PerformClick();
+                    QueryBuilderJobTests.Field<TextBox>(viewer, "textBoxFilter").Text = surfaceNode.Text;
+                    Assert.True(surfaceNode.Visible && surfaceNode.Parent.Visible);
+                    Assert.False(nodes().First(n => n.Tag == scene.Images[0]).Visible);
+                    SceneViewerJobTests.Button(viewer, "toolStripButtonFilter").PerformClick();
+                    Assert.True(nodes().First(n => n.Tag == scene.Images[0]).Visible);
+
+                    // Time: the plume's two dates make the time bar; four steps between them, then
+                    // the bar steps the scene and the plume to the third.
+                    script.On("TimeSettingsForm", f =>
+                    {
+                        ModalScript.Find<NumericUpDown>(f, "numericUpDownIntervals").Value = 4;
+                        ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                        return true;
+                    });
+                    SceneViewerJobTests.Button(viewer, "toolStripButtonTimeOptions").PerformClick();
+                    List<DateTime> steps = scene.GetTimeStamps();
+                    Assert.Equal(new[] { new DateTime(2021, 5, 1), new DateTime(2021, 5, 24), new DateTime(2021, 6, 16), new DateTime(2021, 7, 9), new DateTime(2021, 8, 1) }, steps);
+                    var bar = QueryBuilderJobTests.Field<object>(viewer, "trackBarTime");
+                    bar.GetType().GetProperty("Value").SetValue(bar, 2);
+                    Assert.Equal(steps[2], scene.TimeSettings.CurrentViewTime);
+                    Assert.Equal(steps[2], org.OpenMI.DevelopmentSupport.CalendarConverter.ModifiedJulian2Gregorian(scene.Plumes[0].CurrentTime.ModifiedJulianDay));
+
+                    // The image at a constant elevation through its Elevation editor.
+                    var grid = QueryBuilderJobTests.Field<PropertyGrid>(viewer, "propertyGrid");
+                    select(scene.Images[0]);
+                    script.On("ElevationForm", f =>
+                    {
+                        ModalScript.Find<RadioButton>(f, "radioButtonConstant").Checked = true;
+                        ModalScript.Find<NumericUpDown>(f, "numericUpDownElevation").Value = 7;
+                        ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                        return true;
+                    });
+                    EditInGrid(grid, "Elevation");
+                    Assert.Equal(ElevationSource.Constant, scene.Images[0].ElevationSource);
+                    Assert.Equal(7, scene.Images[0].ConstantElevationValue);
+
+                    // The surface's palette: four equal classes.
+                    select(scene.Surfaces[0]);
+                    script.On("PaletteEditorForm", f =>
+                    {
+                        ModalScript.Find<NumericUpDown>(f, "numericUpDownClasses").Value = 4;
+                        ModalScript.Find<Button>(f, "buttonEqual").PerformClick();
+                        ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                        return true;
+                    });
+                    EditInGrid(grid, "Color map palette");
+                    var colors = scene.Surfaces[0].ColorProperties;
+                    Assert.Equal(4, (int)colors[GALMETRA.V3D.Backbone.Utility.StringKey.NumOfClass]);
+
+                    // The exaggeration from the viewer's tool bar.
+                    Func<DataManagement.SceneViewerModule.SceneViewer, object> view3D = v => QueryBuilderJobTests.Field<object>(QueryBuilderJobTests.Field<object>(v, "view3DControl"), "m_view");
+                    var exaggeration = QueryBuilderJobTests.Field<GALMETRA.V3D.Graphics3D.ToolStripNumeric>(QueryBuilderJobTests.Field<object>(view3D(viewer), "m_controlToolBar"), "m_toolStripExaggeration");
+                    exaggeration.Value = 3;
+                    Assert.Equal(3.0, ((GALMETRA.V3D.Graphics3D.View3D)view3D(viewer)).VerticalExaggeration);
+
+                    // Saved, then saved as a second scene, which opens with the same objects.
+                    OnlineSharingJobTests.Type(script, "Site");
+                    SceneViewerJobTests.Button(viewer, "toolStripButtonSave").PerformClick();
+                    OnlineSharingJobTests.Type(script, "Site copy");
+                    SceneViewerJobTests.Button(viewer, "toolStripButtonSaveAs").PerformClick();
+                    string folder = Path.Combine(project.Folder, "Scene");
+                    Assert.True(File.Exists(Path.Combine(folder, "Site.3scene")) && File.Exists(Path.Combine(folder, "Site copy.3scene")), string.Join(" | ", script.Seen));
+                    Form copyTab = SceneViewerJobTests.SceneTab("Site copy");
+                    Assert.NotNull(copyTab);
+                    var copyViewer = QueryBuilderJobTests.FindControl<DataManagement.SceneViewerModule.SceneViewer>(copyTab);
+                    var copy = QueryBuilderJobTests.Field<SceneViewerPresenter>(copyViewer, "m_presenter").CurrentScene;
+                    Assert.Equal(new[] { 1, 1, 1 }, new[] { copy.Plumes.Count, copy.Surfaces.Count, copy.Images.Count });
+                    Assert.Equal(7, copy.Images[0].ConstantElevationValue);
+                    Assert.Equal(4, (int)copy.Surfaces[0].ColorProperties[GALMETRA.V3D.Backbone.Utility.StringKey.NumOfClass]);
+                    Assert.Equal(3.0, ((GALMETRA.V3D.Graphics3D.View3D)view3D(copyViewer)).VerticalExaggeration);
+
+                    // Export: a bitmap of the view's size (blank: the OpenGL stand-in draws
+                    // nothing), and a PowerPoint slide of it from the shipped scene template.
+                    string bmp = Path.Combine(project.Folder, "view.bmp");
+                    script.On("DialogForm", f => GALMETRA.Tests.ImportData.ImportProject.AnswerFileDialog(f, bmp));
+                    script.Press(DialogResult.No);
+                    SceneViewerJobTests.Button(copyViewer, "toolStripButtonExportToImage").PerformClick();
+                    Assert.True(File.Exists(bmp), string.Join(" | ", script.Seen) + " " + string.Join(",", Directory.GetFiles(project.Folder)));
+                    using (var image = new System.Drawing.Bitmap(bmp))
+                    {
+                        var control = QueryBuilderJobTests.Field<Control>(copyViewer, "view3DControl");
+                        Assert.Equal(control.Size, image.Size);
+                    }
+                    string pptx = Path.Combine(project.Folder, "scene.pptx");
+                    // The shipped scene template, where the program's setup puts it (taken away
+                    // again when the test put it there).
+                    string templates = DataManagement.Core.Services.CoreServices.Export.PPT3DViewTemplatesFolderPath;
+                    string template = Path.Combine(templates, "Scene.pptx");
+                    bool installed = !File.Exists(template);
+                    if (installed)
+                    {
+                        Directory.CreateDirectory(templates);
+                        using (var zip = System.IO.Compression.ZipFile.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates_ZALNEVEX.zip")))
+                        {
+                            System.IO.Compression.ZipFileExtensions.ExtractToFile(zip.GetEntry("Office/PPT Scenes/Scene.pptx"), template);
+                        }
+                    }
+                    // The written file is then opened with its program: none here (the message
+                    // is answered, the dialog closed).
+                    script.On("SendImageToPowerPoint", f =>
+                    {
+                        if (File.Exists(pptx))
+                        {
+                            f.Close();
+                            return true;
+                        }
+                        ModalScript.Find<TextBox>(f, "textBoxFilePath").Text = pptx;
+                        ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                        return false;
+                    });
+                    try
+                    {
+                        SceneViewerJobTests.Button(copyViewer, "toolStripButtonPrintToPowerPoint").PerformClick();
+                    }
+                    finally
+                    {
+                        if (installed)
+                        {
+                            File.Delete(template);
+                        }
+                    }
+                    using (var zip = System.IO.Compression.ZipFile.OpenRead(pptx))
+                    {
+                        Assert.Contains(zip.Entries, e => e.FullName.StartsWith("ppt/media/"));
+                    }
+                    Assert.DoesNotContain(script.Seen, t => t.StartsWith("script failed") || t.StartsWith("closed"));
+                    copyTab.Close();
+                    tab.Close();
+                }
+            });
+        }
+    }
+}
