@@ -852,11 +852,11 @@ namespace GALMETRA.DataManagement.Data
             if (string.IsNullOrWhiteSpace(format))
                 return ToString();
             else
-                return format
-                    .Replace("T", "[" + this.Table.Name + "]")
-                    .Replace("t", this.Table.Name ?? "")
-                    .Replace("F", "[" + this.Name + "]")
-                    .Replace("f", this.Name);
+                // One pass, so a letter in a name put in is not replaced again ("Default").
+                return System.Text.RegularExpressions.Regex.Replace(format, "[TtFf]", m =>
+                    m.Value == "T" ? "[" + this.Table.Name + "]" :
+                    m.Value == "t" ? this.Table.Name ?? "" :
+                    m.Value == "F" ? "[" + this.Name + "]" : this.Name);
         }
 
         /// <summary>
