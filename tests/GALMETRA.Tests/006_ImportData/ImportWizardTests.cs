@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.ImportChemicalData;
 using GALMETRA.DataManagement.Core.Units;
@@ -13,6 +14,7 @@ using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ImportData;
 using GALMETRA.DataManagement.ImportData.Interfaces;
 using GALMETRA.DataManagement.ImportData.Views;
+using GALMETRA.DataManagement.ImportData.SmartMatching;
 using GALMETRA.DataManagement.Data.Design;
 using Xunit;
 
@@ -314,8 +316,8 @@ namespace GALMETRA.Tests.ImportData
         /// <summary>
         /// The shell's Import Data, Import Samples command on a csv of analysed values with their
         /// units: samples and their stations added, each value under the project parameter its
-        /// name matches (the parameters tab left as matched), the symbol step passed with the
-        /// default symbols (a new project has no active symbol group).
+        /// name matches (the parameters tab left as matched); the active symbol group (by Ca)
+        /// given the symbol a new value needs, and the new samples their symbols.
         /// </summary>
         [Fact]
         public void SamplesImportAddsSamplesAndTheirValues()
@@ -325,6 +327,7 @@ namespace GALMETRA.Tests.ImportData
                 ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Ca", "Ca", null, null, null, null, null, null, null, null);
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Mg", "Mg", null, null, null, null, null, null, null, null);
+                ChemicalServices.Symbols.ApplySymbolGroup(ChemicalServices.Symbols.CreateSymbolGroup("By calcium", ChemicalServices.Parameters.GetParameter("Ca"), new List<Tuple<string, string, string>> { Tuple.Create("Low", "0", "11") }));
                 string csv = Path.Combine(project.Folder, "samples.csv");
                 File.WriteAllLines(csv, new[] { "Station,Sample,Date,Parameter,Value,Unit", "MW-1,S1,2024-01-02,Ca,10,mg/L", "MW-1,S1,2024-01-02,Mg,1.5,mg/L", "MW-2,S2,2024-01-03,Ca,12,mg/L" });
                 var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
@@ -351,6 +354,156 @@ namespace GALMETRA.Tests.ImportData
                     .Select(r => r["Name"] + " " + BaseServices.Stations.GetStationById(Convert.ToInt32(r["Station"]), false).Name));
                 int ca = ChemicalServices.Parameters.GetParameter("Ca").Id, mg = ChemicalServices.Parameters.GetParameter("Mg").Id;
                 Assert.Equal(new[] { $"1 {ca} 10", $"1 {mg} 1.5", $"2 {ca} 12" }, Rows("SYS_SampleAnalysis", "Sample_Id", "Parameter_Id", "Value"));
+                // Ca 12 is past the group's one range: its symbol is made, and each sample takes
+                // the symbol of its Ca value.
+                Assert.Equal(new[] { "1 Low", "2 Ca 11 - 22" }, Rows(KnownTables.Symbol.Name, "Id", "Label"));
+                Assert.Equal(new[] { "S1 1", "S2 2" }, Rows(KnownTables.Sample.Name, "Name", "Symbol"));
+            }
+        }
+
+        /// <summary>
+        /// Runs the shell's General Data command on a source, its mapping step given to the script.
+        /// </summary>
+        private static WizardDriver RunGeneralImport(string source, Action<DataMappingView, WizardDriver> map)
+        {
+            WizardDriver driver = null;
+            driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
+            {
+                { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(source.Split('|')); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
+                { typeof(DataMappingView), s =>
+                    {
+                        // The mapping buttons open windows: their clicks are posted and Next waits.
+                        driver.Hold = true;
+                        s.BeginInvoke(new MethodInvoker(() => { map((DataMappingView)s, driver); driver.Hold = false; }));
+                    } },
+            });
+            ImportProject.RunModal(ImportProject.ImportCommand("General Data..."), driver.Tick);
+            return driver;
+        }
+
+        private static void Click(Control step, string name)
+        {
+            typeof(DataMappingView).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(step, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// General Data on an xlsx of stations: at the slider's strictest Smart Match maps X and Y
+        /// alone, at its loosest its button maps Names to Name too; the mapping is saved as
+        /// a .dts file and opened in a second run on a csv, then a legacy XML settings file in a
+        /// third run.
+        /// </summary>
+        [Fact]
+        public void XlsxImportMappingIsSavedAsDtsAndReloadedWithLegacyXml()
+        {
+            using (var project = new ImportProject())
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                string xlsx = GALMETRA.Tests.ImportChem.ChemicalImportTests.WriteWorkbook(project.Folder, new object[] { "Names", "X", "Y" }, new object[] { "MW-1", 1.5, 2.5 });
+                string dts = Path.Combine(project.Folder, "stations.dts");
+                var matched = new List<string>();
+                WizardDriver first = RunGeneralImport(xlsx, (view, driver) =>
+                {
+                    var toolbar = WizardDriver.All(view).OfType<SmartMatchToolbar>().Single();
+                    toolbar.Threshold = 100;
+                    MapStations(view);
+                    var importer = (IDataImport)typeof(DataMappingView).GetField("_importer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                    Func<string> mapped = () => string.Join(",", importer.DataMapping.MappingTables.Values.Single().Rows.Cast<DataRow>().Where(r => r["colSource"].ToString().Length > 0 && r["colSource"].ToString() != "<None>").Select(r => r["colDestination"] + "=" + r["colSource"]));
+                    matched.Add(mapped());
+                    toolbar.Threshold = 50;
+                    WizardDriver.All(toolbar).OfType<Button>().Single().PerformClick();
+                    matched.Add(mapped());
+                    driver.Dialog = form => ImportProject.AnswerFileDialog(form, dts);
+                    Click(view, "ButtonSaveFile_Click");
+                    driver.Dialog = null;
+                });
+                Assert.Equal(new[] { "X=X,Y=Y", "Name=Names,X=X,Y=Y" }, matched);
+                Assert.Contains("Name <- Names", Assert.Single(first.Dialogs));
+
+                string csv = Path.Combine(project.Folder, "more.csv");
+                File.WriteAllLines(csv, new[] { "Names,X,Y", "MW-2,3,4" });
+                RunGeneralImport(csv, (view, driver) =>
+                {
+                    driver.Dialog = form => ImportProject.AnswerFileDialog(form, dts);
+                    Click(view, "ButtonLoadFile_Click");
+                    driver.Dialog = null;
+                });
+
+                string xml = Path.Combine(project.Folder, "legacy.xml");
+                File.WriteAllText(xml, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<ArrayOfImportSettings>\n"
+                    + "  <ImportSettings><TargetTableAlias>Station</TargetTableAlias><SourceFieldName>Names</SourceFieldName><TargetFieldAlias>Name</TargetFieldAlias></ImportSettings>\n"
+                    + "  <ImportSettings><TargetTableAlias>Station</TargetTableAlias><SourceFieldName>X</SourceFieldName><SourceUnit>m</SourceUnit><TargetFieldAlias>X</TargetFieldAlias></ImportSettings>\n"
+                    + "</ArrayOfImportSettings>\n");
+                File.WriteAllLines(csv, new[] { "Names,X,Y", "MW-3,5,6" });
+                RunGeneralImport(csv, (view, driver) =>
+                {
+                    driver.Dialog = form => ImportProject.AnswerFileDialog(form, xml);
+                    Click(view, "ButtonLoadFile_Click");
+                    driver.Dialog = null;
+                });
+
+                Assert.Equal(new[] { "MW-1 1.5 2.5", "MW-2 3 4", "MW-3 5 " }, Rows("station", "Name", "X", "Y"));
+            }
+        }
+
+        /// <summary>
+        /// General Data on two csv files naming the same station: the second file's row is a
+        /// duplicate of the first's, rejected as chosen on the multi-file step (Replace is the
+        /// step's default).
+        /// </summary>
+        [Fact]
+        public void SecondFileOfAMultiFileImportRejectsItsDuplicates()
+        {
+            using (var project = new ImportProject())
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                string a = Path.Combine(project.Folder, "a.csv"), b = Path.Combine(project.Folder, "b.csv");
+                File.WriteAllLines(a, new[] { "Name,X,Y", "MW-1,1,1", "MW-2,2,2" });
+                File.WriteAllLines(b, new[] { "Name,X,Y", "MW-1,7,7" });
+                var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
+                {
+                    { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(a, b); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
+                    { typeof(DataMappingView), s => MapStations((DataMappingView)s) },
+                    { typeof(MultiFileSettingsView), s => WizardDriver.Find<ComboBox>(s, "comboBoxDuplicateAction").SelectedItem = ValidationUserSelection.Reject },
+                });
+
+                ImportProject.RunModal(ImportProject.ImportCommand("General Data..."), driver.Tick);
+
+                Assert.Equal(new[] { "DataSourceView", "DataMappingView", "MultiFileSettingsView", "ImportExecutionView" }, driver.Steps);
+                Assert.Equal(new[] { "MW-1 1 1", "MW-2 2 2" }, Rows("station", "Name", "X", "Y"));
+            }
+        }
+
+        /// <summary>
+        /// General Data on an Access database picked in the source step's file dialog: the
+        /// Access reader cannot open it here (no OleDb provider), and the step says so.
+        /// </summary>
+        [Fact]
+        public void AccessSourceIsRefusedOnTheSourceStep()
+        {
+            using (var project = new ImportProject())
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                string mdb = Path.Combine(project.Folder, "data.mdb");
+                File.WriteAllBytes(mdb, new byte[16]);
+                WizardDriver driver = null;
+                driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
+                {
+                    { typeof(DataSourceView), s =>
+                        {
+                            driver.Hold = true;
+                            driver.Dialog = form => ImportProject.AnswerFileDialog(form, mdb);
+                            s.BeginInvoke(new MethodInvoker(() =>
+                            {
+                                typeof(DataSourceView).GetMethod("ButtonSelectFile_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s, new object[] { null, EventArgs.Empty });
+                                s.FindForm().Close();
+                            }));
+                        } },
+                });
+
+                ImportProject.RunModal(ImportProject.ImportCommand("General Data..."), driver.Tick);
+
+                Assert.Contains("OleDb is not implemented", Assert.Single(driver.Dialogs));
+                Assert.Empty(CoreServices.Data.General.GetTableData("station").Rows);
             }
         }
     }
