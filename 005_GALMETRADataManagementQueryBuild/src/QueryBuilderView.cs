@@ -24,7 +24,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
     /// AND/OR) of the open query, bound to its design's tables, and the SQL made from them.
     /// A field is added by double-clicking it in the tree, or as a condition from its menu.
     /// </summary>
-    public class QueryBuilderView : UserControl, IQueryBuilderView
+    public class QueryBuilderView : UserControl, IQueryBuilderView, IListener
     {
         private static readonly string[] s_functions = { "", "AVG", "COUNT", "MAX", "MIN", "SUM" };
         private static readonly string[] s_operators = { "=", "<>", ">", ">=", "<", "<=", "LIKE", "NOT LIKE", "IS", "IS NOT", "IN", "NOT IN" };
@@ -34,6 +34,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
         private static readonly string[] s_rightBrackets = { "", ")", "))", ")))" };
 
         private readonly QueryBuilderViewPresenter m_presenter;
+        private readonly List<QueryBuilderExtension> m_extensions = new List<QueryBuilderExtension>();
         private bool m_loadingSource;
 
         private ToolStrip toolStrip;
@@ -74,7 +75,23 @@ namespace GALMETRA.DataManagement.QueryBuilder
         {
             InitializeComponent();
             m_presenter = new QueryBuilderViewPresenter { View = this };
+            // The panels the modules register (sample parameters, map extent) stand under the tree.
+            foreach (QueryBuilderExtensionProvider provider in QueryBuilderExtensionProvider.GetRegisteredProviders())
+            {
+                QueryBuilderExtension extension = provider.GetNewExtension(this);
+                extension.Dock = DockStyle.Bottom;
+                m_extensions.Add(extension);
+                splitContainerMain.Panel1.Controls.Add(extension);
+            }
             ClearForm();
+        }
+
+        /// <summary>
+        /// An extension changed the open design: its fields, conditions and SQL are shown again.
+        /// </summary>
+        public void Notify()
+        {
+            ShowQuery();
         }
 
         /// <summary>
@@ -178,6 +195,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
             PopulateStationGroupsList();
             SetControls(m_presenter.CurrentQuery != null);
             toolStripButtonNew.Enabled = true;
+            m_extensions.ForEach(e => e.ProjectOpened());
         }
 
         public void RefreshQueryName()
@@ -222,6 +240,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
             toolStripButtonSaveAs.Enabled = enabled;
             toolStripButtonExecute.Enabled = enabled;
             templateTreeView.Enabled = enabled;
+            m_extensions.ForEach(e => e.Enabled = enabled);
             panelSource.Enabled = enabled;
             groupBoxFields.Enabled = enabled;
             groupBoxConditions.Enabled = enabled;
@@ -236,6 +255,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
             ShowSQLError(string.Empty);
             RefreshQueryName();
             SetControls(m_presenter.CurrentQuery != null);
+            m_extensions.ForEach(e => e.SetActiveQuery(m_presenter.CurrentQuery, design));
 
             if (design == null)
             {

@@ -29,9 +29,9 @@ namespace GALMETRA.Tests.SampleModule
         /// The chemistry project with 008 loaded from the catalog (and the projection module),
         /// reopened as a user opens a project that has its parameters and samples.
         /// </summary>
-        internal static ChemistryProject Open(string name)
+        internal static ChemistryProject Open(string name, params string[] catalog)
         {
-            var project = new ChemistryProject(name, "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.SampleModule.dll");
+            var project = new ChemistryProject(name, new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.SampleModule.dll" }.Concat(catalog).ToArray());
             string file = Directory.GetFiles(project.Folder, "*" + GALMETRA.DataManagement.Infrastructure.Library.FilesAndFolders.ProjectExtension).Single();
             CoreServices.Project.CloseProject();
             CoreServices.Project.OpenProjectFile(file);
