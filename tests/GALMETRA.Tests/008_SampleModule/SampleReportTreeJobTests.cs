@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.Chemistry;
+using GALMETRA.DataManagement.Chemistry.Data;
+using GALMETRA.DataManagement.Chemistry.Services;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.ProjectManager.ProjectTree;
+using GALMETRA.DataManagement.SampleModule;
+using GALMETRA.DataManagement.SampleModule.Views.Exceedance;
+using GALMETRA.Tests.Chemistry;
+using GALMETRA.Tests.ReportEditor;
+using Xunit;
+using static GALMETRA.Tests.QcReportModule.QcReportJobTests;
+
+namespace GALMETRA.Tests.SampleModule
+{
+    public class SampleReportTreeJobTests
+    {
+        [Fact]
+        public void ASampleReportIsExportedToCsvKeptInTheTreeAndReopenedFromItsNode()
+        {
+            using (var project = SampleModuleJobTests.Open("ReportTree"))
+            {
+                string csv = Path.Combine(project.Folder, "na-cl.csv");
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (ticks < 2) return form is InputBox || form.GetType().Name == "DialogForm";
+                    if (form is InputBox input)
+                    {
+                        if (ticks == 2)
+                        {
+                            input.Value = "Na and Cl";
+                            form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(input, "buttonOK").PerformClick()));
+                        }
+                        return true;
+                    }
+                    return GALMETRA.Tests.ImportData.ImportProject.AnswerFileDialog(form, csv);
+                };
+
+                // Samples > Sample reports: Na and Cl of all samples, run; the tabular page exported.
+                ChemistryServices.Samples.ReplaceSampleSelection(project.SampleIds);
+                ChemistryProject.MenuItem("Sample reports").PerformClick();
+                SamplesReportView report = OpenView<SamplesReportView>();
+                var settings = ChemistryProject.Field<ISampleReport>(report, "m_sampleReport");
+                settings.UseCurrentSelectedSamples = true;
+                settings.SelectedParameters = new List<IParameter> { KnownParameters.Na, KnownParameters.Cl };
+                settings.SelectedStandardsIds = new List<int>();
+                report.LoadSampleReportSettings(settings);
+                ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonExecute").PerformClick();
+                ChemistryProject.Field<TabControl>(report, "tabControlReport").SelectedTab = ChemistryProject.Field<TabPage>(report, "tabPageTabular");
+                ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonExport").PerformClick();
+                Assert.True(File.Exists(csv), project.Dialogs.All);
+                string[] lines = File.ReadAllLines(csv);
+                Assert.Equal(1 + 2 * 12, lines.Length);
+                Assert.Contains(lines, l => l.Contains("S4") && l.Contains("Na") && l.Contains("200"));
+
+                // Save names the report; its node under "Sample reports" opens it again with its parameters.
+                ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonSave").PerformClick();
+                report.ParentForm.Close();
+                Application.DoEvents();
+                var node = (IActivable)ReportEditorJobTests.Node("Sample reports", "Na and Cl").Tag;
+                node.Activate();
+                SamplesReportView reopened = OpenView<SamplesReportView>();
+                Assert.NotSame(report, reopened);
+                Assert.Equal(new[] { KnownParameters.Na.Id, KnownParameters.Cl.Id }, ChemistryProject.Field<ISampleReport>(reopened, "m_sampleReport").SelectedParameters.Select(p => p.Id));
+            }
+        }
+    }
+}
