@@ -74,7 +74,14 @@ namespace Infragistics.Win.UltraWinGrid
         public void Load(Stream stream) => Load(stream, PropertyCategories.All);
         public void Load(Stream stream, PropertyCategories categories)
         {
-            var root = XElement.Load(stream);
+            // One layout is read, as the grid reads one saved object: bytes that an earlier, longer
+            // layout left behind it in the file (written over with OpenOrCreate) are not read.
+            XElement root;
+            using (var reader = System.Xml.XmlReader.Create(stream, new System.Xml.XmlReaderSettings { ConformanceLevel = System.Xml.ConformanceLevel.Fragment, CloseInput = false }))
+            {
+                reader.MoveToContent();
+                root = (XElement)XNode.ReadFrom(reader);
+            }
             T E<T>(XElement x, string n) => (T)Enum.Parse(typeof(T), (string)x.Attribute(n));
             var o = root.Element("Override");
             if (o != null)

@@ -38,6 +38,8 @@ namespace GALMETRA.Tests.SampleModule
                 object stored = CoreServices.QueryExecuter.ExecuteScalar(Query.Select(KnownFields.SampleAnalysis.Value).Where(Condition.And(
                     Condition.Equal(KnownFields.SampleAnalysis.SampleId, project.SampleIds[0]), Condition.Equal(KnownFields.SampleAnalysis.ParameterId, KnownParameters.Ca.Id))));
                 Assert.True(95.0 == Convert.ToDouble(stored), project.Dialogs.All);
+                // The list's layout, saved as its data changed, was read back whole.
+                Assert.DoesNotContain("grid defaults", project.Dialogs.All);
 
                 // Samples > Analysis Viewer shows the analyses of the active station (MW-1: S1 to S4), S1 Ca now 95.
                 ChemistryProject.MenuItem("Analysis Viewer").PerformClick();

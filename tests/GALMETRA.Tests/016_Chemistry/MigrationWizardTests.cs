@@ -83,7 +83,7 @@ namespace GALMETRA.Tests.Chemistry
             (DataGridView)typeof(UltraGridBase).GetField("View", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid);
 
         /// <summary>A click on a grid cell, as the grid's own cell click raises it.</summary>
-        private static void ClickCell(UltraGrid grid, UltraGridCell cell)
+        internal static void ClickCell(UltraGrid grid, UltraGridCell cell)
         {
             DataGridView view = View(grid);
             int column = view.Columns[cell.Column.Key].Index;

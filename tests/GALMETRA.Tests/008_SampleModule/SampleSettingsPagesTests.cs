@@ -1,0 +1,75 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.DataManagement.Chemistry;
+using GALMETRA.DataManagement.Chemistry.Data;
+using GALMETRA.DataManagement.Chemistry.Design;
+using GALMETRA.DataManagement.Chemistry.Services;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.SampleModule.Views;
+using GALMETRA.Tests.Chemistry;
+using Infragistics.Win.UltraWinGrid;
+using Xunit;
+using KnownFields = GALMETRA.DataManagement.Core.Data.KnownFields;
+
+namespace GALMETRA.Tests.SampleModule
+{
+    public class SampleSettingsPagesTests
+    {
+        [Fact]
+        public void TheFunctionAndParameterPagesOfTheProjectSettingsStoreTheirValues()
+        {
+            using (var project = SampleModuleJobTests.Open("SettingsPages"))
+            {
+                // A nitrate parameter that no key names yet.
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                    new[] { KnownFields.Parameter.ShortName, KnownFields.Parameter.Name, KnownFields.Parameter.UnitId, KnownFields.Parameter.Type }, "NO3", "Nitrate", 601, 0));
+                IFunction first = Functions.Instance.LoadFunctions().First();
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form is ParameterPickerForm picker)
+                    {
+                        if (ticks == 2)
+                        {
+                            ChemistryProject.Field<ParameterPicker>(picker, "parameterPicker").SetSelectedParameter("NO3");
+                            ChemistryProject.Field<Button>(picker, "buttonOk").PerformClick();
+                        }
+                        return true;
+                    }
+                    if (form.GetType().Name != "ProjectSettings") return false;
+                    ListBox pages = ChemistryProject.Field<ListBox>(form, "listBoxPages");
+                    if (ticks == 2)
+                    {
+                        pages.SelectedItem = pages.Items.OfType<FunctionSettingsControl>().Single();
+                    }
+                    if (ticks == 4)
+                    {
+                        // The first function switched off on its details.
+                        var functions = pages.Items.OfType<FunctionSettingsControl>().Single();
+                        ChemistryProject.Field<CheckBox>(functions, "checkBoxEnabled").Checked = !first.Active;
+                        pages.SelectedItem = pages.Items.OfType<ParameterSettingsControl>().Single();
+                    }
+                    if (ticks == 6)
+                    {
+                        // The optional nitrate row's parameter cell clicked: NO3 picked.
+                        UltraGrid optional = ChemistryProject.Field<UltraGrid>(pages.SelectedItem, "gridOptional");
+                        UltraGridRow nitrate = optional.Rows.Single(r => r.Cells[2].Value.ToString() == ParameterNames.NO3);
+                        form.BeginInvoke(new Action(() => MigrationWizardTests.ClickCell(optional, nitrate.Cells[1])));
+                    }
+                    if (ticks == 10)
+                    {
+                        form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(form, "buttonOK").PerformClick()));
+                    }
+                    return true;
+                };
+                CoreServices.Project.ShowSettings("FunctionSettings");
+
+                Assert.True(Functions.Instance.LoadFunctions().First().Active != first.Active, project.Dialogs.All);
+                object key = CoreServices.QueryExecuter.ExecuteScalar(Query.Select(KnownFields.Parameter.Key).Where(Condition.Equal(KnownFields.Parameter.ShortName, "NO3")));
+                Assert.True(ParameterNames.NO3 == Convert.ToString(key), project.Dialogs.All);
+            }
+        }
+    }
+}
