@@ -137,5 +137,90 @@ namespace GALMETRA.Tests.SampleModule
                 UserSettings.Default.PHREEQCPath = oldPath;
             }
         }
+
+        [Fact]
+        public void APHREEQCSimulationOfS1RunsShowsItsOutputAndIsKeptInTheProject()
+        {
+            string oldPath = UserSettings.Default.PHREEQCPath;
+            try
+            {
+                UserSettings.Default.PHREEQCPath = Phreeqc;
+                using (var project = OpenWithDatabase("Simulation"))
+                {
+                    string output = null;
+                    project.Dialogs.Handle = (form, ticks) =>
+                    {
+                        if (form.Text != "PHREEQC Simulation") return false;
+                        if (ticks == 2)
+                        {
+                            ChemistryProject.Field<TextBox>(form, "textBoxName").Text = "S1 at MW-1";
+                            form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonRun").PerformClick));
+                        }
+                        else if (output == null && ChemistryProject.Field<TextBox>(form, "textBoxOutput").Text.Length > 0)
+                        {
+                            output = ChemistryProject.Field<TextBox>(form, "textBoxOutput").Text;
+                            form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonOk").PerformClick));
+                        }
+                        else if (ticks == 50)
+                        {
+                            form.BeginInvoke(new Action(form.Close));
+                        }
+                        return true;
+                    };
+                    Modeling("PHREEQC basic").PerformClick();
+
+                    Assert.True(output != null, project.Dialogs.All);
+                    Assert.Contains("Initial solution " + project.SampleIds[0] + ".\tS1", output);
+                    Assert.Contains("Gypsum\t-1.68", output);
+                    var saved = CoreChemistry.Modeling.GetAllSimulations().Single();
+                    Assert.Equal("S1 at MW-1", saved.Name);
+                    Assert.Equal("S1", CoreChemistry.Modeling.GetSimulationData(saved)[0].Solutions.Single().Description);
+                }
+            }
+            finally
+            {
+                UserSettings.Default.PHREEQCPath = oldPath;
+            }
+        }
+
+        [Fact]
+        public void TheAdvancedSimulationWritesTheInputOfS1AndOpensItInPHREEQCI()
+        {
+            string oldPath = UserSettings.Default.PHREEQCIPath;
+            try
+            {
+                using (var project = OpenWithDatabase("Advanced"))
+                {
+                    // PHREEQCI (the interactive editor) is not here: the path names a script that
+                    // keeps a copy of the file it is opened with.
+                    string editor = Path.Combine(project.Folder, "phreeqci.exe");
+                    File.WriteAllText(editor, "#!/bin/sh\ncp \"$1\" \"$0.opened\"\n");
+                    System.Diagnostics.Process.Start("chmod", "+x \"" + editor + "\"").WaitForExit();
+                    UserSettings.Default.PHREEQCIPath = editor;
+                    string input = Path.Combine(project.Folder, "run", "s1.pqi");
+                    project.Dialogs.Handle = (form, ticks) =>
+                    {
+                        if (!(form is AdvancedSimulationForm)) return false;
+                        if (ticks == 2)
+                        {
+                            ChemistryProject.Field<TextBox>(form, "textBoxInput").Text = input;
+                            form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonOk").PerformClick));
+                        }
+                        return true;
+                    };
+                    Modeling("PHREEQC advanced").PerformClick();
+
+                    for (int i = 0; i < 100 && !File.Exists(editor + ".opened"); i++) System.Threading.Thread.Sleep(100);
+                    Assert.True(File.Exists(editor + ".opened"), project.Dialogs.All);
+                    string written = File.ReadAllText(editor + ".opened");
+                    Assert.Contains("SOLUTION " + project.SampleIds[0] + " S1", written);
+                    Assert.Contains("S(6)\t60 as SO4", written);
+                }
+            }
+            finally
+            {
+                UserSettings.Default.PHREEQCIPath = oldPath;
+            }
+        }
     }
 }

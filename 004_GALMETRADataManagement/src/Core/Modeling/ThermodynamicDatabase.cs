@@ -543,7 +543,9 @@ namespace GALMETRA.DataManagement.Core.Modeling
         public void WriteThermoFile(string filePath)
         {
             // Writes the stored lines, not a rebuild from the parsed lists, so changes to those
-            // lists are not written.
+            // lists are not written. A simulation writes it into its working folder before it
+            // has made that folder, so the folder is made here.
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(filePath)));
             File.WriteAllLines(filePath, m_fileContents);
         }
 
