@@ -57,170 +57,157 @@ namespace GALMETRA.Tests.SampleModule
             return ChemistryProject.MenuItem("Modeling").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
         }
 
-        [Fact]
-        public void ThePHREEQCPathAskedForIsEnteredOnTheProgramModelingPageAndStored()
+        /// <summary>
+        /// Runs a test on the project of OpenWithDatabase with the given PHREEQC path; the stored
+        /// PHREEQC and PHREEQCI paths are put back after.
+        /// </summary>
+        private static void WithDatabase(string name, string phreeqcPath, Action<ChemistryProject> test)
         {
-            string oldPath = UserSettings.Default.PHREEQCPath;
+            string oldPath = UserSettings.Default.PHREEQCPath, oldIPath = UserSettings.Default.PHREEQCIPath;
             try
             {
-                UserSettings.Default.PHREEQCPath = string.Empty;
-                using (var project = OpenWithDatabase("ModelingPath"))
+                UserSettings.Default.PHREEQCPath = phreeqcPath;
+                using (var project = OpenWithDatabase(name))
                 {
-                    bool simulationShown = false;
-                    project.Dialogs.Handle = (form, ticks) =>
-                    {
-                        if (ticks != 2) return form.GetType().Name == "ProgramSettings" || form is SampleDialog;
-                        if (form.GetType().Name == "ProgramSettings")
-                        {
-                            var page = ChemistryProject.Field<ListBox>(form, "listBoxPages").Items.OfType<ProgramModelingSettings>().Single();
-                            ChemistryProject.Field<TextBox>(page, "textBoxPHREEQCPath").Text = Phreeqc;
-                            form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonOK").PerformClick));
-                            return true;
-                        }
-                        if (!(form is SampleDialog)) return false;
-                        simulationShown = form.Text == "PHREEQC Simulation";
-                        form.BeginInvoke(new Action(form.Close));
-                        return true;
-                    };
-                    Modeling("PHREEQC basic").PerformClick();
-
-                    Assert.True(Phreeqc == UserSettings.Default.PHREEQCPath, project.Dialogs.All);
-                    Assert.True(simulationShown, project.Dialogs.All);
+                    test(project);
                 }
             }
             finally
             {
                 UserSettings.Default.PHREEQCPath = oldPath;
+                UserSettings.Default.PHREEQCIPath = oldIPath;
             }
+        }
+
+        [Fact]
+        public void ThePHREEQCPathAskedForIsEnteredOnTheProgramModelingPageAndStored()
+        {
+            WithDatabase("ModelingPath", string.Empty, project =>
+            {
+                bool simulationShown = false;
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (ticks != 2) return form.GetType().Name == "ProgramSettings" || form is SampleDialog;
+                    if (form.GetType().Name == "ProgramSettings")
+                    {
+                        var page = ChemistryProject.Field<ListBox>(form, "listBoxPages").Items.OfType<ProgramModelingSettings>().Single();
+                        ChemistryProject.Field<TextBox>(page, "textBoxPHREEQCPath").Text = Phreeqc;
+                        form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonOK").PerformClick));
+                        return true;
+                    }
+                    if (!(form is SampleDialog)) return false;
+                    simulationShown = form.Text == "PHREEQC Simulation";
+                    form.BeginInvoke(new Action(form.Close));
+                    return true;
+                };
+                Modeling("PHREEQC basic").PerformClick();
+
+                Assert.True(Phreeqc == UserSettings.Default.PHREEQCPath, project.Dialogs.All);
+                Assert.True(simulationShown, project.Dialogs.All);
+            });
         }
 
         [Fact]
         public void TheSaturationIndexOfGypsumInS1IsCalculatedAndStored()
         {
-            string oldPath = UserSettings.Default.PHREEQCPath;
-            try
+            WithDatabase("Saturation", Phreeqc, project =>
             {
-                UserSettings.Default.PHREEQCPath = Phreeqc;
-                using (var project = OpenWithDatabase("Saturation"))
+                var shown = new List<string>();
+                project.Dialogs.Handle = (form, ticks) =>
                 {
-                    var shown = new List<string>();
-                    project.Dialogs.Handle = (form, ticks) =>
+                    if (!(form is SaturationIndiciesAndActivitesForm)) return false;
+                    ListView results = ChemistryProject.Field<ListView>(form, "listResults");
+                    if (ticks == 2)
                     {
-                        if (!(form is SaturationIndiciesAndActivitesForm)) return false;
-                        ListView results = ChemistryProject.Field<ListView>(form, "listResults");
-                        if (ticks == 2)
-                        {
-                            form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonRun").PerformClick));
-                        }
-                        else if (results.Items.Count > 0 && shown.Count == 0)
-                        {
-                            shown.AddRange(results.Items.Cast<ListViewItem>().Select(i => i.Text + ": " + i.SubItems[1].Text));
-                            form.BeginInvoke(new Action(form.Close));
-                        }
-                        return true;
-                    };
-                    Modeling("Calculate saturation indices").PerformClick();
-                    Assert.True(new[] { "S1: Calculated" }.SequenceEqual(shown), string.Join(", ", shown) + "\n" + project.Dialogs.All);
+                        form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonRun").PerformClick));
+                    }
+                    else if ((results.Items.Count > 0 && shown.Count == 0) || ticks == 50)
+                    {
+                        shown.AddRange(results.Items.Cast<ListViewItem>().Select(i => i.Text + ": " + i.SubItems[1].Text));
+                        form.BeginInvoke(new Action(form.Close));
+                    }
+                    return true;
+                };
+                Modeling("Calculate saturation indices").PerformClick();
+                Assert.True(new[] { "S1: Calculated" }.SequenceEqual(shown), string.Join(", ", shown) + "\n" + project.Dialogs.All);
 
-                    // By hand, from the stand-in's rule: I = ½Σmz² = 0.00994 (Ca 1.996, Mg 0.823,
-                    // SO4 0.625, CO3 0.006 mmol/kg at z² = 4; Na 1.087, K 0.077, Cl 1.128, HCO3 3.785);
-                    // Davies log γ(z=2) = -0.509·4·(√I/(1+√I) - 0.3·I) = -0.178; log a(Ca) =
-                    // log(80/40.08/1000) - 0.178 = -2.878, log a(SO4) = log(60/96.06/1000) - 0.178 =
-                    // -3.383; SI = -6.261 - (-4.58) = -1.68.
-                    var analyses = CoreChemistry.Samples.GetAnalyses(ChemistryServices.Samples.SelectedSamples.Single());
-                    Assert.Equal(-1.68, analyses[KnownParameters.GetParameter("si_Gypsum", ParameterType.Modeled)].Value, 2);
-                    Assert.Equal(0.00994, analyses[KnownParameters.IonicStrength].Value, 5);
-                }
-            }
-            finally
-            {
-                UserSettings.Default.PHREEQCPath = oldPath;
-            }
+                // By hand, from the stand-in's rule: I = ½Σmz² = 0.00994 (Ca 1.996, Mg 0.823,
+                // SO4 0.625, CO3 0.006 mmol/kg at z² = 4; Na 1.087, K 0.077, Cl 1.128, HCO3 3.785);
+                // Davies log γ(z=2) = -0.509·4·(√I/(1+√I) - 0.3·I) = -0.178; log a(Ca) =
+                // log(80/40.08/1000) - 0.178 = -2.878, log a(SO4) = log(60/96.06/1000) - 0.178 =
+                // -3.383; SI = -6.261 - (-4.58) = -1.68.
+                var analyses = CoreChemistry.Samples.GetAnalyses(ChemistryServices.Samples.SelectedSamples.Single());
+                Assert.Equal(-1.68, analyses[KnownParameters.GetParameter("si_Gypsum", ParameterType.Modeled)].Value, 2);
+                Assert.Equal(0.00994, analyses[KnownParameters.IonicStrength].Value, 5);
+            });
         }
 
         [Fact]
         public void APHREEQCSimulationOfS1RunsShowsItsOutputAndIsKeptInTheProject()
         {
-            string oldPath = UserSettings.Default.PHREEQCPath;
-            try
+            WithDatabase("Simulation", Phreeqc, project =>
             {
-                UserSettings.Default.PHREEQCPath = Phreeqc;
-                using (var project = OpenWithDatabase("Simulation"))
+                string output = null;
+                project.Dialogs.Handle = (form, ticks) =>
                 {
-                    string output = null;
-                    project.Dialogs.Handle = (form, ticks) =>
+                    if (form.Text != "PHREEQC Simulation") return false;
+                    if (ticks == 2)
                     {
-                        if (form.Text != "PHREEQC Simulation") return false;
-                        if (ticks == 2)
-                        {
-                            ChemistryProject.Field<TextBox>(form, "textBoxName").Text = "S1 at MW-1";
-                            form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonRun").PerformClick));
-                        }
-                        else if (output == null && ChemistryProject.Field<TextBox>(form, "textBoxOutput").Text.Length > 0)
-                        {
-                            output = ChemistryProject.Field<TextBox>(form, "textBoxOutput").Text;
-                            form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonOk").PerformClick));
-                        }
-                        else if (ticks == 50)
-                        {
-                            form.BeginInvoke(new Action(form.Close));
-                        }
-                        return true;
-                    };
-                    Modeling("PHREEQC basic").PerformClick();
+                        ChemistryProject.Field<TextBox>(form, "textBoxName").Text = "S1 at MW-1";
+                        form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonRun").PerformClick));
+                    }
+                    else if (output == null && ChemistryProject.Field<TextBox>(form, "textBoxOutput").Text.Length > 0)
+                    {
+                        output = ChemistryProject.Field<TextBox>(form, "textBoxOutput").Text;
+                        form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonOk").PerformClick));
+                    }
+                    else if (ticks == 50)
+                    {
+                        form.BeginInvoke(new Action(form.Close));
+                    }
+                    return true;
+                };
+                Modeling("PHREEQC basic").PerformClick();
 
-                    Assert.True(output != null, project.Dialogs.All);
-                    Assert.Contains("Initial solution " + project.SampleIds[0] + ".\tS1", output);
-                    Assert.Contains("Gypsum\t-1.68", output);
-                    var saved = CoreChemistry.Modeling.GetAllSimulations().Single();
-                    Assert.Equal("S1 at MW-1", saved.Name);
-                    Assert.Equal("S1", CoreChemistry.Modeling.GetSimulationData(saved)[0].Solutions.Single().Description);
-                }
-            }
-            finally
-            {
-                UserSettings.Default.PHREEQCPath = oldPath;
-            }
+                Assert.True(output != null, project.Dialogs.All);
+                Assert.Contains("Initial solution " + project.SampleIds[0] + ".\tS1", output);
+                Assert.Contains("Gypsum\t-1.68", output);
+                var saved = CoreChemistry.Modeling.GetAllSimulations().Single();
+                Assert.Equal("S1 at MW-1", saved.Name);
+                Assert.Equal("S1", CoreChemistry.Modeling.GetSimulationData(saved)[0].Solutions.Single().Description);
+            });
         }
 
         [Fact]
         public void TheAdvancedSimulationWritesTheInputOfS1AndOpensItInPHREEQCI()
         {
-            string oldPath = UserSettings.Default.PHREEQCIPath;
-            try
+            WithDatabase("Advanced", Phreeqc, project =>
             {
-                using (var project = OpenWithDatabase("Advanced"))
+                // PHREEQCI (the interactive editor) is not here: the path names a script that
+                // keeps a copy of the file it is opened with.
+                string editor = Path.Combine(project.Folder, "phreeqci.exe");
+                File.WriteAllText(editor, "#!/bin/sh\ncp \"$1\" \"$0.opened\"\n");
+                System.Diagnostics.Process.Start("chmod", "+x \"" + editor + "\"").WaitForExit();
+                UserSettings.Default.PHREEQCIPath = editor;
+                string input = Path.Combine(project.Folder, "run", "s1.pqi");
+                project.Dialogs.Handle = (form, ticks) =>
                 {
-                    // PHREEQCI (the interactive editor) is not here: the path names a script that
-                    // keeps a copy of the file it is opened with.
-                    string editor = Path.Combine(project.Folder, "phreeqci.exe");
-                    File.WriteAllText(editor, "#!/bin/sh\ncp \"$1\" \"$0.opened\"\n");
-                    System.Diagnostics.Process.Start("chmod", "+x \"" + editor + "\"").WaitForExit();
-                    UserSettings.Default.PHREEQCIPath = editor;
-                    string input = Path.Combine(project.Folder, "run", "s1.pqi");
-                    project.Dialogs.Handle = (form, ticks) =>
+                    if (!(form is AdvancedSimulationForm)) return false;
+                    if (ticks == 2)
                     {
-                        if (!(form is AdvancedSimulationForm)) return false;
-                        if (ticks == 2)
-                        {
-                            ChemistryProject.Field<TextBox>(form, "textBoxInput").Text = input;
-                            form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonOk").PerformClick));
-                        }
-                        return true;
-                    };
-                    Modeling("PHREEQC advanced").PerformClick();
+                        ChemistryProject.Field<TextBox>(form, "textBoxInput").Text = input;
+                        form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonOk").PerformClick));
+                    }
+                    return true;
+                };
+                Modeling("PHREEQC advanced").PerformClick();
 
-                    for (int i = 0; i < 100 && !File.Exists(editor + ".opened"); i++) System.Threading.Thread.Sleep(100);
-                    Assert.True(File.Exists(editor + ".opened"), project.Dialogs.All);
-                    string written = File.ReadAllText(editor + ".opened");
-                    Assert.Contains("SOLUTION " + project.SampleIds[0] + " S1", written);
-                    Assert.Contains("S(6)\t60 as SO4", written);
-                }
-            }
-            finally
-            {
-                UserSettings.Default.PHREEQCIPath = oldPath;
-            }
+                for (int i = 0; i < 100 && !File.Exists(editor + ".opened"); i++) System.Threading.Thread.Sleep(100);
+                Assert.True(File.Exists(editor + ".opened"), project.Dialogs.All);
+                string written = File.ReadAllText(editor + ".opened");
+                Assert.Contains("SOLUTION " + project.SampleIds[0] + " S1", written);
+                Assert.Contains("S(6)\t60 as SO4", written);
+            });
         }
     }
 }
