@@ -55,6 +55,8 @@ namespace GALMETRA.Tests.ImportData
 
         private readonly System.Diagnostics.Stopwatch m_sinceNext = new System.Diagnostics.Stopwatch();
 
+        private readonly System.Diagnostics.Stopwatch m_sinceHeld = new System.Diagnostics.Stopwatch();
+
         private void PostNext(FormWizard wizard)
         {
             m_posted = true;
@@ -77,7 +79,9 @@ namespace GALMETRA.Tests.ImportData
                 }
                 if (m_held == step)
                 {
-                    if (!Hold)
+                    // Next is pressed once the step's work is done (an import running on a busy
+                    // machine keeps it disabled), or after a while in any case.
+                    if (!Hold && (wizard.NextEnabled || m_sinceHeld.Elapsed.TotalSeconds > 20))
                     {
                         m_held = null;
                         PostNext(wizard);
@@ -102,12 +106,8 @@ namespace GALMETRA.Tests.ImportData
                 {
                     script(step);
                 }
-                if (Hold)
-                {
-                    m_held = step;
-                    return;
-                }
-                PostNext(wizard);
+                m_held = step;
+                m_sinceHeld.Restart();
                 return;
             }
             if (Dialog != null && Dialog(form))
