@@ -82,6 +82,7 @@ namespace GALMETRA.Tests.MONDTS
                 File.WriteAllLines(mon, MonFile);
                 var seen = new List<string>();
                 var done = new HashSet<Form>();
+                string[] listed = null;
                 ITemplate template = BaseServices.TemplateService.Template;
                 ImportProject.RunModal(ImportProject.ImportCommand("Diver Logger Files (MON)..."), form =>
                 {
@@ -115,6 +116,7 @@ namespace GALMETRA.Tests.MONDTS
                             }));
                             break;
                         case "FormImportData":
+                            listed = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(form, "ugridFiles").Rows.Select(r => r.Cells[1].Value + " " + r.Cells[3].Value + " " + r.Cells[6].Value).ToArray();
                             form.BeginInvoke(new MethodInvoker(Field<Button>(form, "btnImport").PerformClick));
                             break;
                         default:
@@ -132,6 +134,8 @@ namespace GALMETRA.Tests.MONDTS
                 });
 
                 Assert.Equal(new[] { "FormDataFile", "FormEditMapping", "FormImportData" }, seen.Where(s => s.StartsWith("Form")));
+                // The file, its location and the station found by it.
+                Assert.Equal(new[] { "mw1.MON MW-1 MW-1" }, listed);
                 Assert.Contains("were imported successfully", Assert.Single(seen, s => !s.StartsWith("Form")));
                 Assert.Equal(new[] { "1 1 2017-08-15 16:47:10 1012.5 10.2", "1 1 2017-08-15 17:47:10 1013 10.3" },
                     CoreServices.Data.General.GetTableData("readings").Rows.Cast<DataRow>().Select(r => $"{r["Station"]} {r["Screen_id"]} {(DateTime)r["Time"]:yyyy-MM-dd HH:mm:ss} {r["Level"]} {r["Temperature"]}"));

@@ -136,14 +136,14 @@ namespace Velroren.MONDTS
 
 		#endregion
 		/// <summary>
-		/// Text after the last backslash; for "C:\a\b.MON" this is "b.MON". Returns empty if there
-		/// is no backslash or the name is null.
+		/// Text after the last backslash (or the system's folder separator); for "C:\a\b.MON" this is
+		/// "b.MON". Returns empty if there is no separator or the name is null.
 		/// </summary>
 		private string GetFileName(string sFullName)
 		{
 			try
 			{
-				int i = sFullName.LastIndexOf("\\");
+				int i = sFullName.LastIndexOfAny(new[] { '\\', System.IO.Path.DirectorySeparatorChar });
 				if(i >= 0)
 				{
 					int t = sFullName.Length;
@@ -159,13 +159,14 @@ namespace Velroren.MONDTS
 		}
 
 		/// <summary>
-		/// Text before the last backslash, without the separator; for "C:\a\b.MON" this is "C:\a".
+		/// Text before the last backslash (or the system's folder separator), without it; for
+		/// "C:\a\b.MON" this is "C:\a".
 		/// </summary>
 		private string GetPathName(string sFullName)
 		{
 			try
 			{
-				int i = sFullName.LastIndexOf("\\");
+				int i = sFullName.LastIndexOfAny(new[] { '\\', System.IO.Path.DirectorySeparatorChar });
 				if(i >= 0)
 				{
 					int t = sFullName.Length;
