@@ -50,7 +50,7 @@ namespace GALMETRA.Tests.MONDTS
         /// the file read, the logger's location mapped to the station name and the data's time,
         /// level and temperature to the readings table (the mapping package saved in the
         /// project), the file's station and screen found by its location, and the readings
-        /// written by the import.
+        /// written by the import; a second file imported with the saved package.
         /// </summary>
         [Fact]
         public void MonReadingsAreImportedIntoTheProject()
@@ -80,67 +80,89 @@ namespace GALMETRA.Tests.MONDTS
                 CoreServices.Data.General.InsertDataIntoDB("screen", new[] { "Station", "Screen_id", "from_", "to_" }, new[] { "1", "1", "2", "4" });
                 string mon = Path.Combine(project.Folder, "mw1.MON");
                 File.WriteAllLines(mon, MonFile);
-                var seen = new List<string>();
-                var done = new HashSet<Form>();
-                string[] listed = null;
-                ITemplate template = BaseServices.TemplateService.Template;
-                ImportProject.RunModal(ImportProject.ImportCommand("Diver Logger Files (MON)..."), form =>
-                {
-                    if (ImportProject.AnswerFileDialog(form, mon) || !done.Add(form))
-                    {
-                        return;
-                    }
-                    seen.Add(form.GetType().Name);
-                    switch (form.GetType().Name)
-                    {
-                        case "FormDataFile":
-                            form.BeginInvoke(new MethodInvoker(() =>
-                            {
-                                form.GetType().GetMethod("TBarOpen_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
-                                Field<Button>(form, "btnNext").PerformClick();
-                            }));
-                            break;
-                        case "FormEditMapping":
-                            form.BeginInvoke(new MethodInvoker(() =>
-                            {
-                                TreeView file = Field<TreeView>(form, "tvFileSectionField");
-                                var fields = Field<TemplateTreeView>(form, "templateTreeView");
-                                foreach (var (section, item, table, field) in new[] { ("Logger settings", "Location", "station", "Name"), ("Data", "Data_DateTime", "readings", "Time"), ("Data", "Level", "readings", "Level"), ("Data", "Temperature", "readings", "Temperature") })
-                                {
-                                    file.SelectedNode = Nodes(file.Nodes).First(n => n.Text == item && n.Parent?.Text == section && n.Nodes.Count == 0);
-                                    fields.SelectField(template.GetTableByName(table).GetFieldByName(field));
-                                    form.GetType().GetMethod("ButtonMap_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-                                }
-                                Field<CheckBox>(form, "chkSaveMapping").Checked = true;
-                                Field<Button>(form, "btnNext").PerformClick();
-                            }));
-                            break;
-                        case "FormImportData":
-                            listed = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(form, "ugridFiles").Rows.Select(r => r.Cells[1].Value + " " + r.Cells[3].Value + " " + r.Cells[6].Value).ToArray();
-                            form.BeginInvoke(new MethodInvoker(Field<Button>(form, "btnImport").PerformClick));
-                            break;
-                        default:
-                            seen[seen.Count - 1] += ": " + ImportProject.MessageText(form);
-                            form.DialogResult = DialogResult.Yes;
-                            form.BeginInvoke(new MethodInvoker(form.Close));
-                            // The import's report: the wizard is done.
-                            Form import = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FormImportData");
-                            if (import != null)
-                            {
-                                import.BeginInvoke(new MethodInvoker(Field<Button>(import, "btnCancel").PerformClick));
-                            }
-                            break;
-                    }
-                });
+                string[] run = Import(mon, true);
 
-                Assert.Equal(new[] { "FormDataFile", "FormEditMapping", "FormImportData" }, seen.Where(s => s.StartsWith("Form")));
-                // The file, its location and the station found by it.
-                Assert.Equal(new[] { "mw1.MON MW-1 MW-1" }, listed);
-                Assert.Contains("were imported successfully", Assert.Single(seen, s => !s.StartsWith("Form")));
-                Assert.Equal(new[] { "1 1 2017-08-15 16:47:10 1012.5 10.2", "1 1 2017-08-15 17:47:10 1013 10.3" },
-                    CoreServices.Data.General.GetTableData("readings").Rows.Cast<DataRow>().Select(r => $"{r["Station"]} {r["Screen_id"]} {(DateTime)r["Time"]:yyyy-MM-dd HH:mm:ss} {r["Level"]} {r["Temperature"]}"));
+                // The file, its location and the station found by it, and the import's report.
+                Assert.Equal(new[] { "FormDataFile", "FormEditMapping", "FormImportData", "mw1.MON MW-1 MW-1" }, run.Take(4));
+                Assert.Contains("were imported successfully", run[4]);
+                Assert.Equal(new[] { "1 1 2017-08-15 16:47:10 1012.5 10.2", "1 1 2017-08-15 17:47:10 1013 10.3" }, Readings());
+
+                // A later file with the package kept in the project: a reading of a time already
+                // there replaces it, the other is added.
+                File.WriteAllLines(mon, MonFile.Select(l => l.StartsWith("2017/08/15 16") ? "2017/08/15 18:47:10     1015.0     10.5" : l.StartsWith("2017/08/15 17") ? "2017/08/15 17:47:10     1014.0     10.4" : l));
+                run = Import(mon, false);
+                Assert.Equal(new[] { "FormDataFile", "FormEditMapping", "FormImportData", "mw1.MON MW-1 MW-1" }, run.Take(4));
+                Assert.Contains("were imported successfully", run[4]);
+                Assert.Equal(new[] { "1 1 2017-08-15 16:47:10 1012.5 10.2", "1 1 2017-08-15 17:47:10 1014 10.4", "1 1 2017-08-15 18:47:10 1015 10.5" }, Readings());
                 Assert.Single(CoreServices.Data.General.GetTableData("welldts_import").Rows);
             }
+        }
+
+        /// <summary>
+        /// Runs the shell's MON command on a file: the windows it shows, the files it lists and
+        /// the import's report, in that order. The mapping is made on the mapping page when asked
+        /// for, and saved.
+        /// </summary>
+        private static string[] Import(string mon, bool map)
+        {
+            var seen = new List<string>();
+            var done = new HashSet<Form>();
+            ITemplate template = BaseServices.TemplateService.Template;
+            ImportProject.RunModal(ImportProject.ImportCommand("Diver Logger Files (MON)..."), form =>
+            {
+                if (ImportProject.AnswerFileDialog(form, mon) || !done.Add(form))
+                {
+                    return;
+                }
+                seen.Add(form.GetType().Name);
+                switch (form.GetType().Name)
+                {
+                    case "FormDataFile":
+                        form.BeginInvoke(new MethodInvoker(() =>
+                        {
+                            form.GetType().GetMethod("TBarOpen_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+                            Field<Button>(form, "btnNext").PerformClick();
+                        }));
+                        break;
+                    case "FormEditMapping":
+                        form.BeginInvoke(new MethodInvoker(() =>
+                        {
+                            TreeView file = Field<TreeView>(form, "tvFileSectionField");
+                            var fields = Field<TemplateTreeView>(form, "templateTreeView");
+                            foreach (var (section, item, table, field) in new[] { ("Logger settings", "Location", "station", "Name"), ("Data", "Data_DateTime", "readings", "Time"), ("Data", "Level", "readings", "Level"), ("Data", "Temperature", "readings", "Temperature") }.Where(m => map))
+                            {
+                                file.SelectedNode = Nodes(file.Nodes).First(n => n.Text == item && n.Parent?.Text == section && n.Nodes.Count == 0);
+                                fields.SelectField(template.GetTableByName(table).GetFieldByName(field));
+                                form.GetType().GetMethod("ButtonMap_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                            }
+                            Field<CheckBox>(form, "chkSaveMapping").Checked = true;
+                            Field<Button>(form, "btnNext").PerformClick();
+                        }));
+                        break;
+                    case "FormImportData":
+                        seen.AddRange(Field<Infragistics.Win.UltraWinGrid.UltraGrid>(form, "ugridFiles").Rows.Select(r => r.Cells[1].Value + " " + r.Cells[3].Value + " " + r.Cells[6].Value));
+                        form.BeginInvoke(new MethodInvoker(Field<Button>(form, "btnImport").PerformClick));
+                        break;
+                    default:
+                        seen[seen.Count - 1] = ImportProject.MessageText(form);
+                        form.DialogResult = DialogResult.Yes;
+                        form.BeginInvoke(new MethodInvoker(form.Close));
+                        // The import's report: the wizard is done.
+                        Form import = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FormImportData");
+                        if (import != null)
+                        {
+                            import.BeginInvoke(new MethodInvoker(Field<Button>(import, "btnCancel").PerformClick));
+                        }
+                        break;
+                }
+            });
+
+            return seen.ToArray();
+        }
+
+        private static IEnumerable<string> Readings()
+        {
+            return CoreServices.Data.General.GetTableData("readings").Rows.Cast<DataRow>().Select(r => $"{r["Station"]} {r["Screen_id"]} {(DateTime)r["Time"]:yyyy-MM-dd HH:mm:ss} {r["Level"]} {r["Temperature"]}").OrderBy(r => r);
         }
 
         private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
