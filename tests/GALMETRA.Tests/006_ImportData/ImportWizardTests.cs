@@ -218,6 +218,45 @@ namespace GALMETRA.Tests.ImportData
         }
 
         /// <summary>
+        /// General Data on a csv whose header is on its second line: read from the header and
+        /// start rows picked, its TOC column split into qualifier and value, and the value
+        /// imported into the station's TOC.
+        /// </summary>
+        [Fact]
+        public void GeneralImportReadsFromTheHeaderRowAndSplitsAColumn()
+        {
+            using (var project = new ImportProject())
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                string csv = Path.Combine(project.Folder, "survey.csv");
+                File.WriteAllLines(csv, new[] { "Survey of 2024,,,", "Name,X,Y,TOC", "MW-1,1,2,<5.5", "MW-2,3,4,6" });
+                var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
+                {
+                    { typeof(DataSourceView), s =>
+                        {
+                            ((DataSourceView)s).SelectFiles(csv);
+                            WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true;
+                            WizardDriver.Find<NumericUpDown>(s, "numericUpDownHeaderRow").Value = 2;
+                            WizardDriver.Find<CheckBox>(s, "checkBoxSplitString").Checked = true;
+                            WizardDriver.Find<ComboBox>(s, "comboBoxColumnToSplit").SelectedItem = "TOC";
+                        } },
+                    { typeof(DataMappingView), s =>
+                        {
+                            MapStations((DataMappingView)s);
+                            var importer = (IDataImport)typeof(DataMappingView).GetField("_importer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s);
+                            importer.DataMapping.MappingTables.Values.Single().Rows.Cast<DataRow>().Single(r => r["colDestination"].ToString() == "TOC")["colSource"] = "TOC_Value";
+                        } },
+                });
+
+                ImportProject.RunModal(ImportProject.ImportCommand("General Data..."), driver.Tick);
+
+                Assert.Equal(new[] { "DataSourceView", "DataMappingView", "ImportExecutionView" }, driver.Steps);
+                Assert.Empty(driver.Dialogs);
+                Assert.Equal(new[] { "MW-1 1 2 5.5", "MW-2 3 4 6" }, Rows("station", "Name", "X", "Y", "TOC"));
+            }
+        }
+
+        /// <summary>
         /// The shell's Import Data, Images command: two pictures named after stations, put by
         /// station name into the station table's image field picked from the template.
         /// </summary>
