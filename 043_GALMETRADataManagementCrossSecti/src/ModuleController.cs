@@ -420,7 +420,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer
                 // Other modules can hook this event to add their own entry for the selected cross
                 // sections. If they set one, it is appended after a separator. A failure here is
                 // reported, and the module's own menu is still returned.
-                CoreServices.FireEvent(this, "ProjectTreeContextMenuOpening", e);
+                CoreServices.Project.NotifyProjectTreeContextMenuListeners(e);
 
                 if (e.ToolStripMenuItemForProjectTree != null)
                 {

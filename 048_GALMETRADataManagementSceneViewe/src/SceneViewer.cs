@@ -1585,7 +1585,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                         result.MinX = p.X;
                     }
 
-                    else if (p.X > result.MaxX)
+                    if (p.X > result.MaxX)
                     {
                         result.MaxX = p.X;
                     }

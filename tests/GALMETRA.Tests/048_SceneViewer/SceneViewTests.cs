@@ -235,5 +235,92 @@ namespace GALMETRA.Tests.SceneViewer
                 }
             });
         }
+
+        // Job 4: two cross sections (the third station moved north of the first), the first drawn
+        // east to west, added to a new scene from the Cross Sections node; the scene's surface
+        // button defines a surface through their stations' ground (inverse distance, over the
+        // sections' extent), written as a Surfer grid in <project>/Scene/Surfaces, added to the
+        // scene and read back.
+        [Fact]
+        public void ASurfaceIsDefinedFromTwoCrossSectionsOfAScene()
+        {
+            SceneViewerJobTests.WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new CrossSectionViewer.CrossSectionProject("SceneSurfaceJob", "GALMETRA.DataManagement.SceneViewerModule.dll"))
+                {
+                    project.ReopenAsClassic();
+                    project.Project.Dialogs.Dispose();
+                    {
+                        PlumeGeneratorJobTests.BesideHost("3Dint.vmf");
+                        SceneViewerJobTests.WellProfileTables();
+                        SceneViewerJobTests.ViewerSettingsBesideHost();
+                        var ids = project.Project.StationIds;
+                        DataManagement.Core.Services.CoreServices.QueryExecuter.ExecuteNonQuery(DataManagement.Data.Query.Update(new[] { DataManagement.Core.Data.KnownTables.Station["X"], DataManagement.Core.Data.KnownTables.Station["Y"] }, new object[] { 1000.0, 1200.0 })
+                            .Where(DataManagement.Data.Condition.Equal(DataManagement.Core.Data.KnownTables.Station["ID"], ids[2])));
+                        var stations = project.Stations;
+                        var sections = new[]
+                        {
+                            Tuple.Create("A-A'", new[] { new DataManagement.Core.Geometry.Point2D(1150, 1000), new DataManagement.Core.Geometry.Point2D(950, 1000) }, new[] { stations[0], stations[1] }),
+                            Tuple.Create("B-B'", new[] { new DataManagement.Core.Geometry.Point2D(1000, 950), new DataManagement.Core.Geometry.Point2D(1000, 1250) }, new[] { stations[0], stations[2] }),
+                        };
+                        foreach (var section in sections)
+                        {
+                            DataManagement.Core.Services.ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(section.Item2.ToList(), section.Item3.ToList(), null);
+                            var sectionViewer = CrossSectionViewer.CrossSectionProject.Viewers.Single();
+                            OnlineSharingJobTests.Type(script, section.Item1);
+                            CrossSectionViewer.CrossSectionProject.Press(sectionViewer, "toolStripButtonSave");
+                            sectionViewer.ParentForm.Close();
+                            Application.DoEvents();
+                        }
+
+                        // Both sections (the node's root) into a new scene.
+                        var controller = CrossSectionViewer.CrossSectionProject.Controller;
+                        controller.RebuildTreeNode();
+                        controller.ProjectTreeItemSelected((DataManagement.Core.Project.IFolder)null);
+                        var menu = controller.GetProjectTreeItemContextMenu((DataManagement.Core.Project.IFolder)null);
+                        // The scene module's entry, last: its first item makes a new scene.
+                        var add = (ToolStripMenuItem)menu.Items[menu.Items.Count - 1];
+                        add.DropDownItems[0].PerformClick();
+                        Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
+                        Assert.True(tab != null, string.Join(",", DataManagement.Core.ShellForm.Instance.MdiChildren.Select(f => f.Text)) + " | " + string.Join(" | ", script.Seen));
+                        var viewer = QueryBuilderJobTests.FindControl<DataManagement.SceneViewerModule.SceneViewer>(tab);
+                        var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                        Assert.True(scene.CrossSections.Count == 2, string.Join(" | ", script.Seen));
+
+                        string name = null;
+                        script.On("DefineSurfaceForm", f =>
+                        {
+                            ModalScript.Find<ComboBox>(f, "comboBoxInterpolationMethods").SelectedIndex = (int)GALMETRA.Interpolation.InterpolatorType.InverseDistance;
+                            name = ModalScript.Find<TextBox>(f, "textBoxSurfaceBaseName").Text;
+                            ModalScript.Find<Button>(f, "buttonOk").PerformClick();
+                            return true;
+                        });
+                        SceneViewerJobTests.Button(viewer, "buttonGenerateSurfaces").PerformClick();
+                        Assert.True(scene.Surfaces.Count == 1, string.Join(" | ", script.Seen));
+                        string grd = scene.Surfaces[0].SourceFilePath;
+                        Assert.Equal(Path.Combine(project.Project.Folder, "Scene", "Surfaces"), Path.GetDirectoryName(grd));
+                        Assert.StartsWith(name, Path.GetFileName(grd));
+
+                        var read = new global::Interpolator.SurferGridReader().Read(grd);
+                        int columns = read.GetLength(0), rows = read.GetLength(1);
+                        Assert.Equal(new[] { 950.0, 1150, 950, 1250 }, new[] { read[0, 0].X, read[columns - 1, 0].X, read[0, 0].Y, read[0, rows - 1].Y });
+                        // Inverse distance stays between the lowest and highest ground (98 and
+                        // 104 m); the north-west corner lies nearest the 98 m station.
+                        for (int c = 0; c < columns; c++)
+                        {
+                            for (int r = 0; r < rows; r++)
+                            {
+                                Assert.InRange(read[c, r].Z, 98, 104);
+                            }
+                        }
+                        Assert.True(read[0, rows - 1].Z < 100);
+                        Assert.DoesNotContain(script.Seen, t => t.StartsWith("script failed") || t.StartsWith("closed"));
+                        script.Press(DialogResult.No);
+                        tab.Close();
+                    }
+                }
+            });
+        }
     }
 }

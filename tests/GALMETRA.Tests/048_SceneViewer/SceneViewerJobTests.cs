@@ -20,25 +20,32 @@ namespace GALMETRA.Tests.SceneViewer
     {
         /// <summary>
         /// The interval tables of well profiles (lithology, hydrogeology, drilling, casing,
-        /// filling, screen, water level) added to the open project's template as the template
+        /// filling, screen, water level; a station and from_/to_ depths, as the scene and the cross
+        /// sections read them) added to the open project's template as the template
         /// manager adds a table, and chosen in the project's well profile settings: scenes open
-        /// only in a project that has them.
+        /// only in a project that has them. A lithology table the settings already name is kept.
         /// </summary>
         internal static void WellProfileTables()
         {
             var template = BaseServices.TemplateService.Template;
             Table station = template.GetTableByName("station");
             Category category = template.Categories.First();
+            var kept = ModuleServices.WellProfiles.GetWellProfileSettings();
+            bool keepLithology = !string.IsNullOrEmpty(kept.LithologyTable) && template.GetTableByName(kept.LithologyTable) != null;
             Action<string, string, string[]> add = (name, field, numbers) =>
             {
+                if (name == "Lithology" && keepLithology)
+                {
+                    return;
+                }
                 Table table = template.AddNewTable(name, name, category);
                 Field id = table.AddNewField("ID", DataType.Integer);
                 id.Identity = true;
                 table.SetPrimaryKey(id);
-                Field stationId = table.AddNewField("StationID", DataType.Integer);
+                Field stationId = table.AddNewField("Station", DataType.Integer);
                 table.AddForeignKey(stationId, station, station.GetFieldByName("ID"));
-                table.AddNewField("From", DataType.Double);
-                table.AddNewField("To", DataType.Double);
+                table.AddNewField("from_", DataType.Double);
+                table.AddNewField("to_", DataType.Double);
                 table.AddNewField(field, DataType.String).Size = 50;
                 foreach (string number in numbers)
                 {
@@ -55,7 +62,7 @@ namespace GALMETRA.Tests.SceneViewer
             add("WaterLevel", "Type", new[] { "Depth" });
             ModuleServices.WellProfiles.SaveWellProfileSettings(new WellProfileSettings
             {
-                LithologyTable = "Lithology", LithologyDescription = "Description",
+                LithologyTable = keepLithology ? kept.LithologyTable : "Lithology", LithologyDescription = keepLithology ? kept.LithologyDescription : "Description",
                 HydrogeologyTable = "Hydrogeology", HydrogeologyDescription = "Description",
                 DrillingTable = "Drilling", DrillingMethod = "Method", DrillingAzimuth = "Azimuth", DrillingInclination = "Inclination",
                 CasingTable = "Casing", CasingMaterial = "Material", FillingTable = "Filling", FillingMaterial = "Material",
