@@ -120,6 +120,7 @@ namespace GALMETRA.Tests.SceneViewer
                     });
                     SceneViewerJobTests.Button(viewer, "toolStripButtonTimeOptions").PerformClick();
                     List<DateTime> steps = scene.GetTimeStamps();
+                    Assert.True(steps.Count == 5, string.Join(" | ", script.Seen));
                     Assert.Equal(new[] { new DateTime(2021, 5, 1), new DateTime(2021, 5, 24), new DateTime(2021, 6, 16), new DateTime(2021, 7, 9), new DateTime(2021, 8, 1) }, steps);
                     var bar = QueryBuilderJobTests.Field<object>(viewer, "trackBarTime");
                     bar.GetType().GetProperty("Value").SetValue(bar, 2);
@@ -253,7 +254,7 @@ namespace GALMETRA.Tests.SceneViewer
                     project.Project.Dialogs.Dispose();
                     {
                         PlumeGeneratorJobTests.BesideHost("3Dint.vmf");
-                        SceneViewerJobTests.WellProfileTables();
+                        SceneViewerJobTests.WellProfileTables("soil_type");
                         SceneViewerJobTests.ViewerSettingsBesideHost();
                         var ids = project.Project.StationIds;
                         DataManagement.Core.Services.CoreServices.QueryExecuter.ExecuteNonQuery(DataManagement.Data.Query.Update(new[] { DataManagement.Core.Data.KnownTables.Station["X"], DataManagement.Core.Data.KnownTables.Station["Y"] }, new object[] { 1000.0, 1200.0 })

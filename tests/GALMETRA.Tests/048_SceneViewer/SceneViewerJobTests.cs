@@ -20,21 +20,18 @@ namespace GALMETRA.Tests.SceneViewer
     {
         /// <summary>
         /// The interval tables of well profiles (lithology, hydrogeology, drilling, casing,
-        /// filling, screen, water level; a station and from_/to_ depths, as the scene and the cross
-        /// sections read them) added to the open project's template as the template
+        /// filling, screen, water level) added to the open project's template as the template
         /// manager adds a table, and chosen in the project's well profile settings: scenes open
-        /// only in a project that has them. A lithology table the settings already name is kept.
+        /// only in a project that has them. A lithology table the project has already is kept.
         /// </summary>
-        internal static void WellProfileTables()
+        internal static void WellProfileTables(string lithologyDescription = "Description")
         {
             var template = BaseServices.TemplateService.Template;
             Table station = template.GetTableByName("station");
             Category category = template.Categories.First();
-            var kept = ModuleServices.WellProfiles.GetWellProfileSettings();
-            bool keepLithology = !string.IsNullOrEmpty(kept.LithologyTable) && template.GetTableByName(kept.LithologyTable) != null;
             Action<string, string, string[]> add = (name, field, numbers) =>
             {
-                if (name == "Lithology" && keepLithology)
+                if (template.GetTableByName(name) != null)
                 {
                     return;
                 }
@@ -62,7 +59,7 @@ namespace GALMETRA.Tests.SceneViewer
             add("WaterLevel", "Type", new[] { "Depth" });
             ModuleServices.WellProfiles.SaveWellProfileSettings(new WellProfileSettings
             {
-                LithologyTable = keepLithology ? kept.LithologyTable : "Lithology", LithologyDescription = keepLithology ? kept.LithologyDescription : "Description",
+                LithologyTable = "Lithology", LithologyDescription = lithologyDescription,
                 HydrogeologyTable = "Hydrogeology", HydrogeologyDescription = "Description",
                 DrillingTable = "Drilling", DrillingMethod = "Method", DrillingAzimuth = "Azimuth", DrillingInclination = "Inclination",
                 CasingTable = "Casing", CasingMaterial = "Material", FillingTable = "Filling", FillingMaterial = "Material",
