@@ -71,10 +71,13 @@ namespace GALMETRA.Tests.SceneViewer
 
         /// <summary>
         /// The 3D viewer reads its installed settings where the program starts; the test host is
-        /// that program here, so the file shipped in bin/ is put beside it once.
+        /// that program here, so the file shipped in bin/ is put beside it once. The shell gets a
+        /// desktop's size: a scene's view is what its tab leaves beside the object tree, and the
+        /// time label is laid out in it (a view narrower than the label puts it off the view).
         /// </summary>
         internal static void ViewerSettingsBesideHost()
         {
+            ShellForm.Instance.Size = new System.Drawing.Size(1400, 900);
             string installed = Path.Combine(Application.StartupPath, "Settings.config");
             if (!File.Exists(installed))
             {
