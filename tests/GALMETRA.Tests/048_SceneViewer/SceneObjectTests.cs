@@ -299,6 +299,70 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
+        // A plume from the plume generator comes with one isosurface; the plume's property table
+        // adds another (named and valued in its dialog) and a colour map (a horizontal slice).
+        [Fact]
+        public void APlumeTakesIsosurfacesAndColourMaps()
+        {
+            SceneViewerJobTests.WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new ModuleProject("ScenePlume", "GALMETRA.DataManagement.PlumeGeneratorModule.dll", "GALMETRA.DataManagement.QueryBuilder.dll", Dll))
+                {
+                    project.Dialogs.Dispose();
+                    GALMETRA.Tests.PlumeGenerator.PlumeGeneratorJobTests.BesideHost("3Dint.vmf");
+                    SceneViewerJobTests.WellProfileTables();
+                    SceneViewerJobTests.ViewerSettingsBesideHost();
+                    GALMETRA.Tests.PlumeGenerator.PlumeGeneratorJobTests.WellsAndQuery(project);
+                    GALMETRA.Tests.PlumeGenerator.PlumeGeneratorJobTests.PickPlumeQuery(script);
+                    script.On("PlumeGeneratorView", GALMETRA.Tests.PlumeGenerator.PlumeGeneratorJobTests.FillPlumeView(null));
+                    OnlineSharingJobTests.MenuItem("3D Plume Generator").PerformClick();
+                    string nc = Path.Combine(project.Folder, "Plumes", "Plume_wells.nc");
+
+                    ModuleProject.ToolbarButton("3DView").PerformClick();
+                    Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
+                    try
+                    {
+                        string problems = AddFiles(script, tab, nc);
+                        var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                        var plumes = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene.Plumes;
+                        Assert.True(plumes.Count == 1, problems);
+                        var plume = plumes[0];
+                        Assert.Single(plume.Isosurfaces);
+
+                        var tree = QueryBuilderJobTests.Field<Infragistics.Win.UltraWinTree.UltraTree>(viewer, "ultraTree");
+                        Func<Infragistics.Win.UltraWinTree.UltraTreeNode, System.Collections.Generic.IEnumerable<Infragistics.Win.UltraWinTree.UltraTreeNode>> all = null;
+                        all = n => new[] { n }.Concat(n.Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().SelectMany(all));
+                        tree.Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().SelectMany(all).First(n => n.Tag == plume).Selected = true;
+                        var grid = QueryBuilderJobTests.Field<PropertyGrid>(viewer, "propertyGrid");
+
+                        script.On("AddPlumeIsosurface", f =>
+                        {
+                            QueryBuilderJobTests.Field<NumericUpDown>(f, "numericUpDownValue").Value = 3;
+                            ((Button)f.AcceptButton).PerformClick();
+                            return true;
+                        });
+                        SceneViewTests.EditInGrid(grid, "Isosurfaces");
+                        Assert.Equal(2, plume.Isosurfaces.Count);
+                        Assert.Equal(3, plume.Isosurfaces[1].Value);
+
+                        script.On("AddPlumeColorMap", f =>
+                        {
+                            ModalScript.Find<RadioButton>(f, "radioButtonHorizontal").Checked = true;
+                            ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                            return true;
+                        });
+                        SceneViewTests.EditInGrid(grid, "ColorMaps");
+                        Assert.True(plume.ColorMaps.Count == 1, string.Join(" | ", script.Seen));
+                    }
+                    finally
+                    {
+                        tab.Close();
+                    }
+                }
+            });
+        }
+
         // The scene's time label gets its label table in the view's settings, where the renderer
         // reads its text, size and colours, and is shown in the view.
         [Fact]

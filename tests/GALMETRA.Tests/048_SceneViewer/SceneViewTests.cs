@@ -20,7 +20,7 @@ namespace GALMETRA.Tests.SceneViewer
         /// Opens the property grid's editor of the labelled property of the grid's object, as its
         /// ellipsis button does.
         /// </summary>
-        private static void EditInGrid(PropertyGrid grid, string label)
+        internal static void EditInGrid(PropertyGrid grid, string label)
         {
             GridItem root = grid.SelectedGridItem;
             while (root.Parent != null)
