@@ -32,6 +32,11 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
         private IBHLPImageCreator m_imageCreator;
         private DataTable m_dataTableMappings;
         private const string StationIdFieldName = "StationId";
+        /// <summary>
+        /// The slides' profile pictures are metafiles; Mono's GDI+ records none (it writes an empty
+        /// .emf), so there they are bitmaps (PNG).
+        /// </summary>
+        private static readonly string SlideImageExtension = Type.GetType("Mono.Runtime") == null ? ".emf" : ".png";
         private List<GALMETRA.DataManagement.Data.Table> m_stationTables = new List<GALMETRA.DataManagement.Data.Table>();
         public DataTable DataTableMappings => m_dataTableMappings;
         public List<GALMETRA.DataManagement.Data.Table> StationTables => m_stationTables;
@@ -286,7 +291,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
             {
                 // Each image is named after the station id in the temp folder, so a station
                 // exported again overwrites its earlier file.
-                string imagePath = Path.Combine(FilesAndFolders.TemporaryFolderPath, station.Id + ".emf");
+                string imagePath = Path.Combine(FilesAndFolders.TemporaryFolderPath, station.Id + SlideImageExtension);
 
                 // create images from stations
                 List<string> imagePaths = new List<string>();
@@ -560,7 +565,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
             foreach (DataRow row in dtResult.Rows)
             {
                 int stationId = (int)row[StationIdFieldName];
-                string imagePath = Path.Combine(FilesAndFolders.TemporaryFolderPath, stationId + ".emf");
+                string imagePath = Path.Combine(FilesAndFolders.TemporaryFolderPath, stationId + SlideImageExtension);
 
                 // create images from stations
                 List<string> imagePaths = new List<string>();

@@ -13,6 +13,7 @@ using GALMETRA.Tests.QueryBuilder;
 using WellProfileView = GALMETRA.DataManagement.WellProfileModule.Views.WellProfile.WellProfile;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.WellProfileModule.Views;
 using BHLPPanelView = GALMETRA.DataManagement.WellProfileModule.Views.WellProfile.BHLPPanel;
 using Xunit;
@@ -198,5 +199,82 @@ namespace GALMETRA.Tests.WellProfile
                 Assert.Equal("soil_type", settings.LithologyDescription);
             }
         }
+
+        [Fact]
+        public void AReportTemplateIsMadeAndAProfilePrintedToPowerPoint()
+        {
+            string templatesPath = UserSettings.Default.TemplatesPath;
+            using (var project = new CrossSectionProject("WellProfilePowerPoint", Module))
+            try
+            {
+                // The program's templates, as its first start installs them.
+                UserSettings.Default.TemplatesPath = System.IO.Path.Combine(project.Project.Folder, "Templates");
+                using (var zip = System.IO.Compression.ZipFile.OpenRead(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates_ZALNEVEX.zip")))
+                {
+                    System.IO.Compression.ZipFileExtensions.ExtractToDirectory(zip, UserSettings.Default.TemplatesPath);
+                }
+                project.Dialogs.Type("Log A");
+                ModuleProject.ToolbarButton("Well Profile").PerformClick();
+                WellProfileView view = View;
+                BaseServices.Stations.SetActiveStation(project.Project.StationIds[1]);
+                Application.DoEvents();
+                project.Dialogs.Answer("OptionsBox", form =>
+                {
+                    var list = MapProject.Field<ListBox>(form, "listOptions");
+                    list.SelectedItem = list.Items.Cast<object>().Single(o => o is LithologyColumn);
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                Press(view, "toolStripButtonAdd");
+                Press(view, "toolStripButtonSave");
+
+                // From the export dialog, a new blank report template, then the station printed
+                // into a presentation made from the program's well-profile template.
+                project.Dialogs.Dispose();
+                string output = System.IO.Path.Combine(project.Project.Folder, "profiles.pptx");
+                using (var script = new GALMETRA.Tests.EventPlanning.ModalScript())
+                {
+                    script.On("CreateReportTemplateView", form =>
+                    {
+                        MapProject.Field<TextBox>(form, "textBoxTemplateName").Text = "Wells";
+                        MapProject.Field<CheckBox>(form, "checkBoxUseQuery").Checked = false;
+                        MapProject.Field<Button>(form, "buttonOK").PerformClick();
+                        form.Close();
+                        return true;
+                    });
+                    int step = 0;
+                    script.On("ExportWellProfileView", form =>
+                    {
+                        if (step++ == 0)
+                        {
+                            MapProject.Field<Button>(form, "buttonNewTemplate").PerformClick();
+                            return false;
+                        }
+                        MapProject.Field<RadioButton>(form, "radioButtonStation").Checked = true;
+                        var stations = MapProject.Field<ComboBox>(form, "comboBoxStation");
+                        stations.SelectedItem = stations.Items.Cast<IStation>().Single(s => s.Name == "MW-2");
+                        MapProject.Field<TextBox>(form, "textBoxPowerPointFilePath").Text = output;
+                        MapProject.Field<Button>(form, "buttonOK").PerformClick();
+                        return true;
+                    });
+                    Press(view, "toolStripButtonPowerPoint");
+                }
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(CoreServices.Export.PPTBHLPTemplatesFolderPath, "Wells.pptx")));
+                // One slide of MW-2 with its profile's picture (under Mono a bitmap: its GDI+
+                // writes empty metafiles).
+                using (var presentation = DocumentFormat.OpenXml.Packaging.PresentationDocument.Open(output, false))
+                {
+                    var slide = presentation.PresentationPart.SlideParts.Single();
+                    Assert.Contains("MW-2", slide.Slide.InnerText);
+                    using (var picture = slide.ImageParts.Single().GetStream())
+                        Assert.True(picture.Length > 1000);
+                }
+            }
+            finally
+            {
+                UserSettings.Default.TemplatesPath = templatesPath;
+            }
+        }
     }
 }
+
+
