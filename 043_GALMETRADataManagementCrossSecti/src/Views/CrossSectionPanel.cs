@@ -428,10 +428,29 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
             Point yEnd = DomainToScreen(extent.Left, extent.Bottom);
             g.DrawLine(Pens.Black, origin, xEnd);
             g.DrawLine(Pens.Black, origin, yEnd);
-            g.DrawString(extent.Left.ToString("0.##"), Font, Brushes.Black, origin.X, origin.Y + 2);
-            g.DrawString(extent.Right.ToString("0.##"), Font, Brushes.Black, xEnd.X - 30, xEnd.Y + 2);
-            g.DrawString(extent.Top.ToString("0.##"), Font, Brushes.Black, 0, origin.Y - 14);
-            g.DrawString(extent.Bottom.ToString("0.##"), Font, Brushes.Black, 0, yEnd.Y);
+            // Each axis is split into its major tick count: a labelled tick at every step, in the
+            // axis's tick format, and the axis title under or beside it.
+            Axis xAxis = AxesSettings.X ?? new Axis(), yAxis = AxesSettings.Y ?? new Axis();
+            int xSteps = Math.Max(1, xAxis.MajorTickCount), ySteps = Math.Max(1, yAxis.MajorTickCount);
+            for (int i = 0; i <= xSteps; i++)
+            {
+                float value = extent.Left + extent.Width * i / xSteps;
+                Point p = DomainToScreen(value, extent.Top);
+                g.DrawLine(Pens.Black, p.X, p.Y, p.X, p.Y + 4);
+                string label = value.ToString(xAxis.TickFormat);
+                g.DrawString(label, Font, Brushes.Black, i == xSteps ? p.X - g.MeasureString(label, Font).Width : p.X, p.Y + 4);
+            }
+            for (int i = 0; i <= ySteps; i++)
+            {
+                float value = extent.Top + extent.Height * i / ySteps;
+                Point p = DomainToScreen(extent.Left, value);
+                g.DrawLine(Pens.Black, p.X - 4, p.Y, p.X, p.Y);
+                g.DrawString(value.ToString(yAxis.TickFormat), Font, Brushes.Black, 0, i == 0 ? p.Y - 14 : p.Y);
+            }
+            if (!string.IsNullOrEmpty(xAxis.Title))
+                g.DrawString(xAxis.Title, Font, Brushes.Black, (origin.X + xEnd.X) / 2, origin.Y + 18);
+            if (!string.IsNullOrEmpty(yAxis.Title))
+                g.DrawString(yAxis.Title, Font, Brushes.Black, 0, 2);
         }
 
         /// <summary>

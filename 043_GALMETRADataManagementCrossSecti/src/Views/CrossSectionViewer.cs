@@ -152,6 +152,8 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
 
             m_data = m_presenter.GetCrossSectionData(crossSection);
             this.crossSectionPanel.SourceData = m_data;
+            // The axes as the project settings give them (the service reloads open viewers on save).
+            ReloadViewerSettings(true);
             this.topologyPanel.Data = m_data.SourceData;
             topologyPanel.UpdateData();
             this.comboBoxInterpretation.Items.Clear();

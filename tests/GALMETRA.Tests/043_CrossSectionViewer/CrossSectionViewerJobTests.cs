@@ -150,6 +150,19 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 });
                 CoreServices.Project.ShowSettings("CrossSectionSettings");
                 Assert.Equal("Chainage", DataManagement.CrossSectionViewer.Services.CrossSectionViewerService.Instance.GetViewerSettings(false).HorizontalAxis.Title);
+
+                // A section opened afterwards draws its axes so: titled, with a tick at each of
+                // the axis's major steps (the first after the origin is a fifth along).
+                ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
+                var panel = MapProject.Field<CrossSectionPanel>(CrossSectionProject.Viewers.Single(), "crossSectionPanel");
+                Assert.Equal("Chainage", panel.AxesSettings.X.Title);
+                string picture = System.IO.Path.Combine(project.Project.Folder, "axes.png");
+                panel.DrawToBitmapFile(picture);
+                System.Drawing.Point tick = panel.DomainToScreen(300f / 5, 88);
+                using (var image = new System.Drawing.Bitmap(picture))
+                {
+                    Assert.Equal(System.Drawing.Color.Black.ToArgb(), image.GetPixel(tick.X, tick.Y + 3).ToArgb());
+                }
             }
         }
     }
