@@ -135,6 +135,48 @@ namespace GALMETRA.Tests.CrossSectionViewer
         }
 
         [Fact]
+        public void ASavedSectionIsPrintedToPowerPoint()
+        {
+            string templatesPath = GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath;
+            using (var project = new CrossSectionProject("XSectionPowerPoint"))
+            try
+            {
+                // The program's templates, as its first start installs them.
+                GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath = System.IO.Path.Combine(project.Project.Folder, "Templates");
+                using (var zip = System.IO.Compression.ZipFile.OpenRead(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates_ZALNEVEX.zip")))
+                {
+                    System.IO.Compression.ZipFileExtensions.ExtractToDirectory(zip, GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath);
+                }
+                ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
+                var viewer = CrossSectionProject.Viewers.Single();
+                project.Dialogs.Press(DialogResult.Yes);
+                CrossSectionProject.Press(viewer, "toolStripButtonGenerate");
+                project.Dialogs.Type("A-A'");
+                CrossSectionProject.Press(viewer, "toolStripButtonSave");
+
+                // The section drawn off screen goes onto a slide of the program's cross-section
+                // template (the cross-section one the dialog offers first).
+                string output = System.IO.Path.Combine(project.Project.Folder, "section.pptx");
+                project.Dialogs.Answer("PrintToPowerPointForm", form =>
+                {
+                    MapProject.Field<TextBox>(form, "textBoxFilePath").Text = output;
+                    form.BeginInvoke((Action)(() => MapProject.Field<Button>(form, "buttonOK").PerformClick()));
+                });
+                CrossSectionProject.Press(viewer, "buttonPrintToPowerPoint");
+                using (var presentation = DocumentFormat.OpenXml.Packaging.PresentationDocument.Open(output, false))
+                {
+                    var slide = presentation.PresentationPart.SlideParts.Single();
+                    using (var picture = slide.ImageParts.Single().GetStream())
+                        Assert.True(picture.Length > 1000);
+                }
+            }
+            finally
+            {
+                GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath = templatesPath;
+            }
+        }
+
+        [Fact]
         public void TheProjectSettingsShowTheViewerPageWhichSavesTheAxes()
         {
             using (var project = new CrossSectionProject("XSectionSettings"))
