@@ -66,6 +66,22 @@ namespace GALMETRA.Tests.CrossSectionViewer
 
         public Dialogs Dialogs => Project.Dialogs;
 
+        private string m_templatesPath;
+
+        /// <summary>
+        /// The program's templates in the project's folder, as its first start installs them
+        /// (the templates path is restored on dispose).
+        /// </summary>
+        public void InstallTemplates()
+        {
+            m_templatesPath = GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath;
+            GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath = System.IO.Path.Combine(Project.Folder, "Templates");
+            using (var zip = System.IO.Compression.ZipFile.OpenRead(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates_ZALNEVEX.zip")))
+            {
+                System.IO.Compression.ZipFileExtensions.ExtractToDirectory(zip, GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath);
+            }
+        }
+
         public List<IStation> Stations => Project.StationIds.Select(id => BaseServices.Stations.GetStationById(id, true)).ToList();
 
         private void AddLithology()
@@ -179,6 +195,8 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 finally
                 {
                     Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(m_productKey, false);
+                    if (m_templatesPath != null)
+                        GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath = m_templatesPath;
                 }
             }
         }

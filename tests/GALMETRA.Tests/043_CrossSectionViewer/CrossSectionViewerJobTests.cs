@@ -137,16 +137,9 @@ namespace GALMETRA.Tests.CrossSectionViewer
         [Fact]
         public void ASavedSectionIsPrintedToPowerPoint()
         {
-            string templatesPath = GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath;
             using (var project = new CrossSectionProject("XSectionPowerPoint"))
-            try
             {
-                // The program's templates, as its first start installs them.
-                GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath = System.IO.Path.Combine(project.Project.Folder, "Templates");
-                using (var zip = System.IO.Compression.ZipFile.OpenRead(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates_ZALNEVEX.zip")))
-                {
-                    System.IO.Compression.ZipFileExtensions.ExtractToDirectory(zip, GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath);
-                }
+                project.InstallTemplates();
                 ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
                 var viewer = CrossSectionProject.Viewers.Single();
                 project.Dialogs.Press(DialogResult.Yes);
@@ -169,10 +162,6 @@ namespace GALMETRA.Tests.CrossSectionViewer
                     using (var picture = slide.ImageParts.Single().GetStream())
                         Assert.True(picture.Length > 1000);
                 }
-            }
-            finally
-            {
-                GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.TemplatesPath = templatesPath;
             }
         }
 

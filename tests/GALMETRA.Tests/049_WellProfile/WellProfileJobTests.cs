@@ -13,7 +13,6 @@ using GALMETRA.Tests.QueryBuilder;
 using WellProfileView = GALMETRA.DataManagement.WellProfileModule.Views.WellProfile.WellProfile;
 using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.WellProfileModule.Views;
 using BHLPPanelView = GALMETRA.DataManagement.WellProfileModule.Views.WellProfile.BHLPPanel;
 using Xunit;
@@ -36,6 +35,19 @@ namespace GALMETRA.Tests.WellProfile
         {
             MapProject.Field<ToolStripItem>(view, button).PerformClick();
             Application.DoEvents();
+        }
+
+        /// <summary>A lithology column picked from the offered ones, and the design saved.</summary>
+        private static void AddLithologyColumn(CrossSectionProject project, WellProfileView view)
+        {
+            project.Dialogs.Answer("OptionsBox", form =>
+            {
+                var list = MapProject.Field<ListBox>(form, "listOptions");
+                list.SelectedItem = list.Items.Cast<object>().Single(o => o is LithologyColumn);
+                ((Button)form.AcceptButton).PerformClick();
+            });
+            Press(view, "toolStripButtonAdd");
+            Press(view, "toolStripButtonSave");
         }
 
         [Fact]
@@ -61,14 +73,7 @@ namespace GALMETRA.Tests.WellProfile
                 Assert.NotNull(MapProject.Field<BHLPPanel>(view, "bhlpPanel").Design);
 
                 // A lithology column picked from the offered ones; saved, it is in the design.
-                project.Dialogs.Answer("OptionsBox", form =>
-                {
-                    var list = MapProject.Field<ListBox>(form, "listOptions");
-                    list.SelectedItem = list.Items.Cast<object>().Single(o => o is LithologyColumn);
-                    ((Button)form.AcceptButton).PerformClick();
-                });
-                Press(view, "toolStripButtonAdd");
-                Press(view, "toolStripButtonSave");
+                AddLithologyColumn(project, view);
                 IBoreholeTemplate template = WellProfileService.Instance.GetTemplates().Single();
                 IBHLPDesign design = WellProfileService.Instance.GetDesign(template);
                 Assert.Contains(design.Columns, c => c is LithologyColumn);
@@ -203,29 +208,15 @@ namespace GALMETRA.Tests.WellProfile
         [Fact]
         public void AReportTemplateIsMadeAndAProfilePrintedToPowerPoint()
         {
-            string templatesPath = UserSettings.Default.TemplatesPath;
             using (var project = new CrossSectionProject("WellProfilePowerPoint", Module))
-            try
             {
-                // The program's templates, as its first start installs them.
-                UserSettings.Default.TemplatesPath = System.IO.Path.Combine(project.Project.Folder, "Templates");
-                using (var zip = System.IO.Compression.ZipFile.OpenRead(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates_ZALNEVEX.zip")))
-                {
-                    System.IO.Compression.ZipFileExtensions.ExtractToDirectory(zip, UserSettings.Default.TemplatesPath);
-                }
+                project.InstallTemplates();
                 project.Dialogs.Type("Log A");
                 ModuleProject.ToolbarButton("Well Profile").PerformClick();
                 WellProfileView view = View;
                 BaseServices.Stations.SetActiveStation(project.Project.StationIds[1]);
                 Application.DoEvents();
-                project.Dialogs.Answer("OptionsBox", form =>
-                {
-                    var list = MapProject.Field<ListBox>(form, "listOptions");
-                    list.SelectedItem = list.Items.Cast<object>().Single(o => o is LithologyColumn);
-                    ((Button)form.AcceptButton).PerformClick();
-                });
-                Press(view, "toolStripButtonAdd");
-                Press(view, "toolStripButtonSave");
+                AddLithologyColumn(project, view);
 
                 // From the export dialog, a new blank report template, then the station printed
                 // into a presentation made from the program's well-profile template.
@@ -268,10 +259,6 @@ namespace GALMETRA.Tests.WellProfile
                     using (var picture = slide.ImageParts.Single().GetStream())
                         Assert.True(picture.Length > 1000);
                 }
-            }
-            finally
-            {
-                UserSettings.Default.TemplatesPath = templatesPath;
             }
         }
     }
