@@ -118,7 +118,8 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
                     BottomEntity = m_intervalTest.FromToFields[from].Name,
                     TextEntity = table.Fields.Where(f => f.DataType == DataType.String).Select(f => f.Name).FirstOrDefault(),
                     DrawIntervalErrors = true,
-                    ColorIntervals = true
+                    ColorIntervals = true,
+                    Width = 200
                 };
                 design.Columns.Add(m_column);
                 design.SetStation(station);
@@ -178,7 +179,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
             toolStripComboBoxTable = new ToolStripComboBox() { Name = "toolStripComboBoxTable", DropDownStyle = ComboBoxStyle.DropDownList, Width = 160 };
             toolStripComboBoxStation = new ToolStripComboBox() { Name = "toolStripComboBoxStation", DropDownStyle = ComboBoxStyle.DropDownList, Width = 160 };
             toolStripButtonSave = new ToolStripButton("Save") { Name = "toolStripButtonSave", Image = GALMETRA.DataManagement.Resources.Common.Save, ToolTipText = "Save the corrected intervals" };
-            splitContainer = new SplitContainer() { Dock = DockStyle.Fill, SplitterDistance = 360 };
+            splitContainer = new SplitContainer() { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
             dataGridViewIntervals = new DataGridView() { Name = "dataGridViewIntervals", Dock = DockStyle.Fill };
             bhlpPanel = new BHLPPanel() { Name = "bhlpPanel", Dock = DockStyle.Fill };
 
@@ -194,6 +195,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
             Controls.Add(toolStrip);
             Name = "IntervalValidator";
             Size = new System.Drawing.Size(800, 500);
+            splitContainer.SplitterDistance = 400;
         }
     }
 }
