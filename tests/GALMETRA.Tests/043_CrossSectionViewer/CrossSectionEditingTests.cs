@@ -86,8 +86,14 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 Assert.Equal(polygons, interpretation.Polygons.Count());
                 Assert.Same(PolygonAt(interpretation, 100, 100), PolygonAt(interpretation, 200, 99));
 
-                // A new interpretation: the dialog offers the project's lithology list, a soil list
-                // and custom textures; a custom one of sand and gravel is made.
+                // A new interpretation: the dialog offers the project's lithology list, a soil list,
+                // a field's list and custom textures; a custom one of sand and gravel is made.
+                // A lithology field whose values come from the default soil list (not the site's).
+                var lithology = BaseServices.TemplateService.Template.GetTableByName("Lithology");
+                var material = lithology.AddNewField("material", GALMETRA.DataManagement.Data.DataType.String);
+                material.Size = 50;
+                material.ListId = Convert.ToInt32(CoreServices.Soil.GetSoilLists().Rows[0]["Id"]);
+                BaseServices.TemplateService.AddField(material);
                 project.Dialogs.Answer("InterpretationForm", form =>
                 {
                     var type = MapProject.Field<ToolStripComboBox>(form, "comboBoxType");
@@ -98,6 +104,11 @@ namespace GALMETRA.Tests.CrossSectionViewer
                     Assert.Contains("CL", textures());
                     MapProject.Field<ToolStripComboBox>(form, "comboBoxSoilList").SelectedItem = "Site soils";
                     Assert.Equal(new[] { "Clay", "Sand" }, textures());
+                    // A field's list: the field picked in the template tree beside.
+                    type.SelectedIndex = 2;
+                    MapProject.Field<GALMETRA.DataManagement.Data.Design.TemplateTreeView>(form, "templateTreeView").SelectField(material);
+                    Assert.Equal(material.ListId, ((InterpretationForm)form).SelectedListId);
+                    Assert.Contains("CL", textures());
                     type.SelectedIndex = 3;
                     Assert.Empty(textures());
                     foreach (var texture in new[] { Tuple.Create("Sand", Color.Khaki), Tuple.Create("Gravel", Color.SeaGreen) })
@@ -132,4 +143,5 @@ namespace GALMETRA.Tests.CrossSectionViewer
         }
     }
 }
+
 
