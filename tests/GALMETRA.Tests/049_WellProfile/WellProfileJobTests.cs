@@ -37,6 +37,19 @@ namespace GALMETRA.Tests.WellProfile
             Application.DoEvents();
         }
 
+        /// <summary>A lithology column picked from the offered ones, and the design saved.</summary>
+        private static void AddLithologyColumn(CrossSectionProject project, WellProfileView view)
+        {
+            project.Dialogs.Answer("OptionsBox", form =>
+            {
+                var list = MapProject.Field<ListBox>(form, "listOptions");
+                list.SelectedItem = list.Items.Cast<object>().Single(o => o is LithologyColumn);
+                ((Button)form.AcceptButton).PerformClick();
+            });
+            Press(view, "toolStripButtonAdd");
+            Press(view, "toolStripButtonSave");
+        }
+
         [Fact]
         public void TheWellProfileViewMakesSavesRenamesAndDeletesTemplatesWithColumns()
         {
@@ -60,14 +73,7 @@ namespace GALMETRA.Tests.WellProfile
                 Assert.NotNull(MapProject.Field<BHLPPanel>(view, "bhlpPanel").Design);
 
                 // A lithology column picked from the offered ones; saved, it is in the design.
-                project.Dialogs.Answer("OptionsBox", form =>
-                {
-                    var list = MapProject.Field<ListBox>(form, "listOptions");
-                    list.SelectedItem = list.Items.Cast<object>().Single(o => o is LithologyColumn);
-                    ((Button)form.AcceptButton).PerformClick();
-                });
-                Press(view, "toolStripButtonAdd");
-                Press(view, "toolStripButtonSave");
+                AddLithologyColumn(project, view);
                 IBoreholeTemplate template = WellProfileService.Instance.GetTemplates().Single();
                 IBHLPDesign design = WellProfileService.Instance.GetDesign(template);
                 Assert.Contains(design.Columns, c => c is LithologyColumn);
@@ -198,5 +204,64 @@ namespace GALMETRA.Tests.WellProfile
                 Assert.Equal("soil_type", settings.LithologyDescription);
             }
         }
+
+        [Fact]
+        public void AReportTemplateIsMadeAndAProfilePrintedToPowerPoint()
+        {
+            using (var project = new CrossSectionProject("WellProfilePowerPoint", Module))
+            {
+                project.InstallTemplates();
+                project.Dialogs.Type("Log A");
+                ModuleProject.ToolbarButton("Well Profile").PerformClick();
+                WellProfileView view = View;
+                BaseServices.Stations.SetActiveStation(project.Project.StationIds[1]);
+                Application.DoEvents();
+                AddLithologyColumn(project, view);
+
+                // From the export dialog, a new blank report template, then the station printed
+                // into a presentation made from the program's well-profile template.
+                project.Dialogs.Dispose();
+                string output = System.IO.Path.Combine(project.Project.Folder, "profiles.pptx");
+                using (var script = new GALMETRA.Tests.EventPlanning.ModalScript())
+                {
+                    script.On("CreateReportTemplateView", form =>
+                    {
+                        MapProject.Field<TextBox>(form, "textBoxTemplateName").Text = "Wells";
+                        MapProject.Field<CheckBox>(form, "checkBoxUseQuery").Checked = false;
+                        MapProject.Field<Button>(form, "buttonOK").PerformClick();
+                        form.Close();
+                        return true;
+                    });
+                    int step = 0;
+                    script.On("ExportWellProfileView", form =>
+                    {
+                        if (step++ == 0)
+                        {
+                            MapProject.Field<Button>(form, "buttonNewTemplate").PerformClick();
+                            return false;
+                        }
+                        MapProject.Field<RadioButton>(form, "radioButtonStation").Checked = true;
+                        var stations = MapProject.Field<ComboBox>(form, "comboBoxStation");
+                        stations.SelectedItem = stations.Items.Cast<IStation>().Single(s => s.Name == "MW-2");
+                        MapProject.Field<TextBox>(form, "textBoxPowerPointFilePath").Text = output;
+                        MapProject.Field<Button>(form, "buttonOK").PerformClick();
+                        return true;
+                    });
+                    Press(view, "toolStripButtonPowerPoint");
+                }
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(CoreServices.Export.PPTBHLPTemplatesFolderPath, "Wells.pptx")));
+                // One slide of MW-2 with its profile's picture (under Mono a bitmap: its GDI+
+                // writes empty metafiles).
+                using (var presentation = DocumentFormat.OpenXml.Packaging.PresentationDocument.Open(output, false))
+                {
+                    var slide = presentation.PresentationPart.SlideParts.Single();
+                    Assert.Contains("MW-2", slide.Slide.InnerText);
+                    using (var picture = slide.ImageParts.Single().GetStream())
+                        Assert.True(picture.Length > 1000);
+                }
+            }
+        }
     }
 }
+
+
