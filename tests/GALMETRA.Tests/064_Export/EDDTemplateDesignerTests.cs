@@ -1,9 +1,16 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Linq;
 using System.Windows.Forms;
+using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Data.Design;
 using GALMETRA.DataManagement.ExportModule.Views;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace GALMETRA.Tests.Export
@@ -52,6 +59,105 @@ namespace GALMETRA.Tests.Export
                 string xml = File.ReadAllText(file);
                 Assert.Contains("station", xml);
                 Assert.Contains("Name", xml);
+            }
+        }
+
+        [Fact]
+        public void PublishWritesTheTemplateAndAGroupsStationsBesideTheMobileSiteThenReportsTheAbsentFtpServer()
+        {
+            using (var shell = new ProductShell(new TestProduct("EDDPublishJob", new string[0], "SQLite")))
+            {
+                PlumeGenerator.PlumeGeneratorJobTests.BesideHost("MobileDataCollection.zip");
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                var group = BaseServices.Stations.CreateNewStationGroup("East");
+                var members = new List<int>();
+                foreach (string name in new[] { "MW-1", "MW-2" })
+                {
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.Station.Name }, new object[] { name }));
+                    members.Add(Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(KnownFields.Station.Id).Where(Condition.Equal(KnownFields.Station.Name, name)))));
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.ProjectId, KnownFields.ProjectStations.StationId }, new object[] { CoreServices.Project.CurrentProject.Id, members.Last() }));
+                }
+                BaseServices.Stations.AddStationsToStationGroup(group, members);
+                string file = Path.Combine(shell.Folder, "wells-edd.xml");
+                shell.FileName = file;
+                // An FTP server of this machine, on a port nothing listens on (the form takes a 16-bit port).
+                int port = Enumerable.Range(21000, 1000).First(p =>
+                {
+                    var listener = new TcpListener(IPAddress.Loopback, p);
+                    try { listener.Start(); listener.Stop(); return true; }
+                    catch (SocketException) { return false; }
+                });
+                int step = 0;
+                Func<bool> reported = () => shell.Dialogs.Texts.Any(t => t.Contains("The connection to the server failed."));
+                shell.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name == "MessageBoxForm" && step == 4 && ticks >= 2)
+                    {
+                        // Closing asks to save the changes: not again.
+                        ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "No"));
+                        return true;
+                    }
+                    if (form is FormPublishEDD publish)
+                    {
+                        if (ticks >= 3 && step == 1)
+                        {
+                            step = 2;
+                            ProductShell.Field<RadioButton>(publish, "radiobuttonPublicFtp").Checked = true;
+                            ProductShell.Field<TextBox>(publish, "textBoxFTPHost").Text = "localhost";
+                            ProductShell.Field<TextBox>(publish, "textBoxPort").Text = port.ToString();
+                            ProductShell.Field<TextBox>(publish, "textBoxFTPServerFolder").Text = "edd";
+                            ProductShell.Field<TextBox>(publish, "textBoxUser").Text = "field";
+                            ProductShell.Field<TextBox>(publish, "textBoxPassword").Text = "secret";
+                            ProductShell.Field<TextBox>(publish, "textBoxWebURL").Text = "http://localhost";
+                            ProductShell.Field<CheckBox>(publish, "checkSelectStationGroups").Checked = true;
+                            var tree = ProductShell.Field<TreeView>(publish, "treeViewQueries");
+                            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "East");
+                            ProductShell.Click(ProductShell.Field<Button>(publish, "buttonOK"));
+                        }
+                        else if (step == 2 && (reported() || ticks > 200))
+                        {
+                            step = 3;
+                            form.BeginInvoke(new MethodInvoker(form.Close));
+                        }
+                        return true;
+                    }
+                    if (!(form is ExportEDDTemplateForm)) return false;
+                    if (ticks < 3) return true;
+                    if (step == 0 && !File.Exists(file))
+                    {
+                        if (ticks > 3) return ticks < 60;
+                        var categories = ProductShell.Field<TemplateTreeView>(form, "treeViewCategories");
+                        categories.SelectTable(categories.Template.GetTableByName("station"));
+                        ProductShell.Click(ProductShell.Field<Button>(form, "buttonAddToTemplate"));
+                        var save = ProductShell.Field<ToolStripButton>(form, "toolStripButtonSaveTemplate");
+                        form.BeginInvoke(new MethodInvoker(save.PerformClick));
+                    }
+                    else if (step == 0)
+                    {
+                        step = 1;
+                        var publishButton = ProductShell.Field<ToolStripButton>(form, "toolStripButtonMobilePublish");
+                        form.BeginInvoke(new MethodInvoker(publishButton.PerformClick));
+                    }
+                    else if (step == 3 || (step == 1 && ticks > 300))
+                    {
+                        step = 4;
+                        form.BeginInvoke(new MethodInvoker(form.Close));
+                    }
+                    return true;
+                };
+
+                shell.Command("EDD Template Designer").PerformClick();
+
+                // The site is unpacked in the project and the template and stations written beside it.
+                string site = Path.Combine(CoreServices.Project.CurrentProject.ProjectFolderPath, "MobileDataCollection", "MobileDataCollection");
+                Assert.True(File.Exists(Path.Combine(site, "index.html")), shell.Seen);
+                Assert.Contains("Mobile EDD (Wells_wells-edd)", File.ReadAllText(Path.Combine(site, "index.html")));
+                var template = JObject.Parse(File.ReadAllText(Path.Combine(site, "EddTemplate.json")));
+                Assert.Equal("station", (string)template["template"]["sheet"]["Name"]);
+                var stations = JObject.Parse(File.ReadAllText(Path.Combine(site, "ZalnevexStations.json")));
+                Assert.Equal(new[] { "MW-1", "MW-2" }, stations["Stations"].Select(t => (string)t["Name"]).OrderBy(n => n));
+                // The upload then finds no server.
+                Assert.True(reported(), shell.Seen);
             }
         }
     }
