@@ -63,5 +63,20 @@ namespace GALMETRA.Tests.Export
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void AnAccessExportReachesTheMissingAccessEngineAndSaysSo()
+        {
+            using (var shell = new ProductShell(new TestProduct("AccessExportTest", new string[0], "SQLite")))
+            {
+                string mdb = Path.Combine(shell.Folder, "r.accdb");
+
+                Assert.False(CoreServices.Export.ExportDataTableToFile(Results(), ExportFileType.ACCDB, mdb));
+
+                // The empty database is laid down, then opening it finds no Access engine (Mono has no OleDb).
+                Assert.Contains(shell.Dialogs.Texts, t => t.Contains("Failed to export data to Access."));
+                Assert.Contains("OleDb is not implemented", shell.Seen);
+            }
+        }
     }
 }
