@@ -16,7 +16,7 @@ namespace GALMETRA.Tests.PrintReady
             new Cell { CellReference = reference, DataType = CellValues.SharedString, CellValue = new CellValue(sharedIndex.ToString()) };
 
         // A table template: the title marker in A1 and the data marker in B3 of sheet "Data".
-        private static string WriteTemplate()
+        internal static string WriteTemplate()
         {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
             using (var document = SpreadsheetDocument.Create(path, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))

@@ -78,5 +78,58 @@ namespace GALMETRA.Tests.Export
                 Assert.Contains("OleDb is not implemented", shell.Seen);
             }
         }
+
+        [Fact]
+        public void ATableFillsTheExcelTemplatePickedFromTheTablesTemplatesAndIsSaved()
+        {
+            using (var shell = new ProductShell(new TestProduct("ExcelTemplateTest", new string[0], "SQLite")))
+            {
+                string templates = CoreServices.Export.ExcelTablesTemplatesFolderPath;
+                Directory.CreateDirectory(templates);
+                string template = Path.Combine(templates, "Wells table " + Guid.NewGuid().ToString("N") + ".xlsx");
+                File.Move(PrintReady.ExcelPrintReadyTests.WriteTemplate(), template);
+                string saved = Path.Combine(shell.Folder, "report.xlsx");
+                try
+                {
+                    shell.Handle = (form, ticks) =>
+                    {
+                        if (form.GetType().Name == "ExportForm")
+                        {
+                            // The export runs as the form opens; its button closes it once done.
+                            if (!ProductShell.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy && ticks > 3) ProductShell.Click(ProductShell.Field<Button>(form, "buttonCancel"));
+                            return ticks < 50;
+                        }
+                        if (ticks != 3) return ticks < 3;
+                        if (form.GetType().Name == "OpenOfficeTemplateForm")
+                        {
+                            var list = ProductShell.Field<ComboBox>(form, "comboBoxTemplates");
+                            list.SelectedItem = Path.GetFileName(template);
+                            ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
+                            return true;
+                        }
+                        if (form.GetType().Name == "SaveReportDialog")
+                        {
+                            ProductShell.Field<TextBox>(form, "textBoxFilePath").Text = saved;
+                            ProductShell.Click(form.AcceptButton);
+                            return true;
+                        }
+                        return false;
+                    };
+
+                    // The saved report is then opened in the program files of its type open with: none here.
+                    Assert.Throws<System.ComponentModel.Win32Exception>(() => CoreServices.Export.ExportToExcelTemplate(Results(), "Wells"));
+
+                    Assert.True(File.Exists(saved), shell.Seen);
+                    Worksheet sheet = Workbook.Load(saved).Worksheets["Data"];
+                    Assert.Equal("Wells", sheet.Rows[0].Cells[0].Value);
+                    Assert.Equal("Station", sheet.Rows[2].Cells[1].Value);
+                    Assert.Equal("MW-2", sheet.Rows[4].Cells[1].Value);
+                }
+                finally
+                {
+                    File.Delete(template);
+                }
+            }
+        }
     }
 }
