@@ -58,6 +58,24 @@ namespace GALMETRA.Tests.SampleModule
             }
         }
     
+        /// <summary>
+        /// Samples > Sample reports on all samples (the current selection) for Na and Cl against
+        /// the given standards, run.
+        /// </summary>
+        internal static SamplesReportView RunSampleReport(ChemistryProject project, params int[] standardIds)
+        {
+            ChemistryServices.Samples.ReplaceSampleSelection(project.SampleIds);
+            ChemistryProject.MenuItem("Sample reports").PerformClick();
+            SamplesReportView report = OpenView<SamplesReportView>();
+            var settings = ChemistryProject.Field<ISampleReport>(report, "m_sampleReport");
+            settings.UseCurrentSelectedSamples = true;
+            settings.SelectedParameters = new List<IParameter> { KnownParameters.Na, KnownParameters.Cl };
+            settings.SelectedStandardsIds = standardIds.ToList();
+            report.LoadSampleReportSettings(settings);
+            ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonExecute").PerformClick();
+            return report;
+        }
+
         [Fact]
         public void AStandardImportedInTheViewerFlagsTheExceedancesOfTheSampleReport()
         {
@@ -86,15 +104,7 @@ namespace GALMETRA.Tests.SampleModule
                 Assert.True(standard != null, project.Dialogs.All);
                 Assert.True(2 == ChemistryServices.Samples.GetStandardParameters(standard).Rows.Count, project.Dialogs.All);
 
-                ChemistryServices.Samples.ReplaceSampleSelection(project.SampleIds);
-                ChemistryProject.MenuItem("Sample reports").PerformClick();
-                SamplesReportView report = OpenView<SamplesReportView>();
-                var settings = ChemistryProject.Field<ISampleReport>(report, "m_sampleReport");
-                settings.UseCurrentSelectedSamples = true;
-                settings.SelectedParameters = new List<IParameter> { KnownParameters.Na, KnownParameters.Cl };
-                settings.SelectedStandardsIds = new List<int> { standard.Id };
-                report.LoadSampleReportSettings(settings);
-                ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonExecute").PerformClick();
+                SamplesReportView report = RunSampleReport(project, standard.Id);
 
                 var tabular = (DataTable)ChemistryProject.Field<DataManagementGrid>(report, "dataManagementGridTabular").UltraGrid.DataSource;
                 Assert.True(tabular != null, project.Dialogs.All);

@@ -1,11 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
-using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
 using GALMETRA.DataManagement.SampleModule;
@@ -41,15 +38,7 @@ namespace GALMETRA.Tests.SampleModule
                 };
 
                 // Samples > Sample reports: Na and Cl of all samples, run; the tabular page exported.
-                ChemistryServices.Samples.ReplaceSampleSelection(project.SampleIds);
-                ChemistryProject.MenuItem("Sample reports").PerformClick();
-                SamplesReportView report = OpenView<SamplesReportView>();
-                var settings = ChemistryProject.Field<ISampleReport>(report, "m_sampleReport");
-                settings.UseCurrentSelectedSamples = true;
-                settings.SelectedParameters = new List<IParameter> { KnownParameters.Na, KnownParameters.Cl };
-                settings.SelectedStandardsIds = new List<int>();
-                report.LoadSampleReportSettings(settings);
-                ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonExecute").PerformClick();
+                SamplesReportView report = SampleModuleJobTests.RunSampleReport(project);
                 ChemistryProject.Field<TabControl>(report, "tabControlReport").SelectedTab = ChemistryProject.Field<TabPage>(report, "tabPageTabular");
                 ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonExport").PerformClick();
                 Assert.True(File.Exists(csv), project.Dialogs.All);
