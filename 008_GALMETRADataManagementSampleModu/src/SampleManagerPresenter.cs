@@ -113,8 +113,9 @@ namespace GALMETRA.DataManagement.SampleModule
 
         View.PopulateParameterGroups();
 
+        // Only the major ions the project has (a new project has none until they are made).
         View.PopulateMajorIons(new List<IParameter>(){
-          KnownParameters.Na, KnownParameters.Ca, KnownParameters.Mg, KnownParameters.Cl, KnownParameters.HCO3, KnownParameters.SO4});
+          KnownParameters.Na, KnownParameters.Ca, KnownParameters.Mg, KnownParameters.Cl, KnownParameters.HCO3, KnownParameters.SO4}.Where(p => p != null).ToList());
         RefreshData();
         View.EnableDisableControls(true);
         View.UpdateMigrateOption(true);

@@ -50,5 +50,17 @@ namespace GALMETRA.Tests.SampleModule
                 Assert.Contains(shown.Rows.Cast<DataRow>(), r => r.ItemArray.Contains("S1") && r.ItemArray.Contains("Ca") && r.ItemArray.Contains(95.0));
             }
         }
+
+        [Fact]
+        public void AProjectOpenedWithoutTheMajorIonsHasAnEnabledSampleList()
+        {
+            // The project is opened before its parameters are made (a new project has none).
+            using (var project = new ChemistryProject("NoIons", "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.SampleModule.dll"))
+            {
+                SampleManagerView view = OpenView<SampleManagerView>();
+                Assert.True(ChemistryProject.Field<System.Windows.Forms.ToolStrip>(view, "toolStripSample").Enabled, project.Dialogs.All);
+                Assert.DoesNotContain("Object reference", project.Dialogs.All);
+            }
+        }
     }
 }
