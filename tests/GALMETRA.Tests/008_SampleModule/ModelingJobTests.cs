@@ -45,6 +45,7 @@ namespace GALMETRA.Tests.SampleModule
             }
             var db = CoreChemistry.Modeling.GetDefaultThermodynamicDatabase();
             Assert.True(db != null, project.Dialogs.All);
+            Assert.Equal("Imported from " + ProgramFolder, db.Description);
             CoreChemistry.Parameters.CreateNewParameters(CoreChemistry.Modeling.GetParametersFromThermoDynamicDatabase(db)
                 .SelectMany(g => g.Value).Where(p => p.Name == "si_Gypsum" || p.Name == "Ionic Strength").ToList());
             ChemistryServices.Samples.ReplaceSampleSelection(new[] { project.SampleIds[0] });
