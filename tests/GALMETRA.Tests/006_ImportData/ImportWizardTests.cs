@@ -14,6 +14,7 @@ using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ImportData;
 using GALMETRA.DataManagement.ImportData.Interfaces;
 using GALMETRA.DataManagement.ImportData.Views;
+using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.ImportData.SmartMatching;
 using GALMETRA.DataManagement.Data.Design;
 using Xunit;
@@ -543,6 +544,60 @@ namespace GALMETRA.Tests.ImportData
 
                 Assert.Contains("OleDb is not implemented", Assert.Single(driver.Dialogs));
                 Assert.Empty(CoreServices.Data.General.GetTableData("station").Rows);
+            }
+        }
+
+        /// <summary>
+        /// Import Samples where two stations of the project bear the sample's station name: the
+        /// import asks which one is meant, and the sample goes to the station picked.
+        /// </summary>
+        [Fact]
+        public void AmbiguousStationOfASampleIsTheOnePicked()
+        {
+            using (var project = new ImportProject())
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                ChemicalServices.Parameters.CreateNewMeasuredParameter("Ca", "Ca", null, null, null, null, null, null, null, null);
+                string projectId = CoreServices.Project.CurrentProject.Id.ToString();
+                foreach (var (id, x) in new[] { ("1", "10"), ("2", "20") })
+                {
+                    CoreServices.Data.General.InsertDataIntoDB("station", new[] { "id", "name", "x" }, new[] { id, "MW-1", x });
+                    CoreServices.Data.General.InsertDataIntoDB("pstation", new[] { "ID", "SID", "prj_sys" }, new[] { projectId, id, projectId });
+                }
+                string csv = Path.Combine(project.Folder, "samples.csv");
+                File.WriteAllLines(csv, new[] { "Station,Sample,Date,Parameter,Value,Unit", "MW-1,S1,2024-01-02,Ca,10,mg/L" });
+                var picked = new List<string>();
+                var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
+                {
+                    { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(csv); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
+                    { typeof(DataMappingView), s =>
+                        {
+                            MapColumns((DataMappingView)s, new Dictionary<string, Dictionary<string, string>>
+                            {
+                                { "SYS_SampleAnalysis", new Dictionary<string, string> { { "Parameter_Id", "Parameter" }, { "Value", "Value" }, { "Sample_Id", "Sample" } } },
+                                { "SYS_Sample", new Dictionary<string, string> { { "Name", "Sample" }, { "SampleDate", "Date" }, { "Station", "Station" } } },
+                            });
+                            ((ComboBox)typeof(DataMappingView).GetField("comboBoxUnitColumn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s)).SelectedItem = "Unit";
+                        } },
+                });
+                driver.Dialog = form =>
+                {
+                    if (!(form is AmbiguousDataPickerForm picker))
+                    {
+                        return false;
+                    }
+                    var grid = WizardDriver.All(picker).OfType<Infragistics.Win.UltraWinGrid.UltraGrid>().Single();
+                    picked.AddRange(grid.Rows.Select(r => ((IStation)r.ListObject).X.ToString()));
+                    grid.Rows[1].Selected = true;
+                    picker.BeginInvoke(new MethodInvoker(WizardDriver.Find<Button>(picker, "buttonOK").PerformClick));
+                    return true;
+                };
+
+                ImportProject.RunModal(ImportProject.ImportCommand("Import Samples."), driver.Tick);
+
+                Assert.Empty(driver.Dialogs);
+                Assert.Equal(new[] { "10", "20" }, picked);
+                Assert.Equal(new[] { "S1 2" }, Rows(KnownTables.Sample.Name, "Name", "Station"));
             }
         }
     }
