@@ -1100,9 +1100,11 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             bool calculatable,
             string key = null)
         {
-            // A parameter whose short name already exists is skipped without notice, whatever its
-            // type or other values. This makes seeding safe to repeat.
-            if (this.ParameterAlreadyExists(shortName))
+            // A parameter whose short name already exists under the same type is skipped without
+            // notice, whatever its other values. This makes seeding safe to repeat; a station's
+            // Name does not keep the sample's Name from being made.
+            if (this.ExecuteDataTable(Query.Select(KnownFields.Parameter.Id).Where(
+                Condition.Equal(KnownFields.Parameter.ShortName, shortName), Condition.Equal(KnownFields.Parameter.Type, type))).Rows.Count > 0)
             {
                 return;
             }

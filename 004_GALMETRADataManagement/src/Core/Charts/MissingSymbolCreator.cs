@@ -255,7 +255,12 @@ namespace GALMETRA.DataManagement.Core.Charts
                 double newMin = double.MaxValue;
                 double newMax = double.MinValue;
 
-                if (value < existingMin)
+                if (existingMaxInterval == 0 && !existingValues.ContainsKey(value))
+                {
+                    // No range to step by (the group has none yet): the value is a range of its own.
+                    newMin = newMax = value;
+                }
+                else if (value < existingMin)
                 {
                     newMax = existingMin;
                     while (newMax - existingMaxInterval > value)

@@ -799,7 +799,18 @@ namespace GALMETRA.DataManagement.Core.Services
 
             // A partial apply adds a Sample.Symbol IS NULL filter to each update, so samples that
             // already have a symbol keep it. This is the path ApplyMissingSymbols takes.
-            if (symbolGroup.Parameter == null)
+            if (symbolGroup.Parameter == null && this.DataProvider.DataProviderType == DataProviderType.SQLite)
+            {
+                // SQLite's UPDATE joins no second copy of its own table: each symbol of the group
+                // is set on the samples SymbolSample gives it.
+                foreach (var symbol in this.GetGroupSymbols(symbolGroup))
+                {
+                    this.ExecuteNonQuery(Query.Update(KnownFields.Sample.Symbol, symbol.Id)
+                        .Where(Condition.In(KnownFields.Sample.Id, Query.Select(KnownFields.SymbolSample.SampleId)
+                            .Where(Condition.Equal(KnownFields.SymbolSample.SymbolId, symbol.Id)))));
+                }
+            }
+            else if (symbolGroup.Parameter == null)
             {
                 // Working off of SymbolSample
                 Query update = Query.Update(KnownFields.Sample.Symbol, KnownFields.SymbolSample.SymbolId)
