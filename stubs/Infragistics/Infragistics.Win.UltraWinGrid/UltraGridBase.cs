@@ -490,15 +490,17 @@ namespace Infragistics.Win.UltraWinGrid
         internal bool IsSelected(UltraGridCell cell) { int i = ViewIndex(cell.Row); var vc = ViewColumn(cell.Column); return i >= 0 && vc != null && View.Rows[i].Cells[vc.Index].Selected; }
         internal void SelectCell(UltraGridCell cell, bool on) { int i = ViewIndex(cell.Row); var vc = ViewColumn(cell.Column); if (i >= 0 && vc != null) View.Rows[i].Cells[vc.Index].Selected = on; }
 
+        /// <summary>The active row once its active cell is cleared: the row stays active, as in the grid.</summary>
+        UltraGridRow rowWithoutActiveCell;
         public UltraGridRow ActiveRow
         {
-            get => View.CurrentCell == null ? null : RowAt(View.CurrentCell.RowIndex);
-            set { if (value == null) View.CurrentCell = null; else ActivateRow(value); }
+            get => View.CurrentCell == null ? rowWithoutActiveCell : RowAt(View.CurrentCell.RowIndex);
+            set { rowWithoutActiveCell = null; if (value == null) View.CurrentCell = null; else ActivateRow(value); }
         }
         public UltraGridCell ActiveCell
         {
             get => View.CurrentCell == null ? null : CellAt(View.CurrentCell.RowIndex, View.CurrentCell.ColumnIndex);
-            set { if (value == null) View.CurrentCell = null; else ActivateCell(value); }
+            set { if (value == null) { rowWithoutActiveCell = ActiveRow; View.CurrentCell = null; } else { rowWithoutActiveCell = null; ActivateCell(value); } }
         }
         internal void ActivateRow(UltraGridRow row)
         {

@@ -481,9 +481,10 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
-        public void ThePlotCalloutEditorOpensOnAChemistryProject()
+        public void PlotCalloutsOfAQueryLayerAreDrawnBesideEachStation()
         {
-            // A project with the chemistry tables (and so the symbol groups the editor lists).
+            // A project with the chemistry tables (and so the symbol groups the plot editor lists),
+            // its stations placed as in MapProject.
             string folder = Environment.CurrentDirectory;
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             GALMETRA.Tests.Chemistry.ChemistryProject project;
@@ -497,34 +498,92 @@ namespace GALMETRA.Tests.MapManager
             }
             using (project)
             {
-                project.Dialogs.Handle = (form, ticks) =>
-                {
-                    if (form.GetType().Name != "CalloutLayersForm" || ticks != 2)
-                    {
-                        return false;
-                    }
-                    Button plot = MapProject.Field<Button>(form, "buttonAddPlot");
-                    form.BeginInvoke(new MethodInvoker(() =>
-                    {
-                        plot.PerformClick();
-                        ((Button)form.AcceptButton).PerformClick();
-                    }));
-                    return true;
-                };
                 // The station and sample field parameters the chemistry forms service makes.
                 GALMETRA.DataManagement.Chemistry.Services.ChemistryServices.Parameter.CreateRequiredStationParameters(out _);
                 GALMETRA.DataManagement.Chemistry.Services.ChemistryServices.Parameter.CreateRequiredSampleParameters(out _);
-                CoreServices.Projection.SetCoordinateSystem(26911, GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId);
+                MapProject.Place(project.StationIds);
+                // A saved query of each sample's Ca and Cl at its station.
+                IQueryRecord query = BaseServices.Queries.GetNewQueryRecord(false);
+                query.Name = "Ca and Cl";
+                query.ProjectId = CoreServices.Project.CurrentProject.Id;
+                query.SQL = "SELECT st.ID, st.Name, st.X, st.Y, ca.Value AS Ca, cl.Value AS Cl FROM station st INNER JOIN SYS_Sample s ON s.Station = st.ID "
+                    + "INNER JOIN SYS_SampleAnalysis ca ON ca.Sample_Id = s.Id INNER JOIN Parameter pa ON pa.Id = ca.Parameter_Id AND pa.ShortName = 'Ca' "
+                    + "INNER JOIN SYS_SampleAnalysis cl ON cl.Sample_Id = s.Id INNER JOIN Parameter pl ON pl.Id = cl.Parameter_Id AND pl.ShortName = 'Cl'";
+                query = BaseServices.Queries.CreateNewQuery(query);
+
+                // Callouts of the query layer: a new plot callout layer, a scatter plot of Ca
+                // against Cl for every station, each column picked in the parameter grid.
+                var picks = new Queue<string>(new[] { "Ca", "Cl" });
+                int step = 0;
+                Func<bool> picking = () => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "QueryParameterPickerForm");
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    switch (form.GetType().Name)
+                    {
+                        case "CalloutLayersForm":
+                            if (ticks == 2)
+                            {
+                                Button plot = MapProject.Field<Button>(form, "buttonAddPlot");
+                                form.BeginInvoke(new MethodInvoker(() =>
+                                {
+                                    plot.PerformClick();
+                                    ((Button)form.AcceptButton).PerformClick();
+                                }));
+                            }
+                            return true;
+                        case "QueryParameterPickerForm":
+                            var list = MapProject.All(form).OfType<ListBox>().Single();
+                            list.SelectedItem = list.Items.OfType<GALMETRA.DataManagement.Chemistry.IParameter>().Single(p => p.Name == picks.Peek());
+                            picks.Dequeue();
+                            form.DialogResult = DialogResult.OK;
+                            return true;
+                        case "ChartSymbolForm":
+                            if (ticks < 2 || picking())
+                            {
+                                return true;
+                            }
+                            var types = MapProject.Field<Dictionary<int, GALMETRA.DataManagement.PlotModule.PlotType>>(form, "m_plotTypeIndex");
+                            var grid = MapProject.Find<Infragistics.Win.UltraWinGrid.UltraGrid>(MapProject.Field<Control>(form, "m_parameterControl"));
+                            switch (step++)
+                            {
+                                case 0:
+                                    MapProject.Field<ToolStripComboBox>(form, "comboBoxType").SelectedIndex = types.Single(t => t.Value == GALMETRA.DataManagement.PlotModule.PlotType.Scatter).Key;
+                                    MapProject.Field<ToolStripItem>(form, "buttonAllStations").PerformClick();
+                                    break;
+                                case 1:
+                                case 2:
+                                    var row = grid.Rows[step - 2];
+                                    form.BeginInvoke(new MethodInvoker(() => grid.ActiveCell = row.Cells["Parameter"]));
+                                    break;
+                                case 3:
+                                    form.BeginInvoke(new MethodInvoker(MapProject.Field<Button>(form, "buttonOk").PerformClick));
+                                    break;
+                                default:
+                                    return false;
+                            }
+                            return true;
+                    }
+                    return false;
+                };
                 ModuleProject.ToolbarButton("Map Viewer").PerformClick();
                 MapViewer viewer = MapProject.Viewers.Single();
                 try
                 {
-                    viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
+                    viewer.AddQuery(query);
                     project.Dialogs.Texts.Clear();
                     MapProject.Press(viewer, "buttonCallout");
-                    // The editor of the new plot callout layer opened (and was cancelled), with the
-                    // project's symbol groups in its list.
-                    Assert.Contains(project.Dialogs.Texts, t => t.StartsWith("ChartSymbolForm"));
+
+                    var layer = MapProject.Field<Dictionary<ILayer, QueryLayer>>(viewer, "m_queryLayerIndex").Values.Single();
+                    var plots = (PlotCalloutLayer)layer.CalloutLayers.Single();
+                    Assert.True(plots.Plot != null, project.Dialogs.All);
+                    Assert.Equal(GALMETRA.DataManagement.PlotModule.PlotType.Scatter, plots.Plot.PlotType);
+                    Assert.Equal(new[] { "Ca", "Cl" }, plots.Plot.DataSettings.Parameters.Select(p => p.Parameter));
+                    // One plot picture beside each station.
+                    var callouts = MapProject.Field<DotSpatial.Data.FeatureSet>(plots, "m_callouts");
+                    Assert.Equal(3, callouts.Features.Count);
+                    // Each drawn from the query's rows: the axes shared by all span the Ca and Cl
+                    // of every sample.
+                    Assert.Equal(new[] { 20f, 110f, 30f, 300f }, new[] { plots.Plot.Settings.Axes[0].Min, plots.Plot.Settings.Axes[0].Max, plots.Plot.Settings.Axes[1].Min, plots.Plot.Settings.Axes[1].Max });
                     Assert.DoesNotContain(project.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
                 }
                 finally

@@ -47,13 +47,7 @@ namespace GALMETRA.Tests.MapManager
             }
             try
             {
-                CoreServices.Projection.SetCoordinateSystem(26911, GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId);
-                for (int i = 0; i < Project.StationIds.Count; i++)
-                {
-                    CoreServices.Projection.ConvertProjectCoordinateSystemToLatLong(Eastings[i], Northings[i], out double lon, out double lat);
-                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Update(new[] { KnownTables.Station["X"], KnownTables.Station["Y"], KnownTables.Station["Elevation"] }, new object[] { lon, lat, 100.0 + 10 * i })
-                        .Where(Condition.Equal(KnownTables.Station["ID"], Project.StationIds[i])));
-                }
+                Place(Project.StationIds);
                 Shapefile = Path.Combine(Project.Folder, "site.shp");
                 WriteSite(Shapefile);
                 Grid = Path.Combine(Project.Folder, "heads.grd");
@@ -63,6 +57,21 @@ namespace GALMETRA.Tests.MapManager
             {
                 Dispose();
                 throw;
+            }
+        }
+
+        /// <summary>
+        /// Puts the project in UTM zone 11N and its first three stations at the Eastings and
+        /// Northings (stored in latitude/longitude), 100, 110 and 120 m high.
+        /// </summary>
+        public static void Place(IList<int> stationIds)
+        {
+            CoreServices.Projection.SetCoordinateSystem(26911, GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId);
+            for (int i = 0; i < stationIds.Count; i++)
+            {
+                CoreServices.Projection.ConvertProjectCoordinateSystemToLatLong(Eastings[i], Northings[i], out double lon, out double lat);
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Update(new[] { KnownTables.Station["X"], KnownTables.Station["Y"], KnownTables.Station["Elevation"] }, new object[] { lon, lat, 100.0 + 10 * i })
+                    .Where(Condition.Equal(KnownTables.Station["ID"], stationIds[i])));
             }
         }
 

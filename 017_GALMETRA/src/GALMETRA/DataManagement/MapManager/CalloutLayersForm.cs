@@ -57,10 +57,14 @@ namespace GALMETRA.DataManagement.MapManager
             }
         }
 
+        /// <summary>
+        /// The new layer joins the host before its editor opens: the editor refreshes the host's
+        /// data last, which is how a query layer hands its rows to the plots of its callouts.
+        /// </summary>
         private void Add(CalloutLayer calloutLayer)
         {
-            calloutLayer.ShowEditor();
             m_host.CalloutLayers.Add(calloutLayer);
+            calloutLayer.ShowEditor();
             FillList();
             listBoxCallouts.SelectedIndex = listBoxCallouts.Items.Count - 1;
         }

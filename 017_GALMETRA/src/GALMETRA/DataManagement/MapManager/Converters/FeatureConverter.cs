@@ -16,14 +16,18 @@ namespace GALMETRA.DataManagement.MapManager.Converters
         /// <summary>
         /// Replaces the features with a point for each row whose X and Y are numbers, the row's
         /// values as its attributes (the table's columns). Rows without a location are left out.
+        /// The attribute table stays the same object, emptied and given the table's columns:
+        /// the plots of a query layer's callouts hold it as their data.
         /// </summary>
         public static void FillPoints(FeatureSet target, DataTable table, string xColumn = "X", string yColumn = "Y")
         {
             target.Features.Clear();
-            target.DataTable = table.Clone();
-            foreach (DataColumn column in target.DataTable.Columns)
+            DataTable attributes = target.DataTable;
+            attributes.Rows.Clear();
+            attributes.Columns.Clear();
+            foreach (DataColumn column in table.Columns)
             {
-                column.ReadOnly = false;
+                attributes.Columns.Add(column.ColumnName, column.DataType);
             }
             foreach (DataRow row in table.Rows)
             {
