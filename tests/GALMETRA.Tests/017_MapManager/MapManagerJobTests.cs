@@ -266,8 +266,59 @@ namespace GALMETRA.Tests.MapManager
                 viewer.ParentForm.Close();
                 Application.DoEvents();
                 MapProject.Controller.ProjectTreeItemActivated(MapService.Instance.GetMaps().Single());
-                Assert.Contains(MapOf(MapProject.Viewers.Single()).Layers, l => l is IMapImageLayer && l.LegendText == "aerial");
+                viewer = MapProject.Viewers.Single();
+                Assert.Contains(MapOf(viewer).Layers, l => l is IMapImageLayer && l.LegendText == "aerial");
                 Assert.DoesNotContain(project.Dialogs.Seen, s => s.Contains("Exception") || s.Contains("Error"));
+
+                // The harmless mistake: the photo's file is gone when the map opens again. The
+                // viewer says which file it misses and shows the other layers.
+                viewer.ParentForm.Close();
+                Application.DoEvents();
+                File.Move(photo, photo + ".old");
+                MapProject.Controller.ProjectTreeItemActivated(MapService.Instance.GetMaps().Single());
+                viewer = MapProject.Viewers.Single();
+                Assert.DoesNotContain(MapOf(viewer).Layers, l => l is IMapImageLayer);
+                Assert.Contains(MapOf(viewer).Layers, l => l is IMapPolygonLayer && l.LegendText == "site");
+                Assert.Contains("The file " + photo + " could not be found.", MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
+            }
+        }
+
+        [Fact]
+        public void StationSymbolsSetInTheSymbolsDialogAreSavedWithTheMap()
+        {
+            using (var project = new MapProject("MapSymbols"))
+            {
+                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
+                MapViewer viewer = MapProject.Viewers.Single();
+                var stations = (IMapFeatureLayer)viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
+
+                // Symbols of the station layer ramped by elevation (100, 110, 120 m) in three
+                // classes, growing in size.
+                project.Dialogs.Answer("SymbolForm", form =>
+                {
+                    var symbols = MapProject.Field<SimpleSymbolControl>(form, "simpleSymbolControl");
+                    MapProject.Field<RadioButton>(symbols, "radioButtonRamp").Checked = true;
+                    MapProject.Field<ComboBox>(symbols, "comboBoxField").SelectedItem = "Elevation";
+                    MapProject.Field<NumericUpDown>(symbols, "upDownGroupCount").Value = 3;
+                    MapProject.Field<CheckBox>(symbols, "checkBoxRampSize").Checked = true;
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                MapProject.Press(viewer, "buttonSymbolSetup");
+                var scheme = (IPointScheme)stations.Symbology;
+                Assert.Equal("Elevation", scheme.EditorSettings.FieldName);
+                // Three classes and the one for stations without an elevation.
+                Assert.Equal(4, scheme.Categories.Count);
+
+                project.Dialogs.Type("Symbols");
+                MapProject.Press(viewer, "ButtonSave");
+                viewer.ParentForm.Close();
+                Application.DoEvents();
+                MapProject.Controller.ProjectTreeItemActivated(MapService.Instance.GetMaps().Single());
+                viewer = MapProject.Viewers.Single();
+                var reopened = (IPointScheme)((IMapFeatureLayer)MapOf(viewer).Layers.Single(l => l is IMapPointLayer && l.LegendItemVisible)).Symbology;
+                Assert.Equal("Elevation", reopened.EditorSettings.FieldName);
+                Assert.Equal(scheme.Categories.Select(c => c.FilterExpression), reopened.Categories.Select(c => c.FilterExpression));
+                Assert.Empty(MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
             }
         }
 
@@ -309,7 +360,7 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
-        public void TheProjectionButtonReprojectsTheLayersByEpsgCodeAndByPrjFile()
+        public void TheProjectionButtonReprojectsTheLayersByEpsgCodePrjFileAndEsriText()
         {
             using (var project = new MapProject("MapProjection"))
             {
@@ -350,6 +401,22 @@ namespace GALMETRA.Tests.MapManager
                 Assert.Equal("NAD_1983_UTM_Zone_11N", map.Projection.Name);
                 Assert.Equal(MapProject.Eastings[0], west(stations).X, 0.01);
                 Assert.Equal(499200, west(site).X, 0.01);
+
+                // By ESRI text pasted in the dialog: UTM zone 12N, whose central meridian is 111 W.
+                // The station 6 degrees west of it lies at about E -40050 (cos 36.1447 x 6 degrees
+                // x the prime vertical radius 6385576 m x 0.9996, and the series' next terms).
+                project.Dialogs.Answer("MapFrameProjectionDialog", form =>
+                {
+                    MapProject.Field<TextBox>(form, "m_text").Text = "PROJCS[\"NAD_1983_UTM_Zone_12N\",GEOGCS[\"GCS_North_American_1983\",DATUM[\"D_North_American_1983\","
+                        + "SPHEROID[\"GRS_1980\",6378137.0,298.257222101]],PRIMEM[\"Greenwich\",0.0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Transverse_Mercator\"],"
+                        + "PARAMETER[\"False_Easting\",500000.0],PARAMETER[\"False_Northing\",0.0],PARAMETER[\"Central_Meridian\",-111.0],PARAMETER[\"Scale_Factor\",0.9996],"
+                        + "PARAMETER[\"Latitude_Of_Origin\",0.0],UNIT[\"Meter\",1.0]]";
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                MapProject.Press(viewer, "buttonProjection");
+                Assert.Equal("NAD_1983_UTM_Zone_12N", map.Projection.Name);
+                Assert.InRange(west(stations).X, -40500, -39600);
+                Assert.DoesNotContain(project.Dialogs.Seen, s => s.Contains("Exception") || s.Contains("Error"));
             }
         }
 
