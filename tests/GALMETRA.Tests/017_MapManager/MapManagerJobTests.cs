@@ -284,7 +284,7 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
-        public void StationSymbolsSetInTheSymbolsDialogAreSavedWithTheMap()
+        public void StationSymbolsSetInTheSymbolsDialogAreSavedWithTheMapAndUnreadableOnesReported()
         {
             using (var project = new MapProject("MapSymbols"))
             {
@@ -319,6 +319,20 @@ namespace GALMETRA.Tests.MapManager
                 Assert.Equal("Elevation", reopened.EditorSettings.FieldName);
                 Assert.Equal(scheme.Categories.Select(c => c.FilterExpression), reopened.Categories.Select(c => c.FilterExpression));
                 Assert.Empty(MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
+
+                // Settings that cannot be read (here cut short) are reported by the layer's name;
+                // the layer still shows its stations.
+                viewer.ParentForm.Close();
+                Application.DoEvents();
+                IMapFile map = MapService.Instance.GetMaps().Single();
+                MapData data = MapService.Instance.GetMapData(map);
+                StationLayerData layerData = data.StationGroupLayers.Single();
+                layerData.SymbolSettings = layerData.SymbolSettings.Substring(0, layerData.SymbolSettings.Length / 2);
+                MapService.Instance.SaveMap(map, data);
+                MapProject.Controller.ProjectTreeItemActivated(map);
+                viewer = MapProject.Viewers.Single();
+                Assert.Equal(new[] { layerData.Name + ": The layer settings could not be loaded." }, MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
+                Assert.Equal(3, ((IMapFeatureLayer)MapOf(viewer).Layers.Single(l => l is IMapPointLayer && l.LegendItemVisible)).DataSet.Features.Count);
             }
         }
 
