@@ -266,8 +266,73 @@ namespace GALMETRA.Tests.MapManager
                 viewer.ParentForm.Close();
                 Application.DoEvents();
                 MapProject.Controller.ProjectTreeItemActivated(MapService.Instance.GetMaps().Single());
-                Assert.Contains(MapOf(MapProject.Viewers.Single()).Layers, l => l is IMapImageLayer && l.LegendText == "aerial");
+                viewer = MapProject.Viewers.Single();
+                Assert.Contains(MapOf(viewer).Layers, l => l is IMapImageLayer && l.LegendText == "aerial");
                 Assert.DoesNotContain(project.Dialogs.Seen, s => s.Contains("Exception") || s.Contains("Error"));
+
+                // The harmless mistake: the photo's file is gone when the map opens again. The
+                // viewer says which file it misses and shows the other layers.
+                viewer.ParentForm.Close();
+                Application.DoEvents();
+                File.Move(photo, photo + ".old");
+                MapProject.Controller.ProjectTreeItemActivated(MapService.Instance.GetMaps().Single());
+                viewer = MapProject.Viewers.Single();
+                Assert.DoesNotContain(MapOf(viewer).Layers, l => l is IMapImageLayer);
+                Assert.Contains(MapOf(viewer).Layers, l => l is IMapPolygonLayer && l.LegendText == "site");
+                Assert.Contains("The file " + photo + " could not be found.", MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
+            }
+        }
+
+        [Fact]
+        public void StationSymbolsSetInTheSymbolsDialogAreSavedWithTheMapAndUnreadableOnesReported()
+        {
+            using (var project = new MapProject("MapSymbols"))
+            {
+                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
+                MapViewer viewer = MapProject.Viewers.Single();
+                var stations = (IMapFeatureLayer)viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
+
+                // Symbols of the station layer ramped by elevation (100, 110, 120 m) in three
+                // classes, growing in size.
+                project.Dialogs.Answer("SymbolForm", form =>
+                {
+                    var symbols = MapProject.Field<SimpleSymbolControl>(form, "simpleSymbolControl");
+                    MapProject.Field<RadioButton>(symbols, "radioButtonRamp").Checked = true;
+                    MapProject.Field<ComboBox>(symbols, "comboBoxField").SelectedItem = "Elevation";
+                    MapProject.Field<NumericUpDown>(symbols, "upDownGroupCount").Value = 3;
+                    MapProject.Field<CheckBox>(symbols, "checkBoxRampSize").Checked = true;
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                MapProject.Press(viewer, "buttonSymbolSetup");
+                var scheme = (IPointScheme)stations.Symbology;
+                Assert.Equal("Elevation", scheme.EditorSettings.FieldName);
+                // Three classes and the one for stations without an elevation.
+                Assert.Equal(4, scheme.Categories.Count);
+
+                project.Dialogs.Type("Symbols");
+                MapProject.Press(viewer, "ButtonSave");
+                viewer.ParentForm.Close();
+                Application.DoEvents();
+                MapProject.Controller.ProjectTreeItemActivated(MapService.Instance.GetMaps().Single());
+                viewer = MapProject.Viewers.Single();
+                var reopened = (IPointScheme)((IMapFeatureLayer)MapOf(viewer).Layers.Single(l => l is IMapPointLayer && l.LegendItemVisible)).Symbology;
+                Assert.Equal("Elevation", reopened.EditorSettings.FieldName);
+                Assert.Equal(scheme.Categories.Select(c => c.FilterExpression), reopened.Categories.Select(c => c.FilterExpression));
+                Assert.Empty(MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
+
+                // Settings that cannot be read (here cut short) are reported by the layer's name;
+                // the layer still shows its stations.
+                viewer.ParentForm.Close();
+                Application.DoEvents();
+                IMapFile map = MapService.Instance.GetMaps().Single();
+                MapData data = MapService.Instance.GetMapData(map);
+                StationLayerData layerData = data.StationGroupLayers.Single();
+                layerData.SymbolSettings = layerData.SymbolSettings.Substring(0, layerData.SymbolSettings.Length / 2);
+                MapService.Instance.SaveMap(map, data);
+                MapProject.Controller.ProjectTreeItemActivated(map);
+                viewer = MapProject.Viewers.Single();
+                Assert.Equal(new[] { layerData.Name + ": The layer settings could not be loaded." }, MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
+                Assert.Equal(3, ((IMapFeatureLayer)MapOf(viewer).Layers.Single(l => l is IMapPointLayer && l.LegendItemVisible)).DataSet.Features.Count);
             }
         }
 
@@ -309,7 +374,7 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
-        public void TheProjectionButtonReprojectsTheLayersByEpsgCodeAndByPrjFile()
+        public void TheProjectionButtonReprojectsTheLayersByEpsgCodePrjFileAndEsriText()
         {
             using (var project = new MapProject("MapProjection"))
             {
@@ -350,6 +415,22 @@ namespace GALMETRA.Tests.MapManager
                 Assert.Equal("NAD_1983_UTM_Zone_11N", map.Projection.Name);
                 Assert.Equal(MapProject.Eastings[0], west(stations).X, 0.01);
                 Assert.Equal(499200, west(site).X, 0.01);
+
+                // By ESRI text pasted in the dialog: UTM zone 12N, whose central meridian is 111 W.
+                // The station 6 degrees west of it lies at about E -40050 (cos 36.1447 x 6 degrees
+                // x the prime vertical radius 6385576 m x 0.9996, and the series' next terms).
+                project.Dialogs.Answer("MapFrameProjectionDialog", form =>
+                {
+                    MapProject.Field<TextBox>(form, "m_text").Text = "PROJCS[\"NAD_1983_UTM_Zone_12N\",GEOGCS[\"GCS_North_American_1983\",DATUM[\"D_North_American_1983\","
+                        + "SPHEROID[\"GRS_1980\",6378137.0,298.257222101]],PRIMEM[\"Greenwich\",0.0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Transverse_Mercator\"],"
+                        + "PARAMETER[\"False_Easting\",500000.0],PARAMETER[\"False_Northing\",0.0],PARAMETER[\"Central_Meridian\",-111.0],PARAMETER[\"Scale_Factor\",0.9996],"
+                        + "PARAMETER[\"Latitude_Of_Origin\",0.0],UNIT[\"Meter\",1.0]]";
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                MapProject.Press(viewer, "buttonProjection");
+                Assert.Equal("NAD_1983_UTM_Zone_12N", map.Projection.Name);
+                Assert.InRange(west(stations).X, -40500, -39600);
+                Assert.DoesNotContain(project.Dialogs.Seen, s => s.Contains("Exception") || s.Contains("Error"));
             }
         }
 
@@ -481,9 +562,10 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
-        public void ThePlotCalloutEditorOpensOnAChemistryProject()
+        public void PlotCalloutsOfAQueryLayerAreDrawnBesideEachStation()
         {
-            // A project with the chemistry tables (and so the symbol groups the editor lists).
+            // A project with the chemistry tables (and so the symbol groups the plot editor lists),
+            // its stations placed as in MapProject.
             string folder = Environment.CurrentDirectory;
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             GALMETRA.Tests.Chemistry.ChemistryProject project;
@@ -497,34 +579,92 @@ namespace GALMETRA.Tests.MapManager
             }
             using (project)
             {
-                project.Dialogs.Handle = (form, ticks) =>
-                {
-                    if (form.GetType().Name != "CalloutLayersForm" || ticks != 2)
-                    {
-                        return false;
-                    }
-                    Button plot = MapProject.Field<Button>(form, "buttonAddPlot");
-                    form.BeginInvoke(new MethodInvoker(() =>
-                    {
-                        plot.PerformClick();
-                        ((Button)form.AcceptButton).PerformClick();
-                    }));
-                    return true;
-                };
                 // The station and sample field parameters the chemistry forms service makes.
                 GALMETRA.DataManagement.Chemistry.Services.ChemistryServices.Parameter.CreateRequiredStationParameters(out _);
                 GALMETRA.DataManagement.Chemistry.Services.ChemistryServices.Parameter.CreateRequiredSampleParameters(out _);
-                CoreServices.Projection.SetCoordinateSystem(26911, GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId);
+                MapProject.Place(project.StationIds);
+                // A saved query of each sample's Ca and Cl at its station.
+                IQueryRecord query = BaseServices.Queries.GetNewQueryRecord(false);
+                query.Name = "Ca and Cl";
+                query.ProjectId = CoreServices.Project.CurrentProject.Id;
+                query.SQL = "SELECT st.ID, st.Name, st.X, st.Y, ca.Value AS Ca, cl.Value AS Cl FROM station st INNER JOIN SYS_Sample s ON s.Station = st.ID "
+                    + "INNER JOIN SYS_SampleAnalysis ca ON ca.Sample_Id = s.Id INNER JOIN Parameter pa ON pa.Id = ca.Parameter_Id AND pa.ShortName = 'Ca' "
+                    + "INNER JOIN SYS_SampleAnalysis cl ON cl.Sample_Id = s.Id INNER JOIN Parameter pl ON pl.Id = cl.Parameter_Id AND pl.ShortName = 'Cl'";
+                query = BaseServices.Queries.CreateNewQuery(query);
+
+                // Callouts of the query layer: a new plot callout layer, a scatter plot of Ca
+                // against Cl for every station, each column picked in the parameter grid.
+                var picks = new Queue<string>(new[] { "Ca", "Cl" });
+                int step = 0;
+                Func<bool> picking = () => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "QueryParameterPickerForm");
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    switch (form.GetType().Name)
+                    {
+                        case "CalloutLayersForm":
+                            if (ticks == 2)
+                            {
+                                Button plot = MapProject.Field<Button>(form, "buttonAddPlot");
+                                form.BeginInvoke(new MethodInvoker(() =>
+                                {
+                                    plot.PerformClick();
+                                    ((Button)form.AcceptButton).PerformClick();
+                                }));
+                            }
+                            return true;
+                        case "QueryParameterPickerForm":
+                            var list = MapProject.All(form).OfType<ListBox>().Single();
+                            list.SelectedItem = list.Items.OfType<GALMETRA.DataManagement.Chemistry.IParameter>().Single(p => p.Name == picks.Peek());
+                            picks.Dequeue();
+                            form.DialogResult = DialogResult.OK;
+                            return true;
+                        case "ChartSymbolForm":
+                            if (ticks < 2 || picking())
+                            {
+                                return true;
+                            }
+                            var types = MapProject.Field<Dictionary<int, GALMETRA.DataManagement.PlotModule.PlotType>>(form, "m_plotTypeIndex");
+                            var grid = MapProject.Find<Infragistics.Win.UltraWinGrid.UltraGrid>(MapProject.Field<Control>(form, "m_parameterControl"));
+                            switch (step++)
+                            {
+                                case 0:
+                                    MapProject.Field<ToolStripComboBox>(form, "comboBoxType").SelectedIndex = types.Single(t => t.Value == GALMETRA.DataManagement.PlotModule.PlotType.Scatter).Key;
+                                    MapProject.Field<ToolStripItem>(form, "buttonAllStations").PerformClick();
+                                    break;
+                                case 1:
+                                case 2:
+                                    var row = grid.Rows[step - 2];
+                                    form.BeginInvoke(new MethodInvoker(() => grid.ActiveCell = row.Cells["Parameter"]));
+                                    break;
+                                case 3:
+                                    form.BeginInvoke(new MethodInvoker(MapProject.Field<Button>(form, "buttonOk").PerformClick));
+                                    break;
+                                default:
+                                    return false;
+                            }
+                            return true;
+                    }
+                    return false;
+                };
                 ModuleProject.ToolbarButton("Map Viewer").PerformClick();
                 MapViewer viewer = MapProject.Viewers.Single();
                 try
                 {
-                    viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
+                    viewer.AddQuery(query);
                     project.Dialogs.Texts.Clear();
                     MapProject.Press(viewer, "buttonCallout");
-                    // The editor of the new plot callout layer opened (and was cancelled), with the
-                    // project's symbol groups in its list.
-                    Assert.Contains(project.Dialogs.Texts, t => t.StartsWith("ChartSymbolForm"));
+
+                    var layer = MapProject.Field<Dictionary<ILayer, QueryLayer>>(viewer, "m_queryLayerIndex").Values.Single();
+                    var plots = (PlotCalloutLayer)layer.CalloutLayers.Single();
+                    Assert.True(plots.Plot != null, project.Dialogs.All);
+                    Assert.Equal(GALMETRA.DataManagement.PlotModule.PlotType.Scatter, plots.Plot.PlotType);
+                    Assert.Equal(new[] { "Ca", "Cl" }, plots.Plot.DataSettings.Parameters.Select(p => p.Parameter));
+                    // One plot picture beside each station.
+                    var callouts = MapProject.Field<DotSpatial.Data.FeatureSet>(plots, "m_callouts");
+                    Assert.Equal(3, callouts.Features.Count);
+                    // Each drawn from the query's rows: the axes shared by all span the Ca and Cl
+                    // of every sample.
+                    Assert.Equal(new[] { 20f, 110f, 30f, 300f }, new[] { plots.Plot.Settings.Axes[0].Min, plots.Plot.Settings.Axes[0].Max, plots.Plot.Settings.Axes[1].Min, plots.Plot.Settings.Axes[1].Max });
                     Assert.DoesNotContain(project.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
                 }
                 finally
