@@ -122,10 +122,22 @@ namespace GALMETRA.Tests.SceneViewer
                     List<DateTime> steps = scene.GetTimeStamps();
                     Assert.True(steps.Count == 5, string.Join(" | ", script.Seen));
                     Assert.Equal(new[] { new DateTime(2021, 5, 1), new DateTime(2021, 5, 24), new DateTime(2021, 6, 16), new DateTime(2021, 7, 9), new DateTime(2021, 8, 1) }, steps);
-                    var bar = QueryBuilderJobTests.Field<object>(viewer, "trackBarTime");
-                    bar.GetType().GetProperty("Value").SetValue(bar, 2);
+                    var bar = QueryBuilderJobTests.Field<GALMETRA.Common.Controls.ToolStripTrackBarItem>(viewer, "trackBarTime");
+                    bar.Value = 2;
                     Assert.Equal(steps[2], scene.TimeSettings.CurrentViewTime);
                     Assert.Equal(steps[2], org.OpenMI.DevelopmentSupport.CalendarConverter.ModifiedJulian2Gregorian(scene.Plumes[0].CurrentTime.ModifiedJulianDay));
+                    // Played at full speed without looping, the scene's timer steps on to the last
+                    // date and stops there.
+                    SceneViewerJobTests.Button(viewer, "toolStripButtonLoop").PerformClick();
+                    QueryBuilderJobTests.Field<GALMETRA.Common.Controls.ToolStripTrackBarItem>(viewer, "trackBarSpeed").Value = 4;
+                    SceneViewerJobTests.Button(viewer, "toolStripButtonPlayPause").PerformClick();
+                    var timer = QueryBuilderJobTests.Field<Timer>(viewer, "sceneTimer");
+                    for (DateTime end = DateTime.Now.AddSeconds(10); timer.Enabled && DateTime.Now < end;)
+                    {
+                        Application.DoEvents();
+                    }
+                    Assert.False(timer.Enabled);
+                    Assert.Equal(steps[4], scene.TimeSettings.CurrentViewTime);
 
                     // The image at a constant elevation through its Elevation editor.
                     var grid = QueryBuilderJobTests.Field<PropertyGrid>(viewer, "propertyGrid");
