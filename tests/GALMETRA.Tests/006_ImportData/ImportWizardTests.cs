@@ -55,6 +55,8 @@ namespace GALMETRA.Tests.ImportData
 
         private readonly System.Diagnostics.Stopwatch m_sinceNext = new System.Diagnostics.Stopwatch();
 
+        private readonly System.Diagnostics.Stopwatch m_sinceHeld = new System.Diagnostics.Stopwatch();
+
         private void PostNext(FormWizard wizard)
         {
             m_posted = true;
@@ -77,7 +79,9 @@ namespace GALMETRA.Tests.ImportData
                 }
                 if (m_held == step)
                 {
-                    if (!Hold)
+                    // Next is pressed once the step's work is done (an import running on a busy
+                    // machine keeps it disabled), or after a while in any case.
+                    if (!Hold && (wizard.NextEnabled || m_sinceHeld.Elapsed.TotalSeconds > 20))
                     {
                         m_held = null;
                         PostNext(wizard);
@@ -102,12 +106,8 @@ namespace GALMETRA.Tests.ImportData
                 {
                     script(step);
                 }
-                if (Hold)
-                {
-                    m_held = step;
-                    return;
-                }
-                PostNext(wizard);
+                m_held = step;
+                m_sinceHeld.Restart();
                 return;
             }
             if (Dialog != null && Dialog(form))
@@ -214,6 +214,45 @@ namespace GALMETRA.Tests.ImportData
                 Assert.Equal("MW-3", Assert.Single(log.ValidationData.Rows.Cast<DataRow>())["Name"]);
                 DataTable stations = CoreServices.Data.General.GetTableData("station");
                 Assert.Equal(new[] { "MW-1 1.5 2.5", "MW-2 3 4" }, stations.Rows.Cast<DataRow>().Select(r => r["Name"] + " " + r["X"] + " " + r["Y"]));
+            }
+        }
+
+        /// <summary>
+        /// General Data on a csv whose header is on its second line: read from the header and
+        /// start rows picked, its TOC column split into qualifier and value, and the value
+        /// imported into the station's TOC.
+        /// </summary>
+        [Fact]
+        public void GeneralImportReadsFromTheHeaderRowAndSplitsAColumn()
+        {
+            using (var project = new ImportProject())
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                string csv = Path.Combine(project.Folder, "survey.csv");
+                File.WriteAllLines(csv, new[] { "Survey of 2024,,,", "Name,X,Y,TOC", "MW-1,1,2,<5.5", "MW-2,3,4,6" });
+                var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
+                {
+                    { typeof(DataSourceView), s =>
+                        {
+                            ((DataSourceView)s).SelectFiles(csv);
+                            WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true;
+                            WizardDriver.Find<NumericUpDown>(s, "numericUpDownHeaderRow").Value = 2;
+                            WizardDriver.Find<CheckBox>(s, "checkBoxSplitString").Checked = true;
+                            WizardDriver.Find<ComboBox>(s, "comboBoxColumnToSplit").SelectedItem = "TOC";
+                        } },
+                    { typeof(DataMappingView), s =>
+                        {
+                            MapStations((DataMappingView)s);
+                            var importer = (IDataImport)typeof(DataMappingView).GetField("_importer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s);
+                            importer.DataMapping.MappingTables.Values.Single().Rows.Cast<DataRow>().Single(r => r["colDestination"].ToString() == "TOC")["colSource"] = "TOC_Value";
+                        } },
+                });
+
+                ImportProject.RunModal(ImportProject.ImportCommand("General Data..."), driver.Tick);
+
+                Assert.Equal(new[] { "DataSourceView", "DataMappingView", "ImportExecutionView" }, driver.Steps);
+                Assert.Empty(driver.Dialogs);
+                Assert.Equal(new[] { "MW-1 1 2 5.5", "MW-2 3 4 6" }, Rows("station", "Name", "X", "Y", "TOC"));
             }
         }
 

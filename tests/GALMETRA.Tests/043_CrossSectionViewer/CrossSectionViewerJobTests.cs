@@ -135,6 +135,37 @@ namespace GALMETRA.Tests.CrossSectionViewer
         }
 
         [Fact]
+        public void ASavedSectionIsPrintedToPowerPoint()
+        {
+            using (var project = new CrossSectionProject("XSectionPowerPoint"))
+            {
+                project.InstallTemplates();
+                ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
+                var viewer = CrossSectionProject.Viewers.Single();
+                project.Dialogs.Press(DialogResult.Yes);
+                CrossSectionProject.Press(viewer, "toolStripButtonGenerate");
+                project.Dialogs.Type("A-A'");
+                CrossSectionProject.Press(viewer, "toolStripButtonSave");
+
+                // The section drawn off screen goes onto a slide of the program's cross-section
+                // template (the cross-section one the dialog offers first).
+                string output = System.IO.Path.Combine(project.Project.Folder, "section.pptx");
+                project.Dialogs.Answer("PrintToPowerPointForm", form =>
+                {
+                    MapProject.Field<TextBox>(form, "textBoxFilePath").Text = output;
+                    form.BeginInvoke((Action)(() => MapProject.Field<Button>(form, "buttonOK").PerformClick()));
+                });
+                CrossSectionProject.Press(viewer, "buttonPrintToPowerPoint");
+                using (var presentation = DocumentFormat.OpenXml.Packaging.PresentationDocument.Open(output, false))
+                {
+                    var slide = presentation.PresentationPart.SlideParts.Single();
+                    using (var picture = slide.ImageParts.Single().GetStream())
+                        Assert.True(picture.Length > 1000);
+                }
+            }
+        }
+
+        [Fact]
         public void TheProjectSettingsShowTheViewerPageWhichSavesTheAxes()
         {
             using (var project = new CrossSectionProject("XSectionSettings"))
@@ -150,6 +181,19 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 });
                 CoreServices.Project.ShowSettings("CrossSectionSettings");
                 Assert.Equal("Chainage", DataManagement.CrossSectionViewer.Services.CrossSectionViewerService.Instance.GetViewerSettings(false).HorizontalAxis.Title);
+
+                // A section opened afterwards draws its axes so: titled, with a tick at each of
+                // the axis's major steps (the first after the origin is a fifth along).
+                ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
+                var panel = MapProject.Field<CrossSectionPanel>(CrossSectionProject.Viewers.Single(), "crossSectionPanel");
+                Assert.Equal("Chainage", panel.AxesSettings.X.Title);
+                string picture = System.IO.Path.Combine(project.Project.Folder, "axes.png");
+                panel.DrawToBitmapFile(picture);
+                System.Drawing.Point tick = panel.DomainToScreen(300f / 5, 88);
+                using (var image = new System.Drawing.Bitmap(picture))
+                {
+                    Assert.Equal(System.Drawing.Color.Black.ToArgb(), image.GetPixel(tick.X, tick.Y + 3).ToArgb());
+                }
             }
         }
     }
