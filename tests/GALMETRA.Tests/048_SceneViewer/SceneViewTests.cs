@@ -179,6 +179,7 @@ namespace GALMETRA.Tests.SceneViewer
                     SceneViewerJobTests.Button(viewer, "toolStripButtonSaveAs").PerformClick();
                     string folder = Path.Combine(project.Folder, "Scene");
                     Assert.True(File.Exists(Path.Combine(folder, "Site.3scene")) && File.Exists(Path.Combine(folder, "Site copy.3scene")), string.Join(" | ", script.Seen));
+                    Assert.Equal(new[] { "Site", "Site copy" }, QueryBuilderJobTests.TreeItems("Scene").OrderBy(n => n));
                     Form copyTab = SceneViewerJobTests.SceneTab("Site copy");
                     Assert.NotNull(copyTab);
                     var copyViewer = QueryBuilderJobTests.FindControl<DataManagement.SceneViewerModule.SceneViewer>(copyTab);
