@@ -62,14 +62,8 @@ namespace GALMETRA.Tests.SceneViewer
                     string nc = Path.Combine(project.Folder, "Plumes", "Plume_wells.nc");
                     Assert.True(File.Exists(nc), string.Join(" | ", script.Seen));
 
-                    string grd = Path.Combine(project.Folder, "top.grd");
-                    File.WriteAllText(grd, "DSAA\n3 2\n0 100\n0 50\n5 30\n5 10 20\n10 20 30\n");
-                    string png = Path.Combine(project.Folder, "photo.png");
-                    using (var bitmap = new System.Drawing.Bitmap(4, 2))
-                    {
-                        bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
-                    }
-                    File.WriteAllText(Path.Combine(project.Folder, "photo.pgw"), "25\n0\n0\n-25\n0\n50\n");
+                    string[] made = SceneViewerJobTests.GridAndImage(project.Folder);
+                    string grd = made[0], png = made[1];
 
                     ModuleProject.ToolbarButton("3DView").PerformClick();
                     Form tab = SceneViewerJobTests.SceneTab("New Scene 1");

@@ -120,6 +120,23 @@ namespace GALMETRA.Tests.SceneViewer
             return null;
         }
 
+        /// <summary>
+        /// A Surfer grid (3 x 2 nodes over 0..100 x 0..50, 5 to 30 m) and a PNG image with its
+        /// world file (25 m pixels from (0, 50)) in the folder: the grid's and the image's paths.
+        /// </summary>
+        internal static string[] GridAndImage(string folder)
+        {
+            string grd = Path.Combine(folder, "top.grd");
+            File.WriteAllText(grd, "DSAA\n3 2\n0 100\n0 50\n5 30\n5 10 20\n10 20 30\n");
+            string png = Path.Combine(folder, "photo.png");
+            using (var bitmap = new System.Drawing.Bitmap(4, 2))
+            {
+                bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            File.WriteAllText(Path.Combine(folder, "photo.pgw"), "25\n0\n0\n-25\n0\n50\n");
+            return new[] { grd, png };
+        }
+
         internal static Form SceneTab(string name)
         {
             return ShellForm.Instance.MdiChildren.FirstOrDefault(f => f.Text == "Scene - " + name);
@@ -279,14 +296,8 @@ namespace GALMETRA.Tests.SceneViewer
                     project.Dialogs.Dispose();
                     WellProfileTables();
                     ViewerSettingsBesideHost();
-                    string grd = Path.Combine(project.Folder, "top.grd");
-                    File.WriteAllText(grd, "DSAA\n3 2\n0 100\n0 50\n5 30\n5 10 20\n10 20 30\n");
-                    string png = Path.Combine(project.Folder, "photo.png");
-                    using (var bitmap = new System.Drawing.Bitmap(4, 2))
-                    {
-                        bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
-                    }
-                    File.WriteAllText(Path.Combine(project.Folder, "photo.pgw"), "25\n0\n0\n-25\n0\n50\n");
+                    string[] made = GridAndImage(project.Folder);
+                    string grd = made[0], png = made[1];
 
                     ModuleProject.ToolbarButton("3DView").PerformClick();
                     Form tab = SceneTab("New Scene 1");
