@@ -23,14 +23,15 @@ namespace GALMETRA.Tests.PlumeGenerator
     {
         /// <summary>
         /// A file the program reads where it starts (Application.StartupPath), shipped in bin/: the
-        /// test host is that program here, so the file is put beside it once.
+        /// test host is that program here, so the file is put beside it (again when it changed).
         /// </summary>
         internal static void BesideHost(string file)
         {
             string installed = Path.Combine(Application.StartupPath, file);
-            if (!File.Exists(installed))
+            string shipped = Path.Combine(Path.GetDirectoryName(typeof(QueryItem).Assembly.Location), file);
+            if (!File.Exists(installed) || File.ReadAllText(installed) != File.ReadAllText(shipped))
             {
-                File.Copy(Path.Combine(Path.GetDirectoryName(typeof(QueryItem).Assembly.Location), file), installed);
+                File.Copy(shipped, installed, true);
             }
         }
 

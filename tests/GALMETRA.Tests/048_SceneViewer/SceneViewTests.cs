@@ -296,6 +296,18 @@ namespace GALMETRA.Tests.SceneViewer
                         var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
                         Assert.True(scene.CrossSections.Count == 2, string.Join(" | ", script.Seen));
 
+                        // The form's default method, kriging, runs the kt3d program: absent here,
+                        // the engine's error (the program file not found) is shown and no surface is
+                        // made.
+                        script.On("DefineSurfaceForm", f =>
+                        {
+                            ModalScript.Find<Button>(f, "buttonOk").PerformClick();
+                            return true;
+                        });
+                        SceneViewerJobTests.Button(viewer, "buttonGenerateSurfaces").PerformClick();
+                        Assert.True(script.Seen.Any(t => t.Contains("Cannot find the specified file")), string.Join(" | ", script.Seen));
+                        Assert.Empty(scene.Surfaces);
+
                         string name = null;
                         script.On("DefineSurfaceForm", f =>
                         {
