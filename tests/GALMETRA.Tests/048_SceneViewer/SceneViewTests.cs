@@ -62,14 +62,8 @@ namespace GALMETRA.Tests.SceneViewer
                     string nc = Path.Combine(project.Folder, "Plumes", "Plume_wells.nc");
                     Assert.True(File.Exists(nc), string.Join(" | ", script.Seen));
 
-                    string grd = Path.Combine(project.Folder, "top.grd");
-                    File.WriteAllText(grd, "DSAA\n3 2\n0 100\n0 50\n5 30\n5 10 20\n10 20 30\n");
-                    string png = Path.Combine(project.Folder, "photo.png");
-                    using (var bitmap = new System.Drawing.Bitmap(4, 2))
-                    {
-                        bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
-                    }
-                    File.WriteAllText(Path.Combine(project.Folder, "photo.pgw"), "25\n0\n0\n-25\n0\n50\n");
+                    string[] made = SceneViewerJobTests.GridAndImage(project.Folder);
+                    string grd = made[0], png = made[1];
 
                     ModuleProject.ToolbarButton("3DView").PerformClick();
                     Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
@@ -122,10 +116,22 @@ namespace GALMETRA.Tests.SceneViewer
                     List<DateTime> steps = scene.GetTimeStamps();
                     Assert.True(steps.Count == 5, string.Join(" | ", script.Seen));
                     Assert.Equal(new[] { new DateTime(2021, 5, 1), new DateTime(2021, 5, 24), new DateTime(2021, 6, 16), new DateTime(2021, 7, 9), new DateTime(2021, 8, 1) }, steps);
-                    var bar = QueryBuilderJobTests.Field<object>(viewer, "trackBarTime");
-                    bar.GetType().GetProperty("Value").SetValue(bar, 2);
+                    var bar = QueryBuilderJobTests.Field<GALMETRA.Common.Controls.ToolStripTrackBarItem>(viewer, "trackBarTime");
+                    bar.Value = 2;
                     Assert.Equal(steps[2], scene.TimeSettings.CurrentViewTime);
                     Assert.Equal(steps[2], org.OpenMI.DevelopmentSupport.CalendarConverter.ModifiedJulian2Gregorian(scene.Plumes[0].CurrentTime.ModifiedJulianDay));
+                    // Played at full speed without looping, the scene's timer steps on to the last
+                    // date and stops there.
+                    SceneViewerJobTests.Button(viewer, "toolStripButtonLoop").PerformClick();
+                    QueryBuilderJobTests.Field<GALMETRA.Common.Controls.ToolStripTrackBarItem>(viewer, "trackBarSpeed").Value = 4;
+                    SceneViewerJobTests.Button(viewer, "toolStripButtonPlayPause").PerformClick();
+                    var timer = QueryBuilderJobTests.Field<Timer>(viewer, "sceneTimer");
+                    for (DateTime end = DateTime.Now.AddSeconds(10); timer.Enabled && DateTime.Now < end;)
+                    {
+                        Application.DoEvents();
+                    }
+                    Assert.False(timer.Enabled);
+                    Assert.Equal(steps[4], scene.TimeSettings.CurrentViewTime);
 
                     // The image at a constant elevation through its Elevation editor.
                     var grid = QueryBuilderJobTests.Field<PropertyGrid>(viewer, "propertyGrid");
@@ -167,6 +173,7 @@ namespace GALMETRA.Tests.SceneViewer
                     SceneViewerJobTests.Button(viewer, "toolStripButtonSaveAs").PerformClick();
                     string folder = Path.Combine(project.Folder, "Scene");
                     Assert.True(File.Exists(Path.Combine(folder, "Site.3scene")) && File.Exists(Path.Combine(folder, "Site copy.3scene")), string.Join(" | ", script.Seen));
+                    Assert.Equal(new[] { "Site", "Site copy" }, QueryBuilderJobTests.TreeItems("Scene").OrderBy(n => n));
                     Form copyTab = SceneViewerJobTests.SceneTab("Site copy");
                     Assert.NotNull(copyTab);
                     var copyViewer = QueryBuilderJobTests.FindControl<DataManagement.SceneViewerModule.SceneViewer>(copyTab);
@@ -288,6 +295,18 @@ namespace GALMETRA.Tests.SceneViewer
                         var viewer = QueryBuilderJobTests.FindControl<DataManagement.SceneViewerModule.SceneViewer>(tab);
                         var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
                         Assert.True(scene.CrossSections.Count == 2, string.Join(" | ", script.Seen));
+
+                        // The form's default method, kriging, runs the kt3d program: absent here,
+                        // the engine's error (the program file not found) is shown and no surface is
+                        // made.
+                        script.On("DefineSurfaceForm", f =>
+                        {
+                            ModalScript.Find<Button>(f, "buttonOk").PerformClick();
+                            return true;
+                        });
+                        SceneViewerJobTests.Button(viewer, "buttonGenerateSurfaces").PerformClick();
+                        Assert.True(script.Seen.Any(t => t.Contains("Cannot find the specified file")), string.Join(" | ", script.Seen));
+                        Assert.Empty(scene.Surfaces);
 
                         string name = null;
                         script.On("DefineSurfaceForm", f =>
