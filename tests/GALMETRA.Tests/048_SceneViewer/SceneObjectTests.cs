@@ -211,9 +211,10 @@ namespace GALMETRA.Tests.SceneViewer
             }, "GALMETRA.DataManagement.DotSpatialProjection.dll");
         }
 
-        // Job 1's legacy scenes: a 3D view of an older version (v3d/<name>.3xs, its drawing and its
-        // grid in the project's Surface folder) is made a scene when the project opens; the old
-        // folder is kept under Scene/v3d, and the scene opens from the tree with its objects.
+        // Job 1's legacy scenes: a 3D view of an older version (v3d/<name>.3xs, its drawing, its
+        // grid in the project's Surface folder, its image beside it) is made a scene when the
+        // project opens; the old folder is kept under Scene/v3d, and the scene opens from the tree
+        // with its objects.
         [Fact]
         public void ALegacyViewIsMadeASceneWhenTheProjectOpens()
         {
@@ -231,16 +232,21 @@ namespace GALMETRA.Tests.SceneViewer
                         "0", "LINE", "8", "Roads", "10", "10", "20", "20", "30", "0", "11", "110", "21", "70", "31", "0", "0", "ENDSEC", "0", "EOF", ""));
                     Directory.CreateDirectory(Path.Combine(project.Folder, "Surface"));
                     File.WriteAllText(Path.Combine(project.Folder, "Surface", "top.grd"), "DSAA\n3 2\n0 100\n0 50\n5 30\n5 10 20\n10 20 30\n");
-                    File.WriteAllText(Path.Combine(v3d, "Site.3xs"), "<VBH_DATA Name=\"Site\"><Maps><Map Type=\"dxf\" Name=\"" + dxf + "\" /></Maps>" +
+                    using (var bitmap = new System.Drawing.Bitmap(4, 2))
+                    {
+                        bitmap.Save(Path.Combine(v3d, "Site.png"), System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                    File.WriteAllText(Path.Combine(v3d, "Site.pgw"), "25\n0\n0\n-25\n0\n50\n");
+                    File.WriteAllText(Path.Combine(v3d, "Site.3xs"), "<VBH_DATA Name=\"Site\"><Maps><Map Type=\"dxf\" Name=\"" + dxf + "\" />" +
+                        "<Map Type=\"bmp\" Name=\"C:\\Old project\\v3d\\Site.png\" /></Maps>" +
                         "<Surfaces><Surface Type=\"grd\" Name=\"C:\\Old project\\Surface\\top.grd\" /></Surfaces></VBH_DATA>");
-                    File.WriteAllText(Path.Combine(v3d, "Site.txt"), "notes");
 
                     CoreServices.Project.CloseProject();
                     CoreServices.Project.OpenProjectFile(project.ProjectFile);
 
                     string scenes = Path.Combine(project.Folder, "Scene");
                     Assert.True(File.Exists(Path.Combine(scenes, "Site.3scene")), string.Join(" | ", script.Seen));
-                    Assert.True(File.Exists(Path.Combine(scenes, "Site.txt")));
+                    Assert.True(File.Exists(Path.Combine(scenes, "Site.png")) && File.Exists(Path.Combine(scenes, "Site.pgw")));
                     Assert.True(File.Exists(Path.Combine(scenes, "v3d", "Site.3xs")));
                     Assert.False(Directory.Exists(v3d));
                     Assert.Equal(new[] { "Site" }, QueryBuilderJobTests.TreeItems("Scene"));
@@ -252,6 +258,8 @@ namespace GALMETRA.Tests.SceneViewer
                     Assert.Single(scene.Dxfs);
                     Assert.Single(scene.Surfaces);
                     Assert.Equal(30, scene.Surfaces[0].GetMaxZ());
+                    Assert.Single(scene.Images);
+                    Assert.Empty(scene.Images[0].Errors);
                     tab.Close();
                 }
             });
