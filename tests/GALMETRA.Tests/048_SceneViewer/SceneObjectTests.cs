@@ -266,7 +266,8 @@ namespace GALMETRA.Tests.SceneViewer
         }
 
         // A cross section saved by the cross-section viewer, picked in the Add dialog's project
-        // tree, is read with its line and the fence panels of its interpretation.
+        // tree, is read with its line and the fence panels of its interpretation; a legacy view
+        // (v3d/*.3xs) naming it brings it into the scene made of that view.
         [Fact]
         public void ACrossSectionIsReadWithItsFencePanels()
         {
@@ -298,6 +299,25 @@ namespace GALMETRA.Tests.SceneViewer
                         string problems = AddProjectItem(script, tab, 1);
                         Assert.True(scene.CrossSections.Count == 1, problems);
                         Assert.Equal(new[] { 950.0, 1250, 1000, 1000, 88, 104 }, Extent(tab).Select(v => Math.Round(v)).ToArray());
+                    }
+                    finally
+                    {
+                        tab.Close();
+                    }
+
+                    // An older version's view naming the section (in other case) gets it when the
+                    // project opens and it is made a scene.
+                    string v3d = Directory.CreateDirectory(Path.Combine(project.Project.Folder, "v3d")).FullName;
+                    File.WriteAllText(Path.Combine(v3d, "Old.3xs"), "<VBH_DATA Name=\"Old\"><Cross_Section_Data><Cross_Section Name=\"a-a'\" /></Cross_Section_Data></VBH_DATA>");
+                    CoreServices.Project.CloseProject();
+                    CoreServices.Project.OpenProjectFile(project.Project.ProjectFile);
+                    GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Scene", "Old", "Open");
+                    tab = SceneViewerJobTests.SceneTab("Old");
+                    try
+                    {
+                        var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                        var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                        Assert.Equal("A-A'", scene.CrossSections.Single().Caption);
                     }
                     finally
                     {
