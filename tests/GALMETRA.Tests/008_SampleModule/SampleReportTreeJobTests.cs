@@ -22,6 +22,7 @@ namespace GALMETRA.Tests.SampleModule
             using (var project = SampleModuleJobTests.Open("ReportTree"))
             {
                 string csv = Path.Combine(project.Folder, "na-cl.csv");
+                var names = new System.Collections.Generic.Queue<string>(new[] { "Na and Cl", "Na and Cl copy" });
                 project.Dialogs.Handle = (form, ticks) =>
                 {
                     if (ticks < 2) return form is InputBox || form.GetType().Name == "DialogForm";
@@ -29,7 +30,7 @@ namespace GALMETRA.Tests.SampleModule
                     {
                         if (ticks == 2)
                         {
-                            input.Value = "Na and Cl";
+                            input.Value = names.Dequeue();
                             form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(input, "buttonOK").PerformClick()));
                         }
                         return true;
@@ -55,6 +56,12 @@ namespace GALMETRA.Tests.SampleModule
                 SamplesReportView reopened = OpenView<SamplesReportView>();
                 Assert.NotSame(report, reopened);
                 Assert.Equal(new[] { KnownParameters.Na.Id, KnownParameters.Cl.Id }, ChemistryProject.Field<ISampleReport>(reopened, "m_sampleReport").SelectedParameters.Select(p => p.Id));
+
+                // Save as on the node copies the stored report (its result fields were read back
+                // as measured parameters, none: the reopened view refused them and the copy failed).
+                Assert.DoesNotContain("Parameter name: item", project.Dialogs.All);
+                ReportEditorJobTests.Command("Sample reports", "Na and Cl", "Save as");
+                Assert.True(ReportEditorJobTests.Node("Sample reports", "").Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().Any(n => n.Text == "Na and Cl copy"), project.Dialogs.All);
             }
         }
     }

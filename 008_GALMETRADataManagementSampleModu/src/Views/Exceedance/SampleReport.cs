@@ -330,7 +330,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views.Exceedance
             if (report.SelectedResultFieldNames != null && report.SelectedResultFieldNames.Count > 0)
             {
                 foreach (var selectedField in report.SelectedResultFieldNames)
-                    report.SelectedResultFields.Add(KnownParameters.GetParameter(selectedField));
+                    report.SelectedResultFields.Add(KnownParameters.GetParameter(selectedField, ParameterType.Result));
             }
             else
             {
@@ -338,8 +338,8 @@ namespace GALMETRA.DataManagement.SampleModule.Views.Exceedance
                 // and Value.
                 report.SelectedResultFields = new List<IParameter>()
                 {
-                    KnownParameters.GetParameter("Qualifier"),
-                    KnownParameters.GetParameter("Value")
+                    KnownParameters.GetParameter("Qualifier", ParameterType.Result),
+                    KnownParameters.GetParameter("Value", ParameterType.Result)
                 };
             }
 
