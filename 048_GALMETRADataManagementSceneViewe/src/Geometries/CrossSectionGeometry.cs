@@ -160,7 +160,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 
         public override string GetSchema()
         {
-            return Geometry.CreateFirstElement("CrossSection", ElementType.DataObject)
+            return Geometry.CreateFirstElement("CrossSection", ElementType.Polygons)
                 .AddSub(SubElementType.Polygons, "PolyPoints")
                 .AddStyleSettings("/Style/Polygons/General", "/Style/Polygons/General", PageType.Polygons)
                 .Result.ToString();

@@ -299,6 +299,13 @@ namespace GALMETRA.Tests.SceneViewer
                         string problems = AddProjectItem(script, tab, 1);
                         Assert.True(scene.CrossSections.Count == 1, problems);
                         Assert.Equal(new[] { 950.0, 1250, 1000, 1000, 88, 104 }, Extent(tab).Select(v => Math.Round(v)).ToArray());
+                        // The renderer its schema picks reads the panels too.
+                        var view = QueryBuilderJobTests.Field<GALMETRA.V3D.Graphics3D.View3D>(QueryBuilderJobTests.Field<object>(viewer, "view3DControl"), "m_view");
+                        var section = Enumerable.Range(0, view.graph.Count).Select(view.graph.GetElement).Single(o => o.ReferenceObject == scene.CrossSections[0]);
+                        var panels = QueryBuilderJobTests.Field<GALMETRA.V3D.Graphics3D.Generic3D>(QueryBuilderJobTests.Field<System.Collections.Generic.List<GALMETRA.V3D.Graphics3D.Object3D>>(section, "m_objects").Single(), "m_surface");
+                        GALMETRA.V3D.Graphics3D.Point3D min = new GALMETRA.V3D.Graphics3D.Point3D(1e35, 1e35, 1e35), max = new GALMETRA.V3D.Graphics3D.Point3D(-1e35, -1e35, -1e35);
+                        panels.GetMinMax(ref min, ref max);
+                        Assert.Equal(new[] { 950.0, 1250, 1000, 1000, 88, 104 }, new[] { min.X, max.X, min.Y, max.Y, min.Z, max.Z }.Select(v => Math.Round(v)).ToArray());
                     }
                     finally
                     {
