@@ -357,7 +357,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
                 // one in the display format; for example, "000" gives 3.
                 int i = xField.DisplayFormat.IndexOf('0');
                 int decimalPlaces = 0;
-                while (i < xField.DisplayFormat.Length && xField.DisplayFormat[i] == '0')
+                while (i >= 0 && i < xField.DisplayFormat.Length && xField.DisplayFormat[i] == '0')
                 {
                     decimalPlaces++;
                     i++;
@@ -368,7 +368,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
                 Field yField = KnownFields.Station.Y;
                 i = yField.DisplayFormat.IndexOf('0');
                 decimalPlaces = 0;
-                while (i < yField.DisplayFormat.Length && yField.DisplayFormat[i] == '0')
+                while (i >= 0 && i < yField.DisplayFormat.Length && yField.DisplayFormat[i] == '0')
                 {
                     decimalPlaces++;
                     i++;
@@ -379,7 +379,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
                 Field zField = KnownFields.Station.Elevation;
                 i = zField.DisplayFormat.IndexOf('0');
                 decimalPlaces = 0;
-                while (i < zField.DisplayFormat.Length && zField.DisplayFormat[i] == '0')
+                while (i >= 0 && i < zField.DisplayFormat.Length && zField.DisplayFormat[i] == '0')
                 {
                     decimalPlaces++;
                     i++;

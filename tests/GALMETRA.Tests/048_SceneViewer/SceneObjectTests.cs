@@ -381,8 +381,12 @@ namespace GALMETRA.Tests.SceneViewer
                         Assert.Equal(2, plume.Isosurfaces.Count);
                         Assert.Equal(3, plume.Isosurfaces[1].Value);
 
+                        // A coordinate field with no format leaves the others' decimal places as theirs.
+                        KnownFields.Station.X.DisplayFormat = "";
+                        KnownFields.Station.Elevation.DisplayFormat = "000";
                         script.On("AddPlumeColorMap", f =>
                         {
+                            Assert.Equal(3, ModalScript.Find<NumericUpDown>(f, "numericUpDownZ").DecimalPlaces);
                             ModalScript.Find<RadioButton>(f, "radioButtonHorizontal").Checked = true;
                             ModalScript.Find<Button>(f, "buttonOK").PerformClick();
                             return true;
