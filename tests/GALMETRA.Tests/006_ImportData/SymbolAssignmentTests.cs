@@ -63,8 +63,19 @@ namespace GALMETRA.Tests.ImportData
         }
 
         /// <summary>
-        /// The symbol step's new symbols for imported values when the active group (on Ca) has no
-        /// range yet: each Ca value a range of its own, once; other parameters none.
+        /// The new symbols the symbol step asks for, answered within 10 s.
+        /// </summary>
+        private static DataTable NewSymbols(DataTable values)
+        {
+            Task<DataTable> created = Task.Run(() => ChemicalServices.Symbols.GetNewSymbols(values));
+            Assert.True(created.Wait(TimeSpan.FromSeconds(10)), "no answer in 10 s");
+            return created.Result;
+        }
+
+        /// <summary>
+        /// The symbol step's new symbols for imported values when the active group (on Ca, then
+        /// on the sampling date) has no range yet: each value a range of its own, once; other
+        /// parameters none.
         /// </summary>
         [Fact]
         public void NewSymbolsOfAGroupWithoutRanges()
@@ -81,9 +92,16 @@ namespace GALMETRA.Tests.ImportData
                 values.Rows.Add("Ca", 12.0);
                 values.Rows.Add("Ca", 10.0);
 
-                Task<DataTable> created = Task.Run(() => ChemicalServices.Symbols.GetNewSymbols(values));
-                Assert.True(created.Wait(TimeSpan.FromSeconds(10)), "no answer in 10 s");
-                Assert.Equal(new[] { "Ca 10 - 10", "Ca 12 - 12" }, created.Result.Rows.Cast<DataRow>().Select(r => r["Label"].ToString()));
+                Assert.Equal(new[] { "Ca 10 - 10", "Ca 12 - 12" }, NewSymbols(values).Rows.Cast<DataRow>().Select(r => r["Label"].ToString()));
+
+                ChemistryServices.Parameter.CreateRequiredSampleParameters(out _);
+                ChemicalServices.Symbols.ApplySymbolGroup(ChemicalServices.Symbols.CreateSymbolGroup("By date", ChemicalServices.Parameters.GetParameter("SampleDate", ParameterType.Sample), new List<Tuple<string, string, string>>()));
+                var dates = new DataTable();
+                dates.Columns.Add("SampleDate", typeof(DateTime));
+                dates.Rows.Add(new DateTime(2024, 1, 2));
+                dates.Rows.Add(new DateTime(2024, 3, 4));
+                dates.Rows.Add(new DateTime(2024, 1, 2));
+                Assert.Equal(new[] { new DateTime(2024, 1, 2), new DateTime(2024, 3, 4) }, NewSymbols(dates).Rows.Cast<DataRow>().Select(r => DateTime.Parse(r["Value2"].ToString())));
             }
         }
     }

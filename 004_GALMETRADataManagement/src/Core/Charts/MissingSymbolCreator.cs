@@ -100,11 +100,14 @@ namespace GALMETRA.DataManagement.Core.Charts
                 long newMin = long.MaxValue;
                 long newMax = long.MinValue;
 
-                if (value < existingMin)
+                if (existingMaxInterval == 0 && !existingValues.ContainsKey(value))
+                {
+                    // No range to step by (the group has none yet): the date is a range of its own.
+                    newMin = newMax = value;
+                }
+                else if (value < existingMin)
                 {
                     newMax = existingMin;
-                    // With no existing symbols the interval is 0, so this loop ends at once and
-                    // the new range is a zero-width one.
                     while (newMax - existingMaxInterval > value)
                     {
                         newMax -= existingMaxInterval;
