@@ -46,7 +46,8 @@ namespace GALMETRA.Tests
         public string[] StartUpModules => new string[0];
         public bool ProjectionsSupported => false;
         public ClientApplication AnonymousUsageId => default(ClientApplication);
-        public string NewFeaturesURL => null;
+        // A page in the program folder, as each product names its start page's new features.
+        public string NewFeaturesURL => System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NewFeaturesHTML", "Start_Page.htm");
         public List<string> GetSupportedDataSources() => new List<string>(m_dataSources);
         public void BackUpProject() { }
         public string GetProjectFromBackup(params string[] args) => null;
