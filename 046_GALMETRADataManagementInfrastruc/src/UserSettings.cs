@@ -68,7 +68,7 @@ namespace GALMETRA.DataManagement.Infrastructure.Library {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool SendAnonymousUsage {
             get {
                 return ((bool)(this["SendAnonymousUsage"]));

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GALMETRA.AnonymousUsage;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
@@ -45,6 +46,36 @@ namespace GALMETRA.Tests.ProjectManager
 
                 Assert.NotEqual("", ProductShell.Field<System.Windows.Forms.Label>(page, "labelUser").Text);
                 Assert.True(!shell.Dialogs.Texts.Any(t => t.StartsWith("MessageBoxForm")), shell.Seen);
+            }
+        }
+
+        [Fact]
+        public void OpeningProgramSettingsSendsNoUsageEventUntilTheUserOptsIn()
+        {
+            FieldInfo sender = typeof(AnonymousUsageAPI).GetField("m_detailsProvider", BindingFlags.Static | BindingFlags.NonPublic);
+            object saved = sender.GetValue(null);
+            sender.SetValue(null, null);
+            try
+            {
+                using (var shell = new ProductShell(new GALMETRA.DataManagement.AquaChem.AquaChemProduct()))
+                {
+                    bool opened = false;
+                    shell.Handle = (form, ticks) =>
+                    {
+                        if (form.GetType().Name != "ProgramSettings") return false;
+                        opened = true;
+                        form.BeginInvoke(new System.Windows.Forms.MethodInvoker(form.Close));
+                        return true;
+                    };
+                    shell.Command("Program Settings").PerformClick();
+
+                    Assert.True(opened, shell.Seen);
+                    Assert.Null(sender.GetValue(null));
+                }
+            }
+            finally
+            {
+                sender.SetValue(null, saved);
             }
         }
     }
