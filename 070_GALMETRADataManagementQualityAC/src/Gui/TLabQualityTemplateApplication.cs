@@ -34,9 +34,19 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 			Controls.AddRange(new Control[] { templateListBox, dataMappingControl, okButton, cancelButton });
 			AcceptButton = okButton;
 			CancelButton = cancelButton;
+		}
+
+		/// <summary>
+		/// The mapping is set once the form and its mapping control have loaded: the control's grid
+		/// lays out the sources' list only from then on.
+		/// </summary>
+		protected override void OnShown(EventArgs e)
+		{
+			base.OnShown(e);
 			if (labQualityController.DataEntityDetails != null && labQualityController.DataEntitySources != null)
 			{
 				dataMappingControl.SetMappingDetails(labQualityController.DataEntityDetails, labQualityController.DataEntitySources.Keys);
+				dataMappingControl.LoadSuggestionTable();
 				dataMappingControl.AutoMapping();
 			}
 		}

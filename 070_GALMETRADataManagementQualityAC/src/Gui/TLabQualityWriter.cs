@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.OleDb;
 using System.Windows.Forms;
 using System.Xml;
 using GALMETRA.DataManagement.Data;
@@ -37,9 +36,8 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
     private string m_station_map;
     private string m_selected_template;
 
-    OleDbDataAdapter m_ad;
-    OleDbConnection m_conn;
-    OleDbCommand m_command;
+    // The open project's data provider (Mono has no OleDb), which keeps its connection open.
+    DataProvider m_provider;
     private System.Windows.Forms.ComboBox comboBoxSampleFields;
     private System.Windows.Forms.Label labelSample;
     private System.Windows.Forms.CheckBox checkBoxResult;
@@ -207,14 +205,9 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
       LoadLanguageResources();
       LoadComboBoxes();
 
-      m_ad = new OleDbDataAdapter();
-      m_conn = new OleDbConnection();
-      m_command = new OleDbCommand();
-
-      // Every write in the sample step goes through this connection, including the chemistry
+      // Every write in the sample step goes through this provider, including the chemistry
       // branch, which builds its SQL text directly.
-      m_conn.ConnectionString = CoreServices.Data.ClassicConnectionString;
-      m_command.Connection = m_conn;
+      m_provider = DataAccess.Instance.DataProvider;
 
       SetControls();
     }
@@ -369,16 +362,12 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
           string str_query = "select * from parameter_result where station = '" + station_id
             + "' and sample_id = ? and chemical_name= ?";
 
-          m_command.CommandText = str_query;
-          m_command.Parameters.Clear();
-          m_command.Parameters.AddWithValue("@sample_id", sample);
-          m_command.Parameters.AddWithValue("@chemical_name", chemical);
-          m_ad.SelectCommand = m_command;
-          DataSet ds = new DataSet();
+          m_provider.Sql = str_query;
+          m_provider.AddParameter(null, sample);
+          m_provider.AddParameter(null, chemical);
           try
           {
-            m_ad.Fill(ds);
-            paramResult_data = ds.Tables[0];
+            paramResult_data = m_provider.ExecuteDataTable();
           }
           catch (System.Exception ex)
           {
@@ -403,9 +392,6 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 
     private void WriteParamterResultFlags()
     {
-      // ExecuteNonQuery needs an open connection. It is opened once for the whole loop and closed
-      // on both exit paths.
-      m_conn.Open();
       string qualifier_field = comboBoxFields.Text.Trim();
       System.Xml.XmlNodeList data_nodes = TLabQualityController.m_qaqc_flag_doc.DocumentElement.SelectNodes("Data/Item");
 
@@ -444,18 +430,16 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
             "sample_id", 
             "chemical_name");
 
-          m_command.CommandText = str_query;
-          m_command.Parameters.Clear();
-          // OleDb binds '?' markers by position, not by name, so these three values must stay in
-          // the order flag, sample, chemical.
-          m_command.Parameters.AddWithValue("@flag", flag_str);
-          m_command.Parameters.AddWithValue("@sample_id", sample);
-          m_command.Parameters.AddWithValue("@chemical_name", chemical);
+          m_provider.Sql = str_query;
+          // Unnamed parameters bind to the '?' markers by position, so these three values must
+          // stay in the order flag, sample, chemical.
+          m_provider.AddParameter(null, flag_str);
+          m_provider.AddParameter(null, sample);
+          m_provider.AddParameter(null, chemical);
 
           try
           {
-            m_ad.UpdateCommand = m_command;
-            m_ad.UpdateCommand.ExecuteNonQuery();
+            m_provider.ExecuteNonQuery();
           }
           catch (Exception ex)
           {
@@ -463,14 +447,11 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
             // remaining items are skipped.
             Cursor = Cursors.Default;
             MessageBox.Show(ex.Message);
-            m_conn.Close();
             return;
           }
         }
 
       }
-
-      m_conn.Close();
     }
 
     private void buttonCancel_Click(object sender, System.EventArgs e)
@@ -616,20 +597,15 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
         {
           string sql_str = "Select * from " + parameterSampleTable.Name + " where station = " + station + " and sample_id = ?";
           
-          m_command.CommandText = sql_str;
-          m_command.Parameters.Clear();
-          m_command.Parameters.AddWithValue("@sample_id", sample_id);
-          m_ad.SelectCommand = m_command;
-          DataSet ds = new DataSet();
-          m_ad.Fill(ds);
+          m_provider.Sql = sql_str;
+          m_provider.AddParameter(null, sample_id);
+          paramSample_data = m_provider.ExecuteDataTable();
 
-          if (ds.Tables.Count <= 0)
+          if (paramSample_data == null)
           {
             Messaging.ShowInformationMessage("Problem updating samples. Invalid query: " + sql_str);
             return new List<SampleData>();
           }
-
-          paramSample_data = ds.Tables[0];
         }
         
         // When several rows match, the last row's value wins.
@@ -653,10 +629,6 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
     {
       List<SampleData> listOfSamples = UpdateSamplesDataFromDB();
 
-      // UpdateSamplesDataFromDB runs before Open because DataAdapter.Fill opens and closes the
-      // connection itself when it finds it closed.
-      m_conn.Open();
-
       foreach (SampleData sampleData in listOfSamples)
       {
         string sample_id = sampleData.sample_id;
@@ -675,29 +647,24 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
           str_query = string.Format("UPDATE {0} SET {1} = ? WHERE {2} = ? AND {3} = {4}", "parameter_sample", comboBoxSampleFields.Text, "sample_id", "Station", station);
         }
 
-        m_command.CommandText = str_query;
-        m_command.Parameters.Clear();
+        m_provider.Sql = str_query;
         // samples_data stays null when no sample row matched, so an empty string is sent instead.
-        m_command.Parameters.AddWithValue("@samples_data", samples_data ?? string.Empty);
+        m_provider.AddParameter(null, samples_data ?? string.Empty);
         // These bind by position to the two '?' markers, value first and then sample id. In the
         // chemistry branch the sample id matches [Name].
-        m_command.Parameters.AddWithValue("@sample_id", sample_id);
-        m_ad.UpdateCommand = m_command;
+        m_provider.AddParameter(null, sample_id);
 
         try
         {
-          m_ad.UpdateCommand.ExecuteNonQuery();
+          m_provider.ExecuteNonQuery();
         }
         catch (Exception ex)
         {
           Messaging.ShowErrorMessage(ex, TResourceManager.LanguageResources.WRITE_TO_DB_UNABLE_SAVE_SAMPLES);
-          m_conn.Close();
           return;
         }
 
       }
-
-      m_conn.Close();
     }
 
     #endregion

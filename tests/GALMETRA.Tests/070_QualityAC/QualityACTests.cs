@@ -94,11 +94,24 @@ namespace GALMETRA.Tests.QualityAC
                 "<section name='ResultPrecisions' type='System.Configuration.NameValueSectionHandler, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089'/>" +
                 "</sectionGroup></configSections><LabQuality><ResultPrecisions>" +
                 "<add key='ResultPrecisions.Spikes.PercentRecovery' value='1'/></ResultPrecisions></LabQuality></configuration>");
-            TConfigurationSettings.GetInstance().ConfigurationSettingsFileName = config;
+            TConfigurationSettings settings = TConfigurationSettings.GetInstance();
+            var file = typeof(TConfigurationSettings).GetField("configurationSettingsFileName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            var cache = typeof(TConfigurationSettings).GetField("cachedConfigSettingsTable", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            object savedFile = file.GetValue(settings), savedCache = cache.GetValue(settings);
+            settings.ConfigurationSettingsFileName = config;
+            cache.SetValue(settings, new Hashtable());
             var strategy = new TLabQualitySpikesValidationStrategy("ST", "SM");
-            strategy.SetTemplate(template);
-            strategy.SetDataSet(data);
-            strategy.Validate();
+            try
+            {
+                strategy.SetTemplate(template);
+                strategy.SetDataSet(data);
+                strategy.Validate();
+            }
+            finally
+            {
+                file.SetValue(settings, savedFile);
+                cache.SetValue(settings, savedCache);
+            }
 
             DataRow lead = data.LabQualityDataTable.Select("QualityCodeIDs = 'SM' AND ParameterNames = 'Lead'")[0];
             DataRow zinc = data.LabQualityDataTable.Select("QualityCodeIDs = 'SM' AND ParameterNames = 'Zinc'")[0];
