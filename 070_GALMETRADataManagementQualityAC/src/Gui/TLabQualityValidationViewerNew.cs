@@ -863,7 +863,9 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 			m_export_doc.LoadXml(default_xml);
 			XmlNode doc_root = m_export_doc.CreateNode(XmlNodeType.Element, "Root", "");
 			
-			foreach(TabPage tp in tabControl1.TabPages)
+			// Over a copy: tabs are removed on the way (Mono's collection skips the tab after one
+			// removed while it is enumerated).
+			foreach(TabPage tp in new ArrayList(tabControl1.TabPages))
 			{
                 
                 string tabTag = tp.Tag.ToString();

@@ -81,6 +81,7 @@ namespace GALMETRA.Tests.QAQC
                     BaseServices.Queries.CreateNewQuery(query);
 
                     int shownRows = -1;
+                    string shownTabs = null;
                     project.Dialogs.MessageAnswer = DialogResult.Yes;
                     project.Dialogs.Handle = (form, ticks) =>
                     {
@@ -104,6 +105,7 @@ namespace GALMETRA.Tests.QAQC
                             if (shownRows < 0)
                             {
                                 shownRows = ChemistryProject.Field<TLabQualityController>(viewer, "labQualityController").labQualityDataSet.LabQualityDataTable.Rows.Count;
+                                shownTabs = string.Join(",", ChemistryProject.Field<TabControl>(viewer, "tabControl1").TabPages.Cast<TabPage>().Select(t => t.Text));
                                 Button flag = ChemistryProject.Field<Button>(viewer, "buttonFlag");
                                 viewer.BeginInvoke(new MethodInvoker(flag.PerformClick));
                             }
@@ -126,6 +128,8 @@ namespace GALMETRA.Tests.QAQC
                     Items(ShellForm.Instance.MainMenuStrip.Items).First(i => i.Text.Replace("&", "") == "Perform Lab QC Assessment").PerformClick();
 
                     Assert.True(shownRows == 3, shownRows + project.Dialogs.All);
+                    // Only the template's rule has its results tab.
+                    Assert.Equal("MDL results", shownTabs);
                     object flag = CoreServices.QueryExecuter.ExecuteScalar(Query.Select(CoreFields.SampleAnalysis.QCFlag)
                         .Where(Condition.Equal(CoreFields.SampleAnalysis.SampleId, project.SampleIds[1]), Condition.Equal(CoreFields.SampleAnalysis.ParameterId, ca.Id)));
                     // Sample S2's detection limit 0.8 is above the 0.5 the references give for EPA 200.7 and calcium.
