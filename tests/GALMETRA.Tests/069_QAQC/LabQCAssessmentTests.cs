@@ -12,6 +12,7 @@ using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.QAQCModule;
 using GALMETRA.DataManagement.QualityAC.Business;
+using GALMETRA.DataManagement.QualityAC.Business.Validation;
 using GALMETRA.DataManagement.QualityAC.Gui;
 using GALMETRA.DataManagement.QualityAC.Persistence;
 using GALMETRA.Tests.Chemistry;
@@ -141,6 +142,43 @@ namespace GALMETRA.Tests.QAQC
             }
             finally
             {
+                s_configFile.SetValue(settings, savedFile);
+                s_configCache.SetValue(settings, savedCache);
+            }
+        }
+
+        /// <summary>
+        /// The blank check picks its rows by the blank quality code the engine's settings give: of two
+        /// results above their detection limit, only the one coded as a blank is a violation.
+        /// </summary>
+        [Fact]
+        public void TheBlankCheckMatchesTheBlankQualityCodeOfTheSettings()
+        {
+            TConfigurationSettings settings = TConfigurationSettings.GetInstance();
+            object savedFile = s_configFile.GetValue(settings), savedCache = s_configCache.GetValue(settings);
+            System.Xml.XmlDocument savedFlags = TLabQualityController.m_qaqc_flag_doc;
+            s_configFile.SetValue(settings, typeof(TLabQualityFacade).Assembly.Location + ".config");
+            s_configCache.SetValue(settings, new Hashtable());
+            try
+            {
+                var flags = new System.Xml.XmlDocument();
+                flags.LoadXml("<?xml version='1.0'?><root><Data/></root>");
+                TLabQualityController.m_qaqc_flag_doc = flags;
+                string blank = new TLabQualityController().BlankMeasuredQualityCode;
+                Assert.False(string.IsNullOrEmpty(blank));
+                TLabQualityDataSet data = GALMETRA.Tests.QualityAC.QualityACTests.Data(
+                    new object[] { "S0", "Lead", blank, 0.6, 0.5 }, new object[] { "S1", "Lead", "", 0.9, 0.5 });
+                var strategy = new TLabQualityBlanksValidationStrategy(blank);
+                strategy.SetDataSet(data);
+                int violations = 0;
+                strategy.ViolationFound += (s, e) => violations++;
+                strategy.Validate();
+                Assert.Equal(1, violations);
+                Assert.Equal("S0", ((System.Xml.XmlElement)flags.SelectSingleNode("root/Data/Item")).GetAttribute("Sample"));
+            }
+            finally
+            {
+                TLabQualityController.m_qaqc_flag_doc = savedFlags;
                 s_configFile.SetValue(settings, savedFile);
                 s_configCache.SetValue(settings, savedCache);
             }

@@ -22,7 +22,7 @@ namespace GALMETRA.Tests.QualityAC
 
         /// <summary>A lab data set of one batch at one station, its columns named as the entities;
         /// each row is sample, chemical, quality code, value, detection limit.</summary>
-        private static TLabQualityDataSet Data(params object[][] rows)
+        internal static TLabQualityDataSet Data(params object[][] rows)
         {
             string[] names = { "StationIDs", "BatchIDs", "SampleIDs", "ParameterNames", "QualityCodeIDs", "ParameterValues", "DetectionLimits" };
             var schema = new Hashtable();
