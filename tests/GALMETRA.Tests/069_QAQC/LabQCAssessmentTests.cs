@@ -95,9 +95,10 @@ namespace GALMETRA.Tests.QAQC
                             ((Button)form.AcceptButton).PerformClick();
                             return true;
                         }
-                        if (form is TLabQualityTemplateApplication && ticks == 3)
+                        if (form is TLabQualityTemplateApplication && ticks % 3 == 0)
                         {
-                            ((Button)form.AcceptButton).PerformClick();
+                            // Posted, and again while the form stays: its mapping is made once it has been shown.
+                            form.BeginInvoke(new MethodInvoker(((Button)form.AcceptButton).PerformClick));
                             return true;
                         }
                         if (form is TLabQualityValidationViewerNew viewer)
