@@ -14,6 +14,8 @@ using GALMETRA.DataManagement.QAQCModule;
 using GALMETRA.DataManagement.QualityAC.Business;
 using GALMETRA.DataManagement.QualityAC.Business.Validation;
 using GALMETRA.DataManagement.QualityAC.Gui;
+using GALMETRA.DataManagement.QualityAC.Io;
+using GALMETRA.DataManagement.Core.IO;
 using GALMETRA.DataManagement.QualityAC.Persistence;
 using GALMETRA.Tests.Chemistry;
 using GALMETRA.Tests.QueryBuilder;
@@ -34,7 +36,7 @@ namespace GALMETRA.Tests.QAQC
         /// references give; the assessment is run from the menu on a query picked in the query
         /// picker with an MDL template, the results are shown and the flags are written back.
         /// </summary>
-        [Fact(Skip = "Passes alone; after QAQCReferencesTests in the same process the template picker's mapping is never made and the picker waits for ever (state left by the references dialog, not yet found)")]
+        [Fact]
         public void TheAssessmentShowsTheResultsAndWritesTheMdlFlagIntoTheProject()
         {
             TConfigurationSettings settings = TConfigurationSettings.GetInstance();
@@ -42,10 +44,16 @@ namespace GALMETRA.Tests.QAQC
             // The engine's own settings beside its assembly, read afresh.
             s_configFile.SetValue(settings, typeof(TLabQualityFacade).Assembly.Location + ".config");
             s_configCache.SetValue(settings, new Hashtable());
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TLabQualityFacade).TypeHandle);
+            string savedReferences = TLoggingManager.m_config_file_ref;
             try
             {
                 using (var project = new ChemistryProject("LabQC", "GALMETRA.DataManagement.QAQCModule.dll"))
                 {
+                    // The engine keeps the references file of the first product this process ran (once per
+                    // process, as the program runs one product); this test's product has its own folder.
+                    TLoggingManager.m_config_file_ref = System.IO.Path.Combine(FilesAndFolders.TemporaryFolderPath,
+                        System.IO.Path.GetFileName(savedReferences.Replace('\\', '/')));
                     var ca = GALMETRA.DataManagement.Chemistry.Data.KnownParameters.GetParameter(GALMETRA.DataManagement.Chemistry.Data.ParameterNames.Ca);
                     // The project's method field, whose values come from a list, as the references name it.
                     Field method = BaseServices.TemplateService.Template.GetTableByName("SYS_SampleAnalysis").AddNewField("Method", DataType.String);
@@ -143,6 +151,7 @@ namespace GALMETRA.Tests.QAQC
             }
             finally
             {
+                TLoggingManager.m_config_file_ref = savedReferences;
                 s_configFile.SetValue(settings, savedFile);
                 s_configCache.SetValue(settings, savedCache);
             }
