@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.IO;
 using GALMETRA.DataManagement.AquaChem;
+using GALMETRA.DataManagement.Core;
 using Xunit;
 
 namespace GALMETRA.Tests.AquaChem
@@ -10,10 +11,20 @@ namespace GALMETRA.Tests.AquaChem
         [Fact]
         public void TheProgramStartEndsAtTheRefusedLicence()
         {
-            // The program runs as its own process (under the runtime running the tests) with its own
-            // settings folder, so its log is the one this start writes.
-            string config = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.001", Path.GetRandomFileName());
-            var start = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, "\"" + typeof(AquaChemProduct).Assembly.Location + "\"") { UseShellExecute = false };
+            var product = new AquaChemProduct();
+            string log = StartLog(product, "001");
+            Assert.Contains("==> Launching " + product.ProductName, log);
+            Assert.Contains("Invalid license.", log);
+        }
+
+        /// <summary>
+        /// Runs the product's program as its own process (under the runtime running the tests) with
+        /// its own settings folder, and returns the log this start writes there.
+        /// </summary>
+        internal static string StartLog(IProduct product, string part)
+        {
+            string config = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests." + part, Path.GetRandomFileName());
+            var start = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, "\"" + product.GetType().Assembly.Location + "\"") { UseShellExecute = false };
             start.EnvironmentVariables["XDG_CONFIG_HOME"] = config;
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (Process program = Process.Start(start))
@@ -22,11 +33,7 @@ namespace GALMETRA.Tests.AquaChem
                 if (!ended) program.Kill();
                 Assert.True(ended);
             }
-
-            string name = new AquaChemProduct().ProductName;
-            string log = File.ReadAllText(Path.Combine(config, name, name + ".log"));
-            Assert.Contains("==> Launching " + name, log);
-            Assert.Contains("Invalid license.", log);
+            return File.ReadAllText(Path.Combine(config, product.ProductName, product.ProductName + ".log"));
         }
     }
 }

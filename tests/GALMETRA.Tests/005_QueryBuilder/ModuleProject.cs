@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.DomainModel.Entities;
-using InternalLog = GALMETRA.DataManagement.Internal;
 
 namespace GALMETRA.Tests.QueryBuilder
 {
@@ -21,61 +17,23 @@ namespace GALMETRA.Tests.QueryBuilder
     /// stations and their samples. Modal dialogs the code opens are answered by Dialogs. Disposing
     /// closes the project and puts the shell state back.
     /// </summary>
-    internal sealed class ModuleProject : IDisposable
+    internal sealed class ModuleProject : ShellProject
     {
-        private readonly ShellState m_state;
-
         public ModuleProject(string name, params string[] catalog)
-        {
             // As the products' catalogs: the projection module serves the station coordinates.
-            m_state = new ShellState(new TestProduct(name, catalog.Concat(new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll" }).ToArray(), "SQLite"));
-            Folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.Modules", name + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Folder);
-            Logger.LogFileFolder = Folder;
-            Logger.LogFile = "shell.log";
-            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
+            : base(name, catalog.Concat(new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll" }).ToArray(), "GALMETRA.Tests.Modules")
+        {
             Dialogs = new Dialogs();
             try
             {
-                DependentModuleLoaderService.Run();
-                // As the program's Application.Run: the shell window is shown (its load fires the
-                // modules-loaded event) before anything else happens.
-                Dialogs.Start();
-                ShellForm.Instance.Show();
-                Application.DoEvents();
-
-                var project = new ProjectFile
+                ProjectFile = Open(name, Dialogs.Start, () =>
                 {
-                    DataSourceType = "SQLite",
-                    DataSource = Folder,
-                    Database = name + ".db",
-                    UserName = "",
-                    Password = "",
-                    UsesIntegratedSecurity = true,
-                    ProjectFolderPath = Folder,
-                    Name = name
-                };
-                // As the new-project command: the core units first (the wizard offers meters).
-                CoreServices.Data.LoadDefaultUnits();
-                ITemplate template = CoreServices.Data.GetCoreTemplate();
-                AddWaterSamples(template);
-                var settings = new NewProjectSettings
-                {
-                    TemplatePath = string.Empty,
-                    MergedTemplate = template,
-                    CopyExistingStations = false,
-                    CoordinateSystem = CoordinateSystems.Local,
-                    ProjectionUnit = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters,
-                    UnitIds = new Dictionary<string, int>()
-                };
-                CoreServices.Data.CreateProject(project, settings);
-                project.SaveProjectFile();
-                ProjectFile = project.FullProjectPath;
-                CoreServices.Project.OpenProjectFile(ProjectFile);
-                if (!CoreServices.Project.ProjectIsOpened)
-                {
-                    throw new InvalidOperationException("The project did not open: " + string.Join(" | ", Dialogs.Seen));
-                }
+                    // As the new-project command: the core units first (the wizard offers meters).
+                    CoreServices.Data.LoadDefaultUnits();
+                    ITemplate template = CoreServices.Data.GetCoreTemplate();
+                    AddWaterSamples(template);
+                    return template;
+                }, () => string.Join(" | ", Dialogs.Seen));
                 Dialogs.Clear();
 
                 foreach (string station in new[] { "MW-1", "MW-2", "MW-3" })
@@ -104,13 +62,9 @@ namespace GALMETRA.Tests.QueryBuilder
             }
         }
 
-        public string Folder { get; }
-
-        public string ProjectFile { get; private set; }
+        public string ProjectFile { get; }
 
         public Dialogs Dialogs { get; }
-
-        public List<int> StationIds { get; } = new List<int>();
 
         public Table Samples
         {
@@ -122,7 +76,7 @@ namespace GALMETRA.Tests.QueryBuilder
             get { return BaseServices.TemplateService.Template.GetTableByName("station"); }
         }
 
-        public int AddStation(string name)
+        public new int AddStation(string name)
         {
             // As the product adds a station: the next id after the largest.
             object max = CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id)));
@@ -173,29 +127,9 @@ namespace GALMETRA.Tests.QueryBuilder
             return ShellForm.Instance.MainToolStrip.Items.Cast<ToolStripItem>().First(i => i.Text == text);
         }
 
-        public void Dispose()
+        protected override void Restore()
         {
-            try
-            {
-                if (CoreServices.Project != null && CoreServices.Project.ProjectIsOpened)
-                {
-                    try
-                    {
-                        CoreServices.Project.CloseProject();
-                    }
-                    catch (NullReferenceException)
-                    {
-                        // Mono's MDI client can fail to retitle the shell while it closes the
-                        // project's tabs; the test's own outcome stands.
-                    }
-                }
-                CoreServices.Data?.CloseDatabaseConnection();
-            }
-            finally
-            {
-                Dialogs.Dispose();
-                m_state.Dispose();
-            }
+            Dialogs.Dispose();
         }
     }
 
@@ -268,11 +202,11 @@ namespace GALMETRA.Tests.QueryBuilder
             {
                 var input = (InputBox)form;
                 input.Value = value;
-                ((Button)Find(form, "buttonOK")).PerformClick();
+                ProductShell.Find<Button>(form, "buttonOK").PerformClick();
                 if (input.DialogResult != DialogResult.OK)
                 {
                     var errors = (ErrorProvider)typeof(InputBox).GetField("errorProvider1", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(input);
-                    m_refused.Add("refused '" + value + "': " + errors.GetError(Find(form, "textBoxInput")));
+                    m_refused.Add("refused '" + value + "': " + errors.GetError(ProductShell.Find<TextBox>(form, "textBoxInput")));
                     input.DialogResult = DialogResult.Cancel;
                     input.Close();
                 }
@@ -296,7 +230,7 @@ namespace GALMETRA.Tests.QueryBuilder
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             Answer("DialogForm", form =>
             {
-                List<Control> all = All(form).ToList();
+                List<Control> all = ProductShell.Controls(form).ToList();
                 // The file name box is the editable combo (the file type one is a drop-down list).
                 ComboBox name = all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
                 name.Text = path;
@@ -304,18 +238,6 @@ namespace GALMETRA.Tests.QueryBuilder
                 Button accept = all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
                 form.BeginInvoke(new MethodInvoker(accept.PerformClick));
             });
-        }
-
-        private static IEnumerable<Control> All(Control root)
-        {
-            foreach (Control child in root.Controls)
-            {
-                yield return child;
-                foreach (Control inner in All(child))
-                {
-                    yield return inner;
-                }
-            }
         }
 
         /// <summary>
@@ -328,23 +250,6 @@ namespace GALMETRA.Tests.QueryBuilder
                 f.DialogResult = result;
                 f.Close();
             }));
-        }
-
-        private static Control Find(Control root, string name)
-        {
-            foreach (Control child in root.Controls)
-            {
-                if (child.Name == name)
-                {
-                    return child;
-                }
-                Control inner = Find(child, name);
-                if (inner != null)
-                {
-                    return inner;
-                }
-            }
-            return null;
         }
 
         public void Dispose()

@@ -18,18 +18,7 @@ namespace GALMETRA.Tests.QueryBuilder
 {
     public class QueryBuilderJobTests
     {
-        internal static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                {
-                    return (T)field.GetValue(owner);
-                }
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
+        internal static T Field<T>(object owner, string name) => ProductShell.Field<T>(owner, name);
 
         /// <summary>
         /// The texts of the nodes under the project tree's root node of the given text.
@@ -70,22 +59,7 @@ namespace GALMETRA.Tests.QueryBuilder
             }
         }
 
-        internal static T FindControl<T>(Control root) where T : Control
-        {
-            foreach (Control child in root.Controls)
-            {
-                if (child is T found)
-                {
-                    return found;
-                }
-                T inner = FindControl<T>(child);
-                if (inner != null)
-                {
-                    return inner;
-                }
-            }
-            return null;
-        }
+        internal static T FindControl<T>(Control root) where T : Control => ProductShell.Find<T>(root);
 
         [Fact]
         public void TheQueryBuilderButtonBuildsAQueryOverStationsAndSamplesThatIsSavedInTheQueriesTreeAndExecuted()

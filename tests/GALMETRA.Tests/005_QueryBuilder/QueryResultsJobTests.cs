@@ -17,7 +17,7 @@ namespace GALMETRA.Tests.QueryBuilder
 {
     public class QueryResultsJobTests
     {
-        private static T Field<T>(object owner, string name) => QueryBuilderJobTests.Field<T>(owner, name);
+        private static T Field<T>(object owner, string name) => ProductShell.Field<T>(owner, name);
 
         /// <summary>
         /// A saved query of every sample: station name, parameter and value.

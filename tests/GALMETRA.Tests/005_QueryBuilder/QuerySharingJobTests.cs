@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -12,46 +11,14 @@ using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.WinForms.Query;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
 using GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews;
+using GALMETRA.Tests.OnlineSharing;
 using Xunit;
 
 namespace GALMETRA.Tests.QueryBuilder
 {
     public class QuerySharingJobTests
     {
-        private static T Field<T>(object owner, string name) => QueryBuilderJobTests.Field<T>(owner, name);
-
-        /// <summary>
-        /// What the online-sharing wizard hands each settings page: it keeps what is published.
-        /// </summary>
-        private sealed class PublishProcess : IPublishProcess
-        {
-            private readonly XmlDocument m_pages = new XmlDocument();
-
-            public PublishProcess()
-            {
-                PagesEntry = m_pages.AppendChild(m_pages.CreateElement("Page"));
-            }
-
-            public Dictionary<string, string> Data { get; } = new Dictionary<string, string>();
-            public string RootHtml { get; private set; }
-            public XmlNode PagesEntry { get; }
-            public bool CancellationPending => false;
-            public string PathFromHtmlToData => "../data";
-            public string PathFromDataToHtml => "../html";
-            public bool DestinationIsInHouse => true;
-            public void PublishData(string dataFile) => Data[dataFile] = System.IO.File.ReadAllText(dataFile);
-            public void PublishData(string data, string fileName, params string[] subFolders) => Data[fileName] = data;
-            public void PublishRootHtml(string htmlData) => RootHtml = htmlData;
-            public void PublishHtml(string htmlFile) { }
-            public void PublishHtml(string htmlData, string fileName, params string[] subFolders) { }
-            public void SetTabIcon(Image image) { }
-        }
-
-        private sealed class SettingsHost : IOnlineSharingHost
-        {
-            public List<OnlineSharingSettingsControl> Controls { get; } = new List<OnlineSharingSettingsControl>();
-            public void AddSettingsControl(OnlineSharingSettingsControl control) => Controls.Add(control);
-        }
+        private static T Field<T>(object owner, string name) => ProductShell.Field<T>(owner, name);
 
         [Fact]
         public void TheSharingPagesPublishTheChosenQueriesAndAChartOfAQuery()
@@ -66,7 +33,7 @@ namespace GALMETRA.Tests.QueryBuilder
                 item.Save();
                 int queryId = item.Id;
 
-                var host = new SettingsHost();
+                var host = new SharingHost();
                 CoreServices.Shell.GetOnlineSharingControls(host);
                 Assert.True(host.Controls.Count == 2, string.Join(" | ", project.Dialogs.Seen));
                 var queries = host.Controls.OfType<QuerySettingsControl>().Single();
@@ -81,7 +48,7 @@ namespace GALMETRA.Tests.QueryBuilder
                     // published as data with a page entry.
                     queries.DeserializeSettings("[" + queryId + "]");
                     Assert.Equal("[" + queryId + "]", queries.SerializeSettings());
-                    var process = new PublishProcess();
+                    var process = new PublishRecorder();
                     Assert.Equal(PublishResult.Continue, queries.Publish(process));
                     Assert.Contains("<Value>8</Value>", process.Data["Nitrate.xml"]);
                     Assert.Equal("Nitrate", process.PagesEntry.SelectSingleNode("Query/@Label").Value);
@@ -91,7 +58,7 @@ namespace GALMETRA.Tests.QueryBuilder
                     project.Dialogs.Type("Nitrate chart");
                     project.Dialogs.Answer("QueryPickerForm", picker =>
                     {
-                        var tree = QueryBuilderJobTests.FindControl<ProjectTreeControl>(picker);
+                        var tree = ProductShell.Find<ProjectTreeControl>(picker);
                         UltraTreeNode node = tree.UltraTree.Nodes.Cast<UltraTreeNode>().SelectMany(n => n.Nodes.Cast<UltraTreeNode>()).First(n => n.Text == "Nitrate");
                         ((IActivable)node.Tag).Select();
                         ((Button)picker.AcceptButton).PerformClick();
@@ -103,7 +70,7 @@ namespace GALMETRA.Tests.QueryBuilder
                     object series = Field<PropertyGrid>(charts, "propertyGrid").SelectedObject;
                     System.ComponentModel.TypeDescriptor.GetProperties(series)["SourceField"].SetValue(series, "Value");
 
-                    process = new PublishProcess();
+                    process = new PublishRecorder();
                     Assert.Equal(PublishResult.Continue, charts.Publish(process));
                     Assert.Contains("<Chart>Nitrate_x0020_chart</Chart>", process.Data["Charts.xml"]);
                     var chart = new XmlDocument();

@@ -7,11 +7,8 @@ using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
-using GALMETRA.DataManagement.Core.Units;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.DomainModel.Entities;
 using InternalLog = GALMETRA.DataManagement.Internal;
 using Timer = System.Windows.Forms.Timer;
 
@@ -45,22 +42,11 @@ namespace GALMETRA.Tests.ImportData
             CoreServices.Data.General.LoadDefaultUnits();
             ITemplate template = CoreTemplate.GetTemplate(true);
             addTables?.Invoke(template);
-            var project = new ProjectFile
-            {
-                DataSourceType = "SQLite", DataSource = Folder, Database = "import.db", Name = "Import",
-                ProjectFolderPath = Folder, UserName = "", Password = "", UsesIntegratedSecurity = true
-            };
-            var settings = new NewProjectSettings
-            {
-                CoordinateSystem = CoordinateSystems.Local, ProjectionUnit = LengthUnits.Meters,
-                UnitIds = new Dictionary<string, int>(), MergedTemplate = template, TemplatePath = string.Empty
-            };
-            CoreServices.Data.CreateProject(project, settings);
-            project.SaveProjectFile();
+            string projectFile = ProductShell.NewProject(Folder, "Import", template);
             // Opening asks questions in message boxes (a project view to create), answered OK as
             // the shell's user would; a shown window stands for the shell as their owner.
             m_owner.Show();
-            Answering(() => CoreServices.Project.OpenProjectFile(project.FullProjectPath), form => { OpenDialogs.Add(MessageText(form)); form.DialogResult = DialogResult.OK; form.Close(); });
+            Answering(() => CoreServices.Project.OpenProjectFile(projectFile), form => { OpenDialogs.Add(MessageText(form)); form.DialogResult = DialogResult.OK; form.Close(); });
         }
 
         /// <summary>
@@ -129,28 +115,18 @@ namespace GALMETRA.Tests.ImportData
 
         public readonly List<string> OpenDialogs = new List<string>();
 
+        /// <summary>The rows of a project table, their values in the columns joined, sorted.</summary>
+        public static IEnumerable<string> Rows(string table, params string[] columns)
+        {
+            return CoreServices.Data.General.GetTableData(table).Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", columns.Select(c => r[c]))).OrderBy(r => r);
+        }
+
         /// <summary>
         /// The text a message box or dialog shows.
         /// </summary>
         public static string MessageText(Form form)
         {
-            FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            return form.Text + ": " + (text != null ? Convert.ToString(text.GetValue(form)) : string.Join(" | ", Texts(form)));
-        }
-
-        private static IEnumerable<string> Texts(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                if ((child is Label || child is TextBox) && !string.IsNullOrWhiteSpace(child.Text))
-                {
-                    yield return child.Text;
-                }
-                foreach (string text in Texts(child))
-                {
-                    yield return text;
-                }
-            }
+            return form.Text + ": " + DialogAnswerer.TextOf(form);
         }
 
         private static void Answering(Action action, Action<Form> script)

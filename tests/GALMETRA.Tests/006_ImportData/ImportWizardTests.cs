@@ -73,7 +73,7 @@ namespace GALMETRA.Tests.ImportData
         {
             if (form is FormWizard wizard)
             {
-                WizardUserControl step = All(wizard).OfType<WizardUserControl>().FirstOrDefault(c => c.Visible);
+                WizardUserControl step = ProductShell.Controls(wizard).OfType<WizardUserControl>().FirstOrDefault(c => c.Visible);
                 if (step == null || m_posted)
                 {
                     return;
@@ -142,25 +142,8 @@ namespace GALMETRA.Tests.ImportData
             }
             // The state the list gives the button once its choices are made.
             typeof(FormShowLogBox).GetMethod("SetContinueButtonState", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(logBox, null);
-            Button go = Find<Button>(logBox, "buttonContinue");
-            (go.Enabled ? go : Find<Button>(logBox, "buttonCancel")).PerformClick();
-        }
-
-        public static T Find<T>(Control root, string name) where T : Control
-        {
-            return All(root).OfType<T>().Single(c => c.Name == name);
-        }
-
-        public static IEnumerable<Control> All(Control c)
-        {
-            yield return c;
-            foreach (Control child in c.Controls)
-            {
-                foreach (Control d in All(child))
-                {
-                    yield return d;
-                }
-            }
+            Button go = ProductShell.Find<Button>(logBox, "buttonContinue");
+            (go.Enabled ? go : ProductShell.Find<Button>(logBox, "buttonCancel")).PerformClick();
         }
     }
 
@@ -200,7 +183,7 @@ namespace GALMETRA.Tests.ImportData
                 File.WriteAllLines(csv, new[] { "Name,X,Y", "MW-1,1.5,2.5", "MW-2,3,4", "MW-3,abc,5" });
                 var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
                 {
-                    { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(csv); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
+                    { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(csv); ProductShell.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
                     { typeof(DataMappingView), s => MapStations((DataMappingView)s) },
                 });
                 driver.Answers.Add(ValidationLogActionRequiredType.RemoveSourceTableRowsWithErrors, ValidationUserSelection.Reject);
@@ -236,10 +219,10 @@ namespace GALMETRA.Tests.ImportData
                     { typeof(DataSourceView), s =>
                         {
                             ((DataSourceView)s).SelectFiles(csv);
-                            WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true;
-                            WizardDriver.Find<NumericUpDown>(s, "numericUpDownHeaderRow").Value = 2;
-                            WizardDriver.Find<CheckBox>(s, "checkBoxSplitString").Checked = true;
-                            WizardDriver.Find<ComboBox>(s, "comboBoxColumnToSplit").SelectedItem = "TOC";
+                            ProductShell.Find<CheckBox>(s, "checkBoxComma").Checked = true;
+                            ProductShell.Find<NumericUpDown>(s, "numericUpDownHeaderRow").Value = 2;
+                            ProductShell.Find<CheckBox>(s, "checkBoxSplitString").Checked = true;
+                            ProductShell.Find<ComboBox>(s, "comboBoxColumnToSplit").SelectedItem = "TOC";
                         } },
                     { typeof(DataMappingView), s =>
                         {
@@ -253,7 +236,7 @@ namespace GALMETRA.Tests.ImportData
 
                 Assert.Equal(new[] { "DataSourceView", "DataMappingView", "ImportExecutionView" }, driver.Steps);
                 Assert.Empty(driver.Dialogs);
-                Assert.Equal(new[] { "MW-1 1 2 5.5", "MW-2 3 4 6" }, Rows("station", "Name", "X", "Y", "TOC"));
+                Assert.Equal(new[] { "MW-1 1 2 5.5", "MW-2 3 4 6" }, ImportProject.Rows("station", "Name", "X", "Y", "TOC"));
             }
         }
 
@@ -290,7 +273,7 @@ namespace GALMETRA.Tests.ImportData
                 WizardDriver driver = null;
                 driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
                 {
-                    { typeof(SelectImages), s => WizardDriver.Find<ListBox>(s, "listBoxFiles").Items.AddRange(files.ToArray()) },
+                    { typeof(SelectImages), s => ProductShell.Find<ListBox>(s, "listBoxFiles").Items.AddRange(files.ToArray()) },
                     { typeof(ConfigureImages), s =>
                         {
                             ((ConfigureImages)s).IsImportUsingStationName = true;
@@ -308,8 +291,8 @@ namespace GALMETRA.Tests.ImportData
                     {
                         return false;
                     }
-                    WizardDriver.All(picker).OfType<TemplateTreeView>().Single().SelectField(photo);
-                    picker.BeginInvoke(new MethodInvoker(WizardDriver.Find<Button>(picker, "buttonOK").PerformClick));
+                    ProductShell.Controls(picker).OfType<TemplateTreeView>().Single().SelectField(photo);
+                    picker.BeginInvoke(new MethodInvoker(ProductShell.Find<Button>(picker, "buttonOK").PerformClick));
                     return true;
                 };
 
@@ -328,11 +311,6 @@ namespace GALMETRA.Tests.ImportData
                 Assert.Equal(System.Drawing.Color.Red.ToArgb(), colors["MW-1"]);
                 Assert.Equal(System.Drawing.Color.Blue.ToArgb(), colors["MW-2"]);
             }
-        }
-
-        private static IEnumerable<string> Rows(string table, params string[] columns)
-        {
-            return CoreServices.Data.General.GetTableData(table).Rows.Cast<DataRow>().Select(r => string.Join(" ", columns.Select(c => r[c]))).OrderBy(r => r);
         }
 
         /// <summary>
@@ -354,6 +332,28 @@ namespace GALMETRA.Tests.ImportData
         }
 
         /// <summary>
+        /// Import Samples' steps on a csv of analysed values (station, sample, date, parameter,
+        /// value, unit): the file read as comma-separated, the sample and value columns mapped and
+        /// the unit column named.
+        /// </summary>
+        private static Dictionary<Type, Action<WizardUserControl>> SampleSteps(string csv)
+        {
+            return new Dictionary<Type, Action<WizardUserControl>>
+            {
+                { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(csv); ProductShell.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
+                { typeof(DataMappingView), s =>
+                    {
+                        MapColumns((DataMappingView)s, new Dictionary<string, Dictionary<string, string>>
+                        {
+                            { "SYS_SampleAnalysis", new Dictionary<string, string> { { "Parameter_Id", "Parameter" }, { "Value", "Value" }, { "Sample_Id", "Sample" } } },
+                            { "SYS_Sample", new Dictionary<string, string> { { "Name", "Sample" }, { "SampleDate", "Date" }, { "Station", "Station" } } },
+                        });
+                        ((ComboBox)typeof(DataMappingView).GetField("comboBoxUnitColumn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s)).SelectedItem = "Unit";
+                    } },
+            };
+        }
+
+        /// <summary>
         /// The shell's Import Data, Import Samples command on a csv of analysed values with their
         /// units: samples and their stations added, each value under the project parameter its
         /// name matches (the parameters tab left as matched); the active symbol group (by Ca)
@@ -370,34 +370,22 @@ namespace GALMETRA.Tests.ImportData
                 ChemicalServices.Symbols.ApplySymbolGroup(ChemicalServices.Symbols.CreateSymbolGroup("By calcium", ChemicalServices.Parameters.GetParameter("Ca"), new List<Tuple<string, string, string>> { Tuple.Create("Low", "0", "11") }));
                 string csv = Path.Combine(project.Folder, "samples.csv");
                 File.WriteAllLines(csv, new[] { "Station,Sample,Date,Parameter,Value,Unit", "MW-1,S1,2024-01-02,Ca,10,mg/L", "MW-1,S1,2024-01-02,Mg,1.5,mg/L", "MW-2,S2,2024-01-03,Ca,12,mg/L" });
-                var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
-                {
-                    { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(csv); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
-                    { typeof(DataMappingView), s =>
-                        {
-                            MapColumns((DataMappingView)s, new Dictionary<string, Dictionary<string, string>>
-                            {
-                                { "SYS_SampleAnalysis", new Dictionary<string, string> { { "Parameter_Id", "Parameter" }, { "Value", "Value" }, { "Sample_Id", "Sample" } } },
-                                { "SYS_Sample", new Dictionary<string, string> { { "Name", "Sample" }, { "SampleDate", "Date" }, { "Station", "Station" } } },
-                            });
-                            ((ComboBox)typeof(DataMappingView).GetField("comboBoxUnitColumn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s)).SelectedItem = "Unit";
-                        } },
-                });
+                var driver = new WizardDriver(SampleSteps(csv));
                 driver.Answers.Add(ValidationLogActionRequiredType.StationMissingInDB_AppendOrReject, ValidationUserSelection.Append);
 
                 ImportProject.RunModal(ImportProject.ImportCommand("Import Samples."), driver.Tick);
 
                 Assert.Equal(new[] { "DataSourceView", "DataMappingView", "UnitMappingStep", "SymbolAssignmentStep", "ImportExecutionView" }, driver.Steps);
                 Assert.Empty(driver.Dialogs);
-                Assert.Equal(new[] { "MW-1", "MW-2" }, Rows("station", "Name"));
+                Assert.Equal(new[] { "MW-1", "MW-2" }, ImportProject.Rows("station", "Name"));
                 Assert.Equal(new[] { "S1 MW-1", "S2 MW-2" }, CoreServices.Data.General.GetTableData("SYS_Sample").Rows.Cast<DataRow>()
                     .Select(r => r["Name"] + " " + BaseServices.Stations.GetStationById(Convert.ToInt32(r["Station"]), false).Name));
                 int ca = ChemicalServices.Parameters.GetParameter("Ca").Id, mg = ChemicalServices.Parameters.GetParameter("Mg").Id;
-                Assert.Equal(new[] { $"1 {ca} 10", $"1 {mg} 1.5", $"2 {ca} 12" }, Rows("SYS_SampleAnalysis", "Sample_Id", "Parameter_Id", "Value"));
+                Assert.Equal(new[] { $"1 {ca} 10", $"1 {mg} 1.5", $"2 {ca} 12" }, ImportProject.Rows("SYS_SampleAnalysis", "Sample_Id", "Parameter_Id", "Value"));
                 // Ca 12 is past the group's one range: its symbol is made, and each sample takes
                 // the symbol of its Ca value.
-                Assert.Equal(new[] { "1 Low", "2 Ca 11 - 22" }, Rows(KnownTables.Symbol.Name, "Id", "Label"));
-                Assert.Equal(new[] { "S1 1", "S2 2" }, Rows(KnownTables.Sample.Name, "Name", "Symbol"));
+                Assert.Equal(new[] { "1 Low", "2 Ca 11 - 22" }, ImportProject.Rows(KnownTables.Symbol.Name, "Id", "Label"));
+                Assert.Equal(new[] { "S1 1", "S2 2" }, ImportProject.Rows(KnownTables.Sample.Name, "Name", "Symbol"));
             }
         }
 
@@ -409,7 +397,7 @@ namespace GALMETRA.Tests.ImportData
             WizardDriver driver = null;
             driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
             {
-                { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(source.Split('|')); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
+                { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(source.Split('|')); ProductShell.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
                 { typeof(DataMappingView), s =>
                     {
                         // The mapping buttons open windows: their clicks are posted and Next waits.
@@ -443,14 +431,14 @@ namespace GALMETRA.Tests.ImportData
                 var matched = new List<string>();
                 WizardDriver first = RunGeneralImport(xlsx, (view, driver) =>
                 {
-                    var toolbar = WizardDriver.All(view).OfType<SmartMatchToolbar>().Single();
+                    var toolbar = ProductShell.Controls(view).OfType<SmartMatchToolbar>().Single();
                     toolbar.Threshold = 100;
                     MapStations(view);
                     var importer = (IDataImport)typeof(DataMappingView).GetField("_importer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
                     Func<string> mapped = () => string.Join(",", importer.DataMapping.MappingTables.Values.Single().Rows.Cast<DataRow>().Where(r => r["colSource"].ToString().Length > 0 && r["colSource"].ToString() != "<None>").Select(r => r["colDestination"] + "=" + r["colSource"]));
                     matched.Add(mapped());
                     toolbar.Threshold = 50;
-                    WizardDriver.All(toolbar).OfType<Button>().Single().PerformClick();
+                    ProductShell.Controls(toolbar).OfType<Button>().Single().PerformClick();
                     matched.Add(mapped());
                     driver.Dialog = form => ImportProject.AnswerFileDialog(form, dts);
                     Click(view, "ButtonSaveFile_Click");
@@ -481,7 +469,7 @@ namespace GALMETRA.Tests.ImportData
                     driver.Dialog = null;
                 });
 
-                Assert.Equal(new[] { "MW-1 1.5 2.5", "MW-2 3 4", "MW-3 5 " }, Rows("station", "Name", "X", "Y"));
+                Assert.Equal(new[] { "MW-1 1.5 2.5", "MW-2 3 4", "MW-3 5 " }, ImportProject.Rows("station", "Name", "X", "Y"));
             }
         }
 
@@ -501,15 +489,15 @@ namespace GALMETRA.Tests.ImportData
                 File.WriteAllLines(b, new[] { "Name,X,Y", "MW-1,7,7" });
                 var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
                 {
-                    { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(a, b); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
+                    { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(a, b); ProductShell.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
                     { typeof(DataMappingView), s => MapStations((DataMappingView)s) },
-                    { typeof(MultiFileSettingsView), s => WizardDriver.Find<ComboBox>(s, "comboBoxDuplicateAction").SelectedItem = ValidationUserSelection.Reject },
+                    { typeof(MultiFileSettingsView), s => ProductShell.Find<ComboBox>(s, "comboBoxDuplicateAction").SelectedItem = ValidationUserSelection.Reject },
                 });
 
                 ImportProject.RunModal(ImportProject.ImportCommand("General Data..."), driver.Tick);
 
                 Assert.Equal(new[] { "DataSourceView", "DataMappingView", "MultiFileSettingsView", "ImportExecutionView" }, driver.Steps);
-                Assert.Equal(new[] { "MW-1 1 1", "MW-2 2 2" }, Rows("station", "Name", "X", "Y"));
+                Assert.Equal(new[] { "MW-1 1 1", "MW-2 2 2" }, ImportProject.Rows("station", "Name", "X", "Y"));
             }
         }
 
@@ -567,29 +555,17 @@ namespace GALMETRA.Tests.ImportData
                 string csv = Path.Combine(project.Folder, "samples.csv");
                 File.WriteAllLines(csv, new[] { "Station,Sample,Date,Parameter,Value,Unit", "MW-1,S1,2024-01-02,Ca,10,mg/L" });
                 var picked = new List<string>();
-                var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
-                {
-                    { typeof(DataSourceView), s => { ((DataSourceView)s).SelectFiles(csv); WizardDriver.Find<CheckBox>(s, "checkBoxComma").Checked = true; } },
-                    { typeof(DataMappingView), s =>
-                        {
-                            MapColumns((DataMappingView)s, new Dictionary<string, Dictionary<string, string>>
-                            {
-                                { "SYS_SampleAnalysis", new Dictionary<string, string> { { "Parameter_Id", "Parameter" }, { "Value", "Value" }, { "Sample_Id", "Sample" } } },
-                                { "SYS_Sample", new Dictionary<string, string> { { "Name", "Sample" }, { "SampleDate", "Date" }, { "Station", "Station" } } },
-                            });
-                            ((ComboBox)typeof(DataMappingView).GetField("comboBoxUnitColumn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s)).SelectedItem = "Unit";
-                        } },
-                });
+                var driver = new WizardDriver(SampleSteps(csv));
                 driver.Dialog = form =>
                 {
                     if (!(form is AmbiguousDataPickerForm picker))
                     {
                         return false;
                     }
-                    var grid = WizardDriver.All(picker).OfType<Infragistics.Win.UltraWinGrid.UltraGrid>().Single();
+                    var grid = ProductShell.Controls(picker).OfType<Infragistics.Win.UltraWinGrid.UltraGrid>().Single();
                     picked.AddRange(grid.Rows.Select(r => ((IStation)r.ListObject).X.ToString()));
                     grid.Rows[1].Selected = true;
-                    picker.BeginInvoke(new MethodInvoker(WizardDriver.Find<Button>(picker, "buttonOK").PerformClick));
+                    picker.BeginInvoke(new MethodInvoker(ProductShell.Find<Button>(picker, "buttonOK").PerformClick));
                     return true;
                 };
 
@@ -597,7 +573,7 @@ namespace GALMETRA.Tests.ImportData
 
                 Assert.Empty(driver.Dialogs);
                 Assert.Equal(new[] { "10", "20" }, picked);
-                Assert.Equal(new[] { "S1 2" }, Rows(KnownTables.Sample.Name, "Name", "Station"));
+                Assert.Equal(new[] { "S1 2" }, ImportProject.Rows(KnownTables.Sample.Name, "Name", "Station"));
             }
         }
     }

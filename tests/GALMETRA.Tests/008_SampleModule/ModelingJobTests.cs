@@ -39,9 +39,9 @@ namespace GALMETRA.Tests.SampleModule
             {
                 host.Controls.Add(page);
                 host.Show();
-                ChemistryProject.Field<ToolStripButton>(page, "buttonImport").PerformClick();
-                ChemistryProject.Field<ToolStripButton>(page, "buttonAutoMapParameters").PerformClick();
-                ChemistryProject.Field<ToolStripButton>(page, "buttonSaveChanges").PerformClick();
+                ProductShell.Field<ToolStripButton>(page, "buttonImport").PerformClick();
+                ProductShell.Field<ToolStripButton>(page, "buttonAutoMapParameters").PerformClick();
+                ProductShell.Field<ToolStripButton>(page, "buttonSaveChanges").PerformClick();
             }
             var db = CoreChemistry.Modeling.GetDefaultThermodynamicDatabase();
             Assert.True(db != null, project.Dialogs.All);
@@ -91,9 +91,9 @@ namespace GALMETRA.Tests.SampleModule
                     if (ticks != 2) return form.GetType().Name == "ProgramSettings" || form is SampleDialog;
                     if (form.GetType().Name == "ProgramSettings")
                     {
-                        var page = ChemistryProject.Field<ListBox>(form, "listBoxPages").Items.OfType<ProgramModelingSettings>().Single();
-                        ChemistryProject.Field<TextBox>(page, "textBoxPHREEQCPath").Text = Phreeqc;
-                        form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonOK").PerformClick));
+                        var page = ProductShell.Field<ListBox>(form, "listBoxPages").Items.OfType<ProgramModelingSettings>().Single();
+                        ProductShell.Field<TextBox>(page, "textBoxPHREEQCPath").Text = Phreeqc;
+                        form.BeginInvoke(new Action(ProductShell.Field<Button>(form, "buttonOK").PerformClick));
                         return true;
                     }
                     if (!(form is SampleDialog)) return false;
@@ -117,10 +117,10 @@ namespace GALMETRA.Tests.SampleModule
                 project.Dialogs.Handle = (form, ticks) =>
                 {
                     if (!(form is SaturationIndiciesAndActivitesForm)) return false;
-                    ListView results = ChemistryProject.Field<ListView>(form, "listResults");
+                    ListView results = ProductShell.Field<ListView>(form, "listResults");
                     if (ticks == 2)
                     {
-                        form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonRun").PerformClick));
+                        form.BeginInvoke(new Action(ProductShell.Field<Button>(form, "buttonRun").PerformClick));
                     }
                     else if ((results.Items.Count > 0 && shown.Count == 0) || ticks == 50)
                     {
@@ -154,13 +154,13 @@ namespace GALMETRA.Tests.SampleModule
                     if (form.Text != "PHREEQC Simulation") return false;
                     if (ticks == 2)
                     {
-                        ChemistryProject.Field<TextBox>(form, "textBoxName").Text = "S1 at MW-1";
-                        form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonRun").PerformClick));
+                        ProductShell.Field<TextBox>(form, "textBoxName").Text = "S1 at MW-1";
+                        form.BeginInvoke(new Action(ProductShell.Field<Button>(form, "buttonRun").PerformClick));
                     }
-                    else if (output == null && ChemistryProject.Field<TextBox>(form, "textBoxOutput").Text.Length > 0)
+                    else if (output == null && ProductShell.Field<TextBox>(form, "textBoxOutput").Text.Length > 0)
                     {
-                        output = ChemistryProject.Field<TextBox>(form, "textBoxOutput").Text;
-                        form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonOk").PerformClick));
+                        output = ProductShell.Field<TextBox>(form, "textBoxOutput").Text;
+                        form.BeginInvoke(new Action(ProductShell.Field<Button>(form, "buttonOk").PerformClick));
                     }
                     else if (ticks == 50)
                     {
@@ -196,8 +196,8 @@ namespace GALMETRA.Tests.SampleModule
                     if (!(form is AdvancedSimulationForm)) return false;
                     if (ticks == 2)
                     {
-                        ChemistryProject.Field<TextBox>(form, "textBoxInput").Text = input;
-                        form.BeginInvoke(new Action(ChemistryProject.Field<Button>(form, "buttonOk").PerformClick));
+                        ProductShell.Field<TextBox>(form, "textBoxInput").Text = input;
+                        form.BeginInvoke(new Action(ProductShell.Field<Button>(form, "buttonOk").PerformClick));
                     }
                     return true;
                 };

@@ -34,11 +34,11 @@ namespace GALMETRA.Tests.SampleModule
                 using (var form = new ParameterCalculatorForm())
                 {
                     form.Show();
-                    var target = ChemistryProject.Field<ComboBox>(form, "comboBoxTarget");
-                    var expression = ChemistryProject.Field<TextBox>(form, "textBoxExpression");
-                    var testSample = ChemistryProject.Field<ComboBox>(form, "comboBoxTestSample");
-                    var grid = ChemistryProject.Field<DataGridView>(form, "gridResults");
-                    Button Button(string name) => ChemistryProject.Field<Button>(form, name);
+                    var target = ProductShell.Field<ComboBox>(form, "comboBoxTarget");
+                    var expression = ProductShell.Field<TextBox>(form, "textBoxExpression");
+                    var testSample = ProductShell.Field<ComboBox>(form, "comboBoxTestSample");
+                    var grid = ProductShell.Field<DataGridView>(form, "gridResults");
+                    Button Button(string name) => ProductShell.Field<Button>(form, name);
 
                     // Mistakes the form refuses: the target in its own expression, an unknown short name.
                     target.SelectedItem = hardness;
@@ -54,7 +54,7 @@ namespace GALMETRA.Tests.SampleModule
                     expression.Text = "[Ca] * 2.497 + [Mg] * 4.118";
                     testSample.SelectedIndex = 0;
                     Button("buttonTest").PerformClick();
-                    Assert.Equal("Hardness = 282.12", ChemistryProject.Field<Label>(form, "labelTestResult").Text);
+                    Assert.Equal("Hardness = 282.12", ProductShell.Field<Label>(form, "labelTestResult").Text);
 
                     Button("buttonCalculate").PerformClick();
                     Assert.Equal(new[] { "S1", "S2" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value.ToString()));

@@ -27,14 +27,14 @@ namespace GALMETRA.Tests.SampleModule
                 // (the SQLite update named the Qualifier column "QualiQualifierier").
                 ChemistryProject.MenuItem("Sample List").PerformClick();
                 SampleManagerView view = OpenView<SampleManagerView>();
-                UltraGrid samples = ChemistryProject.Field<DataManagementGrid>(view, "samplesGrid").UltraGrid;
+                UltraGrid samples = ProductShell.Field<DataManagementGrid>(view, "samplesGrid").UltraGrid;
                 samples.Rows.Single(r => Convert.ToInt32(r.Cells[KnownFields.Sample.Id.Name].Value) == project.SampleIds[0]).Selected = true;
-                UltraGrid results = ChemistryProject.Field<DataManagementGrid>(view, "gridMeasuredResults").UltraGrid;
+                UltraGrid results = ProductShell.Field<DataManagementGrid>(view, "gridMeasuredResults").UltraGrid;
                 UltraGridRow ca = results.Rows.SingleOrDefault(r => Convert.ToInt32(r.Cells[KnownFields.SampleAnalysis.ParameterId.Name].Value) == KnownParameters.Ca.Id);
                 Assert.True(ca != null, project.Dialogs.All);
                 Assert.Equal(80.0, Convert.ToDouble(ca.Cells[KnownFields.SampleAnalysis.Value.Name].Value));
                 ca.Cells[KnownFields.SampleAnalysis.Value.Name].Value = 95.0;
-                ChemistryProject.Field<System.Windows.Forms.ToolStripButton>(view, "buttonSaveMeasuredValues").PerformClick();
+                ProductShell.Field<System.Windows.Forms.ToolStripButton>(view, "buttonSaveMeasuredValues").PerformClick();
                 object stored = CoreServices.QueryExecuter.ExecuteScalar(Query.Select(KnownFields.SampleAnalysis.Value).Where(Condition.And(
                     Condition.Equal(KnownFields.SampleAnalysis.SampleId, project.SampleIds[0]), Condition.Equal(KnownFields.SampleAnalysis.ParameterId, KnownParameters.Ca.Id))));
                 Assert.True(95.0 == Convert.ToDouble(stored), project.Dialogs.All);
@@ -44,7 +44,7 @@ namespace GALMETRA.Tests.SampleModule
                 // Samples > Analysis Viewer shows the analyses of the active station (MW-1: S1 to S4), S1 Ca now 95.
                 ChemistryProject.MenuItem("Analysis Viewer").PerformClick();
                 SampleDataView viewer = OpenView<SampleDataView>();
-                DataTable shown = ChemistryProject.Field<PageableGrid>(viewer, "pageableGrid").DataTable;
+                DataTable shown = ProductShell.Field<PageableGrid>(viewer, "pageableGrid").DataTable;
                 Assert.True(shown != null, project.Dialogs.All);
                 Assert.Equal(4 * ChemistryProject.Keys.Length, shown.Rows.Count);
                 Assert.Contains(shown.Rows.Cast<DataRow>(), r => r.ItemArray.Contains("S1") && r.ItemArray.Contains("Ca") && r.ItemArray.Contains(95.0));
@@ -58,7 +58,7 @@ namespace GALMETRA.Tests.SampleModule
             using (var project = new ChemistryProject("NoIons", "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.SampleModule.dll"))
             {
                 SampleManagerView view = OpenView<SampleManagerView>();
-                Assert.True(ChemistryProject.Field<System.Windows.Forms.ToolStrip>(view, "toolStripSample").Enabled, project.Dialogs.All);
+                Assert.True(ProductShell.Field<System.Windows.Forms.ToolStrip>(view, "toolStripSample").Enabled, project.Dialogs.All);
                 Assert.DoesNotContain("Object reference", project.Dialogs.All);
             }
         }

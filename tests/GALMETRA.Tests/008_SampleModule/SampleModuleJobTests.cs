@@ -45,7 +45,7 @@ namespace GALMETRA.Tests.SampleModule
             {
                 ChemistryProject.MenuItem("Sample List").PerformClick();
                 SampleManagerView view = OpenView<SampleManagerView>();
-                DataManagementGrid grid = ChemistryProject.Field<DataManagementGrid>(view, "samplesGrid");
+                DataManagementGrid grid = ProductShell.Field<DataManagementGrid>(view, "samplesGrid");
                 Assert.True(12 == grid.UltraGrid.Rows.Count, project.Dialogs.All);
 
                 // S2 with Ca twice: "Find duplicate analyses" makes its set active and the list shows it.
@@ -67,12 +67,12 @@ namespace GALMETRA.Tests.SampleModule
             ChemistryServices.Samples.ReplaceSampleSelection(project.SampleIds);
             ChemistryProject.MenuItem("Sample reports").PerformClick();
             SamplesReportView report = OpenView<SamplesReportView>();
-            var settings = ChemistryProject.Field<ISampleReport>(report, "m_sampleReport");
+            var settings = ProductShell.Field<ISampleReport>(report, "m_sampleReport");
             settings.UseCurrentSelectedSamples = true;
             settings.SelectedParameters = new List<IParameter> { KnownParameters.Na, KnownParameters.Cl };
             settings.SelectedStandardsIds = standardIds.ToList();
             report.LoadSampleReportSettings(settings);
-            ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonExecute").PerformClick();
+            ProductShell.Field<ToolStripButton>(report, "toolStripButtonExecute").PerformClick();
             return report;
         }
 
@@ -89,28 +89,28 @@ namespace GALMETRA.Tests.SampleModule
                     if (ticks != 2) return form is ImportStandardDialog || form is StringMappingForm;
                     if (form is ImportStandardDialog dialog)
                     {
-                        ChemistryProject.Field<TextBox>(dialog, "textBoxName").Text = "Drinking water";
+                        ProductShell.Field<TextBox>(dialog, "textBoxName").Text = "Drinking water";
                         dialog.FileName = file;
                     }
                     if (!(form is SampleDialog)) return false;
-                    form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(form, "buttonOk").PerformClick()));
+                    form.BeginInvoke(new Action(() => ProductShell.Field<Button>(form, "buttonOk").PerformClick()));
                     return true;
                 };
                 ChemistryProject.MenuItem("Water Quality Standards").PerformClick();
                 WaterQualityStandardsView standards = OpenView<WaterQualityStandardsView>();
-                ChemistryProject.Field<ToolStripButton>(standards, "toolStripButtonImport").PerformClick();
-                ChemistryProject.Field<ToolStripButton>(standards, "toolStripButtonSave").PerformClick();
+                ProductShell.Field<ToolStripButton>(standards, "toolStripButtonImport").PerformClick();
+                ProductShell.Field<ToolStripButton>(standards, "toolStripButtonSave").PerformClick();
                 IWaterQualityStandard standard = ChemistryServices.Samples.GetWaterQualityStandards().SingleOrDefault(s => s.Name == "Drinking water");
                 Assert.True(standard != null, project.Dialogs.All);
                 Assert.True(2 == ChemistryServices.Samples.GetStandardParameters(standard).Rows.Count, project.Dialogs.All);
 
                 SamplesReportView report = RunSampleReport(project, standard.Id);
 
-                var tabular = (DataTable)ChemistryProject.Field<DataManagementGrid>(report, "dataManagementGridTabular").UltraGrid.DataSource;
+                var tabular = (DataTable)ProductShell.Field<DataManagementGrid>(report, "dataManagementGridTabular").UltraGrid.DataSource;
                 Assert.True(tabular != null, project.Dialogs.All);
                 Assert.Equal(new[] { "Na S4", "Cl S4" }.OrderBy(x => x),
                     tabular.Rows.Cast<DataRow>().Where(r => Convert.ToInt32(r["IsExceedance"]) == 1).Select(r => r["Parameter"] + " " + r["Sample"]).OrderBy(x => x));
-                var pivot = (DataTable)ChemistryProject.Field<DataManagementGrid>(report, "dataManagementGridPivot").UltraGrid.DataSource;
+                var pivot = (DataTable)ProductShell.Field<DataManagementGrid>(report, "dataManagementGridPivot").UltraGrid.DataSource;
                 Assert.Equal(new[] { "Na", "Cl" }, pivot.Rows.Cast<DataRow>().Select(r => r["Parameter"].ToString()));
                 Assert.Equal(200.0, pivot.Rows[0]["S4 " + project.SampleIds[3] + " Value"]);
             }
@@ -126,7 +126,7 @@ namespace GALMETRA.Tests.SampleModule
                 {
                     // The project settings page keeps the field, the long names and the 10 % threshold.
                     var page = new WaterTypeSettings();
-                    ChemistryProject.Field<ComboBox>(page, "m_field").SelectedItem = "WaterType";
+                    ProductShell.Field<ComboBox>(page, "m_field").SelectedItem = "WaterType";
                     Assert.True(page.SaveChanges());
 
                     ChemistryProject.MenuItem("Calculate water type").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "For all samples").PerformClick();
@@ -154,12 +154,12 @@ namespace GALMETRA.Tests.SampleModule
                 {
                     if (form.GetType().Name != "ProjectSettings") return false;
                     if (ticks != 2) return true;
-                    ListBox pages = ChemistryProject.Field<ListBox>(form, "listBoxPages");
+                    ListBox pages = ProductShell.Field<ListBox>(form, "listBoxPages");
                     var regional = pages.Items.OfType<RegionalChemistrySettingsControl>().Single();
-                    ((RegionalChemistrySettings)ChemistryProject.Field<PropertyGrid>(regional, "m_grid").SelectedObject).AreaOfStudy = "North valley";
+                    ((RegionalChemistrySettings)ProductShell.Field<PropertyGrid>(regional, "m_grid").SelectedObject).AreaOfStudy = "North valley";
                     var waterType = pages.Items.OfType<WaterTypeSettings>().Single();
-                    ChemistryProject.Field<NumericUpDown>(waterType, "m_threshold").Value = 20;
-                    form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(form, "buttonOK").PerformClick()));
+                    ProductShell.Field<NumericUpDown>(waterType, "m_threshold").Value = 20;
+                    form.BeginInvoke(new Action(() => ProductShell.Field<Button>(form, "buttonOK").PerformClick()));
                     return true;
                 };
                 CoreServices.Project.ShowSettings("RegionalChemistrySettings");
@@ -181,7 +181,7 @@ namespace GALMETRA.Tests.SampleModule
                     if (ticks == 2)
                     {
                         input.Value = names.Dequeue();
-                        form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(input, "buttonOK").PerformClick()));
+                        form.BeginInvoke(new Action(() => ProductShell.Field<Button>(input, "buttonOK").PerformClick()));
                     }
                     return true;
                 };
@@ -199,7 +199,7 @@ namespace GALMETRA.Tests.SampleModule
                 ChemistryProject.MenuItem("Sample List").PerformClick();
                 ((IActivable)GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Node("Sample sets", "Wells/North wells").Tag).Activate();
                 Assert.Equal("North wells", ChemistryServices.Samples.ActiveSampleSet.Name);
-                DataManagementGrid grid = ChemistryProject.Field<DataManagementGrid>(OpenView<SampleManagerView>(), "samplesGrid");
+                DataManagementGrid grid = ProductShell.Field<DataManagementGrid>(OpenView<SampleManagerView>(), "samplesGrid");
                 Assert.Equal(2, grid.UltraGrid.Rows.Count);
             }
         }

@@ -31,7 +31,7 @@ namespace GALMETRA.Tests.SampleModule
                         if (ticks == 2)
                         {
                             input.Value = names.Dequeue();
-                            form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(input, "buttonOK").PerformClick()));
+                            form.BeginInvoke(new Action(() => ProductShell.Field<Button>(input, "buttonOK").PerformClick()));
                         }
                         return true;
                     }
@@ -40,22 +40,22 @@ namespace GALMETRA.Tests.SampleModule
 
                 // Samples > Sample reports: Na and Cl of all samples, run; the tabular page exported.
                 SamplesReportView report = SampleModuleJobTests.RunSampleReport(project);
-                ChemistryProject.Field<TabControl>(report, "tabControlReport").SelectedTab = ChemistryProject.Field<TabPage>(report, "tabPageTabular");
-                ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonExport").PerformClick();
+                ProductShell.Field<TabControl>(report, "tabControlReport").SelectedTab = ProductShell.Field<TabPage>(report, "tabPageTabular");
+                ProductShell.Field<ToolStripButton>(report, "toolStripButtonExport").PerformClick();
                 Assert.True(File.Exists(csv), project.Dialogs.All);
                 string[] lines = File.ReadAllLines(csv);
                 Assert.Equal(1 + 2 * 12, lines.Length);
                 Assert.Contains(lines, l => l.Contains("S4") && l.Contains("Na") && l.Contains("200"));
 
                 // Save names the report; its node under "Sample reports" opens it again with its parameters.
-                ChemistryProject.Field<ToolStripButton>(report, "toolStripButtonSave").PerformClick();
+                ProductShell.Field<ToolStripButton>(report, "toolStripButtonSave").PerformClick();
                 report.ParentForm.Close();
                 Application.DoEvents();
                 var node = (IActivable)ReportEditorJobTests.Node("Sample reports", "Na and Cl").Tag;
                 node.Activate();
                 SamplesReportView reopened = OpenView<SamplesReportView>();
                 Assert.NotSame(report, reopened);
-                Assert.Equal(new[] { KnownParameters.Na.Id, KnownParameters.Cl.Id }, ChemistryProject.Field<ISampleReport>(reopened, "m_sampleReport").SelectedParameters.Select(p => p.Id));
+                Assert.Equal(new[] { KnownParameters.Na.Id, KnownParameters.Cl.Id }, ProductShell.Field<ISampleReport>(reopened, "m_sampleReport").SelectedParameters.Select(p => p.Id));
 
                 // Save as on the node copies the stored report (its result fields were read back
                 // as measured parameters, none: the reopened view refused them and the copy failed).

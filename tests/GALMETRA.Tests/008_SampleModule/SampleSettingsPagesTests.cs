@@ -33,13 +33,13 @@ namespace GALMETRA.Tests.SampleModule
                     {
                         if (ticks == 2)
                         {
-                            ChemistryProject.Field<ParameterPicker>(picker, "parameterPicker").SetSelectedParameter("NO3");
-                            ChemistryProject.Field<Button>(picker, "buttonOk").PerformClick();
+                            ProductShell.Field<ParameterPicker>(picker, "parameterPicker").SetSelectedParameter("NO3");
+                            ProductShell.Field<Button>(picker, "buttonOk").PerformClick();
                         }
                         return true;
                     }
                     if (form.GetType().Name != "ProjectSettings") return false;
-                    ListBox pages = ChemistryProject.Field<ListBox>(form, "listBoxPages");
+                    ListBox pages = ProductShell.Field<ListBox>(form, "listBoxPages");
                     if (ticks == 2)
                     {
                         pages.SelectedItem = pages.Items.OfType<FunctionSettingsControl>().Single();
@@ -48,19 +48,19 @@ namespace GALMETRA.Tests.SampleModule
                     {
                         // The first function switched off on its details.
                         var functions = pages.Items.OfType<FunctionSettingsControl>().Single();
-                        ChemistryProject.Field<CheckBox>(functions, "checkBoxEnabled").Checked = !first.Active;
+                        ProductShell.Field<CheckBox>(functions, "checkBoxEnabled").Checked = !first.Active;
                         pages.SelectedItem = pages.Items.OfType<ParameterSettingsControl>().Single();
                     }
                     if (ticks == 6)
                     {
                         // The optional nitrate row's parameter cell clicked: NO3 picked.
-                        UltraGrid optional = ChemistryProject.Field<UltraGrid>(pages.SelectedItem, "gridOptional");
+                        UltraGrid optional = ProductShell.Field<UltraGrid>(pages.SelectedItem, "gridOptional");
                         UltraGridRow nitrate = optional.Rows.Single(r => r.Cells[2].Value.ToString() == ParameterNames.NO3);
                         form.BeginInvoke(new Action(() => MigrationWizardTests.ClickCell(optional, nitrate.Cells[1])));
                     }
                     if (ticks == 10)
                     {
-                        form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(form, "buttonOK").PerformClick()));
+                        form.BeginInvoke(new Action(() => ProductShell.Field<Button>(form, "buttonOK").PerformClick()));
                     }
                     return true;
                 };

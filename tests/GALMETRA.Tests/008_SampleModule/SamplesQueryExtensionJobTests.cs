@@ -32,36 +32,36 @@ namespace GALMETRA.Tests.SampleModule
                     if (form is InputBox input)
                     {
                         input.Value = "Calcium above 50";
-                        form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(input, "buttonOK").PerformClick()));
+                        form.BeginInvoke(new Action(() => ProductShell.Field<Button>(input, "buttonOK").PerformClick()));
                         return true;
                     }
                     if (!(form is ParameterConditionForm)) return false;
-                    ChemistryProject.Field<ParameterPicker>(form, "parameterPicker").SetSelectedParameter("Ca");
-                    ChemistryProject.Field<ComboBox>(form, "comboBoxOperator").SelectedIndex = 2;
-                    ChemistryProject.Field<TextBox>(form, "textBoxValue").Text = "50";
+                    ProductShell.Field<ParameterPicker>(form, "parameterPicker").SetSelectedParameter("Ca");
+                    ProductShell.Field<ComboBox>(form, "comboBoxOperator").SelectedIndex = 2;
+                    ProductShell.Field<TextBox>(form, "textBoxValue").Text = "50";
                     form.BeginInvoke(new Action(() => form.AcceptButton.PerformClick()));
                     return true;
                 };
                 ModuleProject.ToolbarButton("Query Builder").PerformClick();
                 var view = (QueryBuilderView)ModuleProject.Tab("QueryBuilder").Controls[0];
-                ChemistryProject.Field<ToolStripItem>(view, "toolStripButtonNew").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripButtonNew").PerformClick();
                 Assert.True(view.Presenter.CurrentQuery != null, project.Dialogs.All);
-                var tree = ChemistryProject.Field<TemplateTreeView>(view, "templateTreeView");
+                var tree = ProductShell.Field<TemplateTreeView>(view, "templateTreeView");
                 foreach (Field field in new[] { KnownFields.Station.Name, KnownFields.Sample.Name })
                 {
                     tree.SelectField(field);
                     typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { EventArgs.Empty });
                 }
-                ChemistryProject.Field<UltraGrid>(view, "ultraGridFields").Rows[0].Cells["Alias"].Value = "Station";
+                ProductShell.Field<UltraGrid>(view, "ultraGridFields").Rows[0].Cells["Alias"].Value = "Station";
 
                 // The sample module's panel under the tree (the view made none): Add parameter
                 // condition, Ca > 50; the samples with Ca above 50 mg/L and their stations.
-                SamplesQueryExtension extension = ChemistryProject.Field<List<QueryBuilderExtension>>(view, "m_extensions").OfType<SamplesQueryExtension>().Single();
+                SamplesQueryExtension extension = ProductShell.Field<List<QueryBuilderExtension>>(view, "m_extensions").OfType<SamplesQueryExtension>().Single();
                 Assert.True(extension.Visible && extension.Enabled);
-                ChemistryProject.Field<Button>(extension, "buttonParameter").PerformClick();
-                ChemistryProject.Field<ToolStripItem>(view, "toolStripButtonExecute").PerformClick();
+                ProductShell.Field<Button>(extension, "buttonParameter").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripButtonExecute").PerformClick();
 
-                Assert.True(ModuleProject.Tab("QueryResults") != null, project.Dialogs.All + "\n" + ChemistryProject.Field<Label>(view, "labelError").Text);
+                Assert.True(ModuleProject.Tab("QueryResults") != null, project.Dialogs.All + "\n" + ProductShell.Field<Label>(view, "labelError").Text);
                 DataTable results = ((QueryResultsView)ModuleProject.Tab("QueryResults").Controls[0]).CurrentDataQuery;
                 Assert.Equal(new[] { "MW-1 S1", "MW-1 S3", "MW-2 S5", "MW-2 S6", "MW-2 S8", "MW-3 S10", "MW-3 S12", "MW-3 S9" },
                     results.Rows.Cast<DataRow>().Select(r => r["Station"] + " " + r["Name"]).OrderBy(n => n));

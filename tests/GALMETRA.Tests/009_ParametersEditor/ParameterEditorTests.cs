@@ -41,19 +41,19 @@ namespace GALMETRA.Tests.ParametersEditor
                 {
                     if (form is ParameterEditorView editor)
                     {
-                        if (ticks == 2) Click(editor, ChemistryProject.Field<ToolStripButton>(editor, "buttonAddParameter"));
-                        if (ticks == 6) Click(editor, ChemistryProject.Field<Button>(editor, "buttonClose"));
+                        if (ticks == 2) Click(editor, ProductShell.Field<ToolStripButton>(editor, "buttonAddParameter"));
+                        if (ticks == 6) Click(editor, ProductShell.Field<Button>(editor, "buttonClose"));
                         return true;
                     }
                     if (form is ChemicalsListForm list)
                     {
-                        UltraGrid grid = ChemistryProject.Field<DataManagementGrid>(list, "dataManagementGrid").UltraGrid;
+                        UltraGrid grid = ProductShell.Field<DataManagementGrid>(list, "dataManagementGrid").UltraGrid;
                         UltraGridRow benzene = grid.Rows.Cast<UltraGridRow>().FirstOrDefault(r => "Benzene".Equals(r.Cells["ShortName"].Value));
                         if (benzene != null && !list.Disposing && list.DialogResult == DialogResult.None)
                         {
                             grid.ActiveRow = benzene;
                             benzene.Selected = true;
-                            Click(list, ChemistryProject.Field<Button>(list, "buttonSelect"));
+                            Click(list, ProductShell.Field<Button>(list, "buttonSelect"));
                         }
                         return true;
                     }
@@ -79,23 +79,23 @@ namespace GALMETRA.Tests.ParametersEditor
                 {
                     if (form is ParameterEditorView editor)
                     {
-                        if (ticks == 2) Click(editor, ChemistryProject.Field<ToolStripButton>(editor, "buttonCreateParameter"));
+                        if (ticks == 2) Click(editor, ProductShell.Field<ToolStripButton>(editor, "buttonCreateParameter"));
                         if (ticks == 8)
                         {
-                            ChemistryProject.Field<TextBox>(editor, "textBoxDescription").Text = "Strontium (dissolved)";
-                            Click(editor, ChemistryProject.Field<ToolStripButton>(editor, "buttonSave"));
+                            ProductShell.Field<TextBox>(editor, "textBoxDescription").Text = "Strontium (dissolved)";
+                            Click(editor, ProductShell.Field<ToolStripButton>(editor, "buttonSave"));
                         }
                         if (ticks == 10)
                         {
                             savedDescription = ChemicalServices.Parameters.GetParameter("Sr").Description;
-                            Click(editor, ChemistryProject.Field<ToolStripButton>(editor, "buttonDelete"));
+                            Click(editor, ProductShell.Field<ToolStripButton>(editor, "buttonDelete"));
                         }
-                        if (ticks == 14) Click(editor, ChemistryProject.Field<Button>(editor, "buttonClose"));
+                        if (ticks == 14) Click(editor, ProductShell.Field<Button>(editor, "buttonClose"));
                         return true;
                     }
                     if (form is NewParameterForm create)
                     {
-                        var shortName = ChemistryProject.Field<ValidatingTextBox>(create, "textBoxShortName");
+                        var shortName = ProductShell.Field<ValidatingTextBox>(create, "textBoxShortName");
                         if (ticks == 2)
                         {
                             shortName.Value = "Ca";
@@ -105,10 +105,10 @@ namespace GALMETRA.Tests.ParametersEditor
                         {
                             refusal = shortName.ErrorMessage;
                             shortName.Value = "Sr";
-                            ChemistryProject.Field<ValidatingTextBox>(create, "textBoxDisplayName").Value = "Strontium";
-                            ChemistryProject.Field<ValidatingTextBox>(create, "textBoxFormula").Value = "Sr";
-                            ChemistryProject.Field<ValidatingTextBox>(create, "textBoxCAS").Value = "7440-24-6";
-                            ChemistryProject.Field<Button>(create, "buttonCalculate").PerformClick();
+                            ProductShell.Field<ValidatingTextBox>(create, "textBoxDisplayName").Value = "Strontium";
+                            ProductShell.Field<ValidatingTextBox>(create, "textBoxFormula").Value = "Sr";
+                            ProductShell.Field<ValidatingTextBox>(create, "textBoxCAS").Value = "7440-24-6";
+                            ProductShell.Field<Button>(create, "buttonCalculate").PerformClick();
                             create.AcceptButton.PerformClick();
                         }
                         return true;
@@ -146,16 +146,16 @@ namespace GALMETRA.Tests.ParametersEditor
                 {
                     if (form is FormSampleFieldGroups fieldGroups)
                     {
-                        ListBox fields = ChemistryProject.Field<ListBox>(fieldGroups, "listBoxFields");
+                        ListBox fields = ProductShell.Field<ListBox>(fieldGroups, "listBoxFields");
                         if (ticks == 2) fieldGroups.BeginInvoke(new MethodInvoker(() => fields.SelectedItem = KnownFields.SampleAnalysis.QCFlag.Alias));
-                        if (ticks == 4) Click(fieldGroups, ChemistryProject.Field<Button>(fieldGroups, "buttonOk"));
+                        if (ticks == 4) Click(fieldGroups, ProductShell.Field<Button>(fieldGroups, "buttonOk"));
                         return ticks < 8;
                     }
                     if (ticks != 2) return form is InputBox;
                     if (form is InputBox input)
                     {
                         input.Value = "Major cations";
-                        ChemistryProject.Field<Button>(input, "buttonOK").PerformClick();
+                        ProductShell.Field<Button>(input, "buttonOK").PerformClick();
                         return true;
                     }
                     return false;
@@ -163,18 +163,18 @@ namespace GALMETRA.Tests.ParametersEditor
 
                 ChemistryProject.MenuItem("Parameter Groups").PerformClick();
                 Form tab = ShellForm.Instance.MdiChildren.Single(f => f.Name == "ParameterListEditor");
-                var view = ControlsOf(tab).OfType<ParameterListEditorView>().Single();
-                ChemistryProject.Field<ToolStripButton>(view, "m_buttonNewGroup").PerformClick();
-                ToolStripComboBox allGroups = ChemistryProject.Field<ToolStripComboBox>(view, "m_comboBoxAllGroups");
+                var view = ProductShell.Controls(tab).OfType<ParameterListEditorView>().Single();
+                ProductShell.Field<ToolStripButton>(view, "m_buttonNewGroup").PerformClick();
+                ToolStripComboBox allGroups = ProductShell.Field<ToolStripComboBox>(view, "m_comboBoxAllGroups");
                 allGroups.SelectedItem = allGroups.Items.Cast<ParameterGroup>().Single(g => g.GroupType == ParameterGroupType.Cations);
-                UltraGrid existing = ChemistryProject.Field<UltraGrid>(view, "m_gridExistingData");
+                UltraGrid existing = ProductShell.Field<UltraGrid>(view, "m_gridExistingData");
                 foreach (UltraGridRow row in existing.Rows)
                 {
                     row.Selected = true;
                 }
-                ChemistryProject.Field<Button>(view, "m_buttonAddSelectedParameters").PerformClick();
-                ChemistryProject.Field<ToolStripButton>(view, "m_buttonSave").PerformClick();
-                ChemistryProject.Field<ToolStripButton>(view, "m_buttonGenerateGroup").PerformClick();
+                ProductShell.Field<Button>(view, "m_buttonAddSelectedParameters").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "m_buttonSave").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "m_buttonGenerateGroup").PerformClick();
 
                 Dictionary<string, string[]> groups = ChemicalServices.Parameters.GetParametersGroupList(ParameterGroupType.User)
                     .ToDictionary(g => g.GroupName, g => g.ParameterCollection.Select(p => p.InternalName).OrderBy(n => n).ToArray());
@@ -182,18 +182,6 @@ namespace GALMETRA.Tests.ParametersEditor
                 string qcFlag = KnownFields.SampleAnalysis.QCFlag.Alias;
                 Assert.Equal(new[] { "Ca", "Mg" }, groups[qcFlag + " - Lab A"]);
                 Assert.Equal(new[] { "Cl" }, groups[qcFlag + " - Lab B"]);
-            }
-        }
-
-        private static IEnumerable<Control> ControlsOf(Control root)
-        {
-            foreach (Control child in root.Controls)
-            {
-                yield return child;
-                foreach (Control inner in ControlsOf(child))
-                {
-                    yield return inner;
-                }
             }
         }
 
@@ -211,20 +199,20 @@ namespace GALMETRA.Tests.ParametersEditor
                     project.Dialogs.Handle = (form, ticks) =>
                     {
                         if (!(form is ProgramSettings settings)) return false;
-                        ListBox pages = ChemistryProject.Field<ListBox>(settings, "listBoxPages");
+                        ListBox pages = ProductShell.Field<ListBox>(settings, "listBoxPages");
                         var page = pages.Items.OfType<ParameterSettingsControl>().Single();
                         if (ticks == 2) pages.SelectedItem = page;
                         if (ticks == 4)
                         {
-                            shownPath = ChemistryProject.Field<TextBox>(page, "textBoxChemicalsList").Text;
-                            ChemistryProject.Field<TextBox>(page, "textBoxChemicalsList").Text = System.IO.Path.Combine(project.Folder, "missing.dmt");
-                            Click(settings, ChemistryProject.Field<Button>(settings, "buttonOK"));
+                            shownPath = ProductShell.Field<TextBox>(page, "textBoxChemicalsList").Text;
+                            ProductShell.Field<TextBox>(page, "textBoxChemicalsList").Text = System.IO.Path.Combine(project.Folder, "missing.dmt");
+                            Click(settings, ProductShell.Field<Button>(settings, "buttonOK"));
                         }
                         if (ticks == 8)
                         {
-                            ChemistryProject.Field<TextBox>(page, "textBoxChemicalsList").Text = copy;
-                            ChemistryProject.Field<CheckBox>(page, "checkBoxReloadWarning").Checked = false;
-                            Click(settings, ChemistryProject.Field<Button>(settings, "buttonOK"));
+                            ProductShell.Field<TextBox>(page, "textBoxChemicalsList").Text = copy;
+                            ProductShell.Field<CheckBox>(page, "checkBoxReloadWarning").Checked = false;
+                            Click(settings, ProductShell.Field<Button>(settings, "buttonOK"));
                         }
                         return true;
                     };
@@ -255,8 +243,8 @@ namespace GALMETRA.Tests.ParametersEditor
                 {
                     if (form is ParameterEditorView editor)
                     {
-                        if (ticks == 2) Click(editor, ChemistryProject.Field<ToolStripButton>(editor, "buttonAddList"));
-                        if (ticks == 14) Click(editor, ChemistryProject.Field<Button>(editor, "buttonClose"));
+                        if (ticks == 2) Click(editor, ProductShell.Field<ToolStripButton>(editor, "buttonAddList"));
+                        if (ticks == 14) Click(editor, ProductShell.Field<Button>(editor, "buttonClose"));
                         return true;
                     }
                     if (form is BulkImportForm bulk)
@@ -265,17 +253,17 @@ namespace GALMETRA.Tests.ParametersEditor
                         {
                             // Iron by its name, toluene by its CAS number, TCE by its short name;
                             // Ca is in the project already and nothing is called Unobtainium.
-                            ChemistryProject.Field<TextBox>(bulk, "textBox").Text = "Iron\r\n108-88-3\r\nTCE\r\nCa\r\nUnobtainium\r\n";
-                            foreach (string box in new[] { "checkBoxName", "checkBoxShortName", "checkBoxCAS" }) ChemistryProject.Field<CheckBox>(bulk, box).Checked = true;
-                            Click(bulk, ChemistryProject.Field<Button>(bulk, "buttonMap"));
+                            ProductShell.Field<TextBox>(bulk, "textBox").Text = "Iron\r\n108-88-3\r\nTCE\r\nCa\r\nUnobtainium\r\n";
+                            foreach (string box in new[] { "checkBoxName", "checkBoxShortName", "checkBoxCAS" }) ProductShell.Field<CheckBox>(bulk, box).Checked = true;
+                            Click(bulk, ProductShell.Field<Button>(bulk, "buttonMap"));
                         }
                         if (ticks == 4)
                         {
-                            UltraGrid grid = ChemistryProject.Field<DataManagementGrid>(bulk, "dataManagementGrid").UltraGrid;
+                            UltraGrid grid = ProductShell.Field<DataManagementGrid>(bulk, "dataManagementGrid").UltraGrid;
                             matched = grid.Rows.Cast<UltraGridRow>().Select(r => r.Cells["ShortName"].Value.ToString()).ToList();
-                            Click(bulk, ChemistryProject.Field<Button>(bulk, "buttonImport"));
+                            Click(bulk, ProductShell.Field<Button>(bulk, "buttonImport"));
                         }
-                        if (ticks == 8) Click(bulk, ChemistryProject.Field<Button>(bulk, "buttonCancel"));
+                        if (ticks == 8) Click(bulk, ProductShell.Field<Button>(bulk, "buttonCancel"));
                         return true;
                     }
                     return false;

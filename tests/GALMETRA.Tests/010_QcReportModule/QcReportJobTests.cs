@@ -43,7 +43,7 @@ namespace GALMETRA.Tests.QcReportModule
 
                 // S1's electroneutrality by hand (016's test): (6.8021 - 6.4755) / (6.8021 + 6.4755) = 2.460 %.
                 QcBuilderView view = OpenView<QcBuilderView>();
-                var model = ChemistryProject.Field<QcReportModel>(ChemistryProject.Field<QcReportControl>(view, "_preview"), "_model");
+                var model = ProductShell.Field<QcReportModel>(ProductShell.Field<QcReportControl>(view, "_preview"), "_model");
                 Assert.True(model != null, project.Dialogs.All);
                 Assert.Equal("S1", model.Metadata.SampleId);
                 Assert.Equal(2.460, model.Calculated.Single(c => c.Key == "electroneutrality").Value.Value, 3);
@@ -52,7 +52,7 @@ namespace GALMETRA.Tests.QcReportModule
                 // Export > Save as Word writes the rendered pages into a .docx (OpenXml).
                 string docx = System.IO.Path.Combine(project.Folder, "QC S1.docx");
                 project.Dialogs.Handle = (form, ticks) => ticks >= 2 && GALMETRA.Tests.ImportData.ImportProject.AnswerFileDialog(form, docx);
-                var export = ChemistryProject.Field<ToolStripDropDownButton>(view, "_export");
+                var export = ProductShell.Field<ToolStripDropDownButton>(view, "_export");
                 export.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Save as Word…").PerformClick();
                 using (var document = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(docx, false))
                 {

@@ -30,7 +30,7 @@ namespace GALMETRA.Tests.QcReportModule
                         if (ticks == 2)
                         {
                             input.Value = "S1 check";
-                            form.BeginInvoke(new Action(() => ChemistryProject.Field<Button>(input, "buttonOK").PerformClick()));
+                            form.BeginInvoke(new Action(() => ProductShell.Field<Button>(input, "buttonOK").PerformClick()));
                         }
                         return true;
                     }
@@ -41,7 +41,7 @@ namespace GALMETRA.Tests.QcReportModule
                 QcBuilderView view = OpenView<QcBuilderView>();
 
                 // Export > Save as image writes the whole report as one PNG, 7.5" wide at twice 96 dpi.
-                var export = ChemistryProject.Field<ToolStripDropDownButton>(view, "_export");
+                var export = ProductShell.Field<ToolStripDropDownButton>(view, "_export");
                 export.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Save as image…").PerformClick();
                 Assert.True(File.Exists(png), project.Dialogs.All);
                 using (var image = Image.FromFile(png))
@@ -55,13 +55,13 @@ namespace GALMETRA.Tests.QcReportModule
                 Assert.True(project.Dialogs.All.Contains("DialogForm 'Print'"), project.Dialogs.All);
 
                 // Save names the report; its node under "QC reports" opens the builder again on S1.
-                ChemistryProject.Field<ToolStripButton>(view, "_save").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "_save").PerformClick();
                 view.ParentForm.Close();
                 Application.DoEvents();
                 ((IActivable)ReportEditorJobTests.Node("QC reports", "S1 check").Tag).Activate();
                 QcBuilderView reopened = OpenView<QcBuilderView>();
                 Assert.NotSame(view, reopened);
-                var model = ChemistryProject.Field<QcReportModel>(ChemistryProject.Field<QcReportControl>(reopened, "_preview"), "_model");
+                var model = ProductShell.Field<QcReportModel>(ProductShell.Field<QcReportControl>(reopened, "_preview"), "_model");
                 Assert.Equal("S1", model.Metadata.SampleId);
             }
         }

@@ -58,7 +58,7 @@ namespace GALMETRA.Tests.EDDLoader
                         opened = true;
                         open.TemplateFileName = templatePath;
                         open.ExcelFileName = excelPath;
-                        form.BeginInvoke(new MethodInvoker(WizardDriver.Find<Button>(open, "btnOK").PerformClick));
+                        form.BeginInvoke(new MethodInvoker(ProductShell.Find<Button>(open, "btnOK").PerformClick));
                     }
                 });
                 Assert.Equal(sheets.Length, checker.Controls.OfType<TabControl>().Single().TabPages.Count);
@@ -76,7 +76,7 @@ namespace GALMETRA.Tests.EDDLoader
 
         private static Button Button(Control form, string name)
         {
-            return WizardDriver.Find<Button>(form, name);
+            return ProductShell.Find<Button>(form, name);
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace GALMETRA.Tests.EDDLoader
                 }
                 if (form is ImportPreview preview)
                 {
-                    grid.Add("preview " + string.Join(", ", WizardDriver.All(preview).OfType<TabPage>().Select(t => t.Text + " " + WizardDriver.All(t).OfType<UserControlValidateData>().Count())));
+                    grid.Add("preview " + string.Join(", ", ProductShell.Controls(preview).OfType<TabPage>().Select(t => t.Text + " " + ProductShell.Controls(t).OfType<UserControlValidateData>().Count())));
                     preview.Close();
                     return;
                 }
@@ -126,7 +126,7 @@ namespace GALMETRA.Tests.EDDLoader
                 }
                 else if (step == 1)
                 {
-                    WizardDriver.Find<ComboBox>(loader, "comboBoxDuplicates").SelectedValue = duplicates;
+                    ProductShell.Find<ComboBox>(loader, "comboBoxDuplicates").SelectedValue = duplicates;
                     // One pack is validated first, and imported once valid; several are
                     // validated and imported in one go.
                     click(packs.Length == 1 ? "buttonValidate" : "buttonImport", packs.Length == 1 ? 2 : 3);

@@ -42,21 +42,21 @@ namespace GALMETRA.Tests.PlotModule
                 // A time series from the New button's list (its settings dialog left with Cancel)
                 // set on the query, a 2 x 2 page and a clone.
                 project.Dialogs.Answer("PlotSettingsForm", f => f.Close());
-                var buttonNew = PlotProject.Field<ToolStripSplitButton>(view, "buttonNew");
+                var buttonNew = ProductShell.Field<ToolStripSplitButton>(view, "buttonNew");
                 buttonNew.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Time Series").PerformClick();
-                var plots = PlotProject.Field<List<Plot>>(view, "Plots");
+                var plots = ProductShell.Field<List<Plot>>(view, "Plots");
                 PlotQuery(plots[0], project.CalciumQueryId);
-                PlotProject.Field<ToolStripButton>(view, "buttonAddRow").PerformClick();
-                PlotProject.Field<ToolStripButton>(view, "buttonAddColumn").PerformClick();
-                PlotProject.Field<ToolStripButton>(view, "buttonClone").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "buttonAddRow").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "buttonAddColumn").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "buttonClone").PerformClick();
                 Assert.Equal(2, plots.Count);
                 Assert.Equal(12, plots[1].Series.Sum(s => s.Points.Count));
-                var contents = PlotProject.Field<TreeView>(view, "treeViewContents");
+                var contents = ProductShell.Field<TreeView>(view, "treeViewContents");
                 Assert.Equal(new[] { "Page 1" }, contents.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal(2, contents.Nodes[0].Nodes.Count);
 
                 project.Dialogs.Type("Water types");
-                PlotProject.Field<ToolStripButton>(view, "buttonSave").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "buttonSave").PerformClick();
                 Assert.Contains("Water types", QueryBuilderJobTests.TreeItems("Plot collections"));
                 IPlotCollection saved = PlotService.GetPlotCollection(PlotService.GetPlotCollections().Single().Id);
                 Assert.Equal(2, saved.Plots.Count);
@@ -143,7 +143,7 @@ namespace GALMETRA.Tests.PlotModule
                     }
                 }
                 Assert.Empty(empty);
-                Assert.Empty(PlotProject.Field<List<string>>(view, "m_errors").Where(e => !e.Contains("active sample set")));
+                Assert.Empty(ProductShell.Field<List<string>>(view, "m_errors").Where(e => !e.Contains("active sample set")));
             }
         }
 
@@ -185,7 +185,7 @@ namespace GALMETRA.Tests.PlotModule
                 piper.DataSettings.DataSource = PlotDataSource.SampleSet;
                 piper.DataSettings.SampleSetId = project.SampleSetId;
                 PlotDataFiller.FillPlot(piper, view);
-                var settingsButton = PlotProject.Field<ToolStripButton>(view, "buttonSettings");
+                var settingsButton = ProductShell.Field<ToolStripButton>(view, "buttonSettings");
                 int cations = piper.DataSettings.Parameters[0].Parameters.Count;
 
                 // The harmless mistake: a parameter slot left empty. OK says so and keeps the dialog.
@@ -194,7 +194,7 @@ namespace GALMETRA.Tests.PlotModule
                 bool stayedOpen = false;
                 project.Dialogs.Answer("PlotSettingsForm", form =>
                 {
-                    var data = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.DataSettingsControl>(form, "dataSettingsControl");
+                    var data = ProductShell.Field<DataManagement.PlotModule.Views.PlotSettings.DataSettingsControl>(form, "dataSettingsControl");
                     data.Parameters[0].Parameters.Clear();
                     project.Dialogs.Answer("MessageBoxForm", box => { refused = DialogAnswerer.TextOf(box); box.Close(); });
                     Post(form, (() =>
@@ -214,17 +214,17 @@ namespace GALMETRA.Tests.PlotModule
                 // settings kept as the Piper default and saved as a theme.
                 project.Dialogs.Answer("PlotSettingsForm", form =>
                 {
-                    PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.LegendSettingsControl>(form, "legendSettingsControl").LegendLocation = LegendLocation.Bottom;
-                    PlotProject.Field<CheckBox>(form, "checkBoxAutoTitle").Checked = false;
-                    PlotProject.Field<TextBox>(form, "textBoxTitle").Text = "Water types";
+                    ProductShell.Field<DataManagement.PlotModule.Views.PlotSettings.LegendSettingsControl>(form, "legendSettingsControl").LegendLocation = LegendLocation.Bottom;
+                    ProductShell.Field<CheckBox>(form, "checkBoxAutoTitle").Checked = false;
+                    ProductShell.Field<TextBox>(form, "textBoxTitle").Text = "Water types";
                     project.Dialogs.Type("Report theme");
                     project.Dialogs.Press(DialogResult.Yes);
-                    var themes = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.ThemeSettings>(form, "themeSettings");
-                    var tabs = PlotProject.Field<TabControl>(form, "tabControl");
+                    var themes = ProductShell.Field<DataManagement.PlotModule.Views.PlotSettings.ThemeSettings>(form, "themeSettings");
+                    var tabs = ProductShell.Field<TabControl>(form, "tabControl");
                     Post(form, (() =>
                     {
-                        tabs.SelectedTab = PlotProject.Field<TabPage>(form, "tabPageThemes");
-                        PlotProject.Field<Button>(themes, "buttonSaveTheme").PerformClick();
+                        tabs.SelectedTab = ProductShell.Field<TabPage>(form, "tabPageThemes");
+                        ProductShell.Field<Button>(themes, "buttonSaveTheme").PerformClick();
                         DialogButton(form, "Save as default").PerformClick();
                         DialogButton(form, "OK").PerformClick();
                     }));
@@ -242,14 +242,14 @@ namespace GALMETRA.Tests.PlotModule
                 Assert.NotEqual(LegendLocation.Bottom, schoeller.Settings.LegendLocation);
                 project.Dialogs.Answer("PlotSettingsForm", form =>
                 {
-                    var themes = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.ThemeSettings>(form, "themeSettings");
-                    var tabs = PlotProject.Field<TabControl>(form, "tabControl");
+                    var themes = ProductShell.Field<DataManagement.PlotModule.Views.PlotSettings.ThemeSettings>(form, "themeSettings");
+                    var tabs = ProductShell.Field<TabControl>(form, "tabControl");
                     Post(form, (() =>
                     {
-                        tabs.SelectedTab = PlotProject.Field<TabPage>(form, "tabPageThemes");
-                        var combo = PlotProject.Field<ComboBox>(themes, "comboBoxThemes");
+                        tabs.SelectedTab = ProductShell.Field<TabPage>(form, "tabPageThemes");
+                        var combo = ProductShell.Field<ComboBox>(themes, "comboBoxThemes");
                         combo.SelectedItem = combo.Items.Cast<PlotTheme>().Single(t => t.Name == "Report theme");
-                        PlotProject.Field<Button>(themes, "buttonLoadTheme").PerformClick();
+                        ProductShell.Field<Button>(themes, "buttonLoadTheme").PerformClick();
                         DialogButton(form, "OK").PerformClick();
                     }));
                 });
@@ -307,42 +307,42 @@ namespace GALMETRA.Tests.PlotModule
 
                 project.Dialogs.Answer("PlotSettingsForm", form =>
                 {
-                    var tabs = PlotProject.Field<TabControl>(form, "tabControl");
+                    var tabs = ProductShell.Field<TabControl>(form, "tabControl");
                     Post(form, (() =>
                     {
                         // The y axis: fixed from 0 to 1000.
-                        tabs.SelectedTab = PlotProject.Field<TabPage>(form, "tabPageAxes");
-                        PlotProject.Field<ListBox>(form, "listBoxAxes").SelectedIndex = 1;
-                        var axis = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.AxisSettingsControl>(form, "axisSettingsControl");
-                        PlotProject.Field<CheckBox>(axis, "checkBoxAuto").Checked = false;
-                        var min = PlotProject.Field<TextBox>(axis, "textBoxMin");
+                        tabs.SelectedTab = ProductShell.Field<TabPage>(form, "tabPageAxes");
+                        ProductShell.Field<ListBox>(form, "listBoxAxes").SelectedIndex = 1;
+                        var axis = ProductShell.Field<DataManagement.PlotModule.Views.PlotSettings.AxisSettingsControl>(form, "axisSettingsControl");
+                        ProductShell.Field<CheckBox>(axis, "checkBoxAuto").Checked = false;
+                        var min = ProductShell.Field<TextBox>(axis, "textBoxMin");
                         min.Text = "0";
                         Leave(min);
-                        var max = PlotProject.Field<TextBox>(axis, "textBoxMax");
+                        var max = ProductShell.Field<TextBox>(axis, "textBoxMax");
                         max.Text = "1000";
                         Leave(max);
 
                         // A horizontal line at 250.
-                        tabs.SelectedTab = PlotProject.Field<TabPage>(form, "tabPageLines");
-                        var lines = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.LineSettings>(form, "lineSettings");
-                        PlotProject.Field<ToolStripButton>(lines, "buttonAdd").PerformClick();
-                        var param1 = PlotProject.Field<TextBox>(lines, "entryParam1");
+                        tabs.SelectedTab = ProductShell.Field<TabPage>(form, "tabPageLines");
+                        var lines = ProductShell.Field<DataManagement.PlotModule.Views.PlotSettings.LineSettings>(form, "lineSettings");
+                        ProductShell.Field<ToolStripButton>(lines, "buttonAdd").PerformClick();
+                        var param1 = ProductShell.Field<TextBox>(lines, "entryParam1");
                         param1.Text = "250";
                         Leave(param1);
 
                         // A linear trend fitted to the first series.
-                        PlotProject.Field<ToolStripButton>(lines, "buttonAdd").PerformClick();
-                        PlotProject.Field<ComboBox>(lines, "comboBoxType").SelectedItem = LineEquation.Linear;
-                        PlotProject.Field<Button>(lines, "buttonTrendLine").PerformClick();
+                        ProductShell.Field<ToolStripButton>(lines, "buttonAdd").PerformClick();
+                        ProductShell.Field<ComboBox>(lines, "comboBoxType").SelectedItem = LineEquation.Linear;
+                        ProductShell.Field<Button>(lines, "buttonTrendLine").PerformClick();
 
                         // Every point labelled.
-                        tabs.SelectedTab = PlotProject.Field<TabPage>(form, "tabPageLabels");
-                        var labels = PlotProject.Field<DataManagement.PlotModule.Views.PlotSettings.AnnotationSettings>(form, "annotationSettings");
-                        PlotProject.Field<RadioButton>(labels, "radioButtonShow").Checked = true;
+                        tabs.SelectedTab = ProductShell.Field<TabPage>(form, "tabPageLabels");
+                        var labels = ProductShell.Field<DataManagement.PlotModule.Views.PlotSettings.AnnotationSettings>(form, "annotationSettings");
+                        ProductShell.Field<RadioButton>(labels, "radioButtonShow").Checked = true;
                         DialogButton(form, "OK").PerformClick();
                     }));
                 });
-                PlotProject.Field<ToolStripButton>(view, "buttonSettings").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "buttonSettings").PerformClick();
                 Assert.True(s_failures.Count == 0, string.Join("\n", s_failures));
 
                 PlotAxis y = scatter.Settings.Axes[1];
@@ -371,7 +371,7 @@ namespace GALMETRA.Tests.PlotModule
             using (var project = new PlotProject("PlotSymbols"))
             {
                 PlotProject.MenuItem("Symbol editor").PerformClick();
-                var editor = PlotProject.Find<DataManagement.PlotModule.Views.SymbolEditorView>(ShellForm.Instance.MdiChildren.Last());
+                var editor = ProductShell.Find<DataManagement.PlotModule.Views.SymbolEditorView>(ShellForm.Instance.MdiChildren.Last());
 
                 // A new group of sample dates (the Add button stands behind the chemistry feature
                 // check: its handler is called), filled with date ranges and saved.
@@ -389,12 +389,12 @@ namespace GALMETRA.Tests.PlotModule
 
                 // Ranges by quarter instead of the one category it starts with, saved: the four
                 // quarters of 2019 the samples were taken in.
-                PlotProject.Field<ComboBox>(editor, "comboBoxOptions").SelectedIndex = 2;
-                PlotProject.Field<Button>(editor, "buttonResetNumCategories").PerformClick();
-                PlotProject.Field<ToolStripButton>(editor, "buttonSaveChangs").PerformClick();
+                ProductShell.Field<ComboBox>(editor, "comboBoxOptions").SelectedIndex = 2;
+                ProductShell.Field<Button>(editor, "buttonResetNumCategories").PerformClick();
+                ProductShell.Field<ToolStripButton>(editor, "buttonSaveChangs").PerformClick();
                 Assert.Equal(new[] { "2019 Q1", "2019 Q2", "2019 Q3", "2019 Q4" }, ChemicalServices.Symbols.GetGroupSymbols(group).Select(x => x.Label));
 
-                PlotProject.Field<ToolStripButton>(editor, "buttonApply").PerformClick();
+                ProductShell.Field<ToolStripButton>(editor, "buttonApply").PerformClick();
                 Assert.DoesNotContain(project.Dialogs.Seen, t => t.StartsWith("MessageBoxForm"));
                 PlotProject.MenuItem("New plot collection").PerformClick();
                 var piper = (Plot)PlotProject.View().AddPlot(PlotType.Piper);
@@ -431,12 +431,12 @@ namespace GALMETRA.Tests.PlotModule
                 }
 
                 // The export button opens the export page; one image per plot (its default) as PNG.
-                PlotProject.Field<ToolStripButton>(view, "buttonExport").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "buttonExport").PerformClick();
                 Application.DoEvents();
-                var export = PlotProject.Field<DataManagement.Core.Controls.UserControls.ExportControl>(view, "exportControl");
-                PlotProject.Field<TextBox>(export, "textBoxFolder").Text = project.Folder;
+                var export = ProductShell.Field<DataManagement.Core.Controls.UserControls.ExportControl>(view, "exportControl");
+                ProductShell.Field<TextBox>(export, "textBoxFolder").Text = project.Folder;
                 project.Dialogs.Press(DialogResult.No);
-                PlotProject.Field<Button>(export, "buttonExport").PerformClick();
+                ProductShell.Field<Button>(export, "buttonExport").PerformClick();
 
                 Assert.DoesNotContain(project.Dialogs.Seen, t => !t.Contains("open their folder"));
                 foreach (string figure in new[] { "Figure 00001.Png", "Figure 00002.Png" })
@@ -456,13 +456,13 @@ namespace GALMETRA.Tests.PlotModule
             {
                 project.Dialogs.Answer("ProjectSettings", form =>
                 {
-                    var page = (Control)PlotProject.Field<ListBox>(form, "listBoxPages").SelectedItem;
+                    var page = (Control)ProductShell.Field<ListBox>(form, "listBoxPages").SelectedItem;
                     Assert.Equal("Plot settings", page.Text);
                     Post(form, () =>
                     {
-                        PlotProject.Field<RadioButton>(page, "radioButtonHalf").Checked = true;
-                        PlotProject.Field<TextBox>(page, "textBoxNonDetectQualifer").Text = "<";
-                        PlotProject.Field<Button>(form, "buttonOK").PerformClick();
+                        ProductShell.Field<RadioButton>(page, "radioButtonHalf").Checked = true;
+                        ProductShell.Field<TextBox>(page, "textBoxNonDetectQualifer").Text = "<";
+                        ProductShell.Field<Button>(form, "buttonOK").PerformClick();
                     });
                 });
                 // As the modules open a page of their own (the product's menu opens the first).
@@ -484,13 +484,13 @@ namespace GALMETRA.Tests.PlotModule
                 PlotView view = PlotProject.View();
                 PlotQuery((Plot)view.AddPlot(PlotType.TimeSeries), project.CalciumQueryId);
                 project.Dialogs.Type("Calcium trend");
-                PlotProject.Field<ToolStripButton>(view, "buttonSave").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "buttonSave").PerformClick();
 
                 // The dialog lists the collection; Cancel keeps both, Delete all and OK delete both.
                 string[] listed = null;
                 project.Dialogs.Answer("DeleteQueryForm", form =>
                 {
-                    listed = PlotProject.Field<TreeView>(form, "treeView").Nodes.Cast<TreeNode>()
+                    listed = ProductShell.Field<TreeView>(form, "treeView").Nodes.Cast<TreeNode>()
                         .SelectMany(n => n.Nodes.Cast<TreeNode>().Select(c => n.Text + "/" + c.Text)).ToArray();
                     form.DialogResult = DialogResult.Cancel;
                 });
@@ -501,7 +501,7 @@ namespace GALMETRA.Tests.PlotModule
 
                 project.Dialogs.Answer("DeleteQueryForm", form =>
                 {
-                    PlotProject.Field<ToolStripButton>(form, "buttonDeleteAll").PerformClick();
+                    ProductShell.Field<ToolStripButton>(form, "buttonDeleteAll").PerformClick();
                     form.DialogResult = DialogResult.OK;
                 });
                 Assert.True(CoreServices.QueryBuilder.DeleteQuery(query));

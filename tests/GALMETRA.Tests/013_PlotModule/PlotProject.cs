@@ -1,22 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.DomainModel.Entities;
 using GALMETRA.DataManagement.PlotModule;
+using GALMETRA.Tests.Chemistry;
 using GALMETRA.Tests.QueryBuilder;
-using InternalLog = GALMETRA.DataManagement.Internal;
 using KnownFields = GALMETRA.DataManagement.Core.Data.KnownFields;
 using KnownTables = GALMETRA.DataManagement.Core.Data.KnownTables;
 
@@ -33,14 +28,8 @@ namespace GALMETRA.Tests.PlotModule
     /// source any edition may plot. Disposing closes the project and puts back the shell state and
     /// the chemistry services.
     /// </summary>
-    internal sealed class PlotProject : IDisposable
+    internal sealed class PlotProject : ShellProject
     {
-        private const BindingFlags AnyStatic = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-
-        /// <summary>The chemistry services and caches, and the plot service's open views and event, kept in statics.</summary>
-        private static readonly FieldInfo[] s_chemistryStatics = new[] { typeof(ChemistryServices), typeof(ChemicalServices), typeof(KnownParameters), typeof(Functions), typeof(GALMETRA.DataManagement.PlotModule.Data.PlotService) }
-            .SelectMany(t => t.GetFields(AnyStatic)).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
-
         /// <summary>Ca, Mg, Na, K, Cl, HCO3, SO4 (mg/L) of the three waters.</summary>
         private static readonly double[][] s_waters =
         {
@@ -49,52 +38,21 @@ namespace GALMETRA.Tests.PlotModule
             new double[] { 150, 40, 30, 4, 40, 120, 380 }
         };
 
-        private readonly ShellState m_state;
-        private readonly Dictionary<FieldInfo, object> m_savedChemistry;
+        /// <summary>The chemistry services and caches, and the plot service's open views and event, kept in statics.</summary>
+        private readonly ChemistryStatics m_chemistry;
 
         public PlotProject(string name)
+            : base(name, new[] { "GALMETRA.DataManagement.PlotModule.dll" }, "GALMETRA.Tests.Plots")
         {
-            m_state = new ShellState(new TestProduct(name, new[] { "GALMETRA.DataManagement.PlotModule.dll" }, "SQLite"));
-            m_savedChemistry = s_chemistryStatics.ToDictionary(f => f, f => f.GetValue(null));
-            foreach (FieldInfo field in s_chemistryStatics)
-            {
-                Type type = field.FieldType;
-                field.SetValue(null, type.IsValueType || (type.IsGenericType && !type.IsInterface) ? Activator.CreateInstance(type) : null);
-            }
-            typeof(KnownParameters).GetField("m_lastLoadTime", AnyStatic).SetValue(null, DateTime.MinValue);
-            Folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.Plots", name + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Folder);
-            Logger.LogFileFolder = Folder;
-            Logger.LogFile = "shell.log";
-            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
+            m_chemistry = new ChemistryStatics(typeof(GALMETRA.DataManagement.PlotModule.Data.PlotService));
             Dialogs = new Dialogs();
             try
             {
-                DependentModuleLoaderService.Run();
-                Dialogs.Start();
-                ShellForm.Instance.Show();
-                Application.DoEvents();
-
-                var project = new ProjectFile
+                Open(name, Dialogs.Start, () =>
                 {
-                    DataSourceType = "SQLite", DataSource = Folder, Database = name + ".db", UserName = "", Password = "",
-                    UsesIntegratedSecurity = true, ProjectFolderPath = Folder, Name = name
-                };
-                System.Data.DataSet coreData = CoreServices.Data.GetCoreData();
-                GALMETRA.DataManagement.Core.Units.UnitManagerExtensions.Reload(coreData.Tables["UnitCategory"], coreData.Tables["Unit"]);
-                var settings = new NewProjectSettings
-                {
-                    TemplatePath = string.Empty, MergedTemplate = CoreTemplate.GetTemplate(true), CopyExistingStations = false,
-                    CoordinateSystem = CoordinateSystems.Local, ProjectionUnit = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters,
-                    UnitIds = new Dictionary<string, int>()
-                };
-                CoreServices.Data.CreateProject(project, settings);
-                project.SaveProjectFile();
-                CoreServices.Project.OpenProjectFile(project.FullProjectPath);
-                if (!CoreServices.Project.ProjectIsOpened)
-                {
-                    throw new InvalidOperationException("The project did not open: " + string.Join(" | ", Dialogs.Seen));
-                }
+                    ReloadCoreUnits();
+                    return CoreTemplate.GetTemplate(true);
+                }, () => string.Join(" | ", Dialogs.Seen));
                 Dialogs.Clear();
 
                 ChemicalServices.Parameters.CreateRequiredMeasuredParameters();
@@ -143,11 +101,7 @@ namespace GALMETRA.Tests.PlotModule
 
         public int CalciumQueryId { get; }
 
-        public string Folder { get; }
-
         public Dialogs Dialogs { get; }
-
-        public List<int> StationIds { get; } = new List<int>();
 
         public List<int> SampleIds { get; } = new List<int>();
 
@@ -163,89 +117,16 @@ namespace GALMETRA.Tests.PlotModule
             Execute(Query.Insert(new[] { KnownFields.SampleAnalysis.SampleId, KnownFields.SampleAnalysis.ParameterId, KnownFields.SampleAnalysis.Value }, sampleId, parameter.Id, Math.Round(value, 2)));
         }
 
-        private static int AddStation(string name)
-        {
-            Execute(Query.Insert(new[] { KnownFields.Station.Name }, name));
-            int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
-            Execute(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId }, id, CoreServices.Project.CurrentProject.Id));
-            return id;
-        }
-
-        /// <summary>The Plots menu's item of the given text.</summary>
-        public static ToolStripMenuItem MenuItem(string text)
-        {
-            return ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
-                .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).First(i => i.Text == text);
-        }
-
         /// <summary>The plot view of the plot collection tab the shell shows last.</summary>
         public static PlotView View()
         {
-            return ShellForm.Instance.MdiChildren.Select(f => Find<PlotView>(f)).LastOrDefault(v => v != null);
+            return ShellForm.Instance.MdiChildren.Select(f => ProductShell.Find<PlotView>(f)).LastOrDefault(v => v != null);
         }
 
-        public static T Find<T>(Control root) where T : Control
+        protected override void Restore()
         {
-            if (root is T found)
-            {
-                return found;
-            }
-            foreach (Control child in root.Controls)
-            {
-                T inner = Find<T>(child);
-                if (inner != null)
-                {
-                    return inner;
-                }
-            }
-            return null;
-        }
-
-        /// <summary>A private field (or property) of a form, view or control, e.g. one of its buttons.</summary>
-        public static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                {
-                    return (T)field.GetValue(owner);
-                }
-                PropertyInfo property = type.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (property != null)
-                {
-                    return (T)property.GetValue(owner, null);
-                }
-            }
-            throw new MissingMemberException(owner.GetType().Name, name);
-        }
-
-        public void Dispose()
-        {
-            try
-            {
-                if (CoreServices.Project != null && CoreServices.Project.ProjectIsOpened)
-                {
-                    try
-                    {
-                        CoreServices.Project.CloseProject();
-                    }
-                    catch (NullReferenceException)
-                    {
-                        // Mono's MDI client can fail to retitle the shell while it closes the tabs.
-                    }
-                }
-                CoreServices.Data?.CloseDatabaseConnection();
-            }
-            finally
-            {
-                Dialogs.Dispose();
-                foreach (KeyValuePair<FieldInfo, object> saved in m_savedChemistry)
-                {
-                    saved.Key.SetValue(null, saved.Value);
-                }
-                m_state.Dispose();
-            }
+            Dialogs.Dispose();
+            m_chemistry.Dispose();
         }
     }
 }

@@ -33,7 +33,7 @@ namespace GALMETRA.Tests.PlotModule
                         plot.Draw(graphics, new RectangleF(0, 0, 320, 240));
                     }
                 }
-                Assert.Empty(PlotProject.Field<List<string>>(view, "m_errors"));
+                Assert.Empty(ProductShell.Field<List<string>>(view, "m_errors"));
             }
         }
 
@@ -50,8 +50,8 @@ namespace GALMETRA.Tests.PlotModule
                 PlotDataFiller.FillPlot(plot, view);
                 Assert.Equal(4, plot.Series.Sum(s => s.Points.Count));
 
-                PlotProject.Field<ToolStripButton>(view, "buttonClone").PerformClick();
-                var plots = PlotProject.Field<List<Plot>>(view, "Plots");
+                ProductShell.Field<ToolStripButton>(view, "buttonClone").PerformClick();
+                var plots = ProductShell.Field<List<Plot>>(view, "Plots");
                 Plot clone = plots[1];
                 Assert.Equal(project.StationIds[1], clone.DataSettings.StationId);
                 Assert.Equal(4, clone.Series.Sum(s => s.Points.Count));

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Reflection;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Data;
@@ -28,21 +27,18 @@ namespace GALMETRA.Tests.StationManager
             UnitManager.LoadUnits(categories, units);
         }
 
-        private static T Field<T>(FormUnit form, string name) =>
-            (T)typeof(FormUnit).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
         [Fact]
         public void ShowsTheColumnsUnitAndReturnsTheUnitPickedOnOk()
         {
             using (var form = new FormUnit(UnitManager.GetUnitCategory(3), UnitManager.GetUnitItem(Feet)))
             {
                 form.Show();
-                var combo = Field<ComboBox>(form, "comboBoxUnits");
+                var combo = ProductShell.Field<ComboBox>(form, "comboBoxUnits");
                 Assert.Equal(2, combo.Items.Count);
                 Assert.Equal(Feet, combo.SelectedValue);
 
                 combo.SelectedValue = Meters;
-                Field<Button>(form, "buttonOk").PerformClick();
+                ProductShell.Field<Button>(form, "buttonOk").PerformClick();
 
                 Assert.Equal(DialogResult.OK, form.DialogResult);
                 Assert.Same(UnitManager.GetUnitItem(Meters), form.UnitItem);
@@ -55,7 +51,7 @@ namespace GALMETRA.Tests.StationManager
             using (var form = new FormUnit(UnitManager.GetUnitCategory(3), UnitManager.GetUnitItem(Meters)))
             {
                 form.Show();
-                Field<Button>(form, "buttonCancel").PerformClick();
+                ProductShell.Field<Button>(form, "buttonCancel").PerformClick();
                 Assert.Null(form.UnitItem);
             }
         }

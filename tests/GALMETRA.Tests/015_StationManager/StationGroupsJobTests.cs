@@ -15,8 +15,6 @@ namespace GALMETRA.Tests.StationManager
 {
     public class StationGroupsJobTests
     {
-        private static T Field<T>(object owner, string name) => QueryBuilderJobTests.Field<T>(owner, name);
-
         private const string Root = "Station Groups";
 
         private static string[] Members(string group)
@@ -48,16 +46,16 @@ namespace GALMETRA.Tests.StationManager
                 var list = (StationManagerView)ModuleProject.Tab("StationList").Controls[0];
                 project.Dialogs.Answer("StationPicker", form =>
                 {
-                    UltraGrid picker = Field<UltraGrid>(form, "ultraGrid");
+                    UltraGrid picker = ProductShell.Field<UltraGrid>(form, "ultraGrid");
                     foreach (UltraGridRow row in picker.Rows.Cast<UltraGridRow>().Where(r => ((IStation)r.ListObject).Name != "MW-2"))
                     {
                         picker.Selected.Rows.Add(row);
                     }
-                    Field<Button>(form, "buttonOK").PerformClick();
+                    ProductShell.Field<Button>(form, "buttonOK").PerformClick();
                 });
-                Field<ToolStripItem>(list, "toolStripButtonAddToList").PerformClick();
+                ProductShell.Field<ToolStripItem>(list, "toolStripButtonAddToList").PerformClick();
                 Assert.Equal(new[] { "MW-1", "MW-3" }, Members("East"));
-                UltraGrid grid = Field<PageableGrid>(list, "pageableGrid").UltraGrid;
+                UltraGrid grid = ProductShell.Field<PageableGrid>(list, "pageableGrid").UltraGrid;
                 Assert.Equal(2, grid.Rows.Count);
 
                 // A dynamic group: the query builder opens on a new station group query, whose
@@ -66,13 +64,13 @@ namespace GALMETRA.Tests.StationManager
                 QueryBuilderJobTests.TreeCommand(Root, null, "newDynamicToolStripMenuItem");
                 var builder = (QueryBuilderView)ModuleProject.Tab("QueryBuilder").Controls[0];
                 Assert.Equal("Only MW-2", builder.Presenter.CurrentQuery.Name);
-                var tree = Field<TemplateTreeView>(builder, "templateTreeView");
+                var tree = ProductShell.Field<TemplateTreeView>(builder, "templateTreeView");
                 tree.SelectField(ModuleProject.Station["Name"]);
-                Field<ToolStripItem>(builder, "toolStripMenuItemAddCondition").PerformClick();
-                var conditions = Field<UltraGrid>(builder, "ultraGridConditions");
+                ProductShell.Field<ToolStripItem>(builder, "toolStripMenuItemAddCondition").PerformClick();
+                var conditions = ProductShell.Field<UltraGrid>(builder, "ultraGridConditions");
                 conditions.Rows[0].Cells["Operator"].Value = "=";
                 conditions.Rows[0].Cells["Value"].Value = "MW-2";
-                Field<ToolStripItem>(builder, "toolStripButtonSave").PerformClick();
+                ProductShell.Field<ToolStripItem>(builder, "toolStripButtonSave").PerformClick();
                 IStationGroup dynamic = BaseServices.Stations.GetStationGroupByName("Only MW-2", true);
                 Assert.Equal(StationGroupType.Dynamic, dynamic.Type);
                 Assert.Contains("Only MW-2", QueryBuilderJobTests.TreeItems(Root));

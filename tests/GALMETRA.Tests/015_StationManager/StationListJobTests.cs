@@ -15,8 +15,6 @@ namespace GALMETRA.Tests.StationManager
 {
     public class StationListJobTests
     {
-        private static T Field<T>(object owner, string name) => QueryBuilderJobTests.Field<T>(owner, name);
-
         internal static string[] StationNames()
         {
             return BaseServices.Stations.GetGroupStations(BaseServices.Stations.AllStationsGroup, false).Select(s => s.Name).OrderBy(n => n).ToArray();
@@ -34,28 +32,28 @@ namespace GALMETRA.Tests.StationManager
             {
                 ModuleProject.ToolbarButton("Station List").PerformClick();
                 var view = (StationManagerView)ModuleProject.Tab("StationList").Controls[0];
-                UltraGrid grid = Field<PageableGrid>(view, "pageableGrid").UltraGrid;
+                UltraGrid grid = ProductShell.Field<PageableGrid>(view, "pageableGrid").UltraGrid;
                 Assert.Equal(3, grid.Rows.Count);
 
                 // Find: the find box searches the Name column for MW-3.
                 grid.ActiveCell = grid.Rows[0].Cells["Name"];
-                Field<ToolStripItem>(view, "toolStripMenuItemFind").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripMenuItemFind").PerformClick();
                 var find = Application.OpenForms.OfType<FormStationManagerFind>().Single();
-                Field<TextBox>(find, "textBoxFind").Text = "MW-3";
-                Field<Button>(find, "buttonFindNext").PerformClick();
+                ProductShell.Field<TextBox>(find, "textBoxFind").Text = "MW-3";
+                ProductShell.Field<Button>(find, "buttonFindNext").PerformClick();
                 Assert.Equal("MW-3", grid.ActiveRow.Cells["Name"].Value);
                 find.Close();
 
                 // Add: a new station named as an existing one is refused with its message.
-                Field<ToolStripItem>(view, "bindingNavigatorAddNewItem").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "bindingNavigatorAddNewItem").PerformClick();
                 UltraGridRow added = grid.Rows[grid.Rows.Count - 1];
                 Assert.Equal("Station1", added.Cells["Name"].Value);
                 added.Cells["Name"].Value = "MW-2";
-                Field<ToolStripItem>(view, "toolStripButtonSave").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripButtonSave").PerformClick();
                 Assert.Contains("Duplicated station names: MW-2", string.Join(" | ", project.Dialogs.Seen));
                 Assert.Equal(new[] { "MW-1", "MW-2", "MW-3" }, StationNames());
                 added.Cells["Name"].Value = "MW-4";
-                Field<ToolStripItem>(view, "toolStripButtonSave").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripButtonSave").PerformClick();
                 Assert.True(StationNames().SequenceEqual(new[] { "MW-1", "MW-2", "MW-3", "MW-4" }), string.Join(",", StationNames()) + " / " + string.Join(" | ", project.Dialogs.Seen));
 
 
@@ -63,7 +61,7 @@ namespace GALMETRA.Tests.StationManager
                 grid.Selected.Rows.Clear();
                 grid.Selected.Rows.Add(Row(grid, "MW-4"));
                 project.Dialogs.Press(DialogResult.Yes);
-                Field<ToolStripItem>(view, "bindingNavigatorDeleteItem").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "bindingNavigatorDeleteItem").PerformClick();
                 Assert.True(StationNames().SequenceEqual(new[] { "MW-1", "MW-2", "MW-3" }), string.Join(",", StationNames()) + " / " + string.Join(" | ", project.Dialogs.Seen));
                 Assert.Equal(3, grid.Rows.Count);
 
@@ -71,10 +69,10 @@ namespace GALMETRA.Tests.StationManager
                 Row(grid, "MW-1").Cells["Elevation"].Value = 12.5;
                 grid.ActiveCell = Row(grid, "MW-1").Cells["Elevation"];
                 grid.Selected.Rows.Clear();
-                Field<ToolStripItem>(view, "toolStripMenuItemCopy").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripMenuItemCopy").PerformClick();
                 grid.ActiveCell = Row(grid, "MW-2").Cells["Elevation"];
-                Field<ToolStripItem>(view, "toolStripMenuItemPaste").PerformClick();
-                Field<ToolStripItem>(view, "toolStripButtonSave").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripMenuItemPaste").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripButtonSave").PerformClick();
                 Assert.Equal(12.5, BaseServices.Stations.GetStationByName("MW-2", null).Elevation);
 
                 // A new group of the selected stations becomes the active group.
@@ -83,10 +81,10 @@ namespace GALMETRA.Tests.StationManager
                 grid.Selected.Rows.Add(Row(grid, "MW-2"));
                 project.Dialogs.Answer("FormNewStationGroup", form =>
                 {
-                    Field<TextBox>(form, "textBoxName").Text = "North";
-                    Field<Button>(form, "buttonOK").PerformClick();
+                    ProductShell.Field<TextBox>(form, "textBoxName").Text = "North";
+                    ProductShell.Field<Button>(form, "buttonOK").PerformClick();
                 });
-                Field<ToolStripItem>(view, "toolStripMenuItemAddStationGroup").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripMenuItemAddStationGroup").PerformClick();
                 IStationGroup north = BaseServices.Stations.GetStationGroupByName("North", true);
                 Assert.NotNull(north);
                 Assert.Equal("North", BaseServices.Stations.ActiveStationGroup.Name);
@@ -98,17 +96,17 @@ namespace GALMETRA.Tests.StationManager
                 grid.Selected.Rows.Add(Row(grid, "MW-3"));
                 project.Dialogs.Answer("FormNewStationGroup", form =>
                 {
-                    var groups = Field<ComboBox>(form, "comboBoxGroups");
+                    var groups = ProductShell.Field<ComboBox>(form, "comboBoxGroups");
                     groups.SelectedItem = groups.Items.Cast<IStationGroup>().Single(g => g.Name == "North");
-                    Field<Button>(form, "buttonOK").PerformClick();
+                    ProductShell.Field<Button>(form, "buttonOK").PerformClick();
                 });
-                Field<ToolStripItem>(view, "toolStripMenuItemAddToStationGroup").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripMenuItemAddToStationGroup").PerformClick();
                 Assert.Equal(3, BaseServices.Stations.GetGroupStationIds(north).Count);
 
                 // Export: the list to a CSV file.
                 string csv = Path.Combine(project.Folder, "stations.csv");
                 project.Dialogs.File(csv);
-                Field<ToolStripItem>(view, "toolStripButtonExport").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripButtonExport").PerformClick();
                 Assert.True(File.Exists(csv), string.Join(" | ", project.Dialogs.Seen));
                 string[] lines = File.ReadAllLines(csv);
                 Assert.Equal(4, lines.Length);
@@ -124,7 +122,7 @@ namespace GALMETRA.Tests.StationManager
             {
                 ModuleProject.ToolbarButton("Station List").PerformClick();
                 var view = (StationManagerView)ModuleProject.Tab("StationList").Controls[0];
-                Field<ToolStripItem>(view, "bindingNavigatorAddNewItem").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "bindingNavigatorAddNewItem").PerformClick();
 
                 // The new station is not saved: closing asks, No drops it and the project closes.
                 project.Dialogs.Press(DialogResult.No);

@@ -3,19 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
-using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.DomainModel.Entities;
 using GALMETRA.DataManagement.Infrastructure.Library;
-using InternalLog = GALMETRA.DataManagement.Internal;
 using KnownFields = GALMETRA.DataManagement.Core.Data.KnownFields;
 
 namespace GALMETRA.Tests.Chemistry
@@ -29,18 +24,8 @@ namespace GALMETRA.Tests.Chemistry
     /// answers the windows the code opens. Disposing closes the project and puts back the shell
     /// state, the chemistry services and the chemicals list setting.
     /// </summary>
-    internal sealed class ChemistryProject : IDisposable
+    internal sealed class ChemistryProject : ShellProject
     {
-        private const BindingFlags AnyStatic = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-
-        /// <summary>The chemistry services and caches kept in statics, reset for the test.</summary>
-        private static readonly FieldInfo[] s_chemistryStatics = new[]
-            {
-                typeof(ChemistryServices), typeof(ChemicalServices), typeof(KnownParameters), typeof(Functions),
-                typeof(GALMETRA.DataManagement.Chemistry.SmartMatching.MasterChemicalListLoader)
-            }
-            .SelectMany(t => t.GetFields(AnyStatic)).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
-
         /// <summary>Ca, Mg, Na, K, Cl, SO4, HCO3 (mg/L) and pH of the samples S1 to S12.</summary>
         public static readonly double[][] Analyses =
         {
@@ -60,8 +45,7 @@ namespace GALMETRA.Tests.Chemistry
 
         public static readonly string[] Keys = { ParameterNames.Ca, ParameterNames.Mg, ParameterNames.Na, ParameterNames.K, ParameterNames.Cl, ParameterNames.SO4, ParameterNames.HCO3, ParameterNames.pH_Field };
 
-        private readonly ShellState m_state;
-        private readonly Dictionary<FieldInfo, object> m_savedChemistry;
+        private readonly ChemistryStatics m_chemistry;
         private readonly string m_savedChemicalsList;
         private readonly object m_savedLicense;
         private readonly HashSet<string> m_savedRefusedFeatures;
@@ -70,15 +54,9 @@ namespace GALMETRA.Tests.Chemistry
         private static readonly FieldInfo s_refusedFeatures = typeof(Licensing).GetField("m_featureBlackList", BindingFlags.Instance | BindingFlags.NonPublic);
 
         public ChemistryProject(string name, params string[] catalog)
+            : base(name, catalog, "GALMETRA.Tests.Chemistry")
         {
-            m_state = new ShellState(new TestProduct(name, catalog, "SQLite"));
-            m_savedChemistry = s_chemistryStatics.ToDictionary(f => f, f => f.GetValue(null));
-            foreach (FieldInfo field in s_chemistryStatics)
-            {
-                Type type = field.FieldType;
-                field.SetValue(null, type.IsValueType || (type.IsGenericType && !type.IsInterface) ? Activator.CreateInstance(type) : null);
-            }
-            typeof(KnownParameters).GetField("m_lastLoadTime", AnyStatic).SetValue(null, DateTime.MinValue);
+            m_chemistry = new ChemistryStatics(typeof(GALMETRA.DataManagement.Chemistry.SmartMatching.MasterChemicalListLoader));
             // The chemistry feature is licensed: the licence the checkout holds is a full one (the
             // build's licence manager refuses every checkout, so the try begins behind that check).
             m_savedLicense = s_license.GetValue(Licensing.Instance);
@@ -90,49 +68,16 @@ namespace GALMETRA.Tests.Chemistry
             // The list the build packs beside the program (the runner's folder is not the program's).
             UserSettings.Default.MasterChemicalsDatabasePath = Path.Combine(Path.GetDirectoryName(typeof(ChemistryServices).Assembly.Location), "ChemicalsList.dmt");
 
-            Folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.Chemistry", name + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Folder);
-            Logger.LogFileFolder = Folder;
-            Logger.LogFile = "shell.log";
-            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
             Dialogs = new DialogAnswerer();
             try
             {
-                DependentModuleLoaderService.Run();
-                ShellForm.Instance.Show();
-                Application.DoEvents();
-
-                var project = new ProjectFile
+                Open(name, null, () =>
                 {
-                    DataSourceType = "SQLite",
-                    DataSource = Folder,
-                    Database = name + ".db",
-                    UserName = "",
-                    Password = "",
-                    UsesIntegratedSecurity = true,
-                    ProjectFolderPath = Folder,
-                    Name = name
-                };
-                System.Data.DataSet coreData = CoreServices.Data.GetCoreData();
-                GALMETRA.DataManagement.Core.Units.UnitManagerExtensions.Reload(coreData.Tables["UnitCategory"], coreData.Tables["Unit"]);
-                ITemplate template = CoreTemplate.GetTemplate(true);
-                ExtendTemplate?.Invoke(template);
-                var settings = new NewProjectSettings
-                {
-                    TemplatePath = string.Empty,
-                    MergedTemplate = template,
-                    CopyExistingStations = false,
-                    CoordinateSystem = CoordinateSystems.Local,
-                    ProjectionUnit = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters,
-                    UnitIds = new Dictionary<string, int>()
-                };
-                CoreServices.Data.CreateProject(project, settings);
-                project.SaveProjectFile();
-                CoreServices.Project.OpenProjectFile(project.FullProjectPath);
-                if (!CoreServices.Project.ProjectIsOpened)
-                {
-                    throw new InvalidOperationException("The project did not open: " + Dialogs.All);
-                }
+                    ReloadCoreUnits();
+                    ITemplate template = CoreTemplate.GetTemplate(true);
+                    ExtendTemplate?.Invoke(template);
+                    return template;
+                }, () => Dialogs.All);
 
                 ChemicalServices.Parameters.CreateRequiredMeasuredParameters();
                 List<IParameter> parameters = Keys.Select(k => KnownParameters.GetParameter(k)).ToList();
@@ -171,66 +116,50 @@ namespace GALMETRA.Tests.Chemistry
         [ThreadStatic]
         public static bool WithoutSamples;
 
-        public string Folder { get; }
-
         public DialogAnswerer Dialogs { get; }
-
-        public List<int> StationIds { get; } = new List<int>();
 
         public List<int> SampleIds { get; } = new List<int>();
 
-        public int AddStation(string name)
+        protected override void Restore()
         {
-            CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.Station.Name }, name));
-            int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
-            CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId },
-                id, CoreServices.Project.CurrentProject.Id));
-            return id;
+            Dialogs.Dispose();
+            UserSettings.Default.MasterChemicalsDatabasePath = m_savedChemicalsList;
+            s_license.SetValue(Licensing.Instance, m_savedLicense);
+            var refused = (HashSet<string>)s_refusedFeatures.GetValue(Licensing.Instance);
+            refused.Clear();
+            refused.UnionWith(m_savedRefusedFeatures);
+            m_chemistry.Dispose();
         }
+    }
 
-        public static ToolStripMenuItem MenuItem(string text)
-        {
-            return ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>()
-                .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).First(i => i.Text == text);
-        }
+    /// <summary>
+    /// The chemistry services and caches kept in statics (and those of the given types): reset
+    /// for a test, put back on Dispose.
+    /// </summary>
+    internal sealed class ChemistryStatics : IDisposable
+    {
+        private const BindingFlags AnyStatic = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
-        /// <summary>A private field of a form or control, e.g. one of its buttons.</summary>
-        public static T Field<T>(object owner, string name)
+        private readonly Dictionary<FieldInfo, object> m_saved;
+
+        public ChemistryStatics(params Type[] more)
         {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            FieldInfo[] fields = new[] { typeof(ChemistryServices), typeof(ChemicalServices), typeof(KnownParameters), typeof(Functions) }.Concat(more)
+                .SelectMany(t => t.GetFields(AnyStatic)).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+            m_saved = fields.ToDictionary(f => f, f => f.GetValue(null));
+            foreach (FieldInfo field in fields)
             {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                {
-                    return (T)field.GetValue(owner);
-                }
+                Type type = field.FieldType;
+                field.SetValue(null, type.IsValueType || (type.IsGenericType && !type.IsInterface) ? Activator.CreateInstance(type) : null);
             }
-            throw new MissingFieldException(owner.GetType().Name, name);
+            typeof(KnownParameters).GetField("m_lastLoadTime", AnyStatic).SetValue(null, DateTime.MinValue);
         }
 
         public void Dispose()
         {
-            try
+            foreach (KeyValuePair<FieldInfo, object> saved in m_saved)
             {
-                if (CoreServices.Project != null && CoreServices.Project.ProjectIsOpened)
-                {
-                    CoreServices.Project.CloseProject();
-                }
-                CoreServices.Data?.CloseDatabaseConnection();
-            }
-            finally
-            {
-                Dialogs.Dispose();
-                UserSettings.Default.MasterChemicalsDatabasePath = m_savedChemicalsList;
-                s_license.SetValue(Licensing.Instance, m_savedLicense);
-                var refused = (HashSet<string>)s_refusedFeatures.GetValue(Licensing.Instance);
-                refused.Clear();
-                refused.UnionWith(m_savedRefusedFeatures);
-                foreach (KeyValuePair<FieldInfo, object> saved in m_savedChemistry)
-                {
-                    saved.Key.SetValue(null, saved.Value);
-                }
-                m_state.Dispose();
+                saved.Key.SetValue(null, saved.Value);
             }
         }
     }

@@ -65,7 +65,7 @@ namespace GALMETRA.Tests.Chemistry
                 // A dynamic set: the editor's condition "Ca > 70" saved under a new name; the taken
                 // name is refused first.
                 ChemistryServices.Samples.OpenSampleSetEditor(null);
-                var editor = ChemistryProject.Field<SampleSetEditor>(ChemistryServices.Samples, "m_sampleSetEditor");
+                var editor = ProductShell.Field<SampleSetEditor>(ChemistryServices.Samples, "m_sampleSetEditor");
                 var names = new Queue<string>(new[] { "Station 1", "Calcium above 70" });
                 project.Dialogs.Handle = (form, ticks) =>
                 {
@@ -74,23 +74,23 @@ namespace GALMETRA.Tests.Chemistry
                         if (ticks % 2 == 0 && names.Count > 0)
                         {
                             input.Value = names.Dequeue();
-                            ChemistryProject.Field<Button>(input, "buttonOK").PerformClick();
+                            ProductShell.Field<Button>(input, "buttonOK").PerformClick();
                         }
                         return true;
                     }
                     if (ticks != 2) return form is ParameterConditionForm;
                     if (form is ParameterConditionForm)
                     {
-                        ChemistryProject.Field<ParameterPicker>(form, "parameterPicker").SetSelectedParameter("Ca");
-                        ChemistryProject.Field<ComboBox>(form, "comboBoxOperator").SelectedIndex = 2;
-                        ChemistryProject.Field<TextBox>(form, "textBoxValue").Text = "70";
+                        ProductShell.Field<ParameterPicker>(form, "parameterPicker").SetSelectedParameter("Ca");
+                        ProductShell.Field<ComboBox>(form, "comboBoxOperator").SelectedIndex = 2;
+                        ProductShell.Field<TextBox>(form, "textBoxValue").Text = "70";
                         form.AcceptButton.PerformClick();
                         return true;
                     }
                     return false;
                 };
-                ChemistryProject.Field<ToolStripButton>(editor, "buttonAddCondition").PerformClick();
-                ChemistryProject.Field<ToolStripButton>(editor, "buttonSave").PerformClick();
+                ProductShell.Field<ToolStripButton>(editor, "buttonAddCondition").PerformClick();
+                ProductShell.Field<ToolStripButton>(editor, "buttonSave").PerformClick();
 
                 IStationGroup calcium = ChemistryServices.Samples.GetSampleSets().Single(s => s.Name == "Calcium above 70");
                 Assert.True(calcium.IsDynamic);

@@ -59,17 +59,6 @@ namespace GALMETRA.Tests.Chemistry
             result.AddNewField("sampling_precision", DataType.Double);
         }
 
-        private static Control Find(Control root, Func<Control, bool> match)
-        {
-            foreach (Control child in root.Controls)
-            {
-                if (match(child)) return child;
-                Control found = Find(child, match);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         private static void Press(Form messageBox, DialogResult answer)
         {
             messageBox.DialogResult = answer;
@@ -166,8 +155,8 @@ namespace GALMETRA.Tests.Chemistry
                     {
                         if (ticks == 2)
                         {
-                            ChemistryProject.Field<ParameterPicker>(picker, "parameterPicker").SetSelectedParameter(so4);
-                            ChemistryProject.Field<Button>(picker, "buttonOk").PerformClick();
+                            ProductShell.Field<ParameterPicker>(picker, "parameterPicker").SetSelectedParameter(so4);
+                            ProductShell.Field<Button>(picker, "buttonOk").PerformClick();
                         }
                         return true;
                     }
@@ -175,8 +164,8 @@ namespace GALMETRA.Tests.Chemistry
                     if (ticks % 3 != 0) return true;
                     // Nothing is done on the wizard while a window of its own is open over it.
                     if (Application.OpenForms.Cast<Form>().Any(f => f != wizard && f.Visible && f.TopLevel && !(f is ShellForm))) return true;
-                    var step = (WizardUserControl)Find(wizard, c => c is WizardUserControl && c.Visible);
-                    var next = ChemistryProject.Field<Button>(wizard, "buttonNext");
+                    var step = ProductShell.Controls(wizard).OfType<WizardUserControl>().FirstOrDefault(c => c.Visible);
+                    var next = ProductShell.Field<Button>(wizard, "buttonNext");
                     if (step == null || !next.Enabled) return true;
                     string name = step.GetType().Name + (step is SampleDataMappingStep ? ":" + step.Title : "");
                     if (!seen.Contains(name)) seen.Add(name);
@@ -185,7 +174,7 @@ namespace GALMETRA.Tests.Chemistry
                     {
                         // The QC flag has no source column of its name: the step refuses to go on
                         // until the user maps it to lab_flag.
-                        UltraGrid grid = ChemistryProject.Field<UltraGrid>(mapping, "ultraGrid");
+                        UltraGrid grid = ProductShell.Field<UltraGrid>(mapping, "ultraGrid");
                         UltraGridRow qcFlag = grid.Rows.Cast<UltraGridRow>().Single(r => r.Cells["DestinationField"].Value == KnownFields.SampleAnalysis.QCFlag);
                         if (qcFlag.Cells["SourceField"].Value is Field)
                         {
@@ -215,7 +204,7 @@ namespace GALMETRA.Tests.Chemistry
                     }
                     if (step is ParametersMappingStep parameters)
                     {
-                        UltraGrid grid = ChemistryProject.Field<UltraGrid>(parameters, "ultraGrid");
+                        UltraGrid grid = ProductShell.Field<UltraGrid>(parameters, "ultraGrid");
                         UltraGridRow sulphate = grid.Rows.Cast<UltraGridRow>().Single(r => "Sulphate".Equals(r.Cells["SourceChemicalName"].Value));
                         if (sulphate.Cells["DestinationParameter"].Value != null)
                         {
@@ -235,7 +224,7 @@ namespace GALMETRA.Tests.Chemistry
                     }
                     if (step is UnitMappingStep units)
                     {
-                        UltraGrid grid = ChemistryProject.Field<UltraGrid>(units, "ultraGrid");
+                        UltraGrid grid = ProductShell.Field<UltraGrid>(units, "ultraGrid");
                         foreach (UnitMapping unit in grid.Rows.Cast<UltraGridRow>().Select(r => r.ListObject).Cast<UnitMapping>())
                         {
                             if (unit.SourceMappedUnit == null && unit.SourceUnitName == "ug/L")
@@ -250,8 +239,8 @@ namespace GALMETRA.Tests.Chemistry
                     {
                         // Keep the old tables under new names, with views of the old names in
                         // their place.
-                        ChemistryProject.Field<RadioButton>(cleanUp, "radioButtonKeep").Checked = true;
-                        ChemistryProject.Field<CheckBox>(cleanUp, "checkBoxAddViews").Checked = true;
+                        ProductShell.Field<RadioButton>(cleanUp, "radioButtonKeep").Checked = true;
+                        ProductShell.Field<CheckBox>(cleanUp, "checkBoxAddViews").Checked = true;
                         Click(wizard, next);
                         return true;
                     }

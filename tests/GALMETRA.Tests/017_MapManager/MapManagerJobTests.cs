@@ -18,6 +18,7 @@ using ModuleController = GALMETRA.DataManagement.MapManager.ModuleController;
 using GALMETRA.DataManagement.MapManager.Data;
 using GALMETRA.DataManagement.MapManager.Services;
 using GALMETRA.Tests.QueryBuilder;
+using GALMETRA.Tests.OnlineSharing;
 using Xunit;
 
 namespace GALMETRA.Tests.MapManager
@@ -29,7 +30,7 @@ namespace GALMETRA.Tests.MapManager
     /// </summary>
     public class MapManagerJobTests
     {
-        private static Map MapOf(MapViewer viewer) => MapProject.Field<Map>(viewer, "map");
+        private static Map MapOf(MapViewer viewer) => ProductShell.Field<Map>(viewer, "map");
 
         [Fact]
         public void TheMapsNodeMakesSavesRenamesFilesAndDeletesMaps()
@@ -93,7 +94,7 @@ namespace GALMETRA.Tests.MapManager
                 // The harmless mistake: a layer whose file is gone is reported, not added.
                 string gone = Path.Combine(project.Project.Folder, "gone.shp");
                 Assert.Null(viewer.AddShapeFileLayer(new ShapeFileLayerData { FilePath = gone, Visible = true }));
-                Assert.Contains(MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems, p => p.Contains(gone));
+                Assert.Contains(ProductShell.Field<ProblemsPanel>(viewer, "problemsPanel").Problems, p => p.Contains(gone));
                 project.Dialogs.Type("Site map");
                 MapProject.Press(viewer, "ButtonSave");
                 viewer.ParentForm.Close();
@@ -147,13 +148,13 @@ namespace GALMETRA.Tests.MapManager
                 // by inverse distance, through the interpolation engine.
                 project.Dialogs.Answer("CreateGridForm", form =>
                 {
-                    var field = MapProject.Field<ComboBox>(form, "comboBoxField");
+                    var field = ProductShell.Field<ComboBox>(form, "comboBoxField");
                     field.SelectedItem = field.Items.Cast<object>().First(i => i.ToString() == "Elevation");
-                    MapProject.Field<Button>(form, "buttonCreate").PerformClick();
+                    ProductShell.Field<Button>(form, "buttonCreate").PerformClick();
                 });
                 MapProject.Press(viewer, "buttonCreateGrid");
                 Map mapControl = MapOf(viewer);
-                var surface = MapProject.Field<Dictionary<ILayer, ColorShadeLayer>>(viewer, "m_colorShadeLayerIndex").Values.Single();
+                var surface = ProductShell.Field<Dictionary<ILayer, ColorShadeLayer>>(viewer, "m_colorShadeLayerIndex").Values.Single();
                 Assert.True(File.Exists(surface.SourceFile), string.Join(" | ", project.Dialogs.Seen));
                 Assert.Equal(".grd", Path.GetExtension(surface.SourceFile));
                 Assert.InRange(surface.MinValue, 99.9, 110);
@@ -162,12 +163,12 @@ namespace GALMETRA.Tests.MapManager
                 // Contours every 5 m from 100 to 120: lines at 105, 110 and 115 cross the grid.
                 project.Dialogs.Answer("CreateContoursForm", form =>
                 {
-                    MapProject.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorFrom").Value = 105;
-                    MapProject.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorTo").Value = 115;
-                    MapProject.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorStep").Value = 5;
-                    MapProject.Field<Button>(form, "buttonAddRange").PerformClick();
-                    MapProject.Field<CheckBox>(form, "checkBoxMajor").Checked = true;
-                    MapProject.Field<Button>(form, "buttonCreate").PerformClick();
+                    ProductShell.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorFrom").Value = 105;
+                    ProductShell.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorTo").Value = 115;
+                    ProductShell.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorStep").Value = 5;
+                    ProductShell.Field<Button>(form, "buttonAddRange").PerformClick();
+                    ProductShell.Field<CheckBox>(form, "checkBoxMajor").Checked = true;
+                    ProductShell.Field<Button>(form, "buttonCreate").PerformClick();
                     form.Close();
                 });
                 MapProject.Press(viewer, "buttonCreateContours");
@@ -182,11 +183,11 @@ namespace GALMETRA.Tests.MapManager
                 // Coloured in five classes, half transparent.
                 project.Dialogs.Answer("SurfaceColorForm", form =>
                 {
-                    MapProject.Field<ToolStripComboBox>(form, "comboBoxColorCount").SelectedIndex = 3;
-                    MapProject.Field<ToolStripItem>(form, "buttonSetClasses").PerformClick();
-                    MapProject.Field<ToolStripItem>(form, "buttonClassify").PerformClick();
-                    MapProject.Field<NumericUpDown>(form, "upDownOpacity").Value = 50;
-                    MapProject.Field<Button>(form, "buttonApply").PerformClick();
+                    ProductShell.Field<ToolStripComboBox>(form, "comboBoxColorCount").SelectedIndex = 3;
+                    ProductShell.Field<ToolStripItem>(form, "buttonSetClasses").PerformClick();
+                    ProductShell.Field<ToolStripItem>(form, "buttonClassify").PerformClick();
+                    ProductShell.Field<NumericUpDown>(form, "upDownOpacity").Value = 50;
+                    ProductShell.Field<Button>(form, "buttonApply").PerformClick();
                     form.Close();
                 });
                 MapProject.Press(viewer, "buttonColors");
@@ -227,11 +228,11 @@ namespace GALMETRA.Tests.MapManager
                 // Add Layer, Image: the file asked for is the photo.
                 project.Dialogs.Answer("AddLayerForm", form =>
                 {
-                    MapProject.Field<RadioButton>(form, "radioButtonImage").Checked = true;
+                    ProductShell.Field<RadioButton>(form, "radioButtonImage").Checked = true;
                     form.BeginInvoke(new MethodInvoker(() =>
                     {
-                        MapProject.Field<Button>(form, "buttonOk").PerformClick();
-                        MapProject.Field<Button>(form, "buttonClose").PerformClick();
+                        ProductShell.Field<Button>(form, "buttonOk").PerformClick();
+                        ProductShell.Field<Button>(form, "buttonClose").PerformClick();
                     }));
                 });
                 project.Dialogs.File(photo);
@@ -279,7 +280,7 @@ namespace GALMETRA.Tests.MapManager
                 viewer = MapProject.Viewers.Single();
                 Assert.DoesNotContain(MapOf(viewer).Layers, l => l is IMapImageLayer);
                 Assert.Contains(MapOf(viewer).Layers, l => l is IMapPolygonLayer && l.LegendText == "site");
-                Assert.Contains("The file " + photo + " could not be found.", MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
+                Assert.Contains("The file " + photo + " could not be found.", ProductShell.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
             }
         }
 
@@ -296,11 +297,11 @@ namespace GALMETRA.Tests.MapManager
                 // classes, growing in size.
                 project.Dialogs.Answer("SymbolForm", form =>
                 {
-                    var symbols = MapProject.Field<SimpleSymbolControl>(form, "simpleSymbolControl");
-                    MapProject.Field<RadioButton>(symbols, "radioButtonRamp").Checked = true;
-                    MapProject.Field<ComboBox>(symbols, "comboBoxField").SelectedItem = "Elevation";
-                    MapProject.Field<NumericUpDown>(symbols, "upDownGroupCount").Value = 3;
-                    MapProject.Field<CheckBox>(symbols, "checkBoxRampSize").Checked = true;
+                    var symbols = ProductShell.Field<SimpleSymbolControl>(form, "simpleSymbolControl");
+                    ProductShell.Field<RadioButton>(symbols, "radioButtonRamp").Checked = true;
+                    ProductShell.Field<ComboBox>(symbols, "comboBoxField").SelectedItem = "Elevation";
+                    ProductShell.Field<NumericUpDown>(symbols, "upDownGroupCount").Value = 3;
+                    ProductShell.Field<CheckBox>(symbols, "checkBoxRampSize").Checked = true;
                     ((Button)form.AcceptButton).PerformClick();
                 });
                 MapProject.Press(viewer, "buttonSymbolSetup");
@@ -318,7 +319,7 @@ namespace GALMETRA.Tests.MapManager
                 var reopened = (IPointScheme)((IMapFeatureLayer)MapOf(viewer).Layers.Single(l => l is IMapPointLayer && l.LegendItemVisible)).Symbology;
                 Assert.Equal("Elevation", reopened.EditorSettings.FieldName);
                 Assert.Equal(scheme.Categories.Select(c => c.FilterExpression), reopened.Categories.Select(c => c.FilterExpression));
-                Assert.Empty(MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
+                Assert.Empty(ProductShell.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
 
                 // Settings that cannot be read (here cut short) are reported by the layer's name;
                 // the layer still shows its stations.
@@ -331,7 +332,7 @@ namespace GALMETRA.Tests.MapManager
                 MapService.Instance.SaveMap(map, data);
                 MapProject.Controller.ProjectTreeItemActivated(map);
                 viewer = MapProject.Viewers.Single();
-                Assert.Equal(new[] { layerData.Name + ": The layer settings could not be loaded." }, MapProject.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
+                Assert.Equal(new[] { layerData.Name + ": The layer settings could not be loaded." }, ProductShell.Field<ProblemsPanel>(viewer, "problemsPanel").Problems);
                 Assert.Equal(3, ((IMapFeatureLayer)MapOf(viewer).Layers.Single(l => l is IMapPointLayer && l.LegendItemVisible)).DataSet.Features.Count);
             }
         }
@@ -352,7 +353,7 @@ namespace GALMETRA.Tests.MapManager
                 string stations = null;
                 project.Dialogs.Answer("NewCrossSectionLineForm", form =>
                 {
-                    stations = MapProject.Field<Label>(form, "labelStations").Text;
+                    stations = ProductShell.Field<Label>(form, "labelStations").Text;
                     ((Button)form.AcceptButton).PerformClick();
                 });
                 MapProject.Press(viewer, "buttonDrawCrossSection");
@@ -368,7 +369,7 @@ namespace GALMETRA.Tests.MapManager
                 click(1, MouseButtons.Right);
 
                 Assert.Equal("2", stations);
-                Assert.Contains(ShellForm.Instance.MdiChildren, f => MapProject.All(f).Any(c => c.GetType().FullName == "GALMETRA.DataManagement.CrossSectionViewer.Views.CrossSectionViewer"));
+                Assert.Contains(ShellForm.Instance.MdiChildren, f => ProductShell.Controls(f).Any(c => c.GetType().FullName == "GALMETRA.DataManagement.CrossSectionViewer.Views.CrossSectionViewer"));
                 Assert.DoesNotContain(project.Dialogs.Seen, s => s.Contains("Exception") || s.Contains("Error"));
             }
         }
@@ -390,7 +391,7 @@ namespace GALMETRA.Tests.MapManager
                 // is 36.1447 N.
                 project.Dialogs.Answer("MapFrameProjectionDialog", form =>
                 {
-                    MapProject.Field<TextBox>(form, "m_text").Text = "4326";
+                    ProductShell.Field<TextBox>(form, "m_text").Text = "4326";
                     ((Button)form.AcceptButton).PerformClick();
                 });
                 MapProject.Press(viewer, "buttonProjection");
@@ -404,7 +405,7 @@ namespace GALMETRA.Tests.MapManager
                 project.Dialogs.Answer("MapFrameProjectionDialog", form =>
                 {
                     // Clicked after this answer returns, so the file dialog it opens is answered too.
-                    Button open = MapProject.All(form).OfType<Button>().First(b => b.Text == "Open .prj...");
+                    Button open = ProductShell.Controls(form).OfType<Button>().First(b => b.Text == "Open .prj...");
                     form.BeginInvoke(new MethodInvoker(() =>
                     {
                         open.PerformClick();
@@ -421,7 +422,7 @@ namespace GALMETRA.Tests.MapManager
                 // x the prime vertical radius 6385576 m x 0.9996, and the series' next terms).
                 project.Dialogs.Answer("MapFrameProjectionDialog", form =>
                 {
-                    MapProject.Field<TextBox>(form, "m_text").Text = "PROJCS[\"NAD_1983_UTM_Zone_12N\",GEOGCS[\"GCS_North_American_1983\",DATUM[\"D_North_American_1983\","
+                    ProductShell.Field<TextBox>(form, "m_text").Text = "PROJCS[\"NAD_1983_UTM_Zone_12N\",GEOGCS[\"GCS_North_American_1983\",DATUM[\"D_North_American_1983\","
                         + "SPHEROID[\"GRS_1980\",6378137.0,298.257222101]],PRIMEM[\"Greenwich\",0.0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Transverse_Mercator\"],"
                         + "PARAMETER[\"False_Easting\",500000.0],PARAMETER[\"False_Northing\",0.0],PARAMETER[\"Central_Meridian\",-111.0],PARAMETER[\"Scale_Factor\",0.9996],"
                         + "PARAMETER[\"Latitude_Of_Origin\",0.0],UNIT[\"Meter\",1.0]]";
@@ -432,39 +433,6 @@ namespace GALMETRA.Tests.MapManager
                 Assert.InRange(west(stations).X, -40500, -39600);
                 Assert.DoesNotContain(project.Dialogs.Seen, s => s.Contains("Exception") || s.Contains("Error"));
             }
-        }
-
-        /// <summary>
-        /// What the online-sharing wizard hands each settings page: it keeps what is published.
-        /// </summary>
-        private sealed class PublishRecorder : IPublishProcess
-        {
-            private readonly XmlDocument m_pages = new XmlDocument();
-
-            public PublishRecorder()
-            {
-                PagesEntry = m_pages.AppendChild(m_pages.CreateElement("Page"));
-            }
-
-            public Dictionary<string, string> Data { get; } = new Dictionary<string, string>();
-            public string RootHtml { get; private set; }
-            public XmlNode PagesEntry { get; }
-            public bool CancellationPending => false;
-            public string PathFromHtmlToData => "../data";
-            public string PathFromDataToHtml => "../html";
-            public bool DestinationIsInHouse => true;
-            public void PublishData(string dataFile) => Data[dataFile] = File.ReadAllText(dataFile);
-            public void PublishData(string data, string fileName, params string[] subFolders) => Data[fileName] = data;
-            public void PublishRootHtml(string htmlData) => RootHtml = htmlData;
-            public void PublishHtml(string htmlFile) { }
-            public void PublishHtml(string htmlData, string fileName, params string[] subFolders) { }
-            public void SetTabIcon(Image image) { }
-        }
-
-        private sealed class SharingHost : IOnlineSharingHost
-        {
-            public List<OnlineSharingSettingsControl> Controls { get; } = new List<OnlineSharingSettingsControl>();
-            public void AddSettingsControl(OnlineSharingSettingsControl control) => Controls.Add(control);
         }
 
         [Fact]
@@ -490,9 +458,9 @@ namespace GALMETRA.Tests.MapManager
                 MapViewer viewer = MapProject.Viewers.Single();
                 Map map = MapOf(viewer);
                 Assert.Contains(map.Layers, l => l is IMapPolygonLayer && l.LegendText == "site");
-                var surface = MapProject.Field<Dictionary<ILayer, ColorShadeLayer>>(viewer, "m_colorShadeLayerIndex").Values.Single();
+                var surface = ProductShell.Field<Dictionary<ILayer, ColorShadeLayer>>(viewer, "m_colorShadeLayerIndex").Values.Single();
                 Assert.Equal(0.7f, surface.Opacity, 3);
-                Assert.NotEqual("Legacy site", MapProject.Field<IMapFile>(viewer, "m_mapFile").Name);
+                Assert.NotEqual("Legacy site", ProductShell.Field<IMapFile>(viewer, "m_mapFile").Name);
 
                 // The sharing page of the map module publishes the map's surface layer; its
                 // centre is the middle of the map's corners in latitude/longitude.
@@ -504,8 +472,8 @@ namespace GALMETRA.Tests.MapManager
                     form.Controls.Add(page);
                     form.Show();
                     // The map picked in the page's list, its surface layer checked.
-                    MapProject.Field<ListBox>(page, "listBoxMaps").SelectedItem = "Legacy site";
-                    var layers = MapProject.Field<CheckedListBox>(page, "checkedListBoxLayers");
+                    ProductShell.Field<ListBox>(page, "listBoxMaps").SelectedItem = "Legacy site";
+                    var layers = ProductShell.Field<CheckedListBox>(page, "checkedListBoxLayers");
                     Assert.Equal(new[] { "site", "heads" }, layers.Items.Cast<string>());
                     layers.SetItemChecked(1, true);
                     Assert.Contains("\"SelectedLayers\":[\"heads\"]", page.SerializeSettings());
@@ -536,7 +504,7 @@ namespace GALMETRA.Tests.MapManager
                 // Name and Elevation columns.
                 project.Dialogs.Answer("CalloutEditorForm", form =>
                 {
-                    var columns = MapProject.Field<CheckedListBox>(form, "listBoxColumns");
+                    var columns = ProductShell.Field<CheckedListBox>(form, "listBoxColumns");
                     foreach (string column in new[] { "Name", "Elevation" })
                     {
                         columns.SetItemChecked(columns.Items.IndexOf(column), true);
@@ -545,7 +513,7 @@ namespace GALMETRA.Tests.MapManager
                 });
                 project.Dialogs.Answer("CalloutLayersForm", form =>
                 {
-                    Button add = MapProject.Field<Button>(form, "buttonAddTable");
+                    Button add = ProductShell.Field<Button>(form, "buttonAddTable");
                     form.BeginInvoke(new MethodInvoker(() =>
                     {
                         add.PerformClick();
@@ -553,10 +521,10 @@ namespace GALMETRA.Tests.MapManager
                     }));
                 });
                 MapProject.Press(viewer, "buttonCallout");
-                var stations = MapProject.Field<Dictionary<ILayer, StationGroupLayer>>(viewer, "m_stationLayerIndex").Values.Single();
+                var stations = ProductShell.Field<Dictionary<ILayer, StationGroupLayer>>(viewer, "m_stationLayerIndex").Values.Single();
                 var table = (TableCalloutLayer)stations.CalloutLayers.Single();
                 Assert.Equal(new[] { "Elevation", "Name" }, table.VisibleColumns.OrderBy(c => c));
-                var callouts = MapProject.Field<DotSpatial.Data.FeatureSet>(table, "m_callouts");
+                var callouts = ProductShell.Field<DotSpatial.Data.FeatureSet>(table, "m_callouts");
                 Assert.Equal(3, callouts.Features.Count);
             }
         }
@@ -604,7 +572,7 @@ namespace GALMETRA.Tests.MapManager
                         case "CalloutLayersForm":
                             if (ticks == 2)
                             {
-                                Button plot = MapProject.Field<Button>(form, "buttonAddPlot");
+                                Button plot = ProductShell.Field<Button>(form, "buttonAddPlot");
                                 form.BeginInvoke(new MethodInvoker(() =>
                                 {
                                     plot.PerformClick();
@@ -613,7 +581,7 @@ namespace GALMETRA.Tests.MapManager
                             }
                             return true;
                         case "QueryParameterPickerForm":
-                            var list = MapProject.All(form).OfType<ListBox>().Single();
+                            var list = ProductShell.Controls(form).OfType<ListBox>().Single();
                             list.SelectedItem = list.Items.OfType<GALMETRA.DataManagement.Chemistry.IParameter>().Single(p => p.Name == picks.Peek());
                             picks.Dequeue();
                             form.DialogResult = DialogResult.OK;
@@ -623,13 +591,13 @@ namespace GALMETRA.Tests.MapManager
                             {
                                 return true;
                             }
-                            var types = MapProject.Field<Dictionary<int, GALMETRA.DataManagement.PlotModule.PlotType>>(form, "m_plotTypeIndex");
-                            var grid = MapProject.Find<Infragistics.Win.UltraWinGrid.UltraGrid>(MapProject.Field<Control>(form, "m_parameterControl"));
+                            var types = ProductShell.Field<Dictionary<int, GALMETRA.DataManagement.PlotModule.PlotType>>(form, "m_plotTypeIndex");
+                            var grid = ProductShell.Find<Infragistics.Win.UltraWinGrid.UltraGrid>(ProductShell.Field<Control>(form, "m_parameterControl"));
                             switch (step++)
                             {
                                 case 0:
-                                    MapProject.Field<ToolStripComboBox>(form, "comboBoxType").SelectedIndex = types.Single(t => t.Value == GALMETRA.DataManagement.PlotModule.PlotType.Scatter).Key;
-                                    MapProject.Field<ToolStripItem>(form, "buttonAllStations").PerformClick();
+                                    ProductShell.Field<ToolStripComboBox>(form, "comboBoxType").SelectedIndex = types.Single(t => t.Value == GALMETRA.DataManagement.PlotModule.PlotType.Scatter).Key;
+                                    ProductShell.Field<ToolStripItem>(form, "buttonAllStations").PerformClick();
                                     break;
                                 case 1:
                                 case 2:
@@ -637,7 +605,7 @@ namespace GALMETRA.Tests.MapManager
                                     form.BeginInvoke(new MethodInvoker(() => grid.ActiveCell = row.Cells["Parameter"]));
                                     break;
                                 case 3:
-                                    form.BeginInvoke(new MethodInvoker(MapProject.Field<Button>(form, "buttonOk").PerformClick));
+                                    form.BeginInvoke(new MethodInvoker(ProductShell.Field<Button>(form, "buttonOk").PerformClick));
                                     break;
                                 default:
                                     return false;
@@ -654,13 +622,13 @@ namespace GALMETRA.Tests.MapManager
                     project.Dialogs.Texts.Clear();
                     MapProject.Press(viewer, "buttonCallout");
 
-                    var layer = MapProject.Field<Dictionary<ILayer, QueryLayer>>(viewer, "m_queryLayerIndex").Values.Single();
+                    var layer = ProductShell.Field<Dictionary<ILayer, QueryLayer>>(viewer, "m_queryLayerIndex").Values.Single();
                     var plots = (PlotCalloutLayer)layer.CalloutLayers.Single();
                     Assert.True(plots.Plot != null, project.Dialogs.All);
                     Assert.Equal(GALMETRA.DataManagement.PlotModule.PlotType.Scatter, plots.Plot.PlotType);
                     Assert.Equal(new[] { "Ca", "Cl" }, plots.Plot.DataSettings.Parameters.Select(p => p.Parameter));
                     // One plot picture beside each station.
-                    var callouts = MapProject.Field<DotSpatial.Data.FeatureSet>(plots, "m_callouts");
+                    var callouts = ProductShell.Field<DotSpatial.Data.FeatureSet>(plots, "m_callouts");
                     Assert.Equal(3, callouts.Features.Count);
                     // Each drawn from the query's rows: the axes shared by all span the Ca and Cl
                     // of every sample.

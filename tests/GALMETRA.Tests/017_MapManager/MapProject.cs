@@ -34,17 +34,7 @@ namespace GALMETRA.Tests.MapManager
 
         public MapProject(string name, params string[] moreModules)
         {
-            // The projection service reads CoordSettings.xml from the program's folder.
-            string folder = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            try
-            {
-                Project = new ModuleProject(name, new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.MapManager.dll" }.Concat(moreModules).ToArray());
-            }
-            finally
-            {
-                Environment.CurrentDirectory = folder;
-            }
+            Project = ProjectedProject(name, new[] { "GALMETRA.DataManagement.MapManager.dll" }.Concat(moreModules));
             try
             {
                 Place(Project.StationIds);
@@ -58,6 +48,32 @@ namespace GALMETRA.Tests.MapManager
                 Dispose();
                 throw;
             }
+        }
+
+        /// <summary>
+        /// A ModuleProject with the projection module (the catalogs') and the given modules; the
+        /// projection service reads CoordSettings.xml from the program's folder, the current one
+        /// while the modules start.
+        /// </summary>
+        public static ModuleProject ProjectedProject(string name, IEnumerable<string> modules)
+        {
+            string folder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            try
+            {
+                return new ModuleProject(name, new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll" }.Concat(modules).ToArray());
+            }
+            finally
+            {
+                Environment.CurrentDirectory = folder;
+            }
+        }
+
+        /// <summary>The module controller of the type that the project tree holds (a node's host).</summary>
+        public static T TreeNodeHost<T>()
+        {
+            var hosts = (IEnumerable)CoreServices.Project.GetType().GetField("m_treeNodeHosts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CoreServices.Project);
+            return hosts.OfType<T>().Single();
         }
 
         /// <summary>
@@ -82,14 +98,7 @@ namespace GALMETRA.Tests.MapManager
         public Dialogs Dialogs => Project.Dialogs;
 
         /// <summary>The map module's controller, as the project tree holds it (the Maps node's host).</summary>
-        public static ModuleController Controller
-        {
-            get
-            {
-                var hosts = (IEnumerable)CoreServices.Project.GetType().GetField("m_treeNodeHosts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CoreServices.Project);
-                return hosts.OfType<ModuleController>().Single();
-            }
-        }
+        public static ModuleController Controller => TreeNodeHost<ModuleController>();
 
         /// <summary>Clicks the item of a project tree context menu, by its name.</summary>
         public static void Click(ContextMenuStrip menu, string name)
@@ -101,44 +110,13 @@ namespace GALMETRA.Tests.MapManager
         /// <summary>The map viewers open in the shell, newest last.</summary>
         public static List<MapViewer> Viewers
         {
-            get { return ShellForm.Instance == null ? new List<MapViewer>() : ShellForm.Instance.MdiChildren.Select(f => Find<MapViewer>(f)).Where(v => v != null).ToList(); }
+            get { return ShellForm.Instance == null ? new List<MapViewer>() : ShellForm.Instance.MdiChildren.Select(f => ProductShell.Find<MapViewer>(f)).Where(v => v != null).ToList(); }
         }
-
-        public static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is T found)
-                {
-                    return found;
-                }
-                T inner = Find<T>(child);
-                if (inner != null)
-                {
-                    return inner;
-                }
-            }
-            return null;
-        }
-
-        public static IEnumerable<Control> All(Control control)
-        {
-            yield return control;
-            foreach (Control child in control.Controls)
-            {
-                foreach (Control inner in All(child))
-                {
-                    yield return inner;
-                }
-            }
-        }
-
-        public static T Field<T>(object owner, string name) => QueryBuilderJobTests.Field<T>(owner, name);
 
         /// <summary>Clicks a button of the viewer's tool strips.</summary>
         public static void Press(MapViewer viewer, string button)
         {
-            Field<ToolStripItem>(viewer, button).PerformClick();
+            ProductShell.Field<ToolStripItem>(viewer, button).PerformClick();
             Application.DoEvents();
         }
 

@@ -20,11 +20,6 @@ namespace GALMETRA.Tests.ImportChem
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, Private).GetValue(owner);
-        }
-
         private static void Call(object owner, string method, params object[] args)
         {
             owner.GetType().GetMethod(method, Private).Invoke(owner, args);
@@ -38,12 +33,12 @@ namespace GALMETRA.Tests.ImportChem
         private static void MapTable(UserControlDataMapping mapping, string tableName, Dictionary<string, string> columns)
         {
             Table table = BaseServices.TemplateService.Template.GetTableByName(tableName);
-            ComboBox category = Field<ComboBox>(mapping, "comboBoxCategory"), tables = Field<ComboBox>(mapping, "comboBoxTable");
+            ComboBox category = ProductShell.Field<ComboBox>(mapping, "comboBoxCategory"), tables = ProductShell.Field<ComboBox>(mapping, "comboBoxTable");
             category.SelectedItem = table.Category;
             Call(mapping, "ComboBoxCategory_SelectionChangeCommitted", category, EventArgs.Empty);
             tables.SelectedItem = table;
             Call(mapping, "ComboBoxTable_SelectionChangeCommitted", tables, EventArgs.Empty);
-            DataGridView source = Field<DataGridView>(mapping, "dataGridViewSource"), destination = Field<DataGridView>(mapping, "dataGridViewDestination");
+            DataGridView source = ProductShell.Field<DataGridView>(mapping, "dataGridViewSource"), destination = ProductShell.Field<DataGridView>(mapping, "dataGridViewDestination");
             foreach (var pair in columns)
             {
                 int row = destination.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == pair.Key).Index;
@@ -52,7 +47,7 @@ namespace GALMETRA.Tests.ImportChem
                 mapping.GetType().GetField("m_currentSourceRow", Private).SetValue(mapping, row);
                 mapping.GetType().GetField("m_currentSourceColumn", Private).SetValue(mapping, column);
                 var list = new ComboBox();
-                list.Items.AddRange(Field<List<string>>(mapping, "m_sourceFieldList").Cast<object>().ToArray());
+                list.Items.AddRange(ProductShell.Field<List<string>>(mapping, "m_sourceFieldList").Cast<object>().ToArray());
                 list.SelectedItem = pair.Value;
                 Call(mapping, "Combo_SelectionChangeCommitted", list, EventArgs.Empty);
             }
@@ -68,7 +63,7 @@ namespace GALMETRA.Tests.ImportChem
             var log = new List<string>();
             var shown = new HashSet<Control>();
             bool posted = false;
-            Button import = WizardDriver.All(converter).OfType<Button>().Single(b => b.Text == "Import...");
+            Button import = ProductShell.Controls(converter).OfType<Button>().Single(b => b.Text == "Import...");
             ImportProject.RunModal(import.PerformClick, form =>
             {
                 if (form is FormShowLogBox box)
@@ -91,8 +86,8 @@ namespace GALMETRA.Tests.ImportChem
                 {
                     return;
                 }
-                Button next = Field<Button>(wizard, "buttonNext"), cancel = Field<Button>(wizard, "buttonCancel");
-                Control step = new[] { "userControlSelectDataSource1", "userControlDataMapping1", "userControlValidateData1" }.Select(n => Field<Control>(wizard, n)).Single(c => c.Visible);
+                Button next = ProductShell.Field<Button>(wizard, "buttonNext"), cancel = ProductShell.Field<Button>(wizard, "buttonCancel");
+                Control step = new[] { "userControlSelectDataSource1", "userControlDataMapping1", "userControlValidateData1" }.Select(n => ProductShell.Field<Control>(wizard, n)).Single(c => c.Visible);
                 if (!next.Enabled || !shown.Add(step))
                 {
                     log.Add(next.Enabled ? "stuck at " + step.GetType().Name : "finished");
@@ -103,7 +98,7 @@ namespace GALMETRA.Tests.ImportChem
                 if (step is userControlSelectDataSource)
                 {
                     // The converter writes comma-separated text.
-                    WizardDriver.Find<CheckBox>(step, "checkBoxComma").Checked = true;
+                    ProductShell.Find<CheckBox>(step, "checkBoxComma").Checked = true;
                 }
                 if (step is UserControlDataMapping mapping)
                 {
@@ -125,11 +120,6 @@ namespace GALMETRA.Tests.ImportChem
             string path = Path.Combine(folder, "results.xlsx");
             workbook.Save(path);
             return path;
-        }
-
-        private static IEnumerable<string> Rows(string table, params string[] columns)
-        {
-            return CoreServices.Data.General.GetTableData(table).Rows.Cast<DataRow>().Select(r => string.Join(" ", columns.Select(c => r[c]))).OrderBy(r => r);
         }
 
         /// <summary>
@@ -167,13 +157,13 @@ namespace GALMETRA.Tests.ImportChem
                     List<string> log = RunWizard(converter, "SYS_Sample", new Dictionary<string, string>());
                     Assert.Equal("finished", log.Last());
                     Assert.Contains(log, l => l.StartsWith("Warning") && l.Contains("not in the project"));
-                    Assert.Equal(new[] { "MW-1", "MW-2" }, Rows("station", "Name"));
-                    Assert.Equal(new[] { "S1 01/02/2024 00:00:00", "S2 01/03/2024 00:00:00" }, Rows("SYS_Sample", "Name", "SampleDate"));
+                    Assert.Equal(new[] { "MW-1", "MW-2" }, ImportProject.Rows("station", "Name"));
+                    Assert.Equal(new[] { "S1 01/02/2024 00:00:00", "S2 01/03/2024 00:00:00" }, ImportProject.Rows("SYS_Sample", "Name", "SampleDate"));
 
                     log = RunWizard(converter, "SYS_SampleAnalysis", analyses);
                     Assert.Contains(log, l => l.StartsWith("dialog") && l.Contains("\"abc\""));
                     Assert.Equal("stuck at UserControlDataMapping", log.Last());
-                    Assert.Empty(Rows("SYS_SampleAnalysis", "Value"));
+                    Assert.Empty(ImportProject.Rows("SYS_SampleAnalysis", "Value"));
 
                     converter.Layout = typeof(SamplesInColumnsDataFormat);
                     converter.SampleFields = 0;
@@ -182,7 +172,7 @@ namespace GALMETRA.Tests.ImportChem
                     log = RunWizard(converter, "SYS_SampleAnalysis", analyses);
                     Assert.Equal("finished", log.Last());
                     int ca = ChemicalServices.Parameters.GetParameter("Ca").Id, mg = ChemicalServices.Parameters.GetParameter("Mg").Id;
-                    Assert.Equal(new[] { $"1 {ca} 10", $"1 {mg} 1.5", $"2 {ca} 12" }, Rows("SYS_SampleAnalysis", "Sample_Id", "Parameter_Id", "Value"));
+                    Assert.Equal(new[] { $"1 {ca} 10", $"1 {mg} 1.5", $"2 {ca} 12" }, ImportProject.Rows("SYS_SampleAnalysis", "Sample_Id", "Parameter_Id", "Value"));
                 }
             }
         }

@@ -13,8 +13,6 @@ namespace GALMETRA.Tests.ListEditor
 {
     public class ListEditorJobTests
     {
-        private static T Field<T>(object owner, string name) => QueryBuilderJobTests.Field<T>(owner, name);
-
         private static string[] Values(int? listId)
         {
             return BaseServices.Lists.GetListData(listId, true).Rows.Cast<DataRow>().Select(r => r["Value"].ToString()).OrderBy(v => v).ToArray();
@@ -28,36 +26,36 @@ namespace GALMETRA.Tests.ListEditor
                 ModuleProject.ToolbarButton("List Editor").PerformClick();
                 var view = (ListEditorView)ModuleProject.Tab("ListEditor").Controls[0];
                 Field parameter = project.Samples["Parameter"];
-                Field<TemplateTreeView>(view, "templateTreeView").SelectField(parameter);
+                ProductShell.Field<TemplateTreeView>(view, "templateTreeView").SelectField(parameter);
 
                 // A new list for the field, filled with the field's distinct values.
                 project.Dialogs.Type("Parameters");
-                Field<ToolStripItem>(view, "buttonNewList").PerformClick();
-                var presenter = Field<ListEditorViewPresenter>(view, "m_presenter");
-                Assert.True(parameter.ListId.HasValue, presenter.SelectedField + " / " + presenter.SelectedList + " / " + Field<ToolStripItem>(view, "buttonNewList").Enabled + " / " + Field<ToolStripComboBox>(view, "comboBoxLists").Items.Count + " / " + string.Join(" | ", project.Dialogs.Seen));
-                project.Dialogs.Answer("FormFieldDistinctValues", form => ((Button)form.AcceptButton ?? Field<Button>(form, "buttonOk")).PerformClick());
-                Field<ToolStripItem>(view, "toolStripButtonUpdateList").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "buttonNewList").PerformClick();
+                var presenter = ProductShell.Field<ListEditorViewPresenter>(view, "m_presenter");
+                Assert.True(parameter.ListId.HasValue, presenter.SelectedField + " / " + presenter.SelectedList + " / " + ProductShell.Field<ToolStripItem>(view, "buttonNewList").Enabled + " / " + ProductShell.Field<ToolStripComboBox>(view, "comboBoxLists").Items.Count + " / " + string.Join(" | ", project.Dialogs.Seen));
+                project.Dialogs.Answer("FormFieldDistinctValues", form => ((Button)form.AcceptButton ?? ProductShell.Field<Button>(form, "buttonOk")).PerformClick());
+                ProductShell.Field<ToolStripItem>(view, "toolStripButtonUpdateList").PerformClick();
 
                 // More values from a CSV file whose header names the list columns (Name, Image, Description, Include).
                 string csv = Path.Combine(project.Folder, "parameters.csv");
                 File.WriteAllLines(csv, new[] { "Name,Image,Description,Include", "Chloride,,Cl,True", "Sulfate,,SO4,True" });
                 project.Dialogs.File(csv);
-                Field<ToolStripItem>(view, "bindingNavigatorImportButton").PerformClick();
-                Field<ToolStripItem>(view, "bindingNavigatorSaveButton").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "bindingNavigatorImportButton").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "bindingNavigatorSaveButton").PerformClick();
                 int listId = parameter.ListId.Value;
                 Assert.Equal(new[] { "Chloride", "Nitrate", "Sulfate" }, Values(listId));
 
                 string exported = Path.Combine(project.Folder, "list.csv");
                 project.Dialogs.File(exported);
-                Field<ToolStripItem>(view, "bindingNavigatorExportButton").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "bindingNavigatorExportButton").PerformClick();
                 Assert.Contains("Sulfate", File.ReadAllText(exported));
 
                 project.Dialogs.Type("Water parameters");
-                Field<ToolStripItem>(view, "buttonRenameList").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "buttonRenameList").PerformClick();
                 Assert.Equal("Water parameters", BaseServices.Lists.GetProjectList(listId).Name);
 
                 project.Dialogs.Press(DialogResult.Yes);
-                Field<ToolStripItem>(view, "buttonDeleteList").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "buttonDeleteList").PerformClick();
                 Assert.True(parameter.ListId == null, string.Join(" | ", project.Dialogs.Seen));
                 Assert.DoesNotContain(BaseServices.Lists.GetProjectLists(), l => l.Id == listId);
             }

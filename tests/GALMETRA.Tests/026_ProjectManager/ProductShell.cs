@@ -87,14 +87,30 @@ namespace GALMETRA.Tests
             ((Control)button).BeginInvoke(new MethodInvoker(button.PerformClick));
         }
 
+        /// <summary>
+        /// A field of an object, private ones and those of its base types too (e.g. a button of a
+        /// form), else a property of that name.
+        /// </summary>
         public static T Field<T>(object owner, string name)
         {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
             for (System.Type type = owner.GetType(); type != null; type = type.BaseType)
             {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                FieldInfo field = type.GetField(name, any);
                 if (field != null) return (T)field.GetValue(owner);
             }
-            throw new MissingFieldException(owner.GetType().Name, name);
+            for (System.Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                PropertyInfo property = type.GetProperty(name, any);
+                if (property != null) return (T)property.GetValue(owner, null);
+            }
+            throw new MissingMemberException(owner.GetType().Name, name);
+        }
+
+        /// <summary>The first control of the type (and name, when given) of root and all under it, depth first; null when none.</summary>
+        public static T Find<T>(Control root, string name = null) where T : Control
+        {
+            return new[] { root }.Concat(Controls(root)).OfType<T>().FirstOrDefault(c => name == null || c.Name == name);
         }
 
         /// <summary>What the user saw and the program logged, for a failing assertion.</summary>
@@ -133,13 +149,21 @@ namespace GALMETRA.Tests
         /// </summary>
         public string NewProject(string name)
         {
-            string folder = Path.Combine(Folder, name);
-            Directory.CreateDirectory(folder);
             CoreServices.Data.LoadDefaultUnits();
+            return NewProject(Path.Combine(Folder, name), name, CoreServices.Data.GetCoreTemplate());
+        }
+
+        /// <summary>
+        /// A SQLite project of the template in the folder, made as the new-project wizard's install
+        /// page makes it (a local coordinate system in meters); returns its project file.
+        /// </summary>
+        public static string NewProject(string folder, string name, GALMETRA.DataManagement.Data.ITemplate template)
+        {
+            Directory.CreateDirectory(folder);
             var project = new ProjectFile { Name = name, ProjectFolderPath = folder, DataSourceType = "SQLite", DataSource = folder, Database = name + ".db", UsesIntegratedSecurity = true };
             CoreServices.Data.CreateProject(project, new NewProjectSettings
             {
-                MergedTemplate = CoreServices.Data.GetCoreTemplate(),
+                MergedTemplate = template,
                 CoordinateSystem = CoordinateSystems.Local,
                 ProjectionUnit = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters
             });

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using GALMETRA.DataManagement.ZALNEVEX;
 using Xunit;
@@ -13,22 +11,9 @@ namespace GALMETRA.Tests.ZALNEVEX
         [Fact]
         public void TheProgramStartEndsAtTheRefusedLicence()
         {
-            // The program runs as its own process (under the runtime running the tests) with its own
-            // settings folder, so its log is the one this start writes.
-            string config = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.028", Path.GetRandomFileName());
-            var start = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, "\"" + typeof(HydroGeoAnalystProduct).Assembly.Location + "\"") { UseShellExecute = false };
-            start.EnvironmentVariables["XDG_CONFIG_HOME"] = config;
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (Process program = Process.Start(start))
-            {
-                bool ended = program.WaitForExit(60000);
-                if (!ended) program.Kill();
-                Assert.True(ended);
-            }
-
-            string name = new HydroGeoAnalystProduct().ProductName;
-            string log = File.ReadAllText(Path.Combine(config, name, name + ".log"));
-            Assert.Contains("==> Launching " + name, log);
+            var product = new HydroGeoAnalystProduct();
+            string log = AquaChem.AquaChemProductTests.StartLog(product, "028");
+            Assert.Contains("==> Launching " + product.ProductName, log);
             Assert.Contains("Invalid license.", log);
         }
 

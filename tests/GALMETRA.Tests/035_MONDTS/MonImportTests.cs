@@ -15,11 +15,6 @@ namespace GALMETRA.Tests.MONDTS
 {
     public class MonImportTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         private static readonly string[] MonFile =
         {
             "Data file for DataLogger.",
@@ -121,27 +116,27 @@ namespace GALMETRA.Tests.MONDTS
                         form.BeginInvoke(new MethodInvoker(() =>
                         {
                             form.GetType().GetMethod("TBarOpen_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
-                            Field<Button>(form, "btnNext").PerformClick();
+                            ProductShell.Field<Button>(form, "btnNext").PerformClick();
                         }));
                         break;
                     case "FormEditMapping":
                         form.BeginInvoke(new MethodInvoker(() =>
                         {
-                            TreeView file = Field<TreeView>(form, "tvFileSectionField");
-                            var fields = Field<TemplateTreeView>(form, "templateTreeView");
+                            TreeView file = ProductShell.Field<TreeView>(form, "tvFileSectionField");
+                            var fields = ProductShell.Field<TemplateTreeView>(form, "templateTreeView");
                             foreach (var (section, item, table, field) in new[] { ("Logger settings", "Location", "station", "Name"), ("Data", "Data_DateTime", "readings", "Time"), ("Data", "Level", "readings", "Level"), ("Data", "Temperature", "readings", "Temperature") }.Where(m => map))
                             {
                                 file.SelectedNode = Nodes(file.Nodes).First(n => n.Text == item && n.Parent?.Text == section && n.Nodes.Count == 0);
                                 fields.SelectField(template.GetTableByName(table).GetFieldByName(field));
                                 form.GetType().GetMethod("ButtonMap_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
                             }
-                            Field<CheckBox>(form, "chkSaveMapping").Checked = true;
-                            Field<Button>(form, "btnNext").PerformClick();
+                            ProductShell.Field<CheckBox>(form, "chkSaveMapping").Checked = true;
+                            ProductShell.Field<Button>(form, "btnNext").PerformClick();
                         }));
                         break;
                     case "FormImportData":
-                        seen.AddRange(Field<Infragistics.Win.UltraWinGrid.UltraGrid>(form, "ugridFiles").Rows.Select(r => r.Cells[1].Value + " " + r.Cells[3].Value + " " + r.Cells[6].Value));
-                        form.BeginInvoke(new MethodInvoker(Field<Button>(form, "btnImport").PerformClick));
+                        seen.AddRange(ProductShell.Field<Infragistics.Win.UltraWinGrid.UltraGrid>(form, "ugridFiles").Rows.Select(r => r.Cells[1].Value + " " + r.Cells[3].Value + " " + r.Cells[6].Value));
+                        form.BeginInvoke(new MethodInvoker(ProductShell.Field<Button>(form, "btnImport").PerformClick));
                         break;
                     default:
                         seen[seen.Count - 1] = ImportProject.MessageText(form);
@@ -151,7 +146,7 @@ namespace GALMETRA.Tests.MONDTS
                         Form import = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FormImportData");
                         if (import != null)
                         {
-                            import.BeginInvoke(new MethodInvoker(Field<Button>(import, "btnCancel").PerformClick));
+                            import.BeginInvoke(new MethodInvoker(ProductShell.Field<Button>(import, "btnCancel").PerformClick));
                         }
                         break;
                 }

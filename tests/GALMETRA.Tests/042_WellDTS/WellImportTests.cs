@@ -16,11 +16,6 @@ namespace GALMETRA.Tests.WellDTS
 {
     public class WellImportTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         private static readonly List<string> s_errors = new List<string>();
 
         /// <summary>Posted actions still running (a file dialog may take long to come up).</summary>
@@ -101,11 +96,11 @@ namespace GALMETRA.Tests.WellDTS
                     {
                         return;
                     }
-                    if (form == preview && Field<Button>(form, "btnCancel").Enabled && Field<Button>(form, "btnCancel").Text == "Close")
+                    if (form == preview && ProductShell.Field<Button>(form, "btnCancel").Enabled && ProductShell.Field<Button>(form, "btnCancel").Text == "Close")
                     {
                         // Imported: the preview is closed with its Close button.
                         preview = null;
-                        Post(form, () => Field<Button>(form, "btnCancel").PerformClick());
+                        Post(form, () => ProductShell.Field<Button>(form, "btnCancel").PerformClick());
                     }
                     if (!done.Add(form))
                     {
@@ -120,8 +115,8 @@ namespace GALMETRA.Tests.WellDTS
                         {
                             watch.Restart();
                             seen.Add("stuck " + string.Join(", ", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name + " " + f.Text + " " + f.Enabled))
-                                + (form.GetType().Name == "FormDataSource" ? " file " + Field<TextBox>(form, "txtFileName").Text + " next " + Field<Button>(form, "btnNext").Enabled + " ready " + ready.ContainsKey(form) : ""));
-                            Post(form, () => Field<Button>(form, "btnCancel").PerformClick());
+                                + (form.GetType().Name == "FormDataSource" ? " file " + ProductShell.Field<TextBox>(form, "txtFileName").Text + " next " + ProductShell.Field<Button>(form, "btnNext").Enabled + " ready " + ready.ContainsKey(form) : ""));
+                            Post(form, () => ProductShell.Field<Button>(form, "btnCancel").PerformClick());
                         }
                         return;
                     }
@@ -138,30 +133,30 @@ namespace GALMETRA.Tests.WellDTS
                                 Call(form, "AddNewPackageName", "LAS");
                                 Call(form, "tbarOpen_ButtonClick", null, null);
                                 ready[form] = System.Diagnostics.Stopwatch.StartNew();
-                                Field<Button>(form, "btnNext").PerformClick();
+                                ProductShell.Field<Button>(form, "btnNext").PerformClick();
                             });
                             break;
                         case "FormFieldMapping":
                             Post(form, () =>
                             {
-                                var files = Field<TreeView>(form, "tvFileSectionField");
-                                var fields = Field<TemplateTreeView>(form, "templateTreeView");
+                                var files = ProductShell.Field<TreeView>(form, "tvFileSectionField");
+                                var fields = ProductShell.Field<TemplateTreeView>(form, "templateTreeView");
                                 foreach (var (source, table, field) in new[] { ("Well.WELL", "station", "Name"), ("Log.DEPT", "welllog", "Depth"), ("Log.GR", "welllog", "GR") })
                                 {
                                     TreeNode section = files.Nodes.Cast<TreeNode>().Single(n => n.Text == source.Split('.')[0]);
                                     files.SelectedNode = section.Nodes.Cast<TreeNode>().Single(n => n.Text == source.Split('.')[1]);
                                     fields.SelectField(BaseServices.TemplateService.Template.GetTableByName(table).GetFieldByName(field));
-                                    Field<Button>(form, "btnMap").PerformClick();
+                                    ProductShell.Field<Button>(form, "btnMap").PerformClick();
                                 }
                                 ready[form] = System.Diagnostics.Stopwatch.StartNew();
-                                Field<Button>(form, "btnNext").PerformClick();
+                                ProductShell.Field<Button>(form, "btnNext").PerformClick();
                             });
                             break;
                         case "FormPreview":
                             preview = form;
                             Post(form, () =>
                             {
-                                Field<Button>(form, "btnImport").PerformClick();
+                                ProductShell.Field<Button>(form, "btnImport").PerformClick();
                             });
                             break;
                         default:

@@ -49,8 +49,8 @@ namespace GALMETRA.Tests.CrossSectionViewer
             {
                 ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
                 var viewer = CrossSectionProject.Viewers.Single();
-                var data = MapProject.Field<CrossSectionViewData>(viewer, "m_data");
-                var panel = MapProject.Field<CrossSectionPanel>(viewer, "crossSectionPanel");
+                var data = ProductShell.Field<CrossSectionViewData>(viewer, "m_data");
+                var panel = ProductShell.Field<CrossSectionPanel>(viewer, "crossSectionPanel");
                 project.Dialogs.Press(DialogResult.Yes);
                 CrossSectionProject.Press(viewer, "toolStripButtonGenerate");
                 IInterpretation interpretation = data.ActiveInterpretation;
@@ -96,31 +96,31 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 BaseServices.TemplateService.AddField(material);
                 project.Dialogs.Answer("InterpretationForm", form =>
                 {
-                    var type = MapProject.Field<ToolStripComboBox>(form, "comboBoxType");
+                    var type = ProductShell.Field<ToolStripComboBox>(form, "comboBoxType");
                     Func<string[]> textures = () => ((InterpretationForm)form).GetTextures().Select(t => t.Name).OrderBy(n => n).ToArray();
                     Assert.Equal(new[] { "Clay", "Sand" }, textures());
                     // A soil list: the first (the default one) until the site's is chosen.
                     type.SelectedIndex = 1;
                     Assert.Contains("CL", textures());
-                    MapProject.Field<ToolStripComboBox>(form, "comboBoxSoilList").SelectedItem = "Site soils";
+                    ProductShell.Field<ToolStripComboBox>(form, "comboBoxSoilList").SelectedItem = "Site soils";
                     Assert.Equal(new[] { "Clay", "Sand" }, textures());
                     // A field's list: the field picked in the template tree beside.
                     type.SelectedIndex = 2;
-                    MapProject.Field<GALMETRA.DataManagement.Data.Design.TemplateTreeView>(form, "templateTreeView").SelectField(material);
+                    ProductShell.Field<GALMETRA.DataManagement.Data.Design.TemplateTreeView>(form, "templateTreeView").SelectField(material);
                     Assert.Equal(material.ListId, ((InterpretationForm)form).SelectedListId);
                     Assert.Contains("CL", textures());
                     type.SelectedIndex = 3;
                     Assert.Empty(textures());
                     foreach (var texture in new[] { Tuple.Create("Sand", Color.Khaki), Tuple.Create("Gravel", Color.SeaGreen) })
                     {
-                        MapProject.Field<ToolStripButton>(form, "buttonAddTexture").PerformClick();
-                        var rows = MapProject.Field<System.Data.DataTable>(form, "m_textureTable").Rows;
+                        ProductShell.Field<ToolStripButton>(form, "buttonAddTexture").PerformClick();
+                        var rows = ProductShell.Field<System.Data.DataTable>(form, "m_textureTable").Rows;
                         rows[rows.Count - 1]["Value"] = texture.Item1;
                         using (var image = new Texture(0, texture.Item2).Bitmap)
                             rows[rows.Count - 1]["Image"] = ((InterpretationForm)form).ToByteArray(image);
                     }
-                    MapProject.Field<ToolStripTextBox>(form, "textBoxName").Text = "Gravel lens";
-                    MapProject.Field<Button>(form, "buttonOK").PerformClick();
+                    ProductShell.Field<ToolStripTextBox>(form, "textBoxName").Text = "Gravel lens";
+                    ProductShell.Field<Button>(form, "buttonOK").PerformClick();
                 });
                 CrossSectionProject.Press(viewer, "buttonNewInterpretation");
                 IInterpretation custom = data.ActiveInterpretation;
@@ -133,9 +133,9 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 CrossSectionProject.Press(viewer, "toolStripButtonGenerate");
                 CrossSectionProject.Press(viewer, "buttonPickMode");
                 Click(panel, Screen(panel, 100, 100));
-                var polygonEditor = MapProject.Field<PolygonEditor>(viewer, "m_polygonEditor");
+                var polygonEditor = ProductShell.Field<PolygonEditor>(viewer, "m_polygonEditor");
                 Assert.True(polygonEditor.Visible);
-                var fill = MapProject.Field<ComboBox>(polygonEditor, "comboBoxTexture");
+                var fill = ProductShell.Field<ComboBox>(polygonEditor, "comboBoxTexture");
                 fill.SelectedItem = fill.Items.Cast<ITexture>().Single(t => t.Name == "Gravel");
                 Assert.Equal("Gravel", PolygonAt(custom, 100, 100).Texture.Name);
                 panel.DrawToBitmapFile(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "XSectionEditing.png"));

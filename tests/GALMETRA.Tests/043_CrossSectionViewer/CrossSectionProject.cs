@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -38,18 +37,8 @@ namespace GALMETRA.Tests.CrossSectionViewer
             Microsoft.Win32.Registry.CurrentUser.CreateSubKey(m_productKey).SetValue("ShowPreReleaseModules", "1");
             try
             {
-                // The projection module (the catalog's) gives the stations' project coordinates; it
-                // reads CoordSettings.xml from the program's folder.
-                string folder = Environment.CurrentDirectory;
-                Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-                try
-                {
-                    Project = new ModuleProject(name, new[] { "GALMETRA.DataManagement.DotSpatialProjection.dll", "GALMETRA.DataManagement.CrossSectionViewer.dll" }.Concat(moreModules).ToArray());
-                }
-                finally
-                {
-                    Environment.CurrentDirectory = folder;
-                }
+                // The projection module (the catalog's) gives the stations' project coordinates.
+                Project = MapProject.ProjectedProject(name, new[] { "GALMETRA.DataManagement.CrossSectionViewer.dll" }.Concat(moreModules));
                 for (int i = 0; i < Project.StationIds.Count; i++)
                 {
                     CoreServices.QueryExecuter.ExecuteNonQuery(Query.Update(new[] { KnownTables.Station["X"], KnownTables.Station["Y"], KnownTables.Station["Elevation"] }, new object[] { Xs[i], 1000.0, Elevations[i] })
@@ -150,14 +139,7 @@ namespace GALMETRA.Tests.CrossSectionViewer
         }
 
         /// <summary>The module's controller, as the project tree holds it (the Cross Sections node's host).</summary>
-        public static ModuleController Controller
-        {
-            get
-            {
-                var hosts = (IEnumerable)CoreServices.Project.GetType().GetField("m_treeNodeHosts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CoreServices.Project);
-                return hosts.OfType<ModuleController>().Single();
-            }
-        }
+        public static ModuleController Controller => MapProject.TreeNodeHost<ModuleController>();
 
         /// <summary>The cross-section viewers open in the shell, newest last.</summary>
         public static List<CrossSectionViewerControl> Viewers
@@ -167,13 +149,13 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 // The shell window as it stands (ShellForm.Instance would make one).
                 var shell = (ShellForm)typeof(ShellForm).GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                 return shell == null ? new List<CrossSectionViewerControl>() :
-                    shell.MdiChildren.Select(f => MapProject.Find<CrossSectionViewerControl>(f)).Where(v => v != null).ToList();
+                    shell.MdiChildren.Select(f => ProductShell.Find<CrossSectionViewerControl>(f)).Where(v => v != null).ToList();
             }
         }
 
         public static void Press(CrossSectionViewerControl viewer, string button)
         {
-            MapProject.Field<ToolStripItem>(viewer, button).PerformClick();
+            ProductShell.Field<ToolStripItem>(viewer, button).PerformClick();
             Application.DoEvents();
         }
 

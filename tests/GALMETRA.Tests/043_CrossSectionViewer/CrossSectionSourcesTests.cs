@@ -34,13 +34,13 @@ namespace GALMETRA.Tests.CrossSectionViewer
 
                 ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
                 var viewer = CrossSectionProject.Viewers.Single();
-                var data = MapProject.Field<CrossSectionViewData>(viewer, "m_data");
+                var data = ProductShell.Field<CrossSectionViewData>(viewer, "m_data");
                 using (var editor = new LineEditor(viewer))
                 {
                     editor.ShowLine(null, data);
                     project.Dialogs.Press(DialogResult.Yes);
                     project.Dialogs.File(grid);
-                    MapProject.Field<ToolStripButton>(editor, "buttonSurface").PerformClick();
+                    ProductShell.Field<ToolStripButton>(editor, "buttonSurface").PerformClick();
                 }
 
                 // Sampled along the line, interpolated between the grid nodes.
@@ -73,10 +73,10 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 // Opened from its node: the viewer shows the file's line with the stations.
                 CrossSectionProject.Controller.ProjectTreeItemActivated(section);
                 var viewer = CrossSectionProject.Viewers.Single();
-                ICrossSectionData data = MapProject.Field<CrossSectionViewData>(viewer, "m_data").SourceData;
+                ICrossSectionData data = ProductShell.Field<CrossSectionViewData>(viewer, "m_data").SourceData;
                 Assert.Equal(new[] { 950.0, 1250.0 }, data.CrossSectionLine.Select(p => p.X).ToArray());
                 Assert.Equal(3, data.Stations.Count);
-                Assert.Equal(new[] { 50f, 150f, 250f }, MapProject.Field<CrossSectionViewData>(viewer, "m_data").Wells.Values.Select(w => w.DistanceAlongCrossSection).OrderBy(d => d).ToArray());
+                Assert.Equal(new[] { 50f, 150f, 250f }, ProductShell.Field<CrossSectionViewData>(viewer, "m_data").Wells.Values.Select(w => w.DistanceAlongCrossSection).OrderBy(d => d).ToArray());
             }
         }
     }

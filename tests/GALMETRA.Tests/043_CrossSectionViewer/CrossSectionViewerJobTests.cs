@@ -53,7 +53,7 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 controller.RebuildTreeNode();
                 controller.ProjectTreeItemActivated(section);
                 viewer = CrossSectionProject.Viewers.Single();
-                Assert.Equal(3, MapProject.Field<CrossSectionViewData>(viewer, "m_data").SourceData.Stations.Count);
+                Assert.Equal(3, ProductShell.Field<CrossSectionViewData>(viewer, "m_data").SourceData.Stations.Count);
                 viewer.ParentForm.Close();
                 Application.DoEvents();
 
@@ -87,7 +87,7 @@ namespace GALMETRA.Tests.CrossSectionViewer
             {
                 ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
                 var viewer = CrossSectionProject.Viewers.Single();
-                var data = MapProject.Field<CrossSectionViewData>(viewer, "m_data");
+                var data = ProductShell.Field<CrossSectionViewData>(viewer, "m_data");
 
                 // Each station is a column at its distance along the line, sand over clay down
                 // from its ground elevation; the line takes the stations' elevations.
@@ -152,8 +152,8 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 string output = System.IO.Path.Combine(project.Project.Folder, "section.pptx");
                 project.Dialogs.Answer("PrintToPowerPointForm", form =>
                 {
-                    MapProject.Field<TextBox>(form, "textBoxFilePath").Text = output;
-                    form.BeginInvoke((Action)(() => MapProject.Field<Button>(form, "buttonOK").PerformClick()));
+                    ProductShell.Field<TextBox>(form, "textBoxFilePath").Text = output;
+                    form.BeginInvoke((Action)(() => ProductShell.Field<Button>(form, "buttonOK").PerformClick()));
                 });
                 CrossSectionProject.Press(viewer, "buttonPrintToPowerPoint");
                 using (var presentation = DocumentFormat.OpenXml.Packaging.PresentationDocument.Open(output, false))
@@ -172,12 +172,12 @@ namespace GALMETRA.Tests.CrossSectionViewer
             {
                 project.Dialogs.Answer("ProjectSettings", form =>
                 {
-                    var pages = MapProject.Field<Dictionary<SettingsControl, int>>(form, "m_settingsControls").Keys;
+                    var pages = ProductShell.Field<Dictionary<SettingsControl, int>>(form, "m_settingsControls").Keys;
                     var page = pages.OfType<ProjectCrossSectionSettingsControl>().Single();
                     Application.DoEvents();
-                    object axis = MapProject.Field<PropertyGrid>(page, "gridHorizontalAxis").SelectedObject;
+                    object axis = ProductShell.Field<PropertyGrid>(page, "gridHorizontalAxis").SelectedObject;
                     System.ComponentModel.TypeDescriptor.GetProperties(axis)["Title"].SetValue(axis, "Chainage");
-                    MapProject.Field<Button>(form, "buttonOK").PerformClick();
+                    ProductShell.Field<Button>(form, "buttonOK").PerformClick();
                 });
                 CoreServices.Project.ShowSettings("CrossSectionSettings");
                 Assert.Equal("Chainage", DataManagement.CrossSectionViewer.Services.CrossSectionViewerService.Instance.GetViewerSettings(false).HorizontalAxis.Title);
@@ -185,7 +185,7 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 // A section opened afterwards draws its axes so: titled, with a tick at each of
                 // the axis's major steps (the first after the origin is a fifth along).
                 ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
-                var panel = MapProject.Field<CrossSectionPanel>(CrossSectionProject.Viewers.Single(), "crossSectionPanel");
+                var panel = ProductShell.Field<CrossSectionPanel>(CrossSectionProject.Viewers.Single(), "crossSectionPanel");
                 Assert.Equal("Chainage", panel.AxesSettings.X.Title);
                 string picture = System.IO.Path.Combine(project.Project.Folder, "axes.png");
                 panel.DrawToBitmapFile(picture);

@@ -88,7 +88,7 @@ namespace GALMETRA.Tests.PlumeGenerator
         {
             script.On("QueryPickerForm", picker =>
             {
-                var tree = QueryBuilderJobTests.FindControl<ProjectTreeControl>(picker);
+                var tree = ProductShell.Find<ProjectTreeControl>(picker);
                 UltraTreeNode node = tree.UltraTree.Nodes.Cast<UltraTreeNode>().SelectMany(n => n.Nodes.Cast<UltraTreeNode>()).First(n => n.Text == "Plume wells");
                 ((IActivable)node.Tag).Select();
                 ((Button)picker.AcceptButton).PerformClick();
@@ -105,7 +105,7 @@ namespace GALMETRA.Tests.PlumeGenerator
             int step = 0;
             return view =>
             {
-                Func<string, Control> c = name => QueryBuilderJobTests.Field<Control>(view, name);
+                Func<string, Control> c = name => ProductShell.Field<Control>(view, name);
                 if (step++ == 0)
                 {
                     ((ComboBox)c("comboBoxDataSource")).SelectedItem = "Value";
@@ -187,7 +187,7 @@ namespace GALMETRA.Tests.PlumeGenerator
                     {
                         return false;
                     }
-                    ((Button)QueryBuilderJobTests.Field<Control>(view, "buttonCancel")).PerformClick();
+                    ((Button)ProductShell.Field<Control>(view, "buttonCancel")).PerformClick();
                     return true;
                 });
                 script.Press(DialogResult.No);
@@ -202,13 +202,13 @@ namespace GALMETRA.Tests.PlumeGenerator
                 Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
                 script.On("AddSceneObjectForm", f =>
                 {
-                    QueryBuilderJobTests.Field<ListBox>(f, "listBoxFiles").Items.Add(nc);
+                    ProductShell.Field<ListBox>(f, "listBoxFiles").Items.Add(nc);
                     ((Button)f.AcceptButton).PerformClick();
                     return true;
                 });
                 SceneViewerJobTests.Button(tab, "toolStripButtonAddFileToView").PerformClick();
-                var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
-                var scene = QueryBuilderJobTests.Field<GALMETRA.DataManagement.SceneViewerModule.SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                var viewer = ProductShell.Find<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                var scene = ProductShell.Field<GALMETRA.DataManagement.SceneViewerModule.SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
                 Assert.True(scene.Plumes.Count == 1, string.Join(" | ", script.Seen));
                 Assert.Equal(new[] { 1.0, 4 }, new[] { scene.Plumes[0].Min, scene.Plumes[0].Max });
                 script.Press(DialogResult.No);

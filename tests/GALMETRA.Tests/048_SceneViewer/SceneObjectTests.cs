@@ -38,10 +38,10 @@ namespace GALMETRA.Tests.SceneViewer
                     SceneViewerJobTests.ViewerSettingsBesideHost();
                     ModuleProject.ToolbarButton("3DView").PerformClick();
                     Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
-                    var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                    var viewer = ProductShell.Find<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
                     try
                     {
-                        test(script, project, tab, QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter"));
+                        test(script, project, tab, ProductShell.Field<SceneViewerPresenter>(viewer, "m_presenter"));
                     }
                     finally
                     {
@@ -58,8 +58,8 @@ namespace GALMETRA.Tests.SceneViewer
         {
             script.On("AddSceneObjectForm", f =>
             {
-                QueryBuilderJobTests.Field<ListBox>(f, "listBoxFiles").Items.AddRange(files);
-                ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                ProductShell.Field<ListBox>(f, "listBoxFiles").Items.AddRange(files);
+                ProductShell.Find<Button>(f, "buttonOK").PerformClick();
                 return true;
             });
             return Add(script, tab);
@@ -73,10 +73,10 @@ namespace GALMETRA.Tests.SceneViewer
         {
             script.On("AddSceneObjectForm", f =>
             {
-                var tree = QueryBuilderJobTests.Field<Infragistics.Win.UltraWinTree.UltraTree>(f, "ultraTreeProjectObjects");
+                var tree = ProductShell.Field<Infragistics.Win.UltraWinTree.UltraTree>(f, "ultraTreeProjectObjects");
                 tree.Nodes[category].Nodes[0].Selected = true;
                 SceneViewerJobTests.Button(f, "toolStripButtonAddProjectObject").PerformClick();
-                ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                ProductShell.Find<Button>(f, "buttonOK").PerformClick();
                 return true;
             });
             return Add(script, tab);
@@ -85,7 +85,7 @@ namespace GALMETRA.Tests.SceneViewer
         private static string Add(ModalScript script, Form tab)
         {
             SceneViewerJobTests.Button(tab, "toolStripButtonAddFileToView").PerformClick();
-            var problems = QueryBuilderJobTests.FindControl<GALMETRA.Common.Controls.ProblemsPanel>(tab);
+            var problems = ProductShell.Find<GALMETRA.Common.Controls.ProblemsPanel>(tab);
             return string.Join(" | ", problems.Problems.Concat(script.Seen));
         }
 
@@ -94,7 +94,7 @@ namespace GALMETRA.Tests.SceneViewer
         /// </summary>
         private static double[] Extent(Form tab)
         {
-            var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+            var viewer = ProductShell.Find<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
             var min = viewer.GraphMin;
             var max = viewer.GraphMax;
             return new[] { min.X, max.X, min.Y, max.Y, min.Z, max.Z };
@@ -253,8 +253,8 @@ namespace GALMETRA.Tests.SceneViewer
 
                     GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Scene", "Site", "Open");
                     Form tab = SceneViewerJobTests.SceneTab("Site");
-                    var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
-                    var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                    var viewer = ProductShell.Find<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                    var scene = ProductShell.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
                     Assert.Single(scene.Dxfs);
                     Assert.Single(scene.Surfaces);
                     Assert.Equal(30, scene.Surfaces[0].GetMaxZ());
@@ -294,15 +294,15 @@ namespace GALMETRA.Tests.SceneViewer
                     Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
                     try
                     {
-                        var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
-                        var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                        var viewer = ProductShell.Find<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                        var scene = ProductShell.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
                         string problems = AddProjectItem(script, tab, 1);
                         Assert.True(scene.CrossSections.Count == 1, problems);
                         Assert.Equal(new[] { 950.0, 1250, 1000, 1000, 88, 104 }, Extent(tab).Select(v => Math.Round(v)).ToArray());
                         // The renderer its schema picks reads the panels too.
-                        var view = QueryBuilderJobTests.Field<GALMETRA.V3D.Graphics3D.View3D>(QueryBuilderJobTests.Field<object>(viewer, "view3DControl"), "m_view");
+                        var view = ProductShell.Field<GALMETRA.V3D.Graphics3D.View3D>(ProductShell.Field<object>(viewer, "view3DControl"), "m_view");
                         var section = Enumerable.Range(0, view.graph.Count).Select(view.graph.GetElement).Single(o => o.ReferenceObject == scene.CrossSections[0]);
-                        var panels = QueryBuilderJobTests.Field<GALMETRA.V3D.Graphics3D.Generic3D>(QueryBuilderJobTests.Field<System.Collections.Generic.List<GALMETRA.V3D.Graphics3D.Object3D>>(section, "m_objects").Single(), "m_surface");
+                        var panels = ProductShell.Field<GALMETRA.V3D.Graphics3D.Generic3D>(ProductShell.Field<System.Collections.Generic.List<GALMETRA.V3D.Graphics3D.Object3D>>(section, "m_objects").Single(), "m_surface");
                         GALMETRA.V3D.Graphics3D.Point3D min = new GALMETRA.V3D.Graphics3D.Point3D(1e35, 1e35, 1e35), max = new GALMETRA.V3D.Graphics3D.Point3D(-1e35, -1e35, -1e35);
                         panels.GetMinMax(ref min, ref max);
                         Assert.Equal(new[] { 950.0, 1250, 1000, 1000, 88, 104 }, new[] { min.X, max.X, min.Y, max.Y, min.Z, max.Z }.Select(v => Math.Round(v)).ToArray());
@@ -322,8 +322,8 @@ namespace GALMETRA.Tests.SceneViewer
                     tab = SceneViewerJobTests.SceneTab("Old");
                     try
                     {
-                        var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
-                        var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                        var viewer = ProductShell.Find<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                        var scene = ProductShell.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
                         Assert.Equal("A-A'", scene.CrossSections.Single().Caption);
                     }
                     finally
@@ -359,21 +359,21 @@ namespace GALMETRA.Tests.SceneViewer
                     try
                     {
                         string problems = AddFiles(script, tab, nc);
-                        var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
-                        var plumes = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene.Plumes;
+                        var viewer = ProductShell.Find<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                        var plumes = ProductShell.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene.Plumes;
                         Assert.True(plumes.Count == 1, problems);
                         var plume = plumes[0];
                         Assert.Single(plume.Isosurfaces);
 
-                        var tree = QueryBuilderJobTests.Field<Infragistics.Win.UltraWinTree.UltraTree>(viewer, "ultraTree");
+                        var tree = ProductShell.Field<Infragistics.Win.UltraWinTree.UltraTree>(viewer, "ultraTree");
                         Func<Infragistics.Win.UltraWinTree.UltraTreeNode, System.Collections.Generic.IEnumerable<Infragistics.Win.UltraWinTree.UltraTreeNode>> all = null;
                         all = n => new[] { n }.Concat(n.Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().SelectMany(all));
                         tree.Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().SelectMany(all).First(n => n.Tag == plume).Selected = true;
-                        var grid = QueryBuilderJobTests.Field<PropertyGrid>(viewer, "propertyGrid");
+                        var grid = ProductShell.Field<PropertyGrid>(viewer, "propertyGrid");
 
                         script.On("AddPlumeIsosurface", f =>
                         {
-                            QueryBuilderJobTests.Field<NumericUpDown>(f, "numericUpDownValue").Value = 3;
+                            ProductShell.Field<NumericUpDown>(f, "numericUpDownValue").Value = 3;
                             ((Button)f.AcceptButton).PerformClick();
                             return true;
                         });
@@ -386,9 +386,9 @@ namespace GALMETRA.Tests.SceneViewer
                         KnownFields.Station.Elevation.DisplayFormat = "000";
                         script.On("AddPlumeColorMap", f =>
                         {
-                            Assert.Equal(3, ModalScript.Find<NumericUpDown>(f, "numericUpDownZ").DecimalPlaces);
-                            ModalScript.Find<RadioButton>(f, "radioButtonHorizontal").Checked = true;
-                            ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                            Assert.Equal(3, ProductShell.Find<NumericUpDown>(f, "numericUpDownZ").DecimalPlaces);
+                            ProductShell.Find<RadioButton>(f, "radioButtonHorizontal").Checked = true;
+                            ProductShell.Find<Button>(f, "buttonOK").PerformClick();
                             return true;
                         });
                         SceneViewTests.EditInGrid(grid, "ColorMaps");
@@ -411,11 +411,11 @@ namespace GALMETRA.Tests.SceneViewer
             {
                 var label = presenter.CurrentScene.TimeLabel;
                 label.Text = "1 May 2020";
-                var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                var viewer = ProductShell.Find<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
                 var style = GALMETRA.V3D.Backbone.Services.ServiceManager.Services.SettingsService.Store.GetObject(label.Id).GetExternalSettings(viewer.View3DId).Value.GetByPath("/Style");
                 var table = (GALMETRA.V3D.Backbone.PropertyTable)style["/Style/StandaloneLabel/General"];
                 Assert.Equal("1 May 2020", table[GALMETRA.V3D.Backbone.Utility.StringKey.Value]);
-                Assert.Contains(label, QueryBuilderJobTests.Field<GALMETRA.V3D.Graphics3D.View3DControl>(viewer, "view3DControl").VisibleObjects);
+                Assert.Contains(label, ProductShell.Field<GALMETRA.V3D.Graphics3D.View3DControl>(viewer, "view3DControl").VisibleObjects);
             });
         }
 

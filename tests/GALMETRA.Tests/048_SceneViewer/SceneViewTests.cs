@@ -69,17 +69,17 @@ namespace GALMETRA.Tests.SceneViewer
                     Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
                     script.On("AddSceneObjectForm", f =>
                     {
-                        QueryBuilderJobTests.Field<ListBox>(f, "listBoxFiles").Items.AddRange(new object[] { nc, grd, png });
+                        ProductShell.Field<ListBox>(f, "listBoxFiles").Items.AddRange(new object[] { nc, grd, png });
                         ((Button)f.AcceptButton).PerformClick();
                         return true;
                     });
                     SceneViewerJobTests.Button(tab, "toolStripButtonAddFileToView").PerformClick();
-                    var viewer = QueryBuilderJobTests.FindControl<DataManagement.SceneViewerModule.SceneViewer>(tab);
-                    var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                    var viewer = ProductShell.Find<DataManagement.SceneViewerModule.SceneViewer>(tab);
+                    var scene = ProductShell.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
                     Assert.True(scene.Plumes.Count == 1 && scene.Surfaces.Count == 1 && scene.Images.Count == 1, string.Join(" | ", script.Seen));
 
                     // The tree: unchecking the surface's node hides it, checking shows it again.
-                    var tree = QueryBuilderJobTests.Field<UltraTree>(viewer, "ultraTree");
+                    var tree = ProductShell.Field<UltraTree>(viewer, "ultraTree");
                     Func<UltraTreeNode, IEnumerable<UltraTreeNode>> all = null;
                     all = n => new[] { n }.Concat(n.Nodes.Cast<UltraTreeNode>().SelectMany(all));
                     // The tree is built anew on each refresh.
@@ -98,7 +98,7 @@ namespace GALMETRA.Tests.SceneViewer
 
                     // The filter keeps the nodes whose text holds it (and their parents).
                     SceneViewerJobTests.Button(viewer, "toolStripButtonFilter").PerformClick();
-                    QueryBuilderJobTests.Field<TextBox>(viewer, "textBoxFilter").Text = surfaceNode.Text;
+                    ProductShell.Field<TextBox>(viewer, "textBoxFilter").Text = surfaceNode.Text;
                     Assert.True(surfaceNode.Visible && surfaceNode.Parent.Visible);
                     Assert.False(nodes().First(n => n.Tag == scene.Images[0]).Visible);
                     SceneViewerJobTests.Button(viewer, "toolStripButtonFilter").PerformClick();
@@ -108,24 +108,24 @@ namespace GALMETRA.Tests.SceneViewer
                     // the bar steps the scene and the plume to the third.
                     script.On("TimeSettingsForm", f =>
                     {
-                        ModalScript.Find<NumericUpDown>(f, "numericUpDownIntervals").Value = 4;
-                        ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                        ProductShell.Find<NumericUpDown>(f, "numericUpDownIntervals").Value = 4;
+                        ProductShell.Find<Button>(f, "buttonOK").PerformClick();
                         return true;
                     });
                     SceneViewerJobTests.Button(viewer, "toolStripButtonTimeOptions").PerformClick();
                     List<DateTime> steps = scene.GetTimeStamps();
                     Assert.True(steps.Count == 5, string.Join(" | ", script.Seen));
                     Assert.Equal(new[] { new DateTime(2021, 5, 1), new DateTime(2021, 5, 24), new DateTime(2021, 6, 16), new DateTime(2021, 7, 9), new DateTime(2021, 8, 1) }, steps);
-                    var bar = QueryBuilderJobTests.Field<GALMETRA.Common.Controls.ToolStripTrackBarItem>(viewer, "trackBarTime");
+                    var bar = ProductShell.Field<GALMETRA.Common.Controls.ToolStripTrackBarItem>(viewer, "trackBarTime");
                     bar.Value = 2;
                     Assert.Equal(steps[2], scene.TimeSettings.CurrentViewTime);
                     Assert.Equal(steps[2], org.OpenMI.DevelopmentSupport.CalendarConverter.ModifiedJulian2Gregorian(scene.Plumes[0].CurrentTime.ModifiedJulianDay));
                     // Played at full speed without looping, the scene's timer steps on to the last
                     // date and stops there.
                     SceneViewerJobTests.Button(viewer, "toolStripButtonLoop").PerformClick();
-                    QueryBuilderJobTests.Field<GALMETRA.Common.Controls.ToolStripTrackBarItem>(viewer, "trackBarSpeed").Value = 4;
+                    ProductShell.Field<GALMETRA.Common.Controls.ToolStripTrackBarItem>(viewer, "trackBarSpeed").Value = 4;
                     SceneViewerJobTests.Button(viewer, "toolStripButtonPlayPause").PerformClick();
-                    var timer = QueryBuilderJobTests.Field<Timer>(viewer, "sceneTimer");
+                    var timer = ProductShell.Field<Timer>(viewer, "sceneTimer");
                     for (DateTime end = DateTime.Now.AddSeconds(10); timer.Enabled && DateTime.Now < end;)
                     {
                         Application.DoEvents();
@@ -134,13 +134,13 @@ namespace GALMETRA.Tests.SceneViewer
                     Assert.Equal(steps[4], scene.TimeSettings.CurrentViewTime);
 
                     // The image at a constant elevation through its Elevation editor.
-                    var grid = QueryBuilderJobTests.Field<PropertyGrid>(viewer, "propertyGrid");
+                    var grid = ProductShell.Field<PropertyGrid>(viewer, "propertyGrid");
                     select(scene.Images[0]);
                     script.On("ElevationForm", f =>
                     {
-                        ModalScript.Find<RadioButton>(f, "radioButtonConstant").Checked = true;
-                        ModalScript.Find<NumericUpDown>(f, "numericUpDownElevation").Value = 7;
-                        ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                        ProductShell.Find<RadioButton>(f, "radioButtonConstant").Checked = true;
+                        ProductShell.Find<NumericUpDown>(f, "numericUpDownElevation").Value = 7;
+                        ProductShell.Find<Button>(f, "buttonOK").PerformClick();
                         return true;
                     });
                     EditInGrid(grid, "Elevation");
@@ -151,9 +151,9 @@ namespace GALMETRA.Tests.SceneViewer
                     select(scene.Surfaces[0]);
                     script.On("PaletteEditorForm", f =>
                     {
-                        ModalScript.Find<NumericUpDown>(f, "numericUpDownClasses").Value = 4;
-                        ModalScript.Find<Button>(f, "buttonEqual").PerformClick();
-                        ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                        ProductShell.Find<NumericUpDown>(f, "numericUpDownClasses").Value = 4;
+                        ProductShell.Find<Button>(f, "buttonEqual").PerformClick();
+                        ProductShell.Find<Button>(f, "buttonOK").PerformClick();
                         return true;
                     });
                     EditInGrid(grid, "Color map palette");
@@ -161,8 +161,8 @@ namespace GALMETRA.Tests.SceneViewer
                     Assert.Equal(4, (int)colors[GALMETRA.V3D.Backbone.Utility.StringKey.NumOfClass]);
 
                     // The exaggeration from the viewer's tool bar.
-                    Func<DataManagement.SceneViewerModule.SceneViewer, object> view3D = v => QueryBuilderJobTests.Field<object>(QueryBuilderJobTests.Field<object>(v, "view3DControl"), "m_view");
-                    var exaggeration = QueryBuilderJobTests.Field<GALMETRA.V3D.Graphics3D.ToolStripNumeric>(QueryBuilderJobTests.Field<object>(view3D(viewer), "m_controlToolBar"), "m_toolStripExaggeration");
+                    Func<DataManagement.SceneViewerModule.SceneViewer, object> view3D = v => ProductShell.Field<object>(ProductShell.Field<object>(v, "view3DControl"), "m_view");
+                    var exaggeration = ProductShell.Field<GALMETRA.V3D.Graphics3D.ToolStripNumeric>(ProductShell.Field<object>(view3D(viewer), "m_controlToolBar"), "m_toolStripExaggeration");
                     exaggeration.Value = 3;
                     Assert.Equal(3.0, ((GALMETRA.V3D.Graphics3D.View3D)view3D(viewer)).VerticalExaggeration);
 
@@ -176,8 +176,8 @@ namespace GALMETRA.Tests.SceneViewer
                     Assert.Equal(new[] { "Site", "Site copy" }, QueryBuilderJobTests.TreeItems("Scene").OrderBy(n => n));
                     Form copyTab = SceneViewerJobTests.SceneTab("Site copy");
                     Assert.NotNull(copyTab);
-                    var copyViewer = QueryBuilderJobTests.FindControl<DataManagement.SceneViewerModule.SceneViewer>(copyTab);
-                    var copy = QueryBuilderJobTests.Field<SceneViewerPresenter>(copyViewer, "m_presenter").CurrentScene;
+                    var copyViewer = ProductShell.Find<DataManagement.SceneViewerModule.SceneViewer>(copyTab);
+                    var copy = ProductShell.Field<SceneViewerPresenter>(copyViewer, "m_presenter").CurrentScene;
                     Assert.Equal(new[] { 1, 1, 1 }, new[] { copy.Plumes.Count, copy.Surfaces.Count, copy.Images.Count });
                     Assert.Equal(7, copy.Images[0].ConstantElevationValue);
                     Assert.Equal(4, (int)copy.Surfaces[0].ColorProperties[GALMETRA.V3D.Backbone.Utility.StringKey.NumOfClass]);
@@ -192,7 +192,7 @@ namespace GALMETRA.Tests.SceneViewer
                     Assert.True(File.Exists(bmp), string.Join(" | ", script.Seen) + " " + string.Join(",", Directory.GetFiles(project.Folder)));
                     using (var image = new System.Drawing.Bitmap(bmp))
                     {
-                        var control = QueryBuilderJobTests.Field<Control>(copyViewer, "view3DControl");
+                        var control = ProductShell.Field<Control>(copyViewer, "view3DControl");
                         Assert.Equal(control.Size, image.Size);
                     }
                     string pptx = Path.Combine(project.Folder, "scene.pptx");
@@ -218,8 +218,8 @@ namespace GALMETRA.Tests.SceneViewer
                             f.Close();
                             return true;
                         }
-                        ModalScript.Find<TextBox>(f, "textBoxFilePath").Text = pptx;
-                        ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                        ProductShell.Find<TextBox>(f, "textBoxFilePath").Text = pptx;
+                        ProductShell.Find<Button>(f, "buttonOK").PerformClick();
                         return false;
                     });
                     try
@@ -292,8 +292,8 @@ namespace GALMETRA.Tests.SceneViewer
                         add.DropDownItems[0].PerformClick();
                         Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
                         Assert.True(tab != null, string.Join(",", DataManagement.Core.ShellForm.Instance.MdiChildren.Select(f => f.Text)) + " | " + string.Join(" | ", script.Seen));
-                        var viewer = QueryBuilderJobTests.FindControl<DataManagement.SceneViewerModule.SceneViewer>(tab);
-                        var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                        var viewer = ProductShell.Find<DataManagement.SceneViewerModule.SceneViewer>(tab);
+                        var scene = ProductShell.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
                         Assert.True(scene.CrossSections.Count == 2, string.Join(" | ", script.Seen));
 
                         // The form's default method, kriging, runs the kt3d program: absent here,
@@ -301,7 +301,7 @@ namespace GALMETRA.Tests.SceneViewer
                         // made.
                         script.On("DefineSurfaceForm", f =>
                         {
-                            ModalScript.Find<Button>(f, "buttonOk").PerformClick();
+                            ProductShell.Find<Button>(f, "buttonOk").PerformClick();
                             return true;
                         });
                         SceneViewerJobTests.Button(viewer, "buttonGenerateSurfaces").PerformClick();
@@ -311,9 +311,9 @@ namespace GALMETRA.Tests.SceneViewer
                         string name = null;
                         script.On("DefineSurfaceForm", f =>
                         {
-                            ModalScript.Find<ComboBox>(f, "comboBoxInterpolationMethods").SelectedIndex = (int)GALMETRA.Interpolation.InterpolatorType.InverseDistance;
-                            name = ModalScript.Find<TextBox>(f, "textBoxSurfaceBaseName").Text;
-                            ModalScript.Find<Button>(f, "buttonOk").PerformClick();
+                            ProductShell.Find<ComboBox>(f, "comboBoxInterpolationMethods").SelectedIndex = (int)GALMETRA.Interpolation.InterpolatorType.InverseDistance;
+                            name = ProductShell.Find<TextBox>(f, "textBoxSurfaceBaseName").Text;
+                            ProductShell.Find<Button>(f, "buttonOk").PerformClick();
                             return true;
                         });
                         SceneViewerJobTests.Button(viewer, "buttonGenerateSurfaces").PerformClick();

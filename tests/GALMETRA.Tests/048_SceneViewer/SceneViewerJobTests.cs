@@ -207,14 +207,14 @@ namespace GALMETRA.Tests.SceneViewer
                         string[] pages = null;
                         script.On("ProgramSettings", f =>
                         {
-                            var list = QueryBuilderJobTests.Field<ListBox>(f, "listBoxPages");
+                            var list = ProductShell.Field<ListBox>(f, "listBoxPages");
                             pages = list.Items.Cast<Control>().Select(c => c.Text).ToArray();
                             var page = list.Items.Cast<Control>().First(c => c.Text == "3DView");
                             list.SelectedItem = page;
-                            ModalScript.Find<CheckBox>(page, "checkBoxUseVirtualGrid").Checked = true;
-                            ModalScript.Find<NumericUpDown>(page, "numericUpDownQuality").Value = 40;
-                            ModalScript.Find<RadioButton>(page, "radioButtonUseHardDriver").Checked = true;
-                            QueryBuilderJobTests.Field<Button>(f, "buttonOK").PerformClick();
+                            ProductShell.Find<CheckBox>(page, "checkBoxUseVirtualGrid").Checked = true;
+                            ProductShell.Find<NumericUpDown>(page, "numericUpDownQuality").Value = 40;
+                            ProductShell.Find<RadioButton>(page, "radioButtonUseHardDriver").Checked = true;
+                            ProductShell.Field<Button>(f, "buttonOK").PerformClick();
                             return true;
                         });
                         OnlineSharingJobTests.MenuItem("Program Settings").PerformClick();
@@ -303,15 +303,15 @@ namespace GALMETRA.Tests.SceneViewer
                     Form tab = SceneTab("New Scene 1");
                     script.On("AddSceneObjectForm", f =>
                     {
-                        var files = QueryBuilderJobTests.Field<ListBox>(f, "listBoxFiles");
+                        var files = ProductShell.Field<ListBox>(f, "listBoxFiles");
                         files.Items.AddRange(new object[] { grd, png });
-                        ((Button)f.AcceptButton ?? ModalScript.Find<Button>(f, "buttonOK")).PerformClick();
+                        ((Button)f.AcceptButton ?? ProductShell.Find<Button>(f, "buttonOK")).PerformClick();
                         return true;
                     });
                     Button(tab, "toolStripButtonAddFileToView").PerformClick();
 
-                    var viewer = QueryBuilderJobTests.FindControl<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
-                    var scene = QueryBuilderJobTests.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
+                    var viewer = ProductShell.Find<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                    var scene = ProductShell.Field<SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
                     Assert.True(scene.Surfaces.Count == 1, string.Join(" | ", script.Seen));
                     Assert.Equal(new[] { 0.0, 100, 0, 50, 5, 30 }, new[] { scene.Surfaces[0].GetMinX(), scene.Surfaces[0].GetMaxX(), scene.Surfaces[0].GetMinY(), scene.Surfaces[0].GetMaxY(), scene.Surfaces[0].GetMinZ(), scene.Surfaces[0].GetMaxZ() });
                     Assert.True(scene.Images.Count == 1, "image " + string.Join(" | ", script.Seen));

@@ -29,11 +29,11 @@ namespace GALMETRA.Tests.WellProfile
         private const string Module = "GALMETRA.DataManagement.WellProfileModule.dll";
 
         private static WellProfileView View =>
-            ShellForm.Instance.MdiChildren.Select(f => MapProject.Find<WellProfileView>(f)).Single(v => v != null);
+            ShellForm.Instance.MdiChildren.Select(f => ProductShell.Find<WellProfileView>(f)).Single(v => v != null);
 
         private static void Press(WellProfileView view, string button)
         {
-            MapProject.Field<ToolStripItem>(view, button).PerformClick();
+            ProductShell.Field<ToolStripItem>(view, button).PerformClick();
             Application.DoEvents();
         }
 
@@ -42,7 +42,7 @@ namespace GALMETRA.Tests.WellProfile
         {
             project.Dialogs.Answer("OptionsBox", form =>
             {
-                var list = MapProject.Field<ListBox>(form, "listOptions");
+                var list = ProductShell.Field<ListBox>(form, "listOptions");
                 list.SelectedItem = list.Items.Cast<object>().Single(o => o is LithologyColumn);
                 ((Button)form.AcceptButton).PerformClick();
             });
@@ -70,7 +70,7 @@ namespace GALMETRA.Tests.WellProfile
                 // The view shows the profile of the active station.
                 BaseServices.Stations.SetActiveStation(project.Project.StationIds[0]);
                 Application.DoEvents();
-                Assert.NotNull(MapProject.Field<BHLPPanel>(view, "bhlpPanel").Design);
+                Assert.NotNull(ProductShell.Field<BHLPPanel>(view, "bhlpPanel").Design);
 
                 // A lithology column picked from the offered ones; saved, it is in the design.
                 AddLithologyColumn(project, view);
@@ -106,12 +106,12 @@ namespace GALMETRA.Tests.WellProfile
                 string bmp = System.IO.Path.Combine(project.Project.Folder, "MW-2.bmp");
                 project.Dialogs.Answer("ExportWellProfileView", form =>
                 {
-                    MapProject.Field<RadioButton>(form, "radioButtonStation").Checked = true;
-                    var stations = MapProject.Field<ComboBox>(form, "comboBoxStation");
+                    ProductShell.Field<RadioButton>(form, "radioButtonStation").Checked = true;
+                    var stations = ProductShell.Field<ComboBox>(form, "comboBoxStation");
                     stations.SelectedItem = stations.Items.Cast<IStation>().Single(s => s.Name == "MW-2");
-                    MapProject.Field<TextBox>(form, "textBoxImagePath").Text = bmp;
+                    ProductShell.Field<TextBox>(form, "textBoxImagePath").Text = bmp;
                     // Posted, so the message boxes the export opens are answered by the next tick.
-                    form.BeginInvoke((Action)(() => MapProject.Field<Button>(form, "buttonOK").PerformClick()));
+                    form.BeginInvoke((Action)(() => ProductShell.Field<Button>(form, "buttonOK").PerformClick()));
                 });
                 Press(view, "toolStripButtonToImage");
                 // One image a page of the profile (MW-2_1.bmp, ...).
@@ -130,7 +130,7 @@ namespace GALMETRA.Tests.WellProfile
 
                 project.Dialogs.Answer("ExportToCrossSectionForm", form =>
                 {
-                    MapProject.Field<CheckedListBox>(form, "listCrossSections").SetItemChecked(0, true);
+                    ProductShell.Field<CheckedListBox>(form, "listCrossSections").SetItemChecked(0, true);
                     form.BeginInvoke((Action)(() => ((Button)form.AcceptButton).PerformClick()));
                 });
                 Press(view, "toolStripButtonCrossSection");
@@ -155,20 +155,20 @@ namespace GALMETRA.Tests.WellProfile
                 // The module menu opens the validator on the settings' lithology table and the
                 // active station; its interval column marks the gap in its legend.
                 GALMETRA.Tests.OnlineSharing.OnlineSharingJobTests.MenuItem("Interval Validator").PerformClick();
-                var view = ShellForm.Instance.MdiChildren.Select(f => MapProject.Find<IntervalValidator>(f)).Single(v => v != null);
+                var view = ShellForm.Instance.MdiChildren.Select(f => ProductShell.Find<IntervalValidator>(f)).Single(v => v != null);
                 Func<IEnumerable<string>> legend = () =>
                 {
-                    var panel = MapProject.Field<BHLPPanelView>(view, "bhlpPanel");
+                    var panel = ProductShell.Field<BHLPPanelView>(view, "bhlpPanel");
                     using (var image = new System.Drawing.Bitmap(panel.Width, panel.Height))
                         panel.DrawToBitmap(image, new System.Drawing.Rectangle(0, 0, panel.Width, panel.Height));
-                    return MapProject.Field<Dictionary<string, System.Drawing.Brush>>(MapProject.Field<IntervalColumn>(view, "m_column"), "m_legendItems").Keys;
+                    return ProductShell.Field<Dictionary<string, System.Drawing.Brush>>(ProductShell.Field<IntervalColumn>(view, "m_column"), "m_legendItems").Keys;
                 };
                 Assert.Contains("Gap", legend());
 
                 // Corrected in the grid and saved: the table holds it and the gap is gone.
-                var grid = MapProject.Field<DataGridView>(view, "dataGridViewIntervals");
+                var grid = ProductShell.Field<DataGridView>(view, "dataGridViewIntervals");
                 grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["soil_type"].Value == "Clay").Cells["from_"].Value = 4.0;
-                MapProject.Field<ToolStripItem>(view, "toolStripButtonSave").PerformClick();
+                ProductShell.Field<ToolStripItem>(view, "toolStripButtonSave").PerformClick();
                 var saved = CoreServices.QueryExecuter.ExecuteDataTable(Query.SelectAllFrom(lithology)
                     .Where(Condition.Equal(lithology["Station"], project.Project.StationIds[0]), Condition.Equal(lithology["soil_type"], "Clay")));
                 Assert.Equal(4.0, Convert.ToDouble(saved.Rows[0]["from_"]));
@@ -183,8 +183,8 @@ namespace GALMETRA.Tests.WellProfile
             {
                 project.Dialogs.Answer("ProjectSettings", form =>
                 {
-                    var pages = MapProject.Field<Dictionary<SettingsControl, int>>(form, "m_settingsControls").Keys;
-                    var boxes = MapProject.Field<Dictionary<string, ComboBox>>(pages.OfType<WellProfileSettingsView>().Single(), "m_boxes");
+                    var pages = ProductShell.Field<Dictionary<SettingsControl, int>>(form, "m_settingsControls").Keys;
+                    var boxes = ProductShell.Field<Dictionary<string, ComboBox>>(pages.OfType<WellProfileSettingsView>().Single(), "m_boxes");
                     Application.DoEvents();
                     // The lithology table is offered (an interval table with a text field) and shown
                     // with its saved description; the water level table is not offered.
@@ -195,7 +195,7 @@ namespace GALMETRA.Tests.WellProfile
                     boxes["HydrogeologyTable"].Text = "Lithology";
                     Assert.Contains("soil_type", boxes["HydrogeologyDescription"].Items.Cast<string>());
                     boxes["HydrogeologyDescription"].Text = "soil_type";
-                    MapProject.Field<Button>(form, "buttonOK").PerformClick();
+                    ProductShell.Field<Button>(form, "buttonOK").PerformClick();
                 });
                 CoreServices.Project.ShowSettings("WellProfileSettings");
                 var settings = WellProfileService.Instance.GetWellProfileSettings();
@@ -226,9 +226,9 @@ namespace GALMETRA.Tests.WellProfile
                 {
                     script.On("CreateReportTemplateView", form =>
                     {
-                        MapProject.Field<TextBox>(form, "textBoxTemplateName").Text = "Wells";
-                        MapProject.Field<CheckBox>(form, "checkBoxUseQuery").Checked = false;
-                        MapProject.Field<Button>(form, "buttonOK").PerformClick();
+                        ProductShell.Field<TextBox>(form, "textBoxTemplateName").Text = "Wells";
+                        ProductShell.Field<CheckBox>(form, "checkBoxUseQuery").Checked = false;
+                        ProductShell.Field<Button>(form, "buttonOK").PerformClick();
                         form.Close();
                         return true;
                     });
@@ -237,14 +237,14 @@ namespace GALMETRA.Tests.WellProfile
                     {
                         if (step++ == 0)
                         {
-                            MapProject.Field<Button>(form, "buttonNewTemplate").PerformClick();
+                            ProductShell.Field<Button>(form, "buttonNewTemplate").PerformClick();
                             return false;
                         }
-                        MapProject.Field<RadioButton>(form, "radioButtonStation").Checked = true;
-                        var stations = MapProject.Field<ComboBox>(form, "comboBoxStation");
+                        ProductShell.Field<RadioButton>(form, "radioButtonStation").Checked = true;
+                        var stations = ProductShell.Field<ComboBox>(form, "comboBoxStation");
                         stations.SelectedItem = stations.Items.Cast<IStation>().Single(s => s.Name == "MW-2");
-                        MapProject.Field<TextBox>(form, "textBoxPowerPointFilePath").Text = output;
-                        MapProject.Field<Button>(form, "buttonOK").PerformClick();
+                        ProductShell.Field<TextBox>(form, "textBoxPowerPointFilePath").Text = output;
+                        ProductShell.Field<Button>(form, "buttonOK").PerformClick();
                         return true;
                     });
                     Press(view, "toolStripButtonPowerPoint");

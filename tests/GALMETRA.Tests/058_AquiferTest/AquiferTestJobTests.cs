@@ -9,10 +9,8 @@ using GALMETRA.DataManagement.AquiferTestModule;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.DomainModel.Entities;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
 using GALMETRA.Tests.PlumeGenerator;
@@ -118,8 +116,6 @@ namespace GALMETRA.Tests.AquiferTest
         /// </summary>
         private static string WellsProject(ProductShell shell)
         {
-            string folder = Path.Combine(shell.Folder, "Wells");
-            Directory.CreateDirectory(folder);
             CoreServices.Data.LoadDefaultUnits();
             ITemplate template = CoreServices.Data.GetCoreTemplate();
             Table station = template.GetTableByName("station");
@@ -133,20 +129,13 @@ namespace GALMETRA.Tests.AquiferTest
                 table.SetPrimaryKey(id);
                 table.AddForeignKey(table.AddNewField("StationID", DataType.Integer), station, station.GetFieldByName("ID"));
             }
-            var project = new ProjectFile { Name = "Wells", ProjectFolderPath = folder, DataSourceType = "SQLite", DataSource = folder, Database = "Wells.db", UsesIntegratedSecurity = true };
             template.GetTableByName("Rates").AddNewField("StartTime", DataType.DateTime);
             template.GetTableByName("Rates").AddNewField("EndTime", DataType.DateTime);
             template.GetTableByName("Rates").AddNewField("Rate", DataType.Double);
             template.GetTableByName("Levels").AddNewField("MeasureTime", DataType.DateTime);
             template.GetTableByName("Levels").AddNewField("Depth", DataType.Double);
-            CoreServices.Data.CreateProject(project, new NewProjectSettings
-            {
-                MergedTemplate = template,
-                CoordinateSystem = CoordinateSystems.Local,
-                ProjectionUnit = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters
-            });
-            project.SaveProjectFile();
-            CoreServices.Project.OpenProjectFile(project.FullProjectPath);
+            string projectFile = ProductShell.NewProject(Path.Combine(shell.Folder, "Wells"), "Wells", template);
+            CoreServices.Project.OpenProjectFile(projectFile);
 
             // The field units: coordinates in degrees, rates in L/s, depths in m.
             template = BaseServices.TemplateService.Template;
@@ -177,7 +166,7 @@ namespace GALMETRA.Tests.AquiferTest
             SaveQuery("Wells", new WhereCondition("station", "X", ">", "-75.55", "AND"), "station", "Name", "station", "X", "station", "Y");
             SaveQuery("Pumping", null, "station", "Name", "Rates", "Rate", "Rates", "StartTime", "Rates", "EndTime");
             SaveQuery("Levels", null, "station", "Name", "station", "X", "station", "Y", "Levels", "MeasureTime", "Levels", "Depth");
-            return project.FullProjectPath;
+            return projectFile;
         }
 
         private static void SaveQuery(string name, WhereCondition where, params string[] tablesAndFields)
@@ -201,7 +190,7 @@ namespace GALMETRA.Tests.AquiferTest
         /// </summary>
         private static void Pick(Form picker, string name)
         {
-            var tree = QueryBuilderJobTests.FindControl<ProjectTreeControl>(picker);
+            var tree = ProductShell.Find<ProjectTreeControl>(picker);
             UltraTreeNode node = tree.UltraTree.Nodes.Cast<UltraTreeNode>().SelectMany(n => n.Nodes.Cast<UltraTreeNode>()).First(n => n.Text == name);
             ((IActivable)node.Tag).Select();
             ((Button)picker.AcceptButton).PerformClick();

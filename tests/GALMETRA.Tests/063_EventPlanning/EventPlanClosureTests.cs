@@ -35,21 +35,21 @@ namespace GALMETRA.Tests.EventPlanning
                     {
                         ["SamplePlanBasicsView"] = new Queue<Action<Control>>(new Action<Control>[]
                         {
-                            s => ModalScript.Find<TextBox>(s, "textBoxName").Text = "Winter round",
-                            s => ModalScript.Find<DateTimePicker>(s, "dateTimePickerStartDate").Value = DateTime.Today.AddDays(-30),
-                            s => ModalScript.Find<DateTimePicker>(s, "dateTimePickerEndDate").Value = DateTime.Today.AddDays(-28),
+                            s => ProductShell.Find<TextBox>(s, "textBoxName").Text = "Winter round",
+                            s => ProductShell.Find<DateTimePicker>(s, "dateTimePickerStartDate").Value = DateTime.Today.AddDays(-30),
+                            s => ProductShell.Find<DateTimePicker>(s, "dateTimePickerEndDate").Value = DateTime.Today.AddDays(-28),
                         }),
                         ["SampleScheduleDueQuery"] = new Queue<Action<Control>>(new Action<Control>[] { s => EventPlannerJobTests.Click(s, "buttonAddAllStations") }),
                         ["SamplePlanFieldParametersView"] = new Queue<Action<Control>>(new Action<Control>[] { s => script.Press(DialogResult.Yes) }),
                     }, "PlanPreviewView"));
-                    QueryBuilderJobTests.FindControl<ToolStrip>(view).Items["toolStripButtonPlanning"].PerformClick();
+                    ProductShell.Find<ToolStrip>(view).Items["toolStripButtonPlanning"].PerformClick();
 
                     UserSettings.Default.EventPlanReminderOn = true;
                     UserSettings.Default.EventPlanReminderAfterXDays = 7;
                     string file = CoreServices.Project.CurrentProject.FullProjectPath;
                     CoreServices.Project.OpenProjectFile(file);
                     Form reminder = Application.OpenForms.Cast<Form>().Single(f => f is EventPlanReminderForm);
-                    var overdue = ModalScript.Find<UltraGrid>(reminder, "ultraGridEventPlan");
+                    var overdue = ProductShell.Find<UltraGrid>(reminder, "ultraGridEventPlan");
                     Assert.Equal(new[] { "Winter round" }, overdue.Rows.Select(r => ((EventPlanModel)r.ListObject).EventPlanName));
                     reminder.Close();
 
@@ -62,7 +62,7 @@ namespace GALMETRA.Tests.EventPlanning
                             {
                                 script.On("EventPlanPickerForm", f =>
                                 {
-                                    var grid = ModalScript.Find<UltraGrid>(f, "ultraGridEventPlan");
+                                    var grid = ProductShell.Find<UltraGrid>(f, "ultraGridEventPlan");
                                     grid.ActiveRow = grid.Rows[0];
                                     grid.Selected.Rows.Add(grid.Rows[0]);
                                     EventPlannerJobTests.Click(f, "buttonOK");
@@ -74,15 +74,15 @@ namespace GALMETRA.Tests.EventPlanning
                         ["QAQCCollectionCheck"] = new Queue<Action<Control>>(new Action<Control>[]
                         {
                             s => EventPlannerJobTests.Click(s.FindForm(), "buttonNext"),
-                            s => ModalScript.Find<CheckBox>(s, "checkBoxSelectAll").Checked = true,
+                            s => ProductShell.Find<CheckBox>(s, "checkBoxSelectAll").Checked = true,
                         }),
                         ["PlanClosureConfirm"] = new Queue<Action<Control>>(new Action<Control>[]
                         {
-                            s => ModalScript.Find<TextBox>(s, "textBoxPlanClosedBy").Text = "J. Field",
-                            s => ModalScript.Find<CheckBox>(s, "checkBoxAcknowledgement").Checked = true,
+                            s => ProductShell.Find<TextBox>(s, "textBoxPlanClosedBy").Text = "J. Field",
+                            s => ProductShell.Find<CheckBox>(s, "checkBoxAcknowledgement").Checked = true,
                         }),
                     }, "PlanClosureConfirm"));
-                    QueryBuilderJobTests.FindControl<ToolStrip>(view).Items["toolStripButtonReport"].PerformClick();
+                    ProductShell.Find<ToolStrip>(view).Items["toolStripButtonReport"].PerformClick();
 
                     Assert.Contains(script.Seen, s => s.EndsWith("Result cannot be approved due to some stations not sampled (or sample not uploaded) and without comments."));
                     EventPlanModel plan = DataAccess.GetEventPlanCollection().Single();

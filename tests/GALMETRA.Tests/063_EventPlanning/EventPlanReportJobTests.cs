@@ -59,13 +59,13 @@ namespace GALMETRA.Tests.EventPlanning
 
                     script.On("EventPlanPickerForm", f =>
                     {
-                        var grid = ModalScript.Find<UltraGrid>(f, "ultraGridEventPlan");
+                        var grid = ProductShell.Find<UltraGrid>(f, "ultraGridEventPlan");
                         grid.Selected.Rows.Add(grid.Rows[0]);
                         EventPlannerJobTests.Click(f, "buttonPrintReport");
                         EventPlannerJobTests.Click(f, "buttonCancel");
                         return true;
                     });
-                    QueryBuilderJobTests.FindControl<ToolStrip>(view).Items["toolStripButtonManageEvents"].PerformClick();
+                    ProductShell.Find<ToolStrip>(view).Items["toolStripButtonManageEvents"].PerformClick();
 
                     string docx = Directory.GetFiles(Path.Combine(project.Folder, "Event Plan Folder"), "Autumn round_*.docx").OrderBy(f => f).Last();
                     var values = ContentControls(docx);

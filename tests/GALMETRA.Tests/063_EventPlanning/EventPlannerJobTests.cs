@@ -30,14 +30,14 @@ namespace GALMETRA.Tests.EventPlanning
                     actions.Dequeue()(step);
                     return false;
                 }
-                ModalScript.Find<Button>(form, "buttonNext").PerformClick();
+                ProductShell.Find<Button>(form, "buttonNext").PerformClick();
                 return name == lastStep;
             };
         }
 
         internal static void Click(Control root, string button)
         {
-            ModalScript.Find<Button>(root, button).PerformClick();
+            ProductShell.Find<Button>(root, button).PerformClick();
         }
 
         /// <summary>
@@ -52,8 +52,8 @@ namespace GALMETRA.Tests.EventPlanning
             {
                 ["SamplePlanBasicsView"] = new Queue<Action<Control>>(new Action<Control>[]
                 {
-                    s => ModalScript.Find<TextBox>(s, "textBoxName").Text = name,
-                    s => ModalScript.Find<TextBox>(s, "textBoxComments").Text = "Quarterly round",
+                    s => ProductShell.Find<TextBox>(s, "textBoxName").Text = name,
+                    s => ProductShell.Find<TextBox>(s, "textBoxComments").Text = "Quarterly round",
                 }),
                 ["SampleScheduleDueQuery"] = new Queue<Action<Control>>(new Action<Control>[]
                 {
@@ -66,7 +66,7 @@ namespace GALMETRA.Tests.EventPlanning
                 }),
                 ["CheckListView"] = new Queue<Action<Control>>(new Action<Control>[]
                 {
-                    s => ModalScript.Find<RichTextBox>(s, "richTextBoxCheckList").Text = "Bring a cooler\nCalibrate the meter",
+                    s => ProductShell.Find<RichTextBox>(s, "richTextBoxCheckList").Text = "Bring a cooler\nCalibrate the meter",
                 }),
             };
             if (schedule.HasValue)
@@ -79,12 +79,12 @@ namespace GALMETRA.Tests.EventPlanning
                         // in its dialog, and the export question is answered.
                         script.On("FormEventPlanExportOptions", f => { Click(f, "buttonOK"); return true; });
                         script.On("AppointmentDialog", f => { script.Press(schedule.Value); ((IButtonControl)f.AcceptButton).PerformClick(); return true; });
-                        QueryBuilderJobTests.FindControl<ToolStrip>(s).Items["buttonNew"].PerformClick();
+                        ProductShell.Find<ToolStrip>(s).Items["buttonNew"].PerformClick();
                     },
                 });
             }
             script.On("FormWizard", Wizard(steps, "PlanPreviewView"));
-            QueryBuilderJobTests.FindControl<ToolStrip>(view).Items["toolStripButtonPlanning"].PerformClick();
+            ProductShell.Find<ToolStrip>(view).Items["toolStripButtonPlanning"].PerformClick();
         }
 
         [Fact]

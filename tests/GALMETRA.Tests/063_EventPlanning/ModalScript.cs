@@ -108,26 +108,6 @@ namespace GALMETRA.Tests.EventPlanning
             }
         }
 
-        /// <summary>
-        /// The control of the given name under root (depth first).
-        /// </summary>
-        public static T Find<T>(Control root, string name) where T : Control
-        {
-            foreach (Control child in root.Controls)
-            {
-                if (child.Name == name && child is T found)
-                {
-                    return found;
-                }
-                T inner = Find<T>(child, name);
-                if (inner != null)
-                {
-                    return inner;
-                }
-            }
-            return null;
-        }
-
         public void Dispose()
         {
             m_timer.Dispose();

@@ -26,10 +26,10 @@ namespace GALMETRA.Tests.Help
             {
                 using (var form = new SelectHelpSourceForm())
                 {
-                    var online = (RadioButton)Field(form, "radioButtonOnlineHelp");
-                    var local = (RadioButton)Field(form, "radioButtonLocalHelp");
+                    var online = ProductShell.Field<RadioButton>(form, "radioButtonOnlineHelp");
+                    var local = ProductShell.Field<RadioButton>(form, "radioButtonLocalHelp");
                     Assert.True(online.Checked);
-                    Assert.Contains("HelpTest", ((Label)Field(form, "label1")).Text);
+                    Assert.Contains("HelpTest", (ProductShell.Field<Label>(form, "label1")).Text);
 
                     UserSettings.Default.UseOnlineHelp = true;
                     local.Checked = true;
@@ -46,11 +46,6 @@ namespace GALMETRA.Tests.Help
                 UserSettings.Default.UseOnlineHelp = previousChoice;
                 state.Dispose();
             }
-        }
-
-        private static object Field(object owner, string name)
-        {
-            return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
     }
 }

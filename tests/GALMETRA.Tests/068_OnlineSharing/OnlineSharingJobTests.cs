@@ -34,14 +34,14 @@ namespace GALMETRA.Tests.OnlineSharing
                 if (typed)
                 {
                     var errors = (ErrorProvider)typeof(InputBox).GetField("errorProvider1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-                    script.Seen.Add("refused '" + value + "': " + errors.GetError(ModalScript.Find<TextBox>(f, "textBoxInput")));
+                    script.Seen.Add("refused '" + value + "': " + errors.GetError(ProductShell.Find<TextBox>(f, "textBoxInput")));
                     box.DialogResult = DialogResult.Cancel;
                     box.Close();
                     return true;
                 }
                 box.Value = value;
                 typed = true;
-                ModalScript.Find<Button>(f, "buttonOK").PerformClick();
+                ProductShell.Find<Button>(f, "buttonOK").PerformClick();
                 return box.DialogResult == DialogResult.OK;
             });
         }
@@ -75,25 +75,25 @@ namespace GALMETRA.Tests.OnlineSharing
                     switch (step++)
                     {
                         case 0:
-                            tabs = ModalScript.Find<TabControl>(f, "tabControlMain").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
-                            ModalScript.Find<ToolStrip>(f, "toolStripMain").Items.OfType<ToolStripTextBox>().Single().Text = "Site A";
-                            ModalScript.Find<TextBox>(f, "textBoxProjectName").Text = "Nitrate survey";
-                            ModalScript.Find<TextBox>(f, "textBoxContact").Text = "field@example.org";
-                            ModalScript.Find<ToolStrip>(f, "toolStripMain").Items["buttonSave"].PerformClick();
+                            tabs = ProductShell.Find<TabControl>(f, "tabControlMain").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
+                            ProductShell.Find<ToolStrip>(f, "toolStripMain").Items.OfType<ToolStripTextBox>().Single().Text = "Site A";
+                            ProductShell.Find<TextBox>(f, "textBoxProjectName").Text = "Nitrate survey";
+                            ProductShell.Find<TextBox>(f, "textBoxContact").Text = "field@example.org";
+                            ProductShell.Find<ToolStrip>(f, "toolStripMain").Items["buttonSave"].PerformClick();
                             return false;
                         case 1:
                             script.On("FormPublish", p =>
                             {
-                                ModalScript.Find<RadioButton>(p, "radioButtonLocalFolder").Checked = true;
-                                ModalScript.Find<TextBox>(p, "textBoxFolder").Text = site;
-                                ModalScript.Find<Button>(p, "btnOK").PerformClick();
+                                ProductShell.Find<RadioButton>(p, "radioButtonLocalFolder").Checked = true;
+                                ProductShell.Find<TextBox>(p, "textBoxFolder").Text = site;
+                                ProductShell.Find<Button>(p, "btnOK").PerformClick();
                                 return true;
                             });
                             // After the publish: the completion note (OK), the question whether to
                             // save the configuration (No).
                             script.Press(DialogResult.OK);
                             script.Press(DialogResult.No);
-                            ModalScript.Find<Button>(f, "buttonPublish").PerformClick();
+                            ProductShell.Find<Button>(f, "buttonPublish").PerformClick();
                             return false;
                         default:
                             // Until the publish and its closing questions are over.
@@ -102,7 +102,7 @@ namespace GALMETRA.Tests.OnlineSharing
                                 step--;
                                 return false;
                             }
-                            ModalScript.Find<Button>(f, "buttonCancel").PerformClick();
+                            ProductShell.Find<Button>(f, "buttonCancel").PerformClick();
                             return true;
                     }
                 });
@@ -122,9 +122,9 @@ namespace GALMETRA.Tests.OnlineSharing
                 // A new configuration under the same name is refused on Save.
                 script.On("FormExportOnlineSharing", f =>
                 {
-                    ModalScript.Find<ToolStrip>(f, "toolStripMain").Items.OfType<ToolStripTextBox>().Single().Text = "Site A";
-                    ModalScript.Find<ToolStrip>(f, "toolStripMain").Items["buttonSave"].PerformClick();
-                    ModalScript.Find<Button>(f, "buttonCancel").PerformClick();
+                    ProductShell.Find<ToolStrip>(f, "toolStripMain").Items.OfType<ToolStripTextBox>().Single().Text = "Site A";
+                    ProductShell.Find<ToolStrip>(f, "toolStripMain").Items["buttonSave"].PerformClick();
+                    ProductShell.Find<Button>(f, "buttonCancel").PerformClick();
                     return true;
                 });
                 MenuItem("Online Sharing").PerformClick();
@@ -159,24 +159,24 @@ namespace GALMETRA.Tests.OnlineSharing
                     {
                         script.On("FormPublish", p =>
                         {
-                            ModalScript.Find<RadioButton>(p, "radioButtonPublisFtp").Checked = true;
-                            ModalScript.Find<TextBox>(p, "textBoxFTPSite").Text = "127.0.0.1";
-                            ModalScript.Find<TextBox>(p, "textBoxPort").Text = "1";
-                            ModalScript.Find<TextBox>(p, "textBoxUserName").Text = "field";
-                            ModalScript.Find<TextBox>(p, "textBoxPassword").Text = "secret";
-                            ModalScript.Find<TextBox>(p, "textBoxWebURL").Text = "http://127.0.0.1/";
-                            ModalScript.Find<TextBox>(p, "textBoxWebLinkFolder").Text = "/survey";
-                            ModalScript.Find<Button>(p, "btnOK").PerformClick();
+                            ProductShell.Find<RadioButton>(p, "radioButtonPublisFtp").Checked = true;
+                            ProductShell.Find<TextBox>(p, "textBoxFTPSite").Text = "127.0.0.1";
+                            ProductShell.Find<TextBox>(p, "textBoxPort").Text = "1";
+                            ProductShell.Find<TextBox>(p, "textBoxUserName").Text = "field";
+                            ProductShell.Find<TextBox>(p, "textBoxPassword").Text = "secret";
+                            ProductShell.Find<TextBox>(p, "textBoxWebURL").Text = "http://127.0.0.1/";
+                            ProductShell.Find<TextBox>(p, "textBoxWebLinkFolder").Text = "/survey";
+                            ProductShell.Find<Button>(p, "btnOK").PerformClick();
                             return true;
                         });
-                        ModalScript.Find<Button>(f, "buttonPublish").PerformClick();
+                        ProductShell.Find<Button>(f, "buttonPublish").PerformClick();
                         return false;
                     }
                     if (Publishing(f) || Application.OpenForms.Cast<Form>().Any(o => o.Modal && o != f && o.Visible))
                     {
                         return false;
                     }
-                    ModalScript.Find<Button>(f, "buttonCancel").PerformClick();
+                    ProductShell.Find<Button>(f, "buttonCancel").PerformClick();
                     return true;
                 });
                 MenuItem("Online Sharing").PerformClick();

@@ -97,7 +97,7 @@ namespace GALMETRA.Tests.QAQC
                         if (ticks < 3) return true;
                         if (form.GetType().Name == "QueryPickerForm" && ticks == 3)
                         {
-                            var tree = QueryBuilderJobTests.FindControl<ProjectTreeControl>(form);
+                            var tree = ProductShell.Find<ProjectTreeControl>(form);
                             UltraTreeNode node = All(tree.UltraTree.Nodes).First(n => n.Text == "Calcium results");
                             ((IActivable)node.Tag).Select();
                             ((Button)form.AcceptButton).PerformClick();
@@ -111,12 +111,12 @@ namespace GALMETRA.Tests.QAQC
                         }
                         if (form is TLabQualityValidationViewerNew viewer)
                         {
-                            if (!ChemistryProject.Field<Button>(viewer, "closeButton").Enabled) return true;
+                            if (!ProductShell.Field<Button>(viewer, "closeButton").Enabled) return true;
                             if (shownRows < 0)
                             {
-                                shownRows = ChemistryProject.Field<TLabQualityController>(viewer, "labQualityController").labQualityDataSet.LabQualityDataTable.Rows.Count;
-                                shownTabs = string.Join(",", ChemistryProject.Field<TabControl>(viewer, "tabControl1").TabPages.Cast<TabPage>().Select(t => t.Text));
-                                Button flag = ChemistryProject.Field<Button>(viewer, "buttonFlag");
+                                shownRows = ProductShell.Field<TLabQualityController>(viewer, "labQualityController").labQualityDataSet.LabQualityDataTable.Rows.Count;
+                                shownTabs = string.Join(",", ProductShell.Field<TabControl>(viewer, "tabControl1").TabPages.Cast<TabPage>().Select(t => t.Text));
+                                Button flag = ProductShell.Field<Button>(viewer, "buttonFlag");
                                 viewer.BeginInvoke(new MethodInvoker(flag.PerformClick));
                             }
                             else if (!Application.OpenForms.OfType<TLabQualityWriter>().Any())
@@ -127,8 +127,8 @@ namespace GALMETRA.Tests.QAQC
                         }
                         if (form is TLabQualityWriter writer && ticks == 3)
                         {
-                            ChemistryProject.Field<ComboBox>(writer, "comboBoxFields").SelectedItem = "QCFlag";
-                            Button ok = ChemistryProject.Field<Button>(writer, "buttonOK");
+                            ProductShell.Field<ComboBox>(writer, "comboBoxFields").SelectedItem = "QCFlag";
+                            Button ok = ProductShell.Field<Button>(writer, "buttonOK");
                             writer.BeginInvoke(new MethodInvoker(ok.PerformClick));
                             return true;
                         }

@@ -27,7 +27,7 @@ namespace GALMETRA.Tests.ReportEditor
         /// </summary>
         internal static UltraTreeNode Node(string root, string path)
         {
-            var tree = QueryBuilderJobTests.FindControl<ProjectTreeControl>(ShellForm.Instance);
+            var tree = ProductShell.Find<ProjectTreeControl>(ShellForm.Instance);
             UltraTreeNode node = tree.UltraTree.Nodes.Cast<UltraTreeNode>().First(n => n.Text == root);
             foreach (string text in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
             {
@@ -57,23 +57,10 @@ namespace GALMETRA.Tests.ReportEditor
             script.On("DialogForm", f =>
             {
                 object dialog = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
-                Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                Field<Button>(dialog, "openSaveButton").PerformClick();
+                ProductShell.Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                ProductShell.Field<Button>(dialog, "openSaveButton").PerformClick();
                 return true;
             });
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-                if (field != null)
-                {
-                    return (T)field.GetValue(owner);
-                }
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
         }
 
         private static string[] Items(string path)
@@ -154,22 +141,22 @@ namespace GALMETRA.Tests.ReportEditor
                 project.Dialogs.Dispose();
                 ModuleProject.ToolbarButton("Report Editor").PerformClick();
                 var editor = (GALMETRA.DataManagement.ReportEditor.ReportEditorControl)ModuleProject.Tab("ReportEditor").Controls[0];
-                var tools = ModalScript.Find<ListView>(editor, "listViewTools");
+                var tools = ProductShell.Find<ListView>(editor, "listViewTools");
                 Assert.Equal(new[] { "Text", "Image" }, tools.Items.Cast<ListViewItem>().Select(i => i.Text));
 
-                ModalScript.Find<ToolStrip>(editor, "toolStripPages").Items["buttonAddPage"].PerformClick();
-                Assert.Equal(new[] { "Cover page", "New page" }, ModalScript.Find<ListBox>(editor, "listBoxPages").Items.Cast<object>().Select(p => p.ToString()));
+                ProductShell.Find<ToolStrip>(editor, "toolStripPages").Items["buttonAddPage"].PerformClick();
+                Assert.Equal(new[] { "Cover page", "New page" }, ProductShell.Find<ListBox>(editor, "listBoxPages").Items.Cast<object>().Select(p => p.ToString()));
                 tools.Items[0].Selected = true;
-                var panel = ModalScript.Find<GALMETRA.DataManagement.ReportEditor.ReportPagePanel>(editor, "reportPagePanel");
+                var panel = ProductShell.Find<GALMETRA.DataManagement.ReportEditor.ReportPagePanel>(editor, "reportPagePanel");
                 Mouse(panel, "OnMouseDown", 150, 100);
                 Mouse(panel, "OnMouseUp", 300, 160);
                 Mouse(panel, "OnMouseClick", 200, 120);
-                var text = (GALMETRA.DataManagement.ReportEditor.Tools.TextComponent)ModalScript.Find<PropertyGrid>(editor, "propertyGrid").SelectedObject;
+                var text = (GALMETRA.DataManagement.ReportEditor.Tools.TextComponent)ProductShell.Find<PropertyGrid>(editor, "propertyGrid").SelectedObject;
                 text.Text = "Monitoring summary";
 
                 string docx = Path.Combine(project.Folder, "Summary.docx");
                 ChooseFile(script, docx);
-                ModalScript.Find<ToolStrip>(editor, "toolStrip").Items["buttonExport"].PerformClick();
+                ProductShell.Find<ToolStrip>(editor, "toolStrip").Items["buttonExport"].PerformClick();
 
                 using (var document = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(docx, false))
                 {

@@ -63,7 +63,7 @@ namespace GALMETRA.Tests.TimeSeries
                 string[] shown = null;
                 script.On("PlotTemplatesForm", f =>
                 {
-                    var list = ModalScript.Find<ListBox>(f, "templatesListBox");
+                    var list = ProductShell.Find<ListBox>(f, "templatesListBox");
                     list.SelectedItem = "Daily";
                     OnlineSharingJobTests.Type(script, "Daily levels");
                     EventPlannerJobTests.Click(f, "renameButton");

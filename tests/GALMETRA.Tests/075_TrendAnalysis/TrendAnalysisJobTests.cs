@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
-using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
-using GALMETRA.DataManagement.DomainModel.Entities;
 using GALMETRA.DataManagement.PlotModule;
 using GALMETRA.DataManagement.PlotModule.Data;
 using GALMETRA.DataManagement.PlotModule.Plots;
@@ -27,18 +25,8 @@ namespace GALMETRA.Tests.TrendAnalysis
         /// <summary>A project with the chemistry tables, as it is made once the chemistry licence check has passed.</summary>
         internal static string NewChemistryProject(ProductShell shell)
         {
-            string folder = Path.Combine(shell.Folder, "Wells");
-            Directory.CreateDirectory(folder);
             CoreServices.Data.LoadDefaultUnits();
-            var project = new ProjectFile { Name = "Wells", ProjectFolderPath = folder, DataSourceType = "SQLite", DataSource = folder, Database = "Wells.db", UsesIntegratedSecurity = true };
-            CoreServices.Data.CreateProject(project, new NewProjectSettings
-            {
-                MergedTemplate = CoreTemplate.GetTemplate(true),
-                CoordinateSystem = CoordinateSystems.Local,
-                ProjectionUnit = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters
-            });
-            project.SaveProjectFile();
-            return project.FullProjectPath;
+            return ProductShell.NewProject(Path.Combine(shell.Folder, "Wells"), "Wells", CoreTemplate.GetTemplate(true));
         }
 
         [Fact]
