@@ -276,8 +276,9 @@ namespace PrintReady.Forms
         {
             try
             {
-                // buttonOK carries DialogResult.OK, which would close the form on click. Resetting
-                // it keeps the dialog open while the worker runs.
+                // The dialog stays open while the worker runs; RunWorkerCompleted closes it with OK.
+                // buttonOK carries no DialogResult: Mono closes a modal form as soon as a button's
+                // result is set, before this reset could keep it open.
                 DialogResult = DialogResult.None;
 
                 // OK is enabled only with a template selected, so SelectedItem is set here.
@@ -634,7 +635,6 @@ namespace PrintReady.Forms
             // buttonOK
             //
             resources.ApplyResources(this.buttonOK, "buttonOK");
-            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.UseVisualStyleBackColor = true;
             this.buttonOK.Click += new System.EventHandler(this.ButtonOK_Click);

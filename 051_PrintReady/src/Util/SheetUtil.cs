@@ -641,6 +641,8 @@ namespace PrintReady.Util
                 barChart.GetFirstChild<LineChartSeries>().Remove();
             }
 
+            // The series go where the schema puts them: after the grouping, before labels and axes.
+            OpenXmlElement next = barChart.Elements().FirstOrDefault(e => !(e is LineChartSeries || e is VaryColors || e is DocumentFormat.OpenXml.Drawing.Charts.Grouping));
             // Adds one for the header row, so 10 data rows give ranges ending at row 11.
             rowCount++;
             uint index = 0;
@@ -648,7 +650,7 @@ namespace PrintReady.Util
             // example, 4 columns give 3 series with indexes 0 to 2.
             for (int i = 1; i <= columnCount - 1; i++)
             {
-                barChart.Append(createLineSeries(SheetName, rowCount, index, i));
+                barChart.InsertBefore(createLineSeries(SheetName, rowCount, index, i), next);
                 index++;
             }
             chartPart.ChartSpace.Save();
@@ -783,13 +785,13 @@ namespace PrintReady.Util
 
             lineChartSeries1.Append(index1);
             lineChartSeries1.Append(order1);
-            lineChartSeries1.Append(smooth1);
 
             lineChartSeries1.Append(seriesText1);
             lineChartSeries1.Append(marker2);
 
             lineChartSeries1.Append(categoryAxisData1);
             lineChartSeries1.Append(values2);
+            lineChartSeries1.Append(smooth1);
 
             return lineChartSeries1;
         }

@@ -20,15 +20,15 @@ namespace GALMETRA.Tests.QueryBuilder
         private static T Field<T>(object owner, string name) => QueryBuilderJobTests.Field<T>(owner, name);
 
         /// <summary>
-        /// A saved query of every sample: station name, parameter and value.
+        /// A saved query of every sample: station name, parameter (or the given field) and value.
         /// </summary>
-        private static IQueryRecord SaveSamplesQuery(ModuleProject project)
+        private static IQueryRecord SaveSamplesQuery(ModuleProject project, string field = "Parameter")
         {
             QueryItem item = QueryRecordSource.Instance.CreateNewQueryItem("All samples", null);
             IQueryXML design = item.Design;
             design.DisplayFields.Clear();
             design.AddDisplayField("station", "Name");
-            design.AddDisplayField("WaterSamples", "Parameter");
+            design.AddDisplayField("WaterSamples", field);
             design.AddDisplayField("WaterSamples", "Value");
             item.QueryRecord.SQL = design.RebuildXML(CoreServices.QueryExecuter);
             item.Save();
@@ -109,6 +109,123 @@ namespace GALMETRA.Tests.QueryBuilder
                 Assert.Equal(3, high.Rows.Count);
                 // The original query is left as it was.
                 Assert.Equal(9, BaseServices.Queries.ExecuteQuery(BaseServices.Queries.GetQuery("All samples")).Rows.Count);
+            }
+        }
+
+        /// <summary>
+        /// The program's template of the given Office folder, put where the export service lists them.
+        /// </summary>
+        private static string InstallTemplate(string folder, string name)
+        {
+            Directory.CreateDirectory(folder);
+            string template = Path.Combine(folder, Guid.NewGuid().ToString("N") + " " + name);
+            using (ZipArchive zip = ZipFile.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates_ZALNEVEX.zip")))
+            {
+                zip.GetEntry("Office/" + Path.GetFileName(folder) + "/" + name).ExtractToFile(template);
+            }
+            return template;
+        }
+
+        /// <summary>
+        /// The report form's copy is saved where the user says; opening it then finds no program
+        /// for .xlsx here, and the view shows that error.
+        /// </summary>
+        private static string SaveReportAs(ModuleProject project, string name)
+        {
+            string saved = Path.Combine(project.Folder, name);
+            project.Dialogs.Answer("SaveReportDialog", form =>
+            {
+                Field<TextBox>(form, "textBoxFilePath").Text = saved;
+                ((Button)form.AcceptButton).PerformClick();
+            });
+            return saved;
+        }
+
+        [Fact]
+        public void TheTimeSeriesButtonFillsTheExcelChartTemplateWithTheQueryPivotedByDate()
+        {
+            using (var project = new ModuleProject("ChartTemplateJob", "GALMETRA.DataManagement.QueryBuilder.dll"))
+            {
+                CoreServices.QueryBuilder.OpenQueryResults(SaveSamplesQuery(project, "SampleDate"));
+                var view = (QueryResultsView)ModuleProject.Tab("QueryResults").Controls[0];
+                string template = InstallTemplate(CoreServices.Export.ExcelChartsTemplatesFolderPath, "Time Series Chart.xlsx");
+                try
+                {
+                    // The user picks the template and the value column (the form takes the Data and
+                    // Chart sheets, the date and the station); OK fills a copy in the background, and
+                    // the form is left to itself until it closes.
+                    Action<Form> wait = null;
+                    wait = form => project.Dialogs.Answer("TemplateMappingForm", wait);
+                    project.Dialogs.Answer("TemplateMappingForm", form =>
+                    {
+                        Field<ComboBox>(form, "comboBoxTemplates").SelectedItem = Path.GetFileName(template);
+                        Field<ComboBox>(form, "comboBoxYAxisData").SelectedItem = "Value";
+                        WhenReady(() => Field<Button>(form, "buttonOK").Enabled, Field<Button>(form, "buttonOK"));
+                        wait(form);
+                    });
+                    string saved = SaveReportAs(project, "chart.xlsx");
+                    Field<ToolStripItem>(view, "toolStripButtonTimeSeries").PerformClick();
+
+                    Assert.True(File.Exists(saved), string.Join(" | ", project.Dialogs.Seen));
+                    // Mono's Process.Start tries to run the saved file itself (no program opens .xlsx here).
+                    Assert.Contains("MessageBoxForm 'GALMETRA.Common': Access denied", project.Dialogs.Seen);
+                    using (var document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(saved, false))
+                    {
+                        // The Data sheet holds the values by date, a column per station, from the
+                        // template's marker row; the chart draws a line from each column.
+                        Infragistics.Documents.Excel.Worksheet data = Infragistics.Documents.Excel.Workbook.Load(saved).Worksheets["Data"];
+                        Assert.Equal(new object[] { "MW-1", "MW-2", "MW-3" }, new[] { data.Rows[0].Cells[1].Value, data.Rows[0].Cells[2].Value, data.Rows[0].Cells[3].Value });
+                        Assert.Equal(new DateTime(2020, 1, 8), data.Rows[3].Cells[0].Value);
+                        Assert.Equal(8.0, System.Convert.ToDouble(data.Rows[3].Cells[2].Value));
+                        var chart = document.WorkbookPart.WorksheetParts.Single(p => p.DrawingsPart != null).DrawingsPart.ChartParts.Single().ChartSpace;
+                        Assert.Equal(new[] { "'Data'!$B$2:$B$4", "'Data'!$C$2:$C$4", "'Data'!$D$2:$D$4" },
+                            chart.Descendants<DocumentFormat.OpenXml.Drawing.Charts.Values>().Select(v => v.Descendants<DocumentFormat.OpenXml.Drawing.Charts.Formula>().Single().Text));
+                        // Laid out as the schema says, so Excel opens it without repairs.
+                        Assert.Empty(new DocumentFormat.OpenXml.Validation.OpenXmlValidator().Validate(document).Select(e => e.Path.XPath + ": " + e.Description));
+                    }
+                }
+                finally
+                {
+                    File.Delete(template);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheCrosstabButtonWritesThePivotTemplateWithTheProjectConnectionAndTheQuery()
+        {
+            using (var project = new ModuleProject("PivotTemplateJob", "GALMETRA.DataManagement.QueryBuilder.dll"))
+            {
+                CoreServices.QueryBuilder.OpenQueryResults(SaveSamplesQuery(project));
+                var view = (QueryResultsView)ModuleProject.Tab("QueryResults").Controls[0];
+                string template = InstallTemplate(CoreServices.Export.ExcelPivotTablesTemplatesFolderPath, "Pivot Table.xlsx");
+                try
+                {
+                    // The user picks the template; its one sheet is taken.
+                    project.Dialogs.Answer("OpenOfficeTemplateForm", form =>
+                    {
+                        Field<ComboBox>(form, "comboBoxTemplates").SelectedItem = Path.GetFileName(template);
+                        WhenReady(() => Field<Button>(form, "buttonOK").Enabled, Field<Button>(form, "buttonOK"));
+                    });
+                    string saved = SaveReportAs(project, "crosstab.xlsx");
+                    Field<ToolStripItem>(view, "toolStripButtonCreateCrosstab1").PerformClick();
+
+                    Assert.True(File.Exists(saved), string.Join(" | ", project.Dialogs.Seen));
+                    Assert.Contains("MessageBoxForm 'GALMETRA.Common': Access denied", project.Dialogs.Seen);
+                    using (var document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(saved, false))
+                    {
+                        var cache = document.WorkbookPart.PivotTableCacheDefinitionParts.Single().PivotCacheDefinition;
+                        Assert.True(cache.RefreshOnLoad.Value);
+                        var connection = document.WorkbookPart.ConnectionsPart.Connections.Elements<DocumentFormat.OpenXml.Spreadsheet.Connection>().Single();
+                        Assert.Equal(cache.CacheSource.ConnectionId.Value, connection.Id.Value);
+                        Assert.Contains(((GALMETRA.DataManagement.Core.Data.IConnectionSettings)BaseServices.Projects.CurrentProject).GetConnectionString(), connection.DatabaseProperties.Connection.Value);
+                        Assert.Contains("WHERE Name = 'All samples'", connection.DatabaseProperties.Command.Value);
+                    }
+                }
+                finally
+                {
+                    File.Delete(template);
+                }
             }
         }
 
