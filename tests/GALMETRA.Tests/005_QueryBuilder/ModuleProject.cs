@@ -96,12 +96,7 @@ namespace GALMETRA.Tests.QueryBuilder
             Table station = template.GetTableByName("station");
             Category category = template.AddNewCategory("Station data");
             template.MoveTableToCategory(station, category);
-            Table samples = template.AddNewTable("WaterSamples", "Water Samples", category);
-            Field id = samples.AddNewField("ID", DataType.Integer);
-            id.Identity = true;
-            samples.SetPrimaryKey(id);
-            Field stationId = samples.AddNewField("StationID", DataType.Integer);
-            samples.AddForeignKey(stationId, station, station.GetFieldByName("ID"));
+            Table samples = ProductShell.AddStationTable(template, "WaterSamples", category, "StationID", "Water Samples");
             samples.AddNewField("SampleDate", DataType.DateTime);
             samples.AddNewField("Parameter", DataType.String).Size = 50;
             samples.AddNewField("Value", DataType.Double);

@@ -171,6 +171,21 @@ namespace GALMETRA.Tests
             return project.FullProjectPath;
         }
 
+        /// <summary>
+        /// A table of station data added to the template (its alias the name unless given): an
+        /// identity ID key and the given column keyed to the station table's ID.
+        /// </summary>
+        public static GALMETRA.DataManagement.Data.Table AddStationTable(GALMETRA.DataManagement.Data.ITemplate template, string name, GALMETRA.DataManagement.Data.Category category, string stationColumn, string alias = null)
+        {
+            GALMETRA.DataManagement.Data.Table station = template.GetTableByName("station");
+            GALMETRA.DataManagement.Data.Table table = template.AddNewTable(name, alias ?? name, category);
+            GALMETRA.DataManagement.Data.Field id = table.AddNewField("ID", GALMETRA.DataManagement.Data.DataType.Integer);
+            id.Identity = true;
+            table.SetPrimaryKey(id);
+            table.AddForeignKey(table.AddNewField(stationColumn, GALMETRA.DataManagement.Data.DataType.Integer), station, station.GetFieldByName("ID"));
+            return table;
+        }
+
         public void Dispose()
         {
             Dialogs.Dispose();

@@ -77,12 +77,7 @@ namespace GALMETRA.Tests.CrossSectionViewer
         {
             ITemplate template = BaseServices.TemplateService.Template;
             Table station = template.GetTableByName("station");
-            Table lithology = template.AddNewTable("Lithology", "Lithology", station.Category);
-            Field id = lithology.AddNewField("ID", DataType.Integer);
-            id.Identity = true;
-            lithology.SetPrimaryKey(id);
-            Field stationId = lithology.AddNewField("Station", DataType.Integer);
-            lithology.AddForeignKey(stationId, station, station.GetFieldByName("ID"));
+            Table lithology = ProductShell.AddStationTable(template, "Lithology", station.Category, "Station");
             // Depths in metres (the profiles' interval columns need a unit).
             lithology.AddNewField("from_", DataType.Double).UnitId = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId;
             lithology.AddNewField("to_", DataType.Double).UnitId = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId;

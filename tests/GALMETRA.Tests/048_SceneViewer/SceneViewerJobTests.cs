@@ -27,7 +27,6 @@ namespace GALMETRA.Tests.SceneViewer
         internal static void WellProfileTables(string lithologyDescription = "Description")
         {
             var template = BaseServices.TemplateService.Template;
-            Table station = template.GetTableByName("station");
             Category category = template.Categories.First();
             Action<string, string, string[]> add = (name, field, numbers) =>
             {
@@ -35,12 +34,7 @@ namespace GALMETRA.Tests.SceneViewer
                 {
                     return;
                 }
-                Table table = template.AddNewTable(name, name, category);
-                Field id = table.AddNewField("ID", DataType.Integer);
-                id.Identity = true;
-                table.SetPrimaryKey(id);
-                Field stationId = table.AddNewField("Station", DataType.Integer);
-                table.AddForeignKey(stationId, station, station.GetFieldByName("ID"));
+                Table table = ProductShell.AddStationTable(template, name, category, "Station");
                 table.AddNewField("from_", DataType.Double);
                 table.AddNewField("to_", DataType.Double);
                 table.AddNewField(field, DataType.String).Size = 50;

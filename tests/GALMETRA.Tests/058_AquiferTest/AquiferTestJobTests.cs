@@ -123,11 +123,7 @@ namespace GALMETRA.Tests.AquiferTest
             template.MoveTableToCategory(station, category);
             foreach (string name in new[] { "Rates", "Levels" })
             {
-                Table table = template.AddNewTable(name, name, category);
-                Field id = table.AddNewField("ID", DataType.Integer);
-                id.Identity = true;
-                table.SetPrimaryKey(id);
-                table.AddForeignKey(table.AddNewField("StationID", DataType.Integer), station, station.GetFieldByName("ID"));
+                ProductShell.AddStationTable(template, name, category, "StationID");
             }
             template.GetTableByName("Rates").AddNewField("StartTime", DataType.DateTime);
             template.GetTableByName("Rates").AddNewField("EndTime", DataType.DateTime);
