@@ -35,8 +35,7 @@ namespace GALMETRA.Tests.PlotModule
         {
             using (var project = new PlotProject("PlotCollections"))
             {
-                PlotProject.MenuItem("New plot collection").PerformClick();
-                PlotView view = PlotProject.View();
+                PlotView view = PlotProject.NewCollection();
                 Assert.NotNull(view);
 
                 // A time series from the New button's list (its settings dialog left with Cancel)
@@ -119,17 +118,14 @@ namespace GALMETRA.Tests.PlotModule
         {
             using (var project = new PlotProject("PlotTypes"))
             {
-                PlotProject.MenuItem("New plot collection").PerformClick();
-                PlotView view = PlotProject.View();
+                PlotView view = PlotProject.NewCollection();
                 var empty = new List<string>();
                 // Behind the licence check: every type the code has (the chemistry ones need the
                 // chemistry feature, which the licence stand-in refuses). Depth and Geothermometer
                 // are the legacy ones the New list leaves out.
                 foreach (PlotType type in System.Enum.GetValues(typeof(PlotType)).Cast<PlotType>().Where(t => t != PlotType.Depth && t != PlotType.Geothermometer))
                 {
-                    var plot = (Plot)view.AddPlot(type);
-                    plot.DataSettings.DataSource = PlotDataSource.SampleSet;
-                    plot.DataSettings.SampleSetId = project.SampleSetId;
+                    Plot plot = project.AddSampleSetPlot(view, type);
                     PickIons(plot);
                     PlotDataFiller.FillPlot(plot, view);
                     using (var bitmap = new Bitmap(640, 480))
@@ -179,11 +175,8 @@ namespace GALMETRA.Tests.PlotModule
         {
             using (var project = new PlotProject("PlotSettings"))
             {
-                PlotProject.MenuItem("New plot collection").PerformClick();
-                PlotView view = PlotProject.View();
-                var piper = (Plot)view.AddPlot(PlotType.Piper);
-                piper.DataSettings.DataSource = PlotDataSource.SampleSet;
-                piper.DataSettings.SampleSetId = project.SampleSetId;
+                PlotView view = PlotProject.NewCollection();
+                Plot piper = project.AddSampleSetPlot(view, PlotType.Piper);
                 PlotDataFiller.FillPlot(piper, view);
                 var settingsButton = ProductShell.Field<ToolStripButton>(view, "buttonSettings");
                 int cations = piper.DataSettings.Parameters[0].Parameters.Count;
@@ -296,11 +289,8 @@ namespace GALMETRA.Tests.PlotModule
         {
             using (var project = new PlotProject("PlotPages"))
             {
-                PlotProject.MenuItem("New plot collection").PerformClick();
-                PlotView view = PlotProject.View();
-                var scatter = (Plot)view.AddPlot(PlotType.Scatter);
-                scatter.DataSettings.DataSource = PlotDataSource.SampleSet;
-                scatter.DataSettings.SampleSetId = project.SampleSetId;
+                PlotView view = PlotProject.NewCollection();
+                Plot scatter = project.AddSampleSetPlot(view, PlotType.Scatter);
                 PickIons(scatter);
                 PlotDataFiller.FillPlot(scatter, view);
                 Bitmap before = Draw(scatter);
@@ -396,10 +386,7 @@ namespace GALMETRA.Tests.PlotModule
 
                 ProductShell.Field<ToolStripButton>(editor, "buttonApply").PerformClick();
                 Assert.DoesNotContain(project.Dialogs.Seen, t => t.StartsWith("MessageBoxForm"));
-                PlotProject.MenuItem("New plot collection").PerformClick();
-                var piper = (Plot)PlotProject.View().AddPlot(PlotType.Piper);
-                piper.DataSettings.DataSource = PlotDataSource.SampleSet;
-                piper.DataSettings.SampleSetId = project.SampleSetId;
+                Plot piper = project.AddSampleSetPlot(PlotProject.NewCollection(), PlotType.Piper);
                 PlotDataFiller.FillPlot(piper, PlotProject.View());
                 var groupSymbolIds = ChemicalServices.Symbols.GetGroupSymbols(group).Select(s => s.Id).ToList();
                 Assert.True(piper.Series.Count > 1);
@@ -419,13 +406,10 @@ namespace GALMETRA.Tests.PlotModule
         {
             using (var project = new PlotProject("PlotExport"))
             {
-                PlotProject.MenuItem("New plot collection").PerformClick();
-                PlotView view = PlotProject.View();
+                PlotView view = PlotProject.NewCollection();
                 foreach (PlotType type in new[] { PlotType.Piper, PlotType.TimeSeries })
                 {
-                    var plot = (Plot)view.AddPlot(type);
-                    plot.DataSettings.DataSource = PlotDataSource.SampleSet;
-                    plot.DataSettings.SampleSetId = project.SampleSetId;
+                    Plot plot = project.AddSampleSetPlot(view, type);
                     PickIons(plot);
                     PlotDataFiller.FillPlot(plot, view);
                 }
@@ -480,8 +464,7 @@ namespace GALMETRA.Tests.PlotModule
         {
             using (var project = new PlotProject("PlotQueryDependency"))
             {
-                PlotProject.MenuItem("New plot collection").PerformClick();
-                PlotView view = PlotProject.View();
+                PlotView view = PlotProject.NewCollection();
                 PlotQuery((Plot)view.AddPlot(PlotType.TimeSeries), project.CalciumQueryId);
                 project.Dialogs.Type("Calcium trend");
                 ProductShell.Field<ToolStripButton>(view, "buttonSave").PerformClick();

@@ -117,6 +117,22 @@ namespace GALMETRA.Tests.PlotModule
             Execute(Query.Insert(new[] { KnownFields.SampleAnalysis.SampleId, KnownFields.SampleAnalysis.ParameterId, KnownFields.SampleAnalysis.Value }, sampleId, parameter.Id, Math.Round(value, 2)));
         }
 
+        /// <summary>A new plot collection, as the Plots menu makes one: its plot view.</summary>
+        public static PlotView NewCollection()
+        {
+            MenuItem("New plot collection").PerformClick();
+            return View();
+        }
+
+        /// <summary>A plot of the type added to the view, of the project's sample set.</summary>
+        public Plot AddSampleSetPlot(PlotView view, PlotType type)
+        {
+            var plot = (Plot)view.AddPlot(type);
+            plot.DataSettings.DataSource = PlotDataSource.SampleSet;
+            plot.DataSettings.SampleSetId = SampleSetId;
+            return plot;
+        }
+
         /// <summary>The plot view of the plot collection tab the shell shows last.</summary>
         public static PlotView View()
         {

@@ -18,13 +18,10 @@ namespace GALMETRA.Tests.PlotModule
         {
             using (var project = new PlotProject("PlotEmptySlots"))
             {
-                PlotProject.MenuItem("New plot collection").PerformClick();
-                PlotView view = PlotProject.View();
+                PlotView view = PlotProject.NewCollection();
                 foreach (PlotType type in new[] { PlotType.BoxAndWhisker, PlotType.Histogram, PlotType.StackedBar })
                 {
-                    var plot = (Plot)view.AddPlot(type);
-                    plot.DataSettings.DataSource = PlotDataSource.SampleSet;
-                    plot.DataSettings.SampleSetId = project.SampleSetId;
+                    Plot plot = project.AddSampleSetPlot(view, type);
                     PlotDataFiller.FillPlot(plot, view);
                     Assert.Empty(plot.Series);
                     using (var bitmap = new Bitmap(320, 240))
@@ -42,8 +39,7 @@ namespace GALMETRA.Tests.PlotModule
         {
             using (var project = new PlotProject("PlotClone"))
             {
-                PlotProject.MenuItem("New plot collection").PerformClick();
-                PlotView view = PlotProject.View();
+                PlotView view = PlotProject.NewCollection();
                 var plot = (Plot)view.AddPlot(PlotType.Piper);
                 plot.DataSettings.DataSource = PlotDataSource.Station;
                 plot.DataSettings.StationId = project.StationIds[1];

@@ -86,8 +86,7 @@ namespace GALMETRA.Tests.MapManager
         {
             using (var project = new MapProject("MapLayers"))
             {
-                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
-                MapViewer viewer = MapProject.Viewers.Single();
+                MapViewer viewer = MapProject.OpenViewer();
                 Assert.NotNull(viewer.AddColorShadeLayer(new ColorShadeLayerData { FilePath = project.Grid, Visible = true, SourceProjectionString = "26911" }));
                 Assert.NotNull(viewer.AddShapeFileLayer(new ShapeFileLayerData { FilePath = project.Shapefile, Visible = true }));
                 Assert.Equal(3, ((IMapFeatureLayer)viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup)).DataSet.Features.Count);
@@ -140,8 +139,7 @@ namespace GALMETRA.Tests.MapManager
         {
             using (var project = new MapProject("MapGrid"))
             {
-                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
-                MapViewer viewer = MapProject.Viewers.Single();
+                MapViewer viewer = MapProject.OpenViewer();
                 viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
 
                 // The station layer (the active one) gridded on its elevations (100, 110, 120 m)
@@ -223,8 +221,7 @@ namespace GALMETRA.Tests.MapManager
                 }
                 File.WriteAllLines(Path.ChangeExtension(photo, ".pgw"), new[] { "50", "0", "0", "-50", "499025", "4001975" });
 
-                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
-                MapViewer viewer = MapProject.Viewers.Single();
+                MapViewer viewer = MapProject.OpenViewer();
                 // Add Layer, Image: the file asked for is the photo.
                 project.Dialogs.Answer("AddLayerForm", form =>
                 {
@@ -289,8 +286,7 @@ namespace GALMETRA.Tests.MapManager
         {
             using (var project = new MapProject("MapSymbols"))
             {
-                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
-                MapViewer viewer = MapProject.Viewers.Single();
+                MapViewer viewer = MapProject.OpenViewer();
                 var stations = (IMapFeatureLayer)viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
 
                 // Symbols of the station layer ramped by elevation (100, 110, 120 m) in three
@@ -342,8 +338,7 @@ namespace GALMETRA.Tests.MapManager
         {
             using (var project = new MapProject("MapSection", "GALMETRA.DataManagement.CrossSectionViewer.dll"))
             {
-                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
-                MapViewer viewer = MapProject.Viewers.Single();
+                MapViewer viewer = MapProject.OpenViewer();
                 viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
                 Map map = MapOf(viewer);
                 map.ZoomToMaxExtent();
@@ -379,8 +374,7 @@ namespace GALMETRA.Tests.MapManager
         {
             using (var project = new MapProject("MapProjection"))
             {
-                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
-                MapViewer viewer = MapProject.Viewers.Single();
+                MapViewer viewer = MapProject.OpenViewer();
                 var stations = (IMapFeatureLayer)viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
                 var site = (IMapFeatureLayer)viewer.AddShapeFileLayer(new ShapeFileLayerData { FilePath = project.Shapefile, Visible = true });
                 Map map = MapOf(viewer);
@@ -496,8 +490,7 @@ namespace GALMETRA.Tests.MapManager
         {
             using (var project = new MapProject("MapCallouts"))
             {
-                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
-                MapViewer viewer = MapProject.Viewers.Single();
+                MapViewer viewer = MapProject.OpenViewer();
                 viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
 
                 // The callout list of the (active) station layer: a table callout layer with the
@@ -614,8 +607,7 @@ namespace GALMETRA.Tests.MapManager
                     }
                     return false;
                 };
-                ModuleProject.ToolbarButton("Map Viewer").PerformClick();
-                MapViewer viewer = MapProject.Viewers.Single();
+                MapViewer viewer = MapProject.OpenViewer();
                 try
                 {
                     viewer.AddQuery(query);

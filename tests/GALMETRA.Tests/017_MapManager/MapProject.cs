@@ -107,6 +107,13 @@ namespace GALMETRA.Tests.MapManager
             Application.DoEvents();
         }
 
+        /// <summary>The map viewer the toolbar's Map Viewer button opens (the only one open).</summary>
+        public static MapViewer OpenViewer()
+        {
+            ModuleProject.ToolbarButton("Map Viewer").PerformClick();
+            return Viewers.Single();
+        }
+
         /// <summary>The map viewers open in the shell, newest last.</summary>
         public static List<MapViewer> Viewers
         {
