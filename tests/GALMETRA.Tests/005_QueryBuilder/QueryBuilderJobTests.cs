@@ -47,7 +47,7 @@ namespace GALMETRA.Tests.QueryBuilder
             item.GetContextMenu().Items.Cast<ToolStripItem>().First(i => i.Name.Trim() == menuItem).PerformClick();
         }
 
-        private static System.Collections.Generic.IEnumerable<UltraTreeNode> Descendants(UltraTreeNode node)
+        internal static System.Collections.Generic.IEnumerable<UltraTreeNode> Descendants(UltraTreeNode node)
         {
             foreach (UltraTreeNode child in node.Nodes)
             {

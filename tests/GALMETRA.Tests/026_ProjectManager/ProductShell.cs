@@ -125,7 +125,8 @@ namespace GALMETRA.Tests
             }
         }
 
-        private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        /// <summary>The items of a menu or tool strip and, in turn, of their drop-downs.</summary>
+        internal static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
         {
             foreach (ToolStripItem item in items)
             {

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Altova.Types;
 using GALMETRA.DataManagement.Core;
@@ -18,6 +16,7 @@ using GALMETRA.DataManagement.QualityAC.Io;
 using GALMETRA.DataManagement.Core.IO;
 using GALMETRA.DataManagement.QualityAC.Persistence;
 using GALMETRA.Tests.Chemistry;
+using GALMETRA.Tests.QualityAC;
 using GALMETRA.Tests.QueryBuilder;
 using Infragistics.Win.UltraWinTree;
 using Xunit;
@@ -28,8 +27,8 @@ namespace GALMETRA.Tests.QAQC
 {
     public class LabQCAssessmentTests
     {
-        private static readonly FieldInfo s_configFile = typeof(TConfigurationSettings).GetField("configurationSettingsFileName", BindingFlags.Instance | BindingFlags.NonPublic);
-        private static readonly FieldInfo s_configCache = typeof(TConfigurationSettings).GetField("cachedConfigSettingsTable", BindingFlags.Instance | BindingFlags.NonPublic);
+        /// <summary>The engine's own settings, beside its assembly.</summary>
+        private static readonly string s_engineSettings = typeof(TLabQualityFacade).Assembly.Location + ".config";
 
         /// <summary>
         /// A chemistry project whose calcium results carry detection limits, one above the MDL the
@@ -39,15 +38,11 @@ namespace GALMETRA.Tests.QAQC
         [Fact]
         public void TheAssessmentShowsTheResultsAndWritesTheMdlFlagIntoTheProject()
         {
-            TConfigurationSettings settings = TConfigurationSettings.GetInstance();
-            object savedFile = s_configFile.GetValue(settings), savedCache = s_configCache.GetValue(settings);
-            // The engine's own settings beside its assembly, read afresh.
-            s_configFile.SetValue(settings, typeof(TLabQualityFacade).Assembly.Location + ".config");
-            s_configCache.SetValue(settings, new Hashtable());
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TLabQualityFacade).TypeHandle);
             string savedReferences = TLoggingManager.m_config_file_ref;
             try
             {
+                using (new QualityACTests.EngineSettings(s_engineSettings))
                 using (var project = new ChemistryProject("LabQC", "GALMETRA.DataManagement.QAQCModule.dll"))
                 {
                     // The engine keeps the references file of the first product this process ran (once per
@@ -98,7 +93,7 @@ namespace GALMETRA.Tests.QAQC
                         if (form.GetType().Name == "QueryPickerForm" && ticks == 3)
                         {
                             var tree = ProductShell.Find<ProjectTreeControl>(form);
-                            UltraTreeNode node = All(tree.UltraTree.Nodes).First(n => n.Text == "Calcium results");
+                            UltraTreeNode node = tree.UltraTree.Nodes.Cast<UltraTreeNode>().SelectMany(QueryBuilderJobTests.Descendants).First(n => n.Text == "Calcium results");
                             ((IActivable)node.Tag).Select();
                             ((Button)form.AcceptButton).PerformClick();
                             return true;
@@ -135,7 +130,7 @@ namespace GALMETRA.Tests.QAQC
                         return form is TLabQualityWriter;
                     };
 
-                    Items(ShellForm.Instance.MainMenuStrip.Items).First(i => i.Text.Replace("&", "") == "Perform Lab QC Assessment").PerformClick();
+                    ProductShell.Items(ShellForm.Instance.MainMenuStrip.Items).First(i => i.Text.Replace("&", "") == "Perform Lab QC Assessment").PerformClick();
 
                     Assert.True(shownRows == 3, shownRows + project.Dialogs.All);
                     // Only the template's rule has its results tab.
@@ -152,8 +147,6 @@ namespace GALMETRA.Tests.QAQC
             finally
             {
                 TLoggingManager.m_config_file_ref = savedReferences;
-                s_configFile.SetValue(settings, savedFile);
-                s_configCache.SetValue(settings, savedCache);
             }
         }
 
@@ -164,52 +157,30 @@ namespace GALMETRA.Tests.QAQC
         [Fact]
         public void TheBlankCheckMatchesTheBlankQualityCodeOfTheSettings()
         {
-            TConfigurationSettings settings = TConfigurationSettings.GetInstance();
-            object savedFile = s_configFile.GetValue(settings), savedCache = s_configCache.GetValue(settings);
             System.Xml.XmlDocument savedFlags = TLabQualityController.m_qaqc_flag_doc;
-            s_configFile.SetValue(settings, typeof(TLabQualityFacade).Assembly.Location + ".config");
-            s_configCache.SetValue(settings, new Hashtable());
             try
             {
-                var flags = new System.Xml.XmlDocument();
-                flags.LoadXml("<?xml version='1.0'?><root><Data/></root>");
-                TLabQualityController.m_qaqc_flag_doc = flags;
-                string blank = new TLabQualityController().BlankMeasuredQualityCode;
-                Assert.False(string.IsNullOrEmpty(blank));
-                TLabQualityDataSet data = GALMETRA.Tests.QualityAC.QualityACTests.Data(
-                    new object[] { "S0", "Lead", blank, 0.6, 0.5 }, new object[] { "S1", "Lead", "", 0.9, 0.5 });
-                var strategy = new TLabQualityBlanksValidationStrategy(blank);
-                strategy.SetDataSet(data);
-                int violations = 0;
-                strategy.ViolationFound += (s, e) => violations++;
-                strategy.Validate();
-                Assert.Equal(1, violations);
-                Assert.Equal("S0", ((System.Xml.XmlElement)flags.SelectSingleNode("root/Data/Item")).GetAttribute("Sample"));
+                using (new QualityACTests.EngineSettings(s_engineSettings))
+                {
+                    var flags = new System.Xml.XmlDocument();
+                    flags.LoadXml("<?xml version='1.0'?><root><Data/></root>");
+                    TLabQualityController.m_qaqc_flag_doc = flags;
+                    string blank = new TLabQualityController().BlankMeasuredQualityCode;
+                    Assert.False(string.IsNullOrEmpty(blank));
+                    TLabQualityDataSet data = QualityACTests.Data(
+                        new object[] { "S0", "Lead", blank, 0.6, 0.5 }, new object[] { "S1", "Lead", "", 0.9, 0.5 });
+                    var strategy = new TLabQualityBlanksValidationStrategy(blank);
+                    strategy.SetDataSet(data);
+                    int violations = 0;
+                    strategy.ViolationFound += (s, e) => violations++;
+                    strategy.Validate();
+                    Assert.Equal(1, violations);
+                    Assert.Equal("S0", ((System.Xml.XmlElement)flags.SelectSingleNode("root/Data/Item")).GetAttribute("Sample"));
+                }
             }
             finally
             {
                 TLabQualityController.m_qaqc_flag_doc = savedFlags;
-                s_configFile.SetValue(settings, savedFile);
-                s_configCache.SetValue(settings, savedCache);
-            }
-        }
-
-        private static System.Collections.Generic.IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
-        {
-            foreach (ToolStripItem item in items)
-            {
-                yield return item;
-                if (item is ToolStripMenuItem menu)
-                    foreach (ToolStripItem child in Items(menu.DropDownItems)) yield return child;
-            }
-        }
-
-        private static System.Collections.Generic.IEnumerable<UltraTreeNode> All(TreeNodesCollection nodes)
-        {
-            foreach (UltraTreeNode node in nodes)
-            {
-                yield return node;
-                foreach (UltraTreeNode child in All(node.Nodes)) yield return child;
             }
         }
     }

@@ -11,6 +11,32 @@ namespace GALMETRA.Tests.QualityAC
 {
     public class QualityACTests
     {
+        /// <summary>
+        /// The engine's settings read afresh from the given file until disposed, when the file and
+        /// the sections read before are put back.
+        /// </summary>
+        internal sealed class EngineSettings : System.IDisposable
+        {
+            private static readonly System.Reflection.FieldInfo s_file = typeof(TConfigurationSettings).GetField("configurationSettingsFileName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            private static readonly System.Reflection.FieldInfo s_cache = typeof(TConfigurationSettings).GetField("cachedConfigSettingsTable", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            private readonly TConfigurationSettings m_settings = TConfigurationSettings.GetInstance();
+            private readonly object m_savedFile, m_savedCache;
+
+            public EngineSettings(string file)
+            {
+                m_savedFile = s_file.GetValue(m_settings);
+                m_savedCache = s_cache.GetValue(m_settings);
+                m_settings.ConfigurationSettingsFileName = file;
+                s_cache.SetValue(m_settings, new Hashtable());
+            }
+
+            public void Dispose()
+            {
+                s_file.SetValue(m_settings, m_savedFile);
+                s_cache.SetValue(m_settings, m_savedCache);
+            }
+        }
+
         private static TDataSchemaField Field(string name, string type)
         {
             var field = new TDataSchemaField();
@@ -94,23 +120,12 @@ namespace GALMETRA.Tests.QualityAC
                 "<section name='ResultPrecisions' type='System.Configuration.NameValueSectionHandler, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089'/>" +
                 "</sectionGroup></configSections><LabQuality><ResultPrecisions>" +
                 "<add key='ResultPrecisions.Spikes.PercentRecovery' value='1'/></ResultPrecisions></LabQuality></configuration>");
-            TConfigurationSettings settings = TConfigurationSettings.GetInstance();
-            var file = typeof(TConfigurationSettings).GetField("configurationSettingsFileName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            var cache = typeof(TConfigurationSettings).GetField("cachedConfigSettingsTable", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            object savedFile = file.GetValue(settings), savedCache = cache.GetValue(settings);
-            settings.ConfigurationSettingsFileName = config;
-            cache.SetValue(settings, new Hashtable());
             var strategy = new TLabQualitySpikesValidationStrategy("ST", "SM");
-            try
+            using (new EngineSettings(config))
             {
                 strategy.SetTemplate(template);
                 strategy.SetDataSet(data);
                 strategy.Validate();
-            }
-            finally
-            {
-                file.SetValue(settings, savedFile);
-                cache.SetValue(settings, savedCache);
             }
 
             DataRow lead = data.LabQualityDataTable.Select("QualityCodeIDs = 'SM' AND ParameterNames = 'Lead'")[0];
