@@ -72,23 +72,14 @@ namespace GALMETRA.Tests.QueryBuilder
 
                 // Print-ready: the rows into the program's Excel table template (picked by the
                 // template form's browse dialog), saved where the user says.
-                string template = Path.Combine(project.Folder, "Table.xlsx");
-                using (ZipArchive zip = ZipFile.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates_ZALNEVEX.zip")))
-                {
-                    zip.GetEntry("Office/Excel Tables/Table.xlsx").ExtractToFile(template);
-                }
+                string template = InstallTemplate(Path.Combine(project.Folder, "Excel Tables"), "Table.xlsx");
                 project.Dialogs.File(template);
-                string xlsx = Path.Combine(project.Folder, "samples.xlsx");
                 // The template form asks for a template while it is shown (none is installed here);
                 // OK follows once the template's sheet is listed. The export form fills the copy in
                 // the background; its button then closes it.
                 project.Dialogs.Answer("OpenOfficeTemplateForm", form => WhenReady(() => Field<ComboBox>(form, "comboBoxSheets").SelectedItem != null, Field<Button>(form, "buttonOK")));
                 project.Dialogs.Answer("ExportForm", form => WhenReady(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy, Field<Button>(form, "buttonCancel")));
-                project.Dialogs.Answer("SaveReportDialog", form =>
-                {
-                    Field<TextBox>(form, "textBoxFilePath").Text = xlsx;
-                    ((Button)form.AcceptButton).PerformClick();
-                });
+                string xlsx = SaveReportAs(project, "samples.xlsx");
                 Field<ToolStripItem>(view, "toolStripButtonPrintReady").PerformClick();
                 Assert.True(File.Exists(xlsx), string.Join(" | ", project.Dialogs.Seen));
                 using (var document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(xlsx, false))
