@@ -22,9 +22,10 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         IParameter GetParameter(int id);
 	    IParameterGroup GetParameterGroup(int id);
 	    /// <summary>
-	    /// Compares against short names; call it before creating a parameter to avoid a duplicate.
+	    /// Compares against short names (of the given type, if one is given); call it before creating a
+	    /// parameter to avoid a duplicate.
 	    /// </summary>
-	    bool ParameterAlreadyExists(string shortName);
+	    bool ParameterAlreadyExists(string shortName, int? type = null);
 	    IList<IParameter> GetSampleParameters();
 	    IList<IParameter> GetStationParameters();
 	    IList<IParameter> GetResultParameters();

@@ -773,12 +773,16 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 
 
         /// <summary>
-        /// Matches on short name only, across all types.
+        /// Matches on short name, across all types unless one is given.
         /// </summary>
-        public bool ParameterAlreadyExists(string shortName)
+        public bool ParameterAlreadyExists(string shortName, int? type = null)
         {
             Query query = Query.Select(KnownFields.Parameter.Id)
                 .Where(Condition.Equal(KnownFields.Parameter.ShortName, shortName));
+            if (type.HasValue)
+            {
+                query.Where(Condition.Equal(KnownFields.Parameter.Type, type.Value));
+            }
             var result = this.ExecuteDataTable(query);
             return result.Rows.Count > 0;
         }
@@ -1103,8 +1107,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             // A parameter whose short name already exists under the same type is skipped without
             // notice, whatever its other values. This makes seeding safe to repeat; a station's
             // Name does not keep the sample's Name from being made.
-            if (this.ExecuteDataTable(Query.Select(KnownFields.Parameter.Id).Where(
-                Condition.Equal(KnownFields.Parameter.ShortName, shortName), Condition.Equal(KnownFields.Parameter.Type, type))).Rows.Count > 0)
+            if (this.ParameterAlreadyExists(shortName, type))
             {
                 return;
             }
