@@ -161,10 +161,9 @@ namespace GALMETRA.Tests.SceneViewer
                     Assert.Equal(4, (int)colors[GALMETRA.V3D.Backbone.Utility.StringKey.NumOfClass]);
 
                     // The exaggeration from the viewer's tool bar.
-                    Func<DataManagement.SceneViewerModule.SceneViewer, object> view3D = v => ProductShell.Field<object>(ProductShell.Field<object>(v, "view3DControl"), "m_view");
-                    var exaggeration = ProductShell.Field<GALMETRA.V3D.Graphics3D.ToolStripNumeric>(ProductShell.Field<object>(view3D(viewer), "m_controlToolBar"), "m_toolStripExaggeration");
+                    var exaggeration = ProductShell.Field<GALMETRA.V3D.Graphics3D.ToolStripNumeric>(ProductShell.Field<object>(SceneViewerJobTests.View3D(tab), "m_controlToolBar"), "m_toolStripExaggeration");
                     exaggeration.Value = 3;
-                    Assert.Equal(3.0, ((GALMETRA.V3D.Graphics3D.View3D)view3D(viewer)).VerticalExaggeration);
+                    Assert.Equal(3.0, SceneViewerJobTests.View3D(tab).VerticalExaggeration);
 
                     // Saved, then saved as a second scene, which opens with the same objects.
                     OnlineSharingJobTests.Type(script, "Site");
@@ -181,7 +180,7 @@ namespace GALMETRA.Tests.SceneViewer
                     Assert.Equal(new[] { 1, 1, 1 }, new[] { copy.Plumes.Count, copy.Surfaces.Count, copy.Images.Count });
                     Assert.Equal(7, copy.Images[0].ConstantElevationValue);
                     Assert.Equal(4, (int)copy.Surfaces[0].ColorProperties[GALMETRA.V3D.Backbone.Utility.StringKey.NumOfClass]);
-                    Assert.Equal(3.0, ((GALMETRA.V3D.Graphics3D.View3D)view3D(copyViewer)).VerticalExaggeration);
+                    Assert.Equal(3.0, SceneViewerJobTests.View3D(copyTab).VerticalExaggeration);
 
                     // Export: a bitmap of the view's size (blank: the OpenGL stand-in draws
                     // nothing), and a PowerPoint slide of it from the shipped scene template.

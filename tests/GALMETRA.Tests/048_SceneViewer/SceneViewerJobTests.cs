@@ -136,6 +136,14 @@ namespace GALMETRA.Tests.SceneViewer
             return ShellForm.Instance.MdiChildren.FirstOrDefault(f => f.Text == "Scene - " + name);
         }
 
+        /// <summary>
+        /// The 3D view of a scene tab.
+        /// </summary>
+        internal static GALMETRA.V3D.Graphics3D.View3D View3D(Form tab)
+        {
+            return ProductShell.Field<GALMETRA.V3D.Graphics3D.View3D>(ProductShell.Field<object>(ProductShell.Find<DataManagement.SceneViewerModule.SceneViewer>(tab), "view3DControl"), "m_view");
+        }
+
         // Job 1: the module button opens a new scene; saved under a name it is a .3scene file in
         // the project's Scene folder and an item of the Scene node, which opens, renames (a name
         // in use is refused) and deletes it; a folder holds scenes.
@@ -179,6 +187,29 @@ namespace GALMETRA.Tests.SceneViewer
                     ReportEditorJobTests.Command("Scene", "Plume area", "Delete");
                     Assert.False(File.Exists(Path.Combine(folder, "Plume area.3scene")));
                     Assert.Equal(new[] { "Site plan" }, QueryBuilderJobTests.TreeItems("Scene"));
+                }
+            });
+        }
+
+        // The 3D view's tool bar tells its buttons apart by their captions: a click on Move (the
+        // tool bar's ItemClicked, as the mouse raises it) switches the view to moving, as the
+        // view's own menu shows.
+        [Fact]
+        public void TheViewToolBarSwitchesTheViewToMoving()
+        {
+            WithSceneManager(() =>
+            {
+                using (var project = new ModuleProject("SceneToolBar", Dll))
+                {
+                    project.Dialogs.Dispose();
+                    WellProfileTables();
+                    ViewerSettingsBesideHost();
+                    ModuleProject.ToolbarButton("3DView").PerformClick();
+                    Form tab = SceneTab("New Scene 1");
+                    ToolStripItem move = Button(tab, "toolStripButtonMove");
+                    typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(move.Owner, new object[] { new ToolStripItemClickedEventArgs(move) });
+                    Assert.True(((ToolStripMenuItem)View3D(tab).ContextMenuStrip.Items["tsMove"]).Checked);
+                    tab.Close();
                 }
             });
         }
