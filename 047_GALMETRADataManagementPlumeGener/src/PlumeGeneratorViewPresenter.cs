@@ -947,13 +947,13 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
             for (int i = 0; i < m_layerCount; i++)
             {
-                double[,] subArray = new double[c2, c3];
+                double[,] subArray = new double[c3, c2];
 
                 for (int c2a = 0; c2a < c2; c2a++)
                 {
                     for (int c3a = 0; c3a < c3; c3a++)
                     {
-                        subArray[c2a, c3a] = dataArray[i, c2a, c3a];
+                        subArray[c3a, c2a] = dataArray[i, c2a, c3a];
                     }
                 }
 

@@ -98,9 +98,10 @@ namespace GALMETRA.Tests.PlumeGenerator
 
         /// <summary>
         /// Fills the plume generator view: the value, X, Y and elevation columns (and the date
-        /// column, when given, for time steps), a 3 x 3 x 2 grid, then OK once the data is read.
+        /// column, when given, for time steps), a 3 x 3 x 2 grid (or as many Y nodes as given), then
+        /// OK once the data is read.
         /// </summary>
-        internal static Func<Form, bool> FillPlumeView(string dateColumn)
+        internal static Func<Form, bool> FillPlumeView(string dateColumn, string yNodes = "3")
         {
             int step = 0;
             return view =>
@@ -124,7 +125,7 @@ namespace GALMETRA.Tests.PlumeGenerator
                     return false;
                 }
                 c("textBoxXNodes").Text = "3";
-                c("textBoxYNodes").Text = "3";
+                c("textBoxYNodes").Text = yNodes;
                 c("textBoxZNodes").Text = "2";
                 ((Button)c("buttonOK")).PerformClick();
                 return true;
@@ -132,7 +133,7 @@ namespace GALMETRA.Tests.PlumeGenerator
         }
 
         // Job 6: from the menu, the query picked, a plume of its values is interpolated (nearest
-        // neighbour, the view's method) on a 3 x 3 x 2 grid and written to
+        // neighbour, the view's method) on a 3 x 2 x 2 grid and written to
         // <project>/Plumes/<query>.nc with its 3D catalog; the query's settings are kept in
         // Plumes/QuerySettings.xml. A second run under the same name asks before overwriting
         // (declined: nothing is redone).
@@ -149,7 +150,7 @@ namespace GALMETRA.Tests.PlumeGenerator
                 WellsAndQuery(project);
 
                 Action pick = () => PickPlumeQuery(script);
-                Func<Form, bool> fill = FillPlumeView(null);
+                Func<Form, bool> fill = FillPlumeView(null, "2");
                 pick();
                 script.On("PlumeGeneratorView", fill);
                 OnlineSharingJobTests.MenuItem("3D Plume Generator").PerformClick();
@@ -162,14 +163,15 @@ namespace GALMETRA.Tests.PlumeGenerator
                 {
                     NCDimension[] dimensions;
                     file.GetDimensions(out dimensions);
-                    Assert.Equal(new ulong[] { 3, 3 }, dimensions.Where(d => d.Name.StartsWith("Region")).Select(d => d.Size));
+                    Assert.Equal(new ulong[] { 3, 2 }, dimensions.Where(d => d.Name.StartsWith("Region")).Select(d => d.Size));
                     Assert.Equal(new[] { 10.0, 60, 110 }, file.ReadVarData("Region_x"));
                     // Two layers, at the lowest and highest elevation of the query's rows (the
                     // project's first wells have elevation 0), each a constant surface.
                     Assert.Equal(0, file.ReadVarData("Region_5").Distinct().Single());
                     Assert.Equal(20, file.ReadVarData("Region_6").Distinct().Single());
                     // By hand: the node at (10, 10) on the lowest layer is nearest PW-1 (1), the
-                    // node at (110, 110) on the highest is PW-4 itself (4).
+                    // node at (110, 110) on the highest, the last of the X = 110 column, is PW-4
+                    // itself (4).
                     Assert.Equal(1, file.ReadVarData("Region_7").First());
                     Assert.Equal(4, file.ReadVarData("Region_8").Last());
                     string catalog;
