@@ -336,6 +336,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             // The stored scene name follows the chosen file name, so a renamed save and its
             // settings agree.
             CurrentScene.Settings.Name = Path.GetFileNameWithoutExtension(saveFile);
+            CurrentScene.Settings.GeneralSettings.Exaggeration = (int)GALMETRA.V3D.Graphics3D.View3D.GetByGuid(View.View3DId).VerticalExaggeration;
             CurrentScene.Save(saveFile);
             m_currentSceneFile.FileName = saveFile;
             // RefreshProject may replace m_currentSceneFile with the manager's instance that has
@@ -371,6 +372,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             }
 
             // Save scene
+            CurrentScene.Settings.GeneralSettings.Exaggeration = (int)GALMETRA.V3D.Graphics3D.View3D.GetByGuid(View.View3DId).VerticalExaggeration;
             CurrentScene.Save(saveFile);
             // Refersh the project tree
             RefreshProject();

@@ -146,7 +146,8 @@ namespace GALMETRA.Tests.SceneViewer
 
         // Job 1: the module button opens a new scene; saved under a name it is a .3scene file in
         // the project's Scene folder and an item of the Scene node, which opens, renames (a name
-        // in use is refused) and deletes it; a folder holds scenes.
+        // in use is refused; renamed, it opens with the exaggeration it was saved with) and
+        // deletes it; a folder holds scenes.
         [Fact]
         public void ScenesAreMadeSavedOpenedRenamedAndDeletedFromTheProjectTree()
         {
@@ -165,6 +166,10 @@ namespace GALMETRA.Tests.SceneViewer
                         ModuleProject.ToolbarButton("3DView").PerformClick();
                         Form tab = SceneTab("New Scene 1");
                         Assert.NotNull(tab);
+                        if (name == "Site")
+                        {
+                            ProductShell.Field<GALMETRA.V3D.Graphics3D.ToolStripNumeric>(ProductShell.Field<object>(View3D(tab), "m_controlToolBar"), "m_toolStripExaggeration").Value = 4;
+                        }
                         OnlineSharingJobTests.Type(script, name);
                         Button(tab, "toolStripButtonSave").PerformClick();
                         tab.Close();
@@ -182,6 +187,10 @@ namespace GALMETRA.Tests.SceneViewer
                     OnlineSharingJobTests.Type(script, "Site plan");
                     ReportEditorJobTests.Command("Scene", "Site", "Rename");
                     Assert.True(File.Exists(Path.Combine(folder, "Site plan.3scene")));
+                    // The renamed scene opens with the exaggeration it was saved with.
+                    ReportEditorJobTests.Command("Scene", "Site plan", "Open");
+                    Assert.Equal(4.0, View3D(SceneTab("Site plan")).VerticalExaggeration);
+                    SceneTab("Site plan").Close();
 
                     script.Press(DialogResult.Yes);
                     ReportEditorJobTests.Command("Scene", "Plume area", "Delete");
