@@ -144,10 +144,10 @@ namespace Tools.Readers
             int dimY;
             int dimZ = 0;
 
-            // Assumes at least four NetCDF dimensions, with index 2 as y and index 3 as x. Grid z
-            // comes from the surface count in the elevation cube.
-            dimY = Convert.ToInt32(dims[2].Size);
-            dimX = Convert.ToInt32(dims[3].Size);
+            // Assumes at least four NetCDF dimensions, with index 2 as x and index 3 as y, as the
+            // plume generator defines them. Grid z comes from the surface count in the elevation cube.
+            dimX = Convert.ToInt32(dims[2].Size);
+            dimY = Convert.ToInt32(dims[3].Size);
             dimZ = zSurfaces.Count();
             ActionShooter.FireAction(OnDimensionRead, dimX, dimY, dimZ);
         }

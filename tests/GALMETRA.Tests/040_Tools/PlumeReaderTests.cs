@@ -24,18 +24,18 @@ namespace GALMETRA.Tests.Tools
 
         /// <summary>
         /// A 3 x 2 grid (x by y) of two layers over two times. The dimensions come in the order
-        /// the reader expects: two others, then y, then x.
+        /// the plume generator writes them: two others, then x, then y.
         /// </summary>
         private void WritePlume()
         {
-            var y = new NCDimension("y", 2);
             var x = new NCDimension("x", 3);
+            var y = new NCDimension("y", 2);
             using (var file = new NCFile(m_path, NCFile.FileMode.New))
             {
                 file.DefineVariable<double>("Region_extent", new[] { new NCDimension("corner", 4) });
                 file.DefineVariable<double>("Time", new[] { new NCDimension("time", 2) });
                 foreach (string name in new[] { "Top", "Bottom", "C0_top", "C0_bottom", "C1_top", "C1_bottom" })
-                    file.DefineVariable<double>(name, new[] { y, x });
+                    file.DefineVariable<double>(name, new[] { x, y });
                 file.PutStringAttribute(null, "Catalog3D", Catalog);
                 file.WriteVariable("Region_extent", new double[] { 100, 130, 200, 220 });
                 file.WriteVariable("Time", new double[] { 0, 86400 });

@@ -15,6 +15,7 @@ using GALMETRA.Tests.OnlineSharing;
 using GALMETRA.Tests.QueryBuilder;
 using GALMETRA.Tests.SceneViewer;
 using Infragistics.Win.UltraWinTree;
+using Tools.Readers;
 using Xunit;
 
 namespace GALMETRA.Tests.PlumeGenerator
@@ -213,6 +214,11 @@ namespace GALMETRA.Tests.PlumeGenerator
                 var scene = ProductShell.Field<GALMETRA.DataManagement.SceneViewerModule.SceneViewerPresenter>(viewer, "m_presenter").CurrentScene;
                 Assert.True(scene.Plumes.Count == 1, string.Join(" | ", script.Seen));
                 Assert.Equal(new[] { 1.0, 4 }, new[] { scene.Plumes[0].Min, scene.Plumes[0].Max });
+                // Its grid as the scene reads it: 3 X by 2 Y nodes; the highest layer comes first,
+                // its node (110, 110) is PW-4's 4, the lowest layer's node (10, 10) PW-1's 1.
+                var grid = ProductShell.Field<PlumeReaderObserver>(scene.Plumes[0], "m_reader");
+                Assert.Equal(new[] { 3, 2 }, new[] { grid.GetXExtent().Dimension, grid.GetYExtent().Dimension });
+                Assert.Equal(new[] { 4.0, 1 }, new[] { grid.GetArray(0)[0, 1, 2], grid.GetArray(0)[1, 0, 0] });
                 script.Press(DialogResult.No);
                 tab.Close();
             }
