@@ -359,7 +359,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
                     return;
                 }
 
-                IQueryRecord currentQuery = this.CurrentQuery;
+                IQueryRecord currentQuery = this.CurrentQuery.Clone();
                 var design = currentQuery.Design;
                 Dictionary<string, QuerySelectItem> dicMaps = new Dictionary<string, QuerySelectItem>();
 

@@ -103,6 +103,25 @@ namespace GALMETRA.Tests.QueryBuilder
             }
         }
 
+        [Fact]
+        public void SavingTheResultsOfTheBuildersQueryAsANewQueryLeavesTheBuildersQueryAsItWas()
+        {
+            using (var project = new ModuleProject("QueryResultsSaveAs", "GALMETRA.DataManagement.QueryBuilder.dll"))
+            {
+                CoreServices.QueryBuilder.OpenQueryBuilder(SaveSamplesQuery(project));
+                Field<ToolStripItem>(ModuleProject.Tab("QueryBuilder").Controls[0], "toolStripButtonExecute").PerformClick();
+                var view = (QueryResultsView)ModuleProject.Tab("QueryResults").Controls[0];
+                Field<PageableGrid>(view, "pageableGrid").UltraGrid.DisplayLayout.Bands[0].ColumnFilters["Value"].FilterConditions.Add(FilterComparisionOperator.GreaterThan, 5);
+                // Were the builder's query changed, the user would be asked to save it, and says Yes.
+                project.Dialogs.Press(DialogResult.Yes);
+                project.Dialogs.Type("High samples");
+                Field<ToolStripItem>(view, "toolStripButtonSaveAs").PerformClick();
+
+                Assert.Equal(3, BaseServices.Queries.ExecuteQuery(BaseServices.Queries.GetQuery("High samples")).Rows.Count);
+                Assert.Equal(9, BaseServices.Queries.ExecuteQuery(BaseServices.Queries.GetQuery("All samples")).Rows.Count);
+            }
+        }
+
         /// <summary>
         /// The program's template of the given Office folder, put where the export service lists them.
         /// </summary>
