@@ -14,6 +14,44 @@ namespace GALMETRA.Tests.EventPlanning
 {
     public class EventPlanClosureTests
     {
+        /// <summary>
+        /// The plan is closed through the Report button's closure wizard: picked in its plan list,
+        /// Next without collected stations (refused), all stations ticked as collected, and the
+        /// closure acknowledged by J. Field.
+        /// </summary>
+        private static void ClosePlan(ModalScript script, SamplePlanningView view)
+        {
+            script.On("FormWizard", EventPlannerJobTests.Wizard(new Dictionary<string, Queue<Action<Control>>>
+            {
+                ["PlanClosure"] = new Queue<Action<Control>>(new Action<Control>[]
+                {
+                    s =>
+                    {
+                        script.On("EventPlanPickerForm", f =>
+                        {
+                            var grid = ProductShell.Find<UltraGrid>(f, "ultraGridEventPlan");
+                            grid.ActiveRow = grid.Rows[0];
+                            grid.Selected.Rows.Add(grid.Rows[0]);
+                            EventPlannerJobTests.Click(f, "buttonOK");
+                            return true;
+                        });
+                        EventPlannerJobTests.Click(s, "buttonBrowse");
+                    },
+                }),
+                ["QAQCCollectionCheck"] = new Queue<Action<Control>>(new Action<Control>[]
+                {
+                    s => EventPlannerJobTests.Click(s.FindForm(), "buttonNext"),
+                    s => ProductShell.Find<CheckBox>(s, "checkBoxSelectAll").Checked = true,
+                }),
+                ["PlanClosureConfirm"] = new Queue<Action<Control>>(new Action<Control>[]
+                {
+                    s => ProductShell.Find<TextBox>(s, "textBoxPlanClosedBy").Text = "J. Field",
+                    s => ProductShell.Find<CheckBox>(s, "checkBoxAcknowledgement").Checked = true,
+                }),
+            }, "PlanClosureConfirm"));
+            ProductShell.Find<ToolStrip>(view).Items["toolStripButtonReport"].PerformClick();
+        }
+
         // A plan that started 30 days ago is reminded when the project opens again (reminder
         // after 7 days on); the closure wizard loads it, refuses stations neither sampled nor
         // commented, and closes it once all are ticked as collected and the closure is
@@ -54,35 +92,7 @@ namespace GALMETRA.Tests.EventPlanning
                     reminder.Close();
 
                     view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
-                    script.On("FormWizard", EventPlannerJobTests.Wizard(new Dictionary<string, Queue<Action<Control>>>
-                    {
-                        ["PlanClosure"] = new Queue<Action<Control>>(new Action<Control>[]
-                        {
-                            s =>
-                            {
-                                script.On("EventPlanPickerForm", f =>
-                                {
-                                    var grid = ProductShell.Find<UltraGrid>(f, "ultraGridEventPlan");
-                                    grid.ActiveRow = grid.Rows[0];
-                                    grid.Selected.Rows.Add(grid.Rows[0]);
-                                    EventPlannerJobTests.Click(f, "buttonOK");
-                                    return true;
-                                });
-                                EventPlannerJobTests.Click(s, "buttonBrowse");
-                            },
-                        }),
-                        ["QAQCCollectionCheck"] = new Queue<Action<Control>>(new Action<Control>[]
-                        {
-                            s => EventPlannerJobTests.Click(s.FindForm(), "buttonNext"),
-                            s => ProductShell.Find<CheckBox>(s, "checkBoxSelectAll").Checked = true,
-                        }),
-                        ["PlanClosureConfirm"] = new Queue<Action<Control>>(new Action<Control>[]
-                        {
-                            s => ProductShell.Find<TextBox>(s, "textBoxPlanClosedBy").Text = "J. Field",
-                            s => ProductShell.Find<CheckBox>(s, "checkBoxAcknowledgement").Checked = true,
-                        }),
-                    }, "PlanClosureConfirm"));
-                    ProductShell.Find<ToolStrip>(view).Items["toolStripButtonReport"].PerformClick();
+                    ClosePlan(script, view);
 
                     Assert.Contains(script.Seen, s => s.EndsWith("Result cannot be approved due to some stations not sampled (or sample not uploaded) and without comments."));
                     EventPlanModel plan = DataAccess.GetEventPlanCollection().Single();
@@ -95,6 +105,24 @@ namespace GALMETRA.Tests.EventPlanning
                     UserSettings.Default.EventPlanReminderOn = reminderOn;
                     UserSettings.Default.EventPlanReminderAfterXDays = reminderDays;
                 }
+            }
+        }
+
+        [Fact]
+        public void APlanWithAScheduleOfItsStationsIsClosedThroughTheClosureWizard()
+        {
+            using (var script = new ModalScript())
+            using (var project = new ModuleProject("EventPlanScheduleClosure", EventPlannerJobTests.Module))
+            {
+                project.Dialogs.Dispose();
+                ModuleProject.ToolbarButton("Event Planner").PerformClick();
+                var view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
+                EventPlannerJobTests.MakePlan(script, view, "Spring round", DialogResult.No);
+
+                ClosePlan(script, view);
+
+                Assert.DoesNotContain(script.Seen, s => s.Contains("constraint"));
+                Assert.True(DataAccess.GetEventPlanCollection().Single().Closed);
             }
         }
     }

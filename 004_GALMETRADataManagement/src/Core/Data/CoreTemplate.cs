@@ -321,7 +321,9 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(eventSchedules, "EventPlan_Id", DataType.Integer);
 
             var eventScheduleStations = NewTable(template, "EventSchedules_Stations", null);
-            eventScheduleStations.SetPrimaryKey(Add(eventScheduleStations, "EventSchedule_ID", DataType.Integer), Add(eventScheduleStations, "Station_ID", DataType.Integer));
+            eventScheduleStations.SetPrimaryKey(Reference(eventScheduleStations, "EventSchedule_ID", eventSchedules), Add(eventScheduleStations, "Station_ID", DataType.Integer));
+            // A schedule's station links go with it: the planner deletes schedules alone.
+            eventScheduleStations.ForeignKeys[0].CascadeOnDelete = true;
 
             // The classic reports (072) and time series plots (074) and their templates, which the
             // native report and plot programs draw.
