@@ -1030,6 +1030,8 @@ namespace GALMETRA.DataManagement.Data
 						newFk.AddReferenceFields(newTableField, refTabledField);
 					}
 					newRefToTable.AddForeignKey(newFk);
+					newFk.CascadeOnDelete = refTable.CascadeOnDelete;
+					newFk.CascadeOnUpdate = refTable.CascadeOnUpdate;
 				}
 
 				foreach (UniqueKey key in tbl.UniqueKeys)

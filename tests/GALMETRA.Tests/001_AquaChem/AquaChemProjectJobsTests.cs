@@ -181,6 +181,17 @@ namespace GALMETRA.Tests.AquaChem
         }
 
         [Fact]
+        public void ANewProjectOpensWithoutAskingToUpgradeItsDatabase()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                Assert.True(CoreServices.Project.ProjectIsOpened, shell.Seen);
+                Assert.DoesNotContain("must be upgraded", shell.Seen);
+            }
+        }
+
+        [Fact]
         public void EveryModuleOfTheCatalogLoads()
         {
             using (var shell = new ProductShell(new AquaChemProduct()))
