@@ -44,9 +44,9 @@ namespace GALMETRA.Tests.EventPlanning
         /// The "New Event Plan" button of the calendar with its wizard driven: the plan's name, all
         /// stations (after Next without stations, which is refused), no parameters (the question is
         /// answered Yes), a checklist, and, when asked, one schedule whose calendar export question
-        /// gets the given answer; Finish saves the plan.
+        /// gets the given answer; Finish saves the plan. The parameter step runs the given action.
         /// </summary>
-        internal static void MakePlan(ModalScript script, SamplePlanningView view, string name, DialogResult? schedule)
+        internal static void MakePlan(ModalScript script, SamplePlanningView view, string name, DialogResult? schedule, Action<Control> parameters = null)
         {
             var steps = new Dictionary<string, Queue<Action<Control>>>
             {
@@ -69,6 +69,10 @@ namespace GALMETRA.Tests.EventPlanning
                     s => ProductShell.Find<RichTextBox>(s, "richTextBoxCheckList").Text = "Bring a cooler\nCalibrate the meter",
                 }),
             };
+            if (parameters != null)
+            {
+                steps["SamplePlanParametersView"] = new Queue<Action<Control>>(new[] { parameters });
+            }
             if (schedule.HasValue)
             {
                 steps["SampleScheduler"] = new Queue<Action<Control>>(new Action<Control>[]
@@ -107,6 +111,28 @@ namespace GALMETRA.Tests.EventPlanning
                 Assert.False(plan.Closed);
                 EventSchedule schedule = plan.Schedules.Single();
                 Assert.Equal(new[] { "MW-1", "MW-2", "MW-3" }, schedule.Stations.Select(s => s.Name).OrderBy(n => n));
+            }
+        }
+
+        // With the chemistry feature the parameter step lists the project's parameters; it opens on
+        // its first entry, "Apply to all", so a parameter added there goes to every station.
+        [Fact]
+        public void TheParameterStepAddsTheChosenParameterToEveryStationOfThePlan()
+        {
+            using (var script = new ModalScript())
+            using (var project = new GALMETRA.Tests.Chemistry.ChemistryProject("EventPlanParameters", Module))
+            {
+                project.Dialogs.Dispose();
+                ModuleProject.ToolbarButton("Event Planner").PerformClick();
+                var view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
+                MakePlan(script, view, "Spring round", null, s =>
+                {
+                    ProductShell.Find<ListBox>(s, "listBoxAllParameter").SelectedIndex = 0;
+                    Click(s, "buttonAddSelected");
+                });
+
+                EventPlanModel plan = DataAccess.GetEventPlanCollection().Single();
+                Assert.All(plan.StationsWithoutApplyToAllStations, s => Assert.Single(s.ParameterGroups.Single().ParameterCollection));
             }
         }
     }
