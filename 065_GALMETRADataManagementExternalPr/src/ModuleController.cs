@@ -18,6 +18,7 @@ namespace GALMETRA.DataManagement.ExternalProgramsModule
 
         public override void Run()
         {
+            CoreServices.Shell.ProgramSettingsLaunching += ProgramSettingsLaunchingHandler;
         }
 
 
