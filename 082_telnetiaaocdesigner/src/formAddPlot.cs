@@ -179,7 +179,6 @@ namespace telnetia.aoc.designer
 			// btnOk
 			// 
 			this.btnOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOk.Location = new System.Drawing.Point(133, 5);
 			this.btnOk.Name = "btnOk";
 			this.btnOk.TabIndex = 4;
@@ -469,24 +468,17 @@ namespace telnetia.aoc.designer
 				if (AddPlot())
 				{
 					//Close the form
-					this.Close();
-				}
-				else
-				{
-					lcanClose = false;
+					this.DialogResult = DialogResult.OK;
 				}
 			}
 			catch(AquaChartingException ex)
 			{
-				// btnOk has DialogResult OK, so the form closes after this handler. Clearing the
-				// flag lets FormAddPlot_Closing cancel that close so the user can change the
-				// input.
-				lcanClose = false;
+				// btnOk carries no DialogResult (Mono closes a modal form as soon as a button's
+				// result is set), so the form stays open for the user to change the input.
 				MessagePublisher.publish(ex);
 			}
 			catch(Exception ex)
 			{
-				lcanClose = false;
 				throw ex;
 			}
 		}

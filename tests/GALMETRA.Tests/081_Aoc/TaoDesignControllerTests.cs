@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using telnetia.aoc.business;
 using Telnetia.Aoc.Storage;
 using Xunit;
@@ -46,6 +47,60 @@ namespace GALMETRA.Tests.Aoc
 
 			AquaChartingException e = Assert.Throws<AquaChartingException>(() => c.AddNewPlot(telnetia.aoc.Shared.enPlotTypes.Line, "", "Lines"));
 			Assert.Equal("Business.TaoDesignController.PlotNameAlreadyExist", e.MessageCode);
+		}
+
+		// The designer's New Plot with a taken name: the name is refused and the dialog stays open
+		// for another one (Cancel then leaves the design as it was).
+		[Fact]
+		public void TheNewPlotDialogRefusesATakenNameAndStaysOpen()
+		{
+			string design = null;
+			TaoDesignController c = AocDesign.NewDesign();
+			c.OnSavePlotPageDesigner += xml => design = xml;
+			c.SavePlotPageDesigner();
+			TaoDesignController.Reset();
+			TaoViewController.Instance.Plots.Clear();
+			using (var script = new GALMETRA.Tests.EventPlanning.ModalScript())
+			{
+				bool named = false, keptOpen = false, added = false;
+				script.On("FormAddPlot", f =>
+				{
+					if (named)
+					{
+						ProductShell.Field<System.Windows.Forms.Button>(f, "btnCancel").PerformClick();
+						return keptOpen = true;
+					}
+					ProductShell.Field<System.Windows.Forms.TextBox>(f, "txtPlotName").Text = "Lines";
+					named = true;
+					ProductShell.Field<System.Windows.Forms.Button>(f, "btnOk").PerformClick();
+					return false;
+				});
+				script.On("FormDesigner", f =>
+				{
+					if (added)
+					{
+						f.Close();
+						return true;
+					}
+					added = true;
+					ProductShell.Field<System.Windows.Forms.MenuItem>(ProductShell.Field<object>(f, "taoPlotDesinger"), "menuItemNewPlot").PerformClick();
+					return false;
+				});
+				// The host answers each plot's data request, as the program's host does.
+				TaoViewController.OnPlotAddedEvent data = plot => plot.OnGetData += (p, plotGrouping, seriesGrouping, query) => p.SetData(AocDesign.Rows());
+				TaoViewController.Instance.OnPlotAdded += data;
+				try
+				{
+					telnetia.aoc.designer.FormDesigner.Instance().Execute("Page", design, false, false, 0, "");
+				}
+				finally
+				{
+					TaoViewController.Instance.OnPlotAdded -= data;
+				}
+
+				Assert.True(keptOpen, string.Join(" | ", script.Seen));
+				Assert.Equal(new[] { "Plot name already exist." }, script.Seen.Select(s => s.Substring(s.IndexOf(": ") + 2)));
+			}
 		}
 	}
 }
