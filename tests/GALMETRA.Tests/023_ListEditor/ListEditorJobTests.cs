@@ -57,7 +57,27 @@ namespace GALMETRA.Tests.ListEditor
                 project.Dialogs.Press(DialogResult.Yes);
                 ProductShell.Field<ToolStripItem>(view, "buttonDeleteList").PerformClick();
                 Assert.True(parameter.ListId == null, string.Join(" | ", project.Dialogs.Seen));
+                Assert.Contains(project.Dialogs.Seen, s => s.EndsWith(": Are you sure you want to delete the selected list?"));
                 Assert.DoesNotContain(BaseServices.Lists.GetProjectLists(), l => l.Id == listId);
+            }
+        }
+
+        // A numeric field without a list: the label shows that it has none, and a list is made
+        // for it only when the user confirms the question that names the field's type.
+        [Fact]
+        public void ANumericFieldShowsItsListStyleAndGetsAListOnlyWhenConfirmed()
+        {
+            using (var project = new ModuleProject("ListEditorNumeric"))
+            {
+                ModuleProject.ToolbarButton("List Editor").PerformClick();
+                var view = (ListEditorView)ModuleProject.Tab("ListEditor").Controls[0];
+                ProductShell.Field<TemplateTreeView>(view, "templateTreeView").SelectField(project.Samples["Value"]);
+                Assert.Equal("List style: (no list)", ProductShell.Field<Label>(view, "labelListStyle").Text);
+
+                project.Dialogs.Press(DialogResult.No);
+                ProductShell.Field<ToolStripItem>(view, "bindingNavigatorAddNewItem").PerformClick();
+                Assert.Contains(project.Dialogs.Seen, s => s.Contains("You are creating a list editor for a Double type field."));
+                Assert.Null(project.Samples["Value"].ListId);
             }
         }
     }

@@ -53,7 +53,7 @@ namespace GALMETRA.Tests.TimeSeries
 
                 OnlineSharingJobTests.Type(script, "Levels MW-2");
                 ReportEditorJobTests.Command(Node, "Levels MW-1", "Rename");
-                Assert.Contains(script.Seen, s => s.StartsWith("refused 'Levels MW-2'"));
+                Assert.Contains("refused 'Levels MW-2': A time series plot with this name already exists.", script.Seen);
                 OnlineSharingJobTests.Type(script, "Water levels MW-1");
                 ReportEditorJobTests.Command(Node, "Levels MW-1", "Rename");
                 script.Press(DialogResult.Yes);
