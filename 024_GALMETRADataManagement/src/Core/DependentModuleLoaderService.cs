@@ -29,7 +29,8 @@ namespace GALMETRA.DataManagement.Core
             "GALMETRA.DataManagement.StationManager.dll",
             "GALMETRA.DataManagement.ExportModule.dll",
             "GALMETRA.DataManagement.ListEditorModule.dll",
-            "GALMETRA.DataManagement.QcReportModule.dll"
+            "GALMETRA.DataManagement.QcReportModule.dll",
+            "GALMETRA.DataManagement.ImportData.dll"
         };
 
         /// <summary>

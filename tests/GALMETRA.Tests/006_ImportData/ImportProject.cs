@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
@@ -18,8 +17,8 @@ namespace GALMETRA.Tests.ImportData
     /// A SQLite project opened the way the shell opens one: the core modules loaded, a project
     /// created from the core template (with the chemistry tables, as a chemistry licence gives,
     /// plus any tables a test adds), its file saved and opened through the project service. The
-    /// import module is loaded by its DLL name as the shell loads a catalog module. Disposing
-    /// closes the project and puts the shell state back.
+    /// import module is one of the core modules. Disposing closes the project and puts the shell
+    /// state back.
     /// </summary>
     internal sealed class ImportProject : IDisposable
     {
@@ -47,17 +46,6 @@ namespace GALMETRA.Tests.ImportData
             // the shell's user would; a shown window stands for the shell as their owner.
             m_owner.Show();
             Answering(() => CoreServices.Project.OpenProjectFile(projectFile), form => { OpenDialogs.Add(MessageText(form)); form.DialogResult = DialogResult.OK; form.Close(); });
-        }
-
-        /// <summary>
-        /// Loads a module assembly by file name from the program folder, as the shell loads the
-        /// DLLs its catalog names.
-        /// </summary>
-        public static void LoadModule(string dll)
-        {
-            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll);
-            typeof(DependentModuleLoaderService).GetMethod("LoadModule", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { Assembly.LoadFrom(file) });
         }
 
         /// <summary>

@@ -178,7 +178,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string csv = Path.Combine(project.Folder, "stations.csv");
                 File.WriteAllLines(csv, new[] { "Name,X,Y", "MW-1,1.5,2.5", "MW-2,3,4", "MW-3,abc,5" });
                 var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
@@ -211,7 +210,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string csv = Path.Combine(project.Folder, "survey.csv");
                 File.WriteAllLines(csv, new[] { "Survey of 2024,,,", "Name,X,Y,TOC", "MW-1,1,2,<5.5", "MW-2,3,4,6" });
                 var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
@@ -249,7 +247,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject(template => template.GetTableByName("station").AddNewField("Photo", DataManagement.Data.DataType.Image)))
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 foreach (var (id, name) in new[] { ("1", "MW-1"), ("2", "MW-2") })
                 {
                     CoreServices.Data.General.InsertDataIntoDB("station", new[] { "id", "name" }, new[] { id, name });
@@ -364,7 +361,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Ca", "Ca", null, null, null, null, null, null, null, null);
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Mg", "Mg", null, null, null, null, null, null, null, null);
                 ChemicalServices.Symbols.ApplySymbolGroup(ChemicalServices.Symbols.CreateSymbolGroup("By calcium", ChemicalServices.Parameters.GetParameter("Ca"), new List<Tuple<string, string, string>> { Tuple.Create("Low", "0", "11") }));
@@ -425,7 +421,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string xlsx = GALMETRA.Tests.ImportChem.ChemicalImportTests.WriteWorkbook(project.Folder, new object[] { "Names", "X", "Y" }, new object[] { "MW-1", 1.5, 2.5 });
                 string dts = Path.Combine(project.Folder, "stations.dts");
                 var matched = new List<string>();
@@ -483,7 +478,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string a = Path.Combine(project.Folder, "a.csv"), b = Path.Combine(project.Folder, "b.csv");
                 File.WriteAllLines(a, new[] { "Name,X,Y", "MW-1,1,1", "MW-2,2,2" });
                 File.WriteAllLines(b, new[] { "Name,X,Y", "MW-1,7,7" });
@@ -510,7 +504,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string mdb = Path.Combine(project.Folder, "data.mdb");
                 File.WriteAllBytes(mdb, new byte[16]);
                 WizardDriver driver = null;
@@ -544,7 +537,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Ca", "Ca", null, null, null, null, null, null, null, null);
                 string projectId = CoreServices.Project.CurrentProject.Id.ToString();
                 foreach (var (id, x) in new[] { ("1", "10"), ("2", "20") })

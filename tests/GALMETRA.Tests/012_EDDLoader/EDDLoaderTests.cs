@@ -170,7 +170,6 @@ namespace GALMETRA.Tests.EDDLoader
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string pack = WritePack(project.Folder, "stations", Stations(new object[] { "MW-1", 1.5, 2.5 }, new object[] { "MW-2", 3, 4 }));
 
                 List<string> grid = RunLoader(new[] { pack });
@@ -208,7 +207,6 @@ namespace GALMETRA.Tests.EDDLoader
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 RunLoader(new[] { WritePack(project.Folder, "first", Stations(new object[] { "MW-1", 1, 1 }, new object[] { "MW-2", 2, 2 })) });
                 RunLoader(new[] { WritePack(project.Folder, "samples", Samples(new object[] { "MW-1", "S1", "old" })) });
                 Assert.Equal(new[] { "S1 old" }, SampleRows());

@@ -134,7 +134,6 @@ namespace GALMETRA.Tests.ImportChem
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Ca", "Calcium", null, null, null, null, null, null, null, null);
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Mg", "Magnesium", null, null, null, null, null, null, null, null);
                 string workbook = WriteWorkbook(project.Folder,

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using GALMETRA.AnonymousUsage;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core;
@@ -43,6 +45,24 @@ namespace GALMETRA.Tests.Core
                 Assert.Equal(before + 1, LoaderProbeModule.Loads);
                 Assert.NotNull(DependentModuleLoaderService.RootWorkItem);
                 Assert.Contains("GALMETRA.NoSuchModule.dll", File.ReadAllText(Logger.LogFilePath));
+            }
+        }
+
+        /// <summary>
+        /// No product's catalog names the import module (006): the loader loads it with the core
+        /// modules, so every shell has its Import Data menu.
+        /// </summary>
+        [Fact]
+        public void RunGivesEveryProductTheImportDataMenu()
+        {
+            using (new ShellState(new TestProduct("LoaderTest", new string[0])))
+            {
+                Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.024");
+                Logger.LogFile = "loader.log";
+
+                DependentModuleLoaderService.Run();
+
+                Assert.Contains(ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>(), m => m.Text == "Import Data");
             }
         }
 

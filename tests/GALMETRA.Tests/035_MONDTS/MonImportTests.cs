@@ -68,7 +68,6 @@ namespace GALMETRA.Tests.MONDTS
                 readings.SetPrimaryKey(readings.GetFieldByName("Station"), readings.GetFieldByName("Screen_id"), readings.GetFieldByName("Time"));
             }))
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string projectId = CoreServices.Project.CurrentProject.Id.ToString();
                 CoreServices.Data.General.InsertDataIntoDB("station", new[] { "id", "name" }, new[] { "1", "MW-1" });
                 CoreServices.Data.General.InsertDataIntoDB("pstation", new[] { "ID", "SID", "prj_sys" }, new[] { projectId, "1", projectId });

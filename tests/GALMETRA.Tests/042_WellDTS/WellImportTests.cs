@@ -64,7 +64,6 @@ namespace GALMETRA.Tests.WellDTS
                 log.SetPrimaryKey(log.GetFieldByName("Station"), log.GetFieldByName("Depth"));
             }))
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string las = Path.Combine(project.Folder, "mw9.las");
                 File.WriteAllLines(las, new[]
                 {
@@ -187,7 +186,6 @@ namespace GALMETRA.Tests.WellDTS
         {
             using (new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 var seen = new List<string>();
                 var done = new HashSet<Form>();
                 ImportProject.RunModal(ImportProject.ImportCommand("Well Log Files (LAS)..."), form =>
