@@ -1,6 +1,8 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,6 +19,8 @@ using GALMETRA.DataManagement.ImportData.Views;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.ImportData.SmartMatching;
 using GALMETRA.DataManagement.Data.Design;
+using GALMETRA.DataManagement.DataSourceReader;
+using Microsoft.CSharp;
 using Xunit;
 
 namespace GALMETRA.Tests.ImportData
@@ -525,6 +529,43 @@ namespace GALMETRA.Tests.ImportData
 
                 Assert.Contains("OleDb is not implemented", Assert.Single(driver.Dialogs));
                 Assert.Empty(CoreServices.Data.General.GetTableData("station").Rows);
+            }
+        }
+
+        /// <summary>
+        /// The source step's Access reader in a program that runs with a product's configuration
+        /// (its .exe.config): the refusal leaves a half-made OLE DB connection whose finalizer
+        /// throws under Mono, and the program goes on past it.
+        /// </summary>
+        [Theory]
+        [InlineData("GALMETRA.DataManagement.AquaChem.exe.config")]
+        [InlineData("GALMETRA.DataManagement.ZALNEVEX.exe.config")]
+        public void AnAccessSourceRefusedUnderAProductsConfigurationLeavesTheProgramRunning(string config)
+        {
+            string bin = Path.GetDirectoryName(typeof(MSAccessReader).Assembly.Location);
+            string folder = Path.Combine(Path.GetTempPath(), "GalmetraOleDb" + Guid.NewGuid().ToString("N"));
+            string program = Path.Combine(folder, "program.exe");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var compiler = new CompilerParameters(new[] { typeof(MSAccessReader).Assembly.Location, "System.dll", "System.Data.dll", "System.Xml.dll" }, program) { GenerateExecutable = true };
+                Assert.False(new CSharpCodeProvider().CompileAssemblyFromSource(compiler, "class P { static void Main(string[] a) { try { new "
+                    + typeof(MSAccessReader).FullName + "(a[0]).ReadData(); } catch (System.Exception e) { System.Console.Write(e.Message); }"
+                    + " System.GC.Collect(); System.GC.WaitForPendingFinalizers(); System.Console.Write(\" | running\"); } }").Errors.HasErrors);
+                File.Copy(Path.Combine(bin, config), program + ".config");
+                var start = new ProcessStartInfo("mono", "\"" + program + "\" data.mdb") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+                start.EnvironmentVariables["MONO_PATH"] = bin;
+                using (Process process = Process.Start(start))
+                {
+                    string output = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                    Assert.Equal("OleDb is not implemented. | running", output);
+                    Assert.Equal(0, process.ExitCode);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
 
