@@ -71,6 +71,9 @@ namespace Infragistics.Win.UltraWinGrid
             filterBoxes.Clear();
             View.DataSource = null;
             View.Columns.Clear();
+            // Mono's grid keeps the index of its first shown column when its columns go, and its next
+            // paint then reads a column that is gone: a new binding starts at the first column.
+            typeof(DataGridView).GetField("first_col_index", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.SetValue(View, 0);
             Rows = new RowsCollection(null, new object[0], null);
             // Unbound, the grid still has its first band (with no columns), as the real grid does.
             if (list == null) { DisplayLayout.Bands.Add(new UltraGridBand(string.Empty, -1)); return; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.Common.Controls;
@@ -19,6 +20,8 @@ using Infragistics.Win.UltraWinGrid;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.ParametersEditor.Views.ParameterSettings;
 using GALMETRA.DataManagement.Chemistry.Services;
+using GALMETRA.DataManagement.SampleModule;
+using KnownParameters = GALMETRA.DataManagement.Chemistry.Data.KnownParameters;
 using Xunit;
 
 namespace GALMETRA.Tests.ParametersEditor
@@ -32,33 +35,39 @@ namespace GALMETRA.Tests.ParametersEditor
 
         private static void Click(Control owner, Button button) => owner.BeginInvoke(new MethodInvoker(button.PerformClick));
 
+        /// <summary>
+        /// Answers the editor and the chemicals list: Add takes the chemical of the short name
+        /// from the master list, then the editor is closed.
+        /// </summary>
+        private static Func<Form, int, bool> AddFromMasterList(string shortName) => (form, ticks) =>
+        {
+            if (form is ParameterEditorView editor)
+            {
+                if (ticks == 2) Click(editor, ProductShell.Field<ToolStripButton>(editor, "buttonAddParameter"));
+                if (ticks == 6) Click(editor, ProductShell.Field<Button>(editor, "buttonClose"));
+                return true;
+            }
+            if (form is ChemicalsListForm list)
+            {
+                UltraGrid grid = ProductShell.Field<DataManagementGrid>(list, "dataManagementGrid").UltraGrid;
+                UltraGridRow chemical = grid.Rows.Cast<UltraGridRow>().FirstOrDefault(r => shortName.Equals(r.Cells["ShortName"].Value));
+                if (chemical != null && !list.Disposing && list.DialogResult == DialogResult.None)
+                {
+                    grid.ActiveRow = chemical;
+                    chemical.Selected = true;
+                    Click(list, ProductShell.Field<Button>(list, "buttonSelect"));
+                }
+                return true;
+            }
+            return false;
+        };
+
         [Fact]
         public void ParametersMenuAddsAChemicalPickedFromTheMasterChemicalsList()
         {
             using (var project = new ChemistryProject("MasterList", Catalog))
             {
-                project.Dialogs.Handle = (form, ticks) =>
-                {
-                    if (form is ParameterEditorView editor)
-                    {
-                        if (ticks == 2) Click(editor, ProductShell.Field<ToolStripButton>(editor, "buttonAddParameter"));
-                        if (ticks == 6) Click(editor, ProductShell.Field<Button>(editor, "buttonClose"));
-                        return true;
-                    }
-                    if (form is ChemicalsListForm list)
-                    {
-                        UltraGrid grid = ProductShell.Field<DataManagementGrid>(list, "dataManagementGrid").UltraGrid;
-                        UltraGridRow benzene = grid.Rows.Cast<UltraGridRow>().FirstOrDefault(r => "Benzene".Equals(r.Cells["ShortName"].Value));
-                        if (benzene != null && !list.Disposing && list.DialogResult == DialogResult.None)
-                        {
-                            grid.ActiveRow = benzene;
-                            benzene.Selected = true;
-                            Click(list, ProductShell.Field<Button>(list, "buttonSelect"));
-                        }
-                        return true;
-                    }
-                    return false;
-                };
+                project.Dialogs.Handle = AddFromMasterList("Benzene");
 
                 ChemistryProject.MenuItem("Parameters").PerformClick();
 
@@ -66,6 +75,39 @@ namespace GALMETRA.Tests.ParametersEditor
                 Assert.Equal("71-43-2", added.CASRegistryNumber);
                 Assert.Equal("C6H6", added.Formula);
                 Assert.Equal("µg/L", added.Unit.ShortName);
+            }
+        }
+
+        /// <summary>
+        /// Fe added while the water-quality standards view is open, its grid scrolled to its last
+        /// column: the reload empties the view as the project closes, and the project opens again
+        /// in the shell.
+        /// </summary>
+        [Fact]
+        public void TheReloadAfterAnAddOpensTheProjectAgainInTheShell()
+        {
+            using (var project = new ChemistryProject("Reload", Catalog, "GALMETRA.DataManagement.SampleModule.dll", "GALMETRA.DataManagement.DotSpatialProjection.dll"))
+            {
+                var standard = ChemistryServices.Samples.AddWaterQualityStandard("Drinking water");
+                DataTable limits = ChemistryServices.Samples.GetStandardParameters(standard);
+                DataRow limit = limits.NewRow();
+                limit["Standard_Id"] = standard.Id;
+                limit["Parameter_Id"] = KnownParameters.Na.Id;
+                limit["StandardUpperLimit"] = limit["EffectiveUpperLimit"] = 200.0;
+                limits.Rows.Add(limit);
+                ChemistryServices.Samples.UpdateWaterQualityStandard(standard, limits);
+                ChemistryProject.MenuItem("Water Quality Standards").PerformClick();
+                var view = QcReportModule.QcReportJobTests.OpenView<WaterQualityStandardsView>();
+                UltraGrid grid = ProductShell.Field<DataManagementGrid>(view, "dataManagementGridParameters").UltraGrid;
+                // The user clicks the grid's last column (the grid scrolls to it) and leaves the cell.
+                grid.ActiveCell = grid.Rows[0].Cells[grid.DisplayLayout.Bands[0].Columns.Cast<UltraGridColumn>().Last(c => !c.Hidden).Key];
+                grid.ActiveCell = null;
+                project.Dialogs.Handle = AddFromMasterList("Fe");
+
+                ChemistryProject.MenuItem("Parameters").PerformClick();
+
+                Assert.True(CoreServices.Project.ProjectIsOpened, project.Dialogs.All);
+                Assert.False(ShellForm.Instance.IsDisposed);
             }
         }
 
