@@ -71,6 +71,7 @@ namespace GALMETRA.Tests.ParametersEditor
 
                 ChemistryProject.MenuItem("Parameters").PerformClick();
 
+                Assert.Contains("CustomMessageBox 'Attention': Changes made in the Parameters editor reload the project when the editor closes.", project.Dialogs.Texts);
                 IParameter added = ChemicalServices.Parameters.GetParameter("Benzene");
                 Assert.Equal("71-43-2", added.CASRegistryNumber);
                 Assert.Equal("C6H6", added.Formula);
