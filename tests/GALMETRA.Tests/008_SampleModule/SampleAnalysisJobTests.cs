@@ -33,6 +33,9 @@ namespace GALMETRA.Tests.SampleModule
                 UltraGridRow ca = results.Rows.SingleOrDefault(r => Convert.ToInt32(r.Cells[KnownFields.SampleAnalysis.ParameterId.Name].Value) == KnownParameters.Ca.Id);
                 Assert.True(ca != null, project.Dialogs.All);
                 Assert.Equal(80.0, Convert.ToDouble(ca.Cells[KnownFields.SampleAnalysis.Value.Name].Value));
+                // Each result names its parameter's unit, the conductivity's (unit 3100) too.
+                UltraGridRow conductivity = results.Rows.Single(r => Convert.ToInt32(r.Cells[KnownFields.SampleAnalysis.ParameterId.Name].Value) == KnownParameters.Conductivity.Id);
+                Assert.Equal("µS/cm", conductivity.Cells[KnownFields.Parameter.UnitId.Name].Text);
                 ca.Cells[KnownFields.SampleAnalysis.Value.Name].Value = 95.0;
                 ProductShell.Field<System.Windows.Forms.ToolStripButton>(view, "buttonSaveMeasuredValues").PerformClick();
                 object stored = CoreServices.QueryExecuter.ExecuteScalar(Query.Select(KnownFields.SampleAnalysis.Value).Where(Condition.And(
