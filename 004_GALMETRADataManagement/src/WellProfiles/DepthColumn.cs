@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Linq;
@@ -140,6 +141,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         [DisplayName("Symbol")]
         [Description("The symbol used to mark a depth measurement. Only used when Image Style is set to 'Symbol'.")]
         [PropertyOrder(1)]
+        [Editor(typeof(SymbolPropertyGridEditor), typeof(UITypeEditor))]
         [TypeConverter(typeof(SymbolConverter))]
         public SymbolStyle SymbolStyle { get; set; }
 

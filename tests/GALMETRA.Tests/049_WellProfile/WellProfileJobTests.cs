@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
@@ -15,6 +17,7 @@ using GALMETRA.DataManagement.Core.Controls.UserControls;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.WellProfileModule.Views;
 using BHLPPanelView = GALMETRA.DataManagement.WellProfileModule.Views.WellProfile.BHLPPanel;
+using Infragistics.Win.UltraWinTree;
 using Xunit;
 
 namespace GALMETRA.Tests.WellProfile
@@ -37,13 +40,27 @@ namespace GALMETRA.Tests.WellProfile
             Application.DoEvents();
         }
 
-        /// <summary>A lithology column picked from the offered ones, and the design saved.</summary>
-        private static void AddLithologyColumn(CrossSectionProject project, WellProfileView view)
+        /// <summary>
+        /// The "Well Profile" button on a project without templates (a template "Log A" is made, as
+        /// the view asks for one), showing the profile of the station of the given index.
+        /// </summary>
+        private static WellProfileView OpenWithTemplate(CrossSectionProject project, int station)
+        {
+            project.Dialogs.Type("Log A");
+            ModuleProject.ToolbarButton("Well Profile").PerformClick();
+            WellProfileView view = View;
+            BaseServices.Stations.SetActiveStation(project.Project.StationIds[station]);
+            Application.DoEvents();
+            return view;
+        }
+
+        /// <summary>A column of the type picked from the offered ones, and the design saved.</summary>
+        private static void AddColumn<T>(CrossSectionProject project, WellProfileView view)
         {
             project.Dialogs.Answer("OptionsBox", form =>
             {
                 var list = ProductShell.Field<ListBox>(form, "listOptions");
-                list.SelectedItem = list.Items.Cast<object>().Single(o => o is LithologyColumn);
+                list.SelectedItem = list.Items.Cast<object>().Single(o => o is T);
                 ((Button)form.AcceptButton).PerformClick();
             });
             Press(view, "toolStripButtonAdd");
@@ -73,7 +90,7 @@ namespace GALMETRA.Tests.WellProfile
                 Assert.NotNull(ProductShell.Field<BHLPPanel>(view, "bhlpPanel").Design);
 
                 // A lithology column picked from the offered ones; saved, it is in the design.
-                AddLithologyColumn(project, view);
+                AddColumn<LithologyColumn>(project, view);
                 IBoreholeTemplate template = WellProfileService.Instance.GetTemplates().Single();
                 IBHLPDesign design = WellProfileService.Instance.GetDesign(template);
                 Assert.Contains(design.Columns, c => c is LithologyColumn);
@@ -91,16 +108,34 @@ namespace GALMETRA.Tests.WellProfile
                 Assert.Empty(WellProfileService.Instance.GetTemplates());
             }
         }
+        /// <summary>
+        /// A depth column picked in the designer's tree: the property grid's tab gives its symbol
+        /// with the editor that paints the symbol beside it.
+        /// </summary>
+        [Fact]
+        public void TheDesignersPropertyGridPaintsTheSymbolOfADepthColumn()
+        {
+            using (var project = new CrossSectionProject("WellProfileSymbol", Module))
+            {
+                WellProfileView view = OpenWithTemplate(project, 0);
+                AddColumn<DepthColumn>(project, view);
+
+                var tree = ProductShell.Field<UltraTree>(view, "ultraTreeDesign");
+                tree.ActiveNode = tree.Nodes[0].Nodes.Cast<UltraTreeNode>().First(n => n.Tag is DepthColumn);
+                var grid = ProductShell.Field<PropertyGrid>(view, "propertyGrid");
+                PropertyDescriptor symbol = grid.SelectedTab.GetProperties(null, grid.SelectedObject, new Attribute[] { BrowsableAttribute.Yes })[nameof(DepthColumn.SymbolStyle)];
+                var editor = (UITypeEditor)symbol.GetEditor(typeof(UITypeEditor));
+                Assert.True(editor?.GetPaintValueSupported(), "no editor paints the symbol");
+            }
+        }
+
+
             [Fact]
         public void AProfileIsExportedToAnImageAndSentToACrossSection()
         {
             using (var project = new CrossSectionProject("WellProfileExport", Module))
             {
-                project.Dialogs.Type("Log A");
-                ModuleProject.ToolbarButton("Well Profile").PerformClick();
-                WellProfileView view = View;
-                BaseServices.Stations.SetActiveStation(project.Project.StationIds[1]);
-                Application.DoEvents();
+                WellProfileView view = OpenWithTemplate(project, 1);
 
                 // To an image of the active station, through the export dialog.
                 string bmp = System.IO.Path.Combine(project.Project.Folder, "MW-2.bmp");
@@ -211,12 +246,8 @@ namespace GALMETRA.Tests.WellProfile
             using (var project = new CrossSectionProject("WellProfilePowerPoint", Module))
             {
                 project.InstallTemplates();
-                project.Dialogs.Type("Log A");
-                ModuleProject.ToolbarButton("Well Profile").PerformClick();
-                WellProfileView view = View;
-                BaseServices.Stations.SetActiveStation(project.Project.StationIds[1]);
-                Application.DoEvents();
-                AddLithologyColumn(project, view);
+                WellProfileView view = OpenWithTemplate(project, 1);
+                AddColumn<LithologyColumn>(project, view);
 
                 // From the export dialog, a new blank report template, then the station printed
                 // into a presentation made from the program's well-profile template.
