@@ -1,6 +1,8 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,6 +19,8 @@ using GALMETRA.DataManagement.ImportData.Views;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.ImportData.SmartMatching;
 using GALMETRA.DataManagement.Data.Design;
+using GALMETRA.DataManagement.DataSourceReader;
+using Microsoft.CSharp;
 using Xunit;
 
 namespace GALMETRA.Tests.ImportData
@@ -178,7 +182,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string csv = Path.Combine(project.Folder, "stations.csv");
                 File.WriteAllLines(csv, new[] { "Name,X,Y", "MW-1,1.5,2.5", "MW-2,3,4", "MW-3,abc,5" });
                 var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
@@ -211,7 +214,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string csv = Path.Combine(project.Folder, "survey.csv");
                 File.WriteAllLines(csv, new[] { "Survey of 2024,,,", "Name,X,Y,TOC", "MW-1,1,2,<5.5", "MW-2,3,4,6" });
                 var driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
@@ -249,7 +251,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject(template => template.GetTableByName("station").AddNewField("Photo", DataManagement.Data.DataType.Image)))
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 foreach (var (id, name) in new[] { ("1", "MW-1"), ("2", "MW-2") })
                 {
                     CoreServices.Data.General.InsertDataIntoDB("station", new[] { "id", "name" }, new[] { id, name });
@@ -364,7 +365,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Ca", "Ca", null, null, null, null, null, null, null, null);
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Mg", "Mg", null, null, null, null, null, null, null, null);
                 ChemicalServices.Symbols.ApplySymbolGroup(ChemicalServices.Symbols.CreateSymbolGroup("By calcium", ChemicalServices.Parameters.GetParameter("Ca"), new List<Tuple<string, string, string>> { Tuple.Create("Low", "0", "11") }));
@@ -425,7 +425,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string xlsx = GALMETRA.Tests.ImportChem.ChemicalImportTests.WriteWorkbook(project.Folder, new object[] { "Names", "X", "Y" }, new object[] { "MW-1", 1.5, 2.5 });
                 string dts = Path.Combine(project.Folder, "stations.dts");
                 var matched = new List<string>();
@@ -483,7 +482,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string a = Path.Combine(project.Folder, "a.csv"), b = Path.Combine(project.Folder, "b.csv");
                 File.WriteAllLines(a, new[] { "Name,X,Y", "MW-1,1,1", "MW-2,2,2" });
                 File.WriteAllLines(b, new[] { "Name,X,Y", "MW-1,7,7" });
@@ -510,7 +508,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 string mdb = Path.Combine(project.Folder, "data.mdb");
                 File.WriteAllBytes(mdb, new byte[16]);
                 WizardDriver driver = null;
@@ -536,6 +533,43 @@ namespace GALMETRA.Tests.ImportData
         }
 
         /// <summary>
+        /// The source step's Access reader in a program that runs with a product's configuration
+        /// (its .exe.config): the refusal leaves a half-made OLE DB connection whose finalizer
+        /// throws under Mono, and the program goes on past it.
+        /// </summary>
+        [Theory]
+        [InlineData("GALMETRA.DataManagement.AquaChem.exe.config")]
+        [InlineData("GALMETRA.DataManagement.ZALNEVEX.exe.config")]
+        public void AnAccessSourceRefusedUnderAProductsConfigurationLeavesTheProgramRunning(string config)
+        {
+            string bin = Path.GetDirectoryName(typeof(MSAccessReader).Assembly.Location);
+            string folder = Path.Combine(Path.GetTempPath(), "GalmetraOleDb" + Guid.NewGuid().ToString("N"));
+            string program = Path.Combine(folder, "program.exe");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var compiler = new CompilerParameters(new[] { typeof(MSAccessReader).Assembly.Location, "System.dll", "System.Data.dll", "System.Xml.dll" }, program) { GenerateExecutable = true };
+                Assert.False(new CSharpCodeProvider().CompileAssemblyFromSource(compiler, "class P { static void Main(string[] a) { try { new "
+                    + typeof(MSAccessReader).FullName + "(a[0]).ReadData(); } catch (System.Exception e) { System.Console.Write(e.Message); }"
+                    + " System.GC.Collect(); System.GC.WaitForPendingFinalizers(); System.Console.Write(\" | running\"); } }").Errors.HasErrors);
+                File.Copy(Path.Combine(bin, config), program + ".config");
+                var start = new ProcessStartInfo("mono", "\"" + program + "\" data.mdb") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+                start.EnvironmentVariables["MONO_PATH"] = bin;
+                using (Process process = Process.Start(start))
+                {
+                    string output = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                    Assert.Equal("OleDb is not implemented. | running", output);
+                    Assert.Equal(0, process.ExitCode);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
         /// Import Samples where two stations of the project bear the sample's station name: the
         /// import asks which one is meant, and the sample goes to the station picked.
         /// </summary>
@@ -544,7 +578,6 @@ namespace GALMETRA.Tests.ImportData
         {
             using (var project = new ImportProject())
             {
-                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 ChemicalServices.Parameters.CreateNewMeasuredParameter("Ca", "Ca", null, null, null, null, null, null, null, null);
                 string projectId = CoreServices.Project.CurrentProject.Id.ToString();
                 foreach (var (id, x) in new[] { ("1", "10"), ("2", "20") })
