@@ -213,5 +213,52 @@ namespace GALMETRA.Tests.WellDTS
                 Assert.Equal(new[] { "FormDataSource", "MessageBoxForm" }, seen);
             }
         }
+
+        /// <summary>
+        /// The data source page holds still while a new mapping package is named (its one-button
+        /// toolbars, filling their 28-pixel panels, fought their own height and resized without
+        /// end: the page could hang).
+        /// </summary>
+        [Fact]
+        public void TheDataSourcePageHoldsStillWhileANewPackageIsNamed()
+        {
+            using (new ImportProject())
+            {
+                ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
+                int resizes = 0;
+                bool named = false;
+                var done = new HashSet<Form>();
+                ImportProject.RunModal(ImportProject.ImportCommand("Well Log Files (LAS)..."), form =>
+                {
+                    if (form.GetType().Name == "FormDataSource")
+                    {
+                        ComboBox packages = ProductShell.Field<ComboBox>(form, "cboxPackagename");
+                        if (done.Add(form))
+                        {
+                            ProductShell.Field<ToolBar>(form, "tbarOpen").SizeChanged += (s, e) => resizes++;
+                            Post(form, () => packages.SelectedIndex = 0);
+                        }
+                        else if (packages.Items.Contains("LAS") && !named)
+                        {
+                            named = true;
+                            Post(form, () => Call(form, "btnCancel_Click", null, EventArgs.Empty));
+                        }
+                    }
+                    else if (done.Add(form))
+                    {
+                        // New Package... asks for the name; the Cancel that follows asks too.
+                        if (form.GetType().Name == "FormInput")
+                        {
+                            ProductShell.Field<TextBox>(form, "txtInput").Text = "LAS";
+                        }
+                        form.DialogResult = form.GetType().Name == "FormInput" ? DialogResult.OK : DialogResult.Yes;
+                        form.BeginInvoke(new MethodInvoker(form.Close));
+                    }
+                });
+
+                Assert.Equal(new[] { "LAS" }, ImportProject.Rows("welldts_import", "Name"));
+                Assert.True(resizes < 10, resizes + " resizes");
+            }
+        }
     }
 }
