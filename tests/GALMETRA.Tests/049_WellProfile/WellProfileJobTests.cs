@@ -101,6 +101,7 @@ namespace GALMETRA.Tests.WellProfile
                 WellProfileView view = View;
                 BaseServices.Stations.SetActiveStation(project.Project.StationIds[1]);
                 Application.DoEvents();
+                AddLithologyColumn(project, view);
 
                 // To an image of the active station, through the export dialog.
                 string bmp = System.IO.Path.Combine(project.Project.Folder, "MW-2.bmp");
@@ -114,8 +115,10 @@ namespace GALMETRA.Tests.WellProfile
                     form.BeginInvoke((Action)(() => ProductShell.Field<Button>(form, "buttonOK").PerformClick()));
                 });
                 Press(view, "toolStripButtonToImage");
-                // One image a page of the profile (MW-2_1.bmp, ...).
-                Assert.NotEmpty(System.IO.Directory.GetFiles(project.Project.Folder, "MW-2*.bmp"));
+                // One image of the whole profile, with pages off (MW-2_1.bmp): its body holds the
+                // lithology's sand and clay under the column's header.
+                using (var image = new System.Drawing.Bitmap(System.IO.Directory.GetFiles(project.Project.Folder, "MW-2*.bmp").Single()))
+                    Assert.NotEqual(System.Drawing.Color.White.ToArgb(), image.GetPixel(image.Width / 5, image.Height / 2).ToArgb());
 
                 // Sent to a cross section: there the station shows this template's profile.
                 ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(

@@ -26,7 +26,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 			for (double pageTop = top; pageTop < maxDepth || page == 1; pageTop += depthPerPage, page++)
 			{
 				m_panel.Design.Top = pageTop;
-				m_panel.Design.Bottom = Math.Min(pageTop + depthPerPage, Math.Max(maxDepth, pageTop + 1e-6));
+				m_panel.Design.Bottom = depthPerPage > 0 ? Math.Min(pageTop + depthPerPage, Math.Max(maxDepth, pageTop + 1e-6)) : maxDepth;
 				string file = Path.Combine(folder, name + "_" + page + extension);
 				GenerateFile(file);
 				files.Add(file);
