@@ -430,6 +430,30 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
+        public void ALocalProjectsMapSettingsPageOpensAgainAfterItsFirstOk()
+        {
+            using (var project = MapProject.ProjectedProject("MapSettingsLocal", new[] { "GALMETRA.DataManagement.MapManager.dll" }))
+            {
+                // Project Settings twice on a project in a local coordinate system: the first OK
+                // keeps the local system as the new maps' projection, the second shows it again.
+                var shown = new List<string>();
+                for (int i = 0; i < 2; i++)
+                {
+                    project.Dialogs.Answer("ProjectSettings", form =>
+                    {
+                        var pages = ProductShell.Field<Dictionary<SettingsControl, int>>(form, "m_settingsControls").Keys;
+                        var maps = pages.OfType<GALMETRA.DataManagement.MapManager.Views.Settings.MapSettingsControl>().Single();
+                        shown.Add(ProductShell.Field<GALMETRA.DataManagement.Projection.Design.ProjectionSelector>(maps, "projectionSelector").SelectedCoordinateSystem.Name);
+                        ProductShell.Field<Button>(form, "buttonOK").PerformClick();
+                    });
+                    CoreServices.Project.ShowSettings(GALMETRA.DataManagement.MapManager.Constants.ProjectSettings.MapSettings);
+                }
+                Assert.True(MapService.Instance.DefaultMapProjectionSet());
+                Assert.Equal(new[] { "Local", "Local" }, shown);
+            }
+        }
+
+        [Fact]
         public void AClassicMapFileOpensInTheViewerAndIsPublishedForOnlineSharing()
         {
             using (var project = new MapProject("MapClassic"))

@@ -21,7 +21,8 @@ namespace GALMETRA.DataManagement.MapManager.Views.Settings
             Controls.Add(projectionSelector);
             Controls.Add(new Label { Text = "Projection of new maps:", Dock = DockStyle.Top, AutoSize = true });
             string defaultProjection = MapService.Instance.GetDefaultMapProjection();
-            ICoordinateSystem current = string.IsNullOrWhiteSpace(defaultProjection)
+            // The local system is kept as its projection string, its id (-1), which is no ESRI text.
+            ICoordinateSystem current = string.IsNullOrWhiteSpace(defaultProjection) || defaultProjection == CoordinateSystems.Local.GetProjectionString()
                 ? CoreServices.Projection.ProjectCoordinateSystem
                 : CoreServices.Projection.GetCoordinateSystem(defaultProjection);
             projectionSelector.SetDefaults(current, true);
