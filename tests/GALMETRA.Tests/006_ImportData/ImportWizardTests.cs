@@ -247,7 +247,11 @@ namespace GALMETRA.Tests.ImportData
         [Fact]
         public void ImagesNamedAfterStationsGoIntoTheStationImageField()
         {
-            using (var project = new ImportProject(template => template.GetTableByName("station").AddNewField("Photo", DataManagement.Data.DataType.Image)))
+            using (var project = new ImportProject(template =>
+            {
+                template.GetTableByName("station").AddNewField("Photo", DataManagement.Data.DataType.Image);
+                template.AddNewTable("logo").AddNewField("Picture", DataManagement.Data.DataType.Image);
+            }))
             {
                 ImportProject.LoadModule("GALMETRA.DataManagement.ImportData.dll");
                 foreach (var (id, name) in new[] { ("1", "MW-1"), ("2", "MW-2") })
@@ -270,6 +274,9 @@ namespace GALMETRA.Tests.ImportData
                     files.Add(file);
                 }
                 Field photo = BaseServices.TemplateService.Template.GetTableByName("station").GetFieldByName("Photo");
+                // The harmless mistake first: a field of a table without stations is refused.
+                var picks = new Queue<Field>(new[] { BaseServices.TemplateService.Template.GetTableByName("logo").GetFieldByName("Picture"), photo });
+                string warning = null;
                 WizardDriver driver = null;
                 driver = new WizardDriver(new Dictionary<Type, Action<WizardUserControl>>
                 {
@@ -280,7 +287,9 @@ namespace GALMETRA.Tests.ImportData
                             driver.Hold = true;
                             s.BeginInvoke(new MethodInvoker(() =>
                             {
-                                typeof(ConfigureImages).GetMethod("ButtonSelectField_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s, new object[] { null, EventArgs.Empty });
+                                while (picks.Count > 0)
+                                    typeof(ConfigureImages).GetMethod("ButtonSelectField_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s, new object[] { null, EventArgs.Empty });
+                                warning = ProductShell.Find<Label>(s, "labelWarning").Text;
                                 driver.Hold = false;
                             }));
                         } },
@@ -291,7 +300,7 @@ namespace GALMETRA.Tests.ImportData
                     {
                         return false;
                     }
-                    ProductShell.Controls(picker).OfType<TemplateTreeView>().Single().SelectField(photo);
+                    ProductShell.Controls(picker).OfType<TemplateTreeView>().Single().SelectField(picks.Dequeue());
                     picker.BeginInvoke(new MethodInvoker(ProductShell.Find<Button>(picker, "buttonOK").PerformClick));
                     return true;
                 };
@@ -299,7 +308,10 @@ namespace GALMETRA.Tests.ImportData
                 ImportProject.RunModal(ImportProject.ImportCommand("Images..."), driver.Tick);
 
                 Assert.Equal(new[] { "SelectImages", "ConfigureImages" }, driver.Steps);
-                Assert.Contains("Image successfully Imported", Assert.Single(driver.Dialogs));
+                Assert.Equal(2, driver.Dialogs.Count);
+                Assert.Contains("The chosen element is not a station table", driver.Dialogs[0]);
+                Assert.Contains("Image successfully Imported", driver.Dialogs[1]);
+                Assert.Equal("The data will be imported to the station related table. Samples and Sample Results will be created.", warning);
                 DataTable stations = CoreServices.Data.General.GetTableData("station");
                 var colors = stations.Rows.Cast<DataRow>().ToDictionary(r => (string)r["Name"], r =>
                 {

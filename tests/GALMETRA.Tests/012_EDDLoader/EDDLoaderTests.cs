@@ -216,6 +216,7 @@ namespace GALMETRA.Tests.EDDLoader
 
                 List<string> grid = RunLoader(packs, ValidationUserSelection.SkipFile);
                 Assert.Contains("second - File skipped: ", grid);
+                Assert.Contains("third: Imported", grid);
                 Assert.Equal(new[] { "S1 old", "S2 third" }, SampleRows());
 
                 RunLoader(packs, ValidationUserSelection.Reject);
