@@ -141,8 +141,14 @@ namespace GALMETRA.Tests.WellDTS
                             {
                                 var files = ProductShell.Field<TreeView>(form, "tvFileSectionField");
                                 var fields = ProductShell.Field<TemplateTreeView>(form, "templateTreeView");
-                                foreach (var (source, table, field) in new[] { ("Well.WELL", "station", "Name"), ("Log.DEPT", "welllog", "Depth"), ("Log.GR", "welllog", "GR") })
+                                // The first mapping (the grid's current row) is deleted, asked first, and made again.
+                                foreach (var (source, table, field) in new[] { ("Well.WELL", "station", "Name"), ("Log.DEPT", "welllog", "Depth"), ("Log.GR", "welllog", "GR"), (null, null, null), ("Well.WELL", "station", "Name") })
                                 {
+                                    if (source == null)
+                                    {
+                                        Call(form, "tbarDel_ButtonClick", null, null);
+                                        continue;
+                                    }
                                     TreeNode section = files.Nodes.Cast<TreeNode>().Single(n => n.Text == source.Split('.')[0]);
                                     files.SelectedNode = section.Nodes.Cast<TreeNode>().Single(n => n.Text == source.Split('.')[1]);
                                     fields.SelectField(BaseServices.TemplateService.Template.GetTableByName(table).GetFieldByName(field));
@@ -167,7 +173,8 @@ namespace GALMETRA.Tests.WellDTS
                     }
                 });
 
-                Assert.True(new[] { "FormDataSource", "FormFieldMapping", "FormPreview", "MessageBoxForm" }.SequenceEqual(seen.Select(t => t.Split(':')[0])), string.Join("\n", seen.Concat(s_errors)));
+                Assert.True(new[] { "FormDataSource", "FormFieldMapping", "MessageBoxForm", "FormPreview", "MessageBoxForm" }.SequenceEqual(seen.Select(t => t.Split(':')[0])), string.Join("\n", seen.Concat(s_errors)));
+                Assert.EndsWith(": Are you sure you want to delete the following field mapping?" + Environment.NewLine + "Well.WELL-->station.Name", seen[2]);
                 DataTable stations = CoreServices.Data.General.GetTableData("station");
                 Assert.True(stations.Rows.Count == 1, string.Join("\n", seen.Concat(s_errors)));
                 DataRow station = stations.Rows[0];

@@ -37,8 +37,8 @@ namespace GALMETRA.Tests.WellProfile
             Application.DoEvents();
         }
 
-        /// <summary>A lithology column picked from the offered ones, and the design saved.</summary>
-        private static void AddLithologyColumn(CrossSectionProject project, WellProfileView view)
+        /// <summary>A lithology column picked from the offered ones, and the design saved (unless told not to).</summary>
+        private static void AddLithologyColumn(CrossSectionProject project, WellProfileView view, bool save = true)
         {
             project.Dialogs.Answer("OptionsBox", form =>
             {
@@ -47,7 +47,7 @@ namespace GALMETRA.Tests.WellProfile
                 ((Button)form.AcceptButton).PerformClick();
             });
             Press(view, "toolStripButtonAdd");
-            Press(view, "toolStripButtonSave");
+            if (save) Press(view, "toolStripButtonSave");
         }
 
         [Fact]
@@ -81,6 +81,13 @@ namespace GALMETRA.Tests.WellProfile
                 // The column reads the lithology table the well-profile settings name.
                 var lithology = design.Columns.OfType<LithologyColumn>().Single();
                 Assert.Equal("Lithology", lithology.DataSource);
+
+                // A second one left unsaved: another station made active offers to save it (No).
+                AddLithologyColumn(project, view, false);
+                project.Dialogs.Press(DialogResult.No);
+                BaseServices.Stations.SetActiveStation(project.Project.StationIds[1]);
+                Application.DoEvents();
+                Assert.Contains(project.Dialogs.Seen, s => s.Contains("Save the changes to the template?"));
 
                 // Renamed, then deleted.
                 project.Dialogs.Type("Log B");
