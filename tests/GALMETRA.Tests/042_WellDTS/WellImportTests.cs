@@ -140,8 +140,14 @@ namespace GALMETRA.Tests.WellDTS
                             {
                                 var files = ProductShell.Field<TreeView>(form, "tvFileSectionField");
                                 var fields = ProductShell.Field<TemplateTreeView>(form, "templateTreeView");
-                                foreach (var (source, table, field) in new[] { ("Well.WELL", "station", "Name"), ("Log.DEPT", "welllog", "Depth"), ("Log.GR", "welllog", "GR") })
+                                // The first mapping (the grid's current row) is deleted, asked first, and made again.
+                                foreach (var (source, table, field) in new[] { ("Well.WELL", "station", "Name"), ("Log.DEPT", "welllog", "Depth"), ("Log.GR", "welllog", "GR"), (null, null, null), ("Well.WELL", "station", "Name") })
                                 {
+                                    if (source == null)
+                                    {
+                                        Call(form, "tbarDel_ButtonClick", null, null);
+                                        continue;
+                                    }
                                     TreeNode section = files.Nodes.Cast<TreeNode>().Single(n => n.Text == source.Split('.')[0]);
                                     files.SelectedNode = section.Nodes.Cast<TreeNode>().Single(n => n.Text == source.Split('.')[1]);
                                     fields.SelectField(BaseServices.TemplateService.Template.GetTableByName(table).GetFieldByName(field));
@@ -166,7 +172,8 @@ namespace GALMETRA.Tests.WellDTS
                     }
                 });
 
-                Assert.True(new[] { "FormDataSource", "FormFieldMapping", "FormPreview", "MessageBoxForm" }.SequenceEqual(seen.Select(t => t.Split(':')[0])), string.Join("\n", seen.Concat(s_errors)));
+                Assert.True(new[] { "FormDataSource", "FormFieldMapping", "MessageBoxForm", "FormPreview", "MessageBoxForm" }.SequenceEqual(seen.Select(t => t.Split(':')[0])), string.Join("\n", seen.Concat(s_errors)));
+                Assert.EndsWith(": Are you sure you want to delete the following field mapping?" + Environment.NewLine + "Well.WELL-->station.Name", seen[2]);
                 DataTable stations = CoreServices.Data.General.GetTableData("station");
                 Assert.True(stations.Rows.Count == 1, string.Join("\n", seen.Concat(s_errors)));
                 DataRow station = stations.Rows[0];
@@ -209,6 +216,52 @@ namespace GALMETRA.Tests.WellDTS
                 });
 
                 Assert.Equal(new[] { "FormDataSource", "MessageBoxForm" }, seen);
+            }
+        }
+
+        /// <summary>
+        /// The data source page holds still while a new mapping package is named (its one-button
+        /// toolbars, filling their 28-pixel panels, fought their own height and resized without
+        /// end: the page could hang).
+        /// </summary>
+        [Fact]
+        public void TheDataSourcePageHoldsStillWhileANewPackageIsNamed()
+        {
+            using (new ImportProject())
+            {
+                int resizes = 0;
+                bool named = false;
+                var done = new HashSet<Form>();
+                ImportProject.RunModal(ImportProject.ImportCommand("Well Log Files (LAS)..."), form =>
+                {
+                    if (form.GetType().Name == "FormDataSource")
+                    {
+                        ComboBox packages = ProductShell.Field<ComboBox>(form, "cboxPackagename");
+                        if (done.Add(form))
+                        {
+                            ProductShell.Field<ToolBar>(form, "tbarOpen").SizeChanged += (s, e) => resizes++;
+                            Post(form, () => packages.SelectedIndex = 0);
+                        }
+                        else if (packages.Items.Contains("LAS") && !named)
+                        {
+                            named = true;
+                            Post(form, () => Call(form, "btnCancel_Click", null, EventArgs.Empty));
+                        }
+                    }
+                    else if (done.Add(form))
+                    {
+                        // New Package... asks for the name; the Cancel that follows asks too.
+                        if (form.GetType().Name == "FormInput")
+                        {
+                            ProductShell.Field<TextBox>(form, "txtInput").Text = "LAS";
+                        }
+                        form.DialogResult = form.GetType().Name == "FormInput" ? DialogResult.OK : DialogResult.Yes;
+                        form.BeginInvoke(new MethodInvoker(form.Close));
+                    }
+                });
+
+                Assert.Equal(new[] { "LAS" }, ImportProject.Rows("welldts_import", "Name"));
+                Assert.True(resizes < 10, resizes + " resizes");
             }
         }
     }

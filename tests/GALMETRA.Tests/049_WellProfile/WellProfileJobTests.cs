@@ -54,8 +54,8 @@ namespace GALMETRA.Tests.WellProfile
             return view;
         }
 
-        /// <summary>A column of the type picked from the offered ones, and the design saved.</summary>
-        private static void AddColumn<T>(CrossSectionProject project, WellProfileView view)
+        /// <summary>A column of the type picked from the offered ones, and the design saved (unless told not to).</summary>
+        private static void AddColumn<T>(CrossSectionProject project, WellProfileView view, bool save = true)
         {
             project.Dialogs.Answer("OptionsBox", form =>
             {
@@ -64,7 +64,7 @@ namespace GALMETRA.Tests.WellProfile
                 ((Button)form.AcceptButton).PerformClick();
             });
             Press(view, "toolStripButtonAdd");
-            Press(view, "toolStripButtonSave");
+            if (save) Press(view, "toolStripButtonSave");
         }
 
         [Fact]
@@ -98,6 +98,13 @@ namespace GALMETRA.Tests.WellProfile
                 // The column reads the lithology table the well-profile settings name.
                 var lithology = design.Columns.OfType<LithologyColumn>().Single();
                 Assert.Equal("Lithology", lithology.DataSource);
+
+                // A second one left unsaved: another station made active offers to save it (No).
+                AddColumn<LithologyColumn>(project, view, false);
+                project.Dialogs.Press(DialogResult.No);
+                BaseServices.Stations.SetActiveStation(project.Project.StationIds[1]);
+                Application.DoEvents();
+                Assert.Contains(project.Dialogs.Seen, s => s.Contains("Save the changes to the template?"));
 
                 // Renamed, then deleted.
                 project.Dialogs.Type("Log B");
@@ -136,6 +143,7 @@ namespace GALMETRA.Tests.WellProfile
             using (var project = new CrossSectionProject("WellProfileExport", Module))
             {
                 WellProfileView view = OpenWithTemplate(project, 1);
+                AddColumn<LithologyColumn>(project, view);
 
                 // To an image of the active station, through the export dialog.
                 string bmp = System.IO.Path.Combine(project.Project.Folder, "MW-2.bmp");
@@ -149,8 +157,10 @@ namespace GALMETRA.Tests.WellProfile
                     form.BeginInvoke((Action)(() => ProductShell.Field<Button>(form, "buttonOK").PerformClick()));
                 });
                 Press(view, "toolStripButtonToImage");
-                // One image a page of the profile (MW-2_1.bmp, ...).
-                Assert.NotEmpty(System.IO.Directory.GetFiles(project.Project.Folder, "MW-2*.bmp"));
+                // One image of the whole profile, with pages off (MW-2_1.bmp): its body holds the
+                // lithology's sand and clay under the column's header.
+                using (var image = new System.Drawing.Bitmap(System.IO.Directory.GetFiles(project.Project.Folder, "MW-2*.bmp").Single()))
+                    Assert.NotEqual(System.Drawing.Color.White.ToArgb(), image.GetPixel(image.Width / 5, image.Height / 2).ToArgb());
 
                 // Sent to a cross section: there the station shows this template's profile.
                 ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(
