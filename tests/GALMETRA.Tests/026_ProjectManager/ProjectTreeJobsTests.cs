@@ -31,6 +31,29 @@ namespace GALMETRA.Tests.ProjectManager
         }
 
         [Fact]
+        public void TheProjectTreeFillsItsPanelOnceTheShellIsOpen()
+        {
+            using (new ProductShell(new AquaChemProduct()))
+            {
+                Control panel = ProductShell.Field<Control>(ShellForm.Instance, "panelTree");
+                // The tree's tabs take the panel's width but for the group box header, and its top
+                // part above the station list.
+                Control tabs = ProductShell.Controls(panel).OfType<ProjectTreeControl>().Single().Parent.Parent;
+                Assert.InRange(tabs.Width, panel.Width - 30, panel.Width);
+                Assert.True(tabs.Height > panel.Height / 3, tabs.Size + " in " + panel.Size);
+            }
+        }
+
+        [Fact]
+        public void TheQueryBuilderShowsItsQueriesRootInTheProjectTree()
+        {
+            using (new GALMETRA.Tests.QueryBuilder.ModuleProject("QueriesRoot", "GALMETRA.DataManagement.QueryBuilder.dll"))
+            {
+                Assert.Contains(Nodes(Tree().Nodes), n => n.Visible && n.Text == "Queries");
+            }
+        }
+
+        [Fact]
         public void TheStartPageOpensFromTheViewMenuWithTheRecentProjects()
         {
             using (var shell = new ProductShell(new AquaChemProduct()))
