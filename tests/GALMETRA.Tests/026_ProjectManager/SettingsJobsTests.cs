@@ -44,6 +44,33 @@ namespace GALMETRA.Tests.ProjectManager
         }
 
         [Fact]
+        public void ProjectSettingsOpensTitledWithItsButtonsAndTheWholePageBesideTheList()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                string seen = null;
+                System.Func<Form, int, bool> ok = OkSettings("ProjectSettings", new List<string>());
+                shell.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name == "ProjectSettings" && ticks == 3)
+                    {
+                        // The General page shows in the page area at no less than its designed size.
+                        Control page = ProductShell.Field<SplitContainer>(form, "splitContainer1").Panel2.Controls[0];
+                        var designed = new GALMETRA.DataManagement.ProjectManager.GeneralSettingsControl().Size;
+                        seen = form.Text + "|" + ProductShell.Field<Button>(form, "buttonOK").Text + "|" + ProductShell.Field<Button>(form, "buttonCancel").Text
+                            + "|" + (page.Width >= designed.Width && page.Height >= designed.Height);
+                    }
+                    return ok(form, ticks);
+                };
+
+                shell.Command("Project Settings").PerformClick();
+
+                Assert.Equal("Project Settings|OK|Cancel|True", seen);
+            }
+        }
+
+        [Fact]
         public void ProgramSettingsShowsItsPagesAndThePagesModulesAddAndSaves()
         {
             using (var shell = new ProductShell(new AquaChemProduct()))
