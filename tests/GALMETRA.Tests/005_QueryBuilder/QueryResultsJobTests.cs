@@ -22,7 +22,7 @@ namespace GALMETRA.Tests.QueryBuilder
         /// <summary>
         /// A saved query of every sample: station name, parameter (or the given field) and value.
         /// </summary>
-        private static IQueryRecord SaveSamplesQuery(ModuleProject project, string field = "Parameter")
+        internal static IQueryRecord SaveSamplesQuery(ModuleProject project, string field = "Parameter")
         {
             QueryItem item = QueryRecordSource.Instance.CreateNewQueryItem("All samples", null);
             IQueryXML design = item.Design;
