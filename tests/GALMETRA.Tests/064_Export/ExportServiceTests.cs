@@ -65,6 +65,31 @@ namespace GALMETRA.Tests.Export
         }
 
         [Fact]
+        public void TheGridExportOffersTheTypesItWritesAndSaysWhenItCannotOpenTheFile()
+        {
+            using (var shell = new ProductShell(new TestProduct("GridExportTest", new string[0], "SQLite")))
+            {
+                var grid = new UltraGrid { BindingContext = new BindingContext(), DataSource = Results() };
+                grid.DataBind();
+                string filter = null;
+                shell.Handle = (form, ticks) =>
+                {
+                    filter = filter ?? (form.GetType().GetField("owner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(form) as FileDialog)?.Filter;
+                    return false;
+                };
+                string htm = Path.Combine(shell.Folder, "r.htm");
+                shell.FileName = htm;
+
+                // Written, then opened on the user's yes: no program opens it here.
+                CoreServices.Export.Export(grid, false);
+
+                Assert.Subset(new System.Collections.Generic.HashSet<string>(filter.Split('|').Where((s, i) => i % 2 == 1)), new System.Collections.Generic.HashSet<string> { "*.csv", "*.xls", "*.xlsx", "*.htm" });
+                Assert.Contains("MW-2", File.ReadAllText(htm));
+                Assert.Contains(shell.Dialogs.Texts, t => t.Contains("The file could not be opened."));
+            }
+        }
+
+        [Fact]
         public void AnAccessExportReachesTheMissingAccessEngineAndSaysSo()
         {
             using (var shell = new ProductShell(new TestProduct("AccessExportTest", new string[0], "SQLite")))
