@@ -489,8 +489,8 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Data
             }
         }
         /// <summary>
-        /// Removes only the plan row. Its schedules are left for the caller to delete through
-        /// DeleteScheduleByEventPlanId.
+        /// Removes only the plan row. Its schedules, and their station links, go with it through
+        /// the template's cascading keys.
         /// </summary>
         public static void DeleteEventPlan(int id)
         {

@@ -318,7 +318,9 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(eventSchedules, "StartDate", DataType.DateTime);
             Add(eventSchedules, "EndDate", DataType.DateTime);
             Add(eventSchedules, "Appointment", DataType.Image);
-            Add(eventSchedules, "EventPlan_Id", DataType.Integer);
+            Reference(eventSchedules, "EventPlan_Id", eventPlan);
+            // A plan's schedules go with it: the planner deletes the plan row alone.
+            eventSchedules.ForeignKeys[1].CascadeOnDelete = true;
 
             var eventScheduleStations = NewTable(template, "EventSchedules_Stations", null);
             eventScheduleStations.SetPrimaryKey(Reference(eventScheduleStations, "EventSchedule_ID", eventSchedules), Add(eventScheduleStations, "Station_ID", DataType.Integer));
