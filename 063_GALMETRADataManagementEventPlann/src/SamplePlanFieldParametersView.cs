@@ -74,6 +74,9 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             if (!this.IsBackButtonClicked)
             {
                 _presenter.UpdateView();
+                // Mono selects no station in a combo bound while its list was empty.
+                if (comboBoxStations.SelectedIndex < 0 && comboBoxStations.Items.Count > 0)
+                    comboBoxStations.SelectedIndex = 0;
                 ultraGridParameters.Focus();
             }
             base.UpdateView();
