@@ -4,9 +4,12 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.EventPlanningModule;
 using GALMETRA.DataManagement.EventPlanningModule.Data;
 using GALMETRA.Tests.QueryBuilder;
+using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
 namespace GALMETRA.Tests.EventPlanning
@@ -72,6 +75,7 @@ namespace GALMETRA.Tests.EventPlanning
             if (parameters != null)
             {
                 steps["SamplePlanParametersView"] = new Queue<Action<Control>>(new[] { parameters });
+                steps["SamplePlanFieldParametersView"] = new Queue<Action<Control>>(new[] { parameters });
             }
             if (schedule.HasValue)
             {
@@ -133,6 +137,62 @@ namespace GALMETRA.Tests.EventPlanning
 
                 EventPlanModel plan = DataAccess.GetEventPlanCollection().Single();
                 Assert.All(plan.StationsWithoutApplyToAllStations, s => Assert.Single(s.ParameterGroups.Single().ParameterCollection));
+            }
+        }
+
+        // Without it the step lists the values of the result table's chemical_name field; it
+        // opens on "Apply to all" too.
+        [Fact]
+        public void TheFieldParameterStepAddsTheChosenValueToEveryStationOfThePlan()
+        {
+            using (var script = new ModalScript())
+            using (var project = new ModuleProject("EventPlanFieldParameters", Module))
+            {
+                project.Dialogs.Dispose();
+                ITemplate template = BaseServices.TemplateService.Template;
+                Table result = ProductShell.AddStationTable(template, "parameter_result", template.GetTableByName("station").Category, "Station");
+                Field chemical = result.AddNewField("chemical_name", DataType.String);
+                chemical.ListId = BaseServices.Lists.AddList("Field parameters", ListType.Generic);
+                BaseServices.TemplateService.AddTable(result);
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ViewListItem.List_Id, KnownFields.ViewListItem.Value, KnownFields.ViewListItem.Visible }, chemical.ListId.Value, "pH", true));
+                ModuleProject.ToolbarButton("Event Planner").PerformClick();
+                var view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
+                MakePlan(script, view, "Spring round", null, s =>
+                {
+                    ProductShell.Find<UltraGrid>(s, "ultraGridParameters").Rows[0].Selected = true;
+                    Click(s, "buttonAddSelected");
+                });
+
+                EventPlanModel plan = DataAccess.GetEventPlanCollection().Single();
+                Assert.All(plan.StationsWithoutApplyToAllStations, s => Assert.Equal("pH", s.ParameterGroups.Single().ParameterCollection.Single().Name));
+            }
+        }
+
+        // A plan deleted in Manage Plans takes its schedules with it: the next plan, which gets the
+        // freed id, starts without them.
+        [Fact]
+        public void APlanDeletedInManagePlansLeavesNoScheduleToTheNextPlan()
+        {
+            using (var script = new ModalScript())
+            using (var project = new ModuleProject("EventPlanDelete", Module))
+            {
+                project.Dialogs.Dispose();
+                ModuleProject.ToolbarButton("Event Planner").PerformClick();
+                var view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
+                MakePlan(script, view, "Spring round", DialogResult.No);
+                script.On("EventPlanPickerForm", f =>
+                {
+                    var grid = ProductShell.Find<UltraGrid>(f, "ultraGridEventPlan");
+                    grid.Selected.Rows.Add(grid.Rows[0]);
+                    script.Press(DialogResult.Yes);
+                    Click(f, "buttonDelete");
+                    Click(f, "buttonCancel");
+                    return true;
+                });
+                ProductShell.Find<ToolStrip>(view).Items["toolStripButtonManageEvents"].PerformClick();
+
+                MakePlan(script, view, "Summer round", null);
+                Assert.Empty(DataAccess.GetEventPlanCollection().Single().Schedules);
             }
         }
     }
