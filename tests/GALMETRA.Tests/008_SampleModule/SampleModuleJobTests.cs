@@ -18,6 +18,7 @@ using GALMETRA.DataManagement.SampleModule.Views.Standards;
 using GALMETRA.Tests.Chemistry;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
+using GALMETRA.DataManagement.Infrastructure.Library;
 using Xunit;
 using static GALMETRA.Tests.QcReportModule.QcReportJobTests;
 
@@ -169,6 +170,27 @@ namespace GALMETRA.Tests.SampleModule
             }
         }
     
+        [Fact]
+        public void TheShellStartingWithTheSampleListInItsStartUpTabsOpensItOnce()
+        {
+            // The 001 product's start-up tabs: the module makes the list as it loads, and the
+            // shell's start-up tabs then ask for it again.
+            string startUpTabs = UserSettings.Default.StartUpTabList;
+            UserSettings.Default.StartUpTabList = "SampleList;StationList;";
+            try
+            {
+                using (var project = Open("StartUpTabs"))
+                {
+                    Assert.Single(ShellForm.Instance.MdiChildren, f => f.Name == "SampleListView");
+                }
+            }
+            finally
+            {
+                UserSettings.Default.StartUpTabList = startUpTabs;
+                UserSettings.Default.Save();
+            }
+        }
+
         [Fact]
         public void ASampleSetMadeInAFolderOfTheTreeDrivesTheSampleList()
         {

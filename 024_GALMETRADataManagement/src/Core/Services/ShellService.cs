@@ -352,12 +352,15 @@ namespace GALMETRA.DataManagement.Core.Services
 
         public bool SelectTab(string tabName)
         {
-            // Searches every open form by name, not only tabs, and focuses the first match.
-            foreach (Form openForm in Application.OpenForms)
+            // Searches every open form by name, not only tabs, and focuses the first match. Mono
+            // lists a tab made before the shell window shows only once the window shows it (and
+            // focusing it earlier would leave it hidden), so the shell's MDI children count too.
+            foreach (Form openForm in Application.OpenForms.Cast<Form>().Concat(Shell.MdiChildren))
             {
                 if (openForm.Name.Equals(tabName))
                 {
-                    openForm.Focus();
+                    if (openForm.IsHandleCreated)
+                        openForm.Focus();
                     return true;
                 }
             }
