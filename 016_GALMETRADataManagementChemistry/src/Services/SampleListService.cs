@@ -38,7 +38,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         }
 
         /// <summary>
-        /// 1-based; 0 while nothing is loaded.
+        /// 0-based, as the pages of the grid that shows them.
         /// </summary>
         public int CurrentPage { get; private set; }
 
@@ -56,7 +56,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 
         public DataTable Data { get; private set; }
 
-        public bool GoToFirstPage() { return GoToPage(1); }
+        public bool GoToFirstPage() { return GoToPage(0); }
 
         public bool GoToPreviousPage() { return GoToPage(CurrentPage - 1); }
 
@@ -65,7 +65,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         public bool GoToLastPage()
         {
             Load();
-            return GoToPage(TotalPages);
+            return GoToPage(TotalPages - 1);
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         public bool GoToPage(int page)
         {
             Load();
-            if (page < 1 || page > TotalPages)
+            if (page < 0 || page >= TotalPages)
             {
                 return false;
             }
@@ -92,7 +92,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             m_conditions = conditions;
             m_allRows = null;
             Load();
-            ShowPage(Math.Min(Math.Max(CurrentPage, 1), TotalPages));
+            ShowPage(Math.Min(CurrentPage, TotalPages - 1));
         }
 
         public void SelectNextSample() { SelectRelative(1); }
@@ -139,9 +139,9 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 
         private void ShowPage(int page)
         {
-            CurrentPage = Math.Max(page, 1);
+            CurrentPage = Math.Max(page, 0);
             DataTable pageData = m_allRows.Clone();
-            foreach (DataRow row in m_allRows.Rows.Cast<DataRow>().Skip((CurrentPage - 1) * PageSize).Take(PageSize))
+            foreach (DataRow row in m_allRows.Rows.Cast<DataRow>().Skip(CurrentPage * PageSize).Take(PageSize))
             {
                 pageData.ImportRow(row);
             }
@@ -193,7 +193,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             {
                 return;
             }
-            int page = index / PageSize + 1;
+            int page = index / PageSize;
             if (page != CurrentPage)
             {
                 ShowPage(page);

@@ -19,6 +19,7 @@ using GALMETRA.Tests.Chemistry;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
 using GALMETRA.DataManagement.Infrastructure.Library;
+using Infragistics.Win.UltraWinGrid;
 using Xunit;
 using static GALMETRA.Tests.QcReportModule.QcReportJobTests;
 
@@ -187,6 +188,32 @@ namespace GALMETRA.Tests.SampleModule
             finally
             {
                 UserSettings.Default.StartUpTabList = startUpTabs;
+                UserSettings.Default.Save();
+            }
+        }
+
+        [Fact]
+        public void TheSampleListPagerReachesTheLastPageAndComesBackToTheFirst()
+        {
+            int pageSize = UserSettings.Default.HghMaximumRecordsToLoad;
+            UserSettings.Default.HghMaximumRecordsToLoad = 5;
+            try
+            {
+                using (var project = Open("SamplePages"))
+                {
+                    ChemistryProject.MenuItem("Sample List").PerformClick();
+                    DataManagementGrid grid = ProductShell.Field<DataManagementGrid>(OpenView<SampleManagerView>(), "samplesGrid");
+                    string[] Shown() => grid.UltraGrid.Rows.Cast<UltraGridRow>().Select(r => r.Cells["Name"].Value.ToString()).ToArray();
+                    ProductShell.Field<ToolStripButton>(grid.PageableGrid, "moveNextButton").PerformClick();
+                    ProductShell.Field<ToolStripButton>(grid.PageableGrid, "moveNextButton").PerformClick();
+                    Assert.Equal(new[] { "S11", "S12" }, Shown());
+                    ProductShell.Field<ToolStripButton>(grid.PageableGrid, "moveFirstButton").PerformClick();
+                    Assert.Equal(new[] { "S1", "S2", "S3", "S4", "S5" }, Shown());
+                }
+            }
+            finally
+            {
+                UserSettings.Default.HghMaximumRecordsToLoad = pageSize;
                 UserSettings.Default.Save();
             }
         }

@@ -219,14 +219,14 @@ namespace GALMETRA.Tests.Chemistry
                     Assert.True(list.GoToLastPage());
                     Assert.Equal(new[] { "S11", "S12" }, Shown());
                     Assert.False(list.GoToNextPage());
-                    Assert.Equal(3, list.CurrentPage);
+                    Assert.Equal(2, list.CurrentPage);
 
                     // The next sample after the last is the first, shown on its page.
                     list.SelectLastSample();
                     Assert.Equal("S12", ChemistryServices.Samples.SelectedSamples.Single().Name);
                     list.SelectNextSample();
                     Assert.Equal("S1", ChemistryServices.Samples.SelectedSamples.Single().Name);
-                    Assert.Equal(1, list.CurrentPage);
+                    Assert.Equal(0, list.CurrentPage);
                     list.SelectPreviousSample();
                     Assert.Equal("S12", ChemistryServices.Samples.SelectedSamples.Single().Name);
 
