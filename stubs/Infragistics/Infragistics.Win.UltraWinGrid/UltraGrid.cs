@@ -183,6 +183,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         void View_CurrentCellChanged(object sender, EventArgs e)
         {
+            if (Binding > 0) return;
             var cell = ActiveCell;
             if (cell != null)
             {

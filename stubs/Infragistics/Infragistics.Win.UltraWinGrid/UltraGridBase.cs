@@ -14,7 +14,7 @@ namespace Infragistics.Win.UltraWinGrid
 {
     public abstract partial class UltraGridBase : Control, ISupportInitialize
     {
-        internal readonly DataGridView View = new DataGridView();
+        internal readonly DataGridView View = new BindingView();
         readonly Dictionary<DataGridViewColumn, UltraGridColumn> byView = new Dictionary<DataGridViewColumn, UltraGridColumn>();
         IBindingList watched;
         int updating;
@@ -79,7 +79,8 @@ namespace Infragistics.Win.UltraWinGrid
             watched = list as IBindingList;
             if (watched != null) watched.ListChanged += List_ListChanged;
             foreach (var c in band0.Columns) AddViewColumn(c);
-            View.DataSource = list;
+            rowWithoutActiveCell = null;
+            Bind(() => View.DataSource = list, false);
             var newRows = Rows.Sync();
             OnInitializeLayout(new InitializeLayoutEventArgs(DisplayLayout));
             foreach (var r in newRows) FireInitializeRow(r);
@@ -130,6 +131,26 @@ namespace Infragistics.Win.UltraWinGrid
         static Type ItemType(Type listType) => listType.IsArray ? listType.GetElementType()
             : new[] { listType }.Concat(listType.GetInterfaces()).Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>))
                 .Select(i => i.GetGenericArguments()[0]).FirstOrDefault() ?? typeof(object);
+
+        /// <summary>
+        /// Mono's view picks a current cell of its own whenever it binds its list (given a list,
+        /// its window made, its binding context changed); the grid activates a cell only when the
+        /// user or the code does. While the view binds, its cell changes are no activation
+        /// (Binding), and the cell current before stays current (none for a new list).
+        /// </summary>
+        internal int Binding;
+        void Bind(Action bind, bool keep)
+        {
+            var at = keep ? View.CurrentCellAddress : new Point(-1, -1);
+            Binding++;
+            try { bind(); View.CurrentCell = at.Y >= 0 && at.Y < View.RowCount && at.X < View.ColumnCount ? View[at.X, at.Y] : null; }
+            finally { Binding--; }
+        }
+        sealed class BindingView : DataGridView
+        {
+            protected override void OnHandleCreated(EventArgs e) { if (Parent is UltraGridBase g) g.Bind(() => base.OnHandleCreated(e), true); else base.OnHandleCreated(e); }
+            protected override void OnBindingContextChanged(EventArgs e) { if (Parent is UltraGridBase g) g.Bind(() => base.OnBindingContextChanged(e), true); else base.OnBindingContextChanged(e); }
+        }
 
         void List_ListChanged(object sender, ListChangedEventArgs e)
         {
@@ -506,8 +527,9 @@ namespace Infragistics.Win.UltraWinGrid
         {
             int i = ViewIndex(row);
             if (i < 0 || !View.Rows[i].Visible) return;
+            // The current column, else the first one shown (Mono's Columns.GetFirstColumn finds none).
             var col = View.CurrentCell != null && View.Columns[View.CurrentCell.ColumnIndex].Visible ? View.CurrentCell.ColumnIndex
-                : View.Columns.GetFirstColumn(DataGridViewElementStates.Visible)?.Index ?? -1;
+                : View.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault()?.Index ?? -1;
             if (col >= 0) View.CurrentCell = View.Rows[i].Cells[col];
         }
         internal void ActivateCell(UltraGridCell cell)

@@ -143,6 +143,20 @@ namespace GALMETRA.Tests.PlotModule
             }
         }
 
+        [Fact]
+        public void AStiffPlotsSettingsOpenNoParameterPickerOfTheirOwn()
+        {
+            using (var project = new PlotProject("StiffPlot"))
+            {
+                PlotView view = PlotProject.NewCollection();
+                project.AddSampleSetPlot(view, PlotType.Stiff);
+                project.Dialogs.Answer("PlotSettingsForm", form => Post(form, () => DialogButton(form, "OK").PerformClick()));
+                ProductShell.Field<ToolStripButton>(view, "buttonSettings").PerformClick();
+                Assert.DoesNotContain(project.Dialogs.Seen, s => s.StartsWith("ParameterPickerForm"));
+                Assert.False(ShellForm.Instance.IsDisposed);
+            }
+        }
+
         private static readonly List<string> s_failures = new List<string>();
 
         /// <summary>

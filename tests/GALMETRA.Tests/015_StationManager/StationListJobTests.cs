@@ -116,6 +116,19 @@ namespace GALMETRA.Tests.StationManager
         }
 
         [Fact]
+        public void ActivatingTheFirstStationsRowMakesItTheActiveStation()
+        {
+            using (var project = new ModuleProject("StationListActive"))
+            {
+                ModuleProject.ToolbarButton("Station List").PerformClick();
+                var view = (StationManagerView)ModuleProject.Tab("StationList").Controls[0];
+                UltraGrid grid = ProductShell.Field<PageableGrid>(view, "pageableGrid").UltraGrid;
+                grid.Rows[0].Activate();
+                Assert.Equal(grid.Rows[0].Cells["Name"].Value, BaseServices.Stations.ActiveStation?.Name);
+            }
+        }
+
+        [Fact]
         public void TheStationListAsksAboutUnsavedStationsWhenTheProjectClosesAndStoresItsLayoutWhole()
         {
             using (var project = new ModuleProject("StationListClose"))
