@@ -19,6 +19,33 @@ namespace GALMETRA.Tests.SampleModule
     public class SampleSettingsPagesTests
     {
         [Fact]
+        public void TheParametersPageOfTheProjectSettingsFillsItsTabsWithTheGridsAndNamesItsButtons()
+        {
+            using (var project = SampleModuleJobTests.Open("ParametersPage"))
+            {
+                System.Drawing.Rectangle page = System.Drawing.Rectangle.Empty, grid = System.Drawing.Rectangle.Empty;
+                string buttons = null;
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name != "ProjectSettings") return false;
+                    var control = ProductShell.Field<ListBox>(form, "listBoxPages").Items.OfType<ParameterSettingsControl>().Single();
+                    if (ticks == 3)
+                    {
+                        page = ProductShell.Field<TabPage>(control, "tabPageRequired").DisplayRectangle;
+                        grid = ProductShell.Field<UltraGrid>(control, "gridParameters").Bounds;
+                        buttons = ProductShell.Field<ToolStrip>(control, "toolStrip").Items[0].Text + " | " + ProductShell.Field<ToolStrip>(control, "toolStrip").Items[1].Text;
+                        form.Close();
+                    }
+                    return true;
+                };
+                CoreServices.Project.ShowSettings("ParameterSettings");
+
+                Assert.Equal(page, grid);
+                Assert.Equal("Map the parameters automatically | Create the missing required parameters", buttons);
+            }
+        }
+
+        [Fact]
         public void TheFunctionAndParameterPagesOfTheProjectSettingsStoreTheirValues()
         {
             using (var project = SampleModuleJobTests.Open("SettingsPages"))
