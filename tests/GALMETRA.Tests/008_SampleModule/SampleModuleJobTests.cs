@@ -172,6 +172,18 @@ namespace GALMETRA.Tests.SampleModule
         }
     
         [Fact]
+        public void TheAquaChemSamplesMenuNamesItsSampleSetEditor()
+        {
+            using (new ChemistryStatics())
+            using (new ChemistryLicence())
+            using (var shell = new ProductShell(new GALMETRA.DataManagement.AquaChem.AquaChemProduct()))
+            {
+                ToolStripMenuItem samples = ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "Samples");
+                Assert.Contains("Sample Set Editor", samples.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+            }
+        }
+
+        [Fact]
         public void TheShellStartingWithTheSampleListInItsStartUpTabsOpensItOnce()
         {
             // The 001 product's start-up tabs: the module makes the list as it loads, and the

@@ -47,23 +47,13 @@ namespace GALMETRA.Tests.Chemistry
 
         private readonly ChemistryStatics m_chemistry;
         private readonly string m_savedChemicalsList;
-        private readonly object m_savedLicense;
-        private readonly HashSet<string> m_savedRefusedFeatures;
-
-        private static readonly FieldInfo s_license = typeof(Licensing).GetField("_license", BindingFlags.Instance | BindingFlags.NonPublic);
-        private static readonly FieldInfo s_refusedFeatures = typeof(Licensing).GetField("m_featureBlackList", BindingFlags.Instance | BindingFlags.NonPublic);
+        private readonly ChemistryLicence m_licence;
 
         public ChemistryProject(string name, params string[] catalog)
             : base(name, catalog, "GALMETRA.Tests.Chemistry")
         {
             m_chemistry = new ChemistryStatics(typeof(GALMETRA.DataManagement.Chemistry.SmartMatching.MasterChemicalListLoader));
-            // The chemistry feature is licensed: the licence the checkout holds is a full one (the
-            // build's licence manager refuses every checkout, so the try begins behind that check).
-            m_savedLicense = s_license.GetValue(Licensing.Instance);
-            var refused = (HashSet<string>)s_refusedFeatures.GetValue(Licensing.Instance);
-            m_savedRefusedFeatures = new HashSet<string>(refused);
-            refused.Remove("Chemistry");
-            s_license.SetValue(Licensing.Instance, Activator.CreateInstance(s_license.FieldType, true, false, "HGAP-TEST"));
+            m_licence = new ChemistryLicence();
             m_savedChemicalsList = UserSettings.Default.MasterChemicalsDatabasePath;
             // The list the build packs beside the program (the runner's folder is not the program's).
             UserSettings.Default.MasterChemicalsDatabasePath = Path.Combine(Path.GetDirectoryName(typeof(ChemistryServices).Assembly.Location), "ChemicalsList.dmt");
@@ -124,11 +114,36 @@ namespace GALMETRA.Tests.Chemistry
         {
             Dialogs.Dispose();
             UserSettings.Default.MasterChemicalsDatabasePath = m_savedChemicalsList;
+            m_licence.Dispose();
+            m_chemistry.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// The chemistry feature licensed: the licence the checkout holds is a full one (the build's
+    /// licence manager refuses every checkout, so the try begins behind that check). Disposing
+    /// puts the licence and the refused features back.
+    /// </summary>
+    internal sealed class ChemistryLicence : IDisposable
+    {
+        private static readonly FieldInfo s_license = typeof(Licensing).GetField("_license", BindingFlags.Instance | BindingFlags.NonPublic);
+        private static readonly FieldInfo s_refusedFeatures = typeof(Licensing).GetField("m_featureBlackList", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        private readonly object m_savedLicense = s_license.GetValue(Licensing.Instance);
+        private readonly HashSet<string> m_savedRefusedFeatures = new HashSet<string>((HashSet<string>)s_refusedFeatures.GetValue(Licensing.Instance));
+
+        public ChemistryLicence()
+        {
+            ((HashSet<string>)s_refusedFeatures.GetValue(Licensing.Instance)).Remove("Chemistry");
+            s_license.SetValue(Licensing.Instance, Activator.CreateInstance(s_license.FieldType, true, false, "HGAP-TEST"));
+        }
+
+        public void Dispose()
+        {
             s_license.SetValue(Licensing.Instance, m_savedLicense);
             var refused = (HashSet<string>)s_refusedFeatures.GetValue(Licensing.Instance);
             refused.Clear();
             refused.UnionWith(m_savedRefusedFeatures);
-            m_chemistry.Dispose();
         }
     }
 
