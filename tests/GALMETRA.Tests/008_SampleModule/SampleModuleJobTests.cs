@@ -18,6 +18,8 @@ using GALMETRA.DataManagement.SampleModule.Views.Standards;
 using GALMETRA.Tests.Chemistry;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
+using GALMETRA.DataManagement.Infrastructure.Library;
+using Infragistics.Win.UltraWinGrid;
 using Xunit;
 using static GALMETRA.Tests.QcReportModule.QcReportJobTests;
 
@@ -169,6 +171,65 @@ namespace GALMETRA.Tests.SampleModule
             }
         }
     
+        [Fact]
+        public void TheAquaChemSamplesMenuNamesItsSampleSetEditor()
+        {
+            using (new ChemistryStatics())
+            using (new ChemistryLicence())
+            using (var shell = new ProductShell(new GALMETRA.DataManagement.AquaChem.AquaChemProduct()))
+            {
+                ToolStripMenuItem samples = ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "Samples");
+                Assert.Contains("Sample Set Editor", samples.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+            }
+        }
+
+        [Fact]
+        public void TheShellStartingWithTheSampleListInItsStartUpTabsOpensItOnce()
+        {
+            // The 001 product's start-up tabs: the module makes the list as it loads, and the
+            // shell's start-up tabs then ask for it again.
+            string startUpTabs = UserSettings.Default.StartUpTabList;
+            UserSettings.Default.StartUpTabList = "SampleList;StationList;";
+            try
+            {
+                using (var project = Open("StartUpTabs"))
+                {
+                    Assert.Single(ShellForm.Instance.MdiChildren, f => f.Name == "SampleListView");
+                }
+            }
+            finally
+            {
+                UserSettings.Default.StartUpTabList = startUpTabs;
+                UserSettings.Default.Save();
+            }
+        }
+
+        [Fact]
+        public void TheSampleListPagerReachesTheLastPageAndComesBackToTheFirst()
+        {
+            int pageSize = UserSettings.Default.HghMaximumRecordsToLoad;
+            UserSettings.Default.HghMaximumRecordsToLoad = 5;
+            try
+            {
+                using (var project = Open("SamplePages"))
+                {
+                    ChemistryProject.MenuItem("Sample List").PerformClick();
+                    DataManagementGrid grid = ProductShell.Field<DataManagementGrid>(OpenView<SampleManagerView>(), "samplesGrid");
+                    string[] Shown() => grid.UltraGrid.Rows.Cast<UltraGridRow>().Select(r => r.Cells["Name"].Value.ToString()).ToArray();
+                    ProductShell.Field<ToolStripButton>(grid.PageableGrid, "moveNextButton").PerformClick();
+                    ProductShell.Field<ToolStripButton>(grid.PageableGrid, "moveNextButton").PerformClick();
+                    Assert.Equal(new[] { "S11", "S12" }, Shown());
+                    ProductShell.Field<ToolStripButton>(grid.PageableGrid, "moveFirstButton").PerformClick();
+                    Assert.Equal(new[] { "S1", "S2", "S3", "S4", "S5" }, Shown());
+                }
+            }
+            finally
+            {
+                UserSettings.Default.HghMaximumRecordsToLoad = pageSize;
+                UserSettings.Default.Save();
+            }
+        }
+
         [Fact]
         public void ASampleSetMadeInAFolderOfTheTreeDrivesTheSampleList()
         {
