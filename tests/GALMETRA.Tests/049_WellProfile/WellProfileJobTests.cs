@@ -98,6 +98,8 @@ namespace GALMETRA.Tests.WellProfile
                 // The column reads the lithology table the well-profile settings name.
                 var lithology = design.Columns.OfType<LithologyColumn>().Single();
                 Assert.Equal("Lithology", lithology.DataSource);
+                // Its header is captioned with the column's type.
+                Assert.Equal("Lithology", lithology.Header.Caption);
 
                 // A second one left unsaved: another station made active offers to save it (No).
                 AddColumn<LithologyColumn>(project, view, false);
