@@ -142,34 +142,38 @@ namespace GALMETRA.DataManagement.Chemistry.Design
             try
             {
                 treeView.Nodes.Clear();
-                var setsNode = new TreeNode(Resources.SampleSets ?? "Sample Sets");
-                treeView.Nodes.Add(setsNode);
-                List<IFolder> folders = BaseServices.Folders.GetFolderList((int)ModuleId.Sample);
-                var folderNodes = folders.ToDictionary(f => f.Id, f => new TreeNode(f.Name) { Tag = f });
-                foreach (IFolder folder in folders)
+                // Sample sets are the chemistry feature's: their tables stand in the project only with it.
+                if (Licensing.Instance.ChemistryFeatureAvailable())
                 {
-                    TreeNode parent;
-                    if (folder.ParentFolderId.HasValue && folderNodes.TryGetValue(folder.ParentFolderId.Value, out parent))
+                    var setsNode = new TreeNode(Resources.SampleSets ?? "Sample Sets");
+                    treeView.Nodes.Add(setsNode);
+                    List<IFolder> folders = BaseServices.Folders.GetFolderList((int)ModuleId.Sample);
+                    var folderNodes = folders.ToDictionary(f => f.Id, f => new TreeNode(f.Name) { Tag = f });
+                    foreach (IFolder folder in folders)
                     {
-                        parent.Nodes.Add(folderNodes[folder.Id]);
+                        TreeNode parent;
+                        if (folder.ParentFolderId.HasValue && folderNodes.TryGetValue(folder.ParentFolderId.Value, out parent))
+                        {
+                            parent.Nodes.Add(folderNodes[folder.Id]);
+                        }
+                        else
+                        {
+                            setsNode.Nodes.Add(folderNodes[folder.Id]);
+                        }
                     }
-                    else
-                    {
-                        setsNode.Nodes.Add(folderNodes[folder.Id]);
-                    }
-                }
 
-                foreach (IStationGroup sampleSet in ChemistryServices.Samples.GetSampleSets().Where(IsShown).OrderBy(s => s.Name))
-                {
-                    var node = new TreeNode(sampleSet.Name) { Tag = sampleSet };
-                    TreeNode folderNode;
-                    if (sampleSet.FolderId.HasValue && folderNodes.TryGetValue(sampleSet.FolderId.Value, out folderNode))
+                    foreach (IStationGroup sampleSet in ChemistryServices.Samples.GetSampleSets().Where(IsShown).OrderBy(s => s.Name))
                     {
-                        folderNode.Nodes.Add(node);
-                    }
-                    else
-                    {
-                        setsNode.Nodes.Add(node);
+                        var node = new TreeNode(sampleSet.Name) { Tag = sampleSet };
+                        TreeNode folderNode;
+                        if (sampleSet.FolderId.HasValue && folderNodes.TryGetValue(sampleSet.FolderId.Value, out folderNode))
+                        {
+                            folderNode.Nodes.Add(node);
+                        }
+                        else
+                        {
+                            setsNode.Nodes.Add(node);
+                        }
                     }
                 }
 

@@ -282,6 +282,34 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
+        public void AddLayerWithoutChemistryListsTheStationGroupsAndAddsThePickedOne()
+        {
+            // The products without the chemistry feature: no sample module, no sample set tables.
+            using (var project = new MapProject("MapAddGroup"))
+            {
+                IStationGroup east = BaseServices.Stations.CreateNewStationGroup("East");
+                BaseServices.Stations.AddStationsToStationGroup(east, project.Project.StationIds.Skip(1).ToList());
+                MapViewer viewer = MapProject.OpenViewer();
+                List<string> listed = null;
+                project.Dialogs.Answer("AddLayerForm", form =>
+                {
+                    var tree = ProductShell.Controls(ProductShell.Field<Control>(form, "sampleSetPicker")).OfType<TreeView>().Single();
+                    listed = tree.Nodes.Cast<TreeNode>().Select(n => n.Text + ": " + string.Join(", ", n.Nodes.Cast<TreeNode>().Select(g => g.Text))).ToList();
+                    tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "East");
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        ProductShell.Field<Button>(form, "buttonOk").PerformClick();
+                        ProductShell.Field<Button>(form, "buttonClose").PerformClick();
+                    }));
+                });
+                MapProject.Press(viewer, "toolStripButtonAddLayer");
+                Assert.DoesNotContain(project.Dialogs.Seen, s => s.StartsWith("MessageBoxForm"));
+                Assert.Equal(new[] { "Station Groups: All Stations, East" }, listed);
+                Assert.Equal(2, MapOf(viewer).Layers.OfType<IMapFeatureLayer>().Single(l => l.LegendText == "East").DataSet.Features.Count);
+            }
+        }
+
+        [Fact]
         public void StationSymbolsSetInTheSymbolsDialogAreSavedWithTheMapAndUnreadableOnesReported()
         {
             using (var project = new MapProject("MapSymbols"))
