@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using GALMETRA.DataManagement.AquaChem;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Infrastructure.Library;
 using Xunit;
 
 namespace GALMETRA.Tests.ProjectManager
@@ -83,6 +84,39 @@ namespace GALMETRA.Tests.ProjectManager
                 Assert.Equal(new[] { "General", "Help", "Start Page", "Templates" }, pages.Take(4));
                 Assert.True(pages.Contains("Modules"), string.Join(", ", pages) + "\n" + shell.Seen);
                 Assert.DoesNotContain(shell.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
+            }
+        }
+
+        [Fact]
+        public void ProgramSettingsWithNoProjectOpenClosesOnOkAfterThePageSizeChanged()
+        {
+            int pageSize = UserSettings.Default.HghMaximumRecordsToLoad;
+            try
+            {
+                using (var shell = new ProductShell(new AquaChemProduct()))
+                {
+                    Form settings = null;
+                    shell.Handle = (form, ticks) =>
+                    {
+                        if (form.GetType().Name != "ProgramSettings" || ticks > 3) return false;
+                        settings = form;
+                        if (ticks == 3)
+                        {
+                            ProductShell.Find<NumericUpDown>(form, "numericUpDownRowsToLoad").Value = pageSize + 1;
+                            ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
+                        }
+                        return true;
+                    };
+
+                    shell.Command("Program Settings").PerformClick();
+
+                    Assert.True(settings.DialogResult == DialogResult.OK, shell.Seen);
+                }
+            }
+            finally
+            {
+                UserSettings.Default.HghMaximumRecordsToLoad = pageSize;
+                UserSettings.Default.Save();
             }
         }
     }

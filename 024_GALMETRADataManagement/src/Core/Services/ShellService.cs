@@ -692,7 +692,8 @@ namespace GALMETRA.DataManagement.Core.Services
                 return;
 
             DataAccess.Instance.PageSize = pageSize;
-            BaseServices.StationList.ReloadList();
+            if (CoreServices.Project.ProjectIsOpened)
+                BaseServices.StationList.ReloadList();
 
             if (PageSizeChanged != null)
                 PageSizeChanged(this, new EventArgs());
