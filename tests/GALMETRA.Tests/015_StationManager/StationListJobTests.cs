@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.StationManager;
@@ -158,6 +159,33 @@ namespace GALMETRA.Tests.StationManager
                     CoreServices.Project.CloseProject();
                     Assert.DoesNotContain("grid defaults could not be loaded", string.Join(" | ", project.Dialogs.Seen));
                 }
+            }
+        }
+
+        [Fact]
+        public void TheStationListPagerReachesTheLastPageAndComesBackToTheFirst()
+        {
+            int pageSize = DataAccess.Instance.PageSize;
+            try
+            {
+                using (var project = new ModuleProject("StationListPages"))
+                {
+                    // Two stations a page, as Program Settings sets it.
+                    CoreServices.Shell.SetPageSize(2);
+                    ModuleProject.ToolbarButton("Station List").PerformClick();
+                    PageableGrid pager = ProductShell.Field<PageableGrid>(ModuleProject.Tab("StationList").Controls[0], "pageableGrid");
+                    string[] Shown() => pager.UltraGrid.Rows.Cast<UltraGridRow>().Select(r => (string)r.Cells["Name"].Value).ToArray();
+                    ProductShell.Field<ToolStripButton>(pager, "moveNextButton").PerformClick();
+                    ProductShell.Field<ToolStripButton>(pager, "moveNextButton").PerformClick();
+                    Assert.Equal(new[] { "MW-3" }, Shown());
+                    Assert.Equal("3", ProductShell.Field<ToolStripItem>(pager, "statusLabelNumberOfRecords").Text);
+                    ProductShell.Field<ToolStripButton>(pager, "moveFirstButton").PerformClick();
+                    Assert.Equal(new[] { "MW-1", "MW-2" }, Shown());
+                }
+            }
+            finally
+            {
+                DataAccess.Instance.PageSize = pageSize;
             }
         }
     }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.AquaChem;
 using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using Xunit;
@@ -90,7 +91,7 @@ namespace GALMETRA.Tests.ProjectManager
         [Fact]
         public void ProgramSettingsWithNoProjectOpenClosesOnOkAfterThePageSizeChanged()
         {
-            int pageSize = UserSettings.Default.HghMaximumRecordsToLoad;
+            int pageSize = UserSettings.Default.HghMaximumRecordsToLoad, shown = DataAccess.Instance.PageSize;
             try
             {
                 using (var shell = new ProductShell(new AquaChemProduct()))
@@ -117,6 +118,7 @@ namespace GALMETRA.Tests.ProjectManager
             {
                 UserSettings.Default.HghMaximumRecordsToLoad = pageSize;
                 UserSettings.Default.Save();
+                DataAccess.Instance.PageSize = shown;
             }
         }
     }

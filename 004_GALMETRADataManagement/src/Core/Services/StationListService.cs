@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
+using GALMETRA.DataManagement.Core.Data;
 
 namespace GALMETRA.DataManagement.Core.Services
 {
@@ -13,9 +14,9 @@ namespace GALMETRA.DataManagement.Core.Services
     public class StationListService : IStationListService
     {
         /// <summary>
-        /// Rows per page.
+        /// Rows per page: the page size the shell sets (ShellService.SetPageSize).
         /// </summary>
-        internal const int PageSize = 1000;
+        private static int PageSize => DataAccess.Instance.PageSize;
 
         private readonly IStationService m_stations;
         private DataTable m_allRows;
@@ -31,7 +32,7 @@ namespace GALMETRA.DataManagement.Core.Services
         }
 
         /// <summary>
-        /// 1-based; 0 while nothing is loaded.
+        /// 0-based, as the pages of the grid that shows them.
         /// </summary>
         public int CurrentPage { get; private set; }
 
@@ -47,13 +48,13 @@ namespace GALMETRA.DataManagement.Core.Services
 
         public DataTable Data { get; private set; }
 
-        public bool GoToFirstPage() { return GoToPage(1); }
+        public bool GoToFirstPage() { return GoToPage(0); }
 
         public bool GoToPreviousPage() { return GoToPage(CurrentPage - 1); }
 
         public bool GoToNextPage() { return GoToPage(CurrentPage + 1); }
 
-        public bool GoToLastPage() { return GoToPage(TotalPages); }
+        public bool GoToLastPage() { return GoToPage(TotalPages - 1); }
 
         /// <summary>
         /// False when the page does not exist or a handler of StationPageChanging cancels.
@@ -62,7 +63,7 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             if (m_allRows == null)
                 ReloadList(m_conditions);
-            if (page < 1 || page > TotalPages)
+            if (page < 0 || page >= TotalPages)
                 return false;
 
             var changing = new PageChangingEventArgs();
@@ -94,7 +95,7 @@ namespace GALMETRA.DataManagement.Core.Services
             }
             m_allRows = table;
 
-            ShowPage(Math.Min(Math.Max(CurrentPage, 1), TotalPages));
+            ShowPage(Math.Min(CurrentPage, TotalPages - 1));
             StationPageChanged?.Invoke(this, EventArgs.Empty);
         }
 
@@ -102,9 +103,10 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             CurrentPage = page;
             DataTable pageData = m_allRows.Clone();
-            foreach (DataRow row in m_allRows.Rows.Cast<DataRow>().Skip((page - 1) * PageSize).Take(PageSize))
+            foreach (DataRow row in m_allRows.Rows.Cast<DataRow>().Skip(page * PageSize).Take(PageSize))
                 pageData.ImportRow(row);
             pageData.AcceptChanges();
+            pageData.SetDataBaseRecordNumber(m_allRows.Rows.Count);
             Data = pageData;
         }
 

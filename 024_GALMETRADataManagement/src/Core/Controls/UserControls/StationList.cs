@@ -54,7 +54,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
             }
             listBoxStations.EndUpdate();
             int pages = BaseServices.StationList.TotalPages;
-            labelPage.Text = pages > 0 ? $"{BaseServices.StationList.CurrentPage}/{pages}" : string.Empty;
+            labelPage.Text = pages > 0 ? $"{BaseServices.StationList.CurrentPage + 1}/{pages}" : string.Empty;
         }
 
         /// <summary>
