@@ -205,6 +205,18 @@ namespace GALMETRA.Tests.SampleModule
         }
 
         [Fact]
+        public void TheSampleListShowsTheAnalysesPanelBesideTheList()
+        {
+            using (var project = Open("SampleListLayout"))
+            {
+                ChemistryProject.MenuItem("Sample List").PerformClick();
+                SampleManagerView view = OpenView<SampleManagerView>();
+                Control list = ProductShell.Field<Control>(view, "samplesGrid"), results = ProductShell.Field<Control>(view, "ultraExpandableGroupBoxResults");
+                Assert.True(list.Left == 0 && list.Right < results.Left && results.Right == view.ClientSize.Width, list.Bounds + " " + results.Bounds + " in " + view.ClientSize);
+            }
+        }
+
+        [Fact]
         public void TheSampleListPagerReachesTheLastPageAndComesBackToTheFirst()
         {
             int pageSize = UserSettings.Default.HghMaximumRecordsToLoad;
