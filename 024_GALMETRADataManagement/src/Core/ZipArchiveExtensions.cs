@@ -19,7 +19,7 @@ namespace GALMETRA.DataManagement.Core
 				// An empty Name marks a directory entry, whose FullName ends in a separator.
 				if (string.IsNullOrWhiteSpace(i.Name))
 				{
-					if (!Directory.Exists(i.FullName))
+					if (!Directory.Exists(entryPath))
 						Directory.CreateDirectory(entryPath);
 				}
 				else

@@ -1,9 +1,13 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.AquaChem;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Core.Views.ProgramSettings;
+using GALMETRA.DataManagement.Infrastructure.Library;
 using Xunit;
 
 namespace GALMETRA.Tests.ProjectManager
@@ -83,6 +87,45 @@ namespace GALMETRA.Tests.ProjectManager
                 Assert.Equal(new[] { "General", "Help", "Start Page", "Templates" }, pages.Take(4));
                 Assert.True(pages.Contains("Modules"), string.Join(", ", pages) + "\n" + shell.Seen);
                 Assert.DoesNotContain(shell.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
+            }
+        }
+
+        // The working folder holds the old templates (the program was started there); the user
+        // types a new templates folder and restores the files into it: the empty PPT Queries
+        // folder of the archive is made there too.
+        [Fact]
+        public void RestoreFilesUnpacksTheTemplatesWithTheirEmptyFoldersWhereverTheProgramRuns()
+        {
+            string directory = Environment.CurrentDirectory, templatesPath = UserSettings.Default.TemplatesPath;
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                try
+                {
+                    PlumeGenerator.PlumeGeneratorJobTests.BesideHost("Templates_AQC.zip");
+                    Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(shell.Folder, "Old templates", "Office", "PPT Queries")).Parent.Parent.FullName;
+                    string templates = Path.Combine(shell.Folder, "Templates");
+                    shell.Handle = (form, ticks) =>
+                    {
+                        if (form.GetType().Name != "ProgramSettings") return false;
+                        if (ticks != 3) return ticks < 10;
+                        var page = ProductShell.Field<ListBox>(form, "listBoxPages").Items.OfType<TemplateSettings>().Single();
+                        ProductShell.Field<ListBox>(form, "listBoxPages").SelectedItem = page;
+                        ProductShell.Field<TextBox>(page, "textBoxTemplatesPath").Text = templates;
+                        // The question is answered Yes; the dialog is then cancelled.
+                        ProductShell.Click(ProductShell.Field<Button>(page, "buttonResetUserFiles"));
+                        return true;
+                    };
+
+                    shell.Command("Program Settings").PerformClick();
+
+                    Assert.True(Directory.Exists(Path.Combine(templates, "Office", "PPT Queries")), shell.Seen);
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = directory;
+                    UserSettings.Default.TemplatesPath = templatesPath;
+                    UserSettings.Default.Save();
+                }
             }
         }
     }
