@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -158,6 +159,32 @@ namespace GALMETRA.Tests.Export
                 Assert.Equal(new[] { "MW-1", "MW-2" }, stations["Stations"].Select(t => (string)t["Name"]).OrderBy(n => n));
                 // The upload then finds no server.
                 Assert.True(reported(), shell.Seen);
+            }
+        }
+
+        [Fact]
+        public void TheDesignerMenuOpensTheFormWithEachControlInsideItsPanelAndClearOfTheOthers()
+        {
+            using (var shell = new ProductShell(new TestProduct("EDDDesignerLayout", new string[0], "SQLite")))
+            {
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                string misplaced = null;
+                shell.Handle = (form, ticks) =>
+                {
+                    if (!(form is ExportEDDTemplateForm) || ticks < 3) return form is ExportEDDTemplateForm;
+                    // Each control lies inside its panel (a tab's inside the tab control's page area:
+                    // the conditions stay hidden until a column is picked) and clear of the others.
+                    var panels = new Control[] { form, ProductShell.Field<SplitContainer>(form, "splitContainer1").Panel2, ProductShell.Field<Panel>(form, "panelBotton"),
+                        ProductShell.Field<Panel>(form, "panelLeft"), ProductShell.Field<Panel>(form, "panel1"), ProductShell.Field<TabPage>(form, "tabPageBasic"),
+                        ProductShell.Field<TabPage>(form, "tabPageAdvanced"), ProductShell.Field<Panel>(form, "rangePanel") };
+                    misplaced = string.Join(", ", panels.SelectMany(p => p.Controls.Cast<Control>().Where(c => !(p is TabPage ? new Rectangle(Point.Empty, ((TabControl)p.Parent).DisplayRectangle.Size) : p.ClientRectangle).Contains(c.Bounds)
+                        || p.Controls.Cast<Control>().Any(o => o != c && o.Bounds.IntersectsWith(c.Bounds))).Select(c => c.Name)));
+                    return false;
+                };
+
+                shell.Command("EDD Template Designer").PerformClick();
+
+                Assert.True(misplaced == "", misplaced);
             }
         }
     }
