@@ -1595,7 +1595,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             if (m_selectedField != null)
             {
                 //show hide list of parameters
-                if (m_selectedField.IsSimilar(KnownFields.SampleAnalysis.ParameterId, CompareType.Exact, out string _))
+                if (KnownTables.SampleAnalysis != null && m_selectedField.IsSimilar(KnownFields.SampleAnalysis.ParameterId, CompareType.Exact, out string _))
                 {
                     ShowHideParameterList(true);
                 }

@@ -187,5 +187,49 @@ namespace GALMETRA.Tests.Export
                 Assert.True(misplaced == "", misplaced);
             }
         }
+
+        [Fact]
+        public void AColumnPickedInTheTemplateShowsItsTypeWithoutAnErrorOnAProjectWithoutChemistry()
+        {
+            using (var shell = new ProductShell(new TestProduct("EDDColumnJob", new string[0], "SQLite")))
+            {
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                string shown = null;
+                shell.Handle = (form, ticks) =>
+                {
+                    // Closing asks to save the changes: not now.
+                    if (shown != null && form.GetType().Name == "MessageBoxForm" && ticks >= 2)
+                    {
+                        ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "No"));
+                        return true;
+                    }
+                    if (!(form is ExportEDDTemplateForm)) return false;
+                    var template = ProductShell.Field<TreeView>(form, "treeViewTemplate");
+                    if (ticks == 3)
+                    {
+                        var tree = ProductShell.Field<TemplateTreeView>(form, "treeViewCategories");
+                        tree.SelectTable(tree.Template.GetTableByName("station"));
+                        ProductShell.Click(ProductShell.Field<Button>(form, "buttonAddToTemplate"));
+                    }
+                    else if (ticks == 5)
+                    {
+                        // The station's X column.
+                        form.BeginInvoke(new MethodInvoker(() => template.SelectedNode = template.Nodes[0].Nodes[1]));
+                    }
+                    else if (ticks == 10)
+                    {
+                        shown = ProductShell.Field<TextBox>(form, "textBoxDataType").Text + "|" + ProductShell.Field<Button>(form, "buttonSelectParameters").Visible;
+                        form.BeginInvoke(new MethodInvoker(form.Close));
+                    }
+                    return true;
+                };
+
+                shell.Command("EDD Template Designer").PerformClick();
+
+                // No error box once the designer is open (opening the project shows some here).
+                var opened = shell.Dialogs.Texts.SkipWhile(t => !t.StartsWith("ExportEDDTemplateForm"));
+                Assert.True(shown == "Double|False" && !opened.Any(t => t.Contains("Object reference")), shown + "\n" + shell.Seen);
+            }
+        }
     }
 }
