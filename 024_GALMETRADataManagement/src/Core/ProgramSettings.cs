@@ -150,7 +150,7 @@ namespace GALMETRA.DataManagement.Core
             buttonCancel.DialogResult = DialogResult.Cancel;
 
             panelButtons.Dock = DockStyle.Bottom;
-            panelButtons.Height = 40;
+            panelButtons.Size = new System.Drawing.Size(700, 40);
             panelButtons.Controls.Add(buttonOK);
             panelButtons.Controls.Add(buttonCancel);
 

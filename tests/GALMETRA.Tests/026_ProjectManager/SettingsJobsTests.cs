@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.AquaChem;
@@ -79,10 +81,19 @@ namespace GALMETRA.Tests.ProjectManager
             using (var shell = new ProductShell(new AquaChemProduct()))
             {
                 var pages = new List<string>();
-                shell.Handle = OkSettings("ProgramSettings", pages);
+                var ok = OkSettings("ProgramSettings", pages);
+                string buttons = null;
+                shell.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name == "ProgramSettings" && ticks == 3)
+                        buttons = $"{ProductShell.Field<Button>(form, "buttonOK").Right} {ProductShell.Field<Button>(form, "buttonCancel").Right} in {form.ClientSize.Width}";
+                    return ok(form, ticks);
+                };
 
                 shell.Command("Program Settings").PerformClick();
 
+                // OK and Cancel stand at the dialog's right edge, inside it.
+                Assert.Equal("600 688 in 700", buttons);
                 Assert.Equal(new[] { "General", "Help", "Start Page", "Templates" }, pages.Take(4));
                 Assert.True(pages.Contains("Modules"), string.Join(", ", pages) + "\n" + shell.Seen);
                 Assert.DoesNotContain(shell.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
