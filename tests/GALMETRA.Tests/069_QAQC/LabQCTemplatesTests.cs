@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
@@ -16,6 +17,7 @@ namespace GALMETRA.Tests.QAQC
             {
                 CoreServices.Project.OpenProjectFile(shell.NewProject("Lab"));
                 int step = 0;
+                List<string> checks = null;
                 shell.Handle = (form, ticks) =>
                 {
                     if (form is TTemplateNameForm)
@@ -38,6 +40,7 @@ namespace GALMETRA.Tests.QAQC
                     else if (step == 1 && shell.Dialogs.Texts.Any(t => t.StartsWith("TTemplateNameForm")) && !Application.OpenForms.OfType<TTemplateNameForm>().Any(f => f.Visible))
                     {
                         step = 2;
+                        checks = ProductShell.Controls(form).OfType<TreeView>().SelectMany(t => t.Nodes.Cast<TreeNode>()).SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text).ToList();
                         ProductShell.Click(ProductShell.Field<Button>(form, "okButton"));
                     }
                     return ticks < 100;
@@ -49,6 +52,9 @@ namespace GALMETRA.Tests.QAQC
                 Assert.True(stored != null, shell.Seen);
                 Assert.Equal("Metals", stored["Name"]);
                 Assert.Contains("<", stored["Template"].ToString());
+                // The template's checks are named by the language texts.
+                Assert.Contains("Check dilution", checks);
+                Assert.DoesNotContain(checks, c => c.StartsWith("TELNETIA_"));
             }
         }
     }
