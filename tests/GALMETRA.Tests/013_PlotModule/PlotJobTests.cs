@@ -416,6 +416,19 @@ namespace GALMETRA.Tests.PlotModule
         }
 
         [Fact]
+        public void TheSymbolEditorShowsItsSymbolToolStripAboveTheGridAndNamesTheGroupList()
+        {
+            using (var project = new PlotProject("SymbolEditorLayout"))
+            {
+                PlotProject.MenuItem("Symbol editor").PerformClick();
+                var editor = ProductShell.Find<DataManagement.PlotModule.Views.SymbolEditorView>(ShellForm.Instance.MdiChildren.Last());
+                Control tools = ProductShell.Field<Control>(editor, "toolStrip"), grid = ProductShell.Field<Control>(editor, "dataManagementGrid");
+                Assert.True(tools.Bottom <= grid.Top && grid.Right <= grid.Parent.ClientSize.Width, tools.Bounds + " " + grid.Bounds + " in " + grid.Parent.ClientSize);
+                Assert.NotEmpty(ProductShell.Field<ToolStripItem>(editor, "toolStripLabel1").Text);
+            }
+        }
+
+        [Fact]
         public void TheExportPageWritesAnImageOfEachPlot()
         {
             using (var project = new PlotProject("PlotExport"))
