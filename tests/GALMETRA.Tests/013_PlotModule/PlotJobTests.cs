@@ -157,6 +157,34 @@ namespace GALMETRA.Tests.PlotModule
             }
         }
 
+        [Fact]
+        public void ThePlotSettingsDataAndLinesPagesShowTheirToolStripsAboveTheirLists()
+        {
+            using (var project = new PlotProject("PlotSettingsLayout"))
+            {
+                PlotView view = PlotProject.NewCollection();
+                project.AddSampleSetPlot(view, PlotType.Schoeller);
+                var layout = new List<string>();
+                project.Dialogs.Answer("PlotSettingsForm", form => Post(form, () =>
+                {
+                    // Each page's list below its tool strip (where the plot type shows it) and inside the page.
+                    var parameters = ProductShell.Find<DataManagement.PlotModule.Views.PlotSettings.DefaultParameterControl>(form);
+                    var lines = ProductShell.Field<Control>(form, "lineSettings");
+                    foreach (var page in new[] { new { Page = "tabPageData", Tools = ProductShell.Field<Control>(parameters, "toolStripParameters"), List = ProductShell.Field<Control>(parameters, "gridParameters") },
+                                                 new { Page = "tabPageLines", Tools = ProductShell.Field<Control>(lines, "toolStrip"), List = ProductShell.Field<Control>(lines, "checkedListBoxLines") } })
+                    {
+                        ProductShell.Field<TabControl>(form, "tabControl").SelectedTab = ProductShell.Field<TabPage>(form, page.Page);
+                        if ((page.Tools.Visible && page.Tools.Bottom > page.List.Top) || page.List.Right > page.List.Parent.ClientSize.Width || page.List.Bottom > page.List.Parent.ClientSize.Height)
+                            layout.Add(page.Tools.Bounds + " " + page.List.Bounds + " in " + page.List.Parent.ClientSize);
+                    }
+                    form.Close();
+                }));
+                ProductShell.Field<ToolStripButton>(view, "buttonSettings").PerformClick();
+                Assert.True(s_failures.Count == 0, string.Join("\n", s_failures));
+                Assert.Empty(layout);
+            }
+        }
+
         private static readonly List<string> s_failures = new List<string>();
 
         /// <summary>
