@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -78,6 +79,32 @@ namespace GALMETRA.Tests.QueryBuilder
                     Assert.Equal(new[] { "8", "8", "8" }, chart.SelectNodes("Chart/Series/Record/@Y").Cast<XmlNode>().Select(n => n.Value).Where(v => v == "8"));
                     Assert.Contains("Nitrate chart", process.RootHtml);
                 }
+            }
+        }
+
+        [Fact]
+        public void TheChartPageShowsItsSelectQueryButtonAndCaptionsItsBoxes()
+        {
+            using (var script = new GALMETRA.Tests.EventPlanning.ModalScript())
+            using (var project = new ModuleProject("QuerySharingLayout", "GALMETRA.DataManagement.OnlineSharing.dll", "GALMETRA.DataManagement.QueryBuilder.dll"))
+            {
+                project.Dialogs.Dispose();
+                string layout = null;
+                script.On("FormExportOnlineSharing", f =>
+                {
+                    var charts = ProductShell.Find<ChartSettingsControl>(f);
+                    var tabs = ProductShell.Find<TabControl>(f, "tabControlMain");
+                    tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Contains(charts));
+                    // The button lies clear of the page's boxes; each label reads its caption.
+                    Control button = Field<Control>(charts, "buttonSelectQuery");
+                    Rectangle bounds = charts.RectangleToClient(button.RectangleToScreen(button.ClientRectangle));
+                    layout = string.Join(" | ", ProductShell.Controls(charts).Where(c => (c is TextBox || c is ComboBox) && c.Visible && charts.RectangleToClient(c.RectangleToScreen(c.ClientRectangle)).IntersectsWith(bounds)).Select(c => c.Name)
+                        .Concat(ProductShell.Controls(charts).OfType<Label>().Where(l => l.Text.StartsWith("Label ")).Select(l => l.Name + " '" + l.Text + "'")));
+                    ProductShell.Find<Button>(f, "buttonCancel").PerformClick();
+                    return true;
+                });
+                GALMETRA.Tests.OnlineSharing.OnlineSharingJobTests.MenuItem("Online Sharing").PerformClick();
+                Assert.Equal("", layout);
             }
         }
     }
