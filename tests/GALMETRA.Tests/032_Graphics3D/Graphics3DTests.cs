@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-
+using System.Linq;
+using System.Windows.Forms;
+using GALMETRA.Tests.EventPlanning;
+using GALMETRA.Tests.QueryBuilder;
+using GALMETRA.Tests.SceneViewer;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Graphics3D;
 using Xunit;
@@ -51,6 +55,43 @@ namespace GALMETRA.Tests.Graphics3D
             // (3, 1) is level with the notch tip: both of the tip's neighbours lie above it, so the
             // tip counts twice and the point stays inside.
             Assert.True(Utilities.InsidePoly(3, 1, poly));
+        }
+
+        /// <summary>The names of the controls of the panels that stick out of their panel or overlap a sibling.</summary>
+        internal static string Misplaced(params Control[] panels)
+        {
+            return string.Join(", ", panels.SelectMany(p => p.Controls.Cast<Control>().Where(c => !p.ClientRectangle.Contains(c.Bounds)
+                || p.Controls.Cast<Control>().Any(o => o != c && o.Bounds.IntersectsWith(c.Bounds)))).Select(c => c.Name));
+        }
+
+        // A scene's 3D view: "Save As Image..." of its menu opens the dialog laid out, each control
+        // inside the dialog or its panel and clear of the others, and captioned.
+        [Fact]
+        public void SaveAsImageOpensItsDialogLaidOutWithCaptions()
+        {
+            SceneViewerJobTests.WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new ModuleProject("SaveAsImage", "GALMETRA.DataManagement.SceneViewerModule.dll"))
+                {
+                    project.Dialogs.Dispose();
+                    SceneViewerJobTests.WellProfileTables();
+                    SceneViewerJobTests.ViewerSettingsBesideHost();
+                    ModuleProject.ToolbarButton("3DView").PerformClick();
+                    Form tab = SceneViewerJobTests.SceneTab("New Scene 1");
+                    string seen = null;
+                    script.On("SaveAsImageForm", form =>
+                    {
+                        seen = Misplaced(form, ProductShell.Field<Panel>(form, "panel1")) + "|" + string.Join(",",
+                            new[] { "label1", "label2", "label3", "label4", "chkWhite", "buttonOK" }.Select(n => ProductShell.Field<Control>(form, n).Text));
+                        form.Close();
+                        return true;
+                    });
+                    SceneViewerJobTests.View3D(tab).ContextMenuStrip.Items["saveAsImageToolStripMenuItem"].PerformClick();
+                    tab.Close();
+                    Assert.Equal("|Image size:,Width:,Height:,File name:,White background,OK", seen);
+                }
+            });
         }
 
         [Fact]
