@@ -216,6 +216,18 @@ namespace GALMETRA.Tests.SampleModule
             }
         }
 
+        // The list's tool strips caption the water type buttons and the analyses' parameter groups.
+        [Fact]
+        public void TheSampleListCaptionsTheWaterTypeButtonsAndTheParameterGroups()
+        {
+            using (var project = Open("SampleListCaptions"))
+            {
+                ChemistryProject.MenuItem("Sample List").PerformClick();
+                SampleManagerView view = OpenView<SampleManagerView>();
+                Assert.Equal("Water type: | Group:", ProductShell.Field<ToolStripLabel>(view, "toolStripLabel2").Text + " | " + ProductShell.Field<ToolStripLabel>(view, "toolStripLabel1").Text);
+            }
+        }
+
         [Fact]
         public void TheSampleListPagerReachesTheLastPageAndComesBackToTheFirst()
         {
