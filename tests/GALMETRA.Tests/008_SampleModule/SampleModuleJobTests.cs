@@ -228,6 +228,24 @@ namespace GALMETRA.Tests.SampleModule
             }
         }
 
+        // The report's settings captions stand just above what they name (the result fields, the
+        // summary statistics, the standards) and the percentile range reads "25 to 75" in a row.
+        [Fact]
+        public void TheSampleReportSettingsCaptionsStandAboveWhatTheyName()
+        {
+            using (var project = Open("SampleReportSettings"))
+            {
+                ChemistryProject.MenuItem("Sample reports").PerformClick();
+                SamplesReportView report = OpenView<SamplesReportView>();
+                Func<string, Control> c = n => ProductShell.Field<Control>(report, n);
+                Func<string, string, string> above = (label, named) => c(label).Text + (c(label).Left == c(named).Left && c(label).Bottom <= c(named).Top && c(named).Top - c(label).Bottom < 10 ? "" : " misplaced");
+                Control from = c("numericUpDownPercentFrom"), to = c("numericUpDownPercentTo"), label1 = c("label1");
+                string range = from.Top == to.Top && from.Right <= label1.Left && label1.Right <= to.Left ? from.Text + " " + label1.Text + " " + to.Text : "not in a row";
+                Assert.Equal("Result fields, Summary statistics, Standards, 25 to 75", string.Join(", ", above("label2", "parameterSelectorResult"),
+                    above("labelstats", "checkedListBoxSummaryStats"), above("labelStandards", "checkedLisBoxtWaterQualityStandards"), range));
+            }
+        }
+
         [Fact]
         public void TheSampleListPagerReachesTheLastPageAndComesBackToTheFirst()
         {
