@@ -45,6 +45,33 @@ namespace GALMETRA.Tests.SampleModule
             }
         }
 
+        // The modeling page shows the database's description box and the captions between its
+        // tool strip and the master species grid, none of them under the grid.
+        [Fact]
+        public void TheModelingPageShowsTheDescriptionAboveTheMasterSpecies()
+        {
+            using (var project = SampleModuleJobTests.Open("ModelingPage"))
+            {
+                string seen = null;
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name != "ProjectSettings") return false;
+                    if (ticks == 3)
+                    {
+                        var page = ProductShell.Field<ListBox>(form, "listBoxPages").Items.OfType<ModelingSettings>().Single();
+                        Control grid = ProductShell.Field<Control>(page, "ultraGridSpecies");
+                        seen = string.Join(", ", new[] { "label2", "textBoxComment", "label4" }.Select(n => ProductShell.Field<Control>(page, n))
+                            .Select(c => c.Text + (c.Bounds.IntersectsWith(grid.Bounds) ? " under the grid" : "")));
+                        form.Close();
+                    }
+                    return true;
+                };
+                CoreServices.Project.ShowSettings("ModelingSettings");
+
+                Assert.Equal("Description:, , Master species:", seen);
+            }
+        }
+
         [Fact]
         public void TheFunctionAndParameterPagesOfTheProjectSettingsStoreTheirValues()
         {
