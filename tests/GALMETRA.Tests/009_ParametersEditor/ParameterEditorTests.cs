@@ -62,6 +62,30 @@ namespace GALMETRA.Tests.ParametersEditor
             return false;
         };
 
+        // The editor's additional properties grid lies below its tool strip, not behind it.
+        [Fact]
+        public void TheAdditionalPropertiesGridLiesBelowItsToolStrip()
+        {
+            using (var project = new ChemistryProject("PropertiesGrid", Catalog))
+            {
+                string seen = null;
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (!(form is ParameterEditorView editor)) return false;
+                    if (ticks == 2)
+                    {
+                        seen = GALMETRA.Tests.Graphics3D.Graphics3DTests.Misplaced(ProductShell.Field<GroupBox>(editor, "groupBoxAdditionalProperties"));
+                        Click(editor, ProductShell.Field<Button>(editor, "buttonClose"));
+                    }
+                    return true;
+                };
+
+                ChemistryProject.MenuItem("Parameters").PerformClick();
+
+                Assert.Equal("", seen);
+            }
+        }
+
         [Fact]
         public void ParametersMenuAddsAChemicalPickedFromTheMasterChemicalsList()
         {
