@@ -67,6 +67,18 @@ namespace GALMETRA.Tests.WellProfile
             if (save) Press(view, "toolStripButtonSave");
         }
 
+        // The view's tool strip captions its template list and the active station.
+        [Fact]
+        public void TheViewsToolStripCaptionsTheTemplateAndTheStation()
+        {
+            using (var project = new CrossSectionProject("WellProfileCaptions", Module))
+            {
+                WellProfileView view = OpenWithTemplate(project, 1);
+                Assert.Equal("Template: Log A Station: MW-2", string.Join(" ", new[] { "toolStripLabel1", "toolStripComboBoxDesigns", "toolStripLabel2", "toolStripLabelStation" }
+                    .Select(n => ProductShell.Field<ToolStripItem>(view, n).Text)));
+            }
+        }
+
         [Fact]
         public void TheWellProfileViewMakesSavesRenamesAndDeletesTemplatesWithColumns()
         {
