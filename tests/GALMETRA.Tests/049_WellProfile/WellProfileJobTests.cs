@@ -79,6 +79,43 @@ namespace GALMETRA.Tests.WellProfile
             }
         }
 
+        // The PowerPoint export's New button opens the report template dialog laid out: each
+        // control inside the dialog (the query list inside its panel) and clear of the others,
+        // the name, query and base template captioned.
+        [Fact]
+        public void TheNewReportTemplateDialogIsLaidOutWithItsCaptions()
+        {
+            using (var project = new CrossSectionProject("WellProfileNewReport", Module))
+            {
+                project.InstallTemplates();
+                WellProfileView view = OpenWithTemplate(project, 1);
+                project.Dialogs.Dispose();
+                string seen = null;
+                using (var script = new GALMETRA.Tests.EventPlanning.ModalScript())
+                {
+                    script.On("CreateReportTemplateView", form =>
+                    {
+                        seen = GALMETRA.Tests.Graphics3D.Graphics3DTests.Misplaced(form, ProductShell.Field<SplitContainer>(form, "splitContainerTemplate").Panel1) + "|"
+                            + string.Join(",", new[] { "label1", "label2", "label3" }.Select(n => ProductShell.Field<Label>(form, n).Text));
+                        form.Close();
+                        return true;
+                    });
+                    script.On("ExportWellProfileView", form =>
+                    {
+                        if (seen == null)
+                        {
+                            ProductShell.Field<Button>(form, "buttonNewTemplate").PerformClick();
+                            return false;
+                        }
+                        form.Close();
+                        return true;
+                    });
+                    Press(view, "toolStripButtonPowerPoint");
+                }
+                Assert.Equal("|Name:,Query:,Based on:", seen);
+            }
+        }
+
         [Fact]
         public void TheWellProfileViewMakesSavesRenamesAndDeletesTemplatesWithColumns()
         {
