@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.DatabaseManager;
@@ -9,31 +10,59 @@ namespace GALMETRA.Tests.DatabaseManager
 {
     public class ManageDatabasesTests
     {
-        [Fact]
-        public void TheManageDatabasesCommandOpensTheManagerOnServerDatabasesOnly()
+        /// <summary>
+        /// "Manage Databases" in a shell with the module: what look reads from the manager once it
+        /// stands (the picker looks for SQL servers in the background; the view stays open until
+        /// that search is done).
+        /// </summary>
+        private static string Open(string name, Func<Form, string> look)
         {
-            using (var shell = new ProductShell(new TestProduct("DatabaseManagerTest", new[] { "GALMETRA.DataManagement.DatabaseManager.dll" }, "SQLite")))
+            using (var shell = new ProductShell(new TestProduct(name, new[] { "GALMETRA.DataManagement.DatabaseManager.dll" }, "SQLite")))
             {
                 string seen = null;
                 shell.Handle = (form, ticks) =>
                 {
                     if (!(form is ManageDatabasesView)) return false;
-                    // The picker looks for SQL servers in the background; the view stays open until
-                    // that search is done.
                     var servers = ProductShell.Controls(form).Single(c => c.GetType().Name == "SQLServerConnectionView");
                     if (ticks < 3 || (bool)ProductShell.Field<object>(servers, "m_presenter").GetType().GetProperty("IsBusy").GetValue(ProductShell.Field<object>(servers, "m_presenter"))) return true;
-                    var picker = form.Controls.OfType<DataSourcePicker>().Single();
-                    var grid = form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<UltraGrid>()).Single();
-                    seen = form.Text + "|" + picker.DataSourceType + "|" + (grid.Rows?.Count ?? 0);
+                    seen = look(form);
                     return false;
                 };
 
                 shell.Command("Manage Databases").PerformClick();
 
-                // SQLite projects are files: the manager lists server databases alone.
                 Assert.True(seen != null, shell.Seen);
-                Assert.Equal("Manage Databases|Microsoft SQLServer|0", seen);
+                return seen;
             }
+        }
+
+        [Fact]
+        public void TheManageDatabasesCommandOpensTheManagerOnServerDatabasesOnly()
+        {
+            string seen = Open("DatabaseManagerTest", form =>
+            {
+                var picker = form.Controls.OfType<DataSourcePicker>().Single();
+                var grid = form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<UltraGrid>()).Single();
+                return form.Text + "|" + picker.DataSourceType + "|" + (grid.Rows?.Count ?? 0);
+            });
+
+            // SQLite projects are files: the manager lists server databases alone.
+            Assert.Equal("Manage Databases|Microsoft SQLServer|0", seen);
+        }
+
+        // With SQL Server authentication chosen, the user name and password show inside the
+        // picker's authentication panel.
+        [Fact]
+        public void SqlServerAuthenticationShowsTheUserNameAndPassword()
+        {
+            string seen = Open("DatabaseManagerCredentials", form =>
+            {
+                ProductShell.Find<RadioButton>(form, "radioButtonSQLServerAuthentication").Checked = true;
+                Panel credentials = ProductShell.Find<Panel>(form, "panelCredentials");
+                return credentials.Enabled + " " + (credentials.Bottom <= credentials.Parent.ClientSize.Height);
+            });
+
+            Assert.Equal("True True", seen);
         }
     }
 }
