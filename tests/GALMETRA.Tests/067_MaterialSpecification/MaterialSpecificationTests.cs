@@ -32,6 +32,26 @@ namespace GALMETRA.Tests.MaterialSpecification
             }
         }
 
+        // The editor keeps each side's box, warning, tool strip and list inside its group box.
+        [Fact]
+        public void TheEditorKeepsEachSideInsideItsGroupBox()
+        {
+            using (var shell = new ProductShell(new TestProduct("MaterialLayout", new[] { "GALMETRA.DataManagement.MaterialSpecificationModule.dll" }, "SQLite")))
+            {
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                shell.Command("Material Specification Editor").PerformClick();
+                // In a window of its own, as below.
+                var view = ShellForm.Instance.MdiChildren.Single(f => f.Name == "MaterialSpecificationEditor").Controls.OfType<SoilSpecificationView>().Single();
+                using (var window = new Form { Size = new System.Drawing.Size(900, 500) })
+                {
+                    window.Controls.Add(view);
+                    shell.Handle = (form, ticks) => form == window;
+                    window.Show();
+                    Assert.Equal("", GALMETRA.Tests.Graphics3D.Graphics3DTests.Misplaced(Child<GroupBox>(view, "groupBox1"), Child<GroupBox>(view, "groupBox2")));
+                }
+            }
+        }
+
         [Fact]
         public void TheEditorCreatesImportsSavesAndDeletesASpecificationOfTheOpenProject()
         {
