@@ -94,6 +94,8 @@ namespace GALMETRA.Tests.TrendAnalysis
                     Assert.InRange(Convert.ToDouble(row.Cells["Sen Slope"].Value) * 365.25, 0.4, 0.5);
                     Assert.InRange(Convert.ToDouble(row.Cells["LinReg R^2"].Value), 0.99, 1);
                     Assert.Equal(1.0, Convert.ToDouble(row.Cells["SpearmanRank"].Value));
+                    // The Sen columns' group header shows an apostrophe, not &apos;.
+                    Assert.Contains("Sen's Slope estimator", results.DisplayLayout.Bands[0].Groups.Select(g => g.Header.Caption));
 
                     // The trend lines over the station's samples, in a new plot window.
                     results.Rows[0].Activate();
