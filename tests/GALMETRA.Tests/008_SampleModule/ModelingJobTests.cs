@@ -101,7 +101,7 @@ namespace GALMETRA.Tests.SampleModule
                     form.BeginInvoke(new Action(form.Close));
                     return true;
                 };
-                Modeling("PHREEQC basic").PerformClick();
+                Modeling("PHREEQC Settings…").PerformClick();
 
                 Assert.True(Phreeqc == UserSettings.Default.PHREEQCPath, project.Dialogs.All);
                 Assert.True(simulationShown, project.Dialogs.All);
@@ -129,7 +129,7 @@ namespace GALMETRA.Tests.SampleModule
                     }
                     return true;
                 };
-                Modeling("Calculate saturation indices").PerformClick();
+                Modeling("Saturation indices").PerformClick();
                 Assert.True(new[] { "S1: Calculated" }.SequenceEqual(shown), string.Join(", ", shown) + "\n" + project.Dialogs.All);
 
                 // By hand, from the stand-in's rule: I = ½Σmz² = 0.00994 (Ca 1.996, Mg 0.823,
@@ -168,7 +168,7 @@ namespace GALMETRA.Tests.SampleModule
                     }
                     return true;
                 };
-                Modeling("PHREEQC basic").PerformClick();
+                Modeling("PHREEQC Settings…").PerformClick();
 
                 Assert.True(output != null, project.Dialogs.All);
                 Assert.Contains("Initial solution " + project.SampleIds[0] + ".\tS1", output);
@@ -201,7 +201,7 @@ namespace GALMETRA.Tests.SampleModule
                     }
                     return true;
                 };
-                Modeling("PHREEQC advanced").PerformClick();
+                Modeling("Advanced PHREEQC…").PerformClick();
 
                 for (int i = 0; i < 100 && !File.Exists(editor + ".opened"); i++) System.Threading.Thread.Sleep(100);
                 Assert.True(File.Exists(editor + ".opened"), project.Dialogs.All);

@@ -54,7 +54,7 @@ namespace GALMETRA.Tests.SampleModule
                 CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
                     new[] { KnownFields.SampleAnalysis.SampleId, KnownFields.SampleAnalysis.ParameterId, KnownFields.SampleAnalysis.Value },
                     project.SampleIds[1], KnownParameters.Ca.Id, 41.0));
-                ChemistryProject.MenuItem("Find duplicate analyses").PerformClick();
+                ChemistryProject.MenuItem("Find Duplicate Analyses…").PerformClick();
                 Assert.Equal(new[] { "S2" }, ChemistryServices.Samples.GetSetSamples(ChemistryServices.Samples.ActiveSampleSet).Select(s => s.Name));
                 Assert.Equal(1, grid.UltraGrid.Rows.Count);
             }
@@ -98,7 +98,7 @@ namespace GALMETRA.Tests.SampleModule
                     form.BeginInvoke(new Action(() => ProductShell.Field<Button>(form, "buttonOk").PerformClick()));
                     return true;
                 };
-                ChemistryProject.MenuItem("Water Quality Standards").PerformClick();
+                ChemistryProject.MenuItem("WQS Viewer").PerformClick();
                 WaterQualityStandardsView standards = OpenView<WaterQualityStandardsView>();
                 ProductShell.Field<ToolStripButton>(standards, "toolStripButtonImport").PerformClick();
                 ProductShell.Field<ToolStripButton>(standards, "toolStripButtonSave").PerformClick();
@@ -131,7 +131,7 @@ namespace GALMETRA.Tests.SampleModule
                     ProductShell.Field<ComboBox>(page, "m_field").SelectedItem = "WaterType";
                     Assert.True(page.SaveChanges());
 
-                    ChemistryProject.MenuItem("Calculate water type").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "For all samples").PerformClick();
+                    ChemistryProject.MenuItem("Calculate Water Type").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "For All Samples").PerformClick();
 
                     // S1 in meq/L: Ca 3.99, Mg 1.65, Na 1.09, K 0.08, HCO3 4.10, SO4 1.25, Cl 1.13 (sum
                     // 13.28): Ca 30 %, Mg 12 %, HCO3 31 % reach 10 %; Na 8 % and SO4 9 % do not.
@@ -246,19 +246,19 @@ namespace GALMETRA.Tests.SampleModule
                     }
                     return true;
                 };
-                var root = (IActivable)GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Node("Sample sets", "").Tag;
+                var root = (IActivable)GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Node("Sample Sets", "").Tag;
                 root.Select();
                 Assert.True(root.GetContextMenu().Items.Cast<ToolStripItem>().Any(i => i.Text == "Create a New Folder" && i.Available),
                     string.Join(", ", root.GetContextMenu().Items.Cast<ToolStripItem>().Select(i => i.Text + ":" + i.Available)) + "\n" + project.Dialogs.All);
-                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample sets", "", "Create a New Folder");
-                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample sets", "Wells", "New static sample set");
+                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample Sets", "", "Create a New Folder");
+                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample Sets", "Wells", "New Static Sample Set…\u200b");
                 IStationGroup set = ChemistryServices.Samples.GetSampleSets().SingleOrDefault(g => g.Name == "North wells");
                 Assert.True(set != null, project.Dialogs.All);
                 ChemistryServices.Samples.AddSamplesToSet(set, project.SampleIds.Take(2).ToList());
 
                 // Opening the set from the tree makes it the active set; the sample list shows its samples.
                 ChemistryProject.MenuItem("Sample List").PerformClick();
-                ((IActivable)GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Node("Sample sets", "Wells/North wells").Tag).Activate();
+                ((IActivable)GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Node("Sample Sets", "Wells/North wells").Tag).Activate();
                 Assert.Equal("North wells", ChemistryServices.Samples.ActiveSampleSet.Name);
                 DataManagementGrid grid = ProductShell.Field<DataManagementGrid>(OpenView<SampleManagerView>(), "samplesGrid");
                 Assert.Equal(2, grid.UltraGrid.Rows.Count);
