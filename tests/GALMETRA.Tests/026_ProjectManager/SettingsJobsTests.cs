@@ -80,8 +80,8 @@ namespace GALMETRA.Tests.ProjectManager
 
                 shell.Command("Program Settings").PerformClick();
 
-                Assert.Equal(new[] { "General", "Help", "Start Page", "Templates" }, pages.Take(4));
-                Assert.True(pages.Contains("Modules"), string.Join(", ", pages) + "\n" + shell.Seen);
+                Assert.Equal(new[] { "General Settings", "Help Settings", "Start Page Settings", "Template Settings" }, pages.Take(4));
+                Assert.True(pages.Contains("Plugins"), string.Join(", ", pages) + "\n" + shell.Seen);
                 Assert.DoesNotContain(shell.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
             }
         }
