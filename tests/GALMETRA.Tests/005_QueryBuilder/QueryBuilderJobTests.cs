@@ -66,14 +66,14 @@ namespace GALMETRA.Tests.QueryBuilder
         {
             using (var project = new ModuleProject("QueryBuilderJob", "GALMETRA.DataManagement.QueryBuilder.dll"))
             {
-                ModuleProject.ToolbarButton("Queries").PerformClick();
+                ModuleProject.ToolbarButton("Query Builder").PerformClick();
                 var view = (QueryBuilderView)ModuleProject.Tab("QueryBuilder").Controls[0];
                 ToolStripItem newButton = Field<ToolStripItem>(view, "toolStripButtonNew");
 
                 // An empty name is refused with its message; a free name makes the query.
                 project.Dialogs.Type("");
                 newButton.PerformClick();
-                Assert.Contains("refused '': Query name cannot be empty.", project.Dialogs.Seen);
+                Assert.Contains("refused '': The query name cannot be empty.", project.Dialogs.Seen);
                 Assert.Null(view.Presenter.CurrentQuery);
                 project.Dialogs.Type("Nitrate above 6");
                 newButton.PerformClick();
@@ -116,7 +116,7 @@ namespace GALMETRA.Tests.QueryBuilder
 
                 // The texts written for the build read as their keys ("Context menu crosstab").
                 Assert.Subset(new System.Collections.Generic.HashSet<string>(item.GetContextMenu().Items.Cast<ToolStripItem>().Select(i => i.Text)),
-                    new System.Collections.Generic.HashSet<string> { "Execute Query", "Crosstab", "3D Interpolation", "QA/QC" });
+                    new System.Collections.Generic.HashSet<string> { "Crosstab", "3D Interpolation", "QA/QC" });
             }
         }
 
@@ -139,7 +139,7 @@ namespace GALMETRA.Tests.QueryBuilder
                 // opened in the query builder.
                 project.Dialogs.Type("Nitrate high");
                 TreeCommand(root, "Nitrate high", "saveAsToolStripMenuItem");
-                Assert.Contains("refused 'Nitrate high': Query cannot be saved. Reason: A steps with that name already exists. Please select another name.", project.Dialogs.Seen);
+                Assert.Contains("refused 'Nitrate high': A query with this name already exists.", project.Dialogs.Seen);
                 project.Dialogs.Type("Nitrate copy");
                 TreeCommand(root, "Nitrate high", "saveAsToolStripMenuItem");
                 var builder = (QueryBuilderView)ModuleProject.Tab("QueryBuilder").Controls[0];

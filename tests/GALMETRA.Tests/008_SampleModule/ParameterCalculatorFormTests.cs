@@ -48,7 +48,7 @@ namespace GALMETRA.Tests.SampleModule
                     Button("buttonCalculate").PerformClick();
                     Assert.Equal(0, grid.Rows.Count);
                     Assert.Contains(project.Dialogs.Texts, t => t.StartsWith("MessageBoxForm") && t.Contains("target parameter is selected"));
-                    Assert.Contains(project.Dialogs.Texts, t => t.StartsWith("MessageBoxForm") && t.Contains("Short Name … Xy"));
+                    Assert.Contains(project.Dialogs.Texts, t => t.StartsWith("MessageBoxForm") && t.Contains("short name Xy"));
 
                     // Hardness as CaCO3 of S1, by hand: 80 x 2.497 + 20 x 4.118 = 282.12 mg/L.
                     expression.Text = "[Ca] * 2.497 + [Mg] * 4.118";

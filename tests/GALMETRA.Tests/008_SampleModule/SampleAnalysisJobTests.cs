@@ -44,8 +44,8 @@ namespace GALMETRA.Tests.SampleModule
                 // The list's layout, saved as its data changed, was read back whole.
                 Assert.DoesNotContain("grid defaults", project.Dialogs.All);
 
-                // Samples > Analysis View shows the analyses of the active station (MW-1: S1 to S4), S1 Ca now 95.
-                ChemistryProject.MenuItem("Analysis View").PerformClick();
+                // Samples > Analysis Viewer shows the analyses of the active station (MW-1: S1 to S4), S1 Ca now 95.
+                ChemistryProject.MenuItem("Analysis Viewer").PerformClick();
                 SampleDataView viewer = OpenView<SampleDataView>();
                 DataTable shown = ProductShell.Field<PageableGrid>(viewer, "pageableGrid").DataTable;
                 Assert.True(shown != null, project.Dialogs.All);

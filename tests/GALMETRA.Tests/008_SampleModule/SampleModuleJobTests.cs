@@ -50,7 +50,7 @@ namespace GALMETRA.Tests.SampleModule
                 DataManagementGrid grid = ProductShell.Field<DataManagementGrid>(view, "samplesGrid");
                 Assert.True(12 == grid.UltraGrid.Rows.Count, project.Dialogs.All);
 
-                // S2 with Ca twice: "Find duplicate analyses" makes its set active and the list shows it.
+                // S2 with Ca twice: "Find Duplicate Analyses…" makes its set active and the list shows it.
                 CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
                     new[] { KnownFields.SampleAnalysis.SampleId, KnownFields.SampleAnalysis.ParameterId, KnownFields.SampleAnalysis.Value },
                     project.SampleIds[1], KnownParameters.Ca.Id, 41.0));
@@ -98,7 +98,7 @@ namespace GALMETRA.Tests.SampleModule
                     form.BeginInvoke(new Action(() => ProductShell.Field<Button>(form, "buttonOk").PerformClick()));
                     return true;
                 };
-                ChemistryProject.MenuItem("WQS Viewer").PerformClick();
+                ChemistryProject.MenuItem("Water Quality Standards").PerformClick();
                 WaterQualityStandardsView standards = OpenView<WaterQualityStandardsView>();
                 ProductShell.Field<ToolStripButton>(standards, "toolStripButtonImport").PerformClick();
                 ProductShell.Field<ToolStripButton>(standards, "toolStripButtonSave").PerformClick();
@@ -263,7 +263,7 @@ namespace GALMETRA.Tests.SampleModule
                 Assert.True(root.GetContextMenu().Items.Cast<ToolStripItem>().Any(i => i.Text == "Create a New Folder" && i.Available),
                     string.Join(", ", root.GetContextMenu().Items.Cast<ToolStripItem>().Select(i => i.Text + ":" + i.Available)) + "\n" + project.Dialogs.All);
                 GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample Sets", "", "Create a New Folder");
-                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample Sets", "Wells", "New Static Sample Set…\u200b");
+                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample Sets", "Wells", "New static sample set");
                 IStationGroup set = ChemistryServices.Samples.GetSampleSets().SingleOrDefault(g => g.Name == "North wells");
                 Assert.True(set != null, project.Dialogs.All);
                 ChemistryServices.Samples.AddSamplesToSet(set, project.SampleIds.Take(2).ToList());

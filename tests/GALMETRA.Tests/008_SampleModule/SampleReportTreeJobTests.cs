@@ -60,7 +60,7 @@ namespace GALMETRA.Tests.SampleModule
                 // Save as on the node copies the stored report (its result fields were read back
                 // as measured parameters, none: the reopened view refused them and the copy failed).
                 Assert.DoesNotContain("Parameter name: item", project.Dialogs.All);
-                ReportEditorJobTests.Command("Sample reports", "Na and Cl", "Save As…");
+                ReportEditorJobTests.Command("Sample reports", "Na and Cl", "Save as");
                 Assert.True(ReportEditorJobTests.Node("Sample reports", "").Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().Any(n => n.Text == "Na and Cl copy"), project.Dialogs.All);
             }
         }

@@ -42,7 +42,7 @@ namespace GALMETRA.Tests.SampleModule
                     form.BeginInvoke(new Action(() => form.AcceptButton.PerformClick()));
                     return true;
                 };
-                ModuleProject.ToolbarButton("Queries").PerformClick();
+                ModuleProject.ToolbarButton("Query Builder").PerformClick();
                 var view = (QueryBuilderView)ModuleProject.Tab("QueryBuilder").Controls[0];
                 ProductShell.Field<ToolStripItem>(view, "toolStripButtonNew").PerformClick();
                 Assert.True(view.Presenter.CurrentQuery != null, project.Dialogs.All);

@@ -71,7 +71,7 @@ namespace GALMETRA.Tests.ParametersEditor
 
                 ChemistryProject.MenuItem("Parameters").PerformClick();
 
-                Assert.Contains("CustomMessageBox 'Attention': The active project will need to be reloaded to apply this preference.", project.Dialogs.Texts);
+                Assert.Contains("CustomMessageBox 'Attention': Changes made in the Parameters editor reload the project when the editor closes.", project.Dialogs.Texts);
                 IParameter added = ChemicalServices.Parameters.GetParameter("Benzene");
                 Assert.Equal("71-43-2", added.CASRegistryNumber);
                 Assert.Equal("C6H6", added.Formula);
@@ -97,7 +97,7 @@ namespace GALMETRA.Tests.ParametersEditor
                 limit["StandardUpperLimit"] = limit["EffectiveUpperLimit"] = 200.0;
                 limits.Rows.Add(limit);
                 ChemistryServices.Samples.UpdateWaterQualityStandard(standard, limits);
-                ChemistryProject.MenuItem("WQS Viewer").PerformClick();
+                ChemistryProject.MenuItem("Water Quality Standards").PerformClick();
                 var view = QcReportModule.QcReportJobTests.OpenView<WaterQualityStandardsView>();
                 UltraGrid grid = ProductShell.Field<DataManagementGrid>(view, "dataManagementGridParameters").UltraGrid;
                 // The user clicks the grid's last column (the grid scrolls to it) and leaves the cell.
@@ -167,7 +167,7 @@ namespace GALMETRA.Tests.ParametersEditor
 
                 ChemistryProject.MenuItem("Parameters").PerformClick();
 
-                Assert.Equal("Parameter Short Name already exists", refusal);
+                Assert.Equal("A parameter with this short name already exists.", refusal);
                 Assert.Equal("Strontium (dissolved)", savedDescription);
                 Assert.Null(ChemicalServices.Parameters.GetParameter("Sr"));
             }
@@ -318,7 +318,7 @@ namespace GALMETRA.Tests.ParametersEditor
                 Assert.Equal("7439-89-6", ChemicalServices.Parameters.GetParameter("Fe").CASRegistryNumber);
                 Assert.Equal("Trichloroethylene", ChemicalServices.Parameters.GetParameter("TCE").Name);
                 Assert.NotNull(ChemicalServices.Parameters.GetParameter("Toluene"));
-                Assert.Contains(project.Dialogs.Texts, t => t.Contains("3 Parameters imported"));
+                Assert.Contains(project.Dialogs.Texts, t => t.Contains("3 parameters"));
             }
         }
     }

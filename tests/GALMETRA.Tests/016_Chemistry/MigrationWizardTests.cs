@@ -146,8 +146,8 @@ namespace GALMETRA.Tests.Chemistry
                     if (form.GetType().Name == "MessageBoxForm")
                     {
                         string text = DialogAnswerer.TextOf(form);
-                        if (text.StartsWith("Backup before migration")) Press(form, DialogResult.No);
-                        else if (text.StartsWith("Some unmapped source fields")) Press(form, DialogResult.Yes);
+                        if (text.StartsWith("The sample data will be moved")) Press(form, DialogResult.No);
+                        else if (text.StartsWith("Some source columns")) Press(form, DialogResult.Yes);
                         else return false;
                         return true;
                     }

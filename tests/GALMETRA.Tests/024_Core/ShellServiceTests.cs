@@ -18,7 +18,7 @@ namespace GALMETRA.Tests.Core
 
                 var menus = ShellForm.Instance.MainMenuStrip.Items.OfType<ToolStripMenuItem>().ToList();
                 Assert.Equal("View", menus.Single(m => m.DropDownItems.OfType<ToolStripItem>().Any(i => i.Text == "Start Page")).Text);
-                Assert.Equal("Plugins", menus.Single(m => m.DropDownItems.OfType<ToolStripItem>().Any(i => i.Text == "Statistics")).Text);
+                Assert.Equal("Modules", menus.Single(m => m.DropDownItems.OfType<ToolStripItem>().Any(i => i.Text == "Statistics")).Text);
             }
         }
     }

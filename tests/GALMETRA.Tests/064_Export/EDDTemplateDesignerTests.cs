@@ -89,7 +89,7 @@ namespace GALMETRA.Tests.Export
                     catch (SocketException) { return false; }
                 });
                 int step = 0;
-                Func<bool> reported = () => shell.Dialogs.Texts.Any(t => t.Contains("Connection problem"));
+                Func<bool> reported = () => shell.Dialogs.Texts.Any(t => t.Contains("The connection to the server failed."));
                 shell.Handle = (form, ticks) =>
                 {
                     if (form.GetType().Name == "MessageBoxForm" && step == 4 && ticks >= 2)

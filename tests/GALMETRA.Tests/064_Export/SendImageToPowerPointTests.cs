@@ -48,7 +48,7 @@ namespace GALMETRA.Tests.Export
             string error;
 
             Assert.False(presenter.ValideFilePath(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "a.pptx"), out error));
-            Assert.Contains("Directory doesn't exists", error);
+            Assert.Contains("does not exist", error);
             Assert.True(presenter.ValideFilePath(Path.Combine(Path.GetTempPath(), "a.pptx"), out error));
         }
     }
