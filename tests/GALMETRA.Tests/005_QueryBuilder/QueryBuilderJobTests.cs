@@ -105,6 +105,22 @@ namespace GALMETRA.Tests.QueryBuilder
             }
         }
         [Fact]
+        public void AQuerysMenuNamesItsCommandsAsTheProductDoes()
+        {
+            using (var project = new ModuleProject("QueryMenuTexts", "GALMETRA.DataManagement.QueryBuilder.dll"))
+            {
+                string root = GALMETRA.DataManagement.ProjectManager.Properties.Resources.QueriesNode;
+                QueryRecordSource.Instance.CreateNewQueryItem("Nitrate above 6", null);
+                var item = (IActivable)Descendants(FindControl<ProjectTreeControl>(ShellForm.Instance).UltraTree.Nodes.Cast<UltraTreeNode>().First(n => n.Text == root)).First(n => n.Text == "Nitrate above 6").Tag;
+                item.Select();
+
+                // The texts written for the build read as their keys ("Context menu crosstab").
+                Assert.Subset(new System.Collections.Generic.HashSet<string>(item.GetContextMenu().Items.Cast<ToolStripItem>().Select(i => i.Text)),
+                    new System.Collections.Generic.HashSet<string> { "Crosstab", "3D Interpolation", "QA/QC" });
+            }
+        }
+
+        [Fact]
         public void TheQueriesTreeMakesFoldersAndRenamesCopiesAndDeletesQueries()
         {
             using (var project = new ModuleProject("QueriesTreeJob", "GALMETRA.DataManagement.QueryBuilder.dll"))
