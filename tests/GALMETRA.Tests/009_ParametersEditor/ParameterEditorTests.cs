@@ -74,7 +74,7 @@ namespace GALMETRA.Tests.ParametersEditor
                     if (!(form is ParameterEditorView editor)) return false;
                     if (ticks == 2)
                     {
-                        seen = GALMETRA.Tests.Graphics3D.Graphics3DTests.Misplaced(ProductShell.Field<GroupBox>(editor, "groupBoxAdditionalProperties"));
+                        seen = ProductShell.Misplaced(ProductShell.Field<GroupBox>(editor, "groupBoxAdditionalProperties"));
                         Click(editor, ProductShell.Field<Button>(editor, "buttonClose"));
                     }
                     return true;

@@ -107,6 +107,16 @@ namespace GALMETRA.Tests
             throw new MissingMemberException(owner.GetType().Name, name);
         }
 
+        /// <summary>
+        /// The names of the controls of the panels that stick out of their panel (a tab page's: out
+        /// of its tab control's page area) or overlap a sibling.
+        /// </summary>
+        public static string Misplaced(params Control[] panels)
+        {
+            return string.Join(", ", panels.SelectMany(p => p.Controls.Cast<Control>().Where(c => !(p is TabPage ? new System.Drawing.Rectangle(System.Drawing.Point.Empty, ((TabControl)p.Parent).DisplayRectangle.Size) : p.ClientRectangle).Contains(c.Bounds)
+                || p.Controls.Cast<Control>().Any(o => o != c && o.Bounds.IntersectsWith(c.Bounds)))).Select(c => c.Name));
+        }
+
         /// <summary>The first control of the type (and name, when given) of root and all under it, depth first; null when none.</summary>
         public static T Find<T>(Control root, string name = null) where T : Control
         {

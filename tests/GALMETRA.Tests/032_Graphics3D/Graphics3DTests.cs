@@ -57,13 +57,6 @@ namespace GALMETRA.Tests.Graphics3D
             Assert.True(Utilities.InsidePoly(3, 1, poly));
         }
 
-        /// <summary>The names of the controls of the panels that stick out of their panel or overlap a sibling.</summary>
-        internal static string Misplaced(params Control[] panels)
-        {
-            return string.Join(", ", panels.SelectMany(p => p.Controls.Cast<Control>().Where(c => !p.ClientRectangle.Contains(c.Bounds)
-                || p.Controls.Cast<Control>().Any(o => o != c && o.Bounds.IntersectsWith(c.Bounds)))).Select(c => c.Name));
-        }
-
         // A scene's 3D view: "Save As Image..." of its menu opens the dialog laid out, each control
         // inside the dialog or its panel and clear of the others, and captioned.
         [Fact]
@@ -82,7 +75,7 @@ namespace GALMETRA.Tests.Graphics3D
                     string seen = null;
                     script.On("SaveAsImageForm", form =>
                     {
-                        seen = Misplaced(form, ProductShell.Field<Panel>(form, "panel1")) + "|" + string.Join(",",
+                        seen = ProductShell.Misplaced(form, ProductShell.Field<Panel>(form, "panel1")) + "|" + string.Join(",",
                             new[] { "label1", "label2", "label3", "label4", "chkWhite", "buttonOK" }.Select(n => ProductShell.Field<Control>(form, n).Text));
                         form.Close();
                         return true;

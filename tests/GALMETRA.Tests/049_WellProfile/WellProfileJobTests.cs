@@ -95,7 +95,7 @@ namespace GALMETRA.Tests.WellProfile
                 {
                     script.On("CreateReportTemplateView", form =>
                     {
-                        seen = GALMETRA.Tests.Graphics3D.Graphics3DTests.Misplaced(form, ProductShell.Field<SplitContainer>(form, "splitContainerTemplate").Panel1) + "|"
+                        seen = ProductShell.Misplaced(form, ProductShell.Field<SplitContainer>(form, "splitContainerTemplate").Panel1) + "|"
                             + string.Join(",", new[] { "label1", "label2", "label3" }.Select(n => ProductShell.Field<Label>(form, n).Text));
                         form.Close();
                         return true;

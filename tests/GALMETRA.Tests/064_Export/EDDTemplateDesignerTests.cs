@@ -177,8 +177,7 @@ namespace GALMETRA.Tests.Export
                     var panels = new Control[] { form, ProductShell.Field<SplitContainer>(form, "splitContainer1").Panel2, ProductShell.Field<Panel>(form, "panelBotton"),
                         ProductShell.Field<Panel>(form, "panelLeft"), ProductShell.Field<Panel>(form, "panel1"), ProductShell.Field<TabPage>(form, "tabPageBasic"),
                         ProductShell.Field<TabPage>(form, "tabPageAdvanced"), ProductShell.Field<Panel>(form, "rangePanel") };
-                    misplaced = string.Join(", ", panels.SelectMany(p => p.Controls.Cast<Control>().Where(c => !(p is TabPage ? new Rectangle(Point.Empty, ((TabControl)p.Parent).DisplayRectangle.Size) : p.ClientRectangle).Contains(c.Bounds)
-                        || p.Controls.Cast<Control>().Any(o => o != c && o.Bounds.IntersectsWith(c.Bounds))).Select(c => c.Name)));
+                    misplaced = ProductShell.Misplaced(panels);
                     return false;
                 };
 

@@ -47,7 +47,7 @@ namespace GALMETRA.Tests.MaterialSpecification
                     window.Controls.Add(view);
                     shell.Handle = (form, ticks) => form == window;
                     window.Show();
-                    Assert.Equal("", GALMETRA.Tests.Graphics3D.Graphics3DTests.Misplaced(Child<GroupBox>(view, "groupBox1"), Child<GroupBox>(view, "groupBox2")));
+                    Assert.Equal("", ProductShell.Misplaced(Child<GroupBox>(view, "groupBox1"), Child<GroupBox>(view, "groupBox2")));
                 }
             }
         }
