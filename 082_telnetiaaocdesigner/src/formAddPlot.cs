@@ -54,7 +54,6 @@ namespace telnetia.aoc.designer
 		private int defaultTemplateIndex = 0;
 		private string[] templateList = new string[0];
 		private string[] templateListName = new string[0];
-		private bool lcanClose = true; //If is true the form can close //If is false the form wait
 
 		/// <summary>
 		/// Constructor
@@ -174,7 +173,6 @@ namespace telnetia.aoc.designer
 			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.TabIndex = 5;
 			this.btnCancel.Text = "Cancel";
-			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 			// 
 			// btnOk
 			// 
@@ -221,7 +219,6 @@ namespace telnetia.aoc.designer
 			this.Name = "FormAddPlot";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Plot Details";
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.FormAddPlot_Closing);
 			this.Load += new System.EventHandler(this.FormAddPlot_Load);
 			this.pnlBottom.ResumeLayout(false);
 			this.ResumeLayout(false);
@@ -483,11 +480,6 @@ namespace telnetia.aoc.designer
 			}
 		}
 
-		private void btnCancel_Click(object sender, System.EventArgs e)
-		{
-			lcanClose = true;
-		}
-
 		private void cboPlotTemplate_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			try
@@ -512,18 +504,6 @@ namespace telnetia.aoc.designer
 			{
 				MessagePublisher.publish(new AquaChartingException("general.error",ex.Message));
 			}
-		}
-
-		private void FormAddPlot_Closing(object sender, System.ComponentModel.CancelEventArgs e)
-		{
-			//Verify if a form can close
-			if(!lcanClose)
-			{
-				// The flag is reset below, so only one close attempt is cancelled.
-				e.Cancel = true;
-			}
-			//restart a closing flag
-			lcanClose = true;
 		}
 
 		#endregion
