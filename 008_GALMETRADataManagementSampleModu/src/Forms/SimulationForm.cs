@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Chemistry;
@@ -30,13 +31,23 @@ namespace GALMETRA.DataManagement.SampleModule
             m_tree = tree;
             m_settings = settings;
             m_simulation = simulation;
-            comboBoxDatabase = new ThermodynamicDatabaseBox(simulation != null ? CoreChemistry.Modeling.GetSimulationData(simulation)?.Database : null);
+            PHREEQCSimulation stored = simulation != null ? CoreChemistry.Modeling.GetSimulationData(simulation) : null;
+            comboBoxDatabase = new ThermodynamicDatabaseBox(stored?.Database);
             AddRow("Name:", textBoxName);
             AddRow("Database:", comboBoxDatabase);
             AddRow("Samples:", listSamples, 120);
             AddRow(null, buttonRun);
             AddRow(null, textBoxOutput, 180);
             textBoxName.Text = simulation?.Name ?? "New Simulation";
+            if (stored != null)
+            {
+                // A stored simulation ticks its own samples (each solution starts at its sample's id).
+                var ids = Enumerable.Range(0, stored.StepCount).SelectMany(i => stored[i].Solutions).Select(s => s.StartId).ToList();
+                for (int i = 0; i < listSamples.Items.Count; i++)
+                {
+                    listSamples.SetItemChecked(i, ids.Contains(((ISample)listSamples.Items[i]).Id));
+                }
+            }
             buttonRun.Click += (s, e) => Run();
         }
 

@@ -180,6 +180,27 @@ namespace GALMETRA.Tests.SampleModule
         }
 
         [Fact]
+        public void AStoredSimulationOfS1OpensFromTheTreeWithS1TickedWhileS2IsSelected()
+        {
+            WithDatabase("SimulationOpen", Phreeqc, project =>
+            {
+                string ticked = null;
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form.Text != "PHREEQC Simulation" || ticks != 2) return false;
+                    ticked = string.Join(",", ProductShell.Field<CheckedListBox>(form, "listSamples").CheckedItems.Cast<ISample>().Select(s => s.Name));
+                    ProductShell.Field<TextBox>(form, "textBoxName").Text = "S1 run";
+                    form.BeginInvoke(new Action(ProductShell.Field<Button>(form, "buttonOk").PerformClick));
+                    return true;
+                };
+                Modeling("PHREEQC Settings…").PerformClick();
+                ChemistryServices.Samples.ReplaceSampleSelection(new[] { project.SampleIds[1] });
+                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Simulations", "S1 run", "Open");
+                Assert.True("S1" == ticked, ticked + "\n" + project.Dialogs.All);
+            });
+        }
+
+        [Fact]
         public void TheAdvancedSimulationWritesTheInputOfS1AndOpensItInPHREEQCI()
         {
             WithDatabase("Advanced", Phreeqc, project =>
