@@ -79,6 +79,9 @@ namespace GALMETRA.DataManagement.QAQCModule
 			// before a project opens.
 			CoreServices.Shell.AddModuleMenuItem(m_qaqcMenuItem);
 
+			//Launch the assessment from a query's QA/QC command also
+			CoreServices.ReportEditor.LaunchPerformLabQCAssessmentFromDataQuery += (sender, query) => LaunchPerformLabQCAssessmentFromDataQuery(sender, new EventArgs<object>(query));
+
 			// keep disabled until project is open
 			m_qaqcMenuItem.Enabled           = false;
 			m_qaqcPropertiesMenuItem.Enabled = false;
@@ -136,8 +139,8 @@ namespace GALMETRA.DataManagement.QAQCModule
         }
 
         /// <summary>
-        /// The subscription topic string must match the publisher's text exactly, including its
-        /// spelling, or the event never arrives.
+        /// A query's QA/QC command reaches this through the report editor's event (joined in
+        /// ExtendMenu); nothing publishes the broker topic.
         /// </summary>
         [EventSubscription("LaunchPerformLabQCAccessmentFromDataQuery", ThreadOption.UserInterface)]
         public void LaunchPerformLabQCAssessmentFromDataQuery(object sender, GALMETRA.DataManagement.Core.EventArgs<object> e)

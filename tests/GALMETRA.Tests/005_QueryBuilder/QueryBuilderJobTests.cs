@@ -120,6 +120,29 @@ namespace GALMETRA.Tests.QueryBuilder
             }
         }
 
+        /// <summary>
+        /// A query's QA/QC command opens the Lab QC template picker on that query's columns.
+        /// </summary>
+        [Fact]
+        public void AQuerysQaqcCommandOpensTheLabQcTemplatePickerOnThatQuery()
+        {
+            using (var project = new ModuleProject("QueryQAQC", "GALMETRA.DataManagement.QueryBuilder.dll", "GALMETRA.DataManagement.QAQCModule.dll"))
+            {
+                QueryResultsJobTests.SaveSamplesQuery(project);
+                new GALMETRA.DataManagement.QAQCModule.QAQCSQLRunner().SaveUpdateQAQCTemplate("MDL check", "<Node Name=\"MDL check\" />");
+                string sources = null;
+                project.Dialogs.Answer("TLabQualityTemplateApplication", form =>
+                {
+                    var controller = Field<GALMETRA.DataManagement.QualityAC.Business.TLabQualityController>(form, "labQualityController");
+                    sources = string.Join(",", controller.DataEntitySources.Keys.Cast<string>().OrderBy(k => k));
+                    form.Close();
+                });
+                TreeCommand(GALMETRA.DataManagement.ProjectManager.Properties.Resources.QueriesNode, "All samples", "qaqcToolStripMenuItem");
+                // The query's columns, after the empty source (no column).
+                Assert.True(sources == ",Name,Parameter,Value", sources + " | " + string.Join(" | ", project.Dialogs.Seen));
+            }
+        }
+
         [Fact]
         public void TheQueriesTreeMakesFoldersAndRenamesCopiesAndDeletesQueries()
         {
