@@ -78,5 +78,27 @@ namespace GALMETRA.Tests.ProjectManager
                 sender.SetValue(null, saved);
             }
         }
+
+        [Fact]
+        public void ImportAqcProjectsFromTheProjectMenuOpensItsWizardOnTheFilePage()
+        {
+            using (new GALMETRA.Tests.Chemistry.ChemistryLicence())
+            using (var shell = new ProductShell(new GALMETRA.DataManagement.AquaChem.AquaChemProduct()))
+            {
+                string page = null;
+                shell.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name != "FormWizard") return false;
+                    if (page != null) return true;
+                    page = ProductShell.Controls(form).OfType<WizardUserControl>().First(c => c.Visible).Title;
+                    form.BeginInvoke(new System.Windows.Forms.MethodInvoker(form.Close));
+                    return true;
+                };
+
+                shell.Command("Import AQC Project(s)").PerformClick();
+
+                Assert.True(page == "Select Project to Import", shell.Seen);
+            }
+        }
     }
 }
