@@ -1,20 +1,26 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.AquaChem;
+using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.Views.ProgramSettings;
+using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Infrastructure.Library;
+using GALMETRA.DataManagement.SampleModule.Views;
+using GALMETRA.Tests.Chemistry;
+using GALMETRA.Tests.ZALNEVEX;
 using Xunit;
 
 namespace GALMETRA.Tests.ProjectManager
 {
     /// <summary>
-    /// The settings dialogs of the AquaChem shell, with the pages its modules add.
+    /// The settings dialogs of the two shells, with the pages their modules add.
     /// </summary>
     public class SettingsJobsTests
     {
@@ -100,6 +106,42 @@ namespace GALMETRA.Tests.ProjectManager
             }
         }
 
+        // Project > Project Settings > Functions in a 028 project made from the product's default
+        // template: a new label is kept.
+        [Fact]
+        public void TheFunctionsPageKeepsANewLabelInAProjectOfTheZALNEVEXDefaultTemplate()
+        {
+            using (new ChemistryStatics())
+            using (new ChemistryLicence())
+            using (var shell = new ProductShell(new ZALNEVEXProjectJobsTests.ZALNEVEXOnSQLite()))
+            {
+                string package = Path.Combine(shell.Folder, "Environmental_Metric.hgat");
+                using (ZipArchive templates = ZipFile.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates_ZALNEVEX.zip")))
+                    templates.GetEntry("Project/Environmental_Metric.hgat").ExtractToFile(package);
+                CoreServices.Data.LoadDefaultUnits();
+                ITemplate template = CoreServices.Data.GetCoreTemplate();
+                using (var file = new TemplateFile(package))
+                    template.Merge(file.GetTemplate());
+                CoreServices.Project.OpenProjectFile(ProductShell.NewProject(Path.Combine(shell.Folder, "Site"), "Site", template, package));
+                shell.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name != "ProjectSettings") return false;
+                    ListBox pages = ProductShell.Field<ListBox>(form, "listBoxPages");
+                    if (ticks == 2) pages.SelectedItem = pages.Items.OfType<FunctionSettingsControl>().Single();
+                    if (ticks == 4)
+                    {
+                        ProductShell.Field<TextBox>(pages.SelectedItem, "textBoxLabel").Text = "Electroneutrality try";
+                        ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
+                    }
+                    return true;
+                };
+
+                shell.Command("Project Settings").PerformClick();
+
+                Assert.True("Electroneutrality try" == Functions.Instance.LoadFunctions().Single(f => f.Name == "Electroneutrality").Label, shell.Seen);
+            }
+        }
+
         [Fact]
         public void ProgramSettingsWithNoProjectOpenClosesOnOkAfterThePageSizeChanged()
         {
@@ -131,6 +173,42 @@ namespace GALMETRA.Tests.ProjectManager
                 UserSettings.Default.HghMaximumRecordsToLoad = pageSize;
                 UserSettings.Default.Save();
                 DataAccess.Instance.PageSize = shown;
+            }
+        }
+
+        // General's "Show warning when creating stations with a sample set active" unticked, OK: the
+        // Sample sets page, left as it was, keeps it unticked.
+        [Fact]
+        public void ProgramSettingsKeepsTheSampleSetWarningUntickedOnTheGeneralPage()
+        {
+            bool warning = UserSettings.Default.ShowSampleSetStationCreationWarning;
+            try
+            {
+                UserSettings.Default.ShowSampleSetStationCreationWarning = true;
+                using (new ChemistryStatics())
+                using (new ChemistryLicence())
+                using (var shell = new ProductShell(new AquaChemProduct()))
+                {
+                    shell.Handle = (form, ticks) =>
+                    {
+                        if (form.GetType().Name != "ProgramSettings") return false;
+                        if (ticks == 3)
+                        {
+                            ProductShell.Find<CheckBox>(form, "checkBoxStationSampleSetWarning").Checked = false;
+                            ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
+                        }
+                        return true;
+                    };
+
+                    shell.Command("Program Settings").PerformClick();
+
+                    Assert.False(UserSettings.Default.ShowSampleSetStationCreationWarning, shell.Seen);
+                }
+            }
+            finally
+            {
+                UserSettings.Default.ShowSampleSetStationCreationWarning = warning;
+                UserSettings.Default.Save();
             }
         }
 

@@ -21,7 +21,7 @@ namespace GALMETRA.Tests.ZALNEVEX
     /// </summary>
     public class ZALNEVEXProjectJobsTests
     {
-        private class ZALNEVEXOnSQLite : HydroGeoAnalystProduct
+        internal class ZALNEVEXOnSQLite : HydroGeoAnalystProduct
         {
             public override List<string> GetSupportedDataSources()
             {

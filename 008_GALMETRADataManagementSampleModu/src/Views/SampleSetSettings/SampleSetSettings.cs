@@ -13,6 +13,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views.SampleSetSettings
         private readonly RadioButton m_showStationList = new RadioButton { Text = "Show the stations of the sample set in the station list", Left = 12, Top = 12, Width = 420 };
         private readonly RadioButton m_newStationList = new RadioButton { Text = "Open a new station list with the stations of the sample set", Left = 12, Top = 38, Width = 420 };
         private readonly CheckBox m_warning = new CheckBox { Text = "Warn before a sample set is made from stations", Left = 12, Top = 72, Width = 420 };
+        private readonly bool m_warningRead;
 
         public SampleSetSettings()
         {
@@ -20,7 +21,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views.SampleSetSettings
             Controls.AddRange(new Control[] { m_showStationList, m_newStationList, m_warning });
             m_showStationList.Checked = UserSettings.Default.SampleSetActivationMode == SampleSetActivationMode.ShowStationListView;
             m_newStationList.Checked = !m_showStationList.Checked;
-            m_warning.Checked = UserSettings.Default.ShowSampleSetStationCreationWarning;
+            m_warning.Checked = m_warningRead = UserSettings.Default.ShowSampleSetStationCreationWarning;
         }
 
         public override string Key => "SampleSetSettings";
@@ -34,7 +35,9 @@ namespace GALMETRA.DataManagement.SampleModule.Views.SampleSetSettings
         public override bool SaveChanges()
         {
             UserSettings.Default.SampleSetActivationMode = m_showStationList.Checked ? SampleSetActivationMode.ShowStationListView : SampleSetActivationMode.NewStationList;
-            UserSettings.Default.ShowSampleSetStationCreationWarning = m_warning.Checked;
+            // The General page writes the same setting: this page writes it only when its own box was changed.
+            if (m_warning.Checked != m_warningRead)
+                UserSettings.Default.ShowSampleSetStationCreationWarning = m_warning.Checked;
             return true;
         }
     }
