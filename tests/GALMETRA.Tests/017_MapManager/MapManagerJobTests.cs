@@ -458,26 +458,37 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
-        public void ALocalProjectsMapSettingsPageOpensAgainAfterItsFirstOk()
+        public void ALocalProjectsNewMapOpensOnlyInAnEarthSystemPickedOnTheMapsPage()
         {
             using (var project = MapProject.ProjectedProject("MapSettingsLocal", new[] { "GALMETRA.DataManagement.MapManager.dll" }))
             {
-                // Project Settings twice on a project in a local coordinate system: the first OK
-                // keeps the local system as the new maps' projection, the second shows it again.
+                // Maps > New on a project in a local coordinate system opens the Maps page, which
+                // shows the local system: OK keeps no map projection and opens no map. The second
+                // time UTM zone 33N is picked there, and the new map opens in it.
                 var shown = new List<string>();
-                for (int i = 0; i < 2; i++)
+                foreach (string zone in new[] { null, "33N" })
                 {
                     project.Dialogs.Answer("ProjectSettings", form =>
                     {
                         var pages = ProductShell.Field<Dictionary<SettingsControl, int>>(form, "m_settingsControls").Keys;
                         var maps = pages.OfType<GALMETRA.DataManagement.MapManager.Views.Settings.MapSettingsControl>().Single();
-                        shown.Add(ProductShell.Field<GALMETRA.DataManagement.Projection.Design.ProjectionSelector>(maps, "projectionSelector").SelectedCoordinateSystem.Name);
+                        var selector = ProductShell.Field<GALMETRA.DataManagement.Projection.Design.ProjectionSelector>(maps, "projectionSelector");
+                        shown.Add(selector.SelectedCoordinateSystem.Name);
+                        if (zone != null)
+                        {
+                            ComboBox types = ProductShell.Field<ComboBox>(selector, "comboBoxType"), systems = ProductShell.Field<ComboBox>(selector, "comboBoxSystem");
+                            types.SelectedItem = types.Items.Cast<object>().First(t => t.ToString().Contains("UTM"));
+                            systems.SelectedItem = systems.Items.Cast<object>().First(t => t.ToString().EndsWith(zone));
+                        }
                         ProductShell.Field<Button>(form, "buttonOK").PerformClick();
                     });
-                    CoreServices.Project.ShowSettings(GALMETRA.DataManagement.MapManager.Constants.ProjectSettings.MapSettings);
+                    MapProject.Click(MapProject.Controller.GetProjectTreeItemContextMenu((IFolder)null), "_newToolStripMenuItem");
                 }
-                Assert.True(MapService.Instance.DefaultMapProjectionSet());
+                List<string> projections = MapProject.Viewers.Select(v => MapOf(v).Projection?.Name).ToList();
+                MapProject.Viewers.ForEach(v => v.ParentForm.Dispose());
                 Assert.Equal(new[] { "Local", "Local" }, shown);
+                Assert.Equal(new[] { "NGO_1948_UTM_Zone_33N" }, projections);
+                Assert.DoesNotContain(project.Dialogs.Seen, s => s.Contains("Object reference"));
             }
         }
 

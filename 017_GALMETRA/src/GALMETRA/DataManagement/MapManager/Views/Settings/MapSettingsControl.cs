@@ -21,8 +21,7 @@ namespace GALMETRA.DataManagement.MapManager.Views.Settings
             Controls.Add(projectionSelector);
             Controls.Add(new Label { Text = "Projection of new maps:", Dock = DockStyle.Top, AutoSize = true });
             string defaultProjection = MapService.Instance.GetDefaultMapProjection();
-            // The local system is kept as its projection string, its id (-1), which is no ESRI text.
-            ICoordinateSystem current = string.IsNullOrWhiteSpace(defaultProjection) || defaultProjection == CoordinateSystems.Local.GetProjectionString()
+            ICoordinateSystem current = string.IsNullOrWhiteSpace(defaultProjection)
                 ? CoreServices.Projection.ProjectCoordinateSystem
                 : CoreServices.Projection.GetCoordinateSystem(defaultProjection);
             projectionSelector.SetDefaults(current, true);
@@ -30,13 +29,20 @@ namespace GALMETRA.DataManagement.MapManager.Views.Settings
 
         public override string Key => ProjectSettings.MapSettings;
 
-        /// <summary>Keeps the chosen projection as the maps' default; false while none is chosen.</summary>
+        /// <summary>
+        /// Keeps the chosen projection as the maps' default; false while none is chosen. The local
+        /// system is no map projection: it is not kept, and new maps wait for an earth system.
+        /// </summary>
         public override bool SaveChanges()
         {
             ICoordinateSystem selected = projectionSelector.SelectedCoordinateSystem;
             if (selected == null)
             {
                 return false;
+            }
+            if (selected.CoordinateType == CoordinateType.NonEarth)
+            {
+                return true;
             }
             MapService.Instance.SetDefaultMapProjection(selected.GetProjectionString());
             return true;
