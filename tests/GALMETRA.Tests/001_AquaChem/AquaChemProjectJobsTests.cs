@@ -78,7 +78,7 @@ namespace GALMETRA.Tests.AquaChem
         /// The product, with the demo files it ships beside the program taken from there: the test
         /// runner is the program here, so the program's folder is the runner's.
         /// </summary>
-        private class AquaChemInBin : AquaChemProduct
+        internal class AquaChemInBin : AquaChemProduct
         {
             public override string DemoProjectFilesZip => Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, base.DemoProjectFilesZip);
         }

@@ -11,8 +11,11 @@ using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.Views.ProgramSettings;
 using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.DomainModel;
 using GALMETRA.DataManagement.Infrastructure.Library;
+using GALMETRA.DataManagement.ProjectManager;
 using GALMETRA.DataManagement.SampleModule.Views;
+using GALMETRA.Tests.AquaChem;
 using GALMETRA.Tests.Chemistry;
 using GALMETRA.Tests.ZALNEVEX;
 using Xunit;
@@ -123,23 +126,49 @@ namespace GALMETRA.Tests.ProjectManager
                 using (var file = new TemplateFile(package))
                     template.Merge(file.GetTemplate());
                 CoreServices.Project.OpenProjectFile(ProductShell.NewProject(Path.Combine(shell.Folder, "Site"), "Site", template, package));
-                shell.Handle = (form, ticks) =>
-                {
-                    if (form.GetType().Name != "ProjectSettings") return false;
-                    ListBox pages = ProductShell.Field<ListBox>(form, "listBoxPages");
-                    if (ticks == 2) pages.SelectedItem = pages.Items.OfType<FunctionSettingsControl>().Single();
-                    if (ticks == 4)
-                    {
-                        ProductShell.Field<TextBox>(pages.SelectedItem, "textBoxLabel").Text = "Electroneutrality try";
-                        ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
-                    }
-                    return true;
-                };
-
-                shell.Command("Project Settings").PerformClick();
-
-                Assert.True("Electroneutrality try" == Functions.Instance.LoadFunctions().Single(f => f.Name == "Electroneutrality").Label, shell.Seen);
+                TheFunctionsPageKeepsANewLabel(shell);
             }
+        }
+
+        // ... and in 001's demo project, made by Project > Install Demo Project from the demo data.
+        [Fact]
+        public void TheFunctionsPageKeepsANewLabelInTheAquaChemDemoProject()
+        {
+            using (new ChemistryStatics())
+            using (new ChemistryLicence())
+            using (var shell = new ProductShell(new AquaChemProjectJobsTests.AquaChemInBin()))
+            {
+                shell.Handle = AquaChemProjectJobsTests.Wizard(new List<string>(), step =>
+                {
+                    if (!(step is DemoInstallView)) return;
+                    ProductShell.Field<DataSourcePicker>(step, "dataSourcePicker").SetDataSourceType("SQLite");
+                    ProductShell.Field<TextBox>(step, "textBoxPath").Text = Path.Combine(shell.Folder, "Demo");
+                });
+                shell.Command("Install Demo Project").PerformClick();
+
+                TheFunctionsPageKeepsANewLabel(shell);
+            }
+        }
+
+        /// <summary>Project Settings > Functions: the first function's label changed, OK; the project's data keeps it.</summary>
+        private static void TheFunctionsPageKeepsANewLabel(ProductShell shell)
+        {
+            shell.Handle = (form, ticks) =>
+            {
+                if (form.GetType().Name != "ProjectSettings") return false;
+                ListBox pages = ProductShell.Field<ListBox>(form, "listBoxPages");
+                if (ticks == 2) pages.SelectedItem = pages.Items.OfType<FunctionSettingsControl>().Single();
+                if (ticks == 4)
+                {
+                    ProductShell.Field<TextBox>(pages.SelectedItem, "textBoxLabel").Text = "Electroneutrality try";
+                    ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
+                }
+                return true;
+            };
+
+            shell.Command("Project Settings").PerformClick();
+
+            Assert.True("Electroneutrality try" == Functions.Instance.LoadFunctions().Single(f => f.Name == "Electroneutrality").Label, shell.Seen);
         }
 
         [Fact]
