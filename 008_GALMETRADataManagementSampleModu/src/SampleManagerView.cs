@@ -2126,7 +2126,7 @@ namespace GALMETRA.DataManagement.SampleModule
                             //set value
                             foreach (UltraGridRow row in gridMeasuredResults.UltraGrid.Rows)
                             {
-                                if (row.Cells["Parameter_Id"].Value.Equals(form.SelectedParameter.Id))
+                                if (Convert.ToInt32(row.Cells["Parameter_Id"].Value) == form.SelectedParameter.Id)
                                 {
                                     row.Cells["Value"].Value = form.Value;
                                     return;

@@ -125,8 +125,8 @@ namespace GALMETRA.DataManagement.Core.Services
         }
 
         /// <summary>
-        /// Sample-type parameters write a column on the sample row; calculated and modeled ones
-        /// write an analysis row; any other type throws.
+        /// Sample-type parameters write a column on the sample row; measured, calculated and modeled
+        /// ones write an analysis row; any other type throws.
         /// </summary>
         public void SetParameterValue(ISample sample, IParameter parameter, double value, string comment = null)
         {
@@ -136,7 +136,7 @@ namespace GALMETRA.DataManagement.Core.Services
                 var field = KnownTables.Sample[parameter.InternalName];
                 ExecuteNonQuery(Query.Update(field, value).Where(Condition.Equal(KnownFields.Sample.Id, sample.Id)));
             }
-            else if (parameter.Type == ParameterType.Calculated || parameter.Type == ParameterType.Modeled)
+            else if (parameter.Type == ParameterType.Measured || parameter.Type == ParameterType.Calculated || parameter.Type == ParameterType.Modeled)
             {
                 Field[] fields = new Field[2] { KnownFields.SampleAnalysis.Value, KnownFields.SampleAnalysis.Qualifier };
                 // The qualifier is cleared so a stored value is no longer flagged by an old
