@@ -200,6 +200,22 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
+        // 3DView on a new project, whose well profile settings are not set yet, says so before it
+        // opens the settings page.
+        [Fact]
+        public void TheViewSaysTheWellProfileSettingsAreInvalid()
+        {
+            WithSceneManager(() =>
+            {
+                using (var project = new ModuleProject("SceneUnsetWells", Dll))
+                {
+                    ModuleProject.ToolbarButton("3DView").PerformClick();
+                    string message = project.Dialogs.Seen.First();
+                    Assert.True(message.StartsWith("MessageBoxForm") && message.Contains("well profile settings are invalid"), string.Join(" | ", project.Dialogs.Seen));
+                }
+            });
+        }
+
         // The 3D view's tool bar tells its buttons apart by their captions: a click on Move (the
         // tool bar's ItemClicked, as the mouse raises it) switches the view to moving, as the
         // view's own menu shows.
