@@ -5144,12 +5144,23 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
             }
 
             // Their memberships of projects and static groups go first: the core template's keys
-            // to the station table do not cascade.
-            m_dataProvider.ExecuteNonQuery(Query.DeleteFrom(KnownTables.ProjectStations).Where(Condition.In(KnownFields.ProjectStations.StationId, usedStations)));
-            m_dataProvider.ExecuteNonQuery(Query.DeleteFrom(KnownTables.StationGroupStations).Where(Condition.In(KnownFields.StationGroupStations.StationId, usedStations)));
+            // to the station table do not cascade. One transaction, so a refused station delete
+            // (its samples or data name it) leaves the memberships too.
+            m_dataProvider.BeginTransaction();
+            try
+            {
+                m_dataProvider.ExecuteNonQuery(Query.DeleteFrom(KnownTables.ProjectStations).Where(Condition.In(KnownFields.ProjectStations.StationId, usedStations)));
+                m_dataProvider.ExecuteNonQuery(Query.DeleteFrom(KnownTables.StationGroupStations).Where(Condition.In(KnownFields.StationGroupStations.StationId, usedStations)));
 
-            var deleteQueury = Query.DeleteFrom(KnownTables.Station).Where(Condition.In(KnownFields.Station.Id, usedStations));
-            m_dataProvider.ExecuteNonQuery(deleteQueury);
+                var deleteQueury = Query.DeleteFrom(KnownTables.Station).Where(Condition.In(KnownFields.Station.Id, usedStations));
+                m_dataProvider.ExecuteNonQuery(deleteQueury);
+                m_dataProvider.CommitTransaction();
+            }
+            catch (Exception)
+            {
+                m_dataProvider.RollbackTransaction();
+                throw;
+            }
         }
 
         private void DeleteRecordsWithPKFromDB(DataTable deletedRecords)

@@ -60,6 +60,24 @@ namespace GALMETRA.Tests.SampleModule
             }
         }
     
+        [Fact]
+        public void ASampleDeletedInTheSampleListIsGoneWithItsAnalysesOnSave()
+        {
+            using (var project = Open("SampleDelete"))
+            {
+                ChemistryProject.MenuItem("Sample List").PerformClick();
+                SampleManagerView view = OpenView<SampleManagerView>();
+                UltraGrid grid = ProductShell.Field<DataManagementGrid>(view, "samplesGrid").UltraGrid;
+                grid.Rows.Single(r => Convert.ToInt32(r.Cells[KnownFields.Sample.Id.Name].Value) == project.SampleIds[0]).Selected = true;
+                project.Dialogs.MessageAnswer = DialogResult.Yes;
+                ProductShell.Field<ToolStripButton>(view, "toolStripButtonDeleteSamples").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "toolStripButtonSave").PerformClick();
+                // The sample row and its analyses are gone (the analyses' key refused the delete).
+                Func<Field, int> count = f => Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Count(f)).Where(Condition.Equal(f, project.SampleIds[0]))));
+                Assert.True(count(KnownFields.Sample.Id) + count(KnownFields.SampleAnalysis.SampleId) == 0, project.Dialogs.All);
+            }
+        }
+
         /// <summary>
         /// Samples > Sample reports on all samples (the current selection) for Na and Cl against
         /// the given standards, run.
@@ -273,7 +291,7 @@ namespace GALMETRA.Tests.SampleModule
         }
 
         [Fact]
-        public void ASampleSetMadeInAFolderOfTheTreeDrivesTheSampleList()
+        public void ASampleSetMadeInAFolderOfTheTreeDrivesTheSampleListAndIsDeletedThere()
         {
             using (var project = Open("SampleSetTree"))
             {
@@ -304,6 +322,11 @@ namespace GALMETRA.Tests.SampleModule
                 Assert.Equal("North wells", ChemistryServices.Samples.ActiveSampleSet.Name);
                 DataManagementGrid grid = ProductShell.Field<DataManagementGrid>(OpenView<SampleManagerView>(), "samplesGrid");
                 Assert.Equal(2, grid.UltraGrid.Rows.Count);
+
+                // Its Delete, Yes: the set goes with its members' rows (whose key refused it).
+                project.Dialogs.MessageAnswer = DialogResult.Yes;
+                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Sample Sets", "Wells/North wells", "Delete");
+                Assert.True(ChemistryServices.Samples.GetSampleSets().All(g => g.Name != "North wells"), project.Dialogs.All);
             }
         }
     }

@@ -398,7 +398,7 @@ namespace GALMETRA.Tests.PlotModule
         }
 
         [Fact]
-        public void TheSymbolEditorMakesAGroupOfSampleDateRangesSavesItAndAppliesItToThePlottedSamples()
+        public void TheSymbolEditorMakesAGroupOfSampleDateRangesSavesItAppliesItToThePlottedSamplesAndDeletesIt()
         {
             using (var project = new PlotProject("PlotSymbols"))
             {
@@ -440,6 +440,11 @@ namespace GALMETRA.Tests.PlotModule
                 quarter.DataSettings.SymbolId = groupSymbolIds[0];
                 PlotDataFiller.FillPlot(quarter, PlotProject.View());
                 Assert.Equal(3, quarter.Series.Sum(s => s.Points.Count));
+
+                // Delete, Yes: the group goes with its symbols (whose key refused it).
+                project.Dialogs.Press(DialogResult.Yes);
+                ProductShell.Field<ToolStripButton>(editor, "buttonDeleteGroup").PerformClick();
+                Assert.True(ChemicalServices.Symbols.GetGroups().All(g => g.Name != "By date"), string.Join(" | ", project.Dialogs.Seen));
             }
         }
 

@@ -117,6 +117,24 @@ namespace GALMETRA.Tests.StationManager
         }
 
         [Fact]
+        public void AStationWhoseSamplesRefuseItsDeleteStaysInTheProjectAndTheList()
+        {
+            using (var project = new ModuleProject("StationListRefused"))
+            {
+                ModuleProject.ToolbarButton("Station List").PerformClick();
+                var view = (StationManagerView)ModuleProject.Tab("StationList").Controls[0];
+                UltraGrid grid = ProductShell.Field<PageableGrid>(view, "pageableGrid").UltraGrid;
+                grid.Selected.Rows.Add(Row(grid, "MW-1"));
+                project.Dialogs.Press(DialogResult.Yes);
+                ProductShell.Field<ToolStripItem>(view, "bindingNavigatorDeleteItem").PerformClick();
+                Assert.Contains(project.Dialogs.Seen, t => t.Contains("could not be deleted"));
+                // The water samples' key refuses it; the list read again still shows it.
+                ProductShell.Field<ToolStripItem>(view, "toolStripButtonRefresh").PerformClick();
+                Assert.True(StationNames().SequenceEqual(new[] { "MW-1", "MW-2", "MW-3" }) && grid.Rows.Count == 3, string.Join(",", StationNames()) + " / " + string.Join(" | ", project.Dialogs.Seen));
+            }
+        }
+
+        [Fact]
         public void ActivatingTheFirstStationsRowMakesItTheActiveStation()
         {
             using (var project = new ModuleProject("StationListActive"))

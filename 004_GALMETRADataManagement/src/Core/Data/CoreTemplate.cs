@@ -410,6 +410,9 @@ namespace GALMETRA.DataManagement.Core.Data
             Add(analysis, "QCFlag", DataType.String, 50);
             Add(analysis, "MDL", DataType.Double);
             Add(analysis, "Precision", DataType.Double);
+            // A sample's analyses, set memberships and symbols go with it, as do a set's members and
+            // a symbol group's symbols: the sample list and the services delete the parent row alone.
+            analysis.ForeignKeys[0].CascadeOnDelete = true;
 
             var sampleSets = NewTable(template, "SYS_SampleSets", "Id");
             Reference(sampleSets, "Project_Id", projects);
@@ -422,6 +425,8 @@ namespace GALMETRA.DataManagement.Core.Data
             var setSamplesSet = Reference(setSamples, "SampleSet_Id", sampleSets);
             var setSamplesSample = Reference(setSamples, "Sample_Id", sample);
             setSamples.SetPrimaryKey(setSamplesSet, setSamplesSample);
+            setSamples.ForeignKeys[0].CascadeOnDelete = true;
+            setSamples.ForeignKeys[1].CascadeOnDelete = true;
 
             var standard = NewTable(template, "WaterQualityStandard", "Id");
             Add(standard, "Name", DataType.String, 255);
@@ -466,6 +471,7 @@ namespace GALMETRA.DataManagement.Core.Data
 
             var symbol = NewTable(template, "SYS_Symbol", "Id");
             Reference(symbol, "Group_Id", symbolGroup);
+            symbol.ForeignKeys[0].CascadeOnDelete = true;
             Add(symbol, "Label", DataType.String, 100);
             // A symbol's range bounds or category (numbers, dates or text) and its shape letter
             // ("A" to "P") are text.
@@ -484,6 +490,8 @@ namespace GALMETRA.DataManagement.Core.Data
             var symbolSampleSymbol = Reference(symbolSample, "Symbol_Id", symbol);
             var symbolSampleSample = Reference(symbolSample, "Sample_Id", sample);
             symbolSample.SetPrimaryKey(symbolSampleSymbol, symbolSampleSample);
+            symbolSample.ForeignKeys[0].CascadeOnDelete = true;
+            symbolSample.ForeignKeys[1].CascadeOnDelete = true;
 
             var phreeqcDatabase = NewTable(template, "SYS_PHREEQCDatabase", "Id");
             Add(phreeqcDatabase, "FileName", DataType.String, 255);
