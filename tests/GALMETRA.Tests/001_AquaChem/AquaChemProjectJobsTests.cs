@@ -10,6 +10,7 @@ using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.DomainModel;
 using GALMETRA.DataManagement.ProjectManager;
 using GALMETRA.DataManagement.Projection.Design;
+using GALMETRA.Tests.Chemistry;
 using Xunit;
 
 namespace GALMETRA.Tests.AquaChem
@@ -86,6 +87,9 @@ namespace GALMETRA.Tests.AquaChem
         [Fact]
         public void InstallDemoProjectBuildsTheDemoWithItsWellsAndReportAndOpensIt()
         {
+            // AquaChem's licence holds chemistry, whose tables the project takes.
+            using (new ChemistryStatics())
+            using (new ChemistryLicence())
             using (var shell = new ProductShell(new AquaChemInBin()))
             {
                 string folder = Path.Combine(shell.Folder, "Demo");
@@ -105,6 +109,8 @@ namespace GALMETRA.Tests.AquaChem
                 Assert.Equal("AQC 14 Demo", CoreServices.Project.CurrentProject.Name);
                 Assert.Equal(4, BaseServices.Stations.GetGroupStations(BaseServices.Stations.AllStationsGroup, false).Count);
                 Assert.True(File.Exists(Path.Combine(folder, "Reports", "Wells.xlsx")));
+                // The demo data has the current structure: opening asks for no upgrade.
+                Assert.DoesNotContain("must be upgraded", shell.Seen);
             }
         }
 
