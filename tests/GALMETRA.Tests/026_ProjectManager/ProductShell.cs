@@ -165,18 +165,16 @@ namespace GALMETRA.Tests
         }
 
         /// <summary>
-        /// A SQLite project of the template (and the data of the template package, when given) in the
-        /// folder, made as the new-project wizard's install page makes it (a local coordinate system in
-        /// meters); returns its project file.
+        /// A SQLite project of the template in the folder, made as the new-project wizard's install
+        /// page makes it (a local coordinate system in meters); returns its project file.
         /// </summary>
-        public static string NewProject(string folder, string name, GALMETRA.DataManagement.Data.ITemplate template, string templatePath = "")
+        public static string NewProject(string folder, string name, GALMETRA.DataManagement.Data.ITemplate template)
         {
             Directory.CreateDirectory(folder);
             var project = new ProjectFile { Name = name, ProjectFolderPath = folder, DataSourceType = "SQLite", DataSource = folder, Database = name + ".db", UsesIntegratedSecurity = true };
             CoreServices.Data.CreateProject(project, new NewProjectSettings
             {
                 MergedTemplate = template,
-                TemplatePath = templatePath,
                 CoordinateSystem = CoordinateSystems.Local,
                 ProjectionUnit = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters
             });

@@ -10,7 +10,6 @@ using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Data;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.Views.ProgramSettings;
-using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.DomainModel;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.ProjectManager;
@@ -109,8 +108,8 @@ namespace GALMETRA.Tests.ProjectManager
             }
         }
 
-        // Project > Project Settings > Functions in a 028 project made from the product's default
-        // template: a new label is kept.
+        // Project > Project Settings > Functions in a 028 project made by the New Project wizard from
+        // the product's default template: a new label is kept.
         [Fact]
         public void TheFunctionsPageKeepsANewLabelInAProjectOfTheZALNEVEXDefaultTemplate()
         {
@@ -118,14 +117,10 @@ namespace GALMETRA.Tests.ProjectManager
             using (new ChemistryLicence())
             using (var shell = new ProductShell(new ZALNEVEXProjectJobsTests.ZALNEVEXOnSQLite()))
             {
-                string package = Path.Combine(shell.Folder, "Environmental_Metric.hgat");
                 using (ZipArchive templates = ZipFile.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates_ZALNEVEX.zip")))
-                    templates.GetEntry("Project/Environmental_Metric.hgat").ExtractToFile(package);
-                CoreServices.Data.LoadDefaultUnits();
-                ITemplate template = CoreServices.Data.GetCoreTemplate();
-                using (var file = new TemplateFile(package))
-                    template.Merge(file.GetTemplate());
-                CoreServices.Project.OpenProjectFile(ProductShell.NewProject(Path.Combine(shell.Folder, "Site"), "Site", template, package));
+                    GALMETRA.DataManagement.Core.ZipArchiveExtensions.ExtractTo(templates, FilesAndFolders.TemplatesFolder);
+                shell.Handle = AquaChemProjectJobsTests.NewProjectWizard("Site", Path.Combine(shell.Folder, "Site"), new List<string>());
+                shell.Command("New Project").PerformClick();
                 TheFunctionsPageKeepsANewLabel(shell);
             }
         }
