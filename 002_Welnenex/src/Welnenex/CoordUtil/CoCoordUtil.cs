@@ -300,11 +300,14 @@ namespace Welnenex.CoordUtil
 
                 if (iRet1 == 0 && iRet2 == 0)
                 {
-                    m_iMostRecentDatumFrom = datumFrom;
-                    m_iMostRecentDatumTo = datumTo;
                     int iReturn3 = m_geoTransHelper.CreateGeoTransObject2Stages(ref objGeoTrans, back1, back2);
 
-                    m_geoTransMostRecent = CloneGeoTransformation(objGeoTrans as GeoTransformation);
+                    if (iReturn3 >= 0 && objGeoTrans is GeoTransformation)
+                    {
+                        m_iMostRecentDatumFrom = datumFrom;
+                        m_iMostRecentDatumTo = datumTo;
+                        m_geoTransMostRecent = CloneGeoTransformation(objGeoTrans as GeoTransformation);
+                    }
 
                     return iReturn3;
                 }
@@ -340,12 +343,14 @@ namespace Welnenex.CoordUtil
 
                 if (iRet1 == 0 && iRet2 == 0)
                 {
-                    m_iMostRecentDatumFrom = datumFrom;
-                    m_iMostRecentDatumTo = datumTo;
-                    m_geoTransMostRecent = objGeoTrans as GeoTransformation;
                     int iReturn3 = m_geoTransHelper.CreateGeoTransObject2Stages(ref objGeoTrans, back1, back2);
 
-                    m_geoTransMostRecent = CloneGeoTransformation(objGeoTrans as GeoTransformation);
+                    if (iReturn3 >= 0 && objGeoTrans is GeoTransformation)
+                    {
+                        m_iMostRecentDatumFrom = datumFrom;
+                        m_iMostRecentDatumTo = datumTo;
+                        m_geoTransMostRecent = CloneGeoTransformation(objGeoTrans as GeoTransformation);
+                    }
 
                     return iReturn3;
                 }
@@ -414,8 +419,8 @@ namespace Welnenex.CoordUtil
 
                 m_iMostRecentDatumFrom = datumFrom;
                 m_iMostRecentDatumTo = datumTo;
-                // The cache holds this same object rather than a copy, unlike the other paths.
-                m_geoTransMostRecent = objGeoTrans as GeoTransformation;
+                // The cache holds a copy, as on the other paths.
+                m_geoTransMostRecent = CloneGeoTransformation(objGeoTrans as GeoTransformation);
 
                 return idGeoTrans;
             }
