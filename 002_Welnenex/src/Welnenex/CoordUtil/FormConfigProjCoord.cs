@@ -105,20 +105,25 @@ namespace Welnenex.CoordUtil
       {
         ESRI.MapObjects2.Core.Unit unit = new ESRI.MapObjects2.Core.UnitClass();
         unit.Type = (UnitConstants)m_dropListUnit.CurrentItemInt;
-        this.txtUnitFactor.Text = Util.Double2String(m_proj.Unit.factor);
         m_proj.Unit = unit;
+        this.txtUnitFactor.Text = Util.Double2String(m_proj.Unit.factor);
       }
       catch { }
     }
     /// <summary>
-    /// A new Projection of the chosen type replaces the whole projection, and the grid is then
-    /// rebuilt so its rows match that type.
+    /// When the chosen type differs, a new Projection of that type replaces the whole projection,
+    /// and the grid is then rebuilt so its rows match that type.
     /// </summary>
     private void cboxProjectionName_SelectedIndexChanged(object sender, EventArgs e)
     {
-      ESRI.MapObjects2.Core.Projection proj = new ESRI.MapObjects2.Core.ProjectionClass();
-      proj.Type = (ESRI.MapObjects2.Core.ProjectionConstants)m_dropListProjection.CurrentItemInt;
-      m_proj.Projection = proj;
+      if (m_proj == null) return;
+      ESRI.MapObjects2.Core.ProjectionConstants projType = (ESRI.MapObjects2.Core.ProjectionConstants)m_dropListProjection.CurrentItemInt;
+      if (m_proj.Projection == null || m_proj.Projection.Type != projType)
+      {
+        ESRI.MapObjects2.Core.Projection proj = new ESRI.MapObjects2.Core.ProjectionClass();
+        proj.Type = projType;
+        m_proj.Projection = proj;
+      }
       ShowParameters();
     }
     private void btnGeoModify_Click(object sender, EventArgs e)
