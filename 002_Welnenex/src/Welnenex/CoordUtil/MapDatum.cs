@@ -23,7 +23,7 @@ namespace Welnenex.CoordUtil
         [XmlAttribute("Name")]
         public string name;
 
-        [XmlAttribute("Spheroid")]
+        [XmlElement("Spheroid")]
         public MapSpheroid spheroid;
     }
 }
