@@ -26,13 +26,13 @@ namespace Welnenex.CoordUtil
         [XmlAttribute("Name")]
         public string name;
 
-        [XmlAttribute("Datum")]
+        [XmlElement("Datum")]
         public MapDatum datum;
 
-        [XmlAttribute("PrimeMeridian")]
+        [XmlElement("PrimeMeridian")]
         public MapPrimeMeridian meridian;
 
-        [XmlAttribute("Unit")]
+        [XmlElement("Unit")]
         public MapUnit unit;
     }
 }
