@@ -27,19 +27,19 @@ namespace Welnenex.CoordUtil
         [XmlAttribute("Name")]
         public string name;
 
-        [XmlAttribute("GeoCoordSys")]
+        [XmlElement("GeoCoordSys")]
         public MapGeoCoordSys geo;
 
-        [XmlAttribute("Projection")]
+        [XmlElement("Projection")]
         public MapProjection projection;
 
-        [XmlAttribute("Unit")]
+        [XmlElement("Unit")]
         public MapUnit unit;
 
         //-----------------------
         // There is a parameter list if method is projection
         [XmlArray("Parameters")]
-        [XmlArrayItem("Parameter",typeof(UtilItem))]
+        [XmlArrayItem("Parameter",typeof(MapParameter))]
         public List<MapParameter> parameters;
     }
 }
