@@ -311,8 +311,8 @@ namespace GALMETRA.NetCDF
             }
 
             // When the unlimited dimension is first, length equals dimSizes[1] * dimSizes[2]. This
-            // check rejects the cases where the remaining product comes out smaller.
-            if (length < checked(dimSizes[1] * dimSizes[2]))
+            // check rejects variables whose first dimension is not the unlimited one.
+            if (dimids[0] != timeId || length != checked(dimSizes[1] * dimSizes[2]))
             {
                 throw new NetCDFReadException(string.Format("Variable {0} does not have the time dimension as its first dimension", varName));
             }
