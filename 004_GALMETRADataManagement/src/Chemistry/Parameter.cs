@@ -128,7 +128,7 @@ namespace GALMETRA.DataManagement.Chemistry
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Id.GetHashCode();
         }
 
         public object Clone()
@@ -148,6 +148,9 @@ namespace GALMETRA.DataManagement.Chemistry
                                       Unit = Unit,
                                       Valency = Valency,
                                       IsCalculatable = IsCalculatable,
+                                      NaturalMax = NaturalMax,
+                                      NaturalMin = NaturalMin,
+                                      NaturalRangeDefined = NaturalRangeDefined,
                                   };
         }
     }
