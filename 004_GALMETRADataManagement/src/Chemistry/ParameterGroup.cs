@@ -57,7 +57,7 @@ namespace GALMETRA.DataManagement.Chemistry
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Id.GetHashCode();
         }
 
         public object Clone()
@@ -69,6 +69,8 @@ namespace GALMETRA.DataManagement.Chemistry
                                         GroupType = GroupType,
                                         Id = Id,
                                         OrderID = OrderID,
+                                        AutoField = AutoField,
+                                        AutoValue = AutoValue,
                                     };
             ret.ParameterCollection = new BindingList<IParameter>(ParameterCollection.Select(item => (IParameter)item.Clone()).ToList());
             return ret;
