@@ -90,7 +90,7 @@ namespace GALMETRA.DataManagement.Chemistry {
                 // IsNull and IsNotNull take no operand, so Value is left out.
                 if(Operators.IsUnary(this.Operator)) {
                     return connector + this.Parameter.InternalName + field + " " + op;
-                } else if( this.Parameter.Unit != null && this.TargetField.Equals("Value")) {
+                } else if( this.Parameter.Unit != null && string.Equals(this.TargetField, "Value")) {
                     return connector + this.Parameter.InternalName + field + " " + op + " " + this.Value + " " + this.Parameter.Unit.ShortName;
                 } else {
                     return connector + this.Parameter.InternalName + field + " " + op + " " + this.Value;
