@@ -11,6 +11,7 @@ using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Core.Units;
 using GALMETRA.DataManagement.Data;
 using Xunit;
 using KnownFields = GALMETRA.DataManagement.Core.Data.KnownFields;
@@ -36,6 +37,28 @@ namespace GALMETRA.Tests.Chemistry
                 Assert.Equal(2.460, Convert.ToDouble(balance["Value"]), 3);
                 DataRow cations = calculations.Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["Id"]) == (int)FunctionId.SumOfCations);
                 Assert.Equal(6.802, Convert.ToDouble(cations["Value"]), 3);
+            }
+        }
+
+        [Fact]
+        public void SampleCalculationsGiveTheSteamTableEnthalpiesAt100Degrees()
+        {
+            using (var project = new ChemistryProject("Enthalpy"))
+            {
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                    new[] { KnownFields.SampleAnalysis.SampleId, KnownFields.SampleAnalysis.ParameterId, KnownFields.SampleAnalysis.Value },
+                    project.SampleIds[0], KnownParameters.Temperature.Id,
+                    UnitManager.Convert(TemperatureUnits.Celsius, KnownParameters.Temperature.Unit, 100.0)));
+                ISample s1 = ChemistryServices.Samples.GetSample(project.SampleIds[0]);
+
+                List<string> warnings;
+                DataTable calculations = ChemistryServices.Samples.GetSampleCalculations(s1, null, out warnings);
+
+                // Steam tables at 100 °C: saturated liquid 419.1 J/g, saturated vapour 2676 J/g.
+                DataRow liquid = calculations.Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["Id"]) == (int)FunctionId.LiquidEnthalpyByTemp);
+                Assert.Equal(419.9, Convert.ToDouble(liquid["Value"]), 1);
+                DataRow vapour = calculations.Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["Id"]) == (int)FunctionId.GaseousEnthalpyByTemp);
+                Assert.Equal(2676.1, Convert.ToDouble(vapour["Value"]), 1);
             }
         }
 

@@ -613,15 +613,15 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             // For liquid  - Fournier and Potter 1979; valid from 0 to 350 C 
             warningMessage = "";
             double tempInK;
-            // The temperature is converted to kelvin before the polynomial is applied. The stated
-            // 0 to 350 °C range (273.15 to 623.15 K) is not enforced, and only negative kelvin
-            // values are rejected.
-            if (!TryGetValue(analyses, KnownParameters.Temperature, TemperatureUnits.Kelvin, Double.NaN, out tempInK, out warningMessage))
+            // The temperature is converted to degrees Celsius before the polynomial is applied. The
+            // stated 0 to 350 °C range is not enforced, and only values below absolute zero
+            // are rejected.
+            if (!TryGetValue(analyses, KnownParameters.Temperature, TemperatureUnits.Celsius, Double.NaN, out tempInK, out warningMessage))
             {
                 warningMessage = string.IsNullOrWhiteSpace(warningMessage) ? string.Format(Core.Properties.Resources.ElementNotMeasured, GetElementName(KnownParameters.Temperature, "Temperature")) : warningMessage;
                 return Double.NaN;
             }
-            if (tempInK < 0)
+            if (tempInK < -273.15)
             {
                 warningMessage = Core.Properties.Resources.KelvinTemperatureBelowZeroNotPossible;
                 return Double.NaN;
@@ -636,7 +636,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             // =-42.198+0.28831*[SiO2] -0.00036686*(POWER([SiO2],2)) + 0.00000031665*(POWER([SiO2],3))+ 77.034* LOG10([SiO2])
             warningMessage = "";
             double quartz;
-            if (!TryGetValue(analyses, KnownParameters.SiO2, ConcentrationUnits.molPerL, Double.NaN, out quartz, out warningMessage))
+            if (!TryGetValue(analyses, KnownParameters.SiO2, ConcentrationUnits.mgPerL, Double.NaN, out quartz, out warningMessage))
             {
                 warningMessage = string.IsNullOrWhiteSpace(warningMessage) ? string.Format(Core.Properties.Resources.ElementNotMeasured, GetElementName(KnownParameters.SiO2, "SiO2")) : warningMessage; ;
                 return Double.NaN;
@@ -655,12 +655,12 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             warningMessage = "";
 
             double tempInK;
-            if (!TryGetValue(analyses, KnownParameters.Temperature, TemperatureUnits.Kelvin, Double.NaN, out tempInK, out warningMessage))
+            if (!TryGetValue(analyses, KnownParameters.Temperature, TemperatureUnits.Celsius, Double.NaN, out tempInK, out warningMessage))
             {
                 warningMessage = string.IsNullOrWhiteSpace(warningMessage) ? string.Format(Core.Properties.Resources.ElementNotMeasured, GetElementName(KnownParameters.Temperature, "Temperature")) : warningMessage; ;
                 return Double.NaN;
             }
-            if (tempInK < 0)
+            if (tempInK < -273.15)
             {
                 warningMessage = Core.Properties.Resources.KelvinTemperatureBelowZeroNotPossible;
                 return Double.NaN;
@@ -676,7 +676,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             // =-3.5532+0.146*[SiO2] -0.0004927*(POWER([SiO2],2))+ 0.0000012305*(POWER([SiO2],3))+ 0 - 0.00000000049421*LOG10([SiO2])
             warningMessage = "";
             double quartz;
-            if (!TryGetValue(analyses, KnownParameters.SiO2, ConcentrationUnits.molPerL, Double.NaN, out quartz, out warningMessage))
+            if (!TryGetValue(analyses, KnownParameters.SiO2, ConcentrationUnits.mgPerL, Double.NaN, out quartz, out warningMessage))
             {
                 warningMessage = string.IsNullOrWhiteSpace(warningMessage) ? string.Format(Core.Properties.Resources.ElementNotMeasured, GetElementName(KnownParameters.SiO2, "SiO2")) : warningMessage; ;
                 return Double.NaN;
@@ -909,7 +909,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
                 // Analyses are skipped when they have no formula, when the formula weight is zero,
                 // or when the value is zero or negative. A skipped analysis adds nothing to the
                 // total.
-                if (!string.IsNullOrWhiteSpace(analysis.Parameter.Formula) && analysis.Parameter.FormulaWeight != 0.0 && !(analysis.Value <= 0))
+                if (!string.IsNullOrWhiteSpace(analysis.Parameter.Formula) && (analysis.Parameter.FormulaWeight ?? 0.0) != 0.0 && !(analysis.Value <= 0))
                 {
                     //skip inorganic carbon (PIC) - carbon bases
                     if (analysis.Parameter.Formula.Equals("CO2", StringComparison.OrdinalIgnoreCase)
