@@ -98,11 +98,11 @@ namespace GALMETRA.DataManagement.Core.Geometry
                 SortedDictionary<double, Point3D> intersections = new SortedDictionary<double, Point3D>();
                 // Tests every edge from p to p + 1 and from t to t + 1 against each segment. The
                 // cost grows with Columns times Rows per segment.
-                for (int p = 0; p < grid.Columns - 1; p++)
+                for (int p = 0; p < grid.Columns; p++)
                 {
-                    for (int t = 0; t < grid.Rows - 1; t++)
+                    for (int t = 0; t < grid.Rows; t++)
                     {
-                        if (GetIntersection(grid[p, t], grid[p + 1, t], line[l - 1], line[l], out Point2D pt))
+                        if (p + 1 < grid.Columns && GetIntersection(grid[p, t], grid[p + 1, t], line[l - 1], line[l], out Point2D pt))
                         {
                             // Linear interpolation of Z along the edge. Example: Z 10 to 20 with u
                             // 0.25 gives 12.5.
@@ -119,7 +119,7 @@ namespace GALMETRA.DataManagement.Core.Geometry
                             }
                         }
 
-                        if (GetIntersection(grid[p, t], grid[p, t + 1], line[l - 1], line[l], out Point2D pt2))
+                        if (t + 1 < grid.Rows && GetIntersection(grid[p, t], grid[p, t + 1], line[l - 1], line[l], out Point2D pt2))
                         {
                             double v = (pt2.Y - grid[p, t].Y) / (grid[p, t + 1].Y - grid[p, t].Y);
                             z = (grid[p, t + 1].Z - grid[p, t].Z) * v + grid[p, t].Z;
@@ -203,6 +203,7 @@ namespace GALMETRA.DataManagement.Core.Geometry
                 if (r < 0)
                 {
                     //Negative means that is before the starting part of the line
+                    distanceCount += l;
                     continue;
                 }
                 if (r > 1)
