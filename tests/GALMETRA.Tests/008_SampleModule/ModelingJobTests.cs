@@ -6,6 +6,10 @@ using System.Windows.Forms;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Chemistry.Data;
 using GALMETRA.DataManagement.Chemistry.Services;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Modeling;
+using GALMETRA.DataManagement.Core.Project;
+using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Infrastructure.Library;
 using GALMETRA.DataManagement.SampleModule;
 using GALMETRA.DataManagement.SampleModule.Views;
@@ -176,6 +180,24 @@ namespace GALMETRA.Tests.SampleModule
                 var saved = CoreChemistry.Modeling.GetAllSimulations().Single();
                 Assert.Equal("S1 at MW-1", saved.Name);
                 Assert.Equal("S1", CoreChemistry.Modeling.GetSimulationData(saved)[0].Solutions.Single().Description);
+            });
+        }
+
+        [Fact]
+        public void StoredSimulationsAreListedInTheFolderTheyWereSavedIn()
+        {
+            WithDatabase("SimulationFolders", Phreeqc, project =>
+            {
+                var data = new PHREEQCSimulation(CoreChemistry.Modeling.GetDefaultThermodynamicDatabase(), Phreeqc);
+                var moved = CoreChemistry.Modeling.CreateNewSimulation("Moved run", data);
+                CoreChemistry.Modeling.CreateNewSimulation("Root run", data);
+                IFolder folder = BaseServices.Folders.CreateNewFolder("Runs", (int)ModuleId.Simulations);
+                moved.FolderId = folder.Id;
+                CoreChemistry.Modeling.UpdateSimulation(moved, data);
+
+                var listed = CoreChemistry.Modeling.GetAllSimulations();
+                Assert.Equal(folder.Id, listed.Single(s => s.Name == "Moved run").FolderId);
+                Assert.Null(listed.Single(s => s.Name == "Root run").FolderId);
             });
         }
 

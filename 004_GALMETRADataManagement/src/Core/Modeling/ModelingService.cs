@@ -275,11 +275,11 @@ namespace GALMETRA.DataManagement.Core.Modeling
                 Directory.CreateDirectory(tempDir);
             }
 
-            // The default database is reloaded here, and the database argument is not used for the
-            // simulation, so every run in this method uses the project's current default.
+            // The default database is reloaded here and is used for the simulation only when no
+            // database argument is passed.
             m_defaultDatabase = GetDefaultThermodynamicDatabase();
 
-            PHREEQCSimulation sim = new PHREEQCSimulation(m_defaultDatabase, m_phreeqcSettings.PHREEQCPath, null, null);
+            PHREEQCSimulation sim = new PHREEQCSimulation(database ?? m_defaultDatabase, m_phreeqcSettings.PHREEQCPath, null, null);
 
             SimulationStep step = sim.AddStep();
             sim.GetModeledParameters();
@@ -348,9 +348,9 @@ namespace GALMETRA.DataManagement.Core.Modeling
                     FolderId = null,
                 };
 
-                if(row["Id"] != DBNull.Value)
+                if(row["Folder_Id"] != DBNull.Value)
                 {
-                    sim.FolderId = Convert.ToInt32(row["Id"]);
+                    sim.FolderId = Convert.ToInt32(row["Folder_Id"]);
                 }
 
 
