@@ -176,7 +176,7 @@ namespace GALMETRA.DataManagement.Core.Modeling
                     // at a newline, space or hyphen; the break character itself is dropped when
                     // the next line starts.
                     int commentStart = 0;
-                    int commentBreak = 0;
+                    int commentBreak = -1;
 
                     // Loops while more than 80 characters remain; the shorter tail is written
                     // after the loop.
@@ -206,6 +206,15 @@ namespace GALMETRA.DataManagement.Core.Modeling
                             commentBreak = testBreak;
                         }
                         
+                        if (commentBreak < commentStart)
+                        {
+                            // No break character within the next 80 characters, so the line is cut at 80.
+                            writer.WriteLine("# " + Comment.Substring(commentStart, 80).Trim());
+                            commentStart += 80;
+                            commentBreak = commentStart - 1;
+                            continue;
+                        }
+
                         writer.WriteLine("# " + Comment.Substring(commentStart, commentBreak - commentStart).Trim());
                         // Skips the break character so it does not begin the next line.
                         commentStart = commentBreak + 1;
