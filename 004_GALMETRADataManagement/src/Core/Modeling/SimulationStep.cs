@@ -160,13 +160,13 @@ namespace GALMETRA.DataManagement.Core.Modeling
 				if (chemData.ContainsParameter(KnownParameters.Eh))
 				{
 					double pe_v = UnitManager.Convert(chemData[KnownParameters.Eh].Unit, RedoxPotentialUnits.V, chemData[KnownParameters.Eh].Value);
-					// Unit id 1 is marked millivolt, so the converted value is divided by 1000
+					// Unit id 1 is marked millivolt; the value is already converted to volts
 					// before pe is computed.
 					if (chemData[KnownParameters.Eh].Parameter.Unit.UnitId == 1) // MiliVolt
 					{
 						// pe depends on temperature, so the sample temperature must already be set
 						// at this point.
-						item.PE.Value = Calculations.CalcPE(pe_v / 1000, item.Temperature);
+						item.PE.Value = Calculations.CalcPE(pe_v, item.Temperature);
 					}
 					else
 					{
@@ -476,11 +476,11 @@ namespace GALMETRA.DataManagement.Core.Modeling
 				streamWriter.WriteLine("\tredox\t" + this.RedoxCouple);
 			}
 
-			// Each concentration is written against "mg/L", so a concentration whose unit differs
-			// from "mg/L" carries its own unit.
+			// Each concentration is written against the solution units, so a concentration whose
+			// unit differs from them carries its own unit.
 			foreach (var val in this.Concentrations.Values)
 			{
-				val.WriteFile(streamWriter, "mg/L");
+				val.WriteFile(streamWriter, this.Units);
 			}
 		}
 		public override string ToString()
