@@ -431,7 +431,7 @@ namespace GALMETRA.DataManagement.Core.Querying
                 }
                 else if (IsDataFilterQuery)
                 {
-                    AppendJoinCommand(query, childNode, JoinType.Right);
+                    AppendJoinCommand(query, childNode, JoinType.Right, childNode.BackReference);
                 }
                 else if (childNode.BackReference)
                 {
@@ -512,9 +512,9 @@ namespace GALMETRA.DataManagement.Core.Querying
                     }
 
                     // Can this table be joined to the other table indirectly?
-                    if (!TableRequiredForJoining(reference.ReferencedTable, referencedTables))
+                    if (TableRequiredForJoining(reference.ReferencedTable, referencedTables))
                     {
-                        return false;
+                        return true;
                     }
                 }
             }
