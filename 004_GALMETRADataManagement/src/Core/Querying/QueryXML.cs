@@ -572,6 +572,7 @@ namespace GALMETRA.DataManagement.Core.Querying
                     item.SetAttribute("Left", row["("].ToString());
                     item.SetAttribute("Right", row[")"].ToString());
                     item.SetAttribute("Condition", row["Operator"].ToString());
+                    item.SetAttribute("Link", row["And/Or"].ToString());
                     item.SetAttribute("Value", row["Value"].ToString());
                     havingNode.AppendChild(item);
                 }
@@ -592,7 +593,7 @@ namespace GALMETRA.DataManagement.Core.Querying
                 XmlElement subQueries = m_xmlDocument.CreateElement("SubQueries");
                 rootNode.AppendChild(subQueries);
 
-                foreach (SubQueryReference reference in m_subQueries.Values)
+                foreach (SubQueryReference reference in source.GetSubQueries())
                 {
                     XmlElement subQuery = m_xmlDocument.CreateElement("SubQuery");
                     subQuery.SetAttribute("ReferenceId", reference.ReferenceId.ToString());
@@ -927,6 +928,7 @@ namespace GALMETRA.DataManagement.Core.Querying
             m_conditions.Rows.Clear();
             m_havingClauses.Rows.Clear();
             m_selectItems.Clear();
+            m_subQueries.Clear();
 
             //Get the root node
             XmlNode rootNode = m_xmlDocument.DocumentElement;
@@ -1148,7 +1150,19 @@ namespace GALMETRA.DataManagement.Core.Querying
                         node.Attributes["Field"] != null ? node.Attributes["Field"].Value : "", 
                         node.Attributes["Condition"] != null ? node.Attributes["Condition"].Value : "",
                         node.Attributes["Value"] != null ? node.Attributes["Value"].Value : "",
-                        node.Attributes["Right"] != null ? node.Attributes["Right"].Value : "" });
+                        node.Attributes["Right"] != null ? node.Attributes["Right"].Value : "",
+                        node.Attributes["Link"] != null ? node.Attributes["Link"].Value : "" });
+                }
+            }
+
+            //Get the group by fields
+            GroupByFields.Clear();
+            XmlNode groupByNode = rootNode.SelectSingleNode("GroupBy");
+            if (groupByNode != null)
+            {
+                foreach (XmlNode node in groupByNode.SelectNodes("Item"))
+                {
+                    GroupByFields.Add(m_template.GetTableByName(node.Attributes["table"].Value).GetFieldByName(node.Attributes["field"].Value));
                 }
             }
 
@@ -2295,14 +2309,14 @@ namespace GALMETRA.DataManagement.Core.Querying
 					if (node.Attributes["IsUnionSource"] != null && node.Attributes["IsUnionSource"].Value.Equals("Yes"))
 					{
 						string referenceString = "@ref" + referenceId;
-						QueryDesign unionSubqueryDesign = ParseUnionSubQueryXml(node.OuterXml, template, null, projectId, referenceString, queryDesign.SelectExpressions);
+						QueryDesign unionSubqueryDesign = ParseUnionSubQueryXml(node.OuterXml, template, stationService, projectId, referenceString, queryDesign.SelectExpressions);
 						queryDesign.SubQueries.Add(referenceString, unionSubqueryDesign);
 						unionSubqueries.Add(referenceString, unionSubqueryDesign);
 						unionReferenceNames.Add(referenceString, name);
 					}
 					else
 					{
-						QueryDesign referenceDesign = ParseXml(node.OuterXml, template, null, projectId);
+						QueryDesign referenceDesign = ParseXml(node.OuterXml, template, stationService, projectId);
 						queryDesign.SubQueries.Add("@ref" + referenceId, referenceDesign);
 					}			
 				}
