@@ -74,8 +74,13 @@ namespace GALMETRA.DataManagement.Core.Querying
                             node.Parent = targetNode;
                             node.BackReference = true;
                             Nodes.Remove(node);
-
+                            break;
                         }
+                    }
+
+                    if (!Nodes.Contains(node))
+                    {
+                        continue;
                     }
 
                     // Returns after the first re-rooted subtree, so at most one child subtree is
