@@ -76,12 +76,12 @@ namespace GALMETRA.DataManagement.Core.Reporting
 
         public int GetEffectivePixelWidth(bool includeMargins, int dpi)
         {
-            // In landscape the width is taken from Width, otherwise from Height. Only the left and
+            // In landscape the width is taken from Height, otherwise from Width. Only the left and
             // right margins are subtracted, and only when includeMargins is false. Example: Letter
-            // in landscape, 8.5 in minus 2 in of margins at 300 dpi, gives 1950 px.
+            // in landscape, 11 in minus 2 in of margins at 300 dpi, gives 2700 px.
             var lengthInUserUnits = Orientation == Orientation.Landscape
-                ? Width - (includeMargins ? 0 : (LeftMargin + RightMargin))
-                : Height - (includeMargins ? 0 : (LeftMargin + RightMargin));
+                ? Height - (includeMargins ? 0 : (LeftMargin + RightMargin))
+                : Width - (includeMargins ? 0 : (LeftMargin + RightMargin));
             return Convert.ToInt32(Unit.ConvertTo(LayoutUnit.pixel, lengthInUserUnits, dpi));
         }
 
@@ -92,12 +92,12 @@ namespace GALMETRA.DataManagement.Core.Reporting
 
         public int GetEffectivePixelHeight(bool includeMargins, int dpi)
         {
-            // In landscape the height is taken from Height, otherwise from Width, minus the top
-            // and bottom margins. Example: A4 in landscape, 29.7 cm minus 5.08 cm at 300 dpi,
-            // gives about 2907 px.
+            // In landscape the height is taken from Width, otherwise from Height, minus the top
+            // and bottom margins. Example: A4 in landscape, 21 cm minus 5.08 cm at 300 dpi,
+            // gives about 1880 px.
             var lengthInUserUnits = Orientation == Orientation.Landscape
-                ? Height - (includeMargins ? 0 : (TopMargin + BottomMargin))
-                : Width - (includeMargins ? 0 : (TopMargin + BottomMargin));
+                ? Width - (includeMargins ? 0 : (TopMargin + BottomMargin))
+                : Height - (includeMargins ? 0 : (TopMargin + BottomMargin));
             return Convert.ToInt32(Unit.ConvertTo(LayoutUnit.pixel, lengthInUserUnits, dpi));
         }
 
