@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Controls;
+using GALMETRA.DataManagement.Core.Project;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.Data.Design;
@@ -9,6 +11,7 @@ using GALMETRA.DataManagement.QueryBuilder;
 using GALMETRA.DataManagement.StationManager;
 using GALMETRA.Tests.QueryBuilder;
 using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinTree;
 using Xunit;
 
 namespace GALMETRA.Tests.StationManager
@@ -75,6 +78,24 @@ namespace GALMETRA.Tests.StationManager
                 Assert.Equal(StationGroupType.Dynamic, dynamic.Type);
                 Assert.Contains("Only MW-2", QueryBuilderJobTests.TreeItems(Root));
                 Assert.True(Members("Only MW-2").SequenceEqual(new[] { "MW-2" }), string.Join(",", Members("Only MW-2")) + " / " + string.Join(" | ", project.Dialogs.Seen));
+            }
+        }
+
+        [Fact]
+        public void TheStationGroupsTreeShowsEachFolderUnderItsParent()
+        {
+            using (var project = new ModuleProject("StationGroupFolders"))
+            {
+                // c holds b, b holds d and d holds a: read by name, a and b come before their parents.
+                IFolder c = BaseServices.Stations.CreateNewFolder("c");
+                IFolder d = BaseServices.Stations.CreateNewFolder("d", BaseServices.Stations.CreateNewFolder("b", c));
+                BaseServices.Stations.CreateNewFolder("a", d);
+                QueryBuilderJobTests.TreeCommand(Root, null, "refreshToolStripMenuItem");
+
+                ProjectTreeControl tree = QueryBuilderJobTests.FindControl<ProjectTreeControl>(ShellForm.Instance);
+                UltraTreeNode root = tree.UltraTree.Nodes.Cast<UltraTreeNode>().First(n => n.Text == Root);
+                string Parent(string folder) => QueryBuilderJobTests.Descendants(root).First(n => n.Text == folder).Parent.Text;
+                Assert.Equal(new[] { Root, "c", "b", "d" }, new[] { "c", "b", "d", "a" }.Select(Parent));
             }
         }
     }

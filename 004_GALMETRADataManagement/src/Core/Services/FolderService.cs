@@ -181,7 +181,7 @@ namespace GALMETRA.DataManagement.Core.Services
 					if (!added)
 					{
 						// A child whose parent and children are not yet in the list goes at the
-						// end and is not moved again later.
+						// end until the list is put in tree order below.
 						folders.Add(newFolder);
 					}
 				}
@@ -193,7 +193,40 @@ namespace GALMETRA.DataManagement.Core.Services
 				}
 			}
 
-			return folders;
+			return OrderByHierarchy(folders);
+		}
+
+		/// <summary>
+		/// Places each folder directly after its parent, keeping the given order among siblings.
+		/// </summary>
+		private static List<IFolder> OrderByHierarchy(List<IFolder> folders)
+		{
+			List<IFolder> ordered = new List<IFolder>();
+			foreach (IFolder folder in folders)
+			{
+				if (!folders.Exists(f => f.Id == folder.ParentFolderId))
+				{
+					AddWithChildren(folder, folders, ordered);
+				}
+			}
+			foreach (IFolder folder in folders)
+			{
+				if (!ordered.Contains(folder)) { AddWithChildren(folder, folders, ordered); }
+			}
+			return ordered;
+		}
+
+		/// <summary>
+		/// Adds the folder and then its subfolders, depth first.
+		/// </summary>
+		private static void AddWithChildren(IFolder folder, List<IFolder> folders, List<IFolder> ordered)
+		{
+			if (ordered.Contains(folder)) { return; }
+			ordered.Add(folder);
+			foreach (IFolder child in folders)
+			{
+				if (child.ParentFolderId == folder.Id) { AddWithChildren(child, folders, ordered); }
+			}
 		}
 
 		/// <summary>
