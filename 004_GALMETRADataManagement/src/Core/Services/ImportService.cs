@@ -387,7 +387,7 @@ namespace GALMETRA.DataManagement.Core.Services
                 // over 4500, so the next batch is 2000; after the second batch 4000+2000 is over
                 // 4500, so the last batch is 500; then 4500+500 is over 4500 and the count becomes
                 // 0, ending the loop.
-                currentSelectCount = currentIndex + currentSelectCount > sourceSampleNames.Count ? sourceSampleNames.Count - currentIndex : maxSelectCount;
+                currentSelectCount = currentIndex + currentSelectCount >= sourceSampleNames.Count ? sourceSampleNames.Count - currentIndex : maxSelectCount;
             }
             while (currentSelectCount > 0);
             return dataTable;
@@ -445,7 +445,7 @@ namespace GALMETRA.DataManagement.Core.Services
                         }
 
                         currentIndex += currentSelectCount;
-                        currentSelectCount = currentIndex + currentSelectCount > sourceNames.Count ? sourceNames.Count - currentIndex : maxSelectCount;
+                        currentSelectCount = currentIndex + currentSelectCount >= sourceNames.Count ? sourceNames.Count - currentIndex : maxSelectCount;
                     }
                     catch (Exception ex)
                     {
@@ -465,8 +465,8 @@ namespace GALMETRA.DataManagement.Core.Services
                     foreach (string name in samples)
                     {
                         // The source table must have a writable zalnevex_internal_duplicated column; a
-                        // row whose field is null would throw here through Equals.
-                        foreach (DataRow item in sourceData.AsEnumerable().Where(r => r.Field<string>(stringField.Alias).Equals(name)))
+                        // row whose field is null is not matched.
+                        foreach (DataRow item in sourceData.AsEnumerable().Where(r => name.Equals(r.Field<string>(stringField.Alias))))
                         {
                             // The match is exact and case-sensitive in .NET even where the
                             // database collation is not, so a name the database matched ignoring
@@ -511,7 +511,7 @@ namespace GALMETRA.DataManagement.Core.Services
                         retrunSamples.Add(row[stringField.Name].ToString());
                     }
                     currentIndex += currentSelectCount;
-                    currentSelectCount = currentIndex + currentSelectCount > sourceNames.Count ? sourceNames.Count - currentIndex : maxSelectCount;
+                    currentSelectCount = currentIndex + currentSelectCount >= sourceNames.Count ? sourceNames.Count - currentIndex : maxSelectCount;
                 }
                 catch(Exception ex)
                 {
