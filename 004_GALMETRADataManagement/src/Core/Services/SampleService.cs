@@ -208,13 +208,15 @@ namespace GALMETRA.DataManagement.Core.Services
 
         /// <summary>
         /// Updates the cached object in place instead of replacing it, so callers holding it see
-        /// the change. This throws if the settings were never loaded first.
+        /// the change. If the settings were never loaded, a new cached object is created first.
         /// </summary>
         public void SaveNonDetectSettings(NonDetectSettings settings)
         {
             SetProjectProperty(SampleQualifiers.NON_DETECT_FIELD, settings.AnalysisField);
             SetProjectProperty(SampleQualifiers.NON_DETECT_VALUE, settings.Qualifier);
             SetProjectProperty(SampleQualifiers.NON_DETECT_OPTION, ((int)settings.Rendering).ToString());
+            if (m_nonDetectSettings == null)
+                m_nonDetectSettings = new NonDetectSettings();
             m_nonDetectSettings.AnalysisField = settings.AnalysisField;
             m_nonDetectSettings.Qualifier = settings.Qualifier;
             m_nonDetectSettings.Rendering = settings.Rendering;
@@ -305,11 +307,11 @@ namespace GALMETRA.DataManagement.Core.Services
         }
 
         /// <summary>
-        /// Reads the Station table by the given id and converts the row as a sample.
+        /// Reads the Sample table by the given id and converts the row as a sample.
         /// </summary>
         public ISample GetSampleById(int stationId)
         {
-            var query = Query.SelectAllFrom(KnownTables.Station).Where(Condition.Equal(KnownTables.Station["ID"], stationId));
+            var query = Query.SelectAllFrom(KnownTables.Sample).Where(Condition.Equal(KnownFields.Sample.Id, stationId));
             var dt = ExecuteDataTable(query);
             if (dt.Rows.Count > 0)
                 return Sample.DataRowToSample(dt.Rows[0]);
