@@ -390,7 +390,7 @@ namespace GALMETRA.DataManagement.Core.Services
             }
 
             // default back to the first station.
-            List<IStation> stations = GetGroupStations(stationGroup, true);
+            List<IStation> stations = stationGroup != null ? GetGroupStations(stationGroup, true) : new List<IStation>();
             if (stations.Count > 0)
             {
                 ActiveStation = stations[0];
@@ -528,9 +528,10 @@ namespace GALMETRA.DataManagement.Core.Services
 
             var dt = ExecuteDataTable(query);
 
-            // Unlike the ID overload, this accepts at least as many rows as names, since several
+            // Unlike the ID overload, this compares distinct names rather than rows, since several
             // stations can share a name.
-            if (dt.Rows.Count >= stationNames.Count)
+            if (dt.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()).Distinct(StringComparer.OrdinalIgnoreCase).Count()
+                >= stationNames.Distinct(StringComparer.OrdinalIgnoreCase).Count())
             {
                 return true;
             }
@@ -844,6 +845,7 @@ namespace GALMETRA.DataManagement.Core.Services
             // null here.
             ActiveStation = null;
             ActiveStationGroup = null;
+            m_allStationsGroup = null;
         }
 
         #region Private
@@ -860,7 +862,7 @@ namespace GALMETRA.DataManagement.Core.Services
             m_allStationsGroup.Type = StationGroupType.AllStations;
             m_allStationsGroup.Description = Resources.AllStationsGroupDescription;
             // Membership is every station linked to the current project, so the group reflects the
-            // project at the time it is first built and is not rebuilt when the project changes.
+            // project at the time it is first built and is rebuilt after the project is closed.
             m_allStationsGroup.SQL = ParseQuery(Query.Select(KnownFields.ProjectStations.StationId)
                 .Where(Condition.Equal(KnownFields.ProjectStations.ProjectId, ProjectId)));
         }
