@@ -657,7 +657,7 @@ namespace GALMETRA.DataManagement.Core.Services
             {
                 // Check which rows has symbols defined
                 return Query.Select(
-                    KnownFields.Sample.Symbol,
+                    KnownFields.Sample.Id,
                     KnownFields.SymbolSample.SymbolId)
                 .LeftJoin(KnownTables.Sample, KnownTables.SymbolSample, Condition.Equal(KnownFields.Sample.Id, KnownFields.SymbolSample.SampleId))
                 .Where(Condition.Equal(KnownFields.Sample.Id, KnownFields.SymbolSample.SampleId),
@@ -703,7 +703,7 @@ namespace GALMETRA.DataManagement.Core.Services
                         dic.Add(symbol.Id, new object[] { d1, d2 });
                     }
                 }
-                else if (field.DataType.IsDecimal())
+                else if (field.IsNumeric())
                 {
                     if (Int64.TryParse(symbol.Value1, out Int64 i1) && Int64.TryParse(symbol.Value2, out Int64 i2))
                     {
@@ -720,7 +720,6 @@ namespace GALMETRA.DataManagement.Core.Services
                 }
             }
 
-            var firstQuery = true;
             var queries = new List<Query>();
             foreach (var key in dic.Keys)
             {
@@ -756,23 +755,20 @@ namespace GALMETRA.DataManagement.Core.Services
                 }
                 else
                 {
-                    // String symbols never reset firstQuery, so in a numeric or date group every
-                    // range after the first in insertion order excludes its lower bound.
-                    if (firstQuery)
+                    // A range excludes its lower bound only when that bound is another range's
+                    // upper bound.
+                    if (!dic.Any(other => other.Key != key && Equals(other.Value[1], dic[key][0])))
                     {
                         queries.Add(query.Where(
                             Condition.GreaterOrEqual(field, dic[key][0]),
                             Condition.LessOrEqual(field, dic[key][1])));
-
-                        firstQuery = false;
                     }
                     else
                     {
-                        // Every range after the first starts with a strict greater-than, so a
-                        // shared boundary such as 0-10 followed by 10-20 puts 10 only in the first
-                        // symbol's query, not in both. The first range keeps greater-or-equal so
-                        // its lower bound is included. "First" follows the order of dic.Keys,
-                        // which is the order symbols were added, not sorted by value.
+                        // A lower bound shared with another range's upper bound uses a strict
+                        // greater-than, so a shared boundary such as 0-10 and 10-20 puts 10 only
+                        // in the 0-10 symbol's query, not in both. Other ranges keep
+                        // greater-or-equal so their lower bound is included.
                         queries.Add(query.Where(
                             Condition.Greater(field, dic[key][0]),
                             Condition.LessOrEqual(field, dic[key][1])));
@@ -1304,6 +1300,15 @@ namespace GALMETRA.DataManagement.Core.Services
             var table = this.GetSymbolsInUseData();
             var symbols = new List<Symbol>();
             var hasDefaultSymbol = false;
+            // The query above lists symbol rows only, so samples without a symbol are counted here.
+            var nullQuery = Query.Select(Function.Count(KnownFields.Sample.Id))
+                .Where(Condition.Null(KnownFields.Sample.Symbol));
+            if (int.TryParse(this.ExecuteScalar(nullQuery)?.ToString(), out var nullCount) && nullCount > 0)
+            {
+                symbols.Add(this.GetDefaultSymbol());
+                hasDefaultSymbol = true;
+            }
+
             foreach (DataRow row in table.Rows)
             {
                 // A NULL symbol id gets the default symbol, added at most once no matter how many
@@ -1422,6 +1427,15 @@ namespace GALMETRA.DataManagement.Core.Services
                 table = this.ExecuteDataTable(Query.SelectAllFrom(KnownTables.SymbolGroup)
                     .Where(Condition.In(KnownFields.SymbolGroup.Id, Query.Select(KnownFields.Symbol.GroupId)
                         .Where(Condition.Equal(KnownFields.Symbol.Id, 1)))));
+
+                if (table.Rows.Count == 0)
+                {
+                    // The default group that owns symbol 1 is missing, so restore it as active
+                    this.ExecuteNonQuery(Query.Insert(true, new Field[] { KnownFields.SymbolGroup.Id, KnownFields.SymbolGroup.Name, KnownFields.SymbolGroup.Active },
+                        new object[] { 1, Properties.Resources.DefaultSymbolGroup, 1 }));
+                    table = this.ExecuteDataTable(Query.SelectAllFrom(KnownTables.SymbolGroup)
+                        .Where(Condition.Equal(KnownFields.SymbolGroup.Id, 1)));
+                }
             }
 
             // Should only execute once
@@ -1437,8 +1451,8 @@ namespace GALMETRA.DataManagement.Core.Services
                 group = new SymbolGroup(Convert.ToInt32(row["Id"]), row["Name"].ToString(), true, parameter);
             }
 
-            // If no row is found, group is still null and this line throws. The group is built
-            // with Active set to true, so this check never runs SetActiveSymbolGroup.
+            // The group is built with Active set to true, so this check never runs
+            // SetActiveSymbolGroup.
             if (!group.Active)
             {
                 this.SetActiveSymbolGroup(group);
@@ -1625,8 +1639,10 @@ namespace GALMETRA.DataManagement.Core.Services
             try
             {
                 // Clearing the cache makes the next GetSymbol reload from the newly opened
-                // project's store. The cached default and active symbol are not cleared here.
+                // project's store. The cached default and active symbol are cleared as well.
                 this.m_symbols = null;
+                this.m_default = null;
+                this.m_activeSymbol = null;
             }
             catch (Exception ex)
             {
