@@ -489,6 +489,8 @@ namespace GALMETRA.DataManagement.Core.Services
     /// <param name="newTableName">The new name of the table.</param>
     public void RenameTable(string originalTableName, string newTableName, bool useTransaction = true)
     {
+      Table source = null;
+      string originalName = null;
       try
       {
         if (useTransaction)
@@ -497,7 +499,7 @@ namespace GALMETRA.DataManagement.Core.Services
         }
 
         //	Get the latest source table from the active Template
-        Table source = this.DataProvider.Template.GetTableByName(originalTableName);
+        source = this.DataProvider.Template.GetTableByName(originalTableName);
         // The table is looked up in the template the data provider holds, so the rename acts on
         // the current in-memory table.
         if ((source == null) || !(this.DataProvider.Template.ContainsTable(originalTableName)))
@@ -506,8 +508,9 @@ namespace GALMETRA.DataManagement.Core.Services
                                              Resources.Table);
         }
 
-        // The in-memory name is changed before the database rename. A rollback does not restore
-        // it, so after a failure the template still shows the new name.
+        // The in-memory name is changed before the database rename. After a failure the original
+        // name is restored along with the rollback.
+        originalName = source.Name;
         source.Name = newTableName;
         if (KnownTables.ViewTable != null)
         {
@@ -527,6 +530,10 @@ namespace GALMETRA.DataManagement.Core.Services
         if (useTransaction)
         {
           DataProvider.RollbackTransaction();
+        }
+        if (originalName != null)
+        {
+          source.Name = originalName;
         }
         throw;
       }
