@@ -347,17 +347,20 @@ namespace GALMETRA.DataManagement.Core.Services
 		/// <param name="newTableName">The new value</param>
 		public void RenameTable(string originalTableName, string newTableName, bool useTransaction = true)
 		{
+			Table table = null;
+			string previousName = null;
 			try
 			{
 				if (useTransaction)
 					DataProvider.BeginTransaction();
-				Table table = DataProvider.Template.GetTableByName(originalTableName);
+				table = DataProvider.Template.GetTableByName(originalTableName);
 
 				if (table == null || !DataProvider.Template.ContainsTable(originalTableName))
 					throw new ArgumentException(Resources.Table, Resources.CannotRenameUnknownTable);
 
 				// The template's table is renamed first, so the view-record update below already
 				// sees the new name.
+				previousName = table.Name;
 				table.Name = newTableName;
 
 				if (KnownTables.ViewTable != null)
@@ -370,6 +373,8 @@ namespace GALMETRA.DataManagement.Core.Services
 			{
 				if (useTransaction)
 					DataProvider.RollbackTransaction();
+				if (previousName != null)
+					table.Name = previousName;
 				throw;
 			}
 		}
