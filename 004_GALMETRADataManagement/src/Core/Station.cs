@@ -61,7 +61,7 @@ namespace GALMETRA.DataManagement.Core
 
     public IStation Clone()
     {
-      // All fields except Depth are copied, so the clone's Depth is always null.
+      // All fields are copied.
       return new Station
       {
         Elevation = this.Elevation,
@@ -69,6 +69,7 @@ namespace GALMETRA.DataManagement.Core
         Id = this.Id,
         Name = this.Name,
         Toc = this.Toc,
+        Depth = this.Depth,
         TocUnit = this.TocUnit,
         X = this.X,
         Y = this.Y,
