@@ -93,10 +93,8 @@ namespace GALMETRA.DataManagement.Core
     /// </summary>
     public bool IsDesigned
     {
-      // Whether a group is designed depends only on its type, not on whether Design is set. A
-      // Dynamic group with a null Design reports designed, and IsStale and ToStationQuery then
-      // throw.
-      get { return this.Type == StationGroupType.Dynamic; }
+      // A group is designed when it is Dynamic and has a Design set.
+      get { return this.Type == StationGroupType.Dynamic && this.Design != null; }
     }
 
     public bool IsStale
@@ -138,8 +136,7 @@ namespace GALMETRA.DataManagement.Core
         case StationGroupType.AllStations:
           return Query.SelectDistinct(KnownFields.ProjectStations.StationId)
             .Where(Condition.Equal(KnownFields.ProjectStations.ProjectId, this.Project));
-        // The `when IsDesigned` guard always holds for Dynamic groups. They always use their
-        // designed query.
+        // Dynamic groups with a Design use their designed query.
         case StationGroupType.Dynamic when IsDesigned:
           return this.Design.ToQuery();
         // Any other type reads the stored membership table of this group.
@@ -247,7 +244,7 @@ namespace GALMETRA.DataManagement.Core
       group.Type = row.GetValueAsInteger("parent")==-1?StationGroupType.Dynamic:StationGroupType.Static;
       group.Description = row["Description"].ToString();
       group.SQL = row["Source"].ToString();
-      if (group.IsDesigned)
+      if (group.IsDynamic)
       {
         group.Design = new QueryXML(group.Project, template, stationService);
         group.Design.SetXmlString(row["XML"].ToString());
