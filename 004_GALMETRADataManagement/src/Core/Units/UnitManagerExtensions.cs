@@ -148,7 +148,7 @@ namespace GALMETRA.DataManagement.Core.Units
             
             if (TemperatureUnits.Kelvin == null)
             {
-                accessor.ExecuteNonQuery(Query.Insert(fields, "K", "Kelvin", 33, 0, 273.15, 0, 0));
+                accessor.ExecuteNonQuery(Query.Insert(fields, "K", "Kelvin", 33, 1, 273.15, 0, 0));
                 changed = true;
             }
 
