@@ -233,9 +233,9 @@ namespace GALMETRA.DataManagement.Data
 
             if (field.IsNumeric())
             {
-                // Splits on the current culture's decimal separator, so "0.00" gives 2 under a '.'
-                // culture but -1 under a ',' culture.
-                string[] formatted = field.DisplayFormat.Split(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToCharArray());
+                // Format strings always use '.' as the decimal placeholder, whatever the current
+                // culture, so "0.00" gives 2.
+                string[] formatted = field.DisplayFormat.Split('.');
                 // A format with no separator, such as "0", gives one part and keeps -1.
                 if (formatted.Length == 2)
                 {
