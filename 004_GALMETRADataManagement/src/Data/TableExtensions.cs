@@ -72,8 +72,8 @@ namespace GALMETRA.DataManagement.Data
         /// <returns></returns>
         public static bool IsStationDescendant(this Table table)
         {
-            // Recurses through referenced tables; a cycle of foreign keys with no station would
-            // recurse without end.
+            // Recurses through referenced tables, visiting each table at most once so that a
+            // cycle of foreign keys with no station ends.
             if (IsStationTable(table))
             {
                 return true;
@@ -93,7 +93,30 @@ namespace GALMETRA.DataManagement.Data
                     return true;
                 }
 
-                if (IsStationDescendant(fk.ReferencedTable))
+                if (IsStationDescendant(fk.ReferencedTable, new HashSet<Table> { table }))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        private static bool IsStationDescendant(Table table, HashSet<Table> visited)
+        {
+            if (!visited.Add(table))
+            {
+                return false;
+            }
+
+            if (IsStationTable(table))
+            {
+                return true;
+            }
+
+            foreach (ForeignKey fk in table.ForeignKeys)
+            {
+                if (fk.ReferencedTable == KnownTables.Station || IsStationDescendant(fk.ReferencedTable, visited))
                 {
                     return true;
                 }
