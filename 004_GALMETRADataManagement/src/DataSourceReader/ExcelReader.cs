@@ -290,8 +290,8 @@ namespace GALMETRA.DataManagement.DataSourceReader
                         int totalRows = GetNumberOfRecords(connection, sqlCount);
                         int headerRow = this.HeaderRow;
                         // For sheets shorter than the header row the last row is used as header;
-                        // an empty sheet gives a start of -1.
-                        if (totalRows < this.HeaderRow)
+                        // a zero count keeps the configured header row.
+                        if (totalRows < this.HeaderRow && totalRows > 0)
                         {
                             headerRow = totalRows;
                         }
@@ -355,6 +355,10 @@ namespace GALMETRA.DataManagement.DataSourceReader
         private void SetHeaderColumns(ref DataTable dataTable)
         {
             List<string> columnsNames = new List<string>();
+            if (dataTable.Rows.Count == 0)
+            {
+                return;
+            }
             foreach (DataColumn column in dataTable.Columns)
             {
                 if (!string.IsNullOrWhiteSpace(dataTable.Rows[0][column.ColumnName].ToString()))
