@@ -30,7 +30,7 @@ namespace GALMETRA.DataManagement.DataSourceReader
         }
 
         /// <summary>
-        /// Loads every sheet and renames columns from each sheet's first row.
+        /// Loads every sheet and renames columns from each sheet's header row.
         /// </summary>
         public DataSet ReadDataSet()
         {
@@ -95,37 +95,38 @@ namespace GALMETRA.DataManagement.DataSourceReader
         }
 
         /// <summary>
-        /// Assuming first row is the headers. 
+        /// Assuming HeaderRow is the headers. 
         /// </summary>
         /// <param name="dataTable"></param>
         private void SetHeaderColumns(DataTable dataTable)
         {
             List<string> columnsNames = new List<string>();
+            int headerIndex = Math.Min(HeaderRow, dataTable.Rows.Count) - 1;
             foreach (DataColumn column in dataTable.Columns)
             {
-                if (!string.IsNullOrWhiteSpace(dataTable.Rows[0][column.ColumnName].ToString()))
+                if (!string.IsNullOrWhiteSpace(dataTable.Rows[headerIndex][column.ColumnName].ToString()))
                 {
-                    if (!columnsNames.Contains(dataTable.Rows[0][column.ColumnName].ToString()))
+                    if (!columnsNames.Contains(dataTable.Rows[headerIndex][column.ColumnName].ToString()))
                     {
-                        column.ColumnName = dataTable.Rows[0][column.ColumnName].ToString();
-                        columnsNames.Add(dataTable.Rows[0][column.ColumnName].ToString());
+                        column.ColumnName = dataTable.Rows[headerIndex][column.ColumnName].ToString();
+                        columnsNames.Add(dataTable.Rows[headerIndex][column.ColumnName].ToString());
                     }
                     else
                     {
                         int i = 1;
-                        while (columnsNames.Contains(dataTable.Rows[0][column.ColumnName].ToString() + "_" + i.ToString()))
+                        while (columnsNames.Contains(dataTable.Rows[headerIndex][column.ColumnName].ToString() + "_" + i.ToString()))
                         {
                             i++;
                         }
-                        column.ColumnName = dataTable.Rows[0][column.ColumnName].ToString() + "_" + i.ToString();
-                        columnsNames.Add(dataTable.Rows[0][column.ColumnName].ToString() + "_" + i.ToString());
+                        column.ColumnName = dataTable.Rows[headerIndex][column.ColumnName].ToString() + "_" + i.ToString();
+                        columnsNames.Add(dataTable.Rows[headerIndex][column.ColumnName].ToString() + "_" + i.ToString());
                     }
                 }
             }
 
             //delete columns headers until begining of data
 
-            for (int i = StartDataRow - HeaderRow - 1; i >= 0; i--)
+            for (int i = StartDataRow - 2; i >= 0; i--)
             {
                 if (i < dataTable.Rows.Count)
                 {
