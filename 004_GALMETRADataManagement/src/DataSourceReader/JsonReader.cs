@@ -175,7 +175,8 @@ namespace GALMETRA.DataManagement.DataSourceReader
                 string tableColumnName = column.SelectSingleNode("tableName").ChildNodes[0].Value + "#" + column.SelectSingleNode("name").ChildNodes[0].Value;
                 // Blank or whitespace values are skipped, so the cell keeps the column's default
                 // value.
-                if (column.SelectSingleNode("value").ChildNodes[0].Value != null &&
+                if (column.SelectSingleNode("value").FirstChild != null &&
+                    column.SelectSingleNode("value").ChildNodes[0].Value != null &&
                     !string.IsNullOrWhiteSpace(column.SelectSingleNode("value").ChildNodes[0].Value.ToString()) &&
                     table.Columns.Contains(tableColumnName))
                 {
