@@ -71,8 +71,9 @@ namespace GALMETRA.DataManagement.DataSourceReader
                     {
                         SelectedTableName = TableNames[0];
                     }
-                    // A closing bracket is doubled so the table name stays inside its [ ] quoting.
-                    using (SqlDataAdapter ad = new SqlDataAdapter(string.Format(baseQuery, SelectedTableName.Replace("]", "]]")), con))
+                    string tableSchema = sorted.Rows.Cast<DataRow>().First(r => r["TABLE_NAME"].ToString() == SelectedTableName)["TABLE_SCHEMA"].ToString();
+                    // A closing bracket is doubled so the schema and table names stay inside their [ ] quoting.
+                    using (SqlDataAdapter ad = new SqlDataAdapter(string.Format(baseQuery, tableSchema.Replace("]", "]]") + "].[" + SelectedTableName.Replace("]", "]]")), con))
                     {
                         DataSet dataSet = new DataSet();
                         // Fill skips StartDataRow - 1 records; unlike the Access reader, empty
