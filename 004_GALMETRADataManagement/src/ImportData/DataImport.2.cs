@@ -87,7 +87,7 @@ namespace GALMETRA.DataManagement.ImportData
         {
             foreach (var mappedTableName in DataMapping.MappedTables.Keys)
             {
-                var mappedTable = ProjectTemplate.GetTableByName(mappedTableName);
+                var mappedTable = ProjectTemplate.GetTableByAlias(mappedTableName);
                 foreach (var field in mappedTable.Fields)
                 {
                     if (field.PartOfForeignKey)
@@ -423,6 +423,8 @@ namespace GALMETRA.DataManagement.ImportData
                 if(this.m_hasRecordsWithProblems && CancelOnFailure)
                 {
                     _importHelper.RollbackTransaction();
+                    this.m_stationIdNameList.Clear();
+                    this.m_stationList.Clear();
                     Logger.LogMessage("Imported was rollbacked because there were records with errors and user choose to cancel import on failure");
                 }
                 else
@@ -440,12 +442,16 @@ namespace GALMETRA.DataManagement.ImportData
             catch (OperationCanceledException)
             {
                 _importHelper.RollbackTransaction();
+                this.m_stationIdNameList.Clear();
+                this.m_stationList.Clear();
                 Logger.LogMessage($"Imported was canceled!", LoggingLevel.Verbose);
                 throw;
             }
             catch (Exception ex)
             {
                 _importHelper.RollbackTransaction();
+                this.m_stationIdNameList.Clear();
+                this.m_stationList.Clear();
                 Logger.LogException(ex, "Unable to complete Import");
                 throw;
             }
@@ -569,6 +575,7 @@ namespace GALMETRA.DataManagement.ImportData
                     {
                         var values = new List<object>();
                         values.AddRange(row.ItemArray.ToList());
+                        var rowColumnNames = new List<string>(columnNames);
 
                         if (sourceTable.Columns.Contains("zalnevex_internal_duplicated"))
                         {
@@ -588,16 +595,16 @@ namespace GALMETRA.DataManagement.ImportData
                                 if (!DataMapping.MapStationIdsInsteadOfNames)
                                 {
                                     // When stations are matched by name, the ID is generated here
-                                    // and prepended; the column name is added only once because
-                                    // columnNames is shared by all rows, while a new id value is
-                                    // prepended to each row.
-                                    if (!columnNames.Contains("ID"))
-                                        columnNames.Insert(0, "ID");
+                                    // and prepended; the column name is added to this row's copy
+                                    // of the column names, and a new id value is prepended to
+                                    // each row.
+                                    if (!rowColumnNames.Contains("ID"))
+                                        rowColumnNames.Insert(0, "ID");
 
                                     values.Insert(0, _importHelper.GetNextStationId());
                                 }
 
-                                _importHelper.InsertDataIntoDB("station", columnNames.ToArray(), values.ToArray());
+                                _importHelper.InsertDataIntoDB("station", rowColumnNames.ToArray(), values.ToArray());
 
                                 // The id just used is taken to be the next id minus one, so
                                 // GetNextStationId must reflect the row inserted above; the same
@@ -612,10 +619,9 @@ namespace GALMETRA.DataManagement.ImportData
                             }
                             catch (Exception ex)
                             {
-                                // processedRows is used as the 1-based index of the failed row,
-                                // which points at the row before it when earlier rows were
-                                // skipped.
-                                AddImportTableResult(stationTable.Alias, natRows, updatedRows, ex.Message, processedRows);
+                                // The 1-based position of the failed row in the source table is
+                                // passed as its index.
+                                AddImportTableResult(stationTable.Alias, natRows, updatedRows, ex.Message, sourceTable.Rows.IndexOf(row) + 1);
                                 Logger.LogException(ex, $"unable to insert station '{stationName}'");
                             }
                         }
@@ -627,12 +633,10 @@ namespace GALMETRA.DataManagement.ImportData
                                 IStation station = null;
                                 if (this.DataMapping.MapStationIdsInsteadOfNames)
                                 {
-                                    // This branch updates columnNames, which is shared across
-                                    // rows, every time it runs.
-                                    columnNames.Add("ID");
+                                    // This branch updates this row's copy of the column names.
                                     int stationId = Convert.ToInt32(stationName);
                                     station = BaseServices.Stations.GetStationById(stationId, true);
-                                    columnNames.Remove(stationIdField.Name);
+                                    rowColumnNames.RemoveAt(stationIdColumnIndex);
                                     // The station id value is removed from the row values because
                                     // it is used in the WHERE clause instead of the SET list.
                                     values.RemoveAt(stationIdColumnIndex);
@@ -644,13 +648,13 @@ namespace GALMETRA.DataManagement.ImportData
 
                                 // A station that cannot be found leaves station null, which throws
                                 // here and is reported as a failed update.
-                                _importHelper.UpdateDataInDB("station", columnNames.ToArray(), values.ToArray(), new string[] { "ID" }, new object[] { station.Id });
+                                _importHelper.UpdateDataInDB("station", rowColumnNames.ToArray(), values.ToArray(), new string[] { "ID" }, new object[] { station.Id });
 
                                 updatedRows++;
                             }
                             catch (Exception exUpdate)
                             {
-                                AddImportTableResult(stationTable.Alias, natRows, updatedRows, exUpdate.Message, processedRows);
+                                AddImportTableResult(stationTable.Alias, natRows, updatedRows, exUpdate.Message, sourceTable.Rows.IndexOf(row) + 1);
                                 Logger.LogException(exUpdate, $"unable to update station '{stationName}'");
                             }
                         }
@@ -728,6 +732,7 @@ namespace GALMETRA.DataManagement.ImportData
                     {
                         var values = new List<object>();
                         values.AddRange(row.ItemArray.ToList());
+                        var rowColumnNames = new List<string>(columnNames);
 
                         if (sourceTable.Columns.Contains("zalnevex_internal_duplicated"))
                         {
@@ -748,7 +753,7 @@ namespace GALMETRA.DataManagement.ImportData
                             }
                             catch (Exception ex)
                             {
-                                AddImportTableResult(sampleTable.Alias, natRows, updatedRows, ex.Message, processedRows);
+                                AddImportTableResult(sampleTable.Alias, natRows, updatedRows, ex.Message, sourceTable.Rows.IndexOf(row) + 1);
                                 Logger.LogException(ex, $"unable to insert sample '{sampleName}'");
                             }
                         }
@@ -762,23 +767,27 @@ namespace GALMETRA.DataManagement.ImportData
                                 {
                                     // When ids are mapped instead of names, the sample name column
                                     // is parsed as the numeric sample id.
-                                    columnNames.Add("Id");
                                     int sampleId = Convert.ToInt32(sampleName);
                                     sample = ChemicalServices.Samples.GetSampleById(sampleId);
-                                    columnNames.Remove(sampleIdField.Name);
+                                    int sampleIdColumnIndex = rowColumnNames.IndexOf(sampleIdField.Name);
+                                    if (sampleIdColumnIndex >= 0)
+                                    {
+                                        rowColumnNames.RemoveAt(sampleIdColumnIndex);
+                                        values.RemoveAt(sampleIdColumnIndex);
+                                    }
                                 }
                                 else
                                 {
                                     sample = this.GetSampleOptimized(sampleName, unambiguousSample);
                                 }
 
-                                _importHelper.UpdateDataInDB("SYS_Sample", columnNames.ToArray(), values.ToArray(), new string[] { "Id" }, new object[] { sample.Id });
+                                _importHelper.UpdateDataInDB("SYS_Sample", rowColumnNames.ToArray(), values.ToArray(), new string[] { "Id" }, new object[] { sample.Id });
 
                                 updatedRows++;
                             }
                             catch (Exception exUpdate)
                             {
-                                AddImportTableResult(sampleTable.Alias, natRows, updatedRows, exUpdate.Message, processedRows);
+                                AddImportTableResult(sampleTable.Alias, natRows, updatedRows, exUpdate.Message, sourceTable.Rows.IndexOf(row) + 1);
                                 Logger.LogException(exUpdate, $"unable to update sample '{sampleName}'");
                             }
                         }
