@@ -144,7 +144,7 @@ namespace GALMETRA.DataManagement.ImportData
         {
             foreach (string key in DataMapping.MappedTables.Keys)
             {
-                foreach (Field field in ProjectTemplate.GetTableByName(key).Fields)
+                foreach (Field field in ProjectTemplate.GetTableByAlias(key).Fields)
                 {
                     if (!field.PartOfForeignKey)
                     {
@@ -592,6 +592,8 @@ namespace GALMETRA.DataManagement.ImportData
                     if (CancelOnFailure)
                     {
                         _importHelper.RollbackTransaction();
+                        m_stationIdNameList.Clear();
+                        m_stationList.Clear();
                         Logger.LogMessage("Imported was rollbacked because there were records with errors and user choose to cancel import on failure");
                     }
                     else
@@ -615,12 +617,16 @@ namespace GALMETRA.DataManagement.ImportData
             catch (OperationCanceledException)
             {
                 _importHelper.RollbackTransaction();
+                m_stationIdNameList.Clear();
+                m_stationList.Clear();
                 Logger.LogMessage("Imported was canceled!", LoggingLevel.Warning);
                 throw;
             }
             catch (Exception e)
             {
                 _importHelper.RollbackTransaction();
+                m_stationIdNameList.Clear();
+                m_stationList.Clear();
                 Logger.LogException(e, "Unable to complete Import");
                 throw;
             }
@@ -847,6 +853,9 @@ namespace GALMETRA.DataManagement.ImportData
                 Logger.LogVerbose(string.Format("Adding {0} stations...", sourceTable.Rows.Count));
                 foreach (DataRow dataRow in sourceTable.Rows)
                 {
+                    // rowIndex is the 1-based position of this row in sourceTable, as
+                    // AddImportTableResult expects.
+                    rowIndex++;
                     if (CancelImport)
                     {
                         throw new OperationCanceledException();
@@ -939,13 +948,13 @@ namespace GALMETRA.DataManagement.ImportData
                                 objData.RemoveAt(idIndex);
                             }
                             // Keeps the column list aligned with objData after the ID value is
-                            // dropped. Later rows share the list, and Remove does nothing once
-                            // "ID" is gone.
-                            listStationColumns.Remove(stationIdField.Name);
+                            // dropped. A copy is used so later rows keep the shared list intact.
+                            var updateColumns = new List<string>(listStationColumns);
+                            updateColumns.Remove(stationIdField.Name);
 
                             // A station that cannot be found leaves updatedStation null. The
                             // resulting exception is caught below and recorded against this row.
-                            _importHelper.UpdateDataInDB("station", listStationColumns.ToArray(), objData.ToArray(), new string[] { "ID" }, new object[] { updatedStation.Id });
+                            _importHelper.UpdateDataInDB("station", updateColumns.ToArray(), objData.ToArray(), new string[] { "ID" }, new object[] { updatedStation.Id });
                             updates++;
                         }
                         catch (Exception e)
@@ -957,9 +966,6 @@ namespace GALMETRA.DataManagement.ImportData
                     // Recorded even when the insert or update failed, so a later row with the same
                     // name is not retried.
                     importedStationNames.Add(stationName);
-                    // Only rows that reach an insert or update advance rowIndex. Rows skipped
-                    // above for a blank or repeated name do not.
-                    rowIndex++;
                 }
                 AddImportTableResult(generictTable.Alias, inserts, updates);
             }
@@ -1025,6 +1031,8 @@ namespace GALMETRA.DataManagement.ImportData
                 Logger.LogVerbose(string.Format("Adding {0} samples...", sourceTable.Rows.Count));
                 foreach (DataRow dataRow in sourceTable.Rows)
                 {
+                    // rowIndex is the 1-based position of this row in sourceTable.
+                    rowIndex++;
                     if (CancelImport)
                     {
                         throw new OperationCanceledException();
@@ -1068,18 +1076,23 @@ namespace GALMETRA.DataManagement.ImportData
                         try
                         {
                             ISample updatedSample = null;
+                            var updateColumns = new List<string>(listColumns);
                             if (DataMapping.MapStationIdsInsteadOfNames)
                             {
-                                listColumns.Add("Id");
                                 int stationId = Convert.ToInt32(sampleName);
                                 updatedSample = Samples.GetSampleById(stationId);
-                                listColumns.Remove(idField.Name);
+                                int idColumnIndex = updateColumns.IndexOf(idField.Name);
+                                if (idColumnIndex > -1)
+                                {
+                                    updateColumns.RemoveAt(idColumnIndex);
+                                    objData.RemoveAt(idColumnIndex);
+                                }
                             }
                             else
                             {
                                 updatedSample = GetSampleOptimized(sampleName, unambiguousSample);
                             }
-                            _importHelper.UpdateDataInDB("SYS_Sample", listColumns.ToArray(), objData.ToArray(), new string[] { "Id" }, new object[] { updatedSample.Id });
+                            _importHelper.UpdateDataInDB("SYS_Sample", updateColumns.ToArray(), objData.ToArray(), new string[] { "Id" }, new object[] { updatedSample.Id });
                             updates++;
                         }
                         catch (Exception e)
@@ -1089,7 +1102,6 @@ namespace GALMETRA.DataManagement.ImportData
                         }
                     }
                     importedSampleNames.Add(sampleName);
-                    rowIndex++;
                 }
                 AddImportTableResult(generictTable.Alias, inserts, updates);
             }
@@ -1620,8 +1632,8 @@ namespace GALMETRA.DataManagement.ImportData
             {
                 m_hasRecordsWithProblems = true;
                 tableResult.NumberOfFailedRecords++;
-                // The station and sample loops pass a 0-based index, and ImportTable passes a
-                // 1-based one. Raising 0 to 1 makes the first row of either resolve to Rows[0].
+                // All callers pass a 1-based index. Raising 0 to 1 makes an error raised before
+                // the first row resolve to Rows[0].
                 if (rowWithErrorIndex <= 0)
                 {
                     rowWithErrorIndex = 1;
