@@ -1345,10 +1345,15 @@ namespace GALMETRA.DataManagement.ImportData
 
       foreach (DataRow row in tableMapped.Rows)
       {
-        // Only rows that have X are checked. Y is converted without being tested for empty, so a
-        // row with X but no Y throws here.
+        // Only rows that have X are checked. A row with X but no Y is flagged.
         if (row[stationXColumnName] != null && !string.IsNullOrWhiteSpace(row[stationXColumnName].ToString()))
         {
+          if (row[stationYColumnName] == null || string.IsNullOrWhiteSpace(row[stationYColumnName].ToString()))
+          {
+            dataTableXYCoordDuplicates.ImportRow(row);
+            row.RowError = Resources.RowContainsError;
+            continue;
+          }
           // geographic coordinates must be within +-180 (X) and +-90 (Y)
           double yc = System.Convert.ToDouble(row[stationYColumnName]);
           double xc = System.Convert.ToDouble(row[stationXColumnName]);
@@ -1579,10 +1584,10 @@ namespace GALMETRA.DataManagement.ImportData
       Table table = this.m_template.GetTableByAlias(tableAlias);
 
       // Tables whose key comes from an unmapped identity, and tables with no key, are skipped. The
-      // sample table is still checked, because its duplicates are detected by name.
+      // sample and station tables are still checked, because their duplicates are detected by name.
       if ((table.PKIsIdentityField() && !this.IsIdentityPKMapped(table)) || !table.HasPrimaryKey)
       {
-        if (!table.IsSampleTable())
+        if (!table.IsSampleTable() && !table.IsStationTable())
         {
           return lstValidationLogs;
         }
@@ -1756,6 +1761,10 @@ namespace GALMETRA.DataManagement.ImportData
             if (unitMapping?.SourceMappedUnit != null)
             {
               // we get the Parameter destination, using the parameter Id to create a parameter
+              if (mappedSampleAnalysis["colParameterIdPK"] == DBNull.Value)
+              {
+                continue;
+              }
               var parameterId = Convert.ToInt32(mappedSampleAnalysis["colParameterIdPK"]);
 
               var wellHealthParameter = allParameters.Where(o => o.Id == parameterId).FirstOrDefault();
