@@ -1095,6 +1095,11 @@ namespace GALMETRA.DataManagement.ImportData {
 
 			foreach (DataRow row in mappedStationDataTable.Rows) {
 				if (row[xColumnName] != null && string.IsNullOrWhiteSpace(row[xColumnName].ToString()) == false) {
+					if (row[yColumnName] == null || string.IsNullOrWhiteSpace(row[yColumnName].ToString())) {
+						badCoordinates.ImportRow(row);
+						row.RowError = Core.Properties.Resources.RowContainsError;
+						continue;
+					}
 					double y = Convert.ToDouble(row[yColumnName]);
 					double x = Convert.ToDouble(row[xColumnName]);
 
@@ -1394,9 +1399,8 @@ namespace GALMETRA.DataManagement.ImportData {
 		/// <summary>
 		/// Rewrites sample analysis values from each row's source unit to its parameter's unit, in
 		/// place, so a second call converts them again. Needs colParameterIdPK filled by
-		/// UpdateMappedTableWithParameterId; a row still holding DBNull there makes Convert.ToInt32
-		/// throw. Rows that cannot be converted keep their value and appear only in the logged
-		/// errors.
+		/// UpdateMappedTableWithParameterId; a row still holding DBNull there is skipped. Rows that
+		/// cannot be converted keep their value and appear only in the logged errors.
 		/// </summary>
 		public void ConvertSampleAnalysisValues(List<UnitMapping> sourceUnitMapping, out string conversionWarnings) {
 			conversionWarnings = string.Empty;
@@ -1440,6 +1444,10 @@ namespace GALMETRA.DataManagement.ImportData {
 					continue;
 				}
 
+				if (row["colParameterIdPK"] == DBNull.Value) {
+					errorLog.AppendLine($"No parameter found for SampleAnalysis Value at row {MappedTables[KnownTables.SampleAnalysis.Alias].Rows.IndexOf(row)}");
+					continue;
+				}
 				int parameterId = Convert.ToInt32(row["colParameterIdPK"]);
 				var parameter = allParameters.Where(o => o.Id == parameterId).FirstOrDefault();
 				if (parameter == null || parameter.Unit == null) {

@@ -402,6 +402,29 @@ namespace GALMETRA.Tests.ImportData
         }
 
         /// <summary>
+        /// Import Samples on a csv whose values name a parameter the project does not hold: the
+        /// unit step converts the other values and the import goes on.
+        /// </summary>
+        [Fact]
+        public void ValueOfAParameterNotInTheProjectLeavesTheUnitStepGoing()
+        {
+            using (var project = new ImportProject())
+            {
+                ChemicalServices.Parameters.CreateNewMeasuredParameter("Ca", "Ca", null, null, null, null, null, null, null, null);
+                string csv = Path.Combine(project.Folder, "samples.csv");
+                File.WriteAllLines(csv, new[] { "Station,Sample,Date,Parameter,Value,Unit", "MW-1,S1,2024-01-02,Ca,10,mg/L", "MW-1,S1,2024-01-02,Zn,3,mg/L" });
+                var driver = new WizardDriver(SampleSteps(csv));
+                driver.Answers.Add(ValidationLogActionRequiredType.StationMissingInDB_AppendOrReject, ValidationUserSelection.Append);
+
+                ImportProject.RunModal(ImportProject.ImportCommand("Import Samples."), driver.Tick);
+
+                Assert.Equal(new[] { "DataSourceView", "DataMappingView", "UnitMappingStep", "SymbolAssignmentStep", "ImportExecutionView" }, driver.Steps);
+                Assert.Empty(driver.Dialogs);
+                Assert.Contains($"1 {ChemicalServices.Parameters.GetParameter("Ca").Id} 10", ImportProject.Rows("SYS_SampleAnalysis", "Sample_Id", "Parameter_Id", "Value"));
+            }
+        }
+
+        /// <summary>
         /// Runs the shell's General Data command on a source, its mapping step given to the script.
         /// </summary>
         private static WizardDriver RunGeneralImport(string source, Action<DataMappingView, WizardDriver> map)
