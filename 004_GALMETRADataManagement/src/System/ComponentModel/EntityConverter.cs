@@ -60,9 +60,8 @@ namespace System.ComponentModel
       }
       else
       { 
-        // Checks the column's own source even when a subclass supplies another one through
-        // GetDataSource.
-        if ( !string.IsNullOrWhiteSpace( column.DataSource ) )
+        // Checks the source supplied through GetDataSource, which a subclass may override.
+        if ( !string.IsNullOrWhiteSpace( GetDataSource( column ) ) )
         {
           IQueryRecord record = BaseServices.Queries.GetQuery( GetDataSource( column ) );
 
@@ -103,11 +102,11 @@ namespace System.ComponentModel
       if ( column == null )
         return string.Empty;
 
-      // Conversion always uses the column's own source, not the overridable one, so subclasses
-      // that override GetDataSource see names, not aliases.
-      if ( column.DataSourceType == SourceType.Table )
+      // Conversion uses the overridable source, so names map to aliases of the table the list
+      // is read from.
+      if ( GetDataSourceType( column ) == SourceType.Table )
       {
-        Table table = BaseServices.TemplateService.Template.GetTableByName( column.DataSource );
+        Table table = BaseServices.TemplateService.Template.GetTableByName( GetDataSource( column ) );
         if ( table != null )
         {
           Field field = table.GetFieldByName( (string)value );
@@ -130,9 +129,9 @@ namespace System.ComponentModel
       if ( column == null )
         return string.Empty;
 
-      if ( column.DataSourceType == SourceType.Table )
+      if ( GetDataSourceType( column ) == SourceType.Table )
       { 
-        Table table = BaseServices.TemplateService.Template.GetTableByName( column.DataSource );
+        Table table = BaseServices.TemplateService.Template.GetTableByName( GetDataSource( column ) );
         if ( table != null )
         {
           Field field = table.GetFieldByAlias( (string)value );
