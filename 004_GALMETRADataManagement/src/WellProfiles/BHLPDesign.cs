@@ -595,7 +595,11 @@ namespace GALMETRA.DataManagement.WellProfiles
             // range then defaults to 100 base units below the top.
             if (m_trueBottom <= m_trueTop)
             {
-                m_trueBottom = 100;
+                if (m_trueTop == double.MaxValue)
+                {
+                    m_trueTop = 0;
+                }
+                m_trueBottom = m_trueTop + 100;
             }
 
             // Extents are rounded up to 5 decimal places, so floating noise does not cut off the
