@@ -99,7 +99,7 @@ namespace GALMETRA.DataManagement.WellProfiles
 
             // The design-level settings are read once here and applied before the column loop,
             // because the same variable is reused for each column's own settings inside the loop.
-            XElement designEntriesElement = designRoot.Element("Settings");
+            XElement designEntriesElement = designRoot != null ? designRoot.Element("Settings") : null;
 
             //get the design settings.
             Dictionary<string, string> designSettings = new Dictionary<string, string>();
@@ -185,7 +185,9 @@ namespace GALMETRA.DataManagement.WellProfiles
                         // The font colour is parsed separately from GetFont, and through
                         // SettingToColor, so it follows the version-dependent byte order used for
                         // every other colour.
-                        column.Header.FontColor = SettingToColor(headerElement.Element("Font").Element("Color").Value, column.Header.FontColor);
+                        XElement headerFontElement = headerElement.Element("Font");
+                        XElement headerFontColorElement = headerFontElement != null ? headerFontElement.Element("Color") : null;
+                        column.Header.FontColor = SettingToColor(headerFontColorElement != null ? headerFontColorElement.Value : null, column.Header.FontColor);
 
                         //give the column its design default width
                         column.Width = m_design.DefaultColumnWidth;
