@@ -405,7 +405,7 @@ namespace GALMETRA.DataManagement.WellProfiles
             }
 
             // The names are swapped: minDepth ends up holding the deepest value and maxDepth the
-            // shallowest top or bottom, and maxDepth is then subtracted from every row's depths.
+            // shallowest top or bottom; rows are positioned from their own depths.
             float minDepth = float.MinValue;
             float maxDepth = float.MaxValue;
             foreach (DataRow row in Data.Rows)
@@ -423,8 +423,8 @@ namespace GALMETRA.DataManagement.WellProfiles
             List<LabelDetails> labels = new List<LabelDetails>();
             foreach (DataRow row in Data.Rows)
             {
-                float top = Convert.ToSingle(((Convert.ToDouble(row[TopEntity]) - maxDepth) - ParentDepth.Top) * scale + boundary.Top);
-                float bottom = Convert.ToSingle(((Convert.ToDouble(row[BottomEntity]) - maxDepth) - ParentDepth.Top) * scale + boundary.Top);
+                float top = Convert.ToSingle((Convert.ToDouble(row[TopEntity]) - ParentDepth.Top) * scale + boundary.Top);
+                float bottom = Convert.ToSingle((Convert.ToDouble(row[BottomEntity]) - ParentDepth.Top) * scale + boundary.Top);
 
                 // A row with no diameter is drawn full width when stacked.
                 float pct = 1f;
@@ -533,7 +533,11 @@ namespace GALMETRA.DataManagement.WellProfiles
 
                             points[2] = new PointF(blockBoundry.Right, blockBoundry.Top + sidewayOffset);
                             points[3] = new PointF(blockBoundry.Left, blockBoundry.Top + sidewayOffset);
-                            g.FillPolygon(reducerInterval.Brush, points);
+                            if (reducerInterval.Brush != null)
+                            {
+                                g.FillPolygon(reducerInterval.Brush, points);
+                            }
+
                             g.DrawPolygon(Pens.Black, points);
                         }
 
