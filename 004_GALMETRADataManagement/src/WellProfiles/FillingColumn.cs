@@ -119,6 +119,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 Logger.LogException(e, "Error while retrieving data for well profile column");
                 // On any failure the column ends up with no data rather than a partial set.
                 Data = null;
+                m_drillingData = null;
             }
         }
 
