@@ -548,8 +548,8 @@ namespace GALMETRA.DataManagement.WellProfiles
 
             // This maps the pixel top of each inverted interval to its pixel bottom. Those
             // intervals are hatched only after every row is drawn, so other blocks can't paint
-            // over them. Dictionary.Add throws on a repeated key, so two inverted intervals that
-            // start at the same pixel raise an exception.
+            // over them. Two inverted intervals that start at the same pixel share one entry,
+            // which keeps the wider span.
             var overlaps = new Dictionary<float, float>();
             // The legend is rebuilt on every Draw. Only error kinds actually met in this pass
             // appear, in the order they were first met.
@@ -680,7 +680,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                                 m_legendItems.Add("Inverted interval", new HatchBrush(HatchStyle.ForwardDiagonal, Color.MediumOrchid, Color.Transparent));
                             }
 
-                            overlaps.Add(top, bottom);
+                            overlaps[top] = overlaps.ContainsKey(top) ? Math.Min(overlaps[top], bottom) : bottom;
                             bottom = lastBottom;
                         }
                         else if (DrawIntervalErrors && top < lastBottom && lastBottom > 0)
@@ -795,10 +795,9 @@ namespace GALMETRA.DataManagement.WellProfiles
                 bottom = overlaps[overlap];
 
                 // The height here is top - bottom because top is below bottom on an inverted
-                // interval. The hatch therefore grows downward from the lower edge rather than
-                // covering the inverted span.
-                g.FillRectangle(m_legendItems["Inverted interval"], boundary.Left, top, (boundary.Width - 1) * percentImage, top - bottom - 1);
-                g.DrawRectangle(Pens.Black, boundary.Left, top, (boundary.Width - 1) * percentImage, top - bottom - 1);
+                // interval. The hatch therefore starts at bottom and covers the inverted span.
+                g.FillRectangle(m_legendItems["Inverted interval"], boundary.Left, bottom, (boundary.Width - 1) * percentImage, top - bottom - 1);
+                g.DrawRectangle(Pens.Black, boundary.Left, bottom, (boundary.Width - 1) * percentImage, top - bottom - 1);
             }
 
             if (TextIsVisible)
