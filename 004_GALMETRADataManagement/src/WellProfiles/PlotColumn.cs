@@ -505,7 +505,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 // bottom and ends this loop.
                 double current = ParentDepth.Top;
                 Pen p = new Pen(m_horizontalGridLineColor);
-                while (current <= ParentDepth.Bottom)
+                while (current <= ParentDepth.Bottom && MajorVerticalTickInterval > 0)
                 {
                     // The depth fraction is scaled to the column height. For example, top 1000,
                     // bottom 2000, depth 1250 and height 400 give Y = 100 + boundary.Y.
@@ -748,7 +748,14 @@ namespace GALMETRA.DataManagement.WellProfiles
             }
 
 
-            if (AutoHorizontalAxis)
+            if (AutoHorizontalAxis && m_logarithmic && minimumValue == double.MaxValue)
+            {
+                // Without a positive value there is no log range, so the sentinels are restored
+                // and the default range below applies.
+                m_minimumWidth = double.MaxValue;
+                m_maximumWidth = double.MinValue;
+            }
+            else if (AutoHorizontalAxis && m_maximumWidth != double.MinValue && m_minimumWidth != double.MaxValue)
             {
                 if (m_logarithmic)
                 {
