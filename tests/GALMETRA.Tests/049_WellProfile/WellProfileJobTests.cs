@@ -272,6 +272,28 @@ namespace GALMETRA.Tests.WellProfile
             }
         }
 
+        // The soil correlation table holds each soil of the active list once, with the open
+        // project's correlation: one another project of the database stored is not shown.
+        [Fact]
+        public void TheCorrelationTableShowsEachSoilOnceWithTheProjectsOwnCorrelation()
+        {
+            using (var project = new CrossSectionProject("WellProfileCorrelations", Module))
+            {
+                var soils = CoreServices.Soil.GetSoilListItems(CoreServices.Soil.GetActiveSoilListId()).Rows.Cast<System.Data.DataRow>();
+                object sand = soils.Single(r => (string)r["Value"] == "Sand")["Id"];
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { GALMETRA.DataManagement.Core.Data.KnownFields.Project.Name }, "Other"));
+                int other = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(GALMETRA.DataManagement.Core.Data.KnownFields.Project.Id))));
+                foreach (var (owner, hydrogeology) in new[] { (other, 7), (CoreServices.Project.CurrentProject.Id, 5) })
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { GALMETRA.DataManagement.Core.Data.KnownFields.GeologyCorrelation.ProjectId,
+                        GALMETRA.DataManagement.Core.Data.KnownFields.GeologyCorrelation.GeologyId, GALMETRA.DataManagement.Core.Data.KnownFields.GeologyCorrelation.HydrogeologyId },
+                        owner, sand, hydrogeology));
+
+                var rows = WellProfileService.Instance.GetCorrelationTable(true).Rows.Cast<System.Data.DataRow>().ToList();
+                Assert.Equal(2, rows.Count);
+                Assert.Equal(5, Convert.ToInt32(rows.Single(r => Convert.ToInt64(r[0]) == Convert.ToInt64(sand))[1]));
+            }
+        }
+
         [Fact]
         public void TheSettingsPageShowsTheSavedTablesAndStoresTheChosenOnes()
         {

@@ -564,8 +564,11 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
             if (allGeology)
             {
                 var listId = _listService.GetActiveSoilListId();
-                var query = Query.Select(KnownFields.ViewListItem.Id, KnownFields.GeologyCorrelation.HydrogeologyId, KnownFields.GeologyCorrelation.ModelId)
-                    .LeftJoin(KnownTables.ViewListItem, KnownTables.GeologyCorrelation, Condition.Equal(KnownFields.ViewListItem.Id, KnownFields.GeologyCorrelation.GeologyId))
+                var correlationQuery = Query.Select(KnownFields.GeologyCorrelation.GeologyId, KnownFields.GeologyCorrelation.HydrogeologyId, KnownFields.GeologyCorrelation.ModelId)
+                    .Where(Condition.Equal(KnownFields.GeologyCorrelation.ProjectId, ProjectId));
+                var query = Query.Select(KnownFields.ViewListItem.Id)
+                    .Select(correlationQuery, correlationQuery[KnownFields.GeologyCorrelation.HydrogeologyId], correlationQuery[KnownFields.GeologyCorrelation.ModelId])
+                    .LeftJoin(KnownFields.ViewListItem.Id, correlationQuery, correlationQuery[KnownFields.GeologyCorrelation.GeologyId])
                     .Where(Condition.Equal(KnownFields.ViewListItem.List_Id, listId));
                 return ExecuteDataTable(query);
             }
