@@ -152,12 +152,14 @@ namespace GALMETRA.DataManagement.WellProfiles
             if (value <= m_intervals[0].Top)   //Return same depth if value is above the first drilling interval
                 return new Point3D(x, y, value);
 
-            double z = 0.0;
+            double z = m_intervals[0].Top;
 
             foreach (var interval in m_intervals)
             {
                 // Length of this interval that lies above the target depth; it is clamped to the
                 // full interval length when the target lies deeper.
+                if (value <= interval.Top)
+                    break;
                 var depth = value - interval.Top;
 
                 var inclination = interval.Inclination;
