@@ -461,7 +461,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 }
 
                 Table table = _dataProvider.GetTable(DataSource);
-                DataField depthField = table["depth_"];
+                DataField depthField = table[DepthEntity];
                 DataField dateField = table[DateEntity];
                 // Looked up only for its side effect. The result is discarded.
                 _ = table["station"];
@@ -707,7 +707,7 @@ namespace GALMETRA.DataManagement.WellProfiles
             Top = double.MaxValue;
             Bottom = double.MinValue;
 
-            if (!Stacked)
+            if (!Stacked && Data != null)
             {
                 Table table = _dataProvider.GetTable(DataSource);
                 DataField waterLevelScreenIdField = table.GetFieldByName(ScreenIdEntity);
@@ -726,11 +726,11 @@ namespace GALMETRA.DataManagement.WellProfiles
                 return;
             }
 
-            // Top ends up as the larger depth and Bottom as the smaller of the max and min levels.
-            Top = Math.Max(Top, m_max.Depth);
-            Top = Math.Max(Top, m_min.Depth);
-            Bottom = Math.Min(Bottom, m_max.Depth);
-            Bottom = Math.Min(Bottom, m_min.Depth);
+            // Top ends up as the smaller depth and Bottom as the larger of the max and min levels.
+            Top = Math.Min(Top, m_max.Depth);
+            Top = Math.Min(Top, m_min.Depth);
+            Bottom = Math.Max(Bottom, m_max.Depth);
+            Bottom = Math.Max(Bottom, m_min.Depth);
         }
 
         public override XElement ToXElement()

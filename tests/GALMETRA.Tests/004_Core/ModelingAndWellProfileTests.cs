@@ -111,5 +111,50 @@ namespace GALMETRA.Tests.CoreModeling
             Assert.Equal(15.0, (double)series.Data.Rows[1]["depth"]);
             Assert.Single(series.Warnings);
         }
+
+        class Levels : IMeasuredDepth, IColumnDataProvider
+        {
+            public readonly Table Table = new Template().AddNewTable("waterlevel", "Water levels");
+            public DataTable Data = new DataTable();
+            public double Top { get; set; }
+            public double Bottom { get; set; }
+            public IUnitItem BaseUnit { get { return UnitManager.GetUnitItem(300); } }
+            public double ToTrueDepth(double value, IUnitItem unit) { return value; }
+            public IWellProfileSettings GetWellProfileSettings() { return null; }
+            public DataTable GetIntervalData(IntervalColumn intervalColumn) { return null; }
+            public DataTable GetDepthData(DepthColumn depthColumn) { return null; }
+            public DataTable GetWaterLevelData(WaterLevelColumn depthColumn) { return Data; }
+            public DataTable GetStationData(Table table) { return null; }
+            public Field GetField(string tableName, string fieldName) { return null; }
+            public Table GetTable(string tableName) { return Table; }
+        }
+
+        [Fact]
+        public void WaterLevelColumnReportsTheDepthRangeOfItsConfiguredDepthField()
+        {
+            var categories = new DataTable();
+            foreach (string name in new[] { "Id", "Name", "Description" })
+                categories.Columns.Add(name);
+            categories.Rows.Add(3, "Length", "");
+            var units = new DataTable();
+            foreach (string name in new[] { "Id", "Name", "ShortName", "Multiplier", "Offset", "UnitCategory_Id", "Default", "Base" })
+                units.Columns.Add(name);
+            units.Rows.Add(300, "Meters", "m", "1", "0", 3, true, true);
+            UnitManager.LoadUnits(categories, units);
+            var levels = new Levels();
+            levels.Table.AddNewField("level", DataType.Double).UnitId = 300;
+            levels.Table.AddNewField("date_", DataType.DateTime);
+            levels.Table.AddNewField("station", DataType.Integer);
+            levels.Data.Columns.Add("level", typeof(double));
+            levels.Data.Columns.Add("date_", typeof(DateTime));
+            levels.Data.Rows.Add(20.0, new DateTime(2020, 1, 1));
+            levels.Data.Rows.Add(12.5, new DateTime(2021, 1, 1));
+            var column = new WaterLevelColumn(levels, levels) { DataSource = "waterlevel", DepthEntity = "level", DateEntity = "date_", Stacked = true };
+
+            column.FillData(null);
+
+            Assert.Equal(12.5, column.Top);
+            Assert.Equal(20.0, column.Bottom);
+        }
     }
 }
