@@ -93,7 +93,7 @@ namespace GALMETRA.DataManagement.WellProfiles.WellProfilePanel
                 // 30 px header, a 50 px top and a 1 px line give depth 0 at y = 81.
                 m_depthStartHeight = maxHeaderHeight + Design.HeaderHeight + halfLineWidth;
 
-                var headerTop = new RectangleF(halfLineWidth, nextX, 1, m_design.HeaderHeight);
+                var headerTop = new RectangleF(nextX, halfLineWidth + area.Y, 1, m_design.HeaderHeight);
                 var dataTop = new RectangleF(halfLineWidth, headerTop.Bottom, 1, Height - headerTop.Height - halfLineWidth * 2);
 
                 foreach (var column in Design.Columns)
@@ -257,14 +257,14 @@ namespace GALMETRA.DataManagement.WellProfiles.WellProfilePanel
         }
 
         /// <summary>
-        /// This conversion ignores Design.Top, while its inverse below does the same, so the two
+        /// This conversion adds Design.Top back, while its inverse below subtracts it, so the two
         /// round-trip. Example: Height 600, start 80, footer 20, a 0–50 m range gives 10 px/m, so y
         /// = 180 maps to 10 m.
         /// </summary>
         public double PixelHeightToDepth(double pixelY)
         {
             var pixelsPerMeter = (this.Height - m_depthStartHeight - FooterHeight) / (Design.Bottom - Design.Top);
-            return (pixelY - m_depthStartHeight) / pixelsPerMeter;
+            return (pixelY - m_depthStartHeight) / pixelsPerMeter + Design.Top;
         }
 
         public int DepthToPixelHeight(double depth)
@@ -272,7 +272,7 @@ namespace GALMETRA.DataManagement.WellProfiles.WellProfilePanel
             // If Bottom equals Top, this divides by zero and gives infinity. Convert.ToInt32 then
             // throws.
             float pixelsPerMeter = (this.Height - m_depthStartHeight - FooterHeight) / System.Convert.ToSingle(Design.Bottom - Design.Top);
-            return System.Convert.ToInt32(System.Convert.ToSingle(depth) * pixelsPerMeter + m_depthStartHeight);
+            return System.Convert.ToInt32(System.Convert.ToSingle(depth - Design.Top) * pixelsPerMeter + m_depthStartHeight);
         }
 
     }
