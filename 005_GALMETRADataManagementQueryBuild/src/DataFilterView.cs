@@ -724,6 +724,8 @@ namespace GALMETRA.DataManagement.QueryBuilder
     {
       if (disposing)
       {
+        CoreServices.Shell.PageSizeChanged -= this.OnRowsToLoadChangeHandler;
+
         if (_presenter != null)
           _presenter.Dispose();
 
