@@ -49,6 +49,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
             }
             // The handler is attached on every OnViewReady call. It does nothing while no project
             // is open.
+            BaseServices.Stations.StationGroupsChanged -= Stations_StationGroupsChanged;
             BaseServices.Stations.StationGroupsChanged += Stations_StationGroupsChanged;            
         }
 
@@ -57,6 +58,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
         /// </summary>
         public override void OnCloseView()
         {
+            BaseServices.Stations.StationGroupsChanged -= Stations_StationGroupsChanged;
             CloseView();
         }
         #endregion
