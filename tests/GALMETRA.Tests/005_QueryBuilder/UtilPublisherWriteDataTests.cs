@@ -36,5 +36,22 @@ namespace GALMETRA.Tests.QueryBuilder
             Assert.Equal("", rows[1]["Depth"].InnerText);
             Assert.Equal("", rows[1]["Name"].InnerText);
         }
+
+        [Fact]
+        public void ColumnNamesWithSpacesOrLeadingDigitsAreEncodedLikeTheTableName()
+        {
+            var table = new DataTable("wells");
+            table.Columns.Add("Sample Date", typeof(string));
+            table.Columns.Add("2nd Depth", typeof(double));
+            table.Rows.Add("2020-05-01", 3.5);
+
+            string xml = UtilPublisherWriteData.WriteTableToXML(table, new List<DataColumnFormatInfo>());
+
+            var doc = new XmlDocument();
+            doc.LoadXml(xml);
+            XmlNode row = doc.DocumentElement.SelectSingleNode("wells");
+            Assert.Equal("2020-05-01", row[XmlConvert.EncodeName("Sample Date")].InnerText);
+            Assert.Equal("3.5", row[XmlConvert.EncodeName("2nd Depth")].InnerText);
+        }
     }
 }

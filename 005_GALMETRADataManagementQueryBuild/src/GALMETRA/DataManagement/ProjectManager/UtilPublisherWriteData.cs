@@ -70,7 +70,7 @@ namespace GALMETRA.DataManagement.ProjectManager
             foreach (DataRow row in tbl.Rows)
             {
                 // Table names can hold characters not allowed in XML names, so they are encoded;
-                // column names on line 104 are passed unencoded.
+                // column names are encoded the same way in WriteRecord.
                 WriteRecord(nodeParent.AppendChildNode(XmlConvert.EncodeName(tbl.TableName)), row, vColFormats);
             }
         }
@@ -108,7 +108,7 @@ namespace GALMETRA.DataManagement.ProjectManager
                         val = val1.ToString();
                     }
                 }
-                nodeRow.AppendChildNode(col.ColumnName, val);
+                nodeRow.AppendChildNode(XmlConvert.EncodeName(col.ColumnName), val);
             }
         }
 
