@@ -86,7 +86,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
                           {View = this};
 
             // The panel subscribes to the shell's page-size event, so a page-size change re-runs
-            // the current query. The subscription is never removed in Dispose.
+            // the current query. The subscription is removed in Dispose.
             CoreServices.Shell.PageSizeChanged += OnRowsToLoadChangeHandler;
             UpdateControls(false, false);
         }
@@ -167,14 +167,19 @@ namespace GALMETRA.DataManagement.QueryBuilder
 
         /// <summary>
         /// enabled switches every direct child control, which is the grid, the error label and the
-        /// toolbar. projectClosing = false keeps New Query enabled even when everything else is
+        /// toolbar's items. projectClosing = false keeps New Query enabled even when everything else is
         /// disabled.
         /// </summary>
         public void UpdateControls(bool enabled , bool projectClosing)
         {          
             foreach (Control ctrToolStrip in Controls)
             {
-                if (ctrToolStrip != null)
+                if (ctrToolStrip == bindingNavigator1)
+                {
+                    foreach (ToolStripItem item in bindingNavigator1.Items)
+                        item.Enabled = enabled;
+                }
+                else if (ctrToolStrip != null)
                     ctrToolStrip.Enabled = enabled;
             }
 
@@ -928,12 +933,14 @@ namespace GALMETRA.DataManagement.QueryBuilder
 
         /// <summary>
         /// The presenter is disposed along with the designer components. The shell PageSizeChanged
-        /// handler is not detached here.
+        /// handler is detached here.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
+                CoreServices.Shell.PageSizeChanged -= OnRowsToLoadChangeHandler;
+
                 if (m_presenter != null)
                     m_presenter.Dispose();
 
