@@ -25,9 +25,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
         public QueryResultsViewPresenter()
         {
             m_delegateReportCallback = new ReportCallbackDelegate(ReportCallback);
-            // The presenter subscribes to two service events, but Dispose removes only the
-            // QueryCollectionModified handler, so the report editor event keeps a reference to
-            // this presenter after disposal.
+            // The presenter subscribes to two service events; Dispose removes both handlers.
             BaseServices.Queries.QueryCollectionModified += Query_QueryCollectionModified;
             CoreServices.ReportEditor.LaunchReportEditorFromDataQuery += ProjectTreeContextMenuReportClicked;
         }
@@ -289,6 +287,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
         protected override void Dispose(bool disposing)
         {
             BaseServices.Queries.QueryCollectionModified -= Query_QueryCollectionModified;
+            CoreServices.ReportEditor.LaunchReportEditorFromDataQuery -= ProjectTreeContextMenuReportClicked;
             base.Dispose(disposing);
         }
         #endregion
