@@ -196,7 +196,16 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
                 XmlDocument chartData = new XmlDocument();
                 // A DateTime X column marks the chart as a time series and switches the X text to
                 // the fixed format below.
-                bool isTimeSeries = (pubResult.Columns[settings.XAxisField].DataType == typeof(DateTime));
+                bool isTimeSeries;
+                try
+                {
+                    isTimeSeries = (pubResult.Columns[settings.XAxisField].DataType == typeof(DateTime));
+                }
+                catch(Exception e)
+                {
+                    Messaging.LogAndShowErrorMessage(e, string.Format(Properties.Resources.FailedToPublishChart, settings.Title));
+                    return PublishResult.Cancel;
+                }
 
                 XmlNode chartRoot = chartData.AppendRootNode("Chart");
                 chartRoot.SaveXMLAttrValue("Title", settings.Title);
@@ -1185,7 +1194,8 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
                             insertIntoCollection = treeViewPages.Nodes;
                         }
                     }
-                    else if(!(dragNode.Tag is ChartSettings))
+
+                    if(!(dragNode.Tag is ChartSettings))
                     {
                         //dragging a folder, make sure not dropping on self or on a child
                         TreeNode parent = targetNode;
