@@ -146,7 +146,7 @@ namespace GALMETRA.DataManagement.ImportData
         {
             foreach (string tableAlias in Instance.DataMapping.MappedTables.Keys)
             {
-                Table tempTable = ProjectTemplate.GetTableByName(tableAlias);
+                Table tempTable = ProjectTemplate.GetTableByAlias(tableAlias);
                 foreach (GALMETRA.DataManagement.Data.Field field in tempTable.Fields)
                 {
                     if (field.PartOfForeignKey)
@@ -434,6 +434,8 @@ namespace GALMETRA.DataManagement.ImportData
                 if (this.m_hasRecordsWithProblems && CancelOnFailure)
                 {
                     DataAccessService.General.RollbackTransaction();
+                    m_stationIdNameList.Clear();
+                    m_stationList.Clear();
                     Logger.LogMessage("Imported was rollbacked because there were records with errors and user choose to cancel import on failure");
                 }
                 else
@@ -451,12 +453,16 @@ namespace GALMETRA.DataManagement.ImportData
             catch (OperationCanceledException)
             {
                 CoreServices.Data.General.RollbackTransaction();
+                m_stationIdNameList.Clear();
+                m_stationList.Clear();
                 Logger.LogMessage("Imported was canceled!", LoggingLevel.Warning);
                 throw;
             }
             catch (Exception ex)
             {
                 CoreServices.Data.General.RollbackTransaction();
+                m_stationIdNameList.Clear();
+                m_stationList.Clear();
                 Logger.LogException(ex, "Unable to complete Import");
                 throw;
             }
@@ -689,13 +695,14 @@ namespace GALMETRA.DataManagement.ImportData
             try
             {
                 // Tracks names already handled in this batch so a repeated name in the source is
-                // processed only once. Later occurrences are ignored silently and do not advance
-                // currentRowIndex.
+                // processed only once. Later occurrences are ignored silently.
                 List<string> readyToInsertedStationNames = new List<string>();
 
                 Logger.LogVerbose($"Adding {sourceTable.Rows.Count} stations...");
                 foreach (DataRow item in sourceTable.Rows)
                 {
+                    // currentRowIndex is the 1-based position of this row in sourceTable.
+                    currentRowIndex++;
                     if (CancelImport)
                         throw new OperationCanceledException();
 
@@ -726,21 +733,22 @@ namespace GALMETRA.DataManagement.ImportData
                         {
                             try
                             {
+                                List<string> insertColumns = new List<string>(itemColumns);
                                 if (!this.DataMapping.MapStationIdsInsteadOfNames)
                                 {
-                                    // "ID" is added to the column list only once, but a new id
-                                    // value is prepended on every row, keeping columns and values
+                                    // "ID" is added to this row's copy of the column list, and a
+                                    // new id value is prepended, keeping columns and values
                                     // aligned.
-                                    if (!itemColumns.Contains("ID"))
+                                    if (!insertColumns.Contains("ID"))
                                     {
-                                        itemColumns.Insert(0, "ID");
+                                        insertColumns.Insert(0, "ID");
                                     }
 
                                     itemValues.Insert(0, DataAccessService.Stations.GetNewStationId());
                                 }
 
                                 DataAccessService.General.InsertDataIntoDB("station",
-                                    itemColumns.ToArray(),
+                                    insertColumns.ToArray(),
                                     itemValues.ToArray());
 
                                 // The inserted id is worked out as the next id minus one, which
@@ -765,17 +773,17 @@ namespace GALMETRA.DataManagement.ImportData
                             try
                             {
                                 IStation station = null;
+                                List<string> updateColumns = new List<string>(itemColumns);
                                 if (this.DataMapping.MapStationIdsInsteadOfNames)
                                 {
-                                    // Mutates the shared itemColumns on each updated row: "ID" is
-                                    // appended and the mapped ID column removed, so the list keeps
-                                    // its length but shifts order. The value at indexOfIdColumn is
-                                    // dropped so values stay paired, but from the second update
-                                    // on, the ID and trailing columns no longer line up.
-                                    itemColumns.Add("ID");
+                                    // Works on this row's copy of the column list: "ID" and its
+                                    // value are appended and the mapped ID column and its value
+                                    // removed, so columns and values stay paired.
+                                    updateColumns.Add("ID");
                                     int stationId = Convert.ToInt32(currentStationName);
+                                    itemValues.Add(stationId);
                                     station = BaseServices.Stations.GetStationById(stationId, true);
-                                    itemColumns.Remove(idField.Name);
+                                    updateColumns.Remove(idField.Name);
                                     itemValues.RemoveAt(indexOfIdColumn);
                                 }
                                 else
@@ -787,7 +795,7 @@ namespace GALMETRA.DataManagement.ImportData
                                 }
 
                                 CoreServices.Data.General.UpdateDataInDB("station",
-                                    itemColumns.ToArray(),
+                                    updateColumns.ToArray(),
                                     itemValues.ToArray(),
                                     new string[] { "ID" },
                                     new object[] { station.Id });
@@ -802,7 +810,6 @@ namespace GALMETRA.DataManagement.ImportData
                         }
 
                         readyToInsertedStationNames.Add(currentStationName);
-                        currentRowIndex++;
                     }
                 }
 
