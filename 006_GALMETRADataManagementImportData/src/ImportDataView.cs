@@ -30,10 +30,14 @@ namespace GALMETRA.DataManagement.ImportData
         /// selection mid-read.
         /// </summary>
         private bool m_splitingColumn;
+        /// <summary>
+        /// The split-string visibility last requested through SplitStringVisible.
+        /// </summary>
+        private bool m_splitStringVisible;
 
         public DataTable DataSource { get { return ultraGrid.DataSource as DataTable; } }
 
-        public bool SplitStringVisible { get { return panelSplitString.Visible; } set { panelSplitString.Visible = value; } }
+        public bool SplitStringVisible { get { return panelSplitString.Visible; } set { m_splitStringVisible = value; panelSplitString.Visible = value; } }
 
         public SampleFileFormat SampleFileFormat
         {
@@ -60,6 +64,7 @@ namespace GALMETRA.DataManagement.ImportData
         public ImportDataView()
         {
             InitializeComponent();
+            m_splitStringVisible = panelSplitString.Visible;
             // Index 0 maps to OneAnalysisResultPerRow. The handler this raises does not touch the
             // presenter, so it is safe before OnLoad.
             comboBoxFileFormat.SelectedIndex = 0;
@@ -229,9 +234,9 @@ namespace GALMETRA.DataManagement.ImportData
         {
             try
             {
-                // The result includes the panel's current visibility, so this can only hide the
-                // panel, never show it again.
-                panelSplitString.Visible = SplitStringVisible && comboBoxFileFormat.SelectedIndex < 1;
+                // The result includes the requested split-string visibility, so the panel shows
+                // again when the first format is chosen.
+                panelSplitString.Visible = m_splitStringVisible && comboBoxFileFormat.SelectedIndex < 1;
                 if (comboBoxFileFormat.SelectedIndex == 1)
                 {
                     // Unticking raises CheckBoxSplitString_CheckedChanged, which re-reads the data
@@ -269,9 +274,9 @@ namespace GALMETRA.DataManagement.ImportData
         {
             get
             {
-                // A start row before the header row is read as the row after it. For example,
+                // A start row before a shown header row is read as the row after it. For example,
                 // header 5 and start 3 gives 6.
-                if (numericUpDownStartRow.Value < numericUpDownHeaderRow.Value)
+                if (numericUpDownHeaderRow.Visible && numericUpDownStartRow.Value < numericUpDownHeaderRow.Value)
                 {
                     return Convert.ToInt32(numericUpDownHeaderRow.Value) + 1;
                 }
