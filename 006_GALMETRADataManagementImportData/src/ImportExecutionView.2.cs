@@ -446,7 +446,7 @@ namespace GALMETRA.DataManagement.ImportData
             try
             {
                 // Passing this view as both disambiguators means the pickers below are called from
-                // the worker thread.
+                // the worker thread; they marshal themselves onto the UI thread.
                 var importResults = this.m_presenter.Import(this, this);
                 e.Result = importResults;
             }
@@ -470,13 +470,18 @@ namespace GALMETRA.DataManagement.ImportData
         /// <returns>Station Object</returns>
         public IStation GetUnambiguousStation(List<IStation> stationDisambiguator)
         {
+            if (this.InvokeRequired)
+            {
+                return (IStation)this.Invoke(new Func<IStation>(() => this.GetUnambiguousStation(stationDisambiguator)));
+            }
+
             using (var form = new AmbiguousDataPickerForm())
             {
                 form.SetDataSource(stationDisambiguator);
 
                 // If the user closes the picker without OK, null is returned, and the caller must
                 // handle that null as having no chosen station.
-                if (form.ShowDialog() == DialogResult.OK)
+                if (form.ShowDialog(this) == DialogResult.OK)
                 {
                     return form.GetSelectedRow<IStation>();
                 }
@@ -492,6 +497,11 @@ namespace GALMETRA.DataManagement.ImportData
         /// <returns>sample</returns>
         public ISample GetUnambiguousSample(List<ISample> sampleDisambiguator)
         {
+            if (this.InvokeRequired)
+            {
+                return (ISample)this.Invoke(new Func<ISample>(() => this.GetUnambiguousSample(sampleDisambiguator)));
+            }
+
             using (var form = new AmbiguousDataPickerForm())
             {
                 form.Title          = Properties.Resources.SampleSelection;
@@ -500,7 +510,7 @@ namespace GALMETRA.DataManagement.ImportData
                 form.SetDataSource(sampleDisambiguator);
 
                 // Same rule as for stations: any dialog result other than OK returns null.
-                if (form.ShowDialog() == DialogResult.OK)
+                if (form.ShowDialog(this) == DialogResult.OK)
                 {
                     return form.GetSelectedRow<ISample>();
                 }
