@@ -63,7 +63,7 @@ namespace GALMETRA.DataManagement.ImportData.Interfaces
         bool AnyMappedTableHasSampleFK();
         bool AnyMappedTableHasUnitFK();
 
-        IDataReader GetDataReader();
+        GALMETRA.DataManagement.DataSourceReader.IDataReader GetDataReader();
         List<KeyValuePair<string, string>> GetSavedMappingSettings();
         /// <summary>
         /// Runs in one transaction and returns results keyed by table alias; rethrows on
