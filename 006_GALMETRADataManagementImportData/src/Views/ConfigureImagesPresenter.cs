@@ -44,6 +44,8 @@ namespace GALMETRA.DataManagement.ImportData.Views
             string fieldName = "";
 
             Field field = null;
+            Field previousField = m_selectedField;
+            Table previousTable = m_selectedTable;
             SelectTemplateObjectForm assignWaveStructuresForm = new SelectTemplateObjectForm(SelectTemplateObjectForm.TemplateSelectionMode.Field);
 
             if (assignWaveStructuresForm.ShowDialog() == DialogResult.OK)
@@ -51,14 +53,16 @@ namespace GALMETRA.DataManagement.ImportData.Views
 
             if (field != null)
             {
-                // The field and table are stored before validation, so a rejected choice still
-                // stays selected if the user then cancels the re-prompt.
+                // The field and table are stored before validation, and a rejected choice is
+                // replaced by the previous selection before any re-prompt.
                 m_selectedField = field;
                 m_selectedTable = field.Table;
 
                 if (!m_selectedTable.IsStationRelatedTable())
                 {
                     Messaging.ShowInformationMessage(Resources.NotAStationRelatedTable);
+                    m_selectedField = previousField;
+                    m_selectedTable = previousTable;
                     return string.Empty;
                 }
 
@@ -72,6 +76,8 @@ namespace GALMETRA.DataManagement.ImportData.Views
                     {
                         // only one image is per station is valid in this case
                         Messaging.ShowErrorMessage(string.Format(Resources.NotAvalidOption, m_selectedTable.Alias));
+                        m_selectedField = previousField;
+                        m_selectedTable = previousTable;
 
                         fieldName = PromptUserForField();
                     }
@@ -79,6 +85,8 @@ namespace GALMETRA.DataManagement.ImportData.Views
                 }
 
                 Messaging.ShowErrorMessage(string.Format(Resources.NotAnImageField, m_selectedField.Alias));
+                m_selectedField = previousField;
+                m_selectedTable = previousTable;
                 fieldName = PromptUserForField();
                 return fieldName;
             }
