@@ -118,6 +118,7 @@ namespace GALMETRA.DataManagement.SampleModule
                 {
                     this.labelSelectedSource.Text = Properties.Resources.None;
                     this.pageableGrid.Clear();
+                    return;
                 }
 
                 this.labelSelectedSource.Text = activeStation.Name;
@@ -412,6 +413,12 @@ namespace GALMETRA.DataManagement.SampleModule
             // The label is set before the query runs, so it shows the new source even if the query
             // fails.
             this.SetSelectedSourceLabel();
+
+            if (this.DataSource == SampleDataSource.Station && BaseServices.Stations.ActiveStation == null)
+            {
+                this.UpdateControls(false);
+                return;
+            }
 
             List<IQueryField> queryFields = new List<IQueryField>();
             List<string> stationFieldHeaders = new List<string>();
