@@ -316,9 +316,10 @@ namespace GALMETRA.DataManagement.SampleModule
           {
             if (exception != null)
             {
-              // The exception caught on the worker is rethrown on the UI thread, and the finally
+              // The exception caught on the worker is reported on the UI thread, and the finally
               // still clears the block flag so later reloads are not locked out.
-              throw exception;
+              Messaging.LogAndShowErrorMessage(exception);
+              return;
             }
             m_sampleMeauredResults = measured;
             m_modeledResults = modeled;
@@ -328,7 +329,9 @@ namespace GALMETRA.DataManagement.SampleModule
             View.SetCalculatedResults(m_calculatedResults,warnings);
             if (m_selectedUnit != null)
             {
-              AddUnitColumn(m_selectedUnit);
+              List<string> messages = AddUnitColumn(m_sampleMeauredResults);
+              AddUnitColumn(m_modeledResults);
+              View.AddMeasuredWarnings(messages);
             }
 
           }
