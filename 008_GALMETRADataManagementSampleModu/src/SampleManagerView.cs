@@ -511,7 +511,7 @@ namespace GALMETRA.DataManagement.SampleModule
 
             try
             {
-                using (FileStream stream = new FileStream(FilesAndFolders.GridSampleResultsListViewSettingsFilePath(CoreServices.Project.CurrentProject.Name), FileMode.OpenOrCreate))
+                using (FileStream stream = new FileStream(FilesAndFolders.GridSampleResultsListViewSettingsFilePath(CoreServices.Project.CurrentProject.Name), FileMode.Create))
                 {
                     stream.Seek(0, SeekOrigin.Begin);
                     gridMeasuredResults.UltraGrid.DisplayLayout.Save(stream);
@@ -571,9 +571,9 @@ namespace GALMETRA.DataManagement.SampleModule
                     }
                 }
 
-                // OpenOrCreate does not truncate the file. If the new layout is shorter than the
-                // old one, the old bytes remain after the saved data.
-                using (FileStream stream = new FileStream(FilesAndFolders.GridSampleListViewSettingsFilePath(CoreServices.Project.CurrentProject.Name), FileMode.OpenOrCreate))
+                // FileMode.Create truncates the file, so a shorter layout leaves no old bytes
+                // after the saved data.
+                using (FileStream stream = new FileStream(FilesAndFolders.GridSampleListViewSettingsFilePath(CoreServices.Project.CurrentProject.Name), FileMode.Create))
                 {
                     stream.Seek(0, SeekOrigin.Begin);
                     samplesGrid.UltraGrid.DisplayLayout.Save(stream);
@@ -1166,6 +1166,7 @@ namespace GALMETRA.DataManagement.SampleModule
                 if (!samplesGrid.HasChanges) return;
 
                 CancelGridChanges(samplesGrid, Resources.ConfirmationMsgCancelSampleChanges);
+                if (samplesGrid.HasChanges) return;
 
                 // since changes may involve sample station, refresh
                 ChemistryServices.SampleList.ReloadList();
