@@ -372,38 +372,45 @@ namespace GALMETRA.DataManagement.SampleModule
       var columns = dataManagementGridPivot.UltraGrid.DisplayLayout.Bands[0].Columns;
       var sb = new StringBuilder();
 
-      // Leading empty cells keep the sample header aligned above the first sample column in the
-      // exported data.
+      // Leading empty cells, one per exported (visible) column, keep the sample header aligned
+      // above the first sample column in the exported data.
       for (var i = 0; i < m_sampleStartIndex; i++)
       {
-        sb.Append($",");
+        if (!columns[i].Hidden)
+          sb.Append($",");
       }
-      // Steps three columns at a time, the assumed block width, and writes one sample name per
+      // Steps one sample block at a time, the block holding every selected result field plus a
+      // hidden Qualifier or Value column when not selected, and writes one sample name per
       // block. The name comes from the Qualifier column's key with the "Qualifier" text removed,
-      // followed by padding commas for the rest of the block.
-      for (var index = m_sampleStartIndex; index < columns.Count; index += 3)
+      // followed by padding commas for the rest of the exported (visible) block.
+      var resultFields = m_sampleReport.SelectedResultFields;
+      var blockWidth = resultFields.Count + (resultFields.Any(f => f.InternalName.Equals(m_qualifierConstant)) ? 0 : 1) + (resultFields.Any(f => f.InternalName.Equals("Value")) ? 0 : 1);
+      for (var index = m_sampleStartIndex; index < columns.Count; index += blockWidth)
       {
         if (columns[index].Key.Contains(m_qualifierConstant))
         {
-          sb.Append($"{columns[index].Key.Replace(m_qualifierConstant, "") + ",,,"}");
+          sb.Append($"{columns[index].Key.Replace(m_qualifierConstant, "") + new string(',', resultFields.Count)}");
         }
       }
 
       // The header bytes are written first into a memory stream, and then the existing file
       // content is appended after them. This prepends a line, because the CSV file was already
       // written by the export service.
-      var line = Encoding.Default.GetBytes(sb + Environment.NewLine);
+      var preamble = Encoding.Unicode.GetPreamble();
+      var line = Encoding.Unicode.GetBytes(sb + Environment.NewLine);
 
       // write the header line 
       using (var ms = new MemoryStream())
       {
+        ms.Write(preamble, 0, preamble.Length);
         ms.Write(line, 0, line.Length);
 
         using (var fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
         {
           var fsb = new byte[fs.Length];
           fs.Read(fsb, 0, (int) fs.Length);
-          ms.Write(fsb, 0, (int) fs.Length);
+          var skip = fsb.Length >= preamble.Length && fsb.Take(preamble.Length).SequenceEqual(preamble) ? preamble.Length : 0;
+          ms.Write(fsb, skip, fsb.Length - skip);
         }
         // Opening with FileMode.Open and writing overwrites the file from the start. The new
         // content is always longer than the old, since the header was added, so no old bytes are
@@ -1215,6 +1222,10 @@ namespace GALMETRA.DataManagement.SampleModule
         if (m_sampleReport == null)
         {
           throw new ArgumentException($"samplereport should never be null");
+        }
+        if (!UpdateSampleReportObject())
+        {
+          return;
         }
 
         string newName;

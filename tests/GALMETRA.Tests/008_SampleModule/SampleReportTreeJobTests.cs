@@ -3,13 +3,17 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Chemistry.Data;
+using GALMETRA.DataManagement.Chemistry.Services;
 using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
 using GALMETRA.DataManagement.SampleModule;
 using GALMETRA.DataManagement.SampleModule.Views.Exceedance;
 using GALMETRA.Tests.Chemistry;
 using GALMETRA.Tests.ReportEditor;
 using Xunit;
+using KnownFields = GALMETRA.DataManagement.Core.Data.KnownFields;
 using static GALMETRA.Tests.QcReportModule.QcReportJobTests;
 
 namespace GALMETRA.Tests.SampleModule
@@ -62,6 +66,78 @@ namespace GALMETRA.Tests.SampleModule
                 Assert.DoesNotContain("Parameter name: item", project.Dialogs.All);
                 ReportEditorJobTests.Command("Sample reports", "Na and Cl", "Save as");
                 Assert.True(ReportEditorJobTests.Node("Sample reports", "").Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().Any(n => n.Text == "Na and Cl copy"), project.Dialogs.All);
+            }
+        }
+
+        // 252 samples give the pivot over 500 columns; Yes writes a plain CSV file with each
+        // sample's name above its first column (the header skipped every third sample, stood two
+        // columns right and was written in another encoding than the rows).
+        [Fact]
+        public void AWidePivotExportedAsPlainCsvNamesEachSampleAboveItsColumns()
+        {
+            using (var project = SampleModuleJobTests.Open("WideReport"))
+            {
+                for (int s = 13; s <= 252; s++)
+                {
+                    var sample = ChemistryServices.Samples.AddSample(project.StationIds[0], "S" + s);
+                    project.SampleIds.Add(sample.Id);
+                    foreach (var parameter in new[] { KnownParameters.Na, KnownParameters.Cl })
+                    {
+                        CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                            new[] { KnownFields.SampleAnalysis.SampleId, KnownFields.SampleAnalysis.ParameterId, KnownFields.SampleAnalysis.Value }, sample.Id, parameter.Id, 50.0));
+                    }
+                }
+                string csv = Path.Combine(project.Folder, "wide.csv");
+                project.Dialogs.MessageAnswer = DialogResult.Yes;
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (ticks < 2) return false;
+                    if (form.GetType().Name == "MessageBoxForm" && DialogAnswerer.TextOf(form).EndsWith("Open the file now?"))
+                    {
+                        form.DialogResult = DialogResult.No;
+                        form.Close();
+                        return true;
+                    }
+                    return GALMETRA.Tests.ImportData.ImportProject.AnswerFileDialog(form, csv);
+                };
+
+                SamplesReportView report = SampleModuleJobTests.RunSampleReport(project);
+                ProductShell.Field<TabControl>(report, "tabControlReport").SelectedTab = ProductShell.Field<TabPage>(report, "tabPagePivot");
+                ProductShell.Field<ToolStripButton>(report, "toolStripButtonExport").PerformClick();
+
+                Assert.True(File.Exists(csv), project.Dialogs.All);
+                string[] lines = File.ReadAllLines(csv);
+                string[] header = lines[0].Split(','), captions = lines[1].Split(',');
+                int[] named = Enumerable.Range(0, header.Length).Where(i => header[i].Length > 0).ToArray();
+                Assert.Equal(252, named.Length);
+                Assert.All(named, i => Assert.Equal(header[i] + "Qualifier", captions[i]));
+            }
+        }
+
+        // Save As right after ticking the percentile range stores the copy with it (the copy kept
+        // the settings of the last run).
+        [Fact]
+        public void SaveAsStoresTheSettingsShownInTheView()
+        {
+            using (var project = SampleModuleJobTests.Open("ReportSaveAs"))
+            {
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (!(form is InputBox input)) return false;
+                    if (ticks == 2)
+                    {
+                        input.Value = "Na and Cl percentiles";
+                        form.BeginInvoke(new Action(() => ProductShell.Field<Button>(input, "buttonOK").PerformClick()));
+                    }
+                    return true;
+                };
+                SamplesReportView report = SampleModuleJobTests.RunSampleReport(project);
+                ProductShell.Field<CheckBox>(report, "checkBoxPercentileRange").Checked = true;
+                ProductShell.Field<ToolStripButton>(report, "toolStripButtonSaveAs").PerformClick();
+
+                var saved = CoreServices.ReportSettingsService.GetReportSettingsByName("Na and Cl percentiles", GALMETRA.DataManagement.ImportModule.ImportModuleProvider.ReportType_ExceedanceReport);
+                Assert.True(saved != null, project.Dialogs.All);
+                Assert.True(SampleReport.FromJson(saved).CalculatePercentile);
             }
         }
     }
