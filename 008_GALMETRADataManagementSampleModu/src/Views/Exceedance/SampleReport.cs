@@ -72,9 +72,9 @@ namespace GALMETRA.DataManagement.SampleModule.Views.Exceedance
             }
             set
             {
-                // Compares the new value to the old with current-culture rules. A null new value
-                // throws here, while a null old value just counts as different.
-                if (value.Equals(m_name, StringComparison.CurrentCulture)) return;
+                // Compares the new value to the old with current-culture rules. A null on either
+                // side counts as different unless both are null.
+                if (string.Equals(value, m_name, StringComparison.CurrentCulture)) return;
 
                 m_name = value;
                 IsDirty = true;
