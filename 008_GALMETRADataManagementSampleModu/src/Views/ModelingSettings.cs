@@ -183,8 +183,9 @@ namespace GALMETRA.DataManagement.SampleModule.Views
                 {
                     return false;
                 }
-                // Yes falls through to the save.
+                // Yes falls through to the save. Save stays enabled when it wrote nothing.
                 SaveDatabaseChanges();
+                return !this.buttonSaveChanges.Enabled;
             }
             return true;
         }
