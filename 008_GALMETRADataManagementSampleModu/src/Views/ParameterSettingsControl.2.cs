@@ -299,14 +299,17 @@ namespace GALMETRA.DataManagement.SampleModule.Views
 
         private bool IsMatch(Field field, string searchString, UltraGridRow row)
         {
-            Query q = Query.Select(KnownFields.Parameter.ShortName).Where(Condition.Equal(field, searchString));
-            object shortname = CoreServices.QueryExecuter.ExecuteScalar(q);
+            Query q = Query.Select(KnownFields.Parameter.Id, KnownFields.Parameter.ShortName).Where(Condition.Equal(field, searchString));
+            DataTable resultTable = CoreServices.QueryExecuter.ExecuteDataTable(q);
+            object shortname = resultTable.Rows.Count > 0 ? resultTable.Rows[0][1] : null;
 
-            // ExecuteScalar gives the first column of the first row. A null or DBNull result means
-            // no parameter matched.
+            // Only the first returned row is used. A null or DBNull result means no parameter
+            // matched.
             if (shortname != null && shortname != DBNull.Value)
             {
                 row.Cells[ParameterColumn].Value = shortname;
+                m_newMapping[row.Cells[KeyColumn].Value.ToString()] = Convert.ToInt32(resultTable.Rows[0][0]);
+                ProjectReloadRequired = true;
                 return true;
             }
             return false;
