@@ -36,6 +36,8 @@ namespace GALMETRA.DataManagement.SampleModule.Views
         {
             UserSettings.Default.PHREEQCIPath = string.Empty;
             UserSettings.Default.PHREEQCPath = string.Empty;
+            this.textBoxPHREEQCIPath.Text = string.Empty;
+            this.textBoxPHREEQCPath.Text = string.Empty;
         }
 
         public override bool SaveChanges()
