@@ -447,6 +447,7 @@ namespace GALMETRA.DataManagement.SampleModule
                         {
                             e.Cell.Value = DBNull.Value;
                             e.Cell.Row.Cells["EffectiveUpperLimit"].Value = DBNull.Value;
+                            e.Cell.Row.Cells["EffectiveLowerLimit"].Value = DBNull.Value;
                             e.Cell.Row.Cells["unitshortname"].Value = "";
                         }
                         else
