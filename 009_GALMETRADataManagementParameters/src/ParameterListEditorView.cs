@@ -540,9 +540,9 @@ namespace GALMETRA.DataManagement.ParametersEditor
             {
                 // Comparison is an exact, case-sensitive string match against the Name column of
                 // each row already in the active grid.
-                string valueInRow = ( string ) row.Cells [ m_gridActiveData.Rows.Band.Columns [ "Name" ] ].Value;
+                string valueInRow = row.Cells [ m_gridActiveData.Rows.Band.Columns [ "Name" ] ].Value as string;
 
-                if ( valueInRow.Equals ( valueToBeChecked.ToString () ) )
+                if ( string.Equals ( valueInRow, valueToBeChecked.ToString () ) )
                 {
                     duplicateFound = true;
                     break;
