@@ -186,6 +186,7 @@ namespace GALMETRA.DataManagement.ParametersEditor.Views
             }
             if (!ValidateChildren(ValidationConstraints.Enabled))
             {
+                validatingTextBoxCAS.Enabled = true;
                 return false;
             }
             // Turns the CAS box back on once the remaining fields have validated.
