@@ -101,11 +101,11 @@ namespace GALMETRA.DataManagement.QcReportModule.Editors
             _grid.DataSource = _rows;
             Controls.Add(_grid);
 
-            // Commits as soon as a cell turns dirty. A checkbox toggle then reaches the row and
+            // Commits as soon as a checkbox cell turns dirty. A checkbox toggle then reaches the row and
             // raises Changed at once, not when the cell loses focus.
             _grid.CurrentCellDirtyStateChanged += (s, e) =>
             {
-                if (_grid.IsCurrentCellDirty)
+                if (_grid.IsCurrentCellDirty && _grid.CurrentCell is DataGridViewCheckBoxCell)
                 {
                     _grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
                 }
