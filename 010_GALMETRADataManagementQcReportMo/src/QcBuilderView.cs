@@ -530,8 +530,12 @@ namespace GALMETRA.DataManagement.QcReportModule
             for (int i = 0; i < _rows.Count; i++)
                 _rows[i].Order = i;
 
-            if (to < _grid.Rows.Count)
-                _grid.ActiveRow = _grid.Rows[to];
+            foreach (UltraGridRow r in _grid.Rows)
+                if (r.ListObject == moving)
+                {
+                    _grid.ActiveRow = r;
+                    break;
+                }
             UpdateCustomButtons();
             ScheduleConfigChanged();
         }
