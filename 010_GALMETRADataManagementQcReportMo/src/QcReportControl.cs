@@ -26,6 +26,13 @@ namespace GALMETRA.DataManagement.QcReportModule
         /// </summary>
         public void SetModel(QcReportModel model, IReadOnlyList<string> orderedSectionIds = null) { _model = model; _orderedIds = orderedSectionIds; MeasureContent(); Invalidate(); }
 
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            MeasureContent();
+            Invalidate();
+        }
+
         /// <summary>
         /// Lays out the report on a throwaway 1x1 bitmap only to learn the bottom of the content,
         /// which sets the scrollable height.
