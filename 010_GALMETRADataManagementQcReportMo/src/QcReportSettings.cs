@@ -112,7 +112,8 @@ namespace GALMETRA.DataManagement.QcReportModule
             IReportSettings saved = CoreServices.ReportSettingsService.GetReportSettingsByName(s.Name, QcReportSettings.TypeCode);
             if (saved is not null)
                 s.Id = saved.Id;
-            s.IsDirty = false;
+            if (code > 0)
+                s.IsDirty = false;
             return code > 0;
         }
 
