@@ -795,7 +795,10 @@ namespace GALMETRA.DataManagement.EDDLoader
         /// <returns></returns>
         public bool HasXYFields(out bool isMobile)
         {
-            ReadEDDPack();
+            if (!(m_fileFormat is JsonFileFormat))
+            {
+                ReadEDDPack();
+            }
 
             if (m_excelFile != null)
             {
