@@ -693,7 +693,8 @@ namespace GALMETRA.DataManagement.EDDLoader
         public bool HasXYFields(out bool isMobile)
         {
             //Read EDD
-            this.ReadEDDPack();
+            if (!(m_fileFormat is JsonFileFormat))
+                this.ReadEDDPack();
             m_excelFile?.Close(); // Close reader in case it is still open.
  
             // Read file
