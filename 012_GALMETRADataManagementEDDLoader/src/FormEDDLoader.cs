@@ -704,7 +704,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                 default:
                     break;
             }
-            buttonPreview.Enabled = !MultiFile && m_userControlValidataDataInstances != null;
+            buttonPreview.Enabled = MultiFile || m_userControlValidataDataInstances != null;
             // Stored after the controls are updated; FormClosing reads it.
             m_formStatus = formStatus;
         }
@@ -941,7 +941,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                     string missingFields = "";
                     missingFields = string.Join(",", itexc.MissingFieldNames);
                     validationLog = string.Format(Properties.Resources.InvalidTemplateVersion, missingFields, itexc.TemplateTableName);
-                    _validationLogs[importer].Add(new ValidationLog(ValidationResultType.Error, validationLog));
+                    AddValidationLog(importer, new ValidationLog(ValidationResultType.Error, validationLog));
                     AddValidationToGrid(fileName, validationLog, Properties.Resources.sign_stop);
                     Logger.LogException(itexc, "FormEDDLoader.DOValidate - Import failed at " + DateTime.Now.ToString());
                 }
@@ -953,14 +953,14 @@ namespace GALMETRA.DataManagement.EDDLoader
                     string requiredFields = "";
                     requiredFields = string.Join(",", ex.RequiredFieldNames);
                     validationLog = string.Format(Properties.Resources.ParentTableHasRequiredFields, ex.ParentTableName, requiredFields);
-                    _validationLogs[importer].Add(new ValidationLog(ValidationResultType.Error, validationLog));
+                    AddValidationLog(importer, new ValidationLog(ValidationResultType.Error, validationLog));
                     AddValidationToGrid(fileName, validationLog, Properties.Resources.sign_stop);
                     Logger.LogException(ex, "FormEDDLoader.DOValidate - Import failed at " + DateTime.Now.ToString());
                 }
                 catch (InvalidStationNameFormatException inStationException)
                 {
                     importer.Rollback();
-                    _validationLogs[importer].Add(new ValidationLog(ValidationResultType.Error, inStationException.Message));
+                    AddValidationLog(importer, new ValidationLog(ValidationResultType.Error, inStationException.Message));
                     AddValidationToGrid(fileName, inStationException.Message, Properties.Resources.sign_stop);
                     Logger.LogException(inStationException, "FormEDDLoader.DOValidate - Import failed at " + DateTime.Now.ToString());
                 }
@@ -968,7 +968,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                 {
                     importer.Rollback();
                     string errMsg = Properties.Resources.FailedToUpdateDatabase + Environment.NewLine + ex.Message;
-                    _validationLogs[importer].Add(new ValidationLog(ValidationResultType.Error, errMsg));
+                    AddValidationLog(importer, new ValidationLog(ValidationResultType.Error, errMsg));
                     AddValidationToGrid(fileName, errMsg, Properties.Resources.sign_stop);
                     Logger.LogException(ex, "FormEDDLoader.DOValidate - Import failed at " + DateTime.Now.ToString());
                 }
@@ -982,7 +982,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                     {
                         errMsg = Properties.Resources.msgErrInvalidXandY;
                     }
-                    _validationLogs[importer].Add(new ValidationLog(ValidationResultType.Error, errMsg));
+                    AddValidationLog(importer, new ValidationLog(ValidationResultType.Error, errMsg));
                     AddValidationToGrid(fileName, errMsg, Properties.Resources.sign_stop);
                     ClearMemory();
                     Logger.LogException(ex, "FormEDDLoader.DOValidation");
@@ -1004,6 +1004,15 @@ namespace GALMETRA.DataManagement.EDDLoader
             {
                 validateDataTypeInstance.Clear();
             }
+        }
+
+        private void AddValidationLog(EDDValidator importer, ValidationLog log)
+        {
+            if (!_validationLogs.ContainsKey(importer))
+            {
+                _validationLogs.Add(importer, new List<ValidationLog>());
+            }
+            _validationLogs[importer].Add(log);
         }
         #endregion
 
