@@ -610,11 +610,15 @@ namespace GALMETRA.DataManagement.PlotModule.Data
 				savedPlotIds.Add(plot.Id);
 			}
 			// Rows of this collection whose Id was not just saved are deleted. When the collection
-			// has no plots, this step is skipped, so its existing plot rows stay in the table.
+			// has no plots, all of its plot rows are deleted.
 			if (savedPlotIds.Count > 0)
 			{
 				Query deleteQuery = Query.DeleteFrom(KnownTables.Plot).Where(Condition.NotIn(KnownFields.Plot.Id, savedPlotIds), Condition.Equal(KnownFields.Plot.CollectionId, plotCollection.Id));
 				CoreServices.QueryExecuter.ExecuteNonQuery(deleteQuery);
+			}
+			else
+			{
+				CoreServices.QueryExecuter.ExecuteNonQuery(Query.DeleteFrom(KnownTables.Plot).Where(Condition.Equal(KnownFields.Plot.CollectionId, plotCollection.Id)));
 			}
 			PlotCollectionChanged?.Invoke(plotCollection, new EventArgs());
 		}

@@ -494,6 +494,26 @@ namespace GALMETRA.Tests.PlotModule
         }
 
         [Fact]
+        public void PlotsRemovedFromASavedCollectionStayRemovedWhenItIsOpenedAgain()
+        {
+            using (var project = new PlotProject("PlotRemoveAll"))
+            {
+                PlotView view = PlotProject.NewCollection();
+                PlotQuery((Plot)view.AddPlot(PlotType.TimeSeries), project.CalciumQueryId);
+                project.Dialogs.Type("Calcium trend");
+                ProductShell.Field<ToolStripButton>(view, "buttonSave").PerformClick();
+                int id = PlotService.GetPlotCollections().Single().Id;
+                Assert.Single(PlotService.GetPlotCollection(id).Plots);
+
+                project.Dialogs.Press(DialogResult.Yes);
+                ProductShell.Field<ToolStripButton>(view, "buttonRemovePlot").PerformClick();
+                ProductShell.Field<ToolStripButton>(view, "buttonSave").PerformClick();
+
+                Assert.Empty(PlotService.GetPlotCollection(id).Plots);
+            }
+        }
+
+        [Fact]
         public void ThePlotPageOfProjectSettingsSavesTheNonDetectRendering()
         {
             using (var project = new PlotProject("PlotProjectSettings"))
