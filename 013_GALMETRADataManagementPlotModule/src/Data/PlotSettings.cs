@@ -363,6 +363,11 @@ namespace GALMETRA.DataManagement.PlotModule.Data
                                 }
                             }
 
+                            if (p.Parameters.Count == 0 && pg.Parameters.Count != 0)
+                            {
+                                continue;
+                            }
+
                             p.Label = pg.Label;
                             plot.DataSettings.Parameters.Add(p);
                             plotAxis.ApplyParameterSettings(p);
@@ -381,11 +386,15 @@ namespace GALMETRA.DataManagement.PlotModule.Data
                 plot.Lines.Add(line.ToPlotLine());
             }
 
-            // Label parameters are added without clearing the list first, and any unresolved
-            // lookup is added as null.
+            // Label parameters replace any existing ones, and any unresolved lookup is skipped.
+            plot.DataSettings.LabelParameters.Clear();
             foreach (var p in LabelParameters)
             {
-                plot.DataSettings.LabelParameters.Add(KnownParameters.GetParameter(p.Name, (ParameterType)p.Type));
+                var labelParameter = KnownParameters.GetParameter(p.Name, (ParameterType)p.Type);
+                if (labelParameter != null)
+                {
+                    plot.DataSettings.LabelParameters.Add(labelParameter);
+                }
             }
 
             // When applyTheme is false, the theme still sets colours, fonts and legend but leaves
