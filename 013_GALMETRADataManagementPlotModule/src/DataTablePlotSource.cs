@@ -37,8 +37,8 @@ namespace GALMETRA.DataManagement.PlotModule
 		{
 			Data = plotDataIterator.SampleData;
 
-            // map of parameter id to column index
-            Dictionary<int, int> columnMap = new Dictionary<int, int>();
+            // map of parameter to column index
+            Dictionary<IParameter, int> columnMap = new Dictionary<IParameter, int>();
 
             // Cleared so the map reflects only this fill; the table itself is reused, and columns
             // from earlier fills stay.
@@ -56,14 +56,14 @@ namespace GALMETRA.DataManagement.PlotModule
 				if (Data.Columns.Contains(columnName))
 				{
                     ColumnParameters.Add(Data.Columns.IndexOf(columnName), parameter);
-                    columnMap.Add(parameter.Id, Data.Columns.IndexOf(columnName));
+                    columnMap.Add(parameter, Data.Columns.IndexOf(columnName));
                 }
 				else
 				{
                     // The new column's index is the current count, taken before the column is
                     // added.
                     ColumnParameters.Add(Data.Columns.Count, parameter);
-                    columnMap.Add(parameter.Id, Data.Columns.Count);
+                    columnMap.Add(parameter, Data.Columns.Count);
                     
                     // Station and sample fields use their stored type; everything else is a
                     // numeric measurement.
@@ -109,11 +109,11 @@ namespace GALMETRA.DataManagement.PlotModule
 
 				        if (parameterType == DataType.DateTime)
 				        {
-				            Data.Rows[i][columnMap[parameter.Id]] = plotSample[parameter.Id].DateTimeValue;
+				            Data.Rows[i][columnMap[parameter]] = plotSample[parameter.Id].DateTimeValue;
 				        }
 				        else if (parameterType == DataType.String)
 				        {
-				            Data.Rows[i][columnMap[parameter.Id]] = plotSample[parameter.Id].StringValue;
+				            Data.Rows[i][columnMap[parameter]] = plotSample[parameter.Id].StringValue;
 				        }
 				        else
 				        {
@@ -132,7 +132,7 @@ namespace GALMETRA.DataManagement.PlotModule
 				                    value = 0;
 				                }
 				            }
-				            Data.Rows[i][columnMap[parameter.Id]] = value;
+				            Data.Rows[i][columnMap[parameter]] = value;
 				        }
 				    }
 			    }
