@@ -554,13 +554,15 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
                         saveFileDialog.FileName = SingleImageName + ".png";
                         saveFileDialog.Filter = imageFormatList;
 
-                        if (saveFileDialog.ShowDialog() == DialogResult.OK)
-                            textBoxFolder.Text = saveFileDialog.FileName;
+                        if (saveFileDialog.ShowDialog() != DialogResult.OK)
+                            return;
+
+                        textBoxFolder.Text = saveFileDialog.FileName;
 
                         // Png is reset first and then replaced by the type whose name matches the
                         // extension, ignoring case. "plot.jpeg" gives Jpeg, while "plot.jpg"
-                        // matches nothing and leaves Png. This also runs when the dialog is
-                        // cancelled.
+                        // matches nothing and leaves Png. A cancelled dialog leaves the type as it
+                        // was.
                         comboBoxFileType.SelectedIndex = 0;
                         var extension = Path.GetExtension(saveFileDialog.FileName).TrimStart('.').ToUpper();
 
