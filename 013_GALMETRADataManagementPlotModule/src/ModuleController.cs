@@ -534,7 +534,7 @@ namespace GALMETRA.DataManagement.PlotModule
 			BaseServices.Folders.MoveFolderToFolder(item, folder);
 			// The local object's parent id is updated to match the move, so it agrees with the
 			// stored folder tree without a reload.
-			item.ParentFolderId = folder.Id;
+			item.ParentFolderId = folder?.Id;
 		}
 		#endregion
 
