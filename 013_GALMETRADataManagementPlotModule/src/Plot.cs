@@ -129,7 +129,9 @@ namespace GALMETRA.DataManagement.PlotModule
 
         private Size m_cachedSize = new Size(0, 0);
 
-        private static Image m_cachedImage = null;
+        private Image m_cachedImage = null;
+
+        private string m_cachedSettings = null;
 
         /// <summary>
         /// Called after the plot settings have been set.
@@ -455,10 +457,10 @@ namespace GALMETRA.DataManagement.PlotModule
         /// <returns>Bitmap of the graph in the size specified.</returns>
         public Image CachedDraw(int width, int height)
         {
-            // The cache hit compares only the requested size, not the plot's settings or data, so
-            // a changed plot of the same size gets the previous image. The image field is static,
-            // so it is shared by every plot instance while the size field is per instance.
-            if ((m_cachedSize.Width == width) && (m_cachedSize.Height == height) && (m_cachedImage != null))
+            // The cache hit compares the requested size, the serialized plot settings and the
+            // plotted points. The image is kept per plot instance.
+            var settingsString = GetSettingsString() + string.Join("|", Series.SelectMany(s => s.Points).Select(p => p.HashKey));
+            if ((m_cachedSize.Width == width) && (m_cachedSize.Height == height) && (m_cachedImage != null) && (m_cachedSettings == settingsString))
             {
                 return m_cachedImage;
             }
@@ -471,6 +473,7 @@ namespace GALMETRA.DataManagement.PlotModule
                 Draw(g, new Rectangle(0, 0, width, height));
             }
             m_cachedSize = new Size(width, height);
+            m_cachedSettings = settingsString;
 
             return m_cachedImage;
         }
@@ -1176,9 +1179,9 @@ namespace GALMETRA.DataManagement.PlotModule
                 float y = 0;
                 foreach (AxisMark mark in minorPositions)
                 {
-                    // Minor horizontal lines use the mark position from the top while major lines
-                    // use 1 - position, measured from the bottom.
-                    y = (mark.Position * area.Height) + area.Top;
+                    // Minor horizontal lines, like major lines, use 1 - position, measured from the
+                    // bottom.
+                    y = ((1 - mark.Position) * area.Height) + area.Top;
                     g.DrawLine(minorPen, area.Left, y, area.Right, y);
                 }
             }
