@@ -150,7 +150,10 @@ namespace GALMETRA.DataManagement.PlotModule
                 if (m_parameters[ParameterId].Type == ParameterType.Station)
                 {
                     if (KnownTables.Station[m_parameters[ParameterId].InternalName].DataType == DataType.DateTime)
-                        next.Analyses[ParameterId].DateTimeValue = ValueDateTime;
+                    {
+                        if (m_data.Rows[m_pointer][3] != DBNull.Value)
+                            next.Analyses[ParameterId].DateTimeValue = ValueDateTime;
+                    }
                     else if (KnownTables.Station[m_parameters[ParameterId].InternalName].DataType == DataType.String)
                         next.Analyses[ParameterId].StringValue = ValueString;
                     else
@@ -159,7 +162,10 @@ namespace GALMETRA.DataManagement.PlotModule
                 else if (m_parameters[ParameterId].Type == ParameterType.Sample)
                 {
                     if (KnownTables.Sample[m_parameters[ParameterId].InternalName].DataType == DataType.DateTime)
-                        next.Analyses[ParameterId].DateTimeValue = ValueDateTime;
+                    {
+                        if (m_data.Rows[m_pointer][3] != DBNull.Value)
+                            next.Analyses[ParameterId].DateTimeValue = ValueDateTime;
+                    }
                     else if (KnownTables.Sample[m_parameters[ParameterId].InternalName].DataType == DataType.String)
                         next.Analyses[ParameterId].StringValue = ValueString;
                     else
