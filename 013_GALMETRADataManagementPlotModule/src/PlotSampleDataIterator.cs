@@ -79,13 +79,13 @@ namespace GALMETRA.DataManagement.PlotModule
         /// <returns></returns>
         public override PlotSampleData GetNextSample()
         {
-            // Stops only when both tables are used up. Sample rows and analysis rows must both be
+            // Stops when the sample rows are used up. Sample rows and analysis rows must both be
             // sorted by sample id in the same order, because analyses are read while they match
             // the current sample.
-            if (EndOfData && EndOfSampleData)
+            if (EndOfSampleData)
                 return null;
 
-            // This fails if sample rows run out while analysis rows remain.
+            // Analysis rows left over once the sample rows run out are not read.
             var row = m_sampleData.Rows[m_sampleDataPointer];
             PlotSampleData next = new PlotSampleData();
 
