@@ -275,6 +275,8 @@ namespace GALMETRA.DataManagement.PlotModule
             // view then returns to the first page.
             splitContainer.Panel2Collapsed = true;
             problemsPanel.ClearProblems();
+            m_errors.Clear();
+            m_warnings.Clear();
             foreach (Plot plot in Plots)
             {
                 PlotDataFiller.FillPlot(plot, this);
@@ -506,6 +508,10 @@ namespace GALMETRA.DataManagement.PlotModule
             if (r == DialogResult.Yes)
             {
                 SaveChanges();
+                if (m_needsSave)
+                {
+                    return DialogResult.Cancel;
+                }
             }
             else if (r == DialogResult.No)
             {
@@ -1043,23 +1049,24 @@ namespace GALMETRA.DataManagement.PlotModule
                                 float effectiveWidth = m_collection.Layout.GetEffectivePixelWidth(false) / m_columns;
                                 float effectiveHeight = m_collection.Layout.GetEffectivePixelHeight(false) / m_rows;
                                 //If a print preview is selected, then draw the plot to an image and stretch the size
-                                Image plotImage = new Bitmap(Convert.ToInt32(effectiveWidth), Convert.ToInt32(effectiveHeight));
-
-                                //Draw the plot to the image
-                                using (Graphics newGraph = Graphics.FromImage(plotImage))
+                                using (Image plotImage = new Bitmap(Convert.ToInt32(effectiveWidth), Convert.ToInt32(effectiveHeight)))
                                 {
-                                    Plots[index].Draw(newGraph, new RectangleF(0, 0, effectiveWidth, effectiveHeight));
-                                }
-                                //If the plot area is wider, then apply the scaling on the width
-                                if (effectiveWidth / effectiveHeight > m_plotSize.Width / m_plotSize.Height)
-                                {
-                                    float prevHeight = area.Width / (effectiveWidth / effectiveHeight);
-                                    e.Graphics.DrawImage(plotImage, area.X, area.Y + ((area.Height - prevHeight) / 2), area.Width, prevHeight);
-                                }
-                                else
-                                {
-                                    float prevWidth = area.Height * (effectiveWidth / effectiveHeight);
-                                    e.Graphics.DrawImage(plotImage, area.X + ((area.Width - prevWidth) / 2), area.Y, prevWidth, area.Height);
+                                    //Draw the plot to the image
+                                    using (Graphics newGraph = Graphics.FromImage(plotImage))
+                                    {
+                                        Plots[index].Draw(newGraph, new RectangleF(0, 0, effectiveWidth, effectiveHeight));
+                                    }
+                                    //If the plot area is wider, then apply the scaling on the width
+                                    if (effectiveWidth / effectiveHeight > m_plotSize.Width / m_plotSize.Height)
+                                    {
+                                        float prevHeight = area.Width / (effectiveWidth / effectiveHeight);
+                                        e.Graphics.DrawImage(plotImage, area.X, area.Y + ((area.Height - prevHeight) / 2), area.Width, prevHeight);
+                                    }
+                                    else
+                                    {
+                                        float prevWidth = area.Height * (effectiveWidth / effectiveHeight);
+                                        e.Graphics.DrawImage(plotImage, area.X + ((area.Width - prevWidth) / 2), area.Y, prevWidth, area.Height);
+                                    }
                                 }
                             }
                             else
