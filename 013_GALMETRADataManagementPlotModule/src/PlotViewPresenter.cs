@@ -126,6 +126,7 @@ namespace GALMETRA.DataManagement.PlotModule
                                 img.Save(fileName, settings.ImageFormat);
                             }
                         }
+                        img.Dispose();
                         figureIdx++;
                     }
                 }
