@@ -148,6 +148,11 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             double min2 = double.PositiveInfinity;
             foreach (PlotSeries series in Series)
             {
+                if (!series.Points.Any())
+                {
+                    continue;
+                }
+
                 float num = series.Points.Max((PlotPoint x) => x[RightPlot]);
                 max = Math.Max(max, num);
                 float num2 = series.Points.Min((PlotPoint x) => x[RightPlot]);
@@ -657,7 +662,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                         num2 *= 10f;
                     }
                 }
-                else
+                else if (axis.MinorTickMarks.Interval > 0f)
                 {
                     float num4 = Convert.ToSingle(area.Width) / (axis.Max - axis.Min) * axis.MinorTickMarks.Interval;
                     float num5 = from.X;
