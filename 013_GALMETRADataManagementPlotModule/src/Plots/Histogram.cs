@@ -162,11 +162,8 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 				{
 					// Percentages are kept within 0..100 (0.1 on a log scale), and tick intervals
 					// over that range are pulled down so ticks still appear.
-					if (YAxis.Min <= 0)
-					{
-						YAxis.Min = YAxis.Logarithmic ? 0.1f : 0f;
-						if (YAxis.Max <= YAxis.Min) YAxis.Max = 100;
-					}
+					YAxis.Min = YAxis.Logarithmic ? 0.1f : 0f;
+					if (YAxis.Max <= YAxis.Min) YAxis.Max = 100;
 					if (YAxis.Max > 100) YAxis.Max = 100;
 					if (YAxis.MajorTickMarks.Interval > 100) YAxis.MajorTickMarks.Interval = 50;
 					if (YAxis.MinorTickMarks.Interval >= 100)
