@@ -23,7 +23,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 {
                     s = legendIndexer.GetImage(i);
                 }                
-                else if (legendIndexer.SupportsSeries)
+                else if (legendIndexer.SupportsSeries && i < p.Series.Count)
                 {
                     // A series without a symbol gets a 16×16 filled circle in its own color.
                     Bitmap b = new Bitmap(16, 16);
@@ -138,7 +138,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                     {
                         g.DrawImage(indexer.Symbol(i).GetImage(), new RectangleF(xOffset, yOffset, h, h));
                     }
-                } else if (indexer.SupportsSeries)
+                } else if (indexer.SupportsSeries && i < p.Series.Count)
                 {
                     // A series without a symbol draws a filled circle, sized to the smaller of
                     // slot width and row height so that it fits both.
@@ -154,7 +154,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 float seriesHeightOffset = (rowHeights[c] - h) / 2F; // Vertically align to center            
                 g.DrawText(indexer.Title(i), p.Settings.LegendFont, new SolidBrush(p.Settings.LegendTextColor), xOffset, yOffset + seriesHeightOffset, ContentAlignment.TopLeft);
             }
-            if (lines.Count > 0)
+            if (p.SupportsLines && lines.Count > 0)
             {
                 for (int i = 0; i < lines.Count; i++)
                 {
@@ -384,9 +384,10 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             public override Image GetImage(int index)
             {
                 Image s = base.GetImage(index);
-                // When series are included, the index into m_images is not reduced by the series
-                // count, unlike the other overrides.
-                if (s == null) s = m_images[index];
+                // When series are included, the index into m_images is reduced by the series
+                // count, like the other overrides.
+                if (s == null && (!m_supportSeries || index >= m_plot.Series.Count))
+                    s = m_images[m_supportSeries ? index - m_plot.Series.Count : index];
                 return s;
             }
         }
