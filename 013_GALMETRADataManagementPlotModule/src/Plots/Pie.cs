@@ -213,12 +213,12 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                     else if (middleAngle > 90)
                     {
                         minimumMargin = Math.Max(minimumMargin, boundary.Left - (xTargetLabel - textSize.Width));
-                        minimumMargin = Math.Max(minimumMargin, (yTargetLabel - textSize.Height) - boundary.Bottom);
+                        minimumMargin = Math.Max(minimumMargin, (yTargetLabel + textSize.Height) - boundary.Bottom);
                     }
                     else
                     {
                         minimumMargin = Math.Max(minimumMargin, xTargetLabel + textSize.Width - boundary.Right);
-                        minimumMargin = Math.Max(minimumMargin, (yTargetLabel - textSize.Height) - boundary.Bottom);
+                        minimumMargin = Math.Max(minimumMargin, (yTargetLabel + textSize.Height) - boundary.Bottom);
                     }
                 }
 
@@ -291,6 +291,10 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
                         
                         LabelHitBox counterClockIteration = currHitBox;
+                        while (counterClockIteration.Prev != null)
+                        {
+                            counterClockIteration = counterClockIteration.Prev;
+                        }
                         for (int k = 1; k < halfChainLength; k++)
                         {
                             counterClockIteration = counterClockIteration.Next;

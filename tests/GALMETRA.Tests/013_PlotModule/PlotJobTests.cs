@@ -514,6 +514,34 @@ namespace GALMETRA.Tests.PlotModule
         }
 
         [Fact]
+        public void APieOfOneWellWithSmallNeighbouringSlicesDrawsItsLabels()
+        {
+            using (var project = new PlotProject("PlotPieLabels"))
+            {
+                PlotView view = PlotProject.NewCollection();
+                var plot = (Plot)view.AddPlot(PlotType.Pie);
+                plot.DataSettings.DataSource = PlotDataSource.Station;
+                plot.DataSettings.StationId = project.StationIds[1];
+                // The Na-Cl water's K, Mg, Ca and SO4 make thin slices side by side, as the
+                // chemistry edition's pie sets its axis in the ions' unit.
+                plot.Settings.Axes[0].Unit = KnownParameters.Ca.Unit;
+                plot.DataSettings.Parameters.Clear();
+                foreach (var parameter in new[] { KnownParameters.K, KnownParameters.Mg, KnownParameters.Ca, KnownParameters.SO4, KnownParameters.HCO3, KnownParameters.Na, KnownParameters.Cl })
+                {
+                    plot.DataSettings.Parameters.Add(new PlotParameter(plot.Settings.Axes[0].Name) { Parameter = parameter.Name, Label = parameter.Name, Parameters = new List<DataManagement.Chemistry.IParameter> { parameter } });
+                }
+                PlotDataFiller.FillPlot(plot, view);
+                Assert.Equal(7, plot.Series.Count(s => s.Points[0][0] > 0));
+
+                using (var bitmap = new Bitmap(320, 240))
+                using (var graphics = Graphics.FromImage(bitmap))
+                {
+                    plot.Draw(graphics, new RectangleF(0, 0, 320, 240));
+                }
+            }
+        }
+
+        [Fact]
         public void ThePlotPageOfProjectSettingsSavesTheNonDetectRendering()
         {
             using (var project = new PlotProject("PlotProjectSettings"))
