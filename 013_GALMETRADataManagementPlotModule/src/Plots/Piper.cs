@@ -161,7 +161,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             float leftY = boundary.Bottom - ((width + spacer) * SIN60);
             leftY += Vshift;
             float rightX = topX;
-            float rightY = boundary.Bottom - spacer;
+            float rightY = boundary.Bottom - spacer * SIN60;
             float bottomX = boundary.Left + boundary.Width - ((width + spacer) / 2);
             float bottomY = leftY;
             rightY += Vshift;
@@ -552,8 +552,8 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 Settings.ActualSymbolSizeInLegend = true;
                 // With more than one series the symbol shapes differ, so the legend uses a neutral
                 // default symbol for the size scale.
-                Symbol symbol = Series[0].Symbol;
-                if (Series.Count > 1)
+                Symbol symbol = Series != null && Series.Count > 0 ? Series[0].Symbol : ChemicalServices.Symbols.GetDefaultSymbol();
+                if (Series != null && Series.Count > 1)
                     symbol = ChemicalServices.Symbols.GetDefaultSymbol();
 
                 Symbol min = symbol.Clone();
