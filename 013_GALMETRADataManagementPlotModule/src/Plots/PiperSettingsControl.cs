@@ -82,7 +82,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
         {
             m_settings.ParameterSetter.SetParameter(m_selectedParameter);
 
-            if (!checkBoxProportional.Checked)
+            if (!checkBoxProportional.Checked || null == m_selectedParameter)
             {
                 // Any id of 0 or below reads back as not proportional. The size and limit fields
                 // keep their earlier values.
@@ -90,7 +90,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 return;
             }
 
-            // A selected parameter is required once the box is checked.
+            // Past this point the box is checked and a parameter is selected.
             m_settings.ProportionalParameterId = m_selectedParameter.Id;
             m_settings.ProportionalParameterType = (int)m_selectedParameter.Type;
             m_settings.MinSymbolSize = Convert.ToInt32(upDownMinSize.Value);
