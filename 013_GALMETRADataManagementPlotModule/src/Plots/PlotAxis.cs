@@ -178,8 +178,16 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                     // min / 10 * 10 is float arithmetic and gives back min, so the window is min -
                     // 5 to min + 5. For min = 42 that is 37 to 47, with majors every 5 and minors
                     // every 1.
-                    Min = min / 10 * 10 - 5;
-                    Max = Min + 10;
+                    if (Logarithmic)
+                    {
+                        Min = min / 10;
+                        Max = min * 10;
+                    }
+                    else
+                    {
+                        Min = min / 10 * 10 - 5;
+                        Max = Min + 10;
+                    }
                     MajorTickMarks.Interval = 5;
                     MinorTickMarks.Interval = 1;
                 }
@@ -290,7 +298,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                     MinorTickMarks.Interval = 1;
                     MinorTickMarks.Granularity = DateComponent.Days;
                 }
-                else if (totalTime.Hours > 2) // 2 hours
+                else if (totalTime.TotalHours > 2) // 2 hours
                 {
                     MajorTickMarks.Interval = 1;
                     MajorTickMarks.Granularity = DateComponent.Hours;
