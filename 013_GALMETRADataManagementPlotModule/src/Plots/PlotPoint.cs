@@ -46,9 +46,9 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 			string tmpLabel = expression;
 			foreach (string key in variables.Keys)
 			{
-				// Replaces [key] or [key, "format"] in the expression with the prepared value; a
-				// key holding regex characters changes what matches.
-				var matches = Regex.Matches(expression, @"\[ *" + key + "( *, *\".+\"){0,1} *\\]");
+				// Replaces [key] or [key, "format"] in the expression with the prepared value; the
+				// key is matched literally.
+				var matches = Regex.Matches(expression, @"\[ *" + Regex.Escape(key) + "( *, *\".+?\"){0,1} *\\]");
 				foreach (Match match in matches)
 				{
 					tmpLabel = tmpLabel.Replace(match.Value, variables[key]);

@@ -542,6 +542,21 @@ namespace GALMETRA.Tests.PlotModule
         }
 
         [Fact]
+        public void APointLabelOfTwoFormattedValuesShowsBothValues()
+        {
+            using (var project = new PlotProject("PlotPointLabels"))
+            {
+                PlotView view = PlotProject.NewCollection();
+                Plot plot = project.AddSampleSetPlot(view, PlotType.Scatter);
+                PickIons(plot);
+                plot.Labels.Expression = "[" + KnownParameters.Ca.Name + ", \"0\"] / [" + KnownParameters.Mg.Name + ", \"0\"]";
+                PlotDataFiller.FillPlot(plot, view);
+
+                Assert.Contains("80 / 20", plot.Series.SelectMany(s => s.Points).Select(p => p.Label));
+            }
+        }
+
+        [Fact]
         public void ThePlotPageOfProjectSettingsSavesTheNonDetectRendering()
         {
             using (var project = new PlotProject("PlotProjectSettings"))
