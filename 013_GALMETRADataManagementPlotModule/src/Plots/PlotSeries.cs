@@ -157,6 +157,10 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 					{
 						// Dates are stored as ticks so they can share the float array; float
 						// precision rounds large tick values coarsely.
+						if (!data[parId].DateTimeValue.HasValue)
+						{
+							continue;
+						}
 						val = data[parId].DateTimeValue.Value.Ticks;
 					} else
 					{
@@ -218,9 +222,13 @@ plot.DataSettings.DataSource == PlotDataSource.Query)
 							if (!series.ContainsKey(title))
 							{
 								// Symbols are handed out round-robin in order of first appearance;
-								// this throws when the symbol group is empty.
-								Symbol symbol = symbols[symbolIndex];
-								symbolIndex = (symbolIndex + 1) % symbols.Count;
+								// an empty symbol group gives the default symbol.
+								Symbol symbol = ChemicalServices.Symbols.GetDefaultSymbol();
+								if (symbols.Count > 0)
+								{
+									symbol = symbols[symbolIndex];
+									symbolIndex = (symbolIndex + 1) % symbols.Count;
+								}
 								series.Add(title, new PlotSeries(title, 2)
 								{
 									Symbol = symbol,
@@ -351,7 +359,7 @@ plot.DataSettings.DataSource == PlotDataSource.Query)
 			// Collects per-column format strings written in the label expression as [column,
 			// "format"]; for example [Ca, "0.00"] maps Ca to "0.00". A column listed twice throws
 			// on Add.
-			foreach(Match match in Regex.Matches(plot.Labels.Expression, @"\[.*, *"".*"" *\]"))
+			foreach(Match match in Regex.Matches(plot.Labels.Expression, @"\[[^\[\],]*, *""[^""]*"" *\]"))
 			{
 				string matchValue = match.Value.Trim(new char[] { '[', ']' });
 				int firstComma = matchValue.IndexOf(',');
@@ -862,7 +870,7 @@ plot.DataSettings.DataSource == PlotDataSource.Query)
 					cat = date.ToString(dateformat);
 					if (settings.GroupType == SeriesGrouping.MonthYear)
 					{
-						catOrder = date.Year;
+						catOrder = date.Year * 100 + date.Month;
 					}
 					else if (settings.GroupType == SeriesGrouping.Month)
 					{
@@ -1007,7 +1015,7 @@ plot.DataSettings.DataSource == PlotDataSource.Query)
 				cat = from.ToString(dateformat);
 				if (settings.GroupType == SeriesGrouping.MonthYear)
 				{
-					catOrder = from.Year;
+					catOrder = from.Year * 100 + from.Month;
 				}
 				else if (settings.GroupType == SeriesGrouping.Month)
 				{
