@@ -105,7 +105,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                             radius = Math.Min(radius, boundary.Height / 2 - size.Height * 2);
                         }
                     }
-                    else if (curAngle > Math.PI && x < size.Width + boundary.Left)
+                    else if (curAngle > Math.PI / 2 && x < size.Width + boundary.Left)
                     {
                         radius = Math.Min((boundary.Left + size.Width - centerX) / cosPart, radius);
                         radius = Math.Min(radius, boundary.Height / 2 - size.Height * 2);
