@@ -75,7 +75,15 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
         public override Dictionary<string, AxisType> SupportedLineAxes
         {
-            get { return new Dictionary<string, AxisType> {{Resources.YAxis, YAxis.DataType}, {Resources.Y2Axis, Y2Axis.DataType}}; }
+            get
+            {
+                var axes = new Dictionary<string, AxisType> {{Resources.YAxis, YAxis.DataType}};
+                if (Y2Axis != null)
+                {
+                    axes.Add(Resources.Y2Axis, Y2Axis.DataType);
+                }
+                return axes;
+            }
         }
 
         protected virtual List<string> ParameterlessAxes {
