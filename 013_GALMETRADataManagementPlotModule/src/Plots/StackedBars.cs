@@ -214,7 +214,8 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 					maxW = symbosize;
 				}
 			}
-			return new Size(Convert.ToInt32((maxW + rowHeight + 10) * Settings.LegendColumns + 5), Convert.ToInt32(rowHeight));
+			int rows = Convert.ToInt32(Math.Ceiling(Convert.ToDouble(this.DataSettings.Parameters.Count - 1) / Convert.ToDouble(this.Settings.LegendColumns)));
+			return new Size(Convert.ToInt32((maxW + rowHeight + 10) * Settings.LegendColumns + 5), Convert.ToInt32(5f + rows * (5f + rowHeight)));
 		}
 		public override void DrawLegend(Graphics g, RectangleF boundary)
 		{
