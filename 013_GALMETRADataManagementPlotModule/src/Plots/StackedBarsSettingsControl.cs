@@ -70,10 +70,11 @@ namespace GALMETRA.DataManagement.PlotModule.Plots {
 
         private void DataGridView_RowsAdded(object sender, DataGridViewRowsAddedEventArgs e) {
             try {
-                // Assumes grid row index equals table row index; the colour shows as the cell
-                // background, including when selected.
-                dataGridView.Rows[e.RowIndex].Cells[1].Style.BackColor = (Color)m_colorsTable.Rows[e.RowIndex][1];
-                dataGridView.Rows[e.RowIndex].Cells[1].Style.SelectionBackColor = (Color)m_colorsTable.Rows[e.RowIndex][1];
+                // The colour of the row's own table row (a sorted grid has other indices) shows as
+                // the cell background, including when selected.
+                var color = (Color)((DataRowView)dataGridView.Rows[e.RowIndex].DataBoundItem).Row[1];
+                dataGridView.Rows[e.RowIndex].Cells[1].Style.BackColor = color;
+                dataGridView.Rows[e.RowIndex].Cells[1].Style.SelectionBackColor = color;
             } catch(Exception ex) {
                 Common.Messaging.LogAndShowErrorMessage(ex);
             }
@@ -92,7 +93,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots {
                         style.SelectionBackColor = colorDlg.Color;
                         // The table is written too, because ApplySettings reads colours only from
                         // the table.
-                        m_colorsTable.Rows[e.RowIndex][1] = colorDlg.Color;
+                        ((DataRowView)dataGridView.Rows[e.RowIndex].DataBoundItem).Row[1] = colorDlg.Color;
                     }
                 }
             } catch(Exception ex) {
