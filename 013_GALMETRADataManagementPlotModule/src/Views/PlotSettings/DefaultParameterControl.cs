@@ -287,8 +287,8 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
                 gridParameters.ActiveRow.Cells["Parameter"].Value = strParam;
                 gridParameters.ActiveRow.Cells["Label"].Value = strParam;
 
-                // Only a change in the first row refreshes the grouping panel.
-                if (gridParameters.ActiveRow.Index == 0)
+                // Only a change in the grouping row refreshes the grouping panel.
+                if (m_groupingSettings != null && gridParameters.ActiveRow.Index == m_groupingSettings.GroupingParameter)
                 {
                     UpdateGrouping();
                 }
