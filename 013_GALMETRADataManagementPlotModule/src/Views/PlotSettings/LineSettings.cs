@@ -758,12 +758,13 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings {
                     }
                 }
 
+                bool sameType = Equals(this.comboBoxType.SelectedItem, this.m_selectedLine.Equation);
                 this.comboBoxType.SelectedItem = this.m_selectedLine.Equation;
 
                 // Setting SelectedItem to the equation already selected does not raise
-                // SelectedIndexChanged. For a Standard line the handler is therefore called
-                // directly, so the standard and parameter lists get filled.
-                if (this.m_selectedLine.Equation == LineEquation.Standard) {
+                // SelectedIndexChanged. The handler is therefore called directly in that case,
+                // so the type-dependent controls get filled from this line.
+                if (sameType) {
                     this.ComboBoxType_SelectedIndexChanged(this, null);
                 }
 
