@@ -125,6 +125,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
 			{
 				panelMultiparameter.Visible = true;
 				m_querySource = false;
+				panelSymbols.Visible = MultiParameter;
 			}
 		}
 
