@@ -122,7 +122,9 @@ namespace GALMETRA.DataManagement.PlotModule.Views.ProjectSettings
             ChemicalServices.Symbols.SaveActiveSymbol(m_activeSymbol);
             ChemicalServices.Samples.SaveNonDetectSettings(new NonDetectSettings
                 {
-                    AnalysisField = KnownTables.SampleAnalysis.GetFieldByAlias(comboBoxQualifierField.SelectedItem.ToString()).Alias,
+                    AnalysisField = comboBoxQualifierField.SelectedItem == null
+                        ? ChemicalServices.Samples.GetNonDetectSettings().AnalysisField
+                        : KnownTables.SampleAnalysis.GetFieldByAlias(comboBoxQualifierField.SelectedItem.ToString()).Alias,
                     Qualifier = textBoxNonDetectQualifer.Text,
                     Rendering = NonDetectRendering
                 });
