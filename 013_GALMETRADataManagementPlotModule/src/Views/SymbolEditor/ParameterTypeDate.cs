@@ -50,10 +50,9 @@ namespace GALMETRA.DataManagement.PlotModule.Views.SymbolEditor
 			if (settings.Option == 0)
 				return settings.Categories;
 
-			// Both start from Min because the month span is only needed for the start and end; Max
-			// is not read here.
+			// The specified Min and Max give the start and end of the month span.
 			DateTime from = Convert.ToDateTime(settings.Min);
-			DateTime last = Convert.ToDateTime(settings.Min);
+			DateTime last = Convert.ToDateTime(settings.Max);
 			if (!settings.SpecifiedRange)
 			{
 				var dt = GetSelectedParameterData(symbolGroup);
@@ -147,6 +146,8 @@ namespace GALMETRA.DataManagement.PlotModule.Views.SymbolEditor
 			{
 				// Integer tick division leaves a remainder, so the final range is pinned to the
 				// end date below.
+				if (last < 1)
+					last = 1;
 				var interval = (to - from).Ticks / last;
 				for (int i = 0; i < last; i++)
 				{
