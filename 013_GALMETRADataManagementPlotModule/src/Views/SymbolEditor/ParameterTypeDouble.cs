@@ -90,7 +90,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.SymbolEditor
 			{
 				// One Symbol per Value
 				double prev = Convert.ToDouble(dt.Rows[0][0]);
-				double next = 0;
+				double next = prev;
 				double startRange = prev;
 				double endRange = 0;
 
