@@ -353,6 +353,12 @@ namespace GALMETRA.DataManagement.PlotModule.Views.SymbolEditor
 
 			if (settings.Option.Equals(-1) || settings.Option.Equals(0))
 			{
+				// A single distinct value still gets one span.
+				if (last == 0)
+				{
+					last = 1;
+				}
+
 				// Integer division truncates the span width, so the final span is forced to end
 				// exactly at max. For example, 10 days in 3 spans gives about 3.33 days each, with
 				// the third ending on max.
