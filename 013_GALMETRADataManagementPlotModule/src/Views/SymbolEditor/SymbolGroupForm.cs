@@ -21,7 +21,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.SymbolEditor
 
         /// <summary>
         /// Blends each ARGB channel linearly, truncating toward zero. Row i gets start + i/steps of
-        /// the way, so with 4 rows and red 0 to 100 the rows get 0, 25, 50, 75.
+        /// the way, so with 4 rows (steps 3) and red 0 to 99 the rows get 0, 33, 66, 99.
         /// </summary>
         private Color GetSymbolRampColor(double i, double steps, Color start, Color end)
         {
@@ -37,8 +37,8 @@ namespace GALMETRA.DataManagement.PlotModule.Views.SymbolEditor
         }
 
         /// <summary>
-        /// Convert.ToInt32 rounds halves to even: sizes 10 to 20 over 4 rows give 10, 12 (12.5),
-        /// 15, 18 (17.5).
+        /// Convert.ToInt32 rounds halves to even: sizes 10 to 11 over 3 rows give 10, 10 (10.5),
+        /// 11.
         /// </summary>
         private int GetSymbolRampSize(double i, double steps, int start, int end)
         {
@@ -55,9 +55,9 @@ namespace GALMETRA.DataManagement.PlotModule.Views.SymbolEditor
         private void SetSymbolsSettings()
         {
             double i = 0;
-            // Ramp position is the row index over the row count, so row order decides who gets the
-            // start color.
-            double steps = m_symbols.Rows.Count;
+            // Ramp position is the row index over the row count less one, so row order decides who
+            // gets the start color and the last row gets the end color.
+            double steps = Math.Max(1, m_symbols.Rows.Count - 1);
 
             foreach (DataRow row in m_symbols.Rows)
             {
