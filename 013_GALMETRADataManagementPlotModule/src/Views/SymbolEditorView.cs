@@ -88,6 +88,8 @@ namespace GALMETRA.DataManagement.PlotModule.Views
 
         private SymbolGroup ActiveSymbolGroup => comboBoxGroups.SelectedItem as SymbolGroup;
 
+        private SymbolGroup LoadedSymbolGroup => m_currentSymbolGroupIndex >= 0 && m_currentSymbolGroupIndex < comboBoxGroups.Items.Count ? comboBoxGroups.Items[m_currentSymbolGroupIndex] as SymbolGroup : null;
+
         #endregion
 
         #region Private methods
@@ -137,7 +139,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views
                 return DialogResult.Cancel;
             }
 
-            var result = Messaging.ShowYesNoCancelMessage(String.Format(Properties.Resources.ConfirmSaveSymbols,comboBoxGroups.Text),false);
+            var result = Messaging.ShowYesNoCancelMessage(String.Format(Properties.Resources.ConfirmSaveSymbols,LoadedSymbolGroup?.Name),false);
 
             if (result == DialogResult.Yes) {
                 if (!SaveChanges()) {
@@ -151,7 +153,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views
                 dataManagementGrid.UltraGrid.Refresh();
 
                 if (m_groupNameChanged) {
-                    (comboBoxGroups.SelectedItem as SymbolGroup).Name = m_originalGroupName;
+                    LoadedSymbolGroup.Name = m_originalGroupName;
                     (comboBoxGroups.ComboBox.DataSource as BindingSource).ResetBindings(false);
                     m_groupNameChanged = false;
                 }
@@ -166,7 +168,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views
         /// data.
         /// </summary>
         private bool SaveChanges() {
-            var symbolGroup = comboBoxGroups.SelectedItem as SymbolGroup;
+            var symbolGroup = LoadedSymbolGroup;
             if (symbolGroup == null)
             {
                 return false;
@@ -208,6 +210,8 @@ namespace GALMETRA.DataManagement.PlotModule.Views
             }
 
             ChemicalServices.Symbols.UpdateSymbols(symbolGroup, copyTable);
+            m_groupNameChanged = false;
+            m_originalGroupName = symbolGroup.Name;
             dataManagementGrid.UpdateGuiAfterSave();
             // Rebound from the project, so new rows carry the ids they were saved under: a later
             // delete or reset of the ranges then finds them.
@@ -294,7 +298,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views
         /// </summary>
         private void UpdatePreviewImage(bool updateGridPreview) {
             var view = dataManagementGrid.UltraGrid.ActiveRow.ListObject as DataRowView;
-            propertyGrid.SelectedObject = new DisplaySymbol(view.Row);
+            propertyGrid.SelectedObject = ActiveSymbolGroup?.Parameter == null ? (object)new DisplaySymbol(view.Row) : new ParameterDisplaySymbol(view.Row);
             
             var symbol = GetSymbol(view.Row);
 

@@ -449,6 +449,35 @@ namespace GALMETRA.Tests.PlotModule
         }
 
         [Fact]
+        public void TheSymbolEditorSavesARenameToTheRenamedGroupWhenAnotherIsPicked()
+        {
+            using (var project = new PlotProject("SymbolRename"))
+            {
+                PlotProject.MenuItem("Symbol editor").PerformClick();
+                var editor = ProductShell.Find<DataManagement.PlotModule.Views.SymbolEditorView>(ShellForm.Instance.MdiChildren.Last());
+                foreach (string name in new[] { "First", "Second" })
+                {
+                    project.Dialogs.Answer("NewSymbolGroupForm", form =>
+                    {
+                        var newGroup = (DataManagement.PlotModule.Views.SymbolEditor.NewSymbolGroupForm)form;
+                        newGroup.GroupName = name;
+                        newGroup.Parameter = KnownParameters.SampleDate;
+                        form.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    });
+                    editor.GetType().GetMethod("ButtonAddGroup_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(editor, new object[] { null, System.EventArgs.Empty });
+                }
+
+                // The open group "Second" renamed, then "First" picked: Yes, save.
+                project.Dialogs.Type("Renamed");
+                ProductShell.Field<ToolStripButton>(editor, "buttonRenameSymbolGroup").PerformClick();
+                project.Dialogs.Press(DialogResult.Yes);
+                editor.SelectSymbolGroup(ChemicalServices.Symbols.GetGroups().Single(g => g.Name == "First"));
+
+                Assert.Equal(new[] { "First", "Renamed" }, ChemicalServices.Symbols.GetGroups().Select(g => g.Name).Where(n => n != "Default").OrderBy(n => n));
+            }
+        }
+
+        [Fact]
         public void TheSymbolEditorShowsItsSymbolToolStripAboveTheGridAndNamesTheGroupList()
         {
             using (var project = new PlotProject("SymbolEditorLayout"))
