@@ -269,8 +269,8 @@ namespace GALMETRA.DataManagement.StationManager
 
         public void ConvertProjectionToLatLong(DataTable dt)
         {
-            // Case-sensitive, so only "station" in lowercase is converted.
-            if (dt.TableName.Equals("station"))
+            // Case-insensitive, so "station" in any letter case is converted.
+            if (dt.TableName.Equals("station", StringComparison.CurrentCultureIgnoreCase))
             {
                 string sXColName = "X";
                 string sYColName = "Y";
