@@ -36,7 +36,7 @@ namespace GALMETRA.DataManagement.StationManager
 
 		/// <summary>
 		/// Copies an existing group under a new name. The copy keeps the source group's definition
-		/// and takes only Id and Name from the newly created record, so the save goes to the new
+		/// and takes only Id, Name and FolderId from the newly created record, so the save goes to the new
 		/// record and the original stays as it was.
 		/// </summary>
 		public override QueryItem SaveQueryItemAs(string name, IFolder folder, QueryItem queryItem)
@@ -48,6 +48,7 @@ namespace GALMETRA.DataManagement.StationManager
 				!stationGroup.IsDynamic, folder); // isDynamic?to isStationGroup value, folder
 			clone.Id = newStationGroup.Id;
 			clone.Name = newStationGroup.Name;
+			clone.FolderId = newStationGroup.FolderId;
 			BaseServices.Stations.SaveStationGroup(clone);
 			return new StationQueryItem(clone);
 		}
