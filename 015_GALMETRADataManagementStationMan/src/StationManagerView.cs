@@ -32,6 +32,7 @@ namespace GALMETRA.DataManagement.StationManager
     public partial class StationManagerView : UserControl, IStationManagerView, ICanCloseView
     {
         private bool m_savingStationData = false;
+        private bool m_lastSaveSucceeded = false;
         private bool m_disableSortPropogation = false;
         private StationManagerViewPresenter _presenter;
         private readonly List<string> m_hiddenColumns = new List<string>();
@@ -194,7 +195,7 @@ namespace GALMETRA.DataManagement.StationManager
 
         /// <summary>
         /// Returns copies of the selected rows, or the whole table when nothing is selected. Rows
-        /// are found by grid index, which assumes grid order matches table order.
+        /// are taken from the data row bound to each grid row, so grid sorting does not matter.
         /// </summary>
         public DataTable GetCurrentSelectedRowsOnStationList()
         {
@@ -208,7 +209,7 @@ namespace GALMETRA.DataManagement.StationManager
 
             foreach (UltraGridRow row in pageableGrid.UltraGrid.Selected.Rows)
             {
-                dataTableSelectedStations.ImportRow(StationDataTable.Rows[row.Index]);
+                dataTableSelectedStations.ImportRow(((DataRowView)row.ListObject).Row);
             }
 
             return dataTableSelectedStations;
@@ -367,6 +368,8 @@ namespace GALMETRA.DataManagement.StationManager
             {
                 case DialogResult.Yes:
                     SaveChanges();
+                    if (!m_lastSaveSucceeded)
+                        return DialogResult.Cancel;
                     break;
                 case DialogResult.No:
                     RejectGridChanges();
@@ -576,11 +579,13 @@ namespace GALMETRA.DataManagement.StationManager
             try
             {
                 m_savingStationData = true;
+                m_lastSaveSucceeded = false;
                 // An empty grid has nothing to save, so the unsaved-changes warning is just
                 // hidden.
                 if (pageableGrid.UltraGrid.DataSource == null || pageableGrid.UltraGrid.Rows.Count <= 0)
                 {
                     pageableGrid.ShowSaveWarning(false);
+                    m_lastSaveSucceeded = true;
                     return;
                 }
 
@@ -675,6 +680,7 @@ namespace GALMETRA.DataManagement.StationManager
 
                     ResetUltraGridRowsAndCellApperance();
                 }
+                m_lastSaveSucceeded = true;
             }
             finally
             {

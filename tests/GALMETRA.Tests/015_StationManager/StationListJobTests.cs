@@ -181,6 +181,28 @@ namespace GALMETRA.Tests.StationManager
         }
 
         [Fact]
+        public void AStationWhoseSaveIsRefusedOnRefreshStaysInTheList()
+        {
+            using (var project = new ModuleProject("StationListRefusedSave"))
+            {
+                ModuleProject.ToolbarButton("Station List").PerformClick();
+                var view = (StationManagerView)ModuleProject.Tab("StationList").Controls[0];
+                UltraGrid grid = ProductShell.Field<PageableGrid>(view, "pageableGrid").UltraGrid;
+                ProductShell.Field<ToolStripItem>(view, "bindingNavigatorAddNewItem").PerformClick();
+                grid.Rows[grid.Rows.Count - 1].Cells["Name"].Value = "MW-2";
+
+                // Refresh asks to save first: Yes, but the duplicated name refuses the save, so the
+                // list is not read again and the new station stays to be corrected.
+                project.Dialogs.Press(DialogResult.Yes);
+                ProductShell.Field<ToolStripItem>(view, "toolStripButtonRefresh").PerformClick();
+                Assert.Contains("Duplicated station names: MW-2", string.Join(" | ", project.Dialogs.Seen));
+                Assert.Equal(4, grid.Rows.Count);
+                Assert.Equal(new[] { "MW-1", "MW-2", "MW-3" }, StationNames());
+                project.Dialogs.Press(DialogResult.No);
+            }
+        }
+
+        [Fact]
         public void TheStationListPagerReachesTheLastPageAndComesBackToTheFirst()
         {
             int pageSize = DataAccess.Instance.PageSize;
