@@ -157,7 +157,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                         sbAnalysis.AppendLine(string.Format("\t{0} as {1},", Core.Data.KnownFields.Sample.StationId, msd.SourceField.Name));
                     else if (msd.DestinationField == Core.Data.KnownFields.SampleAnalysis.ParameterId)
                         sbAnalysis.AppendLine(string.Format("\t{0} as {1},", Core.Data.KnownFields.Parameter.ShortName, msd.SourceField.Name));
-                    else if (msd.DestinationField == m_settings.AnalysisMigration.SourceUnitField)
+                    else if (msd.SourceField == m_settings.AnalysisMigration.SourceUnitField)
                         sbAnalysis.AppendLine(string.Format("\t{0} as  {1},", Core.Data.KnownFields.Unit.ShortName, m_settings.AnalysisMigration.SourceUnitField.Name));
                     else if (msd.DestinationField == Core.Data.KnownFields.SampleAnalysis.SampleId)
                         sbAnalysis.AppendLine(string.Format("\t{0} as sample_id,", Core.Data.KnownFields.Sample.Name));
