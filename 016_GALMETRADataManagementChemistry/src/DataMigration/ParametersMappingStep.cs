@@ -309,6 +309,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
             m_mappingTable = InitializeMappingGrid(chemicalNameField);
             ultraGrid.DataSource = m_mappingTable;
             ApplySmartParameterMatching();
+            SampleDataMappingPresenter.SetUnitValueList(ultraGrid, ColumnUnit);
             ultraGrid.Refresh();
         }
 
