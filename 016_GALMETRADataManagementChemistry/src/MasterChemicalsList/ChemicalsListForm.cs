@@ -541,6 +541,22 @@ namespace GALMETRA.DataManagement.Chemistry.MasterChemicalsList
         
         while (dataGridViewRanges.SelectedRows.Count > 0)
         {
+          DataRowView view = dataGridViewRanges.SelectedRows[0].DataBoundItem as DataRowView;
+          if (view != null)
+          {
+            foreach (DataRow row in table.Rows)
+            {
+              if (Convert.ToInt32(row["Parameter_Id"]) == m_activeParameterId &&
+                  row["Label"].ToString() == view["Range"].ToString() &&
+                  Convert.ToDouble(row["Min"]) == Convert.ToDouble(view["From"]) &&
+                  Convert.ToDouble(row["Max"]) == Convert.ToDouble(view["To"]))
+              {
+                table.Rows.Remove(row);
+                break;
+              }
+            }
+          }
+
           dataGridViewRanges.Rows.Remove(dataGridViewRanges.SelectedRows[0]);
         }
 
@@ -626,11 +642,11 @@ namespace GALMETRA.DataManagement.Chemistry.MasterChemicalsList
               newRow["Formula"] = importer.GetValue(sourceRow, "Formula");
 
               double formulaWeight;
-              if (double.TryParse(importer.GetValue(sourceRow, "FormulaWeight").ToString(), out formulaWeight))
+              if (double.TryParse(importer.GetValue(sourceRow, "FormulaWeight")?.ToString(), out formulaWeight))
                 newRow["FormulaWeight"] = formulaWeight;
 
               double valency;
-              if (double.TryParse(importer.GetValue(sourceRow, "Valency").ToString(), out valency))
+              if (double.TryParse(importer.GetValue(sourceRow, "Valency")?.ToString(), out valency))
                 newRow["Valency"] = valency;
               
               newRow["Unit"] = importer.GetValue(sourceRow, "Unit");
@@ -652,7 +668,7 @@ namespace GALMETRA.DataManagement.Chemistry.MasterChemicalsList
                 }
               }
 
-              if (dict_sn.ContainsKey(shortName) || dict_cas.ContainsKey(cas))
+              if (dict_sn.ContainsKey(shortName) || (cas != null && dict_cas.ContainsKey(cas)))
               {
                 DataRow existingRow;
 
