@@ -267,7 +267,7 @@ namespace GALMETRA.DataManagement.Chemistry.Modeling
             this.entryPE.IntegerOnly = false;
             this.entryPE.Location = new System.Drawing.Point(35, 29);
             this.entryPE.Max = double.MaxValue;
-            this.entryPE.Min = 0D;
+            this.entryPE.Min = double.MinValue;
             this.entryPE.Name = "entryPE";
             this.entryPE.Size = new System.Drawing.Size(72, 20);
             this.entryPE.TabIndex = 33;
@@ -279,7 +279,7 @@ namespace GALMETRA.DataManagement.Chemistry.Modeling
             this.entryPESI.IntegerOnly = false;
             this.entryPESI.Location = new System.Drawing.Point(210, 115);
             this.entryPESI.Max = double.MaxValue;
-            this.entryPESI.Min = 0D;
+            this.entryPESI.Min = double.MinValue;
             this.entryPESI.Name = "entryPESI";
             this.entryPESI.Size = new System.Drawing.Size(72, 20);
             this.entryPESI.TabIndex = 32;
@@ -411,7 +411,7 @@ namespace GALMETRA.DataManagement.Chemistry.Modeling
             this.entryPHSI.IntegerOnly = false;
             this.entryPHSI.Location = new System.Drawing.Point(210, 120);
             this.entryPHSI.Max = double.MaxValue;
-            this.entryPHSI.Min = 0D;
+            this.entryPHSI.Min = double.MinValue;
             this.entryPHSI.Name = "entryPHSI";
             this.entryPHSI.Size = new System.Drawing.Size(72, 20);
             this.entryPHSI.TabIndex = 31;
