@@ -503,10 +503,11 @@ namespace GALMETRA.DataManagement.Chemistry.Modeling
                 string groupnew = SolutionUnitGroups.GetGroupName(unit);
                 string groupold = SolutionUnitGroups.GetGroupName(m_solution.Units);
 
-                // A unit from the same group returns here without changing m_solution.Units, the
-                // unit list or the rows.
+                // A unit from the same group is stored here and the handler returns without
+                // changing the unit list or the rows.
                 if (groupnew.Equals(groupold))
                 {
+                    m_solution.Units = unit;
                     return;
                 }
 
@@ -525,12 +526,15 @@ namespace GALMETRA.DataManagement.Chemistry.Modeling
                     m_unitList.Add(item);
                 }
 
-                // Row units from the old group are not valid in the new one. Only the grid objects
-                // are cleared here; a solution entry is rewritten from its row only when a cell of
-                // that row is updated.
+                // Row units from the old group are not valid in the new one, so they are cleared
+                // in both the grid objects and the solution entries.
                 foreach(Concentration conc in m_concentrations)
                 {
                     conc.Unit = null;
+                }
+                foreach (SolutionConcentration sc in m_solution.Concentrations.Values)
+                {
+                    sc.Unit = null;
                 }
 
                 ultraGridConcentrations.Refresh();
