@@ -30,6 +30,11 @@ namespace GALMETRA.DataManagement.Chemistry.Modeling
         this.entryFrom.Value = m_surfaceAssemblage.StartId;
         this.entryTo.Value = m_surfaceAssemblage.EndId;
 
+        this.entryEquilibrateSolution.Value = m_surfaceAssemblage.EquilibrationSolutionId;
+        this.radioButtonImplicit.Checked = m_surfaceAssemblage.EquilibrateWithSolution;
+        this.radioButtonExplicit.Checked = !m_surfaceAssemblage.EquilibrateWithSolution;
+        this.entryEquilibrateSolution.Enabled = m_surfaceAssemblage.EquilibrateWithSolution;
+
         this.ultraGrid.DataSource = new BindingSource() { DataSource = m_surfaceAssemblage.Surfaces };
 
         // DiffusionMode must map to index 0..2, or the setter throws and the remaining fields stay
