@@ -642,9 +642,9 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         {
             var dt = new DataTable();
 
-            // With no valid sample id the inner filter is always true, so every analysis row is
-            // joined, not an empty set; callers passing -1 get all samples' analyses.
-            string sampleResultCondition = "1 = 1";
+            // With no valid sample id the inner filter is always false, so no analysis row is
+            // joined; callers passing -1 get one empty row per parameter.
+            string sampleResultCondition = "1 = 0";
             if (sampleId > 0)
             {
                 sampleResultCondition = string.Format("[SYS_SampleAnalysis].[Sample_Id] = {0}", sampleId);
@@ -1511,9 +1511,10 @@ FROM [Parameter] LEFT JOIN(SELECT * FROM [SYS_SampleAnalysis] WHERE " + sampleRe
                 }
             }
 
-            // A proposed name is returned unprompted only when alwaysPrompt is false; it is not
-            // checked against existing names here.
-            if (setName.Equals(proposedName) && !alwaysPrompt)
+            // A proposed name is returned unprompted only when alwaysPrompt is false and no other
+            // set already uses it.
+            if (setName.Equals(proposedName) && !alwaysPrompt &&
+                !existingNames.Contains(setName, StringComparer.InvariantCultureIgnoreCase))
             {
                 return setName;
             }

@@ -200,6 +200,21 @@ namespace GALMETRA.Tests.Chemistry
         }
 
         [Fact]
+        public void WithNoSampleTheResultsAreAnEmptyRowForEachParameter()
+        {
+            using (var project = new ChemistryProject("NoSampleResults"))
+            {
+                // The table a new sample's results are typed into: every parameter once, no values
+                // of the project's samples.
+                DataTable empty = ChemistryServices.Samples.GetSampleResults(null, null, null);
+                DataTable s1 = ChemistryServices.Samples.GetSampleResults(ChemistryServices.Samples.GetSample(project.SampleIds[0]), null, null);
+                Assert.Equal(s1.Rows.Count, empty.Rows.Count);
+                Assert.Equal(empty.Rows.Count, empty.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Parameter_Id"])).Distinct().Count());
+                Assert.All(empty.Rows.Cast<DataRow>(), r => Assert.Equal(DBNull.Value, r["Value"]));
+            }
+        }
+
+        [Fact]
         public void MasterListShippedWithTheProgramBridgesKnownChemicalsAndProposesNewOnes()
         {
             using (var project = new ChemistryProject("MasterList"))
