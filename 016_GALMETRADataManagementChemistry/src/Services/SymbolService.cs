@@ -642,6 +642,14 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             var dt = GetSymbolsInUseData();
             var symbols = new List<Symbol>();
             bool foundNull = false;
+            var nullQuery = Query.Select(Function.Count(CoreFields.Sample.Id))
+                                 .Where(Condition.Null(CoreFields.Sample.Symbol));
+            int nullCount;
+            if (int.TryParse(QueryExecuter.ExecuteScalar(nullQuery)?.ToString(), out nullCount) && nullCount > 0)
+            {
+                symbols.Add(GetDefaultSymbol());
+                foundNull = true;
+            }
             foreach (DataRow dr in dt.Rows)
             {
                 // Samples with a null symbol are shown with the default symbol, which is added
@@ -763,9 +771,11 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         {
             try
             {
-                // Drops the symbol cache when a project closes. The default and active symbols
-                // stay cached.
+                // Drops the symbol cache when a project closes, together with the cached default
+                // and active symbols.
                 m_symbols = null;
+                m_default = null;
+                m_activeSymbol = null;
             }
             catch (Exception exc)
             {
