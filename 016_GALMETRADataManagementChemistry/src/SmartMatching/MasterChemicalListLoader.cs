@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Xml;
@@ -137,8 +138,8 @@ namespace GALMETRA.DataManagement.Chemistry.SmartMatching
             if (value == DBNull.Value || value == null)
                 return null;
 
-            // Parsed with the current culture; text that does not parse yields null.
-            return double.TryParse(value.ToString(), out double d) ? d : (double?)null;
+            // Parsed with the invariant culture; text that does not parse yields null.
+            return double.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double d) ? d : (double?)null;
         }
     }
 }
