@@ -88,6 +88,12 @@ namespace DotSpatial.Plugins.ShapeEditor
 
         protected override void OnDeactivate()
         {
+            if (_dragging)
+            {
+                _dragging = false;
+                Map.IsBusy = false;
+                _active?._layer.SetVisible(_active._activeFeature, true);
+            }
             ClearSelection();
             base.OnDeactivate();
         }
@@ -122,13 +128,14 @@ namespace DotSpatial.Plugins.ShapeEditor
                 _mousePosition = e.Location;
 
                 // A right press while dragging only ends the drag. Nothing is stored or raised and
-                // the feature stays hidden until it is highlighted again.
+                // the feature is shown again.
                 if (_dragging)
                 {
                     if (e.Button == System.Windows.Forms.MouseButtons.Right)
                     {
                         // This was our dragged shape, so end the drag and release resources.
                         _dragging = false;
+                        if (_active?._activeFeature != null) (_active._layer as MapPointLayer)?.SetVisible(_active._activeFeature, true);
                         Map.Invalidate();
                         Map.IsBusy = false;
                     }
@@ -251,8 +258,8 @@ namespace DotSpatial.Plugins.ShapeEditor
                     if (_active._layer.GetCategory(_active._activeFeature) != _active._selectedCategory)
                     {
                         _active._layer.SetCategory(_active._activeFeature, _active._selectedCategory);
-                        _active._layer.SetVisible(_active._activeFeature, true);
                     }
+                    _active._layer.SetVisible(_active._activeFeature, true);
 
                 }
             }
