@@ -73,6 +73,13 @@ namespace DotSpatial.Plugins.ShapeEditor
             if (_active?.Feature != null)
             {
                 _active.Layer.SetCategory(_active.Feature, _active.OldCategory);
+                if (_dragging) (_active.Layer as MapPointLayer)?.SetVisible(_active.Feature, true);
+            }
+
+            if (_dragging)
+            {
+                _dragging = false;
+                Map.IsBusy = false;
             }
 
             _active = null;
@@ -115,6 +122,7 @@ namespace DotSpatial.Plugins.ShapeEditor
                     {
                         // This was our dragged shape, so end the drag and release resources.
                         _dragging = false;
+                        if (_active?.Feature != null) (_active.Layer as MapPointLayer)?.SetVisible(_active.Feature, true);
                         Map.Invalidate();
                         Map.IsBusy = false;
                     }
@@ -241,8 +249,8 @@ namespace DotSpatial.Plugins.ShapeEditor
                     if (_active.Layer.GetCategory(_active.Feature) != _active.SelectedCategory)
                     {
                         _active.Layer.SetCategory(_active.Feature, _active.SelectedCategory);
-                        _active.Layer.SetVisible(_active.Feature, true);
                     }
+                    _active.Layer.SetVisible(_active.Feature, true);
                 }
             }
             Map.MapFrame.Initialize();
