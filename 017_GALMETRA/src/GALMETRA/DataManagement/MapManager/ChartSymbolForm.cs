@@ -239,7 +239,12 @@ using Resources = GALMETRA.DataManagement.MapManager.Properties.Resources;
             m_layer.CalloutSettings.ShowBorder = checkBoxShowBorder.Checked;
             m_layer.CalloutSettings.BorderColor = panelBorderColor.BackColor.ToArgb();
             m_layer.CalloutSettings.BorderThickness = Convert.ToInt32(upDownBorderThickness.Value);
-            m_layer.Plot = PlotTemplate;
+            var appliedPlot = PlotTemplate?.Clone();
+            if (appliedPlot != null) {
+                appliedPlot.CustomSettings = PlotTemplate.CustomSettings;
+                appliedPlot.Title = PlotTemplate.Title;
+            }
+            m_layer.Plot = appliedPlot;
             m_layer.ApplyGlobalPlotExtents = checkBoxGlobalAxes.Checked;
 
             // Runs before ShowAllLocations and the station list are set, so those two values from
@@ -327,9 +332,10 @@ using Resources = GALMETRA.DataManagement.MapManager.Properties.Resources;
             labelSize.Visible = true;
             upDownSize.Visible = true;
             // Refresh whether or not to show the symbols
-            symbolsSeparator.Visible = plotType.SupportsGrouping() && !m_showSampleFeatures;
-            labelSymbols.Visible = symbolsSeparator.Visible;
-            comboBoxSymbolGroups.Visible = symbolsSeparator.Visible;
+            bool showSymbols = plotType.SupportsGrouping() && !m_showSampleFeatures;
+            symbolsSeparator.Visible = showSymbols;
+            labelSymbols.Visible = showSymbols;
+            comboBoxSymbolGroups.Visible = showSymbols;
 
             // The parameter control is rebuilt on every switch. m_parameterControl always points
             // to the current one, which the symbol handlers use.
