@@ -157,6 +157,7 @@ namespace GALMETRA.DataManagement.MapManager
                 if (comboBoxField.Items.Count == 0)
                 {
                     comboBoxField.Items.Add(Properties.Resources.NoNumericAttributes);
+                    comboBoxField.SelectedIndex = 0;
                     this.radioButtonAttribute.Enabled = false;
                 } else
                 {
@@ -191,7 +192,7 @@ namespace GALMETRA.DataManagement.MapManager
             {
                 // The selected field filters points in both modes. A feature with DBNull in that
                 // field is skipped even when its Z is interpolated.
-                if (drRow.DataRow[fieldName] != System.DBNull.Value)
+                if (!m_layer.DataSet.DataTable.Columns.Contains(fieldName) || drRow.DataRow[fieldName] != System.DBNull.Value)
                 {
                     // Only the first coordinate of the first geometry part is used, so a multipart
                     // feature contributes one point.
@@ -304,6 +305,8 @@ namespace GALMETRA.DataManagement.MapManager
             try
             {
                 Logger.LogVerbose("Creating surface...");
+                if (!UpdateInterpoSettingsFromGUI())
+                    return false;
                 if (!SetInputOutputFiles())
                     return false;
 
