@@ -108,10 +108,12 @@ namespace GALMETRA.DataManagement.MapManager
       }
       finally
       {
-        // If opening the file failed, m_file is still null or the previous file and this throws or
-        // closes the wrong stream.
-        m_file.Close();
-        m_file.Dispose();
+        // If opening the file failed, m_file is still null or the previous, already closed file.
+        if (m_file != null)
+        {
+          m_file.Close();
+          m_file.Dispose();
+        }
       }
     }
 
@@ -279,11 +281,25 @@ namespace GALMETRA.DataManagement.MapManager
           latitudeList.Add(latitude);
           longutideList.Add(columnX);
           latitudeOriginList.Add(columnY);
+          columnCount++;
 
           // Moves to the next 1024-byte boundary after the record; e.g. 1500 bytes read gives v =
           // 2 and the next record at r0 + 2048.
           long v = (r.BaseStream.Position - r0) / 1024 + 1L;
           r.BaseStream.Position = r0 + 1024 * v;
+        }
+      }
+
+      for (int c = 0; c < latitudeList.Count; c++)
+      {
+        int padding = 0;
+        while (m_resolutionY > 0 && yMin + m_resolutionY * padding < latitudeOriginList[c][0])
+        {
+          padding++;
+        }
+        if (padding + latitudeList[c].Length > this.Rows)
+        {
+          this.Rows = padding + latitudeList[c].Length;
         }
       }
 
