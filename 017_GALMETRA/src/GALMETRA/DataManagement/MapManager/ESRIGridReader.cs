@@ -54,12 +54,12 @@ namespace GALMETRA.DataManagement.MapManager
           //read x corner info
           line = tr.ReadLine();
           line = line.Substring(9).Trim();
-          double x0 = double.Parse(line);
+          double x0 = double.Parse(line, System.Globalization.CultureInfo.InvariantCulture);
 
           //read Y corner info
           line = tr.ReadLine();
           line = line.Substring(9).Trim();
-          double y0 = double.Parse(line);
+          double y0 = double.Parse(line, System.Globalization.CultureInfo.InvariantCulture);
 
           //read cell resolution info
           line = tr.ReadLine();
@@ -72,24 +72,24 @@ namespace GALMETRA.DataManagement.MapManager
           if (line.ToLower().StartsWith("cellsize"))
           {
             line = line.Substring(8).Trim();
-            x_reso = double.Parse(line);
+            x_reso = double.Parse(line, System.Globalization.CultureInfo.InvariantCulture);
             y_reso = x_reso;
           }
           else
           {
             line = line.Substring(2).Trim();
-            x_reso = double.Parse(line);
+            x_reso = double.Parse(line, System.Globalization.CultureInfo.InvariantCulture);
 
             line = tr.ReadLine();
             line = line.Substring(2).Trim();
-            y_reso = double.Parse(line);
+            y_reso = double.Parse(line, System.Globalization.CultureInfo.InvariantCulture);
           }
 
           //read non elevation for data
           line = tr.ReadLine();
           // Skips the twelve characters of "NODATA_value"; a shorter line throws.
           line = line.Substring(12, line.Length - 12).Trim();
-          double nonElevation_file = double.Parse(line);
+          double nonElevation_file = double.Parse(line, System.Globalization.CultureInfo.InvariantCulture);
           //non elevation tolerance
           double nonElevation_tolerance = System.Math.Abs(nonElevation_file * 0.00001);
 
@@ -121,7 +121,7 @@ namespace GALMETRA.DataManagement.MapManager
               try
               {
                 // An unparsable token keeps the no-data value and is stored as a blank cell.
-                z = System.Convert.ToDouble(vText);
+                z = System.Convert.ToDouble(vText, System.Globalization.CultureInfo.InvariantCulture);
               }
               catch
               {
