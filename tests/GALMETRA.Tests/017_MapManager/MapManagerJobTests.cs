@@ -202,6 +202,41 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
+        public void ContoursOfASurfaceAreOpenLinesFromEdgeToEdgeAndClosedRingsInside()
+        {
+            using (var project = new MapProject("MapIsobars"))
+            {
+                // The mound (90 m rising to 130 m around E 501000 N 4000500) contoured at 95 m,
+                // which cuts the grid's four corners off, and 120 m, which closes around the top.
+                MapViewer viewer = MapProject.OpenViewer();
+                viewer.AddColorShadeLayer(new ColorShadeLayerData { FilePath = project.Grid, Visible = true, SourceProjectionString = "26911" }).IsSelected = true;
+                project.Dialogs.Answer("CreateContoursForm", form =>
+                {
+                    ProductShell.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorFrom").Value = 95;
+                    ProductShell.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorTo").Value = 120;
+                    ProductShell.Field<Infragistics.Win.UltraWinEditors.UltraNumericEditor>(form, "numericEditorStep").Value = 25;
+                    ProductShell.Field<Button>(form, "buttonAddRange").PerformClick();
+                    ProductShell.Field<CheckBox>(form, "checkBoxMajor").Checked = true;
+                    ProductShell.Field<Button>(form, "buttonCreate").PerformClick();
+                    form.Close();
+                });
+                MapProject.Press(viewer, "buttonCreateContours");
+                var surface = ProductShell.Field<Dictionary<ILayer, ColorShadeLayer>>(viewer, "m_colorShadeLayerIndex").Values.Single();
+                var lines = surface.MajorContours.Layer.DataSet.Features
+                    .GroupBy(f => Convert.ToDouble(f.DataRow["Elevation"])).ToDictionary(g => g.Key, g => g.Select(f => f.Geometry.Coordinates).ToList());
+
+                bool OnEdge(NetTopologySuite.Geometries.Coordinate c) =>
+                    Math.Abs(c.X - 499000) < 1 || Math.Abs(c.X - 503000) < 1 || Math.Abs(c.Y - 3999000) < 1 || Math.Abs(c.Y - 4002000) < 1;
+                Assert.Equal(4, lines[95.0].Count);
+                Assert.All(lines[95.0], open => Assert.True(OnEdge(open.First()) && OnEdge(open.Last()) && !open.First().Equals2D(open.Last()),
+                    string.Join(" ", open.Select(c => c.X + "/" + c.Y))));
+                var ring = Assert.Single(lines[120.0]);
+                Assert.True(ring.First().Equals2D(ring.Last()));
+                Assert.DoesNotContain(ring, OnEdge);
+            }
+        }
+
+        [Fact]
         public void AnImageLayerWithItsWorldFileIsAddedBelowTheStationsAndShapefileAndKeptWithTheMap()
         {
             using (var project = new MapProject("MapImage"))

@@ -113,7 +113,8 @@ namespace GALMETRA.DataManagement.MapManager
                 }
             }
             // The arrays are passed in swapped order: GenerateIsobars takes vgrid first, so inside
-            // it the names refer to each other's arrays.
+            // it the names refer to each other's arrays (vgrid holds the North/South crossings,
+            // hgrid the East/West ones), the order IsobarPoint.FindNext takes them in.
             return GenerateIsobars(hgrid, vgrid);
         }
 
@@ -126,21 +127,21 @@ namespace GALMETRA.DataManagement.MapManager
         {
             foreach (var k in vgrid)
             {
-                foreach (IsobarPoint v in from i in k[0] where i.Direction == IsobarDirection.East select i)
+                foreach (IsobarPoint v in from i in k[0] where i.Direction == IsobarDirection.North select i)
                 {
                     yield return new Isobar(v, vgrid, hgrid, false);
                 }
-                foreach (IsobarPoint v2 in from i in k.Last() where i.Direction == IsobarDirection.West select i)
+                foreach (IsobarPoint v2 in from i in k.Last() where i.Direction == IsobarDirection.South select i)
                 {
                     yield return new Isobar(v2, vgrid, hgrid, false);
                 }
             }
 
-            foreach (IsobarPoint h in hgrid[0].SelectMany(l => l.Where(i => i.Direction == IsobarDirection.South)))
+            foreach (IsobarPoint h in hgrid[0].SelectMany(l => l.Where(i => i.Direction == IsobarDirection.West)))
             {
                 yield return new Isobar(h, vgrid, hgrid, false);
             }
-            foreach (IsobarPoint h2 in hgrid.Last().SelectMany(l => l.Where(i => i.Direction == IsobarDirection.North)))
+            foreach (IsobarPoint h2 in hgrid.Last().SelectMany(l => l.Where(i => i.Direction == IsobarDirection.East)))
             {
                 yield return new Isobar(h2, vgrid, hgrid, false);
             }
