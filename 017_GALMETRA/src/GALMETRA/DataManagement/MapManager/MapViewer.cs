@@ -140,13 +140,13 @@ namespace GALMETRA.DataManagement.MapManager
         /// </summary>
         private void Stations_ActiveStationChanged(object sender, EventArgs e)
         {
+            if (!HighlightStations || ProjectLocationLayer.IgnoreSelectionEvents)
+            {
+                return;
+            }
+
             try
             {
-                if (!HighlightStations || ProjectLocationLayer.IgnoreSelectionEvents)
-                {
-                    return;
-                }
-
                 ProjectLocationLayer.IgnoreSelectionEvents = true;
                 foreach (var layer in m_stationLayerIndex.Values)
                 {
@@ -181,13 +181,13 @@ namespace GALMETRA.DataManagement.MapManager
         /// </summary>
         private void Samples_SampleSelected(object sender, SampleSelectedEventArgs e)
         {
+            if (!HighlightSamples || ProjectLocationLayer.IgnoreSelectionEvents)
+            {
+                return;
+            }
+
             try
             {
-                if (!HighlightSamples || ProjectLocationLayer.IgnoreSelectionEvents)
-                {
-                    return;
-                }
-
                 ProjectLocationLayer.IgnoreSelectionEvents = true;
                 foreach (var layer in m_stationLayerIndex.Values)
                 {
@@ -1167,9 +1167,9 @@ namespace GALMETRA.DataManagement.MapManager
             else
             {
                 ApplyLegacySettings(layer, shapeFileLayerData.LegacySettings);
-                // Visibility is applied last because AddLayer turns the layer back on.
-                layer.IsVisible = shapeFileLayerData.Visible; // The AddLayer will override whether this is on, so do this last.
             }
+            // Visibility is applied last because AddLayer turns the layer back on.
+            layer.IsVisible = shapeFileLayerData.Visible; // The AddLayer will override whether this is on, so do this last.
 
             // When the new layer is the only one, the map took on that layer's projection. The
             // frame is put back to the projection it had before the add.
@@ -1858,8 +1858,8 @@ namespace GALMETRA.DataManagement.MapManager
                     if (inputBox.ShowDialog() == DialogResult.OK && !inputBox.Value.Equals(m_mapFile.Name))
                     {
                         MapService.Instance.RenameMap(m_mapFile, inputBox.Value);
+                        m_mapFile.Name = inputBox.Value;
                     }
-                    m_mapFile.Name = inputBox.Value;
                 }
             }
             catch (Exception exception)
@@ -2079,7 +2079,7 @@ namespace GALMETRA.DataManagement.MapManager
                 var imageWidth = map.BufferedImage.Width / map.BufferedImage.HorizontalResolution / InchesPerMeter;
 
                 var width = (scale * imageWidth / map.Projection.Unit.Meters) / 2;
-                var height = (map.ViewExtents.Height * width / map.ViewExtents.Width) / 2;
+                var height = map.ViewExtents.Height * width / map.ViewExtents.Width;
                 map.ViewExtents = new Extent(x1 - width, y1 - height, x1 + width, y1 + height);
             }
 
@@ -2361,8 +2361,9 @@ namespace GALMETRA.DataManagement.MapManager
                 // remainder rounds up in that case.
                 if (val > (u / 2))
                 {
-                    top = ((top + u) * Math.Pow(10, pow));
+                    top = top + u;
                 }
+                top = top * Math.Pow(10, pow);
                 if (Math.Abs(requiredDist - top) < minDiff)
                 {
                     minDiff = requiredDist - top;
@@ -2370,9 +2371,9 @@ namespace GALMETRA.DataManagement.MapManager
                 }
             }
             m_scaleBar.BarLength = Convert.ToInt32(numUnits * m_pixelsPerMeter);
-            string measureUnit = "feet";
-            // Only map units of exactly one meter get metric labels, shown as km from 1,000 up.
-            // Every other unit is labeled feet.
+            string measureUnit = "m";
+            // Only map units of exactly one meter are shown as km from 1,000 up.
+            // Every other unit is labeled in meters.
             if (map.Projection.Unit.Meters == 1)
             {
                 if (numUnits >= 1000)
