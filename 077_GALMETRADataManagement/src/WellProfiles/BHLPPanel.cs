@@ -871,7 +871,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         /// results before the first paint, or after an export with dataOnly, follow that layout
         /// rather than the visible one. Example: Height 600, start 70, footer 20, no scroll bar,
         /// Bottom - Top 1000 gives 510 / 1000 = 0.51 px per unit, so pixel 172 maps to depth (172 -
-        /// 70) / 0.51 = 200.
+        /// 70) / 0.51 + Top = 200 with Top 0.
         /// </summary>
         public double PixelHeightToDepth(double pixelY)
         {
@@ -881,11 +881,11 @@ namespace GALMETRA.DataManagement.WellProfiles
                 height -= SystemInformation.HorizontalScrollBarHeight;
             }
             double pixelPerDepth = height / (Design.Bottom - Design.Top);
-            return (pixelY - m_depthStartHeight) / pixelPerDepth;
+            return (pixelY - m_depthStartHeight) / pixelPerDepth + Design.Top;
         }
         /// <summary>
-        /// Depth 0 lands on m_depthStartHeight, and Design.Top is not added. With the numbers
-        /// above, depth 200 gives 200 * 0.51 + 70 = 172. Bottom must differ from Top: a zero span
+        /// Design.Top lands on m_depthStartHeight. With the numbers above and Top 0, depth 200
+        /// gives 200 * 0.51 + 70 = 172. Bottom must differ from Top: a zero span
         /// makes the scale infinite, and Convert.ToInt32 throws on an infinite or NaN result.
         /// </summary>
         public int DepthToPixelHeight(double depth)
@@ -896,7 +896,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 height -= SystemInformation.HorizontalScrollBarHeight;
             }
             float pixelPerDepth = height / Convert.ToSingle(Design.Bottom - Design.Top);
-            return Convert.ToInt32(Convert.ToSingle(depth) * pixelPerDepth + m_depthStartHeight);
+            return Convert.ToInt32(Convert.ToSingle(depth - Design.Top) * pixelPerDepth + m_depthStartHeight);
         }
         /// <summary>
         /// Stores the target as column index plus fraction of that column's width, and depth, so it
