@@ -762,11 +762,15 @@ namespace GALMETRA.DataManagement.WellProfiles
                 this.m_trueBottom = System.Math.Max(this.m_trueBottom, column.Bottom);
             }
 
-            // With no usable columns, bottom stays MinValue and is replaced by 100 so the plot
-            // still has a range; when the top is MaxValue the span stays empty.
+            // With no usable columns, or everything at or above the top, the range defaults to
+            // 100 units below the top (0 when no column set it).
             if (this.m_trueBottom <= this.m_trueTop)
             {
-                this.m_trueBottom = 100;
+                if (this.m_trueTop == double.MaxValue)
+                {
+                    this.m_trueTop = 0;
+                }
+                this.m_trueBottom = this.m_trueTop + 100;
             }
 
             const double precision = 100000;
