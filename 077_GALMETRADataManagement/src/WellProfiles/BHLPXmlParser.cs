@@ -102,10 +102,8 @@ namespace GALMETRA.DataManagement.WellProfiles
             m_design = new BHLPDesign(designVersion, m_templateId, m_wellProfileSettings);
 
             var xColumns = m_sourceXML.Descendants("DisplayColumn");
-            // xDesign is checked for null above but not here, so a document without a Design
-            // element throws at this line. A missing BHLP root throws earlier, at
-            // Element("Design").
-            var widthProperties = xDesign.Element("Settings");
+            // A missing BHLP root throws earlier, at Element("Design").
+            var widthProperties = xDesign != null ? xDesign.Element("Settings") : null;
             var widthProps = new Dictionary<string, string>();
             // if width properties exist, read their
             if (widthProperties != null)
@@ -225,10 +223,10 @@ namespace GALMETRA.DataManagement.WellProfiles
                                 column.Header.ShowCaption);
                         }
 
-                        // Unlike GetFont, this requires Header/Font/Color and throws if any of
-                        // them is missing.
+                        // A missing Header/Font/Color keeps the current colour.
+                        var fontColor = header.Element("Font")?.Element("Color");
                         column.Header.FontColor = SettingToColor(
-                            header.Element("Font").Element("Color").Value,
+                            fontColor?.Value,
                             column.Header.FontColor);
 
                         // Width and header colour start from the design defaults, so the
