@@ -186,8 +186,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 return;
 
             // The two names are swapped: top ends up as the largest depth and bottom as the
-            // smallest. Only bottom is used, to shift every interval so that the shallowest one
-            // starts at ParentDepth.Top.
+            // smallest. Intervals are placed at their own depths.
             float top = float.MinValue;
             float bottom = float.MaxValue;
             foreach (DataRow row in Data.Rows)
@@ -207,9 +206,9 @@ namespace GALMETRA.DataManagement.WellProfiles
             foreach (DataRow row in Data.Rows)
             {
                 float itop = Convert.ToSingle(
-                    ((Convert.ToDouble(row[TopEntity]) - bottom) - ParentDepth.Top) * scalefactor + boundary.Top);
+                    (Convert.ToDouble(row[TopEntity]) - ParentDepth.Top) * scalefactor + boundary.Top);
                 float ibottom = Convert.ToSingle(
-                    ((Convert.ToDouble(row[BottomEntity]) - bottom) - ParentDepth.Top) * scalefactor + boundary.Top);
+                    (Convert.ToDouble(row[BottomEntity]) - ParentDepth.Top) * scalefactor + boundary.Top);
 
                 // In stacked mode a row with no diameter is drawn at full width; side by side it
                 // is skipped.
@@ -293,14 +292,15 @@ namespace GALMETRA.DataManagement.WellProfiles
                             points[2] = new PointF(svgBounds.Right, svgBounds.Top + top_);
                             points[3] = new PointF(svgBounds.Left, svgBounds.Top + top_);
 
-                            g.FillPolygon(lastInterval.Brush, points);
+                            if (lastInterval.Brush != null)
+                                g.FillPolygon(lastInterval.Brush, points);
                             g.DrawPolygon(Pens.Black, points);
                         }
                         lastInterval.Left = svgBounds.Left;
                         lastInterval.Right = svgBounds.Right;
                         lastInterval.Vertical = svgBounds.Bottom;
-                        // tb is null when no fill was made, and the next reducer is filled with
-                        // this brush.
+                        // tb is null when no fill was made; the next reducer is then left
+                        // unfilled.
                         lastInterval.Brush = tb;
                     }
                 }
