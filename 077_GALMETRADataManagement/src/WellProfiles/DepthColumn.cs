@@ -481,6 +481,7 @@ namespace GALMETRA.DataManagement.WellProfiles
 					if (m_showImage)
 					{
 						Brush imageBrush;
+						Image image = null;
 						try
 						{
 							imageBrush = new SolidBrush(Color.Transparent);
@@ -488,10 +489,14 @@ namespace GALMETRA.DataManagement.WellProfiles
 							// cell is null, so only the outline is drawn.
 							if (Data.Columns.Contains(ImageColumnName) && row[ImageColumnName] != DBNull.Value)
 							{
-								imageBrush = new TextureBrush(ImageHelper.BytesToBitmap((byte[])row[ImageColumnName]), WrapMode.Tile);
+								image = ImageHelper.BytesToBitmap((byte[])row[ImageColumnName]);
+								imageBrush.Dispose();
+								imageBrush = new TextureBrush(image, WrapMode.Tile);
 							}
 							g.FillRectangle(imageBrush, targetBounds);
 							g.DrawRectangle(Pens.Black, targetBounds.Left, targetBounds.Top, targetBounds.Width, targetBounds.Height);
+							imageBrush.Dispose();
+							image?.Dispose();
 						}
 						catch (Exception ex)
 						{
