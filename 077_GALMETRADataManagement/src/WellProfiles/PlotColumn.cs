@@ -424,9 +424,9 @@ namespace GALMETRA.DataManagement.WellProfiles
                 var top = ParentDepth.Top;
 
                 var pen = new Pen(m_horizontalGridLineColor);
-                // This loop only advances while MajorVerticalTickInterval is positive; an interval
-                // of zero or less never reaches Bottom.
-                while (top <= ParentDepth.Bottom)
+                // This loop only advances while MajorVerticalTickInterval is positive, so it does
+                // not run for an interval of zero or less.
+                while (top <= ParentDepth.Bottom && MajorVerticalTickInterval > 0)
                 {
                     var topPos = ((float)(top - ParentDepth.Top) / (float)(ParentDepth.Bottom - ParentDepth.Top)) * boundary.Height + boundary.Y;
                     g.DrawLine(pen,
@@ -665,7 +665,13 @@ namespace GALMETRA.DataManagement.WellProfiles
             }
 
             //just make sure the axis isn't completely wrong. 
-            if (AutoHorizontalAxis)
+            if (AutoHorizontalAxis && m_logarithmic && minPositiveWidth == double.MaxValue)
+            {
+                // Without a positive value there is no log range; the defaults below apply.
+                m_minimumWidth = double.MaxValue;
+                m_maximumWidth = double.MinValue;
+            }
+            else if (AutoHorizontalAxis && m_maximumWidth != double.MinValue && m_minimumWidth != double.MaxValue)
             {
                 if (m_logarithmic)
                 {
