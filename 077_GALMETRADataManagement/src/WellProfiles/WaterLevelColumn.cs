@@ -531,7 +531,7 @@ namespace GALMETRA.DataManagement.WellProfiles
 					return;
 					}
 				Table table = BaseServices.TemplateService.GetTableByName(DataSource);
-				Field depthField = table["depth_"];
+				Field depthField = table[DepthEntity];
 				Field dateField = table[DateEntity];
 				Field stationField = table["station"];
 
@@ -742,7 +742,7 @@ namespace GALMETRA.DataManagement.WellProfiles
 
 			// Clustered wells need the screen column to place markers. Without it the rows are
 			// cleared, which makes Draw return early.
-			if(!Stacked)
+			if(!Stacked && Data != null)
 				{
 				Field screenId = BaseServices.TemplateService.GetTableByName(DataSource).GetFieldByName(ScreenIdEntity);
 				if(string.IsNullOrWhiteSpace(ScreenIdEntity) || screenId == null || !Data.Columns.Contains(screenId.Alias))
@@ -755,11 +755,11 @@ namespace GALMETRA.DataManagement.WellProfiles
 			if(m_max == null || m_min == null)
 				return;
 
-			Top = Math.Max(Top, m_max.Depth);
-			Top = Math.Max(Top, m_min.Depth);
+			Top = Math.Min(Top, m_max.Depth);
+			Top = Math.Min(Top, m_min.Depth);
 
-			Bottom = Math.Min(Bottom, m_max.Depth);
-			Bottom = Math.Min(Bottom, m_min.Depth);
+			Bottom = Math.Max(Bottom, m_max.Depth);
+			Bottom = Math.Max(Bottom, m_min.Depth);
 			}
 
 		/// <summary>
