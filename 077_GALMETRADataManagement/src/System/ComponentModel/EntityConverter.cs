@@ -67,9 +67,8 @@ namespace System.ComponentModel
                 return new StandardValuesCollection(result);
             }
 
-            // This check reads DataSource directly, not through GetDataSource, so an override only
-            // takes effect when the column's own source is set.
-            if (!string.IsNullOrWhiteSpace(column.DataSource))
+            // Checks the source supplied through GetDataSource, which a subclass may override.
+            if (!string.IsNullOrWhiteSpace(GetDataSource(column)))
             {
                 var query = Queries.GetQuery(GetDataSource(column));
                 // Runs the query to learn its result columns, so opening the list costs one query
@@ -99,8 +98,7 @@ namespace System.ComponentModel
         }
 
         /// <summary>
-        /// Converts only fields of a table source, and always uses the column's own DataSource, not
-        /// the overridable one.
+        /// Converts only fields of a table source, read through the overridable source.
         /// </summary>
         public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
         {
@@ -111,9 +109,9 @@ namespace System.ComponentModel
             if (column == null)
                 return string.Empty;
 
-            if (column.DataSourceType == SourceType.Table)
+            if (GetDataSourceType(column) == SourceType.Table)
             {
-                var table = TemplateService.Template.GetTableByName(column.DataSource);
+                var table = TemplateService.Template.GetTableByName(GetDataSource(column));
                 if (table != null)
                 {
                     var field = table.GetFieldByName((string)value);
@@ -133,9 +131,9 @@ namespace System.ComponentModel
             if (column == null)
                 return string.Empty;
 
-            if (column.DataSourceType == SourceType.Table)
+            if (GetDataSourceType(column) == SourceType.Table)
             {
-                var table = TemplateService.Template.GetTableByName(column.DataSource);
+                var table = TemplateService.Template.GetTableByName(GetDataSource(column));
                 if (table != null)
                 {
                     var field = table.GetFieldByAlias((string)value);
