@@ -659,7 +659,8 @@ namespace GALMETRA.DataManagement.StationManager
                                     m_table.Name), false); 
                 if (result == DialogResult.Yes)
                 {
-                    SaveChanges();
+                    if (!SaveChanges())
+                        return DialogResult.Cancel;
                 }
                 else if (result == DialogResult.No)
                 {
