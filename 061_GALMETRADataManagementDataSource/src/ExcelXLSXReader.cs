@@ -133,38 +133,39 @@ namespace GALMETRA.DataManagement.DataSourceReader
       }
 
       /// <summary>
-      /// Assumes row 0 of the loaded sheet is the header; this only holds when HeaderRow is 1,
-      /// because no rows above the header are skipped before this runs.
+      /// Takes the names from the HeaderRow row of the loaded sheet (the last row if the sheet is
+      /// shorter) and removes every row above StartDataRow.
       /// </summary>
       private void SetHeaderColumns(ref DataTable dataTable)
       {
          var columnNames = new List<string>();
+         int header = System.Math.Min(this.HeaderRow, dataTable.Rows.Count) - 1;
 
          // Use the values of the header row as column names
          foreach (DataColumn column in dataTable.Columns)
          {
-            if (string.IsNullOrWhiteSpace(dataTable.Rows[0][column.ColumnName].ToString()))
+            if (string.IsNullOrWhiteSpace(dataTable.Rows[header][column.ColumnName].ToString()))
                continue;
 
-            if (!columnNames.Contains(dataTable.Rows[0][column.ColumnName].ToString()))
+            if (!columnNames.Contains(dataTable.Rows[header][column.ColumnName].ToString()))
             {
-               column.ColumnName = dataTable.Rows[0][column.ColumnName].ToString();
-               columnNames.Add(dataTable.Rows[0][column.ColumnName].ToString());
+               column.ColumnName = dataTable.Rows[header][column.ColumnName].ToString();
+               columnNames.Add(dataTable.Rows[header][column.ColumnName].ToString());
             }
             else
             {
                int counter = 1;
-               while (columnNames.Contains(dataTable.Rows[0][column.ColumnName].ToString() + "_" + counter.ToString()))
+               while (columnNames.Contains(dataTable.Rows[header][column.ColumnName].ToString() + "_" + counter.ToString()))
                   counter++;
 
-               column.ColumnName = dataTable.Rows[0][column.ColumnName].ToString() + "_" + counter.ToString();
-               columnNames.Add(dataTable.Rows[0][column.ColumnName].ToString() + "_" + counter.ToString());
+               column.ColumnName = dataTable.Rows[header][column.ColumnName].ToString() + "_" + counter.ToString();
+               columnNames.Add(dataTable.Rows[header][column.ColumnName].ToString() + "_" + counter.ToString());
             }
          }
 
-         // Removes the header plus the gap rows below it; for example header 1 and start 2 removes
-         // only index 0.
-         for (int i = this.StartDataRow - this.HeaderRow - 1; i >= 0; i--)
+         // Removes the rows above the data, the header among them; for example header 3 and start 4
+         // removes indexes 0 to 2.
+         for (int i = this.StartDataRow - 2; i >= 0; i--)
          {
             if (i >= dataTable.Rows.Count)
                continue;
