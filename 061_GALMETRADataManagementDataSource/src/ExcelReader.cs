@@ -261,8 +261,8 @@ namespace GALMETRA.DataManagement.DataSourceReader
                   // Check if the selected header row exceeds the total number of records in the excel
                   var rowFirstRow = this.HeaderRow;
                   // Clamps the header to the last row so the one-row fill still returns something
-                  // when the header lies past the end.
-                  if (totalRecords < this.HeaderRow)
+                  // when the header lies past the end; a zero count keeps the configured header row.
+                  if (totalRecords < this.HeaderRow && totalRecords > 0)
                      rowFirstRow = totalRecords;
 
                   // Loads only the header row, so column names are read without the data.
@@ -315,12 +315,14 @@ namespace GALMETRA.DataManagement.DataSourceReader
       }
 
       /// <summary>
-      /// Row 0 must be the header row, so a table with no rows throws on Rows[0]. Blank header
+      /// Row 0 must be the header row; a table with no rows is left as it is. Blank header
       /// cells keep their default column names.
       /// </summary>
       private void SetHeaderColumns(ref DataTable dataTable)
       {
          var columnNames = new List<string>();
+         if (dataTable.Rows.Count == 0)
+            return;
 
          // Use the values of the header row as column names
          foreach (DataColumn column in dataTable.Columns)
