@@ -173,7 +173,7 @@ namespace GALMETRA.DataManagement.DataSourceReader
             string colName = col.SelectSingleNode("tableName").ChildNodes[0].Value + "#" + col.SelectSingleNode("name").ChildNodes[0].Value;
             // Blank values are skipped so the cell stays DBNull rather than failing conversion to
             // double or DateTime.
-            if (col.SelectSingleNode("value").ChildNodes[0].Value == null || string.IsNullOrWhiteSpace(col.SelectSingleNode("value").ChildNodes[0].Value.ToString()))
+            if (col.SelectSingleNode("value").FirstChild == null || col.SelectSingleNode("value").ChildNodes[0].Value == null || string.IsNullOrWhiteSpace(col.SelectSingleNode("value").ChildNodes[0].Value.ToString()))
                continue;
             if (table.Columns.Contains(colName))
                tableRow[colName] = col.SelectSingleNode("value").ChildNodes[0].Value;
