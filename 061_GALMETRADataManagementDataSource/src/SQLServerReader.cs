@@ -80,8 +80,10 @@ namespace GALMETRA.DataManagement.DataSourceReader
                 if (string.IsNullOrWhiteSpace(this.SelectedTableName) || !this.TableNames.Contains(this.SelectedTableName))
                     this.SelectedTableName = this.TableNames[0];
 
-                // A ] inside the name is doubled so it cannot end the bracketed identifier early.
-                using (SqlDataAdapter dataAdapter = new SqlDataAdapter(string.Format(selectSQLFormat, this.SelectedTableName.Replace("]", "]]")), connection))
+                // The names list follows the sorted schema rows, so its index gives the table's schema.
+                string tableSchema = sortedSchemaTable.Rows[this.TableNames.IndexOf(this.SelectedTableName)]["TABLE_SCHEMA"].ToString();
+                // A ] inside a name is doubled so it cannot end the bracketed identifier early.
+                using (SqlDataAdapter dataAdapter = new SqlDataAdapter(string.Format(selectSQLFormat, tableSchema.Replace("]", "]]") + "].[" + this.SelectedTableName.Replace("]", "]]")), connection))
                 {
                     DataSet resultDataSet = new DataSet();
 
