@@ -61,10 +61,11 @@ namespace GALMETRA.DataManagement.Chemistry
                 created = ChemistryServices.Samples.CreateStaticSampleSet(name, folderId);
             }
 
-            // Create first to get a fresh Id and the stored name, then write the cloned contents
-            // under that Id. The source record keeps its own Id.
+            // Create first to get a fresh Id, the stored name and the chosen folder, then write the
+            // cloned contents under that Id. The source record keeps its own Id.
             newSampleSet.Id = created.Id;
             newSampleSet.Name = created.Name;
+            newSampleSet.FolderId = created.FolderId;
 
             ChemistryServices.Samples.UpdateSampleSet(newSampleSet);
             return new SampleQueryItem(newSampleSet);
