@@ -1001,7 +1001,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
         public void MoveItemToFolder(IFolder item, IFolder folder)
         {
             BaseServices.Folders.MoveFolderToFolder(item, folder);
-            item.ParentFolderId = folder.Id;
+            item.ParentFolderId = folder?.Id;
         }
         #endregion
     }
