@@ -796,7 +796,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
         {
             BaseServices.Folders.MoveFolderToFolder(item , folder);
             // Keeps the in-memory folder in line with the stored move.
-            item.ParentFolderId = folder.Id;
+            item.ParentFolderId = folder?.Id;
         }
         #endregion IProjectHierarchyItemHandler<IFolder>
         #endregion
