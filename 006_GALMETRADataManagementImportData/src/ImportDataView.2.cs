@@ -26,6 +26,11 @@ namespace GALMETRA.DataManagement.ImportData
         private bool m_splitingColumn;
 
         /// <summary>
+        /// The split-string visibility last requested through SplitStringVisible.
+        /// </summary>
+        private bool m_splitStringVisible;
+
+        /// <summary>
         /// Gets the data source.
         /// </summary>
         public DataTable DataSource => this.ultraGrid.DataSource as DataTable;
@@ -47,6 +52,7 @@ namespace GALMETRA.DataManagement.ImportData
 
             set
             {
+                this.m_splitStringVisible = value;
                 this.panelSplitString.Visible = value;
             }
         }
@@ -78,6 +84,7 @@ namespace GALMETRA.DataManagement.ImportData
             // layout here also runs it. That handler only keeps the split panel visible while
             // index 0 is selected.
             this.InitializeComponent();
+            this.m_splitStringVisible = this.panelSplitString.Visible;
 
             this.comboBoxFileFormat.SelectedIndex = 0;
         }
@@ -292,10 +299,10 @@ namespace GALMETRA.DataManagement.ImportData
         {
             try
             {
-                // The split panel stays shown only if it was already visible and the first layout
-                // is selected. The "samples as rows or columns" layout (index 1) also unchecks
-                // splitting, which triggers an unsplit re-read.
-                this.panelSplitString.Visible = this.SplitStringVisible && this.comboBoxFileFormat.SelectedIndex < 1;
+                // The split panel is shown when its requested visibility is set and the first
+                // layout is selected. The "samples as rows or columns" layout (index 1) also
+                // unchecks splitting, which triggers an unsplit re-read.
+                this.panelSplitString.Visible = this.m_splitStringVisible && this.comboBoxFileFormat.SelectedIndex < 1;
                 if (this.comboBoxFileFormat.SelectedIndex == 1)
                 {
                     this.checkBoxSplitString.Checked = false;
@@ -341,9 +348,9 @@ namespace GALMETRA.DataManagement.ImportData
         {
             get
             {
-                // A start row above the header wins over the spinner value. Example: header 5 and
-                // start 3 returns 6. This value is not clamped to the start row maximum.
-                if (this.numericUpDownStartRow.Value < this.numericUpDownHeaderRow.Value)
+                // A start row above a shown header wins over the spinner value. Example: header 5
+                // and start 3 returns 6. This value is not clamped to the start row maximum.
+                if (this.numericUpDownHeaderRow.Visible && this.numericUpDownStartRow.Value < this.numericUpDownHeaderRow.Value)
                 {
                     return Convert.ToInt32(this.numericUpDownHeaderRow.Value) + 1;
                 }
