@@ -388,10 +388,15 @@ namespace GALMETRA.DataManagement.ImportData
         /// </summary>
         public IStation GetUnambiguousStation(List<IStation> stationDisambiguator)
         {
+            // The import calls this from the worker thread; the picker is shown on the UI thread.
+            if (InvokeRequired)
+            {
+                return (IStation)Invoke(new Func<IStation>(() => GetUnambiguousStation(stationDisambiguator)));
+            }
             using (AmbiguousDataPickerForm dialog = new AmbiguousDataPickerForm())
             {
                 dialog.SetDataSource(stationDisambiguator);
-                if (dialog.ShowDialog() == DialogResult.OK)
+                if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     return dialog.GetSelectedRow<IStation>();
                 }
@@ -401,6 +406,10 @@ namespace GALMETRA.DataManagement.ImportData
 
         public ISample GetUnambiguousSample(List<ISample> sampleDisambiguator)
         {
+            if (InvokeRequired)
+            {
+                return (ISample)Invoke(new Func<ISample>(() => GetUnambiguousSample(sampleDisambiguator)));
+            }
             using (AmbiguousDataPickerForm dialog = new AmbiguousDataPickerForm())
             {
                 // Unlike the station picker, the sample picker sets its own title and
@@ -408,7 +417,7 @@ namespace GALMETRA.DataManagement.ImportData
                 dialog.Title = Resources.SampleSelection;
                 dialog.WarningMessage = Resources.DuplicatedSamples;
                 dialog.SetDataSource(sampleDisambiguator);
-                if (dialog.ShowDialog() == DialogResult.OK)
+                if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     return dialog.GetSelectedRow<ISample>();
                 }
