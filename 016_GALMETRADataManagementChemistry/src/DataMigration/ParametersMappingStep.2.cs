@@ -249,6 +249,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
 
             m_mappingTable = InitializeMappingGrid(chemicalNameField);
             ultraGrid.DataSource = m_mappingTable;
+            SampleDataMappingPresenter.SetUnitValueList(ultraGrid, ColumnUnit);
             ultraGrid.Refresh();
         }
 
