@@ -219,12 +219,21 @@ namespace Interpolator
                     stacksZ.Add(Z);
                     stacksA.Add(A);
                     stacksO.Add(O);
+                    RecId++;
                     // The reader moves to the next 1024-byte block after this record. Example:
                     // 1500 bytes read reserves 2 blocks, so the next record starts at x0 + 2048.
                     long readbytes = r.BaseStream.Position - x0;
                     long reserved = readbytes / 1024 + 1;
                     r.BaseStream.Position = x0 + 1024 * reserved;
                 }
+            }
+            for (int c = 0; c < stacksO.Count; c++)
+            {
+                int pad = 0;
+                while (m_resolutionY > 0 && yLowest + m_resolutionY * pad < stacksO[c][0])
+                    pad++;
+                if (pad + stacksZ[c].Length > Rows)
+                    Rows = pad + stacksZ[c].Length;
             }
             int cols = Columns;
             int rows = Rows;
