@@ -404,18 +404,6 @@ namespace GALMETRA.DataManagement.WellProfiles
                 return;
             }
 
-            // The names are swapped: minDepth ends up holding the deepest value and maxDepth the
-            // shallowest top or bottom; rows are positioned from their own depths.
-            float minDepth = float.MinValue;
-            float maxDepth = float.MaxValue;
-            foreach (DataRow row in Data.Rows)
-            {
-                minDepth = Math.Max(Convert.ToSingle(row[TopEntity]), minDepth);
-                minDepth = Math.Max(Convert.ToSingle(row[BottomEntity]), minDepth);
-                maxDepth = Math.Min(Convert.ToSingle(row[TopEntity]), maxDepth);
-                maxDepth = Math.Min(Convert.ToSingle(row[BottomEntity]), maxDepth);
-            }
-
             // Gives pixels per depth unit. It divides by zero when the parent top equals the
             // parent bottom.
             double scale = boundary.Height / (ParentDepth.Bottom - ParentDepth.Top);

@@ -185,19 +185,6 @@ namespace GALMETRA.DataManagement.WellProfiles
             if (Data == null || Data.Rows.Count == 0)
                 return;
 
-            // The two names are swapped: top ends up as the largest depth and bottom as the
-            // smallest. Intervals are placed at their own depths.
-            float top = float.MinValue;
-            float bottom = float.MaxValue;
-            foreach (DataRow row in Data.Rows)
-            {
-                top = Math.Max(Convert.ToSingle(row[TopEntity]), top);
-                top = Math.Max(Convert.ToSingle(row[BottomEntity]), top);
-
-                bottom = Math.Min(Convert.ToSingle(row[TopEntity]), bottom);
-                bottom = Math.Min(Convert.ToSingle(row[BottomEntity]), bottom);
-            }
-
             double scalefactor = boundary.Height / (ParentDepth.Bottom - ParentDepth.Top);
 
             ReducerInterval lastInterval = new ReducerInterval();
