@@ -70,10 +70,16 @@ namespace GALMETRA.DataManagement.Data
         /// </summary>
         /// <param name="table"></param>
         /// <returns></returns>
-        public static bool IsStationDescendant(this Table table)
+        public static bool IsStationDescendant(this Table table, HashSet<Table> visited = null)
         {
             // Recurses through referenced tables, visiting each table at most once so that a
             // cycle of foreign keys with no station ends.
+            visited = visited ?? new HashSet<Table>();
+            if (!visited.Add(table))
+            {
+                return false;
+            }
+
             if (IsStationTable(table))
             {
                 return true;
@@ -93,30 +99,7 @@ namespace GALMETRA.DataManagement.Data
                     return true;
                 }
 
-                if (IsStationDescendant(fk.ReferencedTable, new HashSet<Table> { table }))
-                {
-                    return true;
-                }
-            }
-
-            return false;
-        }
-
-        private static bool IsStationDescendant(Table table, HashSet<Table> visited)
-        {
-            if (!visited.Add(table))
-            {
-                return false;
-            }
-
-            if (IsStationTable(table))
-            {
-                return true;
-            }
-
-            foreach (ForeignKey fk in table.ForeignKeys)
-            {
-                if (fk.ReferencedTable == KnownTables.Station || IsStationDescendant(fk.ReferencedTable, visited))
+                if (IsStationDescendant(fk.ReferencedTable, visited))
                 {
                     return true;
                 }
