@@ -32,7 +32,6 @@ namespace GALMETRA.DataManagement.StationManager
     public partial class StationManagerView : UserControl, IStationManagerView, ICanCloseView
     {
         private bool m_savingStationData = false;
-        private bool m_lastSaveSucceeded = false;
         private bool m_disableSortPropogation = false;
         private StationManagerViewPresenter _presenter;
         private readonly List<string> m_hiddenColumns = new List<string>();
@@ -367,8 +366,7 @@ namespace GALMETRA.DataManagement.StationManager
             switch (result)
             {
                 case DialogResult.Yes:
-                    SaveChanges();
-                    if (!m_lastSaveSucceeded)
+                    if (!SaveChanges())
                         return DialogResult.Cancel;
                     break;
                 case DialogResult.No:
@@ -570,23 +568,21 @@ namespace GALMETRA.DataManagement.StationManager
         }
         /// <summary>
         /// Writes modified rows first and then added rows, each after name validation. A validation
-        /// failure returns before anything else is written. The flag is set for the whole save so
+        /// failure returns false before anything else is written. The flag is set for the whole save so
         /// that RefreshStationList, reached through the reload, does not ask the user to commit
         /// again. The finally block always clears it.
         /// </summary>
-        private void SaveChanges()
+        private bool SaveChanges()
         {
             try
             {
                 m_savingStationData = true;
-                m_lastSaveSucceeded = false;
                 // An empty grid has nothing to save, so the unsaved-changes warning is just
                 // hidden.
                 if (pageableGrid.UltraGrid.DataSource == null || pageableGrid.UltraGrid.Rows.Count <= 0)
                 {
                     pageableGrid.ShowSaveWarning(false);
-                    m_lastSaveSucceeded = true;
-                    return;
+                    return true;
                 }
 
                 bool modified = false;
@@ -598,7 +594,7 @@ namespace GALMETRA.DataManagement.StationManager
                 // check for any errors
                 if (pageableGrid.UltraGrid.ActiveCell != null && pageableGrid.UltraGrid.ActiveCell.IsInEditMode)
                 {
-                    return;
+                    return false;
                 }
 
                 pageableGrid.UltraGrid.UpdateData();
@@ -612,7 +608,7 @@ namespace GALMETRA.DataManagement.StationManager
                 {
                     string MandatoryFields = StationDataController.GetMandatoryFieldsAsOneString(StationDataTable, stationTable);
                     Messaging.ShowInformationMessage(string.Format(Resources.msgErrRequiredFieldContainsNull, MandatoryFields));
-                    return;
+                    return false;
                 }
 
                 DataTable dtblChangesUpdated = StationDataTable.GetChanges(DataRowState.Modified);
@@ -622,7 +618,7 @@ namespace GALMETRA.DataManagement.StationManager
                     if (!_presenter.ValidateUpdatedStationNames(dtblChangesUpdated, out msgGeneratedFromValidation))
                     {
                         Messaging.ShowInformationMessage(msgGeneratedFromValidation);
-                        return;
+                        return false;
                     }
 
                     // lastEditedId takes the ID returned by the last presenter call. When there
@@ -638,7 +634,7 @@ namespace GALMETRA.DataManagement.StationManager
                     if (!_presenter.ValidateNewStationNames(dtblChangesNew, out msgGeneratedFromValidation))
                     {
                         Messaging.ShowInformationMessage(msgGeneratedFromValidation);
-                        return;
+                        return false;
                     }
 
                     lastEditedId = _presenter.AddStations(dtblChangesNew);
@@ -680,7 +676,7 @@ namespace GALMETRA.DataManagement.StationManager
 
                     ResetUltraGridRowsAndCellApperance();
                 }
-                m_lastSaveSucceeded = true;
+                return true;
             }
             finally
             {
