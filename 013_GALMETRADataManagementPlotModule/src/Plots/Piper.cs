@@ -550,11 +550,9 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             if (ScaleSymbols)
             {
                 Settings.ActualSymbolSizeInLegend = true;
-                // With more than one series the symbol shapes differ, so the legend uses a neutral
-                // default symbol for the size scale.
-                Symbol symbol = Series != null && Series.Count > 0 ? Series[0].Symbol : ChemicalServices.Symbols.GetDefaultSymbol();
-                if (Series != null && Series.Count > 1)
-                    symbol = ChemicalServices.Symbols.GetDefaultSymbol();
+                // A single series lends its symbol; with none, or several whose shapes differ, the
+                // legend uses a neutral default symbol for the size scale.
+                Symbol symbol = Series != null && Series.Count == 1 ? Series[0].Symbol : ChemicalServices.Symbols.GetDefaultSymbol();
 
                 Symbol min = symbol.Clone();
                 Symbol med = symbol.Clone();
