@@ -612,22 +612,22 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         {
             // For liquid  - Fournier and Potter 1979; valid from 0 to 350 C 
             warningMessage = "";
-            double tempInK;
+            double tempInC;
             // The temperature is converted to degrees Celsius before the polynomial is applied. The
             // stated 0 to 350 °C range is not enforced, and only values below absolute zero
             // are rejected.
-            if (!TryGetValue(analyses, KnownParameters.Temperature, TemperatureUnits.Celsius, Double.NaN, out tempInK, out warningMessage))
+            if (!TryGetValue(analyses, KnownParameters.Temperature, TemperatureUnits.Celsius, Double.NaN, out tempInC, out warningMessage))
             {
                 warningMessage = string.IsNullOrWhiteSpace(warningMessage) ? string.Format(Core.Properties.Resources.ElementNotMeasured, GetElementName(KnownParameters.Temperature, "Temperature")) : warningMessage;
                 return Double.NaN;
             }
-            if (tempInK < -273.15)
+            if (tempInC < -273.15)
             {
                 warningMessage = Core.Properties.Resources.KelvinTemperatureBelowZeroNotPossible;
                 return Double.NaN;
             }
 
-            return 418.84 + 10.286 * tempInK - 5.0920e-2 * Math.Pow(tempInK, 2) + 2.63090e-4 * Math.Pow(tempInK, 3) - 6.93030e-7 * Math.Pow(tempInK, 4) + 7.45660e-10 * Math.Pow(tempInK, 5) - 1209.8 * Math.Pow(tempInK, -1) + 11.99 * Math.Pow(tempInK, -2) - 353.76 * Math.Log10(tempInK);
+            return 418.84 + 10.286 * tempInC - 5.0920e-2 * Math.Pow(tempInC, 2) + 2.63090e-4 * Math.Pow(tempInC, 3) - 6.93030e-7 * Math.Pow(tempInC, 4) + 7.45660e-10 * Math.Pow(tempInC, 5) - 1209.8 * Math.Pow(tempInC, -1) + 11.99 * Math.Pow(tempInC, -2) - 353.76 * Math.Log10(tempInC);
         }
 
         public static double LiquidEnthalpyBySilica(IAnalysisCollection analyses, IUnitItem resultUnit, out string warningMessage)
@@ -654,19 +654,19 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             // For gas - valid from 0 to 350 C - Fournier & Truesdell (1974)"  
             warningMessage = "";
 
-            double tempInK;
-            if (!TryGetValue(analyses, KnownParameters.Temperature, TemperatureUnits.Celsius, Double.NaN, out tempInK, out warningMessage))
+            double tempInC;
+            if (!TryGetValue(analyses, KnownParameters.Temperature, TemperatureUnits.Celsius, Double.NaN, out tempInC, out warningMessage))
             {
                 warningMessage = string.IsNullOrWhiteSpace(warningMessage) ? string.Format(Core.Properties.Resources.ElementNotMeasured, GetElementName(KnownParameters.Temperature, "Temperature")) : warningMessage; ;
                 return Double.NaN;
             }
-            if (tempInK < -273.15)
+            if (tempInC < -273.15)
             {
                 warningMessage = Core.Properties.Resources.KelvinTemperatureBelowZeroNotPossible;
                 return Double.NaN;
             }
 
-            return 2035.00 + -5.0499 * tempInK + 0.057399 * Math.Pow(tempInK, 2) + -0.00030426 * Math.Pow(tempInK, 3) + 0.00000079095 * Math.Pow(tempInK, 4) + -0.00000000086968 * Math.Pow(tempInK, 5) + 1342.4 * Math.Pow(tempInK, -1) + -13.298 * Math.Pow(tempInK, -2) + 396.29 * Math.Log10(tempInK);
+            return 2035.00 + -5.0499 * tempInC + 0.057399 * Math.Pow(tempInC, 2) + -0.00030426 * Math.Pow(tempInC, 3) + 0.00000079095 * Math.Pow(tempInC, 4) + -0.00000000086968 * Math.Pow(tempInC, 5) + 1342.4 * Math.Pow(tempInC, -1) + -13.298 * Math.Pow(tempInC, -2) + 396.29 * Math.Log10(tempInC);
 
         }
 
