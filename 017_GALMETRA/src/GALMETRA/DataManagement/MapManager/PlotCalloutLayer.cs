@@ -200,6 +200,15 @@ namespace GALMETRA.DataManagement.MapManager
 			// Returning null here leaves each callout to scale its axes to its own station's data.
 			if (!this.ApplyGlobalPlotExtents)
 			{
+				// Only axes the last global pass fixed are handed back; ranges the user set stay.
+				if (this.m_axesRanges != null)
+				{
+					foreach (PlotAxis axis in this.Plot.Settings.Axes)
+					{
+						axis.Auto = true;
+					}
+				}
+
 				return null;
 			}
 
