@@ -98,10 +98,10 @@ namespace GALMETRA.DataManagement.MapManager
                     {
                         foreach (IParameter param in plotParam.Parameters)
                         {
-                            // Add throws on a duplicate id, for example when the same parameter
+                            // The indexer keeps one entry per id, for example when the same parameter
                             // appears under two plot parameters or when this method runs again on
                             // the same source.
-                            plotLayer.DataSettings.DirectInjectionData.ColumnParameters.Add(param.Id, param);
+                            plotLayer.DataSettings.DirectInjectionData.ColumnParameters[param.Id] = param;
                         }
                     }
 
