@@ -283,10 +283,10 @@ namespace GALMETRA.DataManagement.MapManager.Services
             {
                 if(legacyMap.Id == -1)
                 {
-                    // AddMap calls GetMaps again through GetMapFileByName. By then the row exists
-                    // and matches the file, so that inner call adds nothing.
-                    IMapFile newMap = AddMap(legacyMap.Name);
-                    legacyMap.Id = newMap.Id;
+                    // AddMap calls GetMaps again through GetMapFileByName, and that inner call
+                    // inserts rows for the remaining legacy maps, so the list is read again.
+                    AddMap(legacyMap.Name);
+                    return GetMaps();
                 }
             }
 
@@ -349,8 +349,7 @@ namespace GALMETRA.DataManagement.MapManager.Services
             };
 
             // Updates when the ID already has a row. Otherwise it inserts, then reads back the new
-            // ID by name and project, which returns the wrong row if another map in the project
-            // shares that name.
+            // ID as the highest ID with that name and project.
             Query q = Query.SelectAllFrom(KnownTables.Map)
                            .Where(Condition.Equal(KnownFields.Map.Id, mapFile.Id));
             DataTable dt = QueryExecuter.ExecuteDataTable(q);
@@ -363,11 +362,11 @@ namespace GALMETRA.DataManagement.MapManager.Services
             {
                 QueryExecuter.ExecuteNonQuery(Query.Insert(fields, values));
                 
-                object result = QueryExecuter.ExecuteScalar(Query.Select(KnownFields.Map.Id)
+                DataTable idTable = QueryExecuter.ExecuteDataTable(Query.Select(KnownFields.Map.Id)
                                .Where(Condition.Equal(KnownFields.Map.Name, mapFile.Name),
                                       Condition.Equal(KnownFields.Map.ProjectId, ProjectId)));
                 
-                mapFile.Id = Convert.ToInt32(result);
+                mapFile.Id = idTable.Rows.Cast<DataRow>().Max(r => Convert.ToInt32(r[0]));
 
                 MapCollectionUpdated?.Invoke(this, new EventArgs());
             }
