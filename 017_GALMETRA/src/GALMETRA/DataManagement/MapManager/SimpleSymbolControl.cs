@@ -46,7 +46,7 @@ namespace GALMETRA.DataManagement.MapManager {
         if (!checkBoxColorRamp.Checked && !checkBoxRampSize.Checked) {
           checkBoxRampSize.Checked = true;
         }
-        if (checkBoxColorRamp.Checked) {
+        if (checkBoxColorRamp.Checked || checkBoxRampSize.Checked) {
           UpdateRampPreview();
         }
       } catch (Exception ex) {
@@ -62,7 +62,7 @@ namespace GALMETRA.DataManagement.MapManager {
         if (!checkBoxColorRamp.Checked && !checkBoxRampSize.Checked) {
           checkBoxColorRamp.Checked = true;
         }
-        if (checkBoxRampSize.Checked) {
+        if (checkBoxColorRamp.Checked || checkBoxRampSize.Checked) {
           UpdateRampPreview();
         }
       } catch (Exception ex) {
