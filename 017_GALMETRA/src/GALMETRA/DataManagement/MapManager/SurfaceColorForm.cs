@@ -58,7 +58,7 @@ namespace GALMETRA.DataManagement.MapManager
             this.Max = sourceLayer.ColorMaxValue;
 
             labelSurfaceMin.Text = string.Format("{0}", sourceLayer.MinValue);
-            labelSurfaceMax.Text = string.Format("{0}", sourceLayer.ColorMaxValue);
+            labelSurfaceMax.Text = string.Format("{0}", sourceLayer.MaxValue);
 
             this.UpdateRange();
 
@@ -85,6 +85,7 @@ namespace GALMETRA.DataManagement.MapManager
         private void UpdateRange()
         {
             m_range = this.Max - this.Min;
+            this.checkBoxLogarithm.Enabled = this.Min >= 0;
 
             if (this.Min < 0)
             {
@@ -363,8 +364,8 @@ namespace GALMETRA.DataManagement.MapManager
                         c2 = c1;
                     }
 
-                    this.ColorRamp.SetColorAt(c1, c2, m_lastActivePos);
                     this.ColorRamp.MoveColorStop(ix, m_lastActivePos);
+                    this.ColorRamp.SetColorAt(c1, c2, m_lastActivePos);
                 }
             }
             catch (Exception ex)
