@@ -135,6 +135,29 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
+        public void ASurferGridKeepsItsDecimalPointsOnADesktopWithDecimalCommas()
+        {
+            using (var project = new MapProject("MapGridCulture"))
+            {
+                var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try
+                {
+                    // heads.grd writes its heads (90 m rising to 130 m) with decimal points.
+                    MapViewer viewer = MapProject.OpenViewer();
+                    viewer.AddColorShadeLayer(new ColorShadeLayerData { FilePath = project.Grid, Visible = true, SourceProjectionString = "26911" });
+                    var surface = ProductShell.Field<Dictionary<ILayer, ColorShadeLayer>>(viewer, "m_colorShadeLayerIndex").Values.Single();
+                    Assert.InRange(surface.MinValue, 90, 130);
+                    Assert.InRange(surface.MaxValue, 129, 130);
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+            }
+        }
+
+        [Fact]
         public void StationValuesAreGriddedContouredAndColoured()
         {
             using (var project = new MapProject("MapGrid"))

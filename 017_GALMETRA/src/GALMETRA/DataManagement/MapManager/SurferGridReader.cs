@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using GALMETRA.DataManagement.Infrastructure.Interface;
 using Point3D = Interpolator.Point3D;
@@ -468,7 +469,7 @@ namespace GALMETRA.DataManagement.MapManager
         str = str + ((char)r.Read()).ToString();
       }
 
-      if (Double.TryParse(str, out num))
+      if (Double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out num))
       {
         return num;
       }
@@ -477,7 +478,7 @@ namespace GALMETRA.DataManagement.MapManager
       if (str.IndexOf('.') > 0)
       {
         str = str.Replace('.', ',');
-        if (Double.TryParse(str, out num))
+        if (Double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out num))
         {
           return num;
         }
@@ -486,7 +487,7 @@ namespace GALMETRA.DataManagement.MapManager
       if (str.IndexOf(',') > 0)
       {
         str = str.Replace(',', '.');
-        if (Double.TryParse(str, out num))
+        if (Double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out num))
         {
           return num;
         }
