@@ -215,7 +215,8 @@ namespace GALMETRA.DataManagement.MapManager.Views.OnlineSharing
 				this.listBoxMaps.SelectedItem = m_selectedMap.Name;
 			}
 
-			// fill the layers list
+			// fill the layers list (the selection handler above may already have filled it)
+			checkedListBoxLayers.Items.Clear();
 			MapProject p = MapFileParser.ParseFile(m_selectedMap.FilePath);
 			foreach (MapLayer item in p.Layers)
 			{
