@@ -155,7 +155,15 @@ namespace GALMETRA.DataManagement.ProjectManager
             {
                 return numOfPixels;
             }
-            degLong = ModDouble(degLong, MaxLongitude);
+            degLong = ModDouble(degLong, 2 * MaxLongitude);
+            if (degLong > MaxLongitude)
+            {
+                degLong -= 2 * MaxLongitude;
+            }
+            else if (degLong < MinLongitude)
+            {
+                degLong += 2 * MaxLongitude;
+            }
             // Linear mapping, e.g. 0 degrees at zoom 0 gives 180/360 * 256 = 128.
             return (int)((degLong + MaxLongitude) / 360.0 * numOfPixels);
         }
