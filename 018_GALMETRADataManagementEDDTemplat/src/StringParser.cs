@@ -14,7 +14,7 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 			for (int i = 0; i < theString.Length; i++) {
 				int value;
 				if (!int.TryParse(theString[i].ToString(), out value)) {
-					if (theString[i].ToString().Equals(NegitiveSign)) {
+					if (theString[i].ToString().Equals(NegitiveSign) && (i + 1) < theString.Length && int.TryParse(theString[i + 1].ToString(), out value)) {
 						//Is Negitive Number
 					} else if (theString[i].ToString().Equals(NumberSeperator) && (i + 1) < theString.Length && int.TryParse(theString[i + 1].ToString(), out value)) {
 						//Is Decimal Number
@@ -41,8 +41,8 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 
 			if (double.TryParse(numberAsString, out double number)) {
 				parsedNumber = number;
+				parsedString = theString.Replace(numberAsString, "");
 			}
-			parsedString = theString.Replace(numberAsString, "");
 		}
 	}
 }

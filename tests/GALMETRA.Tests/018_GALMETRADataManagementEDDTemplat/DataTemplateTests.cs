@@ -93,5 +93,17 @@ namespace GALMETRA.Tests.EDDTemplate
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void SplittingKeepsTextThatHoldsNoNumber()
+        {
+            StringParser.ParseStringIntoStringAndNumber("non-detect", out string text, out double? number);
+            Assert.Equal("non-detect", text);
+            Assert.Null(number);
+
+            StringParser.ParseStringIntoStringAndNumber("5 J", out text, out number);
+            Assert.Equal("5 J", text);
+            Assert.Null(number);
+        }
     }
 }
