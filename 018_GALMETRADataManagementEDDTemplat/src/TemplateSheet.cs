@@ -49,9 +49,8 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 							return column;
 					}
 				} else {
-					if (!name.Contains("."))
-						continue;
-					return this.GetColumn(name.Substring(name.IndexOf(".") + 1), name.Substring(0, name.IndexOf(".")));
+					if (name.Contains("."))
+						return this.GetColumn(name.Substring(name.IndexOf(".") + 1), name.Substring(0, name.IndexOf(".")));
 				}
 				if (name.Equals(column.ColumnName))
 					return column;

@@ -95,6 +95,16 @@ namespace GALMETRA.Tests.EDDTemplate
         }
 
         [Fact]
+        public void ColumnWithoutAliasIsFoundByItsName()
+        {
+            var sheet = new TemplateSheet("Sample");
+            var column = new TemplateColumn("result", "Sample");
+            sheet.AddColumn(column);
+
+            Assert.Same(column, sheet.GetColumn("result"));
+        }
+
+        [Fact]
         public void SplittingKeepsTextThatHoldsNoNumber()
         {
             StringParser.ParseStringIntoStringAndNumber("non-detect", out string text, out double? number);
