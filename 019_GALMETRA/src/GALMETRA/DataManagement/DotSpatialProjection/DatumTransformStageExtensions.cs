@@ -34,16 +34,16 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
             Convert.ToDouble(data[16]);
             Convert.ToDouble(data[17]);
             string operation = data[7];
-            // Columns 2 and 4 are read as datum EPSG codes. An unknown code would fail here,
+            // Columns 1 and 4 are read as datum EPSG codes. An unknown code would fail here,
             // because this overload does not null-check the lookup.
-            Ellipsoid fromEllip = Datum.FromEpsgNumber(Convert.ToInt32(data[2])).Ellipsoid;
+            Ellipsoid fromEllip = Datum.FromEpsgNumber(Convert.ToInt32(data[1])).Ellipsoid;
             Ellipsoid toEllip = Datum.FromEpsgNumber(Convert.ToInt32(data[4])).Ellipsoid;
             // Conversion below
             Spheroid fromSpheroid = EllipsoidToSpheroid(fromEllip);
             Spheroid toSpheroid = EllipsoidToSpheroid(toEllip);
 
             string fromDatum = data[3]; // source datum string
-            string toDatum = data[5]; // destination datum string
+            string toDatum = data[6]; // destination datum string
 
             DatumTransformStage result = null;
             // The NTv2 row uses the fixed grid name "ntv2_0", and its parameter columns still have
