@@ -476,6 +476,11 @@ namespace DotSpatial.Projections.ProjectedCategories
         public readonly ProjectionInfo NAD1983UTMZone11N = Define(26911, "PROJCS[\"NAD_1983_UTM_Zone_11N\",GEOGCS[\"GCS_North_American_1983\",DATUM[\"D_North_American_1983\",SPHEROID[\"GRS_1980\",6378137.0,298.257222101]],PRIMEM[\"Greenwich\",0.0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Transverse_Mercator\"],PARAMETER[\"False_Easting\",500000.0],PARAMETER[\"False_Northing\",0.0],PARAMETER[\"Central_Meridian\",-117.0],PARAMETER[\"Scale_Factor\",0.9996],PARAMETER[\"Latitude_Of_Origin\",0.0],UNIT[\"Meter\",1.0]]");
     }
 
+    public class UtmWgs1984 : CoordinateSystemCategory
+    {
+        public readonly ProjectionInfo WGS1984UTMZone11N = Define(32611, UtmZones.EsriString(32611));
+    }
+
     public class UtmOther : CoordinateSystemCategory
     {
         public readonly ProjectionInfo GraciosaBaseSW1948UTMZone26N = Define(102162, "PROJCS[\"Graciosa_Base_SW_1948_UTM_Zone_26N\",GEOGCS[\"GCS_Graciosa_Base_SW_1948\",DATUM[\"D_Graciosa_Base_SW_1948\",SPHEROID[\"International_1924\",6378388.0,297.0]],PRIMEM[\"Greenwich\",0.0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Transverse_Mercator\"],PARAMETER[\"False_Easting\",500000.0],PARAMETER[\"False_Northing\",0.0],PARAMETER[\"Central_Meridian\",-27.0],PARAMETER[\"Scale_Factor\",0.9996],PARAMETER[\"Latitude_Of_Origin\",0.0],UNIT[\"Meter\",1.0]]");

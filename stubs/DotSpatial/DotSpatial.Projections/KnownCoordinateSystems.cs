@@ -59,6 +59,7 @@ namespace DotSpatial.Projections
         public readonly StatePlaneNad1983Feet StatePlaneNad1983Feet = new StatePlaneNad1983Feet();
         public readonly StatePlaneNad1983Harn StatePlaneNad1983Harn = new StatePlaneNad1983Harn();
         public readonly UtmNad1983 UtmNad1983 = new UtmNad1983();
+        public readonly UtmWgs1984 UtmWgs1984 = new UtmWgs1984();
         public readonly UtmOther UtmOther = new UtmOther();
         public readonly ProjectedCategories.World World = new ProjectedCategories.World();
         public readonly WorldSpheroid WorldSpheroid = new WorldSpheroid();

@@ -98,6 +98,22 @@ namespace GALMETRA.Tests.DotSpatialProjection
         }
 
         [Fact]
+        public void EpsgCode32611IsTheWgs1984UtmZone11N()
+        {
+            using ShellState state = LoadModule(out IProjectionService projection);
+            try
+            {
+                // WGS 84 / UTM zone 11N, as a GPS-surveyed project stores it; 26911 is the NAD 1983 one.
+                projection.SetCoordinateSystem(32611, 0);
+                Assert.Equal("WGS_1984_UTM_Zone_11N", projection.ProjectCoordinateSystem.Name);
+            }
+            finally
+            {
+                projection.SetCoordinateSystem(-1, 0);
+            }
+        }
+
+        [Fact]
         public void TheDefaultGeotransformationShiftsNad1927ToWgs1984()
         {
             using ShellState state = LoadModule(out IProjectionService projection);

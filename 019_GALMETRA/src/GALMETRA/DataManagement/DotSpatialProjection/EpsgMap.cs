@@ -40,7 +40,7 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
             switch (epsgCode)
             {
                 case 32611:
-                    return Projected.UtmNad1983.NAD1983UTMZone11N;
+                    return Projected.UtmWgs1984.WGS1984UTMZone11N;
                 case 37260:
                     return Geographic.NorthAmerica.AlaskanIslands;
                 case 37252:
