@@ -439,6 +439,7 @@ namespace GALMETRA.DataManagement.ReportModule
 				// The file name is kept. File.Move throws if the target folder already has a file
 				// of that name, and the error is shown.
 				File.Move(item.FilePath, Path.Combine(officeFolder.FolderPath, Path.GetFileName(item.FilePath)));
+				RebuildTreeNode();
 			}
 			catch (Exception ex)
 			{

@@ -61,5 +61,24 @@ namespace GALMETRA.Tests.ReportModule
             Assert.Equal(Path.Combine(m_folder, "Sub", "b.pptx"), b.FilePath);
             Assert.Equal(".pptx", sub.Calls.Single(c => c.Key == "AddItem").Value[2]);
         }
+
+        [Fact]
+        public void AReportMovedIntoAFolderIsListedAgainFromTheDisk()
+        {
+            string sub = Path.Combine(m_folder, "Sub"), file = Path.Combine(m_folder, "a.xlsx");
+            Directory.CreateDirectory(sub);
+            File.WriteAllText(file, "");
+            var root = new ServiceFake<IProjectTreeFolder<IOfficeReport>>();
+            m_project.Handlers["CreateProjectTreeNode"] = args => root.Object;
+            root.Handlers["AddFolder"] = args => new ServiceFake<IProjectTreeFolder<IOfficeReport>>().Object;
+            GALMETRA.DataManagement.Core.Product.SetProduct(new TestProduct("ReportMoveTest", new string[0]));
+            var manager = new OfficeTreeManager(m_project.Object, string.Empty);
+            manager.SetRootFolder(m_folder);
+
+            manager.MoveItemToFolder(new OfficeReport("a", file, false), new OfficeFolder(sub));
+
+            Assert.True(File.Exists(Path.Combine(sub, "a.xlsx")));
+            Assert.Equal(1, root.Count("Clear"));
+        }
     }
 }
