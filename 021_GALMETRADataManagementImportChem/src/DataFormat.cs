@@ -85,7 +85,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                     retVal += fld.DestinationColumnName + ",";
                 
                 if (!string.IsNullOrWhiteSpace(retVal))
-                    retVal.Remove(retVal.LastIndexOf(","));
+                    retVal = retVal.Remove(retVal.LastIndexOf(","));
                 return retVal;
             }
         }
