@@ -87,11 +87,15 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                         retVal.Tables.Remove(table);
                         continue;
                     }
+                    if (table.Rows.Count == 0)
+                        continue;
                     foreach (DataColumn tcol in table.Columns)
                     {
                         // The first row supplies the column names. Dots become '#', so a header
                         // such as "station.name" becomes "station#name".
-                        tcol.ColumnName = table.Rows[0][tcol]?.ToString().Replace('.', '#');
+                        string header = table.Rows[0][tcol]?.ToString().Replace('.', '#');
+                        if (!string.IsNullOrEmpty(header))
+                            tcol.ColumnName = header;
 
                         // If a name has more than one '#', it is cut to start at the first '#',
                         // keeping that character, e.g. "a#b#c" becomes "#b#c".

@@ -137,5 +137,19 @@ namespace GALMETRA.Tests.ImportChem
             Assert.Contains("SampleDate", error.ValidationLogDescription);
             Assert.Equal(logs.Count, validator.GetValidations().Count);
         }
+
+        [Fact]
+        public void WorkbookWithABlankHeaderCellIsRead()
+        {
+            string path = ChemicalImportTests.WriteWorkbook(m_folder,
+                new object[] { "Station", null, "Value" },
+                new object[] { "MW-1", "note", 7.1 });
+
+            DataTable table = new ExcelFileFormat { FileName = path }.ReadData().Tables["Results"];
+
+            Assert.Equal("Station", table.Columns[0].ColumnName);
+            Assert.Equal("Value", table.Columns[2].ColumnName);
+            Assert.Equal("MW-1", Assert.Single(table.Rows.Cast<DataRow>())["Station"]);
+        }
     }
 }
