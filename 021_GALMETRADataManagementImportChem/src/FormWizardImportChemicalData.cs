@@ -46,7 +46,10 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             if (pars.Length > 0)
             {
                 m_ConnectionString = pars[0];
-                m_ProjectID = pars[1];
+                if (pars.Length > 1)
+                {
+                    m_ProjectID = pars[1];
+                }
             }
             if (pars.Length > 2)
             {
