@@ -191,12 +191,12 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 				{
 					stationFieldName = stationField.Name;
 				}
-				destinationDataRow[COLUMN_DESTINATION_FIELD_NAME] = stationFieldName;
+				destinationDataRow[COLUMN_DESTINATION_FIELD_NAME] = "Station";
 				destinationDataRow[COLUMN_DESTINATION_DATA_TYPE] = "";
 				destinationDataRow[COLUMN_DESTINATION_TABLE] = DataMappingFormat.SelectedTable.Name;
 				m_destinationTableStructure.Rows.Add(destinationDataRow);
-				// The mapping is keyed by the literal name "Station", while the grid row shows the
-				// table's station id field name when one exists. CompareFieldNames and
+				// The mapping is keyed by the literal name "Station", and the grid row shows that
+				// same name. CompareFieldNames and
 				// Combo_SelectionChangeCommitted fall back to "Station" when no field by the shown
 				// name is found, which is how they reach this mapping.
 				stationFieldMapping = new FieldMapping
@@ -349,8 +349,9 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 					}
 				}
 
-				if (sourceField.Equals(destinationField.Name, StringComparison.CurrentCultureIgnoreCase) ||
-					sourceField.Equals(destinationField.Alias, StringComparison.CurrentCultureIgnoreCase))
+				if (destinationField != null &&
+					(sourceField.Equals(destinationField.Name, StringComparison.CurrentCultureIgnoreCase) ||
+					sourceField.Equals(destinationField.Alias, StringComparison.CurrentCultureIgnoreCase)))
 				{
 					return true;
 				}
@@ -463,14 +464,14 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 				throw new ArgumentException($"table {tableName} doesnt exist in the template");
 			}
 
-			// The rules run in order: a name with no field returns false, Station is always
+			// The rules run in order: a name with no field returns false (Station true), Station is always
 			// required, a station table's name field is required, identity fields never are, key
 			// fields always are, and any other field is required only if it is not nullable and
 			// has no default value.
 			var field = theTable.GetFieldByName(fieldName);
 			if (field == null)
 			{
-				return false;
+				return fieldName == "Station";
 			}
 
 			if (fieldName == "Station")
@@ -832,7 +833,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 					}
 					// With parent fields shown, choosing a foreign key column also fills the
 					// parent-table rows for the referenced field.
-					if (checkBoxListParent.Checked && field.PartOfForeignKey)
+					if (checkBoxListParent.Checked && field != null && field.PartOfForeignKey)
 					{
 						ApplySelectionOnFKs(table, field, currentFieldName, currentFieldType);
 					}
@@ -879,6 +880,10 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 				var table1 = Template.GetTableByName(tableName);
 				var fieldName = row.Cells[COLUMN_DESTINATION_FIELD_NAME].Value.ToString();
 				var field = table1.GetFieldByName(fieldName);
+				if (field == null)
+				{
+					continue;
+				}
 				if ((field.Name.Equals(fkMathed.ReferencedFields[0].Name) && table1.Name.Equals(fkMathed.ReferencedTable.Name)) ||
 					(field.Name.Equals(fkMathed.ReferencedFields[0].Name) && table1.Name.Equals(fkMathed.ReferencedTable.Name)))
 				{
@@ -886,6 +891,15 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 					dataGridViewSource.Rows[row.Index].Cells[COLUMN_USE_FIELD].Value = true;
 					dataGridViewSource.Rows[row.Index].Cells[COLUMN_SOURCE_FIELD_NAME].Value = sourceFieldName;
 					dataGridViewSource.Rows[row.Index].Cells[COLUMN_SOURCE_DATA_TYPE].Value = sourceFieldType;
+					if (DataMappingFormat.ParentTableFieldsMapping != null)
+					{
+						foreach (var fieldMapping in DataMappingFormat.ParentTableFieldsMapping.Where(oo => oo.DestinationColumnName == field.Name))
+						{
+							fieldMapping.SourceColumnName = sourceFieldName;
+							fieldMapping.SourceType = sourceFieldType;
+							fieldMapping.UseField = true;
+						}
+					}
 				}
 			}
 			return counter;
@@ -1055,21 +1069,21 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 										}
 										else
 										{
-											newRow[d1] = Convert.ToDateTime(sValue, CultureInfo.InvariantCulture);
+											newRow[d1] = Convert.ToDateTime(sValue, sourceCultureToUse);
 										}
 									}
 									else if (d1.DataType == typeof(double))
 									{
-										// Web sources are read with en-US, others with the
-										// invariant culture; both take '.' as the decimal point,
-										// so "2.5" becomes 2.5.
+										// Web sources are read with en-US, Excel cells (stored
+										// with a '.' decimal point) with the invariant culture,
+										// others with the file's own culture.
 										if (FileData.IsWebSource)
 										{
 											newRow[d1] = Convert.ToDouble(sourceRow[fieldMapping.SourceColumnName], webCulture);
 										}
 										else
 										{
-											newRow[d1] = Convert.ToDouble(sourceRow[fieldMapping.SourceColumnName], CultureInfo.InvariantCulture);
+											newRow[d1] = Convert.ToDouble(sourceRow[fieldMapping.SourceColumnName], FileData is ExcelFileFormat ? CultureInfo.InvariantCulture : sourceCultureToUse);
 										}
 									}
 									else
