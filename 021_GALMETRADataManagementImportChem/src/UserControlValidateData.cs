@@ -229,7 +229,8 @@ namespace GALMETRA.DataManagement.ImportChemicalData
         /// </summary>
         private void UpdateSampleIdIfNeeded(ref DataTable dataTable)
         {
-            if (!DataMappingFormat.SelectedTable.IsSampleAnalysisTable() || DataMappingFormat.DBSamples.Count == 0)
+            if (!DataMappingFormat.SelectedTable.IsSampleAnalysisTable() || DataMappingFormat.DBSamples.Count == 0 ||
+                dataTable != DataMappingFormat.SelectedTableMapped)
             {
                 return;
             }
@@ -611,7 +612,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 return null;
             }
 
-            m_stationIdNameList.Add(newStation.Name, newStation.Id);
+            m_stationIdNameList[newStation.Name] = newStation.Id;
             var stationId = newStation.Id;
             return stationId.ToString();
         }
@@ -1118,6 +1119,8 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                             }
                         }
 
+                        Array.Resize(ref fields, i1);
+                        Array.Resize(ref values, i1);
                         if (fields.Length != 0)
                         {
                             CoreServices.Data.General.UpdateDataInDB(DataMappingFormat.SelectedTable.Name, fields, values, pksFields,
