@@ -382,9 +382,9 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             }
             var tableName = m_data.SelectedTable.Name;
             var mandatory = from oo in m_data.SelectedTableFieldsMapping where oo.UseField && oo.IsPK == false select oo;
-            // The duplicate lookup needs mapped key fields. The flag is cleared for good once any
-            // row has an empty key or an unknown station, so every later row skips the lookup on
-            // non-identity keys.
+            // The duplicate lookup needs mapped key fields. The flag is reset for each row and
+            // cleared when that row has an empty key or an unknown station, so only that row
+            // skips the lookup on non-identity keys.
             bool validateOnlyIfPKPresent = m_data.SelectedTablePKFieldsMappingOnly.Count >0; //Duplicates are matched based on Key. 
             int fileRow = 0;
             Dictionary<string, int> stationNamesAndIds = new Dictionary<string, int>();
@@ -460,6 +460,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                     }
                 }
                 string stationKey = "";
+                validateOnlyIfPKPresent = m_data.SelectedTablePKFieldsMappingOnly.Count > 0;
                 List<object> valuesOfPK = new List<object>();
                 foreach (FieldMapping column in m_data.SelectedTablePKFieldsMappingOnly)
                 {
@@ -747,10 +748,11 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 string uniqueValue = "";
                 foreach(MandatoryFieldAndValues filter in filteredData)
                 {
-                    // Rows are de-duplicated by the concatenated text of their key values. Each
+                    // Rows are de-duplicated by the concatenated text of their key values, each
+                    // prefixed with its length. Each
                     // new combination appends one value to every field's list, so the lists stay
                     // aligned by position.
-                    uniqueValue += row[filter.Field].ToString();
+                    uniqueValue += row[filter.Field].ToString().Length + ":" + row[filter.Field].ToString();
                 }
                 if (!uniqueValues.Contains(uniqueValue))//search for a unique value not repeated
                 {
