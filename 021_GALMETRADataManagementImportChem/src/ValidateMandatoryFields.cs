@@ -110,7 +110,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                     }
                     else if (!IsEDDInstance)
                     {
-                        String message = String.Format(String.Format(Resources.msgDifferentDataTypeFound, fieldMapping.SourceColumnName, fieldMapping.SourceType, fieldMapping.DestinationColumnName, fieldMapping.DestinationType));
+                        String message = String.Format(Resources.msgDifferentDataTypeFound, fieldMapping.SourceColumnName, fieldMapping.SourceType, fieldMapping.DestinationColumnName, fieldMapping.DestinationType);
 
                         //Allow even though types in the file to be imported does not match with underline database column type because the 
                         //import process will handle data 'type conversion'
@@ -139,7 +139,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                         }
                         else
                         {
-                            String message = String.Format(String.Format(Resources.msgDifferentDataTypeFound, fieldMapping.SourceColumnName, fieldMapping.SourceType, fieldMapping.DestinationColumnName, fieldMapping.DestinationType));
+                            String message = String.Format(Resources.msgDifferentDataTypeFound, fieldMapping.SourceColumnName, fieldMapping.SourceType, fieldMapping.DestinationColumnName, fieldMapping.DestinationType);
                             //Allow even though types in the file to be imported does not match with underline database column type because the 
                             //import process will handle data 'type conversion'
                             FireValidatedEvent(ValidationResultType.Information, Resources.InformationIssue, message);
