@@ -148,12 +148,12 @@ namespace GALMETRA.DataManagement.SmartMatching.Engine
                     score = Math.Max(score, _scorer.Ratio(normalized, candidate.ShortName));
                 }
 
-                // When a new best appears, the old best becomes the runner-up. A score equal to
-                // the best goes to the runner-up branch, so an exact tie between different records
-                // counts as ambiguous.
+                // When a new best appears, the old best becomes the runner-up unless it shares the
+                // new best's Id. A score equal to the best goes to the runner-up branch, so an
+                // exact tie between different records counts as ambiguous.
                 if (best == null || score > best.Score)
                 {
-                    runnerUp = best;
+                    if (best == null || best.Record.Id != candidate.Record.Id) runnerUp = best;
                     best = new Scored(candidate.Record, score);
                 }
                 else if (runnerUp == null || score > runnerUp.Score)
