@@ -8,7 +8,7 @@ namespace GALMETRA.DataManagement.SmartMatching.Normalization
     {
         // locant groups: 1,3 / 2,4,5 / 2 - must be followed by a hyphen to be an isomer prefix, not part of other token types
         private static readonly Regex LocantPattern = new Regex(
-            @"(?<![a-z])\d+(?:,\d+)*(?=-)",
+            @"(?<![a-z\d])\d+(?:,\d+)*(?=-)",
             RegexOptions.Compiled);
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace GALMETRA.DataManagement.SmartMatching.Normalization
             }
 
             List<string> locants = new List<string>();
-            // Expects lowercase input, because the lookbehind only tests a-z. Prefixes keep their
+            // Expects lowercase input, because the lookbehind tests letters only as a-z. Prefixes keep their
             // order, so "1,3-...-2-..." and "2-...-1,3-..." give different signatures.
             foreach (Match match in LocantPattern.Matches(normalizedName))
             {
