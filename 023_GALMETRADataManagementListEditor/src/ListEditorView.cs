@@ -201,6 +201,10 @@ namespace GALMETRA.DataManagement.ListEditorModule
             {
                 bindingNavigatorSaveButton.Enabled = (false);
             }
+
+            addToolStripMenuItem1.Enabled = bindingNavigatorAddNewItem.Enabled;
+            deleteToolStripMenuItem1.Enabled = bindingNavigatorDeleteItem.Enabled;
+            saveToolStripMenuItem1.Enabled = bindingNavigatorSaveButton.Enabled;
         }
 
         public void SetListData(DataTable listItems)
@@ -480,7 +484,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
         /// </summary>
         /// <param name="name">string representing the new list name</param>
         /// <returns></returns>
-        private bool GetNewListName(out string name)
+        private bool GetNewListName(out string name, bool keepCurrentName = false)
         {
             name = null;
 
@@ -491,10 +495,10 @@ namespace GALMETRA.DataManagement.ListEditorModule
                 List<string> names = new List<string>();
                 foreach (ProjectList list in comboBoxLists.Items)
                 {
-                    // The list's own current name is left out of the restricted values so that
-                    // keeping it is accepted. The "<None>" entry (Id -1) is in the combo, so its
-                    // name is restricted for every real list.
-                    if (list.Id != m_presenter.SelectedList.Id)
+                    // A rename leaves the list's own current name out of the restricted values so
+                    // that keeping it is accepted; a new list may not take it. The "<None>" entry
+                    // (Id -1) is in the combo, so its name is restricted for every real list.
+                    if (!keepCurrentName || list.Id != m_presenter.SelectedList.Id)
                         names.Add(list.Name);
                 }
                 inputBox.RestrictedValues = names;
@@ -873,7 +877,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
                     return;
 
                 string newListName;
-                if (GetNewListName(out newListName))
+                if (GetNewListName(out newListName, true))
                 {
                     m_presenter.ListService.RenameList(m_presenter.SelectedList.Id, newListName);
                     ReloadLists();
