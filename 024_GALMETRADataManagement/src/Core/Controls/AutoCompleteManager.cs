@@ -126,7 +126,7 @@ namespace GALMETRA.DataManagement.Core.Controls
                 {
                     if (PopulateListBox())
                     {
-                        Point position = m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart);
+                        Point position = m_richTextBox.Parent.PointToClient(m_richTextBox.PointToScreen(m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart)));
                         // Places the popup about two text lines plus 10 pixels below the caret and
                         // 5 pixels to the right. Example: a font height of 13.2 gives ceil 14, so
                         // Y grows by 14*2+10 = 38.
@@ -201,7 +201,7 @@ namespace GALMETRA.DataManagement.Core.Controls
                         // skipping the one separator character.
                         if (SelectItem() && PopulateListBox(1))
                         {
-                            Point position = m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart);
+                            Point position = m_richTextBox.Parent.PointToClient(m_richTextBox.PointToScreen(m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart)));
                             position.Y += (int)Math.Ceiling(m_richTextBox.Font.GetHeight()) * 2 + 10;
                             position.X = position.X + 5;
                             
@@ -217,6 +217,7 @@ namespace GALMETRA.DataManagement.Core.Controls
                         // This consumes the Enter, Tab or Space key so it is not also typed into
                         // the text. This happens only while the popup is visible.
                         e.Handled = true;
+                        e.SuppressKeyPress = true;
                     }
                 }
                 // Handle alpha-numeric or other keys
@@ -231,7 +232,7 @@ namespace GALMETRA.DataManagement.Core.Controls
                     {
                         if (PopulateListBox())
                         {
-                            Point position = m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart);
+                            Point position = m_richTextBox.Parent.PointToClient(m_richTextBox.PointToScreen(m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart)));
                             position.Y += (int)Math.Ceiling(m_richTextBox.Font.GetHeight()) * 2 + 10;
                             position.X = position.X + 5;
 
@@ -282,7 +283,8 @@ namespace GALMETRA.DataManagement.Core.Controls
         {
             try
             {
-                m_listBoxAutoComplete.Hide();
+                if (!m_listBoxAutoComplete.ClientRectangle.Contains(m_listBoxAutoComplete.PointToClient(Control.MousePosition)))
+                    m_listBoxAutoComplete.Hide();
             }
             catch (Exception ex)
             {
@@ -312,7 +314,7 @@ namespace GALMETRA.DataManagement.Core.Controls
                     m_wordIsMatched = true;
                     if (SelectItem() && PopulateListBox(1))
                     {
-                        Point position = m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart);
+                        Point position = m_richTextBox.Parent.PointToClient(m_richTextBox.PointToScreen(m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart)));
                         position.Y += (int)Math.Ceiling(m_richTextBox.Font.GetHeight()) * 2 + 10;
                         position.X = position.X + 5;
                         m_listBoxAutoComplete.Location = position;
@@ -373,7 +375,7 @@ namespace GALMETRA.DataManagement.Core.Controls
         private bool PopulateListBox(int offset = 0)
         {
             bool foundNodes = false;
-            string nodePath= GetLastWord(offset);
+            string nodePath= GetLastPath(offset);
             if (nodePath != "")
             {
                 // Reset before every search, because FindNode only ever assigns on a match.
@@ -453,10 +455,10 @@ namespace GALMETRA.DataManagement.Core.Controls
                     endIndex = m_richTextBox.Text.Length;
                 }
                 string start = m_richTextBox.Text.Substring(0, startIndex);
-                // This assumes an item is selected. With no selection, selectedItem is null and
-                // the next line throws; the exception is caught and reported by the event handler
-                // that called this method.
+                // With no selection, selectedItem is null and nothing is inserted.
                 ImagedListBoxItem selectedItem = m_listBoxAutoComplete.SelectedItem as ImagedListBoxItem;
+                if (selectedItem == null)
+                    return repopulate;
                 string item = selectedItem.ToString();
 
                 // Only when InsertSpace is set does the method append a separator. A keyword with
@@ -512,6 +514,14 @@ namespace GALMETRA.DataManagement.Core.Controls
             // Returns an empty string when the caret is at position 0 or only delimiters precede
             // it. PopulateListBox treats that empty result as a request for the top-level nodes.
             return sb.Trim(this.ExpressionDelimiters);
+        }
+
+        private string GetLastPath(int offset)
+        {
+            // Like GetLastWord, but keeps "." so a dotted path such as "A.B" is returned whole.
+            string text = m_richTextBox.Text.Substring(0, Math.Max(0, m_richTextBox.SelectionStart - offset));
+            int start = text.LastIndexOfAny(this.ExpressionDelimiters.Where(c => c != '.').ToArray()) + 1;
+            return text.Substring(start).Trim(this.ExpressionDelimiters);
         }
         #endregion
     } // End AutoCompleteManager class
