@@ -44,7 +44,7 @@ namespace GALMETRA.DataManagement.Core.Controls.Forms
                     ShortName = validatingTextBoxShortName.Value,
                     Name = string.IsNullOrWhiteSpace(validatingTextBoxDisplayName.Value) ? validatingTextBoxShortName.Value : validatingTextBoxDisplayName.Value,
                     Multiplier = Convert.ToDouble(validatingTextBoxMultiplier.Value),
-                    Offset = Convert.ToDouble(validatingTextBoxOffSet.Value),
+                    Offset = string.IsNullOrWhiteSpace(validatingTextBoxOffSet.Value) ? 0d : Convert.ToDouble(validatingTextBoxOffSet.Value),
                     CategoryId = m_unitCategory.CategoryId
                 };
                 return;
@@ -67,8 +67,8 @@ namespace GALMETRA.DataManagement.Core.Controls.Forms
             var values = new object[] {
                 validatingTextBoxShortName.Value,
                 string.IsNullOrWhiteSpace(validatingTextBoxDisplayName.Value) ? validatingTextBoxShortName.Value : validatingTextBoxDisplayName.Value,
-                Convert.ToDouble(validatingTextBoxMultiplier.Value),
-                Convert.ToDouble(validatingTextBoxOffSet.Value),
+                string.IsNullOrWhiteSpace(validatingTextBoxMultiplier.Value) ? 1d : Convert.ToDouble(validatingTextBoxMultiplier.Value),
+                string.IsNullOrWhiteSpace(validatingTextBoxOffSet.Value) ? 0d : Convert.ToDouble(validatingTextBoxOffSet.Value),
                 m_unitCategory.CategoryId,
                 0, // not default unit
                 baseUnitIndex // This will be used by the unit manager for the unit category to determine if this unit is the base unit for the category
