@@ -118,12 +118,11 @@ namespace GALMETRA.DataManagement.Core.Controls
         {
             if (m_folders.Contains(groupToRemove))
             {
-                // The node is found by text rather than by reference, so with duplicate names the
-                // first node with matching text is removed, which may not be the one wrapped by
-                // the folder passed in.
+                // The node is found by its Tag reference, so the node wrapped by the folder passed
+                // in is removed even when names are duplicated.
                 foreach (UltraTreeNode childNode in m_node.Nodes)
                 {
-                    if (childNode.Text.Equals(groupToRemove.Text))
+                    if (ReferenceEquals(childNode.Tag, groupToRemove))
                     {
                         m_node.Nodes.Remove(childNode);
                         break;
@@ -139,7 +138,7 @@ namespace GALMETRA.DataManagement.Core.Controls
             {
                 foreach (UltraTreeNode childNode in m_node.Nodes)
                 {
-                    if (childNode.Text.Equals(itemToRemove.Text))
+                    if (ReferenceEquals(childNode.Tag, itemToRemove))
                     {
                         m_node.Nodes.Remove(childNode);
                         break;
@@ -470,9 +469,12 @@ namespace GALMETRA.DataManagement.Core.Controls
             // already under its new parent.
             fromTreeFolder.Folders.Remove(this);
             toTreeFolder.Folders.Add(this);
-            // Goes through m_folderListener, which the guard above does not check, so a null
-            // folder listener throws here after the lists have already changed.
-            m_folderListener.MoveItemToFolder(m_folder, toTreeFolder.Item);
+            // Goes through m_folderListener, which may be null, in which case the listener is
+            // not told.
+            if (m_folderListener != null)
+            {
+                m_folderListener.MoveItemToFolder(m_folder, toTreeFolder.Item);
+            }
         }
 
         #endregion
