@@ -182,7 +182,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
                 }
                 else
                 {
-                    listBoxAllStations.Items.Clear();
+                    listBoxAllStations.DataSource = new BindingList<IStation>();
                 }
             }
             catch (Exception ex)
@@ -301,7 +301,9 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
 
             // Reassigning the data source makes the combo box re-read the emptied list, because a
             // plain List raises no change notifications.
+            comboBoxStationGroups.DataSource = null;
             comboBoxStationGroups.DataSource = iStationGroups;
+            comboBoxStationGroups.DisplayMember = "Name";
 
             (listBoxAllStations.DataSource as BindingList<IStation>)?.Clear();
             (listBoxSelectedStations.DataSource as BindingList<IStation>)?.Clear();
