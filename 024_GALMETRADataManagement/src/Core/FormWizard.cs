@@ -206,14 +206,18 @@ namespace GALMETRA.DataManagement.Core
                 return;
             }
 
-            // Going back never validates, so a backward jump always runs. There is one
-            // GoToPreviousStep call per index, so going from 4 to 1 makes three calls.
+            // Going back never validates, so a backward jump always runs. There is at most one
+            // GoToPreviousStep call per index, and it stops once the target index is reached.
             if (currentStepIndex > targetStepIndex)
             {
                 //from current step the number of steps between current and target step.
                 for (; currentStepIndex > targetStepIndex; currentStepIndex-- )
                 {
                     GoToPreviousStep();
+                    if (m_wizardControler.CurrentControl.StepIndex <= targetStepIndex)
+                    {
+                        break;
+                    }
                 }
             }
             else
@@ -226,6 +230,10 @@ namespace GALMETRA.DataManagement.Core
                     if (!GoToNextStep())
                     {
                         return;
+                    }
+                    if (m_wizardControler.CurrentControl.StepIndex >= targetStepIndex)
+                    {
+                        break;
                     }
                 }
             }          
