@@ -2,6 +2,7 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
 using System.IO;
+using System.Linq;
 using GALMETRA.DataManagement.Core.IO;
 
 namespace GALMETRA.DataManagement.Core
@@ -159,7 +160,7 @@ namespace GALMETRA.DataManagement.Core
             {
                 // Creating the file assumes the folder already exists. WriteAllText does not
                 // create directories.
-                File.WriteAllText(filePath, key + "=" + value);
+                File.WriteAllLines(filePath, new string[] { key + "=" + value });
                 return;
             }
 
@@ -178,7 +179,7 @@ namespace GALMETRA.DataManagement.Core
             }
 
             // A new key is appended as its own line at the end of the file.
-            File.AppendAllLines(filePath, new string[] { key + "=" + value });
+            File.WriteAllLines(filePath, content.Concat(new string[] { key + "=" + value }));
         }
 
         /// <summary>
