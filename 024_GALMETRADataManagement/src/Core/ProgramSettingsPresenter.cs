@@ -86,8 +86,15 @@ namespace GALMETRA.DataManagement.Core
             else
             {
                 // A non-empty path is created on disk during validation. CreateDirectory does
-                // nothing for an existing folder and throws on a malformed path.
-                Directory.CreateDirectory(View.DefaultProjectPath);
+                // nothing for an existing folder; a path that cannot be created is reported.
+                try
+                {
+                    Directory.CreateDirectory(View.DefaultProjectPath);
+                }
+                catch (Exception)
+                {
+                    errorMessage += Environment.NewLine + string.Format(Resources.InvalidDefaultProjectPath, View.DefaultProjectPath);
+                }
             }
             if(string.IsNullOrEmpty(View.TemplatesPath))
             {
@@ -95,7 +102,14 @@ namespace GALMETRA.DataManagement.Core
             }
             else
             {
-                Directory.CreateDirectory(View.TemplatesPath);
+                try
+                {
+                    Directory.CreateDirectory(View.TemplatesPath);
+                }
+                catch (Exception)
+                {
+                    errorMessage += Environment.NewLine + string.Format(Resources.InvalidTemplatesPath, View.TemplatesPath);
+                }
             }
             // Any int passes, including zero and negative values.
             if(!int.TryParse(View.RowsToLoad, out temp))
