@@ -168,8 +168,7 @@ namespace GALMETRA.DataManagement.Core.Services
             }
         }
         /// <summary>
-        /// Passes the m_queryExecuter field, not the QueryExecuter property, so the executer is not
-        /// created here; if nothing has set or read it yet, the service receives null.
+        /// Reads the QueryExecuter property, which creates the executer if it does not exist yet.
         /// </summary>
         public static IPermissionsService Permissions
         {
@@ -177,7 +176,7 @@ namespace GALMETRA.DataManagement.Core.Services
             {
                 if (m_permissionsService == null)
                 {
-                    m_permissionsService = new PermissionsService(m_queryExecuter);
+                    m_permissionsService = new PermissionsService(QueryExecuter);
                 }
                 return m_permissionsService;
             }
