@@ -473,8 +473,13 @@ namespace GALMETRA.DataManagement.Core.Services
 
             List<ICustomModule> modules = new List<ICustomModule>();
             // Modules are found in the all-users application data folder. If the folder is
-            // missing, enumeration throws and the exception leaves this method.
-            IEnumerable<string> moduleFolders = Directory.EnumerateDirectories(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Hydro GeoAnalyst", "Modules"));
+            // missing, an empty list is returned.
+            string modulesRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Hydro GeoAnalyst", "Modules");
+            if (!Directory.Exists(modulesRoot))
+            {
+                return modules;
+            }
+            IEnumerable<string> moduleFolders = Directory.EnumerateDirectories(modulesRoot);
             // The unload file lists entry assemblies, one per line, that are disabled for this
             // user.
             List<string> unloadQueue = new List<string>();
