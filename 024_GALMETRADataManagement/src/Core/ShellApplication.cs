@@ -23,7 +23,7 @@ namespace GALMETRA.DataManagement.Core
         {
             // Runs once before any other member of this type is used, so every DLL in the folder
             // matching the process bitness is already loaded when Start begins.
-            string symbolsDirectory = Environment.Is64BitProcess ? @".\x64" : @".\x86";
+            string symbolsDirectory = Path.Combine(Application.StartupPath, Environment.Is64BitProcess ? "x64" : "x86");
             if (Directory.Exists(symbolsDirectory))
             {
                 var symbolFiles = Directory.GetFiles(symbolsDirectory, "*.dll");
