@@ -177,7 +177,16 @@ namespace GALMETRA.DataManagement.Core.Views.ProgramSettings
             if (string.IsNullOrEmpty(this.DefaultProjectPath))
                 msg = string.Format(Resources.InvalidDefaultProjectPath, this.DefaultProjectPath);
             else
-                System.IO.Directory.CreateDirectory(this.DefaultProjectPath);
+            {
+                try
+                {
+                    System.IO.Directory.CreateDirectory(this.DefaultProjectPath);
+                }
+                catch (Exception)
+                {
+                    msg = string.Format(Resources.InvalidDefaultProjectPath, this.DefaultProjectPath);
+                }
+            }
 
             int theRowsToLoad = 0;
             // This validates the control's text, not its committed Value, so typed text such as
