@@ -8,6 +8,7 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using GALMETRA.Common;
 using GALMETRA.DataManagement.Core.Data;
@@ -39,6 +40,9 @@ namespace GALMETRA.DataManagement.Core.WinForms
         /// </summary>
         private static Dictionary<Field, KeyValuePair<Field, Field>> m_displayMappings =
             new Dictionary<Field, KeyValuePair<Field, Field>>();
+
+        private static ConditionalWeakTable<UltraGrid, KeyPressEventHandler> m_keyPressHandlers =
+            new ConditionalWeakTable<UltraGrid, KeyPressEventHandler>();
         #endregion
 
         #region Public Members
@@ -268,10 +272,9 @@ namespace GALMETRA.DataManagement.Core.WinForms
             dataTable.DefaultView.AllowEdit = true;
             dataTable.DefaultView.AllowDelete = true;
 
-            // The handler is added on every call to this overload, so formatting the same grid
-            // twice makes each key press run the check more than once and can show several
-            // balloons.
-            grid.KeyPress += (s, e) =>
+            // The handler from an earlier call to this overload is replaced, so each key press
+            // runs the check once.
+            KeyPressEventHandler keyPressHandler = (s, e) =>
             {
                 try
                 {
@@ -305,6 +308,14 @@ namespace GALMETRA.DataManagement.Core.WinForms
                 }
                 catch (Exception ex) { GALMETRA.Common.Logger.LogException(ex); }
             };
+            KeyPressEventHandler previousHandler;
+            if (m_keyPressHandlers.TryGetValue(grid, out previousHandler))
+            {
+                grid.KeyPress -= previousHandler;
+                m_keyPressHandlers.Remove(grid);
+            }
+            m_keyPressHandlers.Add(grid, keyPressHandler);
+            grid.KeyPress += keyPressHandler;
         }
 
 
@@ -405,11 +416,11 @@ namespace GALMETRA.DataManagement.Core.WinForms
             // columnName keeps its original caption.
             SetGridHeaderFormat(grid, field.Name, field);
 
-            // The Hide flag actually makes the column visible, because Hidden is set to false.
+            // The Hide flag hides the column.
             if (grid.DisplayLayout.Bands[0].Columns[columnName] != null &&
                 options.HasFlag(FormatOptions.Hide))
             {
-                grid.DisplayLayout.Bands[0].Columns[columnName].Hidden = false;
+                grid.DisplayLayout.Bands[0].Columns[columnName].Hidden = true;
             }
 
             if (grid.DisplayLayout.Bands[0].Columns[columnName] != null &&
@@ -472,7 +483,7 @@ namespace GALMETRA.DataManagement.Core.WinForms
             if (grid.DisplayLayout.Bands[0].Columns[columnName] != null &&
                 options.HasFlag(FormatOptions.Hide))
             {
-                grid.DisplayLayout.Bands[0].Columns[columnName].Hidden = false;
+                grid.DisplayLayout.Bands[0].Columns[columnName].Hidden = true;
             }
 
             if (grid.DisplayLayout.Bands[0].Columns[columnName] != null &&
