@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.IO.Compression;
@@ -119,6 +120,34 @@ namespace GALMETRA.Tests.QueryBuilder
 
                 Assert.Equal(3, BaseServices.Queries.ExecuteQuery(BaseServices.Queries.GetQuery("High samples")).Rows.Count);
                 Assert.Equal(9, BaseServices.Queries.ExecuteQuery(BaseServices.Queries.GetQuery("All samples")).Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void AnOrFilterOfTheResultsSavedAsANewQueryNarrowsTheQuerysOwnCondition()
+        {
+            using (var project = new ModuleProject("QueryResultsOrFilter", "GALMETRA.DataManagement.QueryBuilder.dll"))
+            {
+                QueryItem item = QueryRecordSource.Instance.CreateNewQueryItem("MW-1 samples", null);
+                item.Design.DisplayFields.Clear();
+                item.Design.AddDisplayField("station", "Name");
+                item.Design.AddDisplayField("WaterSamples", "Value");
+                item.Design.AddWhereClauses(new List<WhereCondition> { new WhereCondition("station", "Name", "=", "MW-1", "AND") });
+                item.QueryRecord.SQL = item.Design.RebuildXML(CoreServices.QueryExecuter);
+                item.Save();
+                CoreServices.QueryBuilder.OpenQueryResults(BaseServices.Queries.GetQuery("MW-1 samples"));
+                var view = (QueryResultsView)ModuleProject.Tab("QueryResults").Controls[0];
+                Assert.Equal(3, view.CurrentDataQuery.Rows.Count);
+
+                // Values below 3 or above 5: MW-1's 2 and 8.
+                ColumnFilter filter = Field<PageableGrid>(view, "pageableGrid").UltraGrid.DisplayLayout.Bands[0].ColumnFilters["Value"];
+                filter.LogicalOperator = FilterLogicalOperator.Or;
+                filter.FilterConditions.Add(FilterComparisionOperator.LessThan, 3);
+                filter.FilterConditions.Add(FilterComparisionOperator.GreaterThan, 5);
+                project.Dialogs.Type("MW-1 extremes");
+                Field<ToolStripItem>(view, "toolStripButtonSaveAs").PerformClick();
+
+                Assert.Equal(2, BaseServices.Queries.ExecuteQuery(BaseServices.Queries.GetQuery("MW-1 extremes")).Rows.Count);
             }
         }
 

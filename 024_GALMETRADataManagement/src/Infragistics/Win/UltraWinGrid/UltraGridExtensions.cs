@@ -163,9 +163,10 @@ namespace Infragistics.Win.UltraWinGrid
             }
 
             var columnFilter = ultraGrid.DisplayLayout.Bands[0].ColumnFilters[column];
-            // Upper-cased enum name, e.g. And becomes AND. Every condition of this column shares
-            // it.
+            // Upper-cased enum name, e.g. And becomes AND. Every condition of this column after
+            // the first shares it.
             string logicalOperator = columnFilter.LogicalOperator.ToString().ToUpper();
+            int firstIndex = whereConditions.Count;
 
             foreach (FilterCondition c in columnFilter.FilterConditions)
             {
@@ -173,7 +174,7 @@ namespace Infragistics.Win.UltraWinGrid
                 // Each condition gets its own brackets so the link joins whole terms.
                 w.LeftBracket = "(";
                 w.RightBracket = ")";
-                w.LogicLink = logicalOperator;
+                w.LogicLink = whereConditions.Count == firstIndex ? "AND" : logicalOperator;
                 w.FieldName = column.Key;
                 // Stays null unless a template field matches.
                 w.TableName = null;
