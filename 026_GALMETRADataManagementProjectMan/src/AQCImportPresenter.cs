@@ -16,6 +16,9 @@ namespace GALMETRA. DataManagement. ProjectManager
         private List<GALMETRA. DataManagement. Data.Field> m_combinableFields = new List<GALMETRA. DataManagement. Data.Field>();
         private DataTable m_conflictingSamples;
         private string m_aqcFilePath = String.Empty;
+        private string m_sampleIdField = "sampleid";
+        private string m_idField = "StationID";
+        private string m_stationForeignKey = "station_id";
 
         public AQCImportPresenter()
         {
@@ -85,6 +88,9 @@ namespace GALMETRA. DataManagement. ProjectManager
                 {
                     stationForeignKey = "Station";
                 }
+                m_sampleIdField = sampleIdField;
+                m_idField = idField;
+                m_stationForeignKey = stationForeignKey;
 
                 // Check for conflicting ids
                 dataProvider.Sql = String.Format("SELECT st.[{0}] as [Station name], s.* FROM d_sample s "+
@@ -138,9 +144,9 @@ namespace GALMETRA. DataManagement. ProjectManager
                     dataProvider.Sql = "select [Value] from h_default where [Name] = 'PHREEQC_THERMOFILE'";
                     string phreeqcThermoFile = String.Empty;
                     object phreeqcThermoFileObj = dataProvider.ExecuteScalar();
-                    // A missing h_default row gives null rather than DBNull, which passes this
-                    // check and becomes an empty string from ToString.
-                    if (phreeqcThermoFileObj != DBNull.Value)
+                    // A missing h_default row gives null rather than DBNull, so both leave the
+                    // path as an empty string.
+                    if (phreeqcThermoFileObj != null && phreeqcThermoFileObj != DBNull.Value)
                     {
                         phreeqcThermoFile = phreeqcThermoFileObj.ToString();
                     }
@@ -200,7 +206,7 @@ namespace GALMETRA. DataManagement. ProjectManager
                 dataProvider.Connect();
                 // Builds an Access expression such as StationID-depth-date; a NULL field adds an
                 // empty part, so the dash still appears.
-                var sampleIdMsAccess = "([D_Station].[StationID]";
+                var sampleIdMsAccess = String.Format("([D_Station].[{0}]", EscapeIdentifier(m_idField));
 
                 foreach (string sampleField in sampleNameFields)
                 {
@@ -210,9 +216,9 @@ namespace GALMETRA. DataManagement. ProjectManager
 
                 // Rows are kept only when both the new name and the old sampleid repeat, i.e.
                 // still-conflicting rows that were conflicting before.
-                dataProvider.Sql = String.Format("SELECT {0} as [New Sample Id], d_sample.* from d_sample inner join d_station on d_sample.station_id = [D_Station].[ID] \r\n" +
+                dataProvider.Sql = String.Format("SELECT {0} as [New Sample Id], d_sample.* from d_sample inner join d_station on d_sample.[{1}] = [D_Station].[ID] \r\n" +
                     "where {0} in (SELECT {0} FROM d_sample GROUP BY {0} HAVING COUNT({0}) > 1)\r\n" +
-                    "and sampleid IN (SELECT sampleid FROM d_sample GROUP BY sampleid HAVING COUNT(sampleid) > 1)", sampleIdMsAccess);
+                    "and [{2}] IN (SELECT [{2}] FROM d_sample GROUP BY [{2}] HAVING COUNT([{2}]) > 1)", sampleIdMsAccess, EscapeIdentifier(m_stationForeignKey), EscapeIdentifier(m_sampleIdField));
 
                 m_conflictingSamples = dataProvider.ExecuteDataTable();
             }
