@@ -312,6 +312,7 @@ namespace GALMETRA.DataManagement.ProjectManager
                 {
                     // Cancelling the dialog leaves the path unchanged.
                     textBoxPath.Text = browserDialogProjectPath.SelectedPath;
+                    m_pathEdited = true;
                 }
             }
             catch (Exception ex)
