@@ -226,7 +226,7 @@ namespace GALMETRA.DataManagement.ProjectManager
 
             // A (localdb) instance is treated as the "Local Database" type, whatever type the file
             // stored.
-            if (project.DataSource.StartsWith("(localdb)") && !project.DataSource.Equals("Local Database"))
+            if (project.DataSource != null && project.DataSource.StartsWith("(localdb)") && !String.Equals(project.DataSourceType, "Local Database"))
             {
                 project.DataSourceType = "Local Database";
             }

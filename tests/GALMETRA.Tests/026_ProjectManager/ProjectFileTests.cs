@@ -26,6 +26,20 @@ namespace GALMETRA.Tests.ProjectManager
         }
 
         [Fact]
+        public void LegacyProjectFileWithoutAConnectionStringIsRead()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.026", Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, "Bare.xml");
+            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?><Project ID=\"3\" Name=\"Bare\" />");
+
+            Project project = Project.ReadProjectFile(file);
+
+            Assert.Null(project.DataSource);
+            Assert.Equal("Microsoft SQLServer", project.DataSourceType);
+        }
+
+        [Fact]
         public void SavedProjectIsReadBackUnderTheNameOfItsFile()
         {
             string folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.026", Path.GetRandomFileName());
