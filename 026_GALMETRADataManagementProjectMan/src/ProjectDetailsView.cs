@@ -198,8 +198,8 @@ namespace GALMETRA.DataManagement.ProjectManager
                 projectionSelector.SetDefaults(CoordinateSystems.Local, false);
             }
 
-            // Items are added without clearing the list first, so each call to UpdateView appends
-            // the soil lists again.
+            // The list is cleared before items are added, so each call to UpdateView shows each
+            // soil list once.
             Dictionary<string, int> soilLists = new Dictionary<string, int>();
 
             // A flag set means the settings come from an existing database. A missing parameter
@@ -265,6 +265,7 @@ namespace GALMETRA.DataManagement.ProjectManager
                 }
             }
 
+            comboBoxMaterialSpecification.Items.Clear();
             foreach (KeyValuePair<string, int> soilList in soilLists)
             {
                 ComboBoxItem<int> comboBoxItem = new ComboBoxItem<int>(soilList.Key, soilList.Value);
