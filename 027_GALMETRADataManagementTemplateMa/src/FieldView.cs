@@ -667,6 +667,7 @@ namespace GALMETRA.DataManagement.TemplateManager
                         {
                             this.comboBoxDataType.Items.Add( item );//Limit available datatypes to the ZALNEVEX basic classes                  
                         }
+                        this.comboBoxDataType.SelectedItem = this.m_previousDataTypeSelection;
                         this.checkBoxShowAllDataTypes.Checked = false;
                     }
                     else
