@@ -287,7 +287,7 @@ namespace GALMETRA.DataManagement.TemplateManager
             else if (templateItem is Table)
             {
                 Table table = templateItem as Table;
-                if (table.Order == Template.Tables.Count - 1)
+                if (table.Order == table.Category.Tables.Count - 1)
                 {
                     return false;
                 }
