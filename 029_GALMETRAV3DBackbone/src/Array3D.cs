@@ -32,8 +32,8 @@ namespace GALMETRA.V3D.Backbone
         }
 
         /// <summary>
-        /// Only reads honour ReverseRows. Writes always go to the stored row, so with the flag set
-        /// a value written at row r reads back at row nRows-1-r.
+        /// Reads and writes both honour ReverseRows, so with the flag set row r maps to
+        /// stored row nRows-1-r.
         /// </summary>
         public T this[int layer, int row, int column]
         {
@@ -46,7 +46,10 @@ namespace GALMETRA.V3D.Backbone
             }
             set
             {
-                m_values[layer, row, column] = value;
+                if (ReverseRows)
+                    m_values[layer, GetLength(1) - row - 1, column] = value;
+                else
+                    m_values[layer, row, column] = value;
             }
 
         }
