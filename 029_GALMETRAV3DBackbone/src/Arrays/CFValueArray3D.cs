@@ -79,8 +79,9 @@ namespace GALMETRA.V3D.Backbone.Arrays
 
         /// <summary>
         /// For a cell with no child grid the attribute value is read, with rows flipped when the
-        /// attribute reports ReverseRows. Otherwise val is still 0.0, so the branch reading
-        /// m_attrValue never runs and 0 is returned. Reads throw if no attribute was found.
+        /// attribute reports ReverseRows. Otherwise the attribute value is read the same way and,
+        /// when its magnitude exceeds 1e15, m_attrValue is read at the rotated cell centre.
+        /// Reads throw if no attribute was found.
         /// </summary>
         public double this[int layer, int row, int column]
         {
@@ -94,6 +95,7 @@ namespace GALMETRA.V3D.Backbone.Arrays
                 { if (!m_ccAttribute.ReverseRows) val = m_ccAttribute[layer, row, column]; else val = m_ccAttribute[layer, m_nY - row - 1, column]; }
                 else
                 {
+                    if (!m_ccAttribute.ReverseRows) val = m_ccAttribute[layer, row, column]; else val = m_ccAttribute[layer, m_nY - row - 1, column];
                     if (Math.Abs(val) > 1e15)
                     {
                         // Rotates the cell centre about the rotation origin by RotationAngle
