@@ -34,8 +34,8 @@ namespace GALMETRA.V3D.Backbone.Arrays
             Contract.Requires<NotImplementedException>(grid is IGrid3D<double>, "grid does not implement IGrid3D<double> interface");
 
             // Passing a view unwraps it to its inner grid, so the new reverseRows flag replaces
-            // the old one instead of stacking. Note that the wrappers below are still built from
-            // the grid passed in.
+            // the old one instead of stacking. The wrappers below are built from that inner
+            // grid.
             m_grid = grid is CellCenteredGridView ? (grid as CellCenteredGridView).Grid : grid;
             m_reverseRows = reverseRows;
 
@@ -43,19 +43,19 @@ namespace GALMETRA.V3D.Backbone.Arrays
             {
                 // In reverse mode every row-indexed collection gets a reversing wrapper, so row 0
                 // here is the last row of the underlying grid.
-                m_active = new Array3DView<bool>(grid.Active, true);
-                m_elevation = new Array3DView<double>(grid.Elevation, true);
-                m_dy = new Array1DView(grid.Dy, true);
-                m_y = new Array1DView(grid.Y, true);
-                m_grid3DView = new Grid3DView<double>(grid as IGrid3D<double>, true);
+                m_active = new Array3DView<bool>(m_grid.Active, true);
+                m_elevation = new Array3DView<double>(m_grid.Elevation, true);
+                m_dy = new Array1DView(m_grid.Dy, true);
+                m_y = new Array1DView(m_grid.Y, true);
+                m_grid3DView = new Grid3DView<double>(m_grid as IGrid3D<double>, true);
             }
             else
             {
-                m_active = grid.Active;
-                m_elevation = grid.Elevation;
-                m_dy = grid.Dy;
-                m_y = grid.Y;
-                m_grid3DView = grid as IGrid3D<double>;
+                m_active = m_grid.Active;
+                m_elevation = m_grid.Elevation;
+                m_dy = m_grid.Dy;
+                m_y = m_grid.Y;
+                m_grid3DView = m_grid as IGrid3D<double>;
             }
         }
         bool m_reverseRows;
@@ -225,9 +225,9 @@ namespace GALMETRA.V3D.Backbone.Arrays
             row = row < Rows ? row : row - 1;
             column = column < Columns ? column : column - 1;
 
-            // m_elevation is already row-reversed when ReverseRows is true, so indexing it with
-            // Rows - row - 1 undoes that wrapping and reads the grid's own row order.
-            return ReverseRows ? m_elevation[layer, Rows - row - 1, column] : m_elevation[layer, row, column];
+            // m_elevation is already row-reversed when ReverseRows is true, so it is indexed with
+            // view rows directly.
+            return m_elevation[layer, row, column];
         }
 
         /// <summary>
