@@ -530,12 +530,11 @@ namespace GALMETRA.V3D.Backbone
                 double row = (double)(m_colorTable.Count - 1) / (double)(numOfClass - 1);
 
                 colorArray[0] = m_colorTable.Values[0];
-                // The last class takes the last table color only when there are fewer classes than
-                // entries. Otherwise it is set to Color.Red.
+                // The last class always takes the last table color.
                 if (numOfClass < m_colorTable.Count)
                     colorArray[numOfClass - 1] = m_colorTable.Values[m_colorTable.Count - 1];
                 else
-                    colorArray[numOfClass - 1] = Color.Red;
+                    colorArray[numOfClass - 1] = m_colorTable.Values[m_colorTable.Count - 1];
 
 
                 // A whole-number row lands exactly on table entries, so no blending is needed.
@@ -598,6 +597,8 @@ namespace GALMETRA.V3D.Backbone
                         // at index 15. For example, index 30 maps to 15 + 14 % 14 = 15, and index
                         // 31 maps to 16.
                         index = 15 + (index - 16) % 14;
+                        if (index < 0 || index >= m_colorTable.Count)
+                            index = ((int)value - 1) % m_colorTable.Count;
                     }
 
                     return m_colorTable.Values[index];

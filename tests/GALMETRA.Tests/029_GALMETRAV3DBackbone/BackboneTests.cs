@@ -76,5 +76,23 @@ namespace GALMETRA.Tests.Backbone
             var zones = new ColorTemplate("rgb", ColorTemplate.ColorTemplateType.Zones, RedGreenBlue);
             Assert.Equal(RedGreenBlue[2].ToArgb(), zones.GetColor(3).ToArgb());
         }
+
+        [Fact]
+        public void ColorTemplate_InterpolateColors_AsManyClassesAsColors_EndsOnTheLastColor()
+        {
+            var template = new ColorTemplate("rgb", ColorTemplate.ColorTemplateType.Stretched, RedGreenBlue);
+            float[] positions = null;
+            Color[] colors = null;
+            template.InterpolateColors(ref positions, ref colors, template.NumberOfClass);
+
+            Assert.Equal(RedGreenBlue[2].ToArgb(), colors[2].ToArgb());
+        }
+
+        [Fact]
+        public void ColorTemplate_Zones_NumberPastASmallTable_StillGivesAColor()
+        {
+            var zones = new ColorTemplate("rgb", ColorTemplate.ColorTemplateType.Zones, RedGreenBlue);
+            Assert.Equal(RedGreenBlue[1].ToArgb(), zones.GetColor(5).ToArgb());
+        }
     }
 }
