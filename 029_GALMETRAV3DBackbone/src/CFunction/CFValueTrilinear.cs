@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using GALMETRA.V3D.GeoCalc;
 using GALMETRA.V3D.Interface;
 
@@ -11,8 +12,8 @@ namespace GALMETRA.V3D.Backbone.CFunction {
 	[Serializable]
 	public class CFValueTrilinear: ICFValue {
 		/// <summary>
-		/// Only this field is skipped on serialization, so after deserializing it is null and any
-		/// lookup through it throws.
+		/// Only this field is skipped on serialization; after deserializing it is restored from
+		/// the generic grid.
 		/// </summary>
 		[NonSerialized] private ICellCenteredGrid m_ccGrid;
 		private IGrid3D<double> m_genericGrid;
@@ -62,6 +63,12 @@ namespace GALMETRA.V3D.Backbone.CFunction {
 			m_columns = m_genericGrid.Columns;
 		}
 		
+		[OnDeserialized]
+		private void OnDeserialized(StreamingContext context) {
+			if (m_ccGrid == null)
+				m_ccGrid = m_genericGrid as ICellCenteredGrid;
+		}
+
 		private void Validate() {
 			if(m_useLogScale){
 			}
