@@ -338,12 +338,13 @@ namespace GALMETRA.V3D.Backbone
             m_defaultColor = (Color)info.GetValue("m_defaultColor", typeof(Color));
             // Older streams may lack these fields, so defaults are used instead of failing.
             m_isDefault = (bool)GetFieldValue("m_isDefault", typeof(bool), () => false, info, context);
-            m_templateType = GetFieldValue<ColorTemplate.ColorTemplateType>("m_templateType", () => ColorTemplate.ColorTemplateType.Stretched, info, context);
-            // The stored template type is overridden by the name: any name containing ZONE selects
-            // Zones.
-            if (m_name.ToUpper(CultureInfo.InvariantCulture).Contains("ZONE"))
+            bool hasTemplateType = true;
+            m_templateType = GetFieldValue<ColorTemplate.ColorTemplateType>("m_templateType", () => { hasTemplateType = false; return ColorTemplate.ColorTemplateType.Stretched; }, info, context);
+            // When no template type is stored, it is taken from the name: any name containing ZONE
+            // selects Zones.
+            if (!hasTemplateType && m_name.ToUpper(CultureInfo.InvariantCulture).Contains("ZONE"))
                 m_templateType = ColorTemplate.ColorTemplateType.Zones;
-            else
+            else if (!hasTemplateType)
                 m_templateType = ColorTemplate.ColorTemplateType.Stretched;
 
             float[] levels = new float[m_values.Count];
