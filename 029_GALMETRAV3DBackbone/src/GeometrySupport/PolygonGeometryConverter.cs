@@ -92,6 +92,7 @@ namespace GALMETRA.V3D.Backbone.GeometrySupport
                     
                     // points_in_this_world is never incremented, so every point records 0 here.
                     first_items.Add(points_in_this_world);
+                    part_ids.Add(0);
                     collections_ids.Add(collection_id);
                     // Packs the collection number into the high 16 bits; collection 2, point 0
                     // gives 131072. From 65536 collections on, the shift no longer keeps the
@@ -108,7 +109,7 @@ namespace GALMETRA.V3D.Backbone.GeometrySupport
             var zzs = zs.ToArray();
             
             var retval = new PolygonGeometryObject();
-            // part_ids is never filled, so an empty array is passed in its slot; the column order
+            // part_ids holds 0 for every point, as in the single-ring overload; the column order
             // is positional.
             retval.ObjectArray = new object[] { xxs, yys, zzs, ids.ToArray(), first_items.ToArray(), part_ids.ToArray(),
                 collections_ids.ToArray(), collections_items.ToArray(), item_ids.ToArray(), collection_item_ids.ToArray() };
