@@ -1,7 +1,9 @@
 using System;
 using System.Drawing;
 using GALMETRA.V3D.Backbone;
+using GALMETRA.V3D.Backbone.Services;
 using GALMETRA.V3D.Backbone.Services.SettingsServices;
+using GALMETRA.V3D.Interface;
 using Xunit;
 
 namespace GALMETRA.Tests.Backbone
@@ -93,6 +95,50 @@ namespace GALMETRA.Tests.Backbone
         {
             var zones = new ColorTemplate("rgb", ColorTemplate.ColorTemplateType.Zones, RedGreenBlue);
             Assert.Equal(RedGreenBlue[1].ToArgb(), zones.GetColor(5).ToArgb());
+        }
+
+        private class Plugin : IIdentifiable
+        {
+            public Guid Id { get; set; } = Guid.NewGuid();
+            public string Caption { get; set; }
+            public string Description { get; set; }
+        }
+
+        [Fact]
+        public void PluginManager_ObjectIsFoundById_AgainAndAgain()
+        {
+            IPluginManager manager = new ObjectManagementService().GetManager();
+            var plugin = new Plugin();
+            manager.Add(plugin);
+
+            Assert.Same(plugin, manager.GetObjectById(plugin.Id));
+            Assert.Same(plugin, manager.GetObjectById(plugin.Id));
+        }
+
+        [Fact]
+        public void RemoveExternalSettings_RemovesAnEntryReadFromAFile()
+        {
+            // As the XML serializer fills it: the list only, no index.
+            var objectSettings = new ObjectSettings();
+            Guid viewId = Guid.NewGuid();
+            objectSettings.Add(new ExternalSettings { Id = viewId.ToString() });
+
+            objectSettings.RemoveExternalSettings(viewId);
+
+            Assert.Equal(0, objectSettings.Count);
+        }
+
+        [Fact]
+        public void SaveArray3D_AgainUnderTheSameId_IsWhatGetArray3DReturns()
+        {
+            Guid arrayId = Guid.NewGuid();
+            var first = new double[1, 1, 2] { { { 1, 2 } } };
+            var second = new double[1, 1, 2] { { { 3, 4 } } };
+            ArrayManagerService.Instance.SaveArray3D(arrayId, first);
+            ArrayManagerService.Instance.SaveArray3D(arrayId, second);
+
+            Assert.Same(second, ArrayManagerService.Instance.GetArray3D<double>(arrayId));
+            GC.KeepAlive(first);
         }
     }
 }
