@@ -105,11 +105,10 @@ namespace GALMETRA.V3D.Backbone.Services
                 
                 foreach(Type t in types)
                 {
-                    if (t.IsSubclassOf(typeof(TypeConverter)))
+                    if (t.IsSubclassOf(typeof(TypeConverter)) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
                         {
-                            // CreateInstance needs a public parameterless constructor; a converter
-                            // without one throws, and the catch below abandons the rest of that
-                            // assembly.
+                            // CreateInstance needs a public parameterless constructor; abstract
+                            // converters and converters without one are skipped above.
                             object conv = Activator.CreateInstance(t);
                             // The first converter registered under a full type name wins; a later
                             // assembly with the same name is ignored.
