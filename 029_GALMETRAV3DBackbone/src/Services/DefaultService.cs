@@ -31,8 +31,8 @@ namespace GALMETRA.V3D.Backbone.Services
         private DefaultServiceState m_state; //Default Setting is the "User Setting"
 
         /// <summary>
-        /// The static constructor copies the installed settings over the user's copy each time the
-        /// type is first used, so user edits saved earlier are overwritten on the next start.
+        /// The static constructor copies the installed settings to the user's folder when the user
+        /// has no settings file yet, so user edits saved earlier are kept.
         /// </summary>
         static DefaultService()
         {
@@ -48,10 +48,9 @@ namespace GALMETRA.V3D.Backbone.Services
 
         public DefaultService()
         {
-            // Application settings are resolved against the current working directory, not the
-            // startup path, and are opened read-only.
+            // Application settings are resolved against the startup path and are opened read-only.
             m_application = new DefaultServiceState(this,
-                System.Environment.CurrentDirectory + @"\Settings.config",true);
+                System.Windows.Forms.Application.StartupPath + @"\Settings.config",true);
 
             m_user = new DefaultServiceState(this,
                 m_userDirectory + @"\Settings.config",false);
@@ -135,9 +134,10 @@ namespace GALMETRA.V3D.Backbone.Services
             View3DLogger.Log("Into destination folder (userSettingsLocation): " + userSettingsLocation);
             View3DLogger.Log("If you don't get a log message saying 'Settings File Copied!'. Make sure file is actually in source path. And that the target path doesn't include the file in readOnly mode!");
 
-            // The copy overwrites any existing user file; a read-only target or missing source
+            // The copy is made only when no user file exists; a missing source
             // throws here, inside the static constructor, which makes the type unusable.
-            File.Copy(systemSettingsLocation, userSettingsLocation, true);        
+            if (!File.Exists(userSettingsLocation))
+                File.Copy(systemSettingsLocation, userSettingsLocation, true);        
             View3DLogger.Log("Settings File Copied!");
         }
         #endregion
