@@ -72,12 +72,8 @@ namespace GALMETRA.V3D.Backbone.Services
             public object GetObjectById(Guid id)
             {
                 object obj = null;
-                if (m_objects.TryGetValue(id, out obj))
-                {
-                    // Fetching by id also removes the object from the map, while its id stays in
-                    // the index list, so a second fetch returns null.
-                    m_objects.Remove(id);
-                }
+                // Fetching by id leaves the object stored, so it can be fetched again.
+                m_objects.TryGetValue(id, out obj);
                 return obj;
             }
 
