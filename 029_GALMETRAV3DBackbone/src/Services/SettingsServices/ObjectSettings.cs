@@ -299,9 +299,8 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices {
             if (id == Guid.Empty) throw new ArgumentNullException();
 
             ExternalSettings es = null;
-            // Checks the index only, without the resync that HasExternalSettings does. An unknown
-            // id does nothing.
-            if (m_external.ContainsKey(id))
+            // Resyncs the index through HasExternalSettings first. An unknown id does nothing.
+            if (HasExternalSettings(id))
             {
                 es = m_external[id];
                 this.ExternalSettingsCollection.Remove(es);
