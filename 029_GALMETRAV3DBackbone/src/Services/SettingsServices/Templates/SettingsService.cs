@@ -203,10 +203,8 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates {
             
             // Collect the paths that have been removed
             foreach (string key in m_nodesByPath.Keys) {
-                // Matches by text prefix, not by path segment. Removing "/Style" also drops a key
-                // such as "/StyleX".
-                int index = key.IndexOf (path);
-                if (index == 0)
+                // Matches by path segment, so removing "/Style" keeps a key such as "/StyleX".
+                if (key.StartsWith (path + "/", StringComparison.Ordinal))
                     removePaths.Add (key);
             }
 
@@ -216,12 +214,16 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices.Templates {
           
             // Remove the node from the node collection
             TNodeCollection col = m_root.NodeCollection;
-            // Only the root's direct children are searched. A nested node loses its index entries
-            // but stays in the tree under its parent.
-            for (int i = 0; i < col.Count; i++) {
-                string nodePath = col [i].Path;
-                if (nodePath.Equals (path))
+            // The whole tree is searched, so a nested node is removed from under its parent.
+            RemoveFromCollection (col, path);
+        }
+
+        private static void RemoveFromCollection (TNodeCollection col, string path) {
+            for (int i = col.Count - 1; i >= 0; i--) {
+                if (path.Equals (col [i].Path))
                     col.RemoveAt (i);
+                else if (col [i].__NodeCollection != null)
+                    RemoveFromCollection (col [i].__NodeCollection, path);
             }
         }
     }
