@@ -166,13 +166,16 @@ namespace GALMETRA.V3D.Backbone
             // Every array receives every save request; only the matching id acts.
             if (arrayId.Equals(m_id))
             {
-                if (IsDirty)
+                lock (m_thisLock)
                 {
-                    EnableTimer(false);
+                    if (IsDirty)
+                    {
+                        EnableTimer(false);
 
-                    Debug.Assert(m_values != null);
-                    ArrayManagerService.Instance.SaveArray3D<T>(m_id, m_values); 
-                    IsDirty = false;
+                        Debug.Assert(m_values != null);
+                        ArrayManagerService.Instance.SaveArray3D<T>(m_id, m_values); 
+                        IsDirty = false;
+                    }
                 }
             }
         }
@@ -505,13 +508,22 @@ namespace GALMETRA.V3D.Backbone
                 if (m_disposed == false)
                 {
                     EnableTimer(false);
+                    ArrayManagerService.Instance.OnDrop -= new ArrayEvent(Instance_OnDrop);
+                    ArrayManagerService.Instance.OnSave -= new ArrayEvent(Instance_OnSave);
+                    m_stopWatch.Stop();
+                    m_timer.Elapsed -= new ElapsedEventHandler(m_timer_Elapsed);
+                    m_stopWatch.Elapsed -= new ElapsedEventHandler(m_stopWatch_Elapsed);
+                    m_timer.Dispose();
+                    m_stopWatch.Dispose();
                     m_onCubeMissing = null;
                     m_onCubeReleasing = null;
                     if (IsDirty)
                     {
                         Debug.Assert(m_values != null);
                         ArrayManagerService.Instance.SaveArray3D<T>(m_id, m_values);
+                        IsDirty = false;
                     }
+                    m_disposed = true;
                 }
 
             }
