@@ -247,7 +247,8 @@ namespace GALMETRA.V3D.GeoCalc
 
                     // The boundary test comes before the crossing count, so points on an edge are
                     // accepted even where the ray test alone would report them outside.
-                    if (PointOnLineSegment(x, y, curPoint.X, curPoint.Y, prevPoint.X, prevPoint.Y))
+                    if ((curPoint.X != prevPoint.X || curPoint.Y != prevPoint.Y) &&
+                        PointOnLineSegment(x, y, curPoint.X, curPoint.Y, prevPoint.X, prevPoint.Y))
                     {
                         // on boundary, always return TRUE as this means we are inside!
                         return true;
@@ -659,7 +660,8 @@ namespace GALMETRA.V3D.GeoCalc
             double x = pt.X, y = pt.Y;
 
             double dist = Math.Abs(PointToLineDistance(x, y, x1, y1, x2, y2));
-            return dist <= eps;
+            return dist <= eps &&
+                Math.Abs(Distance(pt, line[0]) + Distance(pt, line[1]) - Distance(line[0], line[1])) <= eps;
         }
 
         // line segment includes start and end points
@@ -1422,14 +1424,14 @@ namespace GALMETRA.V3D.GeoCalc
             List<Tuple<double, double>> pointLocations = new List<Tuple<double, double>>();
             // calculate the degree step between points for the circle
 
-            double degreeStep = 360 / numberOfPoints;
+            double degreeStep = 360.0 / numberOfPoints;
             if (degreeStep > 0)
             {
                 double x = centerXY.Item1;
                 double y = centerXY.Item2;
 
                 double degree = 0;
-                while (degree < 360)
+                while (pointLocations.Count < numberOfPoints)
                 {
                     double x_2 = x + radius * Math.Cos(degree * Math.PI / 180);
                     double y_2 = y + radius * Math.Sin(degree * Math.PI / 180);

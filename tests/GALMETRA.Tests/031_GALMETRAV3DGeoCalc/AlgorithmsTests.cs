@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using GALMETRA.V3D.GeoCalc;
 using Xunit;
 
@@ -43,6 +45,29 @@ namespace GALMETRA.Tests.GeoCalc
             // Only the edge from the last vertex back to the first (x = 0) is crossed.
             Assert.True(Algorithms.LineIntersectPolygon(new[] { P(-1, 5), P(1, 5) }, L));
             Assert.False(Algorithms.LineIntersectPolygon(new[] { P(6, 6), P(9, 9) }, L));
+        }
+
+        // The ring with its first point repeated at the end, as closed rings are given.
+        private static PrimitiveIPolygon Closed(PointD[] ring)
+        {
+            var polygon = new PrimitiveIPolygon(ring.Select(p => p.X).ToArray(), ring.Select(p => p.Y).ToArray(), new double[ring.Length]);
+            ((PrimitiveIPoints)polygon.Parts[0]).Add(new PrimitiveIPoint(ring[0].X, ring[0].Y, 0));
+            return polygon;
+        }
+
+        [Fact]
+        public void PointInsidePolygon2D_ClosedRing_IsTested()
+        {
+            var l = Closed(L);
+            Assert.True(Algorithms.PointInsidePolygon2D(2, 8, l, l));
+            Assert.False(Algorithms.PointInsidePolygon2D(8, 8, l, l));
+        }
+
+        [Fact]
+        public void GetCirclePoints_GivesTheAskedNumberOfPoints()
+        {
+            Assert.Equal(7, Algorithms.GetCirclePoints(Tuple.Create(0.0, 0.0), 1, 7).Count);
+            Assert.Equal(400, Algorithms.GetCirclePoints(Tuple.Create(0.0, 0.0), 1, 400).Count);
         }
     }
 }
