@@ -111,7 +111,7 @@ namespace GALMETRA.V3D.Graphics3D
             gl.Begin(gl.LINES);
             for (int i = 0; i < Anger.NPoints; i++)
             {
-              x=Anger.First+i*Anger.Delta;
+              x=Anger.First+i*Anger.Delta-this.Start;
               gl.Vertex3d(x,0,0);
               // Every NDelta-th tick counted from NFirst is a major tick drawn at 0.7 times the
               // font size; the rest are minor at 0.3.
