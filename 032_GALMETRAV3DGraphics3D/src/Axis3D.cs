@@ -448,7 +448,7 @@ namespace GALMETRA.V3D.Graphics3D
             // NDelta * Delta, so they land on round values no matter where the range starts.
             za = (int)Math.Round(x1 / ret.Delta);
             // For negative za the C# remainder is negative, which makes NFirst larger than NDelta
-            // here. The clamp further down resets that case to 1.
+            // here. The check further down folds that case back by subtracting NDelta.
             ret.NFirst = ret.NDelta - za % ret.NDelta;
             ret.First = za * ret.Delta;
             // The first tick may have rounded to just below x1, so it is stepped forward until it
@@ -468,7 +468,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (ret.NFirst < 1)
                 ret.NFirst += ret.NDelta;
             if (ret.NFirst > ret.NDelta)
-                ret.NFirst = 1;
+                ret.NFirst -= ret.NDelta;
             // Worked example for x1 = 0, x2 = 7.3. Here t = 7.3 and m = 1, so Delta = 0.5, NDelta
             // = 4 and NPoints starts at 17. It is trimmed to 15 ticks covering 0 to 7. NFirst ends
             // at 5, so the labels fall on loop indices 5, 9 and 13, which are the values 2, 4 and

@@ -101,6 +101,15 @@ namespace GALMETRA.Tests.Graphics3D
             Assert.Equal(200, rgba[4 * 4 + 3]); // texel 4 keeps the opacity
             Assert.Null(palette.GetTexture1DBytes(12345, 16, true));
         }
+
+        [Fact]
+        public void AxisLabelsLandOnRoundValuesBelowZero()
+        {
+            // -1.5 .. 5.8: ticks every 0.5, a label every 4 ticks, so labels fall on multiples of 2.
+            LogicalAxe axe = Axis3D.DefineLogicalAxe(-1.5, 5.8);
+            double firstLabel = axe.First + (axe.NFirst - 1) * axe.Delta;
+            Assert.Equal(0, firstLabel, 9);
+        }
     }
 }
 
