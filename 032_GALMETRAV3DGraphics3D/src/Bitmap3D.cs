@@ -215,6 +215,8 @@ namespace GALMETRA.V3D.Graphics3D
         {
             // The style gives transparency as a percent, so this is opacity: 30 percent
             // transparency gives 70.
+            if (this.m_bitmapStyle == null)
+                return;
             int transpPercent = 100 - (int)this.m_bitmapStyle[StringKey.Transparency];
 
             // Fully opaque bitmaps are left untouched.
