@@ -105,8 +105,8 @@ namespace GALMETRA.V3D.Graphics3D
             colorTable = colorTemplates["Default"].ColorTable.Values.ToArray();
             positions = colorTemplates["Default"].ColorTable.Keys.ToArray();
 
-            // The projectTemplate argument is not stored; the flag is always reset to false.
-            m_colorSetting[StringKey.GlobalTemplate] = false;
+            // The projectTemplate argument is stored as the template flag.
+            m_colorSetting[StringKey.GlobalTemplate] = projectTemplate;
             // Minimum and maximum are both set to 1.0E+35, which the code uses as the value after
             // a reset.
             m_colorSetting[StringKey.Minimum] = 1.0E+35;
