@@ -137,6 +137,7 @@ namespace GALMETRA.V3D.Graphics3D
             else
             {
                 m_currentPosition = 0;
+                m_numCommands = 0;
 
                 // Pass 0: XZ with not-YZ and not-XY. Pass 1: YZ with not-XY. Pass 2: XY alone.
                 if (XZActive && YZActive && XYActive)
