@@ -26,6 +26,7 @@ namespace GALMETRA.V3D.Graphics3D
         private int m_width;
         private int m_height;
         private Bitmap m_bmp = null;
+        private readonly object m_bmpLock = new object();
 
         private Color m_backgroundColor = System.Drawing.Color.Black;
         private int m_outlineThickness;
@@ -259,6 +260,8 @@ namespace GALMETRA.V3D.Graphics3D
                 m_width=(int)w1+20;
             m_height = (int)(1.2f*fh2 + 1.1f * numRows * fh1 + 20);
  
+            g.Dispose();
+            bmp.Dispose();
             bmp = new Bitmap(this.m_width, this.m_height);
             g = Graphics.FromImage(bmp);
             g.Clear(m_backgroundColor);
@@ -298,6 +301,8 @@ namespace GALMETRA.V3D.Graphics3D
                     SizeF sz = g.MeasureString(txt, f2);
                     if(sz.Width>maxTextWidth)
                         maxTextWidth =sz.Width;
+                    br.Dispose();
+                    p.Dispose();
                 }
             }
             else
@@ -342,19 +347,35 @@ namespace GALMETRA.V3D.Graphics3D
 
                     string txt = Utilities.Value2String(val,m_decimals);
                     g.DrawString(txt, f2, bush, fh1 * 2.0f + x + 10f, y);
+                    br.Dispose();
+                    p.Dispose();
 
                     counter++;
                 }
             }
             int ot2 = m_outlineThickness / 2;
-            g.DrawRectangle(new Pen(m_outlineColor, m_outlineThickness), ot2, ot2, m_width - m_outlineThickness,
-                m_height - m_outlineThickness);
+            using (Pen outline = new Pen(m_outlineColor, m_outlineThickness))
+                g.DrawRectangle(outline, ot2, ot2, m_width - m_outlineThickness,
+                    m_height - m_outlineThickness);
             // The final picture is copied into a new m_bmp, which Draw reads, so Draw does not
             // hold the bitmap still being drawn on.
-            m_bmp = new Bitmap(m_width, m_height); // necesarry to allow to draw in a thread
-            Graphics g2 = Graphics.FromImage(m_bmp);
+            Bitmap newBmp = new Bitmap(m_width, m_height); // necesarry to allow to draw in a thread
+            Graphics g2 = Graphics.FromImage(newBmp);
 
             g2.DrawImage(bmp, 0, 0);
+            g2.Dispose();
+            g.Dispose();
+            bmp.Dispose();
+            f.Dispose();
+            f2.Dispose();
+            bush.Dispose();
+            bush1.Dispose();
+            lock (m_bmpLock)
+            {
+                if (m_bmp != null)
+                    m_bmp.Dispose();
+                m_bmp = newBmp;
+            }
         }
 
         public override void Draw()
@@ -394,11 +415,14 @@ namespace GALMETRA.V3D.Graphics3D
             // GDI+ bitmaps store rows from top to bottom, while DrawPixels fills from bottom to
             // top, so the image is flipped vertically and hangs down from the raster position.
             gl.PixelZoom(1.0f, -1.0f); // correct: -1.0
+            lock (m_bmpLock)
+            {
             BitmapData bdata = m_bmp.LockBits(new Rectangle(0, 0, m_bmp.Size.Width, m_bmp.Size.Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             // GL_BGRA matches the byte order of Format32bppArgb as it sits in memory, so no
             // channel swap is needed.
             gl.DrawPixels(m_bmp.Size.Width, m_bmp.Size.Height, Gl.GL_BGRA, Gl.GL_UNSIGNED_BYTE, bdata.Scan0);
             m_bmp.UnlockBits(bdata);
+            }
             // The zoom is not part of the attributes saved by PushAttrib, so it is set back to 1
             // by hand.
             gl.PixelZoom(1.0f, 1.0f);
