@@ -64,9 +64,9 @@ namespace GALMETRA.V3D.Graphics3D
                 text.AlignHor = TextAlignHor.Left;
                 text.AlignVert = TextAlignVert.Bottom;
                 text.SetWorldMinPoint(WorldMinPoint);
-                // Both shifts must be non-zero for them to be passed on; a shift on only one axis
-                // leaves each text's own shift as it is.
-                if (ShiftX != 0 && ShiftY != 0)
+                // A shift on either axis is passed on; with no shift on either axis, each text's
+                // own shift is left as it is.
+                if (ShiftX != 0 || ShiftY != 0)
                 {
                     text.ShiftX = ShiftX;
                     text.ShiftY = ShiftY;
