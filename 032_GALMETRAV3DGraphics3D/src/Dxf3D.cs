@@ -83,13 +83,12 @@ namespace GALMETRA.V3D.Graphics3D
                 double[] vy = (double[])varray[1];
                 double[] vz = (double[])varray[2];
 
-                // Zero x and y values are dropped before Min/Max, so a drawing whose real minimum
-                // is 0 reports the next smallest value; z keeps its zeros.
-                var vxf = vx.Where(x => x != 0).ToArray();
-                var vyf = vy.Where(x => x != 0).ToArray();
+                // All x, y and z values, zeros included, take part in Min/Max.
+                var vxf = vx;
+                var vyf = vy;
                 var vzf = vz;
 
-                // An all-zero or empty coordinate array leaves the bounds uncached, so the next
+                // An empty coordinate array leaves the bounds uncached, so the next
                 // call tries again.
                 if (vxf.Length == 0 || vyf.Length == 0 || vzf.Length == 0)
                     return;
@@ -333,8 +332,8 @@ namespace GALMETRA.V3D.Graphics3D
             double[] vy = (double[])varray[1];
             double[] vz = (double[])varray[2];
 
-            var vxf = vx.Where(x => x != 0).ToArray();
-            var vyf = vy.Where(x => x != 0).ToArray();
+            var vxf = vx;
+            var vyf = vy;
             var vzf = vz;
 
             if (vxf.Length != 0 && vyf.Length != 0 && vzf.Length != 0)
