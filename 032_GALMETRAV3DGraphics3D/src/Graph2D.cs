@@ -65,10 +65,10 @@ namespace GALMETRA.V3D.Graphics3D
                 if (layers[i] == layer)
                 {
                     Layer2D _layer = (Layer2D)layers[i];
-                    // Swaps the layer with the last one. The old last layer takes the moved
-                    // layer's place, so the layers in between keep their order.
-                    layers[i] = layers[layers.Count - 1];
-                    layers[layers.Count - 1] = _layer;
+                    // Takes the layer out and appends it as the last one, so the other layers
+                    // keep their order.
+                    layers.RemoveAt(i);
+                    layers.Add(_layer);
                     return true;
                 }
             }
