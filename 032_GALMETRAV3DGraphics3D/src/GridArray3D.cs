@@ -335,7 +335,7 @@ namespace GALMETRA.V3D.Graphics3D
                         Backbone.Services.SettingsServices.Templates.ColorOption oldPointsColorOption = m_pointsColorOption;
                         Backbone.Services.SettingsServices.Templates.ColorOption colorOption = (Backbone.Services.SettingsServices.Templates.ColorOption)pntTable[StringKey.ColorOption];
 
-                        if (oldPointsColorOption != m_pointsColorOption)
+                        if (oldPointsColorOption != colorOption)
                             Updated = true;
 
                         Color oldPointsColor = m_pointsColor;
@@ -1139,9 +1139,9 @@ namespace GALMETRA.V3D.Graphics3D
                             Updated = true;
                             m_isolinesUpdated = true;
                         }
-                        // This line requires the table to contain a Polylines entry. Line 1044
-                        // tolerates the entry being absent, but this one does not.
-                        m_isolinesPolylinesId = (Guid)(isolinesTable[StringKey.Polylines]);
+                        // A missing Polylines entry leaves Guid.Empty, as for the colormap
+                        // above.
+                        m_isolinesPolylinesId = oldPolylineGuid;
                     }
 
                     if (isolinesColorTable != null)
@@ -1356,22 +1356,25 @@ namespace GALMETRA.V3D.Graphics3D
                         bool isIsolinesChanged = false;
                         // The first time this is seen, the whole isoline table is stored and
                         // counts as a change. Later passes compare it entry by entry against the
-                        // stored table.
+                        // values stored on the previous pass.
                         if (this.m_threeIsolinesProperties == null)
                         {
                             this.m_threeIsolinesProperties = threeIsolinesTable;
+                            StoreThreeIsolinesValues(threeIsolinesTable);
                             Updated = true;
                         }
                         else
                         {
                             foreach (string key in this.m_threeIsolinesProperties.PropertyValues.Keys)
                             {
-                                if (this.m_threeIsolinesProperties[key] != threeIsolinesTable[key])
+                                object storedValue;
+                                if (!m_threeProperties.TryGetValue(key, out storedValue) || !object.Equals(storedValue, threeIsolinesTable[key]))
                                     isIsolinesChanged = true;
                             }
                             if (isIsolinesChanged)
                                 Updated = isIsolinesChanged;
                             this.m_threeIsolinesProperties = threeIsolinesTable;
+                            StoreThreeIsolinesValues(threeIsolinesTable);
                         }
                     }
 
@@ -1637,8 +1640,8 @@ namespace GALMETRA.V3D.Graphics3D
         bool m_threeWireframe;
         bool m_threeShowIsolines;
         /// <summary>
-        /// This holds the last isoline table that was applied. Line 1249 compares new tables
-        /// against it to detect changes.
+        /// This holds the last isoline table that was applied. Its values are copied into
+        /// m_threeProperties, which new tables are compared against to detect changes.
         /// </summary>
         PropertyTable m_threeIsolinesProperties = null;
         string m_threePresentation = "Cells";
@@ -1892,6 +1895,13 @@ namespace GALMETRA.V3D.Graphics3D
         private bool VerifyProjectPalette()
         {
             return true;
+        }
+
+        private void StoreThreeIsolinesValues(PropertyTable table)
+        {
+            m_threeProperties.Clear();
+            foreach (string key in table.PropertyValues.Keys)
+                m_threeProperties[key] = table[key];
         }
 
         /// <summary>
@@ -2360,6 +2370,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (m_GridedValues.Count > 0)
             {
                 m_currentCFV = m_GridedValues[0];
+                m_currCFValue = m_currentCFV;
                 for (int i = 0; i < m_nX; i++)
                     for (int j = 0; j < m_nY; j++)
                         for (int k = 0; k < m_nZ; k++)
