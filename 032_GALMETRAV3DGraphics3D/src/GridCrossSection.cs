@@ -76,13 +76,13 @@ namespace GALMETRA.V3D.Graphics3D
 						double y = m_YValue[k, j, i];
 						double z = m_ZValue[k, j, i];
 						double v = m_Values[x, y, z];
-						// The break leaves only the innermost k loop, so the rest of that column
-						// is skipped from the min/max scan while other columns are still scanned;
+						// An undefined value is skipped from the min/max scan and the rest of
+						// that column is still scanned;
 						// if every value is undefined, min stays at double.MaxValue and max at
 						// double.MinValue.
 						if (Math.Abs(v) > 1.0E+25)
 						{
-							break;
+							continue;
 						}
 						if (v > m_currMaxValue) m_currMaxValue = v;
 						if (v < m_currMinValue) m_currMinValue = v;
@@ -128,7 +128,7 @@ namespace GALMETRA.V3D.Graphics3D
 						double v = m_Values[x, y, z];
 						if (Math.Abs(v) > 1.0E+25)
 						{
-							break;
+							continue;
 						}
 						if (v > m_currMaxValue) m_currMaxValue = v;
 						if (v < m_currMinValue) m_currMinValue = v;
@@ -147,7 +147,7 @@ namespace GALMETRA.V3D.Graphics3D
 		public double CurrentValue
 		{
 			get { return m_CurrentValue; }
-			set { SetLevel(value); }
+			set { m_CurrentValue = value; SetLevel(value); }
 		}
 
 		public string Name
