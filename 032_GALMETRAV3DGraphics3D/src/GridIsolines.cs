@@ -301,9 +301,9 @@ namespace GALMETRA.V3D.Graphics3D
             if (initValue >= currmax)
                 return;
 
-            // Counts how many steps fit between initValue and the maximum, truncated. Example:
-            // init 10, incr 25, max 100 gives (90 / 25) = 3 lines: 10, 35, 60.
-            int numLines = (int)((currmax - initValue) / incr);
+            // Counts how many levels lie below the maximum, starting at initValue, rounded up. Example:
+            // init 10, incr 25, max 100 gives ceil(90 / 25) = 4 lines: 10, 35, 60, 85.
+            int numLines = (int)Math.Ceiling((currmax - initValue) / incr);
             m_startValue = initValue;
             m_incrValue = incr;
             m_numLines = numLines;
