@@ -108,11 +108,10 @@ namespace GALMETRA.V3D.Graphics3D
 
                         double v = m_Values[x, y, z];
 
-                        // A value above 1E25 in magnitude ends only the innermost k loop, so the
-                        // remaining layers of that column are skipped and left out of the min/max
-                        // range.
+                        // A value above 1E25 in magnitude is left out of the min/max range, and
+                        // the remaining layers of that column are still read.
                         if (Math.Abs(v) > 1E25)
-                            break;
+                            continue;
 
                         if (v > m_currMaxValue)
                             m_currMaxValue = v;
@@ -196,14 +195,14 @@ namespace GALMETRA.V3D.Graphics3D
         }
 
         /// <summary>
-        /// The setter rebuilds all geometry from the grid without storing the level, so the getter
-        /// keeps returning the level given at construction.
+        /// The setter stores the level and rebuilds all geometry from the grid at that level.
         /// </summary>
         public double CurrentValue
         {
             get { return m_CurrentValue; }
             set
             {
+                m_CurrentValue = value;
                 SetLevel(value);
             }
         }
@@ -340,8 +339,8 @@ namespace GALMETRA.V3D.Graphics3D
             else
                 m_ccElevations = null;
 
-            double maxV = m_currMaxValue;
-            double minV = m_currMinValue;
+            double maxV = Math.Max(m_currMaxValue, m_currMinValue);
+            double minV = Math.Min(m_currMaxValue, m_currMinValue);
             List<TriIndexes> indexes = new List<TriIndexes>();
 
             // With corner values the whole grid is scanned cell by cell; without them the cells
@@ -544,8 +543,8 @@ namespace GALMETRA.V3D.Graphics3D
 
 
             // A colour is pushed only in attribute mode, matching Draw, which turns on the colour
-            // array only under the same test; with maxV below minV no colours are added and the
-            // colour array falls short of the vertex count.
+            // array only under the same test; SetLevel passes the range in ascending order, so a
+            // colour is added for every quad.
             if (m_colorOption == ColorOption.USEATTRIBUTE && m_attrValue != null && maxV >= minV)
             {
                 double useTransparency = (100.0 - m_transparency) / 100.0;
