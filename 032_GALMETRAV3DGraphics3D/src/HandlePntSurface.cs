@@ -323,12 +323,12 @@ namespace GALMETRA.V3D.Graphics3D
 
 		void IMessageBus.Subscribe(IListener listener, Event_Type event_type)
 		{
-			m_message_bus.Subscribe(this, event_type);
+			m_message_bus.Subscribe(listener, event_type);
 		}
 
 		void IMessageBus.Unsubscribe(IListener listener, Event_Type event_type)
 		{
-			m_message_bus.Unsubscribe(this, event_type);
+			m_message_bus.Unsubscribe(listener, event_type);
 		}
 
 		void IMessageBus.SendEvent(IEvent event_arg)
