@@ -332,9 +332,8 @@ namespace GALMETRA.V3D.Graphics3D
         //Реализация интерфейса IEdit
         public bool CanEdit(object model_data)
         {
-            // Only polygons are accepted for editing, while GetPoints reads the object as
-            // IPolyline.
-            IPolygon data = model_data as IPolygon;
+            // Only objects that GetPoints can read, that is IPolyline, are accepted for editing.
+            IPolyline data = model_data as IPolyline;
             return data != null;
         }
 
