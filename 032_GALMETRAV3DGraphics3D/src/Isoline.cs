@@ -299,9 +299,12 @@ namespace GALMETRA.V3D.Graphics3D
             // The list has to be deleted with the view's context current; the context is then
             // released.
             View3D v = GALMETRA.V3D.Graphics3D.View3D.GetByGuid(ViewerId);
-            v.RenderingContext.MakeCurrent();
-            OpenGL.gl.DeleteLists(m_compileList, 1);
-            OpenGL.wgl.MakeCurrent(0, 0);
+            if (v != null)
+            {
+                v.RenderingContext.MakeCurrent();
+                OpenGL.gl.DeleteLists(m_compileList, 1);
+                OpenGL.wgl.MakeCurrent(0, 0);
+            }
 
             Finished = true;
         }
