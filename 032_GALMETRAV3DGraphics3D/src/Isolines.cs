@@ -100,7 +100,7 @@ namespace GALMETRA.V3D.Graphics3D
 
             Double currentValue = m_minValue;
             // Strict comparison, so no line is built at m_maxValue itself.
-            while (currentValue < m_maxValue)
+            while (m_interval > 0 && currentValue < m_maxValue)
             {
                 List<Line3D> lines = new List<Line3D>();
                 List<Isoline> isos;

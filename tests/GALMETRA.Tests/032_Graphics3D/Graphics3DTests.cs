@@ -110,6 +110,16 @@ namespace GALMETRA.Tests.Graphics3D
             double firstLabel = axe.First + (axe.NFirst - 1) * axe.Delta;
             Assert.Equal(0, firstLabel, 9);
         }
+
+        [Fact]
+        public void IsolinesOverAFlatSurfaceDoNotHang()
+        {
+            // A flat surface gives a zero interval (its Z range over five).
+            var thread = new System.Threading.Thread(() =>
+                new Isolines(null, new List<GALMETRA.V3D.Business.Model.Triangle>(), 0, 10, 0, Guid.NewGuid())) { IsBackground = true };
+            thread.Start();
+            Assert.True(thread.Join(5000));
+        }
     }
 }
 
