@@ -40,6 +40,7 @@ namespace GALMETRA.V3D.Graphics3D
             m_primitives.Clear();
             m_keys.Clear();
             m_selected.Clear();
+            m_primitivesIds.Clear();
             
             Selector sel = new Selector(geo, subKey);
             string descr = sel.GetDescr(keyNo);
