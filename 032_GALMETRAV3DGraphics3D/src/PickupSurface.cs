@@ -30,8 +30,8 @@ namespace GALMETRA.V3D.Graphics3D
 		/// </summary>
 		public void Update(IGeometry geo, int power, int keyNo, string facetsKey, string normalsKey)
 		{
-			// m_primitivesIds is not cleared here, so each call adds more ids to those from
-			// earlier calls.
+			// m_primitivesIds is cleared here, so ids from earlier calls do not remain.
+			m_primitivesIds.Clear();
 			m_primitives.Clear();
 			m_normales.Clear();
 			m_keys.Clear();
@@ -116,7 +116,7 @@ namespace GALMETRA.V3D.Graphics3D
 
 		/// <summary>
 		/// Replaces the selection with those keys that have an id; a key with several matching ids
-		/// is added once per match.
+		/// is added once.
 		/// </summary>
 		public override void SelectFeatures(int[] keys)
 		{
@@ -132,6 +132,7 @@ namespace GALMETRA.V3D.Graphics3D
 						if(key == id.Key)
 						{
 							m_selected.Add(key);
+							break;
 						}
 					}
 				}

@@ -175,5 +175,31 @@ namespace GALMETRA.Tests.Graphics3D
             pick.ModifySelectedList(selected);
             Assert.Equal(5, Assert.Single(selected).Key);
         }
+
+        [Fact]
+        public void ExclusivePickUnselectsAKeySelectedFromTheList()
+        {
+            gl.Viewport(0, 0, 100, 100);
+            gl.MatrixMode(gl.PROJECTION);
+            gl.LoadIdentity();
+            gl.MatrixMode(gl.MODELVIEW);
+            gl.LoadIdentity();
+
+            // Key 7 has two triangles apart (top-left and top-right), key 9 one between them.
+            var x = new double[] { -1, -0.5, -1, 1, 0.5, 1, 1, 0.5, 1 };
+            var y = new double[] { 1, 1, 0.5, -1, -1, -0.5, 1, 1, 0.5 };
+            var z = new double[9];
+            var keys = new[] { 7, 7, 7, 9, 9, 9, 7, 7, 7 };
+            var pick = new PickupSurface();
+            pick.SetWorldMinPoint(new Point3D(0, 0, 0));
+            pick.Update(new Facets(new object[] { x, y, z, keys }), 3, 0, "Facets", "Normals");
+
+            pick.SelectFeatures(new[] { 7 });
+            double depth;
+            Assert.True(pick.Touch(5, 10, 1, out depth, SelectManipulator.PickupMode.Exclusive));
+            var selected = new List<ShapeIdentifier>();
+            pick.ModifySelectedList(selected);
+            Assert.Empty(selected);
+        }
     }
 }
