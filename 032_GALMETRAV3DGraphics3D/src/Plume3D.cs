@@ -98,8 +98,8 @@ namespace GALMETRA.V3D.Graphics3D {
             UpdateTime(m_timeTable);
             UpdateColorTemplate();
             UpdateIsosurfaces(m_isosurfacesSettings);
-            UpdateColormaps(m_colormapSettings);
             UpdateLegend(m_legendTable);
+            UpdateColormaps(m_colormapSettings);
         }
 
         /// <summary>
@@ -129,6 +129,9 @@ namespace GALMETRA.V3D.Graphics3D {
         public override void Draw()
         {
             bool drawLegend = false;
+
+            if (m_isosurfacesSettings == null || m_colormapSettings == null)
+                return;
 
             //isosurfaces
             if ((bool)m_isosurfacesSettings[StringKey.ShowIsosurfaces])
