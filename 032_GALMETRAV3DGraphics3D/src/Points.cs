@@ -170,7 +170,7 @@ namespace GALMETRA.V3D.Graphics3D
 				m_SettingsPath = elem.SettingsCollection[0].Value;
 			if ((string.Compare(elem.Type, "points", true) == 0)
 			|| (string.Compare(elem.Type, "point", true) == 0))
-				m_SettingsPath = elem.SettingsCollection[0].Value;
+				m_SettingsPath = (elem.SettingsCollection).Count > 0 ? elem.SettingsCollection[0].Value : m_SettingsPath;
 			else
 			{
 				for (int i = 0; i < (elem.SubCollection).Count; i++)
@@ -991,9 +991,9 @@ namespace GALMETRA.V3D.Graphics3D
 			gl.Disable(OpenGL.gl.GL_LIGHTING);
 			gl.PointSize((float)radius);
 			// The pick id is encoded in green and blue, 256 ids per green step; id 300 gives green
-			// 1, blue 44. Color3i scales full-range ints, so the ids rely on the pick pass reading
-			// those channels back consistently.
-			gl.Color3i(0, id / 256, id % 256);
+			// 1, blue 44. Each channel is given as a fraction of 255 so it reads back as the same
+			// byte value.
+			gl.Color3dv(new double[] { 0.0, (id / 256) / 255.0, (id % 256) / 255.0 });
 
 			gl.Begin(gl.GL_POINTS);
 			foreach (Point3D p in points)
