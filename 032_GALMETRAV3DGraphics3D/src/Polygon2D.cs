@@ -88,13 +88,13 @@ namespace GALMETRA.V3D.Graphics3D
         public void Register(Interface.IMessageBus message_bus)
         {
             m_message_bus = message_bus;
-            // The subscription is for FEATUTRE_UPDATE while Command reacts only to PLUGIN_UPDATE.
-            m_message_bus.Subscribe(this, Interface.Event_Type.FEATUTRE_UPDATE);
+            // The subscription is for PLUGIN_UPDATE, the event type Command reacts to.
+            m_message_bus.Subscribe(this, Interface.Event_Type.PLUGIN_UPDATE);
         }
 
         public void Unregister()
         {
-            m_message_bus.Unsubscribe(this, Interface.Event_Type.FEATUTRE_UPDATE);
+            m_message_bus.Unsubscribe(this, Interface.Event_Type.PLUGIN_UPDATE);
             m_message_bus = null;
         }
         #endregion
