@@ -106,7 +106,7 @@ namespace GALMETRA.V3D.Graphics3D
 
         public void Command(Interface.IEvent event_arg)
         {
-            if (event_arg.Type != Interface.Event_Type.PLUGIN_UPDATE) return;
+            if (event_arg.Type != Interface.Event_Type.FEATUTRE_UPDATE) return;
             object send = event_arg.Sender;
             if (send == m_refObject) Update();
         }
