@@ -386,10 +386,10 @@ namespace GALMETRA.V3D.Graphics3D
 		{
 			Vertex texCoord = new Vertex();
 			if( bmp == null ) return texCoord;
-			double mapX = (pnt.X - bmp.ReferencePoints.PointCollection[0].X) *
+			double mapX = bmp.ReferencePoints.PointCollection[0].MapX + (pnt.X - bmp.ReferencePoints.PointCollection[0].X) *
 				(bmp.ReferencePoints.PointCollection[1].MapX - bmp.ReferencePoints.PointCollection[0].MapX) /
 				(bmp.ReferencePoints.PointCollection[1].X - bmp.ReferencePoints.PointCollection[0].X);
-			double mapY = (pnt.Y - bmp.ReferencePoints.PointCollection[0].Y) *
+			double mapY = bmp.ReferencePoints.PointCollection[0].MapY + (pnt.Y - bmp.ReferencePoints.PointCollection[0].Y) *
 				(bmp.ReferencePoints.PointCollection[1].MapY - bmp.ReferencePoints.PointCollection[0].MapY) /
 				(bmp.ReferencePoints.PointCollection[1].Y - bmp.ReferencePoints.PointCollection[0].Y);
 			texCoord.X = mapX;
@@ -640,14 +640,18 @@ namespace GALMETRA.V3D.Graphics3D
                 {
                     try
                     {
+                        Bitmap loaded;
                         using (FileStream infile = new FileStream(bmp.Path, FileMode.Open, FileAccess.Read))
                         {
                             // The stream is closed right after decoding. A GDI+ image made from a
                             // stream usually needs the stream to stay open, so the resize below
                             // presumably yields a bitmap that is independent of the stream.
-                            m_bmp = (Bitmap)(Image.FromStream(infile));
+                            loaded = (Bitmap)(Image.FromStream(infile));
+                            if (m_bmp != null) m_bmp.Dispose();
+                            m_bmp = loaded;
                         }
                         m_bmp = Utilities.ResizeBitmap(m_bmp, true);
+                        loaded.Dispose();
                     }
                     catch (OutOfMemoryException)
                     {
@@ -850,7 +854,14 @@ namespace GALMETRA.V3D.Graphics3D
             {
                 int ptr = 0;
                 if (obj.Length > 1) ptr = 1;
-                object[] vals = (object[])obj[ptr];
+                object[] vals;
+                if (obj[ptr] is Double[])
+                {
+                    vals = new object[((Double[])obj[ptr]).Length];
+                    Array.Copy((Double[])obj[ptr], vals, vals.Length);
+                }
+                else
+                    vals = (object[])obj[ptr];
                 object[] triangleInfo = iGeom.GetObject(m_PolyPointsKey);
                 Double[] x = (Double[])triangleInfo[0];
                 Double[] y = (Double[])triangleInfo[1];
@@ -1101,7 +1112,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (!m_registered)
             {
                 m_message_bus = message_bus;
-                m_message_bus.Subscribe(this, Event_Type.EventChanged);
+                m_message_bus.Subscribe(this, Event_Type.EventGeometryUpdated);
                 m_registered = true;
             }
         }
@@ -1110,7 +1121,7 @@ namespace GALMETRA.V3D.Graphics3D
         {
             if (m_message_bus != null && m_registered)
             {
-                m_message_bus.Unsubscribe(this, Event_Type.EventChanged);
+                m_message_bus.Unsubscribe(this, Event_Type.EventGeometryUpdated);
                 m_message_bus = null;
                 m_registered = false;
             }
