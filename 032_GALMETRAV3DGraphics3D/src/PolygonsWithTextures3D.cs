@@ -251,7 +251,7 @@ namespace GALMETRA.V3D.Graphics3D
                     
                     // m_keys holds one entry per triangle, so indexing by j lines up with
                     // m_primitives.
-                    if (m_keys.Count > 0)
+                    if (m_keys.Count > 0 && m_colorTemplate != null)
                     {
                         // m_colorTemplate is set only by the TElement constructor; the other
                         // constructors leave it null.
@@ -701,6 +701,7 @@ namespace GALMETRA.V3D.Graphics3D
                 m_message_bus = message_bus;
 
                 m_message_bus.Subscribe(this, GALMETRA.V3D.Interface.Event_Type.VISIBILITY_CHANGE);
+                m_message_bus.Subscribe(this, GALMETRA.V3D.Interface.Event_Type.GEOMETRY_CHANGE);
 
                 m_registered = true;
             }
@@ -713,6 +714,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (m_message_bus != null && m_registered)
             {
                 m_message_bus.Unsubscribe(this, GALMETRA.V3D.Interface.Event_Type.VISIBILITY_CHANGE);
+                m_message_bus.Unsubscribe(this, GALMETRA.V3D.Interface.Event_Type.GEOMETRY_CHANGE);
 
                 m_message_bus = null;
 
