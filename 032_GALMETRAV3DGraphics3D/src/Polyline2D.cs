@@ -107,8 +107,8 @@ namespace GALMETRA.V3D.Graphics3D
 		public void Register(IMessageBus message_bus)
 		{
 			m_message_bus = message_bus ;	
-			// Subscription is to STATE_CHANGED, while Command reacts only to REQ_2D_UPDATE.
-			m_message_bus.Subscribe(this, Event_Type.STATE_CHANGED);
+			// Subscription is to REQ_2D_UPDATE, the only event Command reacts to.
+			m_message_bus.Subscribe(this, Event_Type.REQ_2D_UPDATE);
 		}
 
 
@@ -121,7 +121,7 @@ namespace GALMETRA.V3D.Graphics3D
 		public void Unregister()
 		{
 			if (m_message_bus != null)
-				m_message_bus.Unsubscribe(this, Event_Type.STATE_CHANGED) ;
+				m_message_bus.Unsubscribe(this, Event_Type.REQ_2D_UPDATE) ;
 			m_message_bus = null ;
 		}
 
