@@ -440,7 +440,7 @@ namespace GALMETRA.V3D.Graphics3D
         /// <param name="event_arg">event info</param>
         public void Command(IEvent event_arg)
         {
-            if (event_arg.Type == Event_Type.PluginChanged)
+            if (event_arg.Type == Event_Type.UpdatePlugin)
             {
                 object sender = event_arg.Sender;
                 
@@ -637,10 +637,11 @@ namespace GALMETRA.V3D.Graphics3D
                         
             AttributeType at = (AttributeType)attrType;
             // Only float attributes can be mapped to a colour ramp. Any other type falls back to
-            // the Colored option and keeps the previous values.
+            // the Colored option and clears the previous values.
             if (at != AttributeType.Float)
             {
                 this.m_colorOption = ColorOption.Colored;
+                m_currentAttributeValues = null;
                 return;
             }
 
@@ -832,7 +833,7 @@ namespace GALMETRA.V3D.Graphics3D
                     if (m_colorOption == ColorOption.ColorAttribute && m_currentAttributeValues == null)
                         m_colorOption = ColorOption.Colored;
 
-                    if (m_colorOption == ColorOption.SingleColor)
+                    if (m_colorOption == ColorOption.Colored || m_colorOption == ColorOption.SingleColor)
                         m_lineColor = new ColorGL((Color)tab[StringKey.Color]);
 
                     Visible = (bool)tab[StringKey.ShowLineOption];
@@ -878,11 +879,14 @@ namespace GALMETRA.V3D.Graphics3D
             // The list belongs to this view's GL context, so that context is made current before
             // the delete and released afterwards.
             View3D m_view = View3D.GetByGuid(ViewerId);
-            m_view.RenderingContext.MakeCurrent();
+            if (m_view != null)
+            {
+                m_view.RenderingContext.MakeCurrent();
 
-            OpenGL.gl.DeleteLists(compileList, 1);
+                OpenGL.gl.DeleteLists(compileList, 1);
 
-            OpenGL.wgl.MakeCurrent(0, 0);
+                OpenGL.wgl.MakeCurrent(0, 0);
+            }
 
             
             
