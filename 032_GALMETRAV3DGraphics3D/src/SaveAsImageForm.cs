@@ -87,10 +87,10 @@ namespace GALMETRA.V3D.Graphics3D
                 m_fileName=txtFileName.Text;
                 switch(this.saveImageDlg.FilterIndex)
                 {
-                    case 0:
+                    case 1:
                         m_fileType=".bmp";
                         break;
-                    case 1:
+                    case 2:
                         m_fileType=".jpg";
                         break;
                     default:
