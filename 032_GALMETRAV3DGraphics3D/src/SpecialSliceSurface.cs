@@ -268,6 +268,10 @@ namespace GALMETRA.V3D.Graphics3D
 
             // The slice value is truncated to an integer layer index, e.g. 3.8 becomes layer 3.
             int level = (int)m_sliceValue;
+            if ( level < 0 )
+                level = 0;
+            if ( level > m_nZ - 2 )
+                level = m_nZ - 2;
 
             List<float> lverts = new List<float>();
             List<float> lnorms = new List<float>();
