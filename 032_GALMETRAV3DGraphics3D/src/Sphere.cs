@@ -14,7 +14,7 @@ namespace GALMETRA.V3D.Graphics3D
         public PolyLine points;
 
         /// <summary>
-        /// A new quadric is created on every Draw and never released here.
+        /// A quadric is created on the first Draw and reused; it is never released here.
         /// </summary>
         IntPtr quad;
 
@@ -37,7 +37,8 @@ namespace GALMETRA.V3D.Graphics3D
 
         public override void Draw()
         {
-            quad = glu.NewQuadric();
+            if (quad == IntPtr.Zero)
+                quad = glu.NewQuadric();
             // Draws a wireframe, then restores fill mode for later figures.
             gl.PolygonMode(gl.FRONT_AND_BACK, gl.LINE);
 
