@@ -280,6 +280,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (String.IsNullOrWhiteSpace(m_text)) return;
             var font = new Font("Arial", (float)m_size);
             Size sz = TextRenderer.MeasureText(m_text, font);
+            font.Dispose();
             // A 10 pixel margin on each side matches the DrawString offset of 10,10 in Draw.
             m_width = sz.Width + 20;
             m_height = sz.Height + 20;
@@ -306,6 +307,8 @@ namespace GALMETRA.V3D.Graphics3D
             g.Clear(m_background);
 
             System.Drawing.Brush fontBrush = new SolidBrush(m_color);
+            g.Dispose();
+            bmp.Dispose();
             bmp = new Bitmap(m_width, m_height);
             g = Graphics.FromImage(bmp);
             g.Clear(m_background);
@@ -314,7 +317,8 @@ namespace GALMETRA.V3D.Graphics3D
             // The pen is centred on the rectangle edge, so insetting by half the thickness keeps
             // the whole outline inside the bitmap.
             int halfThickness = m_outlineThickness / 2;
-            g.DrawRectangle(new System.Drawing.Pen(m_outlineColor, m_outlineThickness), halfThickness, halfThickness, m_width - m_outlineThickness, m_height - m_outlineThickness);
+            using (var pen = new System.Drawing.Pen(m_outlineColor, m_outlineThickness))
+                g.DrawRectangle(pen, halfThickness, halfThickness, m_width - m_outlineThickness, m_height - m_outlineThickness);
 
             var rotateImage = new Bitmap(m_width, m_height);
 
@@ -324,6 +328,11 @@ namespace GALMETRA.V3D.Graphics3D
             var graphics = Graphics.FromImage(rotateImage);
   
             graphics.DrawImage(bmp, 0, 0);
+            graphics.Dispose();
+            g.Dispose();
+            bmp.Dispose();
+            fontBrush.Dispose();
+            font.Dispose();
 
             gl.PushMatrix();
             gl.PushAttrib(gl.GL_ALL_ATTRIB_BITS);
@@ -363,6 +372,7 @@ namespace GALMETRA.V3D.Graphics3D
             // Format32bppArgb is stored as B,G,R,A bytes in memory, so GL_BGRA reads it directly.
             gl.DrawPixels(rotateImage.Size.Width, rotateImage.Size.Height, gl.GL_BGRA, gl.GL_UNSIGNED_BYTE, data.Scan0);
             rotateImage.UnlockBits(data);
+            rotateImage.Dispose();
 
             // Zoom is reset explicitly besides PopAttrib so later pixel draws are not flipped.
             gl.PixelZoom(1, 1);
