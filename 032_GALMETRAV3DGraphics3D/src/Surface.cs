@@ -276,7 +276,7 @@ namespace GALMETRA.V3D.Graphics3D
                     Templates.ColorOption co = (Templates.ColorOption)generalTable[StringKey.ColorOption];
                     if (co == Templates.ColorOption.Custom)
                         m_fillColor = new ColorGL((Color)generalTable[StringKey.Color]);
-                    else
+                    else if (ptInfo != null)
                         m_fillColor = new ColorGL((Color)ptInfo[StringKey.Color]);
                     Visible = true;
 
@@ -1206,7 +1206,7 @@ namespace GALMETRA.V3D.Graphics3D
 
         public void Command(IEvent event_arg)
 		{
-			if (event_arg.Type == Event_Type.VIEW_SETTINGS_CHANGED)
+			if (event_arg.Type == Event_Type.SETTINGS_CHANGED)
 			{
 				Object sender = event_arg.Sender;
 
@@ -1330,7 +1330,7 @@ namespace GALMETRA.V3D.Graphics3D
 
         public void RegisterExternalSettings(Guid viewId, string viewType)
         {
-            GALMETRA.V3D.Backbone.Services.SettingsServices.ObjectSettings os = ServiceManager.Services.SettingsService.Store.GetObject(viewId);
+            GALMETRA.V3D.Backbone.Services.SettingsServices.ObjectSettings os = ServiceManager.Services.SettingsService.Store.GetObject((m_refObject as GALMETRA.V3D.Interface.IIdentifiable).Id);
             // Settings for a viewer can only be attached to an object that is already in the
             // store.
             if (os == null) throw new ArgumentNullException("StoreUserInputToSettings error");
