@@ -370,6 +370,19 @@ namespace GALMETRA.V3D.Graphics3D
             m_currentMatrix[15] = 1;
         }
 
+        private Double[] EulerMatrix()
+        {
+            Double a = m_angles.X * Math.PI / 180, b = m_angles.Y * Math.PI / 180, c = m_angles.Z * Math.PI / 180;
+            Double[] m = new Double[16];
+            m[0] = Math.Cos(c) * Math.Cos(b);
+            m[1] = Math.Sin(c) * Math.Cos(b);
+            m[2] = -Math.Sin(b);
+            m[4] = Math.Cos(c) * Math.Sin(b) * Math.Sin(a) - Math.Sin(c) * Math.Cos(a);
+            m[5] = Math.Sin(c) * Math.Sin(b) * Math.Sin(a) + Math.Cos(c) * Math.Cos(a);
+            m[6] = Math.Cos(b) * Math.Sin(a);
+            return m;
+        }
+
         /// <summary>
         /// Tests a segment against this label's box, which is 1.2 times the text size. It fills pp
         /// with the parts of the segment, as fractions 0..1, that lie outside the box.
@@ -378,7 +391,8 @@ namespace GALMETRA.V3D.Graphics3D
         {
             Double scale = 1.0;
             View3D viewer = GALMETRA.V3D.Graphics3D.View3D.GetByGuid(ViewerId);
-            scale = viewer.GetScale();
+            if (viewer != null)
+                scale = viewer.GetScale();
             Double width = 1.2 * Size * Font.GetWidth(Text) / scale;
             Double sw = width / 2;
             Double height = 1.2 * Size * Font.GetHeight(Text) / scale;
@@ -398,10 +412,11 @@ namespace GALMETRA.V3D.Graphics3D
 
             // Each endpoint is projected onto the stored X and Y axes, which gives its coordinates
             // in the label's own plane.
-            cx1 = m_currentMatrix[0] * sx1 + m_currentMatrix[1] * sy1 + m_currentMatrix[2] * sz1 + m_currentMatrix[3];
-            cy1 = m_currentMatrix[4] * sx1 + m_currentMatrix[5] * sy1 + m_currentMatrix[6] * sz1 + m_currentMatrix[7];
-            cx2 = m_currentMatrix[0] * sx2 + m_currentMatrix[1] * sy2 + m_currentMatrix[2] * sz2 + m_currentMatrix[3];
-            cy2 = m_currentMatrix[4] * sx2 + m_currentMatrix[5] * sy2 + m_currentMatrix[6] * sz2 + m_currentMatrix[7];
+            Double[] m = m_rotating ? EulerMatrix() : m_currentMatrix;
+            cx1 = m[0] * sx1 + m[1] * sy1 + m[2] * sz1 + m[3];
+            cy1 = m[4] * sx1 + m[5] * sy1 + m[6] * sz1 + m[7];
+            cx2 = m[0] * sx2 + m[1] * sy2 + m[2] * sz2 + m[3];
+            cy2 = m[4] * sx2 + m[5] * sy2 + m[6] * sz2 + m[7];
             Clipping.ClipValues(cx1, cy1, cx2, cy2, -sw, -sh, sw, sh, out clipped1, out clipped2);
 
             Double xx1, yy1, xx2, yy2, t1, t2;
