@@ -129,6 +129,7 @@ namespace GALMETRA.V3D.Graphics3D
 			Point3D X = new Point3D(0, 1, 0);
 			Point3D Z = new Point3D(0, 0, 1);
 
+			m_texts.Clear();
 			for(int i = 0; i < nos.Length; i++)
 			{
 				Text3D text3D = new Text3D(font, (float)m_textSize,ViewerId);
