@@ -36,8 +36,8 @@ namespace GALMETRA.V3D.Graphics3D
     private GridIsolines m_XZIsolines;
     private GridIsolines m_YZIsolines;
     /// <summary>
-    /// Base of three consecutive display lists for the isolines; XY uses base + 2, while XZ and YZ
-    /// both use the base itself.
+    /// Base of three consecutive display lists for the isolines; XY uses base + 2, YZ base + 1
+    /// and XZ the base itself.
     /// </summary>
     private uint m_isolinesCompileList;
 
@@ -394,8 +394,7 @@ namespace GALMETRA.V3D.Graphics3D
             (this.m_showIsolines && m_XZIsolines == null && m_minAttributeValue < m_maxAttributeValue)
               )
         {
-          // XZ and YZ isolines are both given the same list base, so rebuilding one recompiles the
-          // list the other also uses.
+          // XZ isolines use the list base; YZ isolines use base + 1.
           m_XZIsolines = new GridIsolines(m_refObject, m_XZSurface, 0, 0, 0, this.m_attrValue, m_colormapColorTemplate, m_isolinesCompileList, lineColor, colorOption, m_WorldMinPoint, ViewerId, m_attributeKey);
           m_XZIsolines.ShowLabels = isShowLabels;
           m_XZIsolines.LineStyle = typeOption;
@@ -417,7 +416,7 @@ namespace GALMETRA.V3D.Graphics3D
             (this.m_showIsolines && m_YZIsolines == null && m_minAttributeValue < m_maxAttributeValue)
               )
         {
-          m_YZIsolines = new GridIsolines(m_refObject, m_YZSurface, 0, 0, 0, this.m_attrValue, m_colormapColorTemplate, m_isolinesCompileList, lineColor, colorOption, m_WorldMinPoint, ViewerId, m_attributeKey);
+          m_YZIsolines = new GridIsolines(m_refObject, m_YZSurface, 0, 0, 0, this.m_attrValue, m_colormapColorTemplate, m_isolinesCompileList + 1, lineColor, colorOption, m_WorldMinPoint, ViewerId, m_attributeKey);
           m_YZIsolines.ShowLabels = isShowLabels;
           m_YZIsolines.LineStyle = typeOption;
           m_YZIsolines.FontSize = fontSize;
@@ -653,11 +652,13 @@ namespace GALMETRA.V3D.Graphics3D
       int rowjj = m_Row;
       if (m_YValue[0, 0, 0] < m_YValue[0, rowCount - 1, 0])
         rowjj = this.m_YValue.GetLength(1) - this.m_Row - 1;
+      if (rowjj >= rowCount - 1)
+        rowjj = rowCount - 2;
       // The cut is placed midway between two adjacent Y values, so rowjj + 1 must also be a valid
       // row.
       double yValue = 0.5 * (this.m_YValue[0, rowjj, 0] + this.m_YValue[0, rowjj + 1, 0]);
-      // The result is stored in the XY isolines field although the cut is XZ.
-      m_XYIsolines = new GridIsolines(
+      // The result is stored in the XZ isolines field.
+      m_XZIsolines = new GridIsolines(
           m_refObject,
           this.m_XValue,
           this.m_YValue,
@@ -675,7 +676,7 @@ namespace GALMETRA.V3D.Graphics3D
         ColorOption.Colormap,
         this.m_WorldMinPoint, m_attributeKey,
               ViewerId);
-      m_XYIsolines.SetLevels(12);
+      m_XZIsolines.SetLevels(12);
     }
     /// <summary>
     /// Use a new list for the XY
