@@ -183,7 +183,7 @@ namespace GALMETRA.V3D.Graphics3D
                 if (m_cellCenteredValues != null)
                     VerifyAttributes();
             }
-            // This runs even when no attribute is given, and it reads m_grid.Active.
+            // This runs even when no attribute is given, and it reads m_grid.Active when one exists.
             MakeCCActiveCells(m_gridIsChild);
         }
         #endregion
@@ -272,7 +272,6 @@ namespace GALMETRA.V3D.Graphics3D
             if (m_attrValue != null)
             {
                 double[,,] attrvalues3D = Make3DArrayAttr(m_attrValue);
-                PrintValues(attrvalues3D, 0, "Heads.txt");
                 m_avalues = new Array3Don3DDouble(attrvalues3D);
                 if (m_grid != null)
                     MakeCCAttrValues(m_attrValue, m_attrName);
@@ -680,12 +679,14 @@ namespace GALMETRA.V3D.Graphics3D
         }
 
         /// <summary>
-        /// For a child grid the flags are read from m_ActiveValues at the virtual indices directly.
+        /// For a child grid the flags are read from m_ActiveValues through the index maps.
         /// Otherwise the cell-centred grid's own flags are sampled through the index maps.
         /// </summary>
         private void MakeCCActiveCells(bool isChild)
         {
-            GALMETRA.V3D.Interface.IArray3D<bool> actives = m_grid.Active;
+            GALMETRA.V3D.Interface.IArray3D<bool> actives = m_grid != null ? m_grid.Active : null;
+            if (actives == null && !isChild)
+                return;
             bool[,,] results = new bool[m_nz - 1, m_virtYN - 1, m_virtXN - 1];
             for (int c = 0; c < m_virtXN - 1; c++)
             {
@@ -696,13 +697,12 @@ namespace GALMETRA.V3D.Graphics3D
                     for (int k = 0; k < m_nz - 1; k++)
                     {
                         if (isChild)
-                            results[k, r, c] = m_ActiveValues[k, r, c];
+                            results[k, r, c] = m_ActiveValues[k, irow, icol];
                         else
                             results[k, r, c] = actives[k, irow, icol];
                     }
                 }
             }
-            PrintBools(results, 0, "Actives.txt");
             m_cellCenteredActives = new Array3Don3DBool(results);
         }
         /// <summary>

@@ -120,6 +120,45 @@ namespace GALMETRA.Tests.Graphics3D
             thread.Start();
             Assert.True(thread.Join(5000));
         }
+
+        // A scene with exaggeration 2.5 keeps it: the bottom toolbar shows the value without
+        // sending its whole-number box back to the view, and a value past the box's top is taken.
+        [Fact]
+        public void ToolbarShowsExaggerationWithoutSendingItBack()
+        {
+            using (var bar = new View3DBottomToolbar())
+            {
+                var sent = new List<string>();
+                bar.OnChangeExaggeration += (s, e) => sent.Add(e.Data);
+                bar.SetExaggeration(2.5);
+                Assert.Empty(sent);
+                bar.SetExaggeration(250000);
+                Assert.Equal(250000, bar.GetExaggeration());
+                Assert.Empty(sent);
+            }
+        }
+
+        // A 3 x 3 grid of two layers whose source holds no cell-centred grid still gets its display
+        // grid: layer 1 lies at elevation 5.
+        [Fact]
+        public void DisplayGridBuildsForGridWithoutCellCentredGrid()
+        {
+            var x = new double[2, 3, 3];
+            var y = new double[2, 3, 3];
+            var z = new double[2, 3, 3];
+            var active = new bool[2, 3, 3];
+            for (int k = 0; k < 2; k++)
+                for (int r = 0; r < 3; r++)
+                    for (int c = 0; c < 3; c++)
+                    {
+                        x[k, r, c] = 10 * c;
+                        y[k, r, c] = 10 * r;
+                        z[k, r, c] = 5 * k;
+                        active[k, r, c] = true;
+                    }
+            var grid = new VGrid(new object(), new Array3Don3DDouble(x), new Array3Don3DDouble(y), new Array3Don3DDouble(z), new Array3Don3DBool(active), null, 10, "");
+            Assert.Equal(5, grid.GetLevel(1, 15, 5), 6);
+        }
     }
 }
 
