@@ -497,6 +497,7 @@ namespace GALMETRA.V3D.Graphics3D
             foreach (Guid Id in viewRefObjectList)
             {
                 object obj = mgr.GetObjectById(Id);
+                if (obj == null) continue;
                 
                 m_notDirectAdditions.Add(obj);
                 m_visibleObjects.Add((obj as IIdentifiable).Id);
@@ -1132,6 +1133,7 @@ namespace GALMETRA.V3D.Graphics3D
             Bitmap map = Image.FromHbitmap(canvasHandle);
             OpenGL.wgl.DeleteContext(renderingContext.RC);
             Windows.DeleteDC(memoryDC);
+            Windows.DeleteObject(canvasHandle);
             renderingContext = oldContext;
             OpenGL.wgl.MakeCurrent(renderingContext.DC, renderingContext.RC);
             m_FontManager.BackToScreenFonts();
@@ -1316,6 +1318,7 @@ namespace GALMETRA.V3D.Graphics3D
                         foreach (Guid ids in badObjects)
                         {
                             Remove(ids);
+                            m_visibleObjects.Remove(ids);
                         }
                     }
                     // Установили все настройки объекта + нарисовали его во View.
@@ -2426,7 +2429,7 @@ namespace GALMETRA.V3D.Graphics3D
                     }
                 }
             }
-            else if (m_writeVideo)
+            else if (m_videoService != null)
             {
                 // Unchecking the animation closes the video file that was opened when it started.
                 m_videoService.FinishVideo(m_videoGuid);
@@ -2501,8 +2504,8 @@ namespace GALMETRA.V3D.Graphics3D
                         f.AnimationFinishTime = afin;
                     f.AllPeriods = periods;
                     if (m_animateInterval != 0)
-                        f.Periods = (int)(((f.AnimationFinishTime -
-                            f.AnimationStartTime) / m_animateInterval));
+                        f.Periods = (int)Math.Round((f.AnimationFinishTime -
+                            f.AnimationStartTime) / m_animateInterval) + 1;
                     else
                         f.Periods = periods;
                 } 

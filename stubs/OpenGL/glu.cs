@@ -97,6 +97,7 @@ namespace OpenGL
         public static int CreateCompatibleDC(int dc) { return 0; }
         public static bool DeleteDC(int dc) { return false; }
         public static IntPtr SelectObject(int dc, IntPtr obj) { return IntPtr.Zero; }
+        public static bool DeleteObject(IntPtr obj) { return false; }
         public static bool SwapBuffers(int dc) { return false; }
         /// <summary>No GL context can be current here.</summary>
         public static bool VerifyCurrentContext() { return false; }
