@@ -407,7 +407,16 @@ namespace GALMETRA.V3D.Graphics3D
             m_toolStripExaggBox.Text = exaggeration.ToString();
             // The text box keeps the exact value while the numeric box gets it truncated, e.g. 2.7
             // shows as "2.7" and as 2.
-            m_toolStripNemiricExaggeration.Value = (int)exaggeration;
+            double shown = Math.Min(exaggeration, (double)m_toolStripNemiricExaggeration.Maximum);
+            m_toolStripNemiricExaggeration.ValueChanged -= toolStripNumericExaggeration_Changed;
+            try
+            {
+                m_toolStripNemiricExaggeration.Value = (int)shown;
+            }
+            finally
+            {
+                m_toolStripNemiricExaggeration.ValueChanged += toolStripNumericExaggeration_Changed;
+            }
 
         }
         public double GetExaggeration()
