@@ -142,8 +142,8 @@ namespace GALMETRA.V3D.Graphics3D
         public Color BackgroundColor
         {
             // Reads the public m_backGround field that XmlSerializer writes, because this property
-            // is ignored; the default "" throws here until a colour is set.
-            get { return ConvertColorFromString(m_backGround); }
+            // is ignored; the default "" yields Color.Empty until a colour is set.
+            get { return string.IsNullOrEmpty(m_backGround) ? Color.Empty : ConvertColorFromString(m_backGround); }
             set { m_backGround = ConvertColorToString(value); }
         }
 
