@@ -666,10 +666,9 @@ namespace GALMETRA.V3D.Graphics3D
                     }
                 }
                 alltriangles.AddRange(int11Triangle);
-                // These lists are filled for every triangulated triangle, including ones dropped
-                // above, so they stay index-aligned with alltriangles only when no triangle was
-                // dropped.
-                foreach (Triangle tr in int1Triangle)
+                // These lists are filled for every kept triangle, so they stay index-aligned with
+                // alltriangles.
+                foreach (Triangle tr in int11Triangle)
                 {
                     allGroups.Add(probablyKEY);
                     // The texture id goes into allColorStrings and the colour into alltextures;
