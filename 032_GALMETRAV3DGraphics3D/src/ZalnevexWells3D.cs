@@ -367,6 +367,7 @@ namespace GALMETRA.V3D.Graphics3D
             }
             gl.Disable(gl.GL_TEXTURE_2D);
             gl.EndList();
+            glu.DeleteQuadric(quadric);
             Updated = false;
         }
         private double CalculateRadius(double[] xArray, double[] yArray)

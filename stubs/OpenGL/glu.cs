@@ -80,6 +80,7 @@ namespace OpenGL
         }
 
         public static IntPtr NewQuadric() { return IntPtr.Zero; }
+        public static void DeleteQuadric(IntPtr quadric) { }
         public static void Sphere(IntPtr quadric, double radius, int slices, int stacks) { }
         public static void Cylinder(IntPtr quadric, double baseRadius, double topRadius, double height, int slices, int stacks) { }
     }
