@@ -66,6 +66,7 @@ namespace GALMETRA.V3D.Graphics3D
 			{
 				Point3D p1 = points[i];
 				Point2D p=Transform.Transform(p1); 
+				gl.Vertex2d(p.X, p.Y);
 			}
 			gl.End();
 		}
