@@ -81,11 +81,11 @@ namespace GALMETRA.V3D.Business.Model.Readers
                 char[] ch = new char[4];
                 string tmp = String.Empty;
                 // Scans forward in 4-byte steps until the tag is found. If the file ends first,
-                // the read throws, and the catch below turns that into the invalid-source error.
+                // the loop throws, and the catch below turns that into the invalid-source error.
                 while (String.Compare(tmp, "GRID") != 0)
                 {
                     tmp = String.Empty;
-                    r.Read(ch, 0, 4);
+                    if (r.Read(ch, 0, 4) < 4) throw new EndOfStreamException();
                     for (int i = 0; i < 4; i++) tmp += ch[i];
                 }
 
@@ -113,7 +113,7 @@ namespace GALMETRA.V3D.Business.Model.Readers
                 while (tmp != "DATA")
                 {
                     tmp = String.Empty;
-                    r.Read(ch, 0, 4);
+                    if (r.Read(ch, 0, 4) < 4) throw new EndOfStreamException();
                     for (int i = 0; i < 4; i++) tmp += ch[i];
                 }
 
@@ -235,6 +235,7 @@ namespace GALMETRA.V3D.Business.Model.Readers
                     }
                     row++;
                 }
+                sur.UpdateMinMaxZ();
                 return sur;
             }
             catch
@@ -344,7 +345,7 @@ namespace GALMETRA.V3D.Business.Model.Readers
         {
             int tmpInt;
             string tmpStr = "";
-            while (!IsInt(r.Peek())) r.Read();
+            while (!IsInt(r.Peek())) if (r.Read() == -1) throw new Exception("Invalid number");
             while (IsInt(r.Peek())) tmpStr +=
                 ((char)r.Read()).ToString();
 
@@ -357,7 +358,7 @@ namespace GALMETRA.V3D.Business.Model.Readers
         {
             double tmpDouble;
             string tmpStr = "";
-            while (!IsDouble(r.Peek())) r.Read();
+            while (!IsDouble(r.Peek())) if (r.Read() == -1) throw new Exception("Invalid number");
             while (IsDouble(r.Peek())) tmpStr +=
                 ((char)r.Read()).ToString();
 
@@ -374,7 +375,7 @@ namespace GALMETRA.V3D.Business.Model.Readers
                 }
                 if (tmpStr.IndexOf(',') > 0)
                 {
-                    tmpStr.Replace('.', ',');
+                    tmpStr = tmpStr.Replace(',', '.');
                     if (ReaderUtils.DoubleTryParseInvariantCulture
                         (tmpStr, out tmpDouble))
                         return tmpDouble;

@@ -44,6 +44,16 @@ namespace GALMETRA.Tests.BusinessModel
         }
 
         [Fact]
+        public void SurferAsciiGrid_CutShort_FailsInsteadOfHanging()
+        {
+            string path = Write("cut.grd", "DSAA\n2 2\n0 1\n0 1\n1 4\n1 2 3\n");
+
+            var read = System.Threading.Tasks.Task.Run(() => SurfaceReader.GetSurface(path));
+
+            Assert.Throws<AggregateException>(() => read.Wait(5000));
+        }
+
+        [Fact]
         public void EsriAsciiGrid_FlipsTheNorthFirstRows_AndMapsItsNoDataValue()
         {
             string path = Write("a.asc",
