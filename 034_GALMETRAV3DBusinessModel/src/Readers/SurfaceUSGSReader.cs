@@ -255,6 +255,7 @@ namespace GALMETRA.V3D.Business.Model.Readers
                         list.Add(tmpVertex);
                         xList.Add(tmpX);
                         yList.Add(tmpY);
+                        column++;
 
                         long readPos = r.BaseStream.Position - pos;
                         // Start the next column record
@@ -268,8 +269,16 @@ namespace GALMETRA.V3D.Business.Model.Readers
                 }
             }
 
+            // Columns starting north of the southern edge need leading rows before their samples.
+            for (int i = 0; i < list.Count; i++)
+            {
+                int neededRows = (int)Math.Ceiling((yList[i][0] - minY) / m_resolutionY) + list[i].Length;
+                if (neededRows > m_rowCount) m_rowCount = neededRows;
+                if (neededRows > maxProfileCount) maxProfileCount = neededRows;
+            }
+
             // The header column count must not exceed the columns read, and the rows must not
-            // exceed the longest profile.
+            // exceed the rows the profiles need.
             if (m_columnCount < 0 || m_columnCount > list.Count ||
                 m_rowCount < 0 || m_rowCount > Math.Max(maxProfileCount, 1))
             {

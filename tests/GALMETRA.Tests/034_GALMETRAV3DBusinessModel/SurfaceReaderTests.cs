@@ -78,7 +78,7 @@ namespace GALMETRA.Tests.BusinessModel
         /// A USGS DEM of two profiles (columns) of three elevations each: record A, then one
         /// 1024-byte record B per profile, without line breaks.
         /// </summary>
-        private string WriteDem()
+        private string WriteDem(int secondStartY = 200)
         {
             var a = new StringBuilder(new string(' ', 144));
             a.Append(Field("1", 6)).Append(Field("1", 6)).Append(Field("1", 6));
@@ -95,7 +95,7 @@ namespace GALMETRA.Tests.BusinessModel
             {
                 var b = new StringBuilder();
                 b.Append(Field("1", 6)).Append(Field((col + 1).ToString(), 6)).Append(Field("3", 6)).Append(Field("1", 6));
-                b.Append(Field(string.Format("{0}.0D+00", 100 + 10 * col), 24)).Append(Field("200.0D+00", 24));
+                b.Append(Field(string.Format("{0}.0D+00", 100 + 10 * col), 24)).Append(Field(string.Format("{0}.0D+00", col == 0 ? 200 : secondStartY), 24));
                 b.Append(Field("50.0D+00", 24)).Append(new string(' ', 48));
                 for (int row = 0; row < 3; row++)
                     b.Append(Field((col * 3 + row + 1).ToString(), 6));
@@ -115,6 +115,15 @@ namespace GALMETRA.Tests.BusinessModel
             Assert.Equal(new double[] { 51, 54, 52, 55, 53, 56 }, Zs(s));
             Assert.Equal(110, s.GetPoint(1).X);
             Assert.Equal(220, s.GetPoint(4).Y);
+        }
+
+        [Fact]
+        public void UsgsDem_AProfileStartingARowNorth_KeepsItsLastSample()
+        {
+            Surface s = SurfaceReader.GetSurface(WriteDem(210));
+
+            Assert.Equal(4, s.SizeY);
+            Assert.Equal(new double[] { 51, -9999, 52, 54, 53, 55, -9999, 56 }, Zs(s));
         }
 
         [Fact]
