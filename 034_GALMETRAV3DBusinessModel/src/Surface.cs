@@ -340,6 +340,7 @@ namespace GALMETRA.V3D.Business.Model
             for (int i = 0; i < m_rows; ++i)
                 for (int j = 0; j < m_cols; ++j)
                 {
+                    if (m_aVertice != null) m_aVertice[i, j].Z = m_vertice[i, j].Z;
                     if (IsValidZ(m_vertice[i, j].Z))
                     {
                         m_maxZ = m_maxZ == m_nonElevation ? m_vertice[i, j].Z : m_maxZ;
@@ -822,7 +823,7 @@ namespace GALMETRA.V3D.Business.Model
             {
                 double yt = (y - y1) / dy;
 
-                double t1 = this.m_aVertice[foundY - 1, foundX - 1].Z;
+                double t1 = this.m_aVertice[foundY - 1, 0].Z;
                 double t2 = this.m_aVertice[foundY - 1, foundX].Z - t1;
                 double t3 = this.m_aVertice[foundY, 0].Z - t1;
                 double t4 = this.m_aVertice[foundY, foundX].Z +
@@ -861,31 +862,33 @@ namespace GALMETRA.V3D.Business.Model
                 // adjust values [0, size]
                 if (foundY > m_rows - 1) foundY = m_rows - 1;
                 if (foundX > m_cols - 1) foundX = m_cols - 1;
+                int lowY = foundY > 0 ? foundY - 1 : 0;
+                int lowX = foundX > 0 ? foundX - 1 : 0;
 
                 double x2 = this.m_vertice[0, foundX].X;
-                double x1 = this.m_vertice[0, foundX - 1].X;
+                double x1 = this.m_vertice[0, lowX].X;
                 // Clamping happens after x1/x2 are chosen. A point left of the grid therefore gets
                 // tx = 0 in the first cell instead of extrapolating.
                 if (x < this.m_vertice[0, 0].X) x = this.m_vertice[0, 0].X;
                 if (x > this.m_vertice[0, m_cols - 1].X) x = this.m_vertice[0, m_cols - 1].X;
 
                 double y2 = this.m_vertice[foundY, 0].Y;
-                double y1 = this.m_vertice[foundY - 1, 0].Y;
+                double y1 = this.m_vertice[lowY, 0].Y;
 
                 double dx = x2 - x1;
                 double dy = y2 - y1;
                 if (y < this.m_vertice[0, 0].Y) y = this.m_vertice[0, 0].Y;
                 if (y > this.m_vertice[m_rows - 1, 0].Y) y = this.m_vertice[m_rows - 1, 0].Y;
                 // tx and ty range from 0 to 1 inside the cell. With a single row or column, dx or
-                // dy is zero and the division is undefined.
-                double tx = (x - x1) / dx;
-                double ty = (y - y1) / dy;
+                // dy is zero and that factor is taken as 0.
+                double tx = m_cols == 1 ? 0 : (x - x1) / dx;
+                double ty = m_rows == 1 ? 0 : (y - y1) / dy;
 
-                double t1 = this.m_vertice[foundY - 1, foundX - 1].Z;
-                double t2 = this.m_vertice[foundY - 1, foundX].Z - t1;
-                double t3 = this.m_vertice[foundY, foundX - 1].Z - t1;
-                double t4 = this.m_vertice[foundY, foundX].Z + this.m_vertice[foundY - 1, foundX - 1].Z -
-                            this.m_vertice[foundY - 1, foundX].Z - this.m_vertice[foundY, foundX - 1].Z;
+                double t1 = this.m_vertice[lowY, lowX].Z;
+                double t2 = this.m_vertice[lowY, foundX].Z - t1;
+                double t3 = this.m_vertice[foundY, lowX].Z - t1;
+                double t4 = this.m_vertice[foundY, foundX].Z + this.m_vertice[lowY, lowX].Z -
+                            this.m_vertice[lowY, foundX].Z - this.m_vertice[foundY, lowX].Z;
 
                 double result = t2 * tx + t3 * ty + t4 * tx * ty + t1;
                 return result;

@@ -127,6 +127,14 @@ namespace GALMETRA.Tests.BusinessModel
         }
 
         [Fact]
+        public void GetValue_OnASingleRowGrid_InterpolatesAlongTheRow()
+        {
+            var s = new Surface(new Vertex[,] { { new Vertex(0, 0, 10), new Vertex(10, 0, 20), new Vertex(20, 0, 40) } });
+
+            Assert.Equal(30, s.GetValue(15, 0), 6);
+        }
+
+        [Fact]
         public void Triangulate_SquareWithCentre_GivesFourTrianglesAroundTheCentre()
         {
             var vertices = new List<Vertex> {
