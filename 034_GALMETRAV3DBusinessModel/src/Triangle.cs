@@ -575,15 +575,15 @@ namespace GALMETRA.V3D.Business.Model
             double dz2 = z2.Length;
             double dz3 = z3.Length;
 
-            // Accepts the triangle unless one edge is strictly longer than both others and longer
+            // Accepts the triangle unless one edge is at least as long as both others and longer
             // than radius; na and nb then name that edge's corners. When two edges tie for longest
-            // none passes, so an equilateral triangle is accepted at any size.
-            if (dz1 > Math.Max(dz2, dz3) && dz1 > radius)
+            // the first one checked is taken.
+            if (dz1 >= Math.Max(dz2, dz3) && dz1 > radius)
             {
                 na = 0; nb = 1;
                 return false;
             }
-            if (dz2 > Math.Max(dz1, dz3) && dz2 > radius)
+            if (dz2 >= Math.Max(dz1, dz3) && dz2 > radius)
             {
                 na = 1; nb = 2;
                 return false;
