@@ -410,7 +410,7 @@ namespace GALMETRA.DataManagement.Import
                             // Other shapes are kept unchanged.
                             if (values.Length == 6)
                             {
-                                strTemp = values[5] + "/" + values[4] + "/" + values[3] + " " + values[2] + ":" + values[1] + ":" + values[0];
+                                strTemp = values[5] + "/" + values[4] + "/" + values[3] + " " + values[0] + ":" + values[1] + ":" + values[2];
                             }
                         }
                         value = strTemp;
