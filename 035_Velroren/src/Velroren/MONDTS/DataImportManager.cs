@@ -236,14 +236,18 @@ namespace Velroren.MONDTS
 
             /// <summary>
             /// Blocks the caller until ConfirmCancel runs on the import side at the next batch
-            /// boundary and signals the event. It returns true when the user confirmed the cancel.
+            /// boundary, or the import ends, and the event is signalled. It returns true when the
+            /// user confirmed the cancel.
             /// </summary>
             public bool AskForCancelImporting()
             {
                 m_eventCancel = new AutoResetEvent(false);
                 IsCanceled = false;
                 IsAskForCancel = true;
-                m_eventCancel.WaitOne();
+                if (m_bRunning)
+                {
+                    m_eventCancel.WaitOne();
+                }
                 IsAskForCancel = false;
                 m_eventCancel.Close();
                 return IsCanceled;
@@ -259,6 +263,7 @@ namespace Velroren.MONDTS
 
                 ArrayList vTable;
                 bool bComplete = false;
+                bool bInTransaction = false;
 
                 SetStatusVisible(true);
 
@@ -289,6 +294,7 @@ namespace Velroren.MONDTS
                             // One transaction covers every table of this file, so a failure in any
                             // table undoes the file's earlier tables too.
                             m_pkg2db.BeginTransaction(m_settings.ConnectionString);
+                            bInTransaction = true;
 
 
                             // iRet is reset for each file, so a failure in an earlier file does
@@ -381,6 +387,7 @@ namespace Velroren.MONDTS
 
                                             m_pkg2db.Rollback();
                                             m_pkg2db.Close();
+                                            bInTransaction = false;
 
 
                                             m_settings.CurDataFiles.SetWasImported(i, true);
@@ -421,6 +428,7 @@ namespace Velroren.MONDTS
 
                                 m_pkg2db.Commit();
                                 m_pkg2db.Close();
+                                bInTransaction = false;
 
                                 m_settings.CurDataFiles.SetImportedSuccessfully(i, true);
                                 m_settings.CurDataFiles.SetWasImported(i, true);
@@ -435,7 +443,18 @@ namespace Velroren.MONDTS
                 catch (Exception er)
                 {
                     Logger.LogException(er);
-
+                    if (bInTransaction)
+                    {
+                        try
+                        {
+                            m_pkg2db.Rollback();
+                            m_pkg2db.Close();
+                        }
+                        catch (Exception exRollback)
+                        {
+                            Logger.LogException(exRollback);
+                        }
+                    }
                 }
                 // The running flag is cleared before the GUI is reset and the result is reported,
                 // whether or not the loop finished.
@@ -444,6 +463,10 @@ namespace Velroren.MONDTS
                 ClearGUI();
                 SetStatusVisible(false);
                 m_bRunning = false;
+                if (IsAskForCancel && m_eventCancel != null)
+                {
+                    m_eventCancel.Set();
+                }
 
                 // bComplete is false only when an exception escaped the file loop.
                 ReportResult(bComplete);
@@ -833,14 +856,18 @@ namespace Velroren.MONDTS
                             string sSrcUnitName = string.Empty;
                             strTableName = mtblMapping.m_strSrcTableName;
                             strFieldName = (mtblMapping.m_vFieldMappings[i] as DTSFieldMapping).m_strSrcFieldName;
-                            // Data_DateTime has no unit. Other Data fields are looked up without
-                            // spaces, which is the same retry PrepareData makes.
+                            // Data_DateTime has no unit. Other Data fields are looked up as named
+                            // and then without spaces, which is the same retry PrepareData makes.
                             if (0 == string.Compare(strTableName, "Data", true))
                             {
                                 if (0 != string.Compare(strFieldName, "Data_DateTime", true))
                                 {
                                     int iIdxTable = m_settings.CurDataFiles[iIdxFile].FileTables.GetTableIndex(strTableName);
-                                    int iIdxField = m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable].GetFieldIndex(RemoveAllSpace(strFieldName));
+                                    int iIdxField = m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable].GetFieldIndex(strFieldName);
+                                    if (iIdxField < 0)
+                                    {
+                                        iIdxField = m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable].GetFieldIndex(RemoveAllSpace(strFieldName));
+                                    }
                                     sSrcUnitName = m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable].Fields[iIdxField].m_strUnit;
                                 }
                             }
