@@ -722,11 +722,15 @@ namespace Velroren.MONDTS
                 }
                 string[] strArrRow = new string[iPKRows];
                 int iRow = 0;
-                // Sized by source row count, so the reader returning more rows than the table
-                // holds overflows this array.
+                // Starts at the source row count and grows when the reader returns more rows
+                // than the table holds.
                 string[,] strArrData = new string[m_iRows, iPKRows];
                 while (m_RepeatPKData.Read())
                 {
+                    if (iRow == strArrData.GetLength(0))
+                    {
+                        strArrData = GrowRows(strArrData);
+                    }
                     for (int j = 0; j < m_RepeatPKData.FieldCount; j++)
                     {
                         strArrData[iRow, j] = m_RepeatPKData.GetValue(j).ToString();
@@ -798,6 +802,10 @@ namespace Velroren.MONDTS
                 }
                 while (m_RepeatPKData.Read())
                 {
+                    if (iRow == strArrData.GetLength(0))
+                    {
+                        strArrData = GrowRows(strArrData);
+                    }
                     for (int j = 0; j < m_RepeatPKData.FieldCount; j++)
                     {
                         string sTempData = string.Empty;
@@ -873,6 +881,21 @@ namespace Velroren.MONDTS
             {
                 throw exc;
             }
+        }
+
+        private static string[,] GrowRows(string[,] arr)
+        {
+            int rows = arr.GetLength(0);
+            int cols = arr.GetLength(1);
+            string[,] grown = new string[rows * 2 + 1, cols];
+            for (int r = 0; r < rows; r++)
+            {
+                for (int c = 0; c < cols; c++)
+                {
+                    grown[r, c] = arr[r, c];
+                }
+            }
+            return grown;
         }
 
         private bool[] InitArrayofDataIsIns()
@@ -1148,8 +1171,8 @@ namespace Velroren.MONDTS
         }
 
         /// <summary>
-        /// Returns after the first numeric or string column it reaches, so only the leading cell is
-        /// really checked. Parsing uses CustConverter.culture, not the invariant culture used when
+        /// Returns false on the first non-blank numeric cell that does not parse; every cell is
+        /// checked. Parsing uses CustConverter.culture, not the invariant culture used when
         /// writing.
         /// </summary>
         public bool ValidateDataType(DataTable dt)
@@ -1176,7 +1199,10 @@ namespace Velroren.MONDTS
                                     double dTemp;
                                     bool bRet = double.TryParse(str, System.Globalization.NumberStyles.Float,
                                         CustConverter.culture, out dTemp);
-                                    return bRet;
+                                    if (!bRet)
+                                    {
+                                        return false;
+                                    }
                                 }
                                 catch
                                 {
@@ -1186,7 +1212,7 @@ namespace Velroren.MONDTS
                         }
                         else if (m_ColDataType[j] == DataType.String)
                         {
-                            return true;
+                            continue;
                         }
                     }
                 }
