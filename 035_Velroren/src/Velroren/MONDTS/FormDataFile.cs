@@ -445,7 +445,11 @@ namespace Velroren.MONDTS
       {
         this.Cursor = Cursors.WaitCursor;
         // SelectedItem is null when the selection is cleared, for example after a delete empties
-        // the list. ToString then throws and the handler reports the error.
+        // the list. There is then nothing to show.
+        if (lstboxFileName.SelectedItem == null)
+        {
+          return;
+        }
         var curLasFileName = lstboxFileName.SelectedItem.ToString();
         if ((curLasFileName.Length > 0))
         {
@@ -524,13 +528,13 @@ namespace Velroren.MONDTS
       {
         // The list is filled first so that SetButtons below counts the loaded files.
         m_DataFileCtrl.PopulateListBox(m_settings.CurDataFiles);
-        // The grid is cleared and the reference defaults to the first item only when there are no
-        // files. Otherwise the combo keeps its designer state.
+        // The grid is cleared only when there are no files. The reference defaults to the first
+        // item.
         if (m_settings.CurDataFiles.Length <= 0)
         {
           m_DataFileCtrl.UGridClear();
-          comboBox1.SelectedIndex = 0;
         }
+        comboBox1.SelectedIndex = 0;
         SetButtons();
       }
       catch (Exception excp)
