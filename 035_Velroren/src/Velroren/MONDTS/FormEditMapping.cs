@@ -403,9 +403,10 @@ namespace Velroren.MONDTS
         private bool ConfirmClose()
         {
             bool bConfirmClose = false;
-            // Next and None close silently. Previous and Cancel ask first, and a Yes turns either
-            // one into Cancel.
+            // Next, Previous and None close silently. Cancel asks first, and a Yes keeps it as
+            // Cancel.
             if ((m_result == NavigationResult.Next)
+                || (m_result == NavigationResult.Previous)
                 || (m_result == NavigationResult.None))
             {
                 return true;
