@@ -67,7 +67,8 @@ namespace Velroren.MONDTS
                     }
                     else if (m_iStatus == 1)
                     {
-                        dt = GetStationScreen();
+                        if (IsMatchStationScreen(dt))
+                            dt = GetStationScreen();
                     }
                    
                     udgSS.DataSource = dt;
@@ -126,9 +127,10 @@ namespace Velroren.MONDTS
             }
             else if (m_iStatus == 1)
             {
-                // With exactly one match, the grid is filled by preset IDs, not by the location,
-                // so that row is always the one in StationID/ScreenID.
-                dt = GetStationScreen();
+                // With exactly one match, the grid shows that row. It is read again by the preset
+                // IDs only when it is the one in StationID/ScreenID.
+                if (IsMatchStationScreen(dt))
+                    dt = GetStationScreen();
             }
             else if (m_iStationID >= 0 && m_iScreenID >= 0 && !IsMatchStationScreen(dt))
             {
