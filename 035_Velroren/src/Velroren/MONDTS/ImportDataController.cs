@@ -377,9 +377,9 @@ namespace Velroren.MONDTS
 				}
 				else
 				{
-					// Clears the shared table list, so a failed file leaves no tables from the
+					// Replaces the shared table list, so a failed file leaves no tables from the
 					// file before it.
-					m_settings.FileTables.Clear();		
+					m_settings.FileTables = new FileTables();		
 					return false;			
 				}
 			}
