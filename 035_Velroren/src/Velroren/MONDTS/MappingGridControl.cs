@@ -169,10 +169,10 @@ namespace Velroren.MONDTS
                 string sDestField = string.Empty;
                 string strInvalidMapping = string.Empty;
 
-                for (int iMapping = 0; iMapping < m_settings.CurrentPackageRec.DTSPackage.m_vTableMappings.Count; iMapping++)
+                for (int iMapping = m_settings.CurrentPackageRec.DTSPackage.m_vTableMappings.Count - 1; iMapping >= 0; iMapping--)
                 {
                     DTSTableMapping oneMapping = m_settings.CurrentPackageRec.DTSPackage.m_vTableMappings[iMapping] as DTSTableMapping;
-                    for (int iFM = 0; iFM < oneMapping.m_vFieldMappings.Count; iFM++)
+                    for (int iFM = oneMapping.m_vFieldMappings.Count - 1; iFM >= 0; iFM--)
                     {
                         DTSFieldMapping fldMapping = oneMapping.m_vFieldMappings[iFM] as DTSFieldMapping;
 
@@ -213,7 +213,7 @@ namespace Velroren.MONDTS
         /// </summary>
         public void DeleteMappingInfo()
         {
-            if (this.m_Ugrid.ActiveRow.Index < 0)
+            if (this.m_Ugrid.ActiveRow == null || this.m_Ugrid.ActiveRow.Index < 0)
                 return;
 
             string sSourceTable = string.Empty;
