@@ -66,7 +66,7 @@ namespace Velroren.MONDTS
 			m_pos = pos;
 			try
 			{
-				int	nTmp = (int)(m_pos * m_factor);
+				int	nTmp = (int)((m_pos - m_min) * m_factor);
 				// The UI thread is marshalled to only when the whole percent changes.
 				if (nTmp != m_nPos)
 				{
