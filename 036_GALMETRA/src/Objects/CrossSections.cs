@@ -41,6 +41,7 @@ namespace Objects
 			catch (Exception e)
 			{
 				Console.WriteLine(e.Message);
+				throw;
 			}
 		}
 		public CrossSections(Guid id, string fileName)
@@ -65,6 +66,7 @@ namespace Objects
 			catch (Exception e)
 			{
 				Console.WriteLine(e.Message);
+				throw;
 			}
 		}
 		#endregion
