@@ -33,9 +33,8 @@ namespace Objects
             //Read the file
             Tools.DxfReader reader = new Tools.DxfReader(dxfName);
             m_reader = new Tools.Readers.DxfReaderObserver();
-            // The reader is run directly on the observer here and then again through the composer
-            // below, so the observer receives the file's events twice.
-            reader.Run(m_reader);
+            // The reader is run on the observer through the composer below, so the observer
+            // receives the file's events once.
             var composer = new GALMETRA.V3D.GeoCalc.Triangulation.ObserverComposer
                  <Tools.Readers.DxfReaderObserver,
                  Tools.DxfReader,
@@ -71,7 +70,7 @@ namespace Objects
         #region Helpers
         /// <summary>
         /// Returns null when the object has no stored settings or the view has none, and callers
-        /// dereference the result without checking.
+        /// must check the result.
         /// </summary>
         private Settings4Viewer GetSettings(System.Guid viewId)
         {
@@ -109,7 +108,7 @@ namespace Objects
 
             var sett = GetSettings(viewId);
             string layerName = layer.LayerName;
-            var tbl = GetPropertyTableForLayer(sett, layerName);
+            var tbl = sett != null ? GetPropertyTableForLayer(sett, layerName) : null;
 
             double defaultZ;
             bool useCustomZ;
@@ -119,14 +118,14 @@ namespace Objects
             if (useDxfCustomZ)
             {
                 useCustomZ = useDxfCustomZ;
-                defaultZ = (double)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.DefaultZValue];
+                defaultZ = tbl != null ? (double)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.DefaultZValue] : 0.0;
                 customZ = dxfCustomZ;
             }
             else
             {
-                useCustomZ = (bool)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
-                defaultZ = (double)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.DefaultZValue];
-                customZ = (double)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue];
+                useCustomZ = tbl != null && (bool)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
+                defaultZ = tbl != null ? (double)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.DefaultZValue] : 0.0;
+                customZ = tbl != null ? (double)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0.0;
             }
            
 
@@ -145,6 +144,8 @@ namespace Objects
         GALMETRA.V3D.Backbone.PropertyTable GetGeneralDxfPropertyTable(System.Guid viewId)
         {
             var sett = GetSettings(viewId);
+            if (sett == null)
+                return null;
             var tbl = GetPropertyTableForLayer(sett, "General");
             return tbl;
         }
@@ -161,8 +162,8 @@ namespace Objects
             if (viewId != System.Guid.Empty)
             {
                 var t = GetGeneralDxfPropertyTable(viewId);
-                useDxfCustomZ = (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
-                dxfCustomZ = (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue];
+                useDxfCustomZ = t != null && (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
+                dxfCustomZ = t != null ? (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0;
             }
             
             var layers = m_reader.GetLayers();
@@ -219,8 +220,8 @@ namespace Objects
             if (viewId != System.Guid.Empty)
             {
                 var t = GetGeneralDxfPropertyTable(viewId);
-                useDxfCustomZ = (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
-                dxfCustomZ = (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue];
+                useDxfCustomZ = t != null && (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
+                dxfCustomZ = t != null ? (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0;
             }
             
             var layers = m_reader.GetLayers();
@@ -275,8 +276,8 @@ namespace Objects
             if (viewId != System.Guid.Empty)
             {
                 var t = GetGeneralDxfPropertyTable(viewId);
-                useDxfCustomZ = (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
-                dxfCustomZ = (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue];
+                useDxfCustomZ = t != null && (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
+                dxfCustomZ = t != null ? (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0;
             }
 
             var layers = m_reader.GetLayers();
@@ -323,8 +324,8 @@ namespace Objects
             if (viewId != System.Guid.Empty)
             {
                 var t = GetGeneralDxfPropertyTable(viewId);
-                useDxfCustomZ = (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
-                dxfCustomZ = (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue];
+                useDxfCustomZ = t != null && (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
+                dxfCustomZ = t != null ? (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0;
             }
 
             var layers = m_reader.GetLayers();
