@@ -500,8 +500,23 @@ namespace Objects
 			{
 				this.m_spatialAttributeSelectedField = attributeName;
 				if (this.SelectAttribute(attributeName))
-					return CFFactory.Create(new GetDoubleFunction(SurfaceGetValue));
+				{
+					ISpatialAttributes dataObject = (ISpatialAttributes)m_dataObject;
+					return CFFactory.Create(new GetDoubleFunction((x, y, z) => SampleAttribute(dataObject, attributeName, x, y, z)));
+				}
 				return null;
+			}
+		}
+
+		private static double SampleAttribute(ISpatialAttributes o, string field, double x, double y, double z)
+		{
+			try
+			{
+				return o[field][x, y, z];
+			}
+			catch (Exception)
+			{
+				return 0.0;
 			}
 		}
 

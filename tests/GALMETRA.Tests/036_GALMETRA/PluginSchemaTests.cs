@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using GALMETRA.V3D.Backbone.CFunctions;
 using GALMETRA.V3D.Backbone.Services.SettingsServices.Templates;
 using GALMETRA.V3D.Interface;
 using GALMETRA.V3D.Settings;
@@ -20,6 +22,28 @@ namespace GALMETRA.Tests.V3DObjects
 
             Assert.Equal(new[] { "/SurfaceFill", "/Legend/General", "/Colors", "/SurfaceLines" }, pages(new SurfacePlugin()));
             Assert.Equal(new[] { "/Bitmap" }, pages(new ZalnevexBitmapPlugin(Guid.NewGuid(), "no map", "Site map")));
+        }
+
+        private class Constant : ISpatialAttributes
+        {
+            private readonly double m_value;
+            public Constant(double value) { m_value = value; }
+            public ICFValue this[string attributeName] => CFFactory.Create((x, y, z) => m_value);
+            public IEnumerator<string> GetNameEnumerator() { yield break; }
+        }
+
+        // An attribute's value function keeps sampling that attribute after another one is read.
+        [Fact]
+        public void ASurfaceAttributeKeepsItsOwnValuesWhenAnotherIsRead()
+        {
+            var surface = new SurfacePlugin();
+            surface.AddAttribute("Depth", new Constant(12.5));
+            surface.AddAttribute("Temperature", new Constant(8.0));
+
+            var depth = (ICFValue)surface.GetObject("Depth")[0];
+            surface.GetObject("Temperature");
+
+            Assert.Equal(12.5, depth[0, 0, 0]);
         }
     }
 }
