@@ -57,6 +57,7 @@ namespace Objects
 			catch (Exception e)
 			{
 				Console.WriteLine(e.Message);
+				m_wellIdXYZ = Tuple.Create(new List<double>(), new List<double>(), new List<double>(), new List<string>());
 			}
 		}
 
