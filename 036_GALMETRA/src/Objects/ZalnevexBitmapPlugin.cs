@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 
 using GALMETRA.V3D.Interface;
@@ -160,12 +161,12 @@ namespace Objects
             {
                 // World file line order: x pixel size, rotation term, rotation term, y pixel size
                 // (usually negative), then x and y of the upper-left pixel centre.
-                sx = Convert.ToDouble(file.ReadLine());
-                rx = Convert.ToDouble(file.ReadLine());
-                ry = Convert.ToDouble(file.ReadLine());
-                sy = Convert.ToDouble(file.ReadLine());
-                x = Convert.ToDouble(file.ReadLine());
-                y = Convert.ToDouble(file.ReadLine());
+                sx = Convert.ToDouble(file.ReadLine(), CultureInfo.InvariantCulture);
+                rx = Convert.ToDouble(file.ReadLine(), CultureInfo.InvariantCulture);
+                ry = Convert.ToDouble(file.ReadLine(), CultureInfo.InvariantCulture);
+                sy = Convert.ToDouble(file.ReadLine(), CultureInfo.InvariantCulture);
+                x = Convert.ToDouble(file.ReadLine(), CultureInfo.InvariantCulture);
+                y = Convert.ToDouble(file.ReadLine(), CultureInfo.InvariantCulture);
             }
 
             // Corners in order upper-left, upper-right, lower-right, lower-left, measured between
