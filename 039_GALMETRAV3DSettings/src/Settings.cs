@@ -69,8 +69,7 @@ namespace GALMETRA.V3D.Settings {
                     else
                         result[Utility.StringKey.ShowAllOption] = false;
 
-                    // ShowActiveZone is read back, but ConvertTo never writes it, so a round trip
-                    // always restores it as false.
+                    // ShowActiveZone falls back to false when its element is missing or empty.
                     ele = (XmlElement)root.SelectSingleNode(Utility.StringKey.ShowActiveZone);
                     if (ele != null && ele.InnerXml.Length > 0)
                         result[Utility.StringKey.ShowActiveZone] = Convert.ToBoolean(ele.InnerXml);
@@ -95,8 +94,8 @@ namespace GALMETRA.V3D.Settings {
                     else
                         result[Utility.StringKey.SliceNumber] = 0;
 
-                    // UseVirtualGrid is also never written by ConvertTo, so after a round trip it
-                    // always takes the default true.
+                    // UseVirtualGrid falls back to the default true when its element is missing or
+                    // empty.
                     ele = (XmlElement)root.SelectSingleNode(Utility.StringKey.UseVirtualGrid);
                     if (ele != null && ele.InnerXml.Length > 0)
                         result[Utility.StringKey.UseVirtualGrid] = Convert.ToBoolean(ele.InnerXml);
@@ -266,6 +265,16 @@ namespace GALMETRA.V3D.Settings {
                 // Showing all
                 ele = (XmlElement)root.AppendChild(doc.CreateElement(Utility.StringKey.ShowAllOption));
                 object obj = grid[Utility.StringKey.ShowAllOption];
+                if (obj != null) ele.InnerXml = obj.ToString();
+
+                // Show active zone
+                ele = (XmlElement)root.AppendChild(doc.CreateElement(Utility.StringKey.ShowActiveZone));
+                obj = grid[Utility.StringKey.ShowActiveZone];
+                if (obj != null) ele.InnerXml = obj.ToString();
+
+                // Use virtual grid
+                ele = (XmlElement)root.AppendChild(doc.CreateElement(Utility.StringKey.UseVirtualGrid));
+                obj = grid[Utility.StringKey.UseVirtualGrid];
                 if (obj != null) ele.InnerXml = obj.ToString();
 
                 // Show in cutaway
