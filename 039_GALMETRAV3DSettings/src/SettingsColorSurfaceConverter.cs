@@ -153,7 +153,7 @@ namespace GALMETRA.V3D.Settings
                     settings[StringKey.NumOfClass] = 5;
                     settings[StringKey.ColorTable] = null;
                     settings[StringKey.ShowColorFill] = true;
-                    settings[StringKey.Interval] = 0;
+                    settings[StringKey.Interval] = 0.0;
                     settings[StringKey.Transparency] = 0;
                 }
 
