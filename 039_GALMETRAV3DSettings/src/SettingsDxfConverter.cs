@@ -85,22 +85,22 @@ namespace GALMETRA.V3D.Settings
                     if (e != null)
                         settings[StringKey.CustomZValue] = Convert.ToDouble(e.InnerXml);
                     else
-                        settings[StringKey.CustomZValue] = false;
+                        settings[StringKey.CustomZValue] = 0.0;
 
                     e = (XmlElement)el.SelectSingleNode(StringKey.DefaultZValue);
 
                     if (e != null)
                         settings[StringKey.DefaultZValue] = Convert.ToDouble(e.InnerXml);
                     else
-                        settings[StringKey.DefaultZValue] = false;
+                        settings[StringKey.DefaultZValue] = 0.0;
                 }
                 catch
                 {
                     settings[StringKey.Name] = string.Empty;
                     settings[StringKey.Visible] = false;
-                    // Fallback Z values are boxed int 0, not double.
-                    settings[StringKey.DefaultZValue] = 0;
-                    settings[StringKey.CustomZValue] = 0;
+                    // Fallback Z values are boxed double 0.
+                    settings[StringKey.DefaultZValue] = 0.0;
+                    settings[StringKey.CustomZValue] = 0.0;
                     settings[StringKey.UseCustomZValue] = false;
                 }
 
