@@ -88,8 +88,7 @@ namespace GALMETRA.V3D.Settings
                     else
                         settingsColor[StringKey.ShowAllOption] = false;
 
-                    // ConvertTo never writes ShowActiveZone, so this always falls back to false
-                    // after a round trip.
+                    // ShowActiveZone falls back to false when absent or empty.
                     transInXml = (XmlElement)root.SelectSingleNode(StringKey.ShowActiveZone);
                     if (transInXml != null && transInXml.InnerXml.Length > 0)
                         settingsColor[StringKey.ShowActiveZone] = Convert.ToBoolean(transInXml.InnerXml);
@@ -102,8 +101,7 @@ namespace GALMETRA.V3D.Settings
                     else
                         settingsColor[StringKey.ShowInCutaway] = false;
 
-                    // UseVirtualGrid defaults to true, and ConvertTo never writes it, so a
-                    // reloaded page always has it on.
+                    // UseVirtualGrid defaults to true when absent or empty.
                     transInXml = (XmlElement)root.SelectSingleNode(StringKey.UseVirtualGrid);
                     if (transInXml != null && transInXml.InnerXml.Length > 0)
                         settingsColor[StringKey.UseVirtualGrid] = Convert.ToBoolean(transInXml.InnerXml);
@@ -189,6 +187,14 @@ namespace GALMETRA.V3D.Settings
 
                 transInxml = (XmlElement)att.AppendChild(doc.CreateElement(StringKey.ShowInCutaway));
                 oo = settingGridCells[StringKey.ShowInCutaway];
+                if (oo != null) transInxml.InnerXml = oo.ToString();
+
+                transInxml = (XmlElement)att.AppendChild(doc.CreateElement(StringKey.ShowActiveZone));
+                oo = settingGridCells[StringKey.ShowActiveZone];
+                if (oo != null) transInxml.InnerXml = oo.ToString();
+
+                transInxml = (XmlElement)att.AppendChild(doc.CreateElement(StringKey.UseVirtualGrid));
+                oo = settingGridCells[StringKey.UseVirtualGrid];
                 if (oo != null) transInxml.InnerXml = oo.ToString();
 
                 transInxml = (XmlElement)att.AppendChild(doc.CreateElement(StringKey.ShowLegend));
