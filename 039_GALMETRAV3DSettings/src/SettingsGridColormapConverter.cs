@@ -126,7 +126,7 @@ namespace GALMETRA.V3D.Settings
                     element = (XmlElement)root.SelectSingleNode(StringKey.PolylinesName);
                     if (element != null && element.InnerXml.Length > 0)
                     {
-                        obj[StringKey.PolylinesName] = element.InnerXml;
+                        obj[StringKey.PolylinesName] = element.InnerText;
                     }
                     else obj[StringKey.PolylinesName] = "";
 
@@ -243,9 +243,9 @@ namespace GALMETRA.V3D.Settings
 
                 element = (XmlElement)attributes.AppendChild(doc.CreateElement(StringKey.PolylinesName));
                 rag = obj[StringKey.PolylinesName];
-                // InnerXml is set from the raw name, so text holding markup characters is read as
-                // XML and can throw or change the document.
-                if (rag != null) element.InnerXml = rag.ToString();
+                // InnerText is set from the raw name, so markup characters are escaped and stored
+                // as written.
+                if (rag != null) element.InnerText = rag.ToString();
 
                 element = (XmlElement)attributes.AppendChild(doc.CreateElement(StringKey.Wireframe));
                 rag = obj[StringKey.Wireframe];
