@@ -155,8 +155,11 @@ namespace GALMETRA.V3D.Settings {
                 if (o[StringKey.ShowInCutaway] is bool) BasicClassXmlConverter.ConvertTo<bool>(StringKey.ShowInCutaway, (bool)o[StringKey.ShowInCutaway], xmld);
                 else BasicClassXmlConverter.ConvertTo<bool>(StringKey.ShowInCutaway, false, xmld);
 
-                // UseVirtualGrid is never written, so after a round trip it always falls back to
-                // true, whatever value was set.
+                // UseVirtualGrid is written like the other flags, so its value survives a round
+                // trip.
+                if (o[StringKey.UseVirtualGrid] is bool) BasicClassXmlConverter.ConvertTo<bool>(StringKey.UseVirtualGrid, (bool)o[StringKey.UseVirtualGrid], xmld);
+                else BasicClassXmlConverter.ConvertTo<bool>(StringKey.UseVirtualGrid, false, xmld);
+
                 if (o[StringKey.Wireframe] is bool) BasicClassXmlConverter.ConvertTo<bool>(StringKey.Wireframe, (bool)o[StringKey.Wireframe], xmld);
                 else BasicClassXmlConverter.ConvertTo<bool>(StringKey.Wireframe, false, xmld);
                 
