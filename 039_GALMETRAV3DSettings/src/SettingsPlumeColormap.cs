@@ -194,17 +194,16 @@ namespace GALMETRA.V3D.Settings
                         sett[StringKey.ZalnevexSliceHPosition] = 0;
 
                     node = (XmlElement)root.SelectSingleNode(StringKey.ShowIsolines);
-                    // A missing ShowIsolines element stores the int 0, not false, so a later
-                    // (bool) cast of this key would throw.
+                    // A missing ShowIsolines element stores false.
                     if (node != null)
                         sett[StringKey.ShowIsolines] = Convert.ToBoolean((node).InnerXml);
                     else
-                        sett[StringKey.ShowIsolines] = 0;
+                        sett[StringKey.ShowIsolines] = false;
 
                     // NumberOfContour has no PropertySpec and is not set by InitiateTable; it is
                     // read and written only here.
                     node = (XmlElement)root.SelectSingleNode(StringKey.NumberOfContour);
-                    if (node != null)
+                    if (node != null && node.InnerXml.Length > 0)
                         sett[StringKey.NumberOfContour] = Convert.ToInt32((node).InnerXml);
                     else
                         sett[StringKey.NumberOfContour] = 0;
@@ -303,14 +302,18 @@ namespace GALMETRA.V3D.Settings
 
                 el = (XmlElement)atts.AppendChild(doc.CreateElement(StringKey.NumberOfContour));
                 // When NumberOfContour was never set, a null is returned here and an empty element
-                // is written; ConvertFrom then hands "" to Convert.ToInt32, which throws and skips
-                // every key after it.
+                // is written; ConvertFrom then reads it as 0.
                 o = sett[StringKey.NumberOfContour];
                 if (o != null)
                     el.InnerXml = o.ToString();
 
                 el = (XmlElement)atts.AppendChild(doc.CreateElement(StringKey.ShowIsolines));
                 o = sett[StringKey.ShowIsolines];
+                if (o != null)
+                    el.InnerXml = o.ToString();
+
+                el = (XmlElement)atts.AppendChild(doc.CreateElement(StringKey.CutLevel));
+                o = sett[StringKey.CutLevel];
                 if (o != null)
                     el.InnerXml = o.ToString();
 
