@@ -31,12 +31,12 @@ namespace GALMETRA.V3D.Settings
         }
 
         /// <summary>
-        /// Color gets no value here, so after InitiateTable alone it stays unset, and ConvertTo's
-        /// unboxing cast to Color throws on it.
+        /// Color defaults to Bisque here, the same fallback that ConvertFrom uses.
         /// </summary>
         public override void InitiateTable()
         {
             base[StringKey.ColorOption] = ColorOption.ColorByCondition;
+            base[StringKey.Color] = System.Drawing.Color.Bisque;
             base[StringKey.Transparency] = 0;
             base[StringKey.Transparent] = false;
             base[StringKey.ShowInCutaway] = false;
@@ -89,7 +89,7 @@ namespace GALMETRA.V3D.Settings
                 }
                 catch
                 {
-                    // Color falls back to Bisque here, though InitiateTable leaves it unset.
+                    // Color falls back to Bisque here, as in InitiateTable.
                     Result[StringKey.ColorOption] = ColorOption.ColorByCondition;
                     Result[StringKey.Color] = System.Drawing.Color.Bisque;
                     Result[StringKey.Transparency] = 0;
