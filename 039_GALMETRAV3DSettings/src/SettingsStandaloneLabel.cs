@@ -119,10 +119,10 @@ namespace GALMETRA.V3D.Settings
                }
                catch //not found, use default
                {
-                   // These fallbacks set ShowLabelOption and LabelField, not Visible and Value, so
-                   // whatever Visible and Value held before the failure stays as is.
-                   legendInfo[StringKey.ShowLabelOption] = false;
-                   legendInfo[StringKey.LabelField] = -1;
+                   // These fallbacks set Visible and Value too, replacing whatever was read before
+                   // the failure.
+                   legendInfo[StringKey.Visible] = false;
+                   legendInfo[StringKey.Value] = "Label";
 
                    // Fallback font is the generic serif at 8.25 pt, unlike the Arial 10 pt set by
                    // InitiateTable.
