@@ -72,7 +72,10 @@ namespace GALMETRA.V3D.Settings
 
                     XmlElement e = (XmlElement)xmlRootElement.SelectSingleNode(StringKey.ColorOption);
                     if (e != null)
-                        style[StringKey.ColorOption] = (ColorOption)Enum.Parse(typeof(ColorOption), e.InnerXml);
+                    {
+                        try { style[StringKey.ColorOption] = (ColorOption)Enum.Parse(typeof(ColorOption), e.InnerXml); }
+                        catch (Exception) { style[StringKey.ColorOption] = ColorOption.CustomColor; }
+                    }
                     else
                         style[StringKey.ColorOption] = ColorOption.CustomColor;
 
@@ -80,7 +83,10 @@ namespace GALMETRA.V3D.Settings
 
                     e = (XmlElement)xmlRootElement.SelectSingleNode(StringKey.Transparency);
                     if (e != null)
-                        style[StringKey.Transparency] = Convert.ToDouble(e.InnerXml);
+                    {
+                        try { style[StringKey.Transparency] = Convert.ToDouble(e.InnerXml); }
+                        catch (Exception) { style[StringKey.Transparency] = 0; }
+                    }
                     else
                         style[StringKey.Transparency] = 0;
 
@@ -143,12 +149,14 @@ namespace GALMETRA.V3D.Settings
                 xmlRootElement.SetAttribute("Assembly", GetType().AssemblyQualifiedName);
                 
                 XmlElement child = (XmlElement)xmlRootElement.AppendChild(x.CreateElement(StringKey.ColorOption));                
-                child.InnerXml = style[StringKey.ColorOption].ToString();
+                if (style[StringKey.ColorOption] != null)
+                    child.InnerXml = style[StringKey.ColorOption].ToString();
 
-                BasicClassXmlConverter.ConvertTo<Color>(StringKey.Color, (Color)style[StringKey.Color], x);                
+                BasicClassXmlConverter.ConvertTo<Color>(StringKey.Color, style[StringKey.Color] != null ? (Color)style[StringKey.Color] : Color.Empty, x);                
 
                 child = (XmlElement)xmlRootElement.AppendChild(x.CreateElement(StringKey.Transparency));
-                child.InnerXml = style[StringKey.Transparency].ToString();
+                if (style[StringKey.Transparency] != null)
+                    child.InnerXml = style[StringKey.Transparency].ToString();
 
                 child = (XmlElement)xmlRootElement.AppendChild(x.CreateElement(StringKey.ShowAllOption));
                 object value1 = style[StringKey.ShowAllOption];
