@@ -144,7 +144,7 @@ namespace GALMETRA.V3D.Settings
                 try
                 {
                     XmlElement child;
-                    // Only the two colours are read through BasicClassXmlConverter from the whole
+                    // Only the colours are read through BasicClassXmlConverter from the whole
                     // document. Every other key is looked up below as a direct child of the root
                     // element.
                     table[StringKey.FontColor] = BasicClassXmlConverter.ConvertFrom<Color>(StringKey.FontColor, document);
@@ -244,9 +244,32 @@ namespace GALMETRA.V3D.Settings
                     }
                     else table[StringKey.Columns] = 1;
 
-                    // BackgroundColor, OutlineColor and OutlineThickness are not read back in this
-                    // block. They keep whatever the new table already holds. BackgroundColor is
-                    // set only by the catch.
+                    // An absent or unreadable background or outline colour falls back to the
+                    // InitiateTable value without resetting the other keys.
+                    try
+                    {
+                        table[StringKey.BackgroundColor] = BasicClassXmlConverter.ConvertFrom<Color>(StringKey.BackgroundColor, document);
+                    }
+                    catch
+                    {
+                        table[StringKey.BackgroundColor] = Color.Transparent;
+                    }
+                    try
+                    {
+                        table[StringKey.OutlineColor] = BasicClassXmlConverter.ConvertFrom<Color>(StringKey.OutlineColor, document);
+                    }
+                    catch
+                    {
+                        table[StringKey.OutlineColor] = Color.Transparent;
+                    }
+
+                    child = (XmlElement)attributes.SelectSingleNode(StringKey.OutlineThickness);
+                    if (child != null)
+                    {
+                        table[StringKey.OutlineThickness] = Convert.ToInt32(child.InnerXml);
+                    }
+                    else table[StringKey.OutlineThickness] = 1;
+
                     child = (XmlElement)attributes.SelectSingleNode(StringKey.NumOfDecimal);
                     if (child != null)
                     {
@@ -346,6 +369,13 @@ namespace GALMETRA.V3D.Settings
                 if (table[StringKey.NumOfDecimal] != null)
                     BasicClassXmlConverter.ConvertTo<int>(StringKey.NumOfDecimal, (int)table[StringKey.NumOfDecimal], document);
 
+                if (table[StringKey.BackgroundColor] != null)
+                    BasicClassXmlConverter.ConvertTo<Color>(StringKey.BackgroundColor, (Color)table[StringKey.BackgroundColor], document);
+                if (table[StringKey.OutlineColor] != null)
+                    BasicClassXmlConverter.ConvertTo<Color>(StringKey.OutlineColor, (Color)table[StringKey.OutlineColor], document);
+                if (table[StringKey.OutlineThickness] != null)
+                    BasicClassXmlConverter.ConvertTo<int>(StringKey.OutlineThickness, (int)table[StringKey.OutlineThickness], document);
+
 
                 // The XML string has an "Attributes" root, and each value is written by
                 // BasicClassXmlConverter into this document. ConvertFrom parses this string back.
@@ -394,7 +424,7 @@ namespace GALMETRA.V3D.Settings
             // An empty attribute name is the starting value. The load fallback also uses an empty
             // string.
             this[StringKey.AttributeName] = "";
-            this[StringKey.IsoValue] = 0;
+            this[StringKey.IsoValue] = 0.0;
             this[StringKey.Visible] = true;
             this[StringKey.ShowInCutaway] = false;
             this[StringKey.Color] = Color.White;
@@ -503,7 +533,7 @@ namespace GALMETRA.V3D.Settings
                     // assign UseVirtualGrid, so that key keeps whatever value it held when the
                     // exception happened.
                     isoObj[StringKey.AttributeName] = string.Empty;
-                    isoObj[StringKey.IsoValue] = 0;
+                    isoObj[StringKey.IsoValue] = 0.0;
                     // Here Visible is false and Color is Bisque, while InitiateTable gives true
                     // and White. A surface that fails to load therefore starts hidden.
                     isoObj[StringKey.Visible] = false;
@@ -553,8 +583,7 @@ namespace GALMETRA.V3D.Settings
                 BasicClassXmlConverter.ConvertTo<Color>(StringKey.Color, (Color)isoObj[StringKey.Color], document);
                 BasicClassXmlConverter.ConvertTo<bool>(StringKey.ShowBorder, (bool)isoObj[StringKey.ShowBorder], document);
                 BasicClassXmlConverter.ConvertTo<int>(StringKey.Transparency, (int)isoObj[StringKey.Transparency], document);
-                // UseVirtualGrid is not written, so after a round trip its value depends on how
-                // the read path handles the absent key.
+                BasicClassXmlConverter.ConvertTo<bool>(StringKey.UseVirtualGrid, (bool)isoObj[StringKey.UseVirtualGrid], document);
                 BasicClassXmlConverter.ConvertTo<bool>(StringKey.Transparent, (bool)isoObj[StringKey.Transparent], document);
 
                 // The output uses the same "Attributes" root and converter attributes as the
