@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.ComponentModel;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using GALMETRA.V3D.Backbone;
 using System.Drawing;
@@ -66,6 +67,33 @@ namespace GALMETRA.V3D.Settings
     public class SurfaceSettingsColorConverter : PropertyContainerConverter
     {
         #region Convert ColorFunction class and Color Array
+        private sealed class ColorFunctionBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type t = Type.GetType(typeName + ", " + assemblyName, false);
+                if (t == null || !IsAllowed(t))
+                    throw new SerializationException("Type not permitted: " + typeName);
+                return t;
+            }
+
+            private static bool IsAllowed(Type t)
+            {
+                if (t.IsArray) return IsAllowed(t.GetElementType());
+                if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal) || t == typeof(DateTime)) return true;
+                if (t.IsGenericType)
+                {
+                    foreach (Type arg in t.GetGenericArguments())
+                        if (!IsAllowed(arg)) return false;
+                    Type def = t.GetGenericTypeDefinition();
+                    if (def.Assembly == typeof(object).Assembly && def.Namespace == "System.Collections.Generic") return true;
+                    return def.Assembly == typeof(ColorFunction).Assembly;
+                }
+                if (t.Assembly == typeof(Color).Assembly && t.IsValueType) return true;
+                return t.Assembly == typeof(ColorFunction).Assembly;
+            }
+        }
+
         private void ConvertColorFunctionToXmlElement(string path, ColorFunction clrFunc, XmlDocument xmlDocument)
         {
             string result = string.Empty;
@@ -87,6 +115,7 @@ namespace GALMETRA.V3D.Settings
             if (e == null) return null;
             ColorFunction result = null;
             BinaryFormatter binaryFomatter = new BinaryFormatter();
+            binaryFomatter.Binder = new ColorFunctionBinder();
 
             byte[] buffer = Convert.FromBase64String(e.InnerText);
 
