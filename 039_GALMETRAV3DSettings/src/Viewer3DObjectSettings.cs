@@ -52,14 +52,17 @@ namespace GALMETRA.V3D.Settings
                 Geometry geom = GetDataObjectGeometry(dataObject);
 
                 // The store lookup casts to IIdentifiable. A non-IGeometry object yields a null
-                // geom, and geom.ElementCollection then throws into the catch.
-                ObjectSettings objectSettings = ServiceManager.Services.SettingsService.Store.GetObject((dataObject as IIdentifiable).Id);
-                ExternalSettings settings =
-                    RegisterExternalSettings(dataObject, objectSettings, geom.ElementCollection);
-                // Add runs even when the viewer node already existed, because
-                // RegisterExternalSettings2 returns the existing entry.
-                if (settings != null)
-                    objectSettings.Add(settings);
+                // geom and registers no schema-driven pages.
+                if (geom != null)
+                {
+                    ObjectSettings objectSettings = ServiceManager.Services.SettingsService.Store.GetObject((dataObject as IIdentifiable).Id);
+                    ExternalSettings settings =
+                        RegisterExternalSettings(dataObject, objectSettings, geom.ElementCollection);
+                    // Add runs even when the viewer node already existed, because
+                    // RegisterExternalSettings2 returns the existing entry.
+                    if (settings != null)
+                        objectSettings.Add(settings);
+                }
 
                 if (dataObject is IDefaultViewSettings) (dataObject as IDefaultViewSettings).SetDefaultSettings(m_id);
             }
