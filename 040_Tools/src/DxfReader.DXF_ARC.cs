@@ -65,10 +65,9 @@ namespace Tools
 					{
 						double angle = angle_start + angle_total * i;
 						DXF_VERTEX new_vertex = new DXF_VERTEX();
-						// As with circles, the scale is applied here and again in
-						// ShiftScaleRotate.
-						new_vertex.m_x = m_x + m_radius * Math.Cos(angle) * insert.m_scale_x;
-						new_vertex.m_y = m_y + m_radius * Math.Sin(angle) * insert.m_scale_y;
+						// The scale is applied once, in ShiftScaleRotate.
+						new_vertex.m_x = m_x + m_radius * Math.Cos(angle);
+						new_vertex.m_y = m_y + m_radius * Math.Sin(angle);
 						new_vertex.m_z = Z;
 						DxfReader.ShiftScaleRotate(ref new_vertex.m_x, ref new_vertex.m_y, ref new_vertex.m_z, insert);
 						dxf_vertices.Add(new_vertex);
