@@ -56,10 +56,10 @@ namespace Tools
 					{
 						double angle = 2.0 * Math.PI / MAX_VERTEX * i;
 						DXF_VERTEX new_vertex = new DXF_VERTEX();
-						// The scale is applied once here and again inside ShiftScaleRotate, so the
-						// ellipse axes end up scaled twice.
-						new_vertex.m_x = m_x + m_radius * Math.Cos(angle) * insert.m_scale_x;
-						new_vertex.m_y = m_y + m_radius * Math.Sin(angle) * insert.m_scale_y;
+						// The scale is applied inside ShiftScaleRotate, which gives the
+						// ellipse axes.
+						new_vertex.m_x = m_x + m_radius * Math.Cos(angle);
+						new_vertex.m_y = m_y + m_radius * Math.Sin(angle);
 						new_vertex.m_z = Z;
 						DxfReader.ShiftScaleRotate(ref new_vertex.m_x, ref new_vertex.m_y, ref new_vertex.m_z, insert);
 						dxf_vertices.Add(new_vertex);

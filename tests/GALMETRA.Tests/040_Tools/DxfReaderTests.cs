@@ -62,6 +62,26 @@ namespace GALMETRA.Tests.Tools
         }
 
         [Fact]
+        public void Read_ACircleAndAnArcInAStretchedBlockAreScaledOnce()
+        {
+            File.WriteAllText(m_path,
+                Pairs(0, "SECTION", 2, "BLOCKS", 0, "BLOCK", 2, "Ring", 10, 0.0, 20, 0.0, 30, 0.0,
+                      0, "CIRCLE", 8, "0", 10, 0.0, 20, 0.0, 30, 0.0, 40, 1.0,
+                      0, "ARC", 8, "0", 10, 0.0, 20, 0.0, 30, 0.0, 40, 1.0, 50, 0.0, 51, 180.0,
+                      0, "ENDBLK", 0, "ENDSEC") +
+                Pairs(0, "SECTION", 2, "ENTITIES", 0, "INSERT", 2, "Ring", 10, 10.0, 20, 0.0, 30, 0.0, 41, 2.0, 42, 1.0) +
+                Pairs(0, "ENDSEC", 0, "EOF"));
+            var observer = new DxfReaderObserver();
+            new DxfReader(m_path).Run(observer);
+
+            // An x scale of 2 makes both a 2 by 1 ellipse (part) around the insert point (10, 0).
+            var shapes = observer.GetLayerEntities("0").OfType<DxfReader.DXF_POLYLINE>().ToList();
+            Assert.Equal(2, shapes.Count);
+            Assert.All(shapes, p => Assert.Equal(12.0, p.m_vertices.Max(v => v.m_x), 6));
+            Assert.All(shapes, p => Assert.Equal(1.0, p.m_vertices.Max(v => v.m_y), 6));
+        }
+
+        [Fact]
         public void Read_GivesEachEntityTheHeightSourceOfItsOwnLayer()
         {
             DxfReaderObserver observer = ReadSample();
