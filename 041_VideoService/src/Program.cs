@@ -52,11 +52,11 @@ namespace VideoService
             if (id != m_videoId) return;
 
             var data = bmp.LockBits(new Rectangle(0, 0, m_width, m_height), ImageLockMode.ReadWrite,
-                bmp.PixelFormat);
+                PixelFormat.Format32bppRgb);
             // Stride can be negative for bottom-up bitmaps, so its magnitude is used. For example,
             // 640 pixels at 32 bits per pixel give a stride of 2560, and 480 rows give 1,228,800
             // bytes.
-            int numBytes = Math.Abs(data.Stride)*bmp.Height;
+            int numBytes = Math.Abs(data.Stride)*m_height;
             var bgrData = new byte[numBytes];
             Marshal.Copy(data.Scan0, bgrData, 0, numBytes);
             // The bitmap is unlocked once its pixels are copied, before the slower encoding step.
