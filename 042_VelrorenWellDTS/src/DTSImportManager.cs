@@ -74,6 +74,8 @@ namespace Velroren.WellDTS
         // The error is shown and not rethrown. Any forms not created yet stay null, which Dispose
         // allows for.
         GALMETRA.Common.Messaging.ShowErrorMessage(e.Message);
+        // With no forms in the navigation path, ImportData shows nothing.
+        m_vForms = new INavigateForm[0];
       }
     }
     // Destructor
