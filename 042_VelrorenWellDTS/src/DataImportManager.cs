@@ -143,7 +143,8 @@ namespace Velroren.WellDTS
 
         /// <summary>
         /// Blocks the caller until the import thread reaches a batch boundary and ConfirmCancel
-        /// signals the event. Returns true only if the user answered Yes to the cancel prompt.
+        /// signals the event, or until the run ends. Returns true only if the user answered Yes to
+        /// the cancel prompt.
         /// </summary>
         public bool AskForCancelImporting()
         {
@@ -152,7 +153,8 @@ namespace Velroren.WellDTS
             // prompt cannot be returned.
             IsCanceled = false;
             IsAskForCancel = true;
-            m_eventCancel.WaitOne();
+            if (m_isRunning)
+                m_eventCancel.WaitOne();
             IsAskForCancel = false;
             m_eventCancel.Close();
             return IsCanceled;
@@ -233,6 +235,8 @@ namespace Velroren.WellDTS
             }
 
             m_isRunning = false;
+            if (IsAskForCancel && m_eventCancel != null)
+                m_eventCancel.Set();
             ClearGUI();
             SetStatusVisible(false);
 			m_isRunning = false;
@@ -1062,9 +1066,8 @@ namespace Velroren.WellDTS
         }
 
         /// <summary>
-        /// Same as DataIsInsOrUpdate but limited to the current batch. Grid cells are compared as
-        /// raw text against the reader values' ToString, so the two must be formatted the same way
-        /// to match.
+        /// Same as DataIsInsOrUpdate but limited to the current batch. Numeric key values from the
+        /// grid and from the reader are brought to the same text form before they are compared.
         /// </summary>
         public void DataIsInsOrUpdatesplitter()
         {
@@ -1086,15 +1089,32 @@ namespace Velroren.WellDTS
 
             int iRows = 0;
             int iTmpNumber = GetDataSpan();
-            // The reader holds at most one row per batch row, because the query only asks for this
-            // batch's key values.
-            string[,] arrDataInPKData = new string[iTmpNumber, iPKCount];
-
+            // The reader can hold more rows than the batch, because each key column has its own
+            // IN list, so the rows are collected before the array is sized.
+            ArrayList vPKRows = new ArrayList();
             while (m_repeatPKData.Read())
             {
-                for (int i = 0; i < m_repeatPKData.FieldCount; i++)
-                    arrDataInPKData[iRows, i] = m_repeatPKData.GetValue(i).ToString();
-                iRows++;
+                string[] arrRow = new string[iPKCount];
+                int iField = 0;
+                for (int j = 0; j < m_isPKCol.Length && iField < m_repeatPKData.FieldCount; j++)
+                {
+                    if (!m_isPKCol[j])
+                        continue;
+                    if (m_ColDataType[j] == DataType.String)
+                        arrRow[iField] = m_repeatPKData.GetValue(iField).ToString();
+                    else
+                        arrRow[iField] = CustConverter.ToStringE(Convert.ToDouble(m_repeatPKData.GetValue(iField)));
+                    iField++;
+                }
+                vPKRows.Add(arrRow);
+            }
+            iRows = vPKRows.Count;
+            string[,] arrDataInPKData = new string[iRows, iPKCount];
+            for (int r = 0; r < iRows; r++)
+            {
+                string[] arrRow = vPKRows[r] as string[];
+                for (int c = 0; c < iPKCount; c++)
+                    arrDataInPKData[r, c] = arrRow[c];
             }
 
             for (int k = 0; k < iTmpNumber; k++)
@@ -1104,7 +1124,7 @@ namespace Velroren.WellDTS
                 for (int j = 0; j < m_isPKCol.Length; j++)
                 {
                     if (m_isPKCol[j])
-                        arrData[iPK++] = m_grid.GetCell(i, j);
+                        arrData[iPK++] = (m_ColDataType[j] == DataType.String) ? m_grid.GetCell(i, j) : CustConverter.ToStringE(CustConverter.ToDouble(m_grid.GetCell(i, j)));
                 }
                 if (IsRepeatPKRow(arrData, arrDataInPKData, iRows))
                     m_IsInsertData[i] = false;
