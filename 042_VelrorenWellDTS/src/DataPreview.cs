@@ -67,10 +67,11 @@ namespace Velroren.WellDTS
         // has filled it.
         m_errGridCtrl.ErrorCodeList = m_prvGridCtrl.ErrorCodeList;
       }
-      catch
+      catch(Exception expt)
       {
+        GALMETRA.Common.Messaging.LogAndShowErrorMessage(expt);
       }
-        // Runs even when Init threw, because the catch swallows the error. The count then shows
+        // Runs even when Init threw, because the catch reports the error and goes on. The count then shows
         // whatever rows the grid holds.
         Cursor = System.Windows.Forms.Cursors.Default;
         DisplayRecCounts();
