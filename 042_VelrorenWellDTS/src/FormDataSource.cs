@@ -1420,7 +1420,7 @@ namespace Velroren.WellDTS
         //refresh combo box
         PopulatePackages();
         //set new index
-        cboxPackagename.SelectedIndex = cboxPackagename.FindString(pkgRec.Name, 0);
+        cboxPackagename.SelectedIndex = cboxPackagename.FindStringExact(pkgRec.Name, 0);
         //assign for current package
         m_settings.CurrentPackageRec = pkgRec;
       }
