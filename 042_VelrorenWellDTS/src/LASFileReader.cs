@@ -123,9 +123,9 @@ namespace Velroren.WellDTS
         {
             m_pData = pData;
 
-            // A leading '*' on the path is stripped before reading. The file is decoded as UTF-7,
-            // so a '+' in the text can start an encoded run and change what the parsers see.
-            string[] contents = File.ReadAllLines(lpFileName.TrimStart('*'), Encoding.UTF7);
+            // A leading '*' on the path is stripped before reading. Each byte is read as its Latin-1
+            // character, so a '+' stays a '+'.
+            string[] contents = File.ReadAllLines(lpFileName.TrimStart('*'), Encoding.GetEncoding("iso-8859-1"));
             ParseData(contents);
         }
 
@@ -409,7 +409,7 @@ namespace Velroren.WellDTS
             }
 
             // Use artificial end to make the processing more uniform
-            vStartLines.Add(content.Length - 1);
+            vStartLines.Add(content.Length);
 
             // Sections are handled in file order, and this order matters: the version section must
             // come first, because later headers and data blocks read the version and delimiter
@@ -417,11 +417,10 @@ namespace Velroren.WellDTS
             for (int iSection = 1; iSection < vStartLines.Count; ++iSection)
             {
                 int startLine = vStartLines[iSection - 1];
-                // Each section runs from its '~' header up to and including the next header line,
-                // so the last line of one block is also the next header. For headers at lines 0
-                // and 5 in a 10-line file, the first block is lines 1..5 and the last block is
-                // 6..9.
-                int endLine = vStartLines[iSection];
+                // Each section runs from its '~' header up to the line before the next header.
+                // For headers at lines 0 and 5 in a 10-line file, the first block is lines 1..4
+                // and the last block is 6..9.
+                int endLine = vStartLines[iSection] - 1;
 
                 CSectionInfo info = GetLASSectionInfo(content[startLine]);
                 ParseSectionContent(content, startLine + 1, endLine, info);
@@ -497,8 +496,7 @@ namespace Velroren.WellDTS
             LASLineData data;
             bool bVersionValid = false;
 
-            // The bound is inclusive, so the next header line is also passed to ParseLine. It is
-            // skipped only when it does not look like a "name.unit value:desc" line.
+            // The bound is inclusive; endLine is the last line before the next header.
             for (int i = startLine; i <= endLine; ++i)
             {
                 line = content[i];
@@ -772,15 +770,15 @@ namespace Velroren.WellDTS
 
             iLen = strLine.Length;
             iDotPos = strLine.IndexOf('.');
-            iColonPos = strLine.IndexOf(':');
+            iColonPos = strLine.LastIndexOf(':');
             // The search for the space starts at the dot, so the unit ends at the first space
             // after it. A dot inside the name would split the name at the wrong place.
             iSpacePos = strLine.IndexOf(' ', Math.Max(0, iDotPos));
 
-            // A line needs the dot after position 0, a space after the dot and a colon after the
-            // dot. The value runs from that space to the colon, so a colon inside the value cuts
-            // the value short.
-            if (iLen <= 0 || iDotPos <= 0 || iColonPos <= iDotPos || iSpacePos <= iDotPos)
+            // A line needs the dot after position 0, a space after the dot and a colon after that
+            // space. The value runs from that space to the last colon, so a colon inside the value
+            // is kept.
+            if (iLen <= 0 || iDotPos <= 0 || iColonPos <= iSpacePos || iSpacePos <= iDotPos)
             {
                 return null;
             }
@@ -1067,13 +1065,12 @@ namespace Velroren.WellDTS
             }
             else
             {
-                // A data block with no matching definition gets a section object of its own, but
-                // it is never passed to AddSection, so neither its name nor its data can be looked
-                // up.
+                // A data block with no matching definition gets a section object of its own.
                 pSect = new CLASSection();
                 pSect.SetSectionType(sectType);
                 pSect.SetName(sectName);
                 pSect.SetData(vData);
+                AddSection(pSect);
             }
             
             if (null != pDef && pSect != pDef)

@@ -264,5 +264,38 @@ namespace GALMETRA.Tests.WellDTS
                 Assert.True(resizes < 10, resizes + " resizes");
             }
         }
+
+        /// <summary>
+        /// The LAS reader reads each section up to the next header, a '+' as written and the value
+        /// of a line up to its last colon.
+        /// </summary>
+        [Fact]
+        public void TheLasReaderReadsEachSectionUpToTheNextHeader()
+        {
+            string las = Path.GetTempFileName();
+            File.WriteAllLines(las, new[]
+            {
+                "~VERSION INFORMATION",
+                " VERS.   2.0 : CWLS LOG ASCII STANDARD - VERSION 2.0",
+                " WRAP.   NO  : ONE LINE PER DEPTH STEP",
+                "~WELL INFORMATION",
+                " WELL.   MW+9 : WELL",
+                " DATE.   15/08/2017 10:30 : LOG DATE",
+                "~OTHER",
+                " Drilled by hand",
+                "~CURVE INFORMATION",
+                " DEPT.M      : DEPTH",
+                " GR  .GAPI   : GAMMA RAY",
+                "~A  DEPTH  GR",
+                " 10.0  +45.1",
+            });
+            var reader = new Velroren.WellDTS.LASFileReader();
+            reader.LoadData(las);
+            File.Delete(las);
+            var text = string.Join(" | ", reader.GetTableList().Select(t => t + ": " + string.Join(",", reader.GetFields(t).Select(f => f.m_strName + "." + f.m_strUnit)) + " = " + string.Join(",", reader.GetData(t))));
+            ((CUSTDATAREADERLib.ICustDataReader)reader).GetDescription(out string other);
+            Assert.Equal("Well: WELL.,DATE. = MW+9,15/08/2017 10:30 | Log: DEPT.M,GR.GAPI = 10.0,+45.1", text);
+            Assert.Equal("Drilled by hand", other);
+        }
     }
 }
