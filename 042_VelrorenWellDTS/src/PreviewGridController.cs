@@ -65,8 +65,9 @@ namespace Velroren.WellDTS
                             tbl.Rows[i][yIndex] = str2;
                         }
                     }
-                    catch
+                    catch (Exception exception)
                     {
+                        GALMETRA.Common.Messaging.ShowErrorMessage(exception.Message);
                     }
                 }
             }
@@ -405,8 +406,9 @@ namespace Velroren.WellDTS
                     num6 += fieldCounts;
                 }
             }
-            catch
+            catch (Exception exception)
             {
+                GALMETRA.Common.Messaging.ShowErrorMessage(exception.Message);
             }
             this.ConvertCoord(tbl);
             this.m_vErrorList = this.ValidateTable(tbl);
@@ -569,7 +571,7 @@ namespace Velroren.WellDTS
             {
                 return RecordErrorCode.ErrType;
             }
-            if (!this.IsCoordCorrect(nRow))
+            if (!this.IsCoordCorrect(tbl, nRow))
             {
                 return RecordErrorCode.WarningCoord;
             }
@@ -610,13 +612,13 @@ namespace Velroren.WellDTS
             return true;
         }
 
-        private bool IsCoordCorrect(int nRow)
+        private bool IsCoordCorrect(DataTable tbl, int nRow)
         {
             bool flag = true;
             if ((this.m_stationInfo.m_bIsStationTable && (this.m_stationInfo.m_xIndex >= 0)) && (this.m_stationInfo.m_yIndex >= 0))
             {
-                double num = CustConverter.ToDouble(this.m_grid.GetCell(nRow, this.m_stationInfo.m_xIndex));
-                double num2 = CustConverter.ToDouble(this.m_grid.GetCell(nRow, this.m_stationInfo.m_yIndex));
+                double num = CustConverter.ToDouble(tbl.Rows[nRow][this.m_stationInfo.m_xIndex] as string);
+                double num2 = CustConverter.ToDouble(tbl.Rows[nRow][this.m_stationInfo.m_yIndex] as string);
                 if ((((num < -180.0) || (num > 180.0)) || (num2 < -90.0)) || (num2 > 90.0))
                 {
                     flag = false;
