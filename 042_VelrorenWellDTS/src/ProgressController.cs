@@ -67,7 +67,7 @@ namespace Velroren.WellDTS
             this.m_pos = pos;
             try
             {
-                int num = (int) (this.m_pos * this.m_factor);
+                int num = (int) ((this.m_pos - this.m_min) * this.m_factor);
                 if (num != this.m_nPos)
                 {
                     this.m_nPos = num;
