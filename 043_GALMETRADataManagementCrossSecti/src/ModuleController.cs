@@ -199,15 +199,19 @@ namespace GALMETRA.DataManagement.CrossSectionViewer
             m_openToolStripMenuItem.Visible
                 = item == SelectedItem.CrossSection;
 
-            // "Open in viewer" is shown only for file-backed cross sections in a 32-bit process
-            // with the viewer enabled. In 64-bit its visibility keeps whatever the new item
-            // defaults to.
+            // In a 32-bit process "Open in viewer" is shown only for file-backed cross sections
+            // with the viewer enabled. In 64-bit it is shown only for cross sections.
             if (!Environment.Is64BitProcess)
             {
                 m_openInViewerToolStripMenuItem.Visible
                     = item == SelectedItem.CrossSection
                       && m_currentCrossSection is ICrossSectionFile
                       && m_showCrossSectionViewer;
+            }
+            else
+            {
+                m_openInViewerToolStripMenuItem.Visible
+                    = item == SelectedItem.CrossSection;
             }
 
             m_deleteToolStripMenuItem.Visible

@@ -166,6 +166,17 @@ namespace GALMETRA.Tests.CrossSectionViewer
         }
 
         [Fact]
+        public void TheCrossSectionsNodeOffersOpenInViewerOnASectionOnly()
+        {
+            using (var project = new CrossSectionProject("XSectionMenus"))
+            {
+                project.ReopenAsClassic();
+                bool Offered(ContextMenuStrip menu) => menu.Items.Cast<ToolStripItem>().Single(i => i.Name == "_openInViewerToolStripMenuItem").Available;
+                Assert.False(Offered(CrossSectionProject.Controller.GetProjectTreeItemContextMenu((GALMETRA.DataManagement.Core.Project.IFolder)null)));
+            }
+        }
+
+        [Fact]
         public void TheProjectSettingsShowTheViewerPageWhichSavesTheAxes()
         {
             using (var project = new CrossSectionProject("XSectionSettings"))
