@@ -212,9 +212,9 @@ namespace GALMETRA.DataManagement.AquaChem.Views
         {
             try
             {
-                // Only typing in the path box stops the path from following the name. Text set by
-                // code (on load, by name edits or after browsing) arrives while the box is
-                // unfocused and does not set this.
+                // Typing in the path box (or browsing) stops the path from following the name. Text
+                // set by code (on load or by name edits) arrives while the box is unfocused and
+                // does not set this.
                 if (textBoxPath.Focused)
                 {
                     m_pathEdited = true;
@@ -242,6 +242,7 @@ namespace GALMETRA.DataManagement.AquaChem.Views
                 if (browserDialogProjectPath.ShowDialog() == DialogResult.OK)
                 {
                     textBoxPath.Text = browserDialogProjectPath.SelectedPath;
+                    m_pathEdited = true;
                 }
             }
             catch (Exception ex)
