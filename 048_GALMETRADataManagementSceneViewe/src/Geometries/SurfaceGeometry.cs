@@ -134,14 +134,13 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             double temp = Math.Log10(diff);
         }
 
-        private double SurfaceGetValue(double x, double y, double z)
+        private double SurfaceGetValue(object dataObject, string field, double x, double y, double z)
         {
             double retValue = 0;
             try{
-                // Looks up the currently selected attribute on the selected data object and
-                // samples it at the given point. Any failure is reported to the user and 0 is
-                // returned for that point.
-                retValue = ((ISpatialAttributes)m_dataObject)[m_spatialAttributeSelectedField][x, y, z];
+                // Looks up the given attribute on the given data object and samples it at the
+                // given point. Any failure is reported to the user and 0 is returned for that point.
+                retValue = ((ISpatialAttributes)dataObject)[field][x, y, z];
             }catch(Exception ex){
                 Messaging.LogAndShowErrorMessage(ex);
             }
@@ -547,15 +546,15 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 
         public ICFValue this[string attributeName]{
             get{
-                // Selecting the field here and again in SelectAttribute means the returned
-                // function reads whichever attribute was selected last, not necessarily this one,
-                // because SurfaceGetValue reads the shared field at call time.
+                // The returned function keeps this attribute's data object and name, so a later
+                // selection does not change what it samples.
                 m_spatialAttributeSelectedField = attributeName;
                 if (SelectAttribute(attributeName))
                 {
                     // The returned value function calls back into SurfaceGetValue for each point
                     // evaluated.
-                    return CFFactory.Create(new GetDoubleFunction(SurfaceGetValue));
+                    object dataObject = m_dataObject;
+                    return CFFactory.Create(new GetDoubleFunction((x, y, z) => SurfaceGetValue(dataObject, attributeName, x, y, z)));
                 }
 
                 // An unknown attribute name yields null; SelectAttribute has already logged the
