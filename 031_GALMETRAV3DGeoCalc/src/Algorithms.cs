@@ -703,6 +703,10 @@ namespace GALMETRA.V3D.GeoCalc
                 {
                     IPoint point = part.GetPoint(i);
                     IPoint nextPoint = (i == part.Count - 1) ? part.GetPoint(0) : part.GetPoint(i + 1);
+                    // Zero-length edges, such as the closing edge of a ring that repeats its first
+                    // point, are skipped because PointToLineDistance throws on them.
+                    if (point.X == nextPoint.X && point.Y == nextPoint.Y)
+                        continue;
                     
                     if (PointOnLine(new PointD(x, y), new PointD[] { new PointD(point.X, point.Y), new PointD(nextPoint.X, nextPoint.Y) }, tolerance))
                         return true;

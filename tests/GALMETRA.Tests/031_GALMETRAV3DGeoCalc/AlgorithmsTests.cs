@@ -64,6 +64,15 @@ namespace GALMETRA.Tests.GeoCalc
         }
 
         [Fact]
+        public void PointOnPolygonBoundary_CountsOnlyPointsWithinAnEdge()
+        {
+            var l = Closed(L);
+            Assert.True(Algorithms.PointOnPolygonBoundary(2, 10, l, l));
+            // On the line through the top edge (4,10)-(0,10), but past its end.
+            Assert.False(Algorithms.PointOnPolygonBoundary(8, 10, l, l));
+        }
+
+        [Fact]
         public void GetCirclePoints_GivesTheAskedNumberOfPoints()
         {
             Assert.Equal(7, Algorithms.GetCirclePoints(Tuple.Create(0.0, 0.0), 1, 7).Count);
