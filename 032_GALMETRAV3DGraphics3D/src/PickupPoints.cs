@@ -128,8 +128,8 @@ namespace GALMETRA.V3D.Graphics3D
         }
 
         /// <summary>
-        /// A key is recorded once for each identifier that matches it, so m_selected can hold
-        /// duplicates; keys with no identifier are dropped.
+        /// A key is recorded once, however many identifiers match it; keys with no identifier
+        /// are dropped.
         /// </summary>
         public override void SelectFeatures(int[] keys)
         {
@@ -145,6 +145,7 @@ namespace GALMETRA.V3D.Graphics3D
                         if (key == item.Key)
                         {
                             m_selected.Add(key);
+                            break;
                         }
                     }
                 }
