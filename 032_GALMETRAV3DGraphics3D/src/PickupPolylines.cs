@@ -144,7 +144,7 @@ namespace GALMETRA.V3D.Graphics3D
 
         /// <summary>
         /// Replaces the selection with the given keys that exist in this figure. A key is added
-        /// once for each matching identifier, so it may appear more than once.
+        /// once, however many identifiers match it.
         /// </summary>
         public override void SelectFeatures( int[] keys )
         {
@@ -160,6 +160,7 @@ namespace GALMETRA.V3D.Graphics3D
                         if( key == id.Key )
                         {
                             m_selected.Add( key );
+                            break;
                         }
                     }
                 }
