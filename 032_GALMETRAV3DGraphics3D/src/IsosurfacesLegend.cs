@@ -165,6 +165,8 @@ namespace GALMETRA.V3D.Graphics3D
                 graphics.DrawString(m_keys[i], font2, b2, size + 20, pos);
                 var tsize = graphics.MeasureString(m_keys[i], font2);
                 if (tsize.Width > maxstrsize) maxstrsize = tsize.Width;
+                b.Dispose();
+                pen.Dispose();
             }
             var headerWidth = graphics.MeasureString("IsoSurfaces", font).Width;
             // Height uses numClasses rather than keys.Length, so a count that differs from the
@@ -176,6 +178,13 @@ namespace GALMETRA.V3D.Graphics3D
             m_bmp = new Bitmap((int)wmax, (int)hmax);
             Graphics ORB = Graphics.FromImage(m_bmp);
             ORB.DrawImage(bitmap, 0, 0);
+            ORB.Dispose();
+            graphics.Dispose();
+            bitmap.Dispose();
+            font.Dispose();
+            font2.Dispose();
+            headerBrush.Dispose();
+            b2.Dispose();
             #endregion
         }
 
