@@ -1164,11 +1164,14 @@ namespace GALMETRA.V3D.Graphics3D
                 m_Labels = null;
             }
             View3D v = View3D.GetByGuid(ViewerId);			
+			if (v != null)
+			{
 			v.RenderingContext.MakeCurrent();
 			OpenGL.gl.DeleteLists(compileList,1);
 			// The GL context is released after the delete; a later GL call has to make a context
 			// current again.
 			OpenGL.wgl.MakeCurrent(0, 0);			
+			}
             Finished = true;		
 		}
 
