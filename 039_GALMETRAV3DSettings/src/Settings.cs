@@ -114,7 +114,7 @@ namespace GALMETRA.V3D.Settings {
 
                     ele = (XmlElement)root.SelectSingleNode(Utility.StringKey.PolylinesName);
                     if (ele != null && ele.InnerXml.Length > 0)
-                        result[Utility.StringKey.PolylinesName] = ele.InnerXml;
+                        result[Utility.StringKey.PolylinesName] = ele.InnerText;
                     else
                         result[Utility.StringKey.PolylinesName] = "";
 
@@ -379,9 +379,8 @@ namespace GALMETRA.V3D.Settings {
                 // PolylinesName
                 ele = (XmlElement)root.AppendChild(doc.CreateElement(Utility.StringKey.PolylinesName));
                 obj = grid[Utility.StringKey.PolylinesName];
-                // Same raw assignment as AttributeName, so PolylinesName is parsed as markup
-                // rather than stored as plain text.
-                if (obj != null) ele.InnerXml = obj.ToString();
+                // InnerText escapes markup characters, so PolylinesName is stored as written.
+                if (obj != null) ele.InnerText = obj.ToString();
 
                 return doc.OuterXml;
             }
