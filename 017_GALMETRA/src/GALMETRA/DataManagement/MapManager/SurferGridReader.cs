@@ -107,7 +107,10 @@ namespace GALMETRA.DataManagement.MapManager
         while (String.Compare(sectionName, "GRID") != 0)
         {
           sectionName = string.Empty;
-          reader.Read(chs, 0, 4);
+          if (reader.Read(chs, 0, 4) < 4)
+          {
+            throw new EndOfStreamException();
+          }
           for (int i = 0; i < 4; i++)
           {
             sectionName = sectionName + chs[i];
@@ -142,7 +145,10 @@ namespace GALMETRA.DataManagement.MapManager
         while (sectionName != "DATA")
         {
           sectionName = string.Empty;
-          reader.Read(chs, 0, 4);
+          if (reader.Read(chs, 0, 4) < 4)
+          {
+            throw new EndOfStreamException();
+          }
           for (int i = 0; i < 4; i++)
           {
             sectionName = sectionName + chs[i];
