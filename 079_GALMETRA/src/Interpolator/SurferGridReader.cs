@@ -67,7 +67,8 @@ namespace Interpolator
                 while (string.Compare(hdr, "GRID") != 0)
                 {
                     hdr = string.Empty;
-                    r.Read(id, 0, 4);
+                    if (r.Read(id, 0, 4) < 4)
+                        throw new EndOfStreamException();
                     for (int i = 0; i < 4; i++)
                         hdr = (hdr + id[i]);
                 }
@@ -89,7 +90,8 @@ namespace Interpolator
                 while (hdr != "DATA")
                 {
                     hdr = string.Empty;
-                    r.Read(id, 0, 4);
+                    if (r.Read(id, 0, 4) < 4)
+                        throw new EndOfStreamException();
                     for (int i = 0; i < 4; i++)
                         hdr = (hdr + id[i]);
                 }
