@@ -76,7 +76,7 @@ namespace GALMETRA.DataManagement.Import
             m_head = IsReadHeadInfo(lpFileName);
 
             // The '*' prefix is only a flag, so it is trimmed off before the file is opened.
-            string[] content = File.ReadAllLines(lpFileName.TrimStart('*'), System.Text.Encoding.UTF7);
+            string[] content = File.ReadAllLines(lpFileName.TrimStart('*'), System.Text.Encoding.GetEncoding("iso-8859-1"));
 
             ParseData(content);
         }
