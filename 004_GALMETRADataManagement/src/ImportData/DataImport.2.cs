@@ -1181,7 +1181,7 @@ namespace GALMETRA.DataManagement.ImportData
                 // The cache key is the name stored in the database, not the queried text; with the
                 // case-insensitive dictionary a query that differs only in case still hits the
                 // cache next time.
-                m_stationIdNameList.Add(station.Name, station.Id);
+                m_stationIdNameList[station.Name] = station.Id;
                 return station.Id;
             }
         }
