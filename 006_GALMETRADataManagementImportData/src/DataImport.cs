@@ -1214,7 +1214,7 @@ namespace GALMETRA.DataManagement.ImportData
                 return null;
             }
 
-            m_stationIdNameList.Add(station.Name, station.Id);
+            m_stationIdNameList[station.Name] = station.Id;
 
             return station.Id;
         }
