@@ -241,7 +241,7 @@ using Resources = GALMETRA.DataManagement.MapManager.Properties.Resources;
             m_layer.CalloutSettings.BorderThickness = Convert.ToInt32(upDownBorderThickness.Value);
             var appliedPlot = PlotTemplate?.Clone();
             if (appliedPlot != null) {
-                appliedPlot.CustomSettings = PlotTemplate.CustomSettings;
+                appliedPlot.Settings.SymbolGroup = PlotTemplate.Settings.SymbolGroup;
                 appliedPlot.Title = PlotTemplate.Title;
             }
             m_layer.Plot = appliedPlot;
