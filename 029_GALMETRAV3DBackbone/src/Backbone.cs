@@ -531,10 +531,7 @@ namespace GALMETRA.V3D.Backbone
 
                 colorArray[0] = m_colorTable.Values[0];
                 // The last class always takes the last table color.
-                if (numOfClass < m_colorTable.Count)
-                    colorArray[numOfClass - 1] = m_colorTable.Values[m_colorTable.Count - 1];
-                else
-                    colorArray[numOfClass - 1] = m_colorTable.Values[m_colorTable.Count - 1];
+                colorArray[numOfClass - 1] = m_colorTable.Values[m_colorTable.Count - 1];
 
 
                 // A whole-number row lands exactly on table entries, so no blending is needed.
