@@ -338,14 +338,10 @@ namespace GALMETRA.V3D.Backbone
             m_defaultColor = (Color)info.GetValue("m_defaultColor", typeof(Color));
             // Older streams may lack these fields, so defaults are used instead of failing.
             m_isDefault = (bool)GetFieldValue("m_isDefault", typeof(bool), () => false, info, context);
-            bool hasTemplateType = true;
-            m_templateType = GetFieldValue<ColorTemplate.ColorTemplateType>("m_templateType", () => { hasTemplateType = false; return ColorTemplate.ColorTemplateType.Stretched; }, info, context);
             // When no template type is stored, it is taken from the name: any name containing ZONE
             // selects Zones.
-            if (!hasTemplateType && m_name.ToUpper(CultureInfo.InvariantCulture).Contains("ZONE"))
-                m_templateType = ColorTemplate.ColorTemplateType.Zones;
-            else if (!hasTemplateType)
-                m_templateType = ColorTemplate.ColorTemplateType.Stretched;
+            m_templateType = GetFieldValue<ColorTemplate.ColorTemplateType>("m_templateType", () => m_name.ToUpper(CultureInfo.InvariantCulture).Contains("ZONE")
+                ? ColorTemplate.ColorTemplateType.Zones : ColorTemplate.ColorTemplateType.Stretched, info, context);
 
             float[] levels = new float[m_values.Count];
             for (int i = 0; i < m_values.Count; i++)
