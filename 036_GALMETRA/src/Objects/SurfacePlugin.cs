@@ -146,17 +146,16 @@ namespace Objects
 		IModel m_model = null;
 
 		/// <summary>
-		/// Samples the selected attribute at a point; any failure, such as no selected data object
-		/// or an unknown field, yields 0.0 rather than an exception.
+		/// Samples the given attribute of the given data object at a point; any failure, such as no
+		/// data object or an unknown field, yields 0.0 rather than an exception.
 		/// </summary>
-		private double SurfaceGetValue(double x, double y, double z)
+		private static double SurfaceGetValue(ISpatialAttributes o, string field, double x, double y, double z)
 		{
 			double result = 0.0;
 			
 			try
 			{
-				ISpatialAttributes o = (ISpatialAttributes)m_dataObject;
-				ICFValue cfValue = o[m_spatialAttributeSelectedField];
+				ICFValue cfValue = o[field];
 				result = cfValue[x, y, z];
 			}
 			catch(Exception ex)
@@ -502,21 +501,9 @@ namespace Objects
 				if (this.SelectAttribute(attributeName))
 				{
 					ISpatialAttributes dataObject = (ISpatialAttributes)m_dataObject;
-					return CFFactory.Create(new GetDoubleFunction((x, y, z) => SampleAttribute(dataObject, attributeName, x, y, z)));
+					return CFFactory.Create(new GetDoubleFunction((x, y, z) => SurfaceGetValue(dataObject, attributeName, x, y, z)));
 				}
 				return null;
-			}
-		}
-
-		private static double SampleAttribute(ISpatialAttributes o, string field, double x, double y, double z)
-		{
-			try
-			{
-				return o[field][x, y, z];
-			}
-			catch (Exception)
-			{
-				return 0.0;
 			}
 		}
 
