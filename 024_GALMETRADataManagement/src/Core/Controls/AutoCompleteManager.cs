@@ -126,13 +126,7 @@ namespace GALMETRA.DataManagement.Core.Controls
                 {
                     if (PopulateListBox())
                     {
-                        Point position = m_richTextBox.Parent.PointToClient(m_richTextBox.PointToScreen(m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart)));
-                        // Places the popup about two text lines plus 10 pixels below the caret and
-                        // 5 pixels to the right. Example: a font height of 13.2 gives ceil 14, so
-                        // Y grows by 14*2+10 = 38.
-                        position.Y += (int)Math.Ceiling(m_richTextBox.Font.GetHeight()) * 2 + 10;
-                        position.X = position.X + 5;                        
-                        m_listBoxAutoComplete.Location = position;
+                        m_listBoxAutoComplete.Location = CaretPopupPosition();
                         m_listBoxAutoComplete.BringToFront();
                         m_listBoxAutoComplete.Show();
                     }
@@ -201,11 +195,7 @@ namespace GALMETRA.DataManagement.Core.Controls
                         // skipping the one separator character.
                         if (SelectItem() && PopulateListBox(1))
                         {
-                            Point position = m_richTextBox.Parent.PointToClient(m_richTextBox.PointToScreen(m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart)));
-                            position.Y += (int)Math.Ceiling(m_richTextBox.Font.GetHeight()) * 2 + 10;
-                            position.X = position.X + 5;
-                            
-                            m_listBoxAutoComplete.Location = position;
+                            m_listBoxAutoComplete.Location = CaretPopupPosition();
                             m_listBoxAutoComplete.BringToFront();
                             m_listBoxAutoComplete.Show();
                         }
@@ -232,11 +222,7 @@ namespace GALMETRA.DataManagement.Core.Controls
                     {
                         if (PopulateListBox())
                         {
-                            Point position = m_richTextBox.Parent.PointToClient(m_richTextBox.PointToScreen(m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart)));
-                            position.Y += (int)Math.Ceiling(m_richTextBox.Font.GetHeight()) * 2 + 10;
-                            position.X = position.X + 5;
-
-                            m_listBoxAutoComplete.Location = position;
+                            m_listBoxAutoComplete.Location = CaretPopupPosition();
                             m_listBoxAutoComplete.BringToFront();
                             m_listBoxAutoComplete.Show();
                         }
@@ -314,10 +300,7 @@ namespace GALMETRA.DataManagement.Core.Controls
                     m_wordIsMatched = true;
                     if (SelectItem() && PopulateListBox(1))
                     {
-                        Point position = m_richTextBox.Parent.PointToClient(m_richTextBox.PointToScreen(m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart)));
-                        position.Y += (int)Math.Ceiling(m_richTextBox.Font.GetHeight()) * 2 + 10;
-                        position.X = position.X + 5;
-                        m_listBoxAutoComplete.Location = position;
+                        m_listBoxAutoComplete.Location = CaretPopupPosition();
                         m_listBoxAutoComplete.BringToFront();
                         m_listBoxAutoComplete.Show();
                     }
@@ -514,6 +497,19 @@ namespace GALMETRA.DataManagement.Core.Controls
             // Returns an empty string when the caret is at position 0 or only delimiters precede
             // it. PopulateListBox treats that empty result as a request for the top-level nodes.
             return sb.Trim(this.ExpressionDelimiters);
+        }
+
+        /// <summary>
+        /// Places the popup, in the text box parent's coordinates, about two text lines plus 10
+        /// pixels below the caret and 5 pixels to the right. Example: a font height of 13.2 gives
+        /// ceil 14, so Y grows by 14*2+10 = 38.
+        /// </summary>
+        private Point CaretPopupPosition()
+        {
+            Point position = m_richTextBox.Parent.PointToClient(m_richTextBox.PointToScreen(m_richTextBox.GetPositionFromCharIndex(m_richTextBox.SelectionStart)));
+            position.Y += (int)Math.Ceiling(m_richTextBox.Font.GetHeight()) * 2 + 10;
+            position.X = position.X + 5;
+            return position;
         }
 
         private string GetLastPath(int offset)
