@@ -480,16 +480,7 @@ namespace GALMETRA.DataManagement.MapManager
         return num;
       }
 
-      // Retries with the other decimal separator so the text parses under either culture setting.
-      if (str.IndexOf('.') > 0)
-      {
-        str = str.Replace('.', ',');
-        if (Double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out num))
-        {
-          return num;
-        }
-      }
-
+      // A decimal comma is read as a decimal point.
       if (str.IndexOf(',') > 0)
       {
         str = str.Replace(',', '.');
