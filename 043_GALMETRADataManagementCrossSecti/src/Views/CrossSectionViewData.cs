@@ -149,6 +149,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
                     middleNodeList.Add(new Node() { X = middleEntry.DistanceAlongCrossSection, Y = interval.To });
                 }
 
+                if (middleNodeList.Count == 0) { continue; }
                 INode newFirstLeftNode = middleNodeList.First();
                 INode newSecondLeftNode = middleNodeList.Last();
 
@@ -231,13 +232,11 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
 
                     graph.SplitPolygon(nodeDictionary[left][panelRightSplit], nodeDictionary[right][indexRightSplit]);
 
-                    // The sample point is offset from the new split edge so the hit test falls in
-                    // a polygon next to it; the polygon found gets the left interval's texture.
+                    // The sample point is offset upwards (Y is elevation) from the new split edge so
+                    // the hit test falls in the layer above it, which gets the left interval's texture.
                     IPolygon polygonAt = graph.GetPolygonAt(
-                        (nodeDictionary[left][panelRightSplit].X + nodeDictionary[right][indexRightSplit].X) / 2 +
-                            nodeDictionary[left][panelRightSplit].X,
-                        (nodeDictionary[left][panelRightSplit].Y + nodeDictionary[right][indexRightSplit].Y) / 2 +
-                            nodeDictionary[left][panelRightSplit].Y - 1e-05f);
+                        (nodeDictionary[left][panelRightSplit].X + nodeDictionary[right][indexRightSplit].X) / 2,
+                        (nodeDictionary[left][panelRightSplit].Y + nodeDictionary[right][indexRightSplit].Y) / 2 + 1e-05f);
 
                     if(polygonAt != null)
                     {
@@ -252,8 +251,8 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
                 // boundary used.
                 while (currentRightSplit < right.Intervals.Count - 1)
                 {
-                    graph.SplitPolygon(nodeDictionary[left][currentLeftSplit], nodeDictionary[right][currentRightSplit], right.Intervals[currentRightSplit].Texture);
                     currentRightSplit++;
+                    graph.SplitPolygon(nodeDictionary[left][currentLeftSplit], nodeDictionary[right][currentRightSplit], right.Intervals[currentRightSplit].Texture);
                 }
             }
 
