@@ -764,7 +764,8 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
                     station.WellProfileTemplate = station.WellProfileTemplate == null ? null :
                         WellProfileService.Instance.GetTemplate(station.WellProfileTemplate.Id);
 
-                    if (station.WellProfile != null)
+                    if (station.WellProfile != null && anchorColumnIndex >= 0 &&
+                        anchorColumnIndex < station.WellProfile.Columns.Count)
                     {
                         station.AnchorColumn = station.WellProfile.Columns[anchorColumnIndex];
                     }
@@ -1261,12 +1262,14 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
             if (keyData == Keys.P)
             {
                 this.buttonPickMode.Checked = true;
+                this.ButtonPickMode_Click(this, null);
                 return true;
             }
 
             if (keyData == Keys.I)
             {
                 this.buttonInsertNode.Checked = true;
+                this.ButtonInsertNode_Click(this, null);
                 return true;
             }
 
