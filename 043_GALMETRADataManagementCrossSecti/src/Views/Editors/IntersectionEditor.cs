@@ -42,6 +42,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views.Editors
     {
       // The list is kept by reference, not copied.
       m_intersections = intersections;
+      m_activeIntersectionIndex = 0;
       ShowIntersectionSettings();
     }
 
