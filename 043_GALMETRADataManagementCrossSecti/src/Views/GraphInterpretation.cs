@@ -363,7 +363,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
                 {
                     // index2 == 0 covers the closing edge from the last node back to the first;
                     // the new node then goes after N1, at the end of the list.
-                    if (index1 == index2 - 1 || index2 == 0)
+                    if (index1 == index2 - 1 || (index2 == 0 && index1 == p.Nodes.Count() - 1))
                         p.InsertAfter(node, edge.N1);
                     else
                         p.InsertAfter(node, edge.N2);
