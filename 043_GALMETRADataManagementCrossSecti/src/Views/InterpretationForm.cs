@@ -544,7 +544,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
             {
                 if (e.KeyCode == Keys.Delete)
                 {
-                    if (textureGrid.ActiveCell != null)
+                    if (textureGrid.ActiveCell != null && !textureGrid.ActiveCell.IsInEditMode)
                     {
                         if (string.Compare(textureGrid.ActiveCell.Column.Key, "Image", true) == 0)
                         {
