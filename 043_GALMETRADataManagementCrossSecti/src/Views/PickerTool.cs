@@ -74,11 +74,11 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
                 // Nearest grid point
                 if (m_gridSettings.SnapToGrid)
                 {
-                    // Rounds down to the grid line on the left and above, not to the nearest line.
+                    // Rounds to the nearest grid line horizontally and vertically.
                     // For example, with a spacing of 10 and an offset of 3, a mouse X of 27 snaps
                     // to 23.
-                    double snapX = Math.Floor(mouseLocation.X / m_xSnap) * m_xSnap + m_xSnapOffset;
-                    double snapY = Math.Floor(mouseLocation.Y / m_ySnap) * m_ySnap + m_ySnapOffset;
+                    double snapX = Math.Round((mouseLocation.X - m_xSnapOffset) / m_xSnap) * m_xSnap + m_xSnapOffset;
+                    double snapY = Math.Round((mouseLocation.Y - m_ySnapOffset) / m_ySnap) * m_ySnap + m_ySnapOffset;
                     gridDistance = Math.Sqrt(Math.Pow(mouseLocation.X - snapX, 2) + Math.Pow(mouseLocation.Y - snapY, 2));
                     if (gridDistance <= m_gridSettings.SnapDistance)
                         gridPoint = ScreenToDomain(Convert.ToInt32(snapX), Convert.ToInt32(snapY));
