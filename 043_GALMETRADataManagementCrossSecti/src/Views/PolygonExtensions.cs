@@ -12,7 +12,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
   {
     public static bool HasSelfIntersection(this IPolygon polygon)
     {
-      // Reports true when any edge meets an even number of edges, counting the adjacent edges it
+      // Reports true when any edge meets more than three edges: itself and the adjacent edges it
       // touches at shared corners.
       int count = polygon.Nodes.Count();
       for (int i = 0; i < count; i++)
@@ -105,7 +105,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
         }
       }
 
-      return intersections % 2 == 0;
+      return intersections > 3;
     }
 
     private static bool DoIntersect(INode p1, INode q1, INode p2, INode q2)
