@@ -179,7 +179,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views.ProjectSettings
 
         [Category("Tick labels")]
         [DisplayName("Font")]
-        [TypeConverter(typeof(FriendlyFontEditor))]
+        [Editor(typeof(FriendlyFontEditor), typeof(UITypeEditor))]
         public FriendlyFont TickFont
         {
             get { return m_displayTickFont; }
