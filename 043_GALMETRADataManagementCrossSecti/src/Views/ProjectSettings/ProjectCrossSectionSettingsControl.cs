@@ -32,9 +32,13 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views.ProjectSettings
 
         public override void ResetToDefault()
         {
-            // The grids still point at wrappers over the previous settings object, so later edits
-            // do not reach this new instance.
+            // The grids are rebound to wrappers over the new settings object, so later edits
+            // reach this new instance.
             m_settings = new Services.ViewerSettings();
+            gridVerticalAxis.SelectedObject = new ZAxisWrapper(m_settings.VerticalAxis);
+            gridHorizontalAxis.SelectedObject = new XAxisWrapper(m_settings.HorizontalAxis);
+            gridTopology.SelectedObject = m_settings.Topology;
+            gridLegend.SelectedObject = new LegendWrapper(m_settings.Legend);
             base.ResetToDefault();
         }
 
