@@ -137,9 +137,9 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
       SizeF sizeTitle = TextRenderer.MeasureText(m_legendSettings.Title, m_legendSettings.TitleFont);
 
       float currentHeight = 0;
-      // With no textures columns is 0 and the division below gives a non-number item count.
+      // With no textures columns is 0 and there are no items per column.
       int columns = Math.Min(m_legendSettings.Columns, m_textures.Count);
-      legendLayout.ItemsPerColumn = (int)Math.Ceiling((double)m_textures.Count / columns);
+      legendLayout.ItemsPerColumn = columns > 0 ? (int)Math.Ceiling((double)m_textures.Count / columns) : 0;
 
       if (m_legendSettings.ShowTitle)
       {
