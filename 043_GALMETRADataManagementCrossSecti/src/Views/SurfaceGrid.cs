@@ -84,7 +84,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
           {
             for (int i = 0; i < Rows; i++)
             {
-              if (y > m_data[0, i].Y)
+              if (y <= m_data[0, i].Y)
               {
                 row = i;
                 break;
@@ -108,7 +108,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
           {
             for (int i = 0; i < Rows; i++)
             {
-              if (y > m_data[col, i].Y)
+              if (y <= m_data[col, i].Y)
               {
                 row = i;
                 break;
@@ -123,7 +123,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
           {
             col = 0;
           }
-          else if (y > MaxX)
+          else if (x > MaxX)
           {
             col = Columns - 1;
           }
@@ -131,7 +131,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
           {
             for (int i = 0; i < Columns; i++)
             {
-              if (x > m_data[i, row].X)
+              if (x <= m_data[i, row].X)
               {
                 col = i;
                 break;
@@ -146,7 +146,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
           {
             col = 0;
           }
-          else if (y > MaxX)
+          else if (x > MaxX)
           {
             col = Columns - 1;
           }
@@ -154,7 +154,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
           {
             for (int i = 0; i < Columns; i++)
             {
-              if (x > m_data[i, row].X)
+              if (x <= m_data[i, row].X)
               {
                 col = i;
                 break;
