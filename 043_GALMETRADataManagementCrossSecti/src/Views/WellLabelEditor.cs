@@ -52,12 +52,13 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
                         // unchanged.
                         wellLabel.Format = form.Label.Format;
                         wellLabel.Value = form.Label.Value;
+                        value = wellLabel;
                     }
                 }
             }
 
             // The edited label is updated in place, so the original object is returned; a label
-            // newly built for a null value is discarded.
+            // newly built for a null value is returned only when the dialog is confirmed.
             return value;
         }
     }
