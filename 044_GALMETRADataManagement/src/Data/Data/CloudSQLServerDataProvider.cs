@@ -182,9 +182,9 @@ namespace GALMETRA.DataManagement.Data
             // The base template maps to TemplateType.View, otherwise TemplateType.Generic is used.
             if (useBaseTemplate)
             {
-                return new CloudSQLServerDataProvider(connectionString, TemplateType.View);
+                return new CloudSQLServerDataProvider(connectionString, TemplateType.View, cloudSQLOptions);
             }
-            return new CloudSQLServerDataProvider(connectionString, TemplateType.Generic);
+            return new CloudSQLServerDataProvider(connectionString, TemplateType.Generic, cloudSQLOptions);
         }
         #endregion
         #region Setup from user options
@@ -252,6 +252,7 @@ namespace GALMETRA.DataManagement.Data
                         // Time values arriving as DateTime are converted only where the
                         // destination column is TimeSpan.
                         if (col.DataType == typeof(TimeSpan) &&
+                            dataClone.Columns.Contains(col.ColumnName) &&
                             dataClone.Columns[col.ColumnName].DataType == typeof(DateTime))
                         {
                             ChangeColumnDataType(dataClone, col.ColumnName, typeof(TimeSpan));
