@@ -222,13 +222,14 @@ namespace GALMETRA.DataManagement.Data
         }
 
         /// <summary>
-        /// LocalDB and other types are not handled here and are silently ignored.
+        /// Types other than those listed are not handled here and are silently ignored.
         /// </summary>
         public static void DeleteDataProvider(string connectionString, DataProviderType type)
         {
             switch (type)
             {
                 case DataProviderType.MSSQLServer2012:
+                case DataProviderType.MSSQLServer2012LocalDB:
                     MSSQLServerDataProvider.DeleteDatabase(connectionString);
                     break;
 
