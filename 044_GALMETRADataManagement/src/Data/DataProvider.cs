@@ -882,10 +882,11 @@ namespace GALMETRA.DataManagement.Data
             if (ExecuteNonQuery() > 0)
             {
                 AutoUpdateLastModified();
-                sqlString = "SELECT [Id] FROM [{0}] where [Name] = @Name";
+                sqlString = "SELECT [Id] FROM [{0}] where [Name] = @Name and [View_Id] = @ViewId";
                 Sql = string.Format(sqlString, "ViewCategory");
 
                 AddParameter("@Name", category.Name, DataType.String);
+                AddParameter("@ViewId", ViewId, DataType.Integer);
 
                 object result = ExecuteScalar();
 
@@ -989,10 +990,11 @@ namespace GALMETRA.DataManagement.Data
                 throw new InvalidOperationException("Cannot set new default category if you don't have a view");
             }
 
-            string sqlString = "UPDATE [{0}] SET [Default] = @Default";
+            string sqlString = "UPDATE [{0}] SET [Default] = @Default WHERE [View_Id] = @ViewId";
             Sql = string.Format(sqlString, "ViewCategory");
 
             AddParameter("@Default", false, DataType.Boolean);
+            AddParameter("@ViewId", ViewId, DataType.Integer);
             if (ExecuteNonQuery() > 0)
             {
                 foreach (Category cat in Template.Categories)
@@ -1470,7 +1472,7 @@ namespace GALMETRA.DataManagement.Data
                 throw new ArgumentNullException("Cannot delete foreign key. referencing table not defined in object");
             }
 
-            if (foreignKey.IsRequired == true)
+            if (foreignKey.IsRequired == true && overrideRequirement == false)
             {
                 throw new InvalidOperationException("Cannot remove foreign key of required table");
             }
@@ -1775,6 +1777,7 @@ namespace GALMETRA.DataManagement.Data
             {
                 throw new ArgumentNullException("Cannot update the primary key of a null table.");
             }
+            newPrimaryKey = newPrimaryKey ?? new List<Field>();
             if (TablePrimaryKeyNeedsUpdate(table, newPrimaryKey))
             {
                 if (table.Required == true)
@@ -1797,7 +1800,7 @@ namespace GALMETRA.DataManagement.Data
                 }
                 else
                 {
-                    if (HasDuplicatedRecords(table, newPrimaryKey))
+                    if (newPrimaryKey.Count > 0 && HasDuplicatedRecords(table, newPrimaryKey))
                     {
                         if (removeDuplicatedRows == false)
                         {
@@ -3316,6 +3319,9 @@ namespace GALMETRA.DataManagement.Data
             DataTable deleteIds = ExecuteDataTable();
             foreach (DataRow row in deleteIds.Rows)
             {
+                Sql = string.Format(@"delete from [{0}] where [ViewTable_Id] in (select [Id] from [{1}] where [ViewCategory_Id] = @viewCategoryId)", "ViewField", "ViewTable");
+                AddParameter("@viewCategoryId", Convert.ToInt32(row[0]));
+                ExecuteNonQuery();
                 Sql = string.Format(@"delete from [{0}] where [ViewCategory_Id] = @viewCategoryId", "ViewTable");
                 int viewCategoryId = Convert.ToInt32(row[0]);
                 AddParameter("@viewCategoryId", viewCategoryId);
