@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using GALMETRA.DataManagement.Internal;
@@ -108,7 +109,7 @@ namespace GALMETRA.DataManagement.Data
         public static void InitializeDataProviders()
         {
 
-            // The file name is relative, so it is resolved against the process's current
+            // The file name is relative, so it is resolved against the application's base
             // directory.
             string[] dlls = new string[] { @"GALMETRA.DataManagement.DataProvider.SQLite.dll" };
 
@@ -117,7 +118,7 @@ namespace GALMETRA.DataManagement.Data
             {
                 try
                 {
-                    Assembly asm = Assembly.LoadFrom(dll);
+                    Assembly asm = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll));
                     Type[] types = asm.GetExportedTypes();
                     foreach (Type type in types)
                     {
