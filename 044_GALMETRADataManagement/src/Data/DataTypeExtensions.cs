@@ -195,12 +195,13 @@ namespace GALMETRA.DataManagement.Data
 				case DataType.Time:
 					cSharpType = typeof(DateTime);
 					break;
-				case DataType.Integer:
 				case DataType.BigInteger:
+					cSharpType = typeof(long);
+					break;
+				case DataType.Integer:
 				case DataType.SmallInteger:
 				case DataType.Byte:
-					// All integer kinds, including BigInteger, map to int, so 64-bit values do not
-					// fit the returned type.
+					// The other integer kinds map to int.
 					cSharpType = typeof(int);
 					break;
 				case DataType.Double:
@@ -279,9 +280,8 @@ namespace GALMETRA.DataManagement.Data
 			// The same empty or null input failures apply as in ToDataType, so this method can
 			// still throw instead of returning false.
 			string name = typeName[0].ToString().ToUpper() + typeName.Substring(1).ToLower();
-			// Unlike ToDataType, the normalised name is parsed, so "integer" works but a name with
-			// an inner capital, such as "BigInteger", becomes "Biginteger" and fails.
-			if (Enum.TryParse(name, out dataType))
+			// Unlike ToDataType, the name is parsed ignoring case, so "integer" and "BigInteger" both work.
+			if (Enum.TryParse(name, true, out dataType))
 			{
 				return true;
 			}
