@@ -591,8 +591,7 @@ namespace GALMETRA.DataManagement.Data
 		/// <returns>true if connection string is valid; false if connection string is invalid.</returns>
 		override public bool IsValidConnectionString(string connectionString)
 		{
-			// A connection string that cannot be opened throws rather than returning false. false
-			// is returned only if the exception is caught above this method.
+			// A connection string that cannot be opened returns false.
 			OleDbConnection tempConn = null;
 			bool flag = false;
 
@@ -605,6 +604,10 @@ namespace GALMETRA.DataManagement.Data
 					flag = true;
 					tempConn.Close();
 				}
+			}
+			catch (Exception)
+			{
+				flag = false;
 			}
 			finally
 			{
