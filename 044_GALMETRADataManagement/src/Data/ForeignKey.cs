@@ -337,8 +337,8 @@ namespace GALMETRA.DataManagement.Data
 
         /// <summary>
         /// Equality is by table names and field-name membership, ignoring order, cascade flags,
-        /// name and IsRequired. Each list is only checked one way, so (A) equals (A,B) but not the
-        /// reverse.
+        /// name and IsRequired. Each list is checked one way after comparing counts, so (A) does
+        /// not equal (A,B).
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -364,6 +364,11 @@ namespace GALMETRA.DataManagement.Data
                 return false;
             }
             else if (this.ReferencingTable != null && key.ReferencingTable != null && !this.ReferencingTable.Name.Equals(key.ReferencingTable.Name, StringComparison.InvariantCultureIgnoreCase))
+            {
+                return false;
+            }
+
+            if (this.m_referencedFields.Count != key.ReferencedFields.Count || this.m_referencingFields.Count != key.ReferencingFields.Count)
             {
                 return false;
             }
@@ -409,12 +414,21 @@ namespace GALMETRA.DataManagement.Data
         }
 
         /// <summary>
-        /// Equals is name-based while the hash is the reference hash, so two equal keys generally
-        /// land in different hash buckets.
+        /// Equals is name-based and the hash uses the table names only, so two equal keys land in
+        /// the same hash bucket.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            int hash = 17;
+            if (this.ReferencedTable != null && this.ReferencedTable.Name != null)
+            {
+                hash = hash * 31 + StringComparer.InvariantCultureIgnoreCase.GetHashCode(this.ReferencedTable.Name);
+            }
+            if (this.ReferencingTable != null && this.ReferencingTable.Name != null)
+            {
+                hash = hash * 31 + StringComparer.InvariantCultureIgnoreCase.GetHashCode(this.ReferencingTable.Name);
+            }
+            return hash;
         }
 
         public override string ToString()
