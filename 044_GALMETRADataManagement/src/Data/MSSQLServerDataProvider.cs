@@ -1496,7 +1496,7 @@ namespace GALMETRA.DataManagement.Data
 					{
 						// Time columns loaded as DateTime are converted to TimeSpan. SqlBulkCopy
 						// cannot write a DateTime into a time column.
-						if ( col.DataType == typeof( TimeSpan ) && sourceData.Columns[col.ColumnName].DataType == typeof( DateTime ) )
+						if ( col.DataType == typeof( TimeSpan ) && sourceData.Columns.Contains( col.ColumnName ) && sourceData.Columns[col.ColumnName].DataType == typeof( DateTime ) )
 						{
 							ChangeColumnDataType( sourceData, col.ColumnName, typeof( TimeSpan ) );
 						}
@@ -1712,6 +1712,7 @@ namespace GALMETRA.DataManagement.Data
 			"			FROM sys.columns, sys.tables, sys.schemas, INFORMATION_SCHEMA.COLUMNS as S\r\n" +
 			"			WHERE\r\n" +
 			"			sys.tables.object_id = sys.columns.object_id AND\r\n" +
+			"			sys.tables.schema_id = sys.schemas.schema_id AND\r\n" +
 			"			sys.schemas.name = S.TABLE_SCHEMA AND\r\n" +
 			"			(S.COLUMN_NAME = sys.columns.name AND S.TABLE_NAME = sys.tables.name) AND\r\n" +
 			"			sys.tables.type = 'U' AND sys.schemas.schema_id = " + schemaId.ToString();
@@ -1824,6 +1825,7 @@ namespace GALMETRA.DataManagement.Data
 				"			on ( s.fkeyid = c1.id And s.fkey = c1.colid )      \r\n" +    
 				"			Inner join syscolumns c2      \r\n" +    
 				"			on ( s.rkeyid = c2.id And s.rkey = c2.colid )     \r\n" +    
+				"			where OBJECT_SCHEMA_NAME(s.fkeyid) = 'dbo' AND OBJECT_SCHEMA_NAME(s.rkeyid) = 'dbo'\r\n" +
 				"			order by object_name(fkeyid), object_name(rkeyid)";
 									
 	adpt.SelectCommand = comm;
@@ -1838,8 +1840,8 @@ namespace GALMETRA.DataManagement.Data
 				{
 					continue;
 				}
-				// Every foreign key in the database is read, whatever the schema. A table outside
-				// the template gives a null parent or child here.
+				// Only foreign keys between dbo tables are read, so parent and child are tables
+				// of the template.
 				parent = template.GetTableByName( tbl.Rows[0]["Parent_Table"].ToString() );
 				child = template.GetTableByName( tbl.Rows[0]["Child_Table"].ToString() );
 
@@ -1965,7 +1967,7 @@ namespace GALMETRA.DataManagement.Data
 				"			CU.COLUMN_NAME,\r\n" +
 				"			TC.Constraint_name\r\n" +
 				"			 from INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE CU, INFORMATION_SCHEMA.TABLE_CONSTRAINTS TC\r\n" +
-				"			 where CU.CONSTRAINT_NAME = TC.CONSTRAINT_NAME AND TC.CONSTRAINT_TYPE='UNIQUE'\r\n" +
+				"			 where CU.CONSTRAINT_NAME = TC.CONSTRAINT_NAME AND TC.CONSTRAINT_TYPE='UNIQUE' AND TC.TABLE_SCHEMA = 'dbo'\r\n" +
 				"			order by TC.Constraint_name";
 
 			adpt.SelectCommand = comm;
