@@ -930,13 +930,13 @@ namespace GALMETRA.DataManagement.Data
 
             Field fieldSource = null;
             bool clearCurrentPrimaryKey = false;
-            // The primary key is rebuilt when the source key names a field this table lacks, or
-            // when the key sizes differ. Keys with the same count and the same field names are
-            // kept as they are.
+            // The primary key is rebuilt when the source key names a field this table lacks or
+            // that is not in this table's key, or when the key sizes differ. Keys with the same
+            // count and the same field names are kept as they are.
             foreach (Field fPk in item.PrimaryKeyFields)
             {
                 fieldSource = this.GetFieldByName(fPk.Name);
-                if (fieldSource == null)
+                if (fieldSource == null || !fieldSource.PartOfPrimaryKey)
                 {
                     clearCurrentPrimaryKey = true;
                 }
@@ -1007,8 +1007,8 @@ namespace GALMETRA.DataManagement.Data
                 SetPrimaryKey(newPkFields.ToArray());
             }
 
-            // Unique keys are matched by field name against this table. A name with no field here
-            // adds null to the list, and AddUniqueKey then compares its Name. A key with the same
+            // Unique keys are matched by field name against this table. A key naming a field this
+            // table lacks is skipped. A key with the same
             // field names as an existing key is not added twice.
             foreach (UniqueKey key in item.UniqueKeys)
             {
@@ -1018,7 +1018,10 @@ namespace GALMETRA.DataManagement.Data
                 {
                     matchFields.Add(GetFieldByName(f.Name));
                 }
-                AddUniqueKey(matchFields);
+                if (!matchFields.Contains(null))
+                {
+                    AddUniqueKey(matchFields);
+                }
             }
 
             // The referenced table is looked up by name in this table's template, so Category and
