@@ -253,7 +253,7 @@ namespace GALMETRA.DataManagement.Data
             }
 
             // Move all tables in this category to the uncategorized category
-            foreach (Table table in category.Tables)
+            foreach (Table table in categoryToRemove.Tables)
             {
                 m_uncategorizedCategory.AquireTable(table);
             }
@@ -261,8 +261,8 @@ namespace GALMETRA.DataManagement.Data
 
             m_categories.Remove(categoryToRemove); 
 
-            category.Template = null;
-            category.Order = -1;
+            categoryToRemove.Template = null;
+            categoryToRemove.Order = -1;
 
             // Reset the order of the remaining categories
             int order = 0;
@@ -635,7 +635,7 @@ namespace GALMETRA.DataManagement.Data
             DataContractSerializerSettings settings = new DataContractSerializerSettings();
             settings.IgnoreExtensionDataObject = false;
             settings.PreserveObjectReferences = true;
-            settings.MaxItemsInObjectGraph = ushort.MaxValue;
+            settings.MaxItemsInObjectGraph = int.MaxValue;
 
             DataContractSerializer dataContractSerializer = new DataContractSerializer(GetType(),
                  settings);
@@ -901,12 +901,17 @@ namespace GALMETRA.DataManagement.Data
 
         /// <summary>
         /// Depth-first: referenced tables are added before the referencing one. The Contains check
-        /// at the top guards against duplicates, and self-references are skipped. A cycle between
-        /// two different tables would recurse without end.
+        /// at the top guards against duplicates, and self-references are skipped. A table already
+        /// being visited is skipped, so a cycle between different tables ends.
         /// </summary>
         private void AddTableToList(Table table, ref List<Table> tableList)
         {
-			if(tableList.Contains(table))
+            AddTableToList(table, ref tableList, new HashSet<Table>());
+        }
+
+        private void AddTableToList(Table table, ref List<Table> tableList, HashSet<Table> visiting)
+        {
+			if(tableList.Contains(table) || !visiting.Add(table))
 			{
 				return;
 			}
@@ -915,7 +920,7 @@ namespace GALMETRA.DataManagement.Data
             {
                 if (foreignKey.ReferencedTable != table )
                 {
-                    AddTableToList(foreignKey.ReferencedTable, ref tableList);
+                    AddTableToList(foreignKey.ReferencedTable, ref tableList, visiting);
                 }
             }
             tableList.Add(table);
