@@ -172,6 +172,24 @@ namespace GALMETRA.DataManagement.Data
                 }
             }
 
+            foreach (Field otherField in other.UniqueFields)
+            {
+                isFound = false;
+                foreach (Field field in m_uniqueFields)
+                {
+                    if (otherField.Name.Equals(field.Name))
+                    {
+                        isFound = true;
+                        break;
+                    }
+                }
+
+                if (isFound == false)
+                {
+                    return false;
+                }
+            }
+
             return true;
         }
 
@@ -184,7 +202,12 @@ namespace GALMETRA.DataManagement.Data
 		/// <creation date="January 30, 2012" />
 		public override int GetHashCode()
         {
-            return base.GetHashCode();
+            int hash = (m_table == null) ? 0 : m_table.Name.GetHashCode();
+            foreach (string name in new HashSet<string>(m_uniqueFields.ConvertAll(f => f.Name)))
+            {
+                hash ^= name.GetHashCode();
+            }
+            return hash;
         }
 
 		/// <summary>
