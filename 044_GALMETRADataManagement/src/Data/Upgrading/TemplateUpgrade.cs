@@ -603,7 +603,7 @@ namespace GALMETRA.DataManagement.Data.Upgrading
                     m_pksToRemove.Add(newPrimaryKey.Table.Name, oldPrimaryKey);
 
                 if (!m_pksToAdd.ContainsKey(newPrimaryKey.Table.Name))
-                    m_pksToAdd.Add(newPrimaryKey.Table.Name, oldPrimaryKey);
+                    m_pksToAdd.Add(newPrimaryKey.Table.Name, newPrimaryKey);
             }
         }
 
