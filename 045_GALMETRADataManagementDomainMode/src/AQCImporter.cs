@@ -652,7 +652,7 @@ namespace GALMETRA.DataManagement.DomainModel
             // kept only for samples that were imported.
             if (m_importSettings.IgnoreEmptySampleNames)
             {
-                sql += " AND [d_sample].[" + d_sampleName + "] IS NOT NULL AND [d_sample].[" + d_sampleName + "] NOT IN (SELECT " + d_sampleName + " FROM d_sample GROUP BY " + d_sampleName + " HAVING COUNT(" + d_sampleName + ") > 1) ";
+                sql += " AND [d_sample].[" + d_sampleName + "] IS NOT NULL AND [d_sample].[" + d_sampleName + "] <> '' AND [d_sample].[" + d_sampleName + "] NOT IN (SELECT " + d_sampleName + " FROM d_sample GROUP BY " + d_sampleName + " HAVING COUNT(" + d_sampleName + ") > 1) ";
             }
 
             m_sourceProvider.Sql = sql;
@@ -916,13 +916,13 @@ where sti_st_id in (select st_id from aqc_standard)", "Id", "Standard_Id", "Para
             Logger.LogInformation("Importing PHREEQC species data from AQC file...");
 
             DataRow tdbRow = m_defaultData.Rows.Find("PHREEQC_THERMOFILE");
-            // The PHREEQC_THERMOFILE row must exist, because its value is read before the null
-            // check below.
-            string currentThermoFile = tdbRow["VALUE"].ToString();
+            // When the PHREEQC_THERMOFILE row is missing, the current thermo file stays empty.
+            string currentThermoFile = string.Empty;
             string currentThermoFileName = string.Empty;
 
             if (tdbRow != null)
             {
+                currentThermoFile = tdbRow["VALUE"].ToString();
                 currentThermoFileName = Path.GetFileName(currentThermoFile);
             }
 
@@ -1009,6 +1009,7 @@ where sti_st_id in (select st_id from aqc_standard)", "Id", "Standard_Id", "Para
                 {
                     sampleTypeField = sampleTable.AddNewField(typeFieldName, DataType.String, "QualityControl");
                     sampleTypeField.Alias = "QC Flag";
+                    m_targetProvider.AddField(sampleTypeField, false);
                 }
                 DataAccess.SetProjectProperty("QC_TYPE_FIELD", sampleTypeField.Name, m_projectId, m_targetProvider, m_targetProvider.Template);
             }
@@ -1027,6 +1028,7 @@ where sti_st_id in (select st_id from aqc_standard)", "Id", "Standard_Id", "Para
                 {
                     duplicateIdField = sampleTable.AddNewField(duplicate, DataType.String, "Duplicate_SampleId");
                     duplicateIdField.Alias = "Duplicate";
+                    m_targetProvider.AddField(duplicateIdField, false);
                 }
                 DataAccess.SetProjectProperty("DUPLICATE_ID_FIELD", duplicateIdField.Name, m_projectId, m_targetProvider, m_targetProvider.Template);
             }
