@@ -313,7 +313,10 @@ namespace GALMETRA.DataManagement.DomainModel
 				// The second upgrade passes true as its final argument, where the pre-transaction
 				// upgrade passed false, so it runs inside the open transaction.
 				if (!m_dataAccess.UpgradeDatabase(newTemplate, upgradeAcknowledger, conflictAcknowledger, projectBackupPath, true))
+				{
+					m_dataAccess.RollbackTransaction();
 					return false;
+				}
 
 
 				//Once upgrade is finished, we will list the legacy _qdata_table in the template.  We need to do this after the _qdata_tables are
