@@ -737,9 +737,8 @@ namespace GALMETRA.DataManagement.DomainModel
 
             var updateQuery = Query.Update(fields.ToArray(), values.ToArray());
 
-            // whereFieldValues is read without a null check, so a caller must pass both where
-            // arrays.
-            for (int i = 0; i < whereFieldValues.Length; i++)
+            // The where conditions are added only when both where arrays are given.
+            for (int i = 0; whereFieldNames != null && whereFieldValues != null && i < whereFieldValues.Length; i++)
             {
                 updateQuery = (UpdateQuery)updateQuery.Where(
                     Condition.Equal(table.GetFieldByName(whereFieldNames[i]), whereFieldValues[i])
@@ -1002,12 +1001,12 @@ namespace GALMETRA.DataManagement.DomainModel
 
                 try
                 {
+                    m_dataProvider.BeginTransaction();
                     // clear the lists from the database
                     m_dataProvider.Sql = "delete from ViewListItem";
                     m_dataProvider.ExecuteNonQuery();
                     m_dataProvider.Sql = "delete from ViewList";
                     m_dataProvider.ExecuteNonQuery();
-                    m_dataProvider.BeginTransaction();
 
                     // add the new lists
                     m_dataProvider.InsertData(m_dataProvider.Template.GetTableByName("ViewList"), viewListTable, true);
@@ -1841,6 +1840,8 @@ namespace GALMETRA.DataManagement.DomainModel
             settings.LithologyDescription = GetProjectProperty(dataProvider, "WellProfileLithologyDiscription", projectId);
             settings.HydrogeologyTable = GetProjectProperty(dataProvider, "WellProfileHydrogeologyTable", projectId);
             settings.HydrogeologyDescription = GetProjectProperty(dataProvider, "WellProfileHydrogeologyDescription", projectId);
+            settings.ModelTable = GetProjectProperty(dataProvider, "WellProfileModelTable", projectId);
+            settings.ModelLayerType = GetProjectProperty(dataProvider, "WellProfileModelLayerType", projectId);
             settings.DrillingTable = GetProjectProperty(dataProvider, "WellProfileDrillingTable", projectId);
             settings.DrillingMethod = GetProjectProperty(dataProvider, "WellProfileDrillingMethod", projectId);
             settings.DrillingInclination = GetProjectProperty(dataProvider, "WellProfileDrillingInclination", projectId);
@@ -4222,9 +4223,10 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
             bool isFirstRow = true;
             foreach (DataRow editedRecord in stationRelatedDataTable.Rows)
             {
-                // Deleted rows are skipped. RejectChanges then restores the stored values of
-                // edited rows, so the original data is put back rather than unsaved edits.
-                if (editedRecord.RowState == DataRowState.Deleted)
+                // Deleted rows and unsaved added rows are skipped. RejectChanges then restores the
+                // stored values of edited rows, so the original data is put back rather than
+                // unsaved edits.
+                if (editedRecord.RowState == DataRowState.Deleted || editedRecord.RowState == DataRowState.Added)
                     continue;
                 editedRecord.RejectChanges();
 
@@ -4504,8 +4506,8 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
 
             sql = GetEditRecordsSqlStatement(table, fieldsToChange);
             fieldsToChangeWithIDs = new List<string>();
-            // Every pass adds the same station key name, so the list holds that name once per
-            // table field. The caller reads each entry from the row into a dictionary.
+            // The list holds the fields to change and the station key name once. The caller reads
+            // each entry from the row into a dictionary.
             foreach (Field field in table.Fields)
             {
                 var fieldsToMakeChangeAgainst = new List<string>();
@@ -4517,11 +4519,13 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
                     }
                 }
 
-                if (table.Name.Equals("station", StringComparison.CurrentCultureIgnoreCase))
-                    fieldsToChangeWithIDs.Add("ID");
-                else
-                    fieldsToChangeWithIDs.Add("station");
+                fieldsToChangeWithIDs = fieldsToMakeChangeAgainst;
+                var keyName = table.Name.Equals("station", StringComparison.CurrentCultureIgnoreCase) ? "ID" : "station";
+                if (!fieldsToChangeWithIDs.Contains(keyName, StringComparer.OrdinalIgnoreCase))
+                    fieldsToChangeWithIDs.Add(keyName);
             }
+            var whereKeyName = table.Name.Equals("station", StringComparison.CurrentCultureIgnoreCase) ? "ID" : "station";
+            sql += string.Format(Where + "[{0}] = @{0}", whereKeyName);
         }
 
         public void EditStationColumns(DataRow editedRecord, List<string> fieldsToChange)
