@@ -93,11 +93,11 @@ namespace GALMETRA.DataManagement.DomainModel
             string instanceName = e.Argument.ToString();
             try
             {
-                // GetDatabaseNames logs its own exceptions and returns what it has collected, so a
-                // failed lookup still reaches the next line and counts as successful with a
-                // partial or empty list.
+                // GetDatabaseNames logs and rethrows its exceptions, so a failed lookup skips the
+                // next line and does not count as successful.
                 m_databaseList = GetDatabaseNames(instanceName);
                 m_operationSuccessful = true;
+                e.Cancel = m_backgroundWorkerDatabases.CancellationPending;
             }
             catch (Exception ex)
             {
@@ -112,8 +112,8 @@ namespace GALMETRA.DataManagement.DomainModel
         /// </summary>
         public void CancelOperations()
         {
-            // CancelAsync only sets a flag; the DoWork handler never checks it, so the lookup runs
-            // to its end and only its result is discarded.
+            // CancelAsync only sets a flag; the DoWork handler checks it only after the lookup, so
+            // the lookup runs to its end and only its result is discarded.
             if (m_backgroundWorkerDatabases.IsBusy)
             {
                 m_backgroundWorkerDatabases.CancelAsync();
@@ -214,6 +214,7 @@ namespace GALMETRA.DataManagement.DomainModel
             catch (Exception ex)
             {
                 Logger.LogException(ex);
+                throw;
             }
 
             return databaseNames;
