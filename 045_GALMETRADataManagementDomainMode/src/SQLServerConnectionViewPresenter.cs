@@ -214,11 +214,11 @@ namespace GALMETRA.DataManagement.DomainModel
 
         /// <summary>
         /// RunWorkerAsync throws InvalidOperationException if the database worker is still busy, so
-        /// this must not be called again until it finishes.
+        /// this returns early until it finishes.
         /// </summary>
         public void LoadDatabases()
         {
-            if (this.IsBusy)
+            if (this.IsBusy || m_backgroundWorkerDatabases.IsBusy)
                 return;
 
             View.StartOperation(Properties.Resources.findingDatabasesMessage);
