@@ -122,6 +122,11 @@ namespace GALMETRA.DataManagement.DomainModel.Views.CloudSQLConnectionView
             SetComponentsEnabled(!isCheckChecked);
             if (isCheckChecked)
             {
+                // The editor shows a masked copy; the real string is put back before parsing.
+                if (!string.IsNullOrEmpty(m_connectionString))
+                {
+                    this.ultraTextEditor_FullConnectionString.Text = m_connectionString;
+                }
                 string errorMessage;
                 bool isConnectionStringValid = TryParseConnectionStringComponentsFromManualEditingField(out errorMessage);
                 if (!isConnectionStringValid)
