@@ -20,9 +20,8 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
 		public bool LaunchQueryBuilder
 		{
-			// This reads the presenter on every call, so it must not be read before OnLoad has
-			// created _presenter.
-			get { return !_presenter.QueryIsValid; }
+			// This returns the choice the user made in OnLoad when the query was invalid.
+			get { return m_launchQueryBuilder; }
 		}
 
 		#region Constructors
@@ -558,7 +557,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 		{
 			try
 			{
-				if (m_launchQueryBuilder)
+				if (_presenter != null && !_presenter.QueryIsValid)
 				{
 					Close();
 				}
