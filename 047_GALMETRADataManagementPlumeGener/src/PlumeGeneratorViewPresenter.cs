@@ -475,6 +475,14 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
                 View.EnableXYControls(false);
                 View.DeselectXYCombo();
             }
+            else if (e.Error != null)
+            {
+                Logger.LogException(e.Error);
+                View.UpdateProgress(0, Resources.ProgressTextMinMaxCancelled);
+                View.UpdateMinMaxLabels(0, 0, 0, 0);
+                View.EnableXYControls(false);
+                View.DeselectXYCombo();
+            }
             else
             {
                 var minMaxResults = (double[])e.Result;
@@ -859,16 +867,17 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
                 numRows++;
             }
 
-            // Kriging input needs a header: a title with the point count, the column count 4, then
+            // Kriging input needs a header: a title with the point count, the column count 5, then
             // the column names. They are inserted at position 0 in reverse, so they read in the
             // normal order.
             if (m_interpolationType == InterpolatorType.Kriging)
             {
                 inputTemp.Insert(0, "Secondary" + Environment.NewLine);
                 inputTemp.Insert(0, "Primary" + Environment.NewLine);
+                inputTemp.Insert(0, "Zlocation" + Environment.NewLine);
                 inputTemp.Insert(0, "Ylocation" + Environment.NewLine);
                 inputTemp.Insert(0, "Xlocation" + Environment.NewLine);
-                inputTemp.Insert(0, "4" + Environment.NewLine);
+                inputTemp.Insert(0, "5" + Environment.NewLine);
                 inputTemp.Insert(0, $"Irregularly spaced {numRows} points{Environment.NewLine}");
             }
 
