@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 
 namespace GALMETRA.DataManagement.PlumeGeneratorModule
 {
@@ -143,7 +144,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 				str += ((char)r.Read()).ToString();
 			// Parsing uses the current culture first. It then retries with the decimal separator
 			// swapped, so files written with '.' or ',' decimals both parse.
-			if (double.TryParse(str, out val))
+			if (double.TryParse(str, NumberStyles.Float, CultureInfo.CurrentCulture, out val))
 				return val;
 			if (str.IndexOf('.') > 0)
 			{
