@@ -27,8 +27,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             // the stored elevation is shown at its own precision.
             numericUpDownElevation.Value = (decimal) m_geometry.ConstantElevationValue;
             // At most one of the three radio buttons is checked here; if the geometry's
-            // ElevationSource matches none of them, none is checked and OK falls through to
-            // FromSurface.
+            // ElevationSource matches none of them, none is checked and OK keeps the existing
+            // source.
             radioButtonUseSource.Checked = (m_geometry.ElevationSource == ElevationSource.FromSource);
             radioButtonConstant.Checked = (m_geometry.ElevationSource == ElevationSource.Constant);
             radioButtonDrape.Checked = (m_geometry.ElevationSource == ElevationSource.FromSurface);
@@ -157,7 +157,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 {
                     m_geometry.ElevationSource = ElevationSource.Constant;
                 }
-                else
+                else if (radioButtonDrape.Checked)
                 {
                     m_geometry.ElevationSource = ElevationSource.FromSurface;
                 }
