@@ -46,14 +46,24 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         {
             get
             {
-                // When the source is a surface, DrapedSurface must be non-null here or ToString
-                // throws.
-                if (Equals(m_elevationSource, ElevationSource.FromSource))
+                // Uses the effective source, so a surface source with no surface shows its fallback.
+                ElevationSource source = ElevationSource;
+                if (Equals(source, ElevationSource.FromSource))
                 {
                     return Resources.ElevationFromSourceFile;
                 }
 
-                return m_elevationSource == ElevationSource.Constant
+                if (Equals(source, ElevationSource.BottomOfScene))
+                {
+                    return m_bottomOfSceneValue.ToString();
+                }
+
+                if (Equals(source, ElevationSource.TopOfScene))
+                {
+                    return m_topOfSceneValue.ToString();
+                }
+
+                return source == ElevationSource.Constant
                            ? ConstantElevationValue.ToString()
                            : DrapedSurface.ToString();
             }
@@ -63,9 +73,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                 // surface choice, and the source is left unchanged.
                 if (double.TryParse(value, out double val))
                 {
+                    bool wasConstant = m_elevationSource == ElevationSource.Constant;
                     m_elevationSource = ElevationSource.Constant;
-                    // Re-applies the elevation only when the number actually changed.
-                    if (val != ConstantElevationValue)
+                    // Re-applies the elevation when the number changed or the source was not constant.
+                    if (val != ConstantElevationValue || !wasConstant)
                     {
                         ConstantElevationValue = val;
                         ApplyConstantElevation(ConstantElevationValue);
