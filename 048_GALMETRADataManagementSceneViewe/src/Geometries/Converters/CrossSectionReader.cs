@@ -479,7 +479,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
 
                     m_textures.Add(texture.Item1.ToString(), bitmap);
 
-                    m_texturesWithElevation.Add(texture.Item1.ToString(), elevation);
+                    if (!m_texturesWithElevation.ContainsKey(texture.Item1.ToString()))
+                    {
+                        m_texturesWithElevation.Add(texture.Item1.ToString(), elevation);
+                    }
                 }
             }
 
@@ -799,8 +802,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
                 if (dr["Value"].ToString().Trim().Equals(shortName, StringComparison.CurrentCultureIgnoreCase))
                 {
                     key =int.Parse(dr["Id"].ToString());
-                    // The cast throws if the matched item's Image is DBNull.
-                    image = (byte[])dr["Image"]; 
+                    // A matched item whose Image is DBNull gives null bytes.
+                    image = dr["Image"] as byte[]; 
                 }
             }
 
