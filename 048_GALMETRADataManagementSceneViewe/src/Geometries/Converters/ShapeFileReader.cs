@@ -137,12 +137,12 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
             if (prjFile.Exists){
                 using (FileStream stream = prjFile.OpenRead())
                 {
-                    // At most 2048 bytes are read. The whole buffer is decoded, so a shorter file
-                    // leaves trailing NUL characters in the returned text.
-                    Byte[] Data = new Byte[2048];
+                    // The whole file is read, and only the bytes actually read are decoded.
+                    Byte[] Data = new Byte[stream.Length];
                     UTF8Encoding encoding = new UTF8Encoding(true);
-                    if (stream.Read(Data, 0, 2048) > 0)
-                        prjLine = encoding.GetString(Data);
+                    int read = stream.Read(Data, 0, Data.Length);
+                    if (read > 0)
+                        prjLine = encoding.GetString(Data, 0, read);
                 }
             }
 	        return prjLine;
@@ -323,8 +323,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
 			{
                 if (m_allData != null)
                 {
-                    m_allData.Clear();
+                    m_allData = null;
                 }
+                m_shpData.Clear();
+                m_points.Clear();
 
 
                 if (m_data != null && m_data.Rows.Count > 0)
@@ -332,8 +334,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
                     // Here the returned table is the same object as m_data, so changes to it also
                     // show through GetAttributes.
                     m_allData = m_data;
-                    // Results are appended to m_shpData and m_points, never replaced. Entry i
-                    // lines up with feature i only while the lists started empty.
+                    // Results are appended to m_shpData and m_points, which are emptied above, so
+                    // entry i lines up with feature i.
                     for (int i = 0; i < m_count; i++)
                     {
                         m_shpData.Add(GetEntityMetaData(i));
