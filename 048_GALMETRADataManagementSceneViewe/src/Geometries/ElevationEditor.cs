@@ -33,7 +33,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                 typeof(IWindowsFormsEditorService));
             if (!(context.Instance is ContourableGeometry geometry))
             {
-                return string.Empty;
+                return value;
             }
 
             var form = new ElevationForm(geometry);
