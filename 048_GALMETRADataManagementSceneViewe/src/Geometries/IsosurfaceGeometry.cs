@@ -26,13 +26,13 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         private double                      m_volume;
 
         /// <summary>
-        /// This constructor leaves the parent plume unset, yet the Value setter reads its Min and
-        /// Max and calls UpdateIsosurfaceValues on it.
+        /// This constructor leaves the parent plume unset, so the value is stored directly
+        /// without clamping to the plume's range.
         /// </summary>
         public IsosurfaceGeometry(SettingsIsosurfaces viewSettings, double value)
         {
             m_viewSettings = viewSettings;
-            Value = value;
+            m_viewSettings[StringKey.IsoValue] = value;
             m_key = Guid.NewGuid().ToString();
         }
 
