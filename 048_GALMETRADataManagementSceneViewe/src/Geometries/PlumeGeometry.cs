@@ -191,7 +191,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         }
 
         /// <summary>
-        /// Rebuilds the property table from the collection. Stored values are cleared first so
+        /// Rebuilds the property table from the collection. Stored specs and values are cleared first so
         /// removed isosurfaces do not linger. Each volume is recomputed at the isosurface's value.
         /// </summary>
         public void UpdateIsosurfaceValues()
@@ -199,6 +199,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             if (m_isoSurfaces == null)
                 return;
 
+            m_isoSurfaces.Properties.Clear();
             m_isoSurfaces.PropertyValues.Clear();
 
             foreach (var isoSurface in m_isoSurfaceCollection)
@@ -217,6 +218,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         /// </summary>
         public void UpdateColorMapValues()
         {
+            m_colorMaps.Properties.Clear();
             m_colorMaps.PropertyValues.Clear();
 
             foreach (var colorMap in m_colorMapCollection)
