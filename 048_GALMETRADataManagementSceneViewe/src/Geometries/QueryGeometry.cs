@@ -151,13 +151,13 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 
             foreach (DataRow row in data.Rows)
             {
-                // Rows are read by position, not by the column names that were checked above.
-                // Column 0 must hold a DateTime and columns 1 to 3 must hold doubles, or the casts
-                // throw.
-                var d = (DateTime)row[0];
+                // Coordinates are read by the column names that were checked above. The time stamp
+                // is read from TimeColumn when the table has it, otherwise from column 0. The time
+                // must hold a DateTime and the coordinates must hold doubles, or the casts throw.
+                var d = (DateTime)(TimeColumn != null && data.Columns.Contains(TimeColumn) ? row[TimeColumn] : row[0]);
                 if (!m_data.ContainsKey(d))
                     m_data.Add(d, new List<Point3D>());
-                m_data[d].Add(new Point3D((double) row[1], (double) row[2], (double) row[3]));
+                m_data[d].Add(new Point3D((double) row[XColumn], (double) row[YColumn], (double) row[ZColumn]));
             }
             // Resets playback to the first time stamp that was read. If there are no rows this is
             // default(DateTime).
@@ -210,10 +210,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             int[] features = null;
             int[] parts = null;
             // Picks the latest time stamp that is not after m_currentTime. The search starts from
-            // the first key in insertion order, so that key is the floor: if m_currentTime is
-            // before every stamp, the first group is still shown. Example: keys 1 Jan, 5 Jan and 9
+            // the earliest key, so that key is the floor: if m_currentTime is
+            // before every stamp, the earliest group is still shown. Example: keys 1 Jan, 5 Jan and 9
             // Jan with the current time 7 Jan give 5 Jan.
-            var firstTime = m_data.Keys.FirstOrDefault();
+            var firstTime = m_data.Keys.DefaultIfEmpty().Min();
             foreach (var d in m_data.Keys)
             {
                 if (d > firstTime && d <= m_currentTime)
