@@ -102,10 +102,9 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                     m_layoutY = (int) m_labelProperties[StringKey.Y];
                     m_layoutWidth = (int) m_labelProperties[StringKey.Width];
                     m_layoutHight = (int) m_labelProperties[StringKey.Height];
-                    // After the stored text is copied into m_text, the stored value is set to
-                    // "Label". A call to SetSettings with settings, or a set of Text, writes it
-                    // back.
-                    m_labelProperties[StringKey.Value] = "Label";
+                    // After the stored text is copied into m_text, it is kept as the stored
+                    // value. A call to SetSettings with settings, or a set of Text, replaces it.
+                    m_labelProperties[StringKey.Value] = m_text;
                 }
             }
 
