@@ -43,6 +43,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         public void SetPropertyReadOnly(string propertyName, bool readOnly)
         {
             ReadOnlyAttribute attribute = (ReadOnlyAttribute)TypeDescriptor.GetProperties(GetType())[propertyName].Attributes[typeof(ReadOnlyAttribute)];
+            if (ReferenceEquals(attribute, ReadOnlyAttribute.Default)) throw new InvalidOperationException("Property '" + propertyName + "' carries no ReadOnlyAttribute.");
             FieldInfo field = attribute.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
             field.SetValue(attribute, readOnly);
         }
