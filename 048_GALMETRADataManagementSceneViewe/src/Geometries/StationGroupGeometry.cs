@@ -188,8 +188,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                     m_wellIdXYZ.Item3.Add(station.Elevation.Value);
                     m_wellIdXYZ.Item4.Add(station.Name);
                     // No lithology rows and no drilled intervals: a straight vertical segment at
-                    // the head X/Y is drawn, from Elevation to Elevation + Depth. For example,
-                    // Elevation 120 and Depth 15 give 120 and 135, both tagged DefaultLithology.
+                    // the head X/Y is drawn, from Elevation to Elevation - Depth. For example,
+                    // Elevation 120 and Depth 15 give 120 and 105, both tagged DefaultLithology.
                     // Without a Depth, only the head remains.
                     if (fromToLithologyDescription.Count == 0 && tvdCalculator.Intervals.Count == 0)
                     {
@@ -199,7 +199,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                             List<double> vectX = new List<double>(new double[] { station.X.Value, station.X.Value });
                             List<double> vectY = new List<double>(new double[] { station.Y.Value, station.Y.Value });
                             List<double> vectElevation = new List<double>(new double[] { station.Elevation.Value });
-                            vectElevation.Add(station.Elevation.Value + station.Depth.Value);
+                            vectElevation.Add(station.Elevation.Value - station.Depth.Value);
                             List<string> vectLitho = new List<string>(new string[] { DefaultLithology, DefaultLithology });
                             m_geo.Add(new Tuple<string, List<double>, List<double>, List<double>, List<string>>(station.Name, vectX, vectY, vectElevation, vectLitho));
                         }                       
@@ -481,7 +481,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                 double from_, to_;
                 if(double.TryParse(dr["from_"].ToString(), out from_) && double.TryParse(dr["to_"].ToString(), out to_))
                 {
-                    var value = dr[m_lithologyFieldName].ToString();
+                    var value = lithologyDt.Columns.Contains(m_lithologyFieldName) ? dr[m_lithologyFieldName].ToString() : string.Empty;
                     if (value.Trim().Length == 0)
                     {
                         value = DefaultLithology;
@@ -490,7 +490,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                     // The flat default bitmap is used when the row has no image. It is created for
                     // every row, even when the key already has a texture.
                     Bitmap bmpLitho = CreateDefaultLithologyBitmap();
-                    if (dr[ImageColumnName] != DBNull.Value)
+                    if (lithologyDt.Columns.Contains(ImageColumnName) && dr[ImageColumnName] != DBNull.Value)
                     {
                         try
                         {
@@ -551,6 +551,11 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                                      .Select(KnownFields.ViewListItem.Image.As(ImageColumnName))
                                      .LeftJoin(stationLithologyTable, KnownTables.ViewListItem, Condition.Equal(lithologyDescriptionField, KnownFields.ViewListItem.Value))
                                      .Where(Condition.Equal(stationLithologyTable.GetStationIdField(), stationId), Condition.Equal(KnownFields.ViewListItem.List_Id, soilValue));
+                        lithologyTable = GALMETRA.DataManagement.Core.Services.CoreServices.QueryExecuter.ExecuteDataTable(selectQuery);
+                    }
+                    else
+                    {
+                        selectQuery = Query.SelectAllFrom(stationLithologyTable).Where(Condition.Equal(stationLithologyTable.GetStationIdField(), stationId));
                         lithologyTable = GALMETRA.DataManagement.Core.Services.CoreServices.QueryExecuter.ExecuteDataTable(selectQuery);
                     }
                 }
