@@ -412,7 +412,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 
         public double GetValueNoThrow(double x, double y)
         {
-            return m_surface.GetValue(x, y);
+            return ((ISurface)m_surface).GetValueNoThrow(x, y);
         }
 
         #endregion
