@@ -541,8 +541,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         private void Archive3DViewFolder()
         {
             // Moves the whole v3d folder when the target is free. Otherwise it merges files one by
-            // one and keeps existing ones, then deletes the old folder with everything left in it,
-            // including files not moved because of a clash and any subfolders.
+            // one and keeps existing ones, then deletes the old folder only when nothing is left in
+            // it, so files not moved because of a clash and any subfolders stay.
             var oldV3dPath = _3DViewFolderPath;
             var newV3dPath = Path.Combine(_3DSceneFolderPath, "v3d");
 
@@ -555,7 +555,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 }
                 else
                 {
-                    //move the contents of the folder and then delete it
+                    //move the contents of the folder and then delete it when empty
                     var allFiles = Directory.EnumerateFiles(_3DViewFolderPath).ToList();
                     foreach (var file in allFiles)
                     {
@@ -571,8 +571,11 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                             Logger.LogWarning($"File '{file}' was not moved because already exists in '{destinationFile}'");
                         }
                     }
-                    Directory.Delete(oldV3dPath, true);
-                    Logger.LogWarning($"Folder '{oldV3dPath}' deleted");
+                    if (!Directory.EnumerateFileSystemEntries(oldV3dPath).Any())
+                    {
+                        Directory.Delete(oldV3dPath);
+                        Logger.LogWarning($"Folder '{oldV3dPath}' deleted");
+                    }
                 }
             }
         }
