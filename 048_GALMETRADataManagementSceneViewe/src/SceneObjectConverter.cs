@@ -250,7 +250,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                     )
                     {
 
-                        string lithologyValue = row[ImageEntity].ToString();
+                        string lithologyValue = lithologyDt.Columns.Contains(ImageEntity) ? row[ImageEntity].ToString() : string.Empty;
                         // Blank or whitespace-only soil types are grouped under DEFAULTLITHOLOGY.
                         if (0 == lithologyValue.Trim().Length)
                         {
@@ -259,7 +259,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
 
                         // IMAGE
                         var lithologyTexture = CreateDefaultLithologyBitmap();
-                        if (row[ImageColumnName] != DBNull.Value)
+                        if (lithologyDt.Columns.Contains(ImageColumnName) && row[ImageColumnName] != DBNull.Value)
                         {
                             try
                             {
@@ -319,7 +319,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                     )
 
                 {
-                    string lithologyValue = row[ImageEntity].ToString();
+                    string lithologyValue = lithologyDt.Columns.Contains(ImageEntity) ? row[ImageEntity].ToString() : string.Empty;
                     if (0 == lithologyValue.Trim().Length)
                     {
                         lithologyValue = DEFAULTLITHOLOGY;
@@ -327,7 +327,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
 
                     // IMAGE
                     var lithologyTexture = CreateDefaultLithologyBitmap();
-                    if (row[ImageColumnName] != DBNull.Value)
+                    if (lithologyDt.Columns.Contains(ImageColumnName) && row[ImageColumnName] != DBNull.Value)
                     {
                         try
                         {
