@@ -19,7 +19,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Services
         /// </summary>
         public static SceneSettings LoadSceneSettings(I3DSceneFile view3DFile)
         {
-            if (!Path.GetExtension(view3DFile.FileName).Equals(".3xs", StringComparison.OrdinalIgnoreCase))
+            if (!string.IsNullOrWhiteSpace(view3DFile.FileName) && !Path.GetExtension(view3DFile.FileName).Equals(".3xs", StringComparison.OrdinalIgnoreCase))
                 return null;
 
             var fileName = view3DFile.FileName;
@@ -32,7 +32,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Services
             // "Surface" and "Plumes" subfolders, not in the view folder itself.
             var sceneFolder = Path.GetFullPath(Path.Combine(SceneManager.Instance._3DViewFolderPath, @"..\"));
             var result = new SceneSettings() { Name = view3DFile.Name};
-            if (fileName.IndexOf(@".3xs") >= 0)
+            if (fileName.IndexOf(@".3xs", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 var crossSectionReader = new CrossSectionReader(fileName);
                 if(crossSectionReader.VBH == null)
