@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.IO;
+using System.Globalization;
 using GALMETRA.DataManagement.SceneViewerModule.Surfaces;
 
 namespace GALMETRA.DataManagement.SceneViewerModule
@@ -72,10 +73,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 writer.Write(xCoordinates.Count().ToString() + " " + yCoordinates.Count().ToString());
                 writer.Write(writer.NewLine);
 
-                writer.Write(xCoordinates.Min().ToString() + " " + xCoordinates.Max().ToString());
+                writer.Write(xCoordinates.Min().ToString(CultureInfo.InvariantCulture) + " " + xCoordinates.Max().ToString(CultureInfo.InvariantCulture));
                 writer.Write(writer.NewLine);
 
-                writer.Write(yCoordinates.Min().ToString() + " " + yCoordinates.Max().ToString());
+                writer.Write(yCoordinates.Min().ToString(CultureInfo.InvariantCulture) + " " + yCoordinates.Max().ToString(CultureInfo.InvariantCulture));
                 writer.Write(writer.NewLine);
 
                 // Values at or beyond plus or minus 1E+30 are left out of the Z range, so
@@ -83,7 +84,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 // range, Min throws.
                 List<double> zlist = zCoordinates.Where(item => item < 1E+30).ToList().Where(item => item > -1E+30).ToList();
 
-                writer.Write(zlist.Min().ToString() + " " + zlist.Max().ToString());
+                writer.Write(zlist.Min().ToString(CultureInfo.InvariantCulture) + " " + zlist.Max().ToString(CultureInfo.InvariantCulture));
                 writer.Write(writer.NewLine);
 
 
@@ -97,7 +98,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                     for (var j = 0; j < ylen; j++)
                     {
                         var val = zCoordinates[i * ylen + j];
-                        writer.Write(val.ToString() + " ");
+                        writer.Write(val.ToString(CultureInfo.InvariantCulture) + " ");
                     }
                     writer.Write(writer.NewLine);
                 }
