@@ -71,7 +71,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             {
                 foreach (Point3D point in settings.SourcePoints.Points)
                 {
-                    sw.WriteLine(string.Format($"{point.X} {point.Y} {point.Z} {point.Z}"));
+                    sw.WriteLine(FormattableString.Invariant($"{point.X} {point.Y} {point.Z} {point.Z}"));
                 }
             }
             return sourceFile;
@@ -100,12 +100,12 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 {
                     // Kriging also needs debug, output and parameter file paths. All temp paths
                     // come from the shared base so each run stays in one folder.
-                    interpXml.SelectSingleNode("//Item[@Name='DBGFL']").Attributes["Value"].Value = m_tempFilePathBase + "_kriging_debug.txt";
-                    interpXml.SelectSingleNode("//Item[@Name='OUTFL']").Attributes["Value"].Value = m_tempFilePathBase + "_kriging_out.txt";
-                    interpXml.SelectSingleNode("//Item[@Name='PARFL']").Attributes["Value"].Value = m_tempFilePathBase + "_parameters.par";
+                    interpXml.SelectSingleNode(".//Item[@Name='DBGFL']").Attributes["Value"].Value = m_tempFilePathBase + "_kriging_debug.txt";
+                    interpXml.SelectSingleNode(".//Item[@Name='OUTFL']").Attributes["Value"].Value = m_tempFilePathBase + "_kriging_out.txt";
+                    interpXml.SelectSingleNode(".//Item[@Name='PARFL']").Attributes["Value"].Value = m_tempFilePathBase + "_parameters.par";
                 }
 
-                interpXml.SelectSingleNode("//Item[@Name='Grd_File']").Attributes["Value"].Value = m_tempFilePathBase + "_grid.grd";
+                interpXml.SelectSingleNode(".//Item[@Name='Grd_File']").Attributes["Value"].Value = m_tempFilePathBase + "_grid.grd";
 
                 var xmlSettings = xml.SelectSingleNode("//Interpolator[@Type='" + ((int)settings.InterpolationType).ToString() + "']").OuterXml;
                 var tempPath = Path.Combine(Core.IO.FilesAndFolders.TemporaryFolderPath, "thisPathWillChange.txt");
