@@ -468,6 +468,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
         {
             double max = Convert.ToDouble(numericUpDown.Maximum);
             double min = Convert.ToDouble(numericUpDown.Minimum);
+            if (max == min)
+            {
+                return 0;
+            }
             // Returns the position within the spin box range as a 0..1 fraction; for example, Min
             // 100, Max 300 and Value 150 give 0.25.
             return (Convert.ToDouble(numericUpDown.Value) - min) / (max - min);
