@@ -246,10 +246,9 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
         public void InitializeControl(double rotation, int numberOfRows, int numberOfColumns,double xMin, double xMax,
             double yMin, double yMax, int numberOfLayers = 1)
         {
-            // The numberOfLayers argument is not passed on; the call forwards the current
-            // NumberOfLayers property instead, and the overload it calls sets NumberOfLayers to 1
-            // regardless.
-            InitializeControl(rotation, numberOfRows, numberOfColumns, xMin, xMax, yMin, yMax, null, NumberOfLayers);
+            // The numberOfLayers argument is passed on to the overload below, which stores it in
+            // NumberOfLayers.
+            InitializeControl(rotation, numberOfRows, numberOfColumns, xMin, xMax, yMin, yMax, null, numberOfLayers);
         }
 
         public void InitializeControl(double rotation, int numberOfRows, int numberOfColumns, double xMin, double xMax,
@@ -275,7 +274,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             {
                MaxRatioThreshold = cellMaxRatio.Value;
             }
-            NumberOfLayers = 1;
+            NumberOfLayers = numberOfLayers;
 
             CalculateGridHeightAndWidth();
             CalculateCellHeight();
