@@ -226,7 +226,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             {
                 if (ex is OverflowException || ex is FormatException)
                 {
-                    sbError.AppendLine(string.Format(Properties.Resources.InvalidCellSize, View.CellHeight));
+                    sbError.AppendLine(string.Format(Properties.Resources.InvalidCellSize, string.Empty));
                 }
                 else
                 {
@@ -246,7 +246,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             {
                 if (ex is OverflowException || ex is FormatException)
                 {
-                    sbError.AppendLine(string.Format(Properties.Resources.InvalidCellSize, View.CellWidth));
+                    sbError.AppendLine(string.Format(Properties.Resources.InvalidCellSize, string.Empty));
                 }
                 else
                 {
