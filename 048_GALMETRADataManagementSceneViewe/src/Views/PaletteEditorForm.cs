@@ -394,7 +394,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
                 // message is shown below.
                 List<float> values = m_colorDataTable.AsEnumerable().Select(r => r.Field<float>(1)).ToList();
                 // value order
-                if (e.Cell.Column.Index == 0 && !VerifyDescendingOrder(values, ref pos))
+                if (e.Cell.Column.Index == 1 && !VerifyDescendingOrder(values, ref pos))
                 {
                     // The handler is detached before the rollback write, because that write would
                     // raise AfterCellUpdate again and run this check recursively.
@@ -448,7 +448,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             }
             else
             {
-                newCount = Math.Abs(Math.Ceiling(Math.Log10(m_max))) - Math.Abs(Math.Ceiling(Math.Log10(m_min))) + 2;
+                newCount = Math.Ceiling(Math.Log10(m_max)) - Math.Ceiling(Math.Log10(m_min)) + 2;
             }
             if(m_min == 0 && newCount < 6)
             {
@@ -501,6 +501,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             this.numericUpDownClasses.Value = Convert.ToDecimal(newCount);
             this.m_colorDataTable.Rows[0][1] = this.m_max;
             this.m_colorDataTable.Rows[(int)newCount - 1][1] = this.m_min;
+            this.m_colorDataTable.Rows[0][0] = argColors[(int)newCount - 1];
+            this.m_colorDataTable.Rows[(int)newCount - 1][0] = argColors[0];
             for (double i = 1; i < newCount - 1; i++)
             {
                 double val = (((this.m_max - this.m_min) * argValues[(int)i]) + this.m_min);
@@ -529,7 +531,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             double currentVal = 10;
             if (min != 0)
             {
-                currentVal = Math.Pow(Math.Ceiling(Math.Log10(min)) + 1, 10);
+                currentVal = Math.Pow(10, Math.Ceiling(Math.Log10(min)) + 1);
             }
             else
             {
@@ -538,14 +540,15 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
 
             var template = new ColorTemplate("Color", ColorTemplate.ColorTemplateType.Linear, colors, values);
             colors = template.InterpolateColors(interval, 0d, 1d);
+            values = new float[interval];
             values[0] = 0f;
             values[interval - 1] = 1f;
 
-            // The loop writes from the top index down and multiplies the threshold by 10 on each
-            // step, so each position is one decade above the previous one.
+            // The loop writes from the lowest inner index up and multiplies the threshold by 10 on
+            // each step, so each position is one decade above the previous one.
             for (int i = 1; i < interval - 1; i++)
             {
-                values[interval - 1 - i] = Convert.ToSingle((currentVal - min) / (max - min));
+                values[i] = Convert.ToSingle((currentVal - min) / (max - min));
                 currentVal *= 10;
             }
         }
