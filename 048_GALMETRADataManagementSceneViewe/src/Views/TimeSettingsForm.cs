@@ -41,6 +41,9 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             // The spinner allows 1..500 from the designer; a stored count outside that range
             // throws here.
             numericUpDownIntervals.Value = timeSettings.Intervals;
+            UpdateIntervalMaximum();
+            dateTimePickerStart.ValueChanged += dateTimePickerStart_CloseUp;
+            dateTimePickerEnd.ValueChanged += dateTimePickerEnd_CloseUp;
 
             checkBoxVisible.Checked = timeLabel.Visible;
             // Label values pass through decimal spinners: text size is 1..50, thickness 0..50, and
@@ -186,8 +189,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
         {
             try
             {
-                // The bounds are updated only when a drop-down closes; dates typed into the picker
-                // do not move the other picker's limit.
+                // The bounds are updated when a drop-down closes and when the value changes, so
+                // dates typed into the picker also move the other picker's limit.
                 dateTimePickerEnd.MinDate = dateTimePickerStart.Value.AddDays(1);
                 UpdateIntervalMaximum();
             }
