@@ -127,7 +127,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
             try
             {
                 IQueryRecord query = null;
-                if (this.treeViewQueries.SelectedNode != null)
+                if (this.checkBoxUseQuery.Checked && this.treeViewQueries.SelectedNode != null)
                 {
                     // Folder nodes and the root node carry no query, so selecting them leaves the
                     // query null.
@@ -280,7 +280,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
             {
                 foreach (TreeNode n in QueriesNode.Nodes)
                 {
-                    if (query.FolderId == ((IFolder)n.Tag).Id)
+                    if (n.Tag is IFolder && query.FolderId == ((IFolder)n.Tag).Id)
                     {
                         node = n;
                         break;
