@@ -484,6 +484,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
         private void ReloadTemplatesDropDown(string targetTemplateName = null)
         {
             string[] files = m_presenter.GetTemplateFiles();
+            comboTemplates.Items.Clear();
             comboTemplates.DisplayMember = "Text";
             comboTemplates.ValueMember = "Value";
 
