@@ -189,11 +189,15 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
         }
 
         /// <summary>
-        /// Clears edit state and repaints, but does not remove the annotation CreateAnnotation
-        /// already added to Design.Annotations.
+        /// Clears edit state and repaints, and removes the annotation CreateAnnotation added to
+        /// Design.Annotations while it is still being placed.
         /// </summary>
         public void CancelAnnotationCreation()
         {
+            if ((m_editAction == EditAction.PlacingAnnotation || m_editAction == EditAction.PlacingAnnotationTarget) && m_annotationUnderEdit != null)
+            {
+                Design.Annotations.Remove(m_annotationUnderEdit);
+            }
             m_editAction = EditAction.None;
             m_annotationUnderEdit = null;
             m_annotationUnderMouse = null;
@@ -369,6 +373,8 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
                     // a corner needs both edges.
                     m_annotationUnderMouse = null;
                     m_editAction = EditAction.None;
+                    m_hoveringOverColumn = false;
+                    m_columnBeingResized = null;
                     // Check if mouse is near annotations.
                     foreach (IAnnotation a in Design.Annotations)
                     {
