@@ -286,7 +286,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
                 if (result == DialogResult.Yes)
                 {
                     this.SaveChanges(m_lastSelectedTemplate);
-                    return true;
+                    return !_presenter.Dirty;
                 }
                 else if (result == DialogResult.No)
                 {
@@ -457,9 +457,13 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
                                     string.Format(
                                     Properties.Resources.FailedToLoadTemplate,
                                     this.SelectedTemplate.Name));
-                            // After a failed load the list is rebuilt, and the remembered name
-                            // drives the selection.
-                            this._presenter.ReloadBHLPTemplateList();
+                            // After a failed load the list is rebuilt on the template that is
+                            // still loaded, if there is one.
+                            if (m_lastSelectedTemplate != null)
+                            {
+                                m_newTemplateName = m_lastSelectedTemplate.Name;
+                                this._presenter.ReloadBHLPTemplateList();
+                            }
                         }
                         this.ShowErrors();
                     }
