@@ -190,13 +190,13 @@ namespace PrintReady.Forms
                 {
                     // Prefill target and source where a name matches a list entry, ignoring case.
                     // Unmatched cells stay empty for the user to pick.
-                    index = GetValueListIndex(targetValueList, m_baseChartMappings[i].ColumnMappings[j].TargetName);
+                    index = GetValueListIndex(targetValueList, m_baseChartMappings[i].ColumnMappings[j]?.TargetName);
                     if (index >= 0)
                     {
                         ultraGrid.Rows[rowNo].Cells[TARGET].Value = targetValueList.ValueListItems[index].DataValue;
                     }
 
-                    index = GetValueListIndex(pivotSourceValueList, m_baseChartMappings[i].ColumnMappings[j].SourceName);
+                    index = GetValueListIndex(pivotSourceValueList, m_baseChartMappings[i].ColumnMappings[j]?.SourceName);
                     if (index >= 0)
                     {
                         ultraGrid.Rows[rowNo].Cells[SOURCE].Value = pivotSourceValueList.ValueListItems[index].DataValue;
@@ -291,9 +291,9 @@ namespace PrintReady.Forms
                             // string table.
                             mapping.TargetName = sharedStringItems[int.Parse(cells[i].CellValue.Text)].Text.Text;
                             mapping.OriginalColumnNumber = ExcelUtil.GetColumnNumber(cells[i].CellReference);
-                            // The index stored is the cell's position within its row, and it
+                            // The index stored is the item's position in m_allTargets, and it
                             // becomes the dropdown's data value.
-                            m_allTargets.Add(new MappingWrapper(mapping, i));
+                            m_allTargets.Add(new MappingWrapper(mapping, m_allTargets.Count));
                         }
                     }
                 }
@@ -307,8 +307,9 @@ namespace PrintReady.Forms
                 var worksheetId = spreadSheetDocument.WorkbookPart.Workbook.Descendants<Sheet>().Where(s => s.Name.Value.Equals(chartSheetName)).First().Id;
                 var worksheetPart = (WorksheetPart)spreadSheetDocument.WorkbookPart.GetPartById(worksheetId);
 
-                // A chart sheet without drawings or charts returns before m_baseChartMappings is
-                // assigned.
+                // A chart sheet without drawings or charts returns with m_baseChartMappings left
+                // empty.
+                m_baseChartMappings = new ChartMapping[0];
                 if (worksheetPart.DrawingsPart == null) return;
                 if (!(worksheetPart.DrawingsPart.ChartParts.Count() > 0)) return;
 
