@@ -26,8 +26,9 @@ namespace PrintReady.Forms
         }
 
         /// <summary>
-        /// Keyed by file name only, which is also the text shown in comboBoxTemplates.
-        /// ButtonOK_Click and the sheet lookup find the full path through that text.
+        /// Keyed by the text shown in comboBoxTemplates: the file name, or the full path when that
+        /// name is already listed. ButtonOK_Click and the sheet lookup find the full path through
+        /// that text.
         /// </summary>
         private Dictionary<string, string> templateFiles = new Dictionary<string, string>();
         private string xAxisColumn = null;
@@ -78,7 +79,7 @@ namespace PrintReady.Forms
         /// </summary>
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Cancelled)
+            if (e.Cancelled || e.Error != null)
             {
                 ToggleControls(true);
             }
@@ -241,12 +242,15 @@ namespace PrintReady.Forms
             {
                 if (templateFiles.ContainsValue(browseDialog.FileName))
                 {
-                    comboBoxTemplates.SelectedIndex = comboBoxTemplates.Items.IndexOf(Path.GetFileName(browseDialog.FileName));
+                    comboBoxTemplates.SelectedIndex = comboBoxTemplates.Items.IndexOf(templateFiles.First(kv => kv.Value == browseDialog.FileName).Key);
                 }
                 else
                 {
-                    templateFiles.Add(Path.GetFileName(browseDialog.FileName), browseDialog.FileName);
-                    comboBoxTemplates.Items.Add(Path.GetFileName(browseDialog.FileName));
+                    string templateKey = Path.GetFileName(browseDialog.FileName);
+                    if (templateFiles.ContainsKey(templateKey))
+                        templateKey = browseDialog.FileName;
+                    templateFiles.Add(templateKey, browseDialog.FileName);
+                    comboBoxTemplates.Items.Add(templateKey);
                     comboBoxTemplates.SelectedIndex = comboBoxTemplates.Items.Count - 1;
                 }
             }
@@ -316,20 +320,27 @@ namespace PrintReady.Forms
             }
 
             // Opening read-only leaves the template file unchanged.
-            using (SpreadsheetDocument package = SpreadsheetDocument.Open(templateFiles[comboBoxTemplates.SelectedItem.ToString()], false))//open the template read-only
+            try
             {
-                DocumentFormat.OpenXml.Spreadsheet.Sheets sheets = package.WorkbookPart.Workbook.Sheets;
-                foreach (DocumentFormat.OpenXml.Spreadsheet.Sheet sheet in sheets)
+                using (SpreadsheetDocument package = SpreadsheetDocument.Open(templateFiles[comboBoxTemplates.SelectedItem.ToString()], false))//open the template read-only
                 {
-                    comboBoxDataSheet.Items.Add(sheet.Name.Value);
-                    // The matching is case-sensitive, and when several sheets match, the last one
-                    // stays selected.
-                    if (sheet.Name.Value.Contains("Data"))
-                        comboBoxDataSheet.SelectedIndex = comboBoxDataSheet.Items.IndexOf(sheet.Name.Value);
-                    comboBoxChartSheet.Items.Add(sheet.Name.Value);
-                    if (sheet.Name.Value.Contains("Time") || sheet.Name.Value.Contains("Chart"))
-                        comboBoxChartSheet.SelectedIndex = comboBoxChartSheet.Items.IndexOf(sheet.Name.Value);
+                    DocumentFormat.OpenXml.Spreadsheet.Sheets sheets = package.WorkbookPart.Workbook.Sheets;
+                    foreach (DocumentFormat.OpenXml.Spreadsheet.Sheet sheet in sheets)
+                    {
+                        comboBoxDataSheet.Items.Add(sheet.Name.Value);
+                        // The matching is case-sensitive, and when several sheets match, the last one
+                        // stays selected.
+                        if (sheet.Name.Value.Contains("Data"))
+                            comboBoxDataSheet.SelectedIndex = comboBoxDataSheet.Items.IndexOf(sheet.Name.Value);
+                        comboBoxChartSheet.Items.Add(sheet.Name.Value);
+                        if (sheet.Name.Value.Contains("Time") || sheet.Name.Value.Contains("Chart"))
+                            comboBoxChartSheet.SelectedIndex = comboBoxChartSheet.Items.IndexOf(sheet.Name.Value);
+                    }
                 }
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("The selected template could not be opened as an Open XML workbook. Choose a different file.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
 
