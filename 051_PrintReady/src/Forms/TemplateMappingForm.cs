@@ -349,11 +349,15 @@ namespace PrintReady.Forms
                 // A path already listed only re-selects its entry, so the same file is not added
                 // twice.
                 if (m_templateFiles.ContainsValue(dialog.FileName))
-                    comboBoxTemplates.SelectedIndex = comboBoxTemplates.Items.IndexOf(Path.GetFileName(dialog.FileName));
+                    comboBoxTemplates.SelectedIndex = comboBoxTemplates.Items.IndexOf(m_templateFiles.First(kv => kv.Value == dialog.FileName).Key);
                 else
                 {
-                    m_templateFiles.Add(Path.GetFileName(dialog.FileName), dialog.FileName);
-                    comboBoxTemplates.Items.Add(Path.GetFileName(dialog.FileName));
+                    // A file whose name is already listed from another folder is listed by its
+                    // full path.
+                    string key = Path.GetFileName(dialog.FileName);
+                    if (m_templateFiles.ContainsKey(key)) key = dialog.FileName;
+                    m_templateFiles.Add(key, dialog.FileName);
+                    comboBoxTemplates.Items.Add(key);
                     comboBoxTemplates.SelectedIndex = comboBoxTemplates.Items.Count - 1;
                 }
             }
@@ -385,7 +389,18 @@ namespace PrintReady.Forms
             // If the template is locked, both sheet lists stay empty, so OK stays disabled.
             if (IsFileInUse(m_templateFiles[comboBoxTemplates.SelectedItem.ToString()])) return;
 
-            using (SpreadsheetDocument document = SpreadsheetDocument.Open(m_templateFiles[comboBoxTemplates.SelectedItem.ToString()], false))
+            SpreadsheetDocument document;
+            try
+            {
+                document = SpreadsheetDocument.Open(m_templateFiles[comboBoxTemplates.SelectedItem.ToString()], false);
+            }
+            catch (Exception ex)
+            {
+                // An unreadable template leaves both sheet lists empty, so OK stays disabled.
+                MessageBox.Show(ex.Message);
+                return;
+            }
+            using (document)
             {
                 Sheets sheets = document.WorkbookPart.Workbook.Sheets;
                 foreach (Sheet sheet in sheets)
@@ -396,7 +411,7 @@ namespace PrintReady.Forms
                     if (sheet.Name.Value.Contains("Data")) comboBoxDataSheet.SelectedIndex = comboBoxDataSheet.Items.IndexOf(sheet.Name.Value);
 
                     WorkbookPart workbookPart = document.WorkbookPart;
-                    SharedStringItem[] sharedStrings = workbookPart.SharedStringTablePart.SharedStringTable.Descendants<SharedStringItem>().ToArray();
+                    SharedStringItem[] sharedStrings = workbookPart.SharedStringTablePart == null ? null : workbookPart.SharedStringTablePart.SharedStringTable.Descendants<SharedStringItem>().ToArray();
                     if (sharedStrings != null && sharedStrings.Length == 1)
                     {
                         // A shared string table with exactly one item marks the single-chart
