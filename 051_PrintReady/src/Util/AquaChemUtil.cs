@@ -70,7 +70,9 @@ namespace PrintReady.Util
             {
                 int numGroupings;
                 //Remove the rows w/o nondetects
-                DataTable nonDetects = queryTable.AsEnumerable().Where(row => row.Field<int>(m_nondetectColumn) > 0).CopyToDataTable();
+                var nondetectRows = queryTable.AsEnumerable().Where(row => (row.Field<int?>(m_nondetectColumn) ?? 0) > 0);
+                if (!nondetectRows.Any()) return true;
+                DataTable nonDetects = nondetectRows.CopyToDataTable();
                 List<string> segregateData = nonDetects.DefaultView.ToTable(true, m_groupByColumn).AsEnumerable().Select(
                                                  row => row.Field<string>(m_groupByColumn)).ToList();
 
