@@ -32,9 +32,10 @@ namespace PrintReady.Util
                     // the mappings instead of being remapped.
                     if (chart.Descendants<LineChartSeries>().Count() == 0) //maybe template, add chart data from scratch
                     {
-                        // Returning right after skips placeholder replacement for template charts.
+                        // Placeholders are replaced before returning for template charts.
                         if (AddChartData(chart, chartSheet)) //If new chart data add success, save, else keep as is
                             chartPart.ChartSpace.Save();
+                        ExcelUtil.ReplaceAllPlaceholders(exportDoc, chartSheet);
                         return;
                     }
                 }
@@ -183,7 +184,7 @@ namespace PrintReady.Util
         {
             foreach(ChartMapping cmap in chartMappings)
             {
-                bool allCommon = false;
+                bool allCommon = true;
                 foreach (LineChartSeries s in lineChart.Descendants<LineChartSeries>())
                 {
                     //Check that all columns in original file exists in chart mapping
@@ -198,9 +199,8 @@ namespace PrintReady.Util
                     }
                     if (!allCommon) break;
                 }
-                // With no series in the chart the flag stays false, so no mapping is ever chosen
-                // for an empty chart and AddChartData then throws on a null mapping and returns
-                // false.
+                // With no series in the chart the flag stays true, so the first mapping is chosen
+                // for an empty chart.
                 if (allCommon) return cmap;
             }
             return null;
@@ -303,17 +303,16 @@ namespace PrintReady.Util
             Values values = CreateSeriesValues(dataSheetName, dataRangeStart, dataRangeEnd, colMap.NewColumnNumber);
 
             // Children are listed in the schema's required order: index, order, text, marker,
-            // category data, values, smooth, with smooth placed too early here relative to that
-            // order is left as written.
+            // category data, values, smooth.
             LineChartSeries lcs = new LineChartSeries()
             {
                 new Index() { Val = new UInt32Value(index)},
                 new Order() { Val = new UInt32Value(index)},
-                new Smooth() { Val = false},
                 st,
                 marker,
                 cad,
-                values
+                values,
+                new Smooth() { Val = false}
             };
 
             return lcs;
