@@ -46,6 +46,8 @@ namespace PrintReady.Util
         else
           dataRow = dt.Rows.Find(dataRow[0]);
         string pivotNameColumnVal = dr[pivotNameColumn].ToString();
+        if (string.IsNullOrEmpty(pivotNameColumnVal))
+          continue;
         // New name columns take the type of the value column, so every pivoted column shares that
         // type.
         if (!dt.Columns.Contains(pivotNameColumnVal))
@@ -126,6 +128,8 @@ namespace PrintReady.Util
         }
 
         string pivotNameColumnVal = dr[pivotNameColumn].ToString();
+        if (string.IsNullOrEmpty(pivotNameColumnVal))
+          continue;
 
         if (!dt.Columns.Contains(pivotNameColumnVal))
           dt.Columns.Add(pivotNameColumnVal, colType);
