@@ -19,7 +19,7 @@ namespace PrintReady.Util
 
                 // RefreshOnLoad makes the pivot run the query each time the file is opened. The
                 // cached data written here only has to keep the file valid until then.
-                PivotCacheDefinition pivotCacheDefinition = new PivotCacheDefinition() { Id = spreadsheetDocument.WorkbookPart.GetIdOfPart(pivotTableCacheDefinitionPart), EnableRefresh = true, RefreshOnLoad = true, RefreshedBy = "Author", CreatedVersion = (byte)4U, RefreshedVersion = (byte)4U };
+                PivotCacheDefinition pivotCacheDefinition = new PivotCacheDefinition() { EnableRefresh = true, RefreshOnLoad = true, RefreshedBy = "Author", CreatedVersion = (byte)4U, RefreshedVersion = (byte)4U };
 
                 // ConnectionId 1 must match the Id of the Connection added to the ConnectionsPart
                 // below, so that refreshing the cache runs that connection's command.
@@ -41,6 +41,7 @@ namespace PrintReady.Util
                 pivotTableCacheDefinitionPart.PivotCacheDefinition = pivotCacheDefinition;
 
                 PivotTableCacheRecordsPart pivotTableCacheRecordsPart = pivotTableCacheDefinitionPart.AddNewPart<PivotTableCacheRecordsPart>();
+                pivotCacheDefinition.Id = pivotTableCacheDefinitionPart.GetIdOfPart(pivotTableCacheRecordsPart);
 
                 // The record count must equal the number of PivotCacheRecord elements appended,
                 // which is one here.
