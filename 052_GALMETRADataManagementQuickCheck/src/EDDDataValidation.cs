@@ -339,9 +339,9 @@ namespace GALMETRA.DataManagement.QuickChecker
 
                     if (!validData)
                     {
-                        // Unlike other rules this does not return, so later rules on the same
-                        // column still run after the error is logged.
+                        // Like other rules this logs the error and returns false.
                         LogError(row, cellError, ValidationCode.DataNotInTheList, String.Format(Properties.Resources.ParameterNotInTheList, cellText), cellText);
+                        return false;
                     }
                 }
                 else if (validationRule.Type == ValidationRule.ValidationRuleType.Units)
