@@ -201,10 +201,10 @@ namespace GALMETRA.DataManagement.QuickChecker
             using (var f = new Infragistics.UltraFindAndReplace(Grid))
             {
                 f.ShowDialog();
-                // The flag is assigned, not combined, so a closed dialog with no changes clears
+                // The flag is combined, not assigned, so a closed dialog with no changes keeps
                 // it. Pending DataTable edits still show up through HasChanges.
-                m_hasChanges = f.ChangesWereMade;
-                if (m_hasChanges)
+                m_hasChanges |= f.ChangesWereMade;
+                if (f.ChangesWereMade)
                 {
                     CellsUpdated?.Invoke(this, null);
                 }
@@ -609,6 +609,7 @@ namespace GALMETRA.DataManagement.QuickChecker
 
                         // Accepting here means DiscardChanges will not undo the fill.
                         table.AcceptChanges();
+                        m_hasChanges = true;
                         this.Grid.UpdateData();
 
                         this.CellsUpdated?.Invoke(sender, e);
