@@ -127,28 +127,28 @@ namespace GALMETRA.Interpolation.Business
 		{
 			get 
 			{
-                    return Convert.ToDouble(GetItem("0034"));
+                    return Convert.ToDouble(GetItem("0034"), format);
 			}
 			set { SetItem(value.ToString(format),"0034"); }
 		}
 		public double MinRadius
 		{
 			get {
-                    return Convert.ToDouble(GetItem("0035"));
+                    return Convert.ToDouble(GetItem("0035"), format);
 			}
 			set { SetItem(value.ToString(format),"0035"); }
 		}
 		public float AngleOne
 		{
 			get {
-					return (float) Convert.ToDouble(GetItem("0037"));
+					return (float) Convert.ToDouble(GetItem("0037"), format);
 				}
 			set { SetItem(value.ToString(format),"0037"); }
 		}
 		public float AngleTwo
 		{
 			get { 
-					return (float) Convert.ToDouble(GetItem("0038"));
+					return (float) Convert.ToDouble(GetItem("0038"), format);
 				}
 			set { SetItem(value.ToString(format),"0038"); }
 		}
@@ -191,7 +191,7 @@ namespace GALMETRA.Interpolation.Business
 		}
 		public float SKMean
 		{
-			get {return (float)Convert.ToDouble(GetItem("00401"));}
+			get {return (float)Convert.ToDouble(GetItem("00401"), format);}
 			set {SetItem(value.ToString(format),"00401");}
 		}
 		public bool LDriftX
@@ -308,7 +308,7 @@ namespace GALMETRA.Interpolation.Business
         /// </summary>
 		public double NuggetCte
 		{
-			get {return Convert.ToDouble(GetItem("0046"));}
+			get {return Convert.ToDouble(GetItem("0046"), format);}
 			set {SetItem(value.ToString(format),"0046");}
 		}
 
@@ -320,7 +320,7 @@ namespace GALMETRA.Interpolation.Business
         /// </summary>
 		public float MinTrimmingLimit
 		{
-			get {return (float)Convert.ToDouble(GetItem("0013"));}
+			get {return (float)Convert.ToDouble(GetItem("0013"), format);}
 			set {SetItem(value.ToString(format),"0013");}
 		}
 
@@ -329,7 +329,7 @@ namespace GALMETRA.Interpolation.Business
         /// </summary>
 		public float MaxTrimmingLimit
 		{
-			get {return (float)Convert.ToDouble(GetItem("0014"));}
+			get {return (float)Convert.ToDouble(GetItem("0014"), format);}
 			set {SetItem(value.ToString(format),"0014");}
 		}
 
@@ -402,12 +402,12 @@ namespace GALMETRA.Interpolation.Business
 						var.UseVariogram=false;                   
 																							   
 					var.VariogramModel = convertFromStringToVariogramModel(GetItem(position_prefix + 1.ToString()));
-					var.CParameter = Convert.ToSingle(GetItem(position_prefix + 2.ToString()));
-					var.AngleOne = Convert.ToSingle(GetItem(position_prefix + 3.ToString()));
-					var.AngleTwo = Convert.ToSingle(GetItem(position_prefix + 4.ToString()));
-					var.MaxHorizontalRange = Convert.ToSingle(GetItem(position_prefix + 6.ToString()));
-					var.MinHorizontalRange = Convert.ToSingle(GetItem(position_prefix + 7.ToString()));
-					var.VerticalRange = Convert.ToSingle(GetItem(position_prefix + 8.ToString()));
+					var.CParameter = Convert.ToSingle(GetItem(position_prefix + 2.ToString()), format);
+					var.AngleOne = Convert.ToSingle(GetItem(position_prefix + 3.ToString()), format);
+					var.AngleTwo = Convert.ToSingle(GetItem(position_prefix + 4.ToString()), format);
+					var.MaxHorizontalRange = Convert.ToSingle(GetItem(position_prefix + 6.ToString()), format);
+					var.MinHorizontalRange = Convert.ToSingle(GetItem(position_prefix + 7.ToString()), format);
+					var.VerticalRange = Convert.ToSingle(GetItem(position_prefix + 8.ToString()), format);
 					
 					vars.Add(var);
 				}
