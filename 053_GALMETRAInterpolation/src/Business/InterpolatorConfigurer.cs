@@ -228,13 +228,13 @@ namespace GALMETRA.Interpolation.Business
 
         public float MaxValue
         {
-            get { return int.Parse(GetItem("00054")); }
+            get { return float.Parse(GetItem("00054")); }
             set { SetItem(value.ToString(), "00054"); }
         }
 
         public float MinValue
         {
-            get { return int.Parse(GetItem("00053")); }
+            get { return float.Parse(GetItem("00053")); }
             set { SetItem(value.ToString(), "00053"); }
         }
 
@@ -273,13 +273,13 @@ namespace GALMETRA.Interpolation.Business
 
         public float MaxTrimming
         {
-            get { return int.Parse(GetItem("0014")); }
+            get { return float.Parse(GetItem("0014")); }
             set { SetItem(value.ToString(), "0014"); }
         }
 
         public float MinTrimming
         {
-            get { return int.Parse(GetItem("0013")); }
+            get { return float.Parse(GetItem("0013")); }
             set { SetItem(value.ToString(), "0013"); }
         }
 
