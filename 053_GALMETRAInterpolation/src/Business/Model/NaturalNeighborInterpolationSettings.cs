@@ -36,7 +36,7 @@ namespace GALMETRA.Interpolation.Business.Model
 		public void ResetAdvancedSettings()
 		{
 			MagX			= 1.0f;
-			MagY			= 2.0f;
+			MagY			= 1.0f;
 			MagZ			= 1.0f;
 			NoValue			= 3.0f;
 
