@@ -52,6 +52,7 @@ namespace GALMETRA.Interpolation.Gui
         /// count as user edits.
         /// </summary>
         private bool IsLoad = true;
+        private bool applied = false;
 
         private FrmVariogram()
         {
@@ -322,15 +323,18 @@ namespace GALMETRA.Interpolation.Gui
         /// </summary>
         private void Apply()
         {
+            applied = false;
             try
             {
                 if (this.VerifyVariogramsValues())
                 {
+                    this.LastSelectedIndex = this.lstVariograms.SelectedIndex;
                     if (this.UpdateValues(this.lstVariograms.SelectedIndex))
                     {
                         // Only the field is rebound. The caller's IList is not replaced, but it
                         // shares the Variogram instances already edited through CloneVariograms.
                         this.Variograms = CloneVariograms;
+                        applied = true;
                     }
                 }
             }
@@ -345,6 +349,7 @@ namespace GALMETRA.Interpolation.Gui
         /// <returns>True->está ok falso->caso contrário</returns>
         private bool VerifyVariogramsValues()
         {
+            double maxRange, minRange;
             if (this.txtAngleOne.Text.Equals(""))
             {
                 ShowMessage.Warning("AngleOneNotFilled");
@@ -420,8 +425,14 @@ namespace GALMETRA.Interpolation.Gui
                 txtVerticalRange.Focus();
                 return false; ;
             }
-            else if (Convert.ToDouble(txtMaxHorizontalRanger.Text) <
-             Convert.ToDouble(txtMinHorizontalRanger.Text))
+            else if (!double.TryParse(txtMaxHorizontalRanger.Text, out maxRange) ||
+             !double.TryParse(txtMinHorizontalRanger.Text, out minRange))
+            {
+                ShowMessage.Warning("outOfRange");
+                txtMaxHorizontalRanger.Focus();
+                return false;
+            }
+            else if (maxRange < minRange)
             {
                 ShowMessage.Warning("ValidateMinAndMaxValue");
                 txtMaxHorizontalRanger.Focus();
@@ -561,10 +572,14 @@ namespace GALMETRA.Interpolation.Gui
         private void btnOk_Click(object sender, EventArgs e)
         {
             // btnOk has no DialogResult, so this handler alone decides what OK does. Clearing
-            // GeneralModified keeps a later close from asking to save again.
+            // GeneralModified after a successful apply keeps a later close from asking to save
+            // again.
             this.Apply();
-            modified = false;
-            GeneralModified = false;
+            if (applied)
+            {
+                modified = false;
+                GeneralModified = false;
+            }
         }
 
 
