@@ -32,8 +32,8 @@ namespace GALMETRA.Interpolation.Gui
         private Hashtable m_DescriptionAttributeList;
         /// <summary>
         /// Holds the code of the method whose settings were last shown: 0 inverse distance, 1
-        /// kriging, 2 natural neighbour, 3 bilinear. int.MaxValue means nothing has been shown yet,
-        /// so the first adapter takes its shared bounds from the controller's settings.
+        /// kriging, 2 natural neighbour, 3 bilinear. int.MaxValue means nothing has been shown since
+        /// settings were last read, so the next adapter takes its shared bounds from the controller's settings.
         /// </summary>
         private int lastSettingType = int.MaxValue;
         #endregion
@@ -107,6 +107,7 @@ namespace GALMETRA.Interpolation.Gui
             //pega o objeto de configuracao
             if (m_InterpolationSettings != null)
             {
+                lastSettingType = int.MaxValue;
                 //salva uma copia do objeto que surgiu do controlador
                 if (m_InterpolationSettings is KrigingInterpolationSettings)
                 {
@@ -162,7 +163,7 @@ namespace GALMETRA.Interpolation.Gui
         /// </summary>
         private PropertyGridAdapter GetSelectPropertyGridAdapter(InterpolationMethods method)
         {
-            // On the first call this is m_InterpolationSettings, so that must be non-null here.
+            // On the first call this is m_InterpolationSettings, or the kriging defaults when that is null.
             // CopyGeneralSettings reads from it without a check.
             InterpolationSettings from = null;
             switch (lastSettingType)
@@ -171,7 +172,7 @@ namespace GALMETRA.Interpolation.Gui
                 case 1: from = m_KrigingInterpolationSettings; break;
                 case 2: from = m_NaturalNeighborInterpolationSettings; break;
                 case 3: from = m_BilinearInterpolationSettings; break;
-                default: from = m_InterpolationSettings; break;
+                default: from = m_InterpolationSettings ?? m_KrigingInterpolationSettings; break;
             }
 
             if (method == InterpolationMethods.bilinear)
