@@ -264,10 +264,10 @@ namespace GALMETRA.Interpolation
             if (InterpolatorController.Instance.GetInterpolationMethod() == InterpolationMethods.kriging)
             {
                 // Only kriging gets a header; other methods receive bare data rows. For 5 rows
-                // this line reads "Irregularly spaced 5 points", followed by the array's column
-                // count and the names X, Y, optional Z, Value.
+                // this line reads "Irregularly spaced 5 points", followed by the count
+                // of columns written below and the names X, Y, optional Z, Value.
                 sw.WriteLine("Irregularly spaced {0} points", values.GetLength(0));
-                sw.WriteLine(values.GetLength(1));
+                sw.WriteLine(InterpolatorController.Instance.InterpolatorDimensions == Dimension.TriDimensional || values.GetLength(1) < 3 ? values.GetLength(1) : values.GetLength(1) - 1);
                 sw.WriteLine("X");
                 sw.WriteLine("Y");
                 if (InterpolatorController.Instance.InterpolatorDimensions == Dimension.TriDimensional)
@@ -364,9 +364,9 @@ namespace GALMETRA.Interpolation
             int ncol = 0;
             while (line != null)
             {
-                // Checked only at the start of each line: once 50 values have been read, the next
+                // Checked only at the start of each line: once n values have been read, the next
                 // line begins a new grid row.
-                if (ix == 50)
+                if (ix == n)
                 {
                     ix = 0;
                     iy++;
