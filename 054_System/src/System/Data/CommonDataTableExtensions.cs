@@ -74,7 +74,11 @@ namespace System.Data
             using (DataSet ds = new DataSet())
             {
                 //use a Dataset to make use of a DataRelation object
-                ds.Tables.AddRange(new DataTable[] { sourceDataTable.Copy(), comparedDataTable.Copy() });
+                DataTable sourceCopy = sourceDataTable.Copy();
+                sourceCopy.TableName = "SourceTable";
+                DataTable comparedCopy = comparedDataTable.Copy();
+                comparedCopy.TableName = "ComparedTable";
+                ds.Tables.AddRange(new DataTable[] { sourceCopy, comparedCopy });
 
                 //Create DataColumn objects of Source (Table0) as Parent Columns
                 DataColumn[] parentCols = new DataColumn[ds.Tables[0].Columns.Count];
