@@ -70,7 +70,11 @@ namespace System.Data
             {
                 // A DataTable can belong to only one DataSet, so copies are related here. The
                 // caller's tables are left unchanged and are not moved into this DataSet.
-                ds.Tables.AddRange(new DataTable[] { sourceDataTable.Copy(), comparedDataTable.Copy() });                                        
+                DataTable sourceCopy = sourceDataTable.Copy();
+                sourceCopy.TableName = "SourceDataTable";
+                DataTable comparedCopy = comparedDataTable.Copy();
+                comparedCopy.TableName = "ComparedDataTable";
+                ds.Tables.AddRange(new DataTable[] { sourceCopy, comparedCopy });                                        
                 
                 //Creating the columns for datatable relation
                 DataColumn[] dtrelation1 = new DataColumn[ds.Tables[0].Columns.Count];
