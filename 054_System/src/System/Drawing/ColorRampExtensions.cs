@@ -251,13 +251,13 @@ namespace System.Drawing
         {
           if (i % 5 == 0)
           {
-            // The end coordinate uses area.Width rather than area.X + area.Width, so with a
-            // non-zero X the line ends at the width value.
-            g.DrawLine(Pens.Gray, area.X, segY, area.Width, segY);
+            // The end coordinate is area.X + area.Width, so the line ends at the area's right
+            // edge.
+            g.DrawLine(Pens.Gray, area.X, segY, area.X + area.Width, segY);
           }
           else if (area.Height > 200)
           {
-            g.DrawLine(Pens.LightGray, area.X, segY, area.Width / (float)2, segY);
+            g.DrawLine(Pens.LightGray, area.X, segY, area.X + area.Width / (float)2, segY);
           }
           segY = segY + segmentHeight;
         }
@@ -270,12 +270,12 @@ namespace System.Drawing
         {
           if (i % 5 == 0)
           {
-            // The end coordinate uses area.Height rather than area.Y + area.Height.
-            g.DrawLine(Pens.Gray, segX, area.Y, segX, area.Height);
+            // The end coordinate is area.Y + area.Height.
+            g.DrawLine(Pens.Gray, segX, area.Y, segX, area.Y + area.Height);
           }
           else if (area.Width > 200)
           {
-            g.DrawLine(Pens.LightGray, segX, area.Y, segX, area.Height / (float)2);
+            g.DrawLine(Pens.LightGray, segX, area.Y, segX, area.Y + area.Height / (float)2);
           }
           segX = segX + segmentWidth;
         }
