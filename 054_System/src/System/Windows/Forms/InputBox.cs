@@ -223,9 +223,9 @@ namespace System.Windows.Forms
                     }
                 }
 
-                // This runs even after the first validator fails. A pass here sets ok, and a
-                // failure here overwrites the first error message.
-                if (this.m_validationDelegate2 != null)
+                // This runs only when the first validator is not set or has passed. A pass here
+                // sets ok, and a failure here clears it.
+                if (this.m_validationDelegate2 != null && (ok || this.m_validationDelegate == null))
                 {
                     if (this.m_validationDelegate2(this.ExtraInformationForValidation, this.Value, out errorMessage))
                     {
@@ -233,6 +233,7 @@ namespace System.Windows.Forms
                     }
                     else
                     {
+                        ok = false;
                         this.errorProvider1.SetError(this.textBoxInput, errorMessage);
                         this.textBoxInput.SelectAll();
                         this.textBoxInput.Focus();
