@@ -628,7 +628,7 @@ namespace System.Xml
                 xml.Save(xmlstream);
                 // Assumes the document saved as UTF-8; a declaration naming another encoding would
                 // decode wrongly.
-                strData = Encoding.UTF8.GetString((xmlstream).ToArray());
+                strData = Encoding.UTF8.GetString((xmlstream).ToArray()).TrimStart('\uFEFF');
             }
             return strData;
         }
