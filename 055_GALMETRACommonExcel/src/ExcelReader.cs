@@ -73,8 +73,8 @@ namespace GALMETRA.Common.Excel
             { 15, "d-MMM-yy" },
             { 16, "d-MMM" },
             { 17, "MMM-yy" },
-            { 18, "h:mm AM/PM" },
-            { 19, "h:mm:ss AM/PM" },
+            { 18, "h:mm tt" },
+            { 19, "h:mm:ss tt" },
             { 20, "h:mm" },
             { 21, "h:mm:ss" },
             { 22, "M/d/yy h:mm" },
@@ -136,9 +136,9 @@ namespace GALMETRA.Common.Excel
         private static string GetSharedString(SharedStringTable sharedStringTable, int index)
         {
 
-            // Returns null when the table is null or the item has no Text element. An index
+            // Returns null when the table is null; otherwise the item's combined text. An index
             // outside the table throws.
-            return (sharedStringTable?.ChildElements[index] as SharedStringItem)?.Text?.Text;
+            return (sharedStringTable?.ChildElements[index] as SharedStringItem)?.InnerText;
         }
 
         private static int GetColumnNumberFromCell(string cellReference)
