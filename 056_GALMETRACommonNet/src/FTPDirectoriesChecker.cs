@@ -27,7 +27,7 @@ namespace GALMETRA.Common.Net
 
             m_ftpURLPrefix = ConstructFtpUrlPrefix();
 
-            m_destinationInfo.FtpHost = m_ftpURLPrefix.Replace(FTPProtocalPrefix, "");//Ex: myhost/usr/www/users/http/testpublish2/Preview/
+            m_destinationInfo.FtpHost = m_ftpURLPrefix.Substring(FTPProtocalPrefix.Length);//Ex: myhost/usr/www/users/http/testpublish2/Preview/
             // The prefix always ends in '/', so a slash is always found; the first one splits host
             // from folder.
             int index = m_destinationInfo.FtpHost.IndexOf('/');
