@@ -142,18 +142,26 @@ namespace GALMETRA.Common.Net
             LogInfo.AppendLine(string.Format("Upload data. sync from {0} into {1}", localSourceFilePath, remoteDes));
 
             // change remote path as same as destination path
+            var previousDirectory = m_sftpClient.WorkingDirectory;
             m_sftpClient.ChangeDirectory(remoteDes);
 
             LogInfo.AppendLine(string.Format("Changed directory to {0}", remoteDes));
 
-            using (var fileStream = new FileStream(localSourceFilePath, FileMode.Open, FileAccess.Read))
+            try
             {
-                LogInfo.AppendLine(string.Format("Uploading {0} ({1:N0} bytes)",
-                    localSourceFilePath, fileStream.Length));
-                
-                // Sets the client buffer on every upload, replacing any value set earlier.
-                m_sftpClient.BufferSize = 4096;
-                m_sftpClient.UploadFile(fileStream, Path.GetFileName(localSourceFilePath));
+                using (var fileStream = new FileStream(localSourceFilePath, FileMode.Open, FileAccess.Read))
+                {
+                    LogInfo.AppendLine(string.Format("Uploading {0} ({1:N0} bytes)",
+                        localSourceFilePath, fileStream.Length));
+                    
+                    // Sets the client buffer on every upload, replacing any value set earlier.
+                    m_sftpClient.BufferSize = 4096;
+                    m_sftpClient.UploadFile(fileStream, Path.GetFileName(localSourceFilePath));
+                }
+            }
+            finally
+            {
+                m_sftpClient.ChangeDirectory(previousDirectory);
             }
         }
 
@@ -299,7 +307,7 @@ namespace GALMETRA.Common.Net
             foreach (var subDir in dirInfo.GetDirectories())
             {
                 var remoteDes = UtilPath.UriCombine(destination, subDir.Name);
-                CreateFTPFolder(remoteDes);
+                CreateFTPFolder(remoteDes, true);
                 CopyFolderToFTPServer(subDir.FullName, remoteDes);
             }
         }
