@@ -68,7 +68,7 @@ namespace GALMETRA.Common
 
         public double NearestLogBelow(double v)
         {
-            return Math.Pow(10.0, Math.Floor(Math.Log(v) / Math.Log(10)));
+            return Math.Pow(10.0, Math.Floor(Math.Log10(v)));
         }
         /// <summary>
         /// Always a power above the one in NearestLogBelow. An exact power such as 100 gives 1000,
@@ -76,7 +76,7 @@ namespace GALMETRA.Common
         /// </summary>
         public double NearestLogAbove(double v)
         {
-            return 10.0 * Math.Pow(10.0, Math.Floor(Math.Log(v) / Math.Log(10)));
+            return 10.0 * Math.Pow(10.0, Math.Floor(Math.Log10(v)));
         }
     }
 }
