@@ -42,6 +42,7 @@ namespace System.Drawing
                     // the end colour instead of wrapping back to the start colour.
                     colorBlock.WrapMode = WrapMode.TileFlipX;
                     g.FillRectangle(colorBlock, r);
+                    colorBlock.Dispose();
 
                     xPos = endLoc;
                 }
@@ -68,6 +69,7 @@ namespace System.Drawing
                     LinearGradientBrush colorBlock = new LinearGradientBrush(r, endColor, beginColor, LinearGradientMode.Horizontal);
                     colorBlock.WrapMode = WrapMode.TileFlipX;
                     g.FillRectangle(colorBlock, r);
+                    colorBlock.Dispose();
 
                     xPos = endLoc;
                 }
@@ -91,6 +93,7 @@ namespace System.Drawing
                     LinearGradientBrush colorBlock = new LinearGradientBrush(r, beginColor, endColor, LinearGradientMode.Vertical);
                     colorBlock.WrapMode = WrapMode.TileFlipX;
                     g.FillRectangle(colorBlock, r);
+                    colorBlock.Dispose();
 
                     yPos = endLoc;
                 }
@@ -116,6 +119,7 @@ namespace System.Drawing
                     LinearGradientBrush colorBlock = new LinearGradientBrush(r, endColor, beginColor, LinearGradientMode.Vertical);
                     colorBlock.WrapMode = WrapMode.TileFlipX;
                     g.FillRectangle(colorBlock, r);
+                    colorBlock.Dispose();
 
                     yPos = endLoc;
                 }
