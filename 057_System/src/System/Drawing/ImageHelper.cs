@@ -105,10 +105,9 @@ namespace System.Drawing
         public static Image FromBase64String(String inputString)
         {
             // Throws FormatException when inputString is not valid Base64.
-            using (var imageStream = new MemoryStream(Convert.FromBase64String(inputString)))
-            {
-                return Image.FromStream(imageStream);
-            }
+            // The MemoryStream stays open because GDI+ reads from it for as long as the image lives.
+            var imageStream = new MemoryStream(Convert.FromBase64String(inputString));
+            return Image.FromStream(imageStream);
         }
     }
 }
