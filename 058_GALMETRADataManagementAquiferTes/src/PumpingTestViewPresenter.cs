@@ -497,7 +497,7 @@ namespace GALMETRA.DataManagement.AquiferTestModule
                 WriteWellNode(writer, well.XLatitude, well.YLongitude, well.WellName, "Pumping Well");
 
                 //write screen diameter and borehole diameter
-                if (columnNameWell.Count > SCREENDIAMETER && !double.IsNaN(well.ScreenDiameter))
+                if (columnNameWell.Count > SCREENDIAMETER)
                 {
                     if (columnNameWell[SCREENDIAMETER] == "Screen Diameter" && !double.IsNaN(well.ScreenDiameter))
                     {
@@ -516,7 +516,7 @@ namespace GALMETRA.DataManagement.AquiferTestModule
                 }
 
                 //write borehole diameter and elevation
-                if (columnNameWell.Count > BOREHOLEDIAMETER && !double.IsNaN(well.BoreholeDiameter))
+                if (columnNameWell.Count > BOREHOLEDIAMETER)
                 {
                     if (columnNameWell[BOREHOLEDIAMETER] == "Borehole Diameter" && !double.IsNaN(well.BoreholeDiameter))
                     {
