@@ -96,7 +96,7 @@ namespace GALMETRA.DataManagement.DataSourceReader
                 }
             }
 
-            if (lines.Count <= 0)
+            if (lines.Count <= 0 || lines.Count < HeaderRow)
             {
                 return returnedTable;
             }
