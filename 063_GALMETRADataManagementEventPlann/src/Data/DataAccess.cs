@@ -350,7 +350,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Data
 
         #region EventPlanCrud
         /// <summary>
-        /// Updates the plan row, then deletes all its schedules and reinserts them within one
+        /// Updates the plan row, then deletes its schedules in the current project and reinserts them within one
         /// transaction. The reinserted schedules get new IDs.
         /// </summary>
         public static void UpdateEventPlan(EventPlanModel eventPlan)
@@ -368,7 +368,12 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Data
                      .Where(Condition.Equal(KnownFields.EventPlan.Id, eventPlan.ID));
 
                 CoreServices.QueryExecuter.ExecuteNonQuery(query);
-                DeleteScheduleByEventPlanId(eventPlan.ID);
+                var deleteQuery = Query.DeleteFrom(KnownTables.EventSchedules)
+                    .Where(
+                        Condition.Equal(KnownFields.EventSchedules.ProjectId, CoreServices.Project.CurrentProject.Id),
+                        Condition.Equal(KnownFields.EventSchedules.EventPlanId, eventPlan.ID)
+                    );
+                CoreServices.QueryExecuter.ExecuteNonQuery(deleteQuery);
                 foreach (var schedule in eventPlan.Schedules)
                 {
                     schedule.EventPlanId = eventPlan.ID;
