@@ -103,11 +103,11 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         {
             if (templateTreeView.SelectedTemplateObject is Category)
             {
-                var visableTables = (templateTreeView.SelectedTemplateObject as Category).Tables.Where(oo => oo.Exposed = oo.Visible);
+                var visableTables = (templateTreeView.SelectedTemplateObject as Category).Tables.Where(oo => oo.Exposed && oo.Visible);
                 foreach (var t in visableTables)
                 {
                     // add visible fields
-                    var visableFields = t.Fields.Where(oo => oo.Exposed = oo.Visible);
+                    var visableFields = t.Fields.Where(oo => oo.Exposed && oo.Visible);
                     foreach (var eventPlanField in visableFields)
                     {
                         _presenter.AddField(eventPlanField.Name, eventPlanField.Table.Name);   
@@ -117,7 +117,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             else if (templateTreeView.SelectedTemplateObject is Table)
             {
                 // add visible fields
-                var visableFields = (templateTreeView.SelectedTemplateObject as Table).Fields.Where(oo => oo.Exposed = oo.Visible);
+                var visableFields = (templateTreeView.SelectedTemplateObject as Table).Fields.Where(oo => oo.Exposed && oo.Visible);
                 foreach (var eventPlanField in visableFields)
                 {
                     _presenter.AddField(eventPlanField.Name, eventPlanField.Table.Name);
