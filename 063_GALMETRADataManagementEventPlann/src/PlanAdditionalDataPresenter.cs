@@ -125,6 +125,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             if (EventPlan.Stations[base.View.StationSelectedIndex].Id == -1)
             {
                 AddAdditionalDataToAllStations(fieldName, tableName);
+                base.View.SetGridDataSource(dataSet, DUMMY_ROOT_COLUMN);
             }
         }
 
