@@ -65,6 +65,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             View.Acknowledged = EventPlanModel.Closed;
 
             // Stations under "apply to all" are not checked here.
+            m_stationsMissingSample.Clear();
             foreach (EventPlanStation station in EventPlanModel.StationsWithoutApplyToAllStations)
             {
                 // A station that was not collected is listed once and its QA/QC and additional
