@@ -223,9 +223,9 @@ namespace GALMETRA.DataManagement.EventPlanningModule
 
             try
             {
-                // Adding all still needs some item to be selected. With no selection nothing is
+                // Adding all does not depend on the selection. With an empty list nothing is
                 // added.
-                if (listBoxAllParameter.SelectedIndex < 0)
+                if (listBoxAllParameter.Items.Count <= 0)
                 {
                     return;
                 }
