@@ -104,10 +104,10 @@ namespace GALMETRA.DataManagement.EventPlanningModule
 
             foreach (QAQCAnalysis qaqc in m_QAQCAnalysisCollection)
             {
-                // Names are compared case-sensitively here, unlike PerformValidation; First throws
+                // Names are compared ignoring case, as in PerformValidation; First throws
                 // when no station matches, so the null check below never fires and
                 // PerformValidation should run before this.
-                EventPlanStation station = EventPlan.Stations.Where((EventPlanStation oo) => { return oo.Name.Equals(qaqc.Station); }).First();
+                EventPlanStation station = EventPlan.Stations.Where((EventPlanStation oo) => { return oo.Name.Equals(qaqc.Station, StringComparison.CurrentCultureIgnoreCase); }).First();
 
                 if (station == null)
                 {
