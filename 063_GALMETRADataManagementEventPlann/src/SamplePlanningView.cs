@@ -112,10 +112,9 @@ namespace GALMETRA.DataManagement.EventPlanningModule
                         evtSchedule.EndDate = e.Appointment.EndDateTime.ToString("g");
                     }
 
-                    // Stations come from the selector built when the new-appointment dialog was
-                    // shown, so they reflect whatever was chosen on the Stations tab of that
-                    // dialog.
-                    evtSchedule.Stations = m_userControlStationSelector.SelectedStations.ToList();
+                    // Stations are read back from the stored schedule of this appointment, so a
+                    // move or resize in the calendar keeps the stations it already had.
+                    evtSchedule.Stations = _presenter.GetEventStations(eventid).ToList();
 
                     // The schedule is passed by ref, so the data layer may replace the instance,
                     // for example to fill in a generated ID.
