@@ -202,7 +202,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Id.GetHashCode();
         }
 
         /// <summary>
