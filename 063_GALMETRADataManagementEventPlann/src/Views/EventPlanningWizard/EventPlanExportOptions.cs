@@ -125,10 +125,9 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Views.EventPlanningWizard
                         {
                             results.AppendLine();
                             results.AppendLine("->" + station.Name);
-                            // Only the presence of the sub-option key is checked, not IsChecked,
-                            // so an unticked sub-option that is still in the list is written
-                            // anyway.
-                            if (options.SubOptions?.Where(oo => oo.OptionKey == PlanExportOptions.QAQCSamples)
+                            // A sub-option is written only when its key is in the list and it
+                            // is ticked.
+                            if (options.SubOptions?.Where(oo => oo.OptionKey == PlanExportOptions.QAQCSamples && oo.IsChecked)
                                     .FirstOrDefault() != null)
                             {
                                 if (station.QAQCAnalysisCollection != null && station.QAQCAnalysisCollection.Count > 0)
@@ -142,7 +141,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Views.EventPlanningWizard
                                 }
                             }
 
-                            if (options.SubOptions?.Where(oo => oo.OptionKey == PlanExportOptions.Parameters)
+                            if (options.SubOptions?.Where(oo => oo.OptionKey == PlanExportOptions.Parameters && oo.IsChecked)
                                     .FirstOrDefault() != null)
                             {
                                 if (station.ParameterGroups != null && station.ParameterGroups.Count > 0)
@@ -165,7 +164,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Views.EventPlanningWizard
                                     results.AppendLine();
                                 }
                             }
-                            if(options.SubOptions?.Where(oo => oo.OptionKey == PlanExportOptions.AdditionalData)
+                            if(options.SubOptions?.Where(oo => oo.OptionKey == PlanExportOptions.AdditionalData && oo.IsChecked)
                                     .FirstOrDefault() != null)
                             {
                                 if (station.AdditionalDataCollection != null && station.AdditionalDataCollection.Count > 0)
