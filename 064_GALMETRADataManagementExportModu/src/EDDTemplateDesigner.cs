@@ -18,6 +18,7 @@ namespace GALMETRA.DataManagement.ExportModule
     {
         #region Fields
         private DataTemplate m_template;
+        private readonly int m_projectID;
         #endregion
 
         #region Public Properties
@@ -82,7 +83,7 @@ namespace GALMETRA.DataManagement.ExportModule
         public EDDTemplateDesigner(int projectID)
         {
             m_template = new DataTemplate();
-            m_template.ProjectID = projectID;
+            m_template.ProjectID = m_projectID = projectID;
         }
         #endregion
 
@@ -90,9 +91,11 @@ namespace GALMETRA.DataManagement.ExportModule
         public void ClearTemplate()
         {
             m_template = new DataTemplate();
+            m_template.ProjectID = m_projectID;
             FilePath = string.Empty;
             IsDirty = false;
             CurrentRules = new List<ValidationRule>();
+            GroupedSheets = new List<TemplateSheet>();
         }
 
         public void SetConnectionString(string connectionString)
@@ -449,9 +452,14 @@ namespace GALMETRA.DataManagement.ExportModule
                 return false;
             }
 
-            IsDirty = false;
+            bool saved = m_template.SaveTemplate(FilePath);
 
-            return m_template.SaveTemplate(FilePath);
+            if (saved)
+            {
+                IsDirty = false;
+            }
+
+            return saved;
         }
 
         public bool AddTableAlias(string sheetName, string alias)
@@ -605,7 +613,7 @@ namespace GALMETRA.DataManagement.ExportModule
 
                 // Sheet aliases must be unique across the whole template. Passing newAlias equal
                 // to oldAlias therefore returns false.
-                if(SheetAliasAlreadyExists(newAlias))
+                if(index < 0 || SheetAliasAlreadyExists(newAlias))
                 {
                     return false;
                 }
