@@ -68,6 +68,7 @@ namespace GALMETRA.DataManagement.ExportModule.PrintToPowerPoint
         public TemplateSettingsControl()
         {
             InitializeComponent();
+            this.textBoxPowerPointFilePath.TextChanged += (s, e) => this.ValidateSettings();
             this.m_dataTableMappings = new DataTable();
             this.m_dataTableMappings.Columns.Add("Template tag");
             this.m_dataTableMappings.Columns.Add("Station data table");
