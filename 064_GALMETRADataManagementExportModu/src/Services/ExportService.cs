@@ -474,10 +474,11 @@ namespace GALMETRA.DataManagement.ExportModule.Services
 
                 // Value-list columns are typed object and filled with the cell's display Text, so
                 // the template shows the looked-up text and not the stored value.
+                var columnName = dataTable.Columns.Contains(column.Header.Caption) ? column.Key : column.Header.Caption;
                 if (column.ValueList == null)
-                    dataTable.Columns.Add(column.Header.Caption, column.DataType);
+                    dataTable.Columns.Add(columnName, System.Nullable.GetUnderlyingType(column.DataType) ?? column.DataType);
                 else
-                    dataTable.Columns.Add(column.Header.Caption, typeof(object));
+                    dataTable.Columns.Add(columnName, typeof(object));
                 interestedColumns.Add(column);
             }
 
@@ -1014,6 +1015,8 @@ namespace GALMETRA.DataManagement.ExportModule.Services
                 // existing file.
                 if (!File.Exists(jetFileName))
                     cat.Create(connectionString);
+                else
+                    cat.ActiveConnection = connectionString;
 
                 // Assuming all applicable data tables are handled here.
                 foreach (DataTable table in ds.Tables)
@@ -1152,7 +1155,7 @@ namespace GALMETRA.DataManagement.ExportModule.Services
             if (typeGuid == typeof(int).GUID.ToString())
                 return ADOX.DataTypeEnum.adInteger;
             if (typeGuid == typeof(long).GUID.ToString())
-                return ADOX.DataTypeEnum.adBigInt;
+                return ADOX.DataTypeEnum.adDouble;
             if (typeGuid == typeof(sbyte).GUID.ToString())
                 return ADOX.DataTypeEnum.adTinyInt;
             if (typeGuid == typeof(float).GUID.ToString())
@@ -1163,11 +1166,11 @@ namespace GALMETRA.DataManagement.ExportModule.Services
             if (typeGuid == typeof(TimeSpan).GUID.ToString())
                 return ADOX.DataTypeEnum.adDouble;
             if (typeGuid == typeof(ushort).GUID.ToString())
-                return ADOX.DataTypeEnum.adUnsignedSmallInt;
+                return ADOX.DataTypeEnum.adInteger;
             if (typeGuid == typeof(uint).GUID.ToString())
-                return ADOX.DataTypeEnum.adUnsignedInt;
+                return ADOX.DataTypeEnum.adDouble;
             if (typeGuid == typeof(ulong).GUID.ToString())
-                return ADOX.DataTypeEnum.adUnsignedBigInt;
+                return ADOX.DataTypeEnum.adDouble;
 
             // Any type not listed above, including Guid and byte[], is stored as long binary.
             return ADOX.DataTypeEnum.adLongVarBinary;
