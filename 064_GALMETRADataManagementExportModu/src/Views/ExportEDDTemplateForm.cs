@@ -852,7 +852,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
                     e.KeyCode == Keys.Back || e.KeyCode == Keys.Delete || e.KeyCode == Keys.Left || e.KeyCode == Keys.Right
                     ||
                     // allow minus in first position (value < 0)
-                    ((e.KeyValue == 45) && (((TextBox)sender).Text.IndexOf('-') <= 0) && (((TextBox)sender).SelectionStart == 0))
+                    (((e.KeyCode == Keys.OemMinus) || (e.KeyCode == Keys.Subtract)) && (((TextBox)sender).Text.IndexOf('-') <= 0) && (((TextBox)sender).SelectionStart == 0))
                     ||
                     // allow numbers
                     (e.KeyValue >= 48 && e.KeyValue <= 57) || (e.KeyValue >= 96 && e.KeyValue <= 105)
