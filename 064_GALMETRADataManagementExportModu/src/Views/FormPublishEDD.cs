@@ -348,6 +348,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             catch (Exception ex)
             {
                 Messaging.LogAndShowErrorMessage(ex);
+                ToggleControls(true);
             }
         }
 
