@@ -132,6 +132,7 @@ namespace GALMETRA.DataManagement.ExternalProgramsModule
                 // the shortened list.
                 imagedListBoxPrograms.Items.RemoveAt(index);
                 imagedListBoxPrograms.Items.Insert(index + 1, selectedItem);
+                imagedListBoxPrograms.SelectedIndex = index + 1;
             }
             catch (Exception ex)
             {
@@ -150,6 +151,7 @@ namespace GALMETRA.DataManagement.ExternalProgramsModule
                 int index = imagedListBoxPrograms.SelectedIndex;
                 imagedListBoxPrograms.Items.RemoveAt(index);
                 imagedListBoxPrograms.Items.Insert(index - 1, selectedItem);
+                imagedListBoxPrograms.SelectedIndex = index - 1;
             }
             catch (Exception ex)
             {
