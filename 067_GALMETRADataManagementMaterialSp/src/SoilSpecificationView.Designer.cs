@@ -592,7 +592,10 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
                 else if (askResult == DialogResult.Yes)
                 {
                     //Save Changes
-                    SaveChanges();
+                    if (!SaveChanges())
+                    {
+                        return;
+                    }
                 }
                 //else discard chnages
             }
@@ -733,7 +736,10 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
                     else if (askResult == DialogResult.Yes)
                     {
                         //Save Changes
-                        this.SaveChanges();
+                        if (!this.SaveChanges())
+                        {
+                            return;
+                        }
                     }
                     //else discard chnages
                 }
