@@ -235,6 +235,7 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
 
                         foreach (DataRow drSoil in m_dataTableActiveSoils.Rows)
                         {
+                            if (drSoil.RowState == DataRowState.Deleted) continue;
                             DataRow newRow = activeSoils.Rows.Add();
                             newRow["Value"] = drSoil["Value"];
                             newRow["Image"] = drSoil["Image"];
