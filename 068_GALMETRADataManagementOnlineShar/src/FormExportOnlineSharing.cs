@@ -565,7 +565,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
 				publishedURL = m_destinationInfo.LocalFolder;
 				break;
 			case OnlinePublishDestinationType.PublicFTP:
-				publishedURL = m_destinationInfo.FTPSite.WebURL;
+				publishedURL = UtilPath.CombineURL(m_destinationInfo.FTPSite.WebURL, m_destinationInfo.LinkFolder.Substring(m_destinationInfo.LinkFolder.LastIndexOf('/') + 1));
 				break;
 			case OnlinePublishDestinationType.SWSFTP:
 			{
