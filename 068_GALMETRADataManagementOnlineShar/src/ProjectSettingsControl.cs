@@ -134,7 +134,10 @@ namespace GALMETRA.DataManagement.OnlineSharing
             {
                 using (FileStream stream = new FileStream(file, FileMode.Open, FileAccess.Read))
                 {
-                    img = Image.FromStream(stream);
+                    using (Image loaded = Image.FromStream(stream))
+                    {
+                        img = new Bitmap(loaded);
+                    }
                 }
             }
             return img;
