@@ -38,6 +38,7 @@ namespace GALMETRA.DataManagement.OnlineSharing.Services
 			{
 				Name = name,
 				ProjectId = projectId,
+				Data = data,
 				Id = GetConfigurationId(name)
 			};
 			if (folder != null)
