@@ -295,7 +295,7 @@ namespace GALMETRA.DataManagement.QAQCModule
                     dataGridViewRef.Rows.Remove(row);
                     is_data_changed = true;
                 }
-                m_is_data_changed = is_data_changed;
+                m_is_data_changed = m_is_data_changed || is_data_changed;
             }
             catch (Exception ex)
             {
@@ -516,6 +516,7 @@ namespace GALMETRA.DataManagement.QAQCModule
 
                     QAQCImportData qaqc_imp_dlg = new QAQCImportData();
                     qaqc_imp_dlg.OnImportDone += QAQC_imp_dlg_OnImportDone;
+                    m_import_data = string.Empty;
                     qaqc_imp_dlg.Execute(refrnce_fields, filename, IsAccessEngineInstalled);
                     // after the import file is saved, the m_import_data will have 
                     // value so we can proceed with import
