@@ -296,6 +296,11 @@ namespace GALMETRA.DataManagement.QualityAC.Business
             try
             {
                 XmlNode node = xmlDoc.SelectSingleNode( "//" + sectionName );
+                if ( node == null )
+                {
+                    Logger.LogWarning("GetAppSettings: Node not found: " + sectionName);
+                    return null;
+                }
 
                 // Removes the optional file attribute from the configuration element.
                 // The file attribute names an external configuration file.
