@@ -696,7 +696,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business
 
 			defaultEntities.Add( LabQualityEntities.StationIDs );
 			defaultEntities.Add( LabQualityEntities.BatchIDs );
-			defaultEntities.Add( LabQualityEntities.StationIDs );
+			defaultEntities.Add( LabQualityEntities.SampleIDs );
 			defaultEntities.Add( LabQualityEntities.ParameterValues );
 			defaultEntities.Add( LabQualityEntities.QualityCodeIDs );
 			defaultEntities.Add( LabQualityEntities.DetectionLimits );
@@ -778,7 +778,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business
 				return false;
 			}
 
-			if ( m_lastSelectedTemplate == null )
+			if ( m_lastSelectedTemplate == null || m_requestedOperations == null )
 			{
 				Logger.LogWarning("StartDataValidation: No template selected, unable to continue");
 				PerformCompleteDataValidation();
