@@ -123,7 +123,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 					if( isViolation )
 					{
 						row[ TLabQualityDataSet.BLANK_MEASUREMENT_COLUMN ] = 
-							string.Format( detectedViolationLabel, dlLimit.ToString() );
+							string.Format( "{0}{1}", detectedViolationLabel, dlLimit.ToString() );
 						row[ TLabQualityDataSet.BLANK_MEASUREMENT_VIOLATION_COLUMN ] = true;
 						TViolationFoundEvent violation = new TViolationFoundEvent();
 						violation.ViolatedRuleID = TLabQualityController.LabQualityIDs.Blank;
