@@ -173,6 +173,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 				if (previousStationID != currentStationID)
 				{
 					previousStationID = currentStationID;
+					previousBatchID = "";
 
 					if (!groupedOriginalSamples.Contains(currentStationID))
 					{
@@ -236,7 +237,10 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 					{
 						cumulativeValues = parametersToCheckForCOV[paramName] as System.Collections.ArrayList;
 					}
-					cumulativeValues.Add(currentValue);
+					if (!double.IsNaN(currentValue))
+					{
+						cumulativeValues.Add(currentValue);
+					}
 				} // end if parameter found
 			} // end for each sample in batch
 
@@ -262,6 +266,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 				string stationID = sample[TLabQualityController.LabQualityEntities.StationIDs].ToString();
 
 				double rpd = 0;
+				parameterValue = double.NaN;
 				decimal decimalValue = Convert.ToDecimal(sample[TLabQualityController.LabQualityEntities.ParameterValues]);
 				parameterValue = Convert.ToDouble(decimalValue);
 
