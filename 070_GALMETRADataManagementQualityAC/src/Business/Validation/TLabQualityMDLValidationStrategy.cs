@@ -63,6 +63,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
         public override void SetDataSet(TLabQualityDataSet dataSet )
         {
             base.SetDataSet(dataSet);
+            mdlRows = null;
         }
 
 		/// <summary>
@@ -267,6 +268,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 
 			// Reset on every template so a value from an earlier template does not carry over.
 			m_maximum_mdl_factor = -10;
+			m_greaterThanOrEqualTo = false;
 
 			if (!template.HasRules())
 			{
