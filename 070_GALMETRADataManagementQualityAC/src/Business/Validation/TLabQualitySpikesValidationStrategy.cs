@@ -76,6 +76,8 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
         public override void SetDataSet(TLabQualityDataSet dataSet)
         {
             base.SetDataSet(dataSet);
+            spikeTheoreticalRows = null;
+            spikeMeasuredRows = null;
         }
 
         /// <summary>
@@ -203,6 +205,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 					if ( prevStationId != stationId )
 					{
 						prevStationId = stationId;
+						prevEventId = "";
 						if ( !groupedTheoreticalSamples.Contains ( stationId ) )
 						{
 							// Cleared so the next row re-checks its station instead of reusing a
