@@ -103,6 +103,8 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 					this.totalValidationSteps += strategy.GetStrategySteps();
 
 					// Wire up event listeners
+					strategy.ProgressStep -= new TLabQualityValidationStrategy.ProgressStepEventHandler(this.strategy_ProgressStep);
+					strategy.ViolationFound -= new TLabQualityValidationStrategy.ViolationFoundEventHandler(this.strategy_ViolationFound);
 					strategy.ProgressStep += new TLabQualityValidationStrategy.ProgressStepEventHandler(this.strategy_ProgressStep);
 					strategy.ViolationFound += new TLabQualityValidationStrategy.ViolationFoundEventHandler(this.strategy_ViolationFound);
 				}
