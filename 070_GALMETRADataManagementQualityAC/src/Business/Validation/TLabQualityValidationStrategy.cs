@@ -186,6 +186,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 				if (prevStationId != stationId)
 				{
 					prevStationId = stationId;
+					prevEventId = "";
 					if (groupedSamplesTable.Contains(stationId))
 					{
 						eventsCode = groupedSamplesTable[stationId] as Hashtable;
@@ -290,6 +291,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 				if (prevStationId != stationId)
 				{
 					prevStationId = stationId;
+					prevBatchId = "";
 					if (groupedSamplesTable.Contains(stationId))
 					{
 						eventSamples = groupedSamplesTable[stationId] as Hashtable;
@@ -306,8 +308,8 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 				{
 					eventId = "1";
 				}
-				// prevBatchId is not cleared when the station changes, so a new station whose
-				// first row has the same batch ID keeps appending to the previous station's list.
+				// prevBatchId is cleared when the station changes, so a new station whose
+				// first row has the same batch ID gets its own list.
 				if (prevBatchId != eventId)
 				{
 					prevBatchId = eventId;
