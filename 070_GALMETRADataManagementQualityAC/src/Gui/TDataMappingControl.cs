@@ -181,9 +181,8 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 			string dataSource = e.Cell.Column.ValueList.GetText(e.Cell.Column.ValueList.SelectedItemIndex);
 			string dataEntity = "";
 
-			// The grid row index is used as the table row position, so grid rows must stay in
-			// table order.
-			int rowIndex = this.dataSourcesUltraGrid.ActiveCell.Row.Index;
+			// The row's list index is used as the table row position.
+			int rowIndex = this.dataSourcesUltraGrid.ActiveCell.Row.ListIndex;
 
 			DataTable table = this.mappingDataSet.MappingDataSet.Tables[TMappingDataSet.DATA_ENTITIES];
 
@@ -327,17 +326,17 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 					if(locationOfMatch != -1)
 					{
 						//set the rowIndex'th column's source column to the suggestion
-						this.dataSourcesUltraGrid.Rows[rowIndex].Cells[TMappingDataSet.DATA_ENTITY_SOURCE].Value = this.dataSourcesUltraGrid.Rows[rowIndex].Cells[TMappingDataSet.DATA_ENTITY_SOURCE].Column.ValueList.GetText(locationOfMatch);
+						financeCatogeyTable.Rows[rowIndex][TMappingDataSet.DATA_ENTITY_SOURCE] = this.dataSourcesUltraGrid.Rows[rowIndex].Cells[TMappingDataSet.DATA_ENTITY_SOURCE].Column.ValueList.GetText(locationOfMatch);
 					}
 				}
 			}
 
-			// Reads the four key sources back from the grid after auto mapping so the public names
+			// Reads the four key sources back from the table after auto mapping so the public names
 			// match what is now shown.
-			m_result_val_name = this.dataSourcesUltraGrid.Rows[m_res_value_index].Cells[TMappingDataSet.DATA_ENTITY_SOURCE].Value.ToString();
-			m_chem_name_name = this.dataSourcesUltraGrid.Rows[m_chem_name_index].Cells[TMappingDataSet.DATA_ENTITY_SOURCE].Value.ToString();
-			m_sample_id_name = this.dataSourcesUltraGrid.Rows[m_sample_id_index].Cells[TMappingDataSet.DATA_ENTITY_SOURCE].Value.ToString();
-			m_station_name_name = this.dataSourcesUltraGrid.Rows[m_station_index].Cells[TMappingDataSet.DATA_ENTITY_SOURCE].Value.ToString();
+			m_result_val_name = financeCatogeyTable.Rows[m_res_value_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
+			m_chem_name_name = financeCatogeyTable.Rows[m_chem_name_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
+			m_sample_id_name = financeCatogeyTable.Rows[m_sample_id_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
+			m_station_name_name = financeCatogeyTable.Rows[m_station_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
 		}
 
 		public void dataSourcesUltraGrid_InitializeLayout(object sender, InitializeLayoutEventArgs e)

@@ -68,6 +68,8 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridRow ParentRow => ParentCollection.ParentRow;
         public CellsCollection Cells { get; }
         public int Index => ParentCollection.IndexOf(this);
+        /// <summary>The item's index in the bound list as the data source orders it (the grid's sort reorders rows, not the list).</summary>
+        public int ListIndex => ListObject is DataRowView v ? v.Row.Table.Rows.IndexOf(v.Row) : ParentCollection.List?.IndexOf(ListObject) ?? -1;
         public bool IsDataRow => true;
         public bool IsFilterRow => false;
         public bool IsDeleted { get; internal set; }
