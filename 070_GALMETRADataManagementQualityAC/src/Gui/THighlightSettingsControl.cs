@@ -384,10 +384,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 					}
 				}
 			}
-			this.currentFont = defaultFont;
-			this.currentFontColor = defaultFontColor;
-			this.currentBackgroundColor = defaultBackgroundColor;
-			this.currentBorderColor = defaultBorderColor;
+			this.UpdateFromSettings();
 		}
 
 		/// <summary>
