@@ -223,12 +223,12 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 					// -15, max 40 and coefficient 20.
 					try 
 					{
-						// Decimal.Parse uses the current culture and throws ArgumentNullException
+						// Decimal.Parse uses the invariant culture and throws ArgumentNullException
 						// for a missing key.
-						defaultRelativePercentDifference = Convert.ToDouble(Decimal.Parse(defaultRelativePercentDifferenceData));
-						defaultRelativePercentDifferenceMin= Convert.ToDouble(Decimal.Parse(defaultRelativePercentDifferenceMinData));
-						defaultRelativePercentDifferenceMax = Convert.ToDouble(Decimal.Parse(defaultRelativePercentDifferenceMaxData));
-						defaultCoefficientOfVariation = Convert.ToDouble(Decimal.Parse(defaultCoefficientOfVariationData));
+						defaultRelativePercentDifference = Convert.ToDouble(Decimal.Parse(defaultRelativePercentDifferenceData, System.Globalization.CultureInfo.InvariantCulture));
+						defaultRelativePercentDifferenceMin= Convert.ToDouble(Decimal.Parse(defaultRelativePercentDifferenceMinData, System.Globalization.CultureInfo.InvariantCulture));
+						defaultRelativePercentDifferenceMax = Convert.ToDouble(Decimal.Parse(defaultRelativePercentDifferenceMaxData, System.Globalization.CultureInfo.InvariantCulture));
+						defaultCoefficientOfVariation = Convert.ToDouble(Decimal.Parse(defaultCoefficientOfVariationData, System.Globalization.CultureInfo.InvariantCulture));
 					} 
 					catch(FormatException) 
 					{      
