@@ -242,7 +242,6 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 
 		private void bt_Click(object sender, EventArgs e)
 		{
-			m_file_exists = false;
 			System.Windows.Forms.SaveFileDialog saveFileDialog1 = new SaveFileDialog();
 			saveFileDialog1.AddExtension = true;
 			saveFileDialog1.CheckPathExists = true;
@@ -282,6 +281,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 				}
 
 				//check to see if the selected file already exists. If it does then warn the user of that fact
+				m_file_exists = false;
 				if(System.IO.File.Exists(file_name))
 				{
 					m_file_exists = true;
