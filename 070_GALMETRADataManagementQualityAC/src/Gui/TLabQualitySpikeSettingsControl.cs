@@ -27,7 +27,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 		/// <summary>
 		/// Static, so the value is shared by every instance of this panel.
 		/// </summary>
-		private static double defaultPercentRecovery = 95.0;
+		private static double defaultPercentRecovery = 0.0;
 		// Required designer variable.
 		private System.ComponentModel.Container components = null;
 		
@@ -160,7 +160,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 		{
 			// Going through the property runs UpdateFromRules, which writes the shared default
 			// into the up-down. The next read of PercentRecoveryRule then builds a fresh Range
-			// rule from it. With the default of 95, the up-down shows 95 and the new bound is 95.
+			// rule from it. With a default of 90, the up-down shows 90 and the new bound is 90.
 			this.PercentRecoveryRule = null;
 
 			this.highlightSettingsControl.ResetToDefaults();
