@@ -164,6 +164,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 		/// </summary>
 		public void SetTemplates(ICollection templateNames)
 		{
+			this.lastSelectedNode = null;
 			this.treeView.Nodes.Clear();
 			this.treeView.SelectedNode = null;
 			
