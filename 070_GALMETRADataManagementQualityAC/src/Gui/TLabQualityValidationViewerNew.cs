@@ -905,6 +905,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
                 MessageBox.Show("No report was selected from Quality control template.\nPlease select at least one report and try again",null,MessageBoxButtons.OK,MessageBoxIcon.Information);
 				this.DialogResult = DialogResult.OK;
 				this.Close();
+				return;
 			}
 
 			for(int i = 0; i < m_list_grids.Count; i++)
