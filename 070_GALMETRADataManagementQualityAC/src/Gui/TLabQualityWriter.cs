@@ -351,6 +351,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
             .LeftJoin(KnownTables.SampleAnalysis, KnownTables.Sample, Condition.Equal(KnownFields.SampleAnalysis.SampleId, KnownFields.Sample.Id))
             .Where(
             Condition.Equal(KnownFields.Sample.Name, sample),
+            Condition.Equal(KnownFields.Sample.StationId, station_id),
             Condition.Equal(KnownFields.Parameter.ShortName, chemical));
 
           paramResult_data = CoreServices.QueryExecuter.ExecuteDataTable(query);
@@ -365,16 +366,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
           m_provider.Sql = str_query;
           m_provider.AddParameter(null, sample);
           m_provider.AddParameter(null, chemical);
-          try
-          {
-            paramResult_data = m_provider.ExecuteDataTable();
-          }
-          catch (System.Exception ex)
-          {
-            this.Cursor = Cursors.Default;
-            MessageBox.Show(ex.Message);
-            break;
-          }
+          paramResult_data = m_provider.ExecuteDataTable();
         }
 
         if (paramResult_data.Rows.Count > 0)
@@ -640,7 +632,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
         if (UseChemistry)
         {
           str_query = "UPDATE [SYS_Sample] SET [" + comboBoxSampleFields.Text + "] = ?"
-            + " WHERE [Name] = ?";
+            + " WHERE [Name] = ? AND [" + KnownFields.Sample.StationId.Name + "] = " + station;
         }
         else
         {
