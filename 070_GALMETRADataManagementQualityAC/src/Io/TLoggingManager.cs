@@ -54,6 +54,11 @@ namespace GALMETRA.DataManagement.QualityAC.Io
 
             m_config_file_name = logConfigFile;
 
+            if (true == isDefaultConfig)
+            {
+                return;
+            }
+
             XmlDocument config_xml = new XmlDocument();
             config_xml.Load(m_config_file_name);
 
