@@ -334,7 +334,7 @@ namespace GALMETRA.DataManagement.QualityAC.Persistence {
 			AppendDomChild(NodeType.Attribute, "", "BackgroundColor", newValue.ToString());
 		}
 		
-		public void InsertBackgroundColorAt(SchemaString newValue, int index) {
+		public void InsertBackgroundColorAt(SchemaDecimal newValue, int index) {
 			InsertDomChildAt(NodeType.Attribute, "", "BackgroundColor", index, newValue.ToString());
 		}
 		public void ReplaceBackgroundColorAt(SchemaDecimal newValue, int index) {
