@@ -132,7 +132,7 @@ namespace GALMETRA.DataManagement.QualityAC.Persistence
 			if (curNode == null)
 				throw new Altova.Xml.XmlException("Out of range");
 			else
-				return new Altova.Types.SchemaString(curNode.Value);
+				return new Altova.Types.SchemaString(GetDomNodeValue(curNode));
 		}
 
 		/// <summary>
@@ -329,7 +329,7 @@ namespace GALMETRA.DataManagement.QualityAC.Persistence
 			if (curNode == null)
 				throw new Altova.Xml.XmlException("Out of range");
 			else
-				return new Altova.Types.SchemaString(curNode.Value);
+				return new Altova.Types.SchemaString(GetDomNodeValue(curNode));
 		}
 
 		public Altova.Types.SchemaString GetCaption()
@@ -505,7 +505,7 @@ namespace GALMETRA.DataManagement.QualityAC.Persistence
 			if (curNode == null)
 				throw new Altova.Xml.XmlException("Out of range");
 			else
-				return new Altova.Types.SchemaString(curNode.Value);
+				return new Altova.Types.SchemaString(GetDomNodeValue(curNode));
 		}
 
 		public Altova.Types.SchemaString GetDescription()
@@ -680,7 +680,7 @@ namespace GALMETRA.DataManagement.QualityAC.Persistence
 			if (curNode == null)
 				throw new Altova.Xml.XmlException("Out of range");
 			else
-				return new Altova.Types.SchemaLong(curNode.Value);
+				return new Altova.Types.SchemaLong(GetDomNodeValue(curNode));
 		}
 
 		public Altova.Types.SchemaLong GetValence()
@@ -854,7 +854,7 @@ namespace GALMETRA.DataManagement.QualityAC.Persistence
 			if (curNode == null)
 				throw new Altova.Xml.XmlException("Out of range");
 			else
-				return new Altova.Types.SchemaDecimal(curNode.Value);
+				return new Altova.Types.SchemaDecimal(GetDomNodeValue(curNode));
 		}
 
 		public Altova.Types.SchemaDecimal GetFormulaWeight()
@@ -1027,7 +1027,7 @@ namespace GALMETRA.DataManagement.QualityAC.Persistence
 			if (curNode == null)
 				throw new Altova.Xml.XmlException("Out of range");
 			else
-				return new Altova.Types.SchemaString(curNode.Value);
+				return new Altova.Types.SchemaString(GetDomNodeValue(curNode));
 		}
 
 		public Altova.Types.SchemaString GetUnitCategory()
@@ -1202,7 +1202,7 @@ namespace GALMETRA.DataManagement.QualityAC.Persistence
 			if (curNode == null)
 				throw new Altova.Xml.XmlException("Out of range");
 			else
-				return new Altova.Types.SchemaString(curNode.Value);
+				return new Altova.Types.SchemaString(GetDomNodeValue(curNode));
 		}
 
 		public Altova.Types.SchemaString GetUnit()
