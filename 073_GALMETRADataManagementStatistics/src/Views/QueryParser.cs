@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using GALMETRA.DataManagement.Core.Services;
@@ -49,7 +50,7 @@ namespace GALMETRA.DataManagement.StatisticsModule.Views
         }
         else if (data.Columns[args[0]].IsNumeric())
         {
-          results.Append(row[args[0]].ToString());
+          results.Append(Convert.ToString(row[args[0]], CultureInfo.InvariantCulture));
         }
         else
         {
