@@ -32,9 +32,9 @@ namespace GALMETRA.DataManagement.TrendAnalysis
             // season. Example: 24 values over 4 seasons gives 6 per season.
             var maxValuesPerSeason = (int)Math.Ceiling((double)x.Count / values.Count);
 
-            // Sized for every pairwise slope within each season; the array is left at zero, so the
-            // median below is taken over zeros.
-            var slopes = new double[values.Count * maxValuesPerSeason * (maxValuesPerSeason - 1) / 2];
+            // Collects every pairwise slope within each season; the median below is taken over
+            // them.
+            var slopes = new List<double>();
 
             for (int i = 0; i < x.Count; i++)
             {
@@ -53,6 +53,9 @@ namespace GALMETRA.DataManagement.TrendAnalysis
                 if (val.Count >= 2)
                 {
                     var sResult = Run(val, myZValue);
+                    for (int k = 0; k < val.Count - 1; k++)
+                        for (int j = k + 1; j < val.Count; j++)
+                            slopes.Add((val[j] - val[k]) / (j - k));
                     S += sResult.S;
                     if (!double.IsNaN(sResult.Z))
                         zList.Add(sResult.Z);
@@ -70,7 +73,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
                 return result;
             }
 
-            result.Variance = Math.Sqrt(varList.Select(v => v * v).Sum());
+            result.Variance = varList.Sum();
             var sd = Math.Sqrt(seList.Select(v => v * v).Sum());
             // Continuity correction moves S one step toward zero before scaling, as in Run; S of
             // zero falls into the second branch and gives 1/sd.
@@ -78,6 +81,9 @@ namespace GALMETRA.DataManagement.TrendAnalysis
             // Two-sided p-value from the standard normal.
             result.Probability = 2 * (1 - NormalCdf(Math.Abs(z)));
             result.Z = z;
+            result.Result = S > 0 && z > myZValue ? TrendType.Increasing
+                : S < 0 && z < -myZValue ? TrendType.Decreasing
+                : TrendType.None;
 
             result.SampleCount = x.Count;
             result.S = S;
@@ -127,13 +133,14 @@ namespace GALMETRA.DataManagement.TrendAnalysis
             if (S == 0)
             {
                 Z = 0;
+                p = Normal(Z);
             }
             else if (S > 0)
             {
                 // Continuity correction: S is moved one toward zero before division by the
                 // standard error.
                 Z = (S - 1) / SE;
-                // One-sided p-value in the direction of the trend; S of zero leaves p at 0.
+                // One-sided p-value in the direction of the trend.
                 p = 1.0 - Normal(Z);
             }
             else
