@@ -87,16 +87,20 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 
         private static double GetRank(List<double> x, double r)
         {
-            // An empty list yields NaN, and a rank past the end yields the count itself.
+            // An empty list yields NaN, a rank at or below the first slope yields the first slope,
+            // and a rank at or past the last slope yields the last slope.
             if (x.Count == 0)
                 return double.NaN;
 
-            if (r > x.Count)
-                return x.Count;
+            if (r <= 0)
+                return x[0];
+
+            if (r >= x.Count - 1)
+                return x[x.Count - 1];
 
             var a = r - (int)r;
             var j = (int)r;
-            return x[j] + a * (x[j] - x[j]);
+            return x[j] + a * (x[j + 1] - x[j]);
 
         }
 
