@@ -109,7 +109,13 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 			DateTime intervalLabel = DateTime.Now;
 
 			// Min and Max throw on an empty RawDates array, which happens when every row was null,
-			// rejected or skipped.
+			// rejected or skipped, so that case returns empty aggregates here.
+			if (RawDates.Length == 0)
+			{
+				AggregateValues = new double[0];
+				AggregateDates = new DateTime[0];
+				return;
+			}
 			var startDay = RawDates.Min();
             // The grid starts on 1 January of the first sample year and ends on 1 January after
             // the last one, so every sample falls inside some interval.
@@ -365,9 +371,9 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 					if (agData.TotalCount > 0)
 					{
 						row[Col.NonDetectPercent] = (agData.NonDetectCount / (double)agData.TotalCount) * 100;
-						// This percentage uses OutlierCount (QC rejects), while the count column
-						// above shows RejectedNDCount.
-						row[Col.MDLExceedencePercent] = (agData.OutlierCount / (double)agData.TotalCount) * 100;
+						// This percentage uses RejectedNDCount, matching the count column
+						// above.
+						row[Col.MDLExceedencePercent] = (agData.RejectedNDCount / (double)agData.TotalCount) * 100;
 						row[Col.ValidSamplePercent] = (agData.ValueCount / (double)agData.TotalCount) * 100;
 					}
 					else
@@ -514,13 +520,14 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 				//  and therreby reported as wrong
 				else if (((agData.MinMDL > 0) & (ndFlag == true)) && (((value) / agData.MinMDL) > Settings.NDToMinNDThreshold))
 					agData.RejectedNDCount += 1;
+				else if (ndFlag && value == 0)
+					nullCount += 1;
 			}
 
 			int intervalYear = 0;
 			int daysFlat = 0;
 			// The array size must equal the rows the fill loop keeps. Non-detects with a value of
-			// 0 pass this count but are skipped below, which leaves unfilled default entries at
-			// the end of the arrays.
+			// 0 are skipped below, so they are counted with the null rows above.
 			int dataArraySize = agData.TotalCount - agData.OutlierCount - agData.RejectedNDCount - nullCount;
 			agData.RawData = new double[dataArraySize];
 			agData.RawDates = new DateTime[dataArraySize];
