@@ -48,7 +48,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 		/// </summary>
 		protected override void ProjectItemDeleted(ModuleDataRecord<TrendTestSettings> item)
 		{
-			if (m_activeControl.CurrentTest.Id == item.Id)
+			if (m_activeControl != null && m_activeControl.CurrentTest != null && m_activeControl.CurrentTest.Id == item.Id)
 				m_activeControl.Clear();
 		}
 
