@@ -359,7 +359,8 @@ namespace GALMETRA.DataManagement.TrendAnalysis.Views
 
         // While a migration is pending, the toolbar, options and lists stay disabled until the
         // migration succeeds.
-        if (GALMETRA.DataManagement.Chemistry.Services.ChemistryServices.Samples.IsMigrationCandidate())
+        var migrationPending = GALMETRA.DataManagement.Chemistry.Services.ChemistryServices.Samples.IsMigrationCandidate();
+        if (migrationPending)
         {
           toolStripMigrationWarning.Visible = true;
           SetEnable(false);
@@ -368,7 +369,11 @@ namespace GALMETRA.DataManagement.TrendAnalysis.Views
           toolStripMigrationWarning.Visible = false;
 
         if (m_trendTest != null)
+        {
           LoadSettings();
+          if (migrationPending)
+            SetEnable(false);
+        }
         else
           labelTitle.Text = Res.NoTrendTest;
       }
@@ -837,6 +842,10 @@ namespace GALMETRA.DataManagement.TrendAnalysis.Views
         {
           toolStripMigrationWarning.Visible = false;
           SetEnable(true);
+          if (m_trendTest == null)
+            Clear();
+          else
+            buttonSave.Enabled = false;
         }
       }
       catch (Exception ex)
