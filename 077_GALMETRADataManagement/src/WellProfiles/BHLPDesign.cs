@@ -1015,10 +1015,11 @@ namespace GALMETRA.DataManagement.WellProfiles
             }
             catch (System.Exception e)
             {
-                // On an exception the converter is cleared but the validity flag and error list
-                // are not changed, so Valid can still report true; ToTrueDepth then returns
-                // measured depth.
+                // On an exception the converter is cleared, an error is added and the design is
+                // marked invalid.
                 this.m_depthConverter = null;
+                this.m_errors.Add(Resources.CannotDisplayTrueVerticalDepth);
+                this.m_drillingIntervalsAreValid = false;
                 Logger.LogException(e);
             }
         }
