@@ -501,7 +501,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 {
                     return;
                 }
-                m_lastPoint = new Point(e.X, e.Y);
+                m_lastPoint = new Point(e.X - this.AutoScrollPosition.X, e.Y);
                 // AutoScrollPosition.X is zero or negative, so adding widths from it gives column
                 // edges in client coordinates. Columns receive X minus AutoScrollPosition.X, which
                 // is content coordinates.
@@ -687,7 +687,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 {
                     return;
                 }
-                m_mouseDownLocation = new PointF(e.X, e.Y);
+                m_mouseDownLocation = new PointF(e.X - this.AutoScrollPosition.X, e.Y);
                 int imageWidth = this.AutoScrollPosition.X;
                 if (m_editAction == EditAction.PlacingAnnotation)
                 {
@@ -700,9 +700,9 @@ namespace GALMETRA.DataManagement.WellProfiles
                 else if (m_editAction == EditAction.PlacingAnnotationTarget)
                 {
                     m_annotationUnderEdit.Text = Properties.Resources.DefaultAnnotationText;
-                    SetAnnotationTarget(m_annotationUnderEdit, new Point(e.X, e.Y));
+                    SetAnnotationTarget(m_annotationUnderEdit, new Point(e.X - this.AutoScrollPosition.X, e.Y));
                     Rectangle annotationBox = new Rectangle(m_annotationUnderEdit.Location, m_annotationUnderEdit.Size);
-                    if(annotationBox.Contains(e.X, e.Y))
+                    if(annotationBox.Contains(e.X - this.AutoScrollPosition.X, e.Y))
                     {
                         // A target inside the box draws no leader or marker.
                         m_annotationUnderEdit.ShowTarget = false;
@@ -772,6 +772,10 @@ namespace GALMETRA.DataManagement.WellProfiles
                     }
                     foreach (IBHLPColumn column in Design.Columns)
                     {
+                        if (!column.Visible)
+                        {
+                            continue;
+                        }
                         if (imageWidth < e.X && column.Width + imageWidth > e.X && e.Y >= Design.HeaderHeight)
                         {
                             if(column.MouseDown(new MouseEventArgs(e.Button, e.Clicks, e.X - this.AutoScrollPosition.X, e.Y, e.Delta)))
@@ -798,6 +802,10 @@ namespace GALMETRA.DataManagement.WellProfiles
             {
                 Cursor.Current = Cursors.Default;
                 NoLongerHoveringOverColumn();
+                if (Design == null || Design.Columns == null)
+                {
+                    return;
+                }
                 Point pointOver = this.PointToClient(Cursor.Position);
                 foreach (IBHLPColumn column in Design.Columns)
                 {
