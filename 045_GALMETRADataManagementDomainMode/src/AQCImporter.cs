@@ -891,7 +891,7 @@ where sti_st_id in (select st_id from aqc_standard)", "Id", "Standard_Id", "Para
             sql = "SELECT [h_symbol_sample].[Sample_ID] as [Sample_Id], [h_symbol_sample].[Symbol_ID] as [Symbol_Id] FROM [h_symbol_sample] ";
             if (m_importSettings.IgnoreEmptySampleNames)
             {
-                sql += "WHERE [Sample_ID] IN (SELECT [" + d_sampleId + "] FROM [D_SAMPLE] WHERE [d_sample].[" + d_sampleName + "] IS NOT NULL AND [d_sample].[" + d_sampleName + "] NOT IN (SELECT " + d_sampleName + " FROM d_sample GROUP BY " + d_sampleName + " HAVING COUNT(" + d_sampleName + ") > 1))";
+                sql += "WHERE [Sample_ID] IN (SELECT [" + d_sampleId + "] FROM [D_SAMPLE] WHERE [d_sample].[" + d_sampleName + "] IS NOT NULL AND [d_sample].[" + d_sampleName + "] <> '' AND [d_sample].[" + d_sampleName + "] NOT IN (SELECT " + d_sampleName + " FROM d_sample GROUP BY " + d_sampleName + " HAVING COUNT(" + d_sampleName + ") > 1))";
             }
             else
             {
