@@ -755,7 +755,7 @@ namespace GALMETRA.DataManagement.ListEditorModule
             {
                 if (e.KeyCode == Keys.Delete)
                 {
-                    if (gridListItems.ActiveCell != null)
+                    if (gridListItems.ActiveCell != null && !gridListItems.ActiveCell.IsInEditMode)
                     {
                         // Delete clears the active cell instead of removing the row. Image becomes
                         // an empty byte array, Visible becomes false, and any other column becomes
