@@ -8,6 +8,7 @@ using GALMETRA.DataManagement.Core.CrossSections;
 using GALMETRA.DataManagement.Core.Geometry;
 using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.CrossSectionViewer.Views;
+using GALMETRA.DataManagement.Data;
 using GALMETRA.Tests.MapManager;
 using Xunit;
 
@@ -141,7 +142,50 @@ namespace GALMETRA.Tests.CrossSectionViewer
                 panel.DrawToBitmapFile(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "XSectionEditing.png"));
             }
         }
+
+        [Fact]
+        public void AutoInterpretationJoinsTheLayersPastAnEmptyColumnAndFillsThemFromTheColumns()
+        {
+            using (var project = new CrossSectionProject("XSectionAutoLayers"))
+            {
+                // MW-2 has no lithology; MW-3 has more sand (88-86 m) and clay (86-83 m) below its clay.
+                var lithology = BaseServices.TemplateService.Template.GetTableByName("Lithology");
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.DeleteFrom(lithology).Where(Condition.Equal(lithology["Station"], project.Project.StationIds[1])));
+                foreach (var interval in new[] { Tuple.Create(10.0, 12.0, "Sand"), Tuple.Create(12.0, 15.0, "Clay") })
+                {
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["Station"], lithology["from_"], lithology["to_"], lithology["soil_type"] },
+                        project.Project.StationIds[2], interval.Item1, interval.Item2, interval.Item3));
+                }
+                ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
+                var viewer = CrossSectionProject.Viewers.Single();
+                var data = ProductShell.Field<CrossSectionViewData>(viewer, "m_data");
+
+                // A custom interpretation whose first texture (every new polygon's) is gravel.
+                project.Dialogs.Answer("InterpretationForm", form =>
+                {
+                    ProductShell.Field<ToolStripComboBox>(form, "comboBoxType").SelectedIndex = 3;
+                    foreach (var texture in new[] { Tuple.Create("Gravel", Color.SeaGreen), Tuple.Create("Sand", Color.Khaki), Tuple.Create("Clay", Color.Sienna) })
+                    {
+                        ProductShell.Field<ToolStripButton>(form, "buttonAddTexture").PerformClick();
+                        var rows = ProductShell.Field<System.Data.DataTable>(form, "m_textureTable").Rows;
+                        rows[rows.Count - 1]["Value"] = texture.Item1;
+                        using (var image = new Texture(0, texture.Item2).Bitmap)
+                            rows[rows.Count - 1]["Image"] = ((InterpretationForm)form).ToByteArray(image);
+                    }
+                    ProductShell.Field<ToolStripTextBox>(form, "textBoxName").Text = "Layers";
+                    ProductShell.Field<Button>(form, "buttonOK").PerformClick();
+                });
+                CrossSectionProject.Press(viewer, "buttonNewInterpretation");
+                project.Dialogs.Press(DialogResult.Yes);
+                CrossSectionProject.Press(viewer, "toolStripButtonGenerate");
+                IInterpretation interpretation = data.ActiveInterpretation;
+
+                // The sand between MW-1 and MW-3 is sand; MW-3's lower sand and clay pinch
+                // out towards MW-1 as two layers.
+                Assert.Equal("Sand", PolygonAt(interpretation, 150, 97).Texture.Name);
+                Assert.NotNull(PolygonAt(interpretation, 240, 87.2f));
+                Assert.NotSame(PolygonAt(interpretation, 240, 87.2f), PolygonAt(interpretation, 240, 85));
+            }
+        }
     }
 }
-
-
