@@ -63,5 +63,46 @@ namespace GALMETRA.Tests.DomainModel
                 state.Dispose();
             }
         }
+
+        [Fact]
+        public void AProjectAddedToAnExistingDatabaseTakesTheFirstProjectsModelWellProfileSettings()
+        {
+            var state = new ShellState(new TestProduct("DomainModelTest", new string[0], "SQLite"));
+            Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.045");
+            Logger.LogFile = "domainmodel.log";
+            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
+            string folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.045", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                DependentModuleLoaderService.Run();
+                var first = new Project { DataSourceType = "SQLite", DataSource = folder, Database = "core.db", Name = "Core", ProjectFolderPath = folder };
+                CoreServices.Data.CreateProject(first, new NewProjectSettings { CoordinateSystem = new GeographicSystem(), ProjectionUnit = new UnitItem(), UnitIds = new Dictionary<string, int>() });
+                CoreServices.Data.ConnectToDatabase(first, true);
+                Table projectSettings = CoreServices.Data.General.Template.GetTableByName("ProjectSettings");
+                foreach (var property in new[] { Tuple.Create("WellProfileModelTable", "Model"), Tuple.Create("WellProfileModelLayerType", "layer") })
+                {
+                    CoreServices.Data.General.ExecuteNonQuery(Query.Insert(new[] { projectSettings["ProjectId"], projectSettings["Key"], projectSettings["Value"] }, first.Id, property.Item1, property.Item2));
+                }
+                CoreServices.Data.CloseDatabaseConnection();
+
+                // A second project in the same database, its template read from it as the wizard does.
+                var second = new Project { DataSourceType = "SQLite", DataSource = folder, Database = "core.db", Name = "Second", ProjectFolderPath = folder };
+                var settings = new NewProjectSettings { CoordinateSystem = new GeographicSystem(), ProjectionUnit = new UnitItem(), UnitIds = new Dictionary<string, int>() };
+                settings.MergedTemplate = CoreServices.Data.GetDatabaseTemplate(second);
+                CoreServices.Data.CreateProject(second, settings);
+
+                CoreServices.Data.ConnectToDatabase(first, true);
+                var stored = CoreServices.Data.General.GetTableData("ProjectSettings").Rows.Cast<System.Data.DataRow>()
+                    .Where(r => Convert.ToInt32(r["ProjectId"]) == second.Id).ToDictionary(r => r["Key"].ToString(), r => r["Value"].ToString());
+                Assert.Equal("Model", stored["WellProfileModelTable"]);
+                Assert.Equal("layer", stored["WellProfileModelLayerType"]);
+            }
+            finally
+            {
+                CoreServices.Data?.CloseDatabaseConnection();
+                state.Dispose();
+            }
+        }
     }
 }
