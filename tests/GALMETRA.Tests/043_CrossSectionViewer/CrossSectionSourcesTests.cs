@@ -53,6 +53,33 @@ namespace GALMETRA.Tests.CrossSectionViewer
         }
 
         [Fact]
+        public void ALineRunningPastTheGridsSidesTakesTheEdgeHeightsAtItsOwnY()
+        {
+            using (var project = new CrossSectionProject("XSectionGridSides"))
+            {
+                // A grid from 1000 to 1200 m eastwards, rising 10 m a 100 m northwards from 90 m at
+                // 900 m; the line runs from 50 m west of it to 50 m east of it at 1000 m north.
+                string grid = Path.Combine(project.Project.Folder, "ground.grd");
+                File.WriteAllLines(grid, new[] { "DSAA", "3 3", "1000 1200", "900 1100", "90 110", "90 90 90", "100 100 100", "110 110 110" });
+
+                ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
+                var viewer = CrossSectionProject.Viewers.Single();
+                var data = ProductShell.Field<CrossSectionViewData>(viewer, "m_data");
+                using (var editor = new LineEditor(viewer))
+                {
+                    editor.ShowLine(null, data);
+                    project.Dialogs.Press(DialogResult.Yes);
+                    project.Dialogs.File(grid);
+                    ProductShell.Field<ToolStripButton>(editor, "buttonSurface").PerformClick();
+                }
+
+                List<Point3D> line = data.SourceData.CrossSectionLine;
+                Assert.Equal(100, line.First().Z, 3);
+                Assert.Equal(100, line.Last().Z, 3);
+            }
+        }
+
+        [Fact]
         public void ALegacySectionIsReadFromItsVcpFile()
         {
             using (var project = new CrossSectionProject("XSectionLegacy"))
