@@ -240,6 +240,10 @@ namespace GALMETRA.DataManagement.Data
                     conn.Close();
                 }
             }
+            catch (Exception)
+            {
+                valid = false;
+            }
             finally
             {
                 if (conn != null)
