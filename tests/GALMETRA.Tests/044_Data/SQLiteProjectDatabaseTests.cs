@@ -218,6 +218,25 @@ namespace GALMETRA.Tests.Data
             provider.Disconnect();
         }
 
+        [Fact]
+        public void ACategoryAddedToTheSecondProjectsViewGetsThatViewsRecord()
+        {
+            DataProvider provider = CreateDatabase(StationTemplate());
+            provider.CreateView(1);
+            provider.CreateView(2);
+            provider.ApplyView(1);
+            provider.AddViewCategoryRecord(provider.Template.AddNewCategory("Wells"));
+            provider.ApplyView(2);
+            Category second = provider.Template.AddNewCategory("Wells");
+
+            provider.AddViewCategoryRecord(second);
+
+            provider.Sql = "SELECT [View_Id] FROM [ViewCategory] WHERE [Id] = @Id";
+            provider.AddParameter("@Id", second.Id);
+            Assert.Equal(2, Convert.ToInt32(provider.ExecuteScalar()));
+            provider.Disconnect();
+        }
+
         private class Answer : GALMETRA.DataManagement.IAcknowledger
         {
             private readonly AcknowledgeResult m_result;
