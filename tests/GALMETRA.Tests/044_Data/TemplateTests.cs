@@ -35,6 +35,24 @@ namespace GALMETRA.Tests.Data
         }
 
         [Fact]
+        public void MergeMovesAForeignKeyToAnIncomingPrimaryKeyOnAnotherFieldOfTheSameSize()
+        {
+            Template existing = SQLiteProjectDatabaseTests.StationTemplate();
+            Template incoming = SQLiteProjectDatabaseTests.StationTemplate();
+            Table station = incoming.GetTableByName("Station"), sample = incoming.GetTableByName("Sample");
+            sample.RemoveForeignKey(sample.ForeignKeys.Single());
+            station.SetPrimaryKey(station.GetFieldByName("Name"));
+            Field stationName = sample.AddNewField("Station_Name", DataType.String);
+            stationName.Size = 50;
+            sample.AddForeignKey(stationName, station, station.GetFieldByName("Name"));
+
+            existing.Merge(incoming);
+
+            ForeignKey key = existing.GetTableByName("Sample").ForeignKeys.Single();
+            Assert.Equal("Name", key.ReferencedFields.Single().Name);
+        }
+
+        [Fact]
         public void TemplateFileRoundTripsStructureAndData()
         {
             string folder = Path.Combine(Path.GetTempPath(), "GalmetraTemplate" + Guid.NewGuid().ToString("N"));
