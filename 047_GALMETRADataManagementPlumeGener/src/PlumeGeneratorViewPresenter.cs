@@ -779,14 +779,13 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
                 if (View.InterpolationType == InterpolatorType.Kriging)
                 {
-                    // These XPaths begin with "//", so they search the whole document, not just
-                    // the selected node. They edit the first matching Item anywhere.
-                    node.SelectSingleNode("//Item[@Name='DBGFL']").Attributes["Value"].Value = m_tempFilePathBase + "_kriging_debug.txt";
-                    node.SelectSingleNode("//Item[@Name='OUTFL']").Attributes["Value"].Value = m_tempFilePathBase + "_kriging_out.txt";
-                    node.SelectSingleNode("//Item[@Name='PARFL']").Attributes["Value"].Value = m_tempFilePathBase + "_parameters.par";
+                    // These XPaths begin with ".//", so they search only the selected node.
+                    node.SelectSingleNode(".//Item[@Name='DBGFL']").Attributes["Value"].Value = m_tempFilePathBase + "_kriging_debug.txt";
+                    node.SelectSingleNode(".//Item[@Name='OUTFL']").Attributes["Value"].Value = m_tempFilePathBase + "_kriging_out.txt";
+                    node.SelectSingleNode(".//Item[@Name='PARFL']").Attributes["Value"].Value = m_tempFilePathBase + "_parameters.par";
                 }
 
-                node.SelectSingleNode("//Item[@Name='Grd_File']").Attributes["Value"].Value = m_tempFilePathBase + "_grid.grd";
+                node.SelectSingleNode(".//Item[@Name='Grd_File']").Attributes["Value"].Value = m_tempFilePathBase + "_grid.grd";
 
                 string xmlString = doc.SelectSingleNode("//Interpolator[@Type='" + ((int)View.InterpolationType) + "']").OuterXml;
 
@@ -862,7 +861,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
                 // The value is written twice, as the Primary and Secondary columns named in the
                 // Kriging header.
-                inputTemp.AppendLine($"{x}\t{y}\t{z}\t{value}\t{value}");
+                inputTemp.AppendLine(FormattableString.Invariant($"{x}\t{y}\t{z}\t{value}\t{value}"));
 
                 numRows++;
             }
