@@ -332,6 +332,42 @@ namespace GALMETRA.Tests.SceneViewer
             }
         }
 
+        // Job 4's surface where the decimal separator is a comma: the interpolator's input and
+        // the Surfer grid are still written with points, so the middle point is gridded and read
+        // back at its node.
+        [Fact]
+        public void ASurfaceIsWrittenWithDecimalPointsUnderACommaCulture()
+        {
+            GALMETRA.Tests.PlumeGenerator.PlumeGeneratorJobTests.BesideHost("3Dint.vmf");
+            var points = new GALMETRA.DataManagement.Core.Geometry.Point3DCollection();
+            foreach (double[] p in new[] { new[] { 0.0, 0, 0 }, new[] { 10.0, 0, 10 }, new[] { 0.0, 5, 0 }, new[] { 10.0, 5, 10 }, new[] { 5.0, 2.5, 5.5 } })
+            {
+                points.Points.Add(new GALMETRA.DataManagement.Core.Geometry.Point3D(p[0], p[1], p[2]));
+            }
+            var settings = new GALMETRA.DataManagement.SceneViewerModule.Surfaces.InterpolationSettings
+            {
+                NumberOfCols = 4,
+                NumberOfRows = 2,
+                Extents = new GALMETRA.DataManagement.SceneViewerModule.Surfaces.Extents { MinX = 0, MaxX = 10, MinY = 0, MaxY = 5 },
+                SourcePoints = points,
+                InterpolationType = GALMETRA.Interpolation.InterpolatorType.NearestNeighbour
+            };
+            string file = Path.Combine(Path.GetTempPath(), "surface_" + Guid.NewGuid().ToString("N") + ".grd");
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.True(SurfaceGRDWriter.WriteSurferGrid(file, SurfaceInterpolator.CreateSurface(settings, "Top")), SurfaceGRDWriter.Errors.ToString());
+                var read = new global::Interpolator.SurferGridReader().Read(file);
+                Assert.Equal(5.5, read[2, 1].Z);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                File.Delete(file);
+            }
+        }
+
         // Job 2 (files): the scene's Add button takes a Surfer grid and a georeferenced image
         // chosen in the add dialog; each is read into the scene's object list
         // with its extent, and the saved scene names them.
