@@ -211,6 +211,31 @@ namespace GALMETRA.Tests.SceneViewer
             }, "GALMETRA.DataManagement.DotSpatialProjection.dll");
         }
 
+        // In a project with no soil list, a station group is read with each station's lithology
+        // intervals, drawn without their list images.
+        [Fact]
+        public void AStationGroupIsReadWithItsLithologyWithoutASoilList()
+        {
+            InNewScene("SceneNoSoils", (script, project, tab, presenter) =>
+            {
+                var lithology = BaseServices.TemplateService.Template.GetTableByName("Lithology");
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Update(new[] { KnownFields.Project.SoilListId }, new object[] { DBNull.Value }).Where(Condition.Equal(KnownFields.Project.Id, CoreServices.Project.CurrentProject.Id)));
+                int meters = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId;
+                CoreServices.Data.Projects.UpdateProjectLocations("Site", CoreServices.Projection.GetCoordinateSystem(26911), meters);
+                CoreServices.Projection.SetCoordinateSystem(26911, meters);
+                CoreServices.Projection.ConvertProjectCoordinateSystemToLatLong(500100.0, 4000200, out double lon, out double lat);
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                    new[] { KnownFields.Station.Name, KnownFields.Station.X, KnownFields.Station.Y, KnownFields.Station.Elevation }, "BH-1", lon, lat, 50.0));
+                int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId },
+                    id, CoreServices.Project.CurrentProject.Id));
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["Station"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 0.0, 12.0, "Sand"));
+                string problems = AddProjectItem(script, tab, 0);
+                Assert.True(presenter.CurrentScene.StationGroups.Count == 1, problems);
+                Assert.Equal(new[] { 38.0, 50 }, Extent(tab).Skip(4).Select(v => Math.Round(v)).ToArray());
+            }, "GALMETRA.DataManagement.DotSpatialProjection.dll");
+        }
+
         // Job 1's legacy scenes: a 3D view of an older version (v3d/<name>.3xs, its drawing, its
         // grid in the project's Surface folder, its image beside it) is made a scene when the
         // project opens; the old folder is kept under Scene/v3d, and the scene opens from the tree
