@@ -290,6 +290,35 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
+        // Job 1's legacy scenes archived beside an older archive (Scene/v3d): a file of the old
+        // view folder whose name the archive already holds stays in the old folder.
+        [Fact]
+        public void ALegacyViewFolderKeepsAFileTheArchiveAlreadyHolds()
+        {
+            SceneViewerJobTests.WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new ModuleProject("SceneArchive", Dll))
+                {
+                    project.Dialogs.Dispose();
+                    SceneViewerJobTests.WellProfileTables();
+                    SceneViewerJobTests.ViewerSettingsBesideHost();
+                    string v3d = Directory.CreateDirectory(Path.Combine(project.Folder, "v3d")).FullName;
+                    string archive = Directory.CreateDirectory(Path.Combine(project.Folder, "Scene", "v3d")).FullName;
+                    File.WriteAllText(Path.Combine(archive, "notes.txt"), "archived");
+                    File.WriteAllText(Path.Combine(v3d, "notes.txt"), "latest");
+                    File.WriteAllText(Path.Combine(v3d, "Site.3xs"), "<VBH_DATA Name=\"Site\"></VBH_DATA>");
+
+                    CoreServices.Project.CloseProject();
+                    CoreServices.Project.OpenProjectFile(project.ProjectFile);
+
+                    Assert.True(File.Exists(Path.Combine(archive, "Site.3xs")), string.Join(" | ", script.Seen));
+                    Assert.True(File.Exists(Path.Combine(v3d, "notes.txt")));
+                    Assert.Equal("latest", File.ReadAllText(Path.Combine(v3d, "notes.txt")));
+                }
+            });
+        }
+
         // A cross section saved by the cross-section viewer, picked in the Add dialog's project
         // tree, is read with its line and the fence panels of its interpretation; a legacy view
         // (v3d/*.3xs) naming it brings it into the scene made of that view.
