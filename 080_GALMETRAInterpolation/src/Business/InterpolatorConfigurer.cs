@@ -204,7 +204,7 @@ namespace GALMETRA.Interpolation.Business
         /// </summary>
         public float MaxValue
         {
-            get { return int.Parse(GetItem("00054")); }
+            get { return float.Parse(GetItem("00054")); }
             set { SetItem(value.ToString(), "00054"); }
         }
         /// <summary>
@@ -212,7 +212,7 @@ namespace GALMETRA.Interpolation.Business
         /// </summary>
         public float MinValue
         {
-            get { return int.Parse(GetItem("00053")); }
+            get { return float.Parse(GetItem("00053")); }
             set { SetItem(value.ToString(), "00053"); }
         }
         /// <summary>
@@ -253,7 +253,7 @@ namespace GALMETRA.Interpolation.Business
         /// </summary>
         public float MaxTrimming
         {
-            get { return int.Parse(GetItem("0014")); }
+            get { return float.Parse(GetItem("0014")); }
             set { SetItem(value.ToString(), "00054"); }
         }
         /// <summary>
@@ -261,7 +261,7 @@ namespace GALMETRA.Interpolation.Business
         /// </summary>
         public float MinTrimming
         {
-            get { return int.Parse(GetItem("0013")); }
+            get { return float.Parse(GetItem("0013")); }
             set { SetItem(value.ToString(), "00053"); }
         }
         /// <summary>
