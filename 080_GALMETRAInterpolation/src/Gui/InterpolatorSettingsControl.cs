@@ -40,8 +40,8 @@ namespace GALMETRA.Interpolation.Gui
         Dimension m_Dimension;
         /// <summary>
         /// Index of the per-method object shown last: 0 inverse distance, 1 kriging, 2 natural
-        /// neighbor, 3 bilinear. int.MaxValue means none has been shown yet, so the first adapter
-        /// copies its general fields from m_InterpolationSettings.
+        /// neighbor, 3 bilinear. int.MaxValue means none has been shown since settings were last
+        /// read, so the next adapter copies its general fields from m_InterpolationSettings.
         /// </summary>
         int lastSettingType = int.MaxValue;
         private Hashtable m_ReadOnlyAttributeList;
@@ -86,6 +86,7 @@ namespace GALMETRA.Interpolation.Gui
             m_CurrentInterpolationMethod = m_InterpolationMethod;
             if (m_InterpolationSettings != null)
             {
+                lastSettingType = int.MaxValue;
                 // Cloned so grid edits stay local until UpdateSettings. Any type not matched below
                 // is cast to BilinearInterpolationSettings, and that cast throws for any other
                 // subclass.
