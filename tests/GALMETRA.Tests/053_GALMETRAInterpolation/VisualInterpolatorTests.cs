@@ -103,6 +103,43 @@ namespace GALMETRA.Tests.Interpolation
             Assert.Equal(new[] { "4", "1", "0", "0", "0" }, Fields(lines, "\\it, cc, ang1, ang2, ang3"));
         }
 
+        // A 3 x 2 output grid: each row of the grid holds 3 values, so the fourth value starts
+        // the second row at X 0, Y 10.
+        [Fact]
+        public void OutputGridRowsWrapAtTheColumnCountOfItsHeader()
+        {
+            InterpolatorController.Initialize();
+            string path = Path.Combine(_dir, "grid.grd");
+            File.WriteAllText(path, "DSAA\n3 2\n0 20\n0 10\n1 6\n1 2 3\n4 5 6\n");
+            using (var visual = new VisualInterpolator())
+            {
+                visual.InterpolatorType = Dimension.BiDimensional;
+                double[,] grid = visual.ReadOutputFile(path);
+
+                Assert.Equal(new double[] { 0, 10, 4 }, new[] { grid[3, 0], grid[3, 1], grid[3, 3] });
+                Assert.Equal(new double[] { 20, 10, 6 }, new[] { grid[5, 0], grid[5, 1], grid[5, 3] });
+            }
+        }
+
+        // In two dimensions the Z column is left out, so the header counts the three columns written.
+        [Fact]
+        public void TwoDimensionalKrigingInputDeclaresTheColumnsItWrites()
+        {
+            InterpolatorController.Initialize();
+            string path = Path.Combine(_dir, "kriging.dat");
+            using (var visual = new VisualInterpolator())
+            {
+                visual.InterpolationMethod = InterpolatorType.Kriging;
+                visual.InterpolatorType = Dimension.BiDimensional;
+                visual.WriteInputFile(path, new double[,] { { 0, 0, 0, 10 }, { 10, 0, 0, 20 } });
+            }
+
+            string[] lines = File.ReadAllLines(path);
+            Assert.Equal("3", lines[1]);
+            Assert.Equal(new[] { "X", "Y", "Value" }, new[] { lines[2], lines[3], lines[4] });
+            Assert.Equal(3, lines[5].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Length);
+        }
+
         private static string[] Fields(string[] lines, string comment)
         {
             string line = Array.Find(lines, l => l.EndsWith(comment));
