@@ -67,6 +67,31 @@ namespace GALMETRA.Tests.QuickChecker
             Assert.NotEmpty(table.Rows[0].GetColumnError("Station.Depth"));
         }
 
+        // A parameter name that is neither an id nor a known alias makes the table invalid; a known
+        // alias is replaced by its id.
+        [Fact]
+        public void UnknownParameterMakesTheTableInvalid()
+        {
+            var sheet = new TemplateSheet("Analysis");
+            var parameter = new TemplateColumn("Parameter", "Analysis");
+            var item = new ParameterItem { Id = 5 };
+            item.Aliases.Add("Benzene");
+            parameter.AddValidationRule(new ValidationRule
+            {
+                Type = ValidationRule.ValidationRuleType.Parameters,
+                ParameterItems = new List<ParameterItem> { item }
+            });
+            sheet.AddColumn(parameter);
+            var table = ReadFile("Analysis.Parameter", "Benzene", "Unobtainium");
+            var logs = new List<ValidationLog>();
+            var validation = new EDDDataValidation();
+            validation.InvalidData += logs.Add;
+
+            Assert.False(validation.ValidData(0, sheet, table));
+            Assert.Equal("5", table.Rows[0]["Analysis.Parameter"].ToString());
+            Assert.Single(logs, l => l.ValidationCode == ValidationCode.DataNotInTheList && l.CellError.RowIndex == 1);
+        }
+
         // A required template column with no column in the file leaves the mapping incomplete;
         // an optional one may stay unmapped.
         [Fact]
