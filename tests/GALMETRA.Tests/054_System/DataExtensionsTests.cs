@@ -48,5 +48,22 @@ namespace GALMETRA.Tests.Common
             Assert.Single(different.Rows);
             Assert.Equal(2, different.Rows[0]["Id"]);
         }
+
+        // A source table and its database counterpart usually carry the same table name.
+        [Fact]
+        public void TablesWithTheSameNameAreCompared()
+        {
+            var source = NewTable();
+            source.TableName = "Station";
+            source.Rows.Add(1, "a", 1.0);
+            source.Rows.Add(2, "b", 2.0);
+            var compared = NewTable();
+            compared.TableName = "Station";
+            compared.Rows.Add(2, "b", 2.0);
+
+            DataTable different = source.GetDifferentRecords(compared);
+            Assert.Single(different.Rows);
+            Assert.Equal(1, different.Rows[0]["Id"]);
+        }
     }
 }
