@@ -82,6 +82,25 @@ namespace GALMETRA.Tests.PrintReady
             }
         }
 
+        // A query row with no parameter name adds no pivot column; the other readings still pivot.
+        [Fact]
+        public void SingleChartPivotSkipsRowsWithoutAParameterName()
+        {
+            var query = new DataTable("Wells");
+            query.Columns.Add("Sample Date", typeof(DateTime));
+            query.Columns.Add("Parameter", typeof(string));
+            query.Columns.Add("Value", typeof(double));
+            query.Rows.Add(new DateTime(2020, 1, 1), "Benzene", 1.5);
+            query.Rows.Add(new DateTime(2020, 1, 1), "", 9.0);
+            query.Rows.Add(new DateTime(2020, 2, 1), "Benzene", 2.5);
+
+            PrintReadySheet[] sheets = SheetUtil.MakeSingleChartSheets("unused.xlsx", "Data", "Time Series", query, null, "Sample Date", "Parameter", "Value");
+
+            DataTable pivot = ((ZALNEVEX2013Sheet)sheets[0]).DataTable;
+            Assert.Equal(new[] { "Sample Date", "Benzene" }, pivot.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(new object[] { 1.5, 2.5 }, pivot.AsEnumerable().Select(r => r["Benzene"]));
+        }
+
         [Fact]
         public void SheetNamesLoseTheCharactersExcelForbids()
         {
