@@ -61,7 +61,7 @@ namespace GALMETRA.Common
       return Interval * interval;
     }
     public double NearestLogBelow(double v) {
-      return Math.Pow(10, Math.Floor(Math.Log(v) / Math.Log(10)));
+      return Math.Pow(10, Math.Floor(Math.Log10(v)));
     }
     /// <summary>
     /// An exact power of ten comes back unchanged; 350 gives 1000.
