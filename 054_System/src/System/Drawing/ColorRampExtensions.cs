@@ -44,6 +44,7 @@ namespace System.Drawing
             // colour.
             palette.WrapMode = WrapMode.TileFlipX;
             g.FillRectangle(palette, r);
+            palette.Dispose();
             startX = endX;
           }
         }
@@ -71,6 +72,7 @@ namespace System.Drawing
             var palette = new LinearGradientBrush(r, c2, c1, LinearGradientMode.Horizontal);
             palette.WrapMode = WrapMode.TileFlipX;
             g.FillRectangle(palette, r);
+            palette.Dispose();
             startX = endX;
           }
         }
@@ -94,6 +96,7 @@ namespace System.Drawing
             var palette = new LinearGradientBrush(r, c1, c2, LinearGradientMode.Vertical);
             palette.WrapMode = WrapMode.TileFlipX;
             g.FillRectangle(palette, r);
+            palette.Dispose();
             startY = endY;
           }
         }
@@ -119,6 +122,7 @@ namespace System.Drawing
             var palette = new LinearGradientBrush(r, c2, c1, LinearGradientMode.Vertical);
             palette.WrapMode = WrapMode.TileFlipX;
             g.FillRectangle(palette, r);
+            palette.Dispose();
             startY = endY;
           }
         }
@@ -160,6 +164,7 @@ namespace System.Drawing
           {
             var palette = new SolidBrush(c);
             g.FillRectangle(palette, r);
+            palette.Dispose();
             startX = endX;
           }
         }
@@ -182,6 +187,7 @@ namespace System.Drawing
           {
             var palette = new SolidBrush(c);
             g.FillRectangle(palette, r);
+            palette.Dispose();
             startX = endX;
           }
         }
@@ -203,6 +209,7 @@ namespace System.Drawing
           {
             var palette = new SolidBrush(c);
             g.FillRectangle(palette, r);
+            palette.Dispose();
             startY = endY;
           }
         }
@@ -224,6 +231,7 @@ namespace System.Drawing
           {
             var palette = new SolidBrush(c1);
             g.FillRectangle(palette, r);
+            palette.Dispose();
             startY = endY;
           }
         }
