@@ -65,7 +65,7 @@ namespace GALMETRA.DataManagement.DataSourceReader
                 lines = File.ReadAllLines(DataSource, Encoding.GetEncoding("utf-8")).ToList(); //we read all the lines!!!
             }
 
-            if (lines.Count <= 0)
+            if (lines.Count <= 0 || lines.Count < HeaderRow)
             {
                 return dataTable;
             }
