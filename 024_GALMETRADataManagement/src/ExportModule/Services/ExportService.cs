@@ -759,13 +759,14 @@ namespace GALMETRA.DataManagement.ExportModule.Services
                     // Columns with a ValueList are typed as object and filled with the cell's
                     // display Text, so the template shows the looked-up label rather than the
                     // stored key.
+                    var columnName = exportDataTable.Columns.Contains(column.Header.Caption) ? column.Key : column.Header.Caption;
                     if (column.ValueList == null)
                     {
-                        exportDataTable.Columns.Add(column.Header.Caption, column.DataType);
+                        exportDataTable.Columns.Add(columnName, System.Nullable.GetUnderlyingType(column.DataType) ?? column.DataType);
                     }
                     else
                     {
-                        exportDataTable.Columns.Add(column.Header.Caption, typeof(object));
+                        exportDataTable.Columns.Add(columnName, typeof(object));
                     }
                     dataTableColumns.Add(column);
                 }
