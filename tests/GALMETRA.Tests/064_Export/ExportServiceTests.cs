@@ -156,5 +156,53 @@ namespace GALMETRA.Tests.Export
                 }
             }
         }
+
+        [Fact]
+        public void AGridWithTwoColumnsOfOneCaptionFillsTheExcelTemplate()
+        {
+            using (var shell = new ProductShell(new TestProduct("GridTemplateTest", new string[0], "SQLite")))
+            {
+                string templates = CoreServices.Export.ExcelTablesTemplatesFolderPath;
+                Directory.CreateDirectory(templates);
+                string template = Path.Combine(templates, "Wells grid " + Guid.NewGuid().ToString("N") + ".xlsx");
+                File.Move(PrintReady.ExcelPrintReadyTests.WriteTemplate(), template);
+                string saved = Path.Combine(shell.Folder, "grid.xlsx");
+                var grid = new UltraGrid { BindingContext = new BindingContext(), DataSource = Results() };
+                grid.DataBind();
+                grid.DisplayLayout.Bands[0].Columns["Value"].Header.Caption = "Station";
+                try
+                {
+                    shell.Handle = (form, ticks) =>
+                    {
+                        if (form.GetType().Name == "ExportForm")
+                        {
+                            if (!ProductShell.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy && ticks > 3) ProductShell.Click(ProductShell.Field<Button>(form, "buttonCancel"));
+                            return ticks < 50;
+                        }
+                        if (ticks != 3) return ticks < 3;
+                        if (form.GetType().Name == "OpenOfficeTemplateForm")
+                        {
+                            ProductShell.Field<ComboBox>(form, "comboBoxTemplates").SelectedItem = Path.GetFileName(template);
+                            ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
+                            return true;
+                        }
+                        if (form.GetType().Name != "SaveReportDialog") return false;
+                        ProductShell.Field<TextBox>(form, "textBoxFilePath").Text = saved;
+                        ProductShell.Click(form.AcceptButton);
+                        return true;
+                    };
+
+                    Assert.Throws<System.ComponentModel.Win32Exception>(() => CoreServices.Export.ExportToExcelTemplate(grid, "Wells", false));
+
+                    Worksheet sheet = Workbook.Load(saved).Worksheets["Data"];
+                    Assert.Equal("MW-2", sheet.Rows[4].Cells[1].Value);
+                    Assert.Equal(2.25, Convert.ToDouble(sheet.Rows[4].Cells[2].Value));
+                }
+                finally
+                {
+                    File.Delete(template);
+                }
+            }
+        }
     }
 }
