@@ -67,5 +67,29 @@ namespace GALMETRA.Tests.Excel
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void ReadsTheTextOfAPartlyFormattedCell()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
+            try
+            {
+                using (var document = SpreadsheetDocument.Create(path, SpreadsheetDocumentType.Workbook))
+                {
+                    var workbook = document.AddWorkbookPart();
+                    workbook.Workbook = new Workbook(new Sheets());
+                    // A name typed with its first letters bold is stored as runs, with no direct Text.
+                    workbook.AddNewPart<SharedStringTablePart>().SharedStringTable = new SharedStringTable(
+                        new SharedStringItem(new Run(new RunProperties(new Bold()), new Text("MW")), new Run(new Text("-1"))));
+                    AddSheet(workbook, 1, "Stations", new SheetDimension { Reference = "A1" }, new Row(Text("A1", 0)) { RowIndex = 1 });
+                }
+
+                Assert.Equal("MW-1", ExcelReader.ReadFile(path).Tables["Stations"].Rows[0][0]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
