@@ -85,5 +85,16 @@ namespace GALMETRA.Tests.DataSourceReader
             var error = Assert.Throws<ArgumentException>(() => reader.ReadData());
             Assert.Contains("Elevation", error.Message);
         }
+
+        [Fact]
+        public void TextReaderGivesAnEmptyTableWhenTheHeaderRowLiesPastTheFile()
+        {
+            string file = Path.Combine(m_folder, "short.csv");
+            File.WriteAllLines(file, new[] { "Name;Depth", "W1;10.5" });
+
+            var reader = new TextDataReader(file) { Delimiters = new[] { ";" }, HeaderRow = 3 };
+
+            Assert.Equal(0, reader.ReadData().Rows.Count);
+        }
     }
 }
