@@ -64,5 +64,24 @@ namespace GALMETRA.Tests.ExternalPrograms
                 }
             }
         }
+
+        // Moving a program up keeps it selected, so the arguments typed next are its own.
+        [Fact]
+        public void AProgramMovedUpKeepsTheArgumentsTypedAfterTheMove()
+        {
+            using (var form = new Form { ShowInTaskbar = false })
+            {
+                var manager = new GALMETRA.DataManagement.ExternalProgramsModule.ExternalProgramManager();
+                form.Controls.Add(manager);
+                form.Show();
+                ProductShell.Field<ToolStripButton>(manager, "toolStripButtonAddProgram").PerformClick();
+                ProductShell.Field<ToolStripButton>(manager, "toolStripButtonAddProgram").PerformClick();
+                ProductShell.Field<ToolStripButton>(manager, "toolStripButtonMoveProgramUp").PerformClick();
+                ProductShell.Field<TextBox>(manager, "textBoxProgramArgs").Text = "Tollwitz";
+
+                var moved = (GALMETRA.DataManagement.Core.Controls.ImagedListBoxItem)ProductShell.Field<ListBox>(manager, "imagedListBoxPrograms").Items[0];
+                Assert.Equal("Tollwitz", ((GALMETRA.DataManagement.Infrastructure.Library.Utility.ExternalProgram)moved.Tag).Args);
+            }
+        }
     }
 }
