@@ -71,6 +71,17 @@ namespace GALMETRA.Tests.PlotModule
         }
 
         [Fact]
+        public void LogarithmicAxisStartsAtTheDecadeOfAPowerOfTenMinimum()
+        {
+            var axis = new PlotAxis("Y", "Ca") { DataType = AxisType.Numeric, Logarithmic = true };
+
+            axis.AutoSize(1000, 35000, 5, new Problems());
+
+            Assert.Equal(1000, axis.Min);
+            Assert.Equal(100000, axis.Max);
+        }
+
+        [Fact]
         public void DateAxisMarksFallOnWholeDaysInsideTheRange()
         {
             var start = new DateTime(2021, 1, 1, 12, 0, 0);
