@@ -111,10 +111,11 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries {
 				case ".JPG": m_referencedBitmap.MimeType = "image/jpeg"; break;
 				case ".GIF": m_referencedBitmap.MimeType = "image/gif"; break;
 			}
-			// The image is decoded inside the using block and the stream is closed afterwards, so
-			// the file is not held open by the viewer.
-			using(var bitmapStream = new FileStream(filename, FileMode.Open, FileAccess.Read)) {
-				m_bitmap = (Bitmap)Image.FromStream(bitmapStream);
+			// The image is decoded inside the using block and copied, so the bitmap does not need
+			// the stream, which is closed afterwards and does not hold the file open.
+			using(var bitmapStream = new FileStream(filename, FileMode.Open, FileAccess.Read))
+			using(var loaded = Image.FromStream(bitmapStream)) {
+				m_bitmap = new Bitmap(loaded);
 			}
 		}
 		/// <summary>
