@@ -142,7 +142,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
 
             if (View.SelectedParametersCollection != null)
             {
-                View.SelectedParametersCollection.Clear();
+                View.SelectedParametersCollection = null;
             }
 
             if (View.Stations.Count > 0)
