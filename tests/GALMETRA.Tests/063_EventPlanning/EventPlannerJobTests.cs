@@ -168,6 +168,35 @@ namespace GALMETRA.Tests.EventPlanning
             }
         }
 
+        // Back from the field parameter step and on to it again: the step is refreshed from the
+        // plan, and the value chosen before stays with the stations.
+        [Fact]
+        public void AFieldParameterChosenBeforeGoingBackAndOnAgainStaysWithThePlan()
+        {
+            using (var script = new ModalScript())
+            using (var project = new ModuleProject("EventPlanFieldParametersBack", Module))
+            {
+                project.Dialogs.Dispose();
+                ITemplate template = BaseServices.TemplateService.Template;
+                Table result = ProductShell.AddStationTable(template, "parameter_result", template.GetTableByName("station").Category, "Station");
+                Field chemical = result.AddNewField("chemical_name", DataType.String);
+                chemical.ListId = BaseServices.Lists.AddList("Field parameters", ListType.Generic);
+                BaseServices.TemplateService.AddTable(result);
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ViewListItem.List_Id, KnownFields.ViewListItem.Value, KnownFields.ViewListItem.Visible }, chemical.ListId.Value, "pH", true));
+                ModuleProject.ToolbarButton("Event Planner").PerformClick();
+                var view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
+                MakePlan(script, view, "Spring round", null, s =>
+                {
+                    ProductShell.Find<UltraGrid>(s, "ultraGridParameters").Rows[0].Selected = true;
+                    Click(s, "buttonAddSelected");
+                    Click(s.FindForm(), "buttonPrevious");
+                });
+
+                EventPlanModel plan = DataAccess.GetEventPlanCollection().Single();
+                Assert.All(plan.Stations, s => Assert.Equal("pH", s.ParameterGroups.Single().ParameterCollection.Single().Name));
+            }
+        }
+
         // A plan deleted in Manage Plans takes its schedules with it: the next plan, which gets the
         // freed id, starts without them.
         [Fact]
