@@ -104,5 +104,41 @@ namespace GALMETRA.Tests.MaterialSpecification
                 }
             }
         }
+
+        // An item removed from the open list, then the list deleted before saving: its other
+        // items stay in the editor as a new, unsaved list.
+        [Fact]
+        public void DeletingTheOpenListAfterRemovingAnItemKeepsItsOtherItems()
+        {
+            using (var shell = new ProductShell(new TestProduct("MaterialDelete", new[] { "GALMETRA.DataManagement.MaterialSpecificationModule.dll" }, "SQLite")))
+            {
+                DialogAnswerer dialogs = shell.Dialogs;
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                string csv = Path.Combine(shell.Folder, "soils.csv");
+                File.WriteAllLines(csv, new[] { "Name,Image", "Sand," + Convert.ToBase64String(Png(System.Drawing.Color.Khaki)), "Clay," + Convert.ToBase64String(Png(System.Drawing.Color.Sienna)) });
+                CoreServices.Soil.SetActiveSoilList(CoreServices.Soil.GetSoilLists().Rows.Cast<System.Data.DataRow>().Where(r => "USCS".Equals(r["Name"])).Select(r => Convert.ToInt32(r["Id"])).Single());
+                shell.Command("Material Specification Editor").PerformClick();
+                var view = ShellForm.Instance.MdiChildren.Single(f => f.Name == "MaterialSpecificationEditor").Controls.OfType<SoilSpecificationView>().Single();
+                using (var window = new Form { Size = new System.Drawing.Size(900, 500) })
+                {
+                    window.Controls.Add(view);
+                    shell.Handle = (form, ticks) => form == window;
+                    window.Show();
+                    var presenter = (SoilSpecificationViewPresenter)typeof(SoilSpecificationView).GetField("_presenter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                    Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonNewSpecification");
+                    Child<TextBox>(view, "textBoxSpecificationName").Text = "Site soils";
+                    Assert.True(presenter.ImportCSV(csv));
+                    Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonSave");
+
+                    presenter.ActiveSoilItems.Rows.Cast<System.Data.DataRow>().Single(r => "Sand".Equals(r["Value"])).Delete();
+                    Child<ComboBox>(view, "comboBoxSpecifications").SelectedItem = "Site soils";
+                    dialogs.MessageAnswer = DialogResult.Yes;
+                    Click(view, "bindingNavigatorExistingSpecification", "toolStripButtonDeleteSpecification");
+
+                    Assert.DoesNotContain("Site soils", CoreServices.Soil.GetSoilListNames());
+                    Assert.Equal(new[] { "Clay" }, presenter.ActiveSoilItems.Rows.Cast<System.Data.DataRow>().Select(r => r["Value"].ToString()));
+                }
+            }
+        }
     }
 }
