@@ -333,8 +333,6 @@ namespace GALMETRA.DataManagement.EventPlanningModule
 
         /// <summary>
         /// Two stations are equal when their Ids match, and any IStation can compare equal.
-        /// GetHashCode does not follow this rule, so hashed collections may not treat equal
-        /// stations as the same.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -343,7 +341,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Id.GetHashCode();
         }
     }
 
