@@ -51,17 +51,15 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 		public override void SetDataSet(TLabQualityDataSet dataSet)
 		{
 			base.SetDataSet( dataSet );
+			blankRows = null;
 		}
 
 		public override void SetTemplate(TTemplate template)
 		{
 			System.Collections.Generic.Dictionary<string, string> settings = template.GetSettings();
 			// Only the exact setting text ">=" switches to the inclusive comparison. A missing key
-			// or any other value leaves the flag as it was.
-			if (settings.ContainsKey("BlankComparison") && settings["BlankComparison"].Equals(">="))
-			{
-				m_greaterThanOrEqualTo = true;
-			}
+			// or any other value gives the strict one.
+			m_greaterThanOrEqualTo = settings.ContainsKey("BlankComparison") && settings["BlankComparison"].Equals(">=");
 			detectedViolationLabel = m_greaterThanOrEqualTo? ">=" : ">";
 		}
 
@@ -192,7 +190,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 
 		private System.Data.DataRow[] GetBlankRows()
 		{
-			// Rows are selected once and cached. A data set set later does not refresh this cache.
+			// Rows are selected once per data set and cached.
 			if( null == blankRows )
 			{
 				System.Data.DataTable table = labQualityDataSet.LabQualityDataTable;
