@@ -121,10 +121,10 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 				try
 				{
 					string precString = precisions["ResultPrecisions.Duplicates.RelativePercentDifference"];
-					relativePercentDifferencePrecision = (int)(decimal.Parse(precString));
+					relativePercentDifferencePrecision = (int)(decimal.Parse(precString, System.Globalization.CultureInfo.InvariantCulture));
 
 					precString = precisions["ResultPrecisions.Duplicates.CoefficientOfVariation"];
-					coefficientOfVariationPrecision = (int)(decimal.Parse(precString));
+					coefficientOfVariationPrecision = (int)(decimal.Parse(precString, System.Globalization.CultureInfo.InvariantCulture));
 				}
 				catch (FormatException) {}
 				catch (ArgumentNullException) {}
@@ -571,6 +571,8 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 		public override void SetDataSet(TLabQualityDataSet dataSet)
 		{
 			base.SetDataSet(dataSet);
+			duplicateOriginalRows = null;
+			duplicateMeasuredRows = null;
 		}
 
 		public override void SetTemplate(TTemplate template)
