@@ -199,6 +199,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 		public override void SetDataSet(TLabQualityDataSet dataSet)
 		{
 			base.SetDataSet(dataSet);
+			dilutionRows = null;
 		}
 
 
