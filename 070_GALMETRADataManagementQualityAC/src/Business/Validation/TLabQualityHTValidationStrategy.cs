@@ -246,6 +246,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 		public override void SetDataSet(TLabQualityDataSet dataSet)
 		{
 			base.SetDataSet(dataSet);
+			holdingtimeRows = null;
 		}
 
 
