@@ -64,7 +64,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
                     string value = nvc[ "ResultPrecisions.Spikes.PercentRecovery" ];
                     // The parsed decimal is truncated to an int, e.g. "2.7" gives 2 decimal
                     // places.
-                    this.percentDifferencePrecision = ( (int)decimal.Parse( value ) );
+                    this.percentDifferencePrecision = ( (int)decimal.Parse( value, System.Globalization.CultureInfo.InvariantCulture ) );
                 }
                 catch ( System.FormatException ) { }
                 catch ( System.ArgumentNullException ) { }
