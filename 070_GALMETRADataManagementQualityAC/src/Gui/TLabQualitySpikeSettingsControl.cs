@@ -185,7 +185,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 					string valueString = nameValueSection["Defaults.Spikes.PercentRecovery"];
 					try
 					{
-						TLabQualitySpikeSettingsControl.defaultPercentRecovery = Convert.ToDouble(Decimal.Parse(valueString));
+						TLabQualitySpikeSettingsControl.defaultPercentRecovery = Convert.ToDouble(Decimal.Parse(valueString, System.Globalization.CultureInfo.InvariantCulture));
 					}
 					catch (System.FormatException)
 					{
