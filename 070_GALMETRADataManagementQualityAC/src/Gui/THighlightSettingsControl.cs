@@ -350,9 +350,9 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 					float size = 10;
 					try 
 					{
-						// Parsed with the current culture. A missing key, unparsable text or
+						// Parsed with the invariant culture. A missing key, unparsable text or
 						// overflow all fall back to 10.
-						size = (float)decimal.Parse(defaultFontSize);
+						size = (float)decimal.Parse(defaultFontSize, System.Globalization.CultureInfo.InvariantCulture);
 					}
 					catch (FormatException) 
 					{
