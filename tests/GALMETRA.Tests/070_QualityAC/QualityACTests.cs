@@ -46,8 +46,8 @@ namespace GALMETRA.Tests.QualityAC
             return field;
         }
 
-        /// <summary>A lab data set of one batch at one station, its columns named as the entities;
-        /// each row is sample, chemical, quality code, value, detection limit.</summary>
+        /// <summary>A lab data set of one batch, its columns named as the entities; each row is
+        /// sample, chemical, quality code, value, detection limit and, optionally, station (else MW-1).</summary>
         internal static TLabQualityDataSet Data(params object[][] rows)
         {
             string[] names = { "StationIDs", "BatchIDs", "SampleIDs", "ParameterNames", "QualityCodeIDs", "ParameterValues", "DetectionLimits" };
@@ -59,7 +59,7 @@ namespace GALMETRA.Tests.QualityAC
             {
                 var col = new object[rows.Length];
                 for (int r = 0; r < rows.Length; r++)
-                    col[r] = c == 0 ? "MW-1" : c == 1 ? "B1" : c >= 5 ? (object)System.Convert.ToDecimal(rows[r][c - 2]) : rows[r][c - 2];
+                    col[r] = c == 0 ? (rows[r].Length > 5 ? rows[r][5] : "MW-1") : c == 1 ? "B1" : c >= 5 && !(rows[r][c - 2] is System.DBNull) ? (object)System.Convert.ToDecimal(rows[r][c - 2]) : rows[r][c - 2];
                 cols[c] = col;
             }
             object[] headers = names;
@@ -137,6 +137,67 @@ namespace GALMETRA.Tests.QualityAC
             var item = (XmlElement)TLabQualityController.m_qaqc_flag_doc.SelectSingleNode("root/Data/Item");
             Assert.Equal("Lead", item.GetAttribute("Chemical"));
             Assert.Equal("Spike", item.GetAttribute("Report"));
+        }
+
+        [Fact]
+        public void SpikeRecoveryIsComputedPerStationWhenStationsShareABatch()
+        {
+            NewFlagDocument();
+            // Two stations whose spikes carry the same batch ID, as the engine runs them.
+            TLabQualityDataSet data = Data(
+                new object[] { "T1", "Lead", "ST", 10.0, 0.1, "MW-1" }, new object[] { "M1", "Lead", "SM", 9.0, 0.1, "MW-1" },
+                new object[] { "T2", "Lead", "ST", 20.0, 0.1, "MW-2" }, new object[] { "M2", "Lead", "SM", 19.0, 0.1, "MW-2" });
+            var engine = new TLabQualityValidationEngine();
+            engine.ValidationStrategies.Add(new TLabQualitySpikesValidationStrategy("ST", "SM"));
+            TTemplate template = new TTemplate();
+            engine.PerformLabQualityValidation(ref data, ref template);
+
+            Assert.Equal(90m, (decimal)data.LabQualityDataTable.Select("SampleIDs = 'M1'")[0][TLabQualityDataSet.SPIKE_PR_COLUMN]);
+            Assert.Equal(95m, (decimal)data.LabQualityDataTable.Select("SampleIDs = 'M2'")[0][TLabQualityDataSet.SPIKE_PR_COLUMN]);
+        }
+
+        [Fact]
+        public void DuplicateWithoutAValueIsLeftOutOfTheCoefficientOfVariation()
+        {
+            NewFlagDocument();
+            TLabQualityDataSet data = Data(new object[] { "S0", "Lead", "DO", 10.0, 0.1 },
+                new object[] { "S1", "Lead", "DUP", 12.0, 0.1 }, new object[] { "S2", "Lead", "DUP", System.DBNull.Value, 0.1 }, new object[] { "S3", "Lead", "DUP", 14.0, 0.1 });
+            var strategy = new TLabQualityDuplicatesValidationStrategy("DO", "DUP");
+            strategy.SetDataSet(data);
+            strategy.Validate();
+
+            // 10, 12 and 14: mean 12, root of the summed squared deviations 2.83, so 23.6 %.
+            Assert.Equal(23.6m, (decimal)data.LabQualityDataTable.Select("SampleIDs = 'S1'")[0][TLabQualityDataSet.DUPLICATE_COV_COLUMN]);
+        }
+
+        [Fact]
+        public void SpikePanelKeepsTheTemplatesHighlightWhenFirstShown()
+        {
+            // A saved template's spike rule and highlight colour, loaded into the panel before it is shown.
+            var rule = new TRule();
+            rule.AddRuleID(new SchemaString(TLabQualityController.LabQualityIDs.PercentRecovery));
+            var rules = new TRuleCollection();
+            rules.AddRule(rule);
+            var setting = new THighlightSettings();
+            setting.AddCategoryID(new SchemaString(TLabQualityController.LabQualityIDs.Spike));
+            setting.AddBackgroundColor(new SchemaDecimal(System.Drawing.Color.Yellow.ToArgb()));
+            var settings = new THighlightSettingsCollection();
+            settings.AddHighlightSetting(setting);
+            string config = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(config, "<configuration/>");
+            using (new EngineSettings(config))
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var panel = new GALMETRA.DataManagement.QualityAC.Gui.TLabQualitySpikeSettingsControl();
+                panel.UpdateFromCollections(ref rules, ref settings);
+                form.Controls.Add(panel);
+                form.Show();
+
+                var savedRules = new TRuleCollection();
+                var saved = new THighlightSettingsCollection();
+                panel.UpdateCollections(ref savedRules, ref saved);
+                Assert.Equal(System.Drawing.Color.Yellow.ToArgb(), saved.GetHighlightSettingAt(0).BackgroundColor.IntValue());
+            }
         }
 
         [Fact]
