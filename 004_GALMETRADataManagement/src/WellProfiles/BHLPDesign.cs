@@ -818,9 +818,11 @@ namespace GALMETRA.DataManagement.WellProfiles
             }
             catch (Exception ex)
             {
-                // When the calculator throws, the exception is only logged and the converter is
-                // dropped. ToTrueDepth then falls back to measured depth.
+                // When the calculator throws, the converter is dropped, an error is added and the
+                // design is marked invalid, as for a flat or reversed interval.
                 m_depthConverter = null;
+                m_errors.Add(Resources.CannotDisplayTrueVerticalDepth);
+                m_drillingIntervalsAreValid = false;
                 Logger.LogException(ex);
             }
         }
