@@ -459,6 +459,10 @@ namespace GALMETRA.DataManagement.WellProfiles
                 {
                     foreach (var column in Design.Columns)
                     {
+                        if (!column.Visible)
+                        {
+                            continue;
+                        }
                         // Strict comparisons mean a click exactly on a column edge reaches no
                         // column. Clicks in the header band are not forwarded.
                         if (imageWidth < e.X && column.Width + imageWidth > e.X && e.Y >= Design.HeaderHeight)
