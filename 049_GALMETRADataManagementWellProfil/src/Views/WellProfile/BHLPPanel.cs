@@ -228,6 +228,10 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
                 {
                     foreach (var bhlpColumn in Design.Columns)
                     {
+                        if (!bhlpColumn.Visible)
+                        {
+                            continue;
+                        }
                         if (width < e.X && bhlpColumn.Width + width > e.X && e.Y >= Design.HeaderHeight)
                         {
                             // The column point is moved into unscrolled coordinates by removing
@@ -275,7 +279,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
                     return;
                 }
 
-                m_lastPoint = new Point(e.X, e.Y);
+                m_lastPoint = new Point(e.X - AutoScrollPosition.X, e.Y);
                 int width = AutoScrollPosition.X;
 
                 if (m_editAction == EditAction.PlacingAnnotation)
@@ -476,7 +480,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
                     return;
                 }
 
-                m_mouseDownLocation = new PointF(e.X, e.Y);
+                m_mouseDownLocation = new PointF(e.X - AutoScrollPosition.X, e.Y);
 
                 int width = AutoScrollPosition.X;
                 if (m_editAction == EditAction.PlacingAnnotation)
@@ -490,10 +494,10 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
                 else if (m_editAction == EditAction.PlacingAnnotationTarget)
                 {
                     m_annotationUnderEdit.Text = Resources.DefaultAnnotationText;
-                    SetAnnotationTarget(m_annotationUnderEdit, new Point(e.X, e.Y));
+                    SetAnnotationTarget(m_annotationUnderEdit, new Point(e.X - AutoScrollPosition.X, e.Y));
                     Rectangle r = new Rectangle(m_annotationUnderEdit.Location, m_annotationUnderEdit.Size);
                     // A target inside the annotation's own box hides the target marker.
-                    if (r.Contains(e.X, e.Y))
+                    if (r.Contains(e.X - AutoScrollPosition.X, e.Y))
                     {
                         m_annotationUnderEdit.ShowTarget = false;
                     }
@@ -561,6 +565,10 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
                 {
                     foreach (var bhlpColumn in Design.Columns)
                     {
+                        if (!bhlpColumn.Visible)
+                        {
+                            continue;
+                        }
                         if (width < e.X && bhlpColumn.Width + width > e.X && e.Y >= Design.HeaderHeight)
                         {
                             if (bhlpColumn.MouseDown(new System.Drawing.Point(e.X - AutoScrollPosition.X, e.Y)))
