@@ -125,5 +125,64 @@ namespace GALMETRA.Tests.TrendAnalysis
                 }
             }
         }
+
+        // Yearly averages: a non-detect reported as 0 is left out, not kept as a zero dated year 1,
+        // and a parameter with no analyses at the station is listed instead of stopping the run.
+        [Fact]
+        public void AYearlyRunLeavesOutAZeroNonDetectAndListsAParameterWithoutData()
+        {
+            using (var shell = new ProductShell(new TestProduct("TrendYearly", new[] { "GALMETRA.DataManagement.TrendAnalysis.dll" }, "SQLite")))
+            {
+                CoreServices.Project.OpenProjectFile(NewChemistryProject(shell));
+                var db = CoreServices.QueryExecuter;
+                db.ExecuteNonQuery(Query.Insert(new[] { KnownFields.Station.Name }, new object[] { "MW-1" }));
+                int station = Convert.ToInt32(db.ExecuteScalar(Query.Select(KnownFields.Station.Id).Where(Condition.Equal(KnownFields.Station.Name, "MW-1"))));
+                db.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.ProjectId, KnownFields.ProjectStations.StationId }, new object[] { CoreServices.Project.CurrentProject.Id, station }));
+                foreach (var name in new[] { "Nitrate", "Sulfate" })
+                    db.ExecuteNonQuery(Query.Insert(new[] { KnownFields.Parameter.Name, KnownFields.Parameter.ShortName, KnownFields.Parameter.Type }, new object[] { name, name, 0 }));
+                var parameters = new[] { "Nitrate", "Sulfate" }.Select(n => ChemicalServices.Parameters.GetParameter(Convert.ToInt32(db.ExecuteScalar(Query.Select(KnownFields.Parameter.Id).Where(Condition.Equal(KnownFields.Parameter.Name, n)))))).ToList();
+                // Nitrate rises every spring for twelve years; one autumn sample is a non-detect reported as 0.
+                for (int year = 0; year <= 12; year++)
+                {
+                    var date = year < 12 ? new DateTime(2010 + year, 4, 15) : new DateTime(2016, 10, 15);
+                    db.ExecuteNonQuery(Query.Insert(new[] { KnownFields.Sample.StationId, KnownFields.Sample.Name, KnownFields.Sample.SampleDate }, new object[] { station, "S" + year, date }));
+                    int sample = Convert.ToInt32(db.ExecuteScalar(Query.Select(KnownFields.Sample.Id).Where(Condition.Equal(KnownFields.Sample.Name, "S" + year))));
+                    db.ExecuteNonQuery(Query.Insert(new[] { KnownFields.SampleAnalysis.SampleId, KnownFields.SampleAnalysis.ParameterId, KnownFields.SampleAnalysis.Value, KnownFields.SampleAnalysis.Qualifier },
+                        new object[] { sample, parameters[0].Id, year < 12 ? 1 + 0.5 * year : 0, year < 12 ? "" : "<" }));
+                }
+
+                shell.Handle = (form, ticks) =>
+                {
+                    if (!(form is InputBox) || ticks < 2) return false;
+                    ProductShell.Click(form.AcceptButton);
+                    return true;
+                };
+                shell.Command("Trend Analysis").PerformClick();
+                var control = ShellForm.Instance.MdiChildren.Single(f => f.Name == "TrendAnalysis").Controls.OfType<TrendAnalysisControl>().Single();
+                using (var window = new Form { Size = new System.Drawing.Size(1000, 600) })
+                {
+                    window.Controls.Add(control);
+                    var handleInput = shell.Handle;
+                    shell.Handle = (form, ticks) => form == window || handleInput(form, ticks);
+                    window.Show();
+                    Application.DoEvents();
+
+                    var toolStrip = Child<ToolStrip>(control, "toolStrip");
+                    toolStrip.Items["buttonNew"].PerformClick();
+                    Child<ListBox>(control, "listBoxStations").Items.Add(BaseServices.Stations.GetStationById(station, false));
+                    foreach (var parameter in parameters)
+                        Child<ListBox>(control, "listBoxParameters").Items.Add(parameter);
+                    control.CurrentTest.Data.AveragingInterval = AveragingInterval.Yearly;
+                    control.CurrentTest.Data.MannKendallSettings.Show = true;
+                    toolStrip.Items["buttonRun"].PerformClick();
+
+                    var results = Child<UltraGrid>(control, "gridResults");
+                    Assert.True(results.Rows?.Count == 2, shell.Seen);
+                    // Twelve rising yearly means: every pair rises (S = 66).
+                    Assert.Equal(66, Convert.ToInt32(results.Rows[0].Cells["MK S"].Value));
+                    Assert.Equal(0, Convert.ToInt32(results.Rows[1].Cells["ValidSampleCount"].Value));
+                }
+            }
+        }
     }
 }
