@@ -107,5 +107,35 @@ namespace GALMETRA.Tests.Statistics
                 Assert.Contains("Q2(Value)", missing.Message);
             }
         }
+
+        // Where the culture writes a decimal comma, the macro still writes R's decimal points,
+        // so one value is not read as two.
+        [Fact]
+        public void QueryMacroWritesDecimalPointsInACultureWithADecimalComma()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Value", typeof(double));
+            table.Rows.Add(1.5);
+            table.Rows.Add(3.25);
+            var queries = new ServiceFake<IQueryRecordService>();
+            queries.Handlers["GetQuery"] = args => new ServiceFake<IQueryRecord>().Object;
+            queries.Handlers["ExecuteQuery"] = args => table;
+            var services = new ServiceFake<ICoreServiceCollection>();
+            services.Handlers["get_Queries"] = args => queries.Object;
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            using (new ShellState(null))
+            {
+                SetInternal(typeof(BaseServices), "Services", services.Object);
+                try
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    Assert.Equal("1.5, 3.25", new QueryParser().Parse("Q1(Value)"));
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+            }
+        }
     }
 }
