@@ -184,5 +184,26 @@ namespace GALMETRA.Tests.TrendAnalysis
                 }
             }
         }
+
+        // A saved test is deleted from the project tree before any trend analysis tab is open.
+        [Fact]
+        public void ASavedTestIsDeletedFromTheProjectTreeBeforeTheTabIsOpened()
+        {
+            using (var shell = new ProductShell(new TestProduct("TrendTreeDelete", new[] { "GALMETRA.DataManagement.TrendAnalysis.dll" }, "SQLite")))
+            {
+                string file = NewChemistryProject(shell);
+                CoreServices.Project.OpenProjectFile(file);
+                ChemicalServices.TrendTest.SaveTrendTest(new ModuleDataRecord<TrendTestSettings> { Name = "Nitrate", Data = new TrendTestSettings { Title = "Nitrate" } });
+                // Opened again, the project tree lists the saved test.
+                CoreServices.Project.OpenProjectFile(file);
+
+                shell.Dialogs.MessageAnswer = DialogResult.Yes;
+                GALMETRA.Tests.ReportEditor.ReportEditorJobTests.Command("Trend Test(s)", "Nitrate", "Delete");
+
+                Assert.Empty(ChemicalServices.TrendTest.GetAllTrendTests());
+                // The question is the last message: no error follows it.
+                Assert.True(shell.Dialogs.Texts.Last().Contains("Delete the Trend Test(s) 'Nitrate'?"), shell.Dialogs.All);
+            }
+        }
     }
 }
