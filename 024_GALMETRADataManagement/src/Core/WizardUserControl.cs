@@ -28,7 +28,7 @@ namespace GALMETRA.DataManagement.Core
         /// <summary>
         /// The values the steps of one wizard share.
         /// </summary>
-        public Dictionary<string, object> Parameters { get; set; } = new Dictionary<string, object>();
+        public Dictionary<string, object> Parameters { get; set; }
 
         /// <summary>
         /// The wizard that hosts the step.

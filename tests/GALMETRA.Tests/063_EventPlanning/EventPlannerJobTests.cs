@@ -224,5 +224,25 @@ namespace GALMETRA.Tests.EventPlanning
                 Assert.Empty(DataAccess.GetEventPlanCollection().Single().Schedules);
             }
         }
+
+        // The scheduler opened from the planner's toolbar stands outside any wizard: it opens on
+        // the stored schedules.
+        [Fact]
+        public void TheToolbarsSchedulerOpensOutsideTheWizard()
+        {
+            using (var script = new ModalScript())
+            using (var project = new ModuleProject("EventPlanScheduler", Module))
+            {
+                project.Dialogs.Dispose();
+                ModuleProject.ToolbarButton("Event Planner").PerformClick();
+                var view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
+                SampleScheduler scheduler = null;
+                script.On("FormBaseUserControlHost", f => { scheduler = ProductShell.Find<SampleScheduler>(f); f.Close(); return true; });
+                ProductShell.Find<ToolStrip>(view).Items["toolStripButtonSampleScheduler"].PerformClick();
+
+                Assert.Empty(script.Seen);
+                Assert.NotNull(scheduler);
+            }
+        }
     }
 }
