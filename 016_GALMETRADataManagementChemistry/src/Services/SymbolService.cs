@@ -641,34 +641,17 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         {
             var dt = GetSymbolsInUseData();
             var symbols = new List<Symbol>();
-            bool foundNull = false;
             var nullQuery = Query.Select(Function.Count(CoreFields.Sample.Id))
                                  .Where(Condition.Null(CoreFields.Sample.Symbol));
             int nullCount;
             if (int.TryParse(QueryExecuter.ExecuteScalar(nullQuery)?.ToString(), out nullCount) && nullCount > 0)
             {
                 symbols.Add(GetDefaultSymbol());
-                foundNull = true;
             }
             foreach (DataRow dr in dt.Rows)
             {
-                // Samples with a null symbol are shown with the default symbol, which is added
-                // once however many null rows appear. For example, rows null, 3, null give the
-                // list default, symbol 3.
-                if (dr[0] == DBNull.Value)
-                {
-                    if (!foundNull)
-                    {
-                        symbols.Add(GetDefaultSymbol());
-                        foundNull = true;
-                    }
-                }
-                else
-                {
-                    // May add null when the id cannot be resolved.
-                    var symbol = GetSymbol(Convert.ToInt32(dr[0]));
-                    symbols.Add(symbol);
-                }
+                // May add null when the id cannot be resolved.
+                symbols.Add(GetSymbol(Convert.ToInt32(dr[0])));
             }
 
             return symbols;

@@ -1299,33 +1299,17 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             var table = this.GetSymbolsInUseData();
             var symbols = new List<Symbol>();
-            var hasDefaultSymbol = false;
             // The query above lists symbol rows only, so samples without a symbol are counted here.
             var nullQuery = Query.Select(Function.Count(KnownFields.Sample.Id))
                 .Where(Condition.Null(KnownFields.Sample.Symbol));
             if (int.TryParse(this.ExecuteScalar(nullQuery)?.ToString(), out var nullCount) && nullCount > 0)
             {
                 symbols.Add(this.GetDefaultSymbol());
-                hasDefaultSymbol = true;
             }
 
             foreach (DataRow row in table.Rows)
             {
-                // A NULL symbol id gets the default symbol, added at most once no matter how many
-                // such rows there are.
-                if (row[0] == DBNull.Value)
-                {
-                    if (!hasDefaultSymbol)
-                    {
-                        symbols.Add(this.GetDefaultSymbol());
-                        hasDefaultSymbol = true;
-                    }
-                }
-                else
-                {
-                    var symbol = this.GetSymbol(Convert.ToInt32(row[0]));
-                    symbols.Add(symbol);
-                }
+                symbols.Add(this.GetSymbol(Convert.ToInt32(row[0])));
             }
 
             return symbols;
