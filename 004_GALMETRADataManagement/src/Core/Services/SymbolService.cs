@@ -171,6 +171,25 @@ namespace GALMETRA.DataManagement.Core.Services
         }
 
         /// <summary>
+        /// Adds the default symbol group with id 1, marked active.
+        /// </summary>
+        private void InsertDefaultSymbolGroup()
+        {
+            this.ExecuteNonQuery(Query.Insert(true, new Field[]
+                {
+                    KnownFields.SymbolGroup.Id,
+                    KnownFields.SymbolGroup.Name,
+                    KnownFields.SymbolGroup.Active
+                },
+                new object[]
+                {
+                    1,
+                    Properties.Resources.DefaultSymbolGroup,
+                    1
+                }));
+        }
+
+        /// <summary>
         /// Makes sure symbol group 1 and symbol 1 exist. Every fallback in this service uses id 1
         /// as the default symbol.
         /// </summary>
@@ -184,19 +203,7 @@ namespace GALMETRA.DataManagement.Core.Services
             // callers must call this only after confirming that symbol 1 is absent.
             if (table.Rows.Count == 0)
             {
-                // Add a Default Symbol Group
-                this.ExecuteNonQuery(Query.Insert(true, new Field[]
-                    {
-                        KnownFields.SymbolGroup.Id,
-                        KnownFields.SymbolGroup.Name,
-                        KnownFields.SymbolGroup.Active
-                    },
-                    new object[]
-                    {
-                        1,
-                        Properties.Resources.DefaultSymbolGroup,
-                        1
-                    }));
+                this.InsertDefaultSymbolGroup();
             }
 
             // The leading true flag lets explicit ids be written. That is how the default symbol
@@ -1415,8 +1422,7 @@ namespace GALMETRA.DataManagement.Core.Services
                 if (table.Rows.Count == 0)
                 {
                     // The default group that owns symbol 1 is missing, so restore it as active
-                    this.ExecuteNonQuery(Query.Insert(true, new Field[] { KnownFields.SymbolGroup.Id, KnownFields.SymbolGroup.Name, KnownFields.SymbolGroup.Active },
-                        new object[] { 1, Properties.Resources.DefaultSymbolGroup, 1 }));
+                    this.InsertDefaultSymbolGroup();
                     table = this.ExecuteDataTable(Query.SelectAllFrom(KnownTables.SymbolGroup)
                         .Where(Condition.Equal(KnownFields.SymbolGroup.Id, 1)));
                 }
