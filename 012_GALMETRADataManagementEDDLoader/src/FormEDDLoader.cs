@@ -169,11 +169,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             {
                 if (MultiFile)
                 {
-                    if (!_validationLogs.ContainsKey(_currentImporter))
-                    {
-                        _validationLogs.Add(_currentImporter, new List<ValidationLog>());
-                    }
-                    _validationLogs[_currentImporter].Add(log);
+                    AddValidationLog(_currentImporter, log);
                 }
                 else
                 {
