@@ -591,9 +591,7 @@ namespace GALMETRA.DataManagement.ImportData
                 {
                     if (CancelOnFailure)
                     {
-                        _importHelper.RollbackTransaction();
-                        m_stationIdNameList.Clear();
-                        m_stationList.Clear();
+                        RollbackImport();
                         Logger.LogMessage("Imported was rollbacked because there were records with errors and user choose to cancel import on failure");
                     }
                     else
@@ -616,17 +614,13 @@ namespace GALMETRA.DataManagement.ImportData
             }
             catch (OperationCanceledException)
             {
-                _importHelper.RollbackTransaction();
-                m_stationIdNameList.Clear();
-                m_stationList.Clear();
+                RollbackImport();
                 Logger.LogMessage("Imported was canceled!", LoggingLevel.Warning);
                 throw;
             }
             catch (Exception e)
             {
-                _importHelper.RollbackTransaction();
-                m_stationIdNameList.Clear();
-                m_stationList.Clear();
+                RollbackImport();
                 Logger.LogException(e, "Unable to complete Import");
                 throw;
             }
@@ -743,6 +737,14 @@ namespace GALMETRA.DataManagement.ImportData
         #endregion Public methods
 
         #region Private methods
+
+        // Rolls back the import transaction and clears the cached station lists.
+        private void RollbackImport()
+        {
+            _importHelper.RollbackTransaction();
+            m_stationIdNameList.Clear();
+            m_stationList.Clear();
+        }
 
         private void FireImportProgressEvent(ImportProgressEvent e)
         {
