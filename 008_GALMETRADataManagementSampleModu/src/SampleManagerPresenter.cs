@@ -265,12 +265,7 @@ namespace GALMETRA.DataManagement.SampleModule
       View.SetCalculatedResults(m_calculatedResults,warnings);
       // The extra unit column is added only after the view is given the tables, and the measured
       // conversion warnings are passed on.
-      if (m_selectedUnit != null)
-      {
-        List<string> messages = AddUnitColumn(m_sampleMeauredResults);
-        AddUnitColumn(m_modeledResults);
-        View.AddMeasuredWarnings(messages);
-      }
+      ApplyExtraUnitColumns();
     }
 
     public void SelectSampleAsync()
@@ -327,12 +322,7 @@ namespace GALMETRA.DataManagement.SampleModule
             m_exceedances = exceedences;
             View.SetSampleResults(currentSample, m_sampleMeauredResults, m_modeledResults);
             View.SetCalculatedResults(m_calculatedResults,warnings);
-            if (m_selectedUnit != null)
-            {
-              List<string> messages = AddUnitColumn(m_sampleMeauredResults);
-              AddUnitColumn(m_modeledResults);
-              View.AddMeasuredWarnings(messages);
-            }
+            ApplyExtraUnitColumns();
 
           }
           finally
@@ -524,6 +514,18 @@ namespace GALMETRA.DataManagement.SampleModule
         m_selectedUnit = selectedUnit;
       }
       RefreshSampleData();
+    }
+
+    // With a unit selected, adds the extra unit column to the measured and modeled tables and
+    // passes the measured conversion warnings to the view.
+    private void ApplyExtraUnitColumns()
+    {
+      if (m_selectedUnit != null)
+      {
+        List<string> messages = AddUnitColumn(m_sampleMeauredResults);
+        AddUnitColumn(m_modeledResults);
+        View.AddMeasuredWarnings(messages);
+      }
     }
 
     private List<string> AddUnitColumn(DataTable dataTable)
