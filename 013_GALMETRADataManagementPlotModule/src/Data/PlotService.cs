@@ -611,15 +611,12 @@ namespace GALMETRA.DataManagement.PlotModule.Data
 			}
 			// Rows of this collection whose Id was not just saved are deleted. When the collection
 			// has no plots, all of its plot rows are deleted.
+			Query deleteQuery = Query.DeleteFrom(KnownTables.Plot);
 			if (savedPlotIds.Count > 0)
 			{
-				Query deleteQuery = Query.DeleteFrom(KnownTables.Plot).Where(Condition.NotIn(KnownFields.Plot.Id, savedPlotIds), Condition.Equal(KnownFields.Plot.CollectionId, plotCollection.Id));
-				CoreServices.QueryExecuter.ExecuteNonQuery(deleteQuery);
+				deleteQuery.Where(Condition.NotIn(KnownFields.Plot.Id, savedPlotIds));
 			}
-			else
-			{
-				CoreServices.QueryExecuter.ExecuteNonQuery(Query.DeleteFrom(KnownTables.Plot).Where(Condition.Equal(KnownFields.Plot.CollectionId, plotCollection.Id)));
-			}
+			CoreServices.QueryExecuter.ExecuteNonQuery(deleteQuery.Where(Condition.Equal(KnownFields.Plot.CollectionId, plotCollection.Id)));
 			PlotCollectionChanged?.Invoke(plotCollection, new EventArgs());
 		}
 
