@@ -35,6 +35,13 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 		/// class.
 		/// </summary>
 		public override int MaximumNumberOfParameters { get { return 0; } }
+
+		// Legend entries are laid out in columns; with 5 entries and 2 columns this gives 3 rows.
+		private int LegendRows
+		{
+			get { return Convert.ToInt32(Math.Ceiling(Convert.ToDouble(this.DataSettings.Parameters.Count - 1) / Convert.ToDouble(this.Settings.LegendColumns))); }
+		}
+
 		protected override void InitiallizeAxes()
 		{
 			Title = Name ?? "";
@@ -214,8 +221,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 					maxW = symbosize;
 				}
 			}
-			int rows = Convert.ToInt32(Math.Ceiling(Convert.ToDouble(this.DataSettings.Parameters.Count - 1) / Convert.ToDouble(this.Settings.LegendColumns)));
-			return new Size(Convert.ToInt32((maxW + rowHeight + 10) * Settings.LegendColumns + 5), Convert.ToInt32(5f + rows * (5f + rowHeight)));
+			return new Size(Convert.ToInt32((maxW + rowHeight + 10) * Settings.LegendColumns + 5), Convert.ToInt32(5f + LegendRows * (5f + rowHeight)));
 		}
 		public override void DrawLegend(Graphics g, RectangleF boundary)
 		{
@@ -231,9 +237,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 			var maxWidth = 0f;
 			var curWidth = 0f;
 			var curCol = 0;
-			// Legend entries are laid out in columns; with 5 entries and 2 columns this gives 3
-			// rows.
-			int rows = Convert.ToInt32(Math.Ceiling(Convert.ToDouble(this.DataSettings.Parameters.Count - 1) / Convert.ToDouble(this.Settings.LegendColumns)));
+			int rows = LegendRows;
 			for (int i = 1; i < DataSettings.Parameters.Count; i++)
 			{
 				var param = DataSettings.Parameters[i];
