@@ -1157,14 +1157,7 @@ namespace GALMETRA.DataManagement.Core.Querying
 
             //Get the group by fields
             GroupByFields.Clear();
-            XmlNode groupByNode = rootNode.SelectSingleNode("GroupBy");
-            if (groupByNode != null)
-            {
-                foreach (XmlNode node in groupByNode.SelectNodes("Item"))
-                {
-                    GroupByFields.Add(m_template.GetTableByName(node.Attributes["table"].Value).GetFieldByName(node.Attributes["field"].Value));
-                }
-            }
+            ReadGroupByFields(rootNode, m_template, GroupByFields);
 
             this.CommitChanges();
         }
@@ -2404,24 +2397,24 @@ namespace GALMETRA.DataManagement.Core.Querying
 
 			}
 
+			ReadGroupByFields(rootNode, template, queryDesign.GroupByFields);
+
+			return queryDesign;
+		}
+
+		// Adds the fields listed as GroupBy items under the root node, in document order.
+		private static void ReadGroupByFields(XmlNode rootNode, ITemplate template, List<Field> groupByFields)
+		{
 			XmlNode groupByNode = rootNode.SelectSingleNode("GroupBy");
-			nodes = null;
 			if (groupByNode != null)
 			{
-				nodes = groupByNode.SelectNodes("Item");
-			}
-
-			if (nodes != null)
-			{
-				foreach (XmlNode node in nodes)
+				foreach (XmlNode node in groupByNode.SelectNodes("Item"))
 				{
 					string tableName = node.Attributes["table"].Value;
 					string fieldName = node.Attributes["field"].Value;
-					queryDesign.GroupByFields.Add(template.GetTableByName(tableName).GetFieldByName(fieldName));
+					groupByFields.Add(template.GetTableByName(tableName).GetFieldByName(fieldName));
 				}
 			}
-
-			return queryDesign;
 		}
 
 		private static ConditionAggregateNode GetConditionTree(XmlNodeList lst, ITemplate template, Dictionary<string, DataType> fieldTypes, bool havingCondition)
