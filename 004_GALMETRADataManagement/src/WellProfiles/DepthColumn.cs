@@ -407,21 +407,18 @@ namespace GALMETRA.DataManagement.WellProfiles
                         {
                             try
                             {
-                                Brush gBrush = new SolidBrush(Color.Transparent);
-                                Image bitmap = null;
-                                // If the image column is absent or null for this row, the fill
-                                // stays transparent and only the black frame is drawn.
+                                // If the image column is absent or null for this row, nothing
+                                // is filled and only the black frame is drawn.
                                 if (Data.Columns.Contains(ImageColumnName) && row[ImageColumnName] != DBNull.Value)
                                 {
                                     var bytes = (byte[])row[ImageColumnName];
-                                    bitmap = ImageHelper.BytesToBitmap(bytes);
-                                    gBrush.Dispose();
-                                    gBrush = new TextureBrush(bitmap);
+                                    using (Image bitmap = ImageHelper.BytesToBitmap(bytes))
+                                    using (Brush gBrush = new TextureBrush(bitmap))
+                                    {
+                                        g.FillRectangle(gBrush, symbolBoundary);
+                                    }
                                 }
-                                g.FillRectangle(gBrush, symbolBoundary);
                                 g.DrawRectangle(Pens.Black, symbolBoundary.Left, symbolBoundary.Top, symbolBoundary.Width, symbolBoundary.Height);
-                                gBrush.Dispose();
-                                bitmap?.Dispose();
                             }
                             catch(Exception ex)
                             {
