@@ -74,9 +74,12 @@ namespace GALMETRA.V3D.Graphics3D
                 // Setting angles switches to Euler rotation; SetMatrix switches back to the stored
                 // matrix.
                 m_angles = value;
+                m_eulerMatrix = EulerMatrix();
                 m_rotating = true;
             }
         }
+
+        private Double[] m_eulerMatrix;
 
         private Double[] m_currentMatrix = new Double[16];
 
@@ -412,7 +415,7 @@ namespace GALMETRA.V3D.Graphics3D
 
             // Each endpoint is projected onto the stored X and Y axes, which gives its coordinates
             // in the label's own plane.
-            Double[] m = m_rotating ? EulerMatrix() : m_currentMatrix;
+            Double[] m = m_rotating ? m_eulerMatrix : m_currentMatrix;
             cx1 = m[0] * sx1 + m[1] * sy1 + m[2] * sz1 + m[3];
             cy1 = m[4] * sx1 + m[5] * sy1 + m[6] * sz1 + m[7];
             cx2 = m[0] * sx2 + m[1] * sy2 + m[2] * sz2 + m[3];
