@@ -299,18 +299,11 @@ namespace GALMETRA.V3D.Graphics3D
 
             Size sz = TextRenderer.MeasureText(m_text, font);
 
+            System.Drawing.Brush fontBrush = new SolidBrush(m_color);
             // Needs m_width and m_height from UpdateSettings; with both still zero the Bitmap
             // constructor throws.
             Bitmap bmp = new Bitmap(m_width, m_height);
             Graphics g = Graphics.FromImage(bmp);
-
-            g.Clear(m_background);
-
-            System.Drawing.Brush fontBrush = new SolidBrush(m_color);
-            g.Dispose();
-            bmp.Dispose();
-            bmp = new Bitmap(m_width, m_height);
-            g = Graphics.FromImage(bmp);
             g.Clear(m_background);
             g.DrawString(m_text, font, fontBrush, 10, 10);
 
