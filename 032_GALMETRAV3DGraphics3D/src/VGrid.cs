@@ -220,48 +220,6 @@ namespace GALMETRA.V3D.Graphics3D
         }
 
         /// <summary>
-        /// This writes one layer as tab-separated values. Values above 1e15 are written as 1e30,
-        /// the no-data marker.
-        /// </summary>
-        private void PrintValues(double[,,] values, int layer, string fileName)
-        {
-            StreamWriter sw = new StreamWriter(fileName);
-            int nrows = values.GetLength(1);
-            int ncols = values.GetLength(2);
-            for (int r = 0; r < nrows; r++)
-            {
-                for (int c = 0; c < ncols; c++)
-                {
-                    string line;
-                    if (values[layer, r, c] > 1e+15)
-                        line = @"1e30" + '\t';
-                    else
-                        line = values[layer, r, c].ToString("f2") + '\t';
-                    sw.Write(line);
-                }
-                sw.WriteLine();
-            }
-            sw.Close();
-        }
-        private void PrintBools(bool[,,] values, int layer, string fileName)
-        {
-            StreamWriter sw = new StreamWriter(fileName);
-            int nrows = values.GetLength(1);
-            int ncols = values.GetLength(2);
-            for (int r = 0; r < nrows; r++)
-            {
-                for (int c = 0; c < ncols; c++)
-                {
-                    if (values[layer, r, c])
-                        sw.Write("true  ");
-                    else
-                        sw.Write("false ");
-                }
-                sw.WriteLine();
-            }
-            sw.Close();
-        }
-        /// <summary>
         /// This replaces the attribute and rebuilds the sampled and cell-centred values. It relies
         /// on the elevations already built in the constructor. Activity is not recomputed.
         /// </summary>
