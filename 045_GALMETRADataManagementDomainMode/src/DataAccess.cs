@@ -4508,24 +4508,18 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
             fieldsToChangeWithIDs = new List<string>();
             // The list holds the fields to change and the station key name once. The caller reads
             // each entry from the row into a dictionary.
-            foreach (Field field in table.Fields)
+            foreach (Field item in table.Fields.Where(oo => oo.Visible || oo.Nullable == false))
             {
-                var fieldsToMakeChangeAgainst = new List<string>();
-                foreach (Field item in table.Fields.Where(oo => oo.Visible || oo.Nullable == false))
+                if (!item.Identity && fieldsToChange.Contains(item.Name))
                 {
-                    if (!item.Identity && fieldsToChange.Contains(item.Name))
-                    {
-                        fieldsToMakeChangeAgainst.Add(item.Name);
-                    }
+                    fieldsToChangeWithIDs.Add(item.Name);
                 }
-
-                fieldsToChangeWithIDs = fieldsToMakeChangeAgainst;
-                var keyName = table.Name.Equals("station", StringComparison.CurrentCultureIgnoreCase) ? "ID" : "station";
-                if (!fieldsToChangeWithIDs.Contains(keyName, StringComparer.OrdinalIgnoreCase))
-                    fieldsToChangeWithIDs.Add(keyName);
             }
-            var whereKeyName = table.Name.Equals("station", StringComparison.CurrentCultureIgnoreCase) ? "ID" : "station";
-            sql += string.Format(Where + "[{0}] = @{0}", whereKeyName);
+
+            var keyName = table.Name.Equals("station", StringComparison.CurrentCultureIgnoreCase) ? "ID" : "station";
+            if (!fieldsToChangeWithIDs.Contains(keyName, StringComparer.OrdinalIgnoreCase))
+                fieldsToChangeWithIDs.Add(keyName);
+            sql += string.Format(Where + "[{0}] = @{0}", keyName);
         }
 
         public void EditStationColumns(DataRow editedRecord, List<string> fieldsToChange)
