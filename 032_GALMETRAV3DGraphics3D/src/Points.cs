@@ -168,10 +168,8 @@ namespace GALMETRA.V3D.Graphics3D
 
 			if ((elem.SettingsCollection).Count > 0)
 				m_SettingsPath = elem.SettingsCollection[0].Value;
-			if ((string.Compare(elem.Type, "points", true) == 0)
-			|| (string.Compare(elem.Type, "point", true) == 0))
-				m_SettingsPath = (elem.SettingsCollection).Count > 0 ? elem.SettingsCollection[0].Value : m_SettingsPath;
-			else
+			if ((string.Compare(elem.Type, "points", true) != 0)
+			&& (string.Compare(elem.Type, "point", true) != 0))
 			{
 				for (int i = 0; i < (elem.SubCollection).Count; i++)
 				{
