@@ -91,6 +91,8 @@ namespace Objects
         }
         private GALMETRA.V3D.Backbone.PropertyTable GetPropertyTableForLayer(Settings4Viewer visualSettings, string layerName)
         {
+            if (visualSettings == null)
+                return null;
             var t = (GALMETRA.V3D.Backbone.PropertyTable)visualSettings["/Style/Layer/" + layerName];
             return t;
         }
@@ -108,7 +110,7 @@ namespace Objects
 
             var sett = GetSettings(viewId);
             string layerName = layer.LayerName;
-            var tbl = sett != null ? GetPropertyTableForLayer(sett, layerName) : null;
+            var tbl = GetPropertyTableForLayer(sett, layerName);
 
             double defaultZ;
             bool useCustomZ;
@@ -144,10 +146,19 @@ namespace Objects
         GALMETRA.V3D.Backbone.PropertyTable GetGeneralDxfPropertyTable(System.Guid viewId)
         {
             var sett = GetSettings(viewId);
-            if (sett == null)
-                return null;
             var tbl = GetPropertyTableForLayer(sett, "General");
             return tbl;
+        }
+
+        /// <summary>
+        /// Reads the custom Z values of the "General" table; without settings custom Z stays off
+        /// and 0.
+        /// </summary>
+        void GetGeneralCustomZ(System.Guid viewId, out bool useDxfCustomZ, out double dxfCustomZ)
+        {
+            var t = GetGeneralDxfPropertyTable(viewId);
+            useDxfCustomZ = t != null && (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
+            dxfCustomZ = t != null ? (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0;
         }
 
         #endregion
@@ -160,11 +171,7 @@ namespace Objects
             bool useDxfCustomZ = false;
             double dxfCustomZ = 0;
             if (viewId != System.Guid.Empty)
-            {
-                var t = GetGeneralDxfPropertyTable(viewId);
-                useDxfCustomZ = t != null && (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
-                dxfCustomZ = t != null ? (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0;
-            }
+                GetGeneralCustomZ(viewId, out useDxfCustomZ, out dxfCustomZ);
             
             var layers = m_reader.GetLayers();
 
@@ -218,11 +225,7 @@ namespace Objects
             bool useDxfCustomZ = false;
             double dxfCustomZ = 0;
             if (viewId != System.Guid.Empty)
-            {
-                var t = GetGeneralDxfPropertyTable(viewId);
-                useDxfCustomZ = t != null && (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
-                dxfCustomZ = t != null ? (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0;
-            }
+                GetGeneralCustomZ(viewId, out useDxfCustomZ, out dxfCustomZ);
             
             var layers = m_reader.GetLayers();
 
@@ -274,11 +277,7 @@ namespace Objects
             bool useDxfCustomZ = false;
             double dxfCustomZ = 0;
             if (viewId != System.Guid.Empty)
-            {
-                var t = GetGeneralDxfPropertyTable(viewId);
-                useDxfCustomZ = t != null && (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
-                dxfCustomZ = t != null ? (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0;
-            }
+                GetGeneralCustomZ(viewId, out useDxfCustomZ, out dxfCustomZ);
 
             var layers = m_reader.GetLayers();
 
@@ -322,11 +321,7 @@ namespace Objects
             bool useDxfCustomZ = false;
             double dxfCustomZ = 0;
             if (viewId != System.Guid.Empty)
-            {
-                var t = GetGeneralDxfPropertyTable(viewId);
-                useDxfCustomZ = t != null && (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
-                dxfCustomZ = t != null ? (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0;
-            }
+                GetGeneralCustomZ(viewId, out useDxfCustomZ, out dxfCustomZ);
 
             var layers = m_reader.GetLayers();
 
