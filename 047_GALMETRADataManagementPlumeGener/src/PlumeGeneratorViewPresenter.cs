@@ -468,16 +468,10 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
         private void BackgroundWorkerMinMax_WorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Cancelled)
+            if (e.Cancelled || e.Error != null)
             {
-                View.UpdateProgress(0, Resources.ProgressTextMinMaxCancelled);
-                View.UpdateMinMaxLabels(0, 0, 0, 0);
-                View.EnableXYControls(false);
-                View.DeselectXYCombo();
-            }
-            else if (e.Error != null)
-            {
-                Logger.LogException(e.Error);
+                if (e.Error != null)
+                    Logger.LogException(e.Error);
                 View.UpdateProgress(0, Resources.ProgressTextMinMaxCancelled);
                 View.UpdateMinMaxLabels(0, 0, 0, 0);
                 View.EnableXYControls(false);
