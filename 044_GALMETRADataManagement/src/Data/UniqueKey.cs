@@ -153,44 +153,8 @@ namespace GALMETRA.DataManagement.Data
                 }
             }
 
-            bool isFound = false;
-            foreach (Field field in m_uniqueFields)
-            {
-                isFound = false;
-                foreach (Field otherField in other.UniqueFields)
-                {
-                    if (field.Name.Equals(otherField.Name))
-                    {
-                        isFound = true;
-                        break;
-                    }
-                }
-
-                if (isFound == false)
-                {
-                    return false;
-                }
-            }
-
-            foreach (Field otherField in other.UniqueFields)
-            {
-                isFound = false;
-                foreach (Field field in m_uniqueFields)
-                {
-                    if (otherField.Name.Equals(field.Name))
-                    {
-                        isFound = true;
-                        break;
-                    }
-                }
-
-                if (isFound == false)
-                {
-                    return false;
-                }
-            }
-
-            return true;
+            // Both keys must hold the same set of field names, compared case-sensitively.
+            return new HashSet<string>(m_uniqueFields.ConvertAll(f => f.Name)).SetEquals(other.m_uniqueFields.ConvertAll(f => f.Name));
         }
 
 		/// <summary>
