@@ -647,11 +647,13 @@ namespace GALMETRA.V3D.Graphics3D
                             // stream usually needs the stream to stay open, so the resize below
                             // presumably yields a bitmap that is independent of the stream.
                             loaded = (Bitmap)(Image.FromStream(infile));
-                            if (m_bmp != null) m_bmp.Dispose();
-                            m_bmp = loaded;
                         }
-                        m_bmp = Utilities.ResizeBitmap(m_bmp, true);
-                        loaded.Dispose();
+                        using (loaded)
+                        {
+                            Bitmap resized = Utilities.ResizeBitmap(loaded, true);
+                            if (m_bmp != null) m_bmp.Dispose();
+                            m_bmp = resized;
+                        }
                     }
                     catch (OutOfMemoryException)
                     {
