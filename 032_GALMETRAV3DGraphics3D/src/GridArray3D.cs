@@ -1359,8 +1359,6 @@ namespace GALMETRA.V3D.Graphics3D
                         // values stored on the previous pass.
                         if (this.m_threeIsolinesProperties == null)
                         {
-                            this.m_threeIsolinesProperties = threeIsolinesTable;
-                            StoreThreeIsolinesValues(threeIsolinesTable);
                             Updated = true;
                         }
                         else
@@ -1373,9 +1371,9 @@ namespace GALMETRA.V3D.Graphics3D
                             }
                             if (isIsolinesChanged)
                                 Updated = isIsolinesChanged;
-                            this.m_threeIsolinesProperties = threeIsolinesTable;
-                            StoreThreeIsolinesValues(threeIsolinesTable);
                         }
+                        this.m_threeIsolinesProperties = threeIsolinesTable;
+                        StoreThreeIsolinesValues(threeIsolinesTable);
                     }
 
                     // time
