@@ -84,17 +84,13 @@ namespace GALMETRA.V3D.Graphics3D
                 double[] vz = (double[])varray[2];
 
                 // All x, y and z values, zeros included, take part in Min/Max.
-                var vxf = vx;
-                var vyf = vy;
-                var vzf = vz;
-
                 // An empty coordinate array leaves the bounds uncached, so the next
                 // call tries again.
-                if (vxf.Length == 0 || vyf.Length == 0 || vzf.Length == 0)
+                if (vx.Length == 0 || vy.Length == 0 || vz.Length == 0)
                     return;
 
-                m_minPoint = new Point3D(vxf.Min(), vyf.Min(), vzf.Min());
-                m_maxPoint = new Point3D(vxf.Max(), vyf.Max(), vzf.Max());
+                m_minPoint = new Point3D(vx.Min(), vy.Min(), vz.Min());
+                m_maxPoint = new Point3D(vx.Max(), vy.Max(), vz.Max());
             }
 
             if (m_maxPoint == null || m_maxPoint == null) return;
@@ -332,14 +328,10 @@ namespace GALMETRA.V3D.Graphics3D
             double[] vy = (double[])varray[1];
             double[] vz = (double[])varray[2];
 
-            var vxf = vx;
-            var vyf = vy;
-            var vzf = vz;
-
-            if (vxf.Length != 0 && vyf.Length != 0 && vzf.Length != 0)
+            if (vx.Length != 0 && vy.Length != 0 && vz.Length != 0)
             {
-                m_minPoint = new Point3D(vxf.Min(), vyf.Min(), vzf.Min());
-                m_maxPoint = new Point3D(vxf.Max(), vyf.Max(), vzf.Max());
+                m_minPoint = new Point3D(vx.Min(), vy.Min(), vz.Min());
+                m_maxPoint = new Point3D(vx.Max(), vy.Max(), vz.Max());
             }
             
             System.Drawing.Color[] clrs = (System.Drawing.Color[])varray[3];
