@@ -673,14 +673,7 @@ namespace Velroren.MONDTS
                             {
                                 try
                                 {
-                                    int iIdxField = m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable].GetFieldIndex(dtImportData.Columns[j].Caption);
-                                    if (iIdxField < 0)
-                                    {
-                                        // The source file may name a field without spaces, so the
-                                        // lookup is retried with every space removed from the
-                                        // mapped name.
-                                        iIdxField = m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable].GetFieldIndex(RemoveAllSpace(dtImportData.Columns[j].Caption));
-                                    }
+                                    int iIdxField = GetFieldIndexWithSpaceRetry(m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable], dtImportData.Columns[j].Caption);
 
                                     // A field that cannot be found in the file gives an empty cell
                                     // instead of failing the whole record.
@@ -863,11 +856,7 @@ namespace Velroren.MONDTS
                                 if (0 != string.Compare(strFieldName, "Data_DateTime", true))
                                 {
                                     int iIdxTable = m_settings.CurDataFiles[iIdxFile].FileTables.GetTableIndex(strTableName);
-                                    int iIdxField = m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable].GetFieldIndex(strFieldName);
-                                    if (iIdxField < 0)
-                                    {
-                                        iIdxField = m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable].GetFieldIndex(RemoveAllSpace(strFieldName));
-                                    }
+                                    int iIdxField = GetFieldIndexWithSpaceRetry(m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable], strFieldName);
                                     sSrcUnitName = m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable].Fields[iIdxField].m_strUnit;
                                 }
                             }
@@ -1194,6 +1183,19 @@ namespace Velroren.MONDTS
                     iIndex = strTemp.IndexOf(' ');
                 }
                 return strTemp;
+            }
+
+            /// <summary>
+            /// Looks the field up as named. The source file may name a field without spaces, so
+            /// the lookup is retried with every space removed from the mapped name. -1 when
+            /// neither is found.
+            /// </summary>
+            private int GetFieldIndexWithSpaceRetry(FileTable table, string fieldName)
+            {
+                int iIdxField = table.GetFieldIndex(fieldName);
+                if (iIdxField < 0)
+                    iIdxField = table.GetFieldIndex(RemoveAllSpace(fieldName));
+                return iIdxField;
             }
 
             /// <summary>
