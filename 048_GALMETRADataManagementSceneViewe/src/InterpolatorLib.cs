@@ -11,13 +11,11 @@ namespace GALMETRA.DataManagement.SceneViewerModule
     public static class InterpolatorLib
     {
         private static Engine m_interpolator;
-        private static InterpolatorType m_type;
-        private static string m_xmlSettings;
+
+        public static bool IsCreated { get { return m_interpolator != null; } }
 
         public static void CreateInterpolator(InterpolatorType type, string tempPath, string xmlSettings)
         {
-            m_type = type;
-            m_xmlSettings = xmlSettings;
             m_interpolator = Engine.Create(type, SettingsType.Current);
             m_interpolator.DomSettings = xmlSettings;
         }
@@ -27,12 +25,6 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         /// </summary>
         public static void SetParameters(double[] extents, int[] size, string inputFile)
         {
-            // SurfaceInterpolator keeps the type it created across a closed scene, so an
-            // interpolator released by Close is made again from the same settings.
-            if (m_interpolator == null)
-            {
-                CreateInterpolator(m_type, null, m_xmlSettings);
-            }
             m_interpolator.SetExtent(extents[0], extents[1], extents[2], extents[3], extents[4], extents[5]);
             m_interpolator.SetDimensions(size[0], size[1], size[2]);
             m_interpolator.DatFile = inputFile;

@@ -79,9 +79,9 @@ namespace GALMETRA.DataManagement.SceneViewerModule
 
         private static double[,,] Interpolate(InterpolationSettings settings)
         {
-            // The interpolator is rebuilt only when the type changes. A later call with the same
-            // type keeps the temp file paths from the first build.
-            if (m_interpolationType == null || m_interpolationType != settings.InterpolationType)
+            // The interpolator is rebuilt when the type changes or when a closed scene released it.
+            // A later call with the same type keeps the temp file paths from the first build.
+            if (m_interpolationType == null || m_interpolationType != settings.InterpolationType || !InterpolatorLib.IsCreated)
             {
                 if (string.IsNullOrWhiteSpace(m_tempFilePathBase))
                 {
