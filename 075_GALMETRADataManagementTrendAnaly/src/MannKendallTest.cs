@@ -28,10 +28,6 @@ namespace GALMETRA.DataManagement.TrendAnalysis
                     values.Add(season, new List<double>());
             }
 
-            // Each distinct season id gets one bucket; duplicates in seasons merge months into one
-            // season. Example: 24 values over 4 seasons gives 6 per season.
-            var maxValuesPerSeason = (int)Math.Ceiling((double)x.Count / values.Count);
-
             // Collects every pairwise slope within each season; the median below is taken over
             // them.
             var slopes = new List<double>();
@@ -81,13 +77,11 @@ namespace GALMETRA.DataManagement.TrendAnalysis
             // Two-sided p-value from the standard normal.
             result.Probability = 2 * (1 - NormalCdf(Math.Abs(z)));
             result.Z = z;
-            result.Result = S > 0 && z > myZValue ? TrendType.Increasing
-                : S < 0 && z < -myZValue ? TrendType.Decreasing
-                : TrendType.None;
+            result.Result = Classify(S, z, myZValue);
 
             result.SampleCount = x.Count;
             result.S = S;
-            result.Slope = Statistics.Quantile(new List<double>(slopes), 0.5);
+            result.Slope = Statistics.Quantile(slopes, 0.5);
             return result;
         }
 
@@ -149,17 +143,6 @@ namespace GALMETRA.DataManagement.TrendAnalysis
                 p = Normal(Z);
             }
 
-            var trend = TrendType.None;
-            // A trend is reported only when |Z| exceeds myZValue in the same direction as S.
-            if (S > 0 && Z > myZValue)
-            {
-                trend = TrendType.Increasing;
-            }
-            else if (S < 0 && Z < -myZValue)
-            {
-                trend = TrendType.Decreasing;
-            }
-
             return new MannKendallResults()
             {
                 SampleCount = sampleCount,
@@ -168,10 +151,25 @@ namespace GALMETRA.DataManagement.TrendAnalysis
                 StandardError = SE,
                 Probability = p,
                 Z = Z,
-                Result = trend
+                Result = Classify(S, Z, myZValue)
             };
         }
 
+        /// <summary>
+        /// A trend is reported only when |Z| exceeds myZValue in the same direction as S.
+        /// </summary>
+        private static TrendType Classify(int S, double Z, double myZValue)
+        {
+            if (S > 0 && Z > myZValue)
+            {
+                return TrendType.Increasing;
+            }
+            else if (S < 0 && Z < -myZValue)
+            {
+                return TrendType.Decreasing;
+            }
+            return TrendType.None;
+        }
 
         private static double NormalCdf(double z)
         {
