@@ -30,7 +30,6 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         private string m_fileHash    = string.Empty;
 
         private object m_dataObject = null;
-        private string m_spatialAttributeSelectedField = "";
         private List<string> m_attributesList = new List<string>();
         private Dictionary<string, ISpatialAttributes> m_attributesDictionary = new Dictionary<string, ISpatialAttributes>();
         private int m_colorByAttributeField;
@@ -233,7 +232,6 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                 // The dictionary indexer throws for an unknown name, which is caught below and
                 // turned into a false result; the previous data object then stays selected.
                 m_dataObject = m_attributesDictionary[attributeName];
-                m_spatialAttributeSelectedField = attributeName;
                 retValue = true;
             }catch(KeyNotFoundException ex){
                 Logger.LogException(ex);
@@ -548,7 +546,6 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             get{
                 // The returned function keeps this attribute's data object and name, so a later
                 // selection does not change what it samples.
-                m_spatialAttributeSelectedField = attributeName;
                 if (SelectAttribute(attributeName))
                 {
                     // The returned value function calls back into SurfaceGetValue for each point
@@ -575,9 +572,6 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         /// <returns></returns>
         public bool CreateAttributeFromObject(ISpatialAttributes dataObject, string attribute)
         {
-            // The selected field is set to the new name even when AddAttribute ignores it as a
-            // duplicate.
-            m_spatialAttributeSelectedField = attribute;
             AddAttribute(attribute, dataObject);
             return true;
         }
