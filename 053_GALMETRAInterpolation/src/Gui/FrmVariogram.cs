@@ -52,7 +52,6 @@ namespace GALMETRA.Interpolation.Gui
         /// count as user edits.
         /// </summary>
         private bool IsLoad = true;
-        private bool applied = false;
 
         private FrmVariogram()
         {
@@ -321,9 +320,9 @@ namespace GALMETRA.Interpolation.Gui
         /// <summary>
         /// Aplica as modificações feitas para todas as configurações ok.
         /// </summary>
-        private void Apply()
+        /// <returns>True when the values were applied</returns>
+        private bool Apply()
         {
-            applied = false;
             try
             {
                 if (this.VerifyVariogramsValues())
@@ -334,13 +333,14 @@ namespace GALMETRA.Interpolation.Gui
                         // Only the field is rebound. The caller's IList is not replaced, but it
                         // shares the Variogram instances already edited through CloneVariograms.
                         this.Variograms = CloneVariograms;
-                        applied = true;
+                        return true;
                     }
                 }
             }
             catch (Exception)
             {
             }
+            return false;
         }
 
         /// <summary>
@@ -574,8 +574,7 @@ namespace GALMETRA.Interpolation.Gui
             // btnOk has no DialogResult, so this handler alone decides what OK does. Clearing
             // GeneralModified after a successful apply keeps a later close from asking to save
             // again.
-            this.Apply();
-            if (applied)
+            if (this.Apply())
             {
                 modified = false;
                 GeneralModified = false;
