@@ -112,7 +112,6 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             // 
             resources.ApplyResources(this.dateTimePickerEnd, "dateTimePickerEnd");
             this.dateTimePickerEnd.Name = "dateTimePickerEnd";
-            this.dateTimePickerEnd.CloseUp += new System.EventHandler(this.dateTimePickerEnd_CloseUp);
             // 
             // label2
             // 
@@ -123,7 +122,6 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             // 
             resources.ApplyResources(this.dateTimePickerStart, "dateTimePickerStart");
             this.dateTimePickerStart.Name = "dateTimePickerStart";
-            this.dateTimePickerStart.CloseUp += new System.EventHandler(this.dateTimePickerStart_CloseUp);
             // 
             // label1
             // 

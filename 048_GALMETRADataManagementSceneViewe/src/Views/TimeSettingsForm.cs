@@ -189,8 +189,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
         {
             try
             {
-                // The bounds are updated when a drop-down closes and when the value changes, so
-                // dates typed into the picker also move the other picker's limit.
+                // The bounds are updated whenever the value changes, so dates picked from the
+                // drop-down or typed into the picker both move the other picker's limit.
                 dateTimePickerEnd.MinDate = dateTimePickerStart.Value.AddDays(1);
                 UpdateIntervalMaximum();
             }
