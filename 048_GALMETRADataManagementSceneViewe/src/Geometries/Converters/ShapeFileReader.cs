@@ -321,10 +321,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
 		{
 			try
 			{
-                if (m_allData != null)
-                {
-                    m_allData = null;
-                }
+                m_allData = null;
                 m_shpData.Clear();
                 m_points.Clear();
 
@@ -346,7 +343,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
                 {
                     // Without attribute rows, each feature gets a row holding only its index as
                     // ID.
-                    if (m_allData == null) m_allData = new DataTable("Attributes");
+                    m_allData = new DataTable("Attributes");
                     m_allData.Columns.Add("ID", Type.GetType("System.Int32"));
                     for (int i = 0; i < m_count; i++)
                     {
