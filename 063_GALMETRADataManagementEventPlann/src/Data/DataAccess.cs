@@ -132,13 +132,16 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Data
         }
 
         /// <summary>
-        /// Deletes every schedule of a plan, in any project. It opens no transaction of its own and
-        /// relies on the caller's.
+        /// Deletes every schedule of a plan in the current project. It opens no transaction of its
+        /// own and relies on the caller's.
         /// </summary>
         public static void DeleteScheduleByEventPlanId(int eventPlanId)
         {
             var query = Query.DeleteFrom(KnownTables.EventSchedules)
-                            .Where(Condition.Equal(KnownFields.EventSchedules.EventPlanId, eventPlanId));
+                            .Where(
+                                Condition.Equal(KnownFields.EventSchedules.ProjectId, CoreServices.Project.CurrentProject.Id),
+                                Condition.Equal(KnownFields.EventSchedules.EventPlanId, eventPlanId)
+                            );
 
             CoreServices.QueryExecuter.ExecuteNonQuery(query);
         }
@@ -368,12 +371,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule.Data
                      .Where(Condition.Equal(KnownFields.EventPlan.Id, eventPlan.ID));
 
                 CoreServices.QueryExecuter.ExecuteNonQuery(query);
-                var deleteQuery = Query.DeleteFrom(KnownTables.EventSchedules)
-                    .Where(
-                        Condition.Equal(KnownFields.EventSchedules.ProjectId, CoreServices.Project.CurrentProject.Id),
-                        Condition.Equal(KnownFields.EventSchedules.EventPlanId, eventPlan.ID)
-                    );
-                CoreServices.QueryExecuter.ExecuteNonQuery(deleteQuery);
+                DeleteScheduleByEventPlanId(eventPlan.ID);
                 foreach (var schedule in eventPlan.Schedules)
                 {
                     schedule.EventPlanId = eventPlan.ID;
