@@ -88,6 +88,8 @@ namespace GALMETRA.DataManagement.EventPlanningModule
                 {
                     int eventid = Convert.ToInt32(e.Appointment.Tag);
 
+                    // The stored schedule comes with its stations, so a move or resize in the
+                    // calendar keeps the stations it already had.
                     EventSchedule evtSchedule = DataAccess.GetEventSchedule(eventid);
 
                     evtSchedule.Appointment = e.Appointment;
@@ -111,10 +113,6 @@ namespace GALMETRA.DataManagement.EventPlanningModule
                     {
                         evtSchedule.EndDate = e.Appointment.EndDateTime.ToString("g");
                     }
-
-                    // Stations are read back from the stored schedule of this appointment, so a
-                    // move or resize in the calendar keeps the stations it already had.
-                    evtSchedule.Stations = _presenter.GetEventStations(eventid).ToList();
 
                     // The schedule is passed by ref, so the data layer may replace the instance,
                     // for example to fill in a generated ID.
