@@ -535,29 +535,24 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                 var tableName = wps.LithologyTable;
                 Table stationLithologyTable = Services.BaseServices.TemplateService.GetTableByName(tableName);
                 var lithologyDescriptionField = stationLithologyTable.GetFieldByName(wps.LithologyDescription);
-                if(lithologyDescriptionField == null)
+                int soilValue = 0;
+                // The project row is read only when the field exists; a Soil value that is not a
+                // number falls back to the station's rows.
+                if (lithologyDescriptionField != null &&
+                    int.TryParse(GALMETRA.DataManagement.Core.Services.CoreServices.QueryExecuter.ExecuteDataTable(
+                        Query.SelectAllFrom(KnownTables.Project).Where(Condition.Equal(KnownFields.Project.Id, CoreServices.Project.CurrentProject.Id))
+                    ).Rows[0]["Soil"].ToString(), out soilValue))
                 {
-                    Query selectQuery = Query.SelectAllFrom(stationLithologyTable).Where(Condition.Equal(stationLithologyTable.GetStationIdField(), stationId));
+                    Query selectQuery = Query.SelectAllFrom(stationLithologyTable)
+                                 .Select(KnownFields.ViewListItem.Image.As(ImageColumnName))
+                                 .LeftJoin(stationLithologyTable, KnownTables.ViewListItem, Condition.Equal(lithologyDescriptionField, KnownFields.ViewListItem.Value))
+                                 .Where(Condition.Equal(stationLithologyTable.GetStationIdField(), stationId), Condition.Equal(KnownFields.ViewListItem.List_Id, soilValue));
                     lithologyTable = GALMETRA.DataManagement.Core.Services.CoreServices.QueryExecuter.ExecuteDataTable(selectQuery);
                 }
                 else
                 {
-                    Query selectQuery = Query.SelectAllFrom(KnownTables.Project).Where(Condition.Equal(KnownFields.Project.Id, CoreServices.Project.CurrentProject.Id)); // Initialize query
+                    Query selectQuery = Query.SelectAllFrom(stationLithologyTable).Where(Condition.Equal(stationLithologyTable.GetStationIdField(), stationId));
                     lithologyTable = GALMETRA.DataManagement.Core.Services.CoreServices.QueryExecuter.ExecuteDataTable(selectQuery);
-                    int soilValue = 0;
-                    if (int.TryParse(lithologyTable.Rows[0]["Soil"].ToString(), out soilValue))
-                    {
-                        selectQuery = Query.SelectAllFrom(stationLithologyTable)
-                                     .Select(KnownFields.ViewListItem.Image.As(ImageColumnName))
-                                     .LeftJoin(stationLithologyTable, KnownTables.ViewListItem, Condition.Equal(lithologyDescriptionField, KnownFields.ViewListItem.Value))
-                                     .Where(Condition.Equal(stationLithologyTable.GetStationIdField(), stationId), Condition.Equal(KnownFields.ViewListItem.List_Id, soilValue));
-                        lithologyTable = GALMETRA.DataManagement.Core.Services.CoreServices.QueryExecuter.ExecuteDataTable(selectQuery);
-                    }
-                    else
-                    {
-                        selectQuery = Query.SelectAllFrom(stationLithologyTable).Where(Condition.Equal(stationLithologyTable.GetStationIdField(), stationId));
-                        lithologyTable = GALMETRA.DataManagement.Core.Services.CoreServices.QueryExecuter.ExecuteDataTable(selectQuery);
-                    }
                 }
             }
             catch(Exception ex)
