@@ -259,6 +259,7 @@ namespace GALMETRA.Interpolation
         {
             // Opens the file for overwrite, not append.
             StreamWriter sw = new StreamWriter(filePath);                      
+            bool is3D = InterpolatorController.Instance.InterpolatorDimensions == Dimension.TriDimensional;
 
             // Write header
             if (InterpolatorController.Instance.GetInterpolationMethod() == InterpolationMethods.kriging)
@@ -267,10 +268,10 @@ namespace GALMETRA.Interpolation
                 // this line reads "Irregularly spaced 5 points", followed by the count
                 // of columns written below and the names X, Y, optional Z, Value.
                 sw.WriteLine("Irregularly spaced {0} points", values.GetLength(0));
-                sw.WriteLine(InterpolatorController.Instance.InterpolatorDimensions == Dimension.TriDimensional || values.GetLength(1) < 3 ? values.GetLength(1) : values.GetLength(1) - 1);
+                sw.WriteLine(is3D || values.GetLength(1) < 3 ? values.GetLength(1) : values.GetLength(1) - 1);
                 sw.WriteLine("X");
                 sw.WriteLine("Y");
-                if (InterpolatorController.Instance.InterpolatorDimensions == Dimension.TriDimensional)
+                if (is3D)
                 {
                     sw.WriteLine("Z");
                 }
@@ -286,7 +287,7 @@ namespace GALMETRA.Interpolation
                     // Column 2 is treated as Z and written only in TriDimensional mode, so 2D
                     // callers must still supply a Z column at index 2. Row {20, 20, 0, 30} becomes
                     // "20     20     30     ", each value followed by five spaces.
-                    if (col != 2 || InterpolatorController.Instance.InterpolatorDimensions == Dimension.TriDimensional)
+                    if (col != 2 || is3D)
                     {
                         // ToString uses the current culture, so the decimal separator follows the
                         // machine's regional settings.
