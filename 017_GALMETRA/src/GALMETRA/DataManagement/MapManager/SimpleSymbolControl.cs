@@ -46,9 +46,7 @@ namespace GALMETRA.DataManagement.MapManager {
         if (!checkBoxColorRamp.Checked && !checkBoxRampSize.Checked) {
           checkBoxRampSize.Checked = true;
         }
-        if (checkBoxColorRamp.Checked || checkBoxRampSize.Checked) {
-          UpdateRampPreview();
-        }
+        UpdateRampPreview();
       } catch (Exception ex) {
         Messaging.LogAndShowErrorMessage(ex);
       }
@@ -62,9 +60,7 @@ namespace GALMETRA.DataManagement.MapManager {
         if (!checkBoxColorRamp.Checked && !checkBoxRampSize.Checked) {
           checkBoxColorRamp.Checked = true;
         }
-        if (checkBoxColorRamp.Checked || checkBoxRampSize.Checked) {
-          UpdateRampPreview();
-        }
+        UpdateRampPreview();
       } catch (Exception ex) {
         Messaging.LogAndShowErrorMessage(ex);
       }
