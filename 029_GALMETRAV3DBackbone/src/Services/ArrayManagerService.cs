@@ -148,16 +148,13 @@ namespace GALMETRA.V3D.Backbone.Services
         }
 
         /// <summary>
-        /// The file is always written. The cache entry is added when none exists; otherwise the
-        /// existing weak reference is pointed at the saved array object.
+        /// The file is always written, and the cache entry is set to a new weak reference to the
+        /// saved array object.
         /// </summary>
         public void SaveArray3D<T>(Guid arrayId, T[,,] array)
         {
             ArrayStorage.Instance.Save3D(GetPath(arrayId), array);
-            if (!m_arrays.ContainsKey(arrayId))
-                m_arrays[arrayId] = new WeakReference(array);
-            else
-                m_arrays[arrayId].Target = array;
+            m_arrays[arrayId] = new WeakReference(array);
         }
 
         public T[,,,] GetArray4D<T>(Guid arrayId)
