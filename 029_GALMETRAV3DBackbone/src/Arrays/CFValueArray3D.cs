@@ -78,10 +78,9 @@ namespace GALMETRA.V3D.Backbone.Arrays
         }
 
         /// <summary>
-        /// For a cell with no child grid the attribute value is read, with rows flipped when the
-        /// attribute reports ReverseRows. Otherwise the attribute value is read the same way and,
-        /// when its magnitude exceeds 1e15, m_attrValue is read at the rotated cell centre.
-        /// Reads throw if no attribute was found.
+        /// The attribute value is read, with rows flipped when the attribute reports ReverseRows.
+        /// For a cell with a child grid whose value's magnitude exceeds 1e15, m_attrValue is read
+        /// at the rotated cell centre instead. Reads throw if no attribute was found.
         /// </summary>
         public double this[int layer, int row, int column]
         {
@@ -91,11 +90,9 @@ namespace GALMETRA.V3D.Backbone.Arrays
                 double val = 0.0;
                 double rotationAngleRadian = m_ccGrid.RotationAngle * Math.PI / 180.0;
 
-                if (!m_ccGrid.HasChildGridCell(layer, row, column, out chilGridID))
-                { if (!m_ccAttribute.ReverseRows) val = m_ccAttribute[layer, row, column]; else val = m_ccAttribute[layer, m_nY - row - 1, column]; }
-                else
+                if (!m_ccAttribute.ReverseRows) val = m_ccAttribute[layer, row, column]; else val = m_ccAttribute[layer, m_nY - row - 1, column];
+                if (m_ccGrid.HasChildGridCell(layer, row, column, out chilGridID))
                 {
-                    if (!m_ccAttribute.ReverseRows) val = m_ccAttribute[layer, row, column]; else val = m_ccAttribute[layer, m_nY - row - 1, column];
                     if (Math.Abs(val) > 1e15)
                     {
                         // Rotates the cell centre about the rotation origin by RotationAngle
