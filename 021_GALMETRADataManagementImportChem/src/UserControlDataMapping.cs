@@ -185,12 +185,6 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 			if (hasStationFk)
 			{
 				var destinationDataRow = m_destinationTableStructure.NewRow();
-				var stationFieldName = "Station";
-				var stationField = DataMappingFormat.SelectedTable.GetStationIdField();
-				if (stationField != null)
-				{
-					stationFieldName = stationField.Name;
-				}
 				destinationDataRow[COLUMN_DESTINATION_FIELD_NAME] = "Station";
 				destinationDataRow[COLUMN_DESTINATION_DATA_TYPE] = "";
 				destinationDataRow[COLUMN_DESTINATION_TABLE] = DataMappingFormat.SelectedTable.Name;
