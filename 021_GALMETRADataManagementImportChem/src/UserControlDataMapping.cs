@@ -458,19 +458,19 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 				throw new ArgumentException($"table {tableName} doesnt exist in the template");
 			}
 
-			// The rules run in order: a name with no field returns false (Station true), Station is always
-			// required, a station table's name field is required, identity fields never are, key
+			// The rules run in order: Station is always required, a name with no field returns
+			// false, a station table's name field is required, identity fields never are, key
 			// fields always are, and any other field is required only if it is not nullable and
 			// has no default value.
-			var field = theTable.GetFieldByName(fieldName);
-			if (field == null)
-			{
-				return fieldName == "Station";
-			}
-
 			if (fieldName == "Station")
 			{
 				return true;
+			}
+
+			var field = theTable.GetFieldByName(fieldName);
+			if (field == null)
+			{
+				return false;
 			}
 
 			if (theTable.IsStationTable() && field.IsStationName())
