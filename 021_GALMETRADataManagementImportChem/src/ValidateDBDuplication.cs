@@ -382,10 +382,10 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             }
             var tableName = m_data.SelectedTable.Name;
             var mandatory = from oo in m_data.SelectedTableFieldsMapping where oo.UseField && oo.IsPK == false select oo;
-            // The duplicate lookup needs mapped key fields. The flag is reset for each row and
+            // The duplicate lookup needs mapped key fields. Each row's flag starts from hasPK and is
             // cleared when that row has an empty key or an unknown station, so only that row
             // skips the lookup on non-identity keys.
-            bool validateOnlyIfPKPresent = m_data.SelectedTablePKFieldsMappingOnly.Count >0; //Duplicates are matched based on Key. 
+            bool hasPK = m_data.SelectedTablePKFieldsMappingOnly.Count >0; //Duplicates are matched based on Key. 
             int fileRow = 0;
             Dictionary<string, int> stationNamesAndIds = new Dictionary<string, int>();
             
@@ -460,7 +460,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                     }
                 }
                 string stationKey = "";
-                validateOnlyIfPKPresent = m_data.SelectedTablePKFieldsMappingOnly.Count > 0;
+                bool validateOnlyIfPKPresent = hasPK;
                 List<object> valuesOfPK = new List<object>();
                 foreach (FieldMapping column in m_data.SelectedTablePKFieldsMappingOnly)
                 {
