@@ -265,23 +265,19 @@ namespace GALMETRA.DataManagement.Core
 
       m_dataTable = BaseServices.Queries.ExecuteQuery(sourceQuery, m_currentPage, out m_totalPages);
 
-      // UltraGrid_BeforeRowInsert looks up the table template by TableName, so a blank name is
-      // filled with the display name.
-      if (string.IsNullOrWhiteSpace(m_dataTable.TableName))
-        m_dataTable.TableName = m_selectedDataName;
-
       // A filter can shrink the result below the current page, so clamp to the last page and load
       // it. Example: page index 4 with 2 total pages becomes 1. With 0 pages this stores -1.
       if (m_currentPage >= m_totalPages)
       {
         m_currentPage = m_totalPages - 1;
         if (m_currentPage >= 0)
-        {
           m_dataTable = BaseServices.Queries.ExecuteQuery(sourceQuery, m_currentPage, out m_totalPages);
-          if (string.IsNullOrWhiteSpace(m_dataTable.TableName))
-            m_dataTable.TableName = m_selectedDataName;
-        }
       }
+
+      // UltraGrid_BeforeRowInsert looks up the table template by TableName, so a blank name is
+      // filled with the display name.
+      if (string.IsNullOrWhiteSpace(m_dataTable.TableName))
+        m_dataTable.TableName = m_selectedDataName;
 
       // Statements starting with DELETE or UPDATE, in any case, get no RowId column.
       if (!sourceQuery.SQL.StartsWith("DELETE", StringComparison.InvariantCultureIgnoreCase) && !sourceQuery.SQL.StartsWith("UPDATE", StringComparison.InvariantCultureIgnoreCase))
