@@ -362,11 +362,11 @@ namespace GALMETRA.DataManagement.MapManager.Services
             {
                 QueryExecuter.ExecuteNonQuery(Query.Insert(fields, values));
                 
-                DataTable idTable = QueryExecuter.ExecuteDataTable(Query.Select(KnownFields.Map.Id)
+                object result = QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Map.Id))
                                .Where(Condition.Equal(KnownFields.Map.Name, mapFile.Name),
                                       Condition.Equal(KnownFields.Map.ProjectId, ProjectId)));
                 
-                mapFile.Id = idTable.Rows.Cast<DataRow>().Max(r => Convert.ToInt32(r[0]));
+                mapFile.Id = Convert.ToInt32(result);
 
                 MapCollectionUpdated?.Invoke(this, new EventArgs());
             }
