@@ -187,12 +187,13 @@ namespace GALMETRA.DataManagement.MapManager
             maxZ = double.MinValue;
 
             string fieldName = comboBoxField.SelectedItem.ToString();
+            bool hasField = m_layer.DataSet.DataTable.Columns.Contains(fieldName);
             //iterrate through the data
             foreach (IFeature drRow in m_layer.DataSet.Features)
             {
                 // The selected field filters points in both modes. A feature with DBNull in that
                 // field is skipped even when its Z is interpolated.
-                if (!m_layer.DataSet.DataTable.Columns.Contains(fieldName) || drRow.DataRow[fieldName] != System.DBNull.Value)
+                if (!hasField || drRow.DataRow[fieldName] != System.DBNull.Value)
                 {
                     // Only the first coordinate of the first geometry part is used, so a multipart
                     // feature contributes one point.
