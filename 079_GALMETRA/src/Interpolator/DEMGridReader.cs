@@ -174,8 +174,6 @@ namespace Interpolator
                     // loop.
                     if (items <= 0)
                         break;
-                    if (items > Rows)
-                        Rows = items;
                     Z = new double[items];
                     A = new double[items];
                     O = new double[items];
