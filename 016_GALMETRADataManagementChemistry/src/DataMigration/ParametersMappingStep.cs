@@ -38,7 +38,11 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
         {
             InitializeComponent();
             m_dataMigration = dataMigration ?? throw new ArgumentNullException("data mapping cannot be null");
-            Field chemicalNameField = GetCurrentParameterIdMappingField();
+            BindMappingGrid(GetCurrentParameterIdMappingField());
+        }
+
+        private void BindMappingGrid(Field chemicalNameField)
+        {
             m_mappingTable = InitializeMappingGrid(chemicalNameField);
             ultraGrid.DataSource = m_mappingTable;
             // Smart matching runs after the grid is bound so it can colour the bound rows; the
@@ -306,10 +310,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                 return;
             }
 
-            m_mappingTable = InitializeMappingGrid(chemicalNameField);
-            ultraGrid.DataSource = m_mappingTable;
-            ApplySmartParameterMatching();
-            SampleDataMappingPresenter.SetUnitValueList(ultraGrid, ColumnUnit);
+            BindMappingGrid(chemicalNameField);
             ultraGrid.Refresh();
         }
 
