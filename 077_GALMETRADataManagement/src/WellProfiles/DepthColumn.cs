@@ -403,13 +403,15 @@ namespace GALMETRA.DataManagement.WellProfiles
 							else
 							{
 								var imageField = table[ImageEntity];
-								Query query = Query.SelectAllFrom(table)
-									.Select(KnownTables.ViewListItem["Image"])
-									.Where(Condition.Equal(table["station"], stationId));
+								Query query = imageField.ListId != null
+									? Query.SelectAllFrom(table)
+										.Select(KnownTables.ViewListItem["Image"])
+										.Where(Condition.Equal(table["station"], stationId))
+									: Query.SelectAllFrom(table)
+										.Where(Condition.Equal(table["station"], stationId));
 
-								// The join to the list view is only constrained when the image
-								// field is bound to a list. Otherwise, every list item is selected
-								// alongside each row.
+								// The list view is only joined when the image field is bound to
+								// a list, and the join is then constrained to that list.
 								if (imageField.ListId != null)
 								{
 									query = query.Where(Condition.Equal(KnownTables.ViewListItem["List_Id"], imageField.ListId.Value),
@@ -420,7 +422,8 @@ namespace GALMETRA.DataManagement.WellProfiles
 								Data = CoreServices.Data.General.ExecuteDataTable(query);
 								// This renames the image column to ImageColumnName, which is the
 								// only column name Draw looks for when filling images.
-								Data.Columns[KnownTables.ViewListItem["Image"].Alias].ColumnName = ImageColumnName;
+								if (imageField.ListId != null)
+									Data.Columns[KnownTables.ViewListItem["Image"].Alias].ColumnName = ImageColumnName;
 							}
 						}
 					}
