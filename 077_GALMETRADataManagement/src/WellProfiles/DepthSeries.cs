@@ -176,9 +176,10 @@ namespace GALMETRA.DataManagement.WellProfiles
             var horizontalScale = extents.Width > 0 ? boundary.Width / extents.Width : 1;
             var verticalScale = boundary.Height / extents.Height;
 
-            // The line start is seeded at the left edge, and the line from the first row is
-            // skipped by i > 0.
+            // The line start is seeded at the left edge, and no line is drawn until a first
+            // point has been plotted.
             var lastPoint = new PointF(extents.X, 0);
+            var hasLastPoint = false;
             var fillPoints = new List<PointF>();
             for (int i = 0; i < Data.Rows.Count; ++i)
             {
@@ -212,12 +213,13 @@ namespace GALMETRA.DataManagement.WellProfiles
 
                         if (PlotStyle == PlotStyle.Lines || PlotStyle == PlotStyle.PointsAndLines)
                         {
-                            if (i > 0)
+                            if (hasLastPoint)
                             {
                                 g.DrawLine(seriesPen, lastPoint, scaledPoint);
                             }
 
                             lastPoint = scaledPoint;
+                            hasLastPoint = true;
                         }
 
                         if (PlotStyle == PlotStyle.Points || PlotStyle == PlotStyle.PointsAndLines)
