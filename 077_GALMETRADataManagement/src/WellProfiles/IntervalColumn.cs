@@ -489,6 +489,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                                 case ImageSizeMode.Tile:
                                     b = new TextureBrush(img, WrapMode.Tile);
                                     g.FillRectangle(b, area);
+                                    b.Dispose();
                                     break;
                                 case ImageSizeMode.Stretch:
                                     g.DrawImage(img, area);
@@ -531,6 +532,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                                     break;
                                 }
                             }
+                            img.Dispose();
                         }
                     }
                     catch (Exception exception)
@@ -989,7 +991,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                     // When there is no list image, the image field itself is renamed to the image
                     // column name. This throws if ImageEntity is not among the result columns, and
                     // the exception is caught below.
-                    if (ImageIsVisible && imageFieldConfig == null ||
+                    if (ImageIsVisible && imageFieldConfig == null && !string.IsNullOrWhiteSpace(ImageEntity) ||
                         imageFieldConfig != null && imageFieldConfig.ListStyle == ListStyle.None)
                     {
                         Data.Columns[ImageEntity].ColumnName = ImageColumnName;
