@@ -306,7 +306,7 @@ namespace GALMETRA.DataManagement.WellProfiles
 
             // Ticks and labels, always at a fixed interval
             intervalValue = uBottomDepth;
-            while (intervalValue <= bHBottomDepth)
+            while (MinorTickInterval > 0 && intervalValue <= bHBottomDepth)
             {
                 // Maps a depth linearly into the boundary; a Bottom equal to Top divides by zero
                 // here.
