@@ -256,7 +256,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 else
                     MaxDiameter = (float)Math.Max(Convert.ToDouble(row["diam_"]), MaxDiameter);
 
-                if (ImageIsVisible && !UseColorInsteadOfImage && row[IntervalColumn.ImageColumnName] == DBNull.Value)
+                if (ImageIsVisible && !UseColorInsteadOfImage && (!this.Data.Columns.Contains(IntervalColumn.ImageColumnName) || row[IntervalColumn.ImageColumnName] == DBNull.Value))
                     Warnings.Add(string.Format(Properties.Resources.ScreenIntervalMissingImage, row["from_"], row["to_"]));
             }
             // With no usable diameter, every width would divide by zero, so the rows are cleared.
