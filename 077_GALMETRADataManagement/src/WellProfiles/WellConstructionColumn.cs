@@ -576,9 +576,9 @@ namespace GALMETRA.DataManagement.WellProfiles
                             m_wellData[id].MaxDiameter = Math.Max(m_wellData[id].MaxDiameter, diameter);
                         }
 
-                        // This is keyed by bottom depth. Two rows of one well with the same bottom
-                        // make Add throw.
-                        m_wellData[id].CasingDiameters.Add(bottom, diameter);
+                        // This is keyed by bottom depth. Rows of one well with the same bottom
+                        // keep the widest diameter.
+                        m_wellData[id].CasingDiameters[bottom] = m_wellData[id].CasingDiameters.ContainsKey(bottom) ? Math.Max(m_wellData[id].CasingDiameters[bottom], diameter) : diameter;
                     }
                 }    
             }
