@@ -150,9 +150,9 @@ namespace GALMETRA.Interpolation.Interpolators {
 
                     var data = lines[ind].Split(new char[] { ' ' },
                         StringSplitOptions.RemoveEmptyEntries);
-                    // Only the first column, the estimate, is used. Parsing follows the current
+                    // Only the first column, the estimate, is used. Parsing uses the invariant
                     // culture.
-                    double value = double.Parse(data[0]);
+                    double value = double.Parse(data[0], System.Globalization.CultureInfo.InvariantCulture);
 
                     // Values arrive with x varying fastest. Each run of X_Nodes values fills one
                     // row, then the next row starts.
@@ -295,7 +295,7 @@ namespace GALMETRA.Interpolation.Interpolators {
 
 
                 IKRIGE = _settings.Settings["IKRIGE"].TranslateToInt();
-                SKMEAN = _settings.Settings["SKMEAN"].TranslateToInt();
+                SKMEAN = _settings.Settings["SKMEAN"].TranslateToDouble();
                 sb.AppendLine(string.Format("{0} \t{1:g} \t\\0=SK,1=OK,2=non-st SK,3=exdrift",
                     IKRIGE, SKMEAN));
 
