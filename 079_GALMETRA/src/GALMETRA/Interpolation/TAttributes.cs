@@ -98,7 +98,7 @@ namespace GALMETRA.Interpolation
         private bool IsValidName(String value, Int32 start, Int32 end)
         {
             String allowed_chars = "_ABCDEFGHIGKLMNOPQRSTUVWXYZabcdefghigklmnopqrstuvwxyz0123456789";
-            if (value.Substring(start, start + end).Except<char>(allowed_chars).Any())
+            if (value.Substring(start - 1, end - start + 1).Except<char>(allowed_chars).Any())
                 return false;
             return true;
         }
@@ -118,18 +118,18 @@ namespace GALMETRA.Interpolation
             Int32 index;
             while ((index = rs.IndexOf("$")) > 0)
             {
-                r += rs.Substring(1, index - 1);
-                rs = rs.Substring(index + 1, rs.Length);
+                r += rs.Substring(0, index);
+                rs = rs.Substring(index + 1);
                 Int32 i1 = rs.IndexOf(".");
                 Int32 i2 = rs.IndexOf("$");
                 if ((i2 > 0) && (i1 > i2))
                 {
-                    r = r + "$" + rs.Substring(1, i2 - 1);
-                    rs = rs.Substring(i2 + 1, rs.Length);
+                    r = r + "$" + rs.Substring(0, i2);
+                    rs = rs.Substring(i2 + 1);
                 }
                 if ((index = rs.IndexOf(".")) > 0)
                 {
-                    sn = rs.Substring(1, index - 1);
+                    sn = rs.Substring(0, index);
                     if (IsValidName(sn, 1, sn.Length))
                     {
                         if (rs.IndexOf("$") > 0)
@@ -138,23 +138,22 @@ namespace GALMETRA.Interpolation
                             sa = rs.Substring(index + 1, a_len);
                             if (IsValidName(sa, 1, sa.Length))
                             {
-                                rs = rs.Substring(rs.IndexOf("$") + 1, rs.Length);
+                                rs = rs.Substring(rs.IndexOf("$") + 1);
                             }
                             else
                             {
                                 r = r + "." + sa;
-                                rs = rs.Substring(index, rs.Length);
+                                rs = rs.Substring(index);
                             }
 
                         }
                         else
                         {
-                            sa = rs.Substring(index + 1, rs.Length);
+                            sa = rs.Substring(index + 1);
                             rs = "";
                         }
-                        // The dictionary indexer throws KeyNotFoundException when no enclosing
-                        // element carries this name.
-                        XmlElement xe = context[sn];
+                        // xe stays null when no enclosing element carries this name.
+                        context.TryGetValue(sn, out XmlElement xe);
                         if (!String.IsNullOrEmpty(xe?.GetAttribute(sa)))
                         {
                             r = r + xe?.GetAttribute(sa);
@@ -167,7 +166,7 @@ namespace GALMETRA.Interpolation
                     else
                     {
                         r = r + "$" + sn;
-                        rs = rs.Substring(index,  rs.Length);
+                        rs = rs.Substring(index);
                     };
                 }
                 else
