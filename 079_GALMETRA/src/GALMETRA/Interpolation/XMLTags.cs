@@ -61,8 +61,8 @@ namespace GALMETRA.Interpolation
 		public const string ATTR_TAG_Assign_Checkbox = "Assign_Checkbox";
 		public const string ATTR_TAG_ATMGP = "ATMGP";
 		public const string ATTR_TAG_ATOL = "ATOL";
-		public const string ATTR_TAG_ATTRibute = "public const string ATTRibute";
-		public const string ATTR_TAG_ATTR_Name = "public const string ATTR_Name";
+		public const string ATTR_TAG_ATTRibute = "ATTRibute";
+		public const string ATTR_TAG_ATTR_Name = "ATTR_Name";
 		public const string ATTR_TAG_Auto_Reset = "Auto_Reset";
 		public const string ATTR_TAG_Auto_Visible = "Auto_Visible";
 		public const string ATTR_TAG_Aux = "Aux";
