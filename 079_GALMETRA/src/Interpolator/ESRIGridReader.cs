@@ -71,8 +71,16 @@ namespace Interpolator
                     line = r.ReadLine();
                     // Skips 12 characters so the widest keyword, NODATA_value, is removed before
                     // parsing.
-                    line = line.Substring(12, line.Length - 12).Trim();
-                    var nonDataValue = double.Parse(line, CultureInfo.InvariantCulture);
+                    // The nodata line is optional; when absent, the line read is the first data row.
+                    string pendingLine = null;
+                    double nonDataValue = m_nonElevation;
+                    if (line.ToLower().StartsWith("nodata_value"))
+                    {
+                        line = line.Substring(12, line.Length - 12).Trim();
+                        nonDataValue = double.Parse(line, CultureInfo.InvariantCulture);
+                    }
+                    else
+                        pendingLine = line;
 
                     //calculate an absolute tolerance value (avoid residual differences due to reading values also from text files)
                     double absNonDataEps = Math.Abs(nonDataValue * 0.00001);
@@ -86,7 +94,8 @@ namespace Interpolator
                     m_data = new Point3D[Columns, Rows];
                     while (r0 < Rows && c0 < Columns)
                     {
-                        line = r.ReadLine();
+                        line = pendingLine ?? r.ReadLine();
+                        pendingLine = null;
                         // A data line may hold any number of values; cells are filled in row order
                         // across line breaks until the grid is full.
                         string[] parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
