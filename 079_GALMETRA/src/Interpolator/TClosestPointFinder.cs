@@ -66,7 +66,7 @@ namespace Interpolator
             m_min_x = m_x.Min(); m_max_x = m_x.Max(); m_min_y = m_y.Min(); m_max_y = m_y.Max(); 
 
             // A zero-width range is widened so that the cell size is not zero. For negative
-            // values, dividing and multiplying by 1.1 gives min above max and a negative step.
+            // values too, the factor 1.1 is applied so that min stays below max.
             if (m_min_x == m_max_x)
             {
                 if (m_min_x == 0)
@@ -75,7 +75,7 @@ namespace Interpolator
                 }
                 else
                 {
-                    m_min_x = m_min_x / 1.1; m_max_x = m_max_x * 1.1;
+                    m_min_x = Math.Min(m_min_x / 1.1, m_min_x * 1.1); m_max_x = Math.Max(m_max_x / 1.1, m_max_x * 1.1);
                 }
             }
 
@@ -87,7 +87,7 @@ namespace Interpolator
                 }
                 else
                 {
-                    m_min_y = m_min_y / 1.1; m_max_y = m_max_y * 1.1;
+                    m_min_y = Math.Min(m_min_y / 1.1, m_min_y * 1.1); m_max_y = Math.Max(m_max_y / 1.1, m_max_y * 1.1);
                 }                
             }
             m_dx = (m_max_x - m_min_x) / m_cell_count; m_dy = (m_max_y - m_min_y) / m_cell_count;
