@@ -525,6 +525,9 @@ namespace GALMETRA.Interpolation.Business
                 case InterpolatorType.NATURAL_NEIGHBOR:
                     ConfigureNaturalNeighbor(m_settings, interpol, new NaturalNeighborInterpolatorConfigurer());
                     break;
+                case InterpolatorType.BILINEAR:
+                    ConfigureBilinear(m_settings, interpol, new BilinearInterpolatorConfigurer());
+                    break;
                 default:
                     throw new InterpolationException(InterpolationException.InterpolationErrorCode.Interpol_Err,
                 null, null, null);
@@ -579,6 +582,10 @@ namespace GALMETRA.Interpolation.Business
                     case InterpolatorType.NATURAL_NEIGHBOR:
                         interpol.CreateInterpolator(InterpolatorType.NATURAL_NEIGHBOR, SettingsType.FLOAT);
                         ConfigureNaturalNeighbor(m_settings, interpol, new NaturalNeighborInterpolatorConfigurer());
+                        break;
+                    case InterpolatorType.BILINEAR:
+                        interpol.CreateInterpolator(InterpolatorType.BILINEAR, SettingsType.FLOAT);
+                        ConfigureBilinear(m_settings, interpol, new BilinearInterpolatorConfigurer());
                         break;
                     default:
                         throw new InterpolationException(InterpolationException.InterpolationErrorCode.Interpol_Err,
