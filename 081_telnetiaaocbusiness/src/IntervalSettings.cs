@@ -173,10 +173,10 @@ namespace telnetia.aoc.business
 					return MinMarkerSize;
 				if(plottedValue > MaxValue)
 					return MaxMarkerSize;	
-				// MaxValue equal to MinValue divides by zero here, which gives NaN, and
-				// Convert.ToInt32 then throws. Example: a range of 0..100, a value of 25 and
+				// MaxValue equal to MinValue leaves no range, so the minimum size is used.
+				// Example: a range of 0..100, a value of 25 and
 				// heights 10..30 give 10 + 20 * 0.25 = 15.
-				double prop = (plottedValue-minValue) / (maxValue-minValue);
+				double prop = maxValue > minValue ? (plottedValue-minValue) / (maxValue-minValue) : 0;
 				return new Size(0,0){Height	= Convert.ToInt32(Convert.ToDouble(MinMarkerSize.Height)	+	Convert.ToDouble(MaxMarkerSize.Height-MinMarkerSize.Height)		*	prop),
 									 Width	= Convert.ToInt32(Convert.ToDouble(MinMarkerSize.Width)		+	Convert.ToDouble(MaxMarkerSize.Width-MinMarkerSize.Width)		*	prop)};
 				}
