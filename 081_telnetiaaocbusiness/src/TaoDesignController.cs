@@ -209,7 +209,7 @@ namespace telnetia.aoc.business
 				CurrentPlotPage = 0;
 
 				PlotTemplateCounter = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotCount();
-				CurrentePlotTemplate = 0;
+				CurrentePlotTemplate = PlotTemplateCounter > 0 ? 0 : -1;
 
 				AoPlotPageType aplot_page = null ;
 				TAoPlotTemplate aplot_template = null ;
