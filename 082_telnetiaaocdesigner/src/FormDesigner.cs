@@ -322,6 +322,7 @@ namespace telnetia.aoc.designer
 				this.ReadOnlyMode = ReadOnly;
 				// Starts an empty page. Both paging buttons start disabled; later page changes
 				// re-enable them through OnActivePageChange or the paging clicks.
+				this.taoPlotDesinger.IsNeedPlotRefresh = true;
 				taoPlotDesinger.NewPlotPageDesinger(TemplateName, ReadOnly);
 				this.btnPrint.Enabled = PrintAllowed;
 				this.btnPrior.Enabled = false;
@@ -356,8 +357,8 @@ namespace telnetia.aoc.designer
                 m_conn_str = connStr;
                 m_plot_name = TemplateName;
 				this.ReadOnlyMode = ReadOnly;
-				// Set before the saved page is opened. Nothing here sets it back to true, so it
-				// stays false on the shared instance for later Execute calls too.
+				// Set before the saved page is opened. The other Execute overload sets it back to
+				// true when it starts a new page on the shared instance.
 				this.taoPlotDesinger.IsNeedPlotRefresh = false;
 				taoPlotDesinger.OpenPlotPageDesinger(TemplateName, PlotPageTemplate, ReadOnly);	
 				this.btnPrior.Enabled = false;
