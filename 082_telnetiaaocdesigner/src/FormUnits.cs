@@ -436,15 +436,15 @@ namespace telnetia.aoc.designer
 		}
 
 		/// <summary>
-		/// true clears the selection (-1) and disables the list. false selects the first field,
-		/// which throws if no double field exists. That is caught in rdo_CheckedChanged and blocks
-		/// the next close.
+		/// true clears the selection (-1) and disables the list. false keeps a selected field or else
+		/// selects the first field, which throws if no double field exists. That is caught in
+		/// rdo_CheckedChanged and blocks the next close.
 		/// </summary>
 		private void DisableFromField(bool flag) 
         {
 			if (flag) {
 				cboFromField.SelectedIndex = -1;
-			} else {
+			} else if (cboFromField.SelectedIndex < 0) {
 				cboFromField.SelectedIndex = 0;
 			}
 			cboFromField.Enabled = !flag;
@@ -760,6 +760,7 @@ namespace telnetia.aoc.designer
                 {
                     RemoveCategory();
                     RemoveConversionFactor();
+                    conversionFactor = "";
                     RemoveFactor();
 
                     // The blank first category means no unit. In that case everything is removed
