@@ -11,7 +11,7 @@ namespace telnetia.aoc.designer.adapters
 	{
 		/// <summary>
 		/// Enum value remembered from the last ConvertTo call. ConvertFrom and GetStandardValues
-		/// take the enum type from it, not from the type passed to the constructor.
+		/// take the enum type from it, or from the type passed to the constructor until it is set.
 		/// </summary>
 		private object myValue;
 
@@ -101,7 +101,7 @@ namespace telnetia.aoc.designer.adapters
 			{
 				// The parse is case-sensitive and throws ArgumentException when the text names no
 				// member of the remembered enum type.
-				return Enum.Parse(myValue.GetType(), value.ToString());
+				return Enum.Parse(myValue != null ? myValue.GetType() : EnumType, value.ToString());
 			}
 
 			return base.ConvertFrom(context, culture, value);
@@ -128,8 +128,8 @@ namespace telnetia.aoc.designer.adapters
 		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 		{
 			// The dropdown lists member names in the order Enum.GetNames gives them, for the type
-			// of the last value converted to a string.
-			string[] enumValues =  Enum.GetNames(myValue.GetType());
+			// of the last value converted to a string, or the constructor type before that.
+			string[] enumValues =  Enum.GetNames(myValue != null ? myValue.GetType() : EnumType);
 			return new StandardValuesCollection(enumValues);
 		}
 	}
