@@ -40,10 +40,14 @@ namespace telnetia.aoc.designer.controls {
 				while (!itemsAux.Trim().Equals("")){
 					sepuador = itemsAux.IndexOf(";");
 					if (sepuador == -1){
-						checkedListBox1.SetItemChecked(GetItemCheckedIndex(itemsAux.Trim()), true);
+						int indice = GetItemCheckedIndex(itemsAux.Trim());
+						if (indice != -1)
+							checkedListBox1.SetItemChecked(indice, true);
               itemsAux = "";
 					}else{
-						checkedListBox1.SetItemChecked(GetItemCheckedIndex(itemsAux.Substring(0, sepuador).Trim()), true);
+						int indice = GetItemCheckedIndex(itemsAux.Substring(0, sepuador).Trim());
+						if (indice != -1)
+							checkedListBox1.SetItemChecked(indice, true);
 						itemsAux = itemsAux.Substring( sepuador + 1);
 					}
 				}
@@ -115,14 +119,14 @@ namespace telnetia.aoc.designer.controls {
 		
 		/// <summary>
 		/// Returns the index of the first item whose text equals name exactly. When nothing matches
-		/// it returns 0, so an unknown name checks the first item.
+		/// it returns -1, so an unknown name checks nothing.
 		/// </summary>
 		private int GetItemCheckedIndex(String name){
 			for (int i=0; i < checkedListBox1.Items.Count; i++){
 				if (checkedListBox1.Items[i].ToString().Equals(name))
 					return i;
 			}
-			return 0;
+			return -1;
 		}
 
 		#region Component Designer generated code
