@@ -122,7 +122,7 @@ namespace telnetia.aoc.designer.controls {
           // A filter change is reported only for the Active or Value entries under the DataFilter
           // group. Other edits inside that group are not reported.
           if (e.ChangedItem.Parent.Label.Equals(DataFilterKey)) {
-            if (isChangingFilterValue) {
+            if (isChangingFilterValue && onChangedDataFilterProperty != null) {
               onChangedDataFilterProperty(e.ChangedItem.Value);
             }
           }
@@ -164,7 +164,9 @@ namespace telnetia.aoc.designer.controls {
 
           // Listeners run before Refresh, so the grid redraws with the lock changes and with
           // anything a listener altered.
-          onChangedProperty(s, e);
+          if (onChangedProperty != null) {
+            onChangedProperty(s, e);
+          }
           this.propertySettings.Refresh();
           this.Parent.Cursor = Cursors.Default;
         }
