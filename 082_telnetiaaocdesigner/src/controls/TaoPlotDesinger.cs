@@ -2002,8 +2002,8 @@ namespace telnetia.aoc.designer.controls
 
                 if (MessagePublisher.publishQuestionOKCancel("designer.taoPlotDesigner.RemovePlot") == DialogResult.OK)
                 {
-                    // The selected node's index doubles as the plot index for the controller.
-                    int index = treeView.SelectedNode.Index;
+                    // The controller's current plot index is also the plot's tree node index.
+                    int index = this.controller.GetCurrentPlotTemplate();
                     if (index != -1)
                     {
                         TreeViewRoot.Nodes.RemoveAt(index);
@@ -2163,14 +2163,15 @@ namespace telnetia.aoc.designer.controls
             try
             {
                 bool CreateNewPPD = true;
-                // Read-only mode only disables saving. The modified check below is skipped in that
-                // mode.
+                bool wasReadOnly = readOnlyMode;
+                // Read-only mode only disables saving. The modified check below is skipped when
+                // the previous page was read-only.
                 this.toolBarSave.Enabled = !ReadOnly;
                 this.toolBarSaveAs.Enabled = !ReadOnly;
                 readOnlyMode = ReadOnly;
 
                 // check if last file was modified
-                if (modified == true && this.readOnlyMode == false)
+                if (modified == true && wasReadOnly == false)
                 {
                     // Yes saves and continues, No discards changes and continues, and Cancel keeps
                     // the current page open.
@@ -2224,13 +2225,14 @@ namespace telnetia.aoc.designer.controls
         {
             try
             {
+                bool wasReadOnly = readOnlyMode;
                 this.toolBarSave.Enabled = !ReadOnly;
                 this.toolBarSaveAs.Enabled = !ReadOnly;
                 readOnlyMode = ReadOnly;
                 bool OpenNewPPD = true;
 
                 // verifica se o arquivo anterior foi modificado
-                if (modified == true && this.readOnlyMode == false)
+                if (modified == true && wasReadOnly == false)
                 {
                     DialogResult cancelar = MessagePublisher.publishQuestion("designer.FormDesigner.AskToSave");
 
@@ -2627,9 +2629,9 @@ namespace telnetia.aoc.designer.controls
                     if (objs[i] != null && objs[i].GetType() == typeof(double) && !Double.IsNaN((double)objs[i]) && objs[i].GetType() != typeof(DBNull))
                         objsd[c++] = (double)objs[i];
 
-                // values has objs.Length entries. Slots from c onward stay 0.
-                values = new double[objsd.GetUpperBound(0) + 1];
-                objsd.CopyTo(values, 0);
+                // values holds only the c kept entries.
+                values = new double[c];
+                Array.Copy(objsd, values, c);
             }
             grid.SetClassificationValues(values);
         }
