@@ -83,6 +83,8 @@ namespace telnetia.aoc.designer
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
+			if( disposing && controller != null )
+				controller.OnSetTemplateList -= new TaoDesignController.SetTemplateListEvent(controller_OnSetTemplateList);
 			if( disposing && components != null )
 				components.Dispose();
 			base.Dispose( disposing );
