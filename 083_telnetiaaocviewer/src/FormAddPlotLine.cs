@@ -146,6 +146,13 @@ namespace telnetia.aoc.viewer
 					return;
 				}
 
+				if(this.cboSourceSeries.SelectedIndex < 0)
+				{
+					this.cboSourceSeries.Focus();
+					this.CanClose = false;
+					return;
+				}
+
 				if(this.cboLineType.SelectedIndex == 0)
 				{
 					// Formula
