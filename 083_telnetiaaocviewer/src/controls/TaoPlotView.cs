@@ -1146,9 +1146,8 @@ namespace telnetia.aoc.viewer.controls {
                         for(int i = 0; i < ((SeriesSettings)newSettings).GetIntervalsCount(); i++) {
                             ((SeriesSettings)newSettings).GetSettings(i).LineVisible = plotSerie.series.Visible;                            
                         }
-                        // Settings are saved under the series title. That title equals the key
-                        // only when column names are not used in the legend.
-                        UpdateSeriesSettings(m_plot.PlotTemplate, newSettings, plotSerie.series.Title);                                                
+                        // Settings are saved under the series key, whatever the legend shows.
+                        UpdateSeriesSettings(m_plot.PlotTemplate, newSettings, plotSerie.Key);
                     }
                 }
                 else {
@@ -1158,6 +1157,9 @@ namespace telnetia.aoc.viewer.controls {
                             plotSerie = mclLine;
                             break;
                         }
+                    }
+                    if (plotSerie == null) {
+                        continue;
                     }
                     settings = PlotLine.GetMCLLineSettings(m_plot.PlotTemplate, plotSerie.Key);
                     if (settings != null) {
@@ -1282,9 +1284,8 @@ namespace telnetia.aoc.viewer.controls {
                 errorSerie.Visible = line.Visible;
 
 
-                // pos counts every row that has data, even rows the filter skipped.
-                // ErrorValues[pos] can then point past the last added point once a row has been
-                // filtered out. Any failure only shows a message box.
+                // pos counts the points added so far, so ErrorValues[pos] belongs to the point
+                // just added. Any failure only shows a message box.
                 int pos = 0;
                 double previousValue = Double.NaN;
                 for (int i = 0; i < xValues.Length; i++) {
@@ -1301,8 +1302,8 @@ namespace telnetia.aoc.viewer.controls {
                             errorSerie.Add((DateTime)xValues[i], value);
                             ((Steema.TeeChart.Styles.CustomError)errorSerie).ErrorValues[pos] = uncert;
                             previousValue = value;
+                            pos++;
                         }
-                        pos++;
                     }
                 }
 
@@ -1721,9 +1722,8 @@ namespace telnetia.aoc.viewer.controls {
             if (!this.removeMCLLineFromPlotTemplate(line)) {
                 this.removeLineFromPlotTemplate(line);
             }
-            // lines holds TaoPlotSeries, not chart series, so this Remove matches nothing and the
-            // list keeps its entry.
-            this.lines.Remove(line);
+            // lines holds TaoPlotSeries, so the entry that wraps this chart series is removed.
+            this.lines.Remove(GetTaoPlotSeriesFromLists(line.GetHashCode()));
             this.tChart.Series.Remove(line);
         }
 
@@ -1779,7 +1779,7 @@ namespace telnetia.aoc.viewer.controls {
                     return;
                 }
             }
-            // MCL lines are looked up by title. The dialog is given the X minimum and maximum as
+            // MCL lines are looked up by title. The dialog is given the Y minimum and maximum as
             // the value range.
             MCLLine mclLine = GetMCLLine(lineToWorkOn.Title);
             if (mclLine != null) {
@@ -1791,7 +1791,7 @@ namespace telnetia.aoc.viewer.controls {
                     settings = mclLine.LineSettings;
                 }
                 
-                FrmSeriesSettings seriesSettingsForm = new FrmSeriesSettings(settings, lineToWorkOn.XValues.Minimum, lineToWorkOn.XValues.Maximum);
+                FrmSeriesSettings seriesSettingsForm = new FrmSeriesSettings(settings, lineToWorkOn.YValues.Minimum, lineToWorkOn.YValues.Maximum);
                 seriesSettingsForm.OnApplyMCLLineChanges += new FrmSeriesSettings.OnApplyMCLLineChangesEvent(this.frmLineSettings_OnApplyMCLLineChanges);
                 seriesSettingsForm.ShowDialog(this);
             }
@@ -2728,7 +2728,7 @@ namespace telnetia.aoc.viewer.controls {
                         throw new AquaChartingException("designer.controls.Viewer.QueryNoDataThisMapping");
 					}
 					object[] yColumn = m_plot.GetData(plotGroupKey, seriesGroup.SeriesKey, yTgtColumnNameSrc);
-					if (yColumn == null) {
+					if (yColumn == null && detectionLimit.Equals("")) {
 						throw new AquaChartingException("designer.controls.Viewer.QueryNoDataThisMapping");
 					}
 					object[] lDetectedColumn = null;
@@ -2772,7 +2772,7 @@ namespace telnetia.aoc.viewer.controls {
                         for (int j = 0; j < xColumn.Length; j++) {
                             // If the interpretation column is not specified in the plot template
                             // fake the values with N/D values.
-                            if (yColumn == null) {
+                            if (yColumn == null || yColumn == lDetectedColumn) {
                                 yColumn = lDetectedColumn;
                                 if ((yColumn[j].GetType() != typeof(System.DBNull)) && detectionLimitVal != 0) {
                                     yColumn[j] = detectionLimitVal*Convert.ToDouble(yColumn[j]);
@@ -3076,13 +3076,13 @@ namespace telnetia.aoc.viewer.controls {
         public void SetTransparent(bool transparent) {
             // The original background colour is saved only when switching to transparent, so
             // repeated calls do not overwrite it. Restoring happens only after a saved switch.
-            if (transparent && this.tChartBackColor != Color.Transparent) {
+            if (transparent && this.tChartBackColor == Color.Empty) {
                 this.tChartBackColor = this.tChart.BackColor;
                 this.tChart.BackColor = Color.Transparent;
             }
-            else if (!transparent && this.tChartBackColor == Color.Transparent) {
+            else if (!transparent && this.tChartBackColor != Color.Empty) {
                 this.tChart.BackColor = this.tChartBackColor;
-                this.tChartBackColor = Color.Transparent;
+                this.tChartBackColor = Color.Empty;
             }
         }
 
@@ -3496,7 +3496,7 @@ namespace telnetia.aoc.viewer.controls {
                 PlotSettings sett = this.m_plot.PlotSettings;
 
                 // Starts from the opposite extremes so the first series always replaces them. With
-                // no series at all, max minus min goes negative, and so do the offsets.
+                // no series at all, the axes are left as they are.
                 double minY = Double.MaxValue;
                 double maxY = Double.MinValue;
                 double minX = Double.MaxValue;
@@ -3522,6 +3522,9 @@ namespace telnetia.aoc.viewer.controls {
 
                 }
                 
+                if (this.tChart.Series.Count == 0) {
+                    return;
+                }
                 // Pads each axis range by 5% of the data span. Example: y from 10 to 30 gives
                 // yOffset 1, so the axis runs from 9 to 31.
                 double xOffset = (maxX - minX) * 0.05;
