@@ -1655,6 +1655,8 @@ namespace telnetia.aoc.viewer.controls
 			this.printGraph.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.printGraph_PrintPage);
 			this.printPreviewDialog1.Document = printGraph;
 			this.pageSetupDialog1.Document = printGraph;
+			FromPage = 1;
+			ToPage = taoPlotPageList.Count;
 			this.printPreviewDialog1.ShowDialog();
 		}
 		#endregion
@@ -1690,7 +1692,10 @@ namespace telnetia.aoc.viewer.controls
 						ToPage = plotPageIndex+1;
 					}
 					else
+					{
+						FromPage = printDialog.PrinterSettings.FromPage;
 						ToPage = printDialog.PrinterSettings.ToPage;
+					}
 
 					printGraph.Print();
 				}
