@@ -331,8 +331,8 @@ namespace GALMETRA.DataManagement.WellProfiles
             //Second, draw the minor ticks 
             double scaleBottom = DataManagement.Data.UnitManager.Convert(ParentDepth.BaseUnit, DisplayUnit, ParentDepth.Top);
             curVal = scaleBottom;
-            // A zero or negative MinorTickInterval never advances this loop.
-            while (curVal <= intervalValue)
+            // A zero or negative MinorTickInterval draws no minor ticks.
+            while (MinorTickInterval > 0 && curVal <= intervalValue)
             {
                 double dif = (curVal - scaleBottom);
                 double measurementDepth = (double)(intervalValue - scaleBottom);
