@@ -288,7 +288,7 @@ namespace GALMETRA.DataManagement.WellProfiles
 
                 if (ImageIsVisible == true && UseColorInsteadOfImage == false)
                 {
-                    if (row[IntervalColumn.ImageColumnName] == DBNull.Value)
+                    if (!Data.Columns.Contains(IntervalColumn.ImageColumnName) || row[IntervalColumn.ImageColumnName] == DBNull.Value)
                     {
                         Warnings.Add(string.Format(Resources.ScreenIntervalMissingImage, row["from_"], row["to_"]));
                     }
