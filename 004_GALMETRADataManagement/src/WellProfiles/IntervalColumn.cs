@@ -609,6 +609,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                                         // across neighbouring blocks.
                                         imageBrush = new TextureBrush(img, WrapMode.Tile);
                                         g.FillRectangle(imageBrush, imageTargetRect);
+                                        imageBrush.Dispose();
                                         break;
                                     case ImageSizeMode.Stretch:
                                         g.DrawImage(img, imageTargetRect);
@@ -648,6 +649,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                                         }
                                         break;
                                 }
+                                img.Dispose();
                             }
                         }
                         catch (Exception ex)
