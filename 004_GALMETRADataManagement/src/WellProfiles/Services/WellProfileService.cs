@@ -1016,8 +1016,9 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
 
                 result = _queryRecordService.ExecuteQuery(template);
                 // && binds tighter than ||, so the renaming runs either when the image is visible
-                // without a list field, or when a list field has no list style.
-                if (column.ImageIsVisible && listField == null || listField != null && listField.ListStyle == ListStyle.None)
+                // with an image field named but no list field for it, or when a list field has no list
+                // style.
+                if (column.ImageIsVisible && listField == null && !string.IsNullOrWhiteSpace(column.ImageEntity) || listField != null && listField.ListStyle == ListStyle.None)
                 {
                     //something is wrong with the image entity
                     //needs to be a list to work. 
@@ -1180,12 +1181,10 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
 
                     var imgField = table[column.ImageEntity];
 
-                    var query = Query.SelectAllFrom(table)
-                        .Select(KnownTables.ViewListItem["Image"])
+                    var query = (imgField.ListId.HasValue ? Query.SelectAllFrom(table).Select(KnownTables.ViewListItem["Image"]) : Query.SelectAllFrom(table))
                         .Where(Condition.Equal(table["station"], stationId));
-                    // The list filter is applied only when the image field is list-backed. Without
-                    // it, the list item image column is selected with no condition linking it to
-                    // the row.
+                    // The list item image is joined only when the image field is list-backed, and
+                    // the join is then constrained to that list and the row's value.
                     if (imgField.ListId.HasValue)
                     {
                         query = query.Where(Condition.Equal(KnownTables.ViewListItem["List_Id"], imgField.ListId.Value),
@@ -1193,7 +1192,8 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
                     }
                     result = ExecuteDataTable(query);
                     // The image column is renamed to IMAGE_, the name the renderer expects.
-                    result.Columns[KnownTables.ViewListItem["Image"].Alias].ColumnName = "IMAGE_";
+                    if (imgField.ListId.HasValue)
+                        result.Columns[KnownTables.ViewListItem["Image"].Alias].ColumnName = "IMAGE_";
                 }
                 else
                 {
