@@ -555,8 +555,8 @@ namespace GALMETRA.DataManagement.WellProfiles
                             m_wellData[id].MaxDiameter = Math.Max(m_wellData[id].MaxDiameter, diameter);
                         }
 
-                        // Two rows with the same id and the same "to_" depth would make Add throw.
-                        m_wellData[id].CasingDiameters.Add(depth, diameter);
+                        // Rows with the same id and the same "to_" depth keep the widest diameter.
+                        m_wellData[id].CasingDiameters[depth] = m_wellData[id].CasingDiameters.ContainsKey(depth) ? Math.Max(m_wellData[id].CasingDiameters[depth], diameter) : diameter;
                     }
                 }
             }
