@@ -643,11 +643,11 @@ namespace GALMETRA.DataManagement.WellProfiles
 						}
 					}
 
-				// Guards against dividing by zero when the query returned no rows; the average
+				// Guards against dividing by zero when no dated rows were found; the average
 				// then stays 0.
-				if(data.Rows.Count > 0)
+				if(m_waterLevels.Count > 0)
 					{
-					avg /= data.Rows.Count;
+					avg /= m_waterLevels.Count;
 					}
 				// Built with the one-argument constructor, so HasDate is false and its label never
 				// shows a date.
