@@ -621,7 +621,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                         MaxDiameter = Math.Max(Convert.ToDouble(row["diam_"]), MaxDiameter);
                     }
 
-                    if (ImageIsVisible && !UseColorInsteadOfImage && row[ImageColumnName] == DBNull.Value)
+                    if (ImageIsVisible && !UseColorInsteadOfImage && (!Data.Columns.Contains(ImageColumnName) || row[ImageColumnName] == DBNull.Value))
                     {
                         Warnings.Add(string.Format(Resources.CasingIntervalMissingImage, row["from_"], row["to_"]));
                     }
@@ -668,7 +668,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                                 sideBySidePlot.Add(t, max);
                             }
 
-                            if (ImageIsVisible && !UseColorInsteadOfImage && row[ImageColumnName] == DBNull.Value)
+                            if (ImageIsVisible && !UseColorInsteadOfImage && (!Data.Columns.Contains(ImageColumnName) || row[ImageColumnName] == DBNull.Value))
                             {
                                 Warnings.Add(string.Format(Resources.CasingIntervalMissingImage, row["from_"], row["to_"]));
                             }
