@@ -341,7 +341,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                         Warnings.Add(string.Format(Properties.Resources.CasingDiameterMissing, row["from_"], row["to_"]));
                     else
                         MaxDiameter = Math.Max(Convert.ToDouble(row["diam_"]), MaxDiameter);
-                    if (ImageIsVisible && !UseColorInsteadOfImage && row[ImageColumnName] == DBNull.Value)
+                    if (ImageIsVisible && !UseColorInsteadOfImage && (!Data.Columns.Contains(ImageColumnName) || row[ImageColumnName] == DBNull.Value))
                         Warnings.Add(string.Format(Properties.Resources.CasingIntervalMissingImage, row["from_"], row["to_"]));
                 }
             }
@@ -374,7 +374,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                             maxDiameterPerWell[id] = Math.Max(maxDiameterPerWell[id], max);
                         else
                             maxDiameterPerWell.Add(id, max);
-                        if (ImageIsVisible && !UseColorInsteadOfImage && row[ImageColumnName] == DBNull.Value)
+                        if (ImageIsVisible && !UseColorInsteadOfImage && (!Data.Columns.Contains(ImageColumnName) || row[ImageColumnName] == DBNull.Value))
                             Warnings.Add(string.Format(Properties.Resources.CasingIntervalMissingImage, row["from_"], row["to_"]));
                     }
                 }
