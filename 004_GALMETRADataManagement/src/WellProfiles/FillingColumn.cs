@@ -194,7 +194,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                     combinedRow = combinedDataTable.NewRow();
                     combinedRow[TopEntity] = fillingTop;
                     combinedRow[BottomEntity] = fillingBottom;
-                    combinedRow[ImageColumnName] = fillRow[ImageColumnName];
+                    combinedRow[ImageColumnName] = Data.Columns.Contains(ImageColumnName) ? fillRow[ImageColumnName] : DBNull.Value;
                     combinedRow[DrillingDiameter] = drillRow[DrillingDiameter];
 
                     combinedDataTable.Rows.Add(combinedRow);
