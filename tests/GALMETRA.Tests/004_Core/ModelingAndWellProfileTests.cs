@@ -112,35 +112,41 @@ namespace GALMETRA.Tests.CoreModeling
             Assert.Single(series.Warnings);
         }
 
+        /// <summary>One table of a station's rows (the rows given in Data), with its depths in metres.</summary>
         class Levels : IMeasuredDepth, IColumnDataProvider
         {
-            public readonly Table Table = new Template().AddNewTable("waterlevel", "Water levels");
+            public readonly Table Table;
             public DataTable Data = new DataTable();
+            public IWellProfileSettings Settings;
+            public Levels(string table = "waterlevel")
+            {
+                var categories = new DataTable();
+                foreach (string name in new[] { "Id", "Name", "Description" })
+                    categories.Columns.Add(name);
+                categories.Rows.Add(3, "Length", "");
+                var units = new DataTable();
+                foreach (string name in new[] { "Id", "Name", "ShortName", "Multiplier", "Offset", "UnitCategory_Id", "Default", "Base" })
+                    units.Columns.Add(name);
+                units.Rows.Add(300, "Meters", "m", "1", "0", 3, true, true);
+                UnitManager.LoadUnits(categories, units);
+                Table = new Template().AddNewTable(table, table);
+            }
             public double Top { get; set; }
             public double Bottom { get; set; }
             public IUnitItem BaseUnit { get { return UnitManager.GetUnitItem(300); } }
             public double ToTrueDepth(double value, IUnitItem unit) { return value; }
-            public IWellProfileSettings GetWellProfileSettings() { return null; }
-            public DataTable GetIntervalData(IntervalColumn intervalColumn) { return null; }
+            public IWellProfileSettings GetWellProfileSettings() { return Settings; }
+            public DataTable GetIntervalData(IntervalColumn intervalColumn) { return intervalColumn.DataSource == Table.Name ? Data : null; }
             public DataTable GetDepthData(DepthColumn depthColumn) { return null; }
             public DataTable GetWaterLevelData(WaterLevelColumn depthColumn) { return Data; }
             public DataTable GetStationData(Table table) { return null; }
             public Field GetField(string tableName, string fieldName) { return null; }
-            public Table GetTable(string tableName) { return Table; }
+            public Table GetTable(string tableName) { return tableName == Table.Name ? Table : null; }
         }
 
         [Fact]
         public void WaterLevelColumnReportsTheDepthRangeOfItsConfiguredDepthField()
         {
-            var categories = new DataTable();
-            foreach (string name in new[] { "Id", "Name", "Description" })
-                categories.Columns.Add(name);
-            categories.Rows.Add(3, "Length", "");
-            var units = new DataTable();
-            foreach (string name in new[] { "Id", "Name", "ShortName", "Multiplier", "Offset", "UnitCategory_Id", "Default", "Base" })
-                units.Columns.Add(name);
-            units.Rows.Add(300, "Meters", "m", "1", "0", 3, true, true);
-            UnitManager.LoadUnits(categories, units);
             var levels = new Levels();
             levels.Table.AddNewField("level", DataType.Double).UnitId = 300;
             levels.Table.AddNewField("date_", DataType.DateTime);
@@ -154,6 +160,64 @@ namespace GALMETRA.Tests.CoreModeling
             column.FillData(null);
 
             Assert.Equal(12.5, column.Top);
+            Assert.Equal(20.0, column.Bottom);
+        }
+
+        /// <summary>An interval table (from_ and to_ in metres, diam_, casing_id) holding the given rows.</summary>
+        static Levels Intervals(string table, params object[][] rows)
+        {
+            var intervals = new Levels(table);
+            intervals.Table.AddNewField("from_", DataType.Double).UnitId = 300;
+            intervals.Table.AddNewField("to_", DataType.Double).UnitId = 300;
+            intervals.Table.AddNewField("diam_", DataType.Double);
+            intervals.Table.AddNewField("casing_id", DataType.String);
+            intervals.Data.Columns.Add("from_", typeof(double));
+            intervals.Data.Columns.Add("to_", typeof(double));
+            intervals.Data.Columns.Add("diam_", typeof(double));
+            intervals.Data.Columns.Add("casing_id", typeof(string));
+            foreach (object[] row in rows)
+                intervals.Data.Rows.Add(row);
+            return intervals;
+        }
+
+        // Manual ticks with no minor interval (a user's zero): the scale draws its major ticks
+        // and returns.
+        [Fact]
+        public void ScaleColumnWithAZeroMinorTickIntervalDraws()
+        {
+            var scale = new ScaleColumn(new Depth { Top = 0, Bottom = 50 }, null, new NoData()) { AutoTicks = false, MinorTickInterval = 0 };
+            var image = new System.Drawing.Bitmap(60, 400);
+            var g = System.Drawing.Graphics.FromImage(image);
+            var thread = new Thread(() => scale.Draw(g, new System.Drawing.RectangleF(0, 0, 60, 400))) { IsBackground = true };
+            thread.Start();
+            Assert.True(thread.Join(5000));
+        }
+
+        // Screens shown with images, from a table that gives no image column: the screens are
+        // kept.
+        [Fact]
+        public void ScreenColumnWithoutAnImageColumnKeepsItsScreens()
+        {
+            var screens = Intervals("screen", new object[] { 5.0, 8.0, 0.1, "A" }, new object[] { 12.0, 15.0, 0.1, "A" });
+            var column = new ScreenColumn(screens, screens) { DataSource = "screen", TopEntity = "from_", BottomEntity = "to_", UseColorInsteadOfImage = false };
+
+            column.FillData(null);
+
+            Assert.Equal(2, column.Data?.Rows.Count);
+        }
+
+        // Side-by-side casings, two rows of well A ending at 10 m: the well construction fills.
+        [Fact]
+        public void WellConstructionColumnTakesTwoCasingsEndingAtOneDepth()
+        {
+            var casings = Intervals("casing", new object[] { 0.0, 10.0, 0.2, "A" }, new object[] { 6.0, 10.0, 0.1, "A" }, new object[] { 0.0, 20.0, 0.1, "B" });
+            casings.Settings = new WellProfileSettings { CasingTable = "casing" };
+            var column = new WellConstructionColumn(casings, null, casings);
+            column.ClusterWellSettings.StackCasings = false;
+
+            column.FillData(null);
+
+            Assert.Equal(0.0, column.Top);
             Assert.Equal(20.0, column.Bottom);
         }
     }
