@@ -60,7 +60,7 @@ namespace GALMETRA.Tests.WellProfile
             project.Dialogs.Answer("OptionsBox", form =>
             {
                 var list = ProductShell.Field<ListBox>(form, "listOptions");
-                list.SelectedItem = list.Items.Cast<object>().Single(o => o is T);
+                list.SelectedItem = list.Items.Cast<object>().Single(o => o.GetType() == typeof(T));
                 ((Button)form.AcceptButton).PerformClick();
             });
             Press(view, "toolStripButtonAdd");
@@ -269,6 +269,57 @@ namespace GALMETRA.Tests.WellProfile
                     .Where(Condition.Equal(lithology["Station"], project.Project.StationIds[0]), Condition.Equal(lithology["soil_type"], "Clay")));
                 Assert.Equal(4.0, Convert.ToDouble(saved.Rows[0]["from_"]));
                 Assert.DoesNotContain("Gap", legend());
+            }
+        }
+
+        // A depth column on the lithology table showing images from its soil names (a text field
+        // bound to no list): the station's two rows are each shown once.
+        [Fact]
+        public void ADepthColumnWithAnImageFieldOfNoListShowsEachRowOnce()
+        {
+            using (var project = new CrossSectionProject("WellProfileDepthImages", Module))
+            {
+                WellProfileView view = OpenWithTemplate(project, 0);
+                AddColumn<DepthColumn>(project, view);
+                IBHLPDesign design = ProductShell.Field<BHLPPanel>(view, "bhlpPanel").Design;
+                var column = design.Columns.OfType<DepthColumn>().Single();
+                column.DataSource = "Lithology";
+                column.DepthEntity = "from_";
+                column.ImageEntity = "soil_type";
+                column.ImageStyle = ImageStyle.ShowImage;
+
+                design.RefreshData();
+
+                Assert.Equal(new[] { 0.0, 4.0 }, column.Data?.Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToDouble(r["from_"])).OrderBy(d => d));
+            }
+        }
+
+        // An interval column reading a saved query of the lithology, images left shown with no
+        // image field picked (the designer only warns of it): the column holds the station's
+        // two intervals.
+        [Fact]
+        public void AnIntervalColumnFromAQueryWithNoImageFieldHoldsItsIntervals()
+        {
+            using (var project = new CrossSectionProject("WellProfileQueryIntervals", Module))
+            {
+                GALMETRA.DataManagement.Core.QueryItem item = GALMETRA.DataManagement.Core.QueryRecordSource.Instance.CreateNewQueryItem("Lithology intervals", null);
+                item.Design.DisplayFields.Clear();
+                item.Design.AddDisplayField("Lithology", "from_");
+                item.Design.AddDisplayField("Lithology", "to_");
+                item.QueryRecord.SQL = item.Design.RebuildXML(CoreServices.QueryExecuter);
+                item.Save();
+                WellProfileView view = OpenWithTemplate(project, 0);
+                AddColumn<IntervalColumn>(project, view);
+                IBHLPDesign design = ProductShell.Field<BHLPPanel>(view, "bhlpPanel").Design;
+                var column = design.Columns.OfType<IntervalColumn>().Single();
+                column.DataSourceType = SourceType.Query;
+                column.DataSource = "Lithology intervals";
+                column.TopEntity = "from_";
+                column.BottomEntity = "to_";
+
+                design.RefreshData();
+
+                Assert.Equal(2, column.Data?.Rows.Count);
             }
         }
 
