@@ -112,6 +112,7 @@ namespace GALMETRA.Interpolation.Gui
                 // With no settings from the controller, the grid opens on kriging with its default
                 // values.
                 m_CurrentInterpolationMethod = InterpolatorType.kriging;
+                lastSettingType = 1;
             }
             this.propertyGrid.SelectedObject = GetSelectPropertyGridAdapter(m_CurrentInterpolationMethod);
             this.propertyGrid.ExpandAllGridItems();
@@ -211,12 +212,15 @@ namespace GALMETRA.Interpolation.Gui
         }
 
         /// <summary>
-        /// There is no callerType check here: every method change the controller reports reloads
-        /// the grid and discards unapplied edits.
+        /// Notifications raised by this type are skipped, as in the settings handler; any other
+        /// method change the controller reports reloads the grid and discards unapplied edits.
         /// </summary>
         private void Instance_OnInterpolationMethodChanged(InterpolatorType method, Type callerType)
         {
-            GetNewSettings();
+            if (!callerType.Equals(this.GetType()))
+            {
+                GetNewSettings();
+            }
         }
         /// <summary>
         /// Rebuilds from the fields already loaded in the constructor; the controller is not
