@@ -240,11 +240,15 @@ namespace GALMETRA.Interpolation.Gui
         }
 
         /// <summary>
-        /// Unlike the settings handler, there is no caller check, so every method change reloads
-        /// from the controller.
+        /// As in the settings handler, a change raised by this control is skipped; any other method
+        /// change reloads from the controller.
         /// </summary>
         private void Instance_OnInterpolationMethodChanged(InterpolationMethods method,Type callerType)
         {
+            if (callerType.Equals(this.GetType()))
+            {
+                return;
+            }
             GetNewSettings();
         }
 
