@@ -87,9 +87,18 @@ namespace GALMETRA.DataManagement.MapManager
 
           //read non elevation for data
           line = tr.ReadLine();
-          // Skips the twelve characters of "NODATA_value"; a shorter line throws.
-          line = line.Substring(12, line.Length - 12).Trim();
-          double nonElevation_file = double.Parse(line, System.Globalization.CultureInfo.InvariantCulture);
+          // The NODATA_value line is optional; without it, the line read is the first data row.
+          string dataLine = null;
+          double nonElevation_file = this.m_nonElevation;
+          if (line.ToLower().StartsWith("nodata_value"))
+          {
+            line = line.Substring(12, line.Length - 12).Trim();
+            nonElevation_file = double.Parse(line, System.Globalization.CultureInfo.InvariantCulture);
+          }
+          else
+          {
+            dataLine = line;
+          }
           //non elevation tolerance
           double nonElevation_tolerance = System.Math.Abs(nonElevation_file * 0.00001);
 
@@ -111,7 +120,8 @@ namespace GALMETRA.DataManagement.MapManager
           while (row_count < this.Rows && col_count < this.Columns)
           {
             // A file with fewer values than the header promises gives a null line and throws here.
-            line = tr.ReadLine();
+            line = dataLine ?? tr.ReadLine();
+            dataLine = null;
 
             foreach (string vText in line.Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries))
             {
