@@ -182,6 +182,57 @@ namespace GALMETRA.Tests.InterpolationEngine
         }
 
         [Fact]
+        public void InverseDistanceFindsTheNearestOfSamplesOnOneNegativeEasting()
+        {
+            // 420 samples of z = y along x = -5 take the closest-point-finder path, whose x range
+            // is widened around the single easting.
+            var sb = new StringBuilder();
+            for (int j = 0; j < 420; j++)
+                sb.AppendFormat(CultureInfo.InvariantCulture, "-5 {0} {0}\n", j);
+            IInterpolator interpol = new TInterpolImpl();
+            interpol.Settings = Settings(WriteXyz(sb.ToString()), Path.Combine(_dir, "line.grd"), -10, 0, 3, 0, 419, 3, 1);
+            interpol.TranslateSettings();
+
+            Assert.True(interpol.Interpolate());
+            Assert.Equal(100, interpol.GetValueAt(-5, 100.2, double.NaN), 9);
+            Assert.Equal(300, interpol.GetValueAt(-4.6, 299.9, double.NaN), 9);
+        }
+
+        [Fact]
+        public void EsriGridWithoutNodataLineReadsEveryRow()
+        {
+            string asc = Path.Combine(_dir, "grid.asc");
+            File.WriteAllText(asc, "ncols 3\nnrows 2\nxllcorner 0\nyllcorner 0\ncellsize 10\n1 2 3\n4 5 6\n");
+            var reader = new ESRIGridReader();
+            Point3D[,] grid = reader.Read(asc);
+
+            Assert.Equal(1, grid[0, 0].Z);
+            Assert.Equal(10, grid[0, 0].Y);
+            Assert.Equal(6, grid[2, 1].Z);
+            Assert.Equal(20, grid[2, 1].X);
+            Assert.Equal(1, reader.Min);
+            Assert.Equal(6, reader.Max);
+        }
+
+        [Fact]
+        public void SettingsWithADollarInAFilePathSaveAndReload()
+        {
+            // An administrative share path: the '$' is not the start of a reference.
+            string dat = @"\\server\d$\wells\in.xyz";
+            string first = Path.Combine(_dir, "share.xml");
+            string second = Path.Combine(_dir, "share2.xml");
+            File.WriteAllText(first, "<?xml version='1.0'?><Project>" + Settings(dat, "out.grd", 0, 10, 3, 0, 10, 3, 8) + "</Project>");
+
+            Engine engine = Engine.Create();
+            Assert.True(engine.LoadSettings(first));
+            Assert.True(engine.SaveSettings(second));
+
+            Engine reloaded = Engine.Create();
+            Assert.True(reloaded.LoadSettings(second));
+            Assert.Equal(dat, reloaded.DatFile);
+        }
+
+        [Fact]
         public void SettingsXmlRoundTrip()
         {
             string first = Path.Combine(_dir, "first.xml");
