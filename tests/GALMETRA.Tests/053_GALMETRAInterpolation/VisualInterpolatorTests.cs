@@ -103,6 +103,30 @@ namespace GALMETRA.Tests.Interpolation
             Assert.Equal(new[] { "4", "1", "0", "0", "0" }, Fields(lines, "\\it, cc, ang1, ang2, ang3"));
         }
 
+        // Simple kriging with a mean of 1.5: the parameter file carries the mean as given.
+        [Fact]
+        public void SimpleKrigingWritesItsFractionalMean()
+        {
+            InterpolatorController.Initialize();
+            InterpolatorController controller = InterpolatorController.Instance;
+            controller.SetInterpolationMethod(InterpolatorType.Kriging, GetType());
+            var settings = (KrigingInterpolationSettings)controller.GetInterpolationSettings();
+            InverseDistanceInterpolationSettings source = Settings(Path.Combine(_dir, "out.grd"));
+            settings.InputFile = source.InputFile;
+            settings.OutputFile = source.OutputFile;
+            settings.KrigingType = KrigingTypes.Stationary;
+            settings.SKMean = 1.5f;
+            controller.SetInterpolationSettings(settings, GetType());
+
+            using (var dialogs = new DialogAnswerer())
+            {
+                Assert.Throws<InterpolationException>(() => controller.Interpolate());
+                Assert.Empty(dialogs.Texts);
+            }
+            string[] lines = File.ReadAllLines(settings.ParamFile);
+            Assert.Equal(new[] { "0", "1.5" }, Fields(lines, "\\0=SK,1=OK,2=non-st SK,3=exdrift"));
+        }
+
         // A 3 x 2 output grid: each row of the grid holds 3 values, so the fourth value starts
         // the second row at X 0, Y 10.
         [Fact]
