@@ -135,6 +135,22 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
+        public void AnEsriGridWithoutANodataLineIsShadedWithAllItsRows()
+        {
+            using (var project = new MapProject("MapEsriGrid"))
+            {
+                // The header's NODATA_value line is optional.
+                string asc = Path.Combine(project.Project.Folder, "heads.asc");
+                File.WriteAllText(asc, "ncols 3\nnrows 2\nxllcorner 499000\nyllcorner 3999000\ncellsize 1000\n90 100 110\n120 125 130\n");
+                MapViewer viewer = MapProject.OpenViewer();
+                Assert.NotNull(viewer.AddColorShadeLayer(new ColorShadeLayerData { FilePath = asc, Visible = true, SourceProjectionString = "26911" }));
+                var surface = ProductShell.Field<Dictionary<ILayer, ColorShadeLayer>>(viewer, "m_colorShadeLayerIndex").Values.Single();
+                Assert.Equal(90, surface.MinValue);
+                Assert.Equal(130, surface.MaxValue);
+            }
+        }
+
+        [Fact]
         public void ASurferGridKeepsItsDecimalPointsOnADesktopWithDecimalCommas()
         {
             using (var project = new MapProject("MapGridCulture"))
