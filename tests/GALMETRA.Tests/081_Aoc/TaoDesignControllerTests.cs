@@ -102,5 +102,26 @@ namespace GALMETRA.Tests.Aoc
 				Assert.Equal(new[] { "Plot name already exist." }, script.Seen.Select(s => s.Substring(s.IndexOf(": ") + 2)));
 			}
 		}
+
+		// A page saved before any plot was added opens with no plot selected, so the host's schema
+		// answer (as the program's host gives it) has no plot to fail on.
+		[Fact]
+		public void ADesignWithNoPlotsOpens()
+		{
+			TaoDesignController.Reset();
+			TaoViewController.Instance.Plots.Clear();
+			string saved = null;
+			TaoDesignController c = TaoDesignController.Instance;
+			c.CreatePlotPageDesign("Page");
+			c.OnSavePlotPageDesigner += xml => saved = xml;
+			c.SavePlotPageDesigner();
+
+			TaoDesignController.Reset();
+			TaoDesignController reopened = TaoDesignController.Instance;
+			reopened.OnSchemaNeeded += type => reopened.AddSchemas(new[] { AocDesign.Query }, new[] { AocDesign.SrcSchema });
+			AocType root = reopened.OpenPlotPageDesign(saved, "Page");
+
+			Assert.Equal(0, root.AoPlotPage.AoPlots.AoPlotCount);
+		}
 	}
 }
