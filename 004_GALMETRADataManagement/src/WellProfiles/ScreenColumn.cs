@@ -185,8 +185,9 @@ namespace GALMETRA.DataManagement.WellProfiles
                             {
                                 // A bad image byte array is logged and the outline is still drawn
                                 // below.
-                                imageFill = new TextureBrush(ImageHelper.BytesToBitmap((byte[])row[ImageColumnName]), System.Drawing.Drawing2D.WrapMode.Tile);
-                                g.FillRectangle(imageFill, boundary.Left + offset, tempTop, width, tempBottom - tempTop);
+                                using (var image = ImageHelper.BytesToBitmap((byte[])row[ImageColumnName]))
+                                using (imageFill = new TextureBrush(image, System.Drawing.Drawing2D.WrapMode.Tile))
+                                    g.FillRectangle(imageFill, boundary.Left + offset, tempTop, width, tempBottom - tempTop);
                             }
                         }
                         catch (Exception e)
