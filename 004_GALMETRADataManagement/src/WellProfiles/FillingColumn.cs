@@ -268,13 +268,15 @@ namespace GALMETRA.DataManagement.WellProfiles
 
                 // Rows without an image, such as the drilling rows, use the plain white brush.
                 Brush imageFillBrush = NoImageFillBrush;
+                Image image = null;
 
                 // A bad image only logs the error; the row is still drawn with the plain brush.
                 try
                 {
                     if (Data.Columns.Contains(ImageColumnName) && r[ImageColumnName] != DBNull.Value)
                     {
-                        imageFillBrush = new TextureBrush((Image)ImageHelper.BytesToBitmap((byte[])r[ImageColumnName]), WrapMode.Tile);
+                        image = ImageHelper.BytesToBitmap((byte[])r[ImageColumnName]);
+                        imageFillBrush = new TextureBrush(image, WrapMode.Tile);
                     }
                 }
                 catch (System.Exception e)
@@ -286,6 +288,11 @@ namespace GALMETRA.DataManagement.WellProfiles
                 g.FillRectangle(imageFillBrush, boundary.Left + remainderPercentage, nextTop,
                                  boundary.Width*diameterPercentage,
                                  nextBottom - nextTop);
+                // The image and its brush are made for this row only.
+                if (imageFillBrush != NoImageFillBrush)
+                    imageFillBrush.Dispose();
+                if (image != null)
+                    image.Dispose();
 
                 g.DrawRectangle(Pens.Black, boundary.Left + remainderPercentage, nextTop,
                                 boundary.Width*diameterPercentage,
