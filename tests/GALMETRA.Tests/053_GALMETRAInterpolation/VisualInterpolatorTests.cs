@@ -60,6 +60,40 @@ namespace GALMETRA.Tests.Interpolation
         }
 
         [Fact]
+        public void KrigingChosenInTheSettingsGridIsApplied()
+        {
+            using (var visual = new VisualInterpolator())
+            using (var control = new GALMETRA.Interpolation.Gui.InterpolatorSettingsControl())
+            {
+                visual.InterpolationMethod = InterpolatorType.InverseDistance;
+                visual.InterpolationSettings = Settings(Path.Combine(_dir, "out.grd"));
+                var grid = (System.Windows.Forms.PropertyGrid)control.Controls.Find("propertyGrid", true)[0];
+                System.Windows.Forms.GridItem item = grid.SelectedGridItem;
+                while (item.Parent != null)
+                    item = item.Parent;
+                item = FindItem(item, "Interpolation method");
+                object old = item.Value;
+                item.PropertyDescriptor.SetValue(grid.SelectedObject, "Kriging");
+                typeof(System.Windows.Forms.PropertyGrid).GetMethod("OnPropertyValueChanged", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(grid, new object[] { new System.Windows.Forms.PropertyValueChangedEventArgs(item, old) });
+                control.UpdateSettings();
+
+                Assert.Equal(InterpolatorType.kriging, visual.InterpolationMethod);
+            }
+        }
+
+        private static System.Windows.Forms.GridItem FindItem(System.Windows.Forms.GridItem parent, string label)
+        {
+            foreach (System.Windows.Forms.GridItem child in parent.GridItems)
+            {
+                var found = child.Label == label ? child : FindItem(child, label);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        [Fact]
         public void ControllerRejectsMissingInputFile()
         {
             InterpolatorController.Initialize();
