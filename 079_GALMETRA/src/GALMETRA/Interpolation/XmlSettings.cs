@@ -432,7 +432,7 @@ namespace GALMETRA.Interpolation
 
         /// <summary>
         /// Walks the path one element at a time from the document, reusing existing elements and
-        /// appending missing ones; an empty path returns null.
+        /// appending missing ones; an empty path returns the root.
         /// </summary>
         private XmlElement CreateElementByAbsolutePath(XmlDocument prj, string path)
         {
