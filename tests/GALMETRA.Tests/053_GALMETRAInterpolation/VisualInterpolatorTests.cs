@@ -122,11 +122,17 @@ namespace GALMETRA.Tests.Interpolation
             settings.MaxY = 10;
             settings.XNodes = 3;
             settings.YNodes = 3;
+            settings.KrigingType = KrigingTypes.Stationary;
+            settings.SKMean = 1.5f;
             controller.SetInterpolationSettings(settings, GetType());
 
             // The kt3d program is not here: the run fails after the parameter file is written.
-            var e = Assert.Throws<InterpolationException>(() => controller.Interpolate());
-            Assert.Equal(InterpolationException.InterpolationErrorCode.Engine_Err, e.ErrorCode);
+            using (var dialogs = new DialogAnswerer())
+            {
+                var e = Assert.Throws<InterpolationException>(() => controller.Interpolate());
+                Assert.Equal(InterpolationException.InterpolationErrorCode.Engine_Err, e.ErrorCode);
+                Assert.Empty(dialogs.Texts);
+            }
 
             string[] lines = File.ReadAllLines(settings.ParamFile);
             Assert.Equal("START OF PARAMETERS:", lines[3]);
@@ -135,29 +141,6 @@ namespace GALMETRA.Tests.Interpolation
             Assert.Equal(new[] { "3", "0", "5" }, Fields(lines, "\\nx,xmn,xsiz"));
             Assert.Equal(new[] { "1", "0.2" }, Fields(lines, "\\nst, nugget effect"));
             Assert.Equal(new[] { "4", "1", "0", "0", "0" }, Fields(lines, "\\it, cc, ang1, ang2, ang3"));
-        }
-
-        // Simple kriging with a mean of 1.5: the parameter file carries the mean as given.
-        [Fact]
-        public void SimpleKrigingWritesItsFractionalMean()
-        {
-            InterpolatorController.Initialize();
-            InterpolatorController controller = InterpolatorController.Instance;
-            controller.SetInterpolationMethod(InterpolatorType.Kriging, GetType());
-            var settings = (KrigingInterpolationSettings)controller.GetInterpolationSettings();
-            InverseDistanceInterpolationSettings source = Settings(Path.Combine(_dir, "out.grd"));
-            settings.InputFile = source.InputFile;
-            settings.OutputFile = source.OutputFile;
-            settings.KrigingType = KrigingTypes.Stationary;
-            settings.SKMean = 1.5f;
-            controller.SetInterpolationSettings(settings, GetType());
-
-            using (var dialogs = new DialogAnswerer())
-            {
-                Assert.Throws<InterpolationException>(() => controller.Interpolate());
-                Assert.Empty(dialogs.Texts);
-            }
-            string[] lines = File.ReadAllLines(settings.ParamFile);
             Assert.Equal(new[] { "0", "1.5" }, Fields(lines, "\\0=SK,1=OK,2=non-st SK,3=exdrift"));
         }
 
