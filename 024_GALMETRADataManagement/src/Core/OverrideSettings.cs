@@ -156,15 +156,7 @@ namespace GALMETRA.DataManagement.Core
         {
             string filePath = Path.Combine(FilesAndFolders.ProgramDataFolderNoVersion, "overrides.ini");
 
-            if (!File.Exists(filePath))
-            {
-                // Creating the file assumes the folder already exists. WriteAllText does not
-                // create directories.
-                File.WriteAllLines(filePath, new string[] { key + "=" + value });
-                return;
-            }
-
-            var content = File.ReadAllLines(filePath);
+            var content = File.Exists(filePath) ? File.ReadAllLines(filePath) : new string[0];
 
             for (int i = 0; i < content.Length; i++)
             {
