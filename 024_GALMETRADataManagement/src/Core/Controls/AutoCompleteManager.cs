@@ -469,13 +469,10 @@ namespace GALMETRA.DataManagement.Core.Controls
             return repopulate;
         }
 
-        private string GetLastWord(int offset = 0)
+        private string GetLastWord()
         {
             string sb = "";
-            // A positive offset starts the scan that many characters left of the caret.
-            // PopulateListBox(1) uses this to skip the "." or " " that SelectItem has just
-            // appended.
-            int currentStartIndex = m_richTextBox.SelectionStart - offset;
+            int currentStartIndex = m_richTextBox.SelectionStart;
 
             if (currentStartIndex > 0)
             {
@@ -495,7 +492,7 @@ namespace GALMETRA.DataManagement.Core.Controls
                 sb = new string(charArray);
             }
             // Returns an empty string when the caret is at position 0 or only delimiters precede
-            // it. PopulateListBox treats that empty result as a request for the top-level nodes.
+            // it.
             return sb.Trim(this.ExpressionDelimiters);
         }
 
@@ -515,6 +512,10 @@ namespace GALMETRA.DataManagement.Core.Controls
         private string GetLastPath(int offset)
         {
             // Like GetLastWord, but keeps "." so a dotted path such as "A.B" is returned whole.
+            // A positive offset starts the scan that many characters left of the caret.
+            // PopulateListBox(1) uses this to skip the "." or " " that SelectItem has just
+            // appended. PopulateListBox treats an empty result as a request for the top-level
+            // nodes.
             string text = m_richTextBox.Text.Substring(0, Math.Max(0, m_richTextBox.SelectionStart - offset));
             int start = text.LastIndexOfAny(this.ExpressionDelimiters.Where(c => c != '.').ToArray()) + 1;
             return text.Substring(start).Trim(this.ExpressionDelimiters);
