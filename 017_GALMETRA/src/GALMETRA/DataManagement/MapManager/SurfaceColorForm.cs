@@ -89,7 +89,7 @@ namespace GALMETRA.DataManagement.MapManager
 
             if (this.Min < 0)
             {
-                this.checkBoxLogarithm.Enabled = false;
+                // No log range exists; the check box was disabled above.
             }
             else if (this.Min == 0)
             {
