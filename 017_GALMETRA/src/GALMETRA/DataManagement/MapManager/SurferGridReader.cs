@@ -100,22 +100,7 @@ namespace GALMETRA.DataManagement.MapManager
         reader.BaseStream.Seek(4, SeekOrigin.Begin);
 
         // key = GRID
-        char[] chs = new char[4];
-        string sectionName = string.Empty;				//section name
-        // Scans four-byte words until the GRID tag; this relies on no earlier four-byte-aligned
-        // word spelling GRID, and a file without it reads past the end and throws.
-        while (String.Compare(sectionName, "GRID") != 0)
-        {
-          sectionName = string.Empty;
-          if (reader.Read(chs, 0, 4) < 4)
-          {
-            throw new EndOfStreamException();
-          }
-          for (int i = 0; i < 4; i++)
-          {
-            sectionName = sectionName + chs[i];
-          }
-        }
+        SkipToSection(reader, "GRID");
 
         // Skips the section length that follows the tag.
         reader.BaseStream.Seek(4, SeekOrigin.Current);
@@ -141,19 +126,7 @@ namespace GALMETRA.DataManagement.MapManager
         Double nonElevation_file = reader.ReadDouble();
 
         // key = DATA
-        sectionName = string.Empty;
-        while (sectionName != "DATA")
-        {
-          sectionName = string.Empty;
-          if (reader.Read(chs, 0, 4) < 4)
-          {
-            throw new EndOfStreamException();
-          }
-          for (int i = 0; i < 4; i++)
-          {
-            sectionName = sectionName + chs[i];
-          }
-        }
+        SkipToSection(reader, "DATA");
 
         // Skips the DATA section length so the stream is at the first double.
         reader.BaseStream.Seek(4, SeekOrigin.Current);
@@ -195,6 +168,29 @@ namespace GALMETRA.DataManagement.MapManager
       }
 
       return m_data;
+    }
+
+    /// <summary>
+    /// Reads four-character words until one spells the tag, leaving the stream just after it.
+    /// </summary>
+    private static void SkipToSection(BinaryReader reader, string tag)
+    {
+      char[] chs = new char[4];
+      string sectionName = string.Empty;				//section name
+      // Scans four-byte words until the tag; this relies on no earlier four-byte-aligned word
+      // spelling the tag, and a file without it reads past the end and throws.
+      while (sectionName != tag)
+      {
+        sectionName = string.Empty;
+        if (reader.Read(chs, 0, 4) < 4)
+        {
+          throw new EndOfStreamException();
+        }
+        for (int i = 0; i < 4; i++)
+        {
+          sectionName = sectionName + chs[i];
+        }
+      }
     }
 
     /// <summary>
