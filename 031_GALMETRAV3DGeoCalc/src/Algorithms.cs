@@ -247,8 +247,7 @@ namespace GALMETRA.V3D.GeoCalc
 
                     // The boundary test comes before the crossing count, so points on an edge are
                     // accepted even where the ray test alone would report them outside.
-                    if ((curPoint.X != prevPoint.X || curPoint.Y != prevPoint.Y) &&
-                        PointOnLineSegment(x, y, curPoint.X, curPoint.Y, prevPoint.X, prevPoint.Y))
+                    if (PointOnLineSegment(x, y, curPoint.X, curPoint.Y, prevPoint.X, prevPoint.Y))
                     {
                         // on boundary, always return TRUE as this means we are inside!
                         return true;
@@ -633,11 +632,14 @@ namespace GALMETRA.V3D.GeoCalc
 
         /// <summary>
         /// First requires the point to be within THRESHOLD of the infinite line. Then it checks d1
-        /// + d2 ≈ d3, which holds only between the endpoints inclusive. The endpoints must differ,
-        /// because PointToLineDistance throws otherwise.
+        /// + d2 ≈ d3, which holds only between the endpoints inclusive. A zero-length segment
+        /// gives false, as PointToLineDistance throws on it.
         /// </summary>
         public static bool PointOnLineSegment(double x, double y, double x1, double y1, double x2, double y2)
         {
+            if (x1 == x2 && y1 == y2)
+                return false;
+
             bool result = false;
             double lineDist = Math.Abs(PointToLineDistance(x, y, x1, y1, x2, y2));
             if (lineDist <= THRESHOLD)
@@ -659,6 +661,10 @@ namespace GALMETRA.V3D.GeoCalc
             double x1 = line[0].X, y1 = line[0].Y, x2 = line[1].X, y2 = line[1].Y;
             double x = pt.X, y = pt.Y;
 
+            // A zero-length segment gives false, as PointToLineDistance throws on it.
+            if (x1 == x2 && y1 == y2)
+                return false;
+
             double dist = Math.Abs(PointToLineDistance(x, y, x1, y1, x2, y2));
             return dist <= eps &&
                 Math.Abs(Distance(pt, line[0]) + Distance(pt, line[1]) - Distance(line[0], line[1])) <= eps;
@@ -678,10 +684,6 @@ namespace GALMETRA.V3D.GeoCalc
 
             for (int i = 0; i < line.Length - 1; i++)
             {
-                // Zero-length segments are skipped because PointToLineDistance throws on them.
-                if (line[i].X == line[i + 1].X && line[i].Y == line[i + 1].Y)
-                    continue;
-
                 if (PointOnLineSegment(x, y, line[i].X, line[i].Y, line[i + 1].X, line[i + 1].Y))
                     return true;
             }
@@ -703,11 +705,6 @@ namespace GALMETRA.V3D.GeoCalc
                 {
                     IPoint point = part.GetPoint(i);
                     IPoint nextPoint = (i == part.Count - 1) ? part.GetPoint(0) : part.GetPoint(i + 1);
-                    // Zero-length edges, such as the closing edge of a ring that repeats its first
-                    // point, are skipped because PointToLineDistance throws on them.
-                    if (point.X == nextPoint.X && point.Y == nextPoint.Y)
-                        continue;
-                    
                     if (PointOnLine(new PointD(x, y), new PointD[] { new PointD(point.X, point.Y), new PointD(nextPoint.X, nextPoint.Y) }, tolerance))
                         return true;
                 }
