@@ -79,37 +79,14 @@ namespace GALMETRA.DataManagement.Core
             // Every failed check appends a line, so all problems are reported together. Returns
             // true only when no message was added.
             errorMessage = string.Empty;
-            if(string.IsNullOrEmpty(View.DefaultProjectPath))
+            // A non-empty path is created on disk during validation.
+            if(!TryEnsureDirectory(View.DefaultProjectPath))
             {
                 errorMessage += Environment.NewLine + string.Format(Resources.InvalidDefaultProjectPath, View.DefaultProjectPath);
             }
-            else
-            {
-                // A non-empty path is created on disk during validation. CreateDirectory does
-                // nothing for an existing folder; a path that cannot be created is reported.
-                try
-                {
-                    Directory.CreateDirectory(View.DefaultProjectPath);
-                }
-                catch (Exception)
-                {
-                    errorMessage += Environment.NewLine + string.Format(Resources.InvalidDefaultProjectPath, View.DefaultProjectPath);
-                }
-            }
-            if(string.IsNullOrEmpty(View.TemplatesPath))
+            if(!TryEnsureDirectory(View.TemplatesPath))
             {
                 errorMessage += Environment.NewLine + string.Format(Resources.InvalidTemplatesPath, View.TemplatesPath);
-            }
-            else
-            {
-                try
-                {
-                    Directory.CreateDirectory(View.TemplatesPath);
-                }
-                catch (Exception)
-                {
-                    errorMessage += Environment.NewLine + string.Format(Resources.InvalidTemplatesPath, View.TemplatesPath);
-                }
             }
             // Any int passes, including zero and negative values.
             if(!int.TryParse(View.RowsToLoad, out temp))
@@ -117,6 +94,25 @@ namespace GALMETRA.DataManagement.Core
                 errorMessage += Environment.NewLine + Resources.InvalidRowsToLoad;
             }
             return string.IsNullOrWhiteSpace(errorMessage);
+        }
+
+        /// <summary>
+        /// Creates the folder unless it exists. Returns false for an empty path or a path that
+        /// cannot be created; CreateDirectory does nothing for an existing folder.
+        /// </summary>
+        internal static bool TryEnsureDirectory(string path)
+        {
+            if (string.IsNullOrEmpty(path))
+                return false;
+            try
+            {
+                Directory.CreateDirectory(path);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            return true;
         }
 
         /// <summary>

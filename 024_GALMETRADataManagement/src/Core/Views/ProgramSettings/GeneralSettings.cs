@@ -174,19 +174,8 @@ namespace GALMETRA.DataManagement.Core.Views.ProgramSettings
 
             // The folder is created before the rows check. A later validation failure still leaves
             // it on disk. CreateDirectory does nothing if the folder already exists.
-            if (string.IsNullOrEmpty(this.DefaultProjectPath))
+            if (!ProgramSettingsPresenter.TryEnsureDirectory(this.DefaultProjectPath))
                 msg = string.Format(Resources.InvalidDefaultProjectPath, this.DefaultProjectPath);
-            else
-            {
-                try
-                {
-                    System.IO.Directory.CreateDirectory(this.DefaultProjectPath);
-                }
-                catch (Exception)
-                {
-                    msg = string.Format(Resources.InvalidDefaultProjectPath, this.DefaultProjectPath);
-                }
-            }
 
             int theRowsToLoad = 0;
             // This validates the control's text, not its committed Value, so typed text such as
