@@ -403,18 +403,15 @@ namespace GALMETRA.DataManagement.WellProfiles
 							else
 							{
 								var imageField = table[ImageEntity];
-								Query query = imageField.ListId != null
-									? Query.SelectAllFrom(table)
-										.Select(KnownTables.ViewListItem["Image"])
-										.Where(Condition.Equal(table["station"], stationId))
-									: Query.SelectAllFrom(table)
-										.Where(Condition.Equal(table["station"], stationId));
+								var query = Query.SelectAllFrom(table);
+								query.Where(Condition.Equal(table["station"], stationId));
 
 								// The list view is only joined when the image field is bound to
 								// a list, and the join is then constrained to that list.
 								if (imageField.ListId != null)
 								{
-									query = query.Where(Condition.Equal(KnownTables.ViewListItem["List_Id"], imageField.ListId.Value),
+									query.Select(KnownTables.ViewListItem["Image"]);
+									query.Where(Condition.Equal(KnownTables.ViewListItem["List_Id"], imageField.ListId.Value),
 										Condition.Equal(imageField, KnownTables.ViewListItem["Value"])
 										);
 								}

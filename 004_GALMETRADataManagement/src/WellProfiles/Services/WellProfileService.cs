@@ -1181,13 +1181,14 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
 
                     var imgField = table[column.ImageEntity];
 
-                    var query = (imgField.ListId.HasValue ? Query.SelectAllFrom(table).Select(KnownTables.ViewListItem["Image"]) : Query.SelectAllFrom(table))
-                        .Where(Condition.Equal(table["station"], stationId));
+                    var query = Query.SelectAllFrom(table);
+                    query.Where(Condition.Equal(table["station"], stationId));
                     // The list item image is joined only when the image field is list-backed, and
                     // the join is then constrained to that list and the row's value.
                     if (imgField.ListId.HasValue)
                     {
-                        query = query.Where(Condition.Equal(KnownTables.ViewListItem["List_Id"], imgField.ListId.Value),
+                        query.Select(KnownTables.ViewListItem["Image"]);
+                        query.Where(Condition.Equal(KnownTables.ViewListItem["List_Id"], imgField.ListId.Value),
                             Condition.Equal(imgField, KnownTables.ViewListItem["Value"]));
                     }
                     result = ExecuteDataTable(query);
