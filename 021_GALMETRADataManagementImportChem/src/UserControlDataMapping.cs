@@ -405,15 +405,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 						}
 
 						// parent
-						if (DataMappingFormat.ParentTableFieldsMapping != null)
-						{
-							foreach (var fieldMapping in DataMappingFormat.ParentTableFieldsMapping.Where(oo => oo.DestinationColumnName == destinationFieldName))
-							{
-								fieldMapping.SourceColumnName = sourceField;
-								fieldMapping.UseField = true;
-								fieldMapping.SourceType = sourceDataType;
-							}
-						}
+						SetParentMapping(destinationFieldName, sourceField, sourceDataType, true);
 						// Without parent fields, each source column fills only the first matching
 						// destination row. With them, the same column can also fill the matching
 						// row of the parent table.
@@ -790,15 +782,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 						fieldMapping.UseField = false;
 					}
 
-					if (DataMappingFormat.ParentTableFieldsMapping != null)
-					{
-						foreach (var fieldMapping in DataMappingFormat.ParentTableFieldsMapping.Where(oo => oo.DestinationColumnName == destinationDBfieldName))
-						{
-							fieldMapping.SourceColumnName = "";
-							fieldMapping.SourceType = DataType.Unknown;
-							fieldMapping.UseField = false;
-						}
-					}
+					SetParentMapping(destinationDBfieldName, "", DataType.Unknown, false);
 				}
 				else
 				{
@@ -816,15 +800,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 						fieldMapping.UseField = true;
 					}
 
-					if (DataMappingFormat.ParentTableFieldsMapping != null)
-					{
-						foreach (var fieldMapping in DataMappingFormat.ParentTableFieldsMapping.Where(oo => oo.DestinationColumnName == destinationDBfieldName))
-						{
-							fieldMapping.SourceColumnName = currentFieldName;
-							fieldMapping.SourceType = currentFieldType;
-							fieldMapping.UseField = true;
-						}
-					}
+					SetParentMapping(destinationDBfieldName, currentFieldName, currentFieldType, true);
 					// With parent fields shown, choosing a foreign key column also fills the
 					// parent-table rows for the referenced field.
 					if (checkBoxListParent.Checked && field != null && field.PartOfForeignKey)
@@ -885,18 +861,27 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 					dataGridViewSource.Rows[row.Index].Cells[COLUMN_USE_FIELD].Value = true;
 					dataGridViewSource.Rows[row.Index].Cells[COLUMN_SOURCE_FIELD_NAME].Value = sourceFieldName;
 					dataGridViewSource.Rows[row.Index].Cells[COLUMN_SOURCE_DATA_TYPE].Value = sourceFieldType;
-					if (DataMappingFormat.ParentTableFieldsMapping != null)
-					{
-						foreach (var fieldMapping in DataMappingFormat.ParentTableFieldsMapping.Where(oo => oo.DestinationColumnName == field.Name))
-						{
-							fieldMapping.SourceColumnName = sourceFieldName;
-							fieldMapping.SourceType = sourceFieldType;
-							fieldMapping.UseField = true;
-						}
-					}
+					SetParentMapping(field.Name, sourceFieldName, sourceFieldType, true);
 				}
 			}
 			return counter;
+		}
+
+		/// <summary>
+		/// Sets the source of every parent-table mapping with the given destination column. Does
+		/// nothing when there are no parent mappings.
+		/// </summary>
+		private void SetParentMapping(string destinationName, string source, DataType type, bool use)
+		{
+			if (DataMappingFormat.ParentTableFieldsMapping != null)
+			{
+				foreach (var fieldMapping in DataMappingFormat.ParentTableFieldsMapping.Where(oo => oo.DestinationColumnName == destinationName))
+				{
+					fieldMapping.SourceColumnName = source;
+					fieldMapping.SourceType = type;
+					fieldMapping.UseField = use;
+				}
+			}
 		}
 
 		private void DataGridViewSource_CellClick(object sender, DataGridViewCellEventArgs e)
