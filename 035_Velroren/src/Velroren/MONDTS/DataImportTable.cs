@@ -1210,10 +1210,6 @@ namespace Velroren.MONDTS
                                 }
                             } 
                         }
-                        else if (m_ColDataType[j] == DataType.String)
-                        {
-                            continue;
-                        }
                     }
                 }
                 return true;
