@@ -888,13 +888,8 @@ namespace Velroren.MONDTS
             int rows = arr.GetLength(0);
             int cols = arr.GetLength(1);
             string[,] grown = new string[rows * 2 + 1, cols];
-            for (int r = 0; r < rows; r++)
-            {
-                for (int c = 0; c < cols; c++)
-                {
-                    grown[r, c] = arr[r, c];
-                }
-            }
+            // The column count is kept, so the row-major element order lines up.
+            Array.Copy(arr, grown, arr.Length);
             return grown;
         }
 
