@@ -112,21 +112,19 @@ namespace Objects
             string layerName = layer.LayerName;
             var tbl = GetPropertyTableForLayer(sett, layerName);
 
-            double defaultZ;
+            // The default Z always comes from the layer's own table, even when the general
+            // table's custom Z overrides the per-layer custom Z values below.
+            double defaultZ = tbl != null ? (double)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.DefaultZValue] : 0.0;
             bool useCustomZ;
             double customZ;
-            // The general table's custom Z overrides the per-layer values, but the default Z
-            // always comes from the layer's own table.
             if (useDxfCustomZ)
             {
                 useCustomZ = useDxfCustomZ;
-                defaultZ = tbl != null ? (double)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.DefaultZValue] : 0.0;
                 customZ = dxfCustomZ;
             }
             else
             {
                 useCustomZ = tbl != null && (bool)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
-                defaultZ = tbl != null ? (double)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.DefaultZValue] : 0.0;
                 customZ = tbl != null ? (double)tbl[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0.0;
             }
            
@@ -151,11 +149,17 @@ namespace Objects
         }
 
         /// <summary>
-        /// Reads the custom Z values of the "General" table; without settings custom Z stays off
-        /// and 0.
+        /// Reads the custom Z values of the "General" table. With an empty view id no settings are
+        /// read, and then, as without settings, custom Z stays off and 0 and the per-layer values
+        /// apply.
         /// </summary>
         void GetGeneralCustomZ(System.Guid viewId, out bool useDxfCustomZ, out double dxfCustomZ)
         {
+            useDxfCustomZ = false;
+            dxfCustomZ = 0;
+            if (viewId == System.Guid.Empty)
+                return;
+
             var t = GetGeneralDxfPropertyTable(viewId);
             useDxfCustomZ = t != null && (bool)t[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomZValue];
             dxfCustomZ = t != null ? (double)t[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] : 0;
@@ -167,11 +171,7 @@ namespace Objects
         //object[] { x[], y[], z[], col[], layerName[] }
         object[] GetLines(System.Guid viewId)
         {
-            // With an empty view id no settings are read and the per-layer values apply.
-            bool useDxfCustomZ = false;
-            double dxfCustomZ = 0;
-            if (viewId != System.Guid.Empty)
-                GetGeneralCustomZ(viewId, out useDxfCustomZ, out dxfCustomZ);
+            GetGeneralCustomZ(viewId, out bool useDxfCustomZ, out double dxfCustomZ);
             
             var layers = m_reader.GetLayers();
 
@@ -222,10 +222,7 @@ namespace Objects
         //object[] { x[], y[], z[], r[], ang1[], ang2[], col[], layerName[] }
         object[] GetArcs(System.Guid viewId)
         {
-            bool useDxfCustomZ = false;
-            double dxfCustomZ = 0;
-            if (viewId != System.Guid.Empty)
-                GetGeneralCustomZ(viewId, out useDxfCustomZ, out dxfCustomZ);
+            GetGeneralCustomZ(viewId, out bool useDxfCustomZ, out double dxfCustomZ);
             
             var layers = m_reader.GetLayers();
 
@@ -274,10 +271,7 @@ namespace Objects
         //object[] { x[], y[], z[], r[], col[], layerName[] }
         object[] GetCircles(System.Guid viewId)
         {
-            bool useDxfCustomZ = false;
-            double dxfCustomZ = 0;
-            if (viewId != System.Guid.Empty)
-                GetGeneralCustomZ(viewId, out useDxfCustomZ, out dxfCustomZ);
+            GetGeneralCustomZ(viewId, out bool useDxfCustomZ, out double dxfCustomZ);
 
             var layers = m_reader.GetLayers();
 
@@ -318,10 +312,7 @@ namespace Objects
         //object[] { x[], y[], z[], ang[], r[], h[], v[], txt[], col[], layerName[] }
         object[] GetTexts(System.Guid viewId)
         {
-            bool useDxfCustomZ = false;
-            double dxfCustomZ = 0;
-            if (viewId != System.Guid.Empty)
-                GetGeneralCustomZ(viewId, out useDxfCustomZ, out dxfCustomZ);
+            GetGeneralCustomZ(viewId, out bool useDxfCustomZ, out double dxfCustomZ);
 
             var layers = m_reader.GetLayers();
 
