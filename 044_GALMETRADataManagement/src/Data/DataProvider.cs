@@ -3319,11 +3319,11 @@ namespace GALMETRA.DataManagement.Data
             DataTable deleteIds = ExecuteDataTable();
             foreach (DataRow row in deleteIds.Rows)
             {
+                int viewCategoryId = Convert.ToInt32(row[0]);
                 Sql = string.Format(@"delete from [{0}] where [ViewTable_Id] in (select [Id] from [{1}] where [ViewCategory_Id] = @viewCategoryId)", "ViewField", "ViewTable");
-                AddParameter("@viewCategoryId", Convert.ToInt32(row[0]));
+                AddParameter("@viewCategoryId", viewCategoryId);
                 ExecuteNonQuery();
                 Sql = string.Format(@"delete from [{0}] where [ViewCategory_Id] = @viewCategoryId", "ViewTable");
-                int viewCategoryId = Convert.ToInt32(row[0]);
                 AddParameter("@viewCategoryId", viewCategoryId);
                 ExecuteNonQuery();
             }
