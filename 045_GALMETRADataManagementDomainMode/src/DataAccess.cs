@@ -4505,16 +4505,9 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
                 throw new ArgumentException("ZALNEVEX could not find a definition for table {0}", tableName);
 
             sql = GetEditRecordsSqlStatement(table, fieldsToChange);
-            fieldsToChangeWithIDs = new List<string>();
             // The list holds the fields to change and the station key name once. The caller reads
             // each entry from the row into a dictionary.
-            foreach (Field item in table.Fields.Where(oo => oo.Visible || oo.Nullable == false))
-            {
-                if (!item.Identity && fieldsToChange.Contains(item.Name))
-                {
-                    fieldsToChangeWithIDs.Add(item.Name);
-                }
-            }
+            fieldsToChangeWithIDs = GetFieldsToChange(table, fieldsToChange);
 
             var keyName = table.Name.Equals("station", StringComparison.CurrentCultureIgnoreCase) ? "ID" : "station";
             if (!fieldsToChangeWithIDs.Contains(keyName, StringComparer.OrdinalIgnoreCase))
@@ -4988,21 +4981,30 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
         }
 
 
+        /// <summary>
+        /// The names in fieldsToChange of the table's fields that are visible or not nullable and
+        /// not identity, in the table's field order.
+        /// </summary>
+        private static List<string> GetFieldsToChange(Table table, List<string> fieldsToChange)
+        {
+            var changeFieldsList = new List<string>();
+            foreach (Field item in table.Fields.Where(oo => oo.Visible || oo.Nullable == false))
+            {
+                if (!item.Identity && fieldsToChange.Contains(item.Name))
+                {
+                    changeFieldsList.Add(item.Name);
+                }
+            }
+            return changeFieldsList;
+        }
+
         private string GetEditRecordsSqlStatement(Table table, List<string> fieldsToChange)
         {
             string sqlStatement = string.Empty;
 
             if (table != null)
             {
-                var changeFieldsList = new List<string>();
-
-                foreach (Field item in table.Fields.Where(oo => oo.Visible || oo.Nullable == false))
-                {
-                    if (!item.Identity && fieldsToChange.Contains(item.Name))
-                    {
-                        changeFieldsList.Add(item.Name);
-                    }
-                }
+                var changeFieldsList = GetFieldsToChange(table, fieldsToChange);
 
                 sqlStatement = "update [{0}] set ";
                 sqlStatement = string.Format(sqlStatement, table.Name);
