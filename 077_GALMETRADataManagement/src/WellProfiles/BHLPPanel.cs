@@ -438,6 +438,27 @@ namespace GALMETRA.DataManagement.WellProfiles
             this.Cursor = Cursors.Default;
             this.Invalidate();
         }
+        /// <summary>
+        /// The visible column under e.X, or null when the point is in the header band or on no
+        /// column. Strict comparisons mean a click exactly on a column edge reaches no column.
+        /// </summary>
+        private IBHLPColumn VisibleColumnAt(MouseEventArgs e)
+        {
+            int imageWidth = this.AutoScrollPosition.X;
+            foreach (IBHLPColumn column in Design.Columns)
+            {
+                if (!column.Visible)
+                {
+                    continue;
+                }
+                if (imageWidth < e.X && column.Width + imageWidth > e.X && e.Y >= Design.HeaderHeight)
+                {
+                    return column;
+                }
+                imageWidth += column.Width;
+            }
+            return null;
+        }
         private void BHLPPanel_MouseUp(object sender, MouseEventArgs e)
         {
             try
@@ -454,27 +475,16 @@ namespace GALMETRA.DataManagement.WellProfiles
                     // arrive.
                     return;
                 }
-                int imageWidth = this.AutoScrollPosition.X;
                 if (!m_dragging)
                 {
-                    foreach (var column in Design.Columns)
+                    IBHLPColumn column = VisibleColumnAt(e);
+                    if (column != null)
                     {
-                        if (!column.Visible)
+                        bool result = column.MouseUp(new MouseEventArgs(e.Button, e.Clicks, e.X - this.AutoScrollPosition.X, e.Y, e.Delta));
+                        if (result)
                         {
-                            continue;
+                            this.Invalidate();
                         }
-                        // Strict comparisons mean a click exactly on a column edge reaches no
-                        // column. Clicks in the header band are not forwarded.
-                        if (imageWidth < e.X && column.Width + imageWidth > e.X && e.Y >= Design.HeaderHeight)
-                        {
-                            bool result = column.MouseUp(new MouseEventArgs(e.Button, e.Clicks, e.X - this.AutoScrollPosition.X, e.Y, e.Delta));
-                            if (result)
-                            {
-                                this.Invalidate();
-                            }
-                            break;
-                        }
-                        imageWidth += column.Width;
                     }
                 }
                 // Any release ends every column and annotation operation. Refresh repaints at once
@@ -692,7 +702,6 @@ namespace GALMETRA.DataManagement.WellProfiles
                     return;
                 }
                 m_mouseDownLocation = new PointF(e.X - this.AutoScrollPosition.X, e.Y);
-                int imageWidth = this.AutoScrollPosition.X;
                 if (m_editAction == EditAction.PlacingAnnotation)
                 {
                     // First click fixes the box. Its position came from MouseMove, and the next
@@ -774,21 +783,13 @@ namespace GALMETRA.DataManagement.WellProfiles
                         // beneath it.
                         return;
                     }
-                    foreach (IBHLPColumn column in Design.Columns)
+                    IBHLPColumn column = VisibleColumnAt(e);
+                    if (column != null)
                     {
-                        if (!column.Visible)
+                        if(column.MouseDown(new MouseEventArgs(e.Button, e.Clicks, e.X - this.AutoScrollPosition.X, e.Y, e.Delta)))
                         {
-                            continue;
+                            this.Invalidate();
                         }
-                        if (imageWidth < e.X && column.Width + imageWidth > e.X && e.Y >= Design.HeaderHeight)
-                        {
-                            if(column.MouseDown(new MouseEventArgs(e.Button, e.Clicks, e.X - this.AutoScrollPosition.X, e.Y, e.Delta)))
-                            {
-                                this.Invalidate();
-                            }
-                            return;
-                        }
-                        imageWidth += column.Width;
                     }
                 }
 

@@ -205,6 +205,28 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
             this.Invalidate();
         }
 
+        /// <summary>
+        /// The visible column under e.X, or null when the point is in the header band or on no
+        /// column.
+        /// </summary>
+        private IBHLPColumn VisibleColumnAt(MouseEventArgs e)
+        {
+            int width = AutoScrollPosition.X;
+            foreach (var bhlpColumn in Design.Columns)
+            {
+                if (!bhlpColumn.Visible)
+                {
+                    continue;
+                }
+                if (width < e.X && bhlpColumn.Width + width > e.X && e.Y >= Design.HeaderHeight)
+                {
+                    return bhlpColumn;
+                }
+                width += bhlpColumn.Width;
+            }
+            return null;
+        }
+
         private void BHLPPanel_MouseUp(object sender, MouseEventArgs e)
         {
             try
@@ -221,33 +243,19 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
                     return;
                 }
 
-                int width = AutoScrollPosition.X;
                 // Columns get MouseUp only when no column drag was in progress; header clicks are
                 // excluded by the HeaderHeight check.
                 if (!m_dragging)
                 {
-                    foreach (var bhlpColumn in Design.Columns)
+                    IBHLPColumn bhlpColumn = VisibleColumnAt(e);
+                    if (bhlpColumn != null)
                     {
-                        if (!bhlpColumn.Visible)
+                        // The column point is moved into unscrolled coordinates by removing
+                        // AutoScrollPosition.X.
+                        if (bhlpColumn.MouseUp(new System.Drawing.Point(e.X - AutoScrollPosition.X, e.Y)))
                         {
-                            continue;
+                            this.Invalidate();
                         }
-                        if (width < e.X && bhlpColumn.Width + width > e.X && e.Y >= Design.HeaderHeight)
-                        {
-                            // The column point is moved into unscrolled coordinates by removing
-                            // AutoScrollPosition.X.
-                            if (!bhlpColumn.MouseUp(new System.Drawing.Point(e.X - AutoScrollPosition.X, e.Y)))
-                            {
-                                break;
-                            }
-                            else
-                            {
-                                this.Invalidate();
-                            }
-                            break;
-                        }
-
-                        width += bhlpColumn.Width;
                     }
                 }
 
@@ -482,7 +490,6 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 
                 m_mouseDownLocation = new PointF(e.X - AutoScrollPosition.X, e.Y);
 
-                int width = AutoScrollPosition.X;
                 if (m_editAction == EditAction.PlacingAnnotation)
                 {
                     // First click fixes the location and makes the target visible; the target then
@@ -563,23 +570,15 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
                 }
                 else
                 {
-                    foreach (var bhlpColumn in Design.Columns)
+                    // Only the column under the point gets MouseDown, whether it handles the
+                    // click or not.
+                    IBHLPColumn bhlpColumn = VisibleColumnAt(e);
+                    if (bhlpColumn != null)
                     {
-                        if (!bhlpColumn.Visible)
+                        if (bhlpColumn.MouseDown(new System.Drawing.Point(e.X - AutoScrollPosition.X, e.Y)))
                         {
-                            continue;
+                            this.Invalidate();
                         }
-                        if (width < e.X && bhlpColumn.Width + width > e.X && e.Y >= Design.HeaderHeight)
-                        {
-                            if (bhlpColumn.MouseDown(new System.Drawing.Point(e.X - AutoScrollPosition.X, e.Y)))
-                            {
-                                this.Invalidate();
-                            }
-                            // Only the column under the point gets MouseDown; the loop stops there
-                            // whether it handled the click or not.
-                            return;
-                        }
-                        width += bhlpColumn.Width;
                     }
                 }
             }
