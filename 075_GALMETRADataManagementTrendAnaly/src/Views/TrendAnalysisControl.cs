@@ -29,6 +29,9 @@ namespace GALMETRA.DataManagement.TrendAnalysis.Views
     private readonly TrendAnalysisControlPresenter m_presenter;
     private readonly ITreeReload m_treeReload;
     private TestResults m_results;
+    // Set in Load while a sample data migration is pending, cleared once it succeeds. LoadSettings
+    // keeps the controls disabled while it is set.
+    private bool m_migrationPending;
 
     #endregion End Fields
 
@@ -125,8 +128,8 @@ namespace GALMETRA.DataManagement.TrendAnalysis.Views
         listBoxParameters.Items.Add(ChemicalServices.Parameters.GetParameter(parameterId));
       }
 
-      SetEnable(true);
-      // Must follow SetEnable(true), which also enables Save; otherwise every freshly loaded test
+      SetEnable(!m_migrationPending);
+      // Must follow SetEnable, which also enables Save; otherwise every freshly loaded test
       // would look unsaved.
       buttonSave.Enabled = false;
 
@@ -359,8 +362,8 @@ namespace GALMETRA.DataManagement.TrendAnalysis.Views
 
         // While a migration is pending, the toolbar, options and lists stay disabled until the
         // migration succeeds.
-        var migrationPending = GALMETRA.DataManagement.Chemistry.Services.ChemistryServices.Samples.IsMigrationCandidate();
-        if (migrationPending)
+        m_migrationPending = GALMETRA.DataManagement.Chemistry.Services.ChemistryServices.Samples.IsMigrationCandidate();
+        if (m_migrationPending)
         {
           toolStripMigrationWarning.Visible = true;
           SetEnable(false);
@@ -369,11 +372,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis.Views
           toolStripMigrationWarning.Visible = false;
 
         if (m_trendTest != null)
-        {
           LoadSettings();
-          if (migrationPending)
-            SetEnable(false);
-        }
         else
           labelTitle.Text = Res.NoTrendTest;
       }
@@ -840,6 +839,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis.Views
         bool errorsFound;
         if (GALMETRA.DataManagement.Chemistry.Services.ChemistryServices.Samples.SampleDataMigration(out errorsFound))
         {
+          m_migrationPending = false;
           toolStripMigrationWarning.Visible = false;
           SetEnable(true);
           if (m_trendTest == null)
