@@ -125,8 +125,8 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             if (EventPlan.Stations[base.View.StationSelectedIndex].Id == -1)
             {
                 AddAdditionalDataToAllStations(fieldName, tableName);
-                base.View.SetGridDataSource(dataSet, DUMMY_ROOT_COLUMN);
             }
+            base.View.SetGridDataSource(dataSet, DUMMY_ROOT_COLUMN);
         }
 
         private void AddField(string fieldName, string tableName, ref DataSet dataSet)
@@ -168,7 +168,6 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             }
 
             dataSet.AcceptChanges();
-            base.View.SetGridDataSource(dataSet, DUMMY_ROOT_COLUMN);
         }
 
         public void RemoveField(string fieldName, string tableName)
