@@ -98,8 +98,9 @@ namespace PrintReady.Forms
                 // listed.
                 foreach (string file in Directory.GetFiles(templateFolderPath, "*.xls?"))
                 {
-                    // Keys are bare file names, the same strings shown in the combo box, so every
-                    // lookup goes through SelectedItem.ToString().
+                    // Keys are the text shown in the combo box: the file name, or the full path
+                    // when that name is already listed (see ButtonBrowse_Click), so every lookup goes
+                    // through SelectedItem.ToString().
                     m_templateFiles.Add(Path.GetFileName(file), file);
                     comboBoxTemplates.Items.Add(Path.GetFileName(file));
                 }
