@@ -104,56 +104,59 @@ namespace GALMETRA.Tests.Export
             }
         }
 
+        // Lays a template into the tables templates, picks it and saves the report as saved while export runs; the template goes again.
+        private static void ExportToTemplate(ProductShell shell, string templateName, string saved, Action export)
+        {
+            string templates = CoreServices.Export.ExcelTablesTemplatesFolderPath;
+            Directory.CreateDirectory(templates);
+            string template = Path.Combine(templates, templateName + " " + Guid.NewGuid().ToString("N") + ".xlsx");
+            File.Move(PrintReady.ExcelPrintReadyTests.WriteTemplate(), template);
+            try
+            {
+                shell.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name == "ExportForm")
+                    {
+                        // The export runs as the form opens; its button closes it once done.
+                        if (!ProductShell.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy && ticks > 3) ProductShell.Click(ProductShell.Field<Button>(form, "buttonCancel"));
+                        return ticks < 50;
+                    }
+                    if (ticks != 3) return ticks < 3;
+                    if (form.GetType().Name == "OpenOfficeTemplateForm")
+                    {
+                        ProductShell.Field<ComboBox>(form, "comboBoxTemplates").SelectedItem = Path.GetFileName(template);
+                        ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
+                        return true;
+                    }
+                    if (form.GetType().Name != "SaveReportDialog") return false;
+                    ProductShell.Field<TextBox>(form, "textBoxFilePath").Text = saved;
+                    ProductShell.Click(form.AcceptButton);
+                    return true;
+                };
+
+                // The saved report is then opened in the program files of its type open with: none here.
+                Assert.Throws<System.ComponentModel.Win32Exception>(export);
+            }
+            finally
+            {
+                File.Delete(template);
+            }
+        }
+
         [Fact]
         public void ATableFillsTheExcelTemplatePickedFromTheTablesTemplatesAndIsSaved()
         {
             using (var shell = new ProductShell(new TestProduct("ExcelTemplateTest", new string[0], "SQLite")))
             {
-                string templates = CoreServices.Export.ExcelTablesTemplatesFolderPath;
-                Directory.CreateDirectory(templates);
-                string template = Path.Combine(templates, "Wells table " + Guid.NewGuid().ToString("N") + ".xlsx");
-                File.Move(PrintReady.ExcelPrintReadyTests.WriteTemplate(), template);
                 string saved = Path.Combine(shell.Folder, "report.xlsx");
-                try
-                {
-                    shell.Handle = (form, ticks) =>
-                    {
-                        if (form.GetType().Name == "ExportForm")
-                        {
-                            // The export runs as the form opens; its button closes it once done.
-                            if (!ProductShell.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy && ticks > 3) ProductShell.Click(ProductShell.Field<Button>(form, "buttonCancel"));
-                            return ticks < 50;
-                        }
-                        if (ticks != 3) return ticks < 3;
-                        if (form.GetType().Name == "OpenOfficeTemplateForm")
-                        {
-                            var list = ProductShell.Field<ComboBox>(form, "comboBoxTemplates");
-                            list.SelectedItem = Path.GetFileName(template);
-                            ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
-                            return true;
-                        }
-                        if (form.GetType().Name == "SaveReportDialog")
-                        {
-                            ProductShell.Field<TextBox>(form, "textBoxFilePath").Text = saved;
-                            ProductShell.Click(form.AcceptButton);
-                            return true;
-                        }
-                        return false;
-                    };
 
-                    // The saved report is then opened in the program files of its type open with: none here.
-                    Assert.Throws<System.ComponentModel.Win32Exception>(() => CoreServices.Export.ExportToExcelTemplate(Results(), "Wells"));
+                ExportToTemplate(shell, "Wells table", saved, () => CoreServices.Export.ExportToExcelTemplate(Results(), "Wells"));
 
-                    Assert.True(File.Exists(saved), shell.Seen);
-                    Worksheet sheet = Workbook.Load(saved).Worksheets["Data"];
-                    Assert.Equal("Wells", sheet.Rows[0].Cells[0].Value);
-                    Assert.Equal("Station", sheet.Rows[2].Cells[1].Value);
-                    Assert.Equal("MW-2", sheet.Rows[4].Cells[1].Value);
-                }
-                finally
-                {
-                    File.Delete(template);
-                }
+                Assert.True(File.Exists(saved), shell.Seen);
+                Worksheet sheet = Workbook.Load(saved).Worksheets["Data"];
+                Assert.Equal("Wells", sheet.Rows[0].Cells[0].Value);
+                Assert.Equal("Station", sheet.Rows[2].Cells[1].Value);
+                Assert.Equal("MW-2", sheet.Rows[4].Cells[1].Value);
             }
         }
 
@@ -162,46 +165,16 @@ namespace GALMETRA.Tests.Export
         {
             using (var shell = new ProductShell(new TestProduct("GridTemplateTest", new string[0], "SQLite")))
             {
-                string templates = CoreServices.Export.ExcelTablesTemplatesFolderPath;
-                Directory.CreateDirectory(templates);
-                string template = Path.Combine(templates, "Wells grid " + Guid.NewGuid().ToString("N") + ".xlsx");
-                File.Move(PrintReady.ExcelPrintReadyTests.WriteTemplate(), template);
                 string saved = Path.Combine(shell.Folder, "grid.xlsx");
                 var grid = new UltraGrid { BindingContext = new BindingContext(), DataSource = Results() };
                 grid.DataBind();
                 grid.DisplayLayout.Bands[0].Columns["Value"].Header.Caption = "Station";
-                try
-                {
-                    shell.Handle = (form, ticks) =>
-                    {
-                        if (form.GetType().Name == "ExportForm")
-                        {
-                            if (!ProductShell.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy && ticks > 3) ProductShell.Click(ProductShell.Field<Button>(form, "buttonCancel"));
-                            return ticks < 50;
-                        }
-                        if (ticks != 3) return ticks < 3;
-                        if (form.GetType().Name == "OpenOfficeTemplateForm")
-                        {
-                            ProductShell.Field<ComboBox>(form, "comboBoxTemplates").SelectedItem = Path.GetFileName(template);
-                            ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
-                            return true;
-                        }
-                        if (form.GetType().Name != "SaveReportDialog") return false;
-                        ProductShell.Field<TextBox>(form, "textBoxFilePath").Text = saved;
-                        ProductShell.Click(form.AcceptButton);
-                        return true;
-                    };
 
-                    Assert.Throws<System.ComponentModel.Win32Exception>(() => CoreServices.Export.ExportToExcelTemplate(grid, "Wells", false));
+                ExportToTemplate(shell, "Wells grid", saved, () => CoreServices.Export.ExportToExcelTemplate(grid, "Wells", false));
 
-                    Worksheet sheet = Workbook.Load(saved).Worksheets["Data"];
-                    Assert.Equal("MW-2", sheet.Rows[4].Cells[1].Value);
-                    Assert.Equal(2.25, Convert.ToDouble(sheet.Rows[4].Cells[2].Value));
-                }
-                finally
-                {
-                    File.Delete(template);
-                }
+                Worksheet sheet = Workbook.Load(saved).Worksheets["Data"];
+                Assert.Equal("MW-2", sheet.Rows[4].Cells[1].Value);
+                Assert.Equal(2.25, Convert.ToDouble(sheet.Rows[4].Cells[2].Value));
             }
         }
     }
