@@ -29,6 +29,29 @@ namespace GALMETRA.Tests.TrendAnalysis
             return ProductShell.NewProject(Path.Combine(shell.Folder, "Wells"), "Wells", CoreTemplate.GetTemplate(true));
         }
 
+        /// <summary>Opens the trend analysis tab, the name a new test asks for taken as offered, in the returned window, and starts a new test.</summary>
+        private static Form OpenTrendTab(ProductShell shell, out TrendAnalysisControl control)
+        {
+            shell.Handle = (form, ticks) =>
+            {
+                if (!(form is InputBox) || ticks < 2) return false;
+                ProductShell.Click(form.AcceptButton);
+                return true;
+            };
+            shell.Command("Trend Analysis").PerformClick();
+            control = ShellForm.Instance.MdiChildren.Single(f => f.Name == "TrendAnalysis").Controls.OfType<TrendAnalysisControl>().Single();
+            // The tab of the shell's window is shown in a window of its own (a test does not show the shell).
+            var window = new Form { Size = new System.Drawing.Size(1000, 600) };
+            window.Controls.Add(control);
+            var handleInput = shell.Handle;
+            shell.Handle = (form, ticks) => form == window || handleInput(form, ticks);
+            window.Show();
+            Application.DoEvents();
+
+            Child<ToolStrip>(control, "toolStrip").Items["buttonNew"].PerformClick();
+            return window;
+        }
+
         [Fact]
         public void TheTrendAnalysisTabRunsTheTestsOnAStationsSamplesAndKeepsTheTestInTheProject()
         {
@@ -53,26 +76,9 @@ namespace GALMETRA.Tests.TrendAnalysis
                         new object[] { sample, parameter, values[year] }));
                 }
 
-                // A new test asks for its name: the one offered is taken.
-                shell.Handle = (form, ticks) =>
+                using (OpenTrendTab(shell, out var control))
                 {
-                    if (!(form is InputBox) || ticks < 2) return false;
-                    ProductShell.Click(form.AcceptButton);
-                    return true;
-                };
-                shell.Command("Trend Analysis").PerformClick();
-                var control = ShellForm.Instance.MdiChildren.Single(f => f.Name == "TrendAnalysis").Controls.OfType<TrendAnalysisControl>().Single();
-                // The tab of the shell's window is shown in a window of its own (a test does not show the shell).
-                using (var window = new Form { Size = new System.Drawing.Size(1000, 600) })
-                {
-                    window.Controls.Add(control);
-                    var handleInput = shell.Handle;
-                    shell.Handle = (form, ticks) => form == window || handleInput(form, ticks);
-                    window.Show();
-                    Application.DoEvents();
-
                     var toolStrip = Child<ToolStrip>(control, "toolStrip");
-                    toolStrip.Items["buttonNew"].PerformClick();
                     // The station and parameter pickers hand their choice to the lists.
                     Child<ListBox>(control, "listBoxStations").Items.Add(BaseServices.Stations.GetStationById(station, false));
                     Child<ListBox>(control, "listBoxParameters").Items.Add(ChemicalServices.Parameters.GetParameter(parameter));
@@ -151,24 +157,9 @@ namespace GALMETRA.Tests.TrendAnalysis
                         new object[] { sample, parameters[0].Id, year < 12 ? 1 + 0.5 * year : 0, year < 12 ? "" : "<" }));
                 }
 
-                shell.Handle = (form, ticks) =>
+                using (OpenTrendTab(shell, out var control))
                 {
-                    if (!(form is InputBox) || ticks < 2) return false;
-                    ProductShell.Click(form.AcceptButton);
-                    return true;
-                };
-                shell.Command("Trend Analysis").PerformClick();
-                var control = ShellForm.Instance.MdiChildren.Single(f => f.Name == "TrendAnalysis").Controls.OfType<TrendAnalysisControl>().Single();
-                using (var window = new Form { Size = new System.Drawing.Size(1000, 600) })
-                {
-                    window.Controls.Add(control);
-                    var handleInput = shell.Handle;
-                    shell.Handle = (form, ticks) => form == window || handleInput(form, ticks);
-                    window.Show();
-                    Application.DoEvents();
-
                     var toolStrip = Child<ToolStrip>(control, "toolStrip");
-                    toolStrip.Items["buttonNew"].PerformClick();
                     Child<ListBox>(control, "listBoxStations").Items.Add(BaseServices.Stations.GetStationById(station, false));
                     foreach (var parameter in parameters)
                         Child<ListBox>(control, "listBoxParameters").Items.Add(parameter);
