@@ -160,6 +160,32 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
+        /// <summary>
+        /// Each well (x, y, elevation) a project station BH-1, BH-2, ... with the same lithology
+        /// intervals (from, to, description) down it.
+        /// </summary>
+        private static void AddBoreholes(double[][] wells, params object[][] intervals)
+        {
+            var lithology = BaseServices.TemplateService.Template.GetTableByName("Lithology");
+            // Stations keep longitude and latitude; the scene shows them in the project's
+            // coordinate system (UTM 11N here).
+            int meters = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId;
+            CoreServices.Data.Projects.UpdateProjectLocations("Site", CoreServices.Projection.GetCoordinateSystem(26911), meters);
+            CoreServices.Projection.SetCoordinateSystem(26911, meters);
+            for (int i = 0; i < wells.Length; i++)
+            {
+                CoreServices.Projection.ConvertProjectCoordinateSystemToLatLong(wells[i][0], wells[i][1], out double lon, out double lat);
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
+                    new[] { KnownFields.Station.Name, KnownFields.Station.X, KnownFields.Station.Y, KnownFields.Station.Elevation },
+                    "BH-" + (i + 1), lon, lat, wells[i][2]));
+                int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId },
+                    id, CoreServices.Project.CurrentProject.Id));
+                foreach (object[] interval in intervals)
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["Station"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, interval[0], interval[1], interval[2]));
+            }
+        }
+
         // A station group picked in the Add dialog's project tree is read with each station's
         // position and elevation and its lithology intervals down the well; the stations legend
         // comes with it; stations without a position are left out and named.
@@ -168,7 +194,6 @@ namespace GALMETRA.Tests.SceneViewer
         {
             InNewScene("SceneStations", (script, project, tab, presenter) =>
             {
-                var lithology = BaseServices.TemplateService.Template.GetTableByName("Lithology");
                 // The project's soil list gives each lithology its image.
                 CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ViewList.Name }, "Soils"));
                 int soils = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.ViewList.Id))));
@@ -183,24 +208,7 @@ namespace GALMETRA.Tests.SceneViewer
                     }
                 }
                 CoreServices.QueryExecuter.ExecuteNonQuery(Query.Update(new[] { KnownFields.Project.SoilListId }, new object[] { soils }).Where(Condition.Equal(KnownFields.Project.Id, CoreServices.Project.CurrentProject.Id)));
-                // Stations keep longitude and latitude; the scene shows them in the project's
-                // coordinate system (UTM 11N here).
-                int meters = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId;
-                CoreServices.Data.Projects.UpdateProjectLocations("Site", CoreServices.Projection.GetCoordinateSystem(26911), meters);
-                CoreServices.Projection.SetCoordinateSystem(26911, meters);
-                double[][] wells = { new[] { 500100.0, 4000200, 50 }, new[] { 500300.0, 4000250, 40 } };
-                for (int i = 0; i < wells.Length; i++)
-                {
-                    CoreServices.Projection.ConvertProjectCoordinateSystemToLatLong(wells[i][0], wells[i][1], out double lon, out double lat);
-                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
-                        new[] { KnownFields.Station.Name, KnownFields.Station.X, KnownFields.Station.Y, KnownFields.Station.Elevation },
-                        "BH-" + (i + 1), lon, lat, wells[i][2]));
-                    int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
-                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId },
-                        id, CoreServices.Project.CurrentProject.Id));
-                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["Station"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 0.0, 5.0, "Sand"));
-                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["Station"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 5.0, 12.0, "Clay"));
-                }
+                AddBoreholes(new[] { new[] { 500100.0, 4000200, 50 }, new[] { 500300.0, 4000250, 40 } }, new object[] { 0.0, 5.0, "Sand" }, new object[] { 5.0, 12.0, "Clay" });
                 string problems = AddProjectItem(script, tab, 0);
                 var scene = presenter.CurrentScene;
                 Assert.True(scene.StationGroups.Count == 1, problems);
@@ -218,18 +226,8 @@ namespace GALMETRA.Tests.SceneViewer
         {
             InNewScene("SceneNoSoils", (script, project, tab, presenter) =>
             {
-                var lithology = BaseServices.TemplateService.Template.GetTableByName("Lithology");
                 CoreServices.QueryExecuter.ExecuteNonQuery(Query.Update(new[] { KnownFields.Project.SoilListId }, new object[] { DBNull.Value }).Where(Condition.Equal(KnownFields.Project.Id, CoreServices.Project.CurrentProject.Id)));
-                int meters = GALMETRA.DataManagement.Core.Units.LengthUnits.Meters.UnitId;
-                CoreServices.Data.Projects.UpdateProjectLocations("Site", CoreServices.Projection.GetCoordinateSystem(26911), meters);
-                CoreServices.Projection.SetCoordinateSystem(26911, meters);
-                CoreServices.Projection.ConvertProjectCoordinateSystemToLatLong(500100.0, 4000200, out double lon, out double lat);
-                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(
-                    new[] { KnownFields.Station.Name, KnownFields.Station.X, KnownFields.Station.Y, KnownFields.Station.Elevation }, "BH-1", lon, lat, 50.0));
-                int id = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(KnownFields.Station.Id))));
-                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ProjectStations.StationId, KnownFields.ProjectStations.ProjectId },
-                    id, CoreServices.Project.CurrentProject.Id));
-                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { lithology["Station"], lithology["from_"], lithology["to_"], lithology["Description"] }, id, 0.0, 12.0, "Sand"));
+                AddBoreholes(new[] { new[] { 500100.0, 4000200, 50 } }, new object[] { 0.0, 12.0, "Sand" });
                 string problems = AddProjectItem(script, tab, 0);
                 Assert.True(presenter.CurrentScene.StationGroups.Count == 1, problems);
                 Assert.Equal(new[] { 38.0, 50 }, Extent(tab).Skip(4).Select(v => Math.Round(v)).ToArray());
