@@ -285,16 +285,13 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
-        // Job 4's surface: interpreted points (here rising with X) gridded by the interpolator
-        // named in 3Dint.vmf and written as a Surfer 6 ASCII grid that the engine's grid reader
-        // reads back with each value at its node: on a grid wider than high, X and Y must not be
-        // swapped.
-        [Fact]
-        public void ASurfaceOfInterpretedPointsIsWrittenAsASurferGridAndReadBack()
+        // The points (x, y, z) gridded on 4 by 2 cells over (0, 0)-(maxX, maxY) by the interpolator
+        // named in 3Dint.vmf, written as a Surfer grid to a temporary file and read back.
+        private static global::Interpolator.Point3D[,] GridAndReadBack(double[][] at, double maxX, double maxY)
         {
             GALMETRA.Tests.PlumeGenerator.PlumeGeneratorJobTests.BesideHost("3Dint.vmf");
             var points = new GALMETRA.DataManagement.Core.Geometry.Point3DCollection();
-            foreach (double[] p in new[] { new[] { 0.0, 0, 0 }, new[] { 100.0, 0, 100 }, new[] { 0.0, 50, 0 }, new[] { 100.0, 50, 100 }, new[] { 50.0, 25, 50 } })
+            foreach (double[] p in at)
             {
                 points.Points.Add(new GALMETRA.DataManagement.Core.Geometry.Point3D(p[0], p[1], p[2]));
             }
@@ -302,7 +299,7 @@ namespace GALMETRA.Tests.SceneViewer
             {
                 NumberOfCols = 4,
                 NumberOfRows = 2,
-                Extents = new GALMETRA.DataManagement.SceneViewerModule.Surfaces.Extents { MinX = 0, MaxX = 100, MinY = 0, MaxY = 50 },
+                Extents = new GALMETRA.DataManagement.SceneViewerModule.Surfaces.Extents { MinX = 0, MaxX = maxX, MinY = 0, MaxY = maxY },
                 SourcePoints = points,
                 InterpolationType = GALMETRA.Interpolation.InterpolatorType.NearestNeighbour
             };
@@ -311,24 +308,33 @@ namespace GALMETRA.Tests.SceneViewer
             {
                 var grid = SurfaceInterpolator.CreateSurface(settings, "Top");
                 Assert.True(SurfaceGRDWriter.WriteSurferGrid(file, grid), SurfaceGRDWriter.Errors.ToString());
-
-                var read = new global::Interpolator.SurferGridReader().Read(file);
-                Assert.Equal(5, read.GetLength(0));
-                Assert.Equal(3, read.GetLength(1));
-                for (int col = 0; col < 5; col++)
-                {
-                    for (int row = 0; row < 3; row++)
-                    {
-                        Assert.Equal(col * 25.0, read[col, row].X);
-                        Assert.Equal(row * 25.0, read[col, row].Y);
-                        // Nearest point: the corners' X, or the middle point for the middle node.
-                        Assert.Equal(col < 2 ? (col == 1 && row == 1 ? 50 : 0) : col > 2 ? (col == 3 && row == 1 ? 50 : 100) : 50, read[col, row].Z);
-                    }
-                }
+                return new global::Interpolator.SurferGridReader().Read(file);
             }
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        // Job 4's surface: interpreted points (here rising with X) gridded by the interpolator
+        // named in 3Dint.vmf and written as a Surfer 6 ASCII grid that the engine's grid reader
+        // reads back with each value at its node: on a grid wider than high, X and Y must not be
+        // swapped.
+        [Fact]
+        public void ASurfaceOfInterpretedPointsIsWrittenAsASurferGridAndReadBack()
+        {
+            var read = GridAndReadBack(new[] { new[] { 0.0, 0, 0 }, new[] { 100.0, 0, 100 }, new[] { 0.0, 50, 0 }, new[] { 100.0, 50, 100 }, new[] { 50.0, 25, 50 } }, 100, 50);
+            Assert.Equal(5, read.GetLength(0));
+            Assert.Equal(3, read.GetLength(1));
+            for (int col = 0; col < 5; col++)
+            {
+                for (int row = 0; row < 3; row++)
+                {
+                    Assert.Equal(col * 25.0, read[col, row].X);
+                    Assert.Equal(row * 25.0, read[col, row].Y);
+                    // Nearest point: the corners' X, or the middle point for the middle node.
+                    Assert.Equal(col < 2 ? (col == 1 && row == 1 ? 50 : 0) : col > 2 ? (col == 3 && row == 1 ? 50 : 100) : 50, read[col, row].Z);
+                }
             }
         }
 
@@ -338,33 +344,16 @@ namespace GALMETRA.Tests.SceneViewer
         [Fact]
         public void ASurfaceIsWrittenWithDecimalPointsUnderACommaCulture()
         {
-            GALMETRA.Tests.PlumeGenerator.PlumeGeneratorJobTests.BesideHost("3Dint.vmf");
-            var points = new GALMETRA.DataManagement.Core.Geometry.Point3DCollection();
-            foreach (double[] p in new[] { new[] { 0.0, 0, 0 }, new[] { 10.0, 0, 10 }, new[] { 0.0, 5, 0 }, new[] { 10.0, 5, 10 }, new[] { 5.0, 2.5, 5.5 } })
-            {
-                points.Points.Add(new GALMETRA.DataManagement.Core.Geometry.Point3D(p[0], p[1], p[2]));
-            }
-            var settings = new GALMETRA.DataManagement.SceneViewerModule.Surfaces.InterpolationSettings
-            {
-                NumberOfCols = 4,
-                NumberOfRows = 2,
-                Extents = new GALMETRA.DataManagement.SceneViewerModule.Surfaces.Extents { MinX = 0, MaxX = 10, MinY = 0, MaxY = 5 },
-                SourcePoints = points,
-                InterpolationType = GALMETRA.Interpolation.InterpolatorType.NearestNeighbour
-            };
-            string file = Path.Combine(Path.GetTempPath(), "surface_" + Guid.NewGuid().ToString("N") + ".grd");
             var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             try
             {
-                Assert.True(SurfaceGRDWriter.WriteSurferGrid(file, SurfaceInterpolator.CreateSurface(settings, "Top")), SurfaceGRDWriter.Errors.ToString());
-                var read = new global::Interpolator.SurferGridReader().Read(file);
+                var read = GridAndReadBack(new[] { new[] { 0.0, 0, 0 }, new[] { 10.0, 0, 10 }, new[] { 0.0, 5, 0 }, new[] { 10.0, 5, 10 }, new[] { 5.0, 2.5, 5.5 } }, 10, 5);
                 Assert.Equal(5.5, read[2, 1].Z);
             }
             finally
             {
                 System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-                File.Delete(file);
             }
         }
 
