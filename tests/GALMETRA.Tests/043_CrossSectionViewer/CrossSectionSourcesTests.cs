@@ -23,28 +23,37 @@ namespace GALMETRA.Tests.CrossSectionViewer
     {
         private static readonly List<Point2D> Line = new List<Point2D> { new Point2D(950, 1000), new Point2D(1250, 1000) };
 
+        /// <summary>
+        /// The line of a new section draped by the line editor's surface button on a Surfer grid
+        /// of these lines, written in the project's folder.
+        /// </summary>
+        private static List<Point3D> DrapeOnGrid(CrossSectionProject project, string[] gridLines)
+        {
+            string grid = Path.Combine(project.Project.Folder, "ground.grd");
+            File.WriteAllLines(grid, gridLines);
+
+            ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
+            var viewer = CrossSectionProject.Viewers.Single();
+            var data = ProductShell.Field<CrossSectionViewData>(viewer, "m_data");
+            using (var editor = new LineEditor(viewer))
+            {
+                editor.ShowLine(null, data);
+                project.Dialogs.Press(DialogResult.Yes);
+                project.Dialogs.File(grid);
+                ProductShell.Field<ToolStripButton>(editor, "buttonSurface").PerformClick();
+            }
+            return data.SourceData.CrossSectionLine;
+        }
+
         [Fact]
         public void TheLineEditorDrapesTheLineOnASurferGrid()
         {
             using (var project = new CrossSectionProject("XSectionGrid"))
             {
                 // A 3 x 3 Surfer ASCII grid over the stations, rising 1 m a 100 m eastwards from 100 m.
-                string grid = Path.Combine(project.Project.Folder, "ground.grd");
-                File.WriteAllLines(grid, new[] { "DSAA", "3 3", "900 1300", "900 1100", "100 104", "100 102 104", "100 102 104", "100 102 104" });
-
-                ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
-                var viewer = CrossSectionProject.Viewers.Single();
-                var data = ProductShell.Field<CrossSectionViewData>(viewer, "m_data");
-                using (var editor = new LineEditor(viewer))
-                {
-                    editor.ShowLine(null, data);
-                    project.Dialogs.Press(DialogResult.Yes);
-                    project.Dialogs.File(grid);
-                    ProductShell.Field<ToolStripButton>(editor, "buttonSurface").PerformClick();
-                }
+                List<Point3D> line = DrapeOnGrid(project, new[] { "DSAA", "3 3", "900 1300", "900 1100", "100 104", "100 102 104", "100 102 104", "100 102 104" });
 
                 // Sampled along the line, interpolated between the grid nodes.
-                List<Point3D> line = data.SourceData.CrossSectionLine;
                 Assert.Equal(51, line.Count);
                 Assert.Equal(100.5, line.First().Z, 3);
                 Assert.Equal(102, line.Single(p => Math.Abs(p.X - 1100) < 1e-6).Z, 3);
@@ -59,21 +68,7 @@ namespace GALMETRA.Tests.CrossSectionViewer
             {
                 // A grid from 1000 to 1200 m eastwards, rising 10 m a 100 m northwards from 90 m at
                 // 900 m; the line runs from 50 m west of it to 50 m east of it at 1000 m north.
-                string grid = Path.Combine(project.Project.Folder, "ground.grd");
-                File.WriteAllLines(grid, new[] { "DSAA", "3 3", "1000 1200", "900 1100", "90 110", "90 90 90", "100 100 100", "110 110 110" });
-
-                ModuleServices.CrossSections.ViewerService.OpenNewCrossSection(Line, project.Stations, null);
-                var viewer = CrossSectionProject.Viewers.Single();
-                var data = ProductShell.Field<CrossSectionViewData>(viewer, "m_data");
-                using (var editor = new LineEditor(viewer))
-                {
-                    editor.ShowLine(null, data);
-                    project.Dialogs.Press(DialogResult.Yes);
-                    project.Dialogs.File(grid);
-                    ProductShell.Field<ToolStripButton>(editor, "buttonSurface").PerformClick();
-                }
-
-                List<Point3D> line = data.SourceData.CrossSectionLine;
+                List<Point3D> line = DrapeOnGrid(project, new[] { "DSAA", "3 3", "1000 1200", "900 1100", "90 110", "90 90 90", "100 100 100", "110 110 110" });
                 Assert.Equal(100, line.First().Z, 3);
                 Assert.Equal(100, line.Last().Z, 3);
             }
