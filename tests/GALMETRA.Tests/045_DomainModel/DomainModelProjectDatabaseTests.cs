@@ -28,8 +28,8 @@ namespace GALMETRA.Tests.DomainModel
             public IUnitItem Unit { get; set; }
         }
 
-        [Fact]
-        public void LoadedModuleCreatesASQLiteProjectDatabaseFromTheCoreTemplate()
+        // The test run on a new folder in a SQLite product's shell, its modules loaded; the connection closed after.
+        private static void WithLoadedModules(Action<string> test)
         {
             var state = new ShellState(new TestProduct("DomainModelTest", new string[0], "SQLite"));
             Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.045");
@@ -40,6 +40,20 @@ namespace GALMETRA.Tests.DomainModel
             try
             {
                 DependentModuleLoaderService.Run();
+                test(folder);
+            }
+            finally
+            {
+                CoreServices.Data?.CloseDatabaseConnection();
+                state.Dispose();
+            }
+        }
+
+        [Fact]
+        public void LoadedModuleCreatesASQLiteProjectDatabaseFromTheCoreTemplate()
+        {
+            WithLoadedModules(folder =>
+            {
                 Assert.Equal("GALMETRA.DataManagement.DomainModel.DataAccessService", CoreServices.Data.GetType().FullName);
 
                 var project = new Project { DataSourceType = "SQLite", DataSource = folder, Database = "core.db", Name = "Core", ProjectFolderPath = folder };
@@ -56,26 +70,14 @@ namespace GALMETRA.Tests.DomainModel
                 Assert.Equal("Core", projects.Rows[0]["Name"]);
                 // The licence stand-in refuses chemistry, so the core template brings no sample tables.
                 Assert.Null(CoreServices.Data.General.Template.GetTableByName("SYS_Sample"));
-            }
-            finally
-            {
-                CoreServices.Data?.CloseDatabaseConnection();
-                state.Dispose();
-            }
+            });
         }
 
         [Fact]
         public void AProjectAddedToAnExistingDatabaseTakesTheFirstProjectsModelWellProfileSettings()
         {
-            var state = new ShellState(new TestProduct("DomainModelTest", new string[0], "SQLite"));
-            Logger.LogFileFolder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.045");
-            Logger.LogFile = "domainmodel.log";
-            InternalLog.Logger.SetLogger(new InternalLog.NonLogger());
-            string folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.045", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            try
+            WithLoadedModules(folder =>
             {
-                DependentModuleLoaderService.Run();
                 var first = new Project { DataSourceType = "SQLite", DataSource = folder, Database = "core.db", Name = "Core", ProjectFolderPath = folder };
                 CoreServices.Data.CreateProject(first, new NewProjectSettings { CoordinateSystem = new GeographicSystem(), ProjectionUnit = new UnitItem(), UnitIds = new Dictionary<string, int>() });
                 CoreServices.Data.ConnectToDatabase(first, true);
@@ -97,12 +99,7 @@ namespace GALMETRA.Tests.DomainModel
                     .Where(r => Convert.ToInt32(r["ProjectId"]) == second.Id).ToDictionary(r => r["Key"].ToString(), r => r["Value"].ToString());
                 Assert.Equal("Model", stored["WellProfileModelTable"]);
                 Assert.Equal("layer", stored["WellProfileModelLayerType"]);
-            }
-            finally
-            {
-                CoreServices.Data?.CloseDatabaseConnection();
-                state.Dispose();
-            }
+            });
         }
     }
 }
