@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Services;
@@ -32,6 +31,18 @@ namespace GALMETRA.Tests.MaterialSpecification
             }
         }
 
+        // The editor, opened by its command as a tab of the shell's window, which a test does not
+        // show (its first start asks for the user's folders), shown in the window returned.
+        private static Form ShowEditor(ProductShell shell, out SoilSpecificationView view)
+        {
+            view = ShellForm.Instance.MdiChildren.Single(f => f.Name == "MaterialSpecificationEditor").Controls.OfType<SoilSpecificationView>().Single();
+            var window = new Form { Size = new System.Drawing.Size(900, 500) };
+            window.Controls.Add(view);
+            shell.Handle = (form, ticks) => form == window;
+            window.Show();
+            return window;
+        }
+
         // The editor keeps each side's box, warning, tool strip and list inside its group box.
         [Fact]
         public void TheEditorKeepsEachSideInsideItsGroupBox()
@@ -40,13 +51,8 @@ namespace GALMETRA.Tests.MaterialSpecification
             {
                 CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
                 shell.Command("Material Specification Editor").PerformClick();
-                // In a window of its own, as below.
-                var view = ShellForm.Instance.MdiChildren.Single(f => f.Name == "MaterialSpecificationEditor").Controls.OfType<SoilSpecificationView>().Single();
-                using (var window = new Form { Size = new System.Drawing.Size(900, 500) })
+                using (ShowEditor(shell, out var view))
                 {
-                    window.Controls.Add(view);
-                    shell.Handle = (form, ticks) => form == window;
-                    window.Show();
                     Assert.Equal("", ProductShell.Misplaced(Child<GroupBox>(view, "groupBox1"), Child<GroupBox>(view, "groupBox2")));
                 }
             }
@@ -69,15 +75,9 @@ namespace GALMETRA.Tests.MaterialSpecification
                 ToolStripItem command = shell.Command("Material Specification Editor");
                 Assert.True(command.Enabled, dialogs.All);
                 command.PerformClick();
-                // The view opens as a tab of the shell's window, which a test does not show (its
-                // first start asks for the user's folders): it is shown in a window of its own.
-                var view = ShellForm.Instance.MdiChildren.Single(f => f.Name == "MaterialSpecificationEditor").Controls.OfType<SoilSpecificationView>().Single();
-                using (var window = new Form { Size = new System.Drawing.Size(900, 500) })
+                using (ShowEditor(shell, out var view))
                 {
-                    window.Controls.Add(view);
-                    shell.Handle = (form, ticks) => form == window;
-                    window.Show();
-                    var presenter = (SoilSpecificationViewPresenter)typeof(SoilSpecificationView).GetField("_presenter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                    var presenter = ProductShell.Field<SoilSpecificationViewPresenter>(view, "_presenter");
 
                     Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonNewSpecification");
                     Child<TextBox>(view, "textBoxSpecificationName").Text = "Site soils";
@@ -118,13 +118,9 @@ namespace GALMETRA.Tests.MaterialSpecification
                 File.WriteAllLines(csv, new[] { "Name,Image", "Sand," + Convert.ToBase64String(Png(System.Drawing.Color.Khaki)), "Clay," + Convert.ToBase64String(Png(System.Drawing.Color.Sienna)) });
                 CoreServices.Soil.SetActiveSoilList(CoreServices.Soil.GetSoilLists().Rows.Cast<System.Data.DataRow>().Where(r => "USCS".Equals(r["Name"])).Select(r => Convert.ToInt32(r["Id"])).Single());
                 shell.Command("Material Specification Editor").PerformClick();
-                var view = ShellForm.Instance.MdiChildren.Single(f => f.Name == "MaterialSpecificationEditor").Controls.OfType<SoilSpecificationView>().Single();
-                using (var window = new Form { Size = new System.Drawing.Size(900, 500) })
+                using (ShowEditor(shell, out var view))
                 {
-                    window.Controls.Add(view);
-                    shell.Handle = (form, ticks) => form == window;
-                    window.Show();
-                    var presenter = (SoilSpecificationViewPresenter)typeof(SoilSpecificationView).GetField("_presenter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                    var presenter = ProductShell.Field<SoilSpecificationViewPresenter>(view, "_presenter");
                     Click(view, "bindingNavigatorActiveSpecification", "toolStripButtonNewSpecification");
                     Child<TextBox>(view, "textBoxSpecificationName").Text = "Site soils";
                     Assert.True(presenter.ImportCSV(csv));
