@@ -17,10 +17,9 @@ namespace GALMETRA.Tests.SceneViewer
     public class SceneViewTests
     {
         /// <summary>
-        /// Opens the property grid's editor of the labelled property of the grid's object, as its
-        /// ellipsis button does.
+        /// The property grid's item of the labelled property of the grid's object.
         /// </summary>
-        internal static void EditInGrid(PropertyGrid grid, string label)
+        internal static GridItem FindGridItem(PropertyGrid grid, string label)
         {
             GridItem root = grid.SelectedGridItem;
             while (root.Parent != null)
@@ -31,6 +30,16 @@ namespace GALMETRA.Tests.SceneViewer
             all = item => new[] { item }.Concat(item.GridItems.Cast<GridItem>().SelectMany(all));
             GridItem found = all(root).FirstOrDefault(i => i.Label == label);
             Assert.True(found != null, grid.SelectedObject + ": " + string.Join(", ", all(root).Select(i => i.Label)));
+            return found;
+        }
+
+        /// <summary>
+        /// Opens the property grid's editor of the labelled property of the grid's object, as its
+        /// ellipsis button does.
+        /// </summary>
+        internal static void EditInGrid(PropertyGrid grid, string label)
+        {
+            GridItem found = FindGridItem(grid, label);
             grid.SelectedGridItem = found;
             object view = typeof(PropertyGrid).GetField("property_grid_view", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid);
             found.GetType().GetMethod("EditValue").Invoke(found, new[] { view });

@@ -68,10 +68,7 @@ namespace GALMETRA.Tests.Interpolation
                 visual.InterpolationMethod = InterpolatorType.InverseDistance;
                 visual.InterpolationSettings = Settings(Path.Combine(_dir, "out.grd"));
                 var grid = (System.Windows.Forms.PropertyGrid)control.Controls.Find("propertyGrid", true)[0];
-                System.Windows.Forms.GridItem item = grid.SelectedGridItem;
-                while (item.Parent != null)
-                    item = item.Parent;
-                item = FindItem(item, "Interpolation method");
+                System.Windows.Forms.GridItem item = GALMETRA.Tests.SceneViewer.SceneViewTests.FindGridItem(grid, "Interpolation method");
                 object old = item.Value;
                 item.PropertyDescriptor.SetValue(grid.SelectedObject, "Kriging");
                 typeof(System.Windows.Forms.PropertyGrid).GetMethod("OnPropertyValueChanged", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
@@ -80,17 +77,6 @@ namespace GALMETRA.Tests.Interpolation
 
                 Assert.Equal(InterpolatorType.kriging, visual.InterpolationMethod);
             }
-        }
-
-        private static System.Windows.Forms.GridItem FindItem(System.Windows.Forms.GridItem parent, string label)
-        {
-            foreach (System.Windows.Forms.GridItem child in parent.GridItems)
-            {
-                var found = child.Label == label ? child : FindItem(child, label);
-                if (found != null)
-                    return found;
-            }
-            return null;
         }
 
         [Fact]
