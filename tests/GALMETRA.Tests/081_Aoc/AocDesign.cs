@@ -35,23 +35,27 @@ namespace GALMETRA.Tests.Aoc
 			TaoViewController.Instance.Plots.Clear();
 			TaoDesignController c = TaoDesignController.Instance;
 			root = c.CreatePlotPageDesign("Page");
-			AddMappedPlot(c, "Lines", SeriesType.Line);
-			AddMappedPlot(c, "Bars", SeriesType.Bar);
+			AddMappedPlot(c, "Lines", SrcSchema, settings => settings.DefaultSeriesType = SeriesType.Line, "AyValue", "Conc", "Standards", "MCL");
+			AddMappedPlot(c, "Bars", SrcSchema, settings => settings.DefaultSeriesType = SeriesType.Bar, "AyValue", "Conc", "Standards", "MCL");
 			return c;
 		}
 
-		private static void AddMappedPlot(TaoDesignController c, string name, SeriesType type)
+		/// <summary>
+		/// A line plot of the query of the given schema: Date on x, the given target and source
+		/// column pairs mapped, a series per Station; its settings changed as given.
+		/// </summary>
+		internal static void AddMappedPlot(TaoDesignController c, string name, string schema, Action<PlotSettings> settings, params string[] mapping)
 		{
 			c.AddNewPlot(enPlotTypes.Line, "", name);
-			c.AddSchemas(new[] { Query }, new[] { SrcSchema });
+			c.AddSchemas(new[] { Query }, new[] { schema });
 			c.UpdatePlotSrcSchema(Query);
 			c.SetColumn("AxTime", "Date");
-			c.SetColumn("AyValue", "Conc");
-			c.SetColumn("Standards", "MCL");
+			for (int i = 0; i < mapping.Length; i += 2)
+				c.SetColumn(mapping[i], mapping[i + 1]);
 			c.SetColumn(false, new ArrayList { "Station" }, c.GetAoColumns(Query));
-			PlotSettings settings = c.GetPlotSettings();
-			settings.DefaultSeriesType = type;
-			c.SetPlotSettings(settings);
+			PlotSettings plotSettings = c.GetPlotSettings();
+			settings(plotSettings);
+			c.SetPlotSettings(plotSettings);
 		}
 
 		/// <summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -151,16 +150,7 @@ namespace GALMETRA.Tests.Aoc
 			TaoViewController.Instance.Plots.Clear();
 			TaoDesignController c = TaoDesignController.Instance;
 			AocType root = c.CreatePlotPageDesign("Page");
-			c.AddNewPlot(enPlotTypes.Line, "", "Plot");
-			c.AddSchemas(new[] { AocDesign.Query }, new[] { Schema });
-			c.UpdatePlotSrcSchema(AocDesign.Query);
-			c.SetColumn("AxTime", "Date");
-			for (int i = 0; i < mapping.Length; i += 2)
-				c.SetColumn(mapping[i], mapping[i + 1]);
-			c.SetColumn(false, new ArrayList { "Station" }, c.GetAoColumns(AocDesign.Query));
-			PlotSettings plotSettings = c.GetPlotSettings();
-			settings(plotSettings);
-			c.SetPlotSettings(plotSettings);
+			AocDesign.AddMappedPlot(c, "Plot", Schema, settings, mapping);
 			foreach (TAoPlot plot in TaoViewController.Instance.Plots)
 				plot.OnGetData += (sender, plotGrouping, seriesGrouping, query) => sender.SetData(rows);
 			return Show(form, root);
