@@ -41,6 +41,21 @@ namespace GALMETRA.Tests.Aoc
 		}
 
 		/// <summary>
+		/// The page of NewDesign as the designer saves it; the controller and the viewer's plots
+		/// are then reset.
+		/// </summary>
+		public static string SavedDesign()
+		{
+			string design = null;
+			TaoDesignController c = NewDesign();
+			c.OnSavePlotPageDesigner += xml => design = xml;
+			c.SavePlotPageDesigner();
+			TaoDesignController.Reset();
+			TaoViewController.Instance.Plots.Clear();
+			return design;
+		}
+
+		/// <summary>
 		/// A line plot of the query of the given schema: Date on x, the given target and source
 		/// column pairs mapped, a series per Station; its settings changed as given.
 		/// </summary>

@@ -54,12 +54,7 @@ namespace GALMETRA.Tests.Aoc
 		[Fact]
 		public void TheNewPlotDialogRefusesATakenNameAndStaysOpen()
 		{
-			string design = null;
-			TaoDesignController c = AocDesign.NewDesign();
-			c.OnSavePlotPageDesigner += xml => design = xml;
-			c.SavePlotPageDesigner();
-			TaoDesignController.Reset();
-			TaoViewController.Instance.Plots.Clear();
+			string design = AocDesign.SavedDesign();
 			using (var script = new GALMETRA.Tests.EventPlanning.ModalScript())
 			{
 				bool named = false, keptOpen = false, added = false;

@@ -60,7 +60,7 @@ namespace GALMETRA.Tests.Aoc
 		[Fact]
 		public void DeleteOnASeriesRemovesItsPlot()
 		{
-			Designer(SavedDesign(), false, designer =>
+			Designer(AocDesign.SavedDesign(), false, designer =>
 			{
 				TreeView tree = ProductShell.Field<TreeView>(designer, "treeView");
 				tree.SelectedNode = tree.Nodes[0].Nodes[1].Nodes[0];
@@ -75,7 +75,7 @@ namespace GALMETRA.Tests.Aoc
 		[Fact]
 		public void ThePageOpenedNextDoesNotOfferToSaveAReadOnlyPage()
 		{
-			string design = SavedDesign();
+			string design = AocDesign.SavedDesign();
 			Designer(design, true, designer =>
 			{
 				using (var script = new GALMETRA.Tests.EventPlanning.ModalScript())
@@ -117,17 +117,6 @@ namespace GALMETRA.Tests.Aoc
 			FieldInfo shared = typeof(FormDesigner).GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic);
 			((FormDesigner)shared.GetValue(null))?.Dispose();
 			shared.SetValue(null, null);
-		}
-
-		private static string SavedDesign()
-		{
-			string design = null;
-			TaoDesignController c = AocDesign.NewDesign();
-			c.OnSavePlotPageDesigner += xml => design = xml;
-			c.SavePlotPageDesigner();
-			TaoDesignController.Reset();
-			TaoViewController.Instance.Plots.Clear();
-			return design;
 		}
 
 		/// <summary>
