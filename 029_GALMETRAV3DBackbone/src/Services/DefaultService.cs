@@ -129,16 +129,17 @@ namespace GALMETRA.V3D.Backbone.Services
             string userSettingsLocation = Path.Combine(m_userDirectory, "Settings.config");
             string systemSettingsLocation = Path.Combine(systemPath, "Settings.config");
 
-            // Copy source and destination close together, and write a log message in between.
-            View3DLogger.Log("Copy settings from source (systemSettingsLocation): " + systemSettingsLocation);
-            View3DLogger.Log("Into destination folder (userSettingsLocation): " + userSettingsLocation);
-            View3DLogger.Log("If you don't get a log message saying 'Settings File Copied!'. Make sure file is actually in source path. And that the target path doesn't include the file in readOnly mode!");
-
             // The copy is made only when no user file exists; a missing source
             // throws here, inside the static constructor, which makes the type unusable.
             if (!File.Exists(userSettingsLocation))
+            {
+                // Copy source and destination close together, and write a log message in between.
+                View3DLogger.Log("Copy settings from source (systemSettingsLocation): " + systemSettingsLocation);
+                View3DLogger.Log("Into destination folder (userSettingsLocation): " + userSettingsLocation);
+                View3DLogger.Log("If you don't get a log message saying 'Settings File Copied!'. Make sure file is actually in source path. And that the target path doesn't include the file in readOnly mode!");
                 File.Copy(systemSettingsLocation, userSettingsLocation, true);        
-            View3DLogger.Log("Settings File Copied!");
+                View3DLogger.Log("Settings File Copied!");
+            }
         }
         #endregion
 
