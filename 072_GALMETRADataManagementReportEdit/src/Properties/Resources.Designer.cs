@@ -1,7 +1,4 @@
 namespace GALMETRA.DataManagement.ReportEditor.Properties {
-    using System;
-    
-    
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -9,17 +6,17 @@ namespace GALMETRA.DataManagement.ReportEditor.Properties {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Icons {
+    internal class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
         private static global::System.Globalization.CultureInfo resourceCulture;
         
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal Icons() {
+        internal Resources() {
         }
         
         /// <summary>
@@ -29,7 +26,7 @@ namespace GALMETRA.DataManagement.ReportEditor.Properties {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("GALMETRA.DataManagement.ReportEditor.Resources.Icons", typeof(Icons).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("GALMETRA.DataManagement.ReportEditor.Properties.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -51,922 +48,465 @@ namespace GALMETRA.DataManagement.ReportEditor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Byte[].
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static byte[] arrowblack {
+        internal static global::System.Drawing.Bitmap add {
             get {
-                object obj = ResourceManager.GetObject("arrowblack", resourceCulture);
-                return ((byte[])(obj));
+                object obj = ResourceManager.GetObject("add", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Byte[].
+        ///   Looks up a localized string similar to Predefined base templates can not be renamed..
         /// </summary>
-        internal static byte[] align_left {
+        internal static string BaseTemplateNotSelected {
             get {
-                object obj = ResourceManager.GetObject("align-left", resourceCulture);
-                return ((byte[])(obj));
+                return ResourceManager.GetString("BaseTemplateNotSelected", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Byte[].
+        ///   Looks up a localized string similar to Classic Reports.
         /// </summary>
-        internal static byte[] align_right {
+        internal static string ClassicReports {
             get {
-                object obj = ResourceManager.GetObject("align-right", resourceCulture);
-                return ((byte[])(obj));
+                return ResourceManager.GetString("ClassicReports", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Collapse All.
+        /// </summary>
+        internal static string ContextMenuCollapseAll {
+            get {
+                return ResourceManager.GetString("ContextMenuCollapseAll", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copy.
+        /// </summary>
+        internal static string ContextMenuCopy {
+            get {
+                return ResourceManager.GetString("ContextMenuCopy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete.
+        /// </summary>
+        internal static string ContextMenuDelete {
+            get {
+                return ResourceManager.GetString("ContextMenuDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Folder.
+        /// </summary>
+        internal static string ContextMenuDeleteFolder {
+            get {
+                return ResourceManager.GetString("ContextMenuDeleteFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Expand All.
+        /// </summary>
+        internal static string ContextMenuExpandAll {
+            get {
+                return ResourceManager.GetString("ContextMenuExpandAll", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export Template.
+        /// </summary>
+        internal static string ContextMenuExportTemplate {
+            get {
+                return ResourceManager.GetString("ContextMenuExportTemplate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import Report.
+        /// </summary>
+        internal static string ContextMenuImportReport {
+            get {
+                return ResourceManager.GetString("ContextMenuImportReport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import Template.
+        /// </summary>
+        internal static string ContextMenuImportTemplate {
+            get {
+                return ResourceManager.GetString("ContextMenuImportTemplate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to New Folder.
+        /// </summary>
+        internal static string ContextMenuNewFolder {
+            get {
+                return ResourceManager.GetString("ContextMenuNewFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open.
+        /// </summary>
+        internal static string ContextMenuOpen {
+            get {
+                return ResourceManager.GetString("ContextMenuOpen", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Refresh.
+        /// </summary>
+        internal static string ContextMenuRefresh {
+            get {
+                return ResourceManager.GetString("ContextMenuRefresh", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rename Folder.
+        /// </summary>
+        internal static string ContextMenuRenameFolder {
+            get {
+                return ResourceManager.GetString("ContextMenuRenameFolder", resourceCulture);
             }
         }
         
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap bold {
+        internal static global::System.Drawing.Bitmap delete {
             get {
-                object obj = ResourceManager.GetObject("bold", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                object obj = ResourceManager.GetObject("delete", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete entry? This operation cannot be undone.
+        ///Note that templates used by existing reports cannot be deleted..
+        /// </summary>
+        internal static string DeleteConfirmation {
+            get {
+                return ResourceManager.GetString("DeleteConfirmation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remove folder and its contents?.
+        /// </summary>
+        internal static string DeleteNotEmptyFolderConfirmation {
+            get {
+                return ResourceManager.GetString("DeleteNotEmptyFolderConfirmation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Directory &quot;{0}&quot; doesn&apos;t exists.
+        /// </summary>
+        internal static string DirecoryDoesntExists {
+            get {
+                return ResourceManager.GetString("DirecoryDoesntExists", resourceCulture);
             }
         }
         
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap align_bottom {
+        internal static global::System.Drawing.Bitmap document_out {
             get {
-                object obj = ResourceManager.GetObject("align_bottom", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                object obj = ResourceManager.GetObject("document_out", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Do not use equal sign ( = ) and semicolon ( ; ) inside name..
+        /// </summary>
+        internal static string EmptyTemplateName {
+            get {
+                return ResourceManager.GetString("EmptyTemplateName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to File &quot;{0}&quot; is in use and cannot be modified.
+        ///Please close this file and retry..
+        /// </summary>
+        internal static string FileInUsedError {
+            get {
+                return ResourceManager.GetString("FileInUsedError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Folder &quot;{0}&quot; already exists.
+        ///Please choose another name for your new folder..
+        /// </summary>
+        internal static string FolderAlreadyExists {
+            get {
+                return ResourceManager.GetString("FolderAlreadyExists", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Folder &quot;{0}&quot; does not exist.
+        ///.
+        /// </summary>
+        internal static string FolderDoesNotExist {
+            get {
+                return ResourceManager.GetString("FolderDoesNotExist", resourceCulture);
             }
         }
         
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap align_center {
-            get {
-                object obj = ResourceManager.GetObject("align_center", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap align_justify {
-            get {
-                object obj = ResourceManager.GetObject("align_justify", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap align_middle {
-            get {
-                object obj = ResourceManager.GetObject("align_middle", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap button {
-            get {
-                object obj = ResourceManager.GetObject("button", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap chart_bar {
-            get {
-                object obj = ResourceManager.GetObject("chart_bar", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap chart_bar_big {
-            get {
-                object obj = ResourceManager.GetObject("chart_bar_big", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap shading_sample {
-            get {
-                object obj = ResourceManager.GetObject("shading_sample", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap check_box {
-            get {
-                object obj = ResourceManager.GetObject("check_box", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap color_fill {
-            get {
-                object obj = ResourceManager.GetObject("color_fill", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap color_line {
-            get {
-                object obj = ResourceManager.GetObject("color_line", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap color_text {
-            get {
-                object obj = ResourceManager.GetObject("color_text", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap combo_box {
-            get {
-                object obj = ResourceManager.GetObject("combo_box", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap connector_elbow {
-            get {
-                object obj = ResourceManager.GetObject("connector_elbow", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap connector_straight {
-            get {
-                object obj = ResourceManager.GetObject("connector_straight", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap date_control {
-            get {
-                object obj = ResourceManager.GetObject("date_control", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap edit_link {
-            get {
-                object obj = ResourceManager.GetObject("edit_link", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap elliptical {
-            get {
-                object obj = ResourceManager.GetObject("elliptical", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap eraser {
-            get {
-                object obj = ResourceManager.GetObject("eraser", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap font_size {
-            get {
-                object obj = ResourceManager.GetObject("font_size", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap form_blue {
-            get {
-                object obj = ResourceManager.GetObject("form_blue", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap form_blue_add {
-            get {
-                object obj = ResourceManager.GetObject("form_blue_add", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap form_blue_edit {
+        internal static global::System.Drawing.Bitmap form_blue_edit {
             get {
                 object obj = ResourceManager.GetObject("form_blue_edit", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap form_checkbox {
-            get {
-                object obj = ResourceManager.GetObject("form_checkbox", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap form_combobox {
-            get {
-                object obj = ResourceManager.GetObject("form_combobox", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap form_delete {
-            get {
-                object obj = ResourceManager.GetObject("form_delete", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap form_image {
-            get {
-                object obj = ResourceManager.GetObject("form_image", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap form_textarea {
-            get {
-                object obj = ResourceManager.GetObject("form_textarea", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap form_textbox {
-            get {
-                object obj = ResourceManager.GetObject("form_textbox", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap grid {
-            get {
-                object obj = ResourceManager.GetObject("grid", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap hand {
-            get {
-                object obj = ResourceManager.GetObject("hand", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap hand_vertical {
-            get {
-                object obj = ResourceManager.GetObject("hand_vertical", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap italic {
-            get {
-                object obj = ResourceManager.GetObject("italic", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap line {
-            get {
-                object obj = ResourceManager.GetObject("line", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap layout_join {
-            get {
-                object obj = ResourceManager.GetObject("layout_join", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap layout_split {
-            get {
-                object obj = ResourceManager.GetObject("layout_split", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap link {
-            get {
-                object obj = ResourceManager.GetObject("link", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap listbox {
-            get {
-                object obj = ResourceManager.GetObject("listbox", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap look_up {
-            get {
-                object obj = ResourceManager.GetObject("look_up", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap newHeader {
-            get {
-                object obj = ResourceManager.GetObject("newHeader", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap newFooter {
-            get {
-                object obj = ResourceManager.GetObject("newFooter", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap numeric_control {
-            get {
-                object obj = ResourceManager.GetObject("numeric_control", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap pagebreak {
-            get {
-                object obj = ResourceManager.GetObject("pagebreak", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap page_code {
-            get {
-                object obj = ResourceManager.GetObject("page_code", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap page_code_blue {
-            get {
-                object obj = ResourceManager.GetObject("page_code_blue", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap page_code_yellow {
-            get {
-                object obj = ResourceManager.GetObject("page_code_yellow", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap pencil {
-            get {
-                object obj = ResourceManager.GetObject("pencil", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap picture {
-            get {
-                object obj = ResourceManager.GetObject("picture", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap plot {
-            get {
-                object obj = ResourceManager.GetObject("plot", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap rectangle {
-            get {
-                object obj = ResourceManager.GetObject("rectangle", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap report {
-            get {
-                object obj = ResourceManager.GetObject("report", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap report_group {
-            get {
-                object obj = ResourceManager.GetObject("report_group", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap rounded_rectangle {
-            get {
-                object obj = ResourceManager.GetObject("rounded_rectangle", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap save {
-            get {
-                object obj = ResourceManager.GetObject("save", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap select {
-            get {
-                object obj = ResourceManager.GetObject("select", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Error: A report of the same name already exists, do you wish to overwrite it?.
         /// </summary>
-        internal static System.Drawing.Bitmap space_evenly_vertical {
+        internal static string InvalidReportName {
             get {
-                object obj = ResourceManager.GetObject("space_evenly_vertical", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("InvalidReportName", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap sql {
-            get {
-                object obj = ResourceManager.GetObject("sql", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Icon similar to (Icon).
-        /// </summary>
-        internal static System.Drawing.Icon status {
-            get {
-                object obj = ResourceManager.GetObject("status", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap tab {
-            get {
-                object obj = ResourceManager.GetObject("tab", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap table_cell {
-            get {
-                object obj = ResourceManager.GetObject("table_cell", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border___00_ {
-            get {
-                object obj = ResourceManager.GetObject("table_cell_border-[00]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border___08_ {
-            get {
-                object obj = ResourceManager.GetObject("table_cell_border-[08]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_bottom___02_ {
-            get {
-                object obj = ResourceManager.GetObject("table_cell_border_bottom-[02]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_bottom___0C_ {
-            get {
-                object obj = ResourceManager.GetObject("table_cell_border_bottom-[0C]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Loading module....
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_bottom_left___06_ {
+        internal static string LoadingModule {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_bottom_left-[06]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("LoadingModule", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to please wait, retrieving Reports ..
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_bottom_left___0E_ {
+        internal static string LoadingReportsMessage {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_bottom_left-[0E]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("LoadingReportsMessage", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Unable to load reports..
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_bottom_right___03_ {
+        internal static string msgErrUnableToLoadReportTreeview {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_bottom_right-[03]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("msgErrUnableToLoadReportTreeview", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to 3D View.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_bottom_right___0D_ {
+        internal static string Node3DView {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_bottom_right-[0D]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("Node3DView", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Borehole Logs.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_left___04_ {
+        internal static string NodeBoreholeLogs {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_left-[04]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("NodeBoreholeLogs", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Cross Sections.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_left___0A_ {
+        internal static string NodeCrossSections {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_left-[0A]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("NodeCrossSections", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Maps.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_right___01_ {
+        internal static string NodeMap {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_right-[01]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("NodeMap", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Plots.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_right___09_ {
+        internal static string NodePlots {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_right-[09]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("NodePlots", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Queries.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_top___08_ {
+        internal static string NodeQueries {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_top-[08]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("NodeQueries", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Reports.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_top___0C_ {
+        internal static string NodeReports {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_top-[0C]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("NodeReports", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Station Logs.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_top_left___0A_ {
+        internal static string NodeStationGroup {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_top_left-[0A]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("NodeStationGroup", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Templates.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_top_left___0E_ {
+        internal static string NodeTemplates {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_top_left-[0E]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("NodeTemplates", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Office Reports.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_top_right___09_ {
+        internal static string OfficeReports {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_top_right-[09]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("OfficeReports", resourceCulture);
             }
         }
         
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_top_right___0D_ {
+        internal static global::System.Drawing.Bitmap photo_landscape {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_top_right-[0D]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                object obj = ResourceManager.GetObject("photo_landscape", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
         
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_border_top_right___0F_ {
+        internal static global::System.Drawing.Bitmap report_16 {
             get {
-                object obj = ResourceManager.GetObject("table_cell_border_top_right-[0F]", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                object obj = ResourceManager.GetObject("report_16", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
         
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap table_cell_edit {
+        internal static global::System.Drawing.Bitmap report_view_16 {
             get {
-                object obj = ResourceManager.GetObject("table_cell_edit", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                object obj = ResourceManager.GetObject("report_view_16", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Report Editor.
         /// </summary>
-        internal static System.Drawing.Bitmap text {
+        internal static string ReportEditorTitle {
             get {
-                object obj = ResourceManager.GetObject("text", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("ReportEditorTitle", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to The report name {0} is invalid because is already in use..
         /// </summary>
-        internal static System.Drawing.Bitmap text_align_center {
+        internal static string ReportNameInUse {
             get {
-                object obj = ResourceManager.GetObject("text_align_center", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("ReportNameInUse", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to The report name required and can not be blank..
         /// </summary>
-        internal static System.Drawing.Bitmap text_align_justified {
+        internal static string ReportNameRequired {
             get {
-                object obj = ResourceManager.GetObject("text_align_justified", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("ReportNameRequired", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Wrong base / new template choice. Select a new template and a base template before saving..
         /// </summary>
-        internal static System.Drawing.Bitmap text_align_left {
+        internal static string SameNewAndBaseTemplates {
             get {
-                object obj = ResourceManager.GetObject("text_align_left", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("SameNewAndBaseTemplates", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to The name {0} is invalid because is already in use..
         /// </summary>
-        internal static System.Drawing.Bitmap text_align_right {
+        internal static string TempateNameInUse {
             get {
-                object obj = ResourceManager.GetObject("text_align_right", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("TempateNameInUse", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Template name unique.
         /// </summary>
-        internal static System.Drawing.Bitmap textbox {
+        internal static string TemplateNameAlreadyExist {
             get {
-                object obj = ResourceManager.GetObject("textbox", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("TemplateNameAlreadyExist", resourceCulture);
             }
         }
         
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap underline {
+        internal static global::System.Drawing.Bitmap text_binary {
             get {
-                object obj = ResourceManager.GetObject("underline", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                object obj = ResourceManager.GetObject("text_binary", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized string similar to Unable to delete folder &quot;{0}&quot;.
+        ///Please remove its content and try again..
         /// </summary>
-        internal static System.Drawing.Bitmap zoombar {
+        internal static string UnableToDeleteFolder {
             get {
-                object obj = ResourceManager.GetObject("zoombar", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ResourceManager.GetString("UnableToDeleteFolder", resourceCulture);
             }
         }
     }
