@@ -100,7 +100,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         /// <summary>
         /// Whether or not to display the annotations in True Vertical depth.
         /// </summary>
-        private bool m_displayInTrueVericalDepth;
+        private bool m_displayInTrueVerticalDepth;
 
         /// <summary>
         /// The drilling data source.
@@ -563,11 +563,11 @@ namespace GALMETRA.DataManagement.WellProfiles
         {
             get
             {
-                return m_displayInTrueVericalDepth;
+                return m_displayInTrueVerticalDepth;
             }
             set
             {
-                m_displayInTrueVericalDepth = value;
+                m_displayInTrueVerticalDepth = value;
             }
         }
         #endregion
