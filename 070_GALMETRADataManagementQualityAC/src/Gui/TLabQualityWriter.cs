@@ -699,13 +699,13 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
     /// The station service calls this with stations that share a name. It returns the user's pick,
     /// or null when the picker is not confirmed with OK.
     /// </summary>
-    public IStation GetUnambiguousStation(List<IStation> ambigousStations)
+    public IStation GetUnambiguousStation(List<IStation> ambiguousStations)
     {
-      using (Infrastructure.Library.AmbiguousDataPickerForm ambigouosDataPickerForm = new Infrastructure.Library.AmbiguousDataPickerForm())
+      using (Infrastructure.Library.AmbiguousDataPickerForm ambiguousDataPickerForm = new Infrastructure.Library.AmbiguousDataPickerForm())
       {
-        ambigouosDataPickerForm.SetDataSource(ambigousStations);
-        if (ambigouosDataPickerForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-          return ambigouosDataPickerForm.GetSelectedRow<IStation>();
+        ambiguousDataPickerForm.SetDataSource(ambiguousStations);
+        if (ambiguousDataPickerForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+          return ambiguousDataPickerForm.GetSelectedRow<IStation>();
         else
           return null;
       }
