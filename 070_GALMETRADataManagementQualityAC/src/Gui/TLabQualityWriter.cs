@@ -339,7 +339,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
         string flag_str = ((System.Xml.XmlElement)(data_nodes.Item(i))).GetAttribute("Report");
         ((System.Xml.XmlElement)(data_nodes.Item(i))).SetAttribute("UpdReport", "");
 
-        int station_id = GetStationIDByNameOptmized(short_res_name);
+        int station_id = GetStationIDByNameOptimized(short_res_name);
 
         DataTable paramResult_data = null;
 
@@ -395,7 +395,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
         string sample = ((System.Xml.XmlElement)(data_nodes.Item(i))).GetAttribute("Sample");
         string chemical = ((System.Xml.XmlElement)(data_nodes.Item(i))).GetAttribute("Chemical");
         string flag_str = ((System.Xml.XmlElement)(data_nodes.Item(i))).GetAttribute("UpdReport");
-        int station_id = GetStationIDByNameOptmized(short_res_name);
+        int station_id = GetStationIDByNameOptimized(short_res_name);
 
         if (UseChemistry)
         {
@@ -512,7 +512,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
       List<SampleData> list = new List<SampleData>();
       foreach (DataRow sourceData in m_labQualityController.labQualityDataSet.LabQualityDataTable.Rows)
       {
-        int station_id = GetStationIDByNameOptmized(sourceData[TLabQualityController.LabQualityEntities.StationIDs].ToString());
+        int station_id = GetStationIDByNameOptimized(sourceData[TLabQualityController.LabQualityEntities.StationIDs].ToString());
 
         string sample_id = sourceData[TLabQualityController.LabQualityEntities.SampleIDs].ToString();
 
@@ -531,7 +531,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
       return list;
     }
 
-    private int GetStationIDByNameOptmized(string stationName)
+    private int GetStationIDByNameOptimized(string stationName)
     {
       // On a cache hit GetStationByName is skipped. That call may show the station picker, so each
       // name is asked about at most once per run.
