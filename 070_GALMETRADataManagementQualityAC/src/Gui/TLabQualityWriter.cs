@@ -287,9 +287,9 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
         if (checkBoxResult.Checked)
         {
           // UpdateFlagsFromExistingData must run first. It fills each item's UpdReport attribute,
-          // and WriteParamterResultFlags writes only UpdReport, never Report.
+          // and WriteParameterResultFlags writes only UpdReport, never Report.
           UpdateFlagsFromExistingData();
-          WriteParamterResultFlags();
+          WriteParameterResultFlags();
         }
 
         if (checkBoxSample.Checked)
@@ -382,7 +382,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
       }
     }
 
-    private void WriteParamterResultFlags()
+    private void WriteParameterResultFlags()
     {
       string qualifier_field = comboBoxFields.Text.Trim();
       System.Xml.XmlNodeList data_nodes = TLabQualityController.m_qaqc_flag_doc.DocumentElement.SelectNodes("Data/Item");
