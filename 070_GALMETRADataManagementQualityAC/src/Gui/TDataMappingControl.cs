@@ -299,11 +299,11 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 
 		public void AutoMapping()
 		{
-			DataTable financeCatogeyTable = this.mappingDataSet.MappingDataSet.Tables[TMappingDataSet.DATA_ENTITIES];
-			for(int rowIndex =0; rowIndex <financeCatogeyTable.Rows.Count; rowIndex++)
+			DataTable dataEntitiesTable = this.mappingDataSet.MappingDataSet.Tables[TMappingDataSet.DATA_ENTITIES];
+			for(int rowIndex =0; rowIndex <dataEntitiesTable.Rows.Count; rowIndex++)
 			{
 				//Get the data entity
-				string dataEntity = financeCatogeyTable.Rows[rowIndex][TMappingDataSet.DATA_ENTITY].ToString();
+				string dataEntity = dataEntitiesTable.Rows[rowIndex][TMappingDataSet.DATA_ENTITY].ToString();
 				//see if it exists in the hash table, i.e. has a suggestion
 				string suggestionString = m_ht_suggestions[dataEntity] as string;
 				if(suggestionString != null)
@@ -326,17 +326,17 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 					if(locationOfMatch != -1)
 					{
 						//set the rowIndex'th column's source column to the suggestion
-						financeCatogeyTable.Rows[rowIndex][TMappingDataSet.DATA_ENTITY_SOURCE] = this.dataSourcesUltraGrid.Rows[rowIndex].Cells[TMappingDataSet.DATA_ENTITY_SOURCE].Column.ValueList.GetText(locationOfMatch);
+						dataEntitiesTable.Rows[rowIndex][TMappingDataSet.DATA_ENTITY_SOURCE] = this.dataSourcesUltraGrid.Rows[rowIndex].Cells[TMappingDataSet.DATA_ENTITY_SOURCE].Column.ValueList.GetText(locationOfMatch);
 					}
 				}
 			}
 
 			// Reads the four key sources back from the table after auto mapping so the public names
 			// match what is now shown.
-			m_result_val_name = financeCatogeyTable.Rows[m_res_value_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
-			m_chem_name_name = financeCatogeyTable.Rows[m_chem_name_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
-			m_sample_id_name = financeCatogeyTable.Rows[m_sample_id_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
-			m_station_name_name = financeCatogeyTable.Rows[m_station_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
+			m_result_val_name = dataEntitiesTable.Rows[m_res_value_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
+			m_chem_name_name = dataEntitiesTable.Rows[m_chem_name_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
+			m_sample_id_name = dataEntitiesTable.Rows[m_sample_id_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
+			m_station_name_name = dataEntitiesTable.Rows[m_station_index][TMappingDataSet.DATA_ENTITY_SOURCE].ToString();
 		}
 
 		public void dataSourcesUltraGrid_InitializeLayout(object sender, InitializeLayoutEventArgs e)
