@@ -323,7 +323,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 				{
 					DataRow row = header.NewRow();
 					bool skippingTest = false;
-					AggregateData agData = MakeAggreggateData(station, parameter);
+					AggregateData agData = MakeAggregateData(station, parameter);
 
 					// Only the first failing check is reported. The not-enough-samples test uses
 					// the valid count after rejections, not TotalCount.
@@ -472,7 +472,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 			table.Rows.Add(row);
 		}
 
-		private AggregateData MakeAggreggateData(IStation station, IParameter parameter)
+		private AggregateData MakeAggregateData(IStation station, IParameter parameter)
 		{
 			AggregateData agData = new AggregateData();
 
