@@ -1230,23 +1230,23 @@ namespace telnetia.aoc.viewer
         /// A value outside the four listed leaves the selection as it was, which is -1 on first
         /// load.
         /// </summary>
-        private void LoadLegendAlignment(Alignment aligments)
+        private void LoadLegendAlignment(Alignment alignment)
         {
             try
             {
-                if (aligments == Alignment.Bottom)
+                if (alignment == Alignment.Bottom)
                 {
                     this.cboAlignment.SelectedIndex = 0;
                 }
-                else if (aligments == Alignment.Left)
+                else if (alignment == Alignment.Left)
                 {
                     this.cboAlignment.SelectedIndex = 1;
                 }
-                else if (aligments == Alignment.Right)
+                else if (alignment == Alignment.Right)
                 {
                     this.cboAlignment.SelectedIndex = 2;
                 }
-                else if (aligments == Alignment.Top)
+                else if (alignment == Alignment.Top)
                 {
                     this.cboAlignment.SelectedIndex = 3;
                 }
