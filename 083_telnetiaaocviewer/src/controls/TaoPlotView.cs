@@ -3501,7 +3501,7 @@ namespace telnetia.aoc.viewer.controls {
                 double maxY = Double.MinValue;
                 double minX = Double.MaxValue;
                 double maxX = Double.MinValue;
-                bool firstCicle = false;
+                bool firstCycle = false;
                 // Compute minimum and maximum values of each series
                 foreach (Steema.TeeChart.Styles.Series serie in this.tChart.Series) {
                     if (serie.YValues.Minimum < minY) {
@@ -3517,7 +3517,7 @@ namespace telnetia.aoc.viewer.controls {
                         maxX = serie.XValues.Maximum;
                     }
                     if (serie.Marks.Visible) {
-                        firstCicle = true;
+                        firstCycle = true;
                     }
 
                 }
@@ -3533,7 +3533,7 @@ namespace telnetia.aoc.viewer.controls {
 
                 // When any series shows marks, three offsets are added above the maximum instead
                 // of one, leaving room for the labels. With the same data the top becomes 33.
-                if (firstCicle) {
+                if (firstCycle) {
                     maxY = maxY + yOffset + 2 * yOffset;
                 }
                 else {
