@@ -392,7 +392,7 @@ namespace telnetia.aoc.designer
 
 		/// <summary>
 		/// CheckedChanged fires on both the radio being cleared and the one being set. Only the
-		/// newly checked one is acted on. DisabeCategoryFields(true) enables the unit combos, so
+		/// newly checked one is acted on. EnableCategoryFields(true) enables the unit combos, so
 		/// they are editable only under None.
 		/// </summary>
 		private void rdo_CheckedChanged(object sender, EventArgs e)
@@ -405,19 +405,19 @@ namespace telnetia.aoc.designer
 				{
 					if (radio == rdoNone)
 					{
-						DisabeCategoryFields(true);
+						EnableCategoryFields(true);
 						DisableFromField(true);
 						DisableFactor(true);
 					}
 					else if (radio == rdoFromField)
 					{
-						DisabeCategoryFields(false);
+						EnableCategoryFields(false);
 						DisableFromField(false);
 						DisableFactor(true);
 					}
 					else if (radio == rdoFactor)
 					{
-						DisabeCategoryFields(false);
+						EnableCategoryFields(false);
 						DisableFromField(true);
 						DisableFactor(false);
 					}
@@ -450,7 +450,7 @@ namespace telnetia.aoc.designer
 			cboFromField.Enabled = !flag;
 		}
 
-		private void DisabeCategoryFields(bool flag) 
+		private void EnableCategoryFields(bool flag) 
         {
 			cboUnitCategory.Enabled = flag;
 			cboUnits.Enabled = flag;
