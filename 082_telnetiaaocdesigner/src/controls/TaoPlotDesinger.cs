@@ -1436,7 +1436,7 @@ namespace telnetia.aoc.designer.controls
 
             try
             {
-                InicializeController();
+                InitializeController();
                 grid = new telnetia.aoc.designer.controls.Grid();
 
                 grid.OnGridMappingModified += new telnetia.aoc.designer.controls.Grid.ModifiedEvent(TaoPlotDesinger_OnModified);
@@ -1954,7 +1954,7 @@ namespace telnetia.aoc.designer.controls
             settingsViewer.Refresh();
         }
 
-        private void InicializeController()
+        private void InitializeController()
         {
             controller = TaoDesignController.Instance;
             controller.OnSchemaNeeded += new TaoDesignController.OnSchemaNeededEvent(this.controller_OnSchemaNeeded);
