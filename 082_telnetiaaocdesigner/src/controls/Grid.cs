@@ -1249,22 +1249,22 @@ namespace telnetia.aoc.designer.controls
 		private IList GetStandardAoColumns(string MappingValues)
 		{
 			IList AoColumns = new ArrayList();
-			string diviganted = (string)MappingValues.Clone();
+			string remaining = (string)MappingValues.Clone();
 			int index = -1;
-			while (!diviganted.Trim().Equals(""))
+			while (!remaining.Trim().Equals(""))
 			{
 				// Input "a;;b ; c;" gives "a", "", "b" and "c". Inner empty segments are kept, a
 				// trailing ";" adds nothing, and blank input gives an empty list.
-				index = diviganted.IndexOf(";");
+				index = remaining.IndexOf(";");
 				if (index == -1)
 				{
-					AoColumns.Add(diviganted.Trim());
-					diviganted = "";
+					AoColumns.Add(remaining.Trim());
+					remaining = "";
 				}
 				else
 				{
-					AoColumns.Add(diviganted.Substring(0, index).Trim());
-					diviganted = diviganted.Substring(index + 1);
+					AoColumns.Add(remaining.Substring(0, index).Trim());
+					remaining = remaining.Substring(index + 1);
 				}
 			}
 			return AoColumns;
