@@ -33,22 +33,22 @@ namespace telnetia.aoc.designer.controls {
         public void SetCheckList(string items) {			
 			try {
 				string itemsAux = (string) items.Clone();
-				int sepuador = -1;
+				int separatorIndex = -1;
 				// Parses text like "A; B; C": each piece up to a ';' is trimmed and checked, then
 				// the rest is parsed again. A trailing "; " leaves only blanks, which ends the
 				// loop, and empty or blank text checks nothing.
 				while (!itemsAux.Trim().Equals("")){
-					sepuador = itemsAux.IndexOf(";");
-					if (sepuador == -1){
+					separatorIndex = itemsAux.IndexOf(";");
+					if (separatorIndex == -1){
 						int indice = GetItemCheckedIndex(itemsAux.Trim());
 						if (indice != -1)
 							checkedListBox1.SetItemChecked(indice, true);
               itemsAux = "";
 					}else{
-						int indice = GetItemCheckedIndex(itemsAux.Substring(0, sepuador).Trim());
+						int indice = GetItemCheckedIndex(itemsAux.Substring(0, separatorIndex).Trim());
 						if (indice != -1)
 							checkedListBox1.SetItemChecked(indice, true);
-						itemsAux = itemsAux.Substring( sepuador + 1);
+						itemsAux = itemsAux.Substring( separatorIndex + 1);
 					}
 				}
 			} catch ( AquaChartingException ace ) {
