@@ -9,7 +9,7 @@ namespace telnetia.aoc.business
 		/// Defaults of an interval: a solid line of width 1 and a visible circle marker of 4x4,
 		/// both in color; labels hidden; proportional markers off, from 4x4 to 12x12.
 		/// </summary>
-		private void InitializateSettings(bool lineVisible, Color color)
+		private void InitializeSettings(bool lineVisible, Color color)
 		{
 			this.lineWidth = 1;
 			this.lineColor = color;

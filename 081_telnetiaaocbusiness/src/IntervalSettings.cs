@@ -147,17 +147,17 @@ namespace telnetia.aoc.business
 		#endregion //Get and Set methods
 
 		/// <summary>
-		/// Both constructors go through InitializateSettings. The one-argument form uses red as the
+		/// Both constructors go through InitializeSettings. The one-argument form uses red as the
 		/// colour.
 		/// </summary>
 		public IntervalSettings(bool lineVisible, Color color)
 		{
-			InitializateSettings(lineVisible,color);
+			InitializeSettings(lineVisible,color);
 		}
 		
 		public IntervalSettings( bool lineVisible )
 		{
-			InitializateSettings(lineVisible,Color.Red);
+			InitializeSettings(lineVisible,Color.Red);
 		}
 
 		/// <summary>
