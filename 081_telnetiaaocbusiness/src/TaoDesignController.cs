@@ -592,7 +592,7 @@ namespace telnetia.aoc.business
 				else
 					throw new AquaChartingException("Business.TaoDesignController.PlotNameAlreadyExist");
  
-				finalizaAddPlot( plotTemplate );
+				finalizeAddPlot( plotTemplate );
 
 		    }
 		    catch(AquaChartingException ace)
@@ -940,7 +940,7 @@ namespace telnetia.aoc.business
 		/// finalizes the addition of a new plot
 		/// </summary>
 		/// <param name="plot_template">Specifies the plot template to add</param>
-		private void finalizaAddPlot( TAoPlotTemplate plot_template )
+		private void finalizeAddPlot( TAoPlotTemplate plot_template )
 		{
 			try
 			{	
@@ -1009,7 +1009,7 @@ namespace telnetia.aoc.business
 				else
 					apNewPlot.AddId( new SchemaString( plotName ) );
 
-				finalizaAddPlot( apNewPlot );
+				finalizeAddPlot( apNewPlot );
 
 				return plotName;
 			}
