@@ -421,7 +421,7 @@ namespace GALMETRA.DataManagement.ReportEditor
                 if (m_currentReport.IsTemplate == false)
                     return;
 
-                if (AskReportTmplateNameForExporting(m_currentReport.Name, out fileName) == false)
+                if (AskReportTemplateNameForExporting(m_currentReport.Name, out fileName) == false)
                     return;
 
                 ExportReportTemplate(m_currentReport.Id, fileName);
@@ -545,7 +545,7 @@ namespace GALMETRA.DataManagement.ReportEditor
             {
                 string fileName;
 
-                if (AskReportTmplateNameForImporting(out fileName))
+                if (AskReportTemplateNameForImporting(out fileName))
                 {
                     ReportFolder report = m_currentFolder as ReportFolder;
                     ReportType type = Data.ReportType.Unknown;
@@ -840,7 +840,7 @@ namespace GALMETRA.DataManagement.ReportEditor
             return true;
         }
 
-        private bool AskReportTmplateNameForExporting(String name, out String fileName)
+        private bool AskReportTemplateNameForExporting(String name, out String fileName)
         {
             bool bAsked = false;
 
@@ -864,7 +864,7 @@ namespace GALMETRA.DataManagement.ReportEditor
             return bAsked;
         }
 
-        private bool AskReportTmplateNameForImporting(out String fileName)
+        private bool AskReportTemplateNameForImporting(out String fileName)
         {
             bool bAsked = false;
 
