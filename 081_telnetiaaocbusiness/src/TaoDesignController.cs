@@ -91,7 +91,7 @@ namespace telnetia.aoc.business
 		/// <summary>
 		///	index of current plot template
 		/// </summary>
-		private int CurrentePlotTemplate=-1;
+		private int CurrentPlotTemplate=-1;
 
 
 		/// <summary>
@@ -174,7 +174,7 @@ namespace telnetia.aoc.business
 				CurrentPlotPage = PlotPageCounter;
 
 				PlotTemplateCounter = 0;
-				CurrentePlotTemplate = -1;
+				CurrentPlotTemplate = -1;
 				
 				//updating grid
 				if( OnGetTemplateList != null )
@@ -209,7 +209,7 @@ namespace telnetia.aoc.business
 				CurrentPlotPage = 0;
 
 				PlotTemplateCounter = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotCount();
-				CurrentePlotTemplate = PlotTemplateCounter > 0 ? 0 : -1;
+				CurrentPlotTemplate = PlotTemplateCounter > 0 ? 0 : -1;
 
 				AoPlotPageType aplot_page = null ;
 				TAoPlotTemplate aplot_template = null ;
@@ -387,10 +387,10 @@ namespace telnetia.aoc.business
 			{
 				AoSrcSchemaType asst = GetQuerySchema( QueryName );
 
-				if( root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).HasAoSrcSchema() )
-					root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).ReplaceAoSrcSchemaAt ( asst, 0 ) ;
+				if( root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).HasAoSrcSchema() )
+					root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).ReplaceAoSrcSchemaAt ( asst, 0 ) ;
 				else
-					root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).AddAoSrcSchema( asst ) ;
+					root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).AddAoSrcSchema( asst ) ;
 			}
 			catch( AquaChartingException ace ) 
 			{
@@ -410,10 +410,10 @@ namespace telnetia.aoc.business
 			{
 				if( root.GetAoPlotPageAt( CurrentPlotPage ).AoPlots.HasAoPlot() )
 				{
-					if( CurrentePlotTemplate < 0  )
+					if( CurrentPlotTemplate < 0  )
 						throw new AquaChartingException("designer.taoPlotDesigner.PlotNotSelected");
 
-                    TAoPlotTemplate apt = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentePlotTemplate);
+                    TAoPlotTemplate apt = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentPlotTemplate);
                     string sTxt = apt.getDOMNode().OuterXml;
 					DefaultTemplate = sTxt;
 					if( OnSavePlotTemplate != null )
@@ -459,7 +459,7 @@ namespace telnetia.aoc.business
 		{
 			try
 			{
-				CurrentePlotTemplate=i;
+				CurrentPlotTemplate=i;
 			}
 			catch( AquaChartingException ace )
 			{
@@ -513,7 +513,7 @@ namespace telnetia.aoc.business
 		/// <param name="NewPlotName">Specifies the new template name</param>
 		public void ChangePlotName(string NewPlotName)
 		{
-			root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentePlotTemplate).ReplaceIdAt(new SchemaString(NewPlotName),0);
+			root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentPlotTemplate).ReplaceIdAt(new SchemaString(NewPlotName),0);
 		}
 
 		/// <summary>
@@ -523,7 +523,7 @@ namespace telnetia.aoc.business
 		{
 			try
 			{
-				RemovePlotTemplate(CurrentePlotTemplate);
+				RemovePlotTemplate(CurrentPlotTemplate);
 			}
 			catch(Exception e)
 			{
@@ -544,7 +544,7 @@ namespace telnetia.aoc.business
 
 					TaoViewController.Instance.Plots.RemoveAt( index );
 
-					CurrentePlotTemplate--;
+					CurrentPlotTemplate--;
 					PlotTemplateCounter--;
 				}
 			}
@@ -565,7 +565,7 @@ namespace telnetia.aoc.business
 				{
 					root.RemoveAoPlotPage();
 
-					CurrentePlotTemplate = 0;
+					CurrentPlotTemplate = 0;
 					PlotTemplateCounter = 0;
 				}
 			}
@@ -624,11 +624,11 @@ namespace telnetia.aoc.business
 		{
 			try
 			{
-				if(CurrentePlotTemplate>=0)
+				if(CurrentPlotTemplate>=0)
 				{
 					string str_settings = ArraySerialization.
 						TBase64Serializer.ObjectToString( sett );		
-					root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentePlotTemplate).AoPlotSettings.AoSettingsItems.ReplaceItemAt(new SchemaString(str_settings),0);       
+					root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentPlotTemplate).AoPlotSettings.AoSettingsItems.ReplaceItemAt(new SchemaString(str_settings),0);       
 				}
 			}
 			catch(Exception e)
@@ -659,7 +659,7 @@ namespace telnetia.aoc.business
         {
             try
             {
-                root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentePlotTemplate).AoPlotSettings.AoSettingsItems.ReplaceItemAt(new SchemaString(ndFact), 1);
+                root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentPlotTemplate).AoPlotSettings.AoSettingsItems.ReplaceItemAt(new SchemaString(ndFact), 1);
             }
             catch (Exception e)
             {
@@ -794,10 +794,10 @@ namespace telnetia.aoc.business
 			try
 			{
 				if( CurrentPlotPage>=0 && CurrentPlotPage<root.GetAoPlotPageCount() 
-					&& CurrentePlotTemplate>=0 
-					&& CurrentePlotTemplate<root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotCount())
+					&& CurrentPlotTemplate>=0 
+					&& CurrentPlotTemplate<root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotCount())
 				{
-					str_settings = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentePlotTemplate).AoPlotSettings.AoSettingsItems.Item.Value ;
+					str_settings = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentPlotTemplate).AoPlotSettings.AoSettingsItems.Item.Value ;
 					pSettings = (PlotSettings)ArraySerialization.TBase64Serializer.
 						StringToObject( str_settings );
 
@@ -946,7 +946,7 @@ namespace telnetia.aoc.business
 			{	
 				//Register the plot
 				PlotTemplateCounter++;
-				CurrentePlotTemplate = PlotTemplateCounter - 1;
+				CurrentPlotTemplate = PlotTemplateCounter - 1;
 
 				//insert the Plot template
 				root.GetAoPlotPage().GetAoPlots().AddAoPlot( plot_template );
@@ -975,7 +975,7 @@ namespace telnetia.aoc.business
 			{
 				//unregisters the plot template in case of error
 				PlotTemplateCounter--;
-				CurrentePlotTemplate = PlotTemplateCounter - 1;
+				CurrentPlotTemplate = PlotTemplateCounter - 1;
 
 				throw new AquaChartingException("designer.controls.TaoPlotDesigner.ErrorAddPlot",e.Message);
 			}
@@ -1140,7 +1140,7 @@ namespace telnetia.aoc.business
 			CurrentPlotPage=-1;
 
 			PlotTemplateCounter=0;
-			CurrentePlotTemplate=-1;
+			CurrentPlotTemplate=-1;
 				
 			taoSchemaCollection = new Hashtable();
 		}
@@ -1172,7 +1172,7 @@ namespace telnetia.aoc.business
 		{
 			bool ret = false;
 
-			if( currentPlotIndex!=CurrentePlotTemplate )
+			if( currentPlotIndex!=CurrentPlotTemplate )
 				ret = PlotNameExists(name);
 
 			return ret;
@@ -1241,11 +1241,11 @@ namespace telnetia.aoc.business
 			if( !HasPlot() )
 				return true;
 
-			TAoPlotTemplate plot = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentePlotTemplate);
+			TAoPlotTemplate plot = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentPlotTemplate);
 			if( ValidateTemplate( ref plot ) ) //Validate the plot
 			{
-				root.GetAoPlotPageAt( CurrentPlotPage).AoPlots.ReplaceAoPlotAt( plot, CurrentePlotTemplate ) ;
-				TaoViewController.Instance.ReplacePlot( plot, CurrentePlotTemplate ) ;
+				root.GetAoPlotPageAt( CurrentPlotPage).AoPlots.ReplaceAoPlotAt( plot, CurrentPlotTemplate ) ;
+				TaoViewController.Instance.ReplacePlot( plot, CurrentPlotTemplate ) ;
 				return true; 
 			}
 			else
@@ -1274,8 +1274,8 @@ namespace telnetia.aoc.business
 				ValidateMandatoryFields();
 
 				string name = "";
-				if( CurrentePlotTemplate >= 0 )
-					name = root.GetAoPlotPageAt( CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentePlotTemplate ).Id.Value;
+				if( CurrentPlotTemplate >= 0 )
+					name = root.GetAoPlotPageAt( CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentPlotTemplate ).Id.Value;
 
 				if( plotCol.AoPlotCount==1 && PlotToBeValidated.Id.Value.Equals(name) )
 					return valid;
@@ -1369,8 +1369,8 @@ namespace telnetia.aoc.business
 		/// </summary>
 		public string GetCurrentPlotTemplateName()
 		{
-			if( CurrentePlotTemplate > -1 )
-				return root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentePlotTemplate).Id.Value;
+			if( CurrentPlotTemplate > -1 )
+				return root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentPlotTemplate).Id.Value;
 			else
 				return "";
 		}
@@ -1406,7 +1406,7 @@ namespace telnetia.aoc.business
 		/// <param name="caption">Specify the caption to the inserted</param>
 		public void AddAoColumnCaption( int AoColumnIndex, SchemaString caption )
 		{
-			root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).
+			root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).
 				GetAoSrcSchema().GetAoColumnAt( AoColumnIndex ).InsertCaptionAt( caption, 0 );
 		}
 
@@ -1417,7 +1417,7 @@ namespace telnetia.aoc.business
 		{
 			try
 			{
-				long plotType = ( ( SchemaLong ) root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).GetAoPlotType() ).
+				long plotType = ( ( SchemaLong ) root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).GetAoPlotType() ).
 					Value ;
 
 				if( OnSchemaNeeded != null )
@@ -1448,7 +1448,7 @@ namespace telnetia.aoc.business
 		{
 			enPlotTypes ptype = enPlotTypes.PlotTypeDefault;
 			if( HasPlot() )
-				ptype = (enPlotTypes) ( (SchemaLong) root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentePlotTemplate ).AoPlotType ).Value;
+				ptype = (enPlotTypes) ( (SchemaLong) root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentPlotTemplate ).AoPlotType ).Value;
 			return ptype;
 		}
 
@@ -1473,7 +1473,7 @@ namespace telnetia.aoc.business
 					xsc.Add( asst );
 				}
 
-				enPlotTypes ptype = (enPlotTypes) ( (SchemaLong) root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentePlotTemplate ).AoPlotType ).Value ;
+				enPlotTypes ptype = (enPlotTypes) ( (SchemaLong) root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentPlotTemplate ).AoPlotType ).Value ;
 
 				PlotTypeSchemas query_collection = new PlotTypeSchemas( ptype, xsc, query_names );
 
@@ -1549,7 +1549,7 @@ namespace telnetia.aoc.business
 		{
 			try
 			{
-				TAoSchema2.AoColumnCollection aCol = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).GetAoSrcSchema().MyAoColumns;
+				TAoSchema2.AoColumnCollection aCol = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).GetAoSrcSchema().MyAoColumns;
 				int MapToCount=0;
 
 				foreach( TAoColumn col in aCol )
@@ -1580,7 +1580,7 @@ namespace telnetia.aoc.business
 		{
 			for(int i=0; i<MapColumns.Count; ++i )
 			{
-				TAoColumn column = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).GetAoSrcSchema().
+				TAoColumn column = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).GetAoSrcSchema().
 					GetAoColumnAt( GetColumnIndex( MapColumns[i].ToString(), AoColumnList ) );
 				if( column.HasIsPlotGrouping() )
 					column.RemoveIsPlotGrouping();
@@ -1598,7 +1598,7 @@ namespace telnetia.aoc.business
 		{
 			for(int i=0; i<MapColumns.Count; ++i )
 			{
-				TAoColumn column = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).GetAoSrcSchema().GetAoColumnAt(  GetColumnIndex( MapColumns[i].ToString(), AoColumnList ) );
+				TAoColumn column = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).GetAoSrcSchema().GetAoColumnAt(  GetColumnIndex( MapColumns[i].ToString(), AoColumnList ) );
 				if( column.HasIsSeriesGouping() )
 					column.RemoveIsSeriesGouping();
 				
@@ -1611,10 +1611,10 @@ namespace telnetia.aoc.business
 		/// </summary>
 		private void RemoveMapToPlotGrouping(IList AoColumnList)
 		{
-			AoSrcSchemaType SrcSchema = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentePlotTemplate ).AoSrcSchema;
+			AoSrcSchemaType SrcSchema = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentPlotTemplate ).AoSrcSchema;
 			for( int i=0; i<AoColumnList.Count ; ++i)
 			{
-				TAoColumn column = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).
+				TAoColumn column = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).
 					GetAoSrcSchema().GetAoColumnAt( GetColumnIndex( ((TAoColumn) AoColumnList[i]).Name.Value, AoColumnList ) );
 
 				if( column.HasIsPlotGrouping() )
@@ -1629,8 +1629,8 @@ namespace telnetia.aoc.business
 		/// </summary>
 		public void RemoveAllMapTo()
 		{
-            if (root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentePlotTemplate).HasAoSrcSchema())
-                root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentePlotTemplate).RemoveAoSrcSchema();
+            if (root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentPlotTemplate).HasAoSrcSchema())
+                root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt(CurrentPlotTemplate).RemoveAoSrcSchema();
 		}
 
 
@@ -1640,10 +1640,10 @@ namespace telnetia.aoc.business
 		/// </summary>
 		private void RemoveMapToSeriesGrouping(IList AoColumnList)
 		{
-			AoSrcSchemaType SrcSchema = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentePlotTemplate ).AoSrcSchema;
+			AoSrcSchemaType SrcSchema = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentPlotTemplate ).AoSrcSchema;
 			for( int i=0; i<AoColumnList.Count ; ++i)
 			{
-				TAoColumn column = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).
+				TAoColumn column = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).
 					GetAoSrcSchema().GetAoColumnAt( GetColumnIndex( ((TAoColumn) AoColumnList[i]).Name.Value, AoColumnList ) );
 
 				if( column.HasIsSeriesGouping() )
@@ -1743,7 +1743,7 @@ namespace telnetia.aoc.business
 		{
 			try
 			{
-				return CurrentePlotTemplate>=0;
+				return CurrentPlotTemplate>=0;
 			}
 			catch(Exception e)
 			{
@@ -1761,9 +1761,9 @@ namespace telnetia.aoc.business
 			{
 				bool ret = false;
 				int i=0;
-				if( CurrentePlotTemplate >= 0 )
+				if( CurrentPlotTemplate >= 0 )
 				{
-					TAoPlotTemplate plotTemplate = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentePlotTemplate );
+					TAoPlotTemplate plotTemplate = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentPlotTemplate );
 					if( plotTemplate.HasAoSrcSchema() )
 						for(;i<plotTemplate.AoSrcSchema.GetAoColumnCount() && !ret ; i++ )
 							if( plotTemplate.AoSrcSchema.GetAoColumnAt(i).HasMapTo() )
@@ -1789,7 +1789,7 @@ namespace telnetia.aoc.business
 			UnitConverter.TE_Units uc = UnitConverter.CreateKnownUnitByCaption( Category, unit, 1.0 );
 
 
-			TAoPlotSchema PlotSchema = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentePlotTemplate ).AoTgtSchema;
+			TAoPlotSchema PlotSchema = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentPlotTemplate ).AoTgtSchema;
 			for( int i=0; i<PlotSchema.AoPlotColumnCount; ++ i)
 			{
 				if( PlotSchema.GetAoPlotColumnAt(i).Name.Value.Equals("Units") )
@@ -1818,7 +1818,7 @@ namespace telnetia.aoc.business
 		{
 			if( !HasPlot() ) return;
 			
-			TAoPlotSchema PlotSchema = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentePlotTemplate ).AoTgtSchema;
+			TAoPlotSchema PlotSchema = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentPlotTemplate ).AoTgtSchema;
 			for( int i=0; i<PlotSchema.AoPlotColumnCount; ++ i)
 			{
 				if( PlotSchema.GetAoPlotColumnAt(i).Name.Value.Equals("Units") )
@@ -1883,7 +1883,7 @@ namespace telnetia.aoc.business
 		{
 			try
 			{
-				return CurrentePlotTemplate;
+				return CurrentPlotTemplate;
 			}
 			catch(Exception e)
 			{
@@ -1898,10 +1898,10 @@ namespace telnetia.aoc.business
 		public TAoPlotTemplate GetTAoPlotTemplate()
 		{
 			if( CurrentPlotPage >= 0 && CurrentPlotPage<root.GetAoPlotPageCount() 
-				&& CurrentePlotTemplate>=0 
-				&& CurrentePlotTemplate<root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotCount())
+				&& CurrentPlotTemplate>=0 
+				&& CurrentPlotTemplate<root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotCount())
 			{
-				return root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentePlotTemplate );
+				return root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentPlotTemplate );
 			}
 			return null;
 		}
@@ -2067,7 +2067,7 @@ namespace telnetia.aoc.business
 		/// <returns>Returns matrix with column captions in the firt column and source column as the second.</returns>
 		public string[,] GetMapppingOfCurrentPlot()
 		{
-			return GetMapppingOfPlot( CurrentePlotTemplate);
+			return GetMapppingOfPlot( CurrentPlotTemplate);
 		}
 
 		/// <summary>
@@ -2206,7 +2206,7 @@ namespace telnetia.aoc.business
 			try
 			{
 				ArrayList AoColumns = new ArrayList();
-				AoTgtSchemaType t = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).GetAoTgtSchema();
+				AoTgtSchemaType t = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).GetAoTgtSchema();
 				int number = t.GetAoPlotColumnCount();
 				for (int i=0; i<number; i++)
 				{
@@ -2324,11 +2324,11 @@ namespace telnetia.aoc.business
 			try
 			{
 				string queryName="";
-				if ( CurrentePlotTemplate >= 0 )
+				if ( CurrentPlotTemplate >= 0 )
 				{
-					if( root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentePlotTemplate ).HasAoSrcSchema() )
+					if( root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentPlotTemplate ).HasAoSrcSchema() )
 					{
-						queryName = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentePlotTemplate ).AoSrcSchema.Id.Value;
+						queryName = root.GetAoPlotPageAt(CurrentPlotPage).AoPlots.GetAoPlotAt( CurrentPlotTemplate ).AoSrcSchema.Id.Value;
 						queryName = GetQueryName( queryName );
 					}
 				}
@@ -2377,7 +2377,7 @@ namespace telnetia.aoc.business
 				TAoColumn ret=null;
 				if( !HasPlot() )return null;
 
-				TAoSchema2.AoColumnCollection auxCol = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentePlotTemplate ).
+				TAoSchema2.AoColumnCollection auxCol = root.GetAoPlotPageAt(CurrentPlotPage).GetAoPlots().GetAoPlotAt( CurrentPlotTemplate ).
 					GetAoSrcSchema().MyAoColumns;
 
 				foreach(TAoColumn col in auxCol)
