@@ -638,7 +638,6 @@ namespace telnetia.aoc.viewer.controls
  
 		public void RefreshViewer()
 		{
-			//Fix for [#1916]
 			Parent.Cursor = Cursors.WaitCursor;
 			this.Cursor = Cursors.WaitCursor;
 			try
@@ -761,11 +760,9 @@ namespace telnetia.aoc.viewer.controls
 			}
 			finally
 			{
-				//Fix for [#1916]
 				((TaoPlotPage)taoPlotPageList[plotPageIndex]).setFooter("Page " + (plotPageIndex+1)+" of "+ taoPlotPageList.Count);
 				((TaoPlotPage)taoPlotPageList[plotPageIndex]).BringToFront();
 				Parent.Cursor = Cursors.Default;
-				//Fim Fix for [#1916]
 				if (this.taoPlotPageList.Count == 1) //só 1 página
 				{
 					this.plotPageIndex = 0;
@@ -1389,7 +1386,7 @@ namespace telnetia.aoc.viewer.controls
 
 			try
 			{
-				// Fix 5639: 	Atualizar as settings que estão no Aoc de modo a que as alterações nao se percam;
+				// Atualizar as settings que estão no Aoc de modo a que as alterações nao se percam;
 				//						Só faz algo quando se usa no template "Storage.ini File Settings", caso contrário vai buscar as
 				//						Settings facultadas pelo utilizador
 				TAoPlotTemplate template;
