@@ -2924,7 +2924,7 @@ namespace telnetia.aoc.viewer.controls {
         }
         #endregion
 
-        #region PLOT_SETTI1NGS_METHODS
+        #region PLOT_SETTINGS_METHODS
         private void FrmPlotSettings_OnApplyChanges(PlotSettings sett) {
             if (this.OnPlotSettingsChanged != null) {
                 this.OnPlotSettingsChanged(sett);
