@@ -88,18 +88,18 @@ namespace telnetia.aoc.viewer
 		private Label lblMaxYVal;
 		private System.ComponentModel.IContainer components;
 		private double minY = 0.0;
-		private double maximunY = 0.0;
+		private double maximumY = 0.0;
 		private double maxY1 = 0.0;
 
-		public FrmSeriesSettings(telnetia.aoc.business.SeriesSettings settings, double minimunY, double maximunY)
+		public FrmSeriesSettings(telnetia.aoc.business.SeriesSettings settings, double minimumY, double maximumY)
 		{
 			//
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
 			
-			this.maxY1 = maximunY;
-			this.minY = minimunY;
+			this.maxY1 = maximumY;
+			this.minY = minimumY;
 		
 			this.result = (telnetia.aoc.business.SeriesSettings) settings.Clone();
 			this.newLineSettings = (telnetia.aoc.business.SeriesSettings) settings.Clone();
