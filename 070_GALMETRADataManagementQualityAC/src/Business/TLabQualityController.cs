@@ -1100,8 +1100,8 @@ namespace GALMETRA.DataManagement.QualityAC.Business
 			public static readonly string BatchIDsSuggestion				= "batch_id";
 			public static readonly string SampleIDsSuggestion				= "sample_id";
 			public static readonly string SampleDatesSuggestion				= "sample_date";
-			public static readonly string ParameterNamesSuggection			= "chemical_name";
-			public static readonly string ParamersValuesSuggestion			= "result_value";
+			public static readonly string ParameterNamesSuggestion			= "chemical_name";
+			public static readonly string ParameterValuesSuggestion			= "result_value";
 			public static readonly string UnitsSuggestion					= "result_unit";
 			public static readonly string UnitConversionFactorsSuggestion	= "unit_conversion_factors";
 			public static readonly string QualityCodeIDsSuggestion			= "quality_code";

@@ -249,12 +249,12 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 				}
 				else if(dataEntity == TLabQualityController.LabQualityEntities.ParameterNames)
 				{
-					suggestion_val = TLabQualityController.LabQualityEntitiesSuggestions.ParameterNamesSuggection;
+					suggestion_val = TLabQualityController.LabQualityEntitiesSuggestions.ParameterNamesSuggestion;
 					m_chem_name_index = counter;
 				}
 				else if(dataEntity == TLabQualityController.LabQualityEntities.ParameterValues)
 				{
-					suggestion_val = TLabQualityController.LabQualityEntitiesSuggestions.ParamersValuesSuggestion;
+					suggestion_val = TLabQualityController.LabQualityEntitiesSuggestions.ParameterValuesSuggestion;
 					m_res_value_index = counter;
 				}
 				else if(dataEntity == TLabQualityController.LabQualityEntities.Units)
