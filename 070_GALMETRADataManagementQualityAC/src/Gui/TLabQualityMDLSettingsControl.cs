@@ -337,7 +337,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 			TResourceManager resourceManager = TResourceManager.GetInstance();
 
 			this.textBoxNotice.Text = resourceManager.GetResource(TResourceManager.LanguageResources.MDL_NOTICE_LONG);
-			this.settingsLabel.Text = resourceManager.GetResource(TResourceManager.LanguageResources.MDL_SETTIGS);
+			this.settingsLabel.Text = resourceManager.GetResource(TResourceManager.LanguageResources.MDL_SETTINGS);
 		}		   
 
 		/// <summary>
