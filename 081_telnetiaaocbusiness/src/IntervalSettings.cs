@@ -165,7 +165,7 @@ namespace telnetia.aoc.business
 		/// MinMarkerSize and MaxMarkerSize over the range MinValue..MaxValue, clamped at both ends.
 		/// Otherwise the fixed MarkerSize is returned.
 		/// </summary>
-		public Size GetProportinalSize(double plottedValue)
+		public Size GetProportionalSize(double plottedValue)
 		{
 			if( ProportionalParameter )
 				{

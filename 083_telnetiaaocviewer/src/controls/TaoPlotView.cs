@@ -657,8 +657,8 @@ namespace telnetia.aoc.viewer.controls {
                     for (int i = 0; i < settings.GetIntervalsCount(); i++) {
                         if (settings.GetInterval(i).UpperLimit >= yValue) {
                             series.Pointer.Visible = settings.GetSettings(i).MarkerVisible;
-                            series.Pointer.VertSize = settings.GetSettings(i).GetProportinalSize(series.YValues[e.ValueIndex]).Height;
-                            series.Pointer.HorizSize = settings.GetSettings(i).GetProportinalSize(series.YValues[e.ValueIndex]).Width;
+                            series.Pointer.VertSize = settings.GetSettings(i).GetProportionalSize(series.YValues[e.ValueIndex]).Height;
+                            series.Pointer.HorizSize = settings.GetSettings(i).GetProportionalSize(series.YValues[e.ValueIndex]).Width;
 
                             bool useClassificationColors = false;
                             if (classificationSchema != null) {

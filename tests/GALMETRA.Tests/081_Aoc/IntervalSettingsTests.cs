@@ -13,7 +13,7 @@ namespace GALMETRA.Tests.Aoc
 		{
 			IntervalSettings s = new IntervalSettings(true) { ProportionalParameter = true, MinValue = 5, MaxValue = 5, MinMarkerSize = new Size(4, 4), MaxMarkerSize = new Size(12, 12) };
 
-			Assert.Equal(new Size(4, 4), s.GetProportinalSize(5));
+			Assert.Equal(new Size(4, 4), s.GetProportionalSize(5));
 		}
 	}
 }
