@@ -43,7 +43,7 @@ namespace telnetia.aoc.business.internacionalization
 		/// <summary>
 		/// Creates a error message indicating that the applicationment finished inexactly
 		/// </summary>
-		public static void publishsStopMessage(string key)
+		public static void publishStopMessage(string key)
 		{
 			string message = Messages.get(key);
 			string titleMessage = Messages.get("general.dialog.error");

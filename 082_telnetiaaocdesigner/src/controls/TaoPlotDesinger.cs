@@ -2021,7 +2021,7 @@ namespace telnetia.aoc.designer.controls
                     }
                     else
                     {
-                        MessagePublisher.publishsStopMessage("designer.controls.TaoPlotDesigner.ErrorRemovingNegativeIndex");
+                        MessagePublisher.publishStopMessage("designer.controls.TaoPlotDesigner.ErrorRemovingNegativeIndex");
                     }
                 }
 
