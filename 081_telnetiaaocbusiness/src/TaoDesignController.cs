@@ -22,7 +22,7 @@ namespace telnetia.aoc.business
 		public delegate void SetTemplateListEvent( string[] TemplateName, string[] TemplateList, int DefaultTemplateIndex );
 		public delegate void OnShowQueryEvent( string[] QueryList );
 		public delegate void OnSchemaNeededEvent( enPlotTypes type );
-		public delegate void OnSavePlotTemplateEvent( string serialazed_template );
+		public delegate void OnSavePlotTemplateEvent( string serialized_template );
 		public delegate void OnSavePlotPageDesignerEvent( string serialized_plotpage );
 		public delegate void OnSaveAsPlotPageDesignerEvent( string serialized_plotpage );
 		public delegate void OnExportPlotPageDesignerEvent( string serialized_plotpage, XmlDocument doc );

@@ -857,11 +857,11 @@ namespace telnetia.aoc.designer.controls
             }
         }
 
-        private void controller_OnSavePlotTemplate(string serialazed_template)
+        private void controller_OnSavePlotTemplate(string serialized_template)
         {
             try
             {
-                this.OnSavePlotTemplate(serialazed_template);
+                this.OnSavePlotTemplate(serialized_template);
             }
             catch (AquaChartingException siex)
             {
