@@ -39,10 +39,10 @@ namespace telnetia.aoc.business
 			messageCode = userMessageCode;
 		}
 
-		public AquaChartingException(string userMessageCode, string userMessageCodeNotInternacionlized, string programmerMessage) : base(programmerMessage)
+		public AquaChartingException(string userMessageCode, string userMessageCodeNotInternationalized, string programmerMessage) : base(programmerMessage)
 		{
 			messageCode = userMessageCode;
-			NotInternacionalizedMessageCode = userMessageCodeNotInternacionlized;
+			NotInternacionalizedMessageCode = userMessageCodeNotInternationalized;
 		}
 
 		public string MessageCode
