@@ -27,8 +27,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
             // Empty input returns a default result with zero slope and None trend.
             if (x.Length == 0)
             {
-                var r = new SensTestResult();
-                return r;
+                return new SensTestResult();
             }
 
             var N = x.Length; // Sample size
