@@ -374,18 +374,15 @@ namespace GALMETRA.Interpolation.Interpolators {
 
 
         public override bool LoadSettings(string path) {
-            bool ret_val = _settings.Load(path);
-            return ret_val;
+            return _settings.Load(path);
         }
 
         public override bool SaveSettings(string path) {
-            bool ret_val = _settings.Save(path);
-            return ret_val;
+            return _settings.Save(path);
         }
 
         public override double GetValueAt(double x, double y) {
-            double val = Interp(x, y);
-            return val;
+            return Interp(x, y);
         }
 
         public override bool ReadData() {

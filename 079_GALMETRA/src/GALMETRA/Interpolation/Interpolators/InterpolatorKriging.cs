@@ -93,12 +93,10 @@ namespace GALMETRA.Interpolation.Interpolators {
             return _bilint.GetValueAt(x, y);
         }
         public override bool LoadSettings(string path) {
-            bool ret_val = _settings.Load(path);
-            return ret_val;
+            return _settings.Load(path);
         }
         public override bool SaveSettings(string path) {
-            bool ret_val = _settings.Save(path);
-            return ret_val;
+            return _settings.Save(path);
         }
         public override bool ReadData() {
             return true;
