@@ -205,8 +205,7 @@ namespace telnetia.aoc.business
 		
 		private static DataColumn CreateDataColumns(string Head, Type type)
 		{
-			DataColumn dC= new DataColumn ( Head , type );
-			return dC;
+			return new DataColumn ( Head , type );
 		}
 
 		/// <summary>

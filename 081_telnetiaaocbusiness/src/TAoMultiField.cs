@@ -70,8 +70,7 @@ namespace telnetia.aoc.business {
 		}
 		public static TAoMultiField Deserialize( string serialized_object ) {
 			DataRow row = (DataRow)TBase64Serializer.StringToObject( serialized_object );
-			TAoMultiField res = new TAoMultiField( row );
-			return res;
+			return new TAoMultiField( row );
 		}
 		#endregion
 
