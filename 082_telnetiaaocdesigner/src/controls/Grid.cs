@@ -520,8 +520,7 @@ namespace telnetia.aoc.designer.controls
 						columns.Add(((TAoColumn)this.AoColumns[i]).Name.ToString());
 					}
 				}
-				string[] AoColumnList = (string[])columns.ToArray(typeof(string));
-				return AoColumnList;
+				return (string[])columns.ToArray(typeof(string));
 			}
 			catch (Exception exp)
 			{

@@ -1564,8 +1564,7 @@ namespace telnetia.aoc.designer.controls
         {
             try
             {
-                IList plotTypes = controller.GetPlotTypesList();
-                return plotTypes;
+                return controller.GetPlotTypesList();
             }
             catch (AquaChartingException siex)
             {
