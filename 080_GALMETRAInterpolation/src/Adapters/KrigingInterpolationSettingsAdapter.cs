@@ -13,10 +13,10 @@ namespace GALMETRA.Interpolation.Adapters{
     /// settings. Apart from the boolean conversions, no values are range-checked here.
     /// </summary>
     internal class KrigingInterpolationSettingsAdapter{
-        private KrigingInterpolationSettings Kriggingsettings;
+        private KrigingInterpolationSettings krigingSettings;
 
-        public KrigingInterpolationSettingsAdapter(KrigingInterpolationSettings Kriggingsettings){
-            this.Kriggingsettings = Kriggingsettings;
+        public KrigingInterpolationSettingsAdapter(KrigingInterpolationSettings krigingSettings){
+            this.krigingSettings = krigingSettings;
         }
         /// <summary>
         /// Hidden from the grid, but it gives editors access to the underlying settings object.
@@ -24,58 +24,58 @@ namespace GALMETRA.Interpolation.Adapters{
         [System.ComponentModel.Browsable(false)]
         public KrigingInterpolationSettings KrigingInterpolationSettings
         {
-            get { return  Kriggingsettings;}
+            get { return  krigingSettings;}
         }
 
         [ComponentPropertyAttribute(false)]       
         public int PointsPerBlockX{
-            get { return Kriggingsettings.PointsPerBlockX; }
-            set { Kriggingsettings.PointsPerBlockX=value;}
+            get { return krigingSettings.PointsPerBlockX; }
+            set { krigingSettings.PointsPerBlockX=value;}
         }
         [ComponentPropertyAttribute(false)]
         public int PointsPerBlockY{
-            get { return Kriggingsettings.PointsPerBlockY; }
-            set { Kriggingsettings.PointsPerBlockY=value; }
+            get { return krigingSettings.PointsPerBlockY; }
+            set { krigingSettings.PointsPerBlockY=value; }
         }
         [ComponentPropertyAttribute(false)]
         public int MinPointsForBlockingKrig{
-            get { return Kriggingsettings.MinPointsForBlockingKrig; }
-            set { Kriggingsettings.MinPointsForBlockingKrig = value; }
+            get { return krigingSettings.MinPointsForBlockingKrig; }
+            set { krigingSettings.MinPointsForBlockingKrig = value; }
         }
         [ComponentPropertyAttribute(false)]
         public int MaxPointsForBlockingKrig{
-            get { return Kriggingsettings.MaxPointsForBlockingKrig; }
-            set { Kriggingsettings.MaxPointsForBlockingKrig = value; }
+            get { return krigingSettings.MaxPointsForBlockingKrig; }
+            set { krigingSettings.MaxPointsForBlockingKrig = value; }
         }
         [ComponentPropertyAttribute(false)]
         public double MinRadius{
-            get { return Kriggingsettings.MinRadius; }
-            set { Kriggingsettings.MinRadius = value; }
+            get { return krigingSettings.MinRadius; }
+            set { krigingSettings.MinRadius = value; }
         }
         [ComponentPropertyAttribute(false)]
         public double MaxRadius{
-            get { return Kriggingsettings.MaxRadius; }
-            set { Kriggingsettings.MaxRadius = value; }
+            get { return krigingSettings.MaxRadius; }
+            set { krigingSettings.MaxRadius = value; }
         }  
         [ComponentPropertyAttribute(false)]
         public float AngleOne{
-            get { return Kriggingsettings.AngleOne; }
-            set { Kriggingsettings.AngleOne = value; }
+            get { return krigingSettings.AngleOne; }
+            set { krigingSettings.AngleOne = value; }
         }
         [ComponentPropertyAttribute(false)]
         public float AngleTwo{
-            get { return Kriggingsettings.AngleTwo; }
-            set { Kriggingsettings.AngleTwo = value; }
+            get { return krigingSettings.AngleTwo; }
+            set { krigingSettings.AngleTwo = value; }
         }
         [ComponentPropertyAttribute(false)]
         public KrigingTypes KrigingType{
-            get { return Kriggingsettings.KrigingType; }
-            set { Kriggingsettings.KrigingType = value; }
+            get { return krigingSettings.KrigingType; }
+            set { krigingSettings.KrigingType = value; }
         }
         [ComponentPropertyAttribute(false)]
         public float SKMean{
-            get { return Kriggingsettings.SKMean;}
-            set { Kriggingsettings.SKMean=value; }
+            get { return krigingSettings.SKMean;}
+            set { krigingSettings.SKMean=value; }
         }
         [System.ComponentModel.TypeConverter(typeof(BoolRelationConverter))]
         [Category("Details")]
@@ -84,45 +84,45 @@ namespace GALMETRA.Interpolation.Adapters{
             // which accepts only "True" or "False" (case-insensitive, surrounding whitespace
             // allowed). Any other text, such as a localized label, throws FormatException, and
             // null becomes false.
-            get { return Kriggingsettings.XDrift.ToString();}
-            set { Kriggingsettings.XDrift = Convert.ToBoolean(value); }
+            get { return krigingSettings.XDrift.ToString();}
+            set { krigingSettings.XDrift = Convert.ToBoolean(value); }
         }
         [System.ComponentModel.TypeConverter(typeof(BoolRelationConverter))]
         [Category("Details")]
         public string YDrift{
-            get { return Kriggingsettings.YDrift.ToString(); }
-            set { Kriggingsettings.YDrift = Convert.ToBoolean(value); }
+            get { return krigingSettings.YDrift.ToString(); }
+            set { krigingSettings.YDrift = Convert.ToBoolean(value); }
         }
         [System.ComponentModel.TypeConverter(typeof(BoolRelationConverter))]
         [Category("Details")]
         public string XQDrift{
-            get { return Kriggingsettings.XQDrift.ToString(); }
-            set { Kriggingsettings.XQDrift = Convert.ToBoolean(value); }
+            get { return krigingSettings.XQDrift.ToString(); }
+            set { krigingSettings.XQDrift = Convert.ToBoolean(value); }
         }
         [System.ComponentModel.TypeConverter(typeof(BoolRelationConverter))]
         [Category("Details")]
         public string YQDrift{
-            get { return Kriggingsettings.YQDrift.ToString(); }
-            set { Kriggingsettings.YQDrift = Convert.ToBoolean(value); }
+            get { return krigingSettings.YQDrift.ToString(); }
+            set { krigingSettings.YQDrift = Convert.ToBoolean(value); }
         }
         [System.ComponentModel.TypeConverter(typeof(BoolRelationConverter))]
         [Category("Details")]
         public string XYDrift{
-            get { return Kriggingsettings.XYDrift.ToString(); }
-            set { Kriggingsettings.XYDrift = Convert.ToBoolean(value); }
+            get { return krigingSettings.XYDrift.ToString(); }
+            set { krigingSettings.XYDrift = Convert.ToBoolean(value); }
         }
 
         [ComponentPropertyAttribute(false)]
         public KrigingEstimateTypes Estimate
         {
-            get { return Kriggingsettings.Estimate; }
-            set { Kriggingsettings.Estimate=value; }
+            get { return krigingSettings.Estimate; }
+            set { krigingSettings.Estimate=value; }
         }
         [ComponentPropertyAttribute(false)]
         public double NuggetCte
         {
-            get { return Kriggingsettings.NuggetCte; }
-            set { Kriggingsettings.NuggetCte = value; }
+            get { return krigingSettings.NuggetCte; }
+            set { krigingSettings.NuggetCte = value; }
         }
         /// <summary>
         /// The variogram list is edited with a custom dialog editor. The getter returns the live
@@ -131,20 +131,20 @@ namespace GALMETRA.Interpolation.Adapters{
         [Editor( typeof(UIEditvariogram),typeof(UITypeEditor))]
         public ArrayList Variograms
         {
-            get { return  Kriggingsettings.Variograms; }
-            set { Kriggingsettings.Variograms = value; }
+            get { return  krigingSettings.Variograms; }
+            set { krigingSettings.Variograms = value; }
         }
         [ComponentPropertyAttribute(false)]
         public float MinTrimmingLimit
         {
-            get { return Kriggingsettings.MinTrimmingLimit; }
-            set { Kriggingsettings.MinTrimmingLimit = value; }
+            get { return krigingSettings.MinTrimmingLimit; }
+            set { krigingSettings.MinTrimmingLimit = value; }
         }
         [ComponentPropertyAttribute(false)]
         public float MaxTrimmingLimit
         {
-            get { return Kriggingsettings.MaxTrimmingLimit; }
-            set { Kriggingsettings.MaxTrimmingLimit = value; }
+            get { return krigingSettings.MaxTrimmingLimit; }
+            set { krigingSettings.MaxTrimmingLimit = value; }
         }
 
     }
