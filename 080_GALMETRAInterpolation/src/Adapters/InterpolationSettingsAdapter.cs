@@ -826,8 +826,8 @@ namespace GALMETRA.Interpolation.Adapters{
         /// The key uses the base descriptor's DisplayName, not its Name. A DisplayNameAttribute on
         /// the property changes the key.
         /// </summary>
-        string GetFullPropertyName(string sufix){
-            return propertyOwner.GetType().FullName + "." + this.basePropertyDescriptor.DisplayName + "."+sufix;
+        string GetFullPropertyName(string suffix){
+            return propertyOwner.GetType().FullName + "." + this.basePropertyDescriptor.DisplayName + "."+suffix;
         }
         #endregion        
     }
