@@ -213,9 +213,9 @@ namespace telnetia.aoc.designer.adapters
 		/// Uses the base descriptor's DisplayName, not the translated one, so the key does not
 		/// depend on the current translation.
 		/// </summary>
-		private string getFullPropertyName(string sufix) 
+		private string getFullPropertyName(string suffix) 
 		{
-			return  propertyOwner.GetType().FullName + "." + this.basePropertyDescriptor.DisplayName + "." + sufix;
+			return  propertyOwner.GetType().FullName + "." + this.basePropertyDescriptor.DisplayName + "." + suffix;
 		}
 
 	}
