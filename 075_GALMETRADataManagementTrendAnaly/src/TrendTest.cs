@@ -48,7 +48,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 		public static string SenUpperLimit { get; set; } = "Sen Upper limit";
 		public static string SenResult { get; set; } = "Sen result";
 		public static string SenPredictionYear { get; set; } = "Sen prediction year";
-		public static string SenStandardInterserction { get; set; } = "Sen standard intersection";
+		public static string SenStandardIntersection { get; set; } = "Sen standard intersection";
 
 		public static string LinearRegressionR { get; set; } = "LinReg R^2";
 		public static string LinearRegressionSlope { get; set; } = "LinReg Slope";
@@ -287,7 +287,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis
 					result.ColumnGroups[Properties.Resources.SensTest].AddRange(Enumerable.Range(columnStart, 2));
 					columnStart += 2;
 					header.Columns.Add(Col.SenPredictionYear);
-					header.Columns.Add(Col.SenStandardInterserction);
+					header.Columns.Add(Col.SenStandardIntersection);
 				}
 			}
 
