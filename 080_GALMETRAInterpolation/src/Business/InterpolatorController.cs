@@ -176,7 +176,7 @@ namespace GALMETRA.Interpolation.Business
             return true;
         }
 
-        private void ConfigureCommomSettings(InterpolationSettings settings, InterpolatorConfigurer configurer)
+        private void ConfigureCommonSettings(InterpolationSettings settings, InterpolatorConfigurer configurer)
         {
             configurer.InputFile = settings.InputFile;
             
@@ -224,7 +224,7 @@ namespace GALMETRA.Interpolation.Business
                 // becomes Config_Sett_Err.
                 configurer.Load(XmlSettings);
 
-                ConfigureCommomSettings(settings, configurer);
+                ConfigureCommonSettings(settings, configurer);
 
                 configurer.PointsPerBlockAlongX = ((KrigingInterpolationSettings)settings).PointsPerBlockX;
                 configurer.PointsPerBlockAlongY = ((KrigingInterpolationSettings)settings).PointsPerBlockY;
@@ -250,7 +250,7 @@ namespace GALMETRA.Interpolation.Business
                 configurer.ParameterFile = ((KrigingInterpolationSettings)settings).ParamFile;
                 // This goes through KrigingInterpolatorConfigurer.OutputFile, item 0024, after the
                 // common step assigned OutputFile through the base type. Keep it after
-                // ConfigureCommomSettings.
+                // ConfigureCommonSettings.
                 configurer.OutputFile = ((KrigingInterpolationSettings)settings).KrigingOutputFile;
                 configurer.DebuggingFile = ((KrigingInterpolationSettings)settings).DebugFile;
                 
@@ -276,7 +276,7 @@ namespace GALMETRA.Interpolation.Business
             {
                 configurer.Load(XmlSettings);
 
-                ConfigureCommomSettings(settings, configurer);
+                ConfigureCommonSettings(settings, configurer);
 
                 configurer.Set(interpol);
             }
@@ -295,7 +295,7 @@ namespace GALMETRA.Interpolation.Business
             {
                 configurer.Load(XmlSettings);
 
-                ConfigureCommomSettings(settings, configurer);
+                ConfigureCommonSettings(settings, configurer);
                 configurer.Num_Neighbors = ((InverseDistanceInterpolationSettings)settings).NumberOfNeighbors;
 
                 configurer.Set(interpol);
@@ -315,7 +315,7 @@ namespace GALMETRA.Interpolation.Business
             {
                 configurer.Load(XmlSettings);
 
-                ConfigureCommomSettings(settings, configurer);
+                ConfigureCommonSettings(settings, configurer);
                 configurer.MagX = ((NaturalNeighborInterpolationSettings)settings).MagX;
                 configurer.MagY = ((NaturalNeighborInterpolationSettings)settings).MagY;
                 configurer.MagZ = ((NaturalNeighborInterpolationSettings)settings).MagZ;
