@@ -1962,7 +1962,7 @@ namespace telnetia.aoc.business
 		/// </summary>
 		/// <param name="PlotIndex">Specifies the index of the plot to be queried</param>
 		/// <returns>Returns matrix with column captions in the firt column and source column as the second.</returns>
-		public string[,] GetMapppingOfPlot(int PlotIndex)
+		public string[,] GetMappingOfPlot(int PlotIndex)
 		{
 			try
 			{
@@ -2065,9 +2065,9 @@ namespace telnetia.aoc.business
 		/// gets a Matrix with the mappings of current plot
 		/// </summary>
 		/// <returns>Returns matrix with column captions in the firt column and source column as the second.</returns>
-		public string[,] GetMapppingOfCurrentPlot()
+		public string[,] GetMappingOfCurrentPlot()
 		{
-			return GetMapppingOfPlot( CurrentPlotTemplate);
+			return GetMappingOfPlot( CurrentPlotTemplate);
 		}
 
 		/// <summary>
@@ -2076,7 +2076,7 @@ namespace telnetia.aoc.business
 		/// </summary>
 		public bool ValidateMandatoryFields()
 		{
-			string[,] mappings = GetMapppingOfCurrentPlot();
+			string[,] mappings = GetMappingOfCurrentPlot();
 
 			//if mappings == null, then the plot has no Query
 			if( mappings == null )

@@ -758,7 +758,7 @@ namespace telnetia.aoc.designer.controls
 				//Set the query name value
 				MainDataTable.Rows[0][1] = QueryName;
 				//Set mapping
-				string[,] AoPlotMapping = this.controller.GetMapppingOfCurrentPlot();
+				string[,] AoPlotMapping = this.controller.GetMappingOfCurrentPlot();
 				DataManager.SetCells(MainDataTable, AoPlotMapping);
 				//Sets the current Ao columns
 				AoColumns =  this.controller.GetAoColumns(QueryName);

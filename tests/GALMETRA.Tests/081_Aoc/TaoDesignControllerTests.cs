@@ -22,7 +22,7 @@ namespace GALMETRA.Tests.Aoc
 
 			Assert.Equal(2, root.AoPlotPage.AoPlots.AoPlotCount);
 			Assert.Equal("Lines", root.AoPlotPage.AoPlots.GetAoPlotAt(0).Id.Value);
-			string[,] mapping = reopened.GetMapppingOfPlot(1);
+			string[,] mapping = reopened.GetMappingOfPlot(1);
 			Assert.Equal("Station;", mapping[2, 1]);
 			Assert.Equal("Date", mapping[TAoStorageFactory.xTgtIdx + 3, 1]);
 			Assert.Equal("Conc", mapping[TAoStorageFactory.yTgtIdx + 3, 1]);
