@@ -955,7 +955,7 @@ namespace telnetia.aoc.viewer
         {
             try
             {
-                this.SetLegendSettigns();
+                this.SetLegendSettings();
                 this.SetAxisSettings();
                 this.SetPlotSettings();
 
@@ -1165,7 +1165,7 @@ namespace telnetia.aoc.viewer
             this.LoadAxisSettings(this.GetCurrentAxis());
         }
 
-        private void SetLegendSettigns()
+        private void SetLegendSettings()
         {
             // Matching is on the displayed item text, so renaming a combo item breaks the mapping.
             // Text that matches no branch leaves the stored alignment unchanged, and the same

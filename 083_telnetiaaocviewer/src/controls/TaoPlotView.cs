@@ -1560,7 +1560,7 @@ namespace telnetia.aoc.viewer.controls {
                 }
             }
             else {
-                this.SetLegendSettigns(this.m_plot.PlotSettings);
+                this.SetLegendSettings(this.m_plot.PlotSettings);
             }
         }
 
@@ -2864,7 +2864,7 @@ namespace telnetia.aoc.viewer.controls {
 
                 SetPlotSettings(sett);
 
-                SetLegendSettigns(sett);
+                SetLegendSettings(sett);
 
                 SetAxisSettings(sett, sett.BottomAxis);
                 SetAxisSettings(sett, sett.LeftAxis);
@@ -2990,7 +2990,7 @@ namespace telnetia.aoc.viewer.controls {
 
         public void UpdatePlotSettings(PlotSettings settings, double Zoom) {
             try {
-                this.SetLegendSettigns(settings);
+                this.SetLegendSettings(settings);
 
                 this.SetAxisSettings(settings, settings.LeftAxis);
                 this.SetAxisSettings(settings, settings.BottomAxis);
@@ -3093,7 +3093,7 @@ namespace telnetia.aoc.viewer.controls {
         /// method to set the Plot Legend Settings
         /// </summary>
         /// <param name="sett"></param>
-        private void SetLegendSettigns(PlotSettings sett) {
+        private void SetLegendSettings(PlotSettings sett) {
             try {
                 if (sett.LegendAlignment == Alignment.RIGHT) {
                     this.tChart.Legend.Alignment = LegendAlignments.Right;
@@ -3631,7 +3631,7 @@ namespace telnetia.aoc.viewer.controls {
 
         public void UpdateChartLitePlotSettings(PlotSettings settings) {
             try {
-                this.SetLegendSettigns(settings);
+                this.SetLegendSettings(settings);
 
                 this.SetAxisSettings(settings, settings.LeftAxis);
                 this.SetAxisSettings(settings, settings.BottomAxis);
