@@ -190,16 +190,16 @@ namespace telnetia.aoc.business
 		/// <summary>
 		/// opens a serialized AocType and returns a AocType in order to get the plot pages. 
 		/// </summary>
-		/// <param name="serializade_template">serialized new design string</param>
+		/// <param name="serialized_template">serialized new design string</param>
 		/// <param name="name">Specifies a name for the new design</param>
 		/// <returns>an AocType of the design</returns>
-		public AocType OpenPlotPageDesign(string serializade_template, string name)
+		public AocType OpenPlotPageDesign(string serialized_template, string name)
 		{
 			try
 			{
 				//create the xml document
 				XmlDocument docAux = new XmlDocument();
-				docAux.LoadXml(serializade_template);
+				docAux.LoadXml(serialized_template);
 				root = new AocType( docAux );
 
 				if(!root.AoPlotPage.HasAoPageSettings())

@@ -42,10 +42,10 @@ namespace telnetia.aoc.designer
 		public delegate void GetTemplateListEvent(telnetia.aoc.Shared.enPlotTypes plot_type);
 		public delegate void GetDataEvent(int id, string src_schema);
 		public delegate void GetSchemaEvent(telnetia.aoc.Shared.enPlotTypes type);
-		public delegate void SavePlotTemplateEvent(string serializade_plotTemplate);
+		public delegate void SavePlotTemplateEvent(string serialized_plotTemplate);
 		public delegate void SetDefaultPlotTemplateEvent(int index, telnetia.aoc.Shared.enPlotTypes type);
-		public delegate void SavePlotPageDesignerEvent(string serializade_plotpage);
-		public delegate void SaveAsPlotPageDesignerEvent(string serializade_plotpage);
+		public delegate void SavePlotPageDesignerEvent(string serialized_plotpage);
+		public delegate void SaveAsPlotPageDesignerEvent(string serialized_plotpage);
 		public delegate void OnPrintPlotPageEvent(object[] plot_page_collection);
 		public delegate void OnHelpEvent();
       
@@ -88,10 +88,10 @@ namespace telnetia.aoc.designer
 				GetSchemaHandler(type);
 		}
 
-		protected virtual void OnSavePlotTemplate(string serializade_plotTemplate)
+		protected virtual void OnSavePlotTemplate(string serialized_plotTemplate)
 		{
 			if (SavePlotTemplateHandler != null)
-				SavePlotTemplateHandler(serializade_plotTemplate);
+				SavePlotTemplateHandler(serialized_plotTemplate);
 		}
 
 		protected virtual void OnSetDefaultPlotTemplate(int index, telnetia.aoc.Shared.enPlotTypes type)
@@ -100,16 +100,16 @@ namespace telnetia.aoc.designer
 				SetDefaultPlotTemplateHandler(index, type);
 		}
 
-		protected virtual void OnSavePlotPageDesigner(string serializade_plotpage)
+		protected virtual void OnSavePlotPageDesigner(string serialized_plotpage)
 		{
 			if (SavePlotPageDesignerHandler != null)
-				SavePlotPageDesignerHandler(serializade_plotpage);
+				SavePlotPageDesignerHandler(serialized_plotpage);
 		}
 
-		protected virtual void OnSaveAsPlotPageDesigner(string serializade_plotpage)
+		protected virtual void OnSaveAsPlotPageDesigner(string serialized_plotpage)
 		{
 			if (SaveAsPlotPageDesignerHandler != null)
-				SaveAsPlotPageDesignerHandler(serializade_plotpage);
+				SaveAsPlotPageDesignerHandler(serialized_plotpage);
 		}
 
 		protected virtual void OnPrintPlotPage(object[] images)

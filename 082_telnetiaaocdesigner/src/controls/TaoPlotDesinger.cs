@@ -2219,8 +2219,8 @@ namespace telnetia.aoc.designer.controls
         /// <summary>
         /// Abre o Designer de ilan paes
         /// </summary>
-        /// <param name="serializadeTemplate"></param>
-        public void OpenPlotPageDesinger(String templateName, string serializadeTemplate, bool ReadOnly)
+        /// <param name="serializedTemplate"></param>
+        public void OpenPlotPageDesinger(String templateName, string serializedTemplate, bool ReadOnly)
         {
             try
             {
@@ -2248,7 +2248,7 @@ namespace telnetia.aoc.designer.controls
                 {
 
                     Clear();
-                    AocType root = controller.OpenPlotPageDesign(serializadeTemplate, templateName);
+                    AocType root = controller.OpenPlotPageDesign(serializedTemplate, templateName);
 
                     if (this.viewer != null)
                     {
