@@ -323,7 +323,7 @@ namespace telnetia.aoc.designer
 				// Starts an empty page. Both paging buttons start disabled; later page changes
 				// re-enable them through OnActivePageChange or the paging clicks.
 				this.taoPlotDesinger.IsNeedPlotRefresh = true;
-				taoPlotDesinger.NewPlotPageDesinger(TemplateName, ReadOnly);
+				taoPlotDesinger.NewPlotPageDesigner(TemplateName, ReadOnly);
 				this.btnPrint.Enabled = PrintAllowed;
 				this.btnPrior.Enabled = false;
 				this.btnNext.Enabled = false;
@@ -360,7 +360,7 @@ namespace telnetia.aoc.designer
 				// Set before the saved page is opened. The other Execute overload sets it back to
 				// true when it starts a new page on the shared instance.
 				this.taoPlotDesinger.IsNeedPlotRefresh = false;
-				taoPlotDesinger.OpenPlotPageDesinger(TemplateName, PlotPageTemplate, ReadOnly);	
+				taoPlotDesinger.OpenPlotPageDesigner(TemplateName, PlotPageTemplate, ReadOnly);	
 				this.btnPrior.Enabled = false;
 				this.btnNext.Enabled = false;
 				// The saved page opens on its first page. Prior stays disabled, and Next is

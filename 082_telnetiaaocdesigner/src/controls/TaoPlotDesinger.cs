@@ -596,7 +596,7 @@ namespace telnetia.aoc.designer.controls
             }
 
             menuItemNewPPD.Checked = true;
-            this.NewPlotPageDesinger("Plot page desinger1", false);
+            this.NewPlotPageDesigner("Plot page desinger1", false);
         }
 
 
@@ -705,7 +705,7 @@ namespace telnetia.aoc.designer.controls
                 {
                     // The New button repeats whichever dropdown entry was last checked.
                     if (menuItemNewPPD.Checked == true)
-                        this.NewPlotPageDesinger("Plot page desinger1", false);
+                        this.NewPlotPageDesigner("Plot page desinger1", false);
                     else if (menuItemNewDefaultPlot.Checked == true)
                     {
                         this.AddDefaultPlotTemplate();
@@ -2157,7 +2157,7 @@ namespace telnetia.aoc.designer.controls
         /// <summary>
         /// Cria um novo Designer para edição de Planot Pages.
         /// </summary>
-        public void NewPlotPageDesinger(String templateName, bool ReadOnly)
+        public void NewPlotPageDesigner(String templateName, bool ReadOnly)
         {
             try
             {
@@ -2220,7 +2220,7 @@ namespace telnetia.aoc.designer.controls
         /// Abre o Designer de ilan paes
         /// </summary>
         /// <param name="serializedTemplate"></param>
-        public void OpenPlotPageDesinger(String templateName, string serializedTemplate, bool ReadOnly)
+        public void OpenPlotPageDesigner(String templateName, string serializedTemplate, bool ReadOnly)
         {
             try
             {
@@ -2584,7 +2584,7 @@ namespace telnetia.aoc.designer.controls
                 XmlDocument xmlD = new XmlDocument();
                 xmlD.Load(openFile.FileName);
                 string serializedTemplate = xmlD.OuterXml;
-                this.OpenPlotPageDesinger("Qualquercoisa", serializedTemplate, false);
+                this.OpenPlotPageDesigner("Qualquercoisa", serializedTemplate, false);
             }
 
         }
