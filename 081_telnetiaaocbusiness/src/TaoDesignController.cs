@@ -557,7 +557,7 @@ namespace telnetia.aoc.business
 		/// <summary>
 		/// removes the plot page
 		/// </summary>
-		public void RemovePlotPageDesinger()
+		public void RemovePlotPageDesigner()
 		{
 			try
 			{
