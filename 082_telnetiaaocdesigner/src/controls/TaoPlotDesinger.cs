@@ -1885,7 +1885,7 @@ namespace telnetia.aoc.designer.controls
             PlotLine plotLine = (PlotLine)myPlot[lineIndex];
             if (this.viewer.SelectedPlot != this.controller.GetCurrentPlotTemplate())
                 this.viewer.SelectedPlot = this.controller.GetCurrentPlotTemplate();
-            this.plotLine = (PlotLine)plotLine;
+            this.plotLine = plotLine;
             settingsViewer.SelectObject(new PropertyGridAdapter(new SeriesSettingsPropertyGridWrapper(this.plotLine)));
         }
 
