@@ -276,7 +276,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
 				//first check to see that the specified directory exists!
 				if(!System.IO.Directory.Exists(path))
 				{
-					MessageBox.Show(string.Format(manager.GetResource(TResourceManager.LanguageResources.EXPORT_REPORT_DIR_NOT_ESISTS), path), "Save As", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					MessageBox.Show(string.Format(manager.GetResource(TResourceManager.LanguageResources.EXPORT_REPORT_DIR_NOT_EXISTS), path), "Save As", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return;
 				}
 

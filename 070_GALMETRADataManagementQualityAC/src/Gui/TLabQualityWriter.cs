@@ -254,7 +254,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
       this.labelFlag.Text = resourceManager.GetResource(TResourceManager.LanguageResources.WRITE_FLAGS_LABEL);
 
       this.Text = resourceManager.GetResource(TResourceManager.LanguageResources.WRITE_FLAGS_TEXT);
-      this.labelQualifier.Text = resourceManager.GetResource(TResourceManager.LanguageResources.WRITE_FLAGS_QUALIFER);
+      this.labelQualifier.Text = resourceManager.GetResource(TResourceManager.LanguageResources.WRITE_FLAGS_QUALIFIER);
 
       this.buttonOK.Text = resourceManager.GetResource(TResourceManager.LanguageResources.WRITE_FLAGS_OK);
       this.buttonCancel.Text = resourceManager.GetResource(TResourceManager.LanguageResources.WRITE_FLAGS_CANCEL);
@@ -316,7 +316,7 @@ namespace GALMETRA.DataManagement.QualityAC.Gui
     private DialogResult WarnUser()
     {
       // The confirmation names only the result field, even when only the sample box is checked.
-      string qualifier_str = string.Format(TResourceManager.GetInstance().GetResource(TResourceManager.LanguageResources.WRITE_FLAGD_QTY), this.comboBoxFields.Text.Trim());
+      string qualifier_str = string.Format(TResourceManager.GetInstance().GetResource(TResourceManager.LanguageResources.WRITE_FLAGS_QTY), this.comboBoxFields.Text.Trim());
 
       return MessageBox.Show(qualifier_str, "Write QC Flags", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
     }
