@@ -31,7 +31,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         private CasingColumn m_casingColumn;
         private WaterLevelColumn m_waterLevelColumn;
         private int m_scalePercentage = 40;
-        private bool m_showToOfCasing;
+        private bool m_hideTopOfCasing;
 
         LithologySettings m_lithologySettings = new LithologySettings();
 
@@ -258,11 +258,11 @@ namespace GALMETRA.DataManagement.WellProfiles
             {
                 // The backing field stores the inverse, so its default of false means the stickup
                 // is shown until turned off.
-                return !m_showToOfCasing;
+                return !m_hideTopOfCasing;
             }
             set
             {
-                m_showToOfCasing = !value;
+                m_hideTopOfCasing = !value;
             }
         }
 
