@@ -23,7 +23,7 @@ namespace GALMETRA.DataManagement.ReportEditor
     {
         /// <summary>
         /// Every report node and the root use this key, so it must match the image registered in
-        /// Initiallize.
+        /// Initialize.
         /// </summary>
         private readonly String m_reportImageKey = "ReportImage";
         
@@ -57,7 +57,7 @@ namespace GALMETRA.DataManagement.ReportEditor
         {
             CreateModuleInfo();
             AddViews();
-            Initiallize();
+            Initialize();
         }
 
         private void CreateModuleInfo()
@@ -78,7 +78,7 @@ namespace GALMETRA.DataManagement.ReportEditor
 
         }
 
-        private void Initiallize()
+        private void Initialize()
         {
             CoreServices.Project.AddProjectTreeImage(Properties.Resources.report_16, m_reportImageKey);
             // This controller is passed as the listener for both reports and folders.
@@ -238,7 +238,7 @@ namespace GALMETRA.DataManagement.ReportEditor
                     m_reportEditorButton.Enabled = false;
                 }
 
-                // The null-conditional calls allow a close before Initiallize has created the
+                // The null-conditional calls allow a close before Initialize has created the
                 // root.
                 m_projectTreeRoot?.Hide();
                 m_projectTreeRoot?.Clear();
@@ -618,7 +618,7 @@ namespace GALMETRA.DataManagement.ReportEditor
                     m_projectTreeRoot.GetSubFolder((int)reportTemplate.Type)
                                         .GetSubFolder(-1)
                                             .AddItem(reportTemplate.Name, reportTemplate, m_reportImageKey);
-                    // The root is hidden in Initiallize and on project close. It is made visible
+                    // The root is hidden in Initialize and on project close. It is made visible
                     // only here and in the report loop, once at least one non-Unknown item has
                     // been added.
                     m_projectTreeRoot.Show();
