@@ -64,7 +64,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
         {
             this.CreateModuleInfo();
             this.ExtendMenu();
-            this.Initiallize();
+            this.Initialize();
         }
 
         private void CreateModuleInfo()
@@ -84,7 +84,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
             this.m_timeSeriesToolStripButton.Visible = true;
         }
 
-        private void Initiallize()
+        private void Initialize()
         {
             CoreServices.Project.AddProjectTreeImage(Properties.Resources.timeseries_16, m_timeSeriesImageKey);
             // The root node stays hidden until a project that contains plots is opened.
