@@ -57,7 +57,7 @@ namespace GALMETRA.DataManagement.WellProfiles
             m_screenColumn = new ScreenColumn(parent);
             m_waterLevelColumn = new WaterLevelColumn(parent);
 
-            InitiallizeColumn();
+            InitializeColumn();
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace GALMETRA.DataManagement.WellProfiles
             m_casingColumn = new CasingColumn(parent, wellProfileSettings);
             m_screenColumn = new ScreenColumn(parent, wellProfileSettings);
             m_waterLevelColumn = new WaterLevelColumn(parent, wellProfileSettings);
-            InitiallizeColumn();
+            InitializeColumn();
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         /// and binds the settings wrappers to those children. It must run after the child fields
         /// are assigned.
         /// </summary>
-        private void InitiallizeColumn()
+        private void InitializeColumn()
         {
             ShowScale = false;
             ShowLithology = true;
