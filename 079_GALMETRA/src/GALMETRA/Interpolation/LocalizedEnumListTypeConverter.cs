@@ -8,7 +8,7 @@ namespace GALMETRA.Interpolation
 {
     /// <summary>
     /// Drop-down list of an enum's values for the property grid, each shown by the text that
-    /// InitiallizeValues gives it; text typed or picked in the grid maps back to its value.
+    /// InitializeValues gives it; text typed or picked in the grid maps back to its value.
     /// </summary>
     public abstract class LocalizedEnumListTypeConverter<T> : EnumConverter where T : struct
     {
@@ -18,7 +18,7 @@ namespace GALMETRA.Interpolation
         {
         }
 
-        public abstract Dictionary<T, string> InitiallizeValues();
+        public abstract Dictionary<T, string> InitializeValues();
 
         protected Dictionary<T, string> Values
         {
@@ -26,7 +26,7 @@ namespace GALMETRA.Interpolation
             {
                 if (_values == null)
                 {
-                    _values = InitiallizeValues();
+                    _values = InitializeValues();
                 }
                 return _values;
             }

@@ -295,7 +295,7 @@ namespace GALMETRA.Interpolation.Settings
 			/// </summary>
 			class SemivariogramModelTypeConverter : LocalizedEnumListTypeConverter<SemivariogramModelType>
 			{
-				public override Dictionary<SemivariogramModelType, string> InitiallizeValues()
+				public override Dictionary<SemivariogramModelType, string> InitializeValues()
 				{
 					return new Dictionary<SemivariogramModelType, string>
 						{
@@ -497,7 +497,7 @@ namespace GALMETRA.Interpolation.Settings
 		/// </summary>
 		private class KrigingMethodTypeConverter : LocalizedEnumListTypeConverter<KrigingMethod>
 		{
-			public override Dictionary<KrigingMethod, string> InitiallizeValues()
+			public override Dictionary<KrigingMethod, string> InitializeValues()
 			{
 				return new Dictionary<KrigingMethod, string>
 				{
@@ -514,7 +514,7 @@ namespace GALMETRA.Interpolation.Settings
 		/// </summary>
 		private class EstimateMethodTypeConverter : LocalizedEnumListTypeConverter<EstimateMethod>
 		{
-			public override Dictionary<EstimateMethod, string> InitiallizeValues()
+			public override Dictionary<EstimateMethod, string> InitializeValues()
 			{
 				return new Dictionary<EstimateMethod, string>
 				{
