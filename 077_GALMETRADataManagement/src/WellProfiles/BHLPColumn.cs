@@ -33,7 +33,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         /// Starts at the minimum size; the Width setter keeps this at or above MinimumSize, so 40
         /// is the lowest value ever held.
         /// </summary>
-        private int m_width = 40;
+        private int m_width = MinimumSize;
         /// <summary>
         /// Font and DisplayFont share this field, so setting either replaces what the other
         /// returns.
