@@ -30,7 +30,7 @@ namespace GALMETRA.Interpolation
             return path;
         }
 
-        private string GeXmlPath(string path)
+        private string GetXmlPath(string path)
         {
             int idx = path.IndexOf("/xml:");
             if (idx >= 0)
@@ -237,7 +237,7 @@ namespace GALMETRA.Interpolation
             }
 
             // The XML path must end with "/" for this to form a valid XPath such as "//Item".
-            string cpath = GeXmlPath(path) + "Item";
+            string cpath = GetXmlPath(path) + "Item";
             XmlNodeList nodes = prj.DocumentElement.SelectNodes(cpath);
             HashSet<string> set = new HashSet<string>();
             for (int node_pos = 0; node_pos < nodes.Count; node_pos++)
@@ -287,7 +287,7 @@ namespace GALMETRA.Interpolation
 
             prj.PreserveWhitespace = true;
             // Creates any missing elements along the XML path so items can be written under it.
-            XmlElement root = CreateElementByAbsolutePath(prj, GeXmlPath(path));
+            XmlElement root = CreateElementByAbsolutePath(prj, GetXmlPath(path));
             root.RemoveAll();
             foreach (TSettingsItem k in _settings.Values)
             {
