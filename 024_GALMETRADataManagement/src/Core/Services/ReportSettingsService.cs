@@ -14,7 +14,7 @@ namespace GALMETRA.DataManagement.Core.Services
     /// This is registered with the work item as the IReportSettingsService implementation.
     /// </summary>
     [Service(typeof(IReportSettingsService))]
-    public class ReportSettingdService : IReportSettingsService
+    public class ReportSettingsService : IReportSettingsService
     {
         public event ReportSettingsItemsChangedHandler ReportSettingsItemsChanged;
 
