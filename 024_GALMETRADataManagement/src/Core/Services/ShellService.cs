@@ -565,7 +565,7 @@ namespace GALMETRA.DataManagement.Core.Services
 
         /// <summary>
         /// Clears the registration of the tabs and then reregisters them to ensure that they are showing
-        /// This fixes the issue where query design tab is opened on a second monitor and doesnt get the focus when the user goes to select it. #9684 
+        /// This fixes the issue where query design tab is opened on a second monitor and doesnt get the focus when the user goes to select it.
         /// </summary>
         public void ResetTabLayout()
         {
