@@ -1,19 +1,19 @@
 using System;
-using System. Collections. Generic;
-using System. Data;
-using GALMETRA. Common;
-using GALMETRA. DataManagement. Core;
-using GALMETRA. DataManagement. Data;
-using GALMETRA. DataManagement. ProjectManager. Properties;
+using System.Collections.Generic;
+using System.Data;
+using GALMETRA.Common;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.ProjectManager.Properties;
 
 
-namespace GALMETRA. DataManagement. ProjectManager
+namespace GALMETRA.DataManagement.ProjectManager
 {
-    public class AQCImportPresenter : Core. Presenter<IAQCImport>
+    public class AQCImportPresenter : Core.Presenter<IAQCImport>
     {
         private DataTable m_phreeqcDatabases = new DataTable();
         private DataTable m_phreeqcSpecies;
-        private List<GALMETRA. DataManagement. Data.Field> m_combinableFields = new List<GALMETRA. DataManagement. Data.Field>();
+        private List<GALMETRA.DataManagement.Data.Field> m_combinableFields = new List<GALMETRA.DataManagement.Data.Field>();
         private DataTable m_conflictingSamples;
         private string m_aqcFilePath = String.Empty;
         private string m_sampleIdField = "sampleid";
@@ -133,7 +133,7 @@ namespace GALMETRA. DataManagement. ProjectManager
                     this.m_phreeqcDatabases = dataProvider.ExecuteDataTable();
                     // Filled below only when a thermo file path is known; otherwise it stays
                     // DBNull.
-                    this.m_phreeqcDatabases. Columns.Add("Path");
+                    this.m_phreeqcDatabases.Columns.Add("Path");
 
                     // Load up the phreeqc species we need to import into the new project
                     dataProvider.Sql = "SELECT aqc_phreeqc_masterspecies.PMS_PHREEQC_File_ID, aqc_phreeqc_masterspecies.PMS_Masterspecies, m_parameter.Par_Name FROM aqc_phreeqc_masterspecies LEFT JOIN m_parameter ON aqc_phreeqc_masterspecies.PMS_AQC_Parameter = m_parameter.Par_ID";
@@ -182,7 +182,7 @@ namespace GALMETRA. DataManagement. ProjectManager
             return m_conflictingSamples.Rows.Count == 0;
         }
 
-        public List<GALMETRA. DataManagement. Data.Field> CombinableFields
+        public List<GALMETRA.DataManagement.Data.Field> CombinableFields
         {
             get { return m_combinableFields; }
         }

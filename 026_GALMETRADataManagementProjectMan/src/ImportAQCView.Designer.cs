@@ -1,4 +1,4 @@
-namespace GALMETRA. DataManagement. ProjectManager
+namespace GALMETRA.DataManagement.ProjectManager
 {
     partial class ImportAQCView
     {

@@ -1,26 +1,26 @@
 using System;
-using System. Collections. Generic;
-using System. ComponentModel;
-using System. Data;
-using System. Drawing;
-using System. IO;
-using System. Linq;
-using System. Text;
-using System. Windows. Forms;
-using GALMETRA. Common;
-using GALMETRA. Common. WinForms;
-using GALMETRA. DataManagement. Core;
-using GALMETRA. DataManagement. Core. Data;
-using GALMETRA. DataManagement. Core. Project;
-using GALMETRA. DataManagement. Data;
-using GALMETRA. DataManagement. ProjectManager. Properties;
-using Infragistics. Win. UltraWinGrid;
-using Infragistics. Win;
-using GALMETRA. DataManagement. Core. Services;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using GALMETRA.Common;
+using GALMETRA.Common.WinForms;
+using GALMETRA.DataManagement.Core;
+using GALMETRA.DataManagement.Core.Data;
+using GALMETRA.DataManagement.Core.Project;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.ProjectManager.Properties;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win;
+using GALMETRA.DataManagement.Core.Services;
 
-namespace GALMETRA. DataManagement. ProjectManager
+namespace GALMETRA.DataManagement.ProjectManager
 {
-    public partial class ImportAQCView : Core. WizardUserControl, IAQCImport
+    public partial class ImportAQCView : Core.WizardUserControl, IAQCImport
     {
         /// <summary>
         /// Created in the constructor and disposed with this control; it holds the conflict table,
@@ -38,9 +38,9 @@ namespace GALMETRA. DataManagement. ProjectManager
 
             // The conflict grid is a read-only preview; the user picks a resolution with the radio
             // buttons, not by editing rows.
-            ultraGridBadSamples.DisplayLayout.Override.AllowAddNew = AllowAddNew. No;
-            ultraGridBadSamples.DisplayLayout.Override.AllowUpdate = DefaultableBoolean. False;
-            ultraGridBadSamples.DisplayLayout.Override.AllowDelete = DefaultableBoolean. False;
+            ultraGridBadSamples.DisplayLayout.Override.AllowAddNew = AllowAddNew.No;
+            ultraGridBadSamples.DisplayLayout.Override.AllowUpdate = DefaultableBoolean.False;
+            ultraGridBadSamples.DisplayLayout.Override.AllowDelete = DefaultableBoolean.False;
         }
         public Core.Project.IProject Project { get; set; }
 
@@ -62,7 +62,7 @@ namespace GALMETRA. DataManagement. ProjectManager
                     // StartAction nor a second browse can run against half-filled presenter data.
                     FormWizard.NextEnabled = false;
                     Enabled = false;
-                    labelProcessing.Text = GALMETRA. DataManagement. ProjectManager. Properties. Resources.ProcessingSamples;
+                    labelProcessing.Text = GALMETRA.DataManagement.ProjectManager.Properties.Resources.ProcessingSamples;
                     labelProcessing.Visible = true;
                     // Running this again while the worker is still busy would throw; the disabled
                     // control is what prevents that.
@@ -71,7 +71,7 @@ namespace GALMETRA. DataManagement. ProjectManager
             }
             catch (Exception ex)
             {
-                Messaging. LogAndShowErrorMessage(ex);
+                Messaging.LogAndShowErrorMessage(ex);
             }
         }
 
@@ -84,7 +84,7 @@ namespace GALMETRA. DataManagement. ProjectManager
             }
             catch (Exception ex)
             {
-                Messaging. LogAndShowErrorMessage(ex);
+                Messaging.LogAndShowErrorMessage(ex);
             }
         }
 
@@ -94,9 +94,9 @@ namespace GALMETRA. DataManagement. ProjectManager
         /// </summary>
         private void UpdateConflictingRowsPreview()
         {
-            labelDuplicateRows.Text = String.Format("{0} ({1})", GALMETRA. DataManagement. ProjectManager. Properties. Resources.ConflictingSamples, m_presenter. ConflictingSamples.Rows.Count);
+            labelDuplicateRows.Text = String.Format("{0} ({1})", GALMETRA.DataManagement.ProjectManager.Properties.Resources.ConflictingSamples, m_presenter.ConflictingSamples.Rows.Count);
             BindingSource source = new BindingSource();
-            source.DataSource = m_presenter. ConflictingSamples;
+            source.DataSource = m_presenter.ConflictingSamples;
             ultraGridBadSamples.DataSource = source;
 
             // Hide some columns
@@ -116,7 +116,7 @@ namespace GALMETRA. DataManagement. ProjectManager
         {
             // Assumes an earlier step put a NewProjectSettings under this key; otherwise the cast
             // gives null and the next line throws.
-            var projectSettings = Parameters["ProjectSettings"] as GALMETRA. DataManagement. DomainModel. Entities.NewProjectSettings;
+            var projectSettings = Parameters["ProjectSettings"] as GALMETRA.DataManagement.DomainModel.Entities.NewProjectSettings;
             projectSettings.ImportSource = new ConnectionSettings
             {
                 DataSourceType = "Microsoft Access",
@@ -126,12 +126,12 @@ namespace GALMETRA. DataManagement. ProjectManager
 
             // When the file had no conflicts the panel stays hidden and the designer default
             // (create) stays checked, so this is false and the field list is empty.
-            projectSettings.IgnoreEmptySampleNames = radioButtonIgnore. Checked;
+            projectSettings.IgnoreEmptySampleNames = radioButtonIgnore.Checked;
             projectSettings.SampleNameFields = GetSampleNameFields();
 
             // Add the PHREEQC Database data
-            Parameters["PHREEQCDatabaseData"] = this.m_presenter. PhreeqcDatabases;
-            Parameters["PHREEQCSpeciesData"] = this.m_presenter. PhreeqcSpecies;
+            Parameters["PHREEQCDatabaseData"] = this.m_presenter.PhreeqcDatabases;
+            Parameters["PHREEQCSpeciesData"] = this.m_presenter.PhreeqcSpecies;
 
             FinishAction (true);
         }
@@ -145,7 +145,7 @@ namespace GALMETRA. DataManagement. ProjectManager
         {
             if(!System.IO.File.Exists(this.textBoxAQCFile.Text))
             {
-                Messaging.ShowErrorMessage( GALMETRA. DataManagement. ProjectManager. Properties. Resources.InvalidProjectFile );
+                Messaging.ShowErrorMessage( GALMETRA.DataManagement.ProjectManager.Properties.Resources.InvalidProjectFile );
                 return false;
             }
 
@@ -166,10 +166,10 @@ namespace GALMETRA. DataManagement. ProjectManager
             var fieldNames = new List<String>();
             if(radioButtonConcat.Checked)
             {
-                fieldNames.Add(comboBoxField1. Text);
-                if(!comboBoxField2. Text.Equals( GALMETRA. DataManagement. ProjectManager. Properties. Resources.None ))
+                fieldNames.Add(comboBoxField1.Text);
+                if(!comboBoxField2.Text.Equals( GALMETRA.DataManagement.ProjectManager.Properties.Resources.None ))
                 {
-                    fieldNames.Add(comboBoxField2. Text);
+                    fieldNames.Add(comboBoxField2.Text);
                 }
             }
             return fieldNames;
@@ -191,7 +191,7 @@ namespace GALMETRA. DataManagement. ProjectManager
                 if ((bool)e.Result)
                 {
                     panelDuplicates.Visible = false;
-                    labelProcessing.Text = GALMETRA. DataManagement. ProjectManager. Properties. Resources.NoSampleConflicts;
+                    labelProcessing.Text = GALMETRA.DataManagement.ProjectManager.Properties.Resources.NoSampleConflicts;
                 }
                 else
                 {
@@ -201,12 +201,12 @@ namespace GALMETRA. DataManagement. ProjectManager
                     comboBoxField2.Items.Clear();
                     // None sits at index 0 of the second combo only, so the second field is
                     // optional while the first is required.
-                    comboBoxField2.Items.Add(new ComboBoxItem<GALMETRA. DataManagement. Data.Field>(GALMETRA. DataManagement. ProjectManager. Properties. Resources.None, null));
+                    comboBoxField2.Items.Add(new ComboBoxItem<GALMETRA.DataManagement.Data.Field>(GALMETRA.DataManagement.ProjectManager.Properties.Resources.None, null));
 
-                    foreach (GALMETRA. DataManagement. Data.Field field in m_presenter.CombinableFields)
+                    foreach (GALMETRA.DataManagement.Data.Field field in m_presenter.CombinableFields)
                     {
-                        comboBoxField1.Items.Add(new ComboBoxItem<GALMETRA. DataManagement. Data.Field>(field.Alias, field));
-                        comboBoxField2.Items.Add(new ComboBoxItem<GALMETRA. DataManagement. Data.Field>(field.Alias, field));
+                        comboBoxField1.Items.Add(new ComboBoxItem<GALMETRA.DataManagement.Data.Field>(field.Alias, field));
+                        comboBoxField2.Items.Add(new ComboBoxItem<GALMETRA.DataManagement.Data.Field>(field.Alias, field));
                     }
 
                     // The first combo can be empty when d_sample has no fields beyond the excluded
