@@ -87,6 +87,6 @@ namespace GALMETRA.V3D.Backbone.Services
             #endregion
         }
 
-    }//end of class ObjectManagingService
+    }//end of class ObjectManagementService
 
 }//end of namespace
