@@ -106,9 +106,9 @@ namespace GALMETRA.DataManagement.Core
                 Close();
             }
             catch
-            (Exception execption)
+            (Exception exception)
             {
-                Common.Messaging.LogAndShowErrorMessage(execption);
+                Common.Messaging.LogAndShowErrorMessage(exception);
             }
         }
 
@@ -123,9 +123,9 @@ namespace GALMETRA.DataManagement.Core
                 buttonOk.Enabled = true;
             }
             catch
-            (Exception execption)
+            (Exception exception)
             {
-                Common.Messaging.LogAndShowErrorMessage(execption);
+                Common.Messaging.LogAndShowErrorMessage(exception);
             }
         }
 
@@ -137,9 +137,9 @@ namespace GALMETRA.DataManagement.Core
                 Close();
             }
             catch
-            (Exception execption)
+            (Exception exception)
             {
-                Common.Messaging.LogAndShowErrorMessage(execption);
+                Common.Messaging.LogAndShowErrorMessage(exception);
             }
         }
 
@@ -165,9 +165,9 @@ namespace GALMETRA.DataManagement.Core
                 Close();
             }
             catch
-            (Exception execption)
+            (Exception exception)
             {
-                Common.Messaging.LogAndShowErrorMessage(execption);
+                Common.Messaging.LogAndShowErrorMessage(exception);
             }
         }
 
@@ -192,9 +192,9 @@ namespace GALMETRA.DataManagement.Core
                 }
             }
             catch
-            (Exception execption)
+            (Exception exception)
             {
-                Common.Messaging.LogAndShowErrorMessage(execption);
+                Common.Messaging.LogAndShowErrorMessage(exception);
             }
         }
 
@@ -207,9 +207,9 @@ namespace GALMETRA.DataManagement.Core
                 validatingTextBoxName.RestrictedValues.AddRange(stationGroupPicker.GetGroupNames());
             }
             catch
-            (Exception execption)
+            (Exception exception)
             {
-                Common.Messaging.LogAndShowErrorMessage(execption);
+                Common.Messaging.LogAndShowErrorMessage(exception);
             }
         }
 

@@ -72,9 +72,9 @@ namespace GALMETRA.DataManagement.Core
                 e.Layout.Bands[0].Columns["TocUnit"].Hidden = true;
             }
             catch
-            (Exception execption)
+            (Exception exception)
             {
-                Common.Messaging.LogAndShowErrorMessage(execption);
+                Common.Messaging.LogAndShowErrorMessage(exception);
             }
         }
 
@@ -136,9 +136,9 @@ namespace GALMETRA.DataManagement.Core
                 }
             }
             catch
-            (Exception execption)
+            (Exception exception)
             {
-                Common.Messaging.LogAndShowErrorMessage(execption);
+                Common.Messaging.LogAndShowErrorMessage(exception);
             }
         }
 
@@ -158,9 +158,9 @@ namespace GALMETRA.DataManagement.Core
                 }
             }
             catch
-            (Exception execption)
+            (Exception exception)
             {
-                Common.Messaging.LogAndShowErrorMessage(execption);
+                Common.Messaging.LogAndShowErrorMessage(exception);
             }
         }
 
@@ -175,9 +175,9 @@ namespace GALMETRA.DataManagement.Core
                 ultraGrid.DataSource = BaseServices.Stations.GetGroupStations(comboBoxStationGroup.SelectedItem as IStationGroup, true);
             }
             catch
-            (Exception execption)
+            (Exception exception)
             {
-                Common.Messaging.LogAndShowErrorMessage(execption);
+                Common.Messaging.LogAndShowErrorMessage(exception);
             }
         }
 
@@ -208,9 +208,9 @@ namespace GALMETRA.DataManagement.Core
                 comboBoxStationGroup.SelectedIndex = m_useCurrentSelectedGroupAsDefaut ? activeGroupIndex : 0;
             }
             catch
-            (Exception execption)
+            (Exception exception)
             {
-                Common.Messaging.LogAndShowErrorMessage(execption);
+                Common.Messaging.LogAndShowErrorMessage(exception);
             }
         }
 
