@@ -17,7 +17,7 @@ namespace GALMETRA.DataManagement.Core
         /// <summary>
         /// WizardControler to controll the state of the Wizard.
         /// </summary>
-        private WizardController m_wizardControler = null;
+        private WizardController m_wizardController = null;
 
         /// <summary>
         /// Set true by GoToPreviousStep and false by GoToNextStep, then passed to the current step
@@ -69,7 +69,7 @@ namespace GALMETRA.DataManagement.Core
             this.ColorAngle = 90f;
 
             // Steps are added later through AddWizardUserControl.
-            m_wizardControler = new WizardController();
+            m_wizardController = new WizardController();
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace GALMETRA.DataManagement.Core
 
             // The first step goes into the panel at once. FormWizard_Load then advances the
             // controller and shows the current step.
-            m_wizardControler = new WizardController(firstStepControl);
+            m_wizardController = new WizardController(firstStepControl);
 
             AddControlToMyPanel(firstStepControl);
         }
@@ -197,7 +197,7 @@ namespace GALMETRA.DataManagement.Core
         {
             // Requires a current step. A null CurrentControl throws here, and Label_LinkClicked
             // shows the error.
-            int currentStepIndex = m_wizardControler.CurrentControl.StepIndex;
+            int currentStepIndex = m_wizardController.CurrentControl.StepIndex;
             int targetStepIndex = targetStep.StepIndex;
 
             // if the taget step is the current nothing changes.
@@ -214,7 +214,7 @@ namespace GALMETRA.DataManagement.Core
                 for (; currentStepIndex > targetStepIndex; currentStepIndex-- )
                 {
                     GoToPreviousStep();
-                    if (m_wizardControler.CurrentControl.StepIndex <= targetStepIndex)
+                    if (m_wizardController.CurrentControl.StepIndex <= targetStepIndex)
                     {
                         break;
                     }
@@ -231,7 +231,7 @@ namespace GALMETRA.DataManagement.Core
                     {
                         return;
                     }
-                    if (m_wizardControler.CurrentControl.StepIndex >= targetStepIndex)
+                    if (m_wizardController.CurrentControl.StepIndex >= targetStepIndex)
                     {
                         break;
                     }
@@ -286,7 +286,7 @@ namespace GALMETRA.DataManagement.Core
 
                 wizardControl.Parameters = m_sharedParameters;
                 wizardControl.FormWizard = this;
-                m_wizardControler.AddStep(wizardControl);
+                m_wizardController.AddStep(wizardControl);
 
                 wizardControl.ActionFinished += userControl_ActionFinished;
                 flowLayoutPanelStepsList.Controls.Add(label);
@@ -359,7 +359,7 @@ namespace GALMETRA.DataManagement.Core
                 CanClose = true;
                 // Advances the controller once before the first UpdateFinished, which adds the
                 // current step to the panel if needed and shows it.
-                m_wizardControler.NextStep();
+                m_wizardController.NextStep();
                 UpdateFinished();
             }
             catch (Exception ex)
@@ -424,12 +424,12 @@ namespace GALMETRA.DataManagement.Core
             // Going back performs no validation, and skipped steps are passed over by recursion.
             NextButtonText = Properties.Resources.Next;
             m_isBackButtonClicked = true;
-            m_wizardControler.PreviousStep();
-            m_wizardControler.CommitStep();
+            m_wizardController.PreviousStep();
+            m_wizardController.CommitStep();
             UpdateFinished();
 
             //Avoid the step to be shown when the user clicks back
-            if (m_wizardControler.CurrentControl.SkipStep && !m_wizardControler.IsFirstStep)
+            if (m_wizardController.CurrentControl.SkipStep && !m_wizardController.IsFirstStep)
             {
                 // Recursion ends at the first step even when it is marked to be skipped.
                 GoToPreviousStep();
@@ -452,7 +452,7 @@ namespace GALMETRA.DataManagement.Core
                 m_isBackButtonClicked = false;
 
                 // If the user control information is not valid does nothing.
-                if (!m_wizardControler.PerformValidations())
+                if (!m_wizardController.PerformValidations())
                 {
                     // The buttons are left as they are, so the user can correct the step.
                     return false;
@@ -462,19 +462,19 @@ namespace GALMETRA.DataManagement.Core
                 DisableButtons();
                 
                 // Start the background action of user control.
-                m_wizardControler.CurrentControl.StartAction();
+                m_wizardController.CurrentControl.StartAction();
 
                 // If the current step is to be skipped, move on to the next one.
-                if(m_wizardControler.CurrentControl != null &&
-                    m_wizardControler.CurrentControl.SkipStep &&
-                    !m_wizardControler.IsLastStep)
+                if(m_wizardController.CurrentControl != null &&
+                    m_wizardController.CurrentControl.SkipStep &&
+                    !m_wizardController.IsLastStep)
                 {
                     // Recursion ends at the last step or at a step not marked to be skipped.
                     GoToNextStep();
                 }
 
                 // Only enabled if the Wizard Control allow it.
-                buttonCancel.Enabled = !m_wizardControler.DisableCancelButton;                               
+                buttonCancel.Enabled = !m_wizardController.DisableCancelButton;                               
                 successful = true;
             }
             catch (Exception ex)
@@ -505,12 +505,12 @@ namespace GALMETRA.DataManagement.Core
         {
             // Skipped steps are committed and passed over, except the last step, which stays even
             // when skipped. The caller refreshes the screen.
-            m_wizardControler.NextStep();
-            m_wizardControler.CommitStep();
+            m_wizardController.NextStep();
+            m_wizardController.CommitStep();
 
-            if (m_wizardControler.CurrentControl != null &&
-                m_wizardControler.CurrentControl.SkipStep &&
-                !m_wizardControler.IsLastStep)
+            if (m_wizardController.CurrentControl != null &&
+                m_wizardController.CurrentControl.SkipStep &&
+                !m_wizardController.IsLastStep)
             {
                 GoToNextStepNoValidation();
             }
@@ -526,7 +526,7 @@ namespace GALMETRA.DataManagement.Core
             {
                 // FormClosing can cancel this Close while CanClose is false. The rest of the
                 // method runs either way.
-                if (m_wizardControler.IsFinish)
+                if (m_wizardController.IsFinish)
                 {
                     DialogResult = DialogResult.OK;
                     Close();
@@ -534,9 +534,9 @@ namespace GALMETRA.DataManagement.Core
 
                 // AddControlToMyPanel clears the panel before adding, so this swaps the step on
                 // screen.
-                if (!panelSteps.Controls.Contains(m_wizardControler.CurrentControl))
+                if (!panelSteps.Controls.Contains(m_wizardController.CurrentControl))
                 {
-                    AddControlToMyPanel(m_wizardControler.CurrentControl);
+                    AddControlToMyPanel(m_wizardController.CurrentControl);
                 }
 
                 SetButtonsState();
@@ -559,13 +559,13 @@ namespace GALMETRA.DataManagement.Core
         /// </summary>
         private void SetCurrentUserControlProperties()
         {
-            if (m_wizardControler.CurrentControl != null)
+            if (m_wizardController.CurrentControl != null)
             {
-                m_wizardControler.CurrentControl.Visible = true;
+                m_wizardController.CurrentControl.Visible = true;
                 // Set before UpdateView, so the step can tell whether it was reached by going
                 // back.
-                m_wizardControler.CurrentControl.IsBackButtonClicked = m_isBackButtonClicked;
-                m_wizardControler.CurrentControl.UpdateView();
+                m_wizardController.CurrentControl.IsBackButtonClicked = m_isBackButtonClicked;
+                m_wizardController.CurrentControl.UpdateView();
                 
                 panelSteps.Refresh();
             }
@@ -581,11 +581,11 @@ namespace GALMETRA.DataManagement.Core
         private void SetButtonsState()
         {
             // Next shows the Finish text on the last step.
-            buttonPrevious.Enabled = !m_wizardControler.IsFirstStep;
+            buttonPrevious.Enabled = !m_wizardController.IsFirstStep;
             buttonNext.Enabled = true;
             buttonCancel.Enabled = true;
 
-            if (m_wizardControler.IsLastStep)
+            if (m_wizardController.IsLastStep)
             {
                 buttonNext.Text = Properties.Resources.buttonFinish;
             }
@@ -613,17 +613,17 @@ namespace GALMETRA.DataManagement.Core
         private bool CancelWizard()
         {
             // With no current step, cancelling is always allowed.
-            if(m_wizardControler.CurrentControl == null)
+            if(m_wizardController.CurrentControl == null)
             {
                 return true;
             }
 
-            return m_wizardControler.CurrentControl.CanCloseWizard();
+            return m_wizardController.CurrentControl.CanCloseWizard();
         }
 
         private bool IsCurrentUserControl(WizardUserControl usercontrol)
         {
-            return usercontrol == m_wizardControler.CurrentControl;
+            return usercontrol == m_wizardController.CurrentControl;
         }
 
         private void HighlightStep()
@@ -637,15 +637,15 @@ namespace GALMETRA.DataManagement.Core
                 // Each navigator control is cast to Label, so only labels may go into
                 // flowLayoutPanelStepsList. The current step's label is found by Title and drawn
                 // at 10 point bold, and all others at 9 point regular.
-                if (m_wizardControler.CurrentControl != null &&   
-                    label.Text.Equals(m_wizardControler.CurrentControl.Title))
+                if (m_wizardController.CurrentControl != null &&   
+                    label.Text.Equals(m_wizardController.CurrentControl.Title))
                 {
                     label.Font = new Font(label.Font.Name, 10, FontStyle.Bold);
                 }
 
-                if (m_wizardControler.CurrentControl != null &&
-                    m_wizardControler.CurrentControl.SkipStep &&
-                    label.Text.Equals(m_wizardControler.CurrentControl.Title))
+                if (m_wizardController.CurrentControl != null &&
+                    m_wizardController.CurrentControl.SkipStep &&
+                    label.Text.Equals(m_wizardController.CurrentControl.Title))
                 {
                     // The label of a skipped current step is hidden, and every other label is
                     // shown again.
