@@ -33,7 +33,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
         /// and None only change its Type.
         /// </summary>
         private Layout m_effectiveLayout = Core.Reporting.Layout.Letter;
-        private Layout m_intialLayout;
+        private Layout m_initialLayout;
         private bool m_changingPageType = false;
         private bool m_loadingLayout = false;
         private bool m_showLayout = true;
@@ -118,7 +118,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
             ReloadTemplates();
 
             // IntialLayout must be set before Load; null starts with no paper layout.
-            SetLayout(m_intialLayout);
+            SetLayout(m_initialLayout);
         }
 
         /// <summary>
@@ -865,7 +865,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
             // Read only in Load, so it must be set before the control is first shown.
             set
             {
-                m_intialLayout = value;
+                m_initialLayout = value;
             }
         }
 
