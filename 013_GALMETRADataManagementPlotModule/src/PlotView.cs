@@ -161,7 +161,7 @@ namespace GALMETRA.DataManagement.PlotModule
             InitializeComponent();
             exportControl.Printer = this;
             exportControl.Settings = new PlotExportSettings();
-            exportControl.IntialLayout = collection.Layout;
+            exportControl.InitialLayout = collection.Layout;
             exportControl.TemplateSourceFolder = Constants.FilesAndFolders.PPTPlotTemplateFolderPath;
             exportControl.AddExportControl(new PlotExportSettingsControl());
             tabPageExport.AutoScrollMinSize = exportControl.MinimumSize;

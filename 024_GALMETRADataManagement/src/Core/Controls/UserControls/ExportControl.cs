@@ -117,7 +117,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
             // export.
             ReloadTemplates();
 
-            // IntialLayout must be set before Load; null starts with no paper layout.
+            // InitialLayout must be set before Load; null starts with no paper layout.
             SetLayout(m_initialLayout);
         }
 
@@ -860,7 +860,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
         /// <summary>
         /// Sets the initial layout to show to the user.
         /// </summary>
-        public Layout IntialLayout
+        public Layout InitialLayout
         {
             // Read only in Load, so it must be set before the control is first shown.
             set
