@@ -21,7 +21,7 @@ namespace GALMETRA.DataManagement.ZALNEVEX
     {
         #region Private Variables
 
-        private string m_intialProjectFile;
+        private string m_initialProjectFile;
         private string m_initialBackupFile;
 
         private OpenFromBackupPresenter _presenter;
@@ -37,7 +37,7 @@ namespace GALMETRA.DataManagement.ZALNEVEX
         public OpenFromBackup(string projectFile, string backupFile)
             : this()
         {
-            m_intialProjectFile = projectFile;
+            m_initialProjectFile = projectFile;
             m_initialBackupFile = backupFile;
         }
 
@@ -192,9 +192,9 @@ namespace GALMETRA.DataManagement.ZALNEVEX
 
                 // File.Exists returns false for null, so the parameterless constructor leaves both
                 // fields empty.
-                if (File.Exists(m_intialProjectFile))
+                if (File.Exists(m_initialProjectFile))
                 {
-                    textBoxProjectFile.Text = m_intialProjectFile;
+                    textBoxProjectFile.Text = m_initialProjectFile;
                     ReadProjectFile(textBoxProjectFile.Text);
                 }
                 if (File.Exists(m_initialBackupFile))
