@@ -18,7 +18,7 @@ namespace GALMETRA.DataManagement.Core
     {
         #region fields
 
-        private bool m_useCurrentSelectedGroupAsDefaut;
+        private bool m_useCurrentSelectedGroupAsDefault;
 
         #endregion
 
@@ -38,11 +38,11 @@ namespace GALMETRA.DataManagement.Core
         /// True preselects the active station group in the combo box; false preselects the first
         /// group.
         /// </summary>
-        public StationPicker(bool useCurrentSelectedGroupAsDefaut = true)
+        public StationPicker(bool useCurrentSelectedGroupAsDefault = true)
         {
             InitializeComponent();
 
-            m_useCurrentSelectedGroupAsDefaut = useCurrentSelectedGroupAsDefaut;
+            m_useCurrentSelectedGroupAsDefault = useCurrentSelectedGroupAsDefault;
         }
 
         private void UltraGrid_InitializeLayout(object sender, InitializeLayoutEventArgs e)
@@ -205,7 +205,7 @@ namespace GALMETRA.DataManagement.Core
 
                 // Setting SelectedIndex raises SelectedIndexChanged, which binds the grid. With no
                 // groups, index 0 throws, and the error is shown.
-                comboBoxStationGroup.SelectedIndex = m_useCurrentSelectedGroupAsDefaut ? activeGroupIndex : 0;
+                comboBoxStationGroup.SelectedIndex = m_useCurrentSelectedGroupAsDefault ? activeGroupIndex : 0;
             }
             catch
             (Exception exception)
