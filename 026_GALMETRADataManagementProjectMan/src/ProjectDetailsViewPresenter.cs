@@ -11,7 +11,7 @@ namespace GALMETRA.DataManagement.ProjectManager
         /// Never null: the setter replaces a null value with an empty list, so NameIsReserved can
         /// loop over it without a check.
         /// </summary>
-        List<string> m_reserveredProjectNames = new List<string>();
+        List<string> m_reservedProjectNames = new List<string>();
 
         public ProjectFile Project { get; set; }
 
@@ -19,11 +19,11 @@ namespace GALMETRA.DataManagement.ProjectManager
         {
             set
             {
-                m_reserveredProjectNames = value;
+                m_reservedProjectNames = value;
 
-                if (m_reserveredProjectNames == null)
+                if (m_reservedProjectNames == null)
                 {
-                    m_reserveredProjectNames = new List<string>();
+                    m_reservedProjectNames = new List<string>();
                 }
             }
         }
@@ -53,7 +53,7 @@ namespace GALMETRA.DataManagement.ProjectManager
         /// </summary>
         public bool NameIsReserved(string projectName)
         {
-            foreach (string reservedName in m_reserveredProjectNames)
+            foreach (string reservedName in m_reservedProjectNames)
             {
                 if (projectName.Equals(reservedName, StringComparison.InvariantCultureIgnoreCase))
                 {
