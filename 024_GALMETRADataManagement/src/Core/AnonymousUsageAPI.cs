@@ -279,10 +279,10 @@ namespace GALMETRA.DataManagement.Core
             MemberInfo[] memInfo = typeof(Module).GetMember(module.ToString());
             if (memInfo != null && memInfo.Length != 0)
             {
-                var descriptionArribs = memInfo[0].GetCustomAttributes(typeof(DescriptionAttribute), false);
-                if (descriptionArribs != null && descriptionArribs.Length != 0)
+                var descriptionAttribs = memInfo[0].GetCustomAttributes(typeof(DescriptionAttribute), false);
+                if (descriptionAttribs != null && descriptionAttribs.Length != 0)
                 {
-                    descriptionForModule = ((DescriptionAttribute)descriptionArribs[0]).Description;
+                    descriptionForModule = ((DescriptionAttribute)descriptionAttribs[0]).Description;
                 }
             }
             // The Module entry always comes first. A caller key named "Module" is appended after
