@@ -70,7 +70,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
         /// If Export initiated with contexmenue then reset this property to prevent asking the user
         /// </summary>
         public bool AskToIncludeHiddenColumns { get; set; } = true;
-        private bool m_succesfullyValidateData = true;
+        private bool m_successfullyValidateData = true;
 
         public DataManagementGrid()
         {
@@ -550,12 +550,12 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
             }
 
             // UpdateData can raise the grid Error event, and UltraGrid_Error clears
-            // m_succesfullyValidateData. The flag is set back to true before throwing, so one
+            // m_successfullyValidateData. The flag is set back to true before throwing, so one
             // failed check does not make every later check fail.
             pageableGrid.UltraGrid.UpdateData();
-            if (!m_succesfullyValidateData)
+            if (!m_successfullyValidateData)
             {
-                m_succesfullyValidateData = true;
+                m_successfullyValidateData = true;
                 throw new InvalidGridDataException("Grid has invalid data");
             }
            
@@ -1085,7 +1085,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
             {
                 // Any grid error, data or not, marks validation as failed. The next change check
                 // reads this flag and resets it.
-                m_succesfullyValidateData = false;
+                m_successfullyValidateData = false;
                 if (e.ErrorType == ErrorType.Data)
                 {
                     UltraGridCell oCell = null;
