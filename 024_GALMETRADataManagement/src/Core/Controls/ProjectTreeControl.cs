@@ -377,10 +377,10 @@ namespace GALMETRA.DataManagement.Core.Controls
             {
                 // Only the active node is renamed or deleted, and only when its Tag supports that
                 // action.
-                if (this.ultraTree.ActiveNode?.Tag is IRenamable renamabaleNode && e.KeyCode == Keys.F2)
+                if (this.ultraTree.ActiveNode?.Tag is IRenamable renamableNode && e.KeyCode == Keys.F2)
                 {
                     //Rename the object
-                    renamabaleNode.Rename();
+                    renamableNode.Rename();
                 }
                 else if (this.ultraTree.ActiveNode?.Tag is IDeletable deletableNode && e.KeyCode == Keys.Delete)
                 {
