@@ -249,14 +249,11 @@ namespace GALMETRA.V3D.Backbone.Services
         {
             // The same plugin type is added to the CanShow list of each of the three viewer
             // plugins.
-            string xPathategoise = "Plugins/ViewerPlugins/Plugin[@PluginType='ptCompositeView']/CanShow";
-            UpdateSettings(xPathategoise, pluginType);
+            UpdateSettings("Plugins/ViewerPlugins/Plugin[@PluginType='ptCompositeView']/CanShow", pluginType);
 
-            string xPathategoisc = "Plugins/ViewerPlugins/Plugin[@PluginType='pt2DView']/CanShow";
-            UpdateSettings(xPathategoisc, pluginType);
+            UpdateSettings("Plugins/ViewerPlugins/Plugin[@PluginType='pt2DView']/CanShow", pluginType);
 
-            string xPathategoisa = "Plugins/ViewerPlugins/Plugin[@PluginType='pt3DView']/CanShow";
-            UpdateSettings(xPathategoisa, pluginType);
+            UpdateSettings("Plugins/ViewerPlugins/Plugin[@PluginType='pt3DView']/CanShow", pluginType);
         }
 
         #endregion
