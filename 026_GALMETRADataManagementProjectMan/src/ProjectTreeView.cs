@@ -120,7 +120,7 @@ namespace GALMETRA.DataManagement.ProjectManager
             };
 
             // The lambda captures this page, so each button toggles only its own page.
-            button.Click += (s, e) => ToggleTabPageVisiblity(tabPage);
+            button.Click += (s, e) => ToggleTabPageVisibility(tabPage);
 
             this.projectToolStrip.Items.Add(button);
         }
@@ -362,7 +362,7 @@ namespace GALMETRA.DataManagement.ProjectManager
         {
             try
             {
-                ToggleTabPageVisiblity(this.tabPageProject);
+                ToggleTabPageVisibility(this.tabPageProject);
             }
             catch (Exception ex)
             {
@@ -374,7 +374,7 @@ namespace GALMETRA.DataManagement.ProjectManager
         {
             try
             {
-                ToggleTabPageVisiblity(this.tabPageStationList);
+                ToggleTabPageVisibility(this.tabPageStationList);
             }
             catch (Exception ex)
             {
@@ -386,7 +386,7 @@ namespace GALMETRA.DataManagement.ProjectManager
         /// Shows a hidden page, or hides a visible one, in whichever tab control holds it. Hidden
         /// pages belong to neither control and come back in the top one, selected.
         /// </summary>
-        private void ToggleTabPageVisiblity(TabPage tabPage)
+        private void ToggleTabPageVisibility(TabPage tabPage)
         {
             bool wasVisible = false;
             // Control.Contains checks child controls, and a TabControl's pages are its child
