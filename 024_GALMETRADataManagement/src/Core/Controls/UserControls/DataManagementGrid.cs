@@ -448,14 +448,14 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
             {
                 DataTable?.AcceptChanges();
             }
-            ResetUltraGridRowsAndCellApperance();
+            ResetUltraGridRowsAndCellAppearance();
         }
 
         /// <summary>
         /// Only rows of the current grid view are reset. HasChanges is cleared no matter whether
         /// the table still holds changes.
         /// </summary>
-        private void ResetUltraGridRowsAndCellApperance()
+        private void ResetUltraGridRowsAndCellAppearance()
         {
             foreach (UltraGridRow row in pageableGrid.UltraGrid.Rows)
             {
@@ -744,7 +744,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
             {
                 DataTable?.RejectChanges();
             }
-            ResetUltraGridRowsAndCellApperance();
+            ResetUltraGridRowsAndCellAppearance();
         }
 
         /// <summary>
@@ -1043,7 +1043,7 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
             try
             {
                 // The new row is highlighted in the same yellow as edited rows.
-                // ResetUltraGridRowsAndCellApperance clears it after a save or reject.
+                // ResetUltraGridRowsAndCellAppearance clears it after a save or reject.
                 e.Row.Appearance.BackColor = Color.FromArgb(255, 255, 128);
                 DataModified?.Invoke(this, e);
             }
