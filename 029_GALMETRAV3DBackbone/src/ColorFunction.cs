@@ -131,10 +131,10 @@ namespace GALMETRA.V3D.Backbone
         /// </summary>
         public ColorFunction(string name, Color[] colors, double minValue, double maxValue, ColorTemplate.ColorTemplateType templateType, bool logScale = false, Dictionary<SpecialColor, Color> specialColors = null, float[] levels = null)
         {
-            InitializeWithDefalts(name, colors, minValue, maxValue, templateType, logScale, specialColors, levels);
+            InitializeWithDefaults(name, colors, minValue, maxValue, templateType, logScale, specialColors, levels);
         }
 
-        private void InitializeWithDefalts(string name, Color[] colors, double minValue, double maxValue, ColorTemplate.ColorTemplateType templateType, bool logScale, Dictionary<SpecialColor, System.Drawing.Color> specialColors, float[] levels)
+        private void InitializeWithDefaults(string name, Color[] colors, double minValue, double maxValue, ColorTemplate.ColorTemplateType templateType, bool logScale, Dictionary<SpecialColor, System.Drawing.Color> specialColors, float[] levels)
         {
             m_name = name;
             m_logScale = logScale;
