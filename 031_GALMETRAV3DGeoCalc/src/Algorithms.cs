@@ -55,10 +55,10 @@ namespace GALMETRA.V3D.GeoCalc
             }
         }
 
-        static DoubleEqualityComparer m_defaultDoubleComaprer = new DoubleEqualityComparer(THRESHOLD);
+        static DoubleEqualityComparer m_defaultDoubleComparer = new DoubleEqualityComparer(THRESHOLD);
         public static DoubleEqualityComparer DefaultDoubleComparer
         {
-            get { return m_defaultDoubleComaprer; }
+            get { return m_defaultDoubleComparer; }
         }
 
         private static bool m_polygonSaved = false;
