@@ -86,12 +86,12 @@ namespace GALMETRA.V3D.Backbone.Arrays
         {
             get
             {
-                Guid chilGridID;
+                Guid childGridID;
                 double val = 0.0;
                 double rotationAngleRadian = m_ccGrid.RotationAngle * Math.PI / 180.0;
 
                 if (!m_ccAttribute.ReverseRows) val = m_ccAttribute[layer, row, column]; else val = m_ccAttribute[layer, m_nY - row - 1, column];
-                if (m_ccGrid.HasChildGridCell(layer, row, column, out chilGridID))
+                if (m_ccGrid.HasChildGridCell(layer, row, column, out childGridID))
                 {
                     if (Math.Abs(val) > 1e15)
                     {
