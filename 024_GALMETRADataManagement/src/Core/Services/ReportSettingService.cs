@@ -23,7 +23,7 @@ namespace GALMETRA.DataManagement.Core.Services
         public List<IReportSettings> GetReportSettingsByType(int type)
         {
             List<IReportSettings> settings = new List<IReportSettings>();
-            Query query = (Query)Query.SelectAllFrom(KnownTables.ReportSettings).Where(
+            Query query = Query.SelectAllFrom(KnownTables.ReportSettings).Where(
                 Condition.And(
                     Condition.Equal(KnownFields.ReportSettings.Type, type),
                     Condition.Equal(KnownFields.ReportSettings.ProjectId, CoreServices.Project.CurrentProject.Id)
@@ -48,7 +48,7 @@ namespace GALMETRA.DataManagement.Core.Services
         /// </summary>
         public IReportSettings GetReportSettingsByName(string name, int type)
         {
-            Query query = (Query)Query.SelectAllFrom(KnownTables.ReportSettings).Where(
+            Query query = Query.SelectAllFrom(KnownTables.ReportSettings).Where(
                 Condition.And(
                     Condition.Equal(KnownFields.ReportSettings.Type, type),
                     Condition.Equal(KnownFields.ReportSettings.Name, name),
@@ -67,7 +67,7 @@ namespace GALMETRA.DataManagement.Core.Services
         /// </summary>
         public IReportSettings GetReportSettingById(int id)
         {
-            Query query = (Query)Query.SelectAllFrom(KnownTables.ReportSettings).Where(
+            Query query = Query.SelectAllFrom(KnownTables.ReportSettings).Where(
                 Condition.Equal(KnownFields.ReportSettings.Id, id)
             );
 
@@ -121,7 +121,7 @@ namespace GALMETRA.DataManagement.Core.Services
             {
                 folderIdentity = folderId.Value;
             }
-            Query query = (Query)Query.Update(
+            Query query = Query.Update(
                 new Field[]
                 {
                     KnownFields.ReportSettings.Name,
@@ -198,7 +198,7 @@ namespace GALMETRA.DataManagement.Core.Services
         /// </summary>
         public int DeleteReportSettings(int id)
         {
-            Query query = (Query)Query.DeleteFrom(KnownTables.ReportSettings).Where(Condition.Equal(KnownFields.ReportSettings.Id, id));
+            Query query = Query.DeleteFrom(KnownTables.ReportSettings).Where(Condition.Equal(KnownFields.ReportSettings.Id, id));
             int result = CoreServices.QueryExecuter.ExecuteNonQuery(query);
 
             if(result > 0) { FireReportSettingsChangedEvent(); }
