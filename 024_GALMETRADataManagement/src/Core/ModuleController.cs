@@ -42,7 +42,7 @@ namespace GALMETRA.DataManagement.Core
             // Both the settings change and the end of module loading rebuild the external-program
             // buttons.
             CoreServices.Shell.ProgramSettingsLaunching += new EventHandler<SettingsLaunchingEventArgs>(ProgramSettingsLaunchingHandler);
-            CoreServices.Shell.ProgramSettingsChanged += new EventHandler(ProgramSettingsChangedHanlder);
+            CoreServices.Shell.ProgramSettingsChanged += new EventHandler(ProgramSettingsChangedHandler);
 
             CoreServices.Shell.ModulesLoaded += ModulesLoadedHandler;
         }
@@ -103,7 +103,7 @@ namespace GALMETRA.DataManagement.Core
             }
         }
 
-        public void ProgramSettingsChangedHanlder(object sender, EventArgs e)
+        public void ProgramSettingsChangedHandler(object sender, EventArgs e)
         {
             try
             {
