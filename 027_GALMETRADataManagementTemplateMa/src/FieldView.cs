@@ -112,7 +112,7 @@ namespace GALMETRA.DataManagement.TemplateManager
             comboBoxUnits.Enabled = _presenter.EnableUnit();
             comboBoxFormat.ReadOnly = !_presenter.EnableDisplayFormat();
             checkBoxIdentityField.Enabled = _presenter.EnableIdentity();
-            checkBoxNullable.Enabled = _presenter.EnableNuallble();
+            checkBoxNullable.Enabled = _presenter.EnableNullable();
             comboBoxListStyles.Enabled = _presenter.EnableListStyle();
             // Index 0 of the list style combo is taken as None, matching the casts between
             // SelectedIndex and ListStyle elsewhere.

@@ -188,7 +188,7 @@ namespace GALMETRA.DataManagement.TemplateManager
             return false;
         }
 
-        public bool EnableNuallble()
+        public bool EnableNullable()
         {
             // Required, primary key and unique key columns must always stay non-nullable.
             return !(View.Field.Required || View.Field.PartOfPrimaryKey || View.Field.PartOfUniqueKey);
