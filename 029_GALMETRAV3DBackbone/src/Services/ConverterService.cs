@@ -31,7 +31,7 @@ namespace GALMETRA.V3D.Backbone.Services
             m_converters = new Dictionary<string, TypeConverter>();
             // Scanning runs inside the constructor, so creating the service loads and instantiates
             // every converter in every DLL next to the executing assembly.
-            LoadAssemlies();
+            LoadAssemblies();
         }
 
         public TypeConverter GetConverter(string typeId) 
@@ -43,7 +43,7 @@ namespace GALMETRA.V3D.Backbone.Services
               return null;
             }
 
-        public string[] GetAssemlyList()
+        public string[] GetAssemblyList()
         {
             string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // Only the folder of the executing assembly is searched, not subfolders, and only
@@ -54,9 +54,9 @@ namespace GALMETRA.V3D.Backbone.Services
 
         // Load all DLLs and find those that have a TypeCoverter for 
         // the object we want to do the transformation for
-        public void LoadAssemlies()
+        public void LoadAssemblies()
         {
-            string[] assemblies = GetAssemlyList();
+            string[] assemblies = GetAssemblyList();
 
             int curIdx = 0;
             foreach(string assembly_name in assemblies)
