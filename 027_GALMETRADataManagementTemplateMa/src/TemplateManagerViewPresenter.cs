@@ -43,7 +43,7 @@ namespace GALMETRA.DataManagement.TemplateManager
         }
 
         public bool UsingCurrentDBProjectTemplate { get; set; }
-        public bool UsingOpenDatabaseFuntion { get; set; }
+        public bool UsingOpenDatabaseFunction { get; set; }
 
         public void OpenTemplateFile(string templateFileName, string dataType, string dataSource, string database, string userName, string password, bool enforceBaseTemplate)
         {
@@ -106,7 +106,7 @@ namespace GALMETRA.DataManagement.TemplateManager
             m_dataAccessTemplate = BaseServices.TemplateService;
             Template = BaseServices.TemplateService.Template;
             UsingCurrentDBProjectTemplate = false;
-            UsingOpenDatabaseFuntion = true;
+            UsingOpenDatabaseFunction = true;
         }
 
         public bool AdvancedTemplateViewMode()
@@ -121,7 +121,7 @@ namespace GALMETRA.DataManagement.TemplateManager
             // Each time the view opens, the state is reset to "project database in use". Only the
             // Open methods change it from there.
             UsingCurrentDBProjectTemplate = true;     //Used to see if a new database was opened when TemplateManager closes
-            UsingOpenDatabaseFuntion = false;
+            UsingOpenDatabaseFunction = false;
         }
 
         public override void OnCloseView()
@@ -142,7 +142,7 @@ namespace GALMETRA.DataManagement.TemplateManager
                 CoreServices.Project.CloseProject();
 
                 // delete database file
-                if (!UsingOpenDatabaseFuntion)
+                if (!UsingOpenDatabaseFunction)
                 {
                     CoreServices.Data.DeleteDatabase(
                         m_dataSourceType,
