@@ -88,7 +88,7 @@ namespace GALMETRA.DataManagement.TemplateManager
 
         public Table Table { get; set; }
 
-        public int FieldNameMaxLengh
+        public int FieldNameMaxLength
         {
             get { return textBoxName.MaxLength; }
             set { textBoxName.MaxLength = value; }

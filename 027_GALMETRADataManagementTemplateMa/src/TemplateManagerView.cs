@@ -605,7 +605,7 @@ namespace GALMETRA.DataManagement.TemplateManager
                     m_fieldView.ViewMode = ViewMode.Insert;
                     addNewFieldForm.ValidateFieldNameDelegate = m_fieldView.ValidateName;
                     addNewFieldForm.Table = table;
-                    addNewFieldForm.FieldNameMaxLengh = NameRestriction.MaxSizeName;
+                    addNewFieldForm.FieldNameMaxLength = NameRestriction.MaxSizeName;
                     addNewFieldForm.FieldType = DataType.Integer;
                     addNewFieldForm.IdentityField = identityField;
                    
