@@ -1473,7 +1473,7 @@ namespace GALMETRA.V3D.GeoCalc
         /// <summary>
         /// Returns null when the polygon has no parts or part is past the last one.
         /// </summary>
-        public static IPoint[] GetPointrsFromPolygon(IPolygon polygon, int part)
+        public static IPoint[] GetPointsFromPolygon(IPolygon polygon, int part)
         {
             if (polygon.PartCount == 0)
                 return null;
