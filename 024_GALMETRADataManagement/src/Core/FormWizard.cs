@@ -134,7 +134,7 @@ namespace GALMETRA.DataManagement.Core
                 control.ActionFinished += userControl_ActionFinished;
 
                 // This gets the title of the control, if it's new creates a label with it.
-                if (!LabelAreadyAdded(control.Title))
+                if (!LabelAlreadyAdded(control.Title))
                 {
                     LinkLabel label = new LinkLabel();
                     label.LinkBehavior = LinkBehavior.NeverUnderline;
@@ -244,7 +244,7 @@ namespace GALMETRA.DataManagement.Core
         /// </summary>
         /// <param name="title">Text to compare with.</param>
         /// <returns>True - label with this text already in wizard</returns>
-        private bool LabelAreadyAdded(string title)
+        private bool LabelAlreadyAdded(string title)
         {
             // Titles are compared case-sensitively, and two steps with the same title share one
             // navigator label.
