@@ -681,14 +681,14 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
                 return;
             }
 
-            bool androp  = false; 
+            bool includeHiddenColumns  = false; 
             // When AskToIncludeHiddenColumns is false, hidden columns are left out without asking
             // the user.
             if (AskToIncludeHiddenColumns)
             {
-                androp = UltraGridHelper.AskToIncludeHiddenColumnsToFile(pageableGrid.UltraGrid); // ask does the context menu click only
+                includeHiddenColumns = UltraGridHelper.AskToIncludeHiddenColumnsToFile(pageableGrid.UltraGrid); // ask does the context menu click only
             }
-            CoreServices.Export.Export(pageableGrid.UltraGrid, androp);         
+            CoreServices.Export.Export(pageableGrid.UltraGrid, includeHiddenColumns);         
         }
 
         public void ExportGridDataToExcel(string title)
@@ -699,12 +699,12 @@ namespace GALMETRA.DataManagement.Core.Controls.UserControls
                 return;
             }
 
-            bool androp = false;
+            bool includeHiddenColumns = false;
             if (AskToIncludeHiddenColumns)
             {
-                androp = UltraGridHelper.AskToIncludeHiddenColumnsToFile(pageableGrid.UltraGrid); // ask does the context menu click only
+                includeHiddenColumns = UltraGridHelper.AskToIncludeHiddenColumnsToFile(pageableGrid.UltraGrid); // ask does the context menu click only
             }
-            CoreServices.Export.ExportToExcelTemplate(pageableGrid.UltraGrid, title, androp);
+            CoreServices.Export.ExportToExcelTemplate(pageableGrid.UltraGrid, title, includeHiddenColumns);
         }
 
         /// <summary>
