@@ -437,7 +437,7 @@ namespace GALMETRA.DataManagement.Core.Controls
             try
             {
                 //The destination node.
-                UltraTreeNode destinationNode = m_projectTreeDragAndDropFilter.DropHightLightNode;
+                UltraTreeNode destinationNode = m_projectTreeDragAndDropFilter.DropHighLightNode;
 
                 SelectedNodesCollection nodes = (SelectedNodesCollection)e.Data.GetData(typeof(SelectedNodesCollection));
 

@@ -57,10 +57,10 @@ namespace GALMETRA.DataManagement.Core.Controls
         /// <summary>
         /// The node the drop highlight is on; null when there is none.
         /// </summary>
-        public UltraTreeNode DropHightLightNode { get; private set; }
+        public UltraTreeNode DropHighLightNode { get; private set; }
 
         /// <summary>
-        /// Where the drop goes relative to <see cref="DropHightLightNode"/>.
+        /// Where the drop goes relative to <see cref="DropHighLightNode"/>.
         /// </summary>
         public DropLinePositionEnum DropLinePosition { get; private set; }
 
@@ -124,22 +124,22 @@ namespace GALMETRA.DataManagement.Core.Controls
 
         private void SetDropHighlight(UltraTreeNode node, DropLinePositionEnum position)
         {
-            if (node == DropHightLightNode && position == DropLinePosition)
+            if (node == DropHighLightNode && position == DropLinePosition)
             {
                 return;
             }
-            DropHightLightNode = node;
+            DropHighLightNode = node;
             DropLinePosition = position;
             Invalidate?.Invoke(this, EventArgs.Empty);
         }
 
         public DrawPhase GetPhasesToFilter(ref UIElementDrawParams drawParams)
         {
-            if (DropHightLightNode == null || drawParams.Element == null)
+            if (DropHighLightNode == null || drawParams.Element == null)
             {
                 return DrawPhase.None;
             }
-            return drawParams.Element.GetContext(typeof(UltraTreeNode)) == DropHightLightNode ? DrawPhase.AfterDrawElement : DrawPhase.None;
+            return drawParams.Element.GetContext(typeof(UltraTreeNode)) == DropHighLightNode ? DrawPhase.AfterDrawElement : DrawPhase.None;
         }
 
         public bool DrawElement(DrawPhase drawPhase, ref UIElementDrawParams drawParams)
