@@ -30,9 +30,9 @@ namespace GALMETRA.V3D.Backbone
         public static double[] GetNans()
         {
             double[] res = null;
-            IDefaultService m_defaultService = ServiceManager.Services.DefaultService;
+            IDefaultService defaultService = ServiceManager.Services.DefaultService;
             string[] cls = new string[] { "Data" };
-            string[] tmp = m_defaultService[cls];
+            string[] tmp = defaultService[cls];
             if (tmp != null && tmp.Length > 0)
             {
                 res = new double[tmp.Length];
@@ -47,9 +47,9 @@ namespace GALMETRA.V3D.Backbone
         /// </summary>
         public static int GetVirtualGridSize()
         {
-            IDefaultService m_defaultService = ServiceManager.Services.DefaultService;
+            IDefaultService defaultService = ServiceManager.Services.DefaultService;
             string[] cls = new string[] { "Plugins", "DataPlugins", "Plugin[@PluginType='ptSurface']", "VirtualGrid", "MaxSize" };
-            string[] tmp = m_defaultService[cls];
+            string[] tmp = defaultService[cls];
             int MaxGridSize = 120;
             if (tmp != null && tmp.Length > 0)
             {
@@ -60,9 +60,9 @@ namespace GALMETRA.V3D.Backbone
         }
         public static int GetMaxHorizonQualitySize()
         {
-            IDefaultService m_defaultService = ServiceManager.Services.DefaultService;
+            IDefaultService defaultService = ServiceManager.Services.DefaultService;
             string[] cls = new string[] { "Plugins", "DataPlugins", "Plugin[@PluginType='ptHorizon']", "Triangulation", "MaxQuality" };
-            string[] tmp = m_defaultService[cls];
+            string[] tmp = defaultService[cls];
             int MaxQualitySize = 1000;
 
             if (tmp != null && tmp.Length > 0)
@@ -77,16 +77,16 @@ namespace GALMETRA.V3D.Backbone
 
         public static void SetCurrentSurfaceQuality(int quality)
         {
-            IDefaultService m_defaultService = ServiceManager.Services.DefaultService;
+            IDefaultService defaultService = ServiceManager.Services.DefaultService;
             string[] cls = new string[] { "Plugins", "DataPlugins", "Plugin[@PluginType='ptHorizon']", "Triangulation", "CurrentQuality" };
             string[] values = new string[] { quality.ToString() };
-            m_defaultService[cls] = values;
+            defaultService[cls] = values;
         }
         public static int GetCurrentSurfaceQuality()
         {
-            IDefaultService m_defaultService = ServiceManager.Services.DefaultService;
+            IDefaultService defaultService = ServiceManager.Services.DefaultService;
             string[] cls = new string[] { "Plugins", "DataPlugins", "Plugin[@PluginType='ptHorizon']", "Triangulation", "CurrentQuality" };
-            string[] tmp = m_defaultService[cls];
+            string[] tmp = defaultService[cls];
             int qualitylevel = 100;
 
             if (tmp != null && tmp.Length > 0)
@@ -104,10 +104,10 @@ namespace GALMETRA.V3D.Backbone
         /// </summary>
         public static int[] GetListOfSurfaceQuality()
         {
-            IDefaultService m_defaultService = ServiceManager.Services.DefaultService;
+            IDefaultService defaultService = ServiceManager.Services.DefaultService;
             //get the low quality
             string[] cls = new string[] { "Plugins", "DataPlugins", "Plugin[@PluginType='ptHorizon']", "Triangulation", "LowQuality" };
-            string[] tmp = m_defaultService[cls];
+            string[] tmp = defaultService[cls];
             int low = 60;
             if (tmp != null && tmp.Length > 0)
             {
@@ -115,7 +115,7 @@ namespace GALMETRA.V3D.Backbone
             }
             //get  medium quality
             cls = new string[] { "Plugins", "DataPlugins", "Plugin[@PluginType='ptHorizon']", "Triangulation", "MediumQuality" };
-            tmp = m_defaultService[cls];
+            tmp = defaultService[cls];
             int medium = 100;
             if (tmp != null && tmp.Length > 0)
             {
@@ -123,7 +123,7 @@ namespace GALMETRA.V3D.Backbone
             }
             //get the high quality
             cls = new string[] { "Plugins", "DataPlugins", "Plugin[@PluginType='ptHorizon']", "Triangulation", "HighQuality" };
-            tmp = m_defaultService[cls];
+            tmp = defaultService[cls];
             int high = 160;
             if (tmp != null && tmp.Length > 0)
             {
@@ -133,10 +133,10 @@ namespace GALMETRA.V3D.Backbone
         }
         public static int[] GetListOfGridQuality()
         {
-            IDefaultService m_defaultService = ServiceManager.Services.DefaultService;
+            IDefaultService defaultService = ServiceManager.Services.DefaultService;
             //get the low quality
             string[] cls = new string[] { "Plugins", "DataPlugins", "Plugin[@PluginType='ptSurface']", "VirtualGrid", "LowQuality" };
-            string[] tmp = m_defaultService[cls];
+            string[] tmp = defaultService[cls];
             int low = 60;
             if (tmp != null && tmp.Length > 0)
             {
@@ -144,7 +144,7 @@ namespace GALMETRA.V3D.Backbone
             }
             //get  medium quality
             cls = new string[] { "Plugins", "DataPlugins", "Plugin[@PluginType='ptSurface']", "VirtualGrid", "MediumQuality" };
-            tmp = m_defaultService[cls];
+            tmp = defaultService[cls];
             int medium = 100;
             if (tmp != null && tmp.Length > 0)
             {
@@ -152,7 +152,7 @@ namespace GALMETRA.V3D.Backbone
             }
             //get the high quality
             cls = new string[] { "Plugins", "DataPlugins", "Plugin[@PluginType='ptSurface']", "VirtualGrid", "HighQuality" };
-            tmp = m_defaultService[cls];
+            tmp = defaultService[cls];
             int high = 160;
             if (tmp != null && tmp.Length > 0)
             {
@@ -168,12 +168,12 @@ namespace GALMETRA.V3D.Backbone
         /// </summary>
         public static TimeSpan GetCacheTimeout()
         {
-            IDefaultService m_defaultService = ServiceManager.Services.DefaultService;
+            IDefaultService defaultService = ServiceManager.Services.DefaultService;
             TimeSpan value = TimeSpan.FromSeconds(60);
-            if (m_defaultService != null)
+            if (defaultService != null)
             {
                 string[] cls = new string[] { "View3D", "Cache", "Timeout" };
-                string[] invalidtime = m_defaultService[cls];
+                string[] invalidtime = defaultService[cls];
                 if (invalidtime != null && invalidtime.Length > 0)
                 {
                     value = TimeSpan.FromSeconds(double.Parse(invalidtime[0].Trim()));
@@ -190,9 +190,9 @@ namespace GALMETRA.V3D.Backbone
         public static ColorTemplate GetDefaultTemplate()
         {
             ColorTemplate result = null;
-            IDefaultService m_defaultService = ServiceManager.Services.DefaultService;
+            IDefaultService defaultService = ServiceManager.Services.DefaultService;
             string[] colorCls = new string[] { "Styles", "ColorPalette", "Default" };
-            string[] colors = m_defaultService[colorCls];
+            string[] colors = defaultService[colorCls];
             TypeConverter tc = TypeDescriptor.GetConverter(typeof(Color));
             Color[] cols = new Color[colors.Length];
             for (int i = 0; i < colors.Length; i++)
@@ -205,9 +205,9 @@ namespace GALMETRA.V3D.Backbone
 
         public static string GetDefaultSurfaceMode()
         {
-            IDefaultService m_defaultService = ServiceManager.Services.DefaultService;
+            IDefaultService defaultService = ServiceManager.Services.DefaultService;
             string[] resCls = new string[] { "Styles", "SurfaceStyle" };
-            string[] result = m_defaultService[resCls];
+            string[] result = defaultService[resCls];
             // Falls back to "Solid" when the style entry is missing or empty.
             if (result == null || result.Length == 0) return "Solid"; else return result[0];
         }
@@ -219,16 +219,16 @@ namespace GALMETRA.V3D.Backbone
         /// <param name="simplified">set true if we want to use simplified mode</param>
         public static void SetPointStyle(bool simplified)
         {
-            IDefaultService m_defaultService = ServiceManager.Services.DefaultService;
+            IDefaultService defaultService = ServiceManager.Services.DefaultService;
             string[] resCls = new string[] { "Styles", "PointStyle", "Default" };
             // Overwrites the first element of the existing entry and writes the whole array back.
             // Any further values are kept.
-            string[] result = m_defaultService[resCls];
+            string[] result = defaultService[resCls];
             if (simplified)
                 result[0] = "Simplified";
             else result[0] = "Standard";
 
-            m_defaultService[resCls] = result;
+            defaultService[resCls] = result;
         }
 
 
