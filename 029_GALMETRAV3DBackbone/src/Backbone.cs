@@ -173,10 +173,10 @@ namespace GALMETRA.V3D.Backbone
             if (defaultService != null)
             {
                 string[] cls = new string[] { "View3D", "Cache", "Timeout" };
-                string[] invalidtime = defaultService[cls];
-                if (invalidtime != null && invalidtime.Length > 0)
+                string[] timeoutSetting = defaultService[cls];
+                if (timeoutSetting != null && timeoutSetting.Length > 0)
                 {
-                    value = TimeSpan.FromSeconds(double.Parse(invalidtime[0].Trim()));
+                    value = TimeSpan.FromSeconds(double.Parse(timeoutSetting[0].Trim()));
                 }
             }
             return value;
