@@ -2356,7 +2356,7 @@ namespace GALMETRA.DataManagement.Core.Properties {
         internal static string ExcelConnectionError => ResourceManager.GetString("ExcelConnectionError", resourceCulture);
         internal static string FieldDoesNotBelongToTable => ResourceManager.GetString("FieldDoesNotBelongToTable", resourceCulture);
     
-        // Strings the 004 core files read (core-004).
+        // Strings the 004 core files read.
         internal static string Category => ResourceManager.GetString("Category", resourceCulture);
         internal static string Error => ResourceManager.GetString("Error", resourceCulture);
         internal static string Table => ResourceManager.GetString("Table", resourceCulture);
