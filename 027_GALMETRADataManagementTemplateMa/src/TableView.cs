@@ -722,7 +722,7 @@ namespace GALMETRA.DataManagement.TemplateManager
                 // here and lead to a refill of the view.
                 if (!m_table.Description.Equals(textBoxDescription.Text, StringComparison.CurrentCulture))
                 {
-                    _presenter.UpdateTableDescritpion(textBoxDescription.Text);
+                    _presenter.UpdateTableDescription(textBoxDescription.Text);
                 }
             }
             catch (Exception exception)

@@ -130,7 +130,7 @@ namespace GALMETRA.DataManagement.TemplateManager {
             View.Table.Alias = alias;
             TemplateService.UpdateTableAlias(View.Table);
         }
-        public void UpdateTableDescritpion(string description) {
+        public void UpdateTableDescription(string description) {
             View.Table.Description = description;
             TemplateService.UpdateTableDescription(View.Table);
         }
