@@ -284,7 +284,7 @@ namespace GALMETRA.V3D.Backbone
                     m_colorTable[(float)i / (m_numOfClasses - 1)] = colors[i];
             else
                 for (int i = 0; i < m_numOfClasses; i++)
-                    m_colorTable[(float)levels[i]] = colors[i];
+                    m_colorTable[levels[i]] = colors[i];
         }
 
         public SortedList<float, Color> ColorTable
@@ -497,7 +497,7 @@ namespace GALMETRA.V3D.Backbone
                     // Downsampling case. Colors are picked at an integer stride instead of being
                     // blended. For example, 5 source colors and 3 classes give step 4 / 2 = 2 and
                     // picks 0, 2 and 4. The last pick is always the final source color.
-                    int step = (int)((originalColors.Length-1) / (numOfClass-1));
+                    int step = (originalColors.Length-1) / (numOfClass-1);
                     int[] set = new int[numOfClass];
                     set[0] = 0;
                     for (int i = 1; i < numOfClass - 1; i++)
@@ -635,7 +635,7 @@ namespace GALMETRA.V3D.Backbone
         {
             // The caller owns and should dispose the returned Bitmap. The Graphics created here is
             // not disposed in this method.
-            Bitmap tmpImage = new Bitmap((int)r.Width, (int)r.Height);
+            Bitmap tmpImage = new Bitmap(r.Width, r.Height);
             Graphics g = Graphics.FromImage(tmpImage);
 
             float[] pos = new float[m_colorTable.Count];
