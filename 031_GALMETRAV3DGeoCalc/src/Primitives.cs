@@ -24,7 +24,7 @@ namespace GALMETRA.V3D.GeoCalc
     {
       // The slot count comes from the first array of the schema, its data types, so every column
       // has exactly one value slot. For a polygon schema that is 10 slots, for a point schema 6.
-      m_geometry = new Object[((string[])((object[])schema.ObjectSchema)[0]).Length];
+      m_geometry = new Object[((string[])schema.ObjectSchema[0]).Length];
       m_schema = schema;
     }
     #endregion

@@ -53,17 +53,17 @@ namespace GALMETRA.V3D.GeoCalc.IGeometrySupport
     {
       // These indexes match the first four columns shared by every layout: X, Y, Z and the primary
       // GUID.
-      get { return (int)0; }
+      get { return 0; }
     }
 
     public static int YIndex
-    { get { return (int)1; } }
+    { get { return 1; } }
 
     public static int ZIndex
-    { get { return (int)2; } }
+    { get { return 2; } }
 
     public static int FeatureIdIndex
-    { get { return (int)3; } }
+    { get { return 3; } }
 
     //-----------------------------------
     /// <summary>
