@@ -225,8 +225,7 @@ namespace GALMETRA.DataManagement.Core
         {
             get
             {
-                string isEnabled = RegisteryInfoAccessor.GetZALNEVEXClassicRegistryValue(ClassicLogPath);
-                return isEnabled;
+                return RegisteryInfoAccessor.GetZALNEVEXClassicRegistryValue(ClassicLogPath);
             }
             set
             {
