@@ -103,8 +103,7 @@ namespace GALMETRA.V3D.Backbone.Arrays
                         // layer's, so Elevation has Layers + 1 entries.
                         double z = 0.5 * (m_ccGrid.Elevation[layer, row, column] + m_ccGrid.Elevation[layer + 1, row, column]);
 
-                        double outVal = m_attrValue[x, y, z];
-                        return outVal;
+                        return m_attrValue[x, y, z];
                     }
                     else
                     {

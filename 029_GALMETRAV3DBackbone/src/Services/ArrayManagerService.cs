@@ -223,8 +223,7 @@ namespace GALMETRA.V3D.Backbone.Services
             {
                 if (m_directory[ownerId].Contains(arrayId)) lst.Add(ownerId);
             }
-            Guid[] owners = lst.ToArray();
-            return owners;
+            return lst.ToArray();
         }
 
         /// <summary>
@@ -246,8 +245,7 @@ namespace GALMETRA.V3D.Backbone.Services
 
         public Guid[] GetOwners()
         {
-            Guid[] owners = m_directory.Keys.ToArray();
-            return owners;
+            return m_directory.Keys.ToArray();
         }
 
         private HashDictionary<Guid, C5.HashSet<Guid>> m_directory = new HashDictionary<Guid, C5.HashSet<Guid>>(MemoryType.Normal);

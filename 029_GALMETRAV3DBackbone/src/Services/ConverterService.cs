@@ -48,8 +48,7 @@ namespace GALMETRA.V3D.Backbone.Services
             string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // Only the folder of the executing assembly is searched, not subfolders, and only
             // files ending in .dll.
-            string[] files = Directory.GetFiles(dir, "*.dll");
-            return files;
+            return Directory.GetFiles(dir, "*.dll");
         }
 
         // Load all DLLs and find those that have a TypeCoverter for 

@@ -122,8 +122,7 @@ namespace GALMETRA.V3D.Backbone.Services
         {
             get
             {
-                string[] vals = this[MakePath(pathItems)];
-                return vals;
+                return this[MakePath(pathItems)];
             }
             set
             {

@@ -229,8 +229,7 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices {
                 // PropertyContainer converter and casts the result, so the text must convert back
                 // to a PropertyContainer.
                 TypeConverter converter = TypeDescriptor.GetConverter (Value);
-                string result = (string) converter.ConvertTo (Value, typeof(string));
-                return result;
+                return (string) converter.ConvertTo (Value, typeof(string));
             } 
             set {
                 TypeConverter converter = TypeDescriptor.GetConverter(typeof(PropertyContainer));
@@ -446,8 +445,7 @@ namespace GALMETRA.V3D.Backbone.Services.SettingsServices {
         public string TextValue { 
             get {
                 TypeConverter converter = TypeDescriptor.GetConverter (Value);
-                string result = (string) converter.ConvertTo (Value, typeof(string));
-                return result;
+                return (string) converter.ConvertTo (Value, typeof(string));
             } 
             set {
                 // The message goes to the console and the original exception is rethrown to the

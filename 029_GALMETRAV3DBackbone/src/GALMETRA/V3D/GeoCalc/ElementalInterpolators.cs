@@ -37,8 +37,7 @@ namespace GALMETRA.V3D.GeoCalc
             double z2 = Bilinear(x1, y1, x2, y2, z11Bot, z12Bot, z21Bot, z22Bot, x, y);
 
             // If the top and bottom depths meet at (x, y), Linear returns the mean of r1 and r2.
-            double r = Linear(z1, z2, r1, r2, z);
-            return r;
+            return Linear(z1, z2, r1, r2, z);
         }
     }
 }
