@@ -1175,8 +1175,7 @@ namespace GALMETRA.V3D.GeoCalc
         {
             double min = (min1 <= min2) ? min2 : (min1 <= max2) ? min1 : max2;
             double max = (max1 >= max2) ? max2 : (max1 >= min2) ? max1 : min2;
-            double[] result = max > min ? new double[] { min, max } : null;
-            return result;
+            return max > min ? new double[] { min, max } : null;
         }
 
         public static double[] IntervalOverlap(double[] minMax1, double[] minMax2)
@@ -1288,8 +1287,7 @@ namespace GALMETRA.V3D.GeoCalc
                 .Select(v => 0.0)
                 .ToArray();
 
-            PrimitiveIPolygon primitivePolygon = new PrimitiveIPolygon(xReferencePoints, yReferencePoints, zReferencePoints);
-            return primitivePolygon;
+            return new PrimitiveIPolygon(xReferencePoints, yReferencePoints, zReferencePoints);
         }
 
         // unlike GetCellsInsidePolygon, cells that lie inside a child grid extent are included as well.
@@ -1344,8 +1342,7 @@ namespace GALMETRA.V3D.GeoCalc
             double y4 = cellCenteredGrid.CornerGetY(col, row, lay + 1);
             PointD pi3 = new PointD(x4, y4);
 
-            PointD[] cellBoundary = new PointD [] { pi, pi1, pi2, pi3 };
-            return cellBoundary;
+            return new PointD [] { pi, pi1, pi2, pi3 };
         }
 
         // gets the cells that are "crossing" the polyline.

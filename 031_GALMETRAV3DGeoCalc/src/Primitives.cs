@@ -181,8 +181,7 @@ public void SetAttributes(DataRow row)
     public object Clone()
     {
       // The copy keeps only the coordinates; the attribute row is not carried over.
-      PrimitiveIPoint point = new PrimitiveIPoint(m_x, m_y, m_z);
-      return point;
+      return new PrimitiveIPoint(m_x, m_y, m_z);
     }
 
 	#endregion
