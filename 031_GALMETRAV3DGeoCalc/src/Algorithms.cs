@@ -653,7 +653,7 @@ namespace GALMETRA.V3D.GeoCalc
         }
 
         // line segment includes start and end points
-        public static bool PointOnLine(PointD pt, PointD[] line, double eps = 1e-05)
+        public static bool PointOnLine(PointD pt, PointD[] line, double eps = THRESHOLD)
         {
             if (line.Length != 2)
                 throw new ArgumentException();
