@@ -1722,7 +1722,7 @@ namespace GALMETRA.V3D.Graphics3D
         /// Sets the attribute for the three slices. ZONE attributes switch to the global palette.
         /// Any other attribute gets the "Default" render template with evenly spaced stops.
         /// </summary>
-        private void MakeAtrributeSettings(string newAttrName, PropertyTable tableTriColor)
+        private void MakeAttributeSettings(string newAttrName, PropertyTable tableTriColor)
         {
             tableTriColor[StringKey.AttributeKey] = newAttrName;
 
@@ -1825,7 +1825,7 @@ namespace GALMETRA.V3D.Graphics3D
                     case "AttributeKey":
                         string key1 = (string)(pars[StringKey.AttributeKey]);
 
-                        MakeAtrributeSettings(key1, tableTriColor);
+                        MakeAttributeSettings(key1, tableTriColor);
                         tableTriColor[StringKey.AttributeKey] = key1;
 
                         if (key1 != null && key1.ToUpper(System.Globalization.CultureInfo.InvariantCulture).Contains("ZONE"))
@@ -1960,38 +1960,38 @@ namespace GALMETRA.V3D.Graphics3D
             }
             if( tableTriIsolines == null )
             {
-                Settings.SettingsGridIsolines isolimesSettings = new Settings.SettingsGridIsolines();
-                isolimesSettings.Path = "/Style/ThreeSlices/Isolines";
-                styleSettingTable.Properties.Add(new PropertySpec(isolimesSettings.Path, isolimesSettings.GetType(), "Style", "Isolines"));
-                isolimesSettings[StringKey.ShowAllOption] = false;
-                isolimesSettings[StringKey.ColorOption] = Backbone.Services.SettingsServices.Templates.ColorOption.Default;
-                isolimesSettings[StringKey.Transparency] = 0;
-                isolimesSettings[StringKey.Color] = System.Drawing.Color.Wheat;
-                isolimesSettings[StringKey.ShowActiveZone] = false;
-                isolimesSettings[StringKey.ShowInCutaway] = false;
-                isolimesSettings[StringKey.UseVirtualGrid] = true;
-                isolimesSettings[StringKey.NumberOfContour] = 8;
-                isolimesSettings[StringKey.StartValue] = 0.0;
-                isolimesSettings[StringKey.AttributeName] = "";
-                isolimesSettings[StringKey.Interval] = 0.0;
-                isolimesSettings[StringKey.SliceOption] = Backbone.Services.SettingsServices.Templates.SliceOption.ColumnK;
-                isolimesSettings[StringKey.SliceNumber] = 0;
-                isolimesSettings[StringKey.Polylines] = Guid.Empty;
-                isolimesSettings[StringKey.PolylinesName] = "";
-                isolimesSettings[StringKey.LineWidth] = 1;
-                isolimesSettings[StringKey.LineTypeOption] = Backbone.Services.SettingsServices.Templates.LineSymbol.Continuous;
-                isolimesSettings[StringKey.StartValue] = 0.0;
-                isolimesSettings[StringKey.Interval] = 0.0;
-                isolimesSettings[StringKey.UseNumberOfContours] = true;
-                isolimesSettings[StringKey.NumOfDecimal] = 2;
-                isolimesSettings[StringKey.ShowLabelOption] = true;
-                isolimesSettings[StringKey.FontSize] = 14;
-                isolimesSettings[StringKey.FontColor] = System.Drawing.Color.White;
-                isolimesSettings[StringKey.Ax] = 0.0;
-                isolimesSettings[StringKey.Ay] = 0.0;
-                isolimesSettings[StringKey.Az] = 0.0;
-                isolimesSettings[StringKey.Ad] = 0.0;
-                styleSettingTable[isolimesSettings.Path] = isolimesSettings;
+                Settings.SettingsGridIsolines isolinesSettings = new Settings.SettingsGridIsolines();
+                isolinesSettings.Path = "/Style/ThreeSlices/Isolines";
+                styleSettingTable.Properties.Add(new PropertySpec(isolinesSettings.Path, isolinesSettings.GetType(), "Style", "Isolines"));
+                isolinesSettings[StringKey.ShowAllOption] = false;
+                isolinesSettings[StringKey.ColorOption] = Backbone.Services.SettingsServices.Templates.ColorOption.Default;
+                isolinesSettings[StringKey.Transparency] = 0;
+                isolinesSettings[StringKey.Color] = System.Drawing.Color.Wheat;
+                isolinesSettings[StringKey.ShowActiveZone] = false;
+                isolinesSettings[StringKey.ShowInCutaway] = false;
+                isolinesSettings[StringKey.UseVirtualGrid] = true;
+                isolinesSettings[StringKey.NumberOfContour] = 8;
+                isolinesSettings[StringKey.StartValue] = 0.0;
+                isolinesSettings[StringKey.AttributeName] = "";
+                isolinesSettings[StringKey.Interval] = 0.0;
+                isolinesSettings[StringKey.SliceOption] = Backbone.Services.SettingsServices.Templates.SliceOption.ColumnK;
+                isolinesSettings[StringKey.SliceNumber] = 0;
+                isolinesSettings[StringKey.Polylines] = Guid.Empty;
+                isolinesSettings[StringKey.PolylinesName] = "";
+                isolinesSettings[StringKey.LineWidth] = 1;
+                isolinesSettings[StringKey.LineTypeOption] = Backbone.Services.SettingsServices.Templates.LineSymbol.Continuous;
+                isolinesSettings[StringKey.StartValue] = 0.0;
+                isolinesSettings[StringKey.Interval] = 0.0;
+                isolinesSettings[StringKey.UseNumberOfContours] = true;
+                isolinesSettings[StringKey.NumOfDecimal] = 2;
+                isolinesSettings[StringKey.ShowLabelOption] = true;
+                isolinesSettings[StringKey.FontSize] = 14;
+                isolinesSettings[StringKey.FontColor] = System.Drawing.Color.White;
+                isolinesSettings[StringKey.Ax] = 0.0;
+                isolinesSettings[StringKey.Ay] = 0.0;
+                isolinesSettings[StringKey.Az] = 0.0;
+                isolinesSettings[StringKey.Ad] = 0.0;
+                styleSettingTable[isolinesSettings.Path] = isolinesSettings;
             }
             if( tableTriLegend == null )
             {
@@ -2478,7 +2478,7 @@ namespace GALMETRA.V3D.Graphics3D
         /// With no attribute, or no valid value, min stays at MaxValue and max at MinValue, and
         /// callers test maxValue &gt; minValue.
         /// </summary>
-        private void GetDiapozon(ICFValue val,
+        private void GetAttributeRange(ICFValue val,
             out double minValue, out double maxValue)
         {
             minValue = double.MaxValue;
@@ -3338,7 +3338,7 @@ namespace GALMETRA.V3D.Graphics3D
             {
                 try
                 {
-                    ICFValue attribut = null;
+                    ICFValue attribute = null;
                     double minValue = 0, maxValue = 0;
                     IArray3D<double> XValue;
                     IArray3D<double> YValue;
@@ -3351,8 +3351,8 @@ namespace GALMETRA.V3D.Graphics3D
                         ISpatialAttributes atSp = this.m_refObject as ISpatialAttributes;
                         if (atSp != null)
                         {
-                            attribut = atSp[m_pointsAttributeKey];
-                            GetDiapozon(attribut, out minValue, out maxValue);
+                            attribute = atSp[m_pointsAttributeKey];
+                            GetAttributeRange(attribute, out minValue, out maxValue);
 
                         }
                     }
@@ -3397,13 +3397,13 @@ namespace GALMETRA.V3D.Graphics3D
                                 // attribute range. Otherwise every point keeps the single colour
                                 // set above.
                                 if (m_pointsColorOption == Backbone.Services.SettingsServices.Templates.ColorOption.Attribute &&
-                                    attribut != null && maxValue > minValue)
+                                    attribute != null && maxValue > minValue)
                                 {
                                     double x = XValue[k, j, i];
                                     double y = YValue[k, j, i];
                                     double z = ZValue[k, j, i];
 
-                                    double val = attribut[x, y, z];
+                                    double val = attribute[x, y, z];
                                     if( m_pointsUseDefaultPalette && cFunc != null)
                                     {
                                         System.Drawing.Color clr = cFunc.Template.GetColor((val - cFunc.Min) / (cFunc.Max - cFunc.Min));
@@ -3443,7 +3443,7 @@ namespace GALMETRA.V3D.Graphics3D
             {
                 try
                 {
-                    ICFValue attribut = null;
+                    ICFValue attribute = null;
                     double minValue = 0, maxValue = 0;
                     ColorGL c_gl = new ColorGL(m_linesColor);
                     if (m_linesColorOption == Backbone.Services.SettingsServices.Templates.ColorOption.Attribute &&
@@ -3452,8 +3452,8 @@ namespace GALMETRA.V3D.Graphics3D
                         ISpatialAttributes atSp = this.m_refObject as ISpatialAttributes;
                         if (atSp != null)
                         {
-                            attribut = atSp[m_linesAttributeKey];
-                            GetDiapozon(attribut, out minValue, out maxValue);
+                            attribute = atSp[m_linesAttributeKey];
+                            GetAttributeRange(attribute, out minValue, out maxValue);
                         }
                     }
 
