@@ -24,7 +24,7 @@ namespace GALMETRA.V3D.Graphics3D
             double scale = 2.0 * Math.PI * radius;
             // E.g. radius 1 and length 2π give V = 1, one texture repeat along the length for each
             // one around.
-            double ylenght = length / scale;
+            double ylength = length / scale;
 
             gl.Begin(gl.GL_QUADS);
 
@@ -65,7 +65,7 @@ namespace GALMETRA.V3D.Graphics3D
                 if (genTextures)
                 {
 
-                    gl.TexCoord2d((i + 1) * texInc, ylenght*xunit);
+                    gl.TexCoord2d((i + 1) * texInc, ylength*xunit);
                 }
                 gl.Vertex3d(x, y, length);
 
@@ -76,7 +76,7 @@ namespace GALMETRA.V3D.Graphics3D
 
                 if (genTextures)
                 {
-                    gl.TexCoord2d(i * texInc, ylenght*xunit);
+                    gl.TexCoord2d(i * texInc, ylength*xunit);
                 }
                 
                 gl.Vertex3d(x, y, length);
@@ -95,10 +95,10 @@ namespace GALMETRA.V3D.Graphics3D
             double anglestep = 2.0 * Math.PI / numsegs;
             double texInc = 1.0 / numsegs;
             double scale = 2.0 * Math.PI * radius;
-            double ylenght = length / textureSize;
-            // E.g. radius 1 and textureSize π give xlenght 2, so U runs 0 to 2 around the
+            double ylength = length / textureSize;
+            // E.g. radius 1 and textureSize π give xlength 2, so U runs 0 to 2 around the
             // cylinder.
-            double xlenght = scale / textureSize;
+            double xlength = scale / textureSize;
 
             gl.Begin(gl.GL_QUADS);
 
@@ -112,7 +112,7 @@ namespace GALMETRA.V3D.Graphics3D
                 y = (radius * Math.Sin(angle1));
 
                 if(genTextures)
-                    gl.TexCoord2d((i * texInc) * xlenght, 0);
+                    gl.TexCoord2d((i * texInc) * xlength, 0);
 
                 gl.Vertex3d(x, y, 0.0);
 
@@ -122,7 +122,7 @@ namespace GALMETRA.V3D.Graphics3D
                 gl.Normal3d(Math.Cos(angle2), Math.Sin(angle2), 0.0);
 
                 if(genTextures)
-                    gl.TexCoord2d((i + 1) * texInc * xlenght, 0);
+                    gl.TexCoord2d((i + 1) * texInc * xlength, 0);
 
                 gl.Vertex3d(x, y, 0.0);
 
@@ -132,7 +132,7 @@ namespace GALMETRA.V3D.Graphics3D
                 gl.Normal3d(Math.Cos(angle2), Math.Sin(angle2), 0.0);
 
                 if (genTextures)
-                    gl.TexCoord2d((i + 1) * texInc * xlenght, ylenght * exag);
+                    gl.TexCoord2d((i + 1) * texInc * xlength, ylength * exag);
 
                 gl.Vertex3d(x, y, length);
 
@@ -142,7 +142,7 @@ namespace GALMETRA.V3D.Graphics3D
                 gl.Normal3d(Math.Cos(angle1), Math.Sin(angle1), 0.0);
 
                 if(genTextures)
-                    gl.TexCoord2d((i * texInc) * xlenght, ylenght * exag);
+                    gl.TexCoord2d((i * texInc) * xlength, ylength * exag);
 
                 gl.Vertex3d(x, y, length);
             }
