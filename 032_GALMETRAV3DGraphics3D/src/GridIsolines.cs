@@ -342,7 +342,7 @@ namespace GALMETRA.V3D.Graphics3D
                 {
                     AddLineFromQuad(movedLines, quad, val);
                 }
-                ReArangeIsoline(movedLines, m_isoLines, val);
+                ReArrangeIsoline(movedLines, m_isoLines, val);
             }
         }
 
@@ -355,8 +355,8 @@ namespace GALMETRA.V3D.Graphics3D
             // reach other objects; PopAttrib at the end restores them.
             gl.PushAttrib(GL_ALL_ATTRIB_BITS);
 
-            ColorGL standartColor = new ColorGL(LineColor);
-            gl.Color3dv(standartColor.Colors);
+            ColorGL standardColor = new ColorGL(LineColor);
+            gl.Color3dv(standardColor.Colors);
             gl.Disable(GL_LIGHTING);
 
             for (int iLine = 0; iLine < m_isoLines.Count; iLine++)
@@ -586,7 +586,7 @@ namespace GALMETRA.V3D.Graphics3D
         /// segments around as needed. It repeats until no segment can be joined, then starts a new
         /// chain from the leftovers. Every segment ends up in exactly one GIsoline.
         /// </summary>
-        private void ReArangeIsoline(List<Line3D> lines, List<GIsoline> isos, double value)
+        private void ReArrangeIsoline(List<Line3D> lines, List<GIsoline> isos, double value)
         {
             View3D view3D = View3D.GetByGuid(ViewerId);
 

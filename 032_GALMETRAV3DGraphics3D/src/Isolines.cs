@@ -26,7 +26,7 @@ namespace GALMETRA.V3D.Graphics3D
         private Double m_minValue, m_maxValue;
         private string m_labelFormat;
         /// <summary>
-        /// Diagonal of the surface bounding box; ReArangeIsoline scales its endpoint-matching
+        /// Diagonal of the surface bounding box; ReArrangeIsoline scales its endpoint-matching
         /// tolerance by it, so the tolerance follows the model size.
         /// </summary>
         private Double m_radius;
@@ -113,7 +113,7 @@ namespace GALMETRA.V3D.Graphics3D
                 isos = new List<Isoline>();
                 // Splits this level's loose segments into connected chains, each becoming one
                 // Isoline tagged with currentValue.
-                ReArangeIsoline(lines, isos, currentValue);
+                ReArrangeIsoline(lines, isos, currentValue);
                 foreach (Isoline iso in isos)
                     m_isoLines.Add(iso);
                 isos.Clear();
@@ -330,7 +330,7 @@ namespace GALMETRA.V3D.Graphics3D
                         lines.Add(l);
                 }
                 isos = new List<Isoline>();
-                ReArangeIsoline(lines, isos, currentValue);
+                ReArrangeIsoline(lines, isos, currentValue);
                 foreach (Isoline iso in isos)
                     m_isoLines.Add(iso);
                 isos.Clear();
@@ -386,7 +386,7 @@ namespace GALMETRA.V3D.Graphics3D
         /// </summary>
         /// <param name="lines">неупорядоченный список изолиний</param>
         /// <param name="isos">упорядоченный список изолиний</param>
-        private void ReArangeIsoline(List<Line3D> lines, List<Isoline> isos, Double value)
+        private void ReArrangeIsoline(List<Line3D> lines, List<Isoline> isos, Double value)
         {
             View3D viewer = View3D.GetByGuid(ViewerId);
             //cписок участков изолинии, которые надо рассматривать
@@ -401,8 +401,8 @@ namespace GALMETRA.V3D.Graphics3D
                 Boolean finish = true;
                 List<GALMETRA.V3D.Business.Model.Vertex> vertices = new List<GALMETRA.V3D.Business.Model.Vertex>();
                 //список просмотренных участков изолинии
-                List<Line3D> verticalrtices = new List<Line3D>();
-                verticalrtices.Add(lst[0]);
+                List<Line3D> chainSegments = new List<Line3D>();
+                chainSegments.Add(lst[0]);
                 vertices.Add(new GALMETRA.V3D.Business.Model.Vertex(lst[0].First.X, lst[0].First.Y, lst[0].First.Z));
                 vertices.Add(new GALMETRA.V3D.Business.Model.Vertex(lst[0].Second.X, lst[0].Second.Y, lst[0].Second.Z));
 
@@ -430,7 +430,7 @@ namespace GALMETRA.V3D.Graphics3D
                             vertices.Insert(0, new Business.Model.Vertex(c.Second.X, c.Second.Y, c.Second.Z));
                             // Reversed so that every segment in the chain runs head to tail in the
                             // same direction as the chain.
-                            verticalrtices.Insert(0, c.Inverse());
+                            chainSegments.Insert(0, c.Inverse());
                             v1 = c.Second;
                         }
                         else if ((!found[i]) && (Point3D.Equ(c.Second, v1, eps)))
@@ -438,7 +438,7 @@ namespace GALMETRA.V3D.Graphics3D
                             finish = true;
                             found[i] = true;
                             vertices.Insert(0, new Business.Model.Vertex(c.First.X, c.First.Y, c.First.Z));
-                            verticalrtices.Insert(0, c);
+                            chainSegments.Insert(0, c);
                             v1 = c.First;
                         }
                         else if ((!found[i]) && (Point3D.Equ(c.First, v2, eps)))
@@ -446,7 +446,7 @@ namespace GALMETRA.V3D.Graphics3D
                             finish = true;
                             found[i] = true;
                             vertices.Add(new GALMETRA.V3D.Business.Model.Vertex(c.Second.X, c.Second.Y, c.Second.Z));
-                            verticalrtices.Add(c);
+                            chainSegments.Add(c);
                             v2 = c.Second;
                         }
                         else if ((!found[i]) && (Point3D.Equ(c.Second, v2, eps)))
@@ -454,12 +454,12 @@ namespace GALMETRA.V3D.Graphics3D
                             finish = true;
                             found[i] = true;
                             vertices.Add(new Business.Model.Vertex(c.First.X, c.First.Y, c.First.Z));
-                            verticalrtices.Add(c.Inverse());
+                            chainSegments.Add(c.Inverse());
                             v2 = c.First;
                         }
                     }
                 }
-                Isoline isoline = new Isoline(verticalrtices, value, ViewerId, m_labelOffset, m_clipValue);
+                Isoline isoline = new Isoline(chainSegments, value, ViewerId, m_labelOffset, m_clipValue);
                 isos.Add(isoline);
 
                 // Only unused segments carry over, so each loop removes at least the seed and the
