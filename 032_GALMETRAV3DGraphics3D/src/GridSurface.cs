@@ -151,7 +151,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (ii > m_nX - 1)
                 ii = m_nX - 1;
 
-            double weigth = 0.5;
+            double weight = 0.5;
             Point3D normal = new Point3D(1, 0, 0);
 
 
@@ -165,10 +165,10 @@ namespace GALMETRA.V3D.Graphics3D
 
                     // A weight of 0.5 averages the two neighbouring columns, so the surface sits
                     // midway between column ii-1 and column ii.
-                    double z1l = (1 - weigth) * m_ZValue[k, j, (ii - 1)] + weigth * m_ZValue[k, j, ii];
-                    double z2l = (1 - weigth) * m_ZValue[k, j + 1, (ii - 1)] + weigth * m_ZValue[k, j + 1, ii];
-                    double z1u = (1 - weigth) * m_ZValue[k + 1, j, (ii - 1)] + weigth * m_ZValue[k + 1, j, ii];
-                    double z2u = (1 - weigth) * m_ZValue[k + 1, j + 1, (ii - 1)] + weigth * m_ZValue[k + 1, j + 1, ii];
+                    double z1l = (1 - weight) * m_ZValue[k, j, (ii - 1)] + weight * m_ZValue[k, j, ii];
+                    double z2l = (1 - weight) * m_ZValue[k, j + 1, (ii - 1)] + weight * m_ZValue[k, j + 1, ii];
+                    double z1u = (1 - weight) * m_ZValue[k + 1, j, (ii - 1)] + weight * m_ZValue[k + 1, j, ii];
+                    double z2u = (1 - weight) * m_ZValue[k + 1, j + 1, (ii - 1)] + weight * m_ZValue[k + 1, j + 1, ii];
 
                     // Each cell is split at mid-height into a lower and an upper quad, giving two
                     // patches per cell in the vertical.
@@ -214,7 +214,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (jj > m_nY - 1)
                 jj = m_nY - 1;
 
-            double weigth = 0.5;
+            double weight = 0.5;
             // Every XZ quad shares one fixed normal facing -Y; no per-cell normal is computed.
             Point3D normal = new Point3D(0, -1, 0);
 
@@ -227,10 +227,10 @@ namespace GALMETRA.V3D.Graphics3D
 
                     // Same half-and-half blend as the YZ slice, this time between rows jj-1 and
                     // jj.
-                    double z1l = (1 - weigth) * m_ZValue[k, (jj - 1), i] + weigth * m_ZValue[k, jj, i];
-                    double z2l = (1 - weigth) * m_ZValue[k, (jj - 1), (i + 1)] + weigth * m_ZValue[k, jj, (i + 1)];
-                    double z1u = (1 - weigth) * m_ZValue[(k + 1), (jj - 1), i] + weigth * m_ZValue[(k + 1), jj, i];
-                    double z2u = (1 - weigth) * m_ZValue[(k + 1), (jj - 1), (i + 1)] + weigth * m_ZValue[(k + 1), jj, (i + 1)];
+                    double z1l = (1 - weight) * m_ZValue[k, (jj - 1), i] + weight * m_ZValue[k, jj, i];
+                    double z2l = (1 - weight) * m_ZValue[k, (jj - 1), (i + 1)] + weight * m_ZValue[k, jj, (i + 1)];
+                    double z1u = (1 - weight) * m_ZValue[(k + 1), (jj - 1), i] + weight * m_ZValue[(k + 1), jj, i];
+                    double z2u = (1 - weight) * m_ZValue[(k + 1), (jj - 1), (i + 1)] + weight * m_ZValue[(k + 1), jj, (i + 1)];
 
                     double z1m = 0.5 * (z1l + z1u);
                     double z2m = 0.5 * (z2l + z2u);
