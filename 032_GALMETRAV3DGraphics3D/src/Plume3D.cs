@@ -445,7 +445,7 @@ namespace GALMETRA.V3D.Graphics3D {
             m_interpolation = new TriLinearInterpolation(pointsX, pointsY, pointsZ, vals);
         }
 
-        private PlumeIsosurface VerifyIsorfacesForValue(string key)
+        private PlumeIsosurface VerifyIsosurfacesForValue(string key)
         {
             foreach (PlumeIsosurface isosurface in m_isoSurfaces)
             {
@@ -474,7 +474,7 @@ namespace GALMETRA.V3D.Graphics3D {
                 double value = (double)isoTable[StringKey.IsoValue];
 
                 //if we don't have isosurface with value make it
-                if(VerifyIsorfacesForValue(key) == null)
+                if(VerifyIsosurfacesForValue(key) == null)
                 {
                     // MakeIsosurface already adds the new surface to m_isoSurfaces.
                     PlumeIsosurface isof = MakeIsosurface(value, isoTable, key);
@@ -484,7 +484,7 @@ namespace GALMETRA.V3D.Graphics3D {
                 else
                 {
 
-                    PlumeIsosurface isof = VerifyIsorfacesForValue(key);
+                    PlumeIsosurface isof = VerifyIsosurfacesForValue(key);
                     isof.ShowBorder = (bool)isoTable[StringKey.ShowBorder];
                     isof.Visible = (bool)isoTable[StringKey.Visible];
                     isof.Color = Point3D.FromColor((System.Drawing.Color)isoTable[StringKey.Color]);
