@@ -34,9 +34,9 @@ namespace GALMETRA.V3D.Graphics3D
         /// Mode rules: Normal replaces the selection; Additive adds missing items; Exclusive
         /// toggles each item, and an empty find in Exclusive clears all. None changes nothing.
         /// </summary>
-        private void Merge(List<Generic3D> finded, PickupMode mode)
+        private void Merge(List<Generic3D> found, PickupMode mode)
         {
-            if (finded.Count == 0 && mode == PickupMode.Exclusive)
+            if (found.Count == 0 && mode == PickupMode.Exclusive)
             {
                 m_selected.Clear();
                 return;
@@ -44,11 +44,11 @@ namespace GALMETRA.V3D.Graphics3D
             else if (mode == PickupMode.Normal)
             {
                 m_selected.Clear();
-                m_selected.AddRange(finded);
+                m_selected.AddRange(found);
                 return;
             }
 
-            foreach (Generic3D fig in finded)
+            foreach (Generic3D fig in found)
             {
 
                 switch (mode)
@@ -67,9 +67,9 @@ namespace GALMETRA.V3D.Graphics3D
                 }
             }
         }
-        public static void Merge(List<Generic3D> selected,List<Generic3D> finded,PickupMode mode)
+        public static void Merge(List<Generic3D> selected,List<Generic3D> found,PickupMode mode)
         {
-            if (finded.Count == 0 && mode == PickupMode.Exclusive)
+            if (found.Count == 0 && mode == PickupMode.Exclusive)
             {
                 selected.Clear();
                 return;
@@ -77,11 +77,11 @@ namespace GALMETRA.V3D.Graphics3D
             else if (mode == PickupMode.Normal)
             {
                 selected.Clear();
-                selected.AddRange(finded);
+                selected.AddRange(found);
                 return;
             }
 
-            foreach (Generic3D fig in finded)
+            foreach (Generic3D fig in found)
             {
 
                 switch (mode)
@@ -103,9 +103,9 @@ namespace GALMETRA.V3D.Graphics3D
         /// <summary>
         /// Used with key sets from area picking; the rules are the same as for figures.
         /// </summary>
-        public static void Merge(List<int> selected, List<int> finded, PickupMode mode)
+        public static void Merge(List<int> selected, List<int> found, PickupMode mode)
         {
-            if (finded.Count == 0 && mode == PickupMode.Exclusive)
+            if (found.Count == 0 && mode == PickupMode.Exclusive)
             {
                 selected.Clear();
                 return;
@@ -113,11 +113,11 @@ namespace GALMETRA.V3D.Graphics3D
             else if (mode == PickupMode.Normal)
             {
                 selected.Clear();
-                selected.AddRange(finded);
+                selected.AddRange(found);
                 return;
             }
 
-            foreach (int fig in finded)
+            foreach (int fig in found)
             {
 
                 switch (mode)
