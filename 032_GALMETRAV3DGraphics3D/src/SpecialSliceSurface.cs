@@ -66,7 +66,7 @@ namespace GALMETRA.V3D.Graphics3D
 
         public SpecialSliceSurface( object grid, IArray3D<double> xvalues, IArray3D<double> yvalues, IArray3D<double> zvalues, IArray3D<bool> actives,
             IArray3D<double> attribs, SliceOption type, double val, ICFValue attrValue, ColorTemplate template, uint compileList, Point3D worldMin, int virtgridsize, string attrName,
-            bool useDefaultPalette, Color color, ColorOption coption, int childNo, string colorFName= "", double minValue =0, double maxValue =0, double transparecy =0 )
+            bool useDefaultPalette, Color color, ColorOption coption, int childNo, string colorFName= "", double minValue =0, double maxValue =0, double transparency =0 )
         {
             m_refObject = grid;
             m_sliceOption = type;
@@ -89,7 +89,7 @@ namespace GALMETRA.V3D.Graphics3D
             // a child grid in Update.
             m_isChild = ( childNo >= 0 );
             m_colorFunctionName = colorFName;
-            m_transparency = transparecy;
+            m_transparency = transparency;
 
             // Index order is [k, j, i] = [z, y, x]. For an array of size [5, 20, 30], this gives
             // nX = 30, nY = 20 and nZ = 5.
