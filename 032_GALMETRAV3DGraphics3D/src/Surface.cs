@@ -50,7 +50,7 @@ namespace GALMETRA.V3D.Graphics3D
 		double m_lineWidth;
 		Color m_lineColor;
 
-		ICFValue m_currectAttribute = null;
+		ICFValue m_currentAttribute = null;
 		string m_currentAttributeKey;
 		int m_currentAttributeNo;
 		ColorFunction m_colorFunction = null;
@@ -133,7 +133,7 @@ namespace GALMETRA.V3D.Graphics3D
 
 			if (m_Style==PolygonStyle.TexturedWithField) UsePalette=true;
 
-			m_currectAttribute = this;
+			m_currentAttribute = this;
 
 			UpdateSettings();
 		}
@@ -850,9 +850,9 @@ namespace GALMETRA.V3D.Graphics3D
                 if (System.Math.Abs(tmp_z[i]) < 1e25 && tmp_z[i] < m_minPoint.Z) m_minPoint.Z = tmp_z[i];
 				
 
-				if(m_currectAttribute!=null)
+				if(m_currentAttribute!=null)
 				{
-					double attr = m_currectAttribute[tmp_x[i], tmp_y[i], tmp_z[i]];
+					double attr = m_currentAttribute[tmp_x[i], tmp_y[i], tmp_z[i]];
 					// A no-data attribute skips the rest of this iteration only. The XY and Z
 					// bounds above are already updated for this vertex.
 					if (Math.Abs(attr) > 1e25) continue;
@@ -949,9 +949,9 @@ namespace GALMETRA.V3D.Graphics3D
 				if (tmp_y[i] < m_minPoint.Y) m_minPoint.Y = tmp_y[i];
                 if (Math.Abs(tmp_z[i]) < 1e25 && tmp_z[i] > m_maxPoint.Z) m_maxPoint.Z = tmp_z[i];
                 if (Math.Abs(tmp_z[i]) < 1e25 && tmp_z[i] < m_minPoint.Z) m_minPoint.Z = tmp_z[i];
-				if (m_currectAttribute != null)
+				if (m_currentAttribute != null)
 				{
-					double attr = m_currectAttribute[tmp_x[i], tmp_y[i], tmp_z[i]];
+					double attr = m_currentAttribute[tmp_x[i], tmp_y[i], tmp_z[i]];
 					if (Math.Abs(attr) > 1e25) continue;
 					if (attr > m_maxCurrentAttribute) m_maxCurrentAttribute = attr;
 					if (attr < m_minCurrentAttribute) m_minCurrentAttribute = attr;
@@ -996,11 +996,11 @@ namespace GALMETRA.V3D.Graphics3D
 			}
 			m_maxCurrentAttribute = double.MinValue;
 			m_minCurrentAttribute = double.MaxValue;
-			if (m_currectAttribute != null)
+			if (m_currentAttribute != null)
 			{
 				for (int i = 0; i < tmp_x.Length; i ++)
 				{
-					double attr = m_currectAttribute[tmp_x[i], tmp_y[i], tmp_z[i]];
+					double attr = m_currentAttribute[tmp_x[i], tmp_y[i], tmp_z[i]];
 					if (Math.Abs(attr) > 1e25) continue;
 					if (attr > m_maxCurrentAttribute) m_maxCurrentAttribute = attr;
 					if (attr < m_minCurrentAttribute) m_minCurrentAttribute = attr;
@@ -1041,7 +1041,7 @@ namespace GALMETRA.V3D.Graphics3D
             // The interval gives five bands over the Z extent. For example, a Z range of 0..100
             // gives an interval of 20.
             double ainterval = (m_maxPoint.Z - m_minPoint.Z) / 5;
-            Isolines isolines = new Isolines(m_currectAttribute,
+            Isolines isolines = new Isolines(m_currentAttribute,
                 aTriangleList, m_minCurrentAttribute, m_maxCurrentAttribute, ainterval, ViewerId);
 
 			m_isolines = isolines;
@@ -1080,11 +1080,11 @@ namespace GALMETRA.V3D.Graphics3D
 			}
 			m_maxCurrentAttribute = double.MinValue;
 			m_minCurrentAttribute = double.MaxValue;
-			if (m_currectAttribute != null)
+			if (m_currentAttribute != null)
 			{
 				for (int i = 0; i < tmp_x.Length; i ++)
 				{
-					double attr = m_currectAttribute[tmp_x[i], tmp_y[i], tmp_z[i]];
+					double attr = m_currentAttribute[tmp_x[i], tmp_y[i], tmp_z[i]];
 					if (Math.Abs(attr) > 1e25) continue;
 					if (attr > m_maxCurrentAttribute) m_maxCurrentAttribute = attr;
 					if (attr < m_minCurrentAttribute) m_minCurrentAttribute = attr;
@@ -1134,7 +1134,7 @@ namespace GALMETRA.V3D.Graphics3D
 			// The world origin is set before the data update so the isolines use the same local
 			// offset as the surface.
 			m_isolines.SetWorldMinPoint(WorldMinPoint);
-			m_isolines.UpdateFromData(m_currectAttribute, aTriangleList, ViewerId);
+			m_isolines.UpdateFromData(m_currentAttribute, aTriangleList, ViewerId);
 		}
 
 		private void PointOut(int cnt, double[] tmp_x, double[] tmp_y, double[] tmp_z, double[] nrm_x, double[] nrm_y, double[] nrm_z,  double zmin,double zmax)
@@ -1151,7 +1151,7 @@ namespace GALMETRA.V3D.Graphics3D
 					// The attribute is mapped to a 1D texture coordinate in [0,1] across
 					// zmin..zmax. For example, val 15 with zmin 10 and zmax 30 gives 0.25. Values
 					// beyond 1e25 get no coordinate, so the previous one carries over.
-					double val = m_currectAttribute[tmp_x[cnt], tmp_y[cnt], tmp_z[cnt]];
+					double val = m_currentAttribute[tmp_x[cnt], tmp_y[cnt], tmp_z[cnt]];
                     if (Math.Abs(val) < 1e25)
                         OpenGL.gl.TexCoord1d((val - zmin) / (zmax - zmin));
                     else
