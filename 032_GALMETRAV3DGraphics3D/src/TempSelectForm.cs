@@ -20,7 +20,7 @@ namespace GALMETRA.V3D.Graphics3D
         private Button button2;
         private TextBox textBox1;
         private Button button3;
-        List<ShapeIdentifier> m_selectedGeomentryElements = null;
+        List<ShapeIdentifier> m_selectedGeometryElements = null;
 
         #region Events
 
