@@ -45,7 +45,7 @@ namespace GALMETRA.V3D.Graphics3D
     private IArray3D<double> m_YValue;
     private IArray3D<double> m_ZValue;
     private IArray3D<bool> m_Active;
-    private IArray3D<double> m_atttributeValue;
+    private IArray3D<double> m_attributeValue;
     private ICFValue m_attrValue;
     private ColorTemplate m_colormapColorTemplate;
     private Point3D m_WorldMinPoint;
@@ -210,7 +210,7 @@ namespace GALMETRA.V3D.Graphics3D
         m_YValue = vg.YValues;
         m_ZValue = vg.ZValues;
         m_Active = vg.ActiveValues;
-        m_atttributeValue = vg.AttrValues;
+        m_attributeValue = vg.AttrValues;
         m_virtGrid = vg;
       }
       else
@@ -219,7 +219,7 @@ namespace GALMETRA.V3D.Graphics3D
         m_YValue = YValue;
         m_ZValue = ZValue;
         m_Active = actives;
-        m_atttributeValue = null;
+        m_attributeValue = null;
         m_virtGrid = null;
       }
 
@@ -536,7 +536,7 @@ namespace GALMETRA.V3D.Graphics3D
           this.m_YValue,
           this.m_ZValue,
           m_Active,
-          m_atttributeValue,
+          m_attributeValue,
         SliceOption.XZ,
         rowjj,
         m_attrValue,
@@ -577,7 +577,7 @@ namespace GALMETRA.V3D.Graphics3D
           this.m_YValue,
           this.m_ZValue,
           m_Active,
-          m_atttributeValue,
+          m_attributeValue,
         SliceOption.YZ,
         m_Column,
         m_attrValue,
@@ -612,7 +612,7 @@ namespace GALMETRA.V3D.Graphics3D
           this.m_YValue,
           this.m_ZValue,
           m_Active,
-          m_atttributeValue,
+          m_attributeValue,
         SliceOption.XY,
         this.m_Layer - 1,
         m_attrValue,
