@@ -788,7 +788,7 @@ namespace GALMETRA.V3D.Graphics3D
 			return null;
 		}
 
-		private bool ChlidGridContainsPoint(
+		private bool ChildGridContainsPoint(
 			GALMETRA.V3D.Interface.ICellCenteredGrid grid, int numGrid, double x, double y, double z)
 		{
 			var grid1 = (GALMETRA.V3D.Interface.ICellCenteredGrid)(grid.GetObjectByIndex(numGrid));
