@@ -3014,7 +3014,7 @@ namespace GALMETRA.V3D.Graphics3D
         }
         #endregion
 
-        private string m_tmpScenePrameters;
+        private string m_tmpSceneParameters;
         #region Scene parameters
         private string GetSceneParameters()
         {
@@ -3107,13 +3107,13 @@ namespace GALMETRA.V3D.Graphics3D
         //связать с кнопкойSettings -> Save Scene Parameters
         private void saveSceneParamsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            m_tmpScenePrameters = SceneParameters;
+            m_tmpSceneParameters = SceneParameters;
         }
 
         //связать с кнопко Settings -> Load Scene Parameters
         private void loadSceneParamsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            SceneParameters = m_tmpScenePrameters;
+            SceneParameters = m_tmpSceneParameters;
         }
 
         /// <summary>
