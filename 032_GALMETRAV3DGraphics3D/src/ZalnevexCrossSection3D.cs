@@ -441,20 +441,20 @@ namespace GALMETRA.V3D.Graphics3D
             // Visibility is looked up again only when the unit or the section name changes, which
             // assumes the points arrive sorted so that equal values are next to each other.
             bool isItemVisible = GetVisibleItem("/Style/CrossSection/Interpretation/" + oldCross + "/" + intType + "/" + oldValue);
-            bool isWholeLineVisile = GetVisibleItem("/Style/CrossSection/" + oldCross);
+            bool isWholeLineVisible = GetVisibleItem("/Style/CrossSection/" + oldCross);
             for (int i = 0; i < items.Length; i++)
             {
                 if (crosses[i] != oldCross)
                 {
                     oldCross = crosses[i];
-                    isWholeLineVisile = GetVisibleItem("/Style/CrossSection/" + oldCross);
+                    isWholeLineVisible = GetVisibleItem("/Style/CrossSection/" + oldCross);
                 }
                 if (items[i] != oldValue)
                 {
                     oldValue = items[i];
                     isItemVisible = GetVisibleItem("/Style/CrossSection/Interpretation/" + oldCross + "/" + intType + "/" + oldValue);
                 }
-                results.Add(isItemVisible && isWholeLineVisile);
+                results.Add(isItemVisible && isWholeLineVisible);
 
             }
             return results;
