@@ -48,7 +48,7 @@ namespace GALMETRA.V3D.Business.Model
         [NonSerialized] 
         private double m_nonElevation = -9999.0;
         [NonSerialized]
-        private double m_grigAngle = 12345.0;
+        private double m_gridAngle = 12345.0;
         [NonSerialized] 
         private double m_originX;
         [NonSerialized]
@@ -69,7 +69,7 @@ namespace GALMETRA.V3D.Business.Model
             this.BuildGridArray(vertice);
             this.m_originX = this.DefineOriginX();
             this.m_originY = this.DefineOriginY();
-            this.m_grigAngle = this.DefineAngle();
+            this.m_gridAngle = this.DefineAngle();
             this.CreateRotatedVertices();
         }
         public Surface(Vertex[,] vertice, double originX, double originY)
@@ -80,7 +80,7 @@ namespace GALMETRA.V3D.Business.Model
 
             // The caller supplies the origin, so only the angle and the rotated copy are derived
             // here.
-            this.m_grigAngle = this.DefineAngle();
+            this.m_gridAngle = this.DefineAngle();
             this.CreateRotatedVertices();
         }
         /// <summary>
@@ -450,7 +450,7 @@ namespace GALMETRA.V3D.Business.Model
         /// </summary>
         public double DefineAngle()
         {
-            m_grigAngle = 0d;
+            m_gridAngle = 0d;
 
             if (Math.Abs(m_vertice[0, 0].Y - m_vertice[0, m_cols - 1].Y) > 0.00001 || Math.Abs(m_vertice[0, 0].X - m_vertice[m_rows - 1, 0].X) > 0.00001)
             {
@@ -460,25 +460,25 @@ namespace GALMETRA.V3D.Business.Model
                     double endX = m_vertice[0, 0].Y - m_vertice[m_rows - 1, 0].Y;
 
                     // Atan2 returns a value in the range -180 to 180 degrees.
-                    m_grigAngle = Math.Atan2(-endX, -endY) * 180 / Math.PI;
+                    m_gridAngle = Math.Atan2(-endX, -endY) * 180 / Math.PI;
 
-                    return m_grigAngle;
+                    return m_gridAngle;
                 }
                 else
                 {
                     double endY = m_vertice[0, 0].X - m_vertice[0, m_cols - 1].X;
                     double endX = m_vertice[0, 0].Y - m_vertice[0, m_cols - 1].Y;
 
-                    m_grigAngle = Math.Atan2(-endX, -endY) * 180 / Math.PI;
+                    m_gridAngle = Math.Atan2(-endX, -endY) * 180 / Math.PI;
 
-                    return m_grigAngle;
+                    return m_gridAngle;
                 }
             }
 
-            return m_grigAngle;
+            return m_gridAngle;
         }
         /// <summary>
-        /// Precondition: m_originX, m_originY and m_grigAngle are already set. Rotating by
+        /// Precondition: m_originX, m_originY and m_gridAngle are already set. Rotating by
         /// 360-angle undoes the grid rotation, so the rotated rows and columns become axis aligned
         /// and can be searched with a binary search.
         /// </summary>
@@ -492,7 +492,7 @@ namespace GALMETRA.V3D.Business.Model
                 {
                     double[] xyNew = Algorithms.Rotate2D(m_originX, m_originY,
                                                             m_vertice[j, k].X, m_vertice[j, k].Y,
-                                                            360d - m_grigAngle);
+                                                            360d - m_gridAngle);
 
                     m_aVertice[j,k].X = xyNew[0];
                     m_aVertice[j,k].Y = xyNew[1];
@@ -743,7 +743,7 @@ namespace GALMETRA.V3D.Business.Model
         {
             double[] xyNew = Algorithms.Rotate2D(m_originX, m_originY, 
                                                     wx, wy, 
-                                                    360d - m_grigAngle);
+                                                    360d - m_gridAngle);
             double x = xyNew[0];
             double y = xyNew[1];
 
@@ -839,17 +839,17 @@ namespace GALMETRA.V3D.Business.Model
         /// </summary>
         public double GetValue(double x, double y)
         {
-            if (m_grigAngle == 12345.0)
+            if (m_gridAngle == 12345.0)
             {
                 this.m_originX = this.DefineOriginX();
                 this.m_originY = this.DefineOriginY();
 
-                this.m_grigAngle = this.DefineAngle();
+                this.m_gridAngle = this.DefineAngle();
 
                 this.CreateRotatedVertices();
             }
 
-            if (m_grigAngle != 0.0)
+            if (m_gridAngle != 0.0)
                 return GetRotatedValue(x,y);
             else
             {
@@ -1102,12 +1102,12 @@ namespace GALMETRA.V3D.Business.Model
                 int u = m_rows > surface_quality ? surface_quality : m_rows;
                 int w = m_cols > surface_quality ? surface_quality : m_cols;
 
-                if (m_grigAngle == 12345.0)
+                if (m_gridAngle == 12345.0)
                 {
                     this.m_originX = this.DefineOriginX();
                     this.m_originY = this.DefineOriginY();
 
-                    this.m_grigAngle = this.DefineAngle();
+                    this.m_gridAngle = this.DefineAngle();
 
                     this.CreateRotatedVertices();
                 }
@@ -1176,12 +1176,12 @@ namespace GALMETRA.V3D.Business.Model
                 int u = m_rows > surface_quality ? surface_quality : m_rows;
                 int w = m_cols > surface_quality ? surface_quality : m_cols;
 
-                if (m_grigAngle == 12345.0)
+                if (m_gridAngle == 12345.0)
                 {
                     this.m_originX = this.DefineOriginX();
                     this.m_originY = this.DefineOriginY();
 
-                    this.m_grigAngle = this.DefineAngle();
+                    this.m_gridAngle = this.DefineAngle();
 
                     this.CreateRotatedVertices();
                 }
