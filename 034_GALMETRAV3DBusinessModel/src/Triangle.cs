@@ -165,7 +165,7 @@ namespace GALMETRA.V3D.Business.Model
 
         private static int cnt = 0;
 
-        private static double[][] vertecies = new double[4][];
+        private static double[][] vertices = new double[4][];
 
         private static nint combines;
 
