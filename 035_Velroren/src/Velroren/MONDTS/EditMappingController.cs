@@ -222,7 +222,7 @@ namespace Velroren.MONDTS
         {
             try
             {
-                if (!IsSceen_IDInDBTable(SrcTableName, SrcFieldName, DstTableName, DstFieldName))
+                if (!IsScreen_IDInDBTable(SrcTableName, SrcFieldName, DstTableName, DstFieldName))
                 {
                     return;
                 }
@@ -444,7 +444,7 @@ namespace Velroren.MONDTS
         /// Destination tables other than station must have a screen_id column. A table missing from
         /// the template is rejected without a message.
         /// </summary>
-        private bool IsSceen_IDInDBTable(string SrcTable, string SrcField, string DstTable, string DstField)
+        private bool IsScreen_IDInDBTable(string SrcTable, string SrcField, string DstTable, string DstField)
         {
             try
             {
