@@ -182,8 +182,8 @@ namespace Velroren.WellDTS
                         {
                             int idUnit = TemplateService.Template.GetTableByName(this.m_tblMapping.m_strDstTableName).GetFieldByName(mapping.m_strDstFieldName).GetUnitItem().UnitId;
                             this.m_settings.UnitManager.GetCategoryID(idUnit);
-                            double num7 = this.m_settings.UnitManager.GetUnitItem(idUnit).m_multplier;
-                            double num8 = this.m_settings.UnitManager.GetUnitItem(num4).m_multplier;
+                            double num7 = this.m_settings.UnitManager.GetUnitItem(idUnit).m_multiplier;
+                            double num8 = this.m_settings.UnitManager.GetUnitItem(num4).m_multiplier;
                             numArray[j, 0] = (num8 != 0.0) ? num8 : 1.0;
                             numArray[j, 1] = (num7 != 0.0) ? num7 : 1.0;
                         }

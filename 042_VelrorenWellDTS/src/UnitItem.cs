@@ -5,7 +5,7 @@ namespace Velroren.WellDTS
         public int m_id;
         public string m_strName;
         public string m_strShortName;
-        public double m_multplier;
+        public double m_multiplier;
 
         public UnitItem()
         {

@@ -302,7 +302,7 @@ namespace Velroren.WellDTS
                                     unitIt.m_id = CustConverter.ToInt32E(XmlReader.Value);
 									break;
 								case "Multiplier":
-                                    unitIt.m_multplier = CustConverter.ToDoubleE(XmlReader.Value);
+                                    unitIt.m_multiplier = CustConverter.ToDoubleE(XmlReader.Value);
 									break;
 							}
 						}

@@ -283,7 +283,7 @@ namespace Velroren.MONDTS
 								tmpSvr.m_id = CustConverter.ToInt32E(XmlReader.Value);
 								break;
 							case "Multiplier":
-								tmpSvr.m_multplier = CustConverter.ToDoubleE(XmlReader.Value);
+								tmpSvr.m_multiplier = CustConverter.ToDoubleE(XmlReader.Value);
 								break;
 						}
 					}

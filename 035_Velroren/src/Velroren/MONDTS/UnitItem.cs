@@ -26,7 +26,7 @@ namespace Velroren.MONDTS
 		public int			m_id;
 		public string		m_strName;
 		public string		m_strShortName;
-		public double		m_multplier;
+		public double		m_multiplier;
 
 		public UnitItem()
 		{
