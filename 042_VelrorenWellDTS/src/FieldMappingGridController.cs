@@ -209,7 +209,7 @@ namespace Velroren.WellDTS
             // value.
             if (curSelectUnitItem.m_id != iSrcUnitOfMap)
             {
-                SetUnitIdOfSeletedMap(nRow, curSelectUnitItem.m_id);
+                SetUnitIdOfSelectedMap(nRow, curSelectUnitItem.m_id);
             }
         }
 
@@ -235,7 +235,7 @@ namespace Velroren.WellDTS
         /// Stores the unit id as a string in the matching field mapping, the same form
         /// ShowMappingInfo reads back.
         /// </summary>
-        private void SetUnitIdOfSeletedMap(int nRow, int iUnitId)
+        private void SetUnitIdOfSelectedMap(int nRow, int iUnitId)
         {
             string srcTableName = m_grid.GetCell(nRow, COL_SRC_TBL);
             string srcFieldName = m_grid.GetCell(nRow, COL_SRC_FLD);

@@ -386,7 +386,7 @@ namespace Velroren.MONDTS
             UnitItem unitItem = m_settings.UnitManager.FindUnitItem(unitCat, sUnit);
             if (unitItem != null && unitItem.m_id != iCurUnitId)
             {
-                SetUnitIdOfSeletedMap(nRow, unitItem.m_id);
+                SetUnitIdOfSelectedMap(nRow, unitItem.m_id);
             }
         }
 
@@ -413,7 +413,7 @@ namespace Velroren.MONDTS
         /// Writes the unit id into the matching package mapping, found the same way as in
         /// GetUnitIdOfSelectedMap; the grid is not redrawn.
         /// </summary>
-        private void SetUnitIdOfSeletedMap(int nRow, int iUnitId)
+        private void SetUnitIdOfSelectedMap(int nRow, int iUnitId)
         {
             string sSourceTable = this.m_Ugrid.Rows[nRow].Cells[COL_SRC_TBL].Value.ToString();
             string sSourceField = this.m_Ugrid.Rows[nRow].Cells[COL_SRC_FLD].Value.ToString();
