@@ -241,7 +241,7 @@ namespace Velroren.WellDTS
               // After a delete, the warning grid is pointed at the controller's list again so it
               // matches the remaining rows.
               m_errGridCtrl.ErrorCodeList = m_prvGridCtrl.ErrorCodeList;
-              SetBottons();
+              SetButtons();
           }
         }
       }
@@ -255,7 +255,7 @@ namespace Velroren.WellDTS
       }
     }
 
-    private void SetBottons()
+    private void SetButtons()
     {
       // Delete is enabled only while the preview has at least one row.
       if (grdPreview.Rows > 0)
