@@ -952,14 +952,14 @@ namespace Velroren.WellDTS
 		private int GetChoosedStationID(DataTable dt)
 		{
 			int wellID = -1;
-			FormChooseStation fTestMutiWellName = new FormChooseStation(dt);
+			FormChooseStation fTestMultiWellName = new FormChooseStation(dt);
 
 			
 			m_UserCancel = false;
-		    DialogResult result = fTestMutiWellName.ShowDialog();
+		    DialogResult result = fTestMultiWellName.ShowDialog();
 		    if (result == DialogResult.OK)
 		    {
-		        wellID = fTestMutiWellName.GetChooseStationID();
+		        wellID = fTestMultiWellName.GetChooseStationID();
 		    }
 		    else
 		    {
