@@ -25,7 +25,7 @@ namespace Velroren.WellDTS
         private Control m_parent;
         private Label m_lblInfo;
         private ProgressBar m_progressBar;
-        private ProgressController m_progessController;
+        private ProgressController m_progressController;
 
         TabControl m_tabControl;
 
@@ -47,7 +47,7 @@ namespace Velroren.WellDTS
 
         public DataImportManager()
         {
-            m_progessController = new ProgressController();
+            m_progressController = new ProgressController();
 
             m_showInfo = new DelegateShowInfo(ShowInfoExternal);
             m_setStatus = new DelegateSetStatus(SetStatusVisibleExternal);
@@ -61,7 +61,7 @@ namespace Velroren.WellDTS
             m_lblInfo = lblInfo;
             m_progressBar = prgBar;
             m_tabControl = tabPreview;
-            m_progessController.Init(prgBar, m_parent);
+            m_progressController.Init(prgBar, m_parent);
 
             m_importTable.Init(m_settings);
         }
@@ -292,7 +292,7 @@ namespace Velroren.WellDTS
 
                 int iBatch;
                 int iTotalBatch = m_importTable.TotalBatch;
-                m_progessController.InitRange(0.0, iTotalBatch);
+                m_progressController.InitRange(0.0, iTotalBatch);
 
                 for (iBatch = 0; iBatch < iTotalBatch; iBatch++)
                 {
@@ -338,7 +338,7 @@ namespace Velroren.WellDTS
                         m_pkg2db.ExecuteSQL();
                     }
 
-                    m_progessController.Increase(1);
+                    m_progressController.Increase(1);
 
                 }
 
@@ -372,7 +372,7 @@ namespace Velroren.WellDTS
         public void ClearGUI()
         {
             ShowInfo("");
-            m_progessController.Clear();
+            m_progressController.Clear();
         }
         #endregion
 
