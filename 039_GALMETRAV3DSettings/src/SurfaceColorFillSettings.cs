@@ -97,10 +97,10 @@ namespace GALMETRA.V3D.Settings
         private void ConvertColorFunctionToXmlElement(string path, ColorFunction clrFunc, XmlDocument xmlDocument)
         {
             string result = string.Empty;
-            BinaryFormatter binaryFomatter = new BinaryFormatter();            
+            BinaryFormatter binaryFormatter = new BinaryFormatter();            
             using (MemoryStream ms = new MemoryStream())
             {
-                binaryFomatter.Serialize(ms, clrFunc);
+                binaryFormatter.Serialize(ms, clrFunc);
                 result = Convert.ToBase64String(ms.ToArray());
             }            
             
@@ -114,14 +114,14 @@ namespace GALMETRA.V3D.Settings
             XmlElement e = (XmlElement)x.DocumentElement.SelectSingleNode(path);
             if (e == null) return null;
             ColorFunction result = null;
-            BinaryFormatter binaryFomatter = new BinaryFormatter();
-            binaryFomatter.Binder = new ColorFunctionBinder();
+            BinaryFormatter binaryFormatter = new BinaryFormatter();
+            binaryFormatter.Binder = new ColorFunctionBinder();
 
             byte[] buffer = Convert.FromBase64String(e.InnerText);
 
             using (MemoryStream m = new MemoryStream(buffer))
             {
-                result = binaryFomatter.Deserialize(m) as ColorFunction;
+                result = binaryFormatter.Deserialize(m) as ColorFunction;
             }
             return result;
         }
