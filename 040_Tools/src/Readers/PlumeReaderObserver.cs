@@ -17,9 +17,9 @@ namespace Tools.Readers
         /// </summary>
         private SortedDictionary<double, Func<IEnumerable<double>>> m_sliceGettersByTime = new SortedDictionary<double, Func<IEnumerable<double>>>();
         private List<Func<IEnumerable<double>>> m_sliceGetters = new List<Func<IEnumerable<double>>>();
-        private Extent m_xExent = new Extent();
-        private Extent m_yExent = new Extent();
-        private Extent m_zExent = new Extent();
+        private Extent m_xExtent = new Extent();
+        private Extent m_yExtent = new Extent();
+        private Extent m_zExtent = new Extent();
         private IEnumerable<double> m_times;
         /// <summary>
         /// Only the last species reported is kept, while slice getters from all species accumulate
@@ -39,17 +39,17 @@ namespace Tools.Readers
 
         public Extent GetXExtent()
         {
-            return m_xExent;
+            return m_xExtent;
         }
 
         public Extent GetYExtent()
         {
-            return m_yExent;
+            return m_yExtent;
         }
 
         public Extent GetZExtent()
         {
-            return m_zExent;
+            return m_zExtent;
         }
 
         public class Species
@@ -72,7 +72,7 @@ namespace Tools.Readers
             // Only exact time keys match. Any other value throws.
             if(m_sliceGettersByTime.ContainsKey(time))
             {
-                var result = new double[m_zExent.Dimension, m_yExent.Dimension, m_xExent.Dimension];
+                var result = new double[m_zExtent.Dimension, m_yExtent.Dimension, m_xExtent.Dimension];
                 var sliceGetter = m_sliceGettersByTime[time];
                 MakeArray(result, sliceGetter);
                 return result;
@@ -85,7 +85,7 @@ namespace Tools.Readers
 
         public double[, ,] GetArray(int timeIndex)
         {
-            var result = new double[m_zExent.Dimension, m_yExent.Dimension, m_xExent.Dimension];
+            var result = new double[m_zExtent.Dimension, m_yExtent.Dimension, m_xExtent.Dimension];
             var sliceGetter = m_sliceGetters[timeIndex];
             MakeArray(result, sliceGetter);
             return result;
@@ -94,16 +94,16 @@ namespace Tools.Readers
         private void MakeArray(double[, ,] result, Func<IEnumerable<double>> sliceGetter)
         {
             var cubeEnumerator = sliceGetter().GetEnumerator();
-            for(int sliceIndex = 0; sliceIndex < m_zExent.Dimension; sliceIndex++)
+            for(int sliceIndex = 0; sliceIndex < m_zExtent.Dimension; sliceIndex++)
             {
-                for(int x = 0; x < m_xExent.Dimension; x++)
+                for(int x = 0; x < m_xExtent.Dimension; x++)
                 {
-                    for(int y = 0; y < m_yExent.Dimension; y++)
+                    for(int y = 0; y < m_yExtent.Dimension; y++)
                     {
                         // MoveNext's result is ignored. A short sequence leaves the last value
                         // repeated or throws, depending on the enumerator.
                         cubeEnumerator.MoveNext();
-                        result[m_zExent.Dimension - sliceIndex - 1, y, x] = cubeEnumerator.Current;
+                        result[m_zExtent.Dimension - sliceIndex - 1, y, x] = cubeEnumerator.Current;
                     }
                 }
             }
@@ -161,19 +161,19 @@ namespace Tools.Readers
         /// </summary>
         private void ExtentRead(Tuple<double, double> xMinMax, Tuple<double, double> yMinMax, Tuple<double, double> zMinMax)
         {
-            m_xExent.Min = xMinMax.Item1;
-            m_xExent.Max = xMinMax.Item2;
-            m_yExent.Min = yMinMax.Item1;
-            m_yExent.Max = yMinMax.Item2;
-            m_zExent.Min = zMinMax.Item1;
-            m_zExent.Max = zMinMax.Item2;
+            m_xExtent.Min = xMinMax.Item1;
+            m_xExtent.Max = xMinMax.Item2;
+            m_yExtent.Min = yMinMax.Item1;
+            m_yExtent.Max = yMinMax.Item2;
+            m_zExtent.Min = zMinMax.Item1;
+            m_zExtent.Max = zMinMax.Item2;
         }
 
         private void DimensionRead(int dimX, int dimY, int dimZ)
         {
-            m_xExent.Dimension = dimX;
-            m_yExent.Dimension = dimY;
-            m_zExent.Dimension = dimZ;
+            m_xExtent.Dimension = dimX;
+            m_yExtent.Dimension = dimY;
+            m_zExtent.Dimension = dimZ;
         }
 
         public void OnCompleted()
