@@ -71,7 +71,7 @@ namespace GALMETRA.V3D.Graphics3D
         public bool VideoWrite { get { return m_videoWrite; } set { m_videoWrite = value; } }
         public string VideoFilename { get { return m_videoFilename; } set { m_videoFilename = value; } }
         public int VideoSelection { get { return m_videoSelection; } set { m_videoSelection = value; } }
-        public int ViqeoQuality { get { return m_videoQuality; } set { m_videoQuality = value; } }
+        public int VideoQuality { get { return m_videoQuality; } set { m_videoQuality = value; } }
         public int VideoWidth { get { return m_videoWidth; } set { m_videoWidth = value; } }
         public int VideoHeight { get { return m_videoHeight; } set { m_videoHeight = value; } }
 

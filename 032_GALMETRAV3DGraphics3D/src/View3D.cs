@@ -2530,7 +2530,7 @@ namespace GALMETRA.V3D.Graphics3D
             frm.VideoWrite = m_writeVideo;
             frm.VideoFilename = VerifyFileName(m_videoFilename);
             frm.VideoSelection = m_videoSelection;
-            frm.ViqeoQuality = m_videoQuality;
+            frm.VideoQuality = m_videoQuality;
         }
 
         private void GetUpdatesFromAnimationForm(AnimationParamsForm frm)
@@ -2556,7 +2556,7 @@ namespace GALMETRA.V3D.Graphics3D
             // second. It is truncated to int when the video is opened.
             m_videoRate = 1000f / m_animateDelay;
             m_videoSelection = frm.VideoSelection;
-            m_videoQuality = frm.ViqeoQuality;
+            m_videoQuality = frm.VideoQuality;
         }
 
         private bool VerifyAnimationParams()
