@@ -163,7 +163,7 @@ namespace GALMETRA.V3D.Graphics3D
             return figure;
         }
 
-		public Figure2D TrianleStrip(params Point3D[] points)
+		public Figure2D TriangleStrip(params Point3D[] points)
 		{
             Figure2D figure = new Figure2D(points, ListStyle.TriangleStrip);
 			figure.Color = m_currentColor;
