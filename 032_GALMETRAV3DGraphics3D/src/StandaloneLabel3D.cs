@@ -167,7 +167,7 @@ namespace GALMETRA.V3D.Graphics3D
             }
         }
 
-        public System.Drawing.Color BackgoundColor
+        public System.Drawing.Color BackgroundColor
         {
             get
             {
