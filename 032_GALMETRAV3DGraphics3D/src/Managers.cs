@@ -143,7 +143,7 @@ namespace GALMETRA.V3D.Graphics3D
         }
         public void Clear()
         {
-            for(int i=0;i< m_objects.Count; i++) ((Object3D)m_objects[i].Key).Dispose();
+            for(int i=0;i< m_objects.Count; i++) m_objects[i].Key.Dispose();
             m_objects.Clear();
         }
 

@@ -92,7 +92,7 @@ namespace GALMETRA.V3D.Graphics3D
             // Any type other than RGB or RGBA returns null before this point. The template is
             // drawn as a 1-pixel-wide, size-tall bitmap and read one pixel per row.
             byte[] colors = new byte[depth * size];
-            Bitmap image = m_template.DrawTemplate(new Rectangle(0, 0, 1, (Int32)size), stretched);
+            Bitmap image = m_template.DrawTemplate(new Rectangle(0, 0, 1, size), stretched);
             for (Int32 i = 0; i < size; i++)
             {
                 Color color = image.GetPixel(0, i);

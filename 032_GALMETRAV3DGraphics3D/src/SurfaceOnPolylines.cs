@@ -97,7 +97,7 @@ namespace GALMETRA.V3D.Graphics3D
 
         private IPolylines FindPolylines()
         {
-            IPluginManager manager = (IPluginManager)ServiceManager.Services.ObjectManagementService.GetManager();
+            IPluginManager manager = ServiceManager.Services.ObjectManagementService.GetManager();
             return manager.GetObjectById(m_polylineId) as IPolylines;
         }
 

@@ -10,7 +10,7 @@ namespace GALMETRA.V3D.Graphics3D
 		public virtual Point2D Transform(IPoint point)
 		{
 			Point2D pos = new Point2D(point.X, point.Y);
-			return (Point2D)pos;
+			return pos;
 		}
 	}
 }

@@ -492,7 +492,7 @@ namespace GALMETRA.V3D.Graphics3D
 
             List<Guid> viewRefObjectList = vData.RefObjectIds;
             ObjectManagementService Objects = ServiceManager.Services.ObjectManagementService;
-            IPluginManager mgr = (IPluginManager)Objects.GetManager();
+            IPluginManager mgr = Objects.GetManager();
 
             foreach (Guid Id in viewRefObjectList)
             {
@@ -2039,7 +2039,7 @@ namespace GALMETRA.V3D.Graphics3D
         [Handler("AttributeToRenderChanged")]
         private void Rotate(object sender, DataEventArgs<string> e)
         {
-            DataEventArgs<string> ev = (DataEventArgs<string>)e;
+            DataEventArgs<string> ev = e;
             Dictionary<string, object> d = new Dictionary<string, object>();
             d.Add("AttributeKey", ev.Data);
             SetGridIndexes(d);
@@ -2049,7 +2049,7 @@ namespace GALMETRA.V3D.Graphics3D
         [Handler("ShowIsolines")]
         private void ShowIsolinesChanged(object sender, DataEventArgs<bool> e)
         {
-            bool ev = (bool)e.Data;
+            bool ev = e.Data;
             Dictionary<string, object> d = new Dictionary<string, object>();
             d.Add("ShowIsolines", ev);
             SetGridIndexes(d);
@@ -2059,7 +2059,7 @@ namespace GALMETRA.V3D.Graphics3D
         [Handler("ShowGridLines")]
         private void ShowGridlinesChanged(object sender, DataEventArgs<bool> e)
         {
-            bool ev = (bool)e.Data;
+            bool ev = e.Data;
             Dictionary<string, object> d = new Dictionary<string, object>();
             d.Add("ShowGrid", ev);
             SetGridIndexes(d);
@@ -2075,7 +2075,7 @@ namespace GALMETRA.V3D.Graphics3D
         [Handler("LayerChanged")]
         private void LayerChanged(object sender, DataEventArgs<int> e)
         {
-            int ev = (int)e.Data;
+            int ev = e.Data;
             Dictionary<string, object> d = new Dictionary<string, object>();
             d.Add("Layer", ev);
             SetGridIndexes(d);
@@ -2094,7 +2094,7 @@ namespace GALMETRA.V3D.Graphics3D
         [Handler("RowColXSChanged")]
         private void RowColChanged(object sender, DataEventArgs<Dictionary<XSType, int>> e)
         {
-            Dictionary<XSType, int> ev = (Dictionary<XSType, int>)e.Data;
+            Dictionary<XSType, int> ev = e.Data;
             // A row or column left at -1 was not in the event and is not sent to the grid.
             int row = -1;
             int col = -1;
@@ -2301,7 +2301,7 @@ namespace GALMETRA.V3D.Graphics3D
                
                 _Resize(this, null);
             }
-            (m_bottomLocalToolBar as View3DBottomToolbar).SetExaggeration(1);
+            m_bottomLocalToolBar.SetExaggeration(1);
             (m_controlToolBar as IView3DControl).ChangeExaggerationValue(1);
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             // Exaggeration is reset to 1 together with the scale, and both toolbars are
@@ -2982,7 +2982,7 @@ namespace GALMETRA.V3D.Graphics3D
             try
             {
                 SettingsService settingsService = ServiceManager.Services.SettingsService;
-                objectSettings = (ObjectSettings)settingsService.Store.GetObject((plugin as IIdentifiable).Id);
+                objectSettings = settingsService.Store.GetObject((plugin as IIdentifiable).Id);
             }
             catch (NullReferenceException)
             {

@@ -353,7 +353,7 @@ namespace GALMETRA.V3D.Graphics3D {
         #endregion
 
         private void toolStrip1_ItemClicked(object sender, ToolStripItemClickedEventArgs e) {
-            ToolStripItem item = e.ClickedItem as ToolStripItem;
+            ToolStripItem item = e.ClickedItem;
             if (item is ToolStripButton) {
                 // Dispatch keys on the button's displayed Text, which comes from the resource
                 // file, not on Name. Changing that resource text silently stops the matching

@@ -140,7 +140,7 @@ namespace GALMETRA.V3D.Graphics3D
             try
             {
                 View3D viewer = null;
-                object vwr = View3D.GetByGuid((Guid)ViewerId);
+                object vwr = View3D.GetByGuid(ViewerId);
                 if (!(vwr as View3D != null))
                 {
                     return;
@@ -152,7 +152,7 @@ namespace GALMETRA.V3D.Graphics3D
                     ObjectSettings objectSettings = ServiceManager.Services.SettingsService.Store.GetObject((m_refObject as IIdentifiable).Id);
 
                     ExternalSettings externalSettings = objectSettings.GetExternalSettings(ViewerId);
-                    m_visualSettings = (PropertyTable)externalSettings.Value.GetByPath(StringKey.Path_Style);
+                    m_visualSettings = externalSettings.Value.GetByPath(StringKey.Path_Style);
                 }
                 catch (NullReferenceException)
                 {
@@ -271,9 +271,9 @@ namespace GALMETRA.V3D.Graphics3D
 
         private float GetTextureStepSize(Triangle tr)
         {
-            View3D viewer = View3D.GetByGuid((Guid)ViewerId);
+            View3D viewer = View3D.GetByGuid(ViewerId);
 
-            ObjectSettings objectSettings = ServiceManager.Services.SettingsService.Store.GetObject((Guid)ViewerId);
+            ObjectSettings objectSettings = ServiceManager.Services.SettingsService.Store.GetObject(ViewerId);
             if (objectSettings == null) throw new ArgumentNullException("StoreUserInputToSettings error");
             ExternalSettings externalSettings = objectSettings.GetExternalSettings(ViewerId);
             if (externalSettings == null)
@@ -339,7 +339,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (triangles.Count > 0)
             {
                 myStep = GetTextureStepSize(triangles[0]);
-                View3D viewer = View3D.GetByGuid((Guid)ViewerId);
+                View3D viewer = View3D.GetByGuid(ViewerId);
                 ve = viewer.VerticalExaggeration;
                 // Texture V runs along elevation, so the step is divided by the vertical
                 // exaggeration. Example: a step of 20 with exaggeration 4 gives 5 elevation units
@@ -477,7 +477,7 @@ namespace GALMETRA.V3D.Graphics3D
         }
         private void UpdateCompileList()
         {
-            View3D view = View3D.GetByGuid((Guid)ViewerId);
+            View3D view = View3D.GetByGuid(ViewerId);
             view.RenderingContext.MakeCurrent();
             IGeometry geomInt = (m_refObject as IGeometry);
             if (geomInt == null)

@@ -105,11 +105,11 @@ namespace GALMETRA.V3D.Graphics3D
             {
                 View3D view3D = null;
                 var refObject = View3D.GetByGuid(ViewerId);
-                if (refObject as View3D == null)
+                if (refObject == null)
                 {
                     return;
                 }
-                view3D = refObject as View3D;
+                view3D = refObject;
                 // The viewer's GL context must be current before MakeCompileList issues list and
                 // texture calls.
                 view3D.RenderingContext.MakeCurrent();
