@@ -190,7 +190,7 @@ namespace Objects
                 {
                     // Entities of other kinds are filtered out here, so every layer is walked once
                     // for each entity type.
-                    if (value.m_tag != (int)Tools.DxfReader.DXF_TAG.LINE)  //line
+                    if (value.m_tag != Tools.DxfReader.DXF_TAG.LINE)  //line
                         continue;
                     // Each line adds two entries to every array, start point then end point, so
                     // entry 2k and entry 2k+1 form segment k.
@@ -242,7 +242,7 @@ namespace Objects
                 {
                     // Angles are passed through exactly as the reader stores them, without any
                     // unit conversion.
-                    if (value.m_tag != (int)Tools.DxfReader.DXF_TAG.ARC)  //arc
+                    if (value.m_tag != Tools.DxfReader.DXF_TAG.ARC)  //arc
                         continue;
                     x.Add((value as Tools.DxfReader.DXF_ARC).m_x);
                     y.Add((value as Tools.DxfReader.DXF_ARC).m_y);
@@ -287,7 +287,7 @@ namespace Objects
                 var ents = m_reader.GetLayerEntities(layer.LayerName);
                 foreach (var value in ents)
                 {
-                    if (value.m_tag != (int)Tools.DxfReader.DXF_TAG.CIRCLE)  //circle
+                    if (value.m_tag != Tools.DxfReader.DXF_TAG.CIRCLE)  //circle
                         continue;
                     x.Add((value as Tools.DxfReader.DXF_CIRCLE).m_x);
                     y.Add((value as Tools.DxfReader.DXF_CIRCLE).m_y);
@@ -332,7 +332,7 @@ namespace Objects
                 var ents = m_reader.GetLayerEntities(layer.LayerName);
                 foreach (var value in ents)
                 {
-                    if (value.m_tag != (int)Tools.DxfReader.DXF_TAG.TEXT)  //text
+                    if (value.m_tag != Tools.DxfReader.DXF_TAG.TEXT)  //text
                         continue;
                     var txtEntity = value as Tools.DxfReader.DXF_TEXT;
                     // Alignment flags are cast to int so the viewer receives plain integer arrays.
@@ -428,7 +428,7 @@ namespace Objects
             {
                 foreach (var layer in dxfLayers)
                 {
-                    InitDxfSettingsForLayer(this, s4v, "/Style/Layer", (string)layer.LayerName, true, false, System.Drawing.Color.Navy);
+                    InitDxfSettingsForLayer(this, s4v, "/Style/Layer", layer.LayerName, true, false, System.Drawing.Color.Navy);
                 }
             }
         }
