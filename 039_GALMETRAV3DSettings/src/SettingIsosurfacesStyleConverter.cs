@@ -42,7 +42,7 @@ namespace GALMETRA.V3D.Settings
             if (value is string)
             {
                 // The cast is redundant; the object is already a SettingIsosurfacesStyle.
-                SettingIsosurfacesStyle setting = (SettingIsosurfacesStyle)new SettingIsosurfacesStyle();
+                SettingIsosurfacesStyle setting = new SettingIsosurfacesStyle();
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml((string)value);
                 XmlElement root = doc.DocumentElement;
@@ -81,7 +81,7 @@ namespace GALMETRA.V3D.Settings
                    // Any failure while reading the nested container, including a missing element,
                    // leaves IsosurfacesInfo null instead of aborting the load; callers reading it
                    // must allow null.
-                   setting["IsosurfacesInfo"] = (SettingsIsoContainer)BasicClassXmlConverter.ConvertFrom<SettingsIsoContainer>("IsosurfacesInfo", doc);
+                   setting["IsosurfacesInfo"] = BasicClassXmlConverter.ConvertFrom<SettingsIsoContainer>("IsosurfacesInfo", doc);
                 }
                 catch
                 {

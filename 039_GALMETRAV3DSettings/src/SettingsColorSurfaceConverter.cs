@@ -59,7 +59,7 @@ namespace GALMETRA.V3D.Settings
             if (e == null)
                 return null;
 
-            string strColor = (string)e.InnerText;
+            string strColor = e.InnerText;
 
             // Colors are cut at each newline; text after the last newline is ignored. For
             // "Red\nBlue\n" the two matches give two colors, while "Red\nBlue" would yield only

@@ -65,7 +65,7 @@ namespace GALMETRA.V3D.Settings
                 XmlDocument x = new XmlDocument();
                 x.LoadXml((string)value);
 
-                XmlElement xmlRootElement = (XmlElement)x.DocumentElement;
+                XmlElement xmlRootElement = x.DocumentElement;
 
                 try
                 {

@@ -203,7 +203,7 @@ namespace GALMETRA.V3D.Settings
 
                     x.LoadXml((string)value);
 
-                    XmlElement xmlRootElement = (XmlElement)x.DocumentElement;
+                    XmlElement xmlRootElement = x.DocumentElement;
                     try
                     {
                         colormap[StringKey.Attribute] = BasicClassXmlConverter.ConvertFrom<int>(StringKey.Attribute, x);

@@ -52,8 +52,8 @@ namespace GALMETRA.V3D.Settings
         /// </summary>
         public override void InitiateTable()
         {
-            this[StringKey.ShowLineOption] = (bool)true;
-            this[StringKey.ShowLabelOption] = (bool)true;
+            this[StringKey.ShowLineOption] = true;
+            this[StringKey.ShowLabelOption] = true;
             this[StringKey.NumberOfContour] = 8;
 
             this[StringKey.ColorOption] = ColorOption.Homogen;
@@ -159,9 +159,9 @@ namespace GALMETRA.V3D.Settings
                     settings[StringKey.LineWidth] = 1;
 
                     settings[StringKey.ShowLabelOption] = false;
-                    settings[StringKey.NumOfDecimal] = (int)0;
+                    settings[StringKey.NumOfDecimal] = 0;
 
-                    settings[StringKey.NumberOfContour] = (int)5;
+                    settings[StringKey.NumberOfContour] = 5;
                     settings[StringKey.LabelInterval] = 100.0d;
                     settings[StringKey.LabelOffset] = 1.0d;
 
