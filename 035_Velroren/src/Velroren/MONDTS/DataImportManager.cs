@@ -483,7 +483,7 @@ namespace Velroren.MONDTS
             void ReportResult(bool bComplete)
             {
                  IWaitProcessResult iWait = m_parent as IWaitProcessResult;
-                     Control iOwner = m_parent as Control;
+                     Control iOwner = m_parent;
                      if (iWait != null && iOwner != null)
                      {
                          iOwner.BeginInvoke(iWait.GetProcessResult, bComplete);
