@@ -2107,8 +2107,7 @@ namespace GALMETRA.V3D.Graphics3D
         private ColorTemplate GetDefaultTemplate()
         {
             SortedList<String, ColorTemplate> testTemplates = Backbone.Services.ServiceManager.Services.RenderService.ColorTemplates;
-            ColorTemplate testTemplate = testTemplates["Elevation"];
-            return testTemplate;
+            return testTemplates["Elevation"];
         }
 
         /// <summary>
@@ -4195,8 +4194,7 @@ namespace GALMETRA.V3D.Graphics3D
             int R = (int)(255 * pnt.X);
             int G = (int)(255 * pnt.Y);
             int B = (int)(255 * pnt.Z);
-            System.Drawing.Color col = System.Drawing.Color.FromArgb(R, G, B);
-            return col;
+            return System.Drawing.Color.FromArgb(R, G, B);
         }
 
         private void DrawIsosurfacesLegend()

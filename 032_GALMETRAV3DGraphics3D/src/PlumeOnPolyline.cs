@@ -348,8 +348,7 @@ namespace GALMETRA.V3D.Graphics3D
         private ColorTemplate GetDefaultTemplate()
         {
             SortedList<string,ColorTemplate> templates = ServiceManager.Services.RenderService.ColorTemplates;
-            var templ = templates["Elevation"];
-            return templ;
+            return templates["Elevation"];
         }
 
     }

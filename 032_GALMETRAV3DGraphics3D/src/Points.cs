@@ -726,8 +726,7 @@ namespace GALMETRA.V3D.Graphics3D
 			if (path.EndsWith(genTag))
 			{
 				string labTag = path.Substring(0, path.Length - genTag.Length) + "/Labels" + genTag;
-				PropertyTable pt = (PropertyTable)props[labTag];
-				return pt;
+				return (PropertyTable)props[labTag];
 			}
 			return null;
 		}
@@ -738,8 +737,7 @@ namespace GALMETRA.V3D.Graphics3D
 			if (path.EndsWith(genTag))
 			{
 				string labTag = path.Substring(0, path.Length - genTag.Length) + "/Labels/Placement";
-				PropertyTable pt = (PropertyTable)props[labTag];
-				return pt;
+				return (PropertyTable)props[labTag];
 			}
 			return null;
 		}
@@ -749,8 +747,7 @@ namespace GALMETRA.V3D.Graphics3D
 			if (path.EndsWith(genTag))
 			{
 				string labTag = path.Substring(0, path.Length - genTag.Length) + "/Colors";
-				PropertyTable pt = (PropertyTable)props[labTag];
-				return pt;
+				return (PropertyTable)props[labTag];
 			}
 			return null;
 		}
@@ -760,8 +757,7 @@ namespace GALMETRA.V3D.Graphics3D
 			if (path.EndsWith(genTag))
 			{
 				string labTag = path.Substring(0, path.Length - genTag.Length) + "/Labels/Format";
-				PropertyTable pt = (PropertyTable)props[labTag];
-				return pt;
+				return (PropertyTable)props[labTag];
 			}
 			return null;
 		}

@@ -671,8 +671,7 @@ namespace GALMETRA.V3D.Graphics3D
 
             string newPath = path.Substring(0, path.Length - pathEnd.Length) + @"/Labels" + pathEnd;
 
-            PropertyTable tab = (PropertyTable)props[newPath];
-            return tab;
+            return (PropertyTable)props[newPath];
 
         }
 
@@ -683,8 +682,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (!path.EndsWith(pathEnd)) return null;
             string newPath = path.Substring(0, path.Length - pathEnd.Length) + @"/Labels/Placement";
 
-            PropertyTable tab = (PropertyTable)props[newPath];
-            return tab;
+            return (PropertyTable)props[newPath];
         }
 
         private PropertyTable GetPropertyColorsFromGeneral(PropertyTable props, string path)
@@ -694,8 +692,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (!path.EndsWith(pathEnd)) return null;
             string newPath = path.Substring(0, path.Length - pathEnd.Length) + @"/Colors";
 
-            PropertyTable tab = (PropertyTable)props[newPath];
-            return tab;
+            return (PropertyTable)props[newPath];
         } 
 
         private PropertyTable GetPropertyLabelsFormatFromGeneral(PropertyTable props, string path)
@@ -705,8 +702,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (!path.EndsWith(pathEnd)) return null;
             string newPath = path.Substring(0, path.Length - pathEnd.Length) + @"/Labels/Format";
 
-            PropertyTable tab = (PropertyTable)props[newPath];
-            return tab;
+            return (PropertyTable)props[newPath];
         }
 
         public override void UpdateSettings()

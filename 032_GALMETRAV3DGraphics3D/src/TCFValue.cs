@@ -84,8 +84,7 @@ namespace GALMETRA.V3D.Graphics3D {
                 IGeometry plugin = m_dataObject as IGeometry;
                 if (plugin == null)
                     return null;
-                object[] res=plugin.GetObject(m_key);
-                return res;
+                return plugin.GetObject(m_key);
             }
             /// <summary>
             /// Returns null both when the attribute is not of type Double and when the plugin's

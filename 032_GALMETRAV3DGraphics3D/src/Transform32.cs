@@ -9,8 +9,7 @@ namespace GALMETRA.V3D.Graphics3D
 	{
 		public virtual Point2D Transform(IPoint point)
 		{
-			Point2D pos = new Point2D(point.X, point.Y);
-			return pos;
+			return new Point2D(point.X, point.Y);
 		}
 	}
 }

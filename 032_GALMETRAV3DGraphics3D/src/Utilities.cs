@@ -314,8 +314,7 @@ namespace GALMETRA.V3D.Graphics3D
 			result.X = a.Y * b.Z - a.Z * b.Y;
 			result.Y = -a.X * b.Z + a.Z * b.X;
 			result.Z = a.X * b.Y - a.Y * b.X;
-			var normal = Normalize(result);
-			return normal;
+			return Normalize(result);
 		}
 		public static Point3D LinearSum(Double a, Double b, Point3D x, Point3D y)
 		{

@@ -799,8 +799,7 @@ namespace GALMETRA.V3D.Graphics3D
             double z1 = z01 - z0;
             double z2 = z10 - z0;
             double z3 = z11 - z0 - z1 - z2;
-            double z = z0 + z1 * p00 + z2 * q00 + z3 * p00 * q00;
-            return z;
+            return z0 + z1 * p00 + z2 * q00 + z3 * p00 * q00;
         }
         #endregion
     }

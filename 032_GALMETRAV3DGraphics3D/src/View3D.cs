@@ -3040,8 +3040,7 @@ namespace GALMETRA.V3D.Graphics3D
             XmlElement thirdNode = doc.CreateElement("Projection");
             thirdNode.InnerText = prj;
             node.AppendChild(thirdNode);
-            string outString =  doc.OuterXml;
-            return outString;
+            return doc.OuterXml;
         }
         private void SetSceneParamsInt(String parameters)
         {

@@ -162,8 +162,7 @@ namespace GALMETRA.V3D.Graphics3D
             string[] strColor = s.Split(' ');
             // Expects at least three space-separated integers (R G B); an empty or shorter string
             // throws, and values outside 0..255 make FromArgb throw. Alpha is always 255.
-            Color c = Color.FromArgb(Convert.ToInt32(strColor[0]), Convert.ToInt32(strColor[1]), Convert.ToInt32(strColor[2]));
-            return c;
+            return Color.FromArgb(Convert.ToInt32(strColor[0]), Convert.ToInt32(strColor[1]), Convert.ToInt32(strColor[2]));
         }
 
         private string ConvertColorToString(Color clr)
