@@ -157,8 +157,7 @@ namespace GALMETRA.V3D.Business.Model
             res.Y = -(a.X * b.Z - a.Z * b.X);
             res.Z = a.X * b.Y - a.Y * b.X;
 
-            Vertex rr = Normalize(res);
-            return rr;
+            return Normalize(res);
         }
 
         private Vertex Normalize(Vertex a)
@@ -890,8 +889,7 @@ namespace GALMETRA.V3D.Business.Model
                 double t4 = this.m_vertice[foundY, foundX].Z + this.m_vertice[lowY, lowX].Z -
                             this.m_vertice[lowY, foundX].Z - this.m_vertice[foundY, lowX].Z;
 
-                double result = t2 * tx + t3 * ty + t4 * tx * ty + t1;
-                return result;
+                return t2 * tx + t3 * ty + t4 * tx * ty + t1;
             }
         }
         /// <summary>
@@ -907,14 +905,13 @@ namespace GALMETRA.V3D.Business.Model
         /// </summary>
         public string GetSchema()
         {
-            string str =
+            return
                 "<Geometry xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" Name=\"Surface\" xmlns=\"http://schemas.example/aquamod/geometry\">" +
                 "   <Element Name=\"Surface\" Type=\"Surface\" Kind=\"quad\" xmlns=\"\">" +
                 "    <Sub Type=\"facets\" Key=\"SrfFacets\" />" +
                 "    <Sub Type=\"normals\" Key=\"SrfNormals\" />" +
                 "  </Element>" +
                 " </Geometry>";
-            return str;
         }
 
         /// <summary>

@@ -126,13 +126,12 @@ namespace GALMETRA.V3D.Business.Model
         {
             // Strictly inside for either winding; points on an edge or corner return false, and a
             // collinear triangle contains nothing.
-            bool contains = (Classify(a, b) == PointClassify.Right &&
+            return (Classify(a, b) == PointClassify.Right &&
                                 Classify(b, c) == PointClassify.Right &&
                                 Classify(c, a) == PointClassify.Right) ||
                             (Classify(a, b) == PointClassify.Left &&
                                 Classify(b, c) == PointClassify.Left &&
                                 Classify(c, a) == PointClassify.Left);
-            return contains;
         }
         #endregion
         #region Overloads
