@@ -1326,9 +1326,8 @@ namespace Velroren.MONDTS
                         try
                         {
                             double dTemp;
-                            bool bRet = double.TryParse(str, System.Globalization.NumberStyles.Float,
+                            return double.TryParse(str, System.Globalization.NumberStyles.Float,
                                 CustConverter.culture, out dTemp);
-                            return bRet;
                         }
                         catch
                         {
