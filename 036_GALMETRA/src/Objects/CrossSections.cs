@@ -73,12 +73,11 @@ namespace Objects
 
 		public string GetSchema()
 		{
-			string xml = Geometry.CreateFirstElement("CrossSection", ElementType.DataObject)
+			return Geometry.CreateFirstElement("CrossSection", ElementType.DataObject)
 				.AddSub(SubElementType.Polygons, "PolyPoints")
 				.AddStyleSettings("/Style/Polygons/General", "/Style/Polygons/General",
 								  PageType.Polygons)
 				.Result.ToString();
-			return xml;
 		}
 
 		public string GetSchemaFor2DView()
@@ -116,9 +115,7 @@ namespace Objects
 
 		private object[] GetGeometrySchema()
 		{
-			var output =
-				new GeometrySchema(GeometryShemaType.VertexTriangle).ObjectSchema;
-			return output;
+			return new GeometrySchema(GeometryShemaType.VertexTriangle).ObjectSchema;
 		}
 
 		private void MakePolygons()

@@ -93,8 +93,7 @@ namespace Objects
         {
             if (visualSettings == null)
                 return null;
-            var t = (GALMETRA.V3D.Backbone.PropertyTable)visualSettings["/Style/Layer/" + layerName];
-            return t;
+            return (GALMETRA.V3D.Backbone.PropertyTable)visualSettings["/Style/Layer/" + layerName];
         }
 
         /// <summary>
@@ -144,8 +143,7 @@ namespace Objects
         GALMETRA.V3D.Backbone.PropertyTable GetGeneralDxfPropertyTable(System.Guid viewId)
         {
             var sett = GetSettings(viewId);
-            var tbl = GetPropertyTableForLayer(sett, "General");
-            return tbl;
+            return GetPropertyTableForLayer(sett, "General");
         }
 
         /// <summary>

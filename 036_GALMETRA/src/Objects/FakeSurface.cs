@@ -30,8 +30,7 @@ namespace Objects
             // r is the squared distance. At the centre z = 0.03*(15000/30) = 15, and at r = 10000,
             // z = 0.03*(1.5+400) ≈ 12.
             double r = x * x + y * y;
-            double z = h * (A / (r + 30) + B * r);
-            return z;
+            return h * (A / (r + 30) + B * r);
         }
         public FakeSurface()
         {

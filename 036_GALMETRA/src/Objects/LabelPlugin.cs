@@ -28,10 +28,9 @@ namespace Objects
         /// </summary>
         public string GetSchema()
         {
-            string s = Schemas.Geometry.Geometry.CreateFirstElement("Label", Schemas.Constants.ElementType.Label)
+            return Schemas.Geometry.Geometry.CreateFirstElement("Label", Schemas.Constants.ElementType.Label)
                         .AddSub(Schemas.Constants.SubElementType.Points, "Points")
                         .AddStyleSettings("/Style/StandaloneLabel/General", "/Style/StandaloneLabel/General", Schemas.Constants.PageType.StandaloneLabel).Result.ToString();
-            return s;
         }
         public string GetSchemaFor2DView()
         {

@@ -118,7 +118,7 @@ namespace Objects
 
         public string GetSchema()
         {
-            string s = Schemas.Geometry.Geometry.CreateFirstElement("Plume", Schemas.Constants.ElementType.Plume)
+            return Schemas.Geometry.Geometry.CreateFirstElement("Plume", Schemas.Constants.ElementType.Plume)
                 .AddSub(Schemas.Constants.SubElementType.Points, "PlumePoints")
                 .AddStyleSettings("/Style/Colormaps/General", "/Style/ZalnevexColormaps/General", Schemas.Constants.PageType.Colormap)
                 .AddStyleSettings("/Style/Isosurfaces/General", "/Style/Isosurfaces/General", Schemas.Constants.PageType.Isosurfaces)
@@ -126,7 +126,6 @@ namespace Objects
                 .AddStyleSettings("/Style/Legend/General", "/Style/Legend/General", Schemas.Constants.PageType.Legend)
                 .AddStyleSettings("/Style/Colors", "/Style/Colors", Schemas.Constants.PageType.Colors)
                 .Result.ToString();
-            return s;
         }
         public string GetSchemaFor2DView()
         {

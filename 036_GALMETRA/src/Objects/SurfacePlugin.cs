@@ -243,7 +243,7 @@ namespace Objects
 
 		public string GetSchema()
         {
-            string schema = "<Geometry xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" Name=\"Surface\" xmlns=\"http://schemas.example/aquamod/geometry\">" +
+            return "<Geometry xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" Name=\"Surface\" xmlns=\"http://schemas.example/aquamod/geometry\">" +
                             "   <Element Name=\"Surface\" Type=\"Surface\" Kind=\"quad\" xmlns=\"\">" +
                             "    <Sub Type=\"facets\" Key=\"SrfFacets\" />" +
                             "    <Sub Type=\"normals\" Key=\"SrfNormals\" />" +
@@ -253,7 +253,6 @@ namespace Objects
                             "    <Settings Page=\"/SurfaceLines\" Tree=\"/Style/DataSettings_ContourLineNode\">/Style/Lines/General</Settings> " +
                             "  </Element>" +
                             " </Geometry>";
-            return schema;
         }
 
 

@@ -296,9 +296,7 @@ namespace Objects
 
 		private object[] GetGeometrySchema()
 		{
-			var output =
-				new GeometrySchema(GeometryShemaType.VertexTriangle).ObjectSchema;
-			return output;
+			return new GeometrySchema(GeometryShemaType.VertexTriangle).ObjectSchema;
 		}
 
 		#region private methods

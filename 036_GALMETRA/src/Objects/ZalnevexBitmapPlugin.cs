@@ -197,13 +197,12 @@ namespace Objects
 
         public string GetSchema()
         {
-            string schema = "<Geometry xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" Name=\"Surface\" xmlns=\"http://schemas.example/aquamod/geometry\">" +
+            return "<Geometry xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" Name=\"Surface\" xmlns=\"http://schemas.example/aquamod/geometry\">" +
                             "   <Element Name=\"Bitmap\" Type=\"Bitmap\" xmlns=\"\">" +
                             "    <Sub Type=\"Points\" Key=\"Vertices\" />" +
                             "    <Settings Page=\"/Bitmap\" Tree=\"/Style/DataSettings_ZalnevexBitmap\">/Style/Bitmap/General</Settings> " +
                             "  </Element>" +
                             " </Geometry>";
-            return schema;
         }
 
 
