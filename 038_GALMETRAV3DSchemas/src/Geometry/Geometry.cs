@@ -220,8 +220,7 @@ namespace GALMETRA.V3D.Schemas.Geometry
             using (XmlReader xmlReader = XmlReader.Create(reader, settings))
             {
                 // Malformed XML or a different root element throws InvalidOperationException.
-                Geometry geom = (Geometry)serializer.Deserialize(xmlReader);
-                return geom;
+                return (Geometry)serializer.Deserialize(xmlReader);
             }
         }
 
