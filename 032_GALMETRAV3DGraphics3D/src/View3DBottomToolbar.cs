@@ -331,13 +331,13 @@ namespace GALMETRA.V3D.Graphics3D
             m_toolStripExaggBtn.Click += toolStripButtonExaggeration_Clicked;
             m_toolStripExaggBox.KeyPress += toolStripExaggeration_Key;
         	m_toolStripSelectKey.SelectedIndexChanged += toolStripSelectKey_SelectedIndexChanged;
-        	m_toolStripButtonReset.Click += toolStrimButtonReset_Click;
+        	m_toolStripButtonReset.Click += toolStripButtonReset_Click;
 
             m_toolStripNemiricExaggeration.ValueChanged += toolStripNumericExaggeration_Changed;
             m_toolStripNemiricLayer.ValueChanged += toolStripNumericLayer_Changed;
 
-            m_toolStripResetUsg.Click += toolStrimResetUsg_Click;
-            m_toolStripRereadUsg.Click += toolStrimRereadUsg_Click;
+            m_toolStripResetUsg.Click += toolStripResetUsg_Click;
+            m_toolStripRereadUsg.Click += toolStripRereadUsg_Click;
 
             // The reset button and the numeric exaggeration box and its label start hidden,
             // although they are wired above.
@@ -543,7 +543,7 @@ namespace GALMETRA.V3D.Graphics3D
         #endregion
 
         #region ResetView
-        private void toolStrimButtonReset_Click(object sender, EventArgs e)
+        private void toolStripButtonReset_Click(object sender, EventArgs e)
         {
             // The payload is a fixed 1; listeners react to the event itself, not to its value.
             object param = 1;
@@ -552,7 +552,7 @@ namespace GALMETRA.V3D.Graphics3D
         #endregion
 
         #region ResetView
-        private void toolStrimResetUsg_Click(object sender, EventArgs e)
+        private void toolStripResetUsg_Click(object sender, EventArgs e)
         {
             object param = 1;
             EventHelper.Fire(OnResetUsgView, sender, param);
@@ -560,7 +560,7 @@ namespace GALMETRA.V3D.Graphics3D
         #endregion
 
         #region ResetView
-        private void toolStrimRereadUsg_Click(object sender, EventArgs e)
+        private void toolStripRereadUsg_Click(object sender, EventArgs e)
         {
             object param = 1;
             EventHelper.Fire(OnRereadUsgData, sender, param);

@@ -103,7 +103,7 @@ namespace GALMETRA.V3D.Graphics3D {
             toolStripButtonReset.ImageTransparentColor = System.Drawing.Color.Magenta;
             toolStripButtonReset.Image = Resources.house;
             toolStripButtonReset.ToolTipText = Resources.ToolTip_ResetView;
-            toolStripButtonReset.Click += new EventHandler(toolStrimButtonReset_Click);
+            toolStripButtonReset.Click += new EventHandler(toolStripButtonReset_Click);
 
             toolStripButtonMove.ImageTransparentColor = System.Drawing.Color.Magenta;
             toolStripButtonMove.Image = Resources.hand_grab2;
@@ -247,7 +247,7 @@ namespace GALMETRA.V3D.Graphics3D {
             EventHelper.Fire<bool>(ToggleAxesVisibility, sender, show);
         }
 
-        void toolStrimButtonReset_Click(object sender, EventArgs e) {
+        void toolStripButtonReset_Click(object sender, EventArgs e) {
             // The payload carries no meaning. Subscribers only receive a non-null boxed object.
             object dummy = 1;
             EventHelper.Fire<object>(this.OnResetView, sender, dummy);
