@@ -109,8 +109,8 @@ namespace GALMETRA.V3D.Graphics3D
             m_colorSetting[StringKey.GlobalTemplate] = projectTemplate;
             // Minimum and maximum are both set to 1.0E+35, which the code uses as the value after
             // a reset.
-            m_colorSetting[StringKey.Minimum] = 1.0E+35;
-            m_colorSetting[StringKey.Maximum] = 1.0E+35;
+            m_colorSetting[StringKey.Minimum] = GALMETRA.V3D.Settings.SettingsColor.NotDefined;
+            m_colorSetting[StringKey.Maximum] = GALMETRA.V3D.Settings.SettingsColor.NotDefined;
 
             // Stored both in the field and in the table so AttributeKey and the table entry stay
             // in step.

@@ -170,7 +170,7 @@ namespace GALMETRA.V3D.Graphics3D
 
             // A range of 0..0, a 1e35 bound or a max above 1e30 is treated as no range supplied,
             // and the range is then read from the attribute of the referenced object.
-            if ((minValue == 0 && maxValue == 0) || (minValue == 1e35 || maxValue == 1e35) || maxValue > 1e30)
+            if ((minValue == 0 && maxValue == 0) || (minValue == GALMETRA.V3D.Settings.SettingsColor.NotDefined || maxValue == GALMETRA.V3D.Settings.SettingsColor.NotDefined) || maxValue > 1e30)
                 Utilities.GetMinMaxAttribute(m_refObject, m_attributeKey, 
                     out m_currMinValue, out m_currMaxValue);
 
