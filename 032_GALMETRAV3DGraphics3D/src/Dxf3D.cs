@@ -194,9 +194,7 @@ namespace GALMETRA.V3D.Graphics3D
 
             useCustom = (bool)aTable[StringKey.UseCustomColor];
             customColor = (System.Drawing.Color)aTable[StringKey.CustomColor];
-            bool visible = (bool)aTable[StringKey.Visible];
-
-            return visible;
+            return (bool)aTable[StringKey.Visible];
         }
 
         /// <summary>

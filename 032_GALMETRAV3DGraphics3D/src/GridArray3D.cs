@@ -2513,9 +2513,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (attr != null) val = attr[x, y, z];
             // Values of magnitude 1e15 or more count as no-data, and the method returns false for
             // them.
-            bool ret = Math.Abs(val) < 1.0E+15; 
-
-            return ret;
+            return Math.Abs(val) < 1.0E+15; 
         }
 
         private bool GetActiveValue(int i, int j, int k, 

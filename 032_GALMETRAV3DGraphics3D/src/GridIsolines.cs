@@ -701,9 +701,7 @@ namespace GALMETRA.V3D.Graphics3D
                 // The product stays below 999*731 + 177, so int cannot overflow.
                 seed = (seed * multiplier + increment) % 1000;
             }
-            double ff = (double)seed / 1000.0;
-
-            return ff;
+            return (double)seed / 1000.0;
         }
     }
 

@@ -285,9 +285,7 @@ namespace GALMETRA.V3D.Graphics3D
 			else
 				val = 0.0;
 			Color c = m_colorTemplate.GetColor(val);
-			ColorGL col = new ColorGL(c);
-
-			return col;
+			return new ColorGL(c);
 		}
 
 		/// <summary>

@@ -1039,9 +1039,7 @@ namespace GALMETRA.V3D.Graphics3D
 			var f01 = r3 - f00;
 			var f11 = r4 - f00 - f10 - f01;
 
-			var f = f00 + f10 * gx + f01 * gy + f11 * gx * gy;
-
-			return f;
+			return f00 + f10 * gx + f01 * gy + f11 * gx * gy;
 
 		}
 
