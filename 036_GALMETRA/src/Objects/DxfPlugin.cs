@@ -518,11 +518,9 @@ namespace Objects
 
         public string GetSchema()
         {
-            var s = Schemas.Geometry.Geometry.CreateFirstElement("Dxf", Schemas.Constants.ElementType.DXF)
+            return Schemas.Geometry.Geometry.CreateFirstElement("Dxf", Schemas.Constants.ElementType.DXF)
                         .AddSub(Schemas.Constants.SubElementType.DxfLines, "Lines")
                         .AddStyleSettings("/Style/Time/General", "/Style/Time/General", Schemas.Constants.PageType.Time).Result.ToString();
-
-            return s;
         }
         public string GetSchemaFor2DView()
         {

@@ -233,9 +233,7 @@ namespace Objects
 
 		object[] GetGeometrySchema()
 		{
-			var schema = new GeometrySchema(GeometryShemaType.Lines).ObjectSchema;
-
-			return schema;
+			return new GeometrySchema(GeometryShemaType.Lines).ObjectSchema;
 		}
 
 		#endregion

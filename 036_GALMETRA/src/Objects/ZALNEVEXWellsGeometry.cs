@@ -83,7 +83,7 @@ namespace Objects
 
 		public string GetSchema()
 		{
-			string xml = Geometry.CreateFirstElement("ZalnevexWells", ElementType.Dimensions)
+			return Geometry.CreateFirstElement("ZalnevexWells", ElementType.Dimensions)
 				.AddSub(SubElementType.Dimension, "WellPoints")
 				.AddStyleSettings("/Style/Polygons/General", "/Style/Polygons/General",
 								  PageType.Polygons)
@@ -95,9 +95,6 @@ namespace Objects
 				.AddStyleSettings("/Style/WellHeads/Labels/General", "/Style/Vertices/Labels/General",
 								  PageType.LabelingVertices)
 				.Result.ToString();
-
-
-			return xml;
 		}
 
 		public string GetSchemaFor2DView()
