@@ -127,9 +127,7 @@ namespace Tools.Readers
         /// </summary>
         public IEnumerable<DXF_BASE> GetLayerEntities(string layerName)
         {
-            var result = from e in m_entities where e.LayerName == layerName select e;
-
-            return result;
+            return from e in m_entities where e.LayerName == layerName select e;
         }
 
         public void OnCompleted()
