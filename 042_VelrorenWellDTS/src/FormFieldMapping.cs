@@ -791,9 +791,7 @@ namespace Velroren.WellDTS
 		    CheckPK();
 
             //this method check whether the station name in the mapping and file were existing
-		    bool bValid = CheckStationName();
-
-		    return bValid;
+		    return CheckStationName();
 	    }
 
         //check whether the map is existing. return true if the map is existing.
