@@ -2106,8 +2106,7 @@ namespace GALMETRA.V3D.Graphics3D
 
         private ColorTemplate GetDefaultTemplate()
         {
-            SortedList<String, ColorTemplate> testTemplates = Backbone.Services.ServiceManager.Services.RenderService.ColorTemplates;
-            return testTemplates["Elevation"];
+            return Backbone.Services.ServiceManager.Services.RenderService.ColorTemplates["Elevation"];
         }
 
         /// <summary>

@@ -347,8 +347,7 @@ namespace GALMETRA.V3D.Graphics3D
 
         private ColorTemplate GetDefaultTemplate()
         {
-            SortedList<string,ColorTemplate> templates = ServiceManager.Services.RenderService.ColorTemplates;
-            return templates["Elevation"];
+            return ServiceManager.Services.RenderService.ColorTemplates["Elevation"];
         }
 
     }
