@@ -58,11 +58,11 @@ namespace Velroren.WellDTS
                         int count = tbl.Rows.Count;
                         for (int i = 0; i < count; i++)
                         {
-                            string str = tbl.Rows[i][xIndex] as string;
-                            string str2 = tbl.Rows[i][yIndex] as string;
-                            wrapper.ConvertCoordStr(this.m_settings.CurrentPackageRec.DTSPackage.m_nCoordCode, DefaultCoordID, ref str, ref str2);
-                            tbl.Rows[i][xIndex] = str;
-                            tbl.Rows[i][yIndex] = str2;
+                            string strX = tbl.Rows[i][xIndex] as string;
+                            string strY = tbl.Rows[i][yIndex] as string;
+                            wrapper.ConvertCoordStr(this.m_settings.CurrentPackageRec.DTSPackage.m_nCoordCode, DefaultCoordID, ref strX, ref strY);
+                            tbl.Rows[i][xIndex] = strX;
+                            tbl.Rows[i][yIndex] = strY;
                         }
                     }
                     catch (Exception exception)
@@ -103,14 +103,14 @@ namespace Velroren.WellDTS
                 throw new Exception("Cannot find fields for " + this.m_tblMapping.m_strSrcTableName + "!");
             }
             int length = fields.Length;
-            int num2 = this.m_tblMapping.m_vFieldMappings.Count;
+            int mappingCount = this.m_tblMapping.m_vFieldMappings.Count;
             int index = -1;
-            if ((num2 <= 0) || (length <= 0))
+            if ((mappingCount <= 0) || (length <= 0))
             {
                 throw new Exception("No fields.");
             }
-            numArray = new int[num2];
-            for (int i = 0; i < num2; i++)
+            numArray = new int[mappingCount];
+            for (int i = 0; i < mappingCount; i++)
             {
                 index = -1;
                 WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping;
@@ -129,7 +129,7 @@ namespace Velroren.WellDTS
 
         private int GetDestFieldIndex(string strMapFieldName)
         {
-            int num = -1;
+            int fieldIndex = -1;
             try
             {
                 int count = this.m_tblMapping.m_vFieldMappings.Count;
@@ -138,7 +138,7 @@ namespace Velroren.WellDTS
                     WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping;
                     if ((mapping != null) && strMapFieldName.Equals(mapping.m_strDstFieldName))
                     {
-                        num = i;
+                        fieldIndex = i;
                         break;
                     }
                 }
@@ -146,7 +146,7 @@ namespace Velroren.WellDTS
             catch
             {
             }
-            return num;
+            return fieldIndex;
         }
 
         private GALMETRA.DataManagement.Data.DataType[] GetColDataType(WellDTSTableMapping mtblMapping)
@@ -172,8 +172,8 @@ namespace Velroren.WellDTS
                     for (int j = 0; j < iFieldMapCount; j++)
                     {
                         WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[j] as WellDTSFieldMapping;
-                        int num4 = CustConverter.ToInt32E(mapping.m_strSrcUnit);
-                        if (num4 == 0)
+                        int srcUnitId = CustConverter.ToInt32E(mapping.m_strSrcUnit);
+                        if (srcUnitId == 0)
                         {
                             numArray[j, 0] = 1.0;
                             numArray[j, 1] = 1.0;
@@ -182,10 +182,10 @@ namespace Velroren.WellDTS
                         {
                             int idUnit = TemplateService.Template.GetTableByName(this.m_tblMapping.m_strDstTableName).GetFieldByName(mapping.m_strDstFieldName).GetUnitItem().UnitId;
                             this.m_settings.UnitManager.GetCategoryID(idUnit);
-                            double num7 = this.m_settings.UnitManager.GetUnitItem(idUnit).m_multiplier;
-                            double num8 = this.m_settings.UnitManager.GetUnitItem(num4).m_multiplier;
-                            numArray[j, 0] = (num8 != 0.0) ? num8 : 1.0;
-                            numArray[j, 1] = (num7 != 0.0) ? num7 : 1.0;
+                            double dstMultiplier = this.m_settings.UnitManager.GetUnitItem(idUnit).m_multiplier;
+                            double srcMultiplier = this.m_settings.UnitManager.GetUnitItem(srcUnitId).m_multiplier;
+                            numArray[j, 0] = (srcMultiplier != 0.0) ? srcMultiplier : 1.0;
+                            numArray[j, 1] = (dstMultiplier != 0.0) ? dstMultiplier : 1.0;
                         }
                     }
                 }
@@ -298,38 +298,38 @@ namespace Velroren.WellDTS
 
         private void Grid_OnPaintCell(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, int colNum, Brush backBrush, Brush foreBrush, bool alignToRight, ref bool bHandled)
         {
-            SolidBrush brush = null;
-            SolidBrush brush2 = null;
-            Color red = Color.White;
-            Color black = Color.Black;
+            SolidBrush cellBackBrush = null;
+            SolidBrush cellForeBrush = null;
+            Color cellBackColor = Color.White;
+            Color cellForeColor = Color.Black;
             try
             {
                 RecordErrorCode code = this.ValidateRecord(rowNum);
                 if (code == RecordErrorCode.WarningCoord)
                 {
-                    red = Color.Yellow;
+                    cellBackColor = Color.Yellow;
                 }
                 else if ((code == RecordErrorCode.ErrType) || (code == RecordErrorCode.ErrPrimaryKey))
                 {
-                    red = Color.Red;
+                    cellBackColor = Color.Red;
                 }
-                brush = new SolidBrush(red);
-                brush2 = new SolidBrush(black);
-                this.m_grid.PaintTextCell(g, bounds, source, rowNum, colNum, brush, brush2, alignToRight);
+                cellBackBrush = new SolidBrush(cellBackColor);
+                cellForeBrush = new SolidBrush(cellForeColor);
+                this.m_grid.PaintTextCell(g, bounds, source, rowNum, colNum, cellBackBrush, cellForeBrush, alignToRight);
                 bHandled = true;
             }
             catch
             {
             }
-            if (brush != null)
+            if (cellBackBrush != null)
             {
-                brush.Dispose();
-                brush = null;
+                cellBackBrush.Dispose();
+                cellBackBrush = null;
             }
-            if (brush2 != null)
+            if (cellForeBrush != null)
             {
-                brush2.Dispose();
-                brush2 = null;
+                cellForeBrush.Dispose();
+                cellForeBrush = null;
             }
         }
 
@@ -369,41 +369,41 @@ namespace Velroren.WellDTS
             string[] data = this.m_settings.DSReader.GetData(strSrcTableName);
             int iFieldMapCount = (data == null) ? 0 : data.Length;
             int count = this.m_tblMapping.m_vFieldMappings.Count;
-            int num4 = 0;
-            num4 = iFieldMapCount / fieldCounts;
+            int rowCount = 0;
+            rowCount = iFieldMapCount / fieldCounts;
             int[] fieldsIndex = this.GetFieldsIndex();
-            int num6 = 0;
+            int rowOffset = 0;
             DataTable tbl = this.m_grid.DataSource as DataTable;
             this.m_grid.DataSource = null;
             try
             {
                 tbl.Rows.Clear();
-                int num7 = fieldsIndex.Length;
+                int mappedFieldCount = fieldsIndex.Length;
                 double[,] unitMultiplier = null;
                 bool[] flagArray = null;
-                if (num7 > 0)
+                if (mappedFieldCount > 0)
                 {
-                    unitMultiplier = this.GetUnitMultiplier(num7);
-                    flagArray = this.IsStringTypeCol(num7);
+                    unitMultiplier = this.GetUnitMultiplier(mappedFieldCount);
+                    flagArray = this.IsStringTypeCol(mappedFieldCount);
                 }
-                for (int i = 0; i < num4; i++)
+                for (int i = 0; i < rowCount; i++)
                 {
-                    string[] itemArray = new string[num7];
-                    for (int k = 0; k < num7; k++)
+                    string[] itemArray = new string[mappedFieldCount];
+                    for (int k = 0; k < mappedFieldCount; k++)
                     {
                         int index = fieldsIndex[k];
                         if (index >= 0)
                         {
-                            string str2 = data[num6 + index];
-                            if ((this.IsDataTypeCorrectE(k, str2) && !this.IsNullString(str2)) && !flagArray[k])
+                            string strValue = data[rowOffset + index];
+                            if ((this.IsDataTypeCorrectE(k, strValue) && !this.IsNullString(strValue)) && !flagArray[k])
                             {
-                                str2 = ((CustConverter.ToDoubleE(str2) * unitMultiplier[k, 0]) / unitMultiplier[k, 1]).ToString();
+                                strValue = ((CustConverter.ToDoubleE(strValue) * unitMultiplier[k, 0]) / unitMultiplier[k, 1]).ToString();
                             }
-                            itemArray[k] = str2;
+                            itemArray[k] = strValue;
                         }
                     }
                     tbl.Rows.Add(itemArray);
-                    num6 += fieldCounts;
+                    rowOffset += fieldCounts;
                 }
             }
             catch (Exception exception)
