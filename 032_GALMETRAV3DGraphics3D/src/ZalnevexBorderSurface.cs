@@ -230,7 +230,7 @@ namespace GALMETRA.V3D.Graphics3D
             // vertices and values come in triples, one per triangle.
             for (int i = 0; i < vertices.Count; i += 3)
             {
-                bool flag = false, flag2 = false;
+                bool hasMissingValue = false, isCutOff = false;
                 for (int j = 0; j < 3; j++)
                 {
                     vert[j] = values[i + j];
@@ -238,23 +238,23 @@ namespace GALMETRA.V3D.Graphics3D
                     // the valid corners, or the triangle is skipped when all three are missing.
                     if (vert[j] > 1e+15)
                     {
-                        flag = true;
+                        hasMissingValue = true;
                     }
                     // A value below -1e15 gives the whole triangle the fixed coordinate 0.67 in
                     // place of a value colour. The break leaves later entries of vert unread,
                     // which is harmless because this branch does not use them.
                     if (vert[j] < -1e+15)
                     {
-                        flag2 = true;
+                        isCutOff = true;
                         break;
                     }
                 }
-                if (flag && !VerifyValues(vert))
+                if (hasMissingValue && !VerifyValues(vert))
                 {
                     continue;
                 }
                 Vertex normals = Vertex.MakeNormal(vertices[i], vertices[i + 1], vertices[i + 2]);
-                if (flag2)
+                if (isCutOff)
                 {
                     for (int j = 0; j < 3; j++)
                     {
