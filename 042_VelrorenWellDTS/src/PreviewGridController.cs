@@ -491,29 +491,29 @@ namespace Velroren.WellDTS
 
         private ArrayList ValidateTable(DataTable tbl)
         {
-            int num3;
+            int i;
             RecordErrorCode code;
             int count;
             ArrayList list = new ArrayList();
             bool[] errorFlags = new bool[4];
-            for (num3 = 0; num3 < 4; num3++)
+            for (i = 0; i < 4; i++)
             {
-                errorFlags[num3] = false;
+                errorFlags[i] = false;
             }
             if (tbl == null)
             {
                 return list;
             }
             count = tbl.Rows.Count;
-            for (num3 = 0; num3 < count; num3++)
+            for (i = 0; i < count; i++)
             {
-                code = this.ValidateRecord(tbl, num3);
+                code = this.ValidateRecord(tbl, i);
                 errorFlags[(int) code] = true;
             }
-            for (num3 = 0; num3 < 4; num3++)
+            for (i = 0; i < 4; i++)
             {
-                code = (RecordErrorCode) num3;
-                if (errorFlags[num3] && (code != RecordErrorCode.OK))
+                code = (RecordErrorCode) i;
+                if (errorFlags[i] && (code != RecordErrorCode.OK))
                 {
                     list.Add(code);
                 }
@@ -617,9 +617,9 @@ namespace Velroren.WellDTS
             bool flag = true;
             if ((this.m_stationInfo.m_bIsStationTable && (this.m_stationInfo.m_xIndex >= 0)) && (this.m_stationInfo.m_yIndex >= 0))
             {
-                double num = CustConverter.ToDouble(tbl.Rows[nRow][this.m_stationInfo.m_xIndex] as string);
-                double num2 = CustConverter.ToDouble(tbl.Rows[nRow][this.m_stationInfo.m_yIndex] as string);
-                if ((((num < -180.0) || (num > 180.0)) || (num2 < -90.0)) || (num2 > 90.0))
+                double longitude = CustConverter.ToDouble(tbl.Rows[nRow][this.m_stationInfo.m_xIndex] as string);
+                double latitude = CustConverter.ToDouble(tbl.Rows[nRow][this.m_stationInfo.m_yIndex] as string);
+                if ((((longitude < -180.0) || (longitude > 180.0)) || (latitude < -90.0)) || (latitude > 90.0))
                 {
                     flag = false;
                 }
