@@ -226,14 +226,14 @@ namespace GALMETRA.V3D.Graphics3D
 		public bool Drop(int x, int y)
 		{
 			// The last drag runs before the state is reset, so the drop position is applied.
-			bool resdr = Drag(x, y);
+			bool dragged = Drag(x, y);
 
 			moving = false;
 			active = -1;
 
-			if (resdr)
+			if (dragged)
 				this.ChangeEvent();
-			return resdr;
+			return dragged;
 		}
 
 		private void ChangeEvent()

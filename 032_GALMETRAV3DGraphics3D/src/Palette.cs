@@ -54,10 +54,10 @@ namespace GALMETRA.V3D.Graphics3D
 
             // The step between texels is 1/31, so texel 0 samples 0 and texel 31 samples exactly
             // 1.0.
-            double intens = (vmax - vmin) / (texSize - 1);
+            double valueStep = (vmax - vmin) / (texSize - 1);
             for (int i = 0; i < texSize; i++)
             {
-                double value = vmin + i * intens;
+                double value = vmin + i * valueStep;
                 Point3D color = GetColor(value);
                 // Every channel lies between 0 and 1, so 255*channel stays within the byte range.
                 // Convert.ToByte rounds the value, it does not truncate it.

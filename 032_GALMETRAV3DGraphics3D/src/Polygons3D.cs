@@ -429,12 +429,12 @@ namespace GALMETRA.V3D.Graphics3D
 
         private void UpdateCallListWithColormapAndIsolines(List<Triangle> triangles, ICFValue field)
 		{
-            int alfa = 255;
-            Color red = System.Drawing.Color.FromArgb(alfa, 255, 0, 0);
-            Color yellow = System.Drawing.Color.FromArgb(alfa, 255, 255, 0);
-            Color lightgreen = System.Drawing.Color.FromArgb(alfa, 64, 255, 20);
-            Color lightblue = System.Drawing.Color.FromArgb(alfa, 64, 255, 239);
-            Color violet = System.Drawing.Color.FromArgb(alfa, 8, 8, 255);
+            int alpha = 255;
+            Color red = System.Drawing.Color.FromArgb(alpha, 255, 0, 0);
+            Color yellow = System.Drawing.Color.FromArgb(alpha, 255, 255, 0);
+            Color lightgreen = System.Drawing.Color.FromArgb(alpha, 64, 255, 20);
+            Color lightblue = System.Drawing.Color.FromArgb(alpha, 64, 255, 239);
+            Color violet = System.Drawing.Color.FromArgb(alpha, 8, 8, 255);
             ColorTemplate cTemp = new ColorTemplate("test", ColorTemplate.ColorTemplateType.ColorMap,
                 new Color[] { red, yellow, lightgreen, lightblue, violet });
         
@@ -559,12 +559,12 @@ namespace GALMETRA.V3D.Graphics3D
 
         private void UpdateCallListWithField(List<Triangle> triangles, ICFValue field)
 		{
-            int alfa = 255;
-            Color red = System.Drawing.Color.FromArgb(alfa, 255, 0, 0);
-            Color yellow = System.Drawing.Color.FromArgb(alfa, 255, 255, 0);
-            Color lightgreen = System.Drawing.Color.FromArgb(alfa, 64, 255, 20);
-            Color lightblue = System.Drawing.Color.FromArgb(alfa, 64, 255, 239);
-            Color violet = System.Drawing.Color.FromArgb(alfa, 8, 8, 255);
+            int alpha = 255;
+            Color red = System.Drawing.Color.FromArgb(alpha, 255, 0, 0);
+            Color yellow = System.Drawing.Color.FromArgb(alpha, 255, 255, 0);
+            Color lightgreen = System.Drawing.Color.FromArgb(alpha, 64, 255, 20);
+            Color lightblue = System.Drawing.Color.FromArgb(alpha, 64, 255, 239);
+            Color violet = System.Drawing.Color.FromArgb(alpha, 8, 8, 255);
             ColorTemplate cTemp = new ColorTemplate("test", ColorTemplate.ColorTemplateType.FieldColorMap,
                 new Color[] { red, yellow, lightgreen, lightblue, violet });
 

@@ -100,13 +100,13 @@ namespace GALMETRA.V3D.Graphics3D
         /// <summary>
         /// When several modes share a description, the last one's column position is returned.
         /// </summary>
-        public int GetPosByDescr(string desr)
+        public int GetPosByDescr(string descr)
         {
             int res = -1;
             for (int i = 0; i < m_Modes.Count; i++)
             {
                 SelectorMode mode = m_Modes[i];
-                if (mode.Name == desr)
+                if (mode.Name == descr)
                     res = mode.Position;
             }
             return res;

@@ -81,16 +81,16 @@ namespace GALMETRA.V3D.Graphics3D
 
             // look for an existing CFValue with key == CFValueKey (String or Float)
 
-		    CFValue exstCFValue = null;
+		    CFValue existingCFValue = null;
 		    // Keeps the last value whose caption matches, not the first.
 		    for (int i = 0; i < elem.CFValueCollection.Count; i++)
 		    {
 		        if (elem.CFValueCollection[i].Caption.Equals(CFValueKey))
-		            exstCFValue = elem.CFValueCollection[i];
+		            existingCFValue = elem.CFValueCollection[i];
 		    }
 
-		    if (exstCFValue != null && exstCFValue.SettingsPathCollection.Count > 0)
-		        m_SettingsPath = exstCFValue.SettingsPathCollection[0];
+		    if (existingCFValue != null && existingCFValue.SettingsPathCollection.Count > 0)
+		        m_SettingsPath = existingCFValue.SettingsPathCollection[0];
 		    else if (elem.SettingsPathCollection.Count == 0)
                 m_SettingsPath = @"/Style";
             else

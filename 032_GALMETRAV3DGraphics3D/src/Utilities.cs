@@ -546,7 +546,7 @@ namespace GALMETRA.V3D.Graphics3D
 		}
 
 		/// <summary>
-		/// Segment test through parameters alpha along the first segment and betta along the
+		/// Segment test through parameters alpha along the first segment and beta along the
 		/// second. Parallel or collinear segments give d = 0 and always count as not intersecting.
 		/// </summary>
 		public static bool IntersectLines(System.Drawing.PointF point11, System.Drawing.PointF point12,
@@ -558,8 +558,8 @@ namespace GALMETRA.V3D.Graphics3D
 			double d1 = (point21.Y - point11.Y) * (point21.X - point22.X) - (point21.Y - point22.Y) * (point21.X - point11.X);
 			double d2 = (point12.Y - point11.Y) * (point21.X - point11.X) - (point21.Y - point11.Y) * (point12.X - point11.X);
 			var alpha = d1 / d;
-			var betta = d2 / d;
-			return alpha >= 0 && alpha <= 1 && betta >= 0 && betta <= 1;
+			var beta = d2 / d;
+			return alpha >= 0 && alpha <= 1 && beta >= 0 && beta <= 1;
 		}
 
 		public static bool IntersectLines(Point2D point11, Point2D point12,
@@ -571,8 +571,8 @@ namespace GALMETRA.V3D.Graphics3D
 			var d1 = (point21.Y - point11.Y) * (point21.X - point22.X) - (point21.Y - point22.Y) * (point21.X - point11.X);
 			var d2 = (point12.Y - point11.Y) * (point21.X - point11.X) - (point21.Y - point11.Y) * (point12.X - point11.X);
 			var alpha1 = d1 / d;
-			var betta = d2 / d;
-			var result = alpha1 >= 0 && alpha1 <= 1 && betta >= 0 && betta <= 1;
+			var beta = d2 / d;
+			var result = alpha1 >= 0 && alpha1 <= 1 && beta >= 0 && beta <= 1;
 			if (result)
 				alpha = alpha1;
 			return result;
@@ -587,14 +587,14 @@ namespace GALMETRA.V3D.Graphics3D
 			double d1 = (point21.Y - point11.Y) * (point21.X - point22.X) - (point21.Y - point22.Y) * (point21.X - point11.X);
 			double d2 = (point12.Y - point11.Y) * (point21.X - point11.X) - (point21.Y - point11.Y) * (point12.X - point11.X);
 			var alpha = d1 / d;
-			var betta = d2 / d;
+			var beta = d2 / d;
 
 			// The point on the infinite first line is stored even when the segments do not meet,
 			// so result is only meaningful when true is returned.
 			result = LinearSum(1 - alpha, alpha,
 				new Point3D(point11.X, point11.Y, 0), new Point3D(point12.X, point12.Y, 0));
 
-			return alpha >= 0 && alpha <= 1 && betta >= 0 && betta <= 1;
+			return alpha >= 0 && alpha <= 1 && beta >= 0 && beta <= 1;
 		}
 
 		/// <summary>
