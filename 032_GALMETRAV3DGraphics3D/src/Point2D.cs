@@ -170,9 +170,7 @@ namespace GALMETRA.V3D.Graphics3D
         /// </summary>
         public bool IsValid(int index)
         {
-            object[] f = attrs.ItemArray;
-            String s = f[index].ToString().Trim();
-            return s.Length != 0;
+            return attrs.ItemArray[index].ToString().Trim().Length != 0;
         }
     }
 }

@@ -97,8 +97,7 @@ namespace GALMETRA.V3D.Graphics3D
 
         private IPolylines FindPolylines()
         {
-            IPluginManager manager = ServiceManager.Services.ObjectManagementService.GetManager();
-            return manager.GetObjectById(m_polylineId) as IPolylines;
+            return ServiceManager.Services.ObjectManagementService.GetManager().GetObjectById(m_polylineId) as IPolylines;
         }
 
         /// <summary>Range of the attribute over the quad corners with data.</summary>

@@ -1340,8 +1340,7 @@ namespace GALMETRA.V3D.Graphics3D
 
                 graph.DrawWithCutoffs(m_cuts,m_isSavingToBmp);
 
-                Arrow draw = new Arrow();
-                draw.Draw();
+                new Arrow().Draw();
 
                 foreach (TexturedLegend3D t in m_texturedLegends.Values)
                 {
