@@ -146,8 +146,7 @@ namespace Velroren.MONDTS
         {
             string str = string.Empty;
             str = "select  [name],st.ID,[x],[y],sc.Screen_id as [Screen id],[from_] as [from] ,[to_] as [to] from station st,screen sc where st.ID=sc.Station and st.ID=" + m_iStationID.ToString() + " and sc.Screen_id=" + m_iScreenID.ToString();
-            DataBaseHandle dbHelp = new DataBaseHandle();
-            return dbHelp.ExecuteSql2DataTable(m_strConnStr, str);
+            return new DataBaseHandle().ExecuteSql2DataTable(m_strConnStr, str);
 
         }
         private DataTable GetMoreStationScreen(string sLocation)
@@ -157,8 +156,7 @@ namespace Velroren.MONDTS
             // sent as 'O''Hare'. Null is searched as an empty name.
             string safeLocation = (sLocation ?? string.Empty).Replace("'", "''");
             str = "select  [name],st.ID,[x],[y],sc.Screen_id  as [Screen id],[from_] as [from] ,[to_] as [to] from station st,screen sc where st.ID=sc.Station and st.name='" + safeLocation + "'";
-            DataBaseHandle dbHelp = new DataBaseHandle();
-            return dbHelp.ExecuteSql2DataTable(m_strConnStr, str);
+            return new DataBaseHandle().ExecuteSql2DataTable(m_strConnStr, str);
 
         }
         private DataTable GetAllStationScreen()
@@ -166,8 +164,7 @@ namespace Velroren.MONDTS
             string str = string.Empty;
 
             str = "select  [name],st.ID,[x],[y],sc.Screen_id  as [Screen id],[from_] as [from] ,[to_] as [to] from station st,screen sc where st.ID=sc.Station ";
-            DataBaseHandle dbHelp = new DataBaseHandle();
-            return dbHelp.ExecuteSql2DataTable(m_strConnStr, str);
+            return new DataBaseHandle().ExecuteSql2DataTable(m_strConnStr, str);
 
         }
         private bool IsMatchStationScreen(DataTable dt)

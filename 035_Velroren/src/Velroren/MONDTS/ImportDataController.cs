@@ -350,8 +350,7 @@ namespace Velroren.MONDTS
 					string sSafeLocation = (sLocation == null) ? "" : sLocation.Replace("'", "''");
 					sSql = "select [name],[x],[y],[from_] as [from] ,[to_] as [to],st.ID,sc.Screen_id as [Screen id] from station st,screen sc where st.ID=sc.Station and st.name='" + sSafeLocation + "'";
 				}
-				DataBaseHandle dbHandle = new DataBaseHandle();
-				return dbHandle.ExecuteSql2DataTable(m_settings.ConnectionString,sSql);
+				return new DataBaseHandle().ExecuteSql2DataTable(m_settings.ConnectionString,sSql);
 			}
 			catch(Exception ex)
 			{
