@@ -524,29 +524,25 @@ namespace Objects
 		/// </summary>
 		public bool ZPlusConstant(double constant)
 		{
-			Surface surface = SurfaceData;
-			surface.ZPlusConstant(constant);
+			SurfaceData.ZPlusConstant(constant);
 			return true;
 		}
 
 		public bool ZMinusConstant(double constant)
 		{
-			Surface surface = SurfaceData;
-			surface.ZMinusConstant(constant);
+			SurfaceData.ZMinusConstant(constant);
 			return true;
 		}
 
 		public bool ZMultipliedByConstant(double constant)
 		{
-			Surface surface = SurfaceData;
-			surface.ZMultipliedByConstant(constant);
+			SurfaceData.ZMultipliedByConstant(constant);
 			return true;
 		}
 
 		public bool ZDividedByConstant(double constant)
 		{
-			Surface surface = SurfaceData;
-			surface.ZDividedByConstant(constant);
+			SurfaceData.ZDividedByConstant(constant);
 			return true;
 		}
 		#region Messaging classes
