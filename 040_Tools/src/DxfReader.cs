@@ -582,20 +582,17 @@ namespace Tools
 			/// </summary>
 			private double Get_Base_X()
 			{
-				var block = DxfReader.s_map_of_blocks[m_block_name];
-				return block.m_x_base;
+				return DxfReader.s_map_of_blocks[m_block_name].m_x_base;
 			}
 
             private double Get_Base_Y()
             {
-                var block = DxfReader.s_map_of_blocks[m_block_name];
-                return block.m_y_base;
+                return DxfReader.s_map_of_blocks[m_block_name].m_y_base;
             }
 
             private double Get_Base_Z()
             {
-                var block = DxfReader.s_map_of_blocks[m_block_name];
-                return block.m_z_base;
+                return DxfReader.s_map_of_blocks[m_block_name].m_z_base;
             }
 
             /// <summary>
