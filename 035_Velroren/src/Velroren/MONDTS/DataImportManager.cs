@@ -1107,8 +1107,6 @@ namespace Velroren.MONDTS
                 try
                 {
 
-                    int lDataLength = -1;
-
                     int iIdxTable = m_settings.CurDataFiles[iIdxFile].FileTables.GetTableIndex("Logger settings");
                     int iIdxField = m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable].GetFieldIndex("Number of channels");
                     string sInstType = m_settings.CurDataFiles[iIdxFile].FileTables[iIdxTable].Data[iIdxField];
@@ -1117,8 +1115,7 @@ namespace Velroren.MONDTS
                         return -1;
                     }
 
-                    lDataLength = Int32.Parse(sInstType);
-                    return lDataLength;
+                    return Int32.Parse(sInstType);
                 }
                 catch
                 {
