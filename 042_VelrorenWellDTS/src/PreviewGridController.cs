@@ -96,7 +96,7 @@ namespace Velroren.WellDTS
 
         private int[] GetFieldsIndex()
         {
-            int[] numArray = null;
+            int[] fieldsIndex = null;
             WellFieldDef[] fields = this.m_settings.DSReader.GetFields(this.m_tblMapping.m_strSrcTableName);
             if (fields == null)
             {
@@ -109,7 +109,7 @@ namespace Velroren.WellDTS
             {
                 throw new Exception("No fields.");
             }
-            numArray = new int[mappingCount];
+            fieldsIndex = new int[mappingCount];
             for (int i = 0; i < mappingCount; i++)
             {
                 index = -1;
@@ -122,9 +122,9 @@ namespace Velroren.WellDTS
                         break;
                     }
                 }
-                numArray[i] = index;
+                fieldsIndex[i] = index;
             }
-            return numArray;
+            return fieldsIndex;
         }
 
         private int GetDestFieldIndex(string strMapFieldName)
@@ -152,31 +152,31 @@ namespace Velroren.WellDTS
         private GALMETRA.DataManagement.Data.DataType[] GetColDataType(WellDTSTableMapping mtblMapping)
         {
             int count = mtblMapping.m_vFieldMappings.Count;
-            GALMETRA.DataManagement.Data.DataType[] typeArray = new GALMETRA.DataManagement.Data.DataType[count];
+            GALMETRA.DataManagement.Data.DataType[] dataTypes = new GALMETRA.DataManagement.Data.DataType[count];
             for (int i = 0; i < count; i++)
             {
                 WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping;
-                typeArray[i] = TemplateService.Template.GetTableByName(this.m_tblMapping.m_strDstTableName).GetFieldByName(mapping.m_strDstFieldName).DataType;
+                dataTypes[i] = TemplateService.Template.GetTableByName(this.m_tblMapping.m_strDstTableName).GetFieldByName(mapping.m_strDstFieldName).DataType;
             }
-            return typeArray;
+            return dataTypes;
         }
 
         private double[,] GetUnitMultiplier(int iFieldMapCount)
         {
-            double[,] numArray = null;
+            double[,] unitMultiplier = null;
             try
             {
                 if (iFieldMapCount > 0)
                 {
-                    numArray = new double[iFieldMapCount, 2];
+                    unitMultiplier = new double[iFieldMapCount, 2];
                     for (int j = 0; j < iFieldMapCount; j++)
                     {
                         WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[j] as WellDTSFieldMapping;
                         int srcUnitId = CustConverter.ToInt32E(mapping.m_strSrcUnit);
                         if (srcUnitId == 0)
                         {
-                            numArray[j, 0] = 1.0;
-                            numArray[j, 1] = 1.0;
+                            unitMultiplier[j, 0] = 1.0;
+                            unitMultiplier[j, 1] = 1.0;
                         }
                         else
                         {
@@ -184,8 +184,8 @@ namespace Velroren.WellDTS
                             this.m_settings.UnitManager.GetCategoryID(idUnit);
                             double dstMultiplier = this.m_settings.UnitManager.GetUnitItem(idUnit).m_multiplier;
                             double srcMultiplier = this.m_settings.UnitManager.GetUnitItem(srcUnitId).m_multiplier;
-                            numArray[j, 0] = (srcMultiplier != 0.0) ? srcMultiplier : 1.0;
-                            numArray[j, 1] = (dstMultiplier != 0.0) ? dstMultiplier : 1.0;
+                            unitMultiplier[j, 0] = (srcMultiplier != 0.0) ? srcMultiplier : 1.0;
+                            unitMultiplier[j, 1] = (dstMultiplier != 0.0) ? dstMultiplier : 1.0;
                         }
                     }
                 }
@@ -193,7 +193,7 @@ namespace Velroren.WellDTS
             catch
             {
             }
-            return numArray;
+            return unitMultiplier;
         }
 
         public void Init(CustGrid grid, EnvSettings settings, WellDTSTableMapping tblMapping)
@@ -211,7 +211,7 @@ namespace Velroren.WellDTS
         private bool[] IsPKCol()
         {
             int count = this.m_tblMapping.m_vFieldMappings.Count;
-            bool[] flagArray = new bool[count];
+            bool[] isPKCol = new bool[count];
             try
             {
                 int rows = this.m_grid.Rows;
@@ -221,38 +221,38 @@ namespace Velroren.WellDTS
                     string fieldDesignation = (this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping).m_strDstFieldName;
                     if (TemplateService.Template.GetTableByName(tableDesignation).GetFieldByName(fieldDesignation).PartOfPrimaryKey)
                     {
-                        flagArray[i] = true;
+                        isPKCol[i] = true;
                         continue;
                     }
-                    flagArray[i] = false;
+                    isPKCol[i] = false;
                 }
             }
             catch (Exception exception)
             {
                 throw exception;
             }
-            return flagArray;
+            return isPKCol;
         }
 
         private bool[] IsStringTypeCol(int iCols)
         {
-            bool[] flagArray = new bool[iCols];
+            bool[] isStringCol = new bool[iCols];
             for (int i = 0; i < iCols; i++)
             {
                 WellDTSFieldMapping mapping = this.m_tblMapping.m_vFieldMappings[i] as WellDTSFieldMapping;
                 if (TemplateService.Template.GetTableByName(this.m_tblMapping.m_strDstTableName).GetFieldByName(mapping.m_strDstFieldName).DataType == GALMETRA.DataManagement.Data.DataType.String)
                 {
-                    flagArray[i] = true;
+                    isStringCol[i] = true;
                     continue;
                 }
-                flagArray[i] = false;
+                isStringCol[i] = false;
             }
-            return flagArray;
+            return isStringCol;
         }
 
         public bool IsGoodPKData()
         {
-            bool flag = true;
+            bool isGood = true;
             try
             {
                 int count = this.m_tblMapping.m_vFieldMappings.Count;
@@ -270,7 +270,7 @@ namespace Velroren.WellDTS
                         string str = this.m_grid.GetCell(j, i).ToString();
                         if ((str == null) || (str.Length <= 0))
                         {
-                            flag = false;
+                            isGood = false;
                             throw new Exception("The PK(Primary key) data is not prepared well!");
                         }
                     }
@@ -280,7 +280,7 @@ namespace Velroren.WellDTS
             {
                 throw exception;
             }
-            return flag;
+            return isGood;
         }
 
         private bool IsNullString(string str)
@@ -380,11 +380,11 @@ namespace Velroren.WellDTS
                 tbl.Rows.Clear();
                 int mappedFieldCount = fieldsIndex.Length;
                 double[,] unitMultiplier = null;
-                bool[] flagArray = null;
+                bool[] isStringCol = null;
                 if (mappedFieldCount > 0)
                 {
                     unitMultiplier = this.GetUnitMultiplier(mappedFieldCount);
-                    flagArray = this.IsStringTypeCol(mappedFieldCount);
+                    isStringCol = this.IsStringTypeCol(mappedFieldCount);
                 }
                 for (int i = 0; i < rowCount; i++)
                 {
@@ -395,7 +395,7 @@ namespace Velroren.WellDTS
                         if (index >= 0)
                         {
                             string strValue = data[rowOffset + index];
-                            if ((this.IsDataTypeCorrectE(k, strValue) && !this.IsNullString(strValue)) && !flagArray[k])
+                            if ((this.IsDataTypeCorrectE(k, strValue) && !this.IsNullString(strValue)) && !isStringCol[k])
                             {
                                 strValue = ((CustConverter.ToDoubleE(strValue) * unitMultiplier[k, 0]) / unitMultiplier[k, 1]).ToString();
                             }
@@ -468,7 +468,7 @@ namespace Velroren.WellDTS
         public bool VerifyTable()
         {
             int count;
-            bool flag = true;
+            bool isValid = true;
             ArrayList list = null;
             this.ValidateTable();
             list = this.m_vErrorList;
@@ -477,16 +477,16 @@ namespace Velroren.WellDTS
             {
                 if (((RecordErrorCode) list[i]) == RecordErrorCode.ErrPrimaryKey)
                 {
-                    flag = false;
+                    isValid = false;
                     break;
                 }
                 if (((RecordErrorCode) list[i]) == RecordErrorCode.ErrType)
                 {
-                    flag = false;
+                    isValid = false;
                     break;
                 }
             }
-            return flag;
+            return isValid;
         }
 
         private ArrayList ValidateTable(DataTable tbl)
@@ -614,17 +614,17 @@ namespace Velroren.WellDTS
 
         private bool IsCoordCorrect(DataTable tbl, int nRow)
         {
-            bool flag = true;
+            bool isCorrect = true;
             if ((this.m_stationInfo.m_bIsStationTable && (this.m_stationInfo.m_xIndex >= 0)) && (this.m_stationInfo.m_yIndex >= 0))
             {
                 double longitude = CustConverter.ToDouble(tbl.Rows[nRow][this.m_stationInfo.m_xIndex] as string);
                 double latitude = CustConverter.ToDouble(tbl.Rows[nRow][this.m_stationInfo.m_yIndex] as string);
                 if ((((longitude < -180.0) || (longitude > 180.0)) || (latitude < -90.0)) || (latitude > 90.0))
                 {
-                    flag = false;
+                    isCorrect = false;
                 }
             }
-            return flag;
+            return isCorrect;
         }
     }
 }
