@@ -67,10 +67,10 @@ namespace Velroren.WellDTS
             this.m_pos = pos;
             try
             {
-                int num = (int) ((this.m_pos - this.m_min) * this.m_factor);
-                if (num != this.m_nPos)
+                int barPos = (int) ((this.m_pos - this.m_min) * this.m_factor);
+                if (barPos != this.m_nPos)
                 {
-                    this.m_nPos = num;
+                    this.m_nPos = barPos;
                     this.m_parent.BeginInvoke(this.m_updateBar);
                 }
             }
