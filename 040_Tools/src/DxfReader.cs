@@ -1856,9 +1856,9 @@ namespace Tools
 						prev_vertex = vertex.Copy() as DXF_VERTEX;
 						break;
 
-					// Case 40 is the SEQEND token, not group code 40. It adds the closing segment
+					// The SEQEND token (not group code 40) adds the closing segment
 					// only for the flag values 1 or 9, then skips to the next "0".
-					case 40:    //CLOSED
+					case SEQEND:    //CLOSED
 						if ((pl_flag & 1) != 0) {
 							// If no vertex was read, vertex and first_vertex are null and this
 							// throws.
@@ -1891,8 +1891,8 @@ namespace Tools
 
 						break;
 
-					// Case 41 is the SIXTY_SIX token (code 66), whose value is skipped.
-					case 41:
+					// The SIXTY_SIX token (code 66): its value is skipped.
+					case SIXTY_SIX:
 						get_tag(dxf);
 						break;
 
