@@ -241,7 +241,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
         /// </summary>
         public override string SerializeSettings()
         {
-            SomeData d = new SomeData()
+            ProjectSettingsData d = new ProjectSettingsData()
             {
                 ImageWidth = this.m_widthImage,
                 ImageHeight = this.m_heightImage,
@@ -255,7 +255,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
 
         public override void DeserializeSettings(string source)
         {
-            var d = JsonConvert.DeserializeObject<SomeData>(source);
+            var d = JsonConvert.DeserializeObject<ProjectSettingsData>(source);
             this.textBoxProjectName.Text = d.ProjectName;
             this.textBoxDescription.Text = d.ProjectDescription;
             this.textBoxContact.Text = d.ProjectContact;

@@ -6,7 +6,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
     /// Plain property bag with default Json.NET member naming; every public property is serialized.
     /// </summary>
     [JsonObject]
-    public class SomeData
+    public class ProjectSettingsData
     {
         public int ImageWidth { get; set; }
         public int ImageHeight { get; set; }
