@@ -377,7 +377,7 @@ namespace PrintReady.Util
         {
             // Looking up the placeholder also blanks it, and its row becomes the header row.
             // Without a placeholder, writing starts at row 1.
-            var beginingRow = GetCellRefrenceOfPlaceHolder(workbookPart, SheetName, beginingRowPlaceholder);
+            var beginingRow = GetCellReferenceOfPlaceHolder(workbookPart, SheetName, beginingRowPlaceholder);
             var beginingRowIndex = 1;
             if (beginingRow != null)
             {
@@ -796,7 +796,7 @@ namespace PrintReady.Util
             return lineChartSeries1;
         }
 
-        private static string GetCellRefrenceOfPlaceHolder(WorkbookPart wbPart, string sheetName, string placeHolder)
+        private static string GetCellReferenceOfPlaceHolder(WorkbookPart wbPart, string sheetName, string placeHolder)
         {
             // Blanks the placeholder cell and returns its reference, or null when the text or the
             // sheet is not found.
