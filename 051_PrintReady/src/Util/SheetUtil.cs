@@ -806,7 +806,7 @@ namespace PrintReady.Util
         private static string ReplacePlaceHolder(WorkbookPart wbPart, string sheetName, string placeHolder,
             string replaceString)
         {
-            string placeHolderReferance = null;
+            string placeHolderReference = null;
             if (wbPart.SharedStringTablePart != null && wbPart.SharedStringTablePart.SharedStringTable != null)
             {
                 var sharedStringItem = wbPart.SharedStringTablePart.SharedStringTable.Descendants<SharedStringItem>()
@@ -833,10 +833,10 @@ namespace PrintReady.Util
                             if (cells[j].CellValue != null && cells[j].DataType != null
                                 && cells[j].DataType.HasValue && cells[j].DataType.Value == CellValues.SharedString && ((CellValue)cells[j].CellValue).Text == sharedStringItemIndex.ToString())
                             {
-                                placeHolderReferance = cells[j].CellReference;
+                                placeHolderReference = cells[j].CellReference;
                                 // The cell keeps its template style when the placeholder text is
                                 // replaced.
-                                UpdateCellValue(wbPart, sheetName, placeHolderReferance, replaceString,styleIndex: cells[j].StyleIndex);
+                                UpdateCellValue(wbPart, sheetName, placeHolderReference, replaceString,styleIndex: cells[j].StyleIndex);
                                 break;
 
                             }
@@ -844,7 +844,7 @@ namespace PrintReady.Util
                     }
                 }
             }
-            return placeHolderReferance;
+            return placeHolderReference;
         }
 
         private static void AddToSheets(PrintReadySheet[] sheets, DataTable exportTable, ChartMapping[] chartMappings,
