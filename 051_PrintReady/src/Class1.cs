@@ -134,7 +134,7 @@ namespace PrintReady
     public class PrintReadyWrapperImpl : PrintReadyWrapper
     {
         
-        string crossScetionImageFileType = "*.jpg";
+        string crossSectionImageFileType = "*.jpg";
         string legendImageFileType = "*.gif";
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace PrintReady
             // baseFilePath is null, so this concatenation yields the cross-section folder followed
             // by a separator, and the legends are read from that same folder.
             Image[] legends = GetImages(null, crossSectionImagePath + System.IO.Path.DirectorySeparatorChar.ToString() + baseFilePath, legendImageFileType);
-            slides[0] = new Slide { Image = GetImage(null, crossSectionImagePath, crossScetionImageFileType), Legends = legends };
+            slides[0] = new Slide { Image = GetImage(null, crossSectionImagePath, crossSectionImageFileType), Legends = legends };
             powerPointPrintReady.AddSlides(exportFilePath, slides, false);
             return "Cross Section exported to " + exportFilePath;
 
