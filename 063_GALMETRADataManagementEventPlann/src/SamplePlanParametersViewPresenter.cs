@@ -42,8 +42,8 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         private void LoadAttributes()
         {
             m_IParameterGroupAttributes = new List<string>();
-            ParameterGroup paramtergroup = ChemicalServices.Parameters.NewGroup();
-            m_IParameterGroupAttributes.Add(Common.ReflectionHelper.GetPropertyName(() => paramtergroup.GroupName));
+            ParameterGroup parameterGroup = ChemicalServices.Parameters.NewGroup();
+            m_IParameterGroupAttributes.Add(Common.ReflectionHelper.GetPropertyName(() => parameterGroup.GroupName));
 
             m_IParametersAttributes = new List<string>();
             m_IParametersAttributes.Add("Name");
