@@ -47,7 +47,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             // EventPlanModel must be set before this runs, because InitializeProperties is called
             // on it directly.
             this.EventPlanModel.InitializeProperties(planName);
-            PopupateView();
+            PopulateView();
         }
 
         public void BrowseEventPlanFileAndLoadIt()
@@ -85,7 +85,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
                 // The current model is only replaced after the dialog and the closed-plan prompt
                 // have both gone through. Cancelling either keeps the old model.
                 m_eventPlanModel = eventPlanModelFromDB;                    
-                PopupateView();
+                PopulateView();
             }
         }
 
@@ -147,7 +147,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             this.EventPlanModel.Comments = View.Comments;
         }
 
-        private void PopupateView()
+        private void PopulateView()
         {
             this.View.SamplePlanName= this.EventPlanModel.EventPlanName;
             this.View.StartTime=this.EventPlanModel.StartDate;
