@@ -71,17 +71,17 @@ namespace GALMETRA.DataManagement.EventPlanningModule
                 string table = ultraGrid1.Selected.Rows[0].Band.Columns.Band.Key;
                 // Captions are copied first so that no RemoveField call runs while the band's
                 // column collection is being enumerated.
-                List<string> filedsToRemove = new List<string>();
+                List<string> fieldsToRemove = new List<string>();
                 foreach (UltraGridColumn column in ultraGrid1.Selected.Rows[0].Band.Columns)
                 {
                     // Hidden columns are skipped, so the dummy column hidden in SetGridDataSource
                     // is never removed.
                     if (!column.Hidden)
                     {
-                        filedsToRemove.Add(column.Header.Caption);
+                        fieldsToRemove.Add(column.Header.Caption);
                     }
                 }
-                foreach (var fieldToRemove in filedsToRemove)
+                foreach (var fieldToRemove in fieldsToRemove)
                 {
                     _presenter.RemoveField(fieldToRemove, table);
                 }
