@@ -103,12 +103,12 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         {
             if (templateTreeView.SelectedTemplateObject is Category)
             {
-                var visableTables = (templateTreeView.SelectedTemplateObject as Category).Tables.Where(oo => oo.Exposed && oo.Visible);
-                foreach (var t in visableTables)
+                var visibleTables = (templateTreeView.SelectedTemplateObject as Category).Tables.Where(oo => oo.Exposed && oo.Visible);
+                foreach (var t in visibleTables)
                 {
                     // add visible fields
-                    var visableFields = t.Fields.Where(oo => oo.Exposed && oo.Visible);
-                    foreach (var eventPlanField in visableFields)
+                    var visibleFields = t.Fields.Where(oo => oo.Exposed && oo.Visible);
+                    foreach (var eventPlanField in visibleFields)
                     {
                         _presenter.AddField(eventPlanField.Name, eventPlanField.Table.Name);   
                     }
@@ -117,8 +117,8 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             else if (templateTreeView.SelectedTemplateObject is Table)
             {
                 // add visible fields
-                var visableFields = (templateTreeView.SelectedTemplateObject as Table).Fields.Where(oo => oo.Exposed && oo.Visible);
-                foreach (var eventPlanField in visableFields)
+                var visibleFields = (templateTreeView.SelectedTemplateObject as Table).Fields.Where(oo => oo.Exposed && oo.Visible);
+                foreach (var eventPlanField in visibleFields)
                 {
                     _presenter.AddField(eventPlanField.Name, eventPlanField.Table.Name);
                 }
