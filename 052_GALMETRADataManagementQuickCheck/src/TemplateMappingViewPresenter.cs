@@ -68,13 +68,13 @@ namespace GALMETRA.DataManagement.QuickChecker
                 string templateFieldAlias = rr[TEMPLATE_FIELD_NAME].ToString();
                 // This indexer lookup relies on GetDataTableMapping having built m_dataTable from
                 // this same m_mapping.
-                TemplateExcelFieldMapping fieldMaping = m_mapping[templateFieldAlias];
+                TemplateExcelFieldMapping fieldMapping = m_mapping[templateFieldAlias];
                 // The template column name is matched first and the field name second. Both ignore
                 // case, and the header is stored as spelled in the sheet. Rows with no match keep
                 // their current value.
-                if (headersInExcel.Contains(fieldMaping.TemplateField.ColumnName, StringComparer.OrdinalIgnoreCase))
+                if (headersInExcel.Contains(fieldMapping.TemplateField.ColumnName, StringComparer.OrdinalIgnoreCase))
                 {
-                    rr[EXCEL_COLUMN_NAME] = headersInExcel.Where(oo => oo.Equals(fieldMaping.TemplateField.ColumnName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
+                    rr[EXCEL_COLUMN_NAME] = headersInExcel.Where(oo => oo.Equals(fieldMapping.TemplateField.ColumnName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
                 }
                 else if (headersInExcel.Contains(templateFieldAlias, StringComparer.OrdinalIgnoreCase))
                 {
