@@ -41,7 +41,7 @@ namespace GALMETRA.DataManagement.QuickChecker
             file.DropDownItems.Add("E&xit", null, (s, e) => Close());
             var check = new ToolStripMenuItem("&Check");
             check.DropDownItems.Add("&Validate", null, (s, e) => Run(ValidateAll));
-            check.DropDownItems.Add("&Find and Replace...", null, (s, e) => Run(() => CurrentSheet?.FindAndRplace()));
+            check.DropDownItems.Add("&Find and Replace...", null, (s, e) => Run(() => CurrentSheet?.FindAndReplace()));
             var help = new ToolStripMenuItem("&Help");
             help.DropDownItems.Add("&Template Details", null, (s, e) => Run(m_presenter.DisplayTemplateDetails));
             help.DropDownItems.Add("&Help", null, (s, e) => Run(m_presenter.ShowHelp));

@@ -195,7 +195,7 @@ namespace GALMETRA.DataManagement.QuickChecker
             }
         }
 
-        public void FindAndRplace()
+        public void FindAndReplace()
         {
             if (Grid.DataSource == null) return;
             using (var f = new Infragistics.UltraFindAndReplace(Grid))
@@ -645,7 +645,7 @@ namespace GALMETRA.DataManagement.QuickChecker
         {
             try
             {
-                FindAndRplace();
+                FindAndReplace();
             }
             catch (Exception ex)
             {
