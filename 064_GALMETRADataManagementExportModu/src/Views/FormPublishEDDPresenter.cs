@@ -41,7 +41,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             this.m_backgroundWorker = new BackgroundWorker();
             m_backgroundWorker.WorkerReportsProgress = true;
             m_backgroundWorker.WorkerSupportsCancellation = true;
-            this.m_backgroundWorker.DoWork += new DoWorkEventHandler(BacgkroundWorker_DoWork);
+            this.m_backgroundWorker.DoWork += new DoWorkEventHandler(BackgroundWorker_DoWork);
             this.m_backgroundWorker.ProgressChanged += new ProgressChangedEventHandler(BackgroundWorker_ProgressChanged);
             this.m_backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorker_RunWorkerCompleted);
 
@@ -372,7 +372,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
             }
         }
 
-        private void BacgkroundWorker_DoWork(object sender, DoWorkEventArgs e)
+        private void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             object[] param = e.Argument as object[];
             PublishDestinationInfo connectionInfo = param[0] as PublishDestinationInfo;
