@@ -88,7 +88,7 @@ namespace GALMETRA.DataManagement.ExportModule.PrintToPowerPoint
                 string errorMessage = string.Empty;
 
                 //validate ppt output file
-                if (!this.m_presenter.ValideFilePath(this.OutputFilePath, out errorMessage))
+                if (!this.m_presenter.ValidateFilePath(this.OutputFilePath, out errorMessage))
                 {
                     this.errorProvider1.SetError(this.textBoxFilePath, errorMessage);
                     return;

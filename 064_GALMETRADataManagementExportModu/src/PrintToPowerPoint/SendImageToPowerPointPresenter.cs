@@ -23,7 +23,7 @@ namespace GALMETRA.DataManagement.ExportModule.PrintToPowerPoint
         /// Returns false with a user-facing message for a blank path, a directory that doesn't
         /// exist, or a file name containing any character from Path.GetInvalidFileNameChars.
         /// </summary>
-        public bool ValideFilePath(string filePath, out string errorMessage)
+        public bool ValidateFilePath(string filePath, out string errorMessage)
         {
             errorMessage = string.Empty;
             if (string.IsNullOrWhiteSpace(filePath))

@@ -42,14 +42,14 @@ namespace GALMETRA.Tests.Export
         }
 
         [Fact]
-        public void ValideFilePathRejectsAMissingFolderWithAMessage()
+        public void ValidateFilePathRejectsAMissingFolderWithAMessage()
         {
             var presenter = new SendImageToPowerPointPresenter(null);
             string error;
 
-            Assert.False(presenter.ValideFilePath(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "a.pptx"), out error));
+            Assert.False(presenter.ValidateFilePath(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "a.pptx"), out error));
             Assert.Contains("does not exist", error);
-            Assert.True(presenter.ValideFilePath(Path.Combine(Path.GetTempPath(), "a.pptx"), out error));
+            Assert.True(presenter.ValidateFilePath(Path.Combine(Path.GetTempPath(), "a.pptx"), out error));
         }
     }
 }
