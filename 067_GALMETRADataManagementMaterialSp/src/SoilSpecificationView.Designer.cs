@@ -277,7 +277,7 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
             this.FormatGrid(this.gridActiveSoils);
         }
 
-        private void FormatExisingSoilsGrid()
+        private void FormatExistingSoilsGrid()
         {
                 var bindingSource = new BindingSource();
                 bindingSource.DataSource = _presenter.ExistingSoilItems;
@@ -448,7 +448,7 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
             try
             {
                 _presenter.ExistingSpecificationChanged(comboBoxSpecifications.Text);
-                this.FormatExisingSoilsGrid();
+                this.FormatExistingSoilsGrid();
                 this.UpdateControls(true);
             }
             catch (Exception ex)
