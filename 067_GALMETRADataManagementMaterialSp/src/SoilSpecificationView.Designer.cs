@@ -383,7 +383,7 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
                     else if (Messaging.ShowYesNoMessage(String.Format(Properties.Resources.SoilListExistsMessage, textBoxSpecificationName.Text), false) ==
                      DialogResult.Yes)
                     {
-                        _presenter.DeleteSpecfication(textBoxSpecificationName.Text);
+                        _presenter.DeleteSpecification(textBoxSpecificationName.Text);
                     }
                     else
                     {
@@ -773,7 +773,7 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
                 if (MessageBox.Show(Properties.Resources.DeleteSpecificationString, Properties.Resources.DeleteSpecificationTitle,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    _presenter.DeleteSpecfication(comboBoxSpecifications.Text);
+                    _presenter.DeleteSpecification(comboBoxSpecifications.Text);
                     this.LoadSoilSpecifications();
 
 

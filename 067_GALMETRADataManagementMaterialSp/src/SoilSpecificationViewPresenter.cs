@@ -211,7 +211,7 @@ namespace GALMETRA.DataManagement.MaterialSpecificationModule
             ActiveSpecificationIsNew = true;
         }
 
-        public void DeleteSpecfication(string specification)
+        public void DeleteSpecification(string specification)
         {
             // Uses the cached list rows without reloading, so the list must have been loaded by an
             // earlier call.
