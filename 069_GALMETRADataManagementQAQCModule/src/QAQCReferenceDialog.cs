@@ -101,7 +101,7 @@ namespace GALMETRA.DataManagement.QAQCModule
         /// Builds the columns, loads the stored table and shows the dialog modally. Call it once
         /// per instance, because each call adds the columns again.
         /// </summary>
-        public void Excecute()
+        public void Execute()
         {
             //Set up a few properties for the DataGridView
             dataGridViewRef.AllowUserToAddRows = false;
@@ -310,7 +310,7 @@ namespace GALMETRA.DataManagement.QAQCModule
                 for (int x = 0; x < dataGridViewRef.Columns.Count; x++)
                 {
                     // The hidden ID column is recognised only by the header text "ID" set in
-                    // Excecute.
+                    // Execute.
                     if (dataGridViewRef.Columns[x].HeaderText == "ID")
                         continue;
 

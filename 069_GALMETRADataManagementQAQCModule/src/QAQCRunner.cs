@@ -99,7 +99,7 @@ namespace GALMETRA.DataManagement.QAQCModule
             Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.LabQAQC, "Opened", new System.Collections.Generic.Dictionary<string, string> { { "Window", "Lab Quality Control - QAQC References" } });
             using (QAQCReferenceDialog dialog = new QAQCReferenceDialog(this.m_qaqcsql_runner))
             {
-                dialog.Excecute();
+                dialog.Execute();
             }
             Core.AnonymousUsageAPI.SendUserAction(Core.AnonymousUsageAPI.Module.LabQAQC, "Closed", new System.Collections.Generic.Dictionary<string, string> { { "Window", "Lab Quality Control - QAQC References" } });
         }
