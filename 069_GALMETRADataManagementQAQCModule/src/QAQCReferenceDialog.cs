@@ -142,7 +142,7 @@ namespace GALMETRA.DataManagement.QAQCModule
 
         private void ParseWords(ref List<string> lst, string line)
         {
-            string delimitter = " ";
+            string delimiter = " ";
             string buffer_string = string.Empty;
             for (int i1 = 0; i1 < line.Length; i1++)
             {
@@ -162,10 +162,10 @@ namespace GALMETRA.DataManagement.QAQCModule
             string s1 = "";
             for (int i = 0; i < allchr.Length; i++)
             {
-                if (allchr[0].ToString() == delimitter)
+                if (allchr[0].ToString() == delimiter)
                     continue;
 
-                if (allchr[i].ToString() != delimitter)
+                if (allchr[i].ToString() != delimiter)
                     s1 = s1 + allchr[i].ToString();
                 else
                 {
