@@ -5,7 +5,7 @@ namespace GALMETRA.Common.Net
 {
     public class FTPDirectoriesChecker
     {
-        private const string FTPProtocalPrefix = "ftp://";
+        private const string FTPProtocolPrefix = "ftp://";
         private const string ConnectionGroup = "DefaultGroup";
         private PublishDestinationInfo m_destinationInfo;
         private string m_ftpURLPrefix;        
@@ -27,7 +27,7 @@ namespace GALMETRA.Common.Net
 
             m_ftpURLPrefix = ConstructFtpUrlPrefix();
 
-            m_destinationInfo.FtpHost = m_ftpURLPrefix.Substring(FTPProtocalPrefix.Length);//Ex: myhost/usr/www/users/http/testpublish2/Preview/
+            m_destinationInfo.FtpHost = m_ftpURLPrefix.Substring(FTPProtocolPrefix.Length);//Ex: myhost/usr/www/users/http/testpublish2/Preview/
             // The prefix always ends in '/', so a slash is always found; the first one splits host
             // from folder.
             int index = m_destinationInfo.FtpHost.IndexOf('/');
@@ -91,9 +91,9 @@ namespace GALMETRA.Common.Net
         private string ConstructFtpUrlPrefix()
         {
             string sitePrefix = m_destinationInfo.FTPSite.FTPSite.Trim();
-            if (!sitePrefix.ToLower().StartsWith(FTPProtocalPrefix))
+            if (!sitePrefix.ToLower().StartsWith(FTPProtocolPrefix))
             {
-                sitePrefix = FTPProtocalPrefix + sitePrefix;
+                sitePrefix = FTPProtocolPrefix + sitePrefix;
             }
 
             if (sitePrefix.LastIndexOf('/') != (sitePrefix.Length - 1))

@@ -12,7 +12,7 @@ namespace GALMETRA.Common.Net
     /// </summary>
     public class FTPUploader
     {
-        private const string FTPProtocalPrefix = "ftp://";
+        private const string FTPProtocolPrefix = "ftp://";
         private const string ConnectionGroup = "DefaultGroup";
         private const int BufferSize = 8192;
 
@@ -102,9 +102,9 @@ namespace GALMETRA.Common.Net
         private string ConstructFtpUrlPrefix()
         {
             string sitePrefix = m_ftpInfo.FTPSite.FTPSite.Trim();
-            if (!sitePrefix.ToLower().StartsWith(FTPProtocalPrefix))
+            if (!sitePrefix.ToLower().StartsWith(FTPProtocolPrefix))
             {
-                sitePrefix = FTPProtocalPrefix + sitePrefix;
+                sitePrefix = FTPProtocolPrefix + sitePrefix;
             }
 
             if (sitePrefix.LastIndexOf('/') != (sitePrefix.Length - 1))
