@@ -70,7 +70,7 @@ namespace GALMETRA.DataManagement.DomainModel.Interface
         bool FieldExists(string tableName, string fieldName);
         bool DatabaseExists(string dataSourceType, string databaseName, string instanceName, string userName, string password);
         void BackupDatabase(string backupPath, string dataSourceType, string serverName, string databaseName, string[] options, string userName, string password);
-        void RunScripts(List<string> stripts, bool useTransaction);
+        void RunScripts(List<string> scripts, bool useTransaction);
         string GetDatabaseProperty(string propertyName);
         void SetDatabaseProperty(string propertyName, string propertyValue);
         void EnableAutoModifiedPropertyUpdates(bool enabled);
