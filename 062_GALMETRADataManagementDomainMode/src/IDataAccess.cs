@@ -63,7 +63,7 @@ namespace GALMETRA.DataManagement.DomainModel.Interface
         /// Takes separate acknowledgers for the upgrade itself and for conflicts, so each kind of
         /// prompt can be answered on its own. The result reports whether the upgrade went ahead.
         /// </summary>
-        bool UpgradeDatabase(ITemplate template, IAcknowledger upgradeAcknowledger, IAcknowledger conflicAcknowledger, string backupPath, bool cleanLegacyStructures);
+        bool UpgradeDatabase(ITemplate template, IAcknowledger upgradeAcknowledger, IAcknowledger conflictAcknowledger, string backupPath, bool cleanLegacyStructures);
         void CreateDataProviderBaseOnTemplate(string dataType, string dataSource, string database, string userName, string password, string templatePath, bool enforceBaseTemplate);
         void ApplyProjectView(IAcknowledger acknowledger);
         void InsertCoreData();
