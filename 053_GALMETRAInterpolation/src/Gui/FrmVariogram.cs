@@ -65,12 +65,12 @@ namespace GALMETRA.Interpolation.Gui
         {
             this.Variograms = variograms;
 
-            List<Variogram> teste = new List<Variogram>();
+            List<Variogram> cloneVariograms = new List<Variogram>();
             foreach (object item in variograms)
             {
-                teste.Add(item as Variogram);
+                cloneVariograms.Add(item as Variogram);
             }
-            this.CloneVariograms = teste;
+            this.CloneVariograms = cloneVariograms;
         }
 
         /// <summary>
