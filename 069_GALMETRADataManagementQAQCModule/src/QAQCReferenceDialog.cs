@@ -561,8 +561,8 @@ namespace GALMETRA.DataManagement.QAQCModule
 
                 // A match on both keys only overwrites MDL and HoldingTime, so the names keep
                 // their stored spelling.
-                var exst = FindItem(target_xml, Method_Key, Chemical_Key);
-                if (exst == null)
+                var existing_item = FindItem(target_xml, Method_Key, Chemical_Key);
+                if (existing_item == null)
                 {
                     // not exist so insert
                     var new_item = target_xml.CreateElement("Item");
@@ -575,8 +575,8 @@ namespace GALMETRA.DataManagement.QAQCModule
                 else
                 {
                     // it exist so update
-                    exst.SetAttribute("MDL", MDL);
-                    exst.SetAttribute("HoldingTime", Hold_Time);
+                    existing_item.SetAttribute("MDL", MDL);
+                    existing_item.SetAttribute("HoldingTime", Hold_Time);
                 }
             }
             SaveAfterImport(target_xml);
