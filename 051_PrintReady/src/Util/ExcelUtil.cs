@@ -462,7 +462,7 @@ namespace PrintReady.Util
             {
                 // Only the first custom numbering format is assumed to be the date format. The
                 // first cell format using it is returned.
-                uint customDateFormatNumber = ((NumberingFormat)spreadsheet.WorkbookPart.WorkbookStylesPart.Stylesheet.NumberingFormats.GetFirstChild<NumberingFormat>()).NumberFormatId.Value;
+                uint customDateFormatNumber = spreadsheet.WorkbookPart.WorkbookStylesPart.Stylesheet.NumberingFormats.GetFirstChild<NumberingFormat>().NumberFormatId.Value;
 
                 uint index = 0;
                 foreach (CellFormat cellFormat in spreadsheet.WorkbookPart.WorkbookStylesPart.Stylesheet.CellFormats)

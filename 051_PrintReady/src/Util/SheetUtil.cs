@@ -831,7 +831,7 @@ namespace PrintReady.Util
                             // Only the first matching cell in each row is replaced, though every
                             // row is searched.
                             if (cells[j].CellValue != null && cells[j].DataType != null
-                                && cells[j].DataType.HasValue && cells[j].DataType.Value == CellValues.SharedString && ((CellValue)cells[j].CellValue).Text == sharedStringItemIndex.ToString())
+                                && cells[j].DataType.HasValue && cells[j].DataType.Value == CellValues.SharedString && cells[j].CellValue.Text == sharedStringItemIndex.ToString())
                             {
                                 placeHolderReference = cells[j].CellReference;
                                 // The cell keeps its template style when the placeholder text is
