@@ -43,7 +43,7 @@ namespace GALMETRA.DataManagement.DatabaseManager
         public void GetProjects()
         {
             // The provider name is fixed, so only SQL Server databases are queried.
-            DataTable oProjects = ((IProjectDatabaseChecker)CoreServices.Data).GetProjects("Microsoft SQLServer", View.Server, View.Database, View.UserName, View.Password);
+            DataTable oProjects = CoreServices.Data.GetProjects("Microsoft SQLServer", View.Server, View.Database, View.UserName, View.Password);
             // A null or empty result clears the grid rather than showing an empty table.
             if(oProjects == null || oProjects.Rows.Count == 0)
             {
