@@ -51,7 +51,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         {
             // Unlike the confirm step, nothing here catches a failed cast or a missing "EventPlan"
             // key. A value that is not an EventPlanModel becomes null.
-            _presenter.EventPlanModel = ((Dictionary<string, object>)this.Parameters)["EventPlan"] as EventPlanModel;
+            _presenter.EventPlanModel = this.Parameters["EventPlan"] as EventPlanModel;
             textBoxName.Focus();
             base.UpdateView();
         }

@@ -75,7 +75,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             {
                 // Parameters must be a Dictionary. A missing "EventPlan" key throws and is shown
                 // as an error, while a value of another type becomes null.
-                _presenter.EventPlanModel = ((Dictionary<string, object>)this.Parameters)["EventPlan"] as EventPlanModel;
+                _presenter.EventPlanModel = this.Parameters["EventPlan"] as EventPlanModel;
                 _presenter.UpdateView();
                 base.UpdateView();
             }

@@ -26,7 +26,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             {
                 // must be at the top
                 _presenter = new QAQCCollectionCheckPresenter();
-                _presenter.View = this as IQAQCCollectionCheck; ;
+                _presenter.View = this;
                 _presenter.OnViewReady();
                 base.OnLoad(e);
             }
@@ -46,7 +46,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             // Parameters must be a dictionary holding "EventPlan". A wrong type or a missing key
             // throws here, and this method has no catch, so the error reaches the caller. A
             // non-EventPlanModel value becomes null and fails on the next line.
-            _presenter.EventPlanModel = ((Dictionary<string, object>)Parameters)["EventPlan"] as EventPlanModel;
+            _presenter.EventPlanModel = Parameters["EventPlan"] as EventPlanModel;
             // Bind before FormatGrid. The bands and columns it formats exist only after binding.
             ultraGridSampleSchedule.DataSource = _presenter.EventPlanModel.StationsWithoutApplyToAllStations;
             FormatGrid();

@@ -67,7 +67,7 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         {
             // Parameters must hold an "EventPlan" entry; a missing key throws, a value of another
             // type leaves EventPlan null.
-            _presenter.EventPlan = ((Dictionary<string, object>)Parameters)["EventPlan"] as EventPlanModel;
+            _presenter.EventPlan = Parameters["EventPlan"] as EventPlanModel;
 
             // Going back keeps the current state; only forward navigation refreshes the view from
             // the event plan.
