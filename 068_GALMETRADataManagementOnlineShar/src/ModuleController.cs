@@ -330,7 +330,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
             }
             catch (Exception ex)
             {
-                Messaging.LogAndShowErrorMessage(ex as Exception);
+                Messaging.LogAndShowErrorMessage(ex);
             }
         }
 
@@ -342,7 +342,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
             }
             catch (Exception ex)
             {
-                Messaging.LogAndShowErrorMessage(ex as Exception);
+                Messaging.LogAndShowErrorMessage(ex);
             }
         }
 
@@ -355,7 +355,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
             }
             catch (Exception ex)
             {
-                Messaging.LogAndShowErrorMessage(ex as Exception);
+                Messaging.LogAndShowErrorMessage(ex);
             }
         }
 
@@ -380,7 +380,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
                 // Fired before the dialog is shown so that other modules can add to the host.
                 // Errors from subscribers come back as an EventTopicException.
                 WorkItem.RootWorkItem.EventTopics["OnlineSharingLaunching"].Fire(this,
-                    new OnlineSharingLaunchingEventArgs(form as IOnlineSharingHost), null, PublicationScope.Global);
+                    new OnlineSharingLaunchingEventArgs(form), null, PublicationScope.Global);
                 // The modules that add their pages through the shell service (the query builder's
                 // queries and charts, the map manager's maps) get the host from it.
                 CoreServices.Shell.GetOnlineSharingControls(form);
@@ -409,7 +409,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
             }
             catch (Exception ex)
             {
-                Messaging.LogAndShowErrorMessage(ex as Exception);
+                Messaging.LogAndShowErrorMessage(ex);
             }
         }
 
@@ -506,7 +506,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
             }
             catch (Exception ex)
             {
-                Messaging.LogAndShowErrorMessage(ex as Exception);
+                Messaging.LogAndShowErrorMessage(ex);
                 return null;
             }
         }
@@ -687,7 +687,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
         {
             // Works from the displayed tree, so it assumes the folder is present; an id not in the
             // tree gives a null here.
-            var folder = this.m_onlineSharingRoot.GetSubFolder((int)folderId);
+            var folder = this.m_onlineSharingRoot.GetSubFolder(folderId);
 
             foreach (var item in folder.Items)
             {
@@ -787,7 +787,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
             }
             catch (Exception ex)
             {
-                Messaging.LogAndShowErrorMessage(ex as Exception);
+                Messaging.LogAndShowErrorMessage(ex);
                 return null;
             }
         }
