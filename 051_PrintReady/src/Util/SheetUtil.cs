@@ -473,8 +473,7 @@ namespace PrintReady.Util
 
         private static Sheet FindWorkSheet(String sheetname, WorkbookPart workbookPart)
         {
-            Sheet theSheet = (from s in workbookPart.Workbook.Descendants<Sheet>() where s.Name == sheetname select s).FirstOrDefault();
-            return theSheet;
+            return (from s in workbookPart.Workbook.Descendants<Sheet>() where s.Name == sheetname select s).FirstOrDefault();
         }
         // Given a cell address and a Worksheet, inserts a cell into the worksheet. 
         // If the cell already exists, returns it. 
