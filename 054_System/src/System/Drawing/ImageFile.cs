@@ -68,8 +68,7 @@ namespace System.Drawing
         {
           try
           {
-            ImageFile image = new ImageFile(ofd.FileName);
-            return image;
+            return new ImageFile(ofd.FileName);
           }
           catch (Exception ex)
           {

@@ -33,8 +33,7 @@ namespace System.Drawing
     {
       if (byteArray.Length == 0) { return null; }
       MemoryStream ms = new MemoryStream(byteArray);
-      Image returnImage = Image.FromStream(ms);
-      return returnImage;
+      return Image.FromStream(ms);
     }
 
     #region ADO primitives

@@ -21,8 +21,7 @@ namespace System.IO
             Uri relativeUri = folderUri.MakeRelativeUri(pathUri);
 			// Example: file C:\a\b\c.txt and folder C:\a give b\c.txt; unescaping turns %20 back
 			// into spaces.
-			string relativePath = Uri.UnescapeDataString( relativeUri.ToString().Replace('/', Path.DirectorySeparatorChar));
-			return relativePath;
+			return Uri.UnescapeDataString( relativeUri.ToString().Replace('/', Path.DirectorySeparatorChar));
 
 		}
 
