@@ -322,8 +322,7 @@ namespace GALMETRA.DataManagement.ExportModule.Views
         {
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(xmlFile);
-            string jsonObject = JsonConvert.SerializeXmlNode(doc, Newtonsoft.Json.Formatting.Indented);
-            return jsonObject;
+            return JsonConvert.SerializeXmlNode(doc, Newtonsoft.Json.Formatting.Indented);
         }
 
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
