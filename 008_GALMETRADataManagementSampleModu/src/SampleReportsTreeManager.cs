@@ -674,7 +674,7 @@ namespace GALMETRA.DataManagement.SampleModule
                 inputBox.DescriptionText = Properties.Resources.InputBoxDescription;
                 // The length limit applies to the raw input, and the value is trimmed afterwards,
                 // so the stored name is at most 50 characters.
-                inputBox.TextMaxLengh = 50;
+                inputBox.TextMaxLength = 50;
                 inputBox.HelpTopicName = "import_samples.htm";
                 inputBox.Value = Properties.Resources.NewSampleReportName;
                 var reports = CoreServices.ReportSettingsService.GetReportSettingsByType(ImportModule.ImportModuleProvider.ReportType_ExceedanceReport)?.Select(r=>r.Name);

@@ -89,7 +89,7 @@ namespace GALMETRA.DataManagement.SampleModule
       {
         frm.Text = formTitle;
         frm.DescriptionText = Properties.Resources.InputBoxDescription;
-        frm.TextMaxLengh = 50;
+        frm.TextMaxLength = 50;
         frm.HelpTopicName = @"import_samples.htm";
         frm.Value = Properties.Resources.NewSampleReportName;
         // Existing report names of type 3 are restricted values, so the suggested default name is

@@ -593,7 +593,7 @@ namespace GALMETRA.DataManagement.QcReportModule
             {
                 input.Text = caption;
                 input.DescriptionText = description;
-                input.TextMaxLengh = 50;
+                input.TextMaxLength = 50;
                 input.Value = seed;
                 if (input.ShowDialog() != DialogResult.OK)
                     return null;

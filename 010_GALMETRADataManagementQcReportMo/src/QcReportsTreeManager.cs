@@ -247,7 +247,7 @@ namespace GALMETRA.DataManagement.QcReportModule
             {
                 box.Text = "Save QC Report";
                 box.DescriptionText = "Enter a name for this QC report:";
-                box.TextMaxLengh = 50;
+                box.TextMaxLength = 50;
                 List<string> names = QcReportStore.ExistingNames();
                 box.RestrictedValues = names;
                 box.RestrictedValuesErrorMessage = "A QC report with that name already exists.";
@@ -328,7 +328,7 @@ namespace GALMETRA.DataManagement.QcReportModule
             {
                 form.Text = "Rename QC Report";
                 form.DescriptionText = "Enter a new name for this QC report:";
-                form.TextMaxLengh = 50;
+                form.TextMaxLength = 50;
                 // The report's current name is left out of the blocked names (exact-case match),
                 // so confirming it unchanged is allowed.
                 List<string> names = QcReportStore.ExistingNames().Where(n => n != item.Name).ToList();

@@ -792,7 +792,7 @@ namespace GALMETRA.DataManagement.PlotModule
 					inputBox.Value = m_currentPlotCollection.Name;
 					inputBox.HelpTopicName = "about_interface.htm#projecttree";
 					// New names are limited to 50 characters.
-					inputBox.TextMaxLengh = 50;
+					inputBox.TextMaxLength = 50;
 
 					if (inputBox.ShowDialog() != DialogResult.OK)
 						return;

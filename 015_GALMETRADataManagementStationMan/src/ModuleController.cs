@@ -357,7 +357,7 @@ namespace GALMETRA.DataManagement.StationManager
                     prompt.AcceptLetterOrDigitOnly = false;
                     // Group names are limited to 50 characters, the same limit the rename dialog
                     // uses.
-                    prompt.TextMaxLengh = 50;
+                    prompt.TextMaxLength = 50;
                     prompt.HelpTopicName = @"station_list_tab.htm";
                     if (prompt.ShowDialog() != DialogResult.OK)
                     {
@@ -973,7 +973,7 @@ namespace GALMETRA.DataManagement.StationManager
                 // duplicate check, since a group with that name already exists.
                 prompt.Value = (stationGroupToRename as IGroupedItem).Name;
                 prompt.AcceptLetterOrDigitOnly = false;
-                prompt.TextMaxLengh = 50;
+                prompt.TextMaxLength = 50;
                 prompt.HelpTopicName = @"station_list_tab.htm";
                 if (prompt.ShowDialog() != DialogResult.OK)
                 {

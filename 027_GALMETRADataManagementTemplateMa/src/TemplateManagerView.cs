@@ -436,7 +436,7 @@ namespace GALMETRA.DataManagement.TemplateManager
                     inputBox.HelpTopicName = "templatemanager_modifying_tables.htm";
                     inputBox.Value = "";
                     // Category names are limited to 50 characters in the input box.
-                    inputBox.TextMaxLengh = 50;
+                    inputBox.TextMaxLength = 50;
                     if (inputBox.ShowDialog() == DialogResult.OK)
                     {
                         // A null result means no category was created, and the selection is left

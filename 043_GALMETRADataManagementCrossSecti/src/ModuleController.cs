@@ -1167,7 +1167,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer
 
                 renameInput.RestrictedValues = restrictList;
                 renameInput.HelpTopicName = "Cross_Section_Editor.htm";
-                renameInput.TextMaxLengh = 50;
+                renameInput.TextMaxLength = 50;
                 renameInput.Value = item.Name;
                 if (renameInput.ShowDialog() == DialogResult.OK)
                 {

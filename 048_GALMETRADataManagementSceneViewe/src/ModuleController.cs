@@ -768,7 +768,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 input.Value = oldName;
                 // Names are capped at 50 characters, with SceneFileValidation checking the entered
                 // text.
-                input.TextMaxLengh = 50;
+                input.TextMaxLength = 50;
                 input.HelpTopicName = "scene_viewer.htm";
                 if (input.ShowDialog() != DialogResult.OK)
                 {

@@ -457,7 +457,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                         // skipped, and a skipped run still archives the v3d folder.
                         using (var inputBox = new InputBox(GALMETRA.DataManagement.SceneViewerModule.Properties.Resources.Confirmation, string.Format(Properties.Resources.SetNewName, oldName), CoreServices.Help))
                         {
-                            inputBox.TextMaxLengh = 25;
+                            inputBox.TextMaxLength = 25;
                             inputBox.Height = 200;
                             inputBox.Width = 500;
                             inputBox.StartPosition = FormStartPosition.CenterScreen;

@@ -1461,7 +1461,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 dialog.AddValidation(new SceneFileValidation());
                 dialog.Value = newName;
                 // Scene names are limited to 50 characters in the dialog.
-                dialog.TextMaxLengh = 50;
+                dialog.TextMaxLength = 50;
                 dialog.HelpTopicName = "";
 
                 if (dialog.ShowDialog() == DialogResult.OK)

@@ -459,7 +459,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
                 inputBox.DescriptionText = Properties.Resources.Name;
                 inputBox.Value = item.Name;
                 // Names are capped at 50 characters.
-                inputBox.TextMaxLengh = 50;
+                inputBox.TextMaxLength = 50;
 
                 if (inputBox.ShowDialog() == DialogResult.OK)
                 {

@@ -1000,7 +1000,7 @@ namespace GALMETRA.DataManagement.ReportEditor
                 addNewNode.Value = m_reports.GetUniqueValue(name);
                 // Report names are limited to 50 characters. The template prompt sets no such
                 // limit.
-                addNewNode.TextMaxLengh = 50;
+                addNewNode.TextMaxLength = 50;
                 addNewNode.RestrictedValues = m_reports;
                 addNewNode.RestrictedValuesErrorMessage = Properties.Resources.ReportNameInUse;
                 addNewNode.ValueRequiredErrorMessage = Properties.Resources.ReportNameRequired;

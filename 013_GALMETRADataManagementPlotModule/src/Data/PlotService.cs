@@ -679,7 +679,7 @@ namespace GALMETRA.DataManagement.PlotModule.Data
 				inputBox.Value = plotCollection.Name;
 				inputBox.HelpTopicName = "about_interface.htm#projecttree";
 				// Names are limited to 50 characters.
-				inputBox.TextMaxLengh = 50;
+				inputBox.TextMaxLength = 50;
 				if (inputBox.ShowDialog() != DialogResult.OK)
 				{
 					return false;

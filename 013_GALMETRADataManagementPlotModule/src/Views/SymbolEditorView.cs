@@ -888,7 +888,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views
                 using (var form = new InputBox(Resources.RenameSymbolGroup, Resources.NewName)) {
                     form.AddValidation(new SymbolGroupNameValidation(symbolGroup.Name));
                     form.ValueRequired = true;
-                    form.TextMaxLengh = 100;
+                    form.TextMaxLength = 100;
                     form.Value = symbolGroup.Name;
 
                     if (form.ShowDialog() == DialogResult.OK) {

@@ -205,7 +205,7 @@ namespace GALMETRA.DataManagement.Chemistry.Design
                 using (InputBox box = new InputBox(title, message) )
                 {
                     box.Width = 650;
-                    box.TextMaxLengh = 50;
+                    box.TextMaxLength = 50;
                     box.ValueRequired = true;
                     box.RestrictedValuesErrorMessage = string.Format(Properties.Resources.FieldNameAlreadyExists, this.m_tableAlias);
                     box.AcceptLetterOrDigitOnly = true;

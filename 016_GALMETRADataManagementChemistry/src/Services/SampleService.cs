@@ -1527,7 +1527,7 @@ FROM [Parameter] LEFT JOIN(SELECT * FROM [SYS_SampleAnalysis] WHERE " + sampleRe
                 inputBox.RestrictedValues.AddRange(existingNames);
                 inputBox.RestrictedValuesErrorMessage = Resources.SampleSetNameExists;
                 // Names are limited to 50 characters.
-                inputBox.TextMaxLengh = 50;
+                inputBox.TextMaxLength = 50;
 
                 // Cancelling the dialog returns an empty string, not null.
                 if (inputBox.ShowDialog() != DialogResult.OK)

@@ -253,7 +253,7 @@ namespace GALMETRA.DataManagement.Core
                 inputBox.RestrictedValues.AddRange(existingNames);
                 inputBox.RestrictedValuesErrorMessage = string.Format(Properties.Resources.RenameProjectTreeItemExists, ItemName);
                 // Names longer than 50 characters cannot be entered.
-                inputBox.TextMaxLengh = 50;
+                inputBox.TextMaxLength = 50;
 
                 // Cancelling or keeping the same name skips the rename and the rebuild.
                 if ((inputBox.ShowDialog() != DialogResult.OK) || item.Name.Equals(inputBox.Value))

@@ -290,7 +290,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
                     dialog.RestrictedValues = restrictedNames;
                     dialog.HelpTopicName = "Cross_Section_Editor.htm";
                     // Names are limited to 50 characters by the input dialog.
-                    dialog.TextMaxLengh = 50;
+                    dialog.TextMaxLength = 50;
                     dialog.Value = m_newName;
                     dialog.ShowDialog();
                     newName = dialog.Value;

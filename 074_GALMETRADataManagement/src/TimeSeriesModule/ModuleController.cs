@@ -259,7 +259,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
                     frm.RestrictedValues = RestrictedValues;
                     frm.HelpTopicName = "time_series.htm";
                     // Names are limited to 50 characters, both here and in rename.
-                    frm.TextMaxLengh = 50;
+                    frm.TextMaxLength = 50;
                     // Cancelling returns without creating a plot or refreshing the tree.
                     if (frm.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                         return;
@@ -365,7 +365,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule
                     frm.HelpTopicName = "time_series.htm";
                     var oldName = item.Name;
                     frm.Value = oldName;
-                    frm.TextMaxLengh = 50;
+                    frm.TextMaxLength = 50;
                     if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
                         // A whitespace-only name is dropped silently, and an unchanged name

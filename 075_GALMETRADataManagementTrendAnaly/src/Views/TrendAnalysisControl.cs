@@ -224,7 +224,7 @@ namespace GALMETRA.DataManagement.TrendAnalysis.Views
         dlg.ValueRequiredErrorMessage = Res.TestNameCannotBeEmpty;
         dlg.HelpTopicName = "well_profile.htm";
         dlg.Value = defaultName;
-        dlg.TextMaxLengh = 50;
+        dlg.TextMaxLength = 50;
         // Cancel returns null. Callers treat null or whitespace as "do nothing".
         if (dlg.ShowDialog() != DialogResult.OK)
           return null;

@@ -657,7 +657,7 @@ namespace GALMETRA.DataManagement.Core.Services
                 input.Text = Properties.Resources.InputBoxTitleForCreateNewFolder;
                 input.DescriptionText = Properties.Resources.InputBoxDescriptionGroupingText;
                 // Names are limited to 50 characters.
-                input.TextMaxLengh = 50;
+                input.TextMaxLength = 50;
                 input.HelpTopicName = "about_interface.htm#projecttree";
 
                 // Names already used by this module's folders are rejected by the input box.

@@ -100,7 +100,7 @@ namespace GALMETRA.DataManagement.TimeSeriesModule.Views
                     frm.RestrictedValues = m_templatesListBox.Items.Cast<string>().Where(n => n != oldName).ToList();
                     frm.HelpTopicName = "time_series.htm";
                     frm.Value = oldName;
-                    frm.TextMaxLengh = 50;
+                    frm.TextMaxLength = 50;
                     if (frm.ShowDialog(this) != DialogResult.OK || frm.Value.Trim() == "" || frm.Value == oldName)
                         return;
                     TimeSeriesService.RenamePlotTemplate(oldName, frm.Value);

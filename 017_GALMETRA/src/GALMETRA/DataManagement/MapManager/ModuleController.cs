@@ -1008,7 +1008,7 @@ namespace GALMETRA.DataManagement.MapManager
                 inputBox.Text = Properties.Resources.inputBoxTitleForRename;
                 inputBox.DescriptionText = Properties.Resources.inputBoxDescriptionText;
                 inputBox.Value = item.Name;
-                inputBox.TextMaxLengh = 50;
+                inputBox.TextMaxLength = 50;
                 inputBox.HelpTopicName = "scene_viewer.htm";
 
                 if (inputBox.ShowDialog() != DialogResult.OK)

@@ -51,7 +51,7 @@ namespace System.Windows.Forms
             set;
         }
 
-        public int TextMaxLengh
+        public int TextMaxLength
         {
             get
             {
