@@ -218,14 +218,14 @@ namespace PrintReady.Util
            string dataSheetName, string timeSeriesSheetName, DataTable queryTable, string chartGroupingColumnName,
             string xAxisColumnName, string seriesDataColumnName, string yAxisColumnName)
         {
-            var beginingRow = "#ROW_BEGINS#";
+            var beginningRow = "#ROW_BEGINS#";
             var placeholders = new Placeholder[] { new Placeholder() { Name = "#QUERY_NAME#", Value = queryTable.TableName } };
 
             PrintReadySheet[] sheets = null;
             if(!String.IsNullOrWhiteSpace(chartGroupingColumnName))
             {
                 sheets = FillTimeSeriesSheets(exportFilePath,dataSheetName,
-                    timeSeriesSheetName, beginingRow, queryTable.CreateDataReader(), xAxisColumnName, seriesDataColumnName,
+                    timeSeriesSheetName, beginningRow, queryTable.CreateDataReader(), xAxisColumnName, seriesDataColumnName,
                     yAxisColumnName, chartGroupingColumnName);
             }
             else
@@ -234,7 +234,7 @@ namespace PrintReady.Util
                 new ZALNEVEX2013Sheet() {
                     SheetName = dataSheetName,
                     TimeSeriesSheetName = timeSeriesSheetName,
-                    BeginningRowPlaceholder = beginingRow,
+                    BeginningRowPlaceholder = beginningRow,
                     TimeSeries = true,
                     Placeholders = placeholders,
                     DataTable = DataUtil.GetPivot(queryTable, xAxisColumnName, seriesDataColumnName, yAxisColumnName),
@@ -334,12 +334,12 @@ namespace PrintReady.Util
         }
 
         private static void ExportTableData(string exportFilePath, string SheetName, Placeholder[] placeholders,
-            string beginingRowPlaceholder, bool SkipColumnNames, DataTable table)
+            string beginningRowPlaceholder, bool SkipColumnNames, DataTable table)
         {
             // Open the copied template workbook, and add the data to the default sheet on the workbook.
             using (SpreadsheetDocument spreadsheetDocument = SpreadsheetDocument.Open(exportFilePath, true))
             {
-                ExportDataInToExcel(spreadsheetDocument.WorkbookPart, SheetName, beginingRowPlaceholder, SkipColumnNames, table);
+                ExportDataInToExcel(spreadsheetDocument.WorkbookPart, SheetName, beginningRowPlaceholder, SkipColumnNames, table);
                 if (placeholders != null)
                 {
                     foreach (var placeholder in placeholders)
@@ -349,11 +349,11 @@ namespace PrintReady.Util
                 }
             }
         }
-        private static void ExportTimeSeriesData(string exportFilePath, string dataSheetName, string timeSeriesSheetName, string chartTitle, string beginingRowPlaceholder, bool skipColumnNames, DataTable pivotTable)
+        private static void ExportTimeSeriesData(string exportFilePath, string dataSheetName, string timeSeriesSheetName, string chartTitle, string beginningRowPlaceholder, bool skipColumnNames, DataTable pivotTable)
         {
             using (SpreadsheetDocument spreadsheetDocument = SpreadsheetDocument.Open(exportFilePath, true))
             {
-                ExportDataInToExcel(spreadsheetDocument.WorkbookPart, dataSheetName, beginingRowPlaceholder, skipColumnNames, pivotTable);
+                ExportDataInToExcel(spreadsheetDocument.WorkbookPart, dataSheetName, beginningRowPlaceholder, skipColumnNames, pivotTable);
                 var workSheetParts = new WorksheetPart[] { GetWorkSheetPart(spreadsheetDocument.WorkbookPart, timeSeriesSheetName) };
                 foreach (WorksheetPart worksheetPart in workSheetParts)
                 {
@@ -373,18 +373,18 @@ namespace PrintReady.Util
             return (WorksheetPart)workbookPart.GetPartById(relationshipId);
         }
 
-        private static void ExportDataInToExcel(WorkbookPart workbookPart, string SheetName, string beginingRowPlaceholder, bool SkipColumnNames, DataTable table)
+        private static void ExportDataInToExcel(WorkbookPart workbookPart, string SheetName, string beginningRowPlaceholder, bool SkipColumnNames, DataTable table)
         {
             // Looking up the placeholder also blanks it, and its row becomes the header row.
             // Without a placeholder, writing starts at row 1.
-            var beginingRow = GetCellReferenceOfPlaceHolder(workbookPart, SheetName, beginingRowPlaceholder);
-            var beginingRowIndex = 1;
-            if (beginingRow != null)
+            var beginningRow = GetCellReferenceOfPlaceHolder(workbookPart, SheetName, beginningRowPlaceholder);
+            var beginningRowIndex = 1;
+            if (beginningRow != null)
             {
                 // Strips the column letters so that a reference such as "B7" yields 7.
-                string rowIndex = Regex.Replace(beginingRow, @"[^\d]", string.Empty);
+                string rowIndex = Regex.Replace(beginningRow, @"[^\d]", string.Empty);
                 if (rowIndex != null)
-                    beginingRowIndex = int.Parse(rowIndex);
+                    beginningRowIndex = int.Parse(rowIndex);
             }
             var isNumericColumn = new bool[table.Columns.Count];
             var isDateColumn = new bool[table.Columns.Count];
@@ -392,13 +392,13 @@ namespace PrintReady.Util
             {
                 isNumericColumn[table.Columns.IndexOf(column)] = ExcelUtil.IsNumeric(column.DataType);
                 isDateColumn[table.Columns.IndexOf(column)] = column.DataType == typeof(DateTime);
-                String columnName = ExcelUtil.GetColumnLetterFromNumber(table.Columns.IndexOf(column) + 1) + beginingRowIndex;
+                String columnName = ExcelUtil.GetColumnLetterFromNumber(table.Columns.IndexOf(column) + 1) + beginningRowIndex;
                 if (!SkipColumnNames)
                     UpdateCellValue(workbookPart, SheetName, columnName, column.ColumnName);
             }
             // Data starts on the row after the headers, unless headers are skipped.
             if (!SkipColumnNames)
-                ++beginingRowIndex;
+                ++beginningRowIndex;
 
 
             for (int rowIndex = 0; rowIndex < table.Rows.Count; ++rowIndex)
@@ -406,7 +406,7 @@ namespace PrintReady.Util
                 DataRow row = table.Rows[rowIndex];
                 for (int columnIndex = 0; columnIndex < row.Table.Columns.Count; ++columnIndex)
                 {
-                    int newIndex = rowIndex + beginingRowIndex;
+                    int newIndex = rowIndex + beginningRowIndex;
                     String columnName = ExcelUtil.GetColumnLetterFromNumber(columnIndex + 1) + newIndex;
                     // Null cells are skipped, so the template's existing content stays in those
                     // positions.
@@ -1123,7 +1123,7 @@ namespace PrintReady.Util
         }
 
         public static PrintReadySheet[] FillTimeSeriesSheets(string exportFilePath, string dataSheetName,
-            string timeSeriesSheetName, string beginingRow, IDataReader dataValues, string keyColumn,
+            string timeSeriesSheetName, string beginningRow, IDataReader dataValues, string keyColumn,
             string pivotNameColumn, string pivotValueColumn, string groupByColumn)
         {
             try
@@ -1190,7 +1190,7 @@ namespace PrintReady.Util
                     {
                         SheetName = newDataValuesSheetName,
                         TimeSeriesSheetName = newTimeSeriesSheetName,
-                        BeginningRowPlaceholder = beginingRow,
+                        BeginningRowPlaceholder = beginningRow,
                         TimeSeries = true,
                         Placeholders = null,
                         DataTable = pivotTable,
