@@ -927,9 +927,9 @@ namespace PrintReady.Util
         /// The date column is renamed first and then skips the chart mappings. A target name
         /// already in use is left unapplied, so a column mapped to two charts is renamed only once.
         /// </summary>
-        private static void ReplacePivotTableColumnNames(DataTable pivottedTable, ChartMapping[] baseChartMappings, ColumnMapping dateMapping)
+        private static void ReplacePivotTableColumnNames(DataTable pivotedTable, ChartMapping[] baseChartMappings, ColumnMapping dateMapping)
         {
-            foreach (var column in pivottedTable.Columns)
+            foreach (var column in pivotedTable.Columns)
             {
                 if (((DataColumn)column).ColumnName.Equals(dateMapping.SourceName))
                 {
@@ -943,7 +943,7 @@ namespace PrintReady.Util
                         if (((DataColumn)column).ColumnName.Equals(colMap.SourceName))
                         {
                             //Fix duplicated column problem.  User can select same pivot colum to two charts.
-                            if (!pivottedTable.Columns.Contains(colMap.TargetName))
+                            if (!pivotedTable.Columns.Contains(colMap.TargetName))
                                 ((DataColumn)column).ColumnName = colMap.TargetName;
                         }
                     }  
@@ -951,7 +951,7 @@ namespace PrintReady.Util
             }
         }
 
-        private static void UpdateNewColumnIndices(ChartMapping[] baseChartMappings, DataTable pivottedTable)
+        private static void UpdateNewColumnIndices(ChartMapping[] baseChartMappings, DataTable pivotedTable)
         {
             foreach (var chartMapping in baseChartMappings)
             {
@@ -959,9 +959,9 @@ namespace PrintReady.Util
                 {
                     // First() throws if a mapped source name does not appear among the pivot
                     // columns.
-                    colMap.NewColumnNumber = pivottedTable.Columns.Cast<DataColumn>()
+                    colMap.NewColumnNumber = pivotedTable.Columns.Cast<DataColumn>()
                         .Where(dataCol => dataCol.ColumnName.Equals(colMap.SourceName))
-                        .Select(dataCol => pivottedTable.Columns.IndexOf(dataCol)).First() + 1;
+                        .Select(dataCol => pivotedTable.Columns.IndexOf(dataCol)).First() + 1;
                 }        
             }
         }
