@@ -128,7 +128,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
 
         private void AsyncStart()
         {
-            bool bSuccessed = false;
+            bool bSucceeded = false;
             m_currentProgress = 0;
 
             m_isRunning = true;
@@ -151,7 +151,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
                 CheckCanContinue();
                 TransferLogFile(request);
 
-                bSuccessed = true;
+                bSucceeded = true;
             }
             catch (TerminationException)
             {
@@ -178,7 +178,7 @@ namespace GALMETRA.DataManagement.OnlineSharing
             m_isRunning = false;
 
             // Fires exactly once per run. The value is true only if every step completed.
-            FireEventProcessFinished(bSuccessed);
+            FireEventProcessFinished(bSucceeded);
         }
 
         private void CheckCanContinue()
