@@ -45,7 +45,7 @@ namespace GALMETRA.DataManagement.QAQCModule
         /// A new facade and runner are built for each project opened, so nothing carries over
         /// between projects.
         /// </summary>
-        private void InitiallizeQAQCRunner()
+        private void InitializeQAQCRunner()
         {
             var qualityFacade = new TLabQualityFacade();
             m_qaqcRunner = new QAQCRunner(qualityFacade);
@@ -187,7 +187,7 @@ namespace GALMETRA.DataManagement.QAQCModule
 
                 // The runner is created after the items are enabled, so if its construction
                 // throws, the items stay enabled with a null runner.
-                InitiallizeQAQCRunner();
+                InitializeQAQCRunner();
             }
             catch (Exception ex)
             {
