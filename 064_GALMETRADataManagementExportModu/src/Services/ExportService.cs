@@ -1022,14 +1022,14 @@ namespace GALMETRA.DataManagement.ExportModule.Services
                 foreach (DataTable table in ds.Tables)
                 {
 
-                    List<DataColumn> removeables = new List<DataColumn>();
+                    List<DataColumn> removables = new List<DataColumn>();
                     foreach (DataColumn col in table.Columns)
                     {
                         var t = col.DataType;
                         if (col.DataType.Name == "SqlGeography")
-                            removeables.Add(col);
+                            removables.Add(col);
                     }
-                    foreach (DataColumn removable in removeables)
+                    foreach (DataColumn removable in removables)
                         table.Columns.Remove(removable);
 
                     // An existing table with the same name is dropped first, so inserting into an
