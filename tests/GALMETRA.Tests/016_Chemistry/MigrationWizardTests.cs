@@ -23,7 +23,7 @@ using KnownTables = GALMETRA.DataManagement.Core.Data.KnownTables;
 namespace GALMETRA.Tests.Chemistry
 {
     /// <summary>
-    /// Job 7: a project whose samples sit in the old tables parameter_sample and parameter_result
+    /// A project whose samples sit in the old tables parameter_sample and parameter_result
     /// is offered the migration, and the wizard the sample service opens moves them into the
     /// chemistry tables, as a user goes through it.
     /// </summary>
