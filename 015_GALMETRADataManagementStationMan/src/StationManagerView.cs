@@ -674,7 +674,7 @@ namespace GALMETRA.DataManagement.StationManager
                         pageableGrid.UltraGrid.Rows[row.Index].Selected = true;
                     }
 
-                    ResetUltraGridRowsAndCellApperance();
+                    ResetUltraGridRowsAndCellAppearance();
                 }
                 return true;
             }
@@ -814,7 +814,7 @@ namespace GALMETRA.DataManagement.StationManager
             }
         }
 
-        private void ResetUltraGridRowsAndCellApperance()
+        private void ResetUltraGridRowsAndCellAppearance()
         {
             foreach (UltraGridRow row in pageableGrid.UltraGrid.Rows)
             {
@@ -834,12 +834,12 @@ namespace GALMETRA.DataManagement.StationManager
             m_newStationId = 0;
             pageableGrid.UltraGrid.ActiveCell?.CancelUpdate();
             StationDataTable.RejectChanges();
-            ResetUltraGridRowsAndCellApperance();
+            ResetUltraGridRowsAndCellAppearance();
         }
 
         private void AcceptGridChanges()
         {
-            ResetUltraGridRowsAndCellApperance();
+            ResetUltraGridRowsAndCellAppearance();
         }
 
         /// <summary>

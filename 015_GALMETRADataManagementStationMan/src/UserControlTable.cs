@@ -687,17 +687,17 @@ namespace GALMETRA.DataManagement.StationManager
             }
             // RejectChanges restores modified and deleted rows and removes added ones.
             m_stationRelated.RejectChanges();
-            ResetUltraGridRowsAndCellApperance();
+            ResetUltraGridRowsAndCellAppearance();
 
         }
 
         private void AcceptGridChanges()
         {
             m_stationRelated.AcceptChanges();
-            ResetUltraGridRowsAndCellApperance();
+            ResetUltraGridRowsAndCellAppearance();
         }
 
-        private void ResetUltraGridRowsAndCellApperance()
+        private void ResetUltraGridRowsAndCellAppearance()
         {
             foreach (UltraGridRow row in pageableGrid.UltraGrid.Rows)
             {
@@ -1636,7 +1636,7 @@ namespace GALMETRA.DataManagement.StationManager
             try
             {
                 // The same highlight colour marks inserted and edited rows.
-                // ResetUltraGridRowsAndCellApperance clears it after a save or a reject.
+                // ResetUltraGridRowsAndCellAppearance clears it after a save or a reject.
                 e.Row.Appearance.BackColor = Color.FromArgb(255, 255, 128);
                 if(DataModified != null) {
                     DataModified.Invoke(this, new EventArgs()); 
