@@ -568,7 +568,7 @@ namespace GALMETRA.DataManagement.StationManager
             // incomplete rows can be typed in the grid without ADO.NET throwing. Required values
             // and keys are checked only at save time, by DoMandatoryFieldsHaveValue and
             // SetDataTablePrimaryKey.
-            PurgeContstraints(dt);
+            PurgeConstraints(dt);
 
           
             pageableGrid.SetDataSource(dt, table.Alias, m_currentPage, m_totalPages);
@@ -586,7 +586,7 @@ namespace GALMETRA.DataManagement.StationManager
 
         }
 
-        private void PurgeContstraints(DataTable table)
+        private void PurgeConstraints(DataTable table)
         {
             // Clearing the constraints also drops any primary key the query result carried. It is
             // set again only in SetDataTablePrimaryKey during a save.
