@@ -44,7 +44,7 @@ namespace GALMETRA.DataManagement.StationManager
         private int         m_currentPage;
         private int         m_totalPages;
         private bool        m_hasChanges;
-        private bool        m_succesfullyValidateData = true; 
+        private bool        m_successfullyValidateData = true; 
 
         private System.ComponentModel.IContainer components;
         private UltraGridFilterUIProvider ultraGridFilterUIProvider;
@@ -793,13 +793,13 @@ namespace GALMETRA.DataManagement.StationManager
             {
                 throw new InvalidGridDataException("Cannot check for changes while a cell is in edit mode with errors.");
             }
-            // UpdateData can raise UltraGrid_Error, which clears m_succesfullyValidateData when
+            // UpdateData can raise UltraGrid_Error, which clears m_successfullyValidateData when
             // ValidadeDataGrid is set.
             pageableGrid.UltraGrid.UpdateData();
-            if (!m_succesfullyValidateData)
+            if (!m_successfullyValidateData)
             {
                 // reset the flag
-                m_succesfullyValidateData = true;
+                m_successfullyValidateData = true;
                 
                 // throw the exception
                 throw new InvalidGridDataException("Grid has invalid data");
@@ -1160,7 +1160,7 @@ namespace GALMETRA.DataManagement.StationManager
             bool hasChanges = false;
             bool hasChangesAdd = false;
             // While this flag is true, UltraGrid_Error records failed validation in
-            // m_succesfullyValidateData instead of only showing a message. The finally block
+            // m_successfullyValidateData instead of only showing a message. The finally block
             // always resets it, even when the save throws.
             ValidadeDataGrid = true;
 
@@ -1689,7 +1689,7 @@ namespace GALMETRA.DataManagement.StationManager
                     return; 
                 }
 
-                m_succesfullyValidateData = false;
+                m_successfullyValidateData = false;
 
                 if (e.ErrorType == Infragistics.Win.UltraWinGrid.ErrorType.Data)
                 { 
