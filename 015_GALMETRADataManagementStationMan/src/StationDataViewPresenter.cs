@@ -342,14 +342,14 @@ namespace GALMETRA.DataManagement.StationManager
             return tablesToShow;
         }
 
-        public void UpdateSelectedCategory(Category selectedCategory, int selectedTab, bool forseRefreshing = false)
+        public void UpdateSelectedCategory(Category selectedCategory, int selectedTab, bool forceRefreshing = false)
         {
             // The tables are rebuilt only when the tab control is not populated, no category was
             // chosen yet, the category name differs (case-insensitive, current culture) or a
             // refresh is forced. Otherwise the call does nothing.
             if ((!View.IsTabControlCategoryPopulated ||
                 (m_currentSelectedCategory == null) ||
-                !(m_currentSelectedCategory.Name.Equals(selectedCategory.Name, StringComparison.CurrentCultureIgnoreCase))) || forseRefreshing
+                !(m_currentSelectedCategory.Name.Equals(selectedCategory.Name, StringComparison.CurrentCultureIgnoreCase))) || forceRefreshing
                 )
             {
                 //Save the current selected Category
