@@ -50,7 +50,7 @@ namespace GALMETRA.DataManagement.StationManager
                     // because their tables are not tied to one.
                     if (View.IsNonStationDataTab)
                     {
-                        PopulateCatetgoryList();
+                        PopulateCategoryList();
                         View.RefreshStationRelatedTabs();
                         View.UpdateControls(true, false);
                     }
@@ -61,7 +61,7 @@ namespace GALMETRA.DataManagement.StationManager
                         // is active.
                         if (BaseServices.Stations.ActiveStationGroup != null)
                         {
-                            PopulateCatetgoryList();
+                            PopulateCategoryList();
                             PopulateCurrentStation();
 
                             View.UpdateControls(true, false);
@@ -178,7 +178,7 @@ namespace GALMETRA.DataManagement.StationManager
             {
                 CoreServices.Shell.SetStatusText(Resources.PopulatingCategoryList);
 
-                PopulateCatetgoryList();
+                PopulateCategoryList();
 
                 View.UpdateControls(true, false);
                 // Unlike OnViewReady, controls are enabled before the tab check and no station is
@@ -201,7 +201,7 @@ namespace GALMETRA.DataManagement.StationManager
 
         }
 
-        private void PopulateCatetgoryList()
+        private void PopulateCategoryList()
         {
             // The list is loaded once per view; later calls do nothing while the view reports it
             // as populated.
