@@ -1959,10 +1959,10 @@ namespace GALMETRA.DataManagement.StationManager
         }
 
         /// <summary>
-        /// Gets whether the grid has been initiallized. 
+        /// Gets whether the grid has been initialized. 
         /// useful because initial setup takes a while. 
         /// </summary>
-        public bool GridInitiallized
+        public bool GridInitialized
         {
             // The grid counts as initialized once a data source is bound, which first happens in
             // RefreshGrid.
