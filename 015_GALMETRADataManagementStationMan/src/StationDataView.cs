@@ -491,7 +491,7 @@ namespace GALMETRA.DataManagement.StationManager
 			}
 			// we should check for errors in the grids
 			// in the current selected tab.
-			(this.tabControlCategory.SelectedTab.Controls[0] as UserControlTable).ValidadeDataGrid = true;
+			(this.tabControlCategory.SelectedTab.Controls[0] as UserControlTable).ValidateDataGrid = true;
 			try
 			{
 				// this will throw an exception if there is an error in the grid.
@@ -1013,7 +1013,7 @@ namespace GALMETRA.DataManagement.StationManager
             this.Cursor = Cursors.WaitCursor;
             try
             {
-                uct.ValidadeDataGrid = true;
+                uct.ValidateDataGrid = true;
                 if (this.AskUserToCommitChangesIfAny() == DialogResult.Cancel)
                     return;
                 RefreshSelectedCategoryTables();

@@ -794,7 +794,7 @@ namespace GALMETRA.DataManagement.StationManager
                 throw new InvalidGridDataException("Cannot check for changes while a cell is in edit mode with errors.");
             }
             // UpdateData can raise UltraGrid_Error, which clears m_successfullyValidateData when
-            // ValidadeDataGrid is set.
+            // ValidateDataGrid is set.
             pageableGrid.UltraGrid.UpdateData();
             if (!m_successfullyValidateData)
             {
@@ -1162,7 +1162,7 @@ namespace GALMETRA.DataManagement.StationManager
             // While this flag is true, UltraGrid_Error records failed validation in
             // m_successfullyValidateData instead of only showing a message. The finally block
             // always resets it, even when the save throws.
-            ValidadeDataGrid = true;
+            ValidateDataGrid = true;
 
             try
             {
@@ -1220,7 +1220,7 @@ namespace GALMETRA.DataManagement.StationManager
             }
             finally
             {
-                ValidadeDataGrid = false;
+                ValidateDataGrid = false;
             }
         }
 
@@ -1683,7 +1683,7 @@ namespace GALMETRA.DataManagement.StationManager
             {
                 // Outside a save the error is only shown. Inside a save it is also remembered so
                 // HasChangedRecords can abort.
-                if (!ValidadeDataGrid)
+                if (!ValidateDataGrid)
                 {
                     Messaging.ShowInformationMessage(e.ErrorText, e.DataErrorInfo.Exception);
                     return; 
@@ -2018,7 +2018,7 @@ namespace GALMETRA.DataManagement.StationManager
             get { return m_hasChanges; }
         }
 
-        public bool ValidadeDataGrid { get; set; } = false;
+        public bool ValidateDataGrid { get; set; } = false;
 
         /// <summary>
         /// The station whose records the grid shows instead of the active station's; null for the
