@@ -97,7 +97,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                 this.ultraGridSamples.DataSource = value;
             });
 
-            var anlaysisDataMigratedHandler = new Progress<DataTable>(value =>
+            var analysisDataMigratedHandler = new Progress<DataTable>(value =>
             {
                 this.ultraGridAnalysis.DataSource = value;
             });
@@ -118,7 +118,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
             // The task ends Canceled only if PerformMigration throws OperationCanceledException
             // for this token. If it returns normally after a cancel, the task counts as
             // successful.
-            m_importTask = new Task(() => { migrator.PerformMigration(m_cancellationTokenSource.Token, stepChangedHandler, sampleDataMigratedHandler, anlaysisDataMigratedHandler); }, m_cancellationTokenSource.Token);
+            m_importTask = new Task(() => { migrator.PerformMigration(m_cancellationTokenSource.Token, stepChangedHandler, sampleDataMigratedHandler, analysisDataMigratedHandler); }, m_cancellationTokenSource.Token);
 
             // Runs on the UI thread. The control may already be disposed if the wizard was closed
             // while the import ran.
