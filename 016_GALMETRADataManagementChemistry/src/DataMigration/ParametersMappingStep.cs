@@ -189,7 +189,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                 ppickerDialog.AllowNewParameter = true;
                 ppickerDialog.StartPosition = FormStartPosition.CenterParent;
 
-                DialogResult diaogResult = ppickerDialog.ShowDialog();
+                DialogResult dialogResult = ppickerDialog.ShowDialog();
                 // Checked before the dialog result, so closing the dialog with nothing selected
                 // changes nothing.
                 if (ppickerDialog.GetSelectedParameters().Count == 0)
@@ -198,7 +198,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                 }
 
                 // Mark the selected parameters in the table view.
-                if (diaogResult == DialogResult.OK)
+                if (dialogResult == DialogResult.OK)
                 {
 
                     IParameter selectedParameter = ppickerDialog.GetSelectedParameters()[0];
