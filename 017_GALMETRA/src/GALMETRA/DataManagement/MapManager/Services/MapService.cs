@@ -729,7 +729,7 @@ namespace GALMETRA.DataManagement.MapManager.Services
                         // analyses of dropped samples are skipped by the ContainsKey check below.
                         idToIndexMap.Add(Convert.ToInt32(result.Rows[i]["Sample Id"]), i);
                     }
-                    Dictionary<int, KeyValuePair<int, double>> sampleAggregatParameterIndex = new Dictionary<int, KeyValuePair<int, double>>();
+                    Dictionary<int, KeyValuePair<int, double>> sampleAggregateParameterIndex = new Dictionary<int, KeyValuePair<int, double>>();
                     foreach (DataRow row in dt.Rows)
                     {
                         if (row[2] != DBNull.Value)
@@ -755,23 +755,23 @@ namespace GALMETRA.DataManagement.MapManager.Services
                                         // value of the best sample so far. A tie keeps the first
                                         // one seen, because only a strictly smaller or larger
                                         // value replaces it.
-                                        if(!sampleAggregatParameterIndex.ContainsKey(resultId))
+                                        if(!sampleAggregateParameterIndex.ContainsKey(resultId))
                                         {
-                                            sampleAggregatParameterIndex.Add(resultId, new KeyValuePair<int, double>(resultIndex, converted));
+                                            sampleAggregateParameterIndex.Add(resultId, new KeyValuePair<int, double>(resultIndex, converted));
                                         } else
                                         {
                                             if(aggregateMethod == SampleAggregation.Minimum)
                                             {
-                                                if(converted < sampleAggregatParameterIndex[resultId].Value)
+                                                if(converted < sampleAggregateParameterIndex[resultId].Value)
                                                 {
-                                                    sampleAggregatParameterIndex[resultId] = new KeyValuePair<int, double>(resultIndex, converted);
+                                                    sampleAggregateParameterIndex[resultId] = new KeyValuePair<int, double>(resultIndex, converted);
                                                 }
                                             }
                                             if (aggregateMethod == SampleAggregation.Maximum)
                                             {
-                                                if (converted > sampleAggregatParameterIndex[resultId].Value)
+                                                if (converted > sampleAggregateParameterIndex[resultId].Value)
                                                 {
-                                                    sampleAggregatParameterIndex[resultId] = new KeyValuePair<int, double>(resultIndex, converted);
+                                                    sampleAggregateParameterIndex[resultId] = new KeyValuePair<int, double>(resultIndex, converted);
                                                 }
                                             }
                                         }
@@ -787,9 +787,9 @@ namespace GALMETRA.DataManagement.MapManager.Services
                     if (aggregateMethod == SampleAggregation.Minimum || aggregateMethod == SampleAggregation.Maximum)
                     {
                         DataTable newResults = result.Clone();
-                        foreach(int stationId in sampleAggregatParameterIndex.Keys)
+                        foreach(int stationId in sampleAggregateParameterIndex.Keys)
                         {
-                            newResults.Rows.Add(result.Rows[sampleAggregatParameterIndex[stationId].Key].ItemArray);
+                            newResults.Rows.Add(result.Rows[sampleAggregateParameterIndex[stationId].Key].ItemArray);
                         }
                         result = newResults;
                     }
