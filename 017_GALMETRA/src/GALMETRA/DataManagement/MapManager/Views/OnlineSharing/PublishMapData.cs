@@ -207,10 +207,10 @@ namespace GALMETRA.DataManagement.MapManager.Views.OnlineSharing
             {
                 XmlNode recordNode = UtilXML.AppendChildNode(node, "Record");
 
-                XmlNode shapenNode = UtilXML.AppendChildNode(recordNode, "Shape");
+                XmlNode shapeNode = UtilXML.AppendChildNode(recordNode, "Shape");
                 XmlNode datanNode = UtilXML.AppendChildNode(recordNode, "Data");
 
-                WriteShape(shapenNode, shape);
+                WriteShape(shapeNode, shape);
                 WriteShapeData(datanNode, dt.Columns, dt.Rows[index]);
                 index++;
             }
@@ -242,10 +242,10 @@ namespace GALMETRA.DataManagement.MapManager.Views.OnlineSharing
             {
                 XmlNode recordNode = UtilXML.AppendChildNode(node, "Record");
 
-                XmlNode shapenNode = UtilXML.AppendChildNode(recordNode, "Shape");
+                XmlNode shapeNode = UtilXML.AppendChildNode(recordNode, "Shape");
                 XmlNode datanNode = UtilXML.AppendChildNode(recordNode, "Data");
 
-                WriteShape(shapenNode, shape);
+                WriteShape(shapeNode, shape);
                 WriteShapeData(datanNode, dt.Columns, dt.Rows[index], stations, conversions, formatters);
 
                 index++;
