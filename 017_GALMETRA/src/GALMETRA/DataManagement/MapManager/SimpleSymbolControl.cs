@@ -230,13 +230,13 @@ namespace GALMETRA.DataManagement.MapManager {
       scheme.AddCategory(category2);
     }
 
-    private void UpdateFieldList(string preferedField) {
+    private void UpdateFieldList(string preferredField) {
       comboBoxField.Items.Clear();
       foreach (DataColumn column in m_symbolLayer.FeatureLayer.DataSet.DataTable.Columns) {
         comboBoxField.Items.Add(column.ColumnName);
       }
       // Falls back to the first column when the preferred field is not among the columns.
-      comboBoxField.SelectedItem = preferedField;
+      comboBoxField.SelectedItem = preferredField;
       if (comboBoxField.SelectedItem == null) {
         comboBoxField.SelectedIndex = 0;
       }
