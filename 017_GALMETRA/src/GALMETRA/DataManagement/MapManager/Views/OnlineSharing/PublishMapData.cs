@@ -208,10 +208,10 @@ namespace GALMETRA.DataManagement.MapManager.Views.OnlineSharing
                 XmlNode recordNode = UtilXML.AppendChildNode(node, "Record");
 
                 XmlNode shapeNode = UtilXML.AppendChildNode(recordNode, "Shape");
-                XmlNode datanNode = UtilXML.AppendChildNode(recordNode, "Data");
+                XmlNode dataNode = UtilXML.AppendChildNode(recordNode, "Data");
 
                 WriteShape(shapeNode, shape);
-                WriteShapeData(datanNode, dt.Columns, dt.Rows[index]);
+                WriteShapeData(dataNode, dt.Columns, dt.Rows[index]);
                 index++;
             }
         }
@@ -243,10 +243,10 @@ namespace GALMETRA.DataManagement.MapManager.Views.OnlineSharing
                 XmlNode recordNode = UtilXML.AppendChildNode(node, "Record");
 
                 XmlNode shapeNode = UtilXML.AppendChildNode(recordNode, "Shape");
-                XmlNode datanNode = UtilXML.AppendChildNode(recordNode, "Data");
+                XmlNode dataNode = UtilXML.AppendChildNode(recordNode, "Data");
 
                 WriteShape(shapeNode, shape);
-                WriteShapeData(datanNode, dt.Columns, dt.Rows[index], stations, conversions, formatters);
+                WriteShapeData(dataNode, dt.Columns, dt.Rows[index], stations, conversions, formatters);
 
                 index++;
             }
