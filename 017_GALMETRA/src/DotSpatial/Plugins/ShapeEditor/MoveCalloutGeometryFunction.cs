@@ -287,7 +287,7 @@ namespace DotSpatial.Plugins.ShapeEditor
         {
             if (e == null) throw new ArgumentNullException("e", "e is null.");
             var rect = new Rectangle(_mousePosition.X - 3, _mousePosition.Y - 3, 6, 6);
-            var exten = (Map as IBasicMap).PixelToProj(rect);
+            var extent = (Map as IBasicMap).PixelToProj(rect);
 
             var result = false;
 
@@ -366,11 +366,11 @@ namespace DotSpatial.Plugins.ShapeEditor
         {
             if (_active?._oldCategory == null) return false;
             var rect = new Rectangle(_mousePosition.X - 3, _mousePosition.Y - 3, 6, 6);
-            var exten = (Map as IBasicMap).PixelToProj(rect);
+            var extent = (Map as IBasicMap).PixelToProj(rect);
             MapPointLayer layer = _active._layer as MapPointLayer;
             var result = false;
 
-            var pol = exten.ToEnvelope().ToPolygon();
+            var pol = extent.ToEnvelope().ToPolygon();
 
             if (layer != null)
             {

@@ -277,8 +277,8 @@ namespace DotSpatial.Plugins.ShapeEditor
         {
             if (e == null) throw new ArgumentNullException("e", "e is null.");
             var rect = new Rectangle(_mousePosition.X - 3, _mousePosition.Y - 3, 6, 6);
-            Extent exten = (Map as IBasicMap).PixelToProj(rect);
-            var pol = exten.ToEnvelope().ToPolygon();
+            Extent extent = (Map as IBasicMap).PixelToProj(rect);
+            var pol = extent.ToEnvelope().ToPolygon();
 
             var result = false;
             
@@ -367,11 +367,11 @@ namespace DotSpatial.Plugins.ShapeEditor
         {
             if (_active?.OldCategory == null) return false;
             var rect = new Rectangle(_mousePosition.X - 3, _mousePosition.Y - 3, 6, 6);
-            var exten = (Map as IBasicMap).PixelToProj(rect);
+            var extent = (Map as IBasicMap).PixelToProj(rect);
             MapPointLayer layer = _active.Layer as MapPointLayer;
             var result = false;
 
-            var pol = exten.ToEnvelope().ToPolygon();
+            var pol = extent.ToEnvelope().ToPolygon();
 
             if (layer != null)
             {
