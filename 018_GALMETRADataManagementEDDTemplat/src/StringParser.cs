@@ -10,7 +10,7 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 			parsedString = theString.Trim();
 			parsedNumber = null;
 			string numberAsString = "";
-			int firstNumberCharaterIndex = -1;
+			int firstNumberCharacterIndex = -1;
 			for (int i = 0; i < theString.Length; i++) {
 				int value;
 				if (!int.TryParse(theString[i].ToString(), out value)) {
@@ -25,16 +25,16 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 					}
 				}
 				//found a number
-				firstNumberCharaterIndex = i;
+				firstNumberCharacterIndex = i;
 				break;
 			}
-			if (firstNumberCharaterIndex == -1) {
+			if (firstNumberCharacterIndex == -1) {
 				//no number string so just leave as is
 				return;
 			}
 
-			if (firstNumberCharaterIndex > 0) {
-				numberAsString = theString.Substring(firstNumberCharaterIndex);
+			if (firstNumberCharacterIndex > 0) {
+				numberAsString = theString.Substring(firstNumberCharacterIndex);
 			} else {
 				numberAsString = theString;
 			}
