@@ -5,7 +5,7 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 	public class StringParser {
 		public static void ParseStringIntoStringAndNumber(string theString, out string parsedString, out double? parsedNumber) {
 			theString = theString.Trim();
-			String NumberSeperator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+			String NumberSeparator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 			String NegitiveSign = CultureInfo.CurrentCulture.NumberFormat.NegativeSign;
 			parsedString = theString.Trim();
 			parsedNumber = null;
@@ -16,7 +16,7 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 				if (!int.TryParse(theString[i].ToString(), out value)) {
 					if (theString[i].ToString().Equals(NegitiveSign) && (i + 1) < theString.Length && int.TryParse(theString[i + 1].ToString(), out value)) {
 						//Is Negitive Number
-					} else if (theString[i].ToString().Equals(NumberSeperator) && (i + 1) < theString.Length && int.TryParse(theString[i + 1].ToString(), out value)) {
+					} else if (theString[i].ToString().Equals(NumberSeparator) && (i + 1) < theString.Length && int.TryParse(theString[i + 1].ToString(), out value)) {
 						//Is Decimal Number
 
 					} else {
