@@ -6,7 +6,7 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 		public static void ParseStringIntoStringAndNumber(string theString, out string parsedString, out double? parsedNumber) {
 			theString = theString.Trim();
 			String NumberSeparator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-			String NegitiveSign = CultureInfo.CurrentCulture.NumberFormat.NegativeSign;
+			String NegativeSign = CultureInfo.CurrentCulture.NumberFormat.NegativeSign;
 			parsedString = theString.Trim();
 			parsedNumber = null;
 			string numberAsString = "";
@@ -14,8 +14,8 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 			for (int i = 0; i < theString.Length; i++) {
 				int value;
 				if (!int.TryParse(theString[i].ToString(), out value)) {
-					if (theString[i].ToString().Equals(NegitiveSign) && (i + 1) < theString.Length && int.TryParse(theString[i + 1].ToString(), out value)) {
-						//Is Negitive Number
+					if (theString[i].ToString().Equals(NegativeSign) && (i + 1) < theString.Length && int.TryParse(theString[i + 1].ToString(), out value)) {
+						//Is Negative Number
 					} else if (theString[i].ToString().Equals(NumberSeparator) && (i + 1) < theString.Length && int.TryParse(theString[i + 1].ToString(), out value)) {
 						//Is Decimal Number
 
