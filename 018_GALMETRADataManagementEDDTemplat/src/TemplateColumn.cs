@@ -43,7 +43,7 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 		}
 		#endregion
 
-		#region Mehods
+		#region Methods
 		public void AddAlias(string name) {
 			this.Aliases.Add(name);
 		}
