@@ -158,7 +158,7 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 						UnitItem newUnit = new UnitItem();
 						newUnit.Id = Convert.ToInt32(unit.Attribute(Constants.ATTRIBUTE_ID).Value);
 						newUnit.ShortName = unit.Attribute(Constants.ATTRIBUTE_UNIT_NAME).Value;
-						newUnit.CatergoryId = Convert.ToInt32(unit.Attribute(Constants.ATTRIBUTE_PARAMETER_UNIT_CATEGORY_ID).Value);
+						newUnit.CategoryId = Convert.ToInt32(unit.Attribute(Constants.ATTRIBUTE_PARAMETER_UNIT_CATEGORY_ID).Value);
 						UnitList.Add(newUnit);
 					}
 				}
@@ -319,7 +319,7 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 					writer.WriteStartElement(Constants.ELEMENT_UNIT);
 					writer.WriteAttributeString(Constants.ATTRIBUTE_ID, unit.Id.ToString());
 					writer.WriteAttributeString(Constants.ATTRIBUTE_UNIT_NAME, unit.ShortName);
-					writer.WriteAttributeString(Constants.ATTRIBUTE_PARAMETER_UNIT_CATEGORY_ID, unit.CatergoryId.ToString());
+					writer.WriteAttributeString(Constants.ATTRIBUTE_PARAMETER_UNIT_CATEGORY_ID, unit.CategoryId.ToString());
 					writer.WriteEndElement();
 				}
 				writer.WriteEndElement();

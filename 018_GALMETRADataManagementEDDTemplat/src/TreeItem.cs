@@ -9,6 +9,6 @@ namespace GALMETRA.DataManagement.EDDTemplate {
 	public class UnitItem {
 		public int Id { get; set; }
 		public string ShortName { get; set; }
-		public int CatergoryId { get; set; }
+		public int CategoryId { get; set; }
 	}
 }

@@ -773,7 +773,7 @@ namespace GALMETRA.DataManagement.ExportModule
                         {
                             if (!m_template.UnitList.Any(u => u.Id == unit.UnitId))
                             {
-                                m_template.UnitList.Add(new UnitItem { Id = unit.UnitId, ShortName = unit.ShortName, CatergoryId = unit.CategoryId });
+                                m_template.UnitList.Add(new UnitItem { Id = unit.UnitId, ShortName = unit.ShortName, CategoryId = unit.CategoryId });
                             }
                         }
                     }
