@@ -954,7 +954,7 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
         /// <summary>
         /// save current selection of geo transformation
         /// </summary>
-        public void SetGeoTranformation()
+        public void SetGeoTransformation()
         {
             var xNode = GetGeoTransformationNode();
             if (xNode == null) return;
@@ -1311,7 +1311,7 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
                     xNode = xDoc.CreateElement(XML_NODE_GeoTransformations);
                     xDoc.DocumentElement.AppendChild(xNode);
                 }
-                // Spaces in each description are replaced with underscores. SetGeoTranformation
+                // Spaces in each description are replaced with underscores. SetGeoTransformation
                 // applies the same replacement when it looks up m_transforms, so the two must stay
                 // in step.
                 for (int i = 0; i < xNode.ChildNodes.Count; i++)
