@@ -21,7 +21,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
         private string m_ProjectID = "1";
         private string m_ConnectionString = string.Empty;
         private string m_FileName;
-        private WizardController m_wizardControler;
+        private WizardController m_wizardController;
 
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 m_FileName = pars[2];
             }
 
-            m_wizardControler = new WizardController(userControlCount);
+            m_wizardController = new WizardController(userControlCount);
         }
 
         #region Event Handlers 
@@ -74,7 +74,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 if (m_ConnectionString != string.Empty)
                 {
                     // Validation is off because this first move has no current page to check.
-                    this.UpdateWizard(m_wizardControler.NextStep(), false);
+                    this.UpdateWizard(m_wizardController.NextStep(), false);
                     if (m_FileName != null)
                     {
                         userControlSelectDataSource1.SelectFile(m_FileName);
@@ -89,7 +89,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                     if (inputBox.ShowDialog() == DialogResult.OK)
                     {
                         m_ConnectionString = inputBox.Input;
-                        this.UpdateWizard(m_wizardControler.NextStep(), false);
+                        this.UpdateWizard(m_wizardController.NextStep(), false);
 
                     }
                     else
@@ -132,7 +132,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             try
             {
                 // Going back skips validation, so a page can be left with incomplete input.
-                this.UpdateWizard(m_wizardControler.PreviousStep(), false);
+                this.UpdateWizard(m_wizardController.PreviousStep(), false);
             }
             catch (Exception ex)
             {
@@ -154,7 +154,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             {
                 // Moving forward validates the current page first; a failed check keeps the wizard
                 // where it is.
-                this.UpdateWizard(m_wizardControler.NextStep());
+                this.UpdateWizard(m_wizardController.NextStep());
             }
             catch (Exception ex)
             {
@@ -191,14 +191,14 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 {
                     foreach (Control item in panelClient.Controls)
                     {
-                        if ((item is MyWizardControlTabs) && (item.Tag != null) && (Convert.ToInt32(item.Tag) == m_wizardControler.CurrentStep))
+                        if ((item is MyWizardControlTabs) && (item.Tag != null) && (Convert.ToInt32(item.Tag) == m_wizardController.CurrentStep))
                         {
                             if (!((MyWizardControlTabs)item).PerformValidation())
                             {
-                                this.m_wizardControler.RollBackGOTOStep();
+                                this.m_wizardController.RollBackGOTOStep();
                                 return;
                             }
-                            else if (this.m_wizardControler.IsFinish)
+                            else if (this.m_wizardController.IsFinish)
                             {
                                 // A successful check on the final step ends the wizard. Cancel
                                 // turns into Close with an OK result, and both navigation buttons
@@ -224,9 +224,9 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                     }
                 }
 
-                buttonPrevious.Enabled = !this.m_wizardControler.IsFirstStep;
+                buttonPrevious.Enabled = !this.m_wizardController.IsFirstStep;
 
-                if (m_wizardControler.IsLastStep)
+                if (m_wizardController.IsLastStep)
                 {
                     buttonNext.Text = Resources.buttonFinish;
                 }
@@ -259,11 +259,11 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 }
                 // Only reached when the page switch succeeded. An exception rolls the controller
                 // back instead, so the step index stays in line with the visible page.
-                m_wizardControler.CommitStep();
+                m_wizardController.CommitStep();
             }
             catch (Exception ex)
             {
-                this.m_wizardControler.RollBackGOTOStep();
+                this.m_wizardController.RollBackGOTOStep();
                 Messaging.ShowErrorMessage(ex);
             }
             finally
