@@ -19,7 +19,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
         
         private string m_connStringToGetExcelSheetNames;
         private string m_connStringToGetExcelSheetNames2007;
-        private string m_Excell2007ConnectionString;
+        private string m_Excel2007ConnectionString;
         private string m_Excell2003ConnectionString;
         #endregion
 
@@ -33,7 +33,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
                 hdr = "YES;IMEX=1;";
             m_connStringToGetExcelSheetNames = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + FileName + ";Extended Properties=Excel 8.0;";
             m_connStringToGetExcelSheetNames2007 = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + FileName + ";Extended Properties=Excel 8.0;";
-            m_Excell2007ConnectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + FileName + ";Extended Properties=\"Excel 8.0;HDR=" + hdr + "\"";
+            m_Excel2007ConnectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + FileName + ";Extended Properties=\"Excel 8.0;HDR=" + hdr + "\"";
             m_Excell2003ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + FileName + ";Extended Properties=\"Excel 8.0;HDR=" + hdr + "\"";
 
         }
