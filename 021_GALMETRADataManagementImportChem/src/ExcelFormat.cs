@@ -20,7 +20,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
         private string m_connStringToGetExcelSheetNames;
         private string m_connStringToGetExcelSheetNames2007;
         private string m_Excel2007ConnectionString;
-        private string m_Excell2003ConnectionString;
+        private string m_Excel2003ConnectionString;
         #endregion
 
         #region Private Methods
@@ -34,7 +34,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             m_connStringToGetExcelSheetNames = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + FileName + ";Extended Properties=Excel 8.0;";
             m_connStringToGetExcelSheetNames2007 = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + FileName + ";Extended Properties=Excel 8.0;";
             m_Excel2007ConnectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + FileName + ";Extended Properties=\"Excel 8.0;HDR=" + hdr + "\"";
-            m_Excell2003ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + FileName + ";Extended Properties=\"Excel 8.0;HDR=" + hdr + "\"";
+            m_Excel2003ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + FileName + ";Extended Properties=\"Excel 8.0;HDR=" + hdr + "\"";
 
         }
 
