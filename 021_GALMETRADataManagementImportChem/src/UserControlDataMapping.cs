@@ -596,15 +596,15 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 			// becomes the reference. Example: "Station#Name, Sample#Date, SampleAnalysis#Value"
 			// gives "Sample", then "SampleAnalysis" differs, so the result is true. A column
 			// without '#' counts by its whole name. The sheet needs at least one column.
-			var columnPostion = -1;
+			var columnPosition = -1;
 			var firstTableName = "";
 			do
 			{
-				columnPostion++;
-				firstTableName = table.Columns[columnPostion].ColumnName.Split('#')[0];
-			} while (firstTableName.Equals("station", StringComparison.CurrentCultureIgnoreCase) && columnPostion < table.Columns.Count - 1);
+				columnPosition++;
+				firstTableName = table.Columns[columnPosition].ColumnName.Split('#')[0];
+			} while (firstTableName.Equals("station", StringComparison.CurrentCultureIgnoreCase) && columnPosition < table.Columns.Count - 1);
 
-			for (var i = columnPostion; i < table.Columns.Count; i++)
+			for (var i = columnPosition; i < table.Columns.Count; i++)
 			{
 				var childTableName = table.Columns[i].ColumnName.Split('#')[0];
 				if (!childTableName.Equals(firstTableName, StringComparison.CurrentCultureIgnoreCase))
