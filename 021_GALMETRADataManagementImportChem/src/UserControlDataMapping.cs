@@ -823,23 +823,23 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 		private int ApplySelectionOnFKs(Table table, Field destFieldToMatch, string sourceFieldName, DataType sourceFieldType)
 		{
 			var counter = 0;
-			ForeignKey fkMathed = null;
+			ForeignKey fkMatched = null;
 			foreach (var fk in table.ForeignKeys)
 			{
 				foreach (var field in fk.ReferencedFields)
 				{
 					if (field.Name.Equals(sourceFieldName, StringComparison.OrdinalIgnoreCase))
 					{
-						fkMathed = fk;
+						fkMatched = fk;
 						break;
 					}
 				}
-				if (fkMathed != null)
+				if (fkMatched != null)
 				{
 					break;
 				}
 			}
-			if (fkMathed == null)
+			if (fkMatched == null)
 			{
 				return -1;
 			}
@@ -854,8 +854,8 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 				{
 					continue;
 				}
-				if ((field.Name.Equals(fkMathed.ReferencedFields[0].Name) && table1.Name.Equals(fkMathed.ReferencedTable.Name)) ||
-					(field.Name.Equals(fkMathed.ReferencedFields[0].Name) && table1.Name.Equals(fkMathed.ReferencedTable.Name)))
+				if ((field.Name.Equals(fkMatched.ReferencedFields[0].Name) && table1.Name.Equals(fkMatched.ReferencedTable.Name)) ||
+					(field.Name.Equals(fkMatched.ReferencedFields[0].Name) && table1.Name.Equals(fkMatched.ReferencedTable.Name)))
 				{
 					// mapped
 					dataGridViewSource.Rows[row.Index].Cells[COLUMN_USE_FIELD].Value = true;
