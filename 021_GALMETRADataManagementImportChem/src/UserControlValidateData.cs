@@ -280,12 +280,12 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 
             if (Import(out recordsAdded, out recordsUpdated))
             {
-                var messgeAfterImport = string.Format(Resources.msgRecordsImporteds,
+                var messageAfterImport = string.Format(Resources.msgRecordsImporteds,
                                                       recordsAdded.ToString(), recordsUpdated.ToString(), DataMappingFormat.SelectedTableMapped.Rows.Count);
                 listBoxErrors.Items.Add("----------------------------------------");
-                listBoxErrors.Items.Add(messgeAfterImport);
+                listBoxErrors.Items.Add(messageAfterImport);
                 listBoxErrors.Items.Add("----------------------------------------");
-                MessageBox.Show(messgeAfterImport, Resources.Information, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(messageAfterImport, Resources.Information, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
                 return true;
             }
