@@ -10,8 +10,8 @@ namespace GALMETRA.DataManagement.ImportChemicalData
         /// <summary>
         /// Carries only the given text as the exception message.
         /// </summary>
-        public MandatoryFieldsNotMappedException(string mesageToUser)
-            : base(mesageToUser)
+        public MandatoryFieldsNotMappedException(string messageToUser)
+            : base(messageToUser)
         {
         }
     }
