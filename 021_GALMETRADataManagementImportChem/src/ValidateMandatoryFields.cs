@@ -39,7 +39,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             this.m_data = data;
             // All three checks run regardless of earlier failures; their bool results are not
             // used.
-            this.CheckIfAllMadatoryFieldsAreMapped();
+            this.CheckIfAllMandatoryFieldsAreMapped();
             this.CheckIfMappingTypesMatchs();
             // The station-key step is skipped silently when mappings are incomplete; the
             // ArgumentException it can throw is not caught here.
@@ -56,7 +56,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
         {
             return problems;
         }
-        private bool CheckIfAllMadatoryFieldsAreMapped()
+        private bool CheckIfAllMandatoryFieldsAreMapped()
         {
             bool hasMandatoryFieldsNotMapped = false;
 
