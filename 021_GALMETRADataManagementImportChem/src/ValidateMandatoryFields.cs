@@ -40,7 +40,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             // All three checks run regardless of earlier failures; their bool results are not
             // used.
             this.CheckIfAllMandatoryFieldsAreMapped();
-            this.CheckIfMappingTypesMatchs();
+            this.CheckIfMappingTypesMatch();
             // The station-key step is skipped silently when mappings are incomplete; the
             // ArgumentException it can throw is not caught here.
             try
@@ -87,7 +87,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
             return !hasMandatoryFieldsNotMapped;
         }
 
-        private bool CheckIfMappingTypesMatchs()
+        private bool CheckIfMappingTypesMatch()
         {
             bool allTypesValid = true;
 
