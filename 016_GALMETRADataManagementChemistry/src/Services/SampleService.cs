@@ -918,8 +918,7 @@ FROM [Parameter] LEFT JOIN(SELECT * FROM [SYS_SampleAnalysis] WHERE " + sampleRe
                     .OrderByDescending(KnownFields.WaterQualityStandardItem.EffectiveUpperLimit)
                     .OrderByDescending(KnownFields.WaterQualityStandard.Id);
 
-            var dt = CoreServices.QueryExecuter.ExecuteDataTable(query);
-            return dt;
+            return CoreServices.QueryExecuter.ExecuteDataTable(query);
         }
 
         /// <summary>
