@@ -114,7 +114,7 @@ namespace GALMETRA.DataManagement.ReportModule.Views.CreateReportTemplate
                 {
                     // The combo text is a file name, extension included, as listed from the
                     // templates folder.
-                    baseTemplateFilePath = Path.Combine(m_presenter.TemplatesFolder, (string)comboTemplates.Text);
+                    baseTemplateFilePath = Path.Combine(m_presenter.TemplatesFolder, comboTemplates.Text);
                 }
 
                 string newTemplateFilePath = Path.Combine(m_presenter.TemplatesFolder, textBoxTemplateName.Text);
