@@ -346,8 +346,8 @@ namespace DotSpatial.Plugins.ShapeEditor
 
                             layer.SetCategory(_active.Feature, _active.SelectedCategory);
 
-                            width = (int)offset.Width;
-                            height = (int)offset.Height;
+                            width = offset.Width;
+                            height = offset.Height;
                             _active.ImageRect = new Rectangle(e.Location.X - width / 2, e.Location.Y - height / 2, width, height);
 
                             result = true;
