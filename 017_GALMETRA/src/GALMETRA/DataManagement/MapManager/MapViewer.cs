@@ -2320,7 +2320,7 @@ namespace GALMETRA.DataManagement.MapManager
                             symbolizerPolygon.SetFillColor((Color)legacySettings["SymbolColor"]);
                         }
 
-                        (symbolizerPolygon.OutlineSymbolizer as ILineSymbolizer).IsVisible = (bool)legacySettings["Outline"];
+                        symbolizerPolygon.OutlineSymbolizer.IsVisible = (bool)legacySettings["Outline"];
                         symbolizerPolygon.SetOutline((Color)legacySettings["OutlineColor"], (int)legacySettings["SymbolSize"]);
                     }
                 }
