@@ -13,7 +13,7 @@ namespace GALMETRA.DataManagement.Chemistry
         public SampleQueryItem(IStationGroup sampleSet)
         {
             // Keeps the result of Clone(); Name, Save, Execute and Delete all act on that object.
-            m_sampleSet = sampleSet.Clone() as IStationGroup;
+            m_sampleSet = sampleSet.Clone();
         }
 
         private IStationGroup m_sampleSet;

@@ -47,7 +47,7 @@ namespace GALMETRA.DataManagement.Chemistry
             // queryItem must wrap an IStationGroup; otherwise location is null and the next line
             // throws.
             IStationGroup location = queryItem.QueryRecord as IStationGroup;
-            IStationGroup newSampleSet = location.Clone() as IStationGroup;
+            IStationGroup newSampleSet = location.Clone();
             IStationGroup created = null;
             int? folderId = folder?.Id;
 
