@@ -28,7 +28,7 @@ namespace GALMETRA.DataManagement.StationManager
 		/// Zero-based index of the category selected in the category list, spelled as declared;
 		/// callers use it with the category list populated beforehand.
 		/// </summary>
-		int CatetorySelectedIndex { get; }
+		int CategorySelectedIndex { get; }
 
 		/// <summary>
 		/// True once the category tabs have been built, so callers can skip work that needs tabs

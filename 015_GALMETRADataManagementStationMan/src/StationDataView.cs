@@ -61,7 +61,7 @@ namespace GALMETRA.DataManagement.StationManager
 		/// <summary>
 		/// Returns selected category index if exist other wise 0
 		/// </summary>
-		public int CatetorySelectedIndex
+		public int CategorySelectedIndex
 		{
 			get
 			{
