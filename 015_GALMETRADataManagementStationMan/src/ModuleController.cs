@@ -547,7 +547,7 @@ namespace GALMETRA.DataManagement.StationManager
 
                 try
                 {
-                    StationModel.Instance.ProjectTempate = BaseServices.TemplateService.Template;
+                    StationModel.Instance.ProjectTemplate = BaseServices.TemplateService.Template;
                     // The folder manager and the menu are created per project because the folder
                     // manager depends on the open project's station group table. The tree is shown
                     // and filled afterwards.
@@ -596,7 +596,7 @@ namespace GALMETRA.DataManagement.StationManager
         {
             try
             {
-                StationModel.Instance.ProjectTempate = null;
+                StationModel.Instance.ProjectTemplate = null;
                 m_currentFolder = null;
 
                 // disable module menu

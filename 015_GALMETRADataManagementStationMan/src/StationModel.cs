@@ -19,7 +19,7 @@ namespace GALMETRA.DataManagement.StationManager
         static StationModel m_StationModel;
 
         private ITemplate m_template;
-        public ITemplate ProjectTempate
+        public ITemplate ProjectTemplate
         {
             get
             {
@@ -50,14 +50,14 @@ namespace GALMETRA.DataManagement.StationManager
 
         public Table GetStationTable()
         {
-            return ProjectTempate.GetTableByName("station");
+            return ProjectTemplate.GetTableByName("station");
         }
 
         public List<Category> GetCategoriesWithTables(CategoryListType categoryType)
         {
             List<Category> categoryList = new List<Category>();
 
-            foreach (Category category in ProjectTempate.Categories)
+            foreach (Category category in ProjectTemplate.Categories)
             {
                 // A category is listed only if it is visible and has at least one visible, exposed
                 // table of the requested kind.
@@ -179,7 +179,7 @@ namespace GALMETRA.DataManagement.StationManager
             else if (tbl.TableName == "station")
                 return true;
 
-            return ProjectTempate.GetTableByName(tbl.TableName).HasIdentityField();
+            return ProjectTemplate.GetTableByName(tbl.TableName).HasIdentityField();
         }
 
         public List<IStationGroup> GetStationGroups(int folderId)
