@@ -122,7 +122,7 @@ namespace GALMETRA.DataManagement.StationManager
 			}
 		}
 
-        #region Overriden Methods
+        #region Overridden Methods
 		protected override void OnLoad(EventArgs e)
 		{
 			try
@@ -140,7 +140,7 @@ namespace GALMETRA.DataManagement.StationManager
 				Messaging.LogAndShowErrorMessage(ex);
 			}
 		}
-        #endregion Overriden Methods
+        #endregion Overridden Methods
 
 		#region Public Methods
 		/// <summary>
