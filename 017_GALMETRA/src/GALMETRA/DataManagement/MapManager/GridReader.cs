@@ -37,14 +37,14 @@ namespace GALMETRA.DataManagement.MapManager
 
     #endregion Members...
 
-    #region Contructors...
+    #region Constructors...
     /// <summary>
     /// Constructor
     /// </summary>
     protected GridReader()
     {
     }
-    #endregion Contructors...
+    #endregion Constructors...
 
     #region abstract method
     /// <summary>
