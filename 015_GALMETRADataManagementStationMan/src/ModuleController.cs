@@ -68,7 +68,7 @@ namespace GALMETRA.DataManagement.StationManager
                 ExtendMenu();
                 // This must run after the module buttons exist. It creates the tree root that the
                 // project lifecycle handlers rely on.
-                Initiallize(); // have to initiallize a few things
+                Initialize(); // have to initialize a few things
             }
             catch (Exception ex)
             {
@@ -119,7 +119,7 @@ namespace GALMETRA.DataManagement.StationManager
             CreateViewNonStationDataMenuItem();
         }
 
-        private void Initiallize()
+        private void Initialize()
         {
             CoreServices.Project.AddProjectTreeImage(Properties.Resources.pin2_blue_16, "StaticStationGroup");
             CoreServices.Project.AddProjectTreeImage(Properties.Resources.pin2_green_16, "DynamicStationGroup");
@@ -756,7 +756,7 @@ namespace GALMETRA.DataManagement.StationManager
             foreach (Core.IStationGroup stationGroup in BaseServices.Stations.GetAllStationGroups(true))
             {
                 // The image key defaults to the static icon. Only the AllStations and Dynamic types
-                // get other icons, and these keys must match the ones registered in Initiallize.
+                // get other icons, and these keys must match the ones registered in Initialize.
                 string groupType = "StaticStationGroup";
                 if (stationGroup.Type == StationGroupType.AllStations)
                 {
