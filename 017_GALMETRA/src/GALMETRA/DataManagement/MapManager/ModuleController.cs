@@ -78,7 +78,7 @@ namespace GALMETRA.DataManagement.MapManager
             AddServices();
             ExtendMenu();
             AddViews();
-            Initiallize();
+            Initialize();
             InitMembers();
         }
 
@@ -127,7 +127,7 @@ namespace GALMETRA.DataManagement.MapManager
             m_mapViewerButton = CoreServices.Shell.AddModuleButton(module);
         }
 
-        private void Initiallize()
+        private void Initialize()
         {
             // Two icons are registered: maps with Version below 1 use the classic icon and all
             // others use the standard one (see RebuildTreeNode).
