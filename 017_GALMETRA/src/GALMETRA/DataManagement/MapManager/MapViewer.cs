@@ -52,7 +52,7 @@ namespace GALMETRA.DataManagement.MapManager
         private DrawCrossSectionLineFunction m_drawCrossSectionLine;
         private DeleteFeatureFunction m_deleteFeatureFunction;
         private bool m_tileServiceBusy;
-        private BackgroundWorker m_baseMapBackroungWorker;
+        private BackgroundWorker m_baseMapBackgroundWorker;
         private bool m_disableTiles;
         private IMapFeatureLayer m_maxExtentsLayer;
         private bool m_ignoreScaleEvent;
@@ -423,13 +423,13 @@ namespace GALMETRA.DataManagement.MapManager
                 return;
             }
 
-            m_baseMapBackroungWorker = new BackgroundWorker
+            m_baseMapBackgroundWorker = new BackgroundWorker
             {
                     WorkerSupportsCancellation = true,
                     WorkerReportsProgress = true
             };
-            m_baseMapBackroungWorker.DoWork += BwDoWork;
-            m_baseMapBackroungWorker.RunWorkerCompleted += BwRunWorkerCompleted;
+            m_baseMapBackgroundWorker.DoWork += BwDoWork;
+            m_baseMapBackgroundWorker.RunWorkerCompleted += BwRunWorkerCompleted;
 
             m_legend = new Legend {Dock = DockStyle.Fill, AllowDrop = true};
             m_legend.DragOver += Legend_DragOver;
@@ -683,7 +683,7 @@ namespace GALMETRA.DataManagement.MapManager
 
             // The worker is passed in so the tile fetch can observe CancellationPending while it
             // downloads.
-            Tiles tiles = baseMap._tileManager.GetTiles(reprojectedBounds, bound, m_baseMapBackroungWorker);
+            Tiles tiles = baseMap._tileManager.GetTiles(reprojectedBounds, bound, m_baseMapBackgroundWorker);
             Bitmap stitchTiles = TileCalculator.StitchTiles(tiles.Bitmaps, 100);
             var backgroundImage = new InRamImageData(stitchTiles) { Projection = baseMap._baseMapLayer.Projection };
             
@@ -709,7 +709,7 @@ namespace GALMETRA.DataManagement.MapManager
         {
             if (e.Cancelled)
             {
-                m_baseMapBackroungWorker.RunWorkerAsync();
+                m_baseMapBackgroundWorker.RunWorkerAsync();
             }
             else
             {
@@ -1046,13 +1046,13 @@ namespace GALMETRA.DataManagement.MapManager
                 return;
             }
 
-            if (!m_baseMapBackroungWorker.IsBusy)
+            if (!m_baseMapBackgroundWorker.IsBusy)
             {
-                m_baseMapBackroungWorker.RunWorkerAsync();
+                m_baseMapBackgroundWorker.RunWorkerAsync();
             }
             else
             {
-                m_baseMapBackroungWorker.CancelAsync();
+                m_baseMapBackgroundWorker.CancelAsync();
             }
         }
 
