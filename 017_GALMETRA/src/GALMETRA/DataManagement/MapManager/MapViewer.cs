@@ -633,7 +633,7 @@ namespace GALMETRA.DataManagement.MapManager
                         if (!bw.CancellationPending)
                         {
                             bw.ReportProgress(10);
-                            UpdateStichedBasemap(e, baseMap);
+                            UpdateStitchedBasemap(e, baseMap);
                         }
                         else
                         {
@@ -644,7 +644,7 @@ namespace GALMETRA.DataManagement.MapManager
             }
         }
 
-        private void UpdateStichedBasemap(DoWorkEventArgs e, BaseMapLayer baseMap)
+        private void UpdateStitchedBasemap(DoWorkEventArgs e, BaseMapLayer baseMap)
         {
             if (map == null)
             {
