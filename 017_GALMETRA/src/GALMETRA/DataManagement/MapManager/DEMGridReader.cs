@@ -185,7 +185,7 @@ namespace GALMETRA.DataManagement.MapManager
       //data structure of all columns - to calculated the discripancy in data
       List<double[]> latitudeList = new List<double[]>();
       List<double[]> latitudeOriginList = new List<double[]>();
-      List<double[]> longutideList = new List<double[]>();
+      List<double[]> longitudeList = new List<double[]>();
 
       while (r.BaseStream.Position < r.BaseStream.Length && columnCount < this.Columns)
       {
@@ -279,7 +279,7 @@ namespace GALMETRA.DataManagement.MapManager
           }
 
           latitudeList.Add(latitude);
-          longutideList.Add(columnX);
+          longitudeList.Add(columnX);
           latitudeOriginList.Add(columnY);
           columnCount++;
 
@@ -313,7 +313,7 @@ namespace GALMETRA.DataManagement.MapManager
       for (int columnIndex = 0; columnIndex < numberOfColumns; columnIndex++)
       {
         double[] yOriginArray = latitudeOriginList[columnIndex];
-        double[] xArray = longutideList[columnIndex];
+        double[] xArray = longitudeList[columnIndex];
         double yOrigin = 0.0;
         double zOrigin = 0.0;
         bool isInsertNonData = true;
