@@ -32,7 +32,7 @@ namespace GALMETRA.DataManagement.StationManager
     public partial class StationManagerView : UserControl, IStationManagerView, ICanCloseView
     {
         private bool m_savingStationData = false;
-        private bool m_disableSortPropogation = false;
+        private bool m_disableSortPropagation = false;
         private StationManagerViewPresenter _presenter;
         private readonly List<string> m_hiddenColumns = new List<string>();
         private FormStationManagerFind m_findForm;
@@ -1206,7 +1206,7 @@ namespace GALMETRA.DataManagement.StationManager
                     return;
                 }
 
-                m_disableSortPropogation = true;
+                m_disableSortPropagation = true;
                 UpdateGridSortedColumns(e);
             }
             catch (Exception ex)
@@ -1215,7 +1215,7 @@ namespace GALMETRA.DataManagement.StationManager
             }
             finally
             {
-                m_disableSortPropogation = false;
+                m_disableSortPropagation = false;
             }
         }
 
@@ -2074,7 +2074,7 @@ namespace GALMETRA.DataManagement.StationManager
 
             try
             {
-                if (m_disableSortPropogation || pageableGrid.UltraGrid.DataSource == null)
+                if (m_disableSortPropagation || pageableGrid.UltraGrid.DataSource == null)
                 {
                     return;
                 }
