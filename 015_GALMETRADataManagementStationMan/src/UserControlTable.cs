@@ -884,7 +884,7 @@ namespace GALMETRA.DataManagement.StationManager
             return false;
         }
 
-        private bool DoesSeletectedTableHasPK()
+        private bool DoesSelectedTableHasPK()
         {
             var pkFields = from fields in m_table.Fields
                            where fields.PartOfPrimaryKey == true
@@ -1192,7 +1192,7 @@ namespace GALMETRA.DataManagement.StationManager
                     return false;
 
                 // if it has primary keys, save it... 
-                if (DoesSeletectedTableHasPK() || StationModel.Instance.ContainsIDField(m_stationRelated))
+                if (DoesSelectedTableHasPK() || StationModel.Instance.ContainsIDField(m_stationRelated))
                 {
                     // Deletes run first, then inserts, then edits. A new row may therefore reuse a
                     // key that a deleted row in the same batch held.
