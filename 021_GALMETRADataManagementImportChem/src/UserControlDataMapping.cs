@@ -378,7 +378,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 					{
 						continue;
 					}
-					var sourceDataType = GetSourceFiledType(sourceField);
+					var sourceDataType = GetSourceFieldType(sourceField);
 					var destinationFieldName = destinationRow.Cells[COLUMN_DESTINATION_FIELD_NAME].Value.ToString();
 					var destinationField = sourceTable.GetFieldByAlias(destinationFieldName);
 					// In EDD mode destination rows are matched by field name rather than by alias.
@@ -530,7 +530,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 			}
 		}
 
-		private DataType GetSourceFiledType(string columnName)
+		private DataType GetSourceFieldType(string columnName)
 		{
 			var dataType = DataType.Unknown;
 			foreach (DataColumn column in FileData.SelectedDataTable.Columns)
@@ -787,7 +787,7 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 				else
 				{
 					var currentFieldName = ((ComboBox) sender).Text;
-					var currentFieldType = GetSourceFiledType(currentFieldName);
+					var currentFieldType = GetSourceFieldType(currentFieldName);
 
 					dataGridViewSource.Rows[dataGridViewSource.CurrentCell.RowIndex].Cells[COLUMN_USE_FIELD].Value = true;
 					dataGridViewSource.Rows[dataGridViewSource.CurrentCell.RowIndex].Cells[COLUMN_SOURCE_DATA_TYPE].Value = currentFieldType;
