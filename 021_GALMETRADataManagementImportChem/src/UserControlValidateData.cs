@@ -1328,11 +1328,11 @@ namespace GALMETRA.DataManagement.ImportChemicalData
         /// Passed to station lookups by name as the disambiguator. Returns null unless the dialog
         /// closes with OK.
         /// </summary>
-        public IStation GetUnambiguousStation(List<IStation> ambigousStations)
+        public IStation GetUnambiguousStation(List<IStation> ambiguousStations)
 		{
 			using (AmbiguousDataPickerForm form = new AmbiguousDataPickerForm())
 			{
-				form.SetDataSource(ambigousStations);
+				form.SetDataSource(ambiguousStations);
 				if (form.ShowDialog() == DialogResult.OK)
 				{
 					return form.GetSelectedRow<IStation>();
