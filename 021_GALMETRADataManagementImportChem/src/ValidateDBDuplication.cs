@@ -121,8 +121,8 @@ namespace GALMETRA.DataManagement.ImportChemicalData
 
                     if (sampleDisambiguator == null)
                     {
-                        string abc = string.Join(",", duplicatedSamples);
-                        FireValidatedEvent(ValidationResultType.Error, Resources.Error, "ambiguous samples found! -> " + abc);
+                        string duplicatedSampleNames = string.Join(",", duplicatedSamples);
+                        FireValidatedEvent(ValidationResultType.Error, Resources.Error, "ambiguous samples found! -> " + duplicatedSampleNames);
                         return false;
                     }
                     sampleDisambiguators.Add(sampleDisambiguator);
