@@ -303,8 +303,8 @@ namespace GALMETRA.DataManagement.MapManager.Views.OnlineSharing
 
         private DataColumnFormatInfo CreateFormatter(string strFieldName)
         {
-            string tempName = "station";
-            Field f = BaseServices.TemplateService.GetFieldByName(tempName, strFieldName);
+            string tableName = "station";
+            Field f = BaseServices.TemplateService.GetFieldByName(tableName, strFieldName);
             // A field missing from the station template yields no formatter, and values then get
             // default formatting.
             if (f == null)
