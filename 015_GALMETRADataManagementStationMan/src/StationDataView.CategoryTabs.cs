@@ -168,7 +168,7 @@ namespace GALMETRA.DataManagement.StationManager
                         this.tabControlCategory.SelectedIndex = selectedTab;
                         tableName = ((GALMETRA.DataManagement.Data.Table)this.tabControlCategory.TabPages[selectedTab].Tag).Name;
                     }
-                    UpdateToolStipButtonsToolTip(tableName);
+                    UpdateToolStripButtonsToolTip(tableName);
                 }
             }
             catch (Exception ex)
@@ -214,7 +214,7 @@ namespace GALMETRA.DataManagement.StationManager
                 var control = (TabControl)sender;
                 if (control != null && control.SelectedTab != null)
                 {
-                    UpdateToolStipButtonsToolTip(control.SelectedTab.Text);
+                    UpdateToolStripButtonsToolTip(control.SelectedTab.Text);
                     UpdateControls(true);
                 }
             }

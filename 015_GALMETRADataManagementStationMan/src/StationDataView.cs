@@ -336,7 +336,7 @@ namespace GALMETRA.DataManagement.StationManager
             tabControlCompare.Refresh();
             labelSelectedStation.Text = "";
             labelStationCompare.Text = "";
-            this.UpdateToolStipButtonsToolTip("");
+            this.UpdateToolStripButtonsToolTip("");
         }
 
         public void PopulateCurrentStation(IStation currentStation)
@@ -530,7 +530,7 @@ namespace GALMETRA.DataManagement.StationManager
         /// Update tool tip according to selected tab
         /// </summary>
         /// <param name="selectedTabName"></param>
-        private void UpdateToolStipButtonsToolTip(string selectedTabName)
+        private void UpdateToolStripButtonsToolTip(string selectedTabName)
         {
             try
             {
@@ -660,7 +660,7 @@ namespace GALMETRA.DataManagement.StationManager
                         tabControl.SelectedIndex = selectedTab;
                         sItemName = ((Table)tabControl.TabPages[selectedTab].Tag).Name;
                     }
-                    this.UpdateToolStipButtonsToolTip(sItemName);
+                    this.UpdateToolStripButtonsToolTip(sItemName);
                 }
 			}
 			catch (Exception ex)
@@ -1180,7 +1180,7 @@ namespace GALMETRA.DataManagement.StationManager
                 TabControl selectedTabControl = (TabControl)sender;
                 if (selectedTabControl != null && selectedTabControl.SelectedTab != null)
                 {
-                    this.UpdateToolStipButtonsToolTip(selectedTabControl.SelectedTab.Text);
+                    this.UpdateToolStripButtonsToolTip(selectedTabControl.SelectedTab.Text);
                     this.UpdateControls(true);
                 }
 
