@@ -142,11 +142,11 @@ namespace GALMETRA.Interpolation.Adapters{
 			}
 		}
 
-		private string GetFullPropertyName(String sufix){
+		private string GetFullPropertyName(String suffix){
 			// Uses the wrapped, unlocalized display name, so the key does not depend on this
 			// override. Example:
 			// "GALMETRA.Interpolation.Adapters.GridSettings2DAdapter.XNodes.Description".
-			return propertyOwner.GetType().FullName+"."+basePropertyDescriptor.DisplayName+"."+sufix;
+			return propertyOwner.GetType().FullName+"."+basePropertyDescriptor.DisplayName+"."+suffix;
 		}
 		
 	}

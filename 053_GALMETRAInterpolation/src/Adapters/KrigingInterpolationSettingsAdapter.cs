@@ -20,8 +20,8 @@ namespace GALMETRA.Interpolation.Adapters
 		/// <summary>
 		/// Initializes a new instance of the KrigingInterpolationSettingsAdapter class.
 		/// </summary>
-		public KrigingInterpolationSettingsAdapter( KrigingInterpolationSettings Kriggingsettings  ){
-			this.Kriggingsettings = Kriggingsettings;
+		public KrigingInterpolationSettingsAdapter( KrigingInterpolationSettings krigingSettings  ){
+			this.krigingSettings = krigingSettings;
 		}
 		#endregion
 
@@ -31,28 +31,28 @@ namespace GALMETRA.Interpolation.Adapters
 		/// </summary>
 		[Browsable(false)]
 		public KrigingInterpolationSettings KrigingInterpolationSettings{
-			get{ return Kriggingsettings; }
+			get{ return krigingSettings; }
 		}
 		#region PointsPerBlockX
         [ComponentProperty(false)]
 		public int PointsPerBlockX{
-			get{ return Kriggingsettings.PointsPerBlockX; }
+			get{ return krigingSettings.PointsPerBlockX; }
 			// Not validated here, so zero or negative counts reach the settings unchanged.
-			set{ Kriggingsettings.PointsPerBlockX = value; }
+			set{ krigingSettings.PointsPerBlockX = value; }
 		}
 		#endregion
 		#region PointsPerBlockY
         [ComponentProperty(false)]
 		public int PointsPerBlockY{
-			get{ return Kriggingsettings.PointsPerBlockY; }
-			set{ Kriggingsettings.PointsPerBlockY = value; }
+			get{ return krigingSettings.PointsPerBlockY; }
+			set{ krigingSettings.PointsPerBlockY = value; }
 		}
 		#endregion
 		#region MinPointsForBlockingKrig
         [ComponentProperty(false)]
 		public int MinPointsForBlockingKrig{
-			get{ return Kriggingsettings.MinPointsForBlockingKrig; }
-			set{ Kriggingsettings.MinPointsForBlockingKrig = value; }
+			get{ return krigingSettings.MinPointsForBlockingKrig; }
+			set{ krigingSettings.MinPointsForBlockingKrig = value; }
 		}
 		#endregion
 		#region MaxPointsForBlockingKrig
@@ -61,52 +61,52 @@ namespace GALMETRA.Interpolation.Adapters
         /// </summary>
         [ComponentProperty(false)]
 		public int MaxPointsForBlockingKrig{
-			get{ return Kriggingsettings.MaxPointsForBlockingKrig; }
-			set{ Kriggingsettings.MaxPointsForBlockingKrig = value; }
+			get{ return krigingSettings.MaxPointsForBlockingKrig; }
+			set{ krigingSettings.MaxPointsForBlockingKrig = value; }
 		}
 		#endregion
 		#region MinRadius
         [ComponentProperty(false)]
 		public Double MinRadius{
-			get{ return Kriggingsettings.MinRadius; }
-			set{ Kriggingsettings.MinRadius = value; }
+			get{ return krigingSettings.MinRadius; }
+			set{ krigingSettings.MinRadius = value; }
 		}
 		#endregion
 		#region MaxRadius
         [ComponentProperty(false)]
 		public Double MaxRadius{
-			get{ return Kriggingsettings.MaxRadius; }
-			set{ Kriggingsettings.MaxRadius = value; }
+			get{ return krigingSettings.MaxRadius; }
+			set{ krigingSettings.MaxRadius = value; }
 		}
 		#endregion
 
 		#region AngleOne
         [ComponentProperty(false)]
 		public float AngleOne{
-			get{ return Kriggingsettings.AngleOne; }
-			set{ Kriggingsettings.AngleOne = value; }
+			get{ return krigingSettings.AngleOne; }
+			set{ krigingSettings.AngleOne = value; }
 		}
 		#endregion
 		#region AngleTwo
         [ComponentProperty(false)]
 		public float AngleTwo{
-			get{ return Kriggingsettings.AngleTwo; }
-			set{ Kriggingsettings.AngleTwo = value; }
+			get{ return krigingSettings.AngleTwo; }
+			set{ krigingSettings.AngleTwo = value; }
 		}
 		#endregion
 
 		#region KrigingType
         [ComponentProperty(false)]
 		public KrigingTypes KrigingType{
-			get{ return Kriggingsettings.KrigingType; }
-			set{ Kriggingsettings.KrigingType = value; }
+			get{ return krigingSettings.KrigingType; }
+			set{ krigingSettings.KrigingType = value; }
 		}
 		#endregion
 		#region SKMean
         [ComponentProperty(false)]
 		public float SKMean{
-			get{ return Kriggingsettings.SKMean; }
-			set{ Kriggingsettings.SKMean = value; }
+			get{ return krigingSettings.SKMean; }
+			set{ krigingSettings.SKMean = value; }
 		}
 		#endregion
 
@@ -116,58 +116,58 @@ namespace GALMETRA.Interpolation.Adapters
 		public string XDrift{
 			// Uses bool.ToString, giving "True" or "False". This differs from the Util conversion
 			// used by the general adapter.
-			get{ return Kriggingsettings.XDrift.ToString(); }
+			get{ return krigingSettings.XDrift.ToString(); }
 			// Convert.ToBoolean accepts "true" or "false" in any case. Other text, including a
 			// localized yes or no, throws FormatException, and null gives false.
-			set{ Kriggingsettings.XDrift = Convert.ToBoolean(value); }
+			set{ krigingSettings.XDrift = Convert.ToBoolean(value); }
 		}
 		#endregion
 		#region YDrift
 		[TypeConverter( typeof( BoolRelationConverter ) )]
 		[Category ("Details")]
 		public string YDrift{
-			get{ return Kriggingsettings.YDrift.ToString(); }
-			set{ Kriggingsettings.YDrift = Convert.ToBoolean(value); }
+			get{ return krigingSettings.YDrift.ToString(); }
+			set{ krigingSettings.YDrift = Convert.ToBoolean(value); }
 		}
 		#endregion
 		#region XQDrift
 		[TypeConverter( typeof( BoolRelationConverter ) )]
 		[Category ("Details")]
 		public string XQDrift{
-			get{ return Kriggingsettings.XQDrift.ToString(); }
-			set{ Kriggingsettings.XQDrift = Convert.ToBoolean(value); }
+			get{ return krigingSettings.XQDrift.ToString(); }
+			set{ krigingSettings.XQDrift = Convert.ToBoolean(value); }
 		}
 		#endregion
 		#region YQDrift
 		[TypeConverter( typeof( BoolRelationConverter ) )]
 		[Category ("Details")]
 		public string YQDrift{
-			get{ return Kriggingsettings.YQDrift.ToString(); }
-			set{ Kriggingsettings.YQDrift = Convert.ToBoolean(value); }
+			get{ return krigingSettings.YQDrift.ToString(); }
+			set{ krigingSettings.YQDrift = Convert.ToBoolean(value); }
 		}
 		#endregion
 		#region XYDrift
 		[TypeConverter( typeof( BoolRelationConverter ) )]
 		[Category ("Details")]
 		public string XYDrift{
-			get{ return Kriggingsettings.XYDrift.ToString(); }
-			set{ Kriggingsettings.XYDrift = Convert.ToBoolean(value); }
+			get{ return krigingSettings.XYDrift.ToString(); }
+			set{ krigingSettings.XYDrift = Convert.ToBoolean(value); }
 		}
 		#endregion
 
 		#region Estimate
         [ComponentProperty(false)]
 		public KrigingEstimateTypes Estimate{
-			get{ return Kriggingsettings.Estimate; }
-			set{ Kriggingsettings.Estimate = value; }
+			get{ return krigingSettings.Estimate; }
+			set{ krigingSettings.Estimate = value; }
 		}
 		#endregion
 
 		#region NuggetCte
         [ComponentProperty(false)]
 		public double NuggetCte{
-			get{ return Kriggingsettings.NuggetCte; }
-			set{ Kriggingsettings.NuggetCte = value; }
+			get{ return krigingSettings.NuggetCte; }
+			set{ krigingSettings.NuggetCte = value; }
 		}
 		#endregion
 
@@ -177,8 +177,8 @@ namespace GALMETRA.Interpolation.Adapters
 		/// </summary>
 		[Editor(typeof(UIEditvariogram),typeof(UITypeEditor))]
 		public ArrayList Variograms{
-			get{ return Kriggingsettings.Variograms; }
-			set{ Kriggingsettings.Variograms = value; }
+			get{ return krigingSettings.Variograms; }
+			set{ krigingSettings.Variograms = value; }
 		}
 		#endregion
 		#endregion
@@ -188,20 +188,20 @@ namespace GALMETRA.Interpolation.Adapters
         /// </summary>
         [ComponentProperty(false)]
 		public float MinTrimmingLimit{
-			get{ return Kriggingsettings.MinTrimmingLimit; }
-			set{ Kriggingsettings.MinTrimmingLimit = value; }
+			get{ return krigingSettings.MinTrimmingLimit; }
+			set{ krigingSettings.MinTrimmingLimit = value; }
 		}
 		#endregion
 		#region MaxTrimmingLimit
         [ComponentProperty(false)]
 		public float MaxTrimmingLimit{
-			get{ return Kriggingsettings.MaxTrimmingLimit; }
-			set{ Kriggingsettings.MaxTrimmingLimit = value; }
+			get{ return krigingSettings.MaxTrimmingLimit; }
+			set{ krigingSettings.MaxTrimmingLimit = value; }
 		}
 		#endregion
 
 		#region Fields
-		private KrigingInterpolationSettings Kriggingsettings;
+		private KrigingInterpolationSettings krigingSettings;
 		#endregion
 	}
 	#endregion

@@ -173,7 +173,7 @@ namespace GALMETRA.Interpolation.Business
             return true;
         }
 
-        private void ConfigureCommomSettings(Model.InterpolationSettings settings, InterpolatorConfigurer configurer)
+        private void ConfigureCommonSettings(Model.InterpolationSettings settings, InterpolatorConfigurer configurer)
         {
             configurer.InputFile = settings.InputFile;
             // Bilinear settings read a grid file as input, and every other method reads ASCII
@@ -213,7 +213,7 @@ namespace GALMETRA.Interpolation.Business
                 // settings, then the kriging fields override them. Set pushes the result into the
                 // engine and must come last.
                 configurer.Load(this.XmlSettings);
-                ConfigureCommomSettings(settings, configurer);
+                ConfigureCommonSettings(settings, configurer);
                 // Each cast throws InvalidCastException if settings is not kriging settings, and
                 // that is reported below as Config_Sett_Err.
                 configurer.PointsPerBlockAlongX = ((Model.KrigingInterpolationSettings)settings).PointsPerBlockX;
@@ -240,7 +240,7 @@ namespace GALMETRA.Interpolation.Business
 
                 configurer.ParameterFile = ((Model.KrigingInterpolationSettings)settings).ParamFile;
                 // This replaces the OutputFile set from settings.OutputFile in
-                // ConfigureCommomSettings with KrigingOutputFile, so it must stay after that call.
+                // ConfigureCommonSettings with KrigingOutputFile, so it must stay after that call.
                 // MakeGridFile in Interpolate still writes to m_settings.OutputFile.
                 configurer.OutputFile = ((Model.KrigingInterpolationSettings)settings).KrigingOutputFile;
                 configurer.DebuggingFile = ((Model.KrigingInterpolationSettings)settings).DebugFile;
@@ -263,7 +263,7 @@ namespace GALMETRA.Interpolation.Business
             try
             {
                 configurer.Load(this.XmlSettings);
-                ConfigureCommomSettings(settings, configurer);
+                ConfigureCommonSettings(settings, configurer);
                 configurer.Set(interpol);
 
             }
@@ -280,7 +280,7 @@ namespace GALMETRA.Interpolation.Business
             try
             {
                 configurer.Load(this.XmlSettings);
-                ConfigureCommomSettings(settings, configurer);
+                ConfigureCommonSettings(settings, configurer);
                 configurer.Num_Neighbors = ((Model.InverseDistanceInterpolationSettings)settings).NumberOfNeighbors;
                 configurer.Set(interpol);
 
@@ -298,7 +298,7 @@ namespace GALMETRA.Interpolation.Business
             try
             {
                 configurer.Load(this.XmlSettings);
-                ConfigureCommomSettings(settings, configurer);
+                ConfigureCommonSettings(settings, configurer);
                 configurer.MagX = ((Model.NaturalNeighborInterpolationSettings)settings).MagX;
                 configurer.MagY = ((Model.NaturalNeighborInterpolationSettings)settings).MagY;
                 configurer.MagZ = ((Model.NaturalNeighborInterpolationSettings)settings).MagZ;
