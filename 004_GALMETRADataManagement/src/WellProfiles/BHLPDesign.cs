@@ -73,7 +73,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         /// </summary>
         int m_version = 1;
 
-        bool m_displayInTrueVericalDepth = false;
+        bool m_displayInTrueVerticalDepth = false;
 
         GALMETRA.Common.IUnitItem m_baseUnit = null;
 
@@ -329,11 +329,11 @@ namespace GALMETRA.DataManagement.WellProfiles
         {
             get
             {
-                return m_displayInTrueVericalDepth;
+                return m_displayInTrueVerticalDepth;
             }
             set
             {
-                m_displayInTrueVericalDepth = value;
+                m_displayInTrueVerticalDepth = value;
             }
         }
 
