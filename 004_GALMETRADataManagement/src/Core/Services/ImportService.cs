@@ -496,7 +496,7 @@ namespace GALMETRA.DataManagement.Core.Services
             int maxSelectCount = 2000;
             int currentIndex = 0;
             int currentSelectCount = Math.Min(sourceNames.Count, maxSelectCount);
-            List<string> retrunSamples = new List<string>();
+            List<string> returnSamples = new List<string>();
 
             do
             {
@@ -508,7 +508,7 @@ namespace GALMETRA.DataManagement.Core.Services
                 {
                     foreach (DataRow row in ExecuteDataTable(query).Rows)
                     {
-                        retrunSamples.Add(row[stringField.Name].ToString());
+                        returnSamples.Add(row[stringField.Name].ToString());
                     }
                     currentIndex += currentSelectCount;
                     currentSelectCount = currentIndex + currentSelectCount >= sourceNames.Count ? sourceNames.Count - currentIndex : maxSelectCount;
@@ -521,7 +521,7 @@ namespace GALMETRA.DataManagement.Core.Services
             }
             while (currentSelectCount > 0);
 
-            return retrunSamples;
+            return returnSamples;
         }
 
 
