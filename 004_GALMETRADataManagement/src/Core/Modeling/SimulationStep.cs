@@ -179,7 +179,7 @@ namespace GALMETRA.DataManagement.Core.Modeling
 				// With removeNonNumbers false, every non-negative value is kept, and values
 				// qualified "<" are halved by the multiplier.
 				var removeNonNumbers = false;
-				var belowDetectionMultiplyer = 0.5;
+				var belowDetectionMultiplier = 0.5;
 
 				foreach (var analysisValue in chemData)
 				{
@@ -214,7 +214,7 @@ namespace GALMETRA.DataManagement.Core.Modeling
 								val.AsFormula = analysisValue.Parameter.Formula;
 								val.Value = analysisValue.Value;
 								if (removeNonNumbers == false && analysisValue.Qualifier.Equals("<"))
-									val.Value = val.Value * belowDetectionMultiplyer;
+									val.Value = val.Value * belowDetectionMultiplier;
 								if(analysisValue.Parameter.Unit != null)
 									val.Unit = analysisValue.Parameter.Unit.ShortName;
 								// An empty string is written when the formula weight is missing.
