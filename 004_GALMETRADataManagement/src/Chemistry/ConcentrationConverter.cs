@@ -202,7 +202,7 @@ namespace GALMETRA.DataManagement.Chemistry
         private static double ConvertEquivalents(IUnitItem fromUnit, IUnitItem toUnit, double value, IParameter parameter, out string warningMessage)
         {
             warningMessage = string.Empty;
-            IUnitItem conversionTenplateUnit = null;
+            IUnitItem conversionTemplateUnit = null;
 
             //
             // Check if fromUnit and toUnit can be converted without equivalence calculation
@@ -221,11 +221,11 @@ namespace GALMETRA.DataManagement.Chemistry
             // extra factor of 1000.
             if (fromUnit.UnitId == eqPerL.UnitId || toUnit.UnitId == eqPerL.UnitId)
             {
-                conversionTenplateUnit = gPerL;
+                conversionTemplateUnit = gPerL;
             }
             else if (fromUnit.UnitId == meqPerL.UnitId || toUnit.UnitId == meqPerL.UnitId)
             {
-                conversionTenplateUnit = mgPerL;
+                conversionTemplateUnit = mgPerL;
             }
             else
             {
@@ -264,14 +264,14 @@ namespace GALMETRA.DataManagement.Chemistry
             {
                 // The recursive call cannot loop back here, because g/L and mg/L are not
                 // equivalent units; its warning replaces any earlier one.
-                double inverseConvertedValue = Convert(fromUnit, conversionTenplateUnit, value, parameter, out warningMessage);
+                double inverseConvertedValue = Convert(fromUnit, conversionTemplateUnit, value, parameter, out warningMessage);
                 // e.g. 40 mg/L of a weight 40, valency 2 ion gives 40 / 20 = 2 meq/L.
                 return inverseConvertedValue / (parameter.FormulaWeight.Value / Math.Abs(parameter.Valency));
             }
             // Use equivalency numbers to convert from eq/l (or meq/l) to g/l (or mg/l) and then convert the new unit to the wanted unit
             else
             {
-                double convertedValue = Convert(conversionTenplateUnit, toUnit, value, parameter, out warningMessage);
+                double convertedValue = Convert(conversionTemplateUnit, toUnit, value, parameter, out warningMessage);
                 // Multiplies by the equivalent weight after the conversion, so a unit conversion
                 // with a factor such as 1000 scales the value twice.
                 return (convertedValue) * (parameter.FormulaWeight.Value / Math.Abs(parameter.Valency));
