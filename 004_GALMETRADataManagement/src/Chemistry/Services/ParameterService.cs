@@ -204,20 +204,20 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 
         private ParameterGroup StandardParametersGroup()
         {
-            ParameterGroup standardParamertersGroup = new ParameterGroup();
-            standardParamertersGroup.Id = -8;
-            standardParamertersGroup.GroupType = ParameterGroupType.Standards;
-            standardParamertersGroup.GroupName = Resources.StandardGroupName;
-            standardParamertersGroup.CategoryID = 7;
-            standardParamertersGroup.OrderID = 0;
-            standardParamertersGroup.ReloadAction = () =>
+            ParameterGroup standardParametersGroup = new ParameterGroup();
+            standardParametersGroup.Id = -8;
+            standardParametersGroup.GroupType = ParameterGroupType.Standards;
+            standardParametersGroup.GroupName = Resources.StandardGroupName;
+            standardParametersGroup.CategoryID = 7;
+            standardParametersGroup.OrderID = 0;
+            standardParametersGroup.ReloadAction = () =>
             {
-                standardParamertersGroup.ParameterCollection = this.ConvertToParameterList(
-                    this.GetParameterGroupTable(standardParamertersGroup));
+                standardParametersGroup.ParameterCollection = this.ConvertToParameterList(
+                    this.GetParameterGroupTable(standardParametersGroup));
             };
-            standardParamertersGroup.ReloadParameterCollection();
+            standardParametersGroup.ReloadParameterCollection();
 
-            return standardParamertersGroup;
+            return standardParametersGroup;
         }
 
         private ParameterGroup CalculatedParametersGroup()
@@ -242,21 +242,21 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 
         private ParameterGroup UserCalculatedParametersGroup()
         {
-            ParameterGroup userCalculatedPRameterGroup = new ParameterGroup();
-            userCalculatedPRameterGroup.Id = -10;
-            userCalculatedPRameterGroup.GroupType = ParameterGroupType.UserCalculated;
-            userCalculatedPRameterGroup.GroupName = Resources.UserCalculatedParametersGroupName;
-            userCalculatedPRameterGroup.CategoryID = 7;
-            userCalculatedPRameterGroup.OrderID = 0;
+            ParameterGroup userCalculatedParametersGroup = new ParameterGroup();
+            userCalculatedParametersGroup.Id = -10;
+            userCalculatedParametersGroup.GroupType = ParameterGroupType.UserCalculated;
+            userCalculatedParametersGroup.GroupName = Resources.UserCalculatedParametersGroupName;
+            userCalculatedParametersGroup.CategoryID = 7;
+            userCalculatedParametersGroup.OrderID = 0;
             // Starts with an empty list so the collection is never null before the first reload
             // replaces it.
-            userCalculatedPRameterGroup.ParameterCollection = new BindingList<IParameter>();
-            userCalculatedPRameterGroup.ReloadAction = () =>
+            userCalculatedParametersGroup.ParameterCollection = new BindingList<IParameter>();
+            userCalculatedParametersGroup.ReloadAction = () =>
             {
-                userCalculatedPRameterGroup.ParameterCollection = this.ConvertToParameterList(this.GetParameterGroupTable(userCalculatedPRameterGroup));
+                userCalculatedParametersGroup.ParameterCollection = this.ConvertToParameterList(this.GetParameterGroupTable(userCalculatedParametersGroup));
             };
-            userCalculatedPRameterGroup.ReloadParameterCollection();
-            return userCalculatedPRameterGroup;
+            userCalculatedParametersGroup.ReloadParameterCollection();
+            return userCalculatedParametersGroup;
         }
 
         private int GetLastParameterGroupId()
@@ -566,30 +566,30 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 
         private ParameterGroup DataRowToParameterGroup(DataRow row)
         {
-            ParameterGroup parameterGoup = new ParameterGroup();
+            ParameterGroup parameterGroup = new ParameterGroup();
             // Columns are read by name, so the ParameterGroup table must provide Name, AutoField,
             // AutoValue and ID. A null AutoField or AutoValue leaves the property unset.
-            parameterGoup.GroupName = row["Name"].ToString();
+            parameterGroup.GroupName = row["Name"].ToString();
 
             if (row["AutoField"] != DBNull.Value)
             {
-                parameterGoup.AutoField = row["AutoField"].ToString();
+                parameterGroup.AutoField = row["AutoField"].ToString();
             }
 
             if (row["AutoValue"] != DBNull.Value)
             {
-                parameterGoup.AutoValue = row["AutoValue"].ToString();
+                parameterGroup.AutoValue = row["AutoValue"].ToString();
             }
 
-            parameterGoup.Id = Convert.ToInt32(row["ID"]);
-            parameterGoup.ReloadAction = () =>
+            parameterGroup.Id = Convert.ToInt32(row["ID"]);
+            parameterGroup.ReloadAction = () =>
                 {
-                    parameterGoup.ParameterCollection = this.ConvertToParameterList(this.GetParameterGroupTable(parameterGoup));
+                    parameterGroup.ParameterCollection = this.ConvertToParameterList(this.GetParameterGroupTable(parameterGroup));
                 };
             // The member list is loaded as soon as the group is built, which costs one query per
             // group row.
-            parameterGoup.ReloadParameterCollection();
-            return parameterGoup;
+            parameterGroup.ReloadParameterCollection();
+            return parameterGroup;
         }
 
         public DataTable GetParameterGroupTable(ParameterGroup group)
