@@ -113,7 +113,7 @@ namespace GALMETRA.DataManagement.Chemistry
 
             var stationId = KnownFields.Station.Id.As("StationId");
             var sampleId = KnownFields.Sample.Id;
-            var selectStments = new List<IQueryField>() { sampleId, stationId };
+            var selectStatements = new List<IQueryField>() { sampleId, stationId };
 
             #endregion
 
@@ -129,23 +129,23 @@ namespace GALMETRA.DataManagement.Chemistry
                 {
                     if (queryCondition.Parameter.Type == ParameterType.Station)
                     {
-                        if (!selectStments.Contains(KnownTables.Station[queryCondition.Parameter.InternalName]))
+                        if (!selectStatements.Contains(KnownTables.Station[queryCondition.Parameter.InternalName]))
                         {
-                            selectStments.Add(KnownTables.Station[queryCondition.Parameter.InternalName]);
+                            selectStatements.Add(KnownTables.Station[queryCondition.Parameter.InternalName]);
                         }
                     }
                     else if (queryCondition.Parameter.Type == ParameterType.Sample)
                     {
-                        if (!selectStments.Contains(KnownTables.Sample[queryCondition.Parameter.InternalName]))
+                        if (!selectStatements.Contains(KnownTables.Sample[queryCondition.Parameter.InternalName]))
                         {
-                            selectStments.Add(KnownTables.Sample[queryCondition.Parameter.InternalName]);
+                            selectStatements.Add(KnownTables.Sample[queryCondition.Parameter.InternalName]);
                         }
                     }
                     else if (queryCondition.Parameter.Type == ParameterType.Result)
                     {
-                        if (!selectStments.Contains(KnownTables.SampleAnalysis[queryCondition.Parameter.InternalName]))
+                        if (!selectStatements.Contains(KnownTables.SampleAnalysis[queryCondition.Parameter.InternalName]))
                         {
-                            selectStments.Add(KnownTables.SampleAnalysis[queryCondition.Parameter.InternalName]);
+                            selectStatements.Add(KnownTables.SampleAnalysis[queryCondition.Parameter.InternalName]);
                         }
                         joinResultTable = true;
                     }
@@ -170,7 +170,7 @@ namespace GALMETRA.DataManagement.Chemistry
                             // will use the same column
                             var aliasName = queryCondition.Parameter.InternalName;
                             var aliasField = newAlias[KnownTables.SampleAnalysis[queryCondition.TargetField]].As(aliasName);
-                            selectStments.Add(aliasField);
+                            selectStatements.Add(aliasField);
                             aliasNameMapper.Add(uniqueKey, aliasField);
                         }
                     }
@@ -229,7 +229,7 @@ namespace GALMETRA.DataManagement.Chemistry
                 }
             }
 
-            var sampleQuery = Query.Select(selectStments.ToArray());
+            var sampleQuery = Query.Select(selectStatements.ToArray());
             // add any sample parameter sets to the query
             foreach(var join in parameterJoins.Keys)
             {
