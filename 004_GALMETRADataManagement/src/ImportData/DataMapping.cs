@@ -108,7 +108,7 @@ namespace GALMETRA.DataManagement.ImportData {
 				UseStationId = MapStationIdsInsteadOfNames,
 				SouceColunmForParameterUnit = SourceParameterUnitColumnName,
 				ChemicalParameterMappings = m_chemicalParameterMappingTable,
-				TableMappingSettings = GetTableMappingSettigns(),
+				TableMappingSettings = GetTableMappingSettings(),
 				UnitMappings = m_unitMapping
 			};
 		}
@@ -116,7 +116,7 @@ namespace GALMETRA.DataManagement.ImportData {
 		/// <summary>
 		/// Only rows with a mapped source are saved, and tables with none are left out.
 		/// </summary>
-		private List<TableMappingSettings> GetTableMappingSettigns() {
+		private List<TableMappingSettings> GetTableMappingSettings() {
 			List<TableMappingSettings> tableMappingSettings = new List<TableMappingSettings>();
 			foreach (var tableMapping in m_mappingTables) {
 				string tableAlias = tableMapping.Key;
@@ -762,7 +762,7 @@ namespace GALMETRA.DataManagement.ImportData {
 		/// cells are checked only for required non-identity fields.
 		/// </summary>
 		public ValidationLog ValidateMappedTypesMismatch(int errorNumber) {
-			bool atleastOneTypeMismatchFound = false;
+			bool atLeastOneTypeMismatchFound = false;
 
 			foreach (KeyValuePair<string, DataTable> item in m_mappingTables) {
 				string tableAlias = item.Key;
@@ -775,8 +775,8 @@ namespace GALMETRA.DataManagement.ImportData {
 						string destination = row["colDestination"] as string;
 
 						Field field = table.GetFieldByAlias(destination);
-						DataType fieldDataTypetype = field.DataType;
-						if (fieldDataTypetype != DataType.String && !ForceMappingToBeString(field)) { // column in mapping is string to allow validation
+						DataType fieldDataType = field.DataType;
+						if (fieldDataType != DataType.String && !ForceMappingToBeString(field)) { // column in mapping is string to allow validation
 							bool sourceNotInDataTable = SourceTable.Columns.Contains(source) == false;
 							foreach (DataRow dataRow in SourceTable.Rows) {
 								string fieldValue = source;
@@ -786,14 +786,14 @@ namespace GALMETRA.DataManagement.ImportData {
 								if (!string.IsNullOrWhiteSpace(fieldValue) || !field.Nullable && !field.Identity) {
 									if (string.IsNullOrWhiteSpace(fieldValue) && !field.Nullable && string.IsNullOrEmpty(field.DefaultValue)) {
 										dataRow.SetColumnError(source, string.Format(Core.Properties.Resources.EmptyValuesNotAllowed, destination));
-										atleastOneTypeMismatchFound = true;
-									} else if (fieldDataTypetype.IsNumeric()) {
+										atLeastOneTypeMismatchFound = true;
+									} else if (fieldDataType.IsNumeric()) {
 										double result = 0;
 										if (double.TryParse(fieldValue, NumberStyles.Any, SourceTable.Locale, out result) == false) {
 											dataRow.SetColumnError(source, string.Format(Core.Properties.Resources.ValueIsNotValidNumber, fieldValue));
-											atleastOneTypeMismatchFound = true;
+											atLeastOneTypeMismatchFound = true;
 										}
-									} else if (fieldDataTypetype.IsDateAndOrTime()) {
+									} else if (fieldDataType.IsDateAndOrTime()) {
 										DateTime dt, localDt;
 										TimeSpan ts;
 										double dtNumericOA;
@@ -806,20 +806,20 @@ namespace GALMETRA.DataManagement.ImportData {
 												&&
 												DateTime.TryParse(fieldValue, CultureInfo.InvariantCulture, DateTimeStyles.None, out localDt) == false
 												&&
-												(fieldDataTypetype != DataType.Time || TimeSpan.TryParse(fieldValue, CultureInfo.InvariantCulture, out ts) == false)
+												(fieldDataType != DataType.Time || TimeSpan.TryParse(fieldValue, CultureInfo.InvariantCulture, out ts) == false)
 												&&
-												(fieldDataTypetype != DataType.Time || !(double.TryParse(fieldValue, NumberStyles.Any, CultureInfo.InvariantCulture, out dtNumericOA) && dtNumericOA >= 0 && dtNumericOA < 1))
+												(fieldDataType != DataType.Time || !(double.TryParse(fieldValue, NumberStyles.Any, CultureInfo.InvariantCulture, out dtNumericOA) && dtNumericOA >= 0 && dtNumericOA < 1))
 											) {
 											dataRow.SetColumnError(source, string.Format(Core.Properties.Resources.ValueIsNotValidDateTime, fieldValue));
-											atleastOneTypeMismatchFound = true;
+											atLeastOneTypeMismatchFound = true;
 										}
-									} else if (fieldDataTypetype == DataType.Boolean) {
+									} else if (fieldDataType == DataType.Boolean) {
 										bool boolValue = false;
 										// bool.TryParse accepts only "true" or "false" in any
 										// case, so "1" or "yes" fail.
 										if (bool.TryParse(fieldValue, out boolValue) == false) {
 											dataRow.SetColumnError(source, string.Format(Core.Properties.Resources.ValueIsNotValidBoolean, fieldValue));
-											atleastOneTypeMismatchFound = true;
+											atLeastOneTypeMismatchFound = true;
 										}
 									}
 								}
@@ -829,7 +829,7 @@ namespace GALMETRA.DataManagement.ImportData {
 				}
 			}
 
-			if (atleastOneTypeMismatchFound) {
+			if (atLeastOneTypeMismatchFound) {
 				// GetErrors also returns rows marked by earlier checks on SourceTable.
 				DataRow[] errors = SourceTable.GetErrors();
 				if (errors.Length > 0) {
