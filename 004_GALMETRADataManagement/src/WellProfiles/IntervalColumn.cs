@@ -876,7 +876,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 //If we should display the termination statement, draw it after all other annotations.
                 if (ShowTerminationStatement)
                 {
-                    LayoutBlock terminatationLayout;
+                    LayoutBlock terminationLayout;
 
                     // The statement joins the last text block, or a block covering the whole
                     // column when there is none. That stand-alone block is never added to
@@ -884,11 +884,11 @@ namespace GALMETRA.DataManagement.WellProfiles
                     if (layoutBlocks.Count > 0)
                     {
                         // put the termination text in the last layout block
-                        terminatationLayout = layoutBlocks[layoutBlocks.Count - 1];
+                        terminationLayout = layoutBlocks[layoutBlocks.Count - 1];
                     }
                     else
                     {
-                        terminatationLayout = new LayoutBlock() { EffectiveArea = boundary, TargetArea = boundary };
+                        terminationLayout = new LayoutBlock() { EffectiveArea = boundary, TargetArea = boundary };
                     }
 
                     var text = TerminationStatement;
@@ -900,13 +900,13 @@ namespace GALMETRA.DataManagement.WellProfiles
                         text = "@" + minDepth.ToString(m_numericFormat, CultureInfo.CurrentCulture) + " " + BottomUnit.ShortName + ": " + text;
                     }
 
-                    terminatationLayout.Texts.Add(text);
+                    terminationLayout.Texts.Add(text);
                     // The leader points at `bottom`, the pixel bottom of the last row drawn, which
                     // is not always the deepest one.
-                    terminatationLayout.LeaderTargets.Add(bottom);
+                    terminationLayout.LeaderTargets.Add(bottom);
                     var textSize = g.MeasureString(text, this.Font, textWidth);
 
-                    terminatationLayout.TextAreas.Add(new RectangleF(textLeft + 5, bottom - textSize.Height, textWidth, textSize.Height));
+                    terminationLayout.TextAreas.Add(new RectangleF(textLeft + 5, bottom - textSize.Height, textWidth, textSize.Height));
                 }
             }
 
