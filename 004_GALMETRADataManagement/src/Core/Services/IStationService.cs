@@ -77,7 +77,7 @@ namespace GALMETRA.DataManagement.Core.Services
         /// <summary>
         /// The disambiguator picks one station when names repeat.
         /// </summary>
-        IStation GetStationByName(string stationName, IStationDisambiguator unambiguosStation);
+        IStation GetStationByName(string stationName, IStationDisambiguator stationDisambiguator);
 
         /// <summary>
         /// Returns false when any station is missing and lists the missing ones in the out

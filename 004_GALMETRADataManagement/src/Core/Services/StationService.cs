@@ -428,7 +428,7 @@ namespace GALMETRA.DataManagement.Core.Services
             return m_nullStation;
         }
 
-        public IStation GetStationByName(string stationName, IStationDisambiguator unambiguosStation)
+        public IStation GetStationByName(string stationName, IStationDisambiguator stationDisambiguator)
         {
             Query query = Query.SelectAllFrom(KnownTables.Station)
                 .InnerJoin(KnownTables.Station, KnownTables.ProjectStations, Condition.Equal(KnownFields.ProjectStations.StationId, KnownFields.Station.Id))
@@ -456,7 +456,7 @@ namespace GALMETRA.DataManagement.Core.Services
                     possibleStations.Add(station);
                 }
 
-                var unambiguousStation = unambiguosStation.GetUnambiguousStation(possibleStations);
+                var unambiguousStation = stationDisambiguator.GetUnambiguousStation(possibleStations);
 
                 if (unambiguousStation == null)
                 {
