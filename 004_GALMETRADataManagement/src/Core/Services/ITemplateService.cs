@@ -60,10 +60,10 @@ namespace GALMETRA.DataManagement.Core.Services
         #region Table Methods
         void AddTable(Table table);
         /// <summary>
-        /// useTransacion defaults to true; pass false only inside a transaction the caller already
+        /// useTransaction defaults to true; pass false only inside a transaction the caller already
         /// runs.
         /// </summary>
-        void DeleteTable(Table table, bool useTransacion = true);
+        void DeleteTable(Table table, bool useTransaction = true);
         void RenameTable(string originalTableName, string newTableName, bool useTransaction = true);
         void UpdateTableAlias(Table table);
         void UpdateTableDescription(Table table);

@@ -316,26 +316,26 @@ namespace GALMETRA.DataManagement.Core.Services
 		/// Deletes the specified table from the database.
 		/// </summary>
 		/// <param name="table">The table to delete from the database.</param>
-		public void DeleteTable(Table table, bool useTransacion = true)
+		public void DeleteTable(Table table, bool useTransaction = true)
 		{
 			if (table == null)
 				throw new ArgumentNullException(Resources.Table, Resources.CannotDeleteNullTable);
 
 			try
 			{
-				// With useTransacion false, the caller owns the transaction and any rollback.
-				if (useTransacion)
+				// With useTransaction false, the caller owns the transaction and any rollback.
+				if (useTransaction)
 					DataProvider.BeginTransaction();
 				if (KnownTables.ViewTable != null)
 					DataProvider.DeleteViewTableRecord(table);
 
 				DataProvider.DeleteTable(table, applyView: false);
-				if (useTransacion)
+				if (useTransaction)
 					DataProvider.CommitTransaction();
 			}
 			catch
 			{
-				if (useTransacion)
+				if (useTransaction)
 					DataProvider.RollbackTransaction();
 				throw;
 			}
