@@ -32,7 +32,7 @@ namespace GALMETRA.DataManagement.Core.Services
         {
             // Static registration: the most recently constructed service wins, and built-in sets
             // cannot be created before one exists.
-            SpecialSampleSets.SampleSetIntiator = this;
+            SpecialSampleSets.SampleSetInitiator = this;
             _stationService = stationService;
         }
 

@@ -16,7 +16,7 @@ namespace GALMETRA.DataManagement.Core.Services
         /// <summary>
         /// Set by the SampleService constructor; null until one is built.
         /// </summary>
-        internal static ISampleSetInitiator SampleSetIntiator { get; set; }
+        internal static ISampleSetInitiator SampleSetInitiator { get; set; }
 
         public static IStationGroup GetSampleSet(int id)
         {
@@ -31,7 +31,7 @@ namespace GALMETRA.DataManagement.Core.Services
         /// </summary>
         public static IStationGroup SamplesWithDuplicateAnalyses()
         {
-            var sampleSet = SampleSetIntiator.CreateEmptySampleSet();
+            var sampleSet = SampleSetInitiator.CreateEmptySampleSet();
             sampleSet.IsTemporary = true;
             sampleSet.Name = Resources.SamplesWithDuplicateAnalyses;
             sampleSet.Id = SamplesWithDuplicateAnalysesId;
@@ -41,7 +41,7 @@ namespace GALMETRA.DataManagement.Core.Services
                 "", "count", KnownFields.SampleAnalysis.SampleId.ToString(), ">", "1", "", "");
             sampleSet.Design.GroupByFields.Add(KnownFields.SampleAnalysis.SampleId);
             sampleSet.Design.GroupByFields.Add(KnownFields.SampleAnalysis.ParameterId);
-            sampleSet.Design.RebuildXML(SampleSetIntiator);
+            sampleSet.Design.RebuildXML(SampleSetInitiator);
             return sampleSet;
         }
     }
