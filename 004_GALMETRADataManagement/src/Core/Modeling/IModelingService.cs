@@ -37,12 +37,12 @@ namespace GALMETRA.DataManagement.Core.Modeling
         /// </summary>
         SimulationResult CalculateSaturationIndices(ISample sample);
 
-        void CalculateSaturationIndices(IStationGroup sampleSet, System.IProgress<SimulationResult> progess, System.Threading.CancellationToken cancellationToken);
+        void CalculateSaturationIndices(IStationGroup sampleSet, System.IProgress<SimulationResult> progress, System.Threading.CancellationToken cancellationToken);
 
         /// <summary>
         /// This overload takes an explicit thermodynamic database.
         /// </summary>
-        void CalculateSaturationIndices(List<ISample> samples, System.IProgress<SimulationResult> progess, ThermodynamicDatabase database, System.Threading.CancellationToken cancellationToken);
+        void CalculateSaturationIndices(List<ISample> samples, System.IProgress<SimulationResult> progress, ThermodynamicDatabase database, System.Threading.CancellationToken cancellationToken);
 
         /// <summary>
         /// Parameters are grouped by a string key.

@@ -255,16 +255,16 @@ namespace GALMETRA.DataManagement.Core.Modeling
 
         }
 
-        public void CalculateSaturationIndices(IStationGroup sampleSet, IProgress<SimulationResult> progess, CancellationToken cancellationToken)
+        public void CalculateSaturationIndices(IStationGroup sampleSet, IProgress<SimulationResult> progress, CancellationToken cancellationToken)
         {
 
             //Get the sample set from the database 
             List<ISample> samples = ChemicalServices.Samples.GetSetSamples(sampleSet);
-            CalculateSaturationIndices(samples, progess, m_defaultDatabase, cancellationToken);
+            CalculateSaturationIndices(samples, progress, m_defaultDatabase, cancellationToken);
 
         }
 
-        public void CalculateSaturationIndices(List<ISample> samples, IProgress<SimulationResult> progess , ThermodynamicDatabase database, CancellationToken cancellationToken)
+        public void CalculateSaturationIndices(List<ISample> samples, IProgress<SimulationResult> progress , ThermodynamicDatabase database, CancellationToken cancellationToken)
         {
             if (!ValidateSettings()) { return; }
 
@@ -317,7 +317,7 @@ namespace GALMETRA.DataManagement.Core.Modeling
                     Logger.LogException(ex);
                 }
 
-                if (progess != null) { progess.Report(simResult); }
+                if (progress != null) { progress.Report(simResult); }
 
                 // The single step is reused for every sample, so its solution list is emptied
                 // after each run; otherwise the next input file would carry the previous samples
