@@ -36,10 +36,10 @@ namespace GALMETRA.DataManagement.Core.Querying
             };
             Nodes.Add(root);
 
-            AquireRootNodes(root);
+            AcquireRootNodes(root);
         }
 
-        private void AquireRootNodes(ReferenceNode targetNode)
+        private void AcquireRootNodes(ReferenceNode targetNode)
         {
             if(Nodes.Count < 2)
             {
@@ -87,7 +87,7 @@ namespace GALMETRA.DataManagement.Core.Querying
                     // taken from root trees in a single call.
                     foreach (ReferenceNode childNode in node.Nodes)
                     {
-                        if (AquireTree(targetNode, childNode))
+                        if (AcquireTree(targetNode, childNode))
                         {
                             return;
                         }
@@ -102,7 +102,7 @@ namespace GALMETRA.DataManagement.Core.Querying
         /// flag flipped, and childNode is hung under targetNode. childNode must have a parent,
         /// since the loop to the top reads childNode.Parent.Parent.
         /// </summary>
-        private bool AquireTree(ReferenceNode targetNode, ReferenceNode childNode)
+        private bool AcquireTree(ReferenceNode targetNode, ReferenceNode childNode)
         {
             foreach (ForeignKey fk in targetNode.Table.ForeignKeys)
             {
@@ -151,7 +151,7 @@ namespace GALMETRA.DataManagement.Core.Querying
                         };
                         node.Nodes.Add(child);
 
-                        AquireRootNodes(child);
+                        AcquireRootNodes(child);
 
                         return true;
                     }
@@ -172,7 +172,7 @@ namespace GALMETRA.DataManagement.Core.Querying
                     child.BackReference = true;
                     node.Nodes.Add(child);
 
-                    AquireRootNodes(child);
+                    AcquireRootNodes(child);
 
                     return true;
                 }
