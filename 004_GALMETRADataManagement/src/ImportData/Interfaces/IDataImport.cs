@@ -215,7 +215,7 @@ namespace GALMETRA.DataManagement.ImportData.Interfaces
         /// <summary>
         /// to prevent Lookup data (table) overwriting in case data exists
         /// </summary>
-        bool SourceDataHasExistingPK(DataTable sourceData, Table targeTable);
+        bool SourceDataHasExistingPK(DataTable sourceData, Table targetTable);
 
         /// <summary>
         /// Translate XY to match the coordinate system of the data source (CGDB_ImportXXX).
