@@ -9,7 +9,7 @@ namespace GALMETRA.DataManagement.Interface
     /// </summary>
     public class XmlDef
     {
-        public const string XmlNode_Coordnate = "Coordinate";
+        public const string XmlNode_Coordinate = "Coordinate";
         public const string XmlNode_Item = "Item";
 
         public const string XmlNode_Title = "Title";
