@@ -1297,7 +1297,7 @@ namespace GALMETRA.DataManagement.Core.Querying
             }
 
             selectClause.Append("SELECT");
-            string trimeExpression = "";
+            string expression = "";
             int firstRow = -1;
             int rowNumber = -1;
 
@@ -1311,7 +1311,7 @@ namespace GALMETRA.DataManagement.Core.Querying
                         firstRow = rowNumber;
                     }
 
-                    trimeExpression = item["Expression"].ToString();
+                    expression = item["Expression"].ToString();
 
                     if (excludeGeographyFields)
                     {
@@ -1354,7 +1354,7 @@ namespace GALMETRA.DataManagement.Core.Querying
                     {
                         selectClause.Append(item["Function"]);
                     }
-                    selectClause.Append("(").Append(trimeExpression).Append(")");
+                    selectClause.Append("(").Append(expression).Append(")");
                     if (item["Alias"].ToString() != "")
                     {
                         selectClause.Append(" AS [").Append(item["Alias"]).Append("]");
