@@ -43,17 +43,17 @@ namespace GALMETRA.DataManagement.Core
         /// THIS WILL ONLY RETURN THE FIRST ALIAS FOUND. 
         /// </summary>
         /// <param name="originalTable"></param>
-        /// <param name="orginalField"></param>
+        /// <param name="originalField"></param>
         /// <returns></returns>
-        bool ContainsField(string originalTable, string orginalField);
+        bool ContainsField(string originalTable, string originalField);
 
         /// <summary>
         /// This will return the alias, for the originalField.  Based on the type of query this will return different things.
         /// </summary>
         /// <param name="originalTable"></param>
-        /// <param name="orginalField"></param>
+        /// <param name="originalField"></param>
         /// <returns></returns>
-        string GetFieldAlias(string originalTable, string orginalField);
+        string GetFieldAlias(string originalTable, string originalField);
 
         /// <summary>
         /// Flag to set whether or not the data returned by the query is filtered.

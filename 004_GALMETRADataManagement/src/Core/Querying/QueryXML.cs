@@ -376,16 +376,16 @@ namespace GALMETRA.DataManagement.Core.Querying
         /// Determines whether [contains field] [the specified original table].
         /// </summary>
         /// <param name="originalTable">The original table.</param>
-        /// <param name="orginalField">The orginal field.</param>
+        /// <param name="originalField">The original field.</param>
         /// <returns>
         /// 	<c>true</c> if [contains field] [the specified original table]; otherwise, <c>false</c>.
         /// </returns>
-        public bool ContainsField(string originalTable, string orginalField)
+        public bool ContainsField(string originalTable, string originalField)
         {
             foreach (QuerySelectItem item in m_selectItems)
             {
                 if (string.Equals(StripSquareBrackes(originalTable), StripSquareBrackes(item.OriginalTable), StringComparison.InvariantCultureIgnoreCase)
-                    && string.Equals(StripSquareBrackes(orginalField), StripSquareBrackes(item.OriginalField), StringComparison.InvariantCultureIgnoreCase))
+                    && string.Equals(StripSquareBrackes(originalField), StripSquareBrackes(item.OriginalField), StringComparison.InvariantCultureIgnoreCase))
                 {
                     return true;
                 }
@@ -398,14 +398,14 @@ namespace GALMETRA.DataManagement.Core.Querying
         /// Gets the alias for the given original table and field.
         /// </summary>
         /// <param name="originalTable">The name of the original table.</param>
-        /// <param name="orginalField">The name of the original field.</param>
+        /// <param name="originalField">The name of the original field.</param>
         /// <returns>The alias of the column in the query (null if no such mapping exists)</returns>
-        public string GetFieldAlias(string originalTable, string orginalField)
+        public string GetFieldAlias(string originalTable, string originalField)
         {
             foreach (QuerySelectItem item in m_selectItems)
             {
                 if (string.Equals(StripSquareBrackes(originalTable), StripSquareBrackes(item.OriginalTable), StringComparison.InvariantCultureIgnoreCase)
-                    && string.Equals(StripSquareBrackes(orginalField), StripSquareBrackes(item.OriginalField), StringComparison.InvariantCultureIgnoreCase))
+                    && string.Equals(StripSquareBrackes(originalField), StripSquareBrackes(item.OriginalField), StringComparison.InvariantCultureIgnoreCase))
                 {
                     return item.Alias;
                 }
