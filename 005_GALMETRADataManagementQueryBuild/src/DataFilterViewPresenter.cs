@@ -242,7 +242,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
                     {
                         // Only conditions on an ID field are bound to the view table's name. Other
                         // conditions keep the table they already carry.
-                        if (QueryXML.StripSquareBrackes(where.FieldName).Equals("ID", StringComparison.InvariantCultureIgnoreCase))
+                        if (QueryXML.StripSquareBrackets(where.FieldName).Equals("ID", StringComparison.InvariantCultureIgnoreCase))
                         {
                             where.TableName = ViewDataTable.TableName;
                         }

@@ -384,8 +384,8 @@ namespace GALMETRA.DataManagement.Core.Querying
         {
             foreach (QuerySelectItem item in m_selectItems)
             {
-                if (string.Equals(StripSquareBrackes(originalTable), StripSquareBrackes(item.OriginalTable), StringComparison.InvariantCultureIgnoreCase)
-                    && string.Equals(StripSquareBrackes(originalField), StripSquareBrackes(item.OriginalField), StringComparison.InvariantCultureIgnoreCase))
+                if (string.Equals(StripSquareBrackets(originalTable), StripSquareBrackets(item.OriginalTable), StringComparison.InvariantCultureIgnoreCase)
+                    && string.Equals(StripSquareBrackets(originalField), StripSquareBrackets(item.OriginalField), StringComparison.InvariantCultureIgnoreCase))
                 {
                     return true;
                 }
@@ -404,8 +404,8 @@ namespace GALMETRA.DataManagement.Core.Querying
         {
             foreach (QuerySelectItem item in m_selectItems)
             {
-                if (string.Equals(StripSquareBrackes(originalTable), StripSquareBrackes(item.OriginalTable), StringComparison.InvariantCultureIgnoreCase)
-                    && string.Equals(StripSquareBrackes(originalField), StripSquareBrackes(item.OriginalField), StringComparison.InvariantCultureIgnoreCase))
+                if (string.Equals(StripSquareBrackets(originalTable), StripSquareBrackets(item.OriginalTable), StringComparison.InvariantCultureIgnoreCase)
+                    && string.Equals(StripSquareBrackets(originalField), StripSquareBrackets(item.OriginalField), StringComparison.InvariantCultureIgnoreCase))
                 {
                     return item.Alias;
                 }
@@ -682,7 +682,7 @@ namespace GALMETRA.DataManagement.Core.Querying
         public void RemoveDisplayField(string tableName, string fieldName)
         {
             // The names may come bracketed, as the select items hold them ("[station]").
-            string expression = String.Format(TableFieldFormat, StripSquareBrackes(tableName), StripSquareBrackes(fieldName));
+            string expression = String.Format(TableFieldFormat, StripSquareBrackets(tableName), StripSquareBrackets(fieldName));
             foreach (DataRow row in m_displayFields.Rows)
             {
                 if (row["Expression"].ToString().Equals(expression))
@@ -2015,7 +2015,7 @@ namespace GALMETRA.DataManagement.Core.Querying
 
         private bool FieldIsDisplayed(string expression, IQueryXML queryXML)
         {
-            string strippedExpression = QueryXML.StripSquareBrackes(expression);
+            string strippedExpression = QueryXML.StripSquareBrackets(expression);
             if (queryXML.IsUnion)
             {
                 foreach (SubQueryReference reference in queryXML.GetSubQueries())
@@ -2032,7 +2032,7 @@ namespace GALMETRA.DataManagement.Core.Querying
             foreach (DataRow existingRow in queryXML.DisplayFields.Rows)
             {
                 if (existingRow.RowState != DataRowState.Deleted && existingRow.RowState != DataRowState.Detached
-                    && QueryXML.StripSquareBrackes(existingRow["Expression"].ToString()).Equals(strippedExpression, StringComparison.OrdinalIgnoreCase))
+                    && QueryXML.StripSquareBrackets(existingRow["Expression"].ToString()).Equals(strippedExpression, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }
@@ -2043,12 +2043,12 @@ namespace GALMETRA.DataManagement.Core.Querying
 
         private DataRow GetDisplayFieldRow(Field field)
         {
-            string expression = QueryXML.StripSquareBrackes(field.ToString());
+            string expression = QueryXML.StripSquareBrackets(field.ToString());
 
             foreach (DataRow row in m_displayFields.Rows)
             {
                 if (row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached
-                    && QueryXML.StripSquareBrackes(row["Expression"].ToString()).Equals(expression, StringComparison.OrdinalIgnoreCase))
+                    && QueryXML.StripSquareBrackets(row["Expression"].ToString()).Equals(expression, StringComparison.OrdinalIgnoreCase))
                 {
                     return row;
                 }
@@ -2067,7 +2067,7 @@ namespace GALMETRA.DataManagement.Core.Querying
         /// </summary>
         /// <param name="source">The source.</param>
         /// <returns></returns>
-        public static string StripSquareBrackes(string source)
+        public static string StripSquareBrackets(string source)
         {
             return source.Replace("[", "").Replace("]", "");
         }
@@ -2487,9 +2487,9 @@ namespace GALMETRA.DataManagement.Core.Querying
                     {
                         rightExpression = new ConstantExpression(value, leftExpression.DataType);
                     }
-                    else if (fieldTypes.ContainsKey(QueryXML.StripSquareBrackes(field)))
+                    else if (fieldTypes.ContainsKey(QueryXML.StripSquareBrackets(field)))
                     {
-                        rightExpression = new ConstantExpression(value, fieldTypes[QueryXML.StripSquareBrackes(field)]);
+                        rightExpression = new ConstantExpression(value, fieldTypes[QueryXML.StripSquareBrackets(field)]);
                     }
                     else
                     {
