@@ -115,10 +115,10 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
                     // Backslash matches the separator in TreeNode.FullPath, which GetChartSettings
                     // uses to build FolderPath. The two must agree.
                     string[] pathParts = settings.FolderPath.Split('\\');
-                    bool paritalMatch = false;
+                    bool partialMatch = false;
                     foreach(string part in pathParts)
                     {
-                        paritalMatch = false;
+                        partialMatch = false;
                         foreach(TreeNode node in publishedNodes)
                         {
                             // Folders match by exact, case-sensitive text and the first hit wins,
@@ -126,12 +126,12 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
                             if(node.Text.Equals(part))
                             {
                                 publishedNodes = node.Nodes;
-                                paritalMatch = true;
+                                partialMatch = true;
                                 break;
                             }
                         }
 
-                        if(!paritalMatch)
+                        if(!partialMatch)
                         {
                             //new folder
                             TreeNode newFolder = publishedNodes.Add(part);
@@ -399,12 +399,12 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
 
             // The placeholder names must match those in the ChartsHtml resource. A placeholder
             // with no match stays in the page unchanged.
-            string htmlRelacements = Properties.Resources.ChartsHtml.Replace("$VAR_TREE_NODE_IDS$", treeNode_Ids);
-            htmlRelacements = htmlRelacements.Replace("$VAR_TREE_ITEM_TEXT$", "[" + string.Join(",", treeNode_Texts) + "]");
-            htmlRelacements = htmlRelacements.Replace("$VAR_TREE_ITEM_IMAGE$", "[" + string.Join(",", treeNode_images) + "]");
-            htmlRelacements = htmlRelacements.Replace("$VAR_CHART_DATA_HASH$", chartJsDataHash);
+            string htmlReplacements = Properties.Resources.ChartsHtml.Replace("$VAR_TREE_NODE_IDS$", treeNode_Ids);
+            htmlReplacements = htmlReplacements.Replace("$VAR_TREE_ITEM_TEXT$", "[" + string.Join(",", treeNode_Texts) + "]");
+            htmlReplacements = htmlReplacements.Replace("$VAR_TREE_ITEM_IMAGE$", "[" + string.Join(",", treeNode_images) + "]");
+            htmlReplacements = htmlReplacements.Replace("$VAR_CHART_DATA_HASH$", chartJsDataHash);
 
-            process.PublishRootHtml(htmlRelacements);
+            process.PublishRootHtml(htmlReplacements);
             return PublishResult.Continue;
         }
 
@@ -840,24 +840,24 @@ namespace GALMETRA.DataManagement.QueryBuilder.Views.OnlineSharingViews
         private void RestoreChartNode(ChartSettings settings)
         {
             TreeNodeCollection nodeCollection = treeViewPages.Nodes;
-            bool paritalMatch = false;
+            bool partialMatch = false;
             if(!string.IsNullOrWhiteSpace(settings.FolderPath))
             {
                 string[] pathParts = settings.FolderPath.Split('\\');
                 foreach(string part in pathParts)
                 {
-                    paritalMatch = false;
+                    partialMatch = false;
                     foreach(TreeNode node in nodeCollection)
                     {
                         if(node.Text.Equals(part))
                         {
                             nodeCollection = node.Nodes;
-                            paritalMatch = true;
+                            partialMatch = true;
                             break;
                         }
                     }
 
-                    if(!paritalMatch)
+                    if(!partialMatch)
                     {
                         // The text is also used as the key so the string indexer on the next line
                         // can find the new node.
