@@ -682,7 +682,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
         {
             try
             {
-                m_presenter.LaunchQAQCAccessment();
+                m_presenter.LaunchQAQCAssessment();
             }
             catch (Exception ex)
             {

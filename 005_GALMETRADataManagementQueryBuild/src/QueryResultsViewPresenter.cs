@@ -311,7 +311,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
             CoreServices.ReportEditor.NewQReport(strConnection, query, title, m_delegateReportCallback);
         }
 
-        public void LaunchQAQCAccessment()
+        public void LaunchQAQCAssessment()
         {
             CoreServices.ReportEditor.LaunchQAQC(this.CurrentQuery);
         }
