@@ -34,7 +34,7 @@ namespace GALMETRA.Tests.CoordUtil
             SysStorage reloaded = new SysStorage();
             reloaded.SystemFile = m_file;
             Assert.True(reloaded.LoadData());
-            List<GeoTransInfo> list = reloaded.GetGeoTranformationList();
+            List<GeoTransInfo> list = reloaded.GetGeoTransformationList();
 
             Assert.Equal(2, list.Count);
             Assert.Equal(6230, list[1].m_datumFrom);

@@ -51,7 +51,7 @@ namespace Welnenex.CoordUtil
             m_dropListDatumTo.Populate(datums);
             m_dropListGeoTrans.Populate(m_enum.ListGeoTransformations());
 
-            m_list = m_sysStorage.GetGeoTranformationList();
+            m_list = m_sysStorage.GetGeoTransformationList();
             foreach (GeoTransInfo info in m_list)
             {
                 AddRow(info);

@@ -40,7 +40,7 @@ namespace Welnenex.CoordUtil
             m_candidates.Clear();
             m_forward.Clear();
             lstGeoTrans.Items.Clear();
-            foreach (GeoTransInfo info in sysStorage.GetGeoTranformationList())
+            foreach (GeoTransInfo info in sysStorage.GetGeoTransformationList())
             {
                 bool forward = info.m_datumFrom == datumFrom && info.m_datumTo == datumTo;
                 bool reverse = info.m_datumFrom == datumTo && info.m_datumTo == datumFrom;

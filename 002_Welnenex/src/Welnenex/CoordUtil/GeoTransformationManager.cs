@@ -42,7 +42,7 @@ namespace Welnenex.CoordUtil
                 return false;
             }
 
-            lstEx = m_sysStorage.GetGeoTranformationList();
+            lstEx = m_sysStorage.GetGeoTransformationList();
 
             Clear();
 

@@ -215,7 +215,7 @@ namespace Welnenex.CoordUtil
         /// Returns one entry per stored child in file order; an empty list means no document or no
         /// saved transformations.
         /// </summary>
-        public List<GeoTransInfo> GetGeoTranformationList()
+        public List<GeoTransInfo> GetGeoTransformationList()
         {
             List<GeoTransInfo> vTransList = new List<GeoTransInfo>();
             try
@@ -265,9 +265,9 @@ namespace Welnenex.CoordUtil
             }
 
             List<GeoTransInfo> vTransList = null;
-            vTransList = sysStorage.GetGeoTranformationList();
+            vTransList = sysStorage.GetGeoTransformationList();
             List<GeoTransInfo> vTransFrom = null;
-            vTransFrom = GetGeoTranformationList();
+            vTransFrom = GetGeoTransformationList();
 
             string csFromName = objGeoTransHelper.GetCoordNameForCoord(csFrom);
             string csToName = objGeoTransHelper.GetCoordNameForCoord(csTo);
@@ -338,9 +338,9 @@ namespace Welnenex.CoordUtil
             SysStorage sysStorage, object csFrom, object csTo, ref GeoTransHelper objGeoTransHelper)
         {
             List<GeoTransInfo> vTransList = null;
-            vTransList = sysStorage.GetGeoTranformationList();
+            vTransList = sysStorage.GetGeoTransformationList();
             List<GeoTransInfo> vTransFrom = null;
-            vTransFrom = GetGeoTranformationList();
+            vTransFrom = GetGeoTransformationList();
 
             string csFromName = objGeoTransHelper.GetCoordNameForCoord(csFrom);
             string csToName = objGeoTransHelper.GetCoordNameForCoord(csTo);
@@ -398,7 +398,7 @@ namespace Welnenex.CoordUtil
         public object GetGeoTransformation( SysStorage sysStorage, GeoTransHelper objGeoTransHelper, int datumFrom, int datumTo)
         {
             List<GeoTransInfo> vTransList = null;
-            vTransList = sysStorage.GetGeoTranformationList();
+            vTransList = sysStorage.GetGeoTransformationList();
 
 
             int geoTransID = 0;
