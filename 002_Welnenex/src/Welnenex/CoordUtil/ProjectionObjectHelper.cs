@@ -152,25 +152,25 @@ namespace Welnenex.CoordUtil
 			return datum;
 		}
 
-		public static Spheroid CreateSpheroid(MapSpheroid mapSperoid)
+		public static Spheroid CreateSpheroid(MapSpheroid mapSpheroid)
 		{
 			Spheroid sphe = null;
-			if (mapSperoid == null) { return null; }
+			if (mapSpheroid == null) { return null; }
 
 			sphe = (Spheroid)Activator.CreateInstance(
 					System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("F9C06030-DA8D-11D1-AF16-006097DA3688")));
 			try
 			{
-				if (mapSperoid.type > 0)
+				if (mapSpheroid.type > 0)
 				{
-					sphe.Type = (SpheroidConstants)mapSperoid.type;
+					sphe.Type = (SpheroidConstants)mapSpheroid.type;
 				}
 				else
 				{
 					// Axis is in the spheroid's linear units; default 6378137.0 with flattening
 					// 0.0033528.
-					sphe.Axis = mapSperoid.axis;
-					sphe.Flattening = mapSperoid.flattening;
+					sphe.Axis = mapSpheroid.axis;
+					sphe.Flattening = mapSpheroid.flattening;
 				}
 			}
 			catch
