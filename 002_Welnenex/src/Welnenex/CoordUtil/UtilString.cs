@@ -29,7 +29,7 @@ namespace Welnenex.CoordUtil
             sbText.AppendFormat("Prime Meridian: {0} ({1})", meridian.Name, Util.Double2String(meridian.Longitude));
             return sbText.ToString();
         }
-        public static string Speroid2String(Spheroid spheroid)
+        public static string Spheroid2String(Spheroid spheroid)
         {
             if (spheroid == null)
             {
@@ -53,7 +53,7 @@ namespace Welnenex.CoordUtil
             }
 
             StringBuilder sbText = new StringBuilder();
-            sbText.AppendFormat("Datum: {0}\r\n{1}", datum.Name, Speroid2String (datum.Spheroid));
+            sbText.AppendFormat("Datum: {0}\r\n{1}", datum.Name, Spheroid2String (datum.Spheroid));
             return sbText.ToString();
             
         }
