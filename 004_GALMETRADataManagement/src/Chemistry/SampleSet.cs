@@ -372,7 +372,7 @@ namespace GALMETRA.DataManagement.Chemistry
                 var dataElement = field as Field;
                 if (dataElement == null)
                 {
-                    dataElement = field.BaseField as Field;
+                    dataElement = field.BaseField;
                 }
 
                 if (dataElement != null)
