@@ -44,8 +44,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
                 // This is the percentage charge imbalance. For example, cations 5 and anions 4
                 // meq/L give (5 − 4) / 9 × 100 ≈ 11.1 %. Positive values mean an excess of
                 // cations.
-                double result = (cations - anions) / ((cations + anions)) * 100.0;
-                return result;
+                return (cations - anions) / ((cations + anions)) * 100.0;
             }
         }
 
@@ -209,9 +208,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
                 foreach (IAnalysis analysis in analyses)
                 {
                 }
-                var density =
-                    (((1000.0 - bullEquivalent) * 1) + (anions / 1000)) / 1000;
-                return density;
+                return (((1000.0 - bullEquivalent) * 1) + (anions / 1000)) / 1000;
             }
             catch (Exception ex)
             {
@@ -416,8 +413,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             // the carbonate sum and the Ca+Mg sum must be positive.
             if (HCO3 + CO3 > 0 && calcium + magnesium > 0)
             {
-                var result = HCO3 + CO3 - calcium - magnesium;
-                return result;
+                return HCO3 + CO3 - calcium - magnesium;
             }
             else
             {
@@ -463,8 +459,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             if (sodium > 0 && calcium + magnesium > 0)
             {
                 // For example, Na 10, Ca 3 and Mg 1 meq/L give 10 / √2 ≈ 7.07.
-                var result = sodium / Math.Sqrt((calcium + magnesium) / 2);
-                return result;
+                return sodium / Math.Sqrt((calcium + magnesium) / 2);
             }
             else
             {
@@ -492,8 +487,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             {
                 // For example, Ca 3 and Mg 1 meq/L give 25 %. If magnesium is zero or negative,
                 // NaN is returned with no warning.
-                var result = magnesium / (calcium + magnesium) * 100;
-                return result;
+                return magnesium / (calcium + magnesium) * 100;
             }
             else
             {
@@ -805,8 +799,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             double temperature = -13.12 * Math.Log10(temp + 273.15) + 34.55;
             double calciumValue = Math.Log10(calcium) - 0.4;
             double logAlkalinity = Math.Log10(alkalinity);
-            double result = 9.3 + conductivity + temperature - (calciumValue + logAlkalinity);
-            return result;
+            return 9.3 + conductivity + temperature - (calciumValue + logAlkalinity);
         }
 
         public static double Season(IAnalysisCollection analyses)
