@@ -232,8 +232,7 @@ namespace GALMETRA.DataManagement.Core.Services
             }
             // The id is derived from the current maximum and is not reserved, so two imports
             // running at once can be given the same id.
-            int returnValue = intValue + 1;
-            return returnValue;
+            return intValue + 1;
         }
 
 
