@@ -923,8 +923,7 @@ namespace GALMETRA.DataManagement.ImportData {
 		}
 
 		public IList<ValidationLog> ValidateSourceIsMapped(int errorNumber) {
-			List<ValidationLog> resultLogs = new List<ValidationLog>();
-			return resultLogs;
+			return new List<ValidationLog>();
 		}
 
 		/// <summary>
