@@ -183,23 +183,23 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 
         private ParameterGroup RequiredParametersGroup()
         {
-            ParameterGroup requiredParmetersGroup = new ParameterGroup();
-            requiredParmetersGroup.Id = -7;
-            requiredParmetersGroup.GroupType = ParameterGroupType.Required;
-            requiredParmetersGroup.GroupName = Resources.RequiredGroupName;
-            requiredParmetersGroup.CategoryID = 7;
-            requiredParmetersGroup.OrderID = 0;
+            ParameterGroup requiredParametersGroup = new ParameterGroup();
+            requiredParametersGroup.Id = -7;
+            requiredParametersGroup.GroupType = ParameterGroupType.Required;
+            requiredParametersGroup.GroupName = Resources.RequiredGroupName;
+            requiredParametersGroup.CategoryID = 7;
+            requiredParametersGroup.OrderID = 0;
             // The Required group is filled straight from KnownParameters, not from the database.
             // Its reload action rebuilds the list the same way.
-            requiredParmetersGroup.ParameterCollection = new BindingList<IParameter>(
+            requiredParametersGroup.ParameterCollection = new BindingList<IParameter>(
                 KnownParameters.GetRequiredParameters());
-            requiredParmetersGroup.ReloadAction = () =>
+            requiredParametersGroup.ReloadAction = () =>
             {
-                requiredParmetersGroup.ParameterCollection = new BindingList<IParameter>(
+                requiredParametersGroup.ParameterCollection = new BindingList<IParameter>(
                     KnownParameters.GetRequiredParameters());
             };
 
-            return requiredParmetersGroup;
+            return requiredParametersGroup;
         }
 
         private ParameterGroup StandardParametersGroup()
@@ -222,22 +222,22 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 
         private ParameterGroup CalculatedParametersGroup()
         {
-            ParameterGroup calculatedParmetersGroup = new ParameterGroup();
-            calculatedParmetersGroup.Id = -3;
-            calculatedParmetersGroup.GroupType = ParameterGroupType.Calculated;
-            calculatedParmetersGroup.GroupName = Resources.CalculatedParametersGroupName;
-            calculatedParmetersGroup.CategoryID = 7;
+            ParameterGroup calculatedParametersGroup = new ParameterGroup();
+            calculatedParametersGroup.Id = -3;
+            calculatedParametersGroup.GroupType = ParameterGroupType.Calculated;
+            calculatedParametersGroup.GroupName = Resources.CalculatedParametersGroupName;
+            calculatedParametersGroup.CategoryID = 7;
 
-            calculatedParmetersGroup.OrderID = 0;
+            calculatedParametersGroup.OrderID = 0;
             // The Calculated group is filled once from the active functions and is given no reload
             // action.
-            calculatedParmetersGroup.ParameterCollection = new BindingList<IParameter>();
+            calculatedParametersGroup.ParameterCollection = new BindingList<IParameter>();
             foreach (var function in Functions.Instance.GetActiveFunctions())
             {
-                calculatedParmetersGroup.ParameterCollection.Add(function);
+                calculatedParametersGroup.ParameterCollection.Add(function);
             }
 
-            return calculatedParmetersGroup;
+            return calculatedParametersGroup;
         }
 
         private ParameterGroup UserCalculatedParametersGroup()
