@@ -814,19 +814,19 @@ namespace GALMETRA.DataManagement.ImportData
         /// <param name="sourceTable">DataTable that contains station data to be imported</param>
         private void InsertOrUpdateStationsInStationTable(DataTable sourceTable, IStationDisambiguator unambiguousStation)
         {
-            Data.Table generictTable = ProjectTemplate.GetTableByName("station");
+            Data.Table genericTable = ProjectTemplate.GetTableByName("station");
 
             // The source table must carry the template table's exact name. Otherwise nothing is
             // imported and no result is recorded.
-            if (!sourceTable.TableName.Equals(generictTable.Name))
+            if (!sourceTable.TableName.Equals(genericTable.Name))
             {
                 return;
             }
             // Converting from importTable's column names to station's table field names
             List<string> listStationColumns = new List<string>();
 
-            Data.Field nameField = generictTable.GetFieldByName("Name");
-            Data.Field stationIdField = generictTable.GetFieldByName("ID");
+            Data.Field nameField = genericTable.GetFieldByName("Name");
+            Data.Field stationIdField = genericTable.GetFieldByName("ID");
 
             for (int i = 0; i < sourceTable.Columns.Count; i++)
             {
@@ -837,7 +837,7 @@ namespace GALMETRA.DataManagement.ImportData
                         continue;
                     }
                 }
-                Field field = generictTable.GetFieldByAlias(sourceTable.Columns[i].ColumnName);
+                Field field = genericTable.GetFieldByAlias(sourceTable.Columns[i].ColumnName);
                 listStationColumns.Add(field.Name);
             }
 
@@ -923,7 +923,7 @@ namespace GALMETRA.DataManagement.ImportData
                         }
                         catch (Exception e)
                         {
-                            AddImportTableResult(generictTable.Alias, inserts, updates, e.Message, rowIndex);
+                            AddImportTableResult(genericTable.Alias, inserts, updates, e.Message, rowIndex);
                             Logger.LogException(e, string.Format("unable to insert station '{0}'", stationName));
                         }
                     }
@@ -961,7 +961,7 @@ namespace GALMETRA.DataManagement.ImportData
                         }
                         catch (Exception e)
                         {
-                            AddImportTableResult(generictTable.Alias, inserts, updates, e.Message, rowIndex);
+                            AddImportTableResult(genericTable.Alias, inserts, updates, e.Message, rowIndex);
                             Logger.LogException(e, string.Format("unable to update station '{0}'", stationName));
                         }
                     }
@@ -969,7 +969,7 @@ namespace GALMETRA.DataManagement.ImportData
                     // name is not retried.
                     importedStationNames.Add(stationName);
                 }
-                AddImportTableResult(generictTable.Alias, inserts, updates);
+                AddImportTableResult(genericTable.Alias, inserts, updates);
             }
             catch (OperationCanceledException)
             {
@@ -978,7 +978,7 @@ namespace GALMETRA.DataManagement.ImportData
             }
             catch (Exception e)
             {
-                AddImportTableResult(generictTable.Alias, inserts, updates, e.Message, rowIndex);
+                AddImportTableResult(genericTable.Alias, inserts, updates, e.Message, rowIndex);
                 Logger.LogException(e);
             }
             finally
@@ -994,19 +994,19 @@ namespace GALMETRA.DataManagement.ImportData
         /// <param name="sourceTable">DataTable that contains sample data to be imported</param>
         private void InsertOrUpdateSamplesInSampleTable(DataTable sourceTable, IStationDisambiguator stationDisambiguator, ISampleDisambiguator unambiguousSample)
         {
-            Data.Table generictTable = ProjectTemplate.GetTableByName("SYS_Sample");
+            Data.Table genericTable = ProjectTemplate.GetTableByName("SYS_Sample");
 
             // Same name rule as for stations: a mismatch imports nothing and records no result.
-            if (!sourceTable.TableName.Equals(generictTable.Name))
+            if (!sourceTable.TableName.Equals(genericTable.Name))
             {
                 return;
             }
             // Converting from importTable's column names to sample's table field names
             List<string> listColumns = new List<string>();
 
-            Field nameField = generictTable.GetFieldByName("Name");
-            Field idField = generictTable.GetFieldByName("Id");
-            Field stationField = generictTable.GetFieldByName("Station");
+            Field nameField = genericTable.GetFieldByName("Name");
+            Field idField = genericTable.GetFieldByName("Id");
+            Field stationField = genericTable.GetFieldByName("Station");
 
             for (int i = 0; i < sourceTable.Columns.Count; i++)
             {
@@ -1017,7 +1017,7 @@ namespace GALMETRA.DataManagement.ImportData
                         continue;
                     }
                 }
-                Field field = generictTable.GetFieldByAlias(sourceTable.Columns[i].ColumnName);
+                Field field = genericTable.GetFieldByAlias(sourceTable.Columns[i].ColumnName);
                 listColumns.Add(field.Name);
             }
 
@@ -1069,7 +1069,7 @@ namespace GALMETRA.DataManagement.ImportData
                         }
                         catch (Exception e)
                         {
-                            AddImportTableResult(generictTable.Alias, inserts, updates, e.Message, rowIndex);
+                            AddImportTableResult(genericTable.Alias, inserts, updates, e.Message, rowIndex);
                             Logger.LogException(e, string.Format("unable to insert sample '{0}'", sampleName));
                         }
                     }
@@ -1099,13 +1099,13 @@ namespace GALMETRA.DataManagement.ImportData
                         }
                         catch (Exception e)
                         {
-                            AddImportTableResult(generictTable.Alias, inserts, updates, e.Message, rowIndex);
+                            AddImportTableResult(genericTable.Alias, inserts, updates, e.Message, rowIndex);
                             Logger.LogException(e, string.Format("unable to update sample '{0}'", sampleName));
                         }
                     }
                     importedSampleNames.Add(sampleName);
                 }
-                AddImportTableResult(generictTable.Alias, inserts, updates);
+                AddImportTableResult(genericTable.Alias, inserts, updates);
             }
             catch (OperationCanceledException)
             {
@@ -1114,7 +1114,7 @@ namespace GALMETRA.DataManagement.ImportData
             }
             catch (Exception e)
             {
-                AddImportTableResult(generictTable.Alias, inserts, updates, e.Message, rowIndex);
+                AddImportTableResult(genericTable.Alias, inserts, updates, e.Message, rowIndex);
                 Logger.LogException(e);
             }
             finally
