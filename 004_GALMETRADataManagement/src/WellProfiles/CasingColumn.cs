@@ -451,7 +451,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                     float offsetInBoundary = Convert.ToSingle(areaData.LayoutOffset * factor);
                 }
 
-                RectangleF blockBoundry = new RectangleF(
+                RectangleF blockBoundary = new RectangleF(
                     boundary.Left + margin,
                     top,
                     width,
@@ -462,7 +462,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 if (ImageIsVisible)
                 {
                     Brush background = null;
-                    if (UseColorInsteadOfImage && blockBoundry.Height > 0f && blockBoundry.Width > 0f)
+                    if (UseColorInsteadOfImage && blockBoundary.Height > 0f && blockBoundary.Width > 0f)
                     {
                         float[] factors = new float[] { .0f, 1f, .0f };
                         float[] positions = new float[] { .0f, .5f, 1.0f };
@@ -471,7 +471,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                         b.Positions = positions;
 
                         LinearGradientBrush l = new LinearGradientBrush(
-                            blockBoundry,
+                            blockBoundary,
                             m_casingColor,
                             Color.BlanchedAlmond,
                             0f)
@@ -480,7 +480,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                         };
 
                         background = l;
-                        g.FillRectangle(background, blockBoundry);
+                        g.FillRectangle(background, blockBoundary);
                     }
                     else
                     {
@@ -489,7 +489,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                             if (Data.Columns.Contains(ImageColumnName) && row[ImageColumnName] != DBNull.Value)
                             {
                                 background = new TextureBrush(ImageHelper.BytesToBitmap((byte[])row[ImageColumnName]), WrapMode.Tile);
-                                g.FillRectangle(background, blockBoundry);
+                                g.FillRectangle(background, blockBoundary);
                             }
                         }
                         catch (Exception e)
@@ -506,21 +506,21 @@ namespace GALMETRA.DataManagement.WellProfiles
                     if (ShowReducer)
                     {
                         // The second row. This means the previous interval ends below this one. Show a zig zag.
-                        if (reducerInterval.Left < blockBoundry.Left &&
-                            reducerInterval.Right > blockBoundry.Right &&
-                            reducerInterval.Vertical == blockBoundry.Top)
+                        if (reducerInterval.Left < blockBoundary.Left &&
+                            reducerInterval.Right > blockBoundary.Right &&
+                            reducerInterval.Vertical == blockBoundary.Top)
                         {
                             PointF[] points = new PointF[4];
-                            points[0] = new PointF(reducerInterval.Left, blockBoundry.Top);
-                            points[1] = new PointF(reducerInterval.Right, blockBoundry.Top);
-                            float sidewayOffset = blockBoundry.Left - reducerInterval.Left;
-                            if (sidewayOffset > blockBoundry.Height)
+                            points[0] = new PointF(reducerInterval.Left, blockBoundary.Top);
+                            points[1] = new PointF(reducerInterval.Right, blockBoundary.Top);
+                            float sidewayOffset = blockBoundary.Left - reducerInterval.Left;
+                            if (sidewayOffset > blockBoundary.Height)
                             {
-                                sidewayOffset = blockBoundry.Height;
+                                sidewayOffset = blockBoundary.Height;
                             }
 
-                            points[2] = new PointF(blockBoundry.Right, blockBoundry.Top + sidewayOffset);
-                            points[3] = new PointF(blockBoundry.Left, blockBoundry.Top + sidewayOffset);
+                            points[2] = new PointF(blockBoundary.Right, blockBoundary.Top + sidewayOffset);
+                            points[3] = new PointF(blockBoundary.Left, blockBoundary.Top + sidewayOffset);
                             if (reducerInterval.Brush != null)
                             {
                                 g.FillPolygon(reducerInterval.Brush, points);
@@ -531,9 +531,9 @@ namespace GALMETRA.DataManagement.WellProfiles
 
                         // The reducer state is updated for every drawn row, so the comparison is
                         // always made with the row just before in Data order.
-                        reducerInterval.Left = blockBoundry.Left;
-                        reducerInterval.Right = blockBoundry.Right;
-                        reducerInterval.Vertical = blockBoundry.Bottom;
+                        reducerInterval.Left = blockBoundary.Left;
+                        reducerInterval.Right = blockBoundary.Right;
+                        reducerInterval.Vertical = blockBoundary.Bottom;
                         reducerInterval.Brush = background;
                     }
                 }
@@ -544,7 +544,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                     labels.Add(new LabelDetails
                     {
                         Text = row[TextEntity].ToString(),
-                        Center = blockBoundry.Left + blockBoundry.Width / 2,
+                        Center = blockBoundary.Left + blockBoundary.Width / 2,
                         Top = top,
                         Bottom = bottom
                     });
