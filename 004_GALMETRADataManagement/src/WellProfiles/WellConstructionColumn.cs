@@ -72,7 +72,7 @@ namespace GALMETRA.DataManagement.WellProfiles
 
             // Must run after the children exist, because the settings wrappers and m_columns
             // capture these instances.
-            InitiallizeColumn();
+            InitializeColumn();
         }
 
         public WellConstructionColumn(IMeasuredDepth parent, IDepth trueDepth, IColumnDataProvider dataProvider, IWellProfileSettings wellProfileSettings) : base(parent, dataProvider)
@@ -85,14 +85,14 @@ namespace GALMETRA.DataManagement.WellProfiles
             m_screenColumn = new ScreenColumn(parent, dataProvider, wellProfileSettings);
             m_waterLevelColumn = new WaterLevelColumn(parent, dataProvider, wellProfileSettings);
 
-            InitiallizeColumn();
+            InitializeColumn();
         }
 
         /// <summary>
         /// The scale column is in m_columns even while ShowScale is false, so it still feeds Top,
         /// Bottom, errors and export.
         /// </summary>
-        private void InitiallizeColumn()
+        private void InitializeColumn()
         {
             ShowScale = false;
             ShowLithology = true;
