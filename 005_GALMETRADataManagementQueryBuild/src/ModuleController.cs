@@ -62,14 +62,14 @@ namespace GALMETRA.DataManagement.QueryBuilder
         #region Module Loading
         public void Load()
         {
-            // Each step here relies on the one before: the context menu built in Initiallize is
+            // Each step here relies on the one before: the context menu built in Initialize is
             // filled by ExtendMenu's sibling calls, and the tree root must exist before any
             // QueryCollectionModified event can reach RebuildTreeNode.
             CreateModuleInfo();
             ExtendMenu();
-            Initiallize();
+            Initialize();
             CoreServices.QueryBuilder.RegisterQueryBuilder(new QueryBuilderService());
-            // Subscribed only after Initiallize has created m_projectTreeRoot, because the handler
+            // Subscribed only after Initialize has created m_projectTreeRoot, because the handler
             // rebuilds that tree.
             BaseServices.Queries.QueryCollectionModified += Query_QueryCollectionModified;
             BaseServices.Queries.EditorAvailable = true;
@@ -149,7 +149,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
         /// The image keys registered here ("Query", "QueryManual", "QueryUnion") are the icon keys
         /// RebuildTreeNode assigns, so renaming one side means renaming the other.
         /// </summary>
-        private void Initiallize()
+        private void Initialize()
         {
             CoreServices.Project.AddProjectTreeImage(Properties.Resources.databases_blue_16, "Query");
             CoreServices.Project.AddProjectTreeImage(Properties.Resources.databases_green_16, "QueryManual");
