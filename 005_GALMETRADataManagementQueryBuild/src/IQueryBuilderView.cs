@@ -34,8 +34,8 @@ namespace GALMETRA.DataManagement.QueryBuilder
         /// <summary>Saves the query as.</summary>
         void SaveQueryAs();
 
-        /// <summary>Initiallizes this instance.</summary>
-        void Initiallize();
+        /// <summary>Initializes this instance.</summary>
+        void Initialize();
 
         /// <summary>Refreshes the name of the query.</summary>
         void RefreshQueryName();

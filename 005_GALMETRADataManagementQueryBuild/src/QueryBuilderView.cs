@@ -109,7 +109,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
                 m_presenter.OnViewReady();
                 base.OnLoad(e);
                 CoreServices.Shell.RegisterTemplateTreeView(templateTreeView);
-                Initiallize();
+                Initialize();
             }
             catch (Exception ex)
             {
@@ -185,7 +185,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
             }
         }
 
-        public void Initiallize()
+        public void Initialize()
         {
             if (!CoreServices.Project.ProjectIsOpened)
             {

@@ -379,7 +379,7 @@ namespace GALMETRA.DataManagement.QueryBuilder
         {
             try
             {
-                View.Initiallize();
+                View.Initialize();
             }
             catch (Exception ex)
             {
