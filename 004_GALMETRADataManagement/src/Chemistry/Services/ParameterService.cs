@@ -7,6 +7,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
     using System.ComponentModel;
 
     using GALMETRA.Common;
+    using GALMETRA.DataManagement.Chemistry.Constants;
     using GALMETRA.DataManagement.Chemistry.Data;
     using GALMETRA.DataManagement.Core.Data;
     using GALMETRA.DataManagement.Core.Services;
@@ -70,7 +71,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         {
             ParameterGroup allParametersGroup = new ParameterGroup();
             // Id -1 is the key that GetParameterGroup maps back to this group.
-            allParametersGroup.Id = -1;
+            allParametersGroup.Id = ParameterGroupFixedIds.AllParameters;
             allParametersGroup.GroupType = ParameterGroupType.AllParameters;
             allParametersGroup.GroupName = Resources.AllParametersGroupName;
             allParametersGroup.CategoryID = 7;
@@ -88,7 +89,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         private ParameterGroup MeasuredParametersGroup()
         {
             ParameterGroup measuredParametersGroup = new ParameterGroup();
-            measuredParametersGroup.Id = -2;
+            measuredParametersGroup.Id = ParameterGroupFixedIds.Measured;
             measuredParametersGroup.GroupType = ParameterGroupType.Measured;
             measuredParametersGroup.GroupName = Resources.MeasuredParametersGroupName;
             measuredParametersGroup.CategoryID = 7;
@@ -104,7 +105,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         private ParameterGroup ModeledParametersGroup()
         {
             ParameterGroup modeledParametersGroup = new ParameterGroup();
-            modeledParametersGroup.Id = -11;
+            modeledParametersGroup.Id = ParameterGroupFixedIds.Modeled;
             modeledParametersGroup.GroupType = ParameterGroupType.Modeled;
             modeledParametersGroup.GroupName = Resources.ModeledParametersGroupName;
             modeledParametersGroup.CategoryID = 7;
@@ -120,7 +121,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         private ParameterGroup AnalyzedParametersGroup()
         {
             ParameterGroup analyzedGroup = new ParameterGroup();
-            analyzedGroup.Id = -9;
+            analyzedGroup.Id = ParameterGroupFixedIds.Analyzed;
             analyzedGroup.GroupType = ParameterGroupType.Analyzed;
             analyzedGroup.GroupName = Resources.AnalyzedParametersGroupName;
             analyzedGroup.CategoryID = 7;
@@ -136,7 +137,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         private ParameterGroup CationsParametersGroup()
         {
             ParameterGroup pGroup = new ParameterGroup();
-            pGroup.Id = -4;
+            pGroup.Id = ParameterGroupFixedIds.Cations;
             pGroup.GroupType = ParameterGroupType.Cations;
             pGroup.GroupName = Resources.CationsGroupName;
             pGroup.CategoryID = 7;
@@ -152,7 +153,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         private ParameterGroup AnionsParametersGroup()
         {
             ParameterGroup pGroup = new ParameterGroup();
-            pGroup.Id = -5;
+            pGroup.Id = ParameterGroupFixedIds.Anions;
             pGroup.GroupType = ParameterGroupType.Anions;
             pGroup.GroupName = Resources.AnionsGroupName;
             pGroup.CategoryID = 7;
@@ -168,7 +169,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         private ParameterGroup IonsParametersGroup()
         {
             ParameterGroup pGroup = new ParameterGroup();
-            pGroup.Id = -6;
+            pGroup.Id = ParameterGroupFixedIds.Ions;
             pGroup.GroupType = ParameterGroupType.Ions;
             pGroup.GroupName = Resources.IonsGroupName;
             pGroup.CategoryID = 7;
@@ -184,7 +185,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         private ParameterGroup RequiredParametersGroup()
         {
             ParameterGroup requiredParametersGroup = new ParameterGroup();
-            requiredParametersGroup.Id = -7;
+            requiredParametersGroup.Id = ParameterGroupFixedIds.Required;
             requiredParametersGroup.GroupType = ParameterGroupType.Required;
             requiredParametersGroup.GroupName = Resources.RequiredGroupName;
             requiredParametersGroup.CategoryID = 7;
@@ -205,7 +206,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         private ParameterGroup StandardParametersGroup()
         {
             ParameterGroup standardParametersGroup = new ParameterGroup();
-            standardParametersGroup.Id = -8;
+            standardParametersGroup.Id = ParameterGroupFixedIds.Standard;
             standardParametersGroup.GroupType = ParameterGroupType.Standards;
             standardParametersGroup.GroupName = Resources.StandardGroupName;
             standardParametersGroup.CategoryID = 7;
@@ -223,7 +224,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         private ParameterGroup CalculatedParametersGroup()
         {
             ParameterGroup calculatedParametersGroup = new ParameterGroup();
-            calculatedParametersGroup.Id = -3;
+            calculatedParametersGroup.Id = ParameterGroupFixedIds.Calculated;
             calculatedParametersGroup.GroupType = ParameterGroupType.Calculated;
             calculatedParametersGroup.GroupName = Resources.CalculatedParametersGroupName;
             calculatedParametersGroup.CategoryID = 7;
@@ -243,7 +244,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
         private ParameterGroup UserCalculatedParametersGroup()
         {
             ParameterGroup userCalculatedParametersGroup = new ParameterGroup();
-            userCalculatedParametersGroup.Id = -10;
+            userCalculatedParametersGroup.Id = ParameterGroupFixedIds.UserCalculated;
             userCalculatedParametersGroup.GroupType = ParameterGroupType.UserCalculated;
             userCalculatedParametersGroup.GroupName = Resources.UserCalculatedParametersGroupName;
             userCalculatedParametersGroup.CategoryID = 7;
@@ -1319,27 +1320,27 @@ namespace GALMETRA.DataManagement.Chemistry.Services
                 // assigns. A negative id with no case falls through to the database lookup.
                 switch (id)
                 {
-                    case -1:
+                    case ParameterGroupFixedIds.AllParameters:
                         return this.AllParametersGroup();
-                    case -2:
+                    case ParameterGroupFixedIds.Measured:
                         return this.MeasuredParametersGroup();
-                    case -3:
+                    case ParameterGroupFixedIds.Calculated:
                         return this.CalculatedParametersGroup();
-                    case -4:
+                    case ParameterGroupFixedIds.Cations:
                         return this.CationsParametersGroup();
-                    case -5:
+                    case ParameterGroupFixedIds.Anions:
                         return this.AnionsParametersGroup();
-                    case -6:
+                    case ParameterGroupFixedIds.Ions:
                         return this.IonsParametersGroup();
-                    case -7:
+                    case ParameterGroupFixedIds.Required:
                         return this.RequiredParametersGroup();
-                    case -8:
+                    case ParameterGroupFixedIds.Standard:
                         return this.StandardParametersGroup();
-                    case -9:
+                    case ParameterGroupFixedIds.Analyzed:
                         return this.AnalyzedParametersGroup();
-                    case -10:
+                    case ParameterGroupFixedIds.UserCalculated:
                         return this.UserCalculatedParametersGroup();
-                    case -11:
+                    case ParameterGroupFixedIds.Modeled:
                         return this.ModeledParametersGroup();
                 }
             }
