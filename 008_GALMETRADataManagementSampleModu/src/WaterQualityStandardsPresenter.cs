@@ -53,7 +53,7 @@ namespace GALMETRA.DataManagement.SampleModule
         }
         public override void OnViewReady()
         {
-            m_parameterUnitsAndIds = ChemicalServices.Parameters.GetAllParamtersIdsAndUnits();
+            m_parameterUnitsAndIds = ChemicalServices.Parameters.GetAllParametersIdsAndUnits();
         }
 
         protected override void OnViewSet()
@@ -542,7 +542,7 @@ namespace GALMETRA.DataManagement.SampleModule
             {
                 // An id of -1 asks the view to update with no standard chosen.
                 View.UpdateControls(-1, true);
-                m_parameterUnitsAndIds = ChemicalServices.Parameters.GetAllParamtersIdsAndUnits();
+                m_parameterUnitsAndIds = ChemicalServices.Parameters.GetAllParametersIdsAndUnits();
             }
             catch (System.Exception exc)
             {

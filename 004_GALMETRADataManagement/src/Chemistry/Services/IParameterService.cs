@@ -37,7 +37,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
 	    /// <summary>
 	    /// Maps each parameter id to its unit.
 	    /// </summary>
-	    Dictionary<int, IUnitItem> GetAllParamtersIdsAndUnits();
+	    Dictionary<int, IUnitItem> GetAllParametersIdsAndUnits();
         /// <summary>
         /// type defaults to Measured, so parameters of other types need it passed explicitly.
         /// </summary>

@@ -834,7 +834,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             return result;
         }
 
-        public Dictionary<int, IUnitItem> GetAllParamtersIdsAndUnits()
+        public Dictionary<int, IUnitItem> GetAllParametersIdsAndUnits()
         {
             Dictionary<int, IUnitItem> result = new Dictionary<int, IUnitItem>();
 
