@@ -574,12 +574,12 @@ namespace GALMETRA.DataManagement.ImportData
                         throw new OperationCanceledException();
                     }
 
-                    Table generTbl = ProjectTemplate.GetTableByAlias(mappedTableAlias);
-                    if (!m_alreadyImportedTableNames.Contains(generTbl.Name))
+                    Table genericTable = ProjectTemplate.GetTableByAlias(mappedTableAlias);
+                    if (!m_alreadyImportedTableNames.Contains(genericTable.Name))
                     {
-                        Logger.LogMessage(string.Format("Importing [{0}] data...", generTbl));
-                        ImportParentsAndTable(generTbl, unambiguousStation, unambiguousSample);
-                        Logger.LogMessage(string.Format("[{0}] data imported. Elapsed time (s): {1}", generTbl, stopWatch.Elapsed.TotalSeconds));
+                        Logger.LogMessage(string.Format("Importing [{0}] data...", genericTable));
+                        ImportParentsAndTable(genericTable, unambiguousStation, unambiguousSample);
+                        Logger.LogMessage(string.Format("[{0}] data imported. Elapsed time (s): {1}", genericTable, stopWatch.Elapsed.TotalSeconds));
                     }
                 }
                 FireImportProgressEvent(new ImportProgressEvent(100, 100));
