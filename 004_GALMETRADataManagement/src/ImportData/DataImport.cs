@@ -1180,7 +1180,7 @@ namespace GALMETRA.DataManagement.ImportData
                     mappedTable.Columns.Remove("colParameterUnit");
                 }
 
-                string[] colsNames = GetAllMapedFieldNames(KnownTables.SampleAnalysis, mappedTable);
+                string[] colsNames = GetAllMappedFieldNames(KnownTables.SampleAnalysis, mappedTable);
 
                 string sampleIdField = KnownFields.SampleAnalysis.SampleId.Name;
                 string sampleIdAlias = KnownFields.SampleAnalysis.SampleId.Alias;
@@ -1319,7 +1319,7 @@ namespace GALMETRA.DataManagement.ImportData
             }
 
             DataTable mappedTable = DataMapping.MappedTables[table.Alias];
-            string[] colsNames = GetAllMapedFieldNames(table, mappedTable);
+            string[] colsNames = GetAllMappedFieldNames(table, mappedTable);
             bool isSampleTable = table.IsSampleTable();
             string sampleNameField = KnownFields.Sample.Name.Name;
 
@@ -1349,7 +1349,7 @@ namespace GALMETRA.DataManagement.ImportData
                         if (field.IsStationFK())
                         {
                             // dataRow is read by position i, but colsNames comes from
-                            // GetAllMapedFieldNames, which skips columns that have no template
+                            // GetAllMappedFieldNames, which skips columns that have no template
                             // field. Positions only line up when every column of the mapped table
                             // maps to a field, in the same order.
                             rowItemArray[i] = GetStationId(dataRow[i].ToString(), unambiguousStation);
@@ -1564,7 +1564,7 @@ namespace GALMETRA.DataManagement.ImportData
         /// </summary>
         /// <param name="primaryKeyFieldsOnly">if true, returns only Primary Key fields</param>
         /// <returns>list of field names</returns>
-        private string[] GetAllMapedFieldNames(Data.Table tempTable, DataTable mappedTable, bool primaryKeyFieldsOnly = false)
+        private string[] GetAllMappedFieldNames(Data.Table tempTable, DataTable mappedTable, bool primaryKeyFieldsOnly = false)
         {
             List<string> mappedColNames = new List<string>();
             // Stations are matched by name, so their key is "Name" whatever columns are mapped.
