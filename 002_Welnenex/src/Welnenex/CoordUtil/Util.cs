@@ -114,7 +114,7 @@ namespace Welnenex.CoordUtil
             set { m_strValue = value; }
             get { return m_strValue; }
         }
-        #endregion properities
+        #endregion properties
 
         public override string ToString()
         {
