@@ -52,8 +52,8 @@ namespace GALMETRA.DataManagement.DataSourceReader
         {
             DataTable toReturn = null;
             // Reads the whole workbook even though one sheet is returned.
-            DataSet test = GALMETRA.Common.Excel.ExcelReader.ReadFile(m_dataSource);
-            foreach (DataTable dt in test.Tables)
+            DataSet workbook = GALMETRA.Common.Excel.ExcelReader.ReadFile(m_dataSource);
+            foreach (DataTable dt in workbook.Tables)
             {
                 if (dt.TableName.Equals(this.SelectedTableName))
                 {
@@ -65,9 +65,9 @@ namespace GALMETRA.DataManagement.DataSourceReader
             // gives an empty table.
             if (toReturn == null)
             {
-                if(test.Tables.Count > 0)
+                if(workbook.Tables.Count > 0)
                 {
-                    toReturn = test.Tables[0];
+                    toReturn = workbook.Tables[0];
                     this.SelectedTableName = toReturn.TableName;
                 }
                 else
