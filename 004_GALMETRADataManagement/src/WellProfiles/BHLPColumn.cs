@@ -226,7 +226,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         /// <summary>
         /// Automatically map to the specific DataSource fields.
         /// </summary>
-        public virtual void AutoMapEntites()
+        public virtual void AutoMapEntities()
         { }
         /// <summary>
         /// The parent ruler that the column can use to get its Top and Bottom.

@@ -56,7 +56,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                     ClearEntities();
                 }
                 m_dataSourceName = value;
-                AutoMapEntites();
+                AutoMapEntities();
             }
         }
         /// <summary>

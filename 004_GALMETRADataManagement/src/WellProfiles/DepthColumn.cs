@@ -303,7 +303,7 @@ namespace GALMETRA.DataManagement.WellProfiles
             TextEntity = string.Empty;
         }
 
-        public override void AutoMapEntites()
+        public override void AutoMapEntities()
         {
             var table = _dataProvider.GetTable(DataSource);
             if (table == null) return;

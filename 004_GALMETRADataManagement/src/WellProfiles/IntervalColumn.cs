@@ -1217,7 +1217,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         /// This method may use an algorithm to find entities that best match the column.
         /// If your column has known standard entity names you can use this method to automatically set the entity. (to save user intervention).
         /// </remarks>
-        public override void AutoMapEntites()
+        public override void AutoMapEntities()
         {
             if (!String.IsNullOrWhiteSpace(DataSource) && DataSourceType == SourceType.Table)
             {
