@@ -138,7 +138,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
                 case FunctionId.PuckoriusScalingIndex:
                     return Calculations.PuckoriusScalingIndex(analyses, resultUnit, out warningMessage);
                 case FunctionId.ExceendsAnyStandard:
-                    return Calculations.ExceendsAnyStandard(analyses, resultUnit);
+                    return Calculations.ExceedsAnyStandard(analyses, resultUnit);
                 default:
                     // An unknown id only logs a warning and returns NaN, unlike FunctionFactory,
                     // which throws. Callers must check for NaN.

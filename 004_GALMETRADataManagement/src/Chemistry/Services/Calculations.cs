@@ -683,7 +683,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             return -3.5532 + 0.146 * quartz - 0.0004927 * Math.Pow(quartz, 2) + 0.0000012305 * Math.Pow(quartz, 3) - 0.00000000049421 * Math.Log10(quartz);
         }
 
-        public static double ExceendsAnyStandard(IAnalysisCollection analyses, IUnitItem resultUnit)
+        public static double ExceedsAnyStandard(IAnalysisCollection analyses, IUnitItem resultUnit)
         {
             return ChemicalServices.Samples.GetSampleExceedancesCount(analyses.SampleId);
         }
