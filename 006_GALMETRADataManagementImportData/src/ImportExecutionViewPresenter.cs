@@ -43,7 +43,7 @@ namespace GALMETRA.DataManagement.ImportData
 
         private void Importer_ImportProgressEvent(object sender, ImportProgressEvent eventArg)
         {
-            View?.UpdateProgressBar(eventArg.CurrenValue, eventArg.MaxValue);
+            View?.UpdateProgressBar(eventArg.CurrentValue, eventArg.MaxValue);
         }
     }
 }

@@ -9,14 +9,14 @@ namespace GALMETRA.DataManagement.ImportData.Interfaces
     {
         public ImportProgressEvent(int currentValue, int maxValue)
         {
-            CurrenValue = currentValue;
+            CurrentValue = currentValue;
             MaxValue = maxValue;
         }
 
         /// <summary>
         /// The property name is spelled without the second "t"; callers bind to it as it stands.
         /// </summary>
-        public int CurrenValue { get; set; }
+        public int CurrentValue { get; set; }
         public int MaxValue { get; set; }
     }
 }

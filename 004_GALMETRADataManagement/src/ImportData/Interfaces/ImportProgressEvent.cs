@@ -13,14 +13,14 @@ namespace GALMETRA.DataManagement.ImportData.Interfaces
         /// </summary>
         public ImportProgressEvent(int currentValue, int maxValue)
         {
-            CurrenValue = currentValue;
+            CurrentValue = currentValue;
             MaxValue = maxValue;
         }
 
         /// <summary>
         /// Current progress
         /// </summary>
-        public int CurrenValue { get; set; }
+        public int CurrentValue { get; set; }
 
         /// <summary>
         /// Maximum progress
