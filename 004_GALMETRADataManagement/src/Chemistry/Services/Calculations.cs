@@ -981,8 +981,7 @@ namespace GALMETRA.DataManagement.Chemistry.Services
             }
             else
             {
-                result = 1;
-                return result;
+                return 1;
             }
         }
 
