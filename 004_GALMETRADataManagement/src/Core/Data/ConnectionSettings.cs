@@ -77,7 +77,7 @@ namespace GALMETRA.DataManagement.Core.Data
                 // The data source must contain a backslash, as in "(localdb)\Name". values[1] is
                 // the instance name, and without a backslash this index throws.
                 string[] values = dataSource.Split('\\');
-                servername = GetNamedPiped(values[1]);
+                servername = GetNamedPipe(values[1]);
                 // When no pipe name is found, the "(localdb)\instance" form is used instead.
                 if (string.IsNullOrWhiteSpace(servername))
                 {
@@ -104,9 +104,9 @@ namespace GALMETRA.DataManagement.Core.Data
         }
 
         /// <summary>
-        /// Get the Named Piped by using sqllocaldb.exe.
+        /// Get the Named Pipe by using sqllocaldb.exe.
         /// </summary>
-        private static string GetNamedPiped(string instanceName)
+        private static string GetNamedPipe(string instanceName)
         {
             // Quotes are stripped from the name before wrapping, so it stays one argument.
             string quotedInstance = "\"" + (instanceName ?? "").Replace("\"", "") + "\"";
