@@ -298,7 +298,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         /// <summary>
         /// Automaps the entites.
         /// </summary>
-        public virtual void AutoMapEntites()
+        public virtual void AutoMapEntities()
         {
         }
 

@@ -75,7 +75,7 @@ namespace GALMETRA.DataManagement.WellProfiles
                 this.m_dataSourceName = value;
                 // Automapping runs on every assignment, including the clear from DataSourceType,
                 // so subclasses see an empty name here.
-                this.AutoMapEntites();
+                this.AutoMapEntities();
             }
         }
 

@@ -313,7 +313,7 @@ namespace GALMETRA.DataManagement.WellProfiles
 			TextEntity = string.Empty;
 		}
 
-		public override void AutoMapEntites()
+		public override void AutoMapEntities()
 		{
 			var table = BaseServices.TemplateService.GetTableByName(DataSource);
 			if (table == null) return;

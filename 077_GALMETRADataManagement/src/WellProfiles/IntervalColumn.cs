@@ -1111,7 +1111,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         }
 
         /// <inheritdoc />
-        public override void AutoMapEntites()
+        public override void AutoMapEntities()
         {
             if (string.IsNullOrWhiteSpace(DataSource) || DataSourceType != SourceType.Template )
                 return;
