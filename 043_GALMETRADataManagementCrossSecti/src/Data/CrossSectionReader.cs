@@ -93,11 +93,11 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Data
                     {
                         // The result is checked with "is" below, so a root of another type leaves
                         // bRetVal false with an empty error.
-                        object corssSectionVcpFile = Deserialize(File.ReadAllText(vcpFilePath), typeof(VcpFile));
+                        object crossSectionVcpFile = Deserialize(File.ReadAllText(vcpFilePath), typeof(VcpFile));
 
-                        if (corssSectionVcpFile is VcpFile)
+                        if (crossSectionVcpFile is VcpFile)
                         {
-                            VcpFile vcp = corssSectionVcpFile as VcpFile;
+                            VcpFile vcp = crossSectionVcpFile as VcpFile;
 
                             this.m_vcp = vcp;
 
