@@ -350,7 +350,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
         {
           for(int j = 1; j < line2.Count; j++)
           {
-            AddInsersection(crossSection, data, line[i-1], line[i], line2[j-1], line2[j], minimumElevation);
+            AddIntersection(crossSection, data, line[i-1], line[i], line2[j-1], line2[j], minimumElevation);
           }
         }
       }
@@ -370,7 +370,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
     /// creates or reuses that section's crossing and derives its layers from the other section's
     /// polygons.
     /// </summary>
-    private void AddInsersection(ICrossSection sourceCrossSection, ICrossSectionData data, PointF p1, PointF p2, PointF p3, PointF p4, float defaultElevation)
+    private void AddIntersection(ICrossSection sourceCrossSection, ICrossSectionData data, PointF p1, PointF p2, PointF p3, PointF p4, float defaultElevation)
     {
       //Check if an intersection has already been generated for this line
       IIntersection intersection = null;
