@@ -168,8 +168,8 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
             // because NumericUpDown-style controls throw when Value falls outside
             // Minimum..Maximum. With the designer range 0.1..100, an auto value of 250 becomes 100
             // and 0.04 becomes 0.1.
-            decimal autoVertiacalExaggeration = Convert.ToDecimal(this.crossSectionPanel.CalculateAutoExaggeration());
-            upDownExaggeration.Value = Convert.ToDecimal(Math.Max(Math.Min(autoVertiacalExaggeration, upDownExaggeration.Maximum), upDownExaggeration.Minimum));
+            decimal autoVerticalExaggeration = Convert.ToDecimal(this.crossSectionPanel.CalculateAutoExaggeration());
+            upDownExaggeration.Value = Convert.ToDecimal(Math.Max(Math.Min(autoVerticalExaggeration, upDownExaggeration.Maximum), upDownExaggeration.Minimum));
         }
 
         /// <summary>
