@@ -23,13 +23,13 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
     public float MinY { get; set; } = float.MaxValue;
 
     LegendSettings m_legendSettings;
-    ViewerSettings m_viewerSetings;
+    ViewerSettings m_viewerSettings;
     HashSet<ITexture> m_textures = new HashSet<ITexture>();
     InterpretationType m_interpretation = InterpretationType.Model;
 
     public Renderer(ViewerSettings viewerSettings, InterpretationType interpretationType)
     {
-      m_viewerSetings = viewerSettings;
+      m_viewerSettings = viewerSettings;
       m_legendSettings = viewerSettings.Legend;
       m_interpretation = interpretationType;
     }
@@ -61,7 +61,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
     {
       get
       {
-        var axis = m_viewerSetings.HorizontalAxis;
+        var axis = m_viewerSettings.HorizontalAxis;
 
         if (!axis.Show)
         {
@@ -99,7 +99,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Views
     {
       get
       {
-        var axis = m_viewerSetings.VerticalAxis;
+        var axis = m_viewerSettings.VerticalAxis;
         if (!axis.Show)
         {
           return 0;
