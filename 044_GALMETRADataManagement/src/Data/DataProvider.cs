@@ -3662,11 +3662,11 @@ namespace GALMETRA.DataManagement.Data
             foreach (Field newField in tableUpgrade.FieldsToModify)
             {
                 Field originalField = null;
-                foreach (FieldUpgrade fieldUgrade in tableUpgrade.FieldUpgrades)
+                foreach (FieldUpgrade fieldUpgrade in tableUpgrade.FieldUpgrades)
                 {
-                    if (fieldUgrade.NewField == newField)
+                    if (fieldUpgrade.NewField == newField)
                     {
-                        originalField = fieldUgrade.MappedField;
+                        originalField = fieldUpgrade.MappedField;
                         Sql = BuildAlterFieldTypeQuery(originalField, newField);
 
                         // Sizes cannot be decreased, and we may have another size query from the unique/non-unique conversion
