@@ -447,8 +447,8 @@ namespace GALMETRA.DataManagement.Data
 
 			ForeignKey currentKey = null;
 			Table primaryTable = null;
-			Table foriegnTable = null;
-			Field foriegnField = null;
+			Table foreignTable = null;
+			Field foreignField = null;
 			Field primaryField = null;
 
 			string keyName = string.Empty;
@@ -459,32 +459,32 @@ namespace GALMETRA.DataManagement.Data
 				tempConnection.Open();
 
 				//Parse through all the foreign keys
-				var foriegnKeys = tempConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys, new object[3]);
+				var foreignKeys = tempConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys, new object[3]);
 				// The first key is set up before the loop, so the loop's name-change check does
 				// not fire on the first row. The first row then only adds its fields.
-				if (foriegnKeys.Rows.Count > 0)
+				if (foreignKeys.Rows.Count > 0)
 				{
 					//Save the current key name to the currentKeyName variable
-					keyName = foriegnKeys.Rows[0][16].ToString();
+					keyName = foreignKeys.Rows[0][16].ToString();
 
 					//Get the tables from the template
-					foriegnTable = template.GetTableByName(foriegnKeys.Rows[0][2].ToString());
+					foreignTable = template.GetTableByName(foreignKeys.Rows[0][2].ToString());
 
-					if (foriegnTable != null)
-						primaryTable = template.GetTableByName(foriegnKeys.Rows[0][8].ToString());
+					if (foreignTable != null)
+						primaryTable = template.GetTableByName(foreignKeys.Rows[0][8].ToString());
 
 					//Initialize the new foreign key
 					if (primaryTable != null)
 					{
-						currentKey = new ForeignKey(primaryTable, foriegnTable);
+						currentKey = new ForeignKey(primaryTable, foreignTable);
 						currentKey.ForeignKeyName = keyName;
 						// Positions 13 and 14 are UPDATE_RULE and DELETE_RULE. Any value other
 						// than "CASCADE" leaves the cascade flag false.
-						currentKey.CascadeOnUpdate = foriegnKeys.Rows[0][13].ToString() == "CASCADE";
-						currentKey.CascadeOnDelete = foriegnKeys.Rows[0][14].ToString() == "CASCADE";
+						currentKey.CascadeOnUpdate = foreignKeys.Rows[0][13].ToString() == "CASCADE";
+						currentKey.CascadeOnDelete = foreignKeys.Rows[0][14].ToString() == "CASCADE";
 					}
 				}
-				foreach (DataRow r in foriegnKeys.Rows)
+				foreach (DataRow r in foreignKeys.Rows)
 				{
 					//If were moving to a new key, add the foriegn key to the last primary table before moving on
 					if (!r[16].ToString().Equals(keyName))
@@ -498,15 +498,15 @@ namespace GALMETRA.DataManagement.Data
 
 						// Tables are looked up again only when the name changes, which saves
 						// repeated lookups across the rows of one key.
-						if (foriegnTable == null || !r[2].ToString().Equals(foriegnTable.Name))
-							foriegnTable = template.GetTableByName(r[2].ToString());
+						if (foreignTable == null || !r[2].ToString().Equals(foreignTable.Name))
+							foreignTable = template.GetTableByName(r[2].ToString());
 
 						if (primaryTable == null || !r[8].ToString().Equals(primaryTable.Name))
 							primaryTable = template.GetTableByName(r[8].ToString());
 
-						if (primaryTable != null && foriegnTable != null)
+						if (primaryTable != null && foreignTable != null)
 						{
-							currentKey = new ForeignKey(primaryTable, foriegnTable);
+							currentKey = new ForeignKey(primaryTable, foreignTable);
 							currentKey.CascadeOnUpdate = r[13].ToString() == "CASCADE";
 							currentKey.CascadeOnDelete = r[14].ToString() == "CASCADE";
 							currentKey.ForeignKeyName = keyName;
@@ -517,12 +517,12 @@ namespace GALMETRA.DataManagement.Data
 					//Get the foriegn and primary table fields from the current row
 					if (currentKey != null)
 					{
-						foriegnField = foriegnTable.GetFieldByName(r[3].ToString());
+						foreignField = foreignTable.GetFieldByName(r[3].ToString());
 						primaryField = primaryTable.GetFieldByName(r[9].ToString());
 
 						// Positions 9 and 3 hold the column names. A name that is not in the
 						// template gives a null field here.
-						currentKey.AddReferenceFields(primaryField, foriegnField);
+						currentKey.AddReferenceFields(primaryField, foreignField);
 						currentKey.ForeignKeyName = keyName;
 					}
 				}
