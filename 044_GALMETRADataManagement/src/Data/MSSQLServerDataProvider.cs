@@ -291,7 +291,7 @@ namespace GALMETRA.DataManagement.Data
 		public static void BackupDatabase( string connectionString, string userBackupPath, IAcknowledger manualCopyAcknowledger, params string[] options)
 		{
 			string defaultSQLServerBackupFolder = "";
-			bool backupToSQLDefaulPath = false;
+			bool backupToSQLDefaultPath = false;
 			// If the user is not backing up to the default server folder due permissions problems
 			// after the backup the file is copy to the folder specified by the user and then deleted from 
 			// from the default server folder.
@@ -343,7 +343,7 @@ namespace GALMETRA.DataManagement.Data
 				{
 					Logger.LogVerbose("before trying to backup to defaultSQLBackupPath: " + defaultSQLServerBackupFolder);
 					SQLBackup(serverConnectionString, database, backupFile, copyOnly);
-					backupToSQLDefaulPath = true;
+					backupToSQLDefaultPath = true;
 					Logger.LogVerbose("after backup to defaultSQLBackupPath: " + defaultSQLServerBackupFolder);
 					if (File.Exists(backupFile))
 					{
@@ -363,7 +363,7 @@ namespace GALMETRA.DataManagement.Data
 			}
 			// Only a backup made in the server default folder is moved. A successful first attempt
 			// already sits in the user folder.
-			if (backupToSQLDefaulPath)
+			if (backupToSQLDefaultPath)
 			{
 				try
 				{
