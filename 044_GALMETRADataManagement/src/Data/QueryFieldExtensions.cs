@@ -199,10 +199,10 @@ namespace GALMETRA.DataManagement.Data
             string alias = field1.Alias + " / " + field2.Alias;
             return new Function(new IQueryField[] { field1, field2 }, FunctionType.Divide, alias);
         }
-        public static Function If(Condition condtion, IQueryField field1, IQueryField field2)
+        public static Function If(Condition condition, IQueryField field1, IQueryField field2)
         {
             string alias = field1.Alias + " / " + field2.Alias;
-            return new Function(new IQueryField[] { field1, field2 }, FunctionType.If, alias, condtion);
+            return new Function(new IQueryField[] { field1, field2 }, FunctionType.If, alias, condition);
         }
     }
 }
