@@ -15,7 +15,7 @@ namespace GALMETRA.DataManagement.Data
     
         SQLiteConnection m_connection = null;
 
-        SQLiteCommand m_sqliteCommamd;
+        SQLiteCommand m_sqliteCommand;
 
         SQLiteTransaction m_transaction = null;
 
@@ -285,8 +285,8 @@ namespace GALMETRA.DataManagement.Data
 
                 m_connection.Open();
 
-                m_sqliteCommamd = new SQLiteCommand("", m_connection);
-                m_command = m_sqliteCommamd;
+                m_sqliteCommand = new SQLiteCommand("", m_connection);
+                m_command = m_sqliteCommand;
                 Sql = "PRAGMA foreign_keys=ON";
                 ExecuteNonQuery();
             }
@@ -450,7 +450,7 @@ namespace GALMETRA.DataManagement.Data
             try
             {
                 m_commandMutex.WaitOne();
-                SQLiteDataAdapter adapter = new SQLiteDataAdapter(m_sqliteCommamd);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(m_sqliteCommand);
                 adapter.Fill(dataTable);
                 dataTable.PrimaryKey = null;
                 // Sqlite is very, very, very flexible with keys so we need to sort this out.
@@ -1042,19 +1042,19 @@ namespace GALMETRA.DataManagement.Data
                 Sql = "PRAGMA foreign_keys = off";
                 ExecuteNonQuery();
 
-                string origionalName = tableUpgrade.NewTable.Name;
+                string originalName = tableUpgrade.NewTable.Name;
                 string NameWithPrefix = tableUpgrade.NewTable.Name + "_temp";
                 tableUpgrade.NewTable.Name = NameWithPrefix;
 
                 AddTable(tableUpgrade.NewTable, false);
 
-                Sql = "INSERT INTO [" + NameWithPrefix + "] SELECT * FROM [" + origionalName + "]";
+                Sql = "INSERT INTO [" + NameWithPrefix + "] SELECT * FROM [" + originalName + "]";
                 ExecuteNonQuery();
-                Sql = "DROP TABLE [" + origionalName + "]";
+                Sql = "DROP TABLE [" + originalName + "]";
                 ExecuteNonQuery();
 
                 tableUpgrade.NewTable.OriginalName = NameWithPrefix;
-                RenameTable(tableUpgrade.NewTable, origionalName);
+                RenameTable(tableUpgrade.NewTable, originalName);
             }
             finally
             {
