@@ -582,13 +582,13 @@ namespace GALMETRA.DataManagement.Data
 
             foreach (Table table in m_tables)
             {
-                Table tableToComprareTo = templateToCompare.GetTableByName(table.Name);
-                if (tableToComprareTo == null)
+                Table tableToCompareTo = templateToCompare.GetTableByName(table.Name);
+                if (tableToCompareTo == null)
                 {
                     reason = "The comparison template does not contain a table named [" + table.Name + "].";
                     return false;                    
                 }
-                if (table.IsSimilar(tableToComprareTo, type, out reason) == false)
+                if (table.IsSimilar(tableToCompareTo, type, out reason) == false)
                 {
                     reason = "The [" + table.Name + "] tables do not match: " + reason;
                     return false;
