@@ -258,7 +258,7 @@ namespace GALMETRA.DataManagement.Data.Upgrading
             }
         }
 
-        public static double GetTableMapScore(Table targetTable, Table mappableTable, bool upgradeRequiremenstOnly)
+        public static double GetTableMapScore(Table targetTable, Table mappableTable, bool upgradeRequirementsOnly)
         {
             double finalScore = 0;
 
@@ -290,7 +290,7 @@ namespace GALMETRA.DataManagement.Data.Upgrading
             {
                 // In requirements-only mode, only required fields add to the score or count as
                 // missing.
-                if (!upgradeRequiremenstOnly || f.Required)
+                if (!upgradeRequirementsOnly || f.Required)
                 {
                     double fScore = 0;
                     double bestfScore = 0;
@@ -436,11 +436,11 @@ namespace GALMETRA.DataManagement.Data.Upgrading
                     else
                     {
                         // create the table but rename the old one with the _legacy suffix
-                        Table exisitingTable = m_currentStructure.GetTableByName(tTarg.Name);
+                        Table existingTable = m_currentStructure.GetTableByName(tTarg.Name);
                         // Only a current table with exactly the target's name is renamed, which
                         // frees that name for the new table.
-                        if (exisitingTable != null)
-                            tu.RenameTable(exisitingTable.Name + "_legacy");
+                        if (existingTable != null)
+                            tu.RenameTable(existingTable.Name + "_legacy");
                     }
                 }
             }
