@@ -2068,7 +2068,7 @@ namespace GALMETRA.DataManagement.DomainModel
 
                 ApplyImportChanges(dataprovider, project.Id, settings);
 
-                AquireProjectView(dataprovider, project.Id);
+                AcquireProjectView(dataprovider, project.Id);
                 // Data without a view (the core template alone) gives the project the view of its template.
                 if (!dataprovider.GetViewIds().Contains(project.Id))
                     dataprovider.CreateView(project.Id, settings.MergedTemplate, true);
@@ -2321,7 +2321,7 @@ namespace GALMETRA.DataManagement.DomainModel
 
         }
 
-        public void AquireProjectView(DataProvider dataProvider, int projectId)
+        public void AcquireProjectView(DataProvider dataProvider, int projectId)
         {
             var views = dataProvider.GetViewIds();
             // Nothing is done when no views exist or when this project already owns one. Otherwise
@@ -3418,19 +3418,19 @@ namespace GALMETRA.DataManagement.DomainModel
         {
             // The mdb is copied to the temp folder so the source file is never changed. When a
             // stale copy there cannot be deleted, a GUID file name is used.
-            var destintionPath = Path.Combine(FilesAndFolders.TemporaryFolderPath, Path.GetFileName(mdbFilePath));
-            if (File.Exists(destintionPath))
+            var destinationPath = Path.Combine(FilesAndFolders.TemporaryFolderPath, Path.GetFileName(mdbFilePath));
+            if (File.Exists(destinationPath))
             {
                 try
                 {
-                    File.Delete(destintionPath);
+                    File.Delete(destinationPath);
                 }
                 catch
                 {
-                    destintionPath = Path.Combine(FilesAndFolders.TemporaryFolderPath, Guid.NewGuid().ToString().Replace("-", ""));
+                    destinationPath = Path.Combine(FilesAndFolders.TemporaryFolderPath, Guid.NewGuid().ToString().Replace("-", ""));
                 }
             }
-            File.Copy(mdbFilePath, destintionPath);
+            File.Copy(mdbFilePath, destinationPath);
 
             //for access, the file must be delete after.
             var copiedXmlFile = Path.Combine(FilesAndFolders.TemporaryFolderPath, Path.GetFileName(xmlFilePath));
@@ -3441,7 +3441,7 @@ namespace GALMETRA.DataManagement.DomainModel
 
             try
             {   
-                templateDataProvider = DataManager.GetDataProvider(destintionPath, DataProviderType.MSAccess2010, true);
+                templateDataProvider = DataManager.GetDataProvider(destinationPath, DataProviderType.MSAccess2010, true);
                 templateDataProvider.Connect();
 
                 var soilListTable = templateDataProvider.Template.GetTableByName("ViewListItem");
@@ -3489,7 +3489,7 @@ namespace GALMETRA.DataManagement.DomainModel
                 templateDataProvider.CommitTransaction();       
           
                 templateDataProvider.CreateView(0, template, true);
-                TemplateFile.CreateTemplateFile(copiedXmlFile, destintionPath, outputFilePath);
+                TemplateFile.CreateTemplateFile(copiedXmlFile, destinationPath, outputFilePath);
             }
             catch (Exception ex)
             {
@@ -3505,7 +3505,7 @@ namespace GALMETRA.DataManagement.DomainModel
                     templateDataProvider.Disconnect();
                     // The temporary mdb copy is deleted on every path, and so is the generated
                     // XML.
-                    DataManager.DeleteDataProvider(destintionPath, DataProviderType.MSAccess2010);
+                    DataManager.DeleteDataProvider(destinationPath, DataProviderType.MSAccess2010);
                 }
 
                 if (File.Exists(copiedXmlFile))
@@ -4755,7 +4755,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
             executeString = GetAddNewRecordsSqlStatement(table);
             var visibleFields = GetListOfVisibleFields(table);
             var m_dataProviderArgumentList = new List<Dictionary<string, object>>();
-            var orginStationID = 1;
+            var originStationID = 1;
             var lastModifiedStationName = string.Empty;
 
             foreach (DataRow dataRow in changesDatatable.Rows)
@@ -4775,7 +4775,7 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
                         // GetMaxValue reads the database, which does not change inside this loop,
                         // so each row adds one more. Example: with max 40, three rows get 41, 42
                         // and 43.
-                        var fieldMaxValue = GetMaxValue(field) + orginStationID++;
+                        var fieldMaxValue = GetMaxValue(field) + originStationID++;
 
                         dictionary.Add(field.Name, fieldMaxValue);
                         dataRow["ID"] = fieldMaxValue;
@@ -5042,8 +5042,8 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
             foreach (var stationID in stationIDs)
             {
                 // One delete per station id. Each call sets Sql again and rebinds @StationID.
-                var strQueury = string.Format("delete from {0} where {1} = @StationID", tableName, "station");
-                m_dataProvider.Sql = strQueury;
+                var strQuery = string.Format("delete from {0} where {1} = @StationID", tableName, "station");
+                m_dataProvider.Sql = strQuery;
                 m_dataProvider.AddParameter("@StationID", stationID, DataType.Integer);
                 m_dataProvider.ExecuteNonQuery();
             }
@@ -5152,8 +5152,8 @@ From Inserted inner join [{0}] on Inserted.[{4}] = [{0}].[{4}] where Inserted.[{
                 m_dataProvider.ExecuteNonQuery(Query.DeleteFrom(KnownTables.ProjectStations).Where(Condition.In(KnownFields.ProjectStations.StationId, usedStations)));
                 m_dataProvider.ExecuteNonQuery(Query.DeleteFrom(KnownTables.StationGroupStations).Where(Condition.In(KnownFields.StationGroupStations.StationId, usedStations)));
 
-                var deleteQueury = Query.DeleteFrom(KnownTables.Station).Where(Condition.In(KnownFields.Station.Id, usedStations));
-                m_dataProvider.ExecuteNonQuery(deleteQueury);
+                var deleteQuery = Query.DeleteFrom(KnownTables.Station).Where(Condition.In(KnownFields.Station.Id, usedStations));
+                m_dataProvider.ExecuteNonQuery(deleteQuery);
                 m_dataProvider.CommitTransaction();
             }
             catch (Exception)
