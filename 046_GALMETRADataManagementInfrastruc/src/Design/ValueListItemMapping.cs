@@ -125,10 +125,10 @@ namespace GALMETRA.DataManagement.Infrastructure.Library.Design
             this.m_listType = listType;
             // Runs after the fields are set, because the table build and auto-mapping read the
             // list type and file field names.
-            InitalizeMappingTable();
+            InitializeMappingTable();
         }
 
-        private void InitalizeMappingTable()
+        private void InitializeMappingTable()
         {
             m_mapping.Columns.Add(LIST_ITEM_FIELD_NAME).Caption = Properties.Resources.Destination;
             m_mapping.Columns.Add(CSV_COLUMN_NAME).Caption = Properties.Resources.Source;

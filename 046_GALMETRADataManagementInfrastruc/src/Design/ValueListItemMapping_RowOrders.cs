@@ -3,7 +3,7 @@ namespace GALMETRA.DataManagement.Infrastructure.Library.Design
     public partial class ValueListItemMapping
     {
         /// <summary>
-        /// Must match the row order built in InitalizeMappingTable; rows 2 and 3 are ListEditor
+        /// Must match the row order built in InitializeMappingTable; rows 2 and 3 are ListEditor
         /// only.
         /// </summary>
         public const int ROW_VALUE = 0;
