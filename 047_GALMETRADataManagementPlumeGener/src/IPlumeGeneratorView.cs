@@ -68,6 +68,6 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
         void EnableControls();
 
-        void ConfirmAndCloseForm(bool nonZeroResul);
+        void ConfirmAndCloseForm(bool nonZeroResult);
     }
 }
