@@ -758,13 +758,13 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
         private void UpdateInterpolator()
         {
-            const string interplatorsPath = "3Dint.vmf";
+            const string interpolatorsPath = "3Dint.vmf";
 
             // The interpolator is rebuilt only when none exists yet or the type has changed.
             // Extent and dimensions are reapplied on every call.
             if (m_interpolator == null || View.InterpolationType != m_interpolationType)
             {
-                string appPath = Path.Combine(Application.StartupPath, interplatorsPath);
+                string appPath = Path.Combine(Application.StartupPath, interpolatorsPath);
 
                 var doc = new XmlDocument();
                 doc.LoadXml(File.ReadAllText(appPath).Trim());
