@@ -321,7 +321,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule {
             // These are lazy queries over m_scene. Each Contains below enumerates the scene
             // collection again.
             var stationGroupsInScene = m_scene.StationGroups.Select(x => (x.StationGroup as IGroupedItem).Id);
-            var corssSectionsInScene = m_scene.CrossSections.Select(x => (x.CrossSectionFile as IGroupedItem).Id);
+            var crossSectionsInScene = m_scene.CrossSections.Select(x => (x.CrossSectionFile as IGroupedItem).Id);
             var plumesInScene = m_scene.Plumes.Select(x => x.SourceFilePath);
 
             foreach(var stationGroup in BaseServices.Stations.GetAllStationGroups()) {
@@ -346,7 +346,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule {
                 }
             }
             foreach(var crossSection in ModuleServices.CrossSections.GetCrossSections()) {
-                if(!corssSectionsInScene.Contains(crossSection.Id)) {
+                if(!crossSectionsInScene.Contains(crossSection.Id)) {
                     UltraTreeNode node;
                     if(existingCrossSections.Contains(crossSection.Id)) {
                         node = m_sceneCrossSectionsNode.Nodes.Add(Guid.NewGuid().ToString(), crossSection.Name);
