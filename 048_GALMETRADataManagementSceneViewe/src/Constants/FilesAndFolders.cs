@@ -11,6 +11,6 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Constants
         public const string _3D_Scene_FOLDER = "Scene";
         public const string _3D_Surface_FOLDER = "Surfaces";
         public const string _3D_Scene_DXF_FOLDER = "dxf";
-        public const string _3DSceneSettingsFileExtention = "VIEW3D.XML";
+        public const string _3DSceneSettingsFileExtension = "VIEW3D.XML";
     }
 }
