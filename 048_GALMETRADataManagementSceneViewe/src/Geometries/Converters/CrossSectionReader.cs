@@ -1080,10 +1080,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
                 {
                     // The tuple's Item1 and Item2 are depths below the station elevation, and
                     // Item6 is the pattern name.
-                    List<Tuple<double,double,double, double,double,string,double>> stationIntevals = Explorer3DObjectConverter.GetStationIntervals(stationID);
+                    List<Tuple<double,double,double, double,double,string,double>> stationIntervals = Explorer3DObjectConverter.GetStationIntervals(stationID);
 
                     // get the intervals methods
-                    IList<Interval> intervals = GetWellIntervalsFromDatabase(stationID, stationIntevals, wellVbh.Z);
+                    IList<Interval> intervals = GetWellIntervalsFromDatabase(stationID, stationIntervals, wellVbh.Z);
 
                     // remove the intervals
                     wellVbh.Interval.Clear();
@@ -1229,12 +1229,12 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
             return interval;
         }
 
-        private IList<Interval> GetWellIntervalsFromDatabase(int wellId, DataTable intevalsTable)
+        private IList<Interval> GetWellIntervalsFromDatabase(int wellId, DataTable intervalsTable)
         {
             // all the intervals
             IList<Interval> interval = new List<Interval>();
 
-            foreach (DataRow item in intevalsTable.Rows)
+            foreach (DataRow item in intervalsTable.Rows)
             {
                 GALMETRA.V3D.Schemas.vbh.Interval vbhInterval = new Interval();
                 string pattern = item["Pattern"].ToString();
