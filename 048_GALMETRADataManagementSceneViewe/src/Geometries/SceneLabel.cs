@@ -33,7 +33,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         private int m_layoutX = 1;
         private int m_layoutY = 1;
         private int m_layoutWidth = 1 * 10;
-        private int m_layoutHight = 1 * 10; 
+        private int m_layoutHeight = 1 * 10; 
         #endregion
 
         public SceneLabel()
@@ -101,7 +101,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                     m_layoutX = (int) m_labelProperties[StringKey.X];
                     m_layoutY = (int) m_labelProperties[StringKey.Y];
                     m_layoutWidth = (int) m_labelProperties[StringKey.Width];
-                    m_layoutHight = (int) m_labelProperties[StringKey.Height];
+                    m_layoutHeight = (int) m_labelProperties[StringKey.Height];
                     // After the stored text is copied into m_text, it is kept as the stored
                     // value. A call to SetSettings with settings, or a set of Text, replaces it.
                     m_labelProperties[StringKey.Value] = m_text;
@@ -323,7 +323,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                 {
                     return (int)m_labelProperties[StringKey.Height];
                 }
-                return m_layoutHight;
+                return m_layoutHeight;
             }
         }
          
