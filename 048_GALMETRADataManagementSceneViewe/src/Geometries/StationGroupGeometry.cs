@@ -40,7 +40,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         private const string DefaultLithology = "No Data Available";
         /// <summary>
         /// Alias of the image column added by the join in GetStationLithology. The rows read in
-        /// GeStationFromToLithology must carry this column.
+        /// GetStationFromToLithology must carry this column.
         /// </summary>
         private const string ImageColumnName = "ImageColumnName";
         [System.ComponentModel.Browsable(false)]
@@ -123,7 +123,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                           .AddElement("WellHeads", ElementType.Single)
                           .AddSub(SubElementType.PointD, "WellHeads")
                           .AddCFValueElement("WellNames", "string")
-                          .AddStyleSettings("/Style/WellHeads/General", WellVeticisPath, PageType.Vectices)
+                          .AddStyleSettings("/Style/WellHeads/General", WellVerticesPath, PageType.Vectices)
                           .AddStyleSettings("/Style/WellHeads/Labels/General", WellGeneralLabelSettingsPath, PageType.Labels)
                           .Result;
             return elements.ToString();
@@ -156,7 +156,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             m_wellIdXYZ.Item2.Clear();
             m_wellIdXYZ.Item3.Clear();
             m_wellIdXYZ.Item4.Clear();
-            // This must be read before GeStationFromToLithology, which indexes rows by this field
+            // This must be read before GetStationFromToLithology, which indexes rows by this field
             // name.
             m_lithologyFieldName = m_wellProfileSettings.LithologyDescription;
             var stations  = Services.BaseServices.Stations.GetGroupStations(m_stationGroup, true);
@@ -172,7 +172,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                 DataTable lithologyData = GetStationLithology(station.Id);
                 if(lithologyData != null)
                 {
-                    List<Tuple<double, double, string>> fromToLithologyDescription = this.GeStationFromToLithology(lithologyData, station);
+                    List<Tuple<double, double, string>> fromToLithologyDescription = this.GetStationFromToLithology(lithologyData, station);
                     TrueVerticalDepthCalculator tvdCalculator = new TrueVerticalDepthCalculator(station);
                     // Settings are verified for each station, so this warning can be added once
                     // per station.
@@ -207,7 +207,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                     }
                     if (fromToLithologyDescription.Count > 0 || tvdCalculator.Intervals.Count > 0)
                     {
-                        var geometries = this.GetLithologyIntevalsBasedOnDrillingProtocol(fromToLithologyDescription, tvdCalculator, station);
+                        var geometries = this.GetLithologyIntervalsBasedOnDrillingProtocol(fromToLithologyDescription, tvdCalculator, station);
                         var geometry = new Tuple<string, List<double>, List<double>, List<double>, List<string>>(station.Name, geometries.Item1, geometries.Item2, geometries.Item3, geometries.Item4);
                         m_geo.Add(geometry);
                     }
@@ -256,9 +256,9 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             {
                 this.LabelProperties = (PropertyTable)styleSettings.PropertyValues[WellGeneralLabelSettingsPath];
             }
-            if (keys.Contains(WellVeticisPath))
+            if (keys.Contains(WellVerticesPath))
             {
-                this.WellHeadProperties = (PropertyTable)styleSettings.PropertyValues[WellVeticisPath];
+                this.WellHeadProperties = (PropertyTable)styleSettings.PropertyValues[WellVerticesPath];
             }
             Visible = settings.Visible;
             LithologyVisible = settings.LithologyVisible;
@@ -343,12 +343,12 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         /// <summary>
         /// Depths below maxDepth are dropped, and each depth is kept once.
         /// </summary>
-        private void AddValueToSortedSet(SortedSet<double> intevals, double value, double maxDepth)
+        private void AddValueToSortedSet(SortedSet<double> intervals, double value, double maxDepth)
         {
             if (value <= maxDepth)
             {
-                if (!intevals.Contains(value))
-                    intevals.Add(value);
+                if (!intervals.Contains(value))
+                    intervals.Add(value);
             }
         }
 
@@ -359,7 +359,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         /// drilling 0–8 and 8–12 give depths 0, 5, 8, 12, so three slices and six points. Fewer
         /// than two depths give empty lists.
         /// </summary>
-        private Tuple<List<double>, List<double>, List<double>, List<string>> GetLithologyIntevalsBasedOnDrillingProtocol(List<Tuple<double, double, string>> lithologyData, TrueVerticalDepthCalculator tvdCalculator, IStation station)
+        private Tuple<List<double>, List<double>, List<double>, List<string>> GetLithologyIntervalsBasedOnDrillingProtocol(List<Tuple<double, double, string>> lithologyData, TrueVerticalDepthCalculator tvdCalculator, IStation station)
         {
             List<double> vectX = new List<double>();
             List<double> vectY = new List<double>();
@@ -473,7 +473,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         /// bytes fail to decode. Only the first bitmap seen for a description is kept; later rows
         /// with the same description reuse it.
         /// </summary>
-        private List<Tuple<double, double, string>> GeStationFromToLithology(System.Data.DataTable lithologyDt, IStation station)
+        private List<Tuple<double, double, string>> GetStationFromToLithology(System.Data.DataTable lithologyDt, IStation station)
         {
             List<Tuple<double,double, string>> resultData = new List<Tuple<double, double, string>>();
             foreach(DataRow dr in lithologyDt.Rows)
@@ -791,7 +791,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 
         private const string WellGeneralSettingsPath = "/Style/Wells/General";
         private const string WellGeneralLabelSettingsPath = "/Style/Vertices/Labels/General";
-        private const string WellVeticisPath = "/Style/Vertices/General";
+        private const string WellVerticesPath = "/Style/Vertices/General";
 
 
 
