@@ -85,7 +85,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             m_3DSceneToolStripButton = CoreServices.Shell.AddModuleButton(moduleIdentity);
         }
 
-        private bool isOpenningScene = false;
+        private bool isOpeningScene = false;
         private void Initiallize()
         {
             CoreServices.Project.AddProjectTreeImage(Resources.explorer3D_16, m_3DSceneImageKey);
@@ -554,7 +554,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         }
 
         /// <summary>
-        /// isOpenningScene blocks re-entry while a scene is being opened, for example a second
+        /// isOpeningScene blocks re-entry while a scene is being opened, for example a second
         /// click during a long open. It is reset in the catch as well, so a failure does not lock
         /// the command.
         /// </summary>
@@ -562,19 +562,19 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         {
             try
             {
-                if (isOpenningScene == false)
+                if (isOpeningScene == false)
                 {
-                    isOpenningScene = true;
+                    isOpeningScene = true;
                     // The new scene goes into the currently selected folder, or the root when no
                     // folder is selected.
                     var newScene = SceneManager.Instance.OpenNewScene(m_currentFolder, "");
-                    isOpenningScene = false;
+                    isOpeningScene = false;
                 }
             }
             catch (Exception ex)
             {
                 Messaging.LogAndShowErrorMessage(ex);
-                isOpenningScene = false;
+                isOpeningScene = false;
             }
         }
 
