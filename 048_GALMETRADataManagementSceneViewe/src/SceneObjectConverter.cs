@@ -69,7 +69,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             // A failed lithology query gives an empty list, not the default interval that is used
             // for stations without data.
             if (null == lithologyDt) { return intervals; }
-            var lithology = GeStationtFrom_To_Lithology(lithologyDt, textures);
+            var lithology = GetStationFromToLithology(lithologyDt, textures);
             var drillingProtocol = GetDrillingProtocolData(stationId);
             // With no lithology and no drilling rows, the station is drawn as one default interval
             // down to its recorded depth. Without a depth it becomes a single point at 0.
@@ -93,7 +93,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             }
             else
             {
-                intervals = GetLithologyIntevalsBasedOnDrillingProtocol(lithology, drillingProtocol);
+                intervals = GetLithologyIntervalsBasedOnDrillingProtocol(lithology, drillingProtocol);
             }
             return intervals;
         }
@@ -232,9 +232,9 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         /// </summary>
         /// <param name="lithologyDt"></param>
         /// <param name="textures"></param>
-        /// <param name="textturesId"></param>
+        /// <param name="texturesId"></param>
         /// <returns></returns>
-        public List<Tuple<double, double, string>> GeStationtFrom_To_Lithology(DataTable lithologyDt, Dictionary<string, Bitmap> textures, Dictionary<string,int> textturesId=null)
+        public List<Tuple<double, double, string>> GetStationFromToLithology(DataTable lithologyDt, Dictionary<string, Bitmap> textures, Dictionary<string,int> texturesId=null)
         {
  
             var lithology_list = new List<Tuple<double, double, string>>();
@@ -281,7 +281,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                         if (!textures.Keys.Contains(lithologyValue))
                         {
                             textures.Add(lithologyValue, lithologyTexture);
-                            if (textturesId != null)
+                            if (texturesId != null)
                             {
                                 // 999 is the id used for DBNull and for an unparsable Id. A failed
                                 // TryParse sets the value to 0, which is why it is reset.
@@ -289,7 +289,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                                 if (row["Id"]!=DBNull.Value && !int.TryParse(row["Id"].ToString(), out idsoil)) { 
                                     idsoil=999;
                                 }
-                                textturesId.Add(lithologyValue,idsoil);
+                                texturesId.Add(lithologyValue,idsoil);
                             }
 
                         }
@@ -301,13 +301,13 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             return lithology_list;
 
          }
-        public void GeStationLithology(DataTable lithologyDt, Dictionary<string, Bitmap> textures,Dictionary<string, int> textturesId)
+        public void GetStationLithology(DataTable lithologyDt, Dictionary<string, Bitmap> textures,Dictionary<string, int> texturesId)
         {
 
             // The default entry is added first. Passing dictionaries that already hold
             // DEFAULTLITHOLOGY makes these Add calls throw.
             textures.Add(DEFAULTLITHOLOGY, CreateDefaultLithologyBitmap());
-            textturesId.Add(DEFAULTLITHOLOGY, 999);
+            texturesId.Add(DEFAULTLITHOLOGY, 999);
 
             foreach (DataRow row in lithologyDt.Rows)
             {
@@ -345,14 +345,14 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                     {
                         textures.Add(lithologyValue, lithologyTexture);
 
-                        if (textturesId != null)
+                        if (texturesId != null)
                         {
                             var idsoil = 999;
                             if (row["Id"] != DBNull.Value && !int.TryParse(row["Id"].ToString(), out idsoil))
                             {
                                 idsoil = 999;
                             }
-                            textturesId.Add(lithologyValue, idsoil);
+                            texturesId.Add(lithologyValue, idsoil);
                         }
                     }
 
@@ -426,12 +426,12 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         {
 
             DataTable stationDrillingProtocol = null;
-            var loeDrillngProtocol = string.Empty;
+            var drillingTableName = string.Empty;
             try
             {
-                loeDrillngProtocol = WellProfilesService.GetWellProfileSettings().DrillingTable;
+                drillingTableName = WellProfilesService.GetWellProfileSettings().DrillingTable;
 
-                var drillingTable = m_templateService.GetTableByName(loeDrillngProtocol);
+                var drillingTable = m_templateService.GetTableByName(drillingTableName);
                 var query = Query.SelectAllFrom(drillingTable).
                       Where(Condition.Equal(drillingTable["station"], stationId));
                 stationDrillingProtocol = CoreServices.QueryExecuter.ExecuteDataTable(query);
@@ -456,7 +456,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         /// <param name="lithologyData">List<Tuple<from_, to_, lithology>></param>
         /// <param name="drillingData">List<Tuple<from_, to_, inclination, azimuth, diam_>></param>
         /// <returns>List<Tuple<from_, to_, dx, dy, dz, lithology, diam_>></returns>
-        private List<Tuple<double, double, double, double, double, string, double>> GetLithologyIntevalsBasedOnDrillingProtocol(List<Tuple<double, double, string>> lithologyData, List<Tuple<double, double, double, double, double>> drillingData)
+        private List<Tuple<double, double, double, double, double, string, double>> GetLithologyIntervalsBasedOnDrillingProtocol(List<Tuple<double, double, string>> lithologyData, List<Tuple<double, double, double, double, double>> drillingData)
         {
             // Depth=from, to Deviation=Inclination/Azimuth HoleDiameter=holeDiamter SoilType=soiltype
             // from_, to_, dx, dy, dz, lithology, drillingdiam
@@ -545,7 +545,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         /// </summary>
         /// <param name="stationLithology"></param>
         /// <returns></returns>
-        private List<Tuple<double, double, double, double, string,double>> UpdateIntevalListWithDeltaZ(List<Tuple<double, double, double, double, double, string,double>> stationLithology)
+        private List<Tuple<double, double, double, double, string,double>> UpdateIntervalListWithDeltaZ(List<Tuple<double, double, double, double, double, string,double>> stationLithology)
         {
             var stationLithology_list = new List<Tuple<double, double, double, double, string,double>>();
 
@@ -595,15 +595,15 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         /// Add a interval to a SortedSet
         /// If the interval is over the station then dosn't add it
         /// </summary>
-        /// <param name="intevals"></param>
+        /// <param name="intervals"></param>
         /// <param name="value"></param>
         /// <param name="maxDepth"></param>
-        private void AddValueToSortedSet(SortedSet<double> intevals, double value, double maxDepth)
+        private void AddValueToSortedSet(SortedSet<double> intervals, double value, double maxDepth)
         {
             // Boundaries equal to maxDepth are kept. Deeper ones are dropped, which cuts off
             // lithology below the drilled depth.
-            if (value <= maxDepth && !intevals.Contains(value))
-                intevals.Add(value);
+            if (value <= maxDepth && !intervals.Contains(value))
+                intervals.Add(value);
         }
 
         /// <summary>
