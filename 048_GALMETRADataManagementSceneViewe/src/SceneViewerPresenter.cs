@@ -195,7 +195,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             // for types with no entry.
             if (m_sceneTreeImages.Count == 0)
             {
-                this.PopluateImageList();
+                this.PopulateImageList();
             }
 
             if (m_sceneTreeImages.ContainsKey(geometryType))
@@ -733,7 +733,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         /// <summary>
         /// Create new image collection for project tree
         /// </summary>
-        private void PopluateImageList()
+        private void PopulateImageList()
         {
             this.m_sceneTreeImages.Add(GeometryType.AllStationsGroup, ProjectService.GetProjectTreeImage("AllStationsGroup"));
             this.m_sceneTreeImages.Add(GeometryType.StaticStationGroup, ProjectService.GetProjectTreeImage("StaticStationGroup"));
