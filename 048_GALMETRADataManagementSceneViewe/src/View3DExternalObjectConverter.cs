@@ -16,8 +16,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule
     {
         private SceneViewerPresenter m_presenter;
 
-        private const string _3XSFILEEXTENTION = ".3xs";
-        private const string _DXFFILEEXTENTION = ".dxf";
+        private const string _3XSFILEEXTENSION = ".3xs";
+        private const string _DXFFILEEXTENSION = ".dxf";
 
         public View3DExternalObjectConverter(SceneViewerPresenter presenter)
         {
