@@ -231,7 +231,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
         /// empty message clears the mark without taking focus; a null control only updates the
         /// label.
         /// </summary>
-        private void ErrorOccured(Control control, string errorMessage)
+        private void ErrorOccurred(Control control, string errorMessage)
         {
             if (control != null)
             {
@@ -363,16 +363,16 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
 
                 // An empty message clears both the error provider mark and the error label before
                 // the checks run again.
-                ErrorOccured(upDownGridRows, "");
+                ErrorOccurred(upDownGridRows, "");
                 if (!_presenter.IsValidNumberOfCells())
                 {
-                    ErrorOccured(upDownGridRows, string.Format(Resources.GridTooBigWarning, NumberOfRows * NumberOfColumns));
+                    ErrorOccurred(upDownGridRows, string.Format(Resources.GridTooBigWarning, NumberOfRows * NumberOfColumns));
                     return; ;
                 }
 
                 if (NumberOfRows < 1)
                 {
-                    ErrorOccured(upDownGridRows, Resources.MustBeNotSmallerThan1);
+                    ErrorOccurred(upDownGridRows, Resources.MustBeNotSmallerThan1);
                     return;
                 }
 
@@ -395,7 +395,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             catch (Exception ex)
             {
                 Common.Logger.LogException(ex);
-                ErrorOccured(null, ex.Message);
+                ErrorOccurred(null, ex.Message);
             }
 
         }
@@ -409,16 +409,16 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
                 if (upDownGridCols.Tag != null && upDownGridCols.Value == (decimal)upDownGridCols.Tag)
                     return;
 
-                ErrorOccured(upDownGridCols, "");
+                ErrorOccurred(upDownGridCols, "");
                 if (!_presenter.IsValidNumberOfCells())
                 {
-                    ErrorOccured(upDownGridCols, string.Format(Resources.GridTooBigWarning, NumberOfRows * NumberOfColumns));
+                    ErrorOccurred(upDownGridCols, string.Format(Resources.GridTooBigWarning, NumberOfRows * NumberOfColumns));
                     return;
                 }
 
                 if (NumberOfColumns < 1)
                 {
-                    ErrorOccured(upDownGridRows, Resources.MustBeNotSmallerThan1);
+                    ErrorOccurred(upDownGridRows, Resources.MustBeNotSmallerThan1);
                     return;
                 }
                 // Changing columns resets MaxX to the last extent the user typed, undoing any
@@ -436,7 +436,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             catch (Exception ex)
             {
                 Common.Logger.LogException(ex);
-                ErrorOccured(null, ex.Message);
+                ErrorOccurred(null, ex.Message);
             }
         }
 
@@ -449,12 +449,12 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
                 if (upDown.Tag != null && upDown.Value == (decimal)upDown.Tag)
                     return;
 
-                ErrorOccured(upDownGridMinX, "");
-                ErrorOccured(upDownGridMaxX, "");
+                ErrorOccurred(upDownGridMinX, "");
+                ErrorOccurred(upDownGridMaxX, "");
 
                 if (!_presenter.IsXminMaxValid)
                 {
-                    ErrorOccured(upDownGridMaxX, Resources.MinShouldBeLessThanMax);
+                    ErrorOccurred(upDownGridMaxX, Resources.MinShouldBeLessThanMax);
                     return;
                 }
 
@@ -470,7 +470,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             catch (Exception ex)
             {
                 Common.Logger.LogException(ex);
-                ErrorOccured(null, ex.Message);
+                ErrorOccurred(null, ex.Message);
             }
         }
 
@@ -483,12 +483,12 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
                 if (upDown.Tag != null && upDown.Value == (decimal)upDown.Tag)
                     return;
 
-                ErrorOccured(upDownGridMinY, "");
-                ErrorOccured(upDownGridMaxY, "");
+                ErrorOccurred(upDownGridMinY, "");
+                ErrorOccurred(upDownGridMaxY, "");
 
                 if (!_presenter.IsYminMaxValid)
                 {
-                    ErrorOccured(upDownGridMaxY, Resources.MinShouldBeLessThanMax);
+                    ErrorOccurred(upDownGridMaxY, Resources.MinShouldBeLessThanMax);
                     return;
                 }
                 //as there is no event for when config is changed, variable is being reused, may require creating separate variable
@@ -501,7 +501,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             catch (Exception ex)
             {
                 Common.Logger.LogException(ex);
-                ErrorOccured(null, ex.Message);
+                ErrorOccurred(null, ex.Message);
             }
 
         }
@@ -514,7 +514,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
                 if (upDownCellHeight.Tag != null && upDownCellHeight.Value == (decimal)upDownCellHeight.Tag)
                     return;
 
-                ErrorOccured(upDownCellHeight, "");
+                ErrorOccurred(upDownCellHeight, "");
                 // A numerical or unrotated grid keeps the cell size fixed and lets the presenter
                 // derive the row count and a new MaxY from it. A rotated conceptual grid instead
                 // hands the new cell size to the host through OnCellSizeChanged.
@@ -535,7 +535,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             catch (Exception ex)
             {
                 Common.Logger.LogException(ex);
-                ErrorOccured(null, ex.Message);
+                ErrorOccurred(null, ex.Message);
                 upDownCellHeight.Focus();
                 // Restores the value captured on Enter after a failed recalculation. If the
                 // control never got an Enter, Tag is null and the unboxing cast throws inside the
@@ -552,7 +552,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
                 if (upDownCellWidth.Tag != null && upDownCellWidth.Value == (decimal)upDownCellWidth.Tag)
                     return;
 
-                ErrorOccured(upDownCellWidth, "");
+                ErrorOccurred(upDownCellWidth, "");
                 if (IsNumericalGrid || Rotation == 0)
                 {
                     _presenter.RecalculateXMaxValue(CellWidth, out int numberOfColumns, out double xMaxValue);
@@ -573,7 +573,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             catch (Exception ex)
             {
                 Common.Logger.LogException(ex);
-                ErrorOccured(null, ex.Message);
+                ErrorOccurred(null, ex.Message);
                 upDownCellWidth.Focus();
                 // Restores the text captured on Enter after a failure; with a null Tag this call
                 // throws inside the catch block.
@@ -586,11 +586,11 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             try
             {
                 (sender as NumericUpDown).Text = (sender as NumericUpDown).Value.ToString();
-                ErrorOccured(upDownRotation, "");
+                ErrorOccurred(upDownRotation, "");
                 // Rotation outside 0 to 360 degrees only shows an error; the value stays in the
                 // control and no event is raised.
                 if (Rotation < 0 || Rotation > 360)
-                    ErrorOccured(upDownRotation, Resources.HorizontalGridControl_InvalidRotationAngle);
+                    ErrorOccurred(upDownRotation, Resources.HorizontalGridControl_InvalidRotationAngle);
                 else if (IsNumericalGrid)
                     OnGridExtentsChanged?.Invoke(sender, e);
                 else
@@ -600,7 +600,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             catch (Exception ex)
             {
                 Common.Logger.LogException(ex);
-                ErrorOccured(null, ex.Message);
+                ErrorOccurred(null, ex.Message);
             }
         }
         
@@ -611,7 +611,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
                 // A blank ratio box leaves the previous Value in place, so the empty text is
                 // reported as an error.
                 if (string.IsNullOrWhiteSpace(numericUpDownCellMaxRatio.Text))
-                    ErrorOccured(numericUpDownCellMaxRatio, Resources.EmptyCellMaxRatioThreshold);
+                    ErrorOccurred(numericUpDownCellMaxRatio, Resources.EmptyCellMaxRatioThreshold);
             }
             catch (Exception ex)
             {
