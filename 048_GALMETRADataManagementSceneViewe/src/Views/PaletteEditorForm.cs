@@ -567,16 +567,16 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             {
                 return;
             }
-            var caulc = new IntervalCalculator(range, 10);
+            var calc = new IntervalCalculator(range, 10);
             // Calculate number of divisions
-            int interval = Convert.ToInt32((caulc.NearestIntervalAbove(max) - caulc.NearestIntervalBelow(min))/caulc.Interval);
+            int interval = Convert.ToInt32((calc.NearestIntervalAbove(max) - calc.NearestIntervalBelow(min))/calc.Interval);
             // Get min threshold
-            double currentVal = caulc.NearestIntervalAbove(min);
+            double currentVal = calc.NearestIntervalAbove(min);
             // A threshold that falls exactly on min would give position 0 twice, so the first
             // inner threshold moves up one step.
             if (currentVal == min)
             {
-                currentVal += caulc.Interval;
+                currentVal += calc.Interval;
             }
             var template = Defaults.GetDefaultTemplate();
             colors = template.InterpolateColors(interval, 0d, 1d);
@@ -588,7 +588,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Views
             for (int i = 1; i < interval - 1; i++)
             {
                 values[i] = Convert.ToSingle((currentVal - min) / range);
-                currentVal += caulc.Interval;
+                currentVal += calc.Interval;
             }
         }
 
