@@ -58,10 +58,10 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 		{
 			// Starting at zero means an empty group, or all bottoms at or above zero, returns 0.
 			double depth = 0;
-			foreach (IStation staion in BaseServices.Stations.GetGroupStations(group, false))
+			foreach (IStation station in BaseServices.Stations.GetGroupStations(group, false))
 			{
 				// Leaves the design set to the group's last station.
-				m_panel.Design.SetStation(staion);
+				m_panel.Design.SetStation(station);
 				depth = Math.Max(depth, m_panel.Design.TrueExtents.Bottom);
 			}
 			return depth;
