@@ -133,7 +133,7 @@ namespace GALMETRA.Tests.PlumeGenerator
             };
         }
 
-        // Job 6: from the menu, the query picked, a plume of its values is interpolated (nearest
+        // From the menu, the query picked, a plume of its values is interpolated (nearest
         // neighbour, the view's method) on a 3 x 2 x 2 grid and written to
         // <project>/Plumes/<query>.nc with its 3D catalog; the query's settings are kept in
         // Plumes/QuerySettings.xml. A second run under the same name asks before overwriting

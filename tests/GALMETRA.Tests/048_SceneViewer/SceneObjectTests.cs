@@ -234,7 +234,7 @@ namespace GALMETRA.Tests.SceneViewer
             }, "GALMETRA.DataManagement.DotSpatialProjection.dll");
         }
 
-        // Job 1's legacy scenes: a 3D view of an older version (v3d/<name>.3xs, its drawing, its
+        // Legacy scenes: a 3D view of an older version (v3d/<name>.3xs, its drawing, its
         // grid in the project's Surface folder, its image beside it) is made a scene when the
         // project opens; the old folder is kept under Scene/v3d, and the scene opens from the tree
         // with its objects.
@@ -288,7 +288,7 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
-        // Job 1's legacy scenes archived beside an older archive (Scene/v3d): a file of the old
+        // Legacy scenes archived beside an older archive (Scene/v3d): a file of the old
         // view folder whose name the archive already holds stays in the old folder.
         [Fact]
         public void ALegacyViewFolderKeepsAFileTheArchiveAlreadyHolds()

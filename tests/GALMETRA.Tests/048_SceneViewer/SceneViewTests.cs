@@ -45,7 +45,7 @@ namespace GALMETRA.Tests.SceneViewer
             found.GetType().GetMethod("EditValue").Invoke(found, new[] { view });
         }
 
-        // Job 3: a scene of a plume with two time steps (from the plume generator), a grid and an
+        // A scene of a plume with two time steps (from the plume generator), a grid and an
         // image: the object tree hides and shows an object, the filter leaves the matching nodes,
         // the time settings step the scene through the plume's dates, the image is raised to a
         // constant elevation, the surface's palette is edited, the vertical exaggeration is set;
@@ -252,7 +252,7 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
-        // Job 4: two cross sections (the third station moved north of the first), the first drawn
+        // Two cross sections (the third station moved north of the first), the first drawn
         // east to west, added to a new scene from the Cross Sections node; the scene's surface
         // button defines a surface through their stations' ground (inverse distance, over the
         // sections' extent), written as a Surfer grid in <project>/Scene/Surfaces, added to the

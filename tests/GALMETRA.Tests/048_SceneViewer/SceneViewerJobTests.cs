@@ -144,7 +144,7 @@ namespace GALMETRA.Tests.SceneViewer
             return ProductShell.Field<GALMETRA.V3D.Graphics3D.View3D>(ProductShell.Field<object>(ProductShell.Find<DataManagement.SceneViewerModule.SceneViewer>(tab), "view3DControl"), "m_view");
         }
 
-        // Job 1: the module button opens a new scene; saved under a name it is a .3scene file in
+        // The module button opens a new scene; saved under a name it is a .3scene file in
         // the project's Scene folder and an item of the Scene node, which opens, renames (a name
         // in use is refused; renamed, it opens with the exaggeration it was saved with) and
         // deletes it; a folder holds scenes.
@@ -239,7 +239,7 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
-        // Job 5: the module's page in Program Settings saves the driver and virtual-grid choices
+        // The module's page in Program Settings saves the driver and virtual-grid choices
         // and hands the grid quality to the 3D viewer's settings.
         [Fact]
         public void TheProgramSettingsPageSavesTheViewerChoices()
@@ -316,7 +316,7 @@ namespace GALMETRA.Tests.SceneViewer
             }
         }
 
-        // Job 4's surface: interpreted points (here rising with X) gridded by the interpolator
+        // A surface: interpreted points (here rising with X) gridded by the interpolator
         // named in 3Dint.vmf and written as a Surfer 6 ASCII grid that the engine's grid reader
         // reads back with each value at its node: on a grid wider than high, X and Y must not be
         // swapped.
@@ -338,7 +338,7 @@ namespace GALMETRA.Tests.SceneViewer
             }
         }
 
-        // Job 4's surface where the decimal separator is a comma: the interpolator's input and
+        // A surface where the decimal separator is a comma: the interpolator's input and
         // the Surfer grid are still written with points, so the middle point is gridded and read
         // back at its node.
         [Fact]
@@ -357,7 +357,7 @@ namespace GALMETRA.Tests.SceneViewer
             }
         }
 
-        // Job 2 (files): the scene's Add button takes a Surfer grid and a georeferenced image
+        // Files: the scene's Add button takes a Surfer grid and a georeferenced image
         // chosen in the add dialog; each is read into the scene's object list
         // with its extent, and the saved scene names them.
         [Fact]
