@@ -177,7 +177,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Data
         /// <returns></returns>
         private List<int> GetXSectionContourId(int xsectionId, int layerId)
         {
-            Query query = (Query)Query.Select(new Field[]
+            Query query = Query.Select(new Field[]
             {
                 KnownFields.XSectionContour.Id,
                 KnownFields.XSectionLayer.Id,
@@ -351,7 +351,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Data
         {
             int color = 0;
             Table table = BaseServices.TemplateService.GetTableByName("layer");
-            Query query = (Query)Query.SelectAllFrom(table).Where(new Condition[]
+            Query query = Query.SelectAllFrom(table).Where(new Condition[]
             {
                 Condition.Equal(table["ID"], layerId),
                 Condition.Equal(table["Project"], CoreServices.Project.CurrentProject.Id),
@@ -381,7 +381,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Data
                 return null;
             }
 
-            Query query = (Query)Query.SelectAllFrom(table).Where(new Condition[]
+            Query query = Query.SelectAllFrom(table).Where(new Condition[]
             {
                 Condition.Equal(table["Project"], CoreServices.Project.CurrentProject.Id),
             });
@@ -398,7 +398,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Data
         /// <returns></returns>
         private DataTable GetCrossSectionLayer(int crossSectionId, int interpretationType)
         {
-            Query query = (Query)Query.Select(new Field[]
+            Query query = Query.Select(new Field[]
             {
                 KnownFields.Layer.Interpretation,
                 KnownFields.Layer.Name,
@@ -554,7 +554,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Data
         /// <returns></returns>
         private DataTable GetXSectionContourVertex(int contourId)
         {
-            Query query = (Query)Query
+            Query query = Query
                 .SelectAllFrom(KnownTables.XSectionContourVertex)
                 .Where(Condition.Equal(KnownFields.XSectionContourVertex.XSectionContour_Id, contourId))
                 .OrderByAscending(KnownFields.XSectionContourVertex.Ordinal);
@@ -610,7 +610,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Data
         private DataTable GetCrossSectionWells(int crossSectionId)
         {
             Table t = BaseServices.TemplateService.GetTableByName("xsection_well");
-            Query q = (Query)Query.SelectAllFrom(t).Where(Condition.Equal(t.GetFieldByName("xsection"), crossSectionId));
+            Query q = Query.SelectAllFrom(t).Where(Condition.Equal(t.GetFieldByName("xsection"), crossSectionId));
             return CoreServices.Data.General.ExecuteDataTable(q);
         }
 

@@ -170,7 +170,7 @@ namespace GALMETRA.DataManagement.Core.CrossSections
             if (table == null)
                 return;
 
-            Query query = (Query)Query.SelectAllFrom(table)
+            Query query = Query.SelectAllFrom(table)
                 .Where(Condition.Equal(table["Station"], well.Station.Station.Id))
                 .OrderByAscending(table["from_"]);
             DataTable rows = CoreServices.QueryExecuter.ExecuteDataTable(query);
