@@ -431,7 +431,7 @@ namespace GALMETRA.DataManagement.Data
 
             // The offset is rows per page times the page index, e.g. 50 rows on page 2 gives LIMIT
             // 50 OFFSET 100.
-            int startRowIndex = (int)rowCount * pageNumber;
+            int startRowIndex = rowCount * pageNumber;
             if (startRowIndex < 0)
             {
                 startRowIndex = 0;
