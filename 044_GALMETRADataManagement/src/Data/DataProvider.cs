@@ -5118,7 +5118,7 @@ namespace GALMETRA.DataManagement.Data
                         parameters.Add(new DataProviderParameter(parameterName, queryField.Value, constantLevel));
                     }
 
-                    return parameterName as string ?? "";
+                    return parameterName ?? "";
                 case FunctionType.Literal:
                     return queryField.Value.ToString();
                 case FunctionType.Add:
