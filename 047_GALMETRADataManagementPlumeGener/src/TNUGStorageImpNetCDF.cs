@@ -242,9 +242,9 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 			GetCatalog().AddVariable(region_name, array_name, id);
 
 			string prop_value = prop_name ?? "";
-			status = NetCDFWrapper.nc_put_att_text(m_id, id, "Property", (uint)Convert.ToUInt32(prop_value.Length), prop_value);
+			status = NetCDFWrapper.nc_put_att_text(m_id, id, "Property", Convert.ToUInt32(prop_value.Length), prop_value);
 			prop_value = field_name ?? "";
-			status = NetCDFWrapper.nc_put_att_text(m_id, id, "Field", (uint)Convert.ToUInt32(prop_value.Length), prop_value);
+			status = NetCDFWrapper.nc_put_att_text(m_id, id, "Field", Convert.ToUInt32(prop_value.Length), prop_value);
 
 			// Now write the array values.
 			status = NetCDFWrapper.nc_enddef(m_id);
@@ -557,7 +557,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 		{
 			string document = GetCatalog().GetDocument();
 			int err_code = NetCDFWrapper.nc_redef(m_id);
-			err_code = NetCDFWrapper.nc_put_att_text(m_id, -1/*NC_GLOBAL*/, "Catalog", (uint)Convert.ToUInt32(document.Length), document);
+			err_code = NetCDFWrapper.nc_put_att_text(m_id, -1/*NC_GLOBAL*/, "Catalog", Convert.ToUInt32(document.Length), document);
 			if (!CheckResult(err_code, ref err_code))
 			{
 				return false;
@@ -611,7 +611,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 		public override void SaveCatalogItem(string name, string value)
 		{
 			int err_code = NetCDFWrapper.nc_redef(m_id);
-			err_code = NetCDFWrapper.nc_put_att_text(m_id, -1 /*NC_GLOBAL*/, name, (uint)Convert.ToUInt32(value.Length), value);
+			err_code = NetCDFWrapper.nc_put_att_text(m_id, -1 /*NC_GLOBAL*/, name, Convert.ToUInt32(value.Length), value);
 			err_code = NetCDFWrapper.nc_enddef(m_id);
 		}
 
