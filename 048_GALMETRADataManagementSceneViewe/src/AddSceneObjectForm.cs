@@ -393,7 +393,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule {
             try {
                 // GetNodeFromPoint gives null over empty space. Category nodes reach
                 // AddNodeToSceneTree but are not moved there.
-                var node = ultraTreeProjectObjects.GetNodeFromPoint(e.X, e.Y) as UltraTreeNode;
+                var node = ultraTreeProjectObjects.GetNodeFromPoint(e.X, e.Y);
                 if(node == null) {
                     return;
                 }
@@ -410,7 +410,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule {
             try {
                 // Same as the project tree: clicks on empty space or on category nodes change
                 // nothing.
-                var node = ultraTreeSceneObjects.GetNodeFromPoint(e.X, e.Y) as UltraTreeNode;
+                var node = ultraTreeSceneObjects.GetNodeFromPoint(e.X, e.Y);
                 if(node == null) {
                     return;
                 }
