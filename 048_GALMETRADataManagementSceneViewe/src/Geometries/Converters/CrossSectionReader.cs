@@ -394,7 +394,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
                     // as their elevation. For example ModelOrder 3 gives -3. A non-numeric
                     // ModelOrder throws FormatException.
                     double elevation = double.Parse(dr["ModelOrder"].ToString());
-                    string layerId = (string)dr[ID].ToString();
+                    string layerId = dr[ID].ToString();
 
                     if (!m_texturesWithElevation.Keys.Contains(layerId.ToString()))
                     {
