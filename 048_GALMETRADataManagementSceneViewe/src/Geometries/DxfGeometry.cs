@@ -268,7 +268,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 
 
 
-                List<Tools.DxfReader.DXF_BASE> layers = (List<Tools.DxfReader.DXF_BASE>)m_reader.GetLayers();
+                List<Tools.DxfReader.DXF_BASE> layers = m_reader.GetLayers();
                 if (layers != null)
                 {
                     foreach (Tools.DxfReader.DXF_BASE l in layers)
@@ -661,7 +661,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 
             if (m_reader != null)
             {
-                List<Tools.DxfReader.DXF_BASE> layers = (List<Tools.DxfReader.DXF_BASE>)m_reader.GetLayers();
+                List<Tools.DxfReader.DXF_BASE> layers = m_reader.GetLayers();
                 if (layers != null)
                 {
                     foreach (Tools.DxfReader.DXF_BASE l in layers)
