@@ -82,7 +82,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             ExternalSettings es = GALMETRA.V3D.Backbone.Services.ServiceManager.Services.SettingsService.Store.GetObject(Id).GetExternalSettings(viewId);
             if (es != null)
             {
-                PropertyTable dummy = (PropertyTable)es.Value.GetByPath("/Style");
+                PropertyTable dummy = es.Value.GetByPath("/Style");
                 // The label table is looked up as an entry inside the "/Style" table, keyed by its
                 // full path.
                 m_labelProperties = (PropertyTable) dummy["/Style/StandaloneLabel/General"];
