@@ -763,11 +763,11 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                 // Widths are clamped to 1..10 pixels, so 0 becomes 1 and 12 becomes 10.
                 if (value < 1)
                 {
-                    m_isolineProperties[StringKey.LineWidth] = (int)1;
+                    m_isolineProperties[StringKey.LineWidth] = 1;
                 }
                 else if (value > 10)
                 {
-                    m_isolineProperties[StringKey.LineWidth] = (int)10;
+                    m_isolineProperties[StringKey.LineWidth] = 10;
                 }
                 else
                 {
@@ -812,7 +812,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                 }
                 else
                 {
-                    m_isolineProperties[StringKey.Interval] = (double)value;
+                    m_isolineProperties[StringKey.Interval] = value;
                 }
             }
         }
@@ -898,7 +898,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             }
             set
             {
-                m_isolineProperties[StringKey.Maximum] = (double)value;
+                m_isolineProperties[StringKey.Maximum] = value;
             }
         }
 
@@ -914,7 +914,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             }
             set
             {
-                m_isolineProperties[StringKey.Minimum] = (double)value;
+                m_isolineProperties[StringKey.Minimum] = value;
             }
         }
 
