@@ -84,7 +84,7 @@ namespace GALMETRA.DataManagement.Data
 		/// <param name="type">The DataType.</param>
 		/// <param name="typeToConvertTo"></param>
 		/// <returns></returns>
-		public static bool Convertable(this DataType type, DataType typeToConvertTo)
+		public static bool Convertible(this DataType type, DataType typeToConvertTo)
 		{
 			if (type == typeToConvertTo)
 			{

@@ -555,7 +555,7 @@ namespace GALMETRA.DataManagement.Data
 
                     // The referenced identity takes the referencing field's type when they are
                     // convertible, so both sides of the key report the same integer type.
-                    if(refField.Identity && refField.DataType.Convertable(fk.DataType)) //Integers no longer automatically use Int64 so we need to catch when we need to know a field might be Int64
+                    if(refField.Identity && refField.DataType.Convertible(fk.DataType)) //Integers no longer automatically use Int64 so we need to catch when we need to know a field might be Int64
                     {
                         refField.DataType = fk.DataType;
                     }

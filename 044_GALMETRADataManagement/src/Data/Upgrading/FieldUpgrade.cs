@@ -59,7 +59,7 @@ namespace GALMETRA.DataManagement.Data.Upgrading
             // A mapping is allowed if the source type supersedes the new type or can be converted
             // to it. Otherwise it throws and the previous mapping is kept.
             if (!mappedField.DataType.Supersedes(m_newField.DataType) &&
-                !mappedField.DataType.Convertable(m_newField.DataType))
+                !mappedField.DataType.Convertible(m_newField.DataType))
             {
                 throw new ArgumentException(string.Format("Cannot map field '{0}' of type {1} to field {2} of type {3}",
                     mappedField.Name, mappedField.DataType.ToString("f"),

@@ -395,7 +395,7 @@ namespace GALMETRA.DataManagement.Data.Upgrading
                 mapScore *= .9;
             }
             else if (mappableField.DataType.Supersedes(targetField.DataType) ||
-                mappableField.DataType.Convertable(targetField.DataType))
+                mappableField.DataType.Convertible(targetField.DataType))
             {
                 mapScore *= .8;
             }

@@ -169,7 +169,7 @@ namespace GALMETRA.DataManagement.Data.Upgrading
                 {
                     // One incompatible same-named field makes the whole table score 0, however
                     // many other fields match.
-                    if (matchingField.DataType.Supersedes(targetField.DataType) || matchingField.DataType.Convertable(targetField.DataType))
+                    if (matchingField.DataType.Supersedes(targetField.DataType) || matchingField.DataType.Convertible(targetField.DataType))
                         matching++;
                     else
                         return 0;
@@ -181,7 +181,7 @@ namespace GALMETRA.DataManagement.Data.Upgrading
                         matchingField = sourceTable.GetFieldByName(altFName);
                         if (matchingField != null)
                         {
-                            if (matchingField.DataType.Supersedes(targetField.DataType) || matchingField.DataType.Convertable(targetField.DataType))
+                            if (matchingField.DataType.Supersedes(targetField.DataType) || matchingField.DataType.Convertible(targetField.DataType))
                                 matching++;
                             else
                                 return 0;
@@ -367,7 +367,7 @@ namespace GALMETRA.DataManagement.Data.Upgrading
                                 // Retypes the current field in place, so the check below sees
                                 // equal types and takes the structure-only path instead of the
                                 // conversion path.
-                                if (oldField != null && oldField.FlexibleDataType && oldField.DataType != newField.DataType && oldField.DataType.Convertable(newField.DataType))
+                                if (oldField != null && oldField.FlexibleDataType && oldField.DataType != newField.DataType && oldField.DataType.Convertible(newField.DataType))
                                     oldField.DataType = newField.DataType;
 
                                 if (oldField != null && (oldField.DataType == newField.DataType || oldField.DataType.Supersedes(newField.DataType)))
@@ -404,7 +404,7 @@ namespace GALMETRA.DataManagement.Data.Upgrading
                                         tu.RenameField(oldField, newField.Name);
                                     }
                                 }
-                                else if (oldField != null && oldField.DataType.Convertable(newField.DataType))
+                                else if (oldField != null && oldField.DataType.Convertible(newField.DataType))
                                 {
                                     Logger.LogVerbose(String.Format("  Modifying field {0}: Data type must be upgraded.", oldField));
                                     ModifyField(tu, oldField, newField);
