@@ -642,7 +642,7 @@ namespace GALMETRA.DataManagement.Data
         /// Moves a field from another table to the end of this one; its keys and references stay
         /// attached to it. RemoveField on the old table throws if the field is in any key there.
         /// </summary>
-        public void AquireField(Field field)
+        public void AcquireField(Field field)
         {
             //First, get orphaned from the old parent instance
             if (field.Table != null)
