@@ -3159,7 +3159,7 @@ namespace GALMETRA.DataManagement.DomainModel
                             {
                                 table.Alias = (type.Attribute("Name") != null) ? (string)type.Attribute("Name") : "Name";
                                 table.Visible = !(type.Attribute("Visible") != null && (string)type.Attribute("Visible") == "No");
-                                tempCategory.AquireTable(table);
+                                tempCategory.AcquireTable(table);
 
                                 foreach (var field in type.Elements("Field"))
                                 {
@@ -3539,7 +3539,7 @@ namespace GALMETRA.DataManagement.DomainModel
                     var table = template.AddNewTable(shortName);
                     table.Alias = (type.Attribute("Name") != null) ? (string)type.Attribute("Name") : "Name";
                     table.Visible = !(type.Attribute("Visible") != null && (string)type.Attribute("Visible") == "No");
-                    tempCategory.AquireTable(table);
+                    tempCategory.AcquireTable(table);
                     AddStationField(ref projectField, table);
 
                     List<Field> pkFields = new List<Field>();

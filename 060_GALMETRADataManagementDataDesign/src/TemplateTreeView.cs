@@ -561,7 +561,7 @@ namespace GALMETRA.DataManagement.Data.Design
 				var srcNode = GetCategoryNode((child as Table).Category);
 				var tarNode = GetCategoryNode((parent as Category));
 
-				(parent as Category).AquireTable(child as Table);
+				(parent as Category).AcquireTable(child as Table);
 				try
 				{
 					if (this.InitialCheckBoxState == InitialCheckState.ComponentIsVisible)
@@ -598,7 +598,7 @@ namespace GALMETRA.DataManagement.Data.Design
 			else if ((parent is Table) && (child is Table))
 			{
 				var newParent = (parent as Table).Category;
-				newParent.AquireTable(child as Table);
+				newParent.AcquireTable(child as Table);
 				try
 				{
 					UltraTreeNode catNode = GetCategoryNode(newParent);

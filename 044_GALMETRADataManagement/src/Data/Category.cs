@@ -195,10 +195,10 @@ namespace GALMETRA.DataManagement.Data
 		#region methods
 
 		/// <summary>
-		/// Aquires the specified table into the category.
+		/// Acquires the specified table into the category.
 		/// </summary>
 		/// <param name="table"></param>
-		public void AquireTable(Table table)
+		public void AcquireTable(Table table)
 		{
 			// Re-acquiring a table already in this category is a no-op, before any of the
 			// duplicate-name checks.
@@ -332,7 +332,7 @@ namespace GALMETRA.DataManagement.Data
 		/// <param name="ignoreConstraints">If true, does not check for constraints that may prevent removal of the table.</param>
 		internal void RemoveTable(Table table, bool ignoreConstraints)
 		{
-			// A null table is ignored, whereas AquireTable throws on null.
+			// A null table is ignored, whereas AcquireTable throws on null.
 			if (table == null) return;
 
 			if (!ignoreConstraints)

@@ -2754,7 +2754,7 @@ namespace GALMETRA.DataManagement.Data
                         idsToTables.Add(Convert.ToInt32(row["Id"].ToString()), currentTable);
                         if (currentTable.Category != category)
                         {
-                            category.AquireTable(currentTable);
+                            category.AcquireTable(currentTable);
                         }
                     }
                     else
@@ -2858,7 +2858,7 @@ namespace GALMETRA.DataManagement.Data
             Table[] tables = template.Tables.ToArray();
             foreach (Table table in tables)
             {
-                defaultCategory.AquireTable(table);
+                defaultCategory.AcquireTable(table);
 
                 table.Alias = table.Name;
 

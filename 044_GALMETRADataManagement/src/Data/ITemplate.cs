@@ -59,9 +59,9 @@ namespace GALMETRA.DataManagement.Data
         /// <summary>
         /// Adds an existing table instance to this template instead of creating a new one.
         /// </summary>
-        void AquireTable(Table table);
+        void AcquireTable(Table table);
 
-        void AquireTable(Table table, Category category);
+        void AcquireTable(Table table, Category category);
 
         void Clear();
 

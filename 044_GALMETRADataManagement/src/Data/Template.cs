@@ -86,7 +86,7 @@ namespace GALMETRA.DataManagement.Data
         /// <summary>
         /// Makes sure the uncategorized category exists and is marked default, then puts every
         /// table without a category into it and registers any category a table points to. Iterating
-        /// over a copy lets AquireTable change the table list safely.
+        /// over a copy lets AcquireTable change the table list safely.
         /// </summary>
         private void Initiallize()
         {
@@ -101,7 +101,7 @@ namespace GALMETRA.DataManagement.Data
             {
                 if (table.Category == null)
                 {
-                    m_uncategorizedCategory.AquireTable(table);
+                    m_uncategorizedCategory.AcquireTable(table);
                 }
                 else if( !m_categories.Contains(table.Category) )
                 {
@@ -255,7 +255,7 @@ namespace GALMETRA.DataManagement.Data
             // Move all tables in this category to the uncategorized category
             foreach (Table table in categoryToRemove.Tables)
             {
-                m_uncategorizedCategory.AquireTable(table);
+                m_uncategorizedCategory.AcquireTable(table);
             }
 
 
@@ -399,12 +399,12 @@ namespace GALMETRA.DataManagement.Data
             return returnList;
         }
 
-		public void AquireTable(Table table)
+		public void AcquireTable(Table table)
         {
-            AquireTable(table, m_uncategorizedCategory);
+            AcquireTable(table, m_uncategorizedCategory);
         }
 
-        public void AquireTable(Table table, Category category)
+        public void AcquireTable(Table table, Category category)
         {
             if (table == null)
             {
@@ -422,7 +422,7 @@ namespace GALMETRA.DataManagement.Data
             }
 
             m_tables.Add(table);
-            category.AquireTable(table);
+            category.AcquireTable(table);
         }
 
         /// <summary>
@@ -552,7 +552,7 @@ namespace GALMETRA.DataManagement.Data
                 throw new ArgumentException("table", "Cannot move a table that does not exist in this template.");
             }
 
-            category.AquireTable(table);
+            category.AcquireTable(table);
         }
 
 		#endregion Category Methods	

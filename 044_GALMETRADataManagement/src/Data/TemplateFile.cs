@@ -173,7 +173,7 @@ namespace GALMETRA.DataManagement.Data
 							table.Id = idViewTable;
 							table.MoveTo(Convert.ToInt32(row["order"]));
 							dicViewTable.Add(Convert.ToInt32(row["Id"].ToString()), table);
-							dicViewCategory[Convert.ToInt32(row["ViewCategory_Id"])].AquireTable(table);
+							dicViewCategory[Convert.ToInt32(row["ViewCategory_Id"])].AcquireTable(table);
 						}
 					}
 				}
