@@ -182,7 +182,7 @@ namespace GALMETRA.DataManagement.ProjectManager
             Logger.LogMessage("DataSourceSettingsView PerformValidation ends");
             // This line is reached only after a passing check, so only servers that passed go into
             // the history.
-            DefaultServerSettings.AddServerToHisotry(DataSourceType, DataSource);
+            DefaultServerSettings.AddServerToHistory(DataSourceType, DataSource);
             return true;
         }
 

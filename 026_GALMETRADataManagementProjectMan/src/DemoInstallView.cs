@@ -268,7 +268,7 @@ namespace GALMETRA.DataManagement.ProjectManager
 
             // This line is reached only after a passing check, so only servers that passed are
             // added to the history.
-            DefaultServerSettings.AddServerToHisotry(DataSourceType, DataSource);
+            DefaultServerSettings.AddServerToHistory(DataSourceType, DataSource);
             return true;
         }
 

@@ -79,7 +79,7 @@ namespace GALMETRA.DataManagement.Infrastructure.Library
             return new List<string>();
         }
 
-        public static void AddServerToHisotry(string dataSourceType, string newServer)
+        public static void AddServerToHistory(string dataSourceType, string newServer)
         {
             if (ServerData.ServerHistories.ContainsKey(dataSourceType))
             {

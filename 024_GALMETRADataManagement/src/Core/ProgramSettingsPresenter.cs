@@ -156,7 +156,7 @@ namespace GALMETRA.DataManagement.Core
             //Default datasource value
             GALMETRA.DataManagement.Infrastructure.Library.DefaultServerSettings.DefaultDataSource = View.DefaultDataSourceType;
             GALMETRA.DataManagement.Infrastructure.Library.DefaultServerSettings.SetDefaultServer(View.DefaultDataSourceType, View.DefaultServer);
-            GALMETRA.DataManagement.Infrastructure.Library.DefaultServerSettings.AddServerToHisotry(View.DefaultDataSourceType, View.DefaultServer);
+            GALMETRA.DataManagement.Infrastructure.Library.DefaultServerSettings.AddServerToHistory(View.DefaultDataSourceType, View.DefaultServer);
             GALMETRA.DataManagement.Infrastructure.Library.UserSettings.Default.Save();
             if(CoreServices.Data.General!=null)
             {

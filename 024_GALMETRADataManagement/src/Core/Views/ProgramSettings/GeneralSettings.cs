@@ -220,7 +220,7 @@ namespace GALMETRA.DataManagement.Core.Views.ProgramSettings
             Logger.LoggingLevel = this.LoggingLevel;
             DefaultServerSettings.DefaultDataSource = DefaultDataSourceType;
             DefaultServerSettings.SetDefaultServer(DefaultDataSourceType, DefaultServer);
-            DefaultServerSettings.AddServerToHisotry(DefaultDataSourceType, DefaultServer);
+            DefaultServerSettings.AddServerToHistory(DefaultDataSourceType, DefaultServer);
 
             UserSettings.Default.Save();
             // The page size comes from the value just saved, not from the control.
