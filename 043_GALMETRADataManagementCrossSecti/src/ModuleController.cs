@@ -126,7 +126,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer
             CreateModuleInfo();
             AddServices();
             ExtendMenu();
-            Initiallize();
+            Initialize();
         }
 
         #region Class-level methods
@@ -240,7 +240,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer
         /// This function performs module-specific initialization steps including
         /// registering for event notifications.
         /// </summary>
-        private void Initiallize()
+        private void Initialize()
         {
             CoreServices.Project.AddProjectTreeImage(Properties.Resources.cross_section_16, m_crossSectionImageKey);
             
@@ -272,7 +272,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer
         /// </summary>
         private void AddServices()
         {
-            // The service must exist before Initiallize subscribes to its OnCrossSectionsModified
+            // The service must exist before Initialize subscribes to its OnCrossSectionsModified
             // event, which is why Run calls AddServices first.
             CrossSectionService.Instance = new CrossSectionService(CoreServices.QueryExecuter);
         }
