@@ -31,7 +31,7 @@ namespace GALMETRA.DataManagement.Data
 		[DataMember]
         private List<string> m_legacyTableNames = new List<string>();
 		/// <summary>
-		/// Categories are not serialized. Initiallize rebuilds them from each table's Category
+		/// Categories are not serialized. Initialize rebuilds them from each table's Category
 		/// after loading.
 		/// </summary>
 		[IgnoreDataMember]
@@ -53,12 +53,12 @@ namespace GALMETRA.DataManagement.Data
 		/// <creation date="Aug 27, 2010" />
         public Template()
         {
-            Initiallize();
+            Initialize();
         }
 
         /// <summary>
         /// DataContractSerializer does not run constructors or field initializers, so any list
-        /// missing from the XML comes back null and is recreated here before Initiallize uses it.
+        /// missing from the XML comes back null and is recreated here before Initialize uses it.
         /// </summary>
         [OnDeserialized]
         private void OnDeserialized(StreamingContext context)
@@ -78,17 +78,17 @@ namespace GALMETRA.DataManagement.Data
                 m_legacyTableNames = new List<string>();
             }
 
-            Initiallize();
+            Initialize();
         }
 
-        #region Initiallize
+        #region Initialize
 
         /// <summary>
         /// Makes sure the uncategorized category exists and is marked default, then puts every
         /// table without a category into it and registers any category a table points to. Iterating
         /// over a copy lets AcquireTable change the table list safely.
         /// </summary>
-        private void Initiallize()
+        private void Initialize()
         {
             m_uncategorizedCategory = GetCategoryByName(GALMETRA.DataManagement.Data.Properties.Resources.UncategorizedCategory);
             if (m_uncategorizedCategory == null)
@@ -110,7 +110,7 @@ namespace GALMETRA.DataManagement.Data
             }
         }
 
-        #endregion Initiallize
+        #endregion Initialize
 
         #endregion Default Constructor
 
@@ -853,7 +853,7 @@ namespace GALMETRA.DataManagement.Data
             m_views.Clear();
 
             // Rebuilds the uncategorized category, which was removed by clearing m_categories.
-            Initiallize();
+            Initialize();
         }
 
         #endregion Test Harness
