@@ -66,7 +66,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
 
             CreateModuleInfo();
             ExtendMenu();
-            Initiallize();
+            Initialize();
         }
 
         private void CreateModuleInfo()
@@ -86,7 +86,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         }
 
         private bool isOpeningScene = false;
-        private void Initiallize()
+        private void Initialize()
         {
             CoreServices.Project.AddProjectTreeImage(Resources.explorer3D_16, m_3DSceneImageKey);
             CoreServices.Project.AddProjectTreeImage(Resources.explorer3D_C_16, m_3DViewImageKey);
