@@ -2693,7 +2693,7 @@ namespace GALMETRA.DataManagement.DomainModel
         /// <returns>String with the SQL connection path to the database</returns>
         private static string GetNamedPiped(string instanceName)
         {
-            var apipeline = new System.Diagnostics.Process
+            var process = new System.Diagnostics.Process
             {
                 StartInfo =
                 {
@@ -2704,19 +2704,19 @@ namespace GALMETRA.DataManagement.DomainModel
                     Arguments = string.Format("start {0}", instanceName)
                 }
             };
-            apipeline.Start();
-            apipeline.WaitForExit();
+            process.Start();
+            process.WaitForExit();
 
-            apipeline.StartInfo.Arguments = string.Format("i {0}", instanceName);
-            apipeline.Start();
-            var apipelineString = apipeline.StandardOutput.ReadToEnd();
-            apipeline.WaitForExit();
+            process.StartInfo.Arguments = string.Format("i {0}", instanceName);
+            process.Start();
+            var processOutput = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
 
             // Picks the instance's named pipe ("np:\\.\pipe\...\query") out of the "sqllocaldb i"
             // output. It returns an empty string when the instance reports none. The instance is
             // started first so that the pipe exists.
             var pipelinePathRegex = new Regex(@"\bnp:\\\\\.\\pipe\\*.*\\query");
-            string pipeline = pipelinePathRegex.Match(apipelineString).ToString();
+            string pipeline = pipelinePathRegex.Match(processOutput).ToString();
 
             return pipeline;
         }
@@ -2745,9 +2745,9 @@ namespace GALMETRA.DataManagement.DomainModel
                 // User and password are quoted, with inner quotes doubled, so a ';' or '=' inside
                 // them cannot break the connection string.
                 var user = "\"" + project.UserName.Replace("\"", "\"\"") + "\"";
-                var clave = "\"" + project.Password.Replace("\"", "\"\"") + "\"";
+                var password = "\"" + project.Password.Replace("\"", "\"\"") + "\"";
                 com = "Provider=MSOLEDBSQL;Data Source=" + server + ";Initial Catalog="
-                    + project.Database + ";User Id=" + user + ";Password=" + clave;
+                    + project.Database + ";User Id=" + user + ";Password=" + password;
             }
             return com;
         }
