@@ -1106,8 +1106,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         {
             bool rtn = true;
 
-            FileBasedGeometry geomeFile = changingObject as FileBasedGeometry;
-            if (geomeFile == null)
+            FileBasedGeometry fileBasedGeometry = changingObject as FileBasedGeometry;
+            if (fileBasedGeometry == null)
             {
                 return false;
             }
@@ -1116,11 +1116,11 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             {
                 // The caption is renamed only when it still matches the old file name (or there is
                 // none), so a caption the user has edited is kept.
-                if (string.IsNullOrWhiteSpace(oldFile) || geomeFile.Caption.Equals(Path.GetFileNameWithoutExtension(oldFile)))
+                if (string.IsNullOrWhiteSpace(oldFile) || fileBasedGeometry.Caption.Equals(Path.GetFileNameWithoutExtension(oldFile)))
                 {
                     string combinedName = Path.GetFileNameWithoutExtension(newFile);
-                    geomeFile.Caption = combinedName;
-                    geomeFile.Description = combinedName;
+                    fileBasedGeometry.Caption = combinedName;
+                    fileBasedGeometry.Description = combinedName;
                 }
                     
             }
@@ -1132,20 +1132,20 @@ namespace GALMETRA.DataManagement.SceneViewerModule
 
             }
             
-            if (null != geomeFile)
+            if (null != fileBasedGeometry)
             {
-                foreach (string err in geomeFile.Errors)
+                foreach (string err in fileBasedGeometry.Errors)
                 {
                     View.ReportError(err);
                 }
 
-                foreach (string warning in geomeFile.Warnings)
+                foreach (string warning in fileBasedGeometry.Warnings)
                 {
                     View.ReportWarning(warning);
                 }    
             }
 
-            this.View.UpdateView(geomeFile);
+            this.View.UpdateView(fileBasedGeometry);
 
             return rtn;
         }
