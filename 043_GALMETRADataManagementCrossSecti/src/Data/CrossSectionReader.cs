@@ -386,8 +386,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Data
                 Condition.Equal(table["Project"], CoreServices.Project.CurrentProject.Id),
             });
 
-            DataTable cssTable = CoreServices.QueryExecuter.ExecuteDataTable(query);
-            return cssTable;
+            return CoreServices.QueryExecuter.ExecuteDataTable(query);
         }
 
         /// <summary>
@@ -412,8 +411,7 @@ namespace GALMETRA.DataManagement.CrossSectionViewer.Data
                 Condition.Equal(KnownFields.XSectionLayer.XSection_Id, crossSectionId),
                 Condition.Equal(KnownFields.Layer.Interpretation, interpretationType)
             });
-            DataTable dt = CoreServices.QueryExecuter.ExecuteDataTable(query);
-            return dt;
+            return CoreServices.QueryExecuter.ExecuteDataTable(query);
         }
         /// <summary>
         /// Create the Interpretation
