@@ -3966,8 +3966,7 @@ namespace GALMETRA.DataManagement.Data
                 try
                 {
                     m_command.CommandText = Sql;
-                    IDataReader reader = ExecuteDataReaderBase();
-                    return reader;
+                    return ExecuteDataReaderBase();
                 }
                 catch (QueryTimeoutException)
                 {
@@ -4011,8 +4010,7 @@ namespace GALMETRA.DataManagement.Data
                 try
                 {
                     m_command.CommandText = Sql;
-                    DataTable result = ExecuteDataTableBase();
-                    return result;
+                    return ExecuteDataTableBase();
                 }
                 catch (QueryTimeoutException)
                 {
@@ -5133,8 +5131,7 @@ namespace GALMETRA.DataManagement.Data
                     var condition = queryField.Condition.ToSQL(parameters, this, level);
                     var ifTrue = GetFieldCommand(queryField.SupportFields[0], parameters, level);
                     var ifFalse = GetFieldCommand(queryField.SupportFields[1], parameters, level);
-                    var ifExpression = "IIF(" + condition + ", " + ifTrue + ", " + ifFalse + ")";
-                    return ifExpression;
+                    return "IIF(" + condition + ", " + ifTrue + ", " + ifFalse + ")";
                 default:
                     if (queryField is ReparentedField && queryField.ForceAlias)
                     {
