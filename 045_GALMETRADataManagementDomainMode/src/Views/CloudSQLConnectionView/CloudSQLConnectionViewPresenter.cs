@@ -74,8 +74,7 @@ namespace GALMETRA.DataManagement.DomainModel.Views.CloudSQLConnectionView
         /// </summary>
         public string GetDataSourceString(string serverName, string portNumber)
         {
-            string dataSource = serverName + "," + portNumber;
-            return dataSource;
+            return serverName + "," + portNumber;
         }
         /// <summary>
         /// Connects to master instead of the chosen database so the test checks reachability and
