@@ -1589,8 +1589,7 @@ namespace GALMETRA.DataManagement.DomainModel
         private DataTable GetProjects(DataProvider dataProvider)
         {
             dataProvider.Sql = string.Format("SELECT * FROM {0}", "projects");
-            var data = dataProvider.ExecuteDataTable();
-            return data;
+            return dataProvider.ExecuteDataTable();
         }
 
         public void CompressDatabase(string dataSourceType, string serverName, string databaseName,
