@@ -59,8 +59,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
     /// </summary>
     public static string GetEntities(string regionName, string catalog, List<int> entityList)
     {
-      string result = null;
-      return result;
+      return null;
     }
   }
 }
