@@ -130,8 +130,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             InterpolatorLib.SetParameters(extents, size, inputFile);
 
             InterpolatorLib.Interpolate();
-            var grid = InterpolatorLib.GetGrid();
-            return grid;
+            return InterpolatorLib.GetGrid();
         }
     }
 }
