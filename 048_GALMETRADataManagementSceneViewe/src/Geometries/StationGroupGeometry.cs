@@ -587,13 +587,11 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         {
             // One entry per head, in the order X, Y, elevation, name. The four lists are filled
             // together, so their lengths match.
-            object[] arr = new object[4] { m_wellIdXYZ.Item1.ToArray(), m_wellIdXYZ.Item2.ToArray(), m_wellIdXYZ.Item3.ToArray(), m_wellIdXYZ.Item4.ToArray() };
-            return arr;
+            return new object[4] { m_wellIdXYZ.Item1.ToArray(), m_wellIdXYZ.Item2.ToArray(), m_wellIdXYZ.Item3.ToArray(), m_wellIdXYZ.Item4.ToArray() };
         }
         private object[] GetWellNames()
         {
-            object[] arr = new object[1] {m_wellIdXYZ.Item4.ToArray()};
-            return arr;
+            return new object[1] {m_wellIdXYZ.Item4.ToArray()};
         }
 
         private object[] GetCFValue(string key)
@@ -629,8 +627,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
                         id.Add(guid);
                     }
             }
-            object[] arr = new object[5] { X.ToArray(), Y.ToArray(), Z.ToArray(), id.ToArray(), Meta.ToArray() };
-            return arr;
+            return new object[5] { X.ToArray(), Y.ToArray(), Z.ToArray(), id.ToArray(), Meta.ToArray() };
         }
 
         private object[] GetGeometrySchema()
