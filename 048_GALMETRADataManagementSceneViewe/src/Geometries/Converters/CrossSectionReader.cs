@@ -1121,8 +1121,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
         {
             if (Path.GetExtension(file).Equals(".shp", StringComparison.CurrentCultureIgnoreCase))
             {
-                ShapeFileReader shapefileReader = new ShapeFileReader(file);
-                return shapefileReader;
+                return new ShapeFileReader(file);
             }
 
             return null;
