@@ -320,8 +320,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             if (this.m_attributesDictionary.ContainsKey(key))
             {
                 ICFValue cfValue = this[key];
-                object[] objArray = new object[] { cfValue };
-                return objArray;
+                return new object[] { cfValue };
             }
 
             // The attribute index is used only when it is non-negative and inside the attribute
