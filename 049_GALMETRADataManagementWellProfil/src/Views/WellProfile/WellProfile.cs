@@ -82,8 +82,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile
 		{
 			get
 			{
-				IBoreholeTemplate template = this.toolStripComboBoxDesigns.SelectedItem as IBoreholeTemplate;
-				return template;
+				return this.toolStripComboBoxDesigns.SelectedItem as IBoreholeTemplate;
 			}
 		}
 
