@@ -1178,22 +1178,22 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
         /// Gets the backbone interval for the well and creates the ISV intervals from them.
         /// </summary>
         /// <param name="wellId"></param>
-        /// <param name="intevals"></param>
+        /// <param name="intervals"></param>
         /// <param name="elevation"></param>
         /// <returns></returns>
-        private IList<Interval> GetWellIntervalsFromDatabase(int wellId, List<Tuple<double, double , double, double, double, string, double>> intevals, double elevation)
+        private IList<Interval> GetWellIntervalsFromDatabase(int wellId, List<Tuple<double, double , double, double, double, string, double>> intervals, double elevation)
         {
             // all the intervals
             IList<Interval> interval = new List<Interval>();
 
-            for (int i = 0; i < intevals.Count; i++)
+            for (int i = 0; i < intervals.Count; i++)
             {
-                string pattern = intevals[i].Item6;
+                string pattern = intervals[i].Item6;
 
                 GALMETRA.V3D.Schemas.vbh.Interval vbhInterval = new Interval();
                 // top and the bottom of the layer which uses for window of station
-                vbhInterval.Top = (float)(elevation - intevals[i].Item1);
-                vbhInterval.Bottom = (float)(elevation - intevals[i].Item2);
+                vbhInterval.Top = (float)(elevation - intervals[i].Item1);
+                vbhInterval.Bottom = (float)(elevation - intervals[i].Item2);
 
                 // get the texture information 
                 Tuple<int, byte[]> texture = FindTextureByName(pattern);
