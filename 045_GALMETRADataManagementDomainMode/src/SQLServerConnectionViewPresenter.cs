@@ -237,14 +237,14 @@ namespace GALMETRA.DataManagement.DomainModel
         public void GetProjects()
         {
             DataTable projects = ((IProjectDatabaseChecker)CoreServices.Data).GetProjects("Microsoft SQLServer", View.DataSource, View.Database, View.UserName, View.Database);
-            List<DataColumn> removeColums = new List<DataColumn>();
+            List<DataColumn> removeColumns = new List<DataColumn>();
             foreach (DataColumn col in projects.Columns)
             {
                 if (col.Caption != "ID" && col.Caption != "Name" && col.Caption != "Path")
-                    removeColums.Add(col);
+                    removeColumns.Add(col);
             }
 
-            foreach (DataColumn col in removeColums)
+            foreach (DataColumn col in removeColumns)
             {
                 projects.Columns.Remove(col);
             }
