@@ -19,7 +19,7 @@ namespace GALMETRA.DataManagement.Infrastructure.Library.Design
             {
                 // Row 0 is Name. With a header this is the header's index in the file (-1 if
                 // absent); without one, "Column_3" yields 2.
-                string csvColumnName = m_mapping.Rows[0][CSV_COLUMN_NAME].ToString();
+                string csvColumnName = m_mapping.Rows[ROW_VALUE][CSV_COLUMN_NAME].ToString();
                 if (string.IsNullOrEmpty(csvColumnName))
                     return (-1);
                 if (checkBoxHasHeader.Checked)
@@ -33,7 +33,7 @@ namespace GALMETRA.DataManagement.Infrastructure.Library.Design
             get
             {
                 // Row 2 exists only for ListType.ListEditor, so read this only for that list type.
-                string csvColumnName = m_mapping.Rows[2][CSV_COLUMN_NAME].ToString();
+                string csvColumnName = m_mapping.Rows[ROW_DESCRIPTION][CSV_COLUMN_NAME].ToString();
                 if (string.IsNullOrEmpty(csvColumnName))
                     return (-1);
                 if (checkBoxHasHeader.Checked)
@@ -47,7 +47,7 @@ namespace GALMETRA.DataManagement.Infrastructure.Library.Design
             get
             {
                 // Row 1 is Image, present for both list types.
-                string csvColumnName = m_mapping.Rows[1][CSV_COLUMN_NAME].ToString();
+                string csvColumnName = m_mapping.Rows[ROW_IMAGE][CSV_COLUMN_NAME].ToString();
                 if (string.IsNullOrEmpty(csvColumnName))
                     return (-1);
                 if (checkBoxHasHeader.Checked)
@@ -62,7 +62,7 @@ namespace GALMETRA.DataManagement.Infrastructure.Library.Design
             get
             {
                 // Row 3 exists only for ListType.ListEditor.
-                string csvColumnName = m_mapping.Rows[3][CSV_COLUMN_NAME].ToString();
+                string csvColumnName = m_mapping.Rows[ROW_VISIBLE][CSV_COLUMN_NAME].ToString();
                 if (string.IsNullOrEmpty(csvColumnName))
                     return (-1);
                 if (checkBoxHasHeader.Checked)
@@ -91,8 +91,8 @@ namespace GALMETRA.DataManagement.Infrastructure.Library.Design
                 }
                 else
                 {
-                    if(!string.IsNullOrWhiteSpace(m_mapping.Rows[0][CSV_COLUMN_NAME].ToString()) &&
-                        !string.IsNullOrWhiteSpace(m_mapping.Rows[1][CSV_COLUMN_NAME].ToString()))
+                    if(!string.IsNullOrWhiteSpace(m_mapping.Rows[ROW_VALUE][CSV_COLUMN_NAME].ToString()) &&
+                        !string.IsNullOrWhiteSpace(m_mapping.Rows[ROW_IMAGE][CSV_COLUMN_NAME].ToString()))
                     {
                         return true;
                     }
@@ -193,10 +193,10 @@ namespace GALMETRA.DataManagement.Infrastructure.Library.Design
             }
 
             //try and map ItemName header when header equals Item Name
-            if (string.IsNullOrWhiteSpace(m_mapping.Rows[0][CSV_COLUMN_NAME].ToString()) &&
+            if (string.IsNullOrWhiteSpace(m_mapping.Rows[ROW_VALUE][CSV_COLUMN_NAME].ToString()) &&
                         m_csvFileFieldNames.ToList().Contains("Item Name", StringComparer.OrdinalIgnoreCase))
             {                   
-                m_mapping.Rows[0][CSV_COLUMN_NAME] = m_csvFileFieldNames.ToList().Where(oo => oo.Equals("Item Name", StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
+                m_mapping.Rows[ROW_VALUE][CSV_COLUMN_NAME] = m_csvFileFieldNames.ToList().Where(oo => oo.Equals("Item Name", StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
             }
         }
 
