@@ -583,7 +583,7 @@ namespace GALMETRA.DataManagement.Data
         public bool ShowDefaultPermissionError { get; set; } = true;
 
         public const int NO_VIEW = -1;
-        private const string PAGEINATE_COLUMN = "PAGINATE_ROW_NUM";
+        private const string PAGINATE_COLUMN = "PAGINATE_ROW_NUM";
 
         /// <summary>
         /// Creates a new instance of the DataProvider class.
@@ -4079,9 +4079,9 @@ namespace GALMETRA.DataManagement.Data
                     {
                         m_command.CommandText = this.Paginate(numberOfRows, page);
                         DataTable paginationTable = ExecuteDataTableBase();
-                        if (paginationTable.Columns.Contains(PAGEINATE_COLUMN))
+                        if (paginationTable.Columns.Contains(PAGINATE_COLUMN))
                         {
-                            paginationTable.Columns.Remove(PAGEINATE_COLUMN);
+                            paginationTable.Columns.Remove(PAGINATE_COLUMN);
                         }
                         return paginationTable;
                     }
