@@ -694,7 +694,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
         {
             string welShapeFile = Path.Combine(m_crossSectionFolder, WELLSHPFILE);
             DataTable dtWell = ReadShapeFile(welShapeFile);
-            Cross_Section crossection = new GALMETRA.V3D.Schemas.vbh.Cross_Section();
+            Cross_Section crossSection = new GALMETRA.V3D.Schemas.vbh.Cross_Section();
 
             if (dtWell.Columns.Contains(ID))
             {
@@ -703,10 +703,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
                     int id;
                     if (int.TryParse(item[ID].ToString(), out id))
                     {
-                        crossection.Name = m_crossSectionFile.Name;
+                        crossSection.Name = m_crossSectionFile.Name;
                         Cross_Section_Well well = new Cross_Section_Well();
                         well.Well_Id = id.ToString();
-                        crossection.Cross_Section_Wells.Add(well);
+                        crossSection.Cross_Section_Wells.Add(well);
                     }
                 }
             }
@@ -719,26 +719,26 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
                     Point p = new Point();
                     p.X = item.X;
                     p.Y = item.Y;
-                    crossection.Points.Add(p);
+                    crossSection.Points.Add(p);
                 }
             }
 
 
-            Interpretation model = CreateInterpretation(MODELSHPFILE, "Model", crossection.Points);
-            crossection.Interpretations.Add(model);
-            Interpretation geology = CreateInterpretation(GEOLOGYSHPFILE, "Geology", crossection.Points);
-            crossection.Interpretations.Add(geology);
-            Interpretation hydrogeology = CreateInterpretation(HYDROGEOLOGYSHPFILE, "Hydrogeology", crossection.Points);
-            crossection.Interpretations.Add(hydrogeology);
+            Interpretation model = CreateInterpretation(MODELSHPFILE, "Model", crossSection.Points);
+            crossSection.Interpretations.Add(model);
+            Interpretation geology = CreateInterpretation(GEOLOGYSHPFILE, "Geology", crossSection.Points);
+            crossSection.Interpretations.Add(geology);
+            Interpretation hydrogeology = CreateInterpretation(HYDROGEOLOGYSHPFILE, "Hydrogeology", crossSection.Points);
+            crossSection.Interpretations.Add(hydrogeology);
 
-            m_vbh.Cross_Section_Data.Add(crossection);
+            m_vbh.Cross_Section_Data.Add(crossSection);
         }
 
         private void PopulateCrossSectionDataFromDatabase()
         {
             DataTable crossSectionWells = GetCrossSectionWells(m_crossSectionFile.Id);
 
-            Cross_Section crossection = new GALMETRA.V3D.Schemas.vbh.Cross_Section();
+            Cross_Section crossSection = new GALMETRA.V3D.Schemas.vbh.Cross_Section();
 
             if (crossSectionWells != null && crossSectionWells.Columns.Contains("station"))
             {
@@ -749,10 +749,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
                     {
                         // The name is set only when at least one well row parses, otherwise it
                         // stays unset.
-                        crossection.Name = m_crossSectionFile.Name;
+                        crossSection.Name = m_crossSectionFile.Name;
                         Cross_Section_Well well = new Cross_Section_Well();
                         well.Well_Id = id.ToString();
-                        crossection.Cross_Section_Wells.Add(well);
+                        crossSection.Cross_Section_Wells.Add(well);
                     }
                 }
             }
@@ -765,20 +765,20 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
                     Point p = new Point();
                     p.X = item.X;
                     p.Y = item.Y;
-                    crossection.Points.Add(p);
+                    crossSection.Points.Add(p);
                 }
             }
 
             // The order geology, hydrogeology, model decides which interpretation first records a
             // shared layer's max Z.
-            Interpretation geology = CreateInterpretation(InterpretationType.Geology, crossection.Points);
-            crossection.Interpretations.Add(geology);
-            Interpretation hydrogeology = CreateInterpretation(InterpretationType.Hydrogeology, crossection.Points);
-            crossection.Interpretations.Add(hydrogeology);
-            Interpretation model = CreateInterpretation(InterpretationType.Model, crossection.Points);
-            crossection.Interpretations.Add(model);
+            Interpretation geology = CreateInterpretation(InterpretationType.Geology, crossSection.Points);
+            crossSection.Interpretations.Add(geology);
+            Interpretation hydrogeology = CreateInterpretation(InterpretationType.Hydrogeology, crossSection.Points);
+            crossSection.Interpretations.Add(hydrogeology);
+            Interpretation model = CreateInterpretation(InterpretationType.Model, crossSection.Points);
+            crossSection.Interpretations.Add(model);
 
-            m_vbh.Cross_Section_Data.Add(crossection);
+            m_vbh.Cross_Section_Data.Add(crossSection);
         }
 
         /// <summary>
