@@ -82,10 +82,10 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
             ExternalSettings es = GALMETRA.V3D.Backbone.Services.ServiceManager.Services.SettingsService.Store.GetObject(Id).GetExternalSettings(viewId);
             if (es != null)
             {
-                PropertyTable dummy = es.Value.GetByPath("/Style");
+                PropertyTable styleTable = es.Value.GetByPath("/Style");
                 // The label table is looked up as an entry inside the "/Style" table, keyed by its
                 // full path.
-                m_labelProperties = (PropertyTable) dummy["/Style/StandaloneLabel/General"];
+                m_labelProperties = (PropertyTable) styleTable["/Style/StandaloneLabel/General"];
             if (m_labelProperties != null)
             {
                 m_visible = Convert.ToBoolean(m_labelProperties[StringKey.Visible]);
