@@ -369,14 +369,14 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         {
            
             DataTable stationLithology = null;
-            var loeLithologyProfile = string.Empty;
+            var lithologyTableName = string.Empty;
             try
             {
                 // We get the Lithology from the  Sonde table 
 
-                loeLithologyProfile = WellProfilesService.GetWellProfileSettings().LithologyTable;
+                lithologyTableName = WellProfilesService.GetWellProfileSettings().LithologyTable;
 
-                var tableLithology = m_templateService.GetTableByName(loeLithologyProfile);
+                var tableLithology = m_templateService.GetTableByName(lithologyTableName);
                 if (null == tableLithology.GetFieldByName(ImageEntity))
                 {
                     var query = Query.SelectAllFrom(tableLithology).
@@ -719,18 +719,18 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             // no inclination it means that we are just move on z, same radial or same lenth
             if (inclination == 0) return new Tuple<double, double, double>(0.0d, 0.0d, 0.0d);
 
-            double sinIclination = Math.Sin(inclination);
-            double sinAzim = Math.Sin(azimuth);
+            double sinInclination = Math.Sin(inclination);
+            double sinAzimuth = Math.Sin(azimuth);
             double cosAzimuth = Math.Cos(azimuth);
-            double cosIcli = Math.Cos(inclination);
+            double cosInclination = Math.Cos(inclination);
 
             // Because azimuth was already shifted by 90°, dx points east and dy points north for a
             // compass azimuth.
-            double dx = radial * sinIclination * cosAzimuth;
-            double dy = radial * sinIclination * sinAzim;
+            double dx = radial * sinInclination * cosAzimuth;
+            double dy = radial * sinInclination * sinAzimuth;
             // dz is how much shorter the vertical extent is than the along-hole length. Example:
             // length 10 at 60° gives 10 - 5 = 5.
-            double dz = radial - radial * cosIcli;
+            double dz = radial - radial * cosInclination;
 
             return new Tuple<double, double, double>(dx, dy, dz);
         }
