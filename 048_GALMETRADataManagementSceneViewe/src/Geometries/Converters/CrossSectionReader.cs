@@ -692,8 +692,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries.Converters
 
         private void PopulateCrossSectionData()
         {
-            string welShapeFile = Path.Combine(m_crossSectionFolder, WELLSHPFILE);
-            DataTable dtWell = ReadShapeFile(welShapeFile);
+            string wellShapeFile = Path.Combine(m_crossSectionFolder, WELLSHPFILE);
+            DataTable dtWell = ReadShapeFile(wellShapeFile);
             Cross_Section crossSection = new GALMETRA.V3D.Schemas.vbh.Cross_Section();
 
             if (dtWell.Columns.Contains(ID))
