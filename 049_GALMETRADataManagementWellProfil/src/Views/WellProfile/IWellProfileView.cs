@@ -20,7 +20,7 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views.WellProfile {
         void UpdateAvailableTemplates(List<IBoreholeTemplate> templateNames);
         void ShowBHLP(IBHLPDesign design);
 
-        void SetStationName(string  stationNme);
+        void SetStationName(string  stationName);
 
         void SaveChanges(IBoreholeTemplate template);
 
