@@ -144,11 +144,11 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 					if (m_customSettings.ShowFullEquilibriumLine)
 					{
 						// calculate line point
-						var triPoing = Triangle.GetTernaryPoint(1, t, l);
+						var triPoint = Triangle.GetTernaryPoint(1, t, l);
 						var equilibriumLinePoint = new PointF()
 						{
-							X = triPoing.X * (m_ternary.Right.X - m_ternary.Left.X) + m_ternary.Left.X,
-							Y = m_ternary.Left.Y - triPoing.Y * (m_ternary.Left.Y - m_ternary.Top.Y)
+							X = triPoint.X * (m_ternary.Right.X - m_ternary.Left.X) + m_ternary.Left.X,
+							Y = m_ternary.Left.Y - triPoint.Y * (m_ternary.Left.Y - m_ternary.Top.Y)
 						};
 
 						if ((m_customSettings.ShowTemperatureLabels || m_customSettings.ShowTemperatureMarkers) & points)
