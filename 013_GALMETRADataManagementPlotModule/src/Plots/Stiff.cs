@@ -372,7 +372,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             // numPoints], the two series plotted on row i.
             var numPoints = Series.Count / 2;
 
-            var bordPen = new Pen(m_customSettings.LineColor);
+            var borderPen = new Pen(m_customSettings.LineColor);
             var fillPen = new SolidBrush(m_customSettings.FillColor);
             var majorPen = new Pen(ParameterAxis.Color, ParameterAxis.Thickness);
             var axisPen = new Pen(Axis.Color, Axis.Thickness);
@@ -391,7 +391,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 }
                 if (m_customSettings.ShowLine)
                 {
-                    gLBitmap.DrawLines(bordPen, new Point[]
+                    gLBitmap.DrawLines(borderPen, new Point[]
                     {
                         new Point(0, 17),
                         new Point(0, 8),
@@ -421,8 +421,8 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                     }
                     if (m_customSettings.ShowLine)
                     {
-                        gMBitmap.DrawLine(bordPen, 0, 0, 0, 18);
-                        gMBitmap.DrawLine(bordPen, 16, 0, 16, 18);
+                        gMBitmap.DrawLine(borderPen, 0, 0, 0, 18);
+                        gMBitmap.DrawLine(borderPen, 16, 0, 16, 18);
                     }
                     gMBitmap.DrawLine(majorPen, 6, 8, 10, 8);
                     gMBitmap.DrawLine(majorPen, 8, 0, 8, 17);
@@ -442,7 +442,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 }
                 if (m_customSettings.ShowLine)
                 {
-                    gTBitmap.DrawLines(bordPen, new Point[]
+                    gTBitmap.DrawLines(borderPen, new Point[]
                     {
                         new Point(0, 0),
                         new Point(0, 8),
