@@ -353,7 +353,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
 				if (m_parameterControl != null)
 					m_parameterControl.PlotType = value;
 
-				LoadDataSourceDrowpDown(value);
+				LoadDataSourceDropDown(value);
 			}
 		}
 
@@ -413,7 +413,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
 			return m_parameterControl.ValidateParameters();
 		}
 
-		void LoadDataSourceDrowpDown(PlotType plotType)
+		void LoadDataSourceDropDown(PlotType plotType)
 		{
 			comboBoxDataSource.Items.Clear();
 
