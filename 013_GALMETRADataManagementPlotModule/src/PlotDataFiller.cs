@@ -487,14 +487,14 @@ namespace GALMETRA.DataManagement.PlotModule
                             double analysisValue = sample[parameter.Id].Value;
                             if (convertFromUnit != null)
                             {
-                                string convertionError;
-                                analysisValue = Chemistry.ConcentrationConverter.Convert(sample.GetUnit(parameter), convertFromUnit, analysisValue, parameter, out convertionError);
+                                string conversionError;
+                                analysisValue = Chemistry.ConcentrationConverter.Convert(sample.GetUnit(parameter), convertFromUnit, analysisValue, parameter, out conversionError);
 
-                                if (double.IsNaN(analysisValue) && !string.IsNullOrWhiteSpace(convertionError))
+                                if (double.IsNaN(analysisValue) && !string.IsNullOrWhiteSpace(conversionError))
                                 {
                                     if (!badParameters.Contains(parameter.Id))
                                     {
-                                        plot.ReportError(convertionError);
+                                        plot.ReportError(conversionError);
                                         badParameters.Add(parameter.Id);
                                     }
 
