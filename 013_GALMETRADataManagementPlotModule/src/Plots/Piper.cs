@@ -126,7 +126,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             DrawAxis(graphics, boundary);
             DrawGridLines(graphics);
             DrawPoints(graphics, boundary);
-            DrawAxisLables(graphics, boundary);
+            DrawAxisLabels(graphics, boundary);
             DrawLabels(graphics, boundary);
         }
 
@@ -214,7 +214,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             Pen p = new Pen(Axis.MajorGridLines.Color, Axis.MajorGridLines.Thickness) { DashStyle = Axis.MajorGridLines.Style };
 
             // Five splits give grid lines every 20%, matching the tick labels drawn in
-            // DrawAxisLables.
+            // DrawAxisLabels.
             float splits = 5;
             float xStep = (m_leftTernary.Right.X - m_leftTernary.Left.X) / splits;
             float xStepH;
@@ -403,7 +403,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             Labels.DrawLabel(g, point.Label, new PointF(x, y));
         }
 
-        private void DrawAxisLables(Graphics graphics, RectangleF boundary)
+        private void DrawAxisLabels(Graphics graphics, RectangleF boundary)
         {
             if (!Axis.Show)
                 return;

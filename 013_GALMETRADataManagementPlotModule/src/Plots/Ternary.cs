@@ -95,7 +95,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
             this.DrawGridLines(g);
             this.DrawPoints(g, bounds);
-            this.DrawAxisLables(g, bounds);
+            this.DrawAxisLabels(g, bounds);
             this.DrawLabels(g);
         }
 
@@ -147,7 +147,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 p.DashStyle = Axis.MajorGridLines.Style;
 
                 // Five steps give grid lines at 20% intervals, which matches the 0, 20, ... 100
-                // tick labels drawn in DrawAxisLables.
+                // tick labels drawn in DrawAxisLabels.
                 float stepSize = 5f;
                 float width = (m_ternary.Right.X - m_ternary.Left.X) / stepSize;
                 float width1, width1a, width2, width2a;
@@ -230,7 +230,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             }
         }
 
-        protected virtual void DrawAxisLables(Graphics g, RectangleF boundary)
+        protected virtual void DrawAxisLabels(Graphics g, RectangleF boundary)
         {
             if (!Axis.Show) return;
             float y = 0;
