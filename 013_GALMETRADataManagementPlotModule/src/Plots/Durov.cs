@@ -585,14 +585,14 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             }
 
             // Labels are drawn last so that later points and grid lines do not cover them.
-            DrawLables(g);
+            DrawLabels(g);
         }
 
         /// <summary>
         /// The dictionary is keyed by screen position. When several markers fall on the same pixel
         /// position, only the first point's label is drawn there.
         /// </summary>
-        private void DrawLables(Graphics g)
+        private void DrawLabels(Graphics g)
         {
             foreach (PointF point in m_labelsToDraw.Keys)
             {
