@@ -173,7 +173,7 @@ namespace GALMETRA.DataManagement.PlotModule
             splitContainerPlots.Panel2Collapsed = true;
             if (Properties.Settings.Default.TableOfContentsExpanded)
             {
-                ToggleTabPageVisiblity(tabPageContents);
+                ToggleTabPageVisibility(tabPageContents);
             }
             // Owner drawing is needed so the selected plot stays highlighted while the canvas has
             // focus.
@@ -1737,7 +1737,7 @@ namespace GALMETRA.DataManagement.PlotModule
             {
                 // The export tab and print preview go together. Opening the tab turns on the page
                 // layout preview and closing it turns it off.
-                m_showPrintPreview = ToggleTabPageVisiblity(tabPageExport);
+                m_showPrintPreview = ToggleTabPageVisibility(tabPageExport);
                 RecalculateLayout();
                 canvas.Invalidate();
             }
@@ -1753,7 +1753,7 @@ namespace GALMETRA.DataManagement.PlotModule
             {
                 // The open state of the table of contents is saved, so the next view starts the
                 // same way.
-                Properties.Settings.Default.TableOfContentsExpanded = ToggleTabPageVisiblity(tabPageContents);
+                Properties.Settings.Default.TableOfContentsExpanded = ToggleTabPageVisibility(tabPageContents);
                 Properties.Settings.Default.Save();
                 RecalculateLayout();
                 canvas.Invalidate();
@@ -1768,7 +1768,7 @@ namespace GALMETRA.DataManagement.PlotModule
         /// Adds the tab and selects it if it is missing, and returns true. Removes it if present
         /// and returns false. The side panel collapses only when no tabs are left.
         /// </summary>
-        private bool ToggleTabPageVisiblity(TabPage tabPage)
+        private bool ToggleTabPageVisibility(TabPage tabPage)
         {
             if(tabControl.Contains(tabPage))
             {
