@@ -455,7 +455,7 @@ namespace GALMETRA.DataManagement.PlotModule.Data
 			{
 				// The Name and Id come from their own columns and override anything held in the
 				// serialized Data.
-				PlotTheme plotTheme = PlotTheme.Derialize(row["Data"].ToString());
+				PlotTheme plotTheme = PlotTheme.Deserialize(row["Data"].ToString());
 				plotTheme.Name = row["Name"].ToString();
 				plotTheme.Id = Convert.ToInt32(row["Id"]);
 				list.Add(plotTheme);

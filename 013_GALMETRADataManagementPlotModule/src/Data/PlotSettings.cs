@@ -926,7 +926,7 @@ namespace GALMETRA.DataManagement.PlotModule.Data
             return JsonConvert.SerializeObject(this);
         }
 
-        public static PlotTheme Derialize(string json)
+        public static PlotTheme Deserialize(string json)
         {
             return JsonConvert.DeserializeObject<PlotTheme>(json);
         }
