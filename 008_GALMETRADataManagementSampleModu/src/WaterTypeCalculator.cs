@@ -66,16 +66,16 @@ namespace GALMETRA.DataManagement.SampleModule
         /// </summary>
         public static void CalculateSamples(List<ISample> samples)
         {
-            List<int> samleIds = new List<int>();
+            List<int> sampleIds = new List<int>();
 
             foreach (ISample sample in samples)
             {
                 // Null entries are skipped rather than failing.
                 if (sample != null)
-                    samleIds.Add(sample.Id);
+                    sampleIds.Add(sample.Id);
             }
 
-            CalculateWaterType(samleIds);
+            CalculateWaterType(sampleIds);
         }
 
         /// <summary>
