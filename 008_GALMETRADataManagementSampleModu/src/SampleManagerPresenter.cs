@@ -30,7 +30,7 @@ namespace GALMETRA.DataManagement.SampleModule
     private IUnitItem m_selectedUnit;
 
     private ISample m_lastSelectedSample;
-    private DataTable m_sampleMeauredResults;
+    private DataTable m_sampleMeasuredResults;
     private DataTable m_modeledResults;
     private DataTable m_calculatedResults;
     private DataTable m_exceedances;
@@ -44,7 +44,7 @@ namespace GALMETRA.DataManagement.SampleModule
     /// <summary>
     /// This reads the measured table and so relies on a sample having been loaded first.
     /// </summary>
-    public bool HasAdditionalUnitColumn => m_sampleMeauredResults.Columns.Contains(COLUMN_EXTRA_UNIT);
+    public bool HasAdditionalUnitColumn => m_sampleMeasuredResults.Columns.Contains(COLUMN_EXTRA_UNIT);
 
     public List<IWaterQualityStandard> SelectedStandards => m_selectedStandards;
 
@@ -252,8 +252,8 @@ namespace GALMETRA.DataManagement.SampleModule
 
       ISample currentSample = m_lastSelectedSample;
 
-      m_sampleMeauredResults = ChemistryServices.Samples.GetSampleResults(currentSample, m_selectedParameterGroup, m_selectedStandards);
-      m_sampleMeauredResults.TableName = Resources.MeasuredResult;
+      m_sampleMeasuredResults = ChemistryServices.Samples.GetSampleResults(currentSample, m_selectedParameterGroup, m_selectedStandards);
+      m_sampleMeasuredResults.TableName = Resources.MeasuredResult;
       m_modeledResults = ChemistryServices.Samples.GetModeledSampleResults(currentSample, new List<IWaterQualityStandard>());
       m_modeledResults.TableName = Resources.ModeledResult;
       m_calculatedResults = ChemistryServices.Samples.GetSampleCalculations(currentSample,m_selectedUnit, out List<string> warnings);
@@ -261,7 +261,7 @@ namespace GALMETRA.DataManagement.SampleModule
       m_exceedances = ChemistryServices.Samples.GetSampleExceedances(currentSample);
      
 
-      View.SetSampleResults(currentSample, m_sampleMeauredResults, m_modeledResults);
+      View.SetSampleResults(currentSample, m_sampleMeasuredResults, m_modeledResults);
       View.SetCalculatedResults(m_calculatedResults,warnings);
       // The extra unit column is added only after the view is given the tables, and the measured
       // conversion warnings are passed on.
@@ -316,11 +316,11 @@ namespace GALMETRA.DataManagement.SampleModule
               Messaging.LogAndShowErrorMessage(exception);
               return;
             }
-            m_sampleMeauredResults = measured;
+            m_sampleMeasuredResults = measured;
             m_modeledResults = modeled;
             m_calculatedResults = calculated;
             m_exceedances = exceedences;
-            View.SetSampleResults(currentSample, m_sampleMeauredResults, m_modeledResults);
+            View.SetSampleResults(currentSample, m_sampleMeasuredResults, m_modeledResults);
             View.SetCalculatedResults(m_calculatedResults,warnings);
             ApplyExtraUnitColumns();
 
@@ -362,7 +362,7 @@ namespace GALMETRA.DataManagement.SampleModule
 
     public void SaveMeasuredValuesChanges(HashSet<int> parametersToAdd)
     {
-      DataTable unitDataTable = m_sampleMeauredResults.Copy();
+      DataTable unitDataTable = m_sampleMeasuredResults.Copy();
 
       // The loop walks backwards because columns are removed while iterating; only columns that
       // are real fields of the sample analysis table are kept, which drops display-only columns
@@ -398,11 +398,11 @@ namespace GALMETRA.DataManagement.SampleModule
       if (m_lastSelectedSample == null)
         return;
 
-      m_sampleMeauredResults = ChemistryServices.Samples.GetSampleResults(m_lastSelectedSample, m_selectedParameterGroup, m_selectedStandards);
-      m_sampleMeauredResults.TableName = Resources.MeasuredResult;
+      m_sampleMeasuredResults = ChemistryServices.Samples.GetSampleResults(m_lastSelectedSample, m_selectedParameterGroup, m_selectedStandards);
+      m_sampleMeasuredResults.TableName = Resources.MeasuredResult;
       m_exceedances = ChemistryServices.Samples.GetSampleExceedances(m_lastSelectedSample);
-      View.SetMeasuredResults(m_sampleMeauredResults);
-      View.AddMeasuredWarnings(AddUnitColumn(m_sampleMeauredResults));
+      View.SetMeasuredResults(m_sampleMeasuredResults);
+      View.AddMeasuredWarnings(AddUnitColumn(m_sampleMeasuredResults));
     }
 
     public double GetMissingMajorIon(IParameter parameter, out string warning)
@@ -478,7 +478,7 @@ namespace GALMETRA.DataManagement.SampleModule
     public Dictionary<long, double> GetSelectedSampleAlreadyMeasuredParameters()
     {
       Dictionary<long, double> singleParameters = new Dictionary<long, double>();
-      foreach (DataRow dr in m_sampleMeauredResults.Rows)
+      foreach (DataRow dr in m_sampleMeasuredResults.Rows)
       {
         // Deleted rows are skipped because reading their fields would throw.
         if (dr.RowState == DataRowState.Deleted)
@@ -522,7 +522,7 @@ namespace GALMETRA.DataManagement.SampleModule
     {
       if (m_selectedUnit != null)
       {
-        List<string> messages = AddUnitColumn(m_sampleMeauredResults);
+        List<string> messages = AddUnitColumn(m_sampleMeasuredResults);
         AddUnitColumn(m_modeledResults);
         View.AddMeasuredWarnings(messages);
       }
