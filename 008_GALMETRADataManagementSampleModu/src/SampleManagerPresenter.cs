@@ -281,7 +281,7 @@ namespace GALMETRA.DataManagement.SampleModule
       DataTable measured = null;
       DataTable modeled = null;
       DataTable calculated = null;
-      DataTable exceedences = null;
+      DataTable exceedances = null;
 
       // The task body only fetches into locals; the presenter fields and the view are touched only
       // in the continuation, which runs on the UI synchronization context.
@@ -297,7 +297,7 @@ namespace GALMETRA.DataManagement.SampleModule
             modeled.TableName = Resources.ModeledResult;
             calculated = ChemistryServices.Samples.GetSampleCalculations(currentSample,m_selectedUnit, out warnings);
             calculated.TableName = Resources.CalculatedResult;
-            exceedences = ChemistryServices.Samples.GetSampleExceedances(currentSample);
+            exceedances = ChemistryServices.Samples.GetSampleExceedances(currentSample);
           }
           catch (Exception ex)
           {
@@ -319,7 +319,7 @@ namespace GALMETRA.DataManagement.SampleModule
             m_sampleMeasuredResults = measured;
             m_modeledResults = modeled;
             m_calculatedResults = calculated;
-            m_exceedances = exceedences;
+            m_exceedances = exceedances;
             View.SetSampleResults(currentSample, m_sampleMeasuredResults, m_modeledResults);
             View.SetCalculatedResults(m_calculatedResults,warnings);
             ApplyExtraUnitColumns();
