@@ -560,17 +560,17 @@ namespace GALMETRA.DataManagement.ParametersEditor.Views
                 // can reject duplicates. The row indexers below must match the column names this
                 // query returns. A null cell becomes an empty string through ToString.
                 var currentParameters = CoreServices.QueryExecuter.ExecuteDataTable(Query.Select(KnownFields.Parameter.CAS, KnownFields.Parameter.ShortName));
-                var usedCasses = new List<string>(currentParameters.Rows.Count);
+                var usedCasNumbers = new List<string>(currentParameters.Rows.Count);
                 var usedShortNames = new List<string>(currentParameters.Rows.Count);
                 foreach (DataRow row in currentParameters.Rows)
                 {
-                    usedCasses.Add(row["CAS"].ToString());
+                    usedCasNumbers.Add(row["CAS"].ToString());
                     usedShortNames.Add(row["ShortName"].ToString());
                 }
 
                 using (var f = new NewParameterForm(false))
                 {
-                    f.SetUsedCASNumbers(usedCasses);
+                    f.SetUsedCASNumbers(usedCasNumbers);
                     f.SetUsedShortNames(usedShortNames);
                     if (f.ShowDialog() != DialogResult.OK)
                     {
