@@ -357,7 +357,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             // Generate message
             string messageValidation = Resources.msgValidationProjectInformation;
             string messageValidationLog = "";
-            bool isSuccesful = true;
+            bool isSuccessful = true;
 
             m_fileConnectionString = m_EDDTemplate.ConnectionString;
             m_fileProjectID = m_EDDTemplate.ProjectID.ToString();
@@ -380,7 +380,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                         m_useOpenProjectInfo = true;
 
                         FireValidatedEvent(new ValidationLog(ValidationResultType.Warning, messageValidation, messageValidationLog));
-                        return isSuccesful;
+                        return isSuccessful;
                     }
                     //else we were unable to proceed with a different project import source
                     m_useOpenProjectInfo = false;
@@ -397,8 +397,8 @@ namespace GALMETRA.DataManagement.EDDLoader
             }
 
 
-            FireValidatedEvent(messageValidation, messageValidationLog, isSuccesful);
-            return isSuccesful;
+            FireValidatedEvent(messageValidation, messageValidationLog, isSuccessful);
+            return isSuccessful;
         }
 
         /// <summary>
