@@ -453,7 +453,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             DataTable stationTable = ds.Tables[StationTableName];
             if (stationTable != null)
             {
-                if (IsProjectionConvertionNeeded(coordinateSystem, stationTable))
+                if (IsProjectionConversionNeeded(coordinateSystem, stationTable))
                 {
                     CoreServices.Projection.ConvertToLatLongForTable(coordinateSystem, stationTable, StationXField, StationYField, -1);
                 }
@@ -670,7 +670,7 @@ namespace GALMETRA.DataManagement.EDDLoader
         /// Check if export convertion is required 
         /// </summary>
         /// <param name="dataTable"></param>
-        private bool IsProjectionConvertionNeeded(ICoordinateSystem coordinateSystem, DataTable dataTable)
+        private bool IsProjectionConversionNeeded(ICoordinateSystem coordinateSystem, DataTable dataTable)
         {
             if (!dataTable.TableName.Equals(StationTableName, StringComparison.OrdinalIgnoreCase)) { return false; }
 
