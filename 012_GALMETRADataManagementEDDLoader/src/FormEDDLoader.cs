@@ -45,7 +45,7 @@ namespace GALMETRA.DataManagement.EDDLoader
         private const string ColumnValidationLog = "ColumnLog";
         private const int FiveMinutesInSeconds = 300;
         private const int OneMinutesInSeconds = 60;
-        private const int OneSecondInMiliseconds = 1000;
+        private const int OneSecondInMilliseconds = 1000;
 
         private GALMETRA.DataManagement.Core.Services.ICoordinateSystem m_projectCoordinateSystem;
         private IProjectionService _projectionService;
@@ -621,7 +621,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             m_timeRemainingInSeconds = FiveMinutesInSeconds;
             toolStripStatusLabelTimer.Text = "";
             timerShowTimeLeft.Stop();
-            timerShowTimeLeft.Interval = OneSecondInMiliseconds;
+            timerShowTimeLeft.Interval = OneSecondInMilliseconds;
 
             buttonClose.Enabled = true;
             buttonCancel.Enabled = false;
