@@ -102,7 +102,7 @@ namespace GALMETRA.DataManagement.ImportData.Views
         /// Validates file names only in per-image-name mode. It may remove bad entries from files
         /// and fills m_stationIDs, which ImportImagesPerFileName later pairs with files by index.
         /// </summary>
-        public bool IsValidFileName(ref List<string> files, out string errorMessage, IStationDisambiguator unambiguosStation)
+        public bool IsValidFileName(ref List<string> files, out string errorMessage, IStationDisambiguator unambiguousStation)
         {
             errorMessage = string.Empty;
 
@@ -114,7 +114,7 @@ namespace GALMETRA.DataManagement.ImportData.Views
                 return IsValidStationIDFileName(ref files, out errorMessage);
             }
             else if (View.IsImportUsingStationName)
-                return IsValidStationNameFileName(ref files, unambiguosStation, out errorMessage);
+                return IsValidStationNameFileName(ref files, unambiguousStation, out errorMessage);
             else
                 return true;
         }
@@ -123,7 +123,7 @@ namespace GALMETRA.DataManagement.ImportData.Views
         /// The name is the file name without its extension. Unmatched names are removed from files,
         /// so m_stationIDs stays index-aligned with the remaining files.
         /// </summary>
-        private bool IsValidStationNameFileName(ref List<string> files, IStationDisambiguator unambiguosStation, out string errorMessage)
+        private bool IsValidStationNameFileName(ref List<string> files, IStationDisambiguator unambiguousStation, out string errorMessage)
         { 
             errorMessage = string.Empty;
 
@@ -138,7 +138,7 @@ namespace GALMETRA.DataManagement.ImportData.Views
             {
                 string stationName = Path.GetFileNameWithoutExtension(imageName);
 
-                IStation station = BaseServices.Stations.GetStationByName(stationName, unambiguosStation);
+                IStation station = BaseServices.Stations.GetStationByName(stationName, unambiguousStation);
 
                 if (station == null || station.Id <= 0)
                 {
