@@ -168,7 +168,7 @@ namespace GALMETRA.DataManagement.PlotModule
         /// <summary>
         /// When overridden this method should load in any plot type specific data and perform any additional setup needed for the plot
         /// </summary>
-        protected abstract void InitiallizeAxes();
+        protected abstract void InitializeAxes();
 
         /// <summary>
         /// When overridden draws the plot specific content in the given boundary.

@@ -22,7 +22,7 @@ namespace GALMETRA.DataManagement.PlotModule
         public override Dictionary<String, AxisType> SupportedLineAxes =>
             new Dictionary<String, AxisType> { { Properties.Resources.YAxis, YAxis.DataType } };
 
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             // The only parameter is bound to the Y axis before any axes exist, so the chemistry
             // and non-chemistry branches share this step.

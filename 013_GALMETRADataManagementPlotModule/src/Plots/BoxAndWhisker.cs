@@ -48,7 +48,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             m_customSettings = Newtonsoft.Json.JsonConvert.DeserializeObject<BoxAndWhiskerSettings>(CustomSettings);
         }
 
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             if (GALMETRA.DataManagement.Core.Licensing.Instance.ChemistryFeatureAvailable())
             {

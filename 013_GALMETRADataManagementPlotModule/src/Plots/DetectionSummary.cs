@@ -53,7 +53,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             get { return 1; }
         }
 
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             List<IParameter> parameters = new List<IParameter>();
 

@@ -38,7 +38,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
         /// <summary>
         /// These accessors index Settings.Axes by position, so they rely on the order
-        /// InitiallizeAxes adds the axes in.
+        /// InitializeAxes adds the axes in.
         /// </summary>
         private PlotAxis AnionAxis => Settings.Axes[0];
         private PlotAxis CationAxis => Settings.Axes[1];
@@ -71,14 +71,14 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
         public Durov() : base()
         {
-            InitiallizeAxes();
+            InitializeAxes();
         }
 
         /// <summary>
         /// The parameters are added before the axes. At that moment Settings.Axes is empty, so
         /// CationsBottom evaluates to 0 and AnionsLeft to 3, which fixes the default slot layout.
         /// </summary>
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             AddPlotParameter(CationsBottom, new List<IParameter>() { KnownParameters.Na, KnownParameters.K }, Properties.Resources.Cations);
             AddPlotParameter(CationsRight, new List<IParameter>() { KnownParameters.Mg }, Properties.Resources.Cations);

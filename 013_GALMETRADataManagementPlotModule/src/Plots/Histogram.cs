@@ -65,7 +65,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 			{Resources.YAxis, YAxis.DataType}
 		};
 
-		protected override void InitiallizeAxes()
+		protected override void InitializeAxes()
 		{
 			// With chemistry available the X axis is preset to pH and discontinuous; otherwise the
 			// parameter list starts empty.

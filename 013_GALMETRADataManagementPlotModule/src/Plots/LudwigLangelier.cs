@@ -27,7 +27,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
         LudwigLangelierSettings m_customSettings = new LudwigLangelierSettings();
         public LudwigLangelierSettings PlotSettings => m_customSettings;
 
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             AddPlotParameter(0, new List<IParameter> { KnownParameters.Na, KnownParameters.K }, Resources.XAxis);
             AddPlotParameter(1, new List<IParameter> { KnownParameters.Cl, KnownParameters.SO4 }, Resources.YAxis);
@@ -76,7 +76,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
         {
             // First, fill in all parameters for this plot type
             if (DataSettings.Parameters.Count <= 0) AddPlotParameter(0, new List<IParameter> { KnownParameters.Na, KnownParameters.K }, Resources.XAxis);
-            // The replacement slots for the hidden sums get a null title, whereas InitiallizeAxes
+            // The replacement slots for the hidden sums get a null title, whereas InitializeAxes
             // gives them titles.
             if (DataSettings.Parameters.Count <= 1) AddPlotParameter(1, new List<IParameter> { KnownParameters.Cl, KnownParameters.SO4 }, Resources.YAxis);
             if (DataSettings.Parameters.Count <= 2) AddPlotParameter(2, new List<IParameter> { KnownParameters.SumOfCations }, null);

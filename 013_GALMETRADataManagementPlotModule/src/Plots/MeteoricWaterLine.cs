@@ -22,7 +22,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
         public override int MaximumNumberOfParameters => 2;
         public override int MinimumNumberOfParameters => 2;
 
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             AddPlotParameter(0, new List<IParameter> { KnownParameters.O18 }, Resources.XAxis);
             AddPlotParameter(1, new List<IParameter> { KnownParameters.H2 }, Resources.YAxis);

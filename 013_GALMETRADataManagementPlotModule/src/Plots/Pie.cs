@@ -64,7 +64,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
         public Pie()
         {
-            this.InitiallizeAxes();
+            this.InitializeAxes();
         }
 
         protected override string GenerateTitle()
@@ -72,7 +72,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             return this.GetDataSourceName() + " " + this.Name;
         }
 
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             // With the chemistry feature, six ion parameters are preset on the radial axis.
             // Otherwise the existing parameters are moved onto it.

@@ -44,7 +44,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
         public Piper()
         {
-            this.InitiallizeAxes();
+            this.InitializeAxes();
             m_customSettings.ParameterSetter = this;
         }
 
@@ -53,7 +53,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
         /// triangle and slots 3 to 5 the anion triangle. The axis titles index into
         /// DataSettings.Parameters in the same order.
         /// </summary>
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             this.AddPlotParameter(0, new List<IParameter> { KnownParameters.Ca }, this.Name);
             this.AddPlotParameter(1, new List<IParameter> { KnownParameters.Na, KnownParameters.K }, this.Name);

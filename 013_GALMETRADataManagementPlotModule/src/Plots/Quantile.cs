@@ -29,7 +29,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             }
         }
 
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             Title = Name;
             // ForcedRange lets AutoSizeAxes pin X to 0..100. Major ticks fall every 10 and minor

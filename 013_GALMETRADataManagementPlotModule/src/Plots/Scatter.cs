@@ -14,7 +14,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 {
     /// <summary>
     /// Scatter plot of one parameter against another. Settings.Axes is indexed by position: 0 is X,
-    /// 1 is Y, 2 is X2 and 3 is Y2, in the order InitiallizeAxes adds them.
+    /// 1 is Y, 2 is X2 and 3 is Y2, in the order InitializeAxes adds them.
     /// </summary>
     public class Scatter : Plot
     {
@@ -54,7 +54,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
         public Scatter()
         {
-            InitiallizeAxes();
+            InitializeAxes();
             // PlotType is virtual, so a derived plot type other than Scatter or TimeSeries does
             // not get the station name supplementary parameter.
             if (PlotType == PlotType.Scatter || PlotType == PlotType.TimeSeries)
@@ -97,7 +97,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
         /// The order in which axes are added fixes the indices used by the XAxis, YAxis, X2Axis and
         /// Y2Axis properties.
         /// </summary>
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             if (Licensing.Instance.ChemistryFeatureAvailable())
             {

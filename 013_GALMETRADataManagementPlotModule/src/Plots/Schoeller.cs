@@ -19,7 +19,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 			return GetDataSourceName() + " Schoeller";
 		}
 		public override bool GroupedSeries { get { return true; } }
-		protected override void InitiallizeAxes()
+		protected override void InitializeAxes()
 		{
 			// Axis slots 0..5 fix the column order Mg, Ca, Na, Cl, SO4, HCO3; DrawSeries places
 			// slot i at x = i + 1.

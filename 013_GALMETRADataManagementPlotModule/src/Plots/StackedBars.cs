@@ -42,7 +42,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 			get { return Convert.ToInt32(Math.Ceiling(Convert.ToDouble(this.DataSettings.Parameters.Count - 1) / Convert.ToDouble(this.Settings.LegendColumns))); }
 		}
 
-		protected override void InitiallizeAxes()
+		protected override void InitializeAxes()
 		{
 			Title = Name ?? "";
 

@@ -33,7 +33,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
         public Ternary() : base()
         {
             this.Title = this.Name;
-            this.InitiallizeAxes();
+            this.InitializeAxes();
         }
 
         #endregion Constructors
@@ -74,7 +74,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             }
         }
 
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             Settings.Axes.Add(new PlotAxis(Resources.PlotNameTernary, Resources.PlotNameTernary) { Style = AxisStyle.Piper });
             this.Axis.Unit = ConcentrationUnits.meqPerL;

@@ -21,7 +21,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
         {
         }
 
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             // Without the chemistry feature, the axes get no default parameters and no units, but
             // the same axis order is still kept.

@@ -21,7 +21,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
         }
 
         /// <summary>
-        /// These return Lines[0..2], so InitiallizeAxes must add the S1, S2 and S3 lines in that
+        /// These return Lines[0..2], so InitializeAxes must add the S1, S2 and S3 lines in that
         /// order before these are read.
         /// </summary>
         public PlotLine S1Line { get { return this.Lines[0]; } }
@@ -61,7 +61,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             return new DefaultParameterControl();
         }
 
-        protected override void InitiallizeAxes()
+        protected override void InitializeAxes()
         {
             AddPlotParameter(0, new List<IParameter> { KnownParameters.Conductivity }, Resources.XAxis);
             AddPlotParameter(1, new List<IParameter> { KnownParameters.SodiumHazard }, Resources.YAxis);
