@@ -153,15 +153,15 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                     continue;
                 }
 
-                float num = series.Points.Max((PlotPoint x) => x[RightPlot]);
-                max = Math.Max(max, num);
-                float num2 = series.Points.Min((PlotPoint x) => x[RightPlot]);
-                min = Math.Min(min, num2);
+                float seriesRightMax = series.Points.Max((PlotPoint x) => x[RightPlot]);
+                max = Math.Max(max, seriesRightMax);
+                float seriesRightMin = series.Points.Min((PlotPoint x) => x[RightPlot]);
+                min = Math.Min(min, seriesRightMin);
 
-                float num3 = series.Points.Max((PlotPoint x) => x[BottomPlot]);
-                max2 = Math.Max(max2, num3);
-                float num4 = series.Points.Min((PlotPoint x) => x[BottomPlot]);
-                min2 = Math.Min(min2, num4);
+                float seriesBottomMax = series.Points.Max((PlotPoint x) => x[BottomPlot]);
+                max2 = Math.Max(max2, seriesBottomMax);
+                float seriesBottomMin = series.Points.Min((PlotPoint x) => x[BottomPlot]);
+                min2 = Math.Min(min2, seriesBottomMin);
             }
 
             RightAxis.AutoSize((float)min, (float)max, this);
@@ -171,50 +171,50 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
         /// <summary>
         /// Finds the largest square that fits the boundary. The square has a triangle of height
         /// side·√3/2 on its left and on top, plus optional panels on the right and bottom whose
-        /// size is a percentage of the side. The layout is (num3 + √3/2) sides wide and (num4 +
+        /// size is a percentage of the side. The layout is (layoutWidth + √3/2) sides wide and (layoutHeight +
         /// √3/2) sides tall.
         /// </summary>
         private RectangleF GetCenterBox(RectangleF boundary)
         {
-            float num = boundary.Width / Convert.ToSingle(boundary.Height);
-            float num2 = Convert.ToSingle(Math.Sqrt(3.0));
-            float num3 = 1f;
+            float boundaryAspect = boundary.Width / Convert.ToSingle(boundary.Height);
+            float sqrt3 = Convert.ToSingle(Math.Sqrt(3.0));
+            float layoutWidth = 1f;
             if (ShowRightPlot)
             {
-                num3 += m_customSettings.RightWidthPercent / 100f;
+                layoutWidth += m_customSettings.RightWidthPercent / 100f;
             }
 
-            float num4 = 1f;
+            float layoutHeight = 1f;
             if (ShowBottomPlot)
             {
-                num4 += m_customSettings.BottomHeightPercent / 100f;
+                layoutHeight += m_customSettings.BottomHeightPercent / 100f;
             }
 
             // When the layout is narrower in proportion than the boundary, height is the limit.
             // With height 100 and no bottom panel, the side is 200/(2 + 1.732) ≈ 53.6 and the top
             // triangle is ≈ 46.4 tall. The square is then centred horizontally.
-            if ((num3 + num2 / 2f) / (num4 + num2 / 2f) < num)
+            if ((layoutWidth + sqrt3 / 2f) / (layoutHeight + sqrt3 / 2f) < boundaryAspect)
             {
-                float num5 = boundary.Height * 2f / ((2f * num4) + num2);
-                float num6 = (num5 * num2) / 2f;
-                float num7 = (boundary.Width - (num6 + (num3 * num5))) / 2f + num6;
-                return new RectangleF(boundary.Left + num7, boundary.Top + num6, num5, num5);
+                float sideFromHeight = boundary.Height * 2f / ((2f * layoutHeight) + sqrt3);
+                float triangleFromHeight = (sideFromHeight * sqrt3) / 2f;
+                float boxLeft = (boundary.Width - (triangleFromHeight + (layoutWidth * sideFromHeight))) / 2f + triangleFromHeight;
+                return new RectangleF(boundary.Left + boxLeft, boundary.Top + triangleFromHeight, sideFromHeight, sideFromHeight);
             }
 
             // Width is the limit here. The square starts one triangle height from the left edge
             // and is centred vertically.
-            float num8 = boundary.Width * 2f / ((2f * num3) + num2);
-            float num9 = (num8 * num2) / 2f;
-            float num10 = (boundary.Height - (num9 + (num4 * num8))) / 2f + num9;
-            return new RectangleF(boundary.Left + num9, boundary.Top + num10, num8, num8);
+            float sideFromWidth = boundary.Width * 2f / ((2f * layoutWidth) + sqrt3);
+            float triangleFromWidth = (sideFromWidth * sqrt3) / 2f;
+            float boxTop = (boundary.Height - (triangleFromWidth + (layoutHeight * sideFromWidth))) / 2f + triangleFromWidth;
+            return new RectangleF(boundary.Left + triangleFromWidth, boundary.Top + boxTop, sideFromWidth, sideFromWidth);
         }
 
         protected override void DrawPlot(Graphics g, RectangleF boundary)
         {
             Pen linePen = new Pen(Settings.LineColor);
             m_labelsToDraw.Clear();
-            float num = 0f;
-            float num2 = 0f;
+            float rightMargin = 0f;
+            float bottomMargin = 0f;
             // Space for the anion title and tick labels is reserved below the drawing. Space for
             // the cation title and tick labels is reserved on the right, before the square is
             // fitted.
@@ -222,12 +222,12 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             {
                 if (AnionAxis.AxisTitle.Show)
                 {
-                    num2 += g.MeasureString(DataSettings.Parameters[AnionsLeft].Label, AnionAxis.AxisTitle.Font).Height;
+                    bottomMargin += g.MeasureString(DataSettings.Parameters[AnionsLeft].Label, AnionAxis.AxisTitle.Font).Height;
                 }
 
                 if (AnionAxis.TickLabels.Show)
                 {
-                    num2 += g.MeasureString((100).ToString(), AnionAxis.TickLabels.Font).Height;
+                    bottomMargin += g.MeasureString((100).ToString(), AnionAxis.TickLabels.Font).Height;
                 }
             }
 
@@ -235,46 +235,46 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             {
                 if (CationAxis.AxisTitle.Show)
                 {
-                    num += g.MeasureString(DataSettings.Parameters[CationsTop].Label, CationAxis.AxisTitle.Font).Height;
+                    rightMargin += g.MeasureString(DataSettings.Parameters[CationsTop].Label, CationAxis.AxisTitle.Font).Height;
                 }
 
                 if (CationAxis.TickLabels.Show)
                 {
-                    num += g.MeasureString((100).ToString(AnionAxis.TickLabels.Format), CationAxis.TickLabels.Font).Width;
+                    rightMargin += g.MeasureString((100).ToString(AnionAxis.TickLabels.Format), CationAxis.TickLabels.Font).Width;
                 }
             }
 
-            RectangleF rectangleF = boundary;
-            if (num > 0f || num2 > 0f)
+            RectangleF plotArea = boundary;
+            if (rightMargin > 0f || bottomMargin > 0f)
             {
-                rectangleF = new RectangleF(boundary.Left, boundary.Top, boundary.Width - num, boundary.Height - num2);
+                plotArea = new RectangleF(boundary.Left, boundary.Top, boundary.Width - rightMargin, boundary.Height - bottomMargin);
             }
 
             // The left triangle shares the square's left edge, and the top triangle shares its top
-            // edge. Both have side length equal to the square's width, and num3 is their height.
-            RectangleF centerBox = GetCenterBox(rectangleF);
+            // edge. Both have side length equal to the square's width, and triangleHeight is their height.
+            RectangleF centerBox = GetCenterBox(plotArea);
             float width = centerBox.Width;
-            float num3 = (width * Convert.ToSingle(Math.Sqrt(3.0))) / 2f;
-            float num4 = (ShowRightPlot ? (width * (m_customSettings.RightWidthPercent / 100f)) : 0f);
-            float num5 = (ShowBottomPlot ? (width * (m_customSettings.BottomHeightPercent / 100f)) : 0f);
-            RectangleF rectangleF2 = new RectangleF(centerBox.Right, centerBox.Top, num4, width);
-            RectangleF rectangleF3 = new RectangleF(centerBox.Left, centerBox.Bottom, width, num5);
+            float triangleHeight = (width * Convert.ToSingle(Math.Sqrt(3.0))) / 2f;
+            float rightPanelWidth = (ShowRightPlot ? (width * (m_customSettings.RightWidthPercent / 100f)) : 0f);
+            float bottomPanelHeight = (ShowBottomPlot ? (width * (m_customSettings.BottomHeightPercent / 100f)) : 0f);
+            RectangleF rightPanel = new RectangleF(centerBox.Right, centerBox.Top, rightPanelWidth, width);
+            RectangleF bottomPanel = new RectangleF(centerBox.Left, centerBox.Bottom, width, bottomPanelHeight);
 
             leftTernary.Left = new PointF(centerBox.Left, centerBox.Bottom);
             leftTernary.Right = new PointF(centerBox.Left, centerBox.Top);
             // The left triangle's "Top" vertex is its apex, pointing left, at mid-height of the
             // square.
-            leftTernary.Top = new PointF(centerBox.Left - num3, centerBox.Top + width / 2f);
+            leftTernary.Top = new PointF(centerBox.Left - triangleHeight, centerBox.Top + width / 2f);
 
             topTernary.Left = new PointF(centerBox.Left, centerBox.Top);
             topTernary.Right = new PointF(centerBox.Right, centerBox.Top);
-            topTernary.Top = new PointF(centerBox.Left + width / 2f, centerBox.Top - num3);
+            topTernary.Top = new PointF(centerBox.Left + width / 2f, centerBox.Top - triangleHeight);
 
             g.DrawRectangle(linePen, centerBox);
 
             if (ShowRightPlot)
             {
-                g.DrawRectangle(linePen, rectangleF2);
+                g.DrawRectangle(linePen, rightPanel);
                 if (RightAxis.Show && RightAxis.AxisTitle.Show)
                 {
                     string text = RightAxis.AxisTitle.Text;
@@ -287,13 +287,13 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                     // exactly, because the offset is measured from "TEST" rather than from the
                     // title itself.
                     SizeF sizeF = g.MeasureString("TEST", RightAxis.AxisTitle.Font);
-                    g.DrawText(text, RightAxis.AxisTitle.Font, new SolidBrush(RightAxis.AxisTitle.Color), rectangleF2.Left + (rectangleF2.Width - sizeF.Width) / 2f, rectangleF2.Top - 10f - 2f * sizeF.Height);
+                    g.DrawText(text, RightAxis.AxisTitle.Font, new SolidBrush(RightAxis.AxisTitle.Color), rightPanel.Left + (rightPanel.Width - sizeF.Width) / 2f, rightPanel.Top - 10f - 2f * sizeF.Height);
                 }
             }
 
             if (ShowBottomPlot)
             {
-                g.DrawRectangle(linePen, rectangleF3);
+                g.DrawRectangle(linePen, bottomPanel);
             }
 
             if (CationAxis.Show)
@@ -316,20 +316,20 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             }
 
             PointF location = new PointF(0f, 0f);
-            // num8 is one fifth of the triangle side, so the inner grid lines fall at 20, 40, 60
+            // gridStep is one fifth of the triangle side, so the inner grid lines fall at 20, 40, 60
             // and 80 percent.
-            float num8 = topTernary.Right.X - topTernary.Left.X;
-            num8 /= 5f;
+            float gridStep = topTernary.Right.X - topTernary.Left.X;
+            gridStep /= 5f;
             float num10;
             linePen = new Pen(Color.Gray, 1f)
             {
                 DashStyle = DashStyle.Dash
             };
-            Pen pen = new Pen(AnionAxis.MajorGridLines.Color, AnionAxis.MajorGridLines.Thickness)
+            Pen anionGridPen = new Pen(AnionAxis.MajorGridLines.Color, AnionAxis.MajorGridLines.Thickness)
             {
                 DashStyle = AnionAxis.MajorGridLines.Style
             };
-            Pen pen2 = new Pen(CationAxis.MajorGridLines.Color, CationAxis.MajorGridLines.Thickness)
+            Pen cationGridPen = new Pen(CationAxis.MajorGridLines.Color, CationAxis.MajorGridLines.Thickness)
             {
                 DashStyle = CationAxis.MajorGridLines.Style
             };
@@ -337,20 +337,20 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             float num12 = g.MeasureString("TEST", CationAxis.TickLabels.Font).Height / 2f;
             // For each step i, three segments are drawn per triangle: one parallel to each edge.
             // In the top triangle, the apex end of a line at fraction i/5 sits at half the
-            // horizontal distance and num8·i·sin60 above the base.
+            // horizontal distance and gridStep·i·sin60 above the base.
             for (int i = 1; i < 5; i++)
             {
-                float num9 = num8 * i;
+                float num9 = gridStep * i;
                 float num13 = num9 / 2f;
                 float num14 = centerBox.Width - num9;
                 float num15 = centerBox.Width - num13;
                 float num16 = topTernary.Left.Y;
-                float num17 = num16 + num8 * i * -SIN60;
+                float num17 = num16 + gridStep * i * -SIN60;
                 if (AnionAxis.MajorGridLines.Show)
                 {
-                    g.DrawLine(pen, topTernary.Left.X + num9, num16, topTernary.Left.X + num13, num17);
-                    g.DrawLine(pen, topTernary.Left.X + num14, num16, topTernary.Left.X + num15, num17);
-                    g.DrawLine(pen, topTernary.Left.X + num13, num17, topTernary.Left.X + num15, num17);
+                    g.DrawLine(anionGridPen, topTernary.Left.X + num9, num16, topTernary.Left.X + num13, num17);
+                    g.DrawLine(anionGridPen, topTernary.Left.X + num14, num16, topTernary.Left.X + num15, num17);
+                    g.DrawLine(anionGridPen, topTernary.Left.X + num13, num17, topTernary.Left.X + num15, num17);
                 }
 
                 if (AnionAxis.Show && AnionAxis.TickLabels.Show)
@@ -364,17 +364,17 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
                 // The same construction is applied to the left triangle, with X and Y swapped,
                 // because that triangle points left instead of up.
-                num16 = num8 * i;
+                num16 = gridStep * i;
                 num17 = num16 / 2f;
                 float num18 = centerBox.Width - num16;
                 float num19 = centerBox.Width - num17;
                 num10 = leftTernary.Left.X;
-                num15 = num10 + num8 * i * -SIN60;
+                num15 = num10 + gridStep * i * -SIN60;
                 if (CationAxis.MajorGridLines.Show)
                 {
-                    g.DrawLine(pen2, num10, leftTernary.Right.Y + num16, num15, leftTernary.Right.Y + num17);
-                    g.DrawLine(pen2, num10, leftTernary.Right.Y + num18, num15, leftTernary.Right.Y + num19);
-                    g.DrawLine(pen2, num15, leftTernary.Right.Y + num17, num15, leftTernary.Right.Y + num19);
+                    g.DrawLine(cationGridPen, num10, leftTernary.Right.Y + num16, num15, leftTernary.Right.Y + num17);
+                    g.DrawLine(cationGridPen, num10, leftTernary.Right.Y + num18, num15, leftTernary.Right.Y + num19);
+                    g.DrawLine(cationGridPen, num15, leftTernary.Right.Y + num17, num15, leftTernary.Right.Y + num19);
                 }
 
                 if (CationAxis.Show && CationAxis.TickLabels.Show)
@@ -384,37 +384,37 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 }
             }
 
-            float num20 = 5f;
+            float cationTickLabelWidth = 5f;
             // Six dashed lines in each direction divide the square into fifths and run on through
-            // any side panels. num20 records the widest right-hand tick label, so the cation title
+            // any side panels. cationTickLabelWidth records the widest right-hand tick label, so the cation title
             // can clear them.
             for (int j = 0; j <= 5; j++)
             {
                 location.X = centerBox.Width / 5f * j + centerBox.Left;
                 location.Y = (centerBox.Height / 5f * j) + centerBox.Top;
-                float num21 = (m_customSettings.ShowBottomPlot ? rectangleF3.Bottom : centerBox.Bottom);
-                float num22 = (m_customSettings.ShowRightPlot ? rectangleF2.Right : centerBox.Right);
-                g.DrawLine(linePen, location.X, centerBox.Top, location.X, num21);
+                float verticalLineEnd = (m_customSettings.ShowBottomPlot ? bottomPanel.Bottom : centerBox.Bottom);
+                float horizontalLineEnd = (m_customSettings.ShowRightPlot ? rightPanel.Right : centerBox.Right);
+                g.DrawLine(linePen, location.X, centerBox.Top, location.X, verticalLineEnd);
                 if (AnionAxis.Show && AnionAxis.TickLabels.Show)
                 {
                     string text2 = (20 * j).ToString(AnionAxis.TickLabels.Format);
-                    g.DrawText(text2, AnionAxis.TickLabels.Font, new SolidBrush(AnionAxis.TickLabels.Color), new PointF(location.X, num21 + 5f), ContentAlignment.TopCenter);
+                    g.DrawText(text2, AnionAxis.TickLabels.Font, new SolidBrush(AnionAxis.TickLabels.Color), new PointF(location.X, verticalLineEnd + 5f), ContentAlignment.TopCenter);
                 }
 
-                g.DrawLine(linePen, centerBox.Left, location.Y, num22, location.Y);
+                g.DrawLine(linePen, centerBox.Left, location.Y, horizontalLineEnd, location.Y);
                 if (CationAxis.Show && CationAxis.TickLabels.Show)
                 {
                     string text3 = (20 * j).ToString(CationAxis.TickLabels.Format);
                     SizeF sizeF2 = g.MeasureString(text3, CationAxis.TickLabels.Font);
-                    num20 = Math.Max(sizeF2.Width + 5f, num20);
-                    g.DrawText(text3, CationAxis.TickLabels.Font, new SolidBrush(CationAxis.TickLabels.Color), new PointF(num22 + 5f, location.Y), ContentAlignment.MiddleLeft);
+                    cationTickLabelWidth = Math.Max(sizeF2.Width + 5f, cationTickLabelWidth);
+                    g.DrawText(text3, CationAxis.TickLabels.Font, new SolidBrush(CationAxis.TickLabels.Color), new PointF(horizontalLineEnd + 5f, location.Y), ContentAlignment.MiddleLeft);
                 }
             }
 
             // Solid axis lines are drawn along the outer bottom edge and the outer right edge,
             // which include the side panels when they are shown.
-            location.Y = (m_customSettings.ShowBottomPlot ? rectangleF3.Bottom : centerBox.Bottom);
-            location.X = (m_customSettings.ShowRightPlot ? rectangleF2.Right : centerBox.Right);
+            location.Y = (m_customSettings.ShowBottomPlot ? bottomPanel.Bottom : centerBox.Bottom);
+            location.X = (m_customSettings.ShowRightPlot ? rightPanel.Right : centerBox.Right);
             if (AnionAxis.Show)
             {
                 g.DrawLine(new Pen(AnionAxis.Color, AnionAxis.Thickness), centerBox.Left, location.Y, centerBox.Right, location.Y);
@@ -430,8 +430,8 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 Brush brush = new SolidBrush(CationAxis.AxisTitle.Color);
                 Font font = CationAxis.AxisTitle.Font;
                 // The bottom-cation label runs vertically beyond the right tick labels. It is
-                // offset by num20, the widest label measured above.
-                g.DrawText(DataSettings.Parameters[CationsBottom].Label, font, brush, new PointF(rectangleF2.Right + num20, (rectangleF2.Bottom - rectangleF2.Top) / 2f + rectangleF2.Top), ContentAlignment.MiddleLeft, -90f);
+                // offset by cationTickLabelWidth, the widest label measured above.
+                g.DrawText(DataSettings.Parameters[CationsBottom].Label, font, brush, new PointF(rightPanel.Right + cationTickLabelWidth, (rightPanel.Bottom - rightPanel.Top) / 2f + rightPanel.Top), ContentAlignment.MiddleLeft, -90f);
                 num11 = 5f;
                 if (CationAxis.TickLabels.Show)
                 {
@@ -491,17 +491,17 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 location.X = (topTernary.Right.X - topTernary.Top.X) / 2f + topTernary.Top.X + num11;
                 g.DrawText(DataSettings.Parameters[AnionsRight].Label, font2, brush2, new PointF(location.X, location.Y), ContentAlignment.MiddleCenter, 60f);
 
-                g.DrawText(DataSettings.Parameters[AnionsTop].Label, font2, brush2, new PointF(centerBox.X + centerBox.Width / 2f, rectangleF3.Bottom + num11), ContentAlignment.TopCenter);
+                g.DrawText(DataSettings.Parameters[AnionsTop].Label, font2, brush2, new PointF(centerBox.X + centerBox.Width / 2f, bottomPanel.Bottom + num11), ContentAlignment.TopCenter);
             }
 
             if (ShowRightPlot)
             {
-                DrawVerticalGridLines(g, RightAxis, rectangleF2);
+                DrawVerticalGridLines(g, RightAxis, rightPanel);
             }
 
             if (ShowBottomPlot)
             {
-                DrawHorizontalGridLines(g, BottomAxis, rectangleF3);
+                DrawHorizontalGridLines(g, BottomAxis, bottomPanel);
             }
 
             foreach (PlotSeries series in Series)
@@ -511,14 +511,14 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                     // A point is labelled when the default is to show labels and the point is not
                     // listed as an exception. It is also labelled when the default is to hide
                     // labels and the point is listed. Labels.Points acts as the exception list.
-                    bool flag = (Labels.DefaultShow && !Labels.Points.Contains(point.HashKey)) || (!Labels.DefaultShow && Labels.Points.Contains(point.HashKey));
+                    bool isLabelled = (Labels.DefaultShow && !Labels.Points.Contains(point.HashKey)) || (!Labels.DefaultShow && Labels.Points.Contains(point.HashKey));
                     // The ternary result is a unit-triangle coordinate. It is scaled onto the top
                     // triangle's base width and height, with Y measured upward from the base.
                     PointF ternaryPoint = Triangle.GetTernaryPoint(point[AnionsLeft], point[AnionsRight], point[AnionsTop]);
                     ternaryPoint.X = ternaryPoint.X * (topTernary.Right.X - topTernary.Left.X) + topTernary.Left.X;
                     ternaryPoint.Y = topTernary.Left.Y - ternaryPoint.Y * (topTernary.Left.Y - topTernary.Top.Y);
                     DrawPoint(g, ternaryPoint.X, ternaryPoint.Y, boundary, series, point);
-                    if (flag)
+                    if (isLabelled)
                     {
                         AddPointToLabel(new PointF(ternaryPoint.X, ternaryPoint.Y), point);
                     }
@@ -529,7 +529,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                     location.Y = leftTernary.Left.Y + ternaryPoint2.X * (leftTernary.Right.Y - leftTernary.Left.Y);
                     location.X = leftTernary.Left.X - ternaryPoint2.Y * (leftTernary.Left.X - leftTernary.Top.X);
                     DrawPoint(g, location.X, location.Y, boundary, series, point);
-                    if (flag)
+                    if (isLabelled)
                     {
                         AddPointToLabel(new PointF(location.X, location.Y), point);
                     }
@@ -539,20 +539,20 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                     // line up with the square.
                     location.X = ternaryPoint.X;
                     DrawPoint(g, location.X, location.Y, boundary, series, point);
-                    if (flag)
+                    if (isLabelled)
                     {
                         AddPointToLabel(new PointF(location.X, location.Y), point);
                     }
 
                     if (m_customSettings.ShowRightPlot)
                     {
-                        location.X = XToScreen(point[RightPlot], rectangleF2, RightAxis);
+                        location.X = XToScreen(point[RightPlot], rightPanel, RightAxis);
                         // Side-panel points outside the panel rectangle are skipped rather than
                         // clipped.
-                        if (rectangleF2.Contains(location.X, location.Y))
+                        if (rightPanel.Contains(location.X, location.Y))
                         {
                             DrawPoint(g, location.X, location.Y, boundary, series, point);
-                            if (flag)
+                            if (isLabelled)
                             {
                                 AddPointToLabel(new PointF(location.X, location.Y), point);
                             }
@@ -561,11 +561,11 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
                     if (m_customSettings.ShowBottomPlot)
                     {
-                        location.Y = YToScreen(point[BottomPlot], rectangleF3, BottomAxis);
-                        if (rectangleF3.Contains(ternaryPoint.X, location.Y))
+                        location.Y = YToScreen(point[BottomPlot], bottomPanel, BottomAxis);
+                        if (bottomPanel.Contains(ternaryPoint.X, location.Y))
                         {
                             DrawPoint(g, ternaryPoint.X, location.Y, boundary, series, point);
-                            if (flag)
+                            if (isLabelled)
                             {
                                 AddPointToLabel(new PointF(ternaryPoint.X, location.Y), point);
                             }
@@ -576,12 +576,12 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
             if (ShowRightPlot)
             {
-                DrawXAxis(g, RightAxis, rectangleF2, new PointF(rectangleF2.Left, rectangleF2.Top), new PointF(rectangleF2.Right, rectangleF2.Top));
+                DrawXAxis(g, RightAxis, rightPanel, new PointF(rightPanel.Left, rightPanel.Top), new PointF(rightPanel.Right, rightPanel.Top));
             }
 
             if (ShowBottomPlot)
             {
-                DrawYAxis(g, BottomAxis, rectangleF3, new PointF(rectangleF3.Right, rectangleF3.Top), new PointF(rectangleF3.Right, rectangleF3.Bottom));
+                DrawYAxis(g, BottomAxis, bottomPanel, new PointF(bottomPanel.Right, bottomPanel.Top), new PointF(bottomPanel.Right, bottomPanel.Bottom));
             }
 
             // Labels are drawn last so that later points and grid lines do not cover them.
