@@ -847,7 +847,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 Brush brush = new SolidBrush(axis.TickLabels.Color);
                 float num11 = num7 + axis.MajorTickMarks.Length + 1f;
                 float rotation = axis.TickLabels.Rotation;
-                double num12 = (double)Convert.ToDouble(rotation) * Math.PI / 180.0;
+                double num12 = Convert.ToDouble(rotation) * Math.PI / 180.0;
                 while (num10 >= from.Y)
                 {
                     g.DrawLine(pen2, num7, num10, num7 + axis.MajorTickMarks.Length, num10);
