@@ -120,8 +120,7 @@ namespace GALMETRA.DataManagement.PlotModule
             // Json.NET runs the constructor first, so values missing from older JSON keep the -1
             // ids and the ActiveSampleSet default; a null or empty string gives back null rather
             // than an instance.
-            var result = JsonConvert.DeserializeObject<PlotDataSettings>(json);
-            return result;
+            return JsonConvert.DeserializeObject<PlotDataSettings>(json);
         }
     }
 }
