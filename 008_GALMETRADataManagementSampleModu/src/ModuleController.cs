@@ -94,18 +94,18 @@ namespace GALMETRA.DataManagement.SampleModule
             }
 
             // The order matters. CreateModuleInfo and ExtendMenu create the buttons and menu items
-            // that EnableMenuItems later toggles, and Initiallize creates the tree root that
+            // that EnableMenuItems later toggles, and Initialize creates the tree root that
             // RebuildTreeNode uses.
             CreateModuleInfo();
             ExtendMenu();
             AddViews();
-            Initiallize();
+            Initialize();
         }
 
         /// <summary>
-        /// Initiallizes the module services
+        /// Initializes the module services
         /// </summary>
-        private void Initiallize()
+        private void Initialize()
         {
             CoreServices.Project.AddProjectTreeImage(Resources.jar_blue_16, "StaticSampleSet");
             CoreServices.Project.AddProjectTreeImage(Resources.jar_green_16, "DynamicSampleSet");
@@ -686,7 +686,7 @@ namespace GALMETRA.DataManagement.SampleModule
 
             foreach (IStationGroup sampleSet in ChemistryServices.Samples.GetSampleSets())
             {
-                // These image keys must match the ones registered in Initiallize.
+                // These image keys must match the ones registered in Initialize.
                 string imageKey = "StaticSampleSet";
 
                 if (sampleSet.IsDesigned)
