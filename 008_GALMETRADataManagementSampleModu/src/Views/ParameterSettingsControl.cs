@@ -197,12 +197,12 @@ namespace GALMETRA.DataManagement.SampleModule.Views
 
         private void AddQueryToUpdateKeyLinkage(DataRow row)
         {
-            if (row[1] == null)
+            if (row[ParameterColumn] == null)
             {
                 return;
             }
 
-            string parameterKey = row[2].ToString();
+            string parameterKey = row[KeyColumn].ToString();
             int parameterID;
             // Only keys that were matched at load, picked by hand or auto-mapped are written. Rows
             // that were never linked are left alone.
@@ -313,10 +313,10 @@ namespace GALMETRA.DataManagement.SampleModule.Views
                 // The "KEY_" prefix is stripped so the remainder can match a short name or name.
                 // Example: "KEY_X" is searched as "X". The key-field lookup uses the stripped text
                 // too.
-                string searchstring = row.Cells[2].Value.ToString().Replace("KEY_", "");
+                string searchstring = row.Cells[KeyColumn].Value.ToString().Replace("KEY_", "");
 
                 // Only unlinked rows are auto-mapped, so links already picked are kept.
-                if (row.Cells[1].Value == null || row.Cells[1].Value == DBNull.Value)
+                if (row.Cells[ParameterColumn].Value == null || row.Cells[ParameterColumn].Value == DBNull.Value)
                 {
                     // First try a key match, then the short name, then the name
                     if (!IsMatch(KnownFields.Parameter.Key, searchstring, row))
