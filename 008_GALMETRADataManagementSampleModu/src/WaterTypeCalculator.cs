@@ -35,8 +35,7 @@ namespace GALMETRA.DataManagement.SampleModule
             if (string.IsNullOrWhiteSpace(settingsString))
                 return new WaterTypeCalculationSettings();
 
-            WaterTypeCalculationSettings settings = JsonConvert.DeserializeObject<WaterTypeCalculationSettings>(settingsString);
-            return settings;
+            return JsonConvert.DeserializeObject<WaterTypeCalculationSettings>(settingsString);
         }
 
         public static void SaveSettings(WaterTypeCalculationSettings settings)
