@@ -298,11 +298,11 @@ namespace GALMETRA.DataManagement.ImportData.Views
         /// null when the user closes the picker without confirming, and the form is disposed either
         /// way.
         /// </summary>
-        public IStation GetUnambiguousStation(List<IStation> ambigousStations)
+        public IStation GetUnambiguousStation(List<IStation> ambiguousStations)
         {
             using (var picker = new AmbiguousDataPickerForm())
             {
-                picker.SetDataSource(ambigousStations);
+                picker.SetDataSource(ambiguousStations);
                 if (picker.ShowDialog() == DialogResult.OK)
                 {
                     var selectedRow = picker.GetSelectedRow<IStation>();
