@@ -305,8 +305,7 @@ namespace GALMETRA.DataManagement.ImportData.Views
                 picker.SetDataSource(ambiguousStations);
                 if (picker.ShowDialog() == DialogResult.OK)
                 {
-                    var selectedRow = picker.GetSelectedRow<IStation>();
-                    return selectedRow;
+                    return picker.GetSelectedRow<IStation>();
                 }
             }
             return null;
