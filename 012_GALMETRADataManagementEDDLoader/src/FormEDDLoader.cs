@@ -44,7 +44,7 @@ namespace GALMETRA.DataManagement.EDDLoader
         private const string ColumnValidationResult = "ColumnValidationResult";
         private const string ColumnValidationLog = "ColumnLog";
         private const int FiveMinutesInSeconds = 300;
-        private const int OneMinutesInSeconds = 60;
+        private const int OneMinuteInSeconds = 60;
         private const int OneSecondInMilliseconds = 1000;
 
         private GALMETRA.DataManagement.Core.Services.ICoordinateSystem m_projectCoordinateSystem;
@@ -220,7 +220,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                 // after a reset shows 00h:05m:00s and leaves 299.
                 TimeSpan time = TimeSpan.FromSeconds(m_timeRemainingInSeconds--);
                 this.toolStripStatusLabelTimer.Text = string.Format("{0:D2}h:{1:D2}m:{2:D2}s", time.Hours, time.Minutes, time.Seconds);
-                if (m_timeRemainingInSeconds <= OneMinutesInSeconds)
+                if (m_timeRemainingInSeconds <= OneMinuteInSeconds)
                 {
                     toolStripStatusLabelTimer.ForeColor = Color.Red;
                 }
@@ -256,7 +256,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                 e.Layout.Bands[0].Columns[ColumnValidationResult].CellAppearance.ImageHAlign = Infragistics.Win.HAlign.Center;
                 e.Layout.Bands[0].Columns[ColumnValidationResult].Header.Caption = Properties.Resources.gridHeaderResults;
                 // Sets a width of 60 pixels; the constant is used here only for its value.
-                e.Layout.Bands[0].Columns[ColumnValidation].Width = OneMinutesInSeconds;
+                e.Layout.Bands[0].Columns[ColumnValidation].Width = OneMinuteInSeconds;
                 e.Layout.Bands[0].Columns[ColumnValidation].Header.Caption = Properties.Resources.gridHeaderValidation;
                 e.Layout.Bands[0].Columns[ColumnValidationLog].Header.Caption = Properties.Resources.gridHeaderLog;
                 e.Layout.Bands[0].Columns[ColumnValidationLog].CellMultiLine = Infragistics.Win.DefaultableBoolean.True;
