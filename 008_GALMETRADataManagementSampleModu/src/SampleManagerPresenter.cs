@@ -409,24 +409,24 @@ namespace GALMETRA.DataManagement.SampleModule
     {
       IAnalysisCollection sampleAnalysis = ChemicalServices.Samples.GetAnalyses(m_lastSelectedSample);
 
-      double ionaValue = 0.0;
+      double targetIonValue = 0.0;
       if (sampleAnalysis.ContainsParameter(parameter))
       {
         // The present amount of the target ion is read in meq/L so it can be subtracted back out
         // of the matching sum below; if the sample has no value yet, it counts as zero.
-        ionaValue = ConcentrationConverter.Convert(sampleAnalysis[parameter].Unit, ConcentrationUnits.meqPerL
+        targetIonValue = ConcentrationConverter.Convert(sampleAnalysis[parameter].Unit, ConcentrationUnits.meqPerL
                                                    , sampleAnalysis[parameter].Value, parameter);
       }
 
       // We can assume the Sample Cations and Anions go together as a full list and isn't missing data.
-      double score = Calculations.SumOfCations(sampleAnalysis, ConcentrationUnits.meqPerL, out warning);
+      double cationSum = Calculations.SumOfCations(sampleAnalysis, ConcentrationUnits.meqPerL, out warning);
       // Any warning from either sum means the balance is incomplete, so NaN is returned instead of
       // a misleading estimate.
       if (!string.IsNullOrWhiteSpace(warning))
       {
         return double.NaN;
       }
-      double source = Calculations.SumOfAnions(sampleAnalysis, ConcentrationUnits.meqPerL, out warning);
+      double anionSum = Calculations.SumOfAnions(sampleAnalysis, ConcentrationUnits.meqPerL, out warning);
       if (!string.IsNullOrWhiteSpace(warning))
       {
         return double.NaN;
@@ -437,13 +437,13 @@ namespace GALMETRA.DataManagement.SampleModule
         // For a cation, the missing amount is whatever closes the gap between total anions and the
         // other cations. Example: anions 5.0 meq/L, cations 4.2 meq/L including 1.0 of the target
         // ion gives 5.0 - (4.2 - 1.0) = 1.8 meq/L.
-        missing = source - (score - ionaValue);
+        missing = anionSum - (cationSum - targetIonValue);
       }
       else if (parameter.Valency < 0)
       {
         // For an anion the roles swap: total cations minus the other anions. A parameter with zero
         // valency falls through both branches and yields zero.
-        missing = score - (source - ionaValue);
+        missing = cationSum - (anionSum - targetIonValue);
       }
 
       // The meq/L result is converted back to the parameter's own unit so the caller can store it
