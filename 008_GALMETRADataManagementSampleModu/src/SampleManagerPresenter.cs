@@ -62,8 +62,7 @@ namespace GALMETRA.DataManagement.SampleModule
 
     public List<ParameterGroup> GetParameterResultGroups()
     {
-      ParameterGroupType groupType = ParameterGroupType.Result;
-      return ChemicalServices.Parameters.GetParametersGroupList(groupType);
+      return ChemicalServices.Parameters.GetParametersGroupList(ParameterGroupType.Result);
     }
 
     public bool GetExceedanceColor(int parameterId, out System.Drawing.Color exceedanceColor)
