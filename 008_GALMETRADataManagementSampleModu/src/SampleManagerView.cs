@@ -2003,7 +2003,7 @@ namespace GALMETRA.DataManagement.SampleModule
                 DefaultEditorOwnerSettings editorSettings = new DefaultEditorOwnerSettings();
                 editorSettings.DataType = typeof(decimal);
 
-                string display_Format = "";
+                string displayFormat = "";
 
 
                 // A format stored on the row wins. Otherwise a non-integer value gets two decimals
@@ -2011,19 +2011,19 @@ namespace GALMETRA.DataManagement.SampleModule
                 // format.
                 if (!string.IsNullOrWhiteSpace(e.Row.Cells["DisplayFormat"].Value?.ToString()))
                 {
-                    display_Format = e.Row.Cells["DisplayFormat"].Value.ToString();
+                    displayFormat = e.Row.Cells["DisplayFormat"].Value.ToString();
                 }
                 else
                 {
                     if (!string.IsNullOrWhiteSpace(e.Row.Cells["Value"].Value?.ToString())
                         && !IsInteger(Convert.ToDouble(e.Row.Cells["Value"].Value)))
                     {
-                        display_Format = "#,##0.00";
+                        displayFormat = "#,##0.00";
                     }
 
                 }
 
-                editorSettings.Format = display_Format;
+                editorSettings.Format = displayFormat;
                 editorSettings.MaskInput = editorSettings.Format;
 
                 var editor = new EditorWithText(new DefaultEditorOwner(editorSettings));
