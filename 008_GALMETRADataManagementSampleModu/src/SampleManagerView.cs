@@ -1121,9 +1121,9 @@ namespace GALMETRA.DataManagement.SampleModule
         {
             try
             {
-                using (var calcTosampleParamForm = new CalcToSampleParameterForm())
+                using (var calcToSampleParamForm = new CalcToSampleParameterForm())
                 {
-                    if (calcTosampleParamForm.ShowDialog() == DialogResult.OK)
+                    if (calcToSampleParamForm.ShowDialog() == DialogResult.OK)
                     {
                         ChemistryServices.SampleList.ReloadList();
                     }
