@@ -242,9 +242,9 @@ namespace GALMETRA.DataManagement.ParametersEditor.Views
         {
             // The active parameter's own CAS number is left out, matched by InternalName ignoring
             // case, so keeping its current number is never flagged as a duplicate.
-            var resticedCasNumbers = ChemicalServices.Parameters.GetAllParameters().Where(p => !string.IsNullOrWhiteSpace(p.CASRegistryNumber) && !p.InternalName.Equals(m_activeParameter.InternalName, StringComparison.CurrentCultureIgnoreCase)).Select(p => p.CASRegistryNumber).Distinct();
+            var restrictedCasNumbers = ChemicalServices.Parameters.GetAllParameters().Where(p => !string.IsNullOrWhiteSpace(p.CASRegistryNumber) && !p.InternalName.Equals(m_activeParameter.InternalName, StringComparison.CurrentCultureIgnoreCase)).Select(p => p.CASRegistryNumber).Distinct();
             validatingTextBoxCAS.RestrictedValues.Clear();
-            validatingTextBoxCAS.RestrictedValues.AddRange(resticedCasNumbers);
+            validatingTextBoxCAS.RestrictedValues.AddRange(restrictedCasNumbers);
             validatingTextBoxCAS.RestrictedValueError = GALMETRA.DataManagement.ParametersEditor.Properties.Resources.ParameterCASNumberAlreadyUsed;
             // Resets the box before its Value is set below.
             validatingTextBoxCAS.Reset();
