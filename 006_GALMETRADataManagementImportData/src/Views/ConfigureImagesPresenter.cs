@@ -217,9 +217,7 @@ namespace GALMETRA.DataManagement.ImportData.Views
                 }
             }
 
-            var hasError = string.IsNullOrWhiteSpace(errorMessage);
-
-            return hasError;
+            return string.IsNullOrWhiteSpace(errorMessage);
         }
 
         /// <summary>
