@@ -304,8 +304,7 @@ namespace GALMETRA.DataManagement.ImportData
 
         public bool IsFieldRequired(String tableAlias, String destinationColValue)
         {
-            String tempDestinationColValue = destinationColValue;
-            Field field = m_projectTemplate.GetTableByAlias(tableAlias).GetFieldByAlias(tempDestinationColValue);
+            Field field = m_projectTemplate.GetTableByAlias(tableAlias).GetFieldByAlias(destinationColValue);
             // Identity fields are never required. Other fields are required only when they are
             // non-nullable and have no default value.
             if (field.Identity)
