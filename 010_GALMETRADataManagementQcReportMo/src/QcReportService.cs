@@ -188,9 +188,7 @@ namespace GALMETRA.DataManagement.QcReportModule
         {
             if (string.IsNullOrWhiteSpace(name))
                 return null;
-            IParameter found = KnownParameters.FindParameter(name);
-
-            return found;
+            return KnownParameters.FindParameter(name);
         }
 
         private static IParameter ResolveBr()
