@@ -405,7 +405,7 @@ namespace GALMETRA.DataManagement.EDDLoader
         /// Use this to validate the EDD data
         /// </summary>
         /// <returns></returns>
-        public bool ValidateDataContent(ICoordinateSystem coordinateSystem, out List<UserControlValidateData> userControlValidataDataInstances)
+        public bool ValidateDataContent(ICoordinateSystem coordinateSystem, out List<UserControlValidateData> userControlValidateDataInstances)
         {
             m_excelFile?.Close(); // Close reader in case it is still open.
 
@@ -417,7 +417,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             var messageValidationLog = "";
             var dataIsEmpty = true;
 
-            userControlValidataDataInstances = new List<UserControlValidateData>();
+            userControlValidateDataInstances = new List<UserControlValidateData>();
 
             // Read file and try to import each table
             DataSet ds = null;
@@ -458,7 +458,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                     CoreServices.Projection.ConvertToLatLongForTable(coordinateSystem, stationTable, StationXField, StationYField, -1);
                 }
 
-                hasError = ImportTable(stationTable, userControlValidataDataInstances);
+                hasError = ImportTable(stationTable, userControlValidateDataInstances);
                 if (stationTable.Rows.Count > 0)
                     dataIsEmpty = false;
             }
@@ -487,7 +487,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                 // set aside tables that depend on sub tables until sub tables are imported
                 if (tempTable.TableHasNoOtherParentThanStation())
                 {
-                    if (!ImportTable(table, userControlValidataDataInstances))
+                    if (!ImportTable(table, userControlValidateDataInstances))
                     {
                         return false;
                     }
@@ -504,7 +504,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             // Import tables that depend on intermediate tables
             foreach (var table in workingTables)
             {
-                if (!ImportTable(table, userControlValidataDataInstances))
+                if (!ImportTable(table, userControlValidateDataInstances))
                 { return false; }
 
                 if (table.Rows.Count > 0)
@@ -527,9 +527,9 @@ namespace GALMETRA.DataManagement.EDDLoader
         /// Use to import a DataTable from a EDD file
         /// </summary>
         /// <param name="table"></param>
-        /// <param name="userControlValidataDataInstances"></param>
+        /// <param name="userControlValidateDataInstances"></param>
         /// <returns></returns>
-        private bool ImportTable(DataTable table, List<UserControlValidateData> userControlValidataDataInstances)
+        private bool ImportTable(DataTable table, List<UserControlValidateData> userControlValidateDataInstances)
         {
             bool hasError = true;
 
@@ -578,7 +578,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             userControlDataMapping.DataMappingFormat.ReplaceDuplicatedPKsOnSelectedTable = true;
 
             //NOW ACTUALLY TRY TO IMPORT INTO THE DB
-            hasError = CreateUserControlValidataDataInstance(userControlDataMapping, userControlValidataDataInstances).SemiImport(out var addedRecord, out var totalRecords);
+            hasError = CreateUserControlValidateDataInstance(userControlDataMapping, userControlValidateDataInstances).SemiImport(out var addedRecord, out var totalRecords);
 
             // Generate message
             messageValidationLog = string.Format(Resources.msgRecordsToBeImported, addedRecord, totalRecords);
@@ -734,10 +734,10 @@ namespace GALMETRA.DataManagement.EDDLoader
 
         /// <summary>
         /// Create instance of 
-        /// <param name="userControlValidataDataInstances"></param>
+        /// <param name="userControlValidateDataInstances"></param>
         /// </summary>
         /// <returns></returns>
-        private UserControlValidateData CreateUserControlValidataDataInstance(UserControlDataMapping userControlDataMapping, List<UserControlValidateData> userControlValidataDataInstances)
+        private UserControlValidateData CreateUserControlValidateDataInstance(UserControlDataMapping userControlDataMapping, List<UserControlValidateData> userControlValidateDataInstances)
         {
             //Create instance and configure it
             var userControlValidateData = new UserControlValidateData();
@@ -763,7 +763,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             // Dock Control.
             userControlValidateData.Dock = DockStyle.Fill;
 
-            userControlValidataDataInstances.Add(userControlValidateData);
+            userControlValidateDataInstances.Add(userControlValidateData);
 
             return userControlValidateData;
         }

@@ -39,7 +39,7 @@ namespace GALMETRA.DataManagement.EDDLoader
         OpenFileDialog m_fileDialog;
         DataTable m_validationTable;
         public FormState m_formStatus;
-        List<UserControlValidateData> m_userControlValidataDataInstances;
+        List<UserControlValidateData> m_userControlValidateDataInstances;
         private const string ColumnValidation = "ColumnValidation";
         private const string ColumnValidationResult = "ColumnValidationResult";
         private const string ColumnValidationLog = "ColumnLog";
@@ -505,9 +505,9 @@ namespace GALMETRA.DataManagement.EDDLoader
                     var selectedValidatorFile = m_eddValidators[listBoxFiles.SelectedIndex];
                     AssignAutoResolution(selectedValidatorFile);
                     selectedValidatorFile.ValidateEDDTemplate();
-                    selectedValidatorFile.ValidateDataContent(SelectedCoordinateSystem, out m_userControlValidataDataInstances);
+                    selectedValidatorFile.ValidateDataContent(SelectedCoordinateSystem, out m_userControlValidateDataInstances);
 
-                    var preview = new ImportPreview(m_userControlValidataDataInstances);
+                    var preview = new ImportPreview(m_userControlValidateDataInstances);
                     preview.ShowDialog();
 
                     // Discards what this preview validation staged, so previewing never imports.
@@ -515,12 +515,12 @@ namespace GALMETRA.DataManagement.EDDLoader
                 }
                 else
                 {
-                    if (m_userControlValidataDataInstances == null)
+                    if (m_userControlValidateDataInstances == null)
                     {
                         buttonPreview.Enabled = false;
                         return;
                     }
-                    var preview = new ImportPreview(m_userControlValidataDataInstances);
+                    var preview = new ImportPreview(m_userControlValidateDataInstances);
                     preview.ShowDialog();
                 }
             }
@@ -700,7 +700,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                 default:
                     break;
             }
-            buttonPreview.Enabled = MultiFile || m_userControlValidataDataInstances != null;
+            buttonPreview.Enabled = MultiFile || m_userControlValidateDataInstances != null;
             // Stored after the controls are updated; FormClosing reads it.
             m_formStatus = formStatus;
         }
@@ -780,7 +780,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                 if (bOK && importer.ValidateProjectInformation(false))
                 {
                     IncreaseProgressBarBy10(Properties.Resources.msgValidating);
-                    if (!importer.ValidateDataContent(SelectedCoordinateSystem, out m_userControlValidataDataInstances))
+                    if (!importer.ValidateDataContent(SelectedCoordinateSystem, out m_userControlValidateDataInstances))
                     {
                         // Failed data content is rolled back and reported as ImportCancelled, not
                         // ValidationFailed.
@@ -907,7 +907,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                     {
                         // The instances are overwritten for each file; Preview in multi-file mode
                         // revalidates the selected file instead of using them.
-                        if (!importer.ValidateDataContent(SelectedCoordinateSystem, out m_userControlValidataDataInstances))
+                        if (!importer.ValidateDataContent(SelectedCoordinateSystem, out m_userControlValidateDataInstances))
                         {
                             importer.Rollback();
                             // This reads the logs collected for this file through
@@ -992,11 +992,11 @@ namespace GALMETRA.DataManagement.EDDLoader
         /// </summary>
         private void ClearMemory()
         {
-            if (m_userControlValidataDataInstances == null)
+            if (m_userControlValidateDataInstances == null)
             {
                 return;
             }
-            foreach (var validateDataTypeInstance in m_userControlValidataDataInstances)
+            foreach (var validateDataTypeInstance in m_userControlValidateDataInstances)
             {
                 validateDataTypeInstance.Clear();
             }

@@ -14,7 +14,7 @@ namespace GALMETRA.DataManagement.EDDLoader
         /// <summary>
         /// Each control gets its own tab, in list order.
         /// </summary>
-        public ImportPreview(List<UserControlValidateData> userControlValidataDataInstances)
+        public ImportPreview(List<UserControlValidateData> userControlValidateDataInstances)
         {
             this.InitializeComponent();
             // A failure on any table is logged and shown, and the form still opens with the tabs
@@ -22,13 +22,13 @@ namespace GALMETRA.DataManagement.EDDLoader
             try
             {
                 // foreach user control add in a new tab
-                foreach (UserControlValidateData userControlValidataData in userControlValidataDataInstances)
+                foreach (UserControlValidateData userControlValidateData in userControlValidateDataInstances)
                 {
-                    string tableName = userControlValidataData.DataMappingFormat.SelectedTable.Name;
+                    string tableName = userControlValidateData.DataMappingFormat.SelectedTable.Name;
                     // The table name is both the tab key and its caption; the next line finds the
                     // tab again by that key.
                     this.tabControlPreview.TabPages.Add(tableName, tableName);
-                    this.tabControlPreview.TabPages[tableName].Controls.Add(userControlValidataData);
+                    this.tabControlPreview.TabPages[tableName].Controls.Add(userControlValidateData);
                 }
             }
             catch (Exception ex)
