@@ -227,7 +227,7 @@ namespace GALMETRA.DataManagement.PlotModule
 				IProjectTreeItem<IPlotCollection> newPlotNode;
 				// Expanded folder ids must be read before Clear, which discards the nodes; they
 				// are reapplied after all folders and collections have been added.
-				var expededfolders = m_plotTreeRoot.GetExpandedFolderIds();
+				var expandedFolders = m_plotTreeRoot.GetExpandedFolderIds();
 				m_plotTreeRoot.Clear();
 				m_currentPlotCollection = null;
 
@@ -259,7 +259,7 @@ namespace GALMETRA.DataManagement.PlotModule
 					}
 				}
 
-				m_plotTreeRoot.RestoreExpandedState(expededfolders);
+				m_plotTreeRoot.RestoreExpandedState(expandedFolders);
 
 				if (finalNode != null)
 					finalNode.Select();
