@@ -205,7 +205,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 				return new Size(0, 0);
 			}
 			float maxW = 0f;
-			float symbosize = 0f;
+			float labelWidth = 0f;
 			float rowHeight = g.MeasureString("TEST", Settings.LegendFont).Height;
 			if (m_symbolSize * 2 > rowHeight)
 			{
@@ -215,10 +215,10 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 			for (int i = 1; i < DataSettings.Parameters.Count; i++)
 			{
 				var param = DataSettings.Parameters[i];
-				symbosize = g.MeasureString(param.Label, Settings.LegendFont).Width;
-				if (symbosize > maxW)
+				labelWidth = g.MeasureString(param.Label, Settings.LegendFont).Width;
+				if (labelWidth > maxW)
 				{
-					maxW = symbosize;
+					maxW = labelWidth;
 				}
 			}
 			return new Size(Convert.ToInt32((maxW + rowHeight + 10) * Settings.LegendColumns + 5), Convert.ToInt32(5f + LegendRows * (5f + rowHeight)));
