@@ -1532,10 +1532,10 @@ namespace GALMETRA.DataManagement.PlotModule
         {
             try
             {
-                bool saveWis;
+                bool refreshDataNeeded;
                 // The warning is hidden only if the migration reports success. Otherwise it stays
                 // so the user can retry.
-                if (Chemistry.Services.ChemistryServices.Samples.SampleDataMigration(out saveWis))
+                if (Chemistry.Services.ChemistryServices.Samples.SampleDataMigration(out refreshDataNeeded))
                 {
                     toolStripMigrationWarning.Visible = false;
                     SetEnable(true);
