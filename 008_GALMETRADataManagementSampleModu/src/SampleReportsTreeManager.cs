@@ -286,7 +286,7 @@ namespace GALMETRA.DataManagement.SampleModule
                         ISamplesReportView sview = key.Key.Controls[0] as ISamplesReportView;
                         if (sview != null)
                             sview.Clear();
-                        // Closing the form raises Sform_FormClosed, which removes this entry from
+                        // Closing the form raises ReportForm_FormClosed, which removes this entry from
                         // m_views. The break must come right after Close, because going on with
                         // the foreach over a changed dictionary would throw.
                         key.Key.Close();
@@ -587,7 +587,7 @@ namespace GALMETRA.DataManagement.SampleModule
             report.Name = names.GetUniqueValue(Properties.Resources.NewSampleReportName, StringComparison.InvariantCultureIgnoreCase);
             SamplesReportView report_view = new SamplesReportView(report);
             var wnd = CoreServices.Shell.CreateModuleForm(report_view, "SampleReport", String.Format(Properties.Resources.SampleReportViewTitle, report.Name), false, Core.AnonymousUsageAPI.Module.SampleReport);
-            wnd.FormClosed += Sform_FormClosed;
+            wnd.FormClosed += ReportForm_FormClosed;
             // Each window is tracked with its report until its FormClosed handler removes it.
             m_views.Add(wnd, report);
         }
@@ -617,13 +617,13 @@ namespace GALMETRA.DataManagement.SampleModule
 
             SamplesReportView report_view = new SamplesReportView(report);
             var wnd = CoreServices.Shell.CreateModuleForm(report_view, "SampleReport", String.Format(Properties.Resources.SampleReportViewTitle, report.Name), false, Core.AnonymousUsageAPI.Module.SampleReport);
-            wnd.FormClosed += Sform_FormClosed;
+            wnd.FormClosed += ReportForm_FormClosed;
             m_views.Add(wnd, report);
         
         }
 
 
-        void Sform_FormClosed(object sender, FormClosedEventArgs e)
+        void ReportForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             try
             {
@@ -648,7 +648,7 @@ namespace GALMETRA.DataManagement.SampleModule
 
         protected override void OnProjectClosed()
         {
-            // The keys are copied with ToArray because each Close runs Sform_FormClosed, which
+            // The keys are copied with ToArray because each Close runs ReportForm_FormClosed, which
             // removes the form from m_views during the loop.
             foreach (var form in m_views.Keys.ToArray())
             {
