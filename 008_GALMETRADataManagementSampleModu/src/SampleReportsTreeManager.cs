@@ -585,8 +585,8 @@ namespace GALMETRA.DataManagement.SampleModule
             // Existing names are compared case-insensitively, so a name that differs only in
             // letter case from an existing report still counts as taken.
             report.Name = names.GetUniqueValue(Properties.Resources.NewSampleReportName, StringComparison.InvariantCultureIgnoreCase);
-            SamplesReportView report_view = new SamplesReportView(report);
-            var wnd = CoreServices.Shell.CreateModuleForm(report_view, "SampleReport", String.Format(Properties.Resources.SampleReportViewTitle, report.Name), false, Core.AnonymousUsageAPI.Module.SampleReport);
+            SamplesReportView reportView = new SamplesReportView(report);
+            var wnd = CoreServices.Shell.CreateModuleForm(reportView, "SampleReport", String.Format(Properties.Resources.SampleReportViewTitle, report.Name), false, Core.AnonymousUsageAPI.Module.SampleReport);
             wnd.FormClosed += ReportForm_FormClosed;
             // Each window is tracked with its report until its FormClosed handler removes it.
             m_views.Add(wnd, report);
@@ -615,8 +615,8 @@ namespace GALMETRA.DataManagement.SampleModule
             }
 
 
-            SamplesReportView report_view = new SamplesReportView(report);
-            var wnd = CoreServices.Shell.CreateModuleForm(report_view, "SampleReport", String.Format(Properties.Resources.SampleReportViewTitle, report.Name), false, Core.AnonymousUsageAPI.Module.SampleReport);
+            SamplesReportView reportView = new SamplesReportView(report);
+            var wnd = CoreServices.Shell.CreateModuleForm(reportView, "SampleReport", String.Format(Properties.Resources.SampleReportViewTitle, report.Name), false, Core.AnonymousUsageAPI.Module.SampleReport);
             wnd.FormClosed += ReportForm_FormClosed;
             m_views.Add(wnd, report);
         
