@@ -609,7 +609,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
         }
 
         /// <summary>
-        /// Draws a horizontal axis along from→to. num7 tracks the right edge of the last label
+        /// Draws a horizontal axis along from→to. lastLabelRight tracks the right edge of the last label
         /// drawn, and a new label is drawn only when it starts past that edge, so labels do not
         /// overlap.
         /// </summary>
@@ -623,149 +623,149 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             SizeF sizeF = new SizeF(0f, 0f);
             if (axis.MinorTickMarks.Show)
             {
-                Pen pen = new Pen(axis.Color, axis.MinorTickMarks.Thickness);
-                float num = from.Y;
+                Pen minorTickPen = new Pen(axis.Color, axis.MinorTickMarks.Thickness);
+                float minorTickY = from.Y;
                 if (axis.MinorTickMarks.Location == TickLocation.In)
                 {
-                    num += axis.MinorTickMarks.Length;
+                    minorTickY += axis.MinorTickMarks.Length;
                 }
                 else if (axis.MinorTickMarks.Location == TickLocation.Cross)
                 {
-                    num += axis.MinorTickMarks.Length / 2f;
+                    minorTickY += axis.MinorTickMarks.Length / 2f;
                 }
 
-                // In log mode, each decade gets ticks at 1× through 10× its start value (num2 +
-                // num2·i). A zero start is moved to 1 before scaling, because multiplying zero
+                // In log mode, each decade gets ticks at 1× through 10× its start value (decadeStart +
+                // decadeStart·i). A zero start is moved to 1 before scaling, because multiplying zero
                 // would never advance.
                 if (axis.Logarithmic)
                 {
-                    float num2 = axis.Min;
-                    float num3 = 0f;
-                    while (num2 < axis.Max)
+                    float decadeStart = axis.Min;
+                    float logTickX = 0f;
+                    while (decadeStart < axis.Max)
                     {
                         for (int i = 0; i < 10; i++)
                         {
-                            num3 = XToScreen(num2 + num2 * i, area, axis);
-                            if (num3 > to.X)
+                            logTickX = XToScreen(decadeStart + decadeStart * i, area, axis);
+                            if (logTickX > to.X)
                             {
                                 break;
                             }
 
-                            g.DrawLine(pen, num3, num, num3, num - axis.MinorTickMarks.Length);
+                            g.DrawLine(minorTickPen, logTickX, minorTickY, logTickX, minorTickY - axis.MinorTickMarks.Length);
                         }
 
-                        if (num2 == 0f)
+                        if (decadeStart == 0f)
                         {
-                            num2 = 1f;
+                            decadeStart = 1f;
                         }
 
-                        num2 *= 10f;
+                        decadeStart *= 10f;
                     }
                 }
                 else if (axis.MinorTickMarks.Interval > 0f)
                 {
-                    float num4 = Convert.ToSingle(area.Width) / (axis.Max - axis.Min) * axis.MinorTickMarks.Interval;
-                    float num5 = from.X;
-                    while (num5 <= to.X)
+                    float minorTickStep = Convert.ToSingle(area.Width) / (axis.Max - axis.Min) * axis.MinorTickMarks.Interval;
+                    float minorTickX = from.X;
+                    while (minorTickX <= to.X)
                     {
-                        g.DrawLine(pen, num5, num, num5, num - axis.MinorTickMarks.Length);
-                        num5 += num4;
+                        g.DrawLine(minorTickPen, minorTickX, minorTickY, minorTickX, minorTickY - axis.MinorTickMarks.Length);
+                        minorTickX += minorTickStep;
                     }
                 }
             }
 
             if (axis.MajorTickMarks.Show || axis.TickLabels.Show)
             {
-                Pen pen2 = new Pen(axis.Color, axis.MajorTickMarks.Thickness);
-                float num6 = from.Y;
+                Pen majorTickPen = new Pen(axis.Color, axis.MajorTickMarks.Thickness);
+                float majorTickY = from.Y;
                 if (axis.MajorTickMarks.Location == TickLocation.In)
                 {
-                    num6 += axis.MajorTickMarks.Length;
+                    majorTickY += axis.MajorTickMarks.Length;
                 }
                 else if (axis.MajorTickMarks.Location == TickLocation.Cross)
                 {
-                    num6 += axis.MajorTickMarks.Length / 2f;
+                    majorTickY += axis.MajorTickMarks.Length / 2f;
                 }
 
                 float rotation = axis.TickLabels.Rotation;
-                float num7 = from.X;
+                float lastLabelRight = from.X;
                 // The first label is pushed right by the width of the anion right-corner title, so
                 // it does not run into that title. Math.Sqrt(w·w) is simply |w|.
                 if (AnionAxis.AxisTitle.Show)
                 {
                     float width = g.MeasureString(DataSettings.Parameters[AnionsRight].Label, AnionAxis.AxisTitle.Font).Width;
-                    num7 += Convert.ToSingle(Math.Sqrt(width * width));
+                    lastLabelRight += Convert.ToSingle(Math.Sqrt(width * width));
                 }
 
-                float num8 = axis.Min;
-                float num9 = from.X;
-                while (num9 <= to.X)
+                float tickValue = axis.Min;
+                float tickX = from.X;
+                while (tickX <= to.X)
                 {
                     if (axis.MajorTickMarks.Show)
                     {
-                        g.DrawLine(pen2, num9, num6, num9, num6 - axis.MajorTickMarks.Length);
+                        g.DrawLine(majorTickPen, tickX, majorTickY, tickX, majorTickY - axis.MajorTickMarks.Length);
                     }
 
                     if (axis.TickLabels.Show)
                     {
-                        string text = num8.ToString(axis.TickLabels.Format);
+                        string text = tickValue.ToString(axis.TickLabels.Format);
                         // Date axes store DateTime ticks as the value, so the label shows month
                         // and year.
                         if (axis.DataType == AxisType.Date)
                         {
-                            text = new DateTime(Convert.ToInt64(num8)).ToString("MM yyyy");
+                            text = new DateTime(Convert.ToInt64(tickValue)).ToString("MM yyyy");
                         }
 
                         sizeF = g.MeasureString(text, axis.TickLabels.Font);
-                        float num10 = num6 - axis.MajorTickMarks.Length;
-                        float num11 = sizeF.Height / 2f;
+                        float labelBaseY = majorTickY - axis.MajorTickMarks.Length;
+                        float halfLabelHeight = sizeF.Height / 2f;
                         if (rotation == 0f)
                         {
                             // A label that would run past the axis end is right-aligned to its
                             // tick instead, provided it fits after the previous label.
-                            if (num9 + sizeF.Width > to.X)
+                            if (tickX + sizeF.Width > to.X)
                             {
-                                if (sizeF.Width < to.X - num7)
+                                if (sizeF.Width < to.X - lastLabelRight)
                                 {
-                                    g.DrawString(text, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), num9 - sizeF.Width, num10 - sizeF.Height);
-                                    num7 = num9 + sizeF.Width + 1f;
+                                    g.DrawString(text, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), tickX - sizeF.Width, labelBaseY - sizeF.Height);
+                                    lastLabelRight = tickX + sizeF.Width + 1f;
                                 }
                             }
-                            else if (num7 <= num9 && num7 + sizeF.Width < to.X)
+                            else if (lastLabelRight <= tickX && lastLabelRight + sizeF.Width < to.X)
                             {
-                                g.DrawString(text, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), num9, num10 - sizeF.Height);
-                                num7 = num9 + sizeF.Width + 1f;
+                                g.DrawString(text, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), tickX, labelBaseY - sizeF.Height);
+                                lastLabelRight = tickX + sizeF.Width + 1f;
                             }
                         }
-                        else if (rotation > 0f && num7 <= num9)
+                        else if (rotation > 0f && lastLabelRight <= tickX)
                         {
-                            g.DrawText(text, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), new PointF(num9 + num11, num10), ContentAlignment.BottomRight, rotation);
+                            g.DrawText(text, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), new PointF(tickX + halfLabelHeight, labelBaseY), ContentAlignment.BottomRight, rotation);
                         }
-                        else if (rotation < 0f && num7 <= num9)
+                        else if (rotation < 0f && lastLabelRight <= tickX)
                         {
-                            g.DrawText(text, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), new PointF(num9 - num11, num10), ContentAlignment.BottomLeft, rotation);
+                            g.DrawText(text, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), new PointF(tickX - halfLabelHeight, labelBaseY), ContentAlignment.BottomLeft, rotation);
                         }
                     }
 
                     if (axis.Logarithmic)
                     {
-                        if (num8 == 0f)
+                        if (tickValue == 0f)
                         {
-                            num8 = 1f;
+                            tickValue = 1f;
                         }
                         else
                         {
-                            num8 *= 10f;
+                            tickValue *= 10f;
                         }
                     }
                     else
                     {
-                        num8 += axis.MajorTickMarks.Interval;
+                        tickValue += axis.MajorTickMarks.Interval;
                     }
 
                     // The next tick's screen position is computed with RightAxis, not with the
                     // axis passed in.
-                    num9 = XToScreen(num8, area, RightAxis);
+                    tickX = XToScreen(tickValue, area, RightAxis);
                 }
             }
 
@@ -785,94 +785,94 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
             if (axis.MinorTickMarks.Show)
             {
-                Pen pen = new Pen(axis.Color, axis.MinorTickMarks.Thickness);
-                float num = from.X;
+                Pen minorTickPen = new Pen(axis.Color, axis.MinorTickMarks.Thickness);
+                float minorTickX = from.X;
                 if (axis.MinorTickMarks.Location == TickLocation.In)
                 {
-                    num -= axis.MinorTickMarks.Length;
+                    minorTickX -= axis.MinorTickMarks.Length;
                 }
                 else if (axis.MinorTickMarks.Location == TickLocation.Cross)
                 {
-                    num -= axis.MinorTickMarks.Length / 2f;
+                    minorTickX -= axis.MinorTickMarks.Length / 2f;
                 }
 
                 if (axis.Logarithmic)
                 {
-                    float num2 = axis.Min;
-                    while (num2 < axis.Max)
+                    float decadeStart = axis.Min;
+                    while (decadeStart < axis.Max)
                     {
                         for (int i = 0; i < 10; i++)
                         {
-                            float num3 = YToScreen(num2 + num2 * i, area, axis);
-                            g.DrawLine(pen, num, num3, num + axis.MinorTickMarks.Length, num3);
+                            float logTickY = YToScreen(decadeStart + decadeStart * i, area, axis);
+                            g.DrawLine(minorTickPen, minorTickX, logTickY, minorTickX + axis.MinorTickMarks.Length, logTickY);
                         }
 
-                        if (num2 == 0f)
+                        if (decadeStart == 0f)
                         {
-                            num2 = 1f;
+                            decadeStart = 1f;
                         }
 
-                        num2 *= 10f;
+                        decadeStart *= 10f;
                     }
                 }
                 else if (axis.MinorTickMarks.Interval > 0f)
                 {
-                    float num4 = Convert.ToSingle(area.Height) / (axis.Max - axis.Min) * axis.MinorTickMarks.Interval;
-                    float num5 = from.Y;
-                    while (num5 <= to.Y)
+                    float minorTickStep = Convert.ToSingle(area.Height) / (axis.Max - axis.Min) * axis.MinorTickMarks.Interval;
+                    float minorTickY = from.Y;
+                    while (minorTickY <= to.Y)
                     {
-                        g.DrawLine(pen, num, num5, num + axis.MinorTickMarks.Length, num5);
-                        num5 += num4;
+                        g.DrawLine(minorTickPen, minorTickX, minorTickY, minorTickX + axis.MinorTickMarks.Length, minorTickY);
+                        minorTickY += minorTickStep;
                     }
                 }
             }
 
-            float num6 = 0f;
+            float widestLabelWidth = 0f;
             if (axis.MajorTickMarks.Show)
             {
-                Pen pen2 = new Pen(axis.Color, axis.MajorTickMarks.Thickness);
-                float num7 = from.X;
+                Pen majorTickPen = new Pen(axis.Color, axis.MajorTickMarks.Thickness);
+                float majorTickX = from.X;
                 if (axis.MajorTickMarks.Location == TickLocation.In)
                 {
-                    num7 -= axis.MajorTickMarks.Length;
+                    majorTickX -= axis.MajorTickMarks.Length;
                 }
                 else if (axis.MajorTickMarks.Location == TickLocation.Cross)
                 {
-                    num7 -= axis.MajorTickMarks.Length / 2f;
+                    majorTickX -= axis.MajorTickMarks.Length / 2f;
                 }
 
-                float num8 = to.Y;
-                float num9 = axis.Min;
-                float num10 = to.Y;
+                float lastLabelTop = to.Y;
+                float tickValue = axis.Min;
+                float tickY = to.Y;
                 Brush brush = new SolidBrush(axis.TickLabels.Color);
-                float num11 = num7 + axis.MajorTickMarks.Length + 1f;
+                float labelX = majorTickX + axis.MajorTickMarks.Length + 1f;
                 float rotation = axis.TickLabels.Rotation;
-                double num12 = Convert.ToDouble(rotation) * Math.PI / 180.0;
-                while (num10 >= from.Y)
+                double rotationRadians = Convert.ToDouble(rotation) * Math.PI / 180.0;
+                while (tickY >= from.Y)
                 {
-                    g.DrawLine(pen2, num7, num10, num7 + axis.MajorTickMarks.Length, num10);
+                    g.DrawLine(majorTickPen, majorTickX, tickY, majorTickX + axis.MajorTickMarks.Length, tickY);
                     if (axis.TickLabels.Show)
                     {
-                        string s = num9.ToString(axis.TickLabels.Format);
+                        string s = tickValue.ToString(axis.TickLabels.Format);
                         SizeF sizeF = g.MeasureString(s, axis.TickLabels.Font);
-                        num6 = Math.Max(num6, sizeF.Width);
-                        float num13 = sizeF.Height / 2f;
+                        widestLabelWidth = Math.Max(widestLabelWidth, sizeF.Width);
+                        float halfLabelHeight = sizeF.Height / 2f;
                         if (rotation == 0f)
                         {
-                            // For unrotated labels, num8 is the top of the last drawn label. A new
+                            // For unrotated labels, lastLabelTop is the top of the last drawn label. A new
                             // label is drawn only below that point and above the axis top, which
                             // avoids overlaps.
-                            if (num8 >= num10 && num8 - sizeF.Height > from.Y)
+                            if (lastLabelTop >= tickY && lastLabelTop - sizeF.Height > from.Y)
                             {
-                                g.DrawString(s, axis.TickLabels.Font, brush, num11, num10 - num13);
-                                num8 = num10 - sizeF.Height - 1f;
+                                g.DrawString(s, axis.TickLabels.Font, brush, labelX, tickY - halfLabelHeight);
+                                lastLabelTop = tickY - sizeF.Height - 1f;
                             }
                         }
                         else if (rotation > 0f)
                         {
-                            if (num10 - num13 > from.Y)
+                            if (tickY - halfLabelHeight > from.Y)
                             {
-                                g.DrawText(s, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), new PointF(num11, num10 - num13), ContentAlignment.TopLeft, rotation);
+                                g.DrawText(s, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), new PointF(labelX, tickY - halfLabelHeight), ContentAlignment.TopLeft, rotation);
                             }
                         }
                         else if (rotation < 0f)
@@ -880,31 +880,31 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                             // The vertical extent of a label rotated by the angle is |sin|·width +
                             // |cos|·height. The label is skipped if it would rise above the axis
                             // top.
-                            float num14 = Convert.ToSingle(Math.Abs(Math.Sin(num12) * (double)sizeF.Width) + Math.Abs(Math.Cos(num12) * (double)sizeF.Height));
-                            if (num10 + num13 - num14 > from.Y)
+                            float rotatedLabelHeight = Convert.ToSingle(Math.Abs(Math.Sin(rotationRadians) * (double)sizeF.Width) + Math.Abs(Math.Cos(rotationRadians) * (double)sizeF.Height));
+                            if (tickY + halfLabelHeight - rotatedLabelHeight > from.Y)
                             {
-                                g.DrawText(s, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), new PointF(num11, num10 + num13), ContentAlignment.BottomLeft, rotation);
+                                g.DrawText(s, axis.TickLabels.Font, new SolidBrush(axis.TickLabels.Color), new PointF(labelX, tickY + halfLabelHeight), ContentAlignment.BottomLeft, rotation);
                             }
                         }
                     }
 
                     if (axis.Logarithmic)
                     {
-                        if (num9 == 0f)
+                        if (tickValue == 0f)
                         {
-                            num9 = 1f;
+                            tickValue = 1f;
                         }
                         else
                         {
-                            num9 *= 10f;
+                            tickValue *= 10f;
                         }
                     }
                     else
                     {
-                        num9 += axis.MajorTickMarks.Interval;
+                        tickValue += axis.MajorTickMarks.Interval;
                     }
 
-                    num10 = YToScreen(num9, area, axis);
+                    tickY = YToScreen(tickValue, area, axis);
                 }
             }
 
@@ -919,7 +919,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 }
 
                 SizeF sizeF2 = g.MeasureString("80", BottomAxis.AxisTitle.Font);
-                g.DrawText(text, BottomAxis.AxisTitle.Font, new SolidBrush(BottomAxis.AxisTitle.Color), area.Right + num6 + 10f, area.Top + (area.Height - sizeF2.Height) / 2f);
+                g.DrawText(text, BottomAxis.AxisTitle.Font, new SolidBrush(BottomAxis.AxisTitle.Color), area.Right + widestLabelWidth + 10f, area.Top + (area.Height - sizeF2.Height) / 2f);
             }
 
             g.DrawLine(new Pen(axis.Color, axis.Thickness), from, to);
