@@ -49,10 +49,10 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
                 m_stiffParameters.Clear();
                 if(m_parameters!=null)
                 {
-                    int num = m_parameters.Count / 2;
+                    int anionStart = m_parameters.Count / 2;
                     for(int i=0;i< m_parameters.Count/2;i++)
                     {
-                        m_stiffParameters.Add(new StiffParameter(m_parameters[i], m_parameters[i + num]));
+                        m_stiffParameters.Add(new StiffParameter(m_parameters[i], m_parameters[i + anionStart]));
                     }
                 }
             }
@@ -110,14 +110,14 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
                 // The new cation goes at the end of the cation half and the new anion at the end
                 // of the list. That keeps the pairing rule. With 4 items the cation lands at 2 and
                 // the anion at 5, giving pair (2,5) for the appended row.
-                int num = Parameters.Count / 2;
-                PlotParameter plotParameter = new PlotParameter(string.Empty);
-                plotParameter.Axis = Resources.RadialAxis;
-                Parameters.Insert(num, plotParameter);
-                PlotParameter plotParameter1 = new PlotParameter(string.Empty);
-                plotParameter1.Axis = Resources.RadialAxis;
-                Parameters.Add(plotParameter1);
-                StiffParameter stiffParam = new StiffParameter(plotParameter, plotParameter1);
+                int cationEnd = Parameters.Count / 2;
+                PlotParameter newCation = new PlotParameter(string.Empty);
+                newCation.Axis = Resources.RadialAxis;
+                Parameters.Insert(cationEnd, newCation);
+                PlotParameter newAnion = new PlotParameter(string.Empty);
+                newAnion.Axis = Resources.RadialAxis;
+                Parameters.Add(newAnion);
+                StiffParameter stiffParam = new StiffParameter(newCation, newAnion);
                     m_stiffParameters.Add(stiffParam);
                 if (Parameters.Count >= MaximumParameterCount)
                     buttonAddParameter.Enabled = false;
@@ -141,8 +141,8 @@ namespace GALMETRA.DataManagement.PlotModule.Views.PlotSettings
                 // anion is last in the list, so it is still at Count - 1 afterwards. With 6 items,
                 // indexes 2 and then 4 are removed.
                 m_stiffParameters.RemoveAt(m_stiffParameters.Count - 1);
-                int num = Parameters.Count / 2 - 1;
-                Parameters.RemoveAt(num);
+                int lastCationIndex = Parameters.Count / 2 - 1;
+                Parameters.RemoveAt(lastCationIndex);
                 Parameters.RemoveAt(Parameters.Count - 1);
                 if (Parameters.Count <= MinimumParameterCount)
                     buttonDeleteParameters.Enabled = false;
