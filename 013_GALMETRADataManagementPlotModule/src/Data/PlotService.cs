@@ -652,13 +652,13 @@ namespace GALMETRA.DataManagement.PlotModule.Data
 
 		public static int DeletePlotCollection(IPlotCollection plotCollection)
 		{
-			int num = CoreServices.QueryExecuter.ExecuteNonQuery(Query.DeleteFrom(KnownTables.PlotCollection).Where(Condition.Equal(KnownFields.PlotCollection.Id, plotCollection.Id)));
+			int deletedRowCount = CoreServices.QueryExecuter.ExecuteNonQuery(Query.DeleteFrom(KnownTables.PlotCollection).Where(Condition.Equal(KnownFields.PlotCollection.Id, plotCollection.Id)));
 			// The change event is raised only when a row was actually deleted.
-			if (num > 0)
+			if (deletedRowCount > 0)
 			{
 				PlotCollectionChanged?.Invoke(plotCollection, new EventArgs());
 			}
-			return num;
+			return deletedRowCount;
 		}
 
 		public static bool RenamePlotCollection(IPlotCollection plotCollection)
