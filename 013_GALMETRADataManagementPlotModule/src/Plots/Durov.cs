@@ -334,7 +334,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 DashStyle = CationAxis.MajorGridLines.Style
             };
             float num11 = g.MeasureString("TEST", AnionAxis.TickLabels.Font).Height / 2f;
-            float num12 = g.MeasureString("TEST", CationAxis.TickLabels.Font).Height / 2f;
+            float cationTickHalfHeight = g.MeasureString("TEST", CationAxis.TickLabels.Font).Height / 2f;
             // For each step i, three segments are drawn per triangle: one parallel to each edge.
             // In the top triangle, the apex end of a line at fraction i/5 sits at half the
             // horizontal distance and gridStep·i·sin60 above the base.
@@ -379,8 +379,8 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
                 if (CationAxis.Show && CationAxis.TickLabels.Show)
                 {
-                    g.DrawText((100 - 20 * i).ToString(CationAxis.TickLabels.Format), CationAxis.TickLabels.Font, new SolidBrush(CationAxis.TickLabels.Color), new PointF(num15, leftTernary.Right.Y + num17 - num12), ContentAlignment.MiddleCenter, -30f);
-                    g.DrawText((20 * i).ToString(CationAxis.TickLabels.Format), CationAxis.TickLabels.Font, new SolidBrush(CationAxis.TickLabels.Color), new PointF(num15 - num12, leftTernary.Right.Y + num19 + num12), ContentAlignment.MiddleCenter, 30f);
+                    g.DrawText((100 - 20 * i).ToString(CationAxis.TickLabels.Format), CationAxis.TickLabels.Font, new SolidBrush(CationAxis.TickLabels.Color), new PointF(num15, leftTernary.Right.Y + num17 - cationTickHalfHeight), ContentAlignment.MiddleCenter, -30f);
+                    g.DrawText((20 * i).ToString(CationAxis.TickLabels.Format), CationAxis.TickLabels.Font, new SolidBrush(CationAxis.TickLabels.Color), new PointF(num15 - cationTickHalfHeight, leftTernary.Right.Y + num19 + cationTickHalfHeight), ContentAlignment.MiddleCenter, 30f);
                 }
             }
 
@@ -397,17 +397,17 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 g.DrawLine(linePen, location.X, centerBox.Top, location.X, verticalLineEnd);
                 if (AnionAxis.Show && AnionAxis.TickLabels.Show)
                 {
-                    string text2 = (20 * j).ToString(AnionAxis.TickLabels.Format);
-                    g.DrawText(text2, AnionAxis.TickLabels.Font, new SolidBrush(AnionAxis.TickLabels.Color), new PointF(location.X, verticalLineEnd + 5f), ContentAlignment.TopCenter);
+                    string anionTickText = (20 * j).ToString(AnionAxis.TickLabels.Format);
+                    g.DrawText(anionTickText, AnionAxis.TickLabels.Font, new SolidBrush(AnionAxis.TickLabels.Color), new PointF(location.X, verticalLineEnd + 5f), ContentAlignment.TopCenter);
                 }
 
                 g.DrawLine(linePen, centerBox.Left, location.Y, horizontalLineEnd, location.Y);
                 if (CationAxis.Show && CationAxis.TickLabels.Show)
                 {
-                    string text3 = (20 * j).ToString(CationAxis.TickLabels.Format);
-                    SizeF sizeF2 = g.MeasureString(text3, CationAxis.TickLabels.Font);
-                    cationTickLabelWidth = Math.Max(sizeF2.Width + 5f, cationTickLabelWidth);
-                    g.DrawText(text3, CationAxis.TickLabels.Font, new SolidBrush(CationAxis.TickLabels.Color), new PointF(horizontalLineEnd + 5f, location.Y), ContentAlignment.MiddleLeft);
+                    string cationTickText = (20 * j).ToString(CationAxis.TickLabels.Format);
+                    SizeF cationTickSize = g.MeasureString(cationTickText, CationAxis.TickLabels.Font);
+                    cationTickLabelWidth = Math.Max(cationTickSize.Width + 5f, cationTickLabelWidth);
+                    g.DrawText(cationTickText, CationAxis.TickLabels.Font, new SolidBrush(CationAxis.TickLabels.Color), new PointF(horizontalLineEnd + 5f, location.Y), ContentAlignment.MiddleLeft);
                 }
             }
 
@@ -472,8 +472,8 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
 
             if (AnionAxis.Show && AnionAxis.AxisTitle.Show)
             {
-                Brush brush2 = new SolidBrush(AnionAxis.AxisTitle.Color);
-                Font font2 = AnionAxis.AxisTitle.Font;
+                Brush anionTitleBrush = new SolidBrush(AnionAxis.AxisTitle.Color);
+                Font anionTitleFont = AnionAxis.AxisTitle.Font;
                 num11 = 5f;
                 if (AnionAxis.TickLabels.Show)
                 {
@@ -486,12 +486,12 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 // hidden, because the panel then has zero height.
                 location.X = (topTernary.Top.X - topTernary.Left.X) / 2f + topTernary.Left.X - num11;
                 location.Y = (topTernary.Left.Y - topTernary.Top.Y) / 2f + topTernary.Top.Y - (num11 / 2f);
-                g.DrawText(DataSettings.Parameters[AnionsLeft].Label, font2, brush2, new PointF(location.X, location.Y), ContentAlignment.MiddleCenter, -60f);
+                g.DrawText(DataSettings.Parameters[AnionsLeft].Label, anionTitleFont, anionTitleBrush, new PointF(location.X, location.Y), ContentAlignment.MiddleCenter, -60f);
 
                 location.X = (topTernary.Right.X - topTernary.Top.X) / 2f + topTernary.Top.X + num11;
-                g.DrawText(DataSettings.Parameters[AnionsRight].Label, font2, brush2, new PointF(location.X, location.Y), ContentAlignment.MiddleCenter, 60f);
+                g.DrawText(DataSettings.Parameters[AnionsRight].Label, anionTitleFont, anionTitleBrush, new PointF(location.X, location.Y), ContentAlignment.MiddleCenter, 60f);
 
-                g.DrawText(DataSettings.Parameters[AnionsTop].Label, font2, brush2, new PointF(centerBox.X + centerBox.Width / 2f, bottomPanel.Bottom + num11), ContentAlignment.TopCenter);
+                g.DrawText(DataSettings.Parameters[AnionsTop].Label, anionTitleFont, anionTitleBrush, new PointF(centerBox.X + centerBox.Width / 2f, bottomPanel.Bottom + num11), ContentAlignment.TopCenter);
             }
 
             if (ShowRightPlot)
