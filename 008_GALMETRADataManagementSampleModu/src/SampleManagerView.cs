@@ -197,14 +197,14 @@ namespace GALMETRA.DataManagement.SampleModule
             samplesGrid.GridContextMenu.Items.Insert(0, new ToolStripSeparator());
 
             // add to sample set menu
-            var newSampleSetMenu = new ToolStripMenuItem(Properties.Resources.AddToSampleSet);
-            newSampleSetMenu.Click += AddToSampleSet_Click;
-            samplesGrid.GridContextMenu.Items.Insert(0, newSampleSetMenu);
+            var addToSampleSetMenu = new ToolStripMenuItem(Properties.Resources.AddToSampleSet);
+            addToSampleSetMenu.Click += AddToSampleSet_Click;
+            samplesGrid.GridContextMenu.Items.Insert(0, addToSampleSetMenu);
 
             // new sample set menu
-            var newSampleSetMenu1 = new ToolStripMenuItem(Resources.AddToNewSampleSet);
-            newSampleSetMenu1.Click += NewSampleSet_Click;
-            samplesGrid.GridContextMenu.Items.Insert(0, newSampleSetMenu1);
+            var newSampleSetMenu = new ToolStripMenuItem(Resources.AddToNewSampleSet);
+            newSampleSetMenu.Click += NewSampleSet_Click;
+            samplesGrid.GridContextMenu.Items.Insert(0, newSampleSetMenu);
         }
 
         void FormatGrid(UltraGrid grid)
