@@ -939,17 +939,17 @@ namespace GALMETRA.DataManagement.SampleModule
                 m_simulationTree.Show();
                 RebuildTreeNode();
 
-                bool templateChanged1;
-                bool templateChanged2;
-                bool templateChanged3;
+                bool stationTemplateChanged;
+                bool sampleTemplateChanged;
+                bool resultTemplateChanged;
                 // Create required parameters
-                ChemistryServices.Parameter.CreateRequiredStationParameters(out templateChanged1);
-                ChemistryServices.Parameter.CreateRequiredSampleParameters(out templateChanged2);
-                ChemistryServices.Parameter.CreateRequiredResultParameters(out templateChanged3);
+                ChemistryServices.Parameter.CreateRequiredStationParameters(out stationTemplateChanged);
+                ChemistryServices.Parameter.CreateRequiredSampleParameters(out sampleTemplateChanged);
+                ChemistryServices.Parameter.CreateRequiredResultParameters(out resultTemplateChanged);
 
                 // If any of the three creation steps changed the template, the user is told and
                 // the project is reloaded.
-                if (templateChanged1 || templateChanged2 || templateChanged3)
+                if (stationTemplateChanged || sampleTemplateChanged || resultTemplateChanged)
                 {
                     Messaging.ShowInformationMessage(Resources.MessageTemplateChangedReloadProject);
                     CoreServices.Project.ReloadProject();
