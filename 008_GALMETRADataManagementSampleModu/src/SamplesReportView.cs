@@ -248,13 +248,13 @@ namespace GALMETRA.DataManagement.SampleModule
 
       // Calculated parameters are added before sorting and pivoting, so that they appear in both
       // grids.
-      DataTable previousData1 = m_presenter.AddCalculatedParameters(m_sampleReport, previousData);
+      DataTable reportData = m_presenter.AddCalculatedParameters(m_sampleReport, previousData);
 
-      previousData1 = m_presenter.SortData(m_sampleReport, previousData1);
+      reportData = m_presenter.SortData(m_sampleReport, reportData);
 
-      dataManagementGridTabular.UltraGrid.DataSource = previousData1;
+      dataManagementGridTabular.UltraGrid.DataSource = reportData;
 
-      m_pivotDataTable = m_presenter.GetPivotSampleReportData(previousData1, statsSelected, m_sampleReport.SelectedResultFields, out m_samplesPerDateColumns);
+      m_pivotDataTable = m_presenter.GetPivotSampleReportData(reportData, statsSelected, m_sampleReport.SelectedResultFields, out m_samplesPerDateColumns);
       dataManagementGridPivot.UltraGrid.DataSource = m_pivotDataTable;
 
       int rows = dataManagementGridPivot.UltraGrid.Rows.Count;
