@@ -123,11 +123,11 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             // This is the vertical offset that places the base so the triangle's height ends at
             // the top of the area; it is zero when the boundary height equals width * SIN60, and
             // it moves the base up when the triangle is shorter than the area.
-            float left = boundary.Top - (boundary.Bottom - width * SIN60);
+            float baseOffset = boundary.Top - (boundary.Bottom - width * SIN60);
             // Centring uses the width of sourceBoundary, not of the reduced boundary; the two
             // widths are equal here because only the height was reduced.
             float x1 = boundary.Left + (sourceBoundary.Width - width) / 2;
-            float y1 = boundary.Bottom + left;
+            float y1 = boundary.Bottom + baseOffset;
             float x2 = x1 + height1 / 2;
             float y2 = y1 - SIN60 * height1;
             float x3 = x1 + width;
