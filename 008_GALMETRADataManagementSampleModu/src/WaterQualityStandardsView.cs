@@ -424,7 +424,7 @@ namespace GALMETRA.DataManagement.SampleModule
                     dlg.ShowSampleParameters = false;
                     dlg.ShowAnalyzedParameters = true;
                     dlg.ShowEmptyParameter = true;
-                    dlg.AllowMutliSelect = false;
+                    dlg.AllowMultiSelect = false;
                     dlg.StartPosition = FormStartPosition.CenterParent;
 
                     var result = dlg.ShowDialog();

@@ -380,7 +380,7 @@ namespace GALMETRA.DataManagement.SampleModule.Views
                     form.ShowStationParameters = false;
                     form.UseCustomGroups = true;
                     form.CustomSelection = ParameterGroupType.Measured;
-                    form.AllowMutliSelect = false;
+                    form.AllowMultiSelect = false;
                     form.ShowEmptyParameter = true;
                     form.StartPosition = FormStartPosition.CenterParent;
 

@@ -106,7 +106,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             {
                 using (ParameterPickerForm picker = new ParameterPickerForm())
                 {
-                    picker.AllowMutliSelect = false;
+                    picker.AllowMultiSelect = false;
                     if (picker.ShowDialog() == DialogResult.OK)
                     {
                         // First throws if nothing is returned; the catch below reports it.

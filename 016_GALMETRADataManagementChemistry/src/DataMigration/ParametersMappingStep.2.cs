@@ -149,7 +149,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                 dlg.ShowSampleParameters = false;
                 dlg.ShowAnalyzedParameters = true;
                 dlg.ShowEmptyParameter = false;
-                dlg.AllowMutliSelect = false;
+                dlg.AllowMultiSelect = false;
                 dlg.AllowNewParameter = true;
                 dlg.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
                 

@@ -185,7 +185,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                 ppickerDialog.ShowSampleParameters = false;
                 ppickerDialog.ShowAnalyzedParameters = true;
                 ppickerDialog.ShowEmptyParameter = false;
-                ppickerDialog.AllowMutliSelect = false;
+                ppickerDialog.AllowMultiSelect = false;
                 ppickerDialog.AllowNewParameter = true;
                 ppickerDialog.StartPosition = FormStartPosition.CenterParent;
 

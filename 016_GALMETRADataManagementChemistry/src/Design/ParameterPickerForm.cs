@@ -62,7 +62,7 @@ namespace GALMETRA.DataManagement.Chemistry.Design
         /// <summary>
         /// Lets several parameters be picked (the default).
         /// </summary>
-        public bool AllowMutliSelect
+        public bool AllowMultiSelect
         {
             get { return parameterPicker.AllowMultiSelect; }
             set

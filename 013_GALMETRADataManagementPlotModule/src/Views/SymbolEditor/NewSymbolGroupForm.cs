@@ -78,7 +78,7 @@ namespace GALMETRA.DataManagement.PlotModule.Views.SymbolEditor
         {
             try
             {
-                using (var form = new ParameterPickerForm { AllowMutliSelect = false })
+                using (var form = new ParameterPickerForm { AllowMultiSelect = false })
                 {
                     if (form.ShowDialog() == DialogResult.OK)
                         Parameter = form.GetSelectedParameters()?.FirstOrDefault() ?? Parameter;

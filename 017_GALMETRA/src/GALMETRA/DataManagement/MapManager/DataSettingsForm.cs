@@ -57,7 +57,7 @@ namespace GALMETRA.DataManagement.MapManager
         {
             try
             {
-                using (var picker = new ParameterPickerForm { AllowMutliSelect = false, ShowAnalyzedParameters = true })
+                using (var picker = new ParameterPickerForm { AllowMultiSelect = false, ShowAnalyzedParameters = true })
                 {
                     if (picker.ShowDialog(this) != DialogResult.OK)
                     {
