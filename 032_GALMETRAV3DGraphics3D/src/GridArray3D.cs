@@ -2615,8 +2615,8 @@ namespace GALMETRA.V3D.Graphics3D
                 }
 
                 // 1E+35 in the settings means "no limit set" and is passed on as 0.
-                double minV = m_colormapMinValue == 1E+35 ? 0 : m_colormapMinValue;
-                double maxV = m_colormapMaxValue == 1E+35 ? 0 : m_colormapMaxValue;
+                double minV = m_colormapMinValue == GALMETRA.V3D.Settings.SettingsColor.NotDefined ? 0 : m_colormapMinValue;
+                double maxV = m_colormapMaxValue == GALMETRA.V3D.Settings.SettingsColor.NotDefined ? 0 : m_colormapMaxValue;
 
                 m_colorMap = new SpecialSliceSurface(m_refObject, XValue, YValue, ZValue,
                     ActiveValue, null, m_colormapType, numPos, cfValue, m_colormapColorTemplate, compileList, WorldMinPoint,
@@ -2818,8 +2818,8 @@ namespace GALMETRA.V3D.Graphics3D
 
             // Only child grids pass their number. A root grid passes -1.
             int childNo = this.m_isChild ? this.m_childNo : -1;
-            double minV = m_sliceMinValue == 1E+35? 0 : m_sliceMinValue;
-            double maxV = m_sliceMaxValue == 1E+35 ? 0 : m_sliceMaxValue;
+            double minV = m_sliceMinValue == GALMETRA.V3D.Settings.SettingsColor.NotDefined? 0 : m_sliceMinValue;
+            double maxV = m_sliceMaxValue == GALMETRA.V3D.Settings.SettingsColor.NotDefined ? 0 : m_sliceMaxValue;
 
             if(m_sliceUseVirtualGrid)
                 this.m_slice = new GridSlice(m_refObject, m_virtGrid, XValue, YValue, ZValue, 
@@ -3202,8 +3202,8 @@ namespace GALMETRA.V3D.Graphics3D
             if (!this.Updated) return;
 
             // 1E+35 means "no limit set" and becomes 0.
-            double minV = this.m_threeMinValue == 1E+35 ? 0 : this.m_threeMinValue;
-            double maxV = this.m_threeMaxValue == 1E+35 ? 0 : this.m_threeMaxValue;
+            double minV = this.m_threeMinValue == GALMETRA.V3D.Settings.SettingsColor.NotDefined ? 0 : this.m_threeMinValue;
+            double maxV = this.m_threeMaxValue == GALMETRA.V3D.Settings.SettingsColor.NotDefined ? 0 : this.m_threeMaxValue;
             // The order here is column, row, layer.
             int[] pos_arr = new int[] { m_threeColumn, m_threeRow, m_threeLayer };
             m_threeSlices = new TriSlices(m_refObject, m_XValue, m_YValue, m_ZValue,
@@ -3593,7 +3593,7 @@ namespace GALMETRA.V3D.Graphics3D
             double minV = m_cellsMinValue;
             double maxV = m_cellsMaxValue;
             // If either bound is still 1E+35, the range is taken from the attribute itself.
-            if (minV==1E+35 || maxV == 1E+35)
+            if (minV==GALMETRA.V3D.Settings.SettingsColor.NotDefined || maxV == GALMETRA.V3D.Settings.SettingsColor.NotDefined)
                 Utilities.GetMinMaxAttribute(m_refObject, m_cellsAttributeKey, out minV, out maxV);
             ICFValue cfValue = null;
             ISpatialAttributes atSp = m_refObject as ISpatialAttributes;
