@@ -169,7 +169,7 @@ namespace GALMETRA.V3D.Graphics3D
 			// Projected depth runs 0 to 1 in window space, so starting at 1 means any visible
 			// primitive can win.
 			double zMin = 1;
-			bool isFinded = false;
+			bool isFound = false;
 			int selectedKey = -1;
 			zPosition = 1;
 			for (int k = 0; k < m_primitives.Count; k++)
@@ -198,11 +198,11 @@ namespace GALMETRA.V3D.Graphics3D
 						zMin = z;
 						// Without keys the hit still counts but selectedKey stays -1.
 						if(m_keys.Count > 0) selectedKey = m_keys[k];
-						isFinded = true;
+						isFound = true;
 					}
 				}
 			}
-			if (isFinded)
+			if (isFound)
 			{
 				switch (mode)
 				{
@@ -231,7 +231,7 @@ namespace GALMETRA.V3D.Graphics3D
 				m_selectedKey = selectedKey;
 				zPosition = zMin;
 			}
-			return isFinded;
+			return isFound;
 		}
 		/// <summary>
 		/// Rectangle selection: every primitive whose projected outline meets the rectangle adds
@@ -255,7 +255,7 @@ namespace GALMETRA.V3D.Graphics3D
 			double[] px = new double[4];
 			double[] py = new double[4];
 			double[] pz = new double[4];
-			bool isFinded = false;
+			bool isFound = false;
 			for (int k = 0; k < m_primitives.Count; k++)
 			{
 				Point3D[] points = m_primitives[k];
@@ -272,15 +272,15 @@ namespace GALMETRA.V3D.Graphics3D
 				if (Utilities.IntersectRectWithTriangle(rectangle, pe))
 				{
 					if(m_keys.Count > 0) pickupList.Add(m_keys[k]);
-					isFinded = true;
+					isFound = true;
 				}
 
 			}
-			if (isFinded)
+			if (isFound)
 			{
 				SelectManipulator.Merge(m_selected, pickupList, mode);
 			}
-			return isFinded;
+			return isFound;
 		}
 
 		/// <summary>
@@ -304,7 +304,7 @@ namespace GALMETRA.V3D.Graphics3D
 			double[] px = new double[4];
 			double[] py = new double[4];
 			double[] pz = new double[4];
-			bool isFinded = false;
+			bool isFound = false;
 			for (int k = 0; k < m_primitives.Count; k++)
 			{
 				Point3D[] points = m_primitives[k];
@@ -320,15 +320,15 @@ namespace GALMETRA.V3D.Graphics3D
 				if (Utilities.IntersectPolygonWithTriangle(polygon, pf))
 				{
 					if(m_keys.Count > 0) pickupList.Add(m_keys[k]);
-					isFinded = true;
+					isFound = true;
 				}
 
 			}
-			if (isFinded)
+			if (isFound)
 			{
 					SelectManipulator.Merge(m_selected, pickupList, mode);
 			}
-			return isFinded;
+			return isFound;
 		}
 
 		/// <summary>

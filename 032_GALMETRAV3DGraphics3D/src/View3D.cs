@@ -2038,9 +2038,8 @@ namespace GALMETRA.V3D.Graphics3D
         [Handler("AttributeToRenderChanged")]
         private void Rotate(object sender, DataEventArgs<string> e)
         {
-            DataEventArgs<string> ev = e;
             Dictionary<string, object> d = new Dictionary<string, object>();
-            d.Add("AttributeKey", ev.Data);
+            d.Add("AttributeKey", e.Data);
             SetGridIndexes(d);
             Refresh();
         }
