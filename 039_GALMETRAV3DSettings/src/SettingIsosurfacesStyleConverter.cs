@@ -41,7 +41,6 @@ namespace GALMETRA.V3D.Settings
         {
             if (value is string)
             {
-                // The cast is redundant; the object is already a SettingIsosurfacesStyle.
                 SettingIsosurfacesStyle setting = new SettingIsosurfacesStyle();
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml((string)value);

@@ -49,8 +49,8 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         /// </summary>
         public override void UpdateView()
         {
-            // Unlike the confirm step, nothing here catches a failed cast or a missing "EventPlan"
-            // key. A value that is not an EventPlanModel becomes null.
+            // Unlike the confirm step, nothing here catches a missing "EventPlan" key. A value that
+            // is not an EventPlanModel becomes null.
             _presenter.EventPlanModel = this.Parameters["EventPlan"] as EventPlanModel;
             textBoxName.Focus();
             base.UpdateView();

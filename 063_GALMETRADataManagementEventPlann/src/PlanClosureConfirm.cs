@@ -73,8 +73,8 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         {
             try
             {
-                // Parameters must be a Dictionary. A missing "EventPlan" key throws and is shown
-                // as an error, while a value of another type becomes null.
+                // A missing "EventPlan" key throws and is shown as an error, while a value of
+                // another type becomes null.
                 _presenter.EventPlanModel = this.Parameters["EventPlan"] as EventPlanModel;
                 _presenter.UpdateView();
                 base.UpdateView();

@@ -43,9 +43,9 @@ namespace GALMETRA.DataManagement.EventPlanningModule
 
         public override void UpdateView()
         {
-            // Parameters must be a dictionary holding "EventPlan". A wrong type or a missing key
-            // throws here, and this method has no catch, so the error reaches the caller. A
-            // non-EventPlanModel value becomes null and fails on the next line.
+            // Parameters must hold "EventPlan". A missing key throws here, and this method has no
+            // catch, so the error reaches the caller. A non-EventPlanModel value becomes null and
+            // fails on the next line.
             _presenter.EventPlanModel = Parameters["EventPlan"] as EventPlanModel;
             // Bind before FormatGrid. The bands and columns it formats exist only after binding.
             ultraGridSampleSchedule.DataSource = _presenter.EventPlanModel.StationsWithoutApplyToAllStations;
