@@ -28,7 +28,7 @@ namespace GALMETRA.DataManagement.WellProfiles
         private ScreenColumn m_screenColumn;
         private CasingColumn m_casingColumn;
         private WaterLevelColumn m_waterLevelColumn;
-        private bool m_showToOfCasing;
+        private bool m_hideTopOfCasing;
 
         private WaterLevelSettings m_waterLevelColumnSettings;
 
@@ -227,8 +227,8 @@ namespace GALMETRA.DataManagement.WellProfiles
         public bool ShowTopOfCasing
         {
             // The field is stored inverted, so its default of false means the stickup is shown.
-            get { return !m_showToOfCasing; }
-            set { m_showToOfCasing = !value; }
+            get { return !m_hideTopOfCasing; }
+            set { m_hideTopOfCasing = !value; }
         }
 
         /// <summary>
