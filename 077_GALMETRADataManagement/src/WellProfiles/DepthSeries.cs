@@ -176,10 +176,8 @@ namespace GALMETRA.DataManagement.WellProfiles
             var horizontalScale = extents.Width > 0 ? boundary.Width / extents.Width : 1;
             var verticalScale = boundary.Height / extents.Height;
 
-            // The line start is seeded at the left edge, and no line is drawn until a first
-            // point has been plotted.
-            var lastPoint = new PointF(extents.X, 0);
-            var hasLastPoint = false;
+            // No line is drawn until a first point has been plotted.
+            PointF? lastPoint = null;
             var fillPoints = new List<PointF>();
             for (int i = 0; i < Data.Rows.Count; ++i)
             {
@@ -213,13 +211,12 @@ namespace GALMETRA.DataManagement.WellProfiles
 
                         if (PlotStyle == PlotStyle.Lines || PlotStyle == PlotStyle.PointsAndLines)
                         {
-                            if (hasLastPoint)
+                            if (lastPoint.HasValue)
                             {
-                                g.DrawLine(seriesPen, lastPoint, scaledPoint);
+                                g.DrawLine(seriesPen, lastPoint.Value, scaledPoint);
                             }
 
                             lastPoint = scaledPoint;
-                            hasLastPoint = true;
                         }
 
                         if (PlotStyle == PlotStyle.Points || PlotStyle == PlotStyle.PointsAndLines)
