@@ -2690,7 +2690,7 @@ namespace GALMETRA.DataManagement.DomainModel
         /// Starts the given LocalDB instance and returns the named pipe path it is served on.
         /// </summary>
         /// <returns>String with the SQL connection path to the database</returns>
-        private static string GetNamedPiped(string instanceName)
+        private static string GetNamedPipe(string instanceName)
         {
             var process = new System.Diagnostics.Process
             {
@@ -2732,7 +2732,7 @@ namespace GALMETRA.DataManagement.DomainModel
 
             //Format the server name for local DB
             if (project.DataSourceType == "Local Database")
-                server = GetNamedPiped(server.Substring(server.LastIndexOf('\\') + 1));
+                server = GetNamedPipe(server.Substring(server.LastIndexOf('\\') + 1));
 
 
             if (project.UsesIntegratedSecurity)

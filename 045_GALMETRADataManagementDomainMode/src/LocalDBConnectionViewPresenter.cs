@@ -187,7 +187,7 @@ namespace GALMETRA.DataManagement.DomainModel
                 // The instance has to be running before its pipe name can be read and a connection
                 // opened.
                 StartInstance(instanceName);
-                string namedPipe = GetNamedPiped(instanceName);
+                string namedPipe = GetNamedPipe(instanceName);
 
                 using (var conn = new SqlConnection("Data Source=" + namedPipe + ";Integrated Security=true;"))
                 {
@@ -268,7 +268,7 @@ namespace GALMETRA.DataManagement.DomainModel
         /// Returns the name of a named pipe which is necessary to establish a connection to the local database
         /// </summary>
         /// <param name="instanceName">name of the instance</param>
-        private string GetNamedPiped(string instanceName)
+        private string GetNamedPipe(string instanceName)
         {
             // Runs "start" first and waits for it to exit, so that the "i" call below reports a
             // running instance; the pipe name is only listed for a started instance.

@@ -81,7 +81,7 @@ namespace GALMETRA.DataManagement.DomainModel.Interface
 
             string optDataSource = dataSource;
             if (dataSourceType == "Local Database") // dataSource is a local db file location path.
-                optDataSource = GetNamedPiped(dataSource.Substring(dataSource.LastIndexOf('\\') + 1));
+                optDataSource = GetNamedPipe(dataSource.Substring(dataSource.LastIndexOf('\\') + 1));
 
             if (userName == null || userName.Equals(""))
                 connectionString = "Data Source=" + optDataSource + ";" + optDatabase + "Integrated security=SSPI";
@@ -101,7 +101,7 @@ namespace GALMETRA.DataManagement.DomainModel.Interface
         /// Returns the named pipe query.
         /// </summary>
         /// <param name="instanceName">Name of the instance.</param>
-        private static string GetNamedPiped(string instanceName)
+        private static string GetNamedPipe(string instanceName)
         {
             // Embedded double quotes are removed so the name stays a single quoted argument to
             // sqllocaldb, even when it contains spaces.

@@ -38,7 +38,7 @@ namespace GALMETRA.DataManagement.Core.Data
                 // The data source must contain a backslash, as in "(localdb)\Name"; otherwise
                 // indexing the second part throws.
                 string[] parts = dataSource.Split('\\');
-                constrds = GetNamedPiped(parts[1]);
+                constrds = GetNamedPipe(parts[1]);
                 // If no pipe is found, fall back to the "(localdb)\name" form.
                 if (string.IsNullOrWhiteSpace(constrds))
                 {
@@ -64,7 +64,7 @@ namespace GALMETRA.DataManagement.Core.Data
             return constr;
         }
 
-        private static string GetNamedPiped(string instanceName)
+        private static string GetNamedPipe(string instanceName)
         {
             // Embedded quotes are stripped so the name stays a single command-line argument.
             string quotedInstanceName = "\"" + (instanceName ?? "").Replace("\"", "") + "\"";
