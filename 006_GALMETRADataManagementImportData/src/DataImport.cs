@@ -890,7 +890,7 @@ namespace GALMETRA.DataManagement.ImportData
                 if (sampleAnalysisSourceTable.Columns.Contains("colParameterUnit"))
                     sampleAnalysisSourceTable.Columns.Remove("colParameterUnit");
 
-                string[] importingSampleAnalysisTableFields = GetAllMapedFieldNames(KnownTables.SampleAnalysis, sampleAnalysisSourceTable);
+                string[] importingSampleAnalysisTableFields = GetAllMappedFieldNames(KnownTables.SampleAnalysis, sampleAnalysisSourceTable);
 
                 string sampleIdColumnName = KnownFields.SampleAnalysis.SampleId.Name;
                 string sampleIdColumnAlias = KnownFields.SampleAnalysis.SampleId.Alias;
@@ -1045,8 +1045,8 @@ namespace GALMETRA.DataManagement.ImportData
             DataTable sourceTable = this.DataMapping.MappedTables[table.Alias];
             // Field order follows the mapped table's columns, and row[i] is read by that same
             // index. This relies on every column of the mapped table resolving to a template
-            // field, because GetAllMapedFieldNames skips unknown columns and would shift indexes.
-            string[] fields = GetAllMapedFieldNames(table, sourceTable);
+            // field, because GetAllMappedFieldNames skips unknown columns and would shift indexes.
+            string[] fields = GetAllMappedFieldNames(table, sourceTable);
 
             bool isSampleTable = table.IsSampleTable();
             string sampleNameColumn = KnownFields.Sample.Name.Name;
@@ -1266,7 +1266,7 @@ namespace GALMETRA.DataManagement.ImportData
         /// Maps mapped table column aliases to template field names, skipping columns with no
         /// field. With primaryKeyFieldsOnly set, station tables return just "Name".
         /// </summary>
-        private string[] GetAllMapedFieldNames(Table tempTable, DataTable mappedTable, bool primaryKeyFieldsOnly = false)
+        private string[] GetAllMappedFieldNames(Table tempTable, DataTable mappedTable, bool primaryKeyFieldsOnly = false)
         {
             List<string> fields = new List<string>();
 

@@ -131,11 +131,11 @@ namespace GALMETRA.DataManagement.ImportData
             }
         }
 
-        public IStation GetUnambiguousStation(List<IStation> ambigousStations)
+        public IStation GetUnambiguousStation(List<IStation> ambiguousStations)
         {
             using (AmbiguousDataPickerForm dialog = new AmbiguousDataPickerForm())
             {
-                dialog.SetDataSource(ambigousStations);
+                dialog.SetDataSource(ambiguousStations);
                 return dialog.ShowDialog(this) == DialogResult.OK ? dialog.GetSelectedRow<IStation>() : null;
             }
         }

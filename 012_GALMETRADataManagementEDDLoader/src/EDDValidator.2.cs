@@ -477,7 +477,7 @@ namespace GALMETRA.DataManagement.EDDLoader
         /// <param name="coordinateSystem"></param>
         /// <returns></returns>
         ///
-        public bool ValidateDataContent(ICoordinateSystem coordinateSystem, out List<UserControlValidateData> userControlValidataDataInstances)
+        public bool ValidateDataContent(ICoordinateSystem coordinateSystem, out List<UserControlValidateData> userControlValidateDataInstances)
         {
             // close excel file stream, not needed anymore
             if (m_excelFile != null)
@@ -494,7 +494,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             Image validationIcon = Resources.unknown;
             var dataCountWasZero = true;
 
-            userControlValidataDataInstances = new List<UserControlValidateData>();
+            userControlValidateDataInstances = new List<UserControlValidateData>();
 
             // Read the data
             DataSet chemicalDataSet = null;
@@ -533,7 +533,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             if (tableStation != null)
             {
                 //check if there are XY fields and if there any projection provided then do the conversion
-                if (IsProjectionConvertionNeeded(coordinateSystem, tableStation))
+                if (IsProjectionConversionNeeded(coordinateSystem, tableStation))
                 {
                     //projection conversion only on projects with XY and projections
                     CoreServices.Projection.ConvertToLatLongForTable(coordinateSystem, tableStation, StationXField, StationYField, -1);
@@ -542,7 +542,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                 // The Station result is kept but not checked before the loop. A failing Station
                 // import still lets the other tables run, and the method then returns false at the
                 // end.
-                returnResult = ImportTable(tableStation, userControlValidataDataInstances);
+                returnResult = ImportTable(tableStation, userControlValidateDataInstances);
 
                 // Row counts are read after ImportTable. The dataCountWasZero flag records whether
                 // any imported table had rows, not whether any rows were accepted.
@@ -574,7 +574,7 @@ namespace GALMETRA.DataManagement.EDDLoader
                     }
                     if (currentTableObject.TableHasNoOtherParentThanStation())
                     {
-                        if (!ImportTable(table, userControlValidataDataInstances))
+                        if (!ImportTable(table, userControlValidateDataInstances))
                         {
                             return false;
                         }
@@ -593,7 +593,7 @@ namespace GALMETRA.DataManagement.EDDLoader
 
             foreach (var table in tablesWithChildStationsNotImported)
             {
-                if (!ImportTable(table, userControlValidataDataInstances))
+                if (!ImportTable(table, userControlValidateDataInstances))
                 {
                     return false;
                 }
@@ -621,7 +621,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             return returnResult;
         }
 
-        private bool ImportTable(DataTable table, List<UserControlValidateData> userControlValidataDataInstances)
+        private bool ImportTable(DataTable table, List<UserControlValidateData> userControlValidateDataInstances)
         {
             var validationMessage = string.Format(Resources.msgValidationTableN, table.TableName);
             var validatonDescription = "";
@@ -650,7 +650,7 @@ namespace GALMETRA.DataManagement.EDDLoader
 
             // this import method matches the data to the right columns, and imports the data directly as well
             userControlDataMapping.DataMappingFormat.ReplaceDuplicatedPKsOnSelectedTable = true;
-            bool isValid = CreateUserControlValidataDataInstance(userControlDataMapping, userControlValidataDataInstances).SemiImport(out int numberOfRows, out int mappingStatus);
+            bool isValid = CreateUserControlValidateDataInstance(userControlDataMapping, userControlValidateDataInstances).SemiImport(out int numberOfRows, out int mappingStatus);
 
             // One message is produced per table with the row count and mapping status from
             // SemiImport. Its icon reflects only whether SemiImport succeeded.
@@ -764,7 +764,7 @@ namespace GALMETRA.DataManagement.EDDLoader
         }
 
 
-        private bool IsProjectionConvertionNeeded(ICoordinateSystem coordinateSystem, DataTable dataTable)
+        private bool IsProjectionConversionNeeded(ICoordinateSystem coordinateSystem, DataTable dataTable)
         {
             if (!dataTable.TableName.Equals(StationTableName, StringComparison.OrdinalIgnoreCase)) return false;
             // One of the two columns is enough to count as having coordinates.
@@ -843,9 +843,9 @@ namespace GALMETRA.DataManagement.EDDLoader
         /// Return the User control instance, which was created based on the user control mapping instance
         /// </summary>
         /// <param name="userControlDataMapping"></param>
-        /// <param name="userControlValidataDataInstances"></param>
+        /// <param name="userControlValidateDataInstances"></param>
         /// <returns></returns>
-        private UserControlValidateData CreateUserControlValidataDataInstance(UserControlDataMapping userControlDataMapping, List<UserControlValidateData> userControlValidataDataInstances)
+        private UserControlValidateData CreateUserControlValidateDataInstance(UserControlDataMapping userControlDataMapping, List<UserControlValidateData> userControlValidateDataInstances)
         {
             var uc = new UserControlValidateData();
             uc.UnitItems = m_EDDTemplate.UnitList;
@@ -867,7 +867,7 @@ namespace GALMETRA.DataManagement.EDDLoader
             uc.InitializeVariables();
             uc.Dock = DockStyle.Fill;
 
-            userControlValidataDataInstances.Add(uc);
+            userControlValidateDataInstances.Add(uc);
 
             return uc;
         }

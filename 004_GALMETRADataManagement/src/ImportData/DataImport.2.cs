@@ -863,7 +863,7 @@ namespace GALMETRA.DataManagement.ImportData
                 {
                     mappedTable.Columns.Remove("colParameterUnit");
                 }
-                string[] mapColNames = this.GetAllMapedFieldNames(KnownTables.SampleAnalysis, mappedTable, false);
+                string[] mapColNames = this.GetAllMappedFieldNames(KnownTables.SampleAnalysis, mappedTable, false);
                 string sampleIdField = KnownFields.SampleAnalysis.SampleId.Name;
                 string sampleIdAlias = KnownFields.SampleAnalysis.SampleId.Alias;
 
@@ -999,7 +999,7 @@ namespace GALMETRA.DataManagement.ImportData
             }
 
             var existingDataTable = this.DataMapping.MappedTables[table.Alias];
-            var mapCodeNames = this.GetAllMapedFieldNames(table, existingDataTable);
+            var mapCodeNames = this.GetAllMappedFieldNames(table, existingDataTable);
             //check what is going on -i mean are we trying to sample table? if so skip the update!
             bool isSampleTable = table.IsSampleTable();
             string sampleNameField = KnownFields.Sample.Name.Name; //normal match
@@ -1023,7 +1023,7 @@ namespace GALMETRA.DataManagement.ImportData
                     object[] values = new object[mapCodeNames.Length];
 
                     // Source column i is paired with mapCodeNames[i] by position, so
-                    // GetAllMapedFieldNames must return names in the same column order as the
+                    // GetAllMappedFieldNames must return names in the same column order as the
                     // mapped DataTable and must not skip any columns.
                     for (int i = 0; i < mapCodeNames.Length; i++)
                     {
@@ -1256,7 +1256,7 @@ namespace GALMETRA.DataManagement.ImportData
         /// <summary>
         /// Returns template field names in mapped column order.
         /// </summary>
-        private string[] GetAllMapedFieldNames(GALMETRA.DataManagement.Data.Table tempTable, DataTable mappedTable, bool primaryKeyFieldsOnly = false)
+        private string[] GetAllMappedFieldNames(GALMETRA.DataManagement.Data.Table tempTable, DataTable mappedTable, bool primaryKeyFieldsOnly = false)
         {
             List<string> _mapColNames = new List<string>();
 

@@ -117,12 +117,12 @@ namespace GALMETRA.DataManagement.ImportData
         UseStationId = MapStationIdsInsteadOfNames,
         SouceColunmForParameterUnit = SourceParameterUnitColumnName,
         ChemicalParameterMappings = m_chemicalParameterMappingTable,
-        TableMappingSettings = GetTableMappingSettigns(),
+        TableMappingSettings = GetTableMappingSettings(),
         UnitMappings = m_unitMapping
       };
     }
 
-    private List<TableMappingSettings> GetTableMappingSettigns()
+    private List<TableMappingSettings> GetTableMappingSettings()
     {
       List<TableMappingSettings> tableMappingSettigns = new List<TableMappingSettings>();
       foreach (var mt in m_mappingTables)

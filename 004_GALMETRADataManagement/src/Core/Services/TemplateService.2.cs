@@ -441,7 +441,7 @@ namespace GALMETRA.DataManagement.Core.Services
     /// <remarks>
     /// The table, including all data, is removed from the database.
     /// </remarks>
-    public void DeleteTable(Table table, bool useTransacion = true)
+    public void DeleteTable(Table table, bool useTransaction = true)
     {
       if (table == null)
       {
@@ -452,9 +452,9 @@ namespace GALMETRA.DataManagement.Core.Services
 
       try
       {
-        // With useTransacion false the caller owns the transaction, and this method neither
+        // With useTransaction false the caller owns the transaction, and this method neither
         // commits nor rolls back.
-        if (useTransacion)
+        if (useTransaction)
         {
           this.DataProvider.BeginTransaction();
         }
@@ -467,14 +467,14 @@ namespace GALMETRA.DataManagement.Core.Services
 
         this.DataProvider.DeleteTable(table, false);
 
-        if (useTransacion)
+        if (useTransaction)
         {
           this.DataProvider.CommitTransaction();
         }
       }
       catch
       {
-        if (useTransacion)
+        if (useTransaction)
         {
           this.DataProvider.RollbackTransaction();
         }
