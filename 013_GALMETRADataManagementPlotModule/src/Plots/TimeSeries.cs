@@ -30,7 +30,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 AddPlotParameter(0, new List<IParameter> { KnownParameters.SampleDate }, Resources.XAxis);
                 AddPlotParameter(1, new List<IParameter> { KnownParameters.Cl }, Resources.YAxis);
 
-                // Initiallize axes and chart settings - it is important to render properly :)
+                // Initialize axes and chart settings - it is important to render properly :)
                 Title = this.Name + " - " + KnownParameters.SampleDate.Name + "/" + KnownParameters.Cl.Name;
                 // Axes are looked up by position, so the order X, Y, X2, Y2 must hold in both
                 // branches.
@@ -51,7 +51,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
                 AddPlotParameter(0, new List<IParameter>(), Resources.XAxis);
                 AddPlotParameter(1, new List<IParameter>(), Resources.YAxis);
                 
-                // Initiallize axes and chart settings - it is important to render properly :)
+                // Initialize axes and chart settings - it is important to render properly :)
                 Title = this.Name ?? "";
                 Settings.Axes.Add(new PlotAxis(Resources.XAxis, Resources.XAxis));
                 XAxis.DataType = AxisType.Date;

@@ -66,7 +66,7 @@ namespace GALMETRA.DataManagement.PlotModule.Plots
             AddPlotParameter(0, new List<IParameter> { KnownParameters.Conductivity }, Resources.XAxis);
             AddPlotParameter(1, new List<IParameter> { KnownParameters.SodiumHazard }, Resources.YAxis);
 
-            // Initiallize axes and chart titles etc - it is important to render things properly :)
+            // Initialize axes and chart titles etc - it is important to render things properly :)
             Title = Name ?? "";
 
             // ForcedRange together with Auto = false below pins the X range to 100..5000 on a

@@ -72,20 +72,20 @@ namespace GALMETRA.DataManagement.Core.Controls
         #region Constructors
         public AutoCompleteManager()
         {
-            Initiallize();
+            Initialize();
         }
 
         public AutoCompleteManager(TreeView keyWords, RichTextBox textBox)
         {
-            // Initiallize must run first: the property setters use m_listBoxAutoComplete, which is
+            // Initialize must run first: the property setters use m_listBoxAutoComplete, which is
             // created there. RichTextBox is set before TreeViewKeyWords.
-            Initiallize();
+            Initialize();
             RichTextBox = textBox;
             TreeViewKeyWords = keyWords;
         }
         #endregion
         #region Private Functions
-        private void Initiallize()
+        private void Initialize()
         {
             // Create a new listbox control
             m_richTextBox = new RichTextBox();
