@@ -387,19 +387,17 @@ namespace GALMETRA.DataManagement.StationManager
                 return;
             }
 
-            //Save the current station data as MDB in the temporal directory
-            var tempFilePath = Path.Combine(FilesAndFolders.TemporaryFolderPath, "temp_sreport.mdb");
-
-            //Create the data source to be the query       
-            ExportStationData2MDB(data, tempFilePath);
-
-            // The null check comes after the export call, so a null table is still handed to
-            // ExportStationData2MDB before the message is shown.
             if (data == null)
             {
                 Messaging.ShowInformationMessage(Resources.msgNoCurrentStationData);
                 return;
             }
+
+            //Save the current station data as MDB in the temporal directory
+            var tempFilePath = Path.Combine(FilesAndFolders.TemporaryFolderPath, "temp_sreport.mdb");
+
+            //Create the data source to be the query       
+            ExportStationData2MDB(data, tempFilePath);
 
             //Set the report title, it consists of the table name (description) and the station name
             string reportTitle = string.Format("{0} ({1})", data.TableName, BaseServices.Stations.ActiveStation.Name);

@@ -107,6 +107,25 @@ namespace GALMETRA.Tests.StationManager
         }
 
         [Fact]
+        public void AReportOfATabWithNoDataTableSaysThereIsNoStationData()
+        {
+            using (var project = new ModuleProject("StationDataNoTableReport"))
+            {
+                ModuleProject.ToolbarButton("Station List").PerformClick();
+                var list = (StationManagerView)ModuleProject.Tab("StationList").Controls[0];
+                UltraGrid stations = ProductShell.Field<PageableGrid>(list, "pageableGrid").UltraGrid;
+                stations.ActiveRow = stations.Rows.Cast<UltraGridRow>().First(r => Equals(r.Cells["Name"].Value, "MW-2"));
+                ModuleProject.ToolbarButton("Station Data").PerformClick();
+                var view = (StationDataView)ModuleProject.Tab("StationData").Controls[0];
+
+                // The report of a tab whose table is not there: the user is told, nothing is exported.
+                ProductShell.Field<StationDataViewPresenter>(view, "_presenter").ReportStationData(null);
+
+                Assert.Contains("There is no station data to show.", string.Join(" | ", project.Dialogs.Seen));
+            }
+        }
+
+        [Fact]
         public void NonStationDataShowsTheTablesOfNoStationAndSavesANewRecord()
         {
             using (var project = new ModuleProject("NonStationDataJob"))
