@@ -39,9 +39,8 @@ public partial class GeneralSettingsControl : SettingsControl {
 
       if (ProjectionSettingsChanged) {
 
-        CoreServices.Data.Projects.UpdateProjectLocations(textBoxProjectLocation.Text.Trim(), projectionSelector.SelectedCoordinateSystem, projectionSelector.SelectedUnit.UnitId);
-
         if (projectionSelector.ValidateSelection()) {
+          CoreServices.Data.Projects.UpdateProjectLocations(textBoxProjectLocation.Text.Trim(), projectionSelector.SelectedCoordinateSystem, projectionSelector.SelectedUnit.UnitId);
           Messaging.ShowInformationMessage(Resources.MsgCoordinateChanged);
         }
         else {

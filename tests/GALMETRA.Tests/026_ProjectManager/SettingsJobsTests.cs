@@ -83,6 +83,39 @@ namespace GALMETRA.Tests.ProjectManager
             }
         }
 
+        // Project Settings > General with no unit chosen: OK is refused there and then, and the
+        // project location keeps its name.
+        [Fact]
+        public void ProjectSettingsWithNoUnitChosenRefusesOkAndKeepsTheLocation()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                string location = CoreServices.Data.Projects.GetLocationName();
+                bool? refused = null;
+                shell.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name != "ProjectSettings") return false;
+                    if (ticks == 3)
+                    {
+                        var page = (GeneralSettingsControl)ProductShell.Field<SplitContainer>(form, "splitContainer1").Panel2.Controls[0];
+                        ProductShell.Field<TextBox>(page, "textBoxProjectLocation").Text = "Moved";
+                        ProductShell.Field<ComboBox>(ProductShell.Field<Control>(page, "projectionSelector"), "comboBoxUnit").SelectedIndex = -1;
+                        ProductShell.Click(ProductShell.Field<Button>(form, "buttonOK"));
+                    }
+                    if (ticks < 8) return true;
+                    refused = form.Visible;
+                    return false;
+                };
+
+                shell.Command("Project Settings").PerformClick();
+
+                Assert.True(refused == true, shell.Seen);
+                Assert.Equal(location, CoreServices.Data.Projects.GetLocationName());
+                Assert.DoesNotContain(shell.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
+            }
+        }
+
         [Fact]
         public void ProgramSettingsShowsItsPagesAndThePagesModulesAddAndSaves()
         {
