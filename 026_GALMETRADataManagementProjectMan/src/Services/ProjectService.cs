@@ -1318,11 +1318,11 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 			}
 			DialogResult dialogResult = DialogResult.Cancel;
 			dialogResult = ((!cancelable) ? Messaging.ShowYesNoMessage(message) : Messaging.ShowYesNoCancelMessage(message));
-			// Set whatever the user chose, so any answer, including No or Cancel, suppresses later
-			// non-cancelable prompts in this load.
-			m_previouslyAcknowledgedUpgrade = true;
+			// Only a Yes acknowledges the upgrade, so only a Yes answers later non-cancelable
+			// prompts in this load; after No or Cancel they are asked.
 			if (dialogResult == DialogResult.Yes)
 			{
+				m_previouslyAcknowledgedUpgrade = true;
 				return AcknowledgeResult.Yes;
 			}
 			if (dialogResult == DialogResult.Cancel)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using GALMETRA.DataManagement;
 using GALMETRA.DataManagement.AquaChem;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls;
@@ -107,6 +108,27 @@ namespace GALMETRA.Tests.ProjectManager
                 Command(Nodes(plots.Nodes).Single(), "deleteFolderToolStripMenuItem");
                 Assert.Empty(Nodes(plots.Nodes));
                 Assert.Empty(BaseServices.Folders.GetFolderList((int)ModuleId.Plot));
+            }
+        }
+
+        // An upgrade question answered No while a project opens: a later question that has no
+        // Cancel is put to the user too, not answered Yes for them.
+        [Fact]
+        public void AfterNoToTheUpgradeQuestionTheNextQuestionIsAsked()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                shell.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name != "MessageBoxForm") return false;
+                    if (ticks == 2) ProductShell.Click(ProductShell.Controls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "No"));
+                    return true;
+                };
+                var acknowledger = (IAcknowledger)CoreServices.Project;
+
+                Assert.Equal(AcknowledgeResult.No, acknowledger.Confirm("The project must be upgraded.", true));
+                Assert.Equal(AcknowledgeResult.No, acknowledger.Confirm("A view could not be made. Go on?", false));
+                Assert.Equal(2, shell.Dialogs.Texts.Count(t => t.StartsWith("MessageBoxForm")));
             }
         }
     }
