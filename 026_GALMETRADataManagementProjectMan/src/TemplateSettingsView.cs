@@ -30,7 +30,7 @@ namespace GALMETRA.DataManagement.ProjectManager
         /// <summary>
         /// While true, the template selectors and tree are disabled and PerformValidation refuses
         /// to continue. It is set before a background refresh or upgrade starts and cleared when
-        /// the refresh completes.
+        /// that refresh or upgrade completes.
         /// </summary>
         private bool UpdatingTemplateTree {
             get => m_updatingTemplate;
@@ -444,12 +444,12 @@ namespace GALMETRA.DataManagement.ProjectManager
             try {
                 Logger.LogMessage("TemplateSettingsView backgroundWorkerUpgradeLegacyTemplate_RunWorkerCompleted 1", LoggingLevel.Debug);
 
+                // The upgrade is over; a selection that starts a refresh below sets the flag again.
+                UpdatingTemplateTree = false;
                 if (!Convert.ToBoolean(e.Result)) {
                     Messaging.ShowErrorMessage(Resources.UpdateTemplateFailure);
                 }
                 // The refreshed list repopulates the combo box and drives the next selection.
-                // Nothing here clears UpdatingTemplateTree, so that depends on the refresh that
-                // follows.
                 m_presenter.RefreshTemplateList();
                 Logger.LogMessage("TemplateSettingsView backgroundWorkerUpgradeLegacyTemplate_RunWorkerCompleted 2", LoggingLevel.Debug);
             } catch (Exception ex) {

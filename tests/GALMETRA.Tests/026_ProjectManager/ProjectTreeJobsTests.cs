@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement;
@@ -6,7 +8,9 @@ using GALMETRA.DataManagement.AquaChem;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls;
 using GALMETRA.DataManagement.Core.Services;
+using GALMETRA.DataManagement.ProjectManager;
 using GALMETRA.DataManagement.ProjectManager.ProjectTree;
+using GALMETRA.Tests.AquaChem;
 using Infragistics.Win.UltraWinTree;
 using Xunit;
 
@@ -129,6 +133,46 @@ namespace GALMETRA.Tests.ProjectManager
                 Assert.Equal(AcknowledgeResult.No, acknowledger.Confirm("The project must be upgraded.", true));
                 Assert.Equal(AcknowledgeResult.No, acknowledger.Confirm("A view could not be made. Go on?", false));
                 Assert.Equal(2, shell.Dialogs.Texts.Count(t => t.StartsWith("MessageBoxForm")));
+            }
+        }
+
+        // New Project > template page > Browse: a legacy template that cannot be upgraded. Once the
+        // upgrade has failed the page takes a template again.
+        [Fact]
+        public void TheTemplatePageTakesATemplateAgainAfterALegacyUpgradeFails()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                string legacy = Path.Combine(shell.Folder, "Legacy.xml");
+                File.WriteAllText(legacy, "<template/>");
+                File.WriteAllText(Path.ChangeExtension(legacy, ".mdb"), "not a database");
+                System.Func<Form, int, bool> wizard = AquaChemProjectJobsTests.NewProjectWizard("Site", Path.Combine(shell.Folder, "Site"), new List<string>());
+                int browsed = 0;
+                bool? enabled = null;
+                shell.Handle = (form, ticks) =>
+                {
+                    if (!(form is FormWizard)) return false;
+                    TemplateSettingsView step = ProductShell.Controls(form).OfType<TemplateSettingsView>().FirstOrDefault(c => c.Visible);
+                    if (step == null) return wizard(form, ticks);
+                    bool busy = ProductShell.Field<BackgroundWorker>(step, "backgroundWorkerRefreshTree").IsBusy || ProductShell.Field<BackgroundWorker>(step, "backgroundWorkerUpgradeLegacyTemplate").IsBusy
+                        || Application.OpenForms.Cast<Form>().Any(f => f != form && f.Visible && f.TopLevel && f.Text != "shell");
+                    if (!step.Created || busy) return true;
+                    if (browsed == 0)
+                    {
+                        browsed = ticks;
+                        shell.FileName = legacy;
+                        ProductShell.Click(ProductShell.Field<Button>(step, "buttonBrowse"));
+                        return true;
+                    }
+                    if (ticks - browsed < 10) return true;
+                    enabled = ProductShell.Field<ComboBox>(step, "comboBoxTemplates").Enabled && step.PerformValidation();
+                    return false;
+                };
+
+                shell.Command("New Project").PerformClick();
+
+                Assert.Contains(shell.Dialogs.Texts, t => t.StartsWith("MessageBoxForm"));
+                Assert.True(enabled == true, enabled + "\n" + shell.Seen);
             }
         }
     }
