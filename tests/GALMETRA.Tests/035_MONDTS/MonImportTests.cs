@@ -93,6 +93,65 @@ namespace GALMETRA.Tests.MONDTS
         }
 
         /// <summary>
+        /// The mapping page's window closed from its title bar while the import is not done: the
+        /// user is asked, and Yes ends the import.
+        /// </summary>
+        [Fact]
+        public void ClosingTheMappingPageWindowAsksAndEndsTheImport()
+        {
+            using (var project = new ImportProject())
+            {
+                string mon = Path.Combine(project.Folder, "mw1.MON");
+                File.WriteAllLines(mon, MonFile);
+                var seen = new List<string>();
+                var done = new HashSet<Form>();
+                DateTime closed = DateTime.MaxValue;
+                ImportProject.RunModal(ImportProject.ImportCommand("Diver Logger Files (MON)..."), form =>
+                {
+                    if (ImportProject.AnswerFileDialog(form, mon))
+                    {
+                        return;
+                    }
+                    if (!done.Add(form))
+                    {
+                        // The page back on screen after its window was closed: ended with its Cancel.
+                        if (form.GetType().Name == "FormEditMapping" && (DateTime.Now - closed).TotalSeconds > 2)
+                        {
+                            closed = DateTime.MaxValue;
+                            seen.Add("FormEditMapping again");
+                            form.BeginInvoke(new MethodInvoker(ProductShell.Field<Button>(form, "btnCancel").PerformClick));
+                        }
+                        return;
+                    }
+                    seen.Add(form.GetType().Name);
+                    switch (form.GetType().Name)
+                    {
+                        case "FormDataFile":
+                            form.BeginInvoke(new MethodInvoker(() =>
+                            {
+                                form.GetType().GetMethod("TBarOpen_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+                                ProductShell.Field<Button>(form, "btnNext").PerformClick();
+                            }));
+                            break;
+                        case "FormEditMapping":
+                            closed = DateTime.Now;
+                            form.BeginInvoke(new MethodInvoker(form.Close));
+                            break;
+                        default:
+                            seen[seen.Count - 1] = ImportProject.MessageText(form);
+                            form.DialogResult = DialogResult.Yes;
+                            form.BeginInvoke(new MethodInvoker(form.Close));
+                            break;
+                    }
+                });
+
+                Assert.True(seen.Count == 3, string.Join(" | ", seen));
+                Assert.Equal(new[] { "FormDataFile", "FormEditMapping" }, seen.Take(2));
+                Assert.Contains("The importing is not complete", seen[2]);
+            }
+        }
+
+        /// <summary>
         /// Runs the shell's MON command on a file: the windows it shows, the files it lists and
         /// the import's report, in that order. The mapping is made on the mapping page when asked
         /// for, and saved.

@@ -403,11 +403,10 @@ namespace Velroren.MONDTS
         private bool ConfirmClose()
         {
             bool bConfirmClose = false;
-            // Next, Previous and None close silently. Cancel asks first, and a Yes keeps it as
-            // Cancel.
+            // Next and Previous close silently. Cancel and the title bar (result None) ask first,
+            // and a Yes makes it Cancel.
             if ((m_result == NavigationResult.Next)
-                || (m_result == NavigationResult.Previous)
-                || (m_result == NavigationResult.None))
+                || (m_result == NavigationResult.Previous))
             {
                 return true;
             }
