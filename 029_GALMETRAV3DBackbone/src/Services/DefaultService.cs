@@ -57,6 +57,8 @@ namespace GALMETRA.V3D.Backbone.Services
 
             // User settings are the active layer until a project layer is chosen.
             m_state = m_user;
+
+            m_handlers.Add(Event_Type.ProjectCloseEvent, ProjectClosed);
         }
 
         #region IDefaultService Members

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
 using GALMETRA.V3D.Backbone;
 using GALMETRA.V3D.Backbone.Services;
 using GALMETRA.V3D.Backbone.Services.SettingsServices;
@@ -139,6 +142,30 @@ namespace GALMETRA.Tests.Backbone
 
             Assert.Same(second, ArrayManagerService.Instance.GetArray3D<double>(arrayId));
             GC.KeepAlive(first);
+        }
+
+        private class BusEvent : IEvent
+        {
+            private readonly Hashtable m_attributes = new Hashtable();
+            public object Sender { get; set; }
+            public Event_Type Type { get; set; }
+            public IDictionary AttributeList { get { return m_attributes; } }
+            public object GetAttribute(Event_Attr_List name) { return m_attributes[name]; }
+            public void SetAttribute(Event_Attr_List name, object value) { m_attributes[name] = value; }
+        }
+
+        [Fact]
+        public void DefaultService_TakesTheProjectClosedEvent_AndUsesUserSettingsAgain()
+        {
+            // The installed settings are read where the program starts: the test host here.
+            string installed = Path.Combine(Application.StartupPath, "Settings.config");
+            if (!File.Exists(installed))
+                File.Copy(Path.Combine(Path.GetDirectoryName(typeof(DefaultService).Assembly.Location), "Settings.config"), installed);
+            var service = new DefaultService();
+
+            service.Command(new BusEvent { Type = Event_Type.ProjectCloseEvent });
+
+            Assert.False(service.ReadOnly);
         }
     }
 }
