@@ -166,11 +166,11 @@ namespace GALMETRA.V3D.Graphics3D
 
         /// <summary>
         /// True when the attribute at the index is non-empty after trimming. Attributes are never
-        /// assigned in this class, so the row must be set before calling.
+        /// assigned in this class, so a point without an attribute row has no valid value.
         /// </summary>
         public bool IsValid(int index)
         {
-            return attrs.ItemArray[index].ToString().Trim().Length != 0;
+            return attrs != null && attrs.ItemArray[index].ToString().Trim().Length != 0;
         }
     }
 }

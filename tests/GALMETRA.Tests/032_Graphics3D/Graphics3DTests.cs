@@ -57,6 +57,12 @@ namespace GALMETRA.Tests.Graphics3D
             Assert.True(Utilities.InsidePoly(3, 1, poly));
         }
 
+        [Fact]
+        public void PointWithoutAttributesHasNoValidValue()
+        {
+            Assert.False(new Point2D(1, 2).IsValid(0));
+        }
+
         // A scene's 3D view: "Save As Image..." of its menu opens the dialog laid out, each control
         // inside the dialog or its panel and clear of the others, and captioned.
         [Fact]
