@@ -958,9 +958,9 @@ namespace GALMETRA.V3D.Graphics3D
 				else
 				{
 					if (yy < grid.Y[mid])
-						i2 = mid;
-					else
 						i1 = mid;
+					else
+						i2 = mid;
 				}
 			}
 
@@ -1111,9 +1111,6 @@ namespace GALMETRA.V3D.Graphics3D
 				}
 				else
 				{
-					// Both branches of the reversed-row search move the same bounds in opposite
-					// directions compared with the other overload, so the two searches can settle
-					// on different cells for the same point.
 					if (yy < grid.Y[mid])
 						i1 = mid;
 					else

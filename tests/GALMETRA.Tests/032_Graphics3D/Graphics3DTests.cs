@@ -63,6 +63,27 @@ namespace GALMETRA.Tests.Graphics3D
             Assert.False(new Point2D(1, 2).IsValid(0));
         }
 
+        // A grid of 2 columns (x 0, 10) and 5 rows stored top down (y 40 .. 0), the attribute 0 on
+        // the upper three rows, 10 at y 10 and 20 at y 0: a point at y 5 lies halfway between the
+        // two lowest rows.
+        [Fact]
+        public void AttributeOfAReversedGridIsInterpolatedInItsOwnCell()
+        {
+            var grid = new GALMETRA.Tests.ModuleFakes.ServiceFake<GALMETRA.V3D.Interface.ICellCenteredGrid>();
+            grid.Handlers["get_Columns"] = a => 2;
+            grid.Handlers["get_Rows"] = a => 5;
+            grid.Handlers["get_ReverseRows"] = a => true;
+            grid.Handlers["get_X"] = a => new Array1D(new double[] { 0, 10 });
+            grid.Handlers["get_Y"] = a => new Array1D(new double[] { 40, 30, 20, 10, 0 });
+            var rows = new double[] { 0, 0, 0, 10, 20 };
+            var attr = new GALMETRA.Tests.ModuleFakes.ServiceFake<GALMETRA.V3D.Interface.IArray3D<double>>();
+            attr.Handlers["get_ReverseRows"] = a => true;
+            attr.Handlers["GetLength"] = a => new[] { 1, 5, 2 }[(int)a[0]];
+            attr.Handlers["get_Item"] = a => rows[(int)a[1]];
+
+            Assert.Equal(15, Utilities.GetAttributeValueByLevel(0, 5, 5, grid.Object, attr.Object, null), 9);
+        }
+
         // A scene's 3D view: "Save As Image..." of its menu opens the dialog laid out, each control
         // inside the dialog or its panel and clear of the others, and captioned.
         [Fact]
