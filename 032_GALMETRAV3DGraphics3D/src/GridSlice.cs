@@ -725,7 +725,7 @@ namespace GALMETRA.V3D.Graphics3D
             if (f6 < rvalue) cnt++;
             if (f2 < rvalue) cnt++;
 
-            if (cnt < 2 || cnt > 6)
+            if (cnt < 1 || cnt > 7)
                 return;
 
 

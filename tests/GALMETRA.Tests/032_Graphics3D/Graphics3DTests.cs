@@ -84,6 +84,36 @@ namespace GALMETRA.Tests.Graphics3D
             Assert.Equal(15, Utilities.GetAttributeValueByLevel(0, 5, 5, grid.Object, attr.Object, null), 9);
         }
 
+        // One cell of 10 m with the value 0 at its first corner and 10 elsewhere: a slice at level
+        // 5 crosses it, and the cell's 6 faces of 4 vertices are built.
+        [Fact]
+        public void SliceKeepsACellWithOneCornerBelowTheLevel()
+        {
+            var x = new double[2, 2, 2];
+            var y = new double[2, 2, 2];
+            var z = new double[2, 2, 2];
+            for (int k = 0; k < 2; k++)
+                for (int r = 0; r < 2; r++)
+                    for (int c = 0; c < 2; c++)
+                    {
+                        x[k, r, c] = 10 * c;
+                        y[k, r, c] = 10 * r;
+                        z[k, r, c] = 10 * k;
+                    }
+            var grid = new GALMETRA.Tests.ModuleFakes.ServiceFake<GALMETRA.V3D.Interface.IGrid3D<double>>();
+            grid.Handlers["get_XArray"] = a => new Array3Don3DDouble(x);
+            grid.Handlers["get_YArray"] = a => new Array3Don3DDouble(y);
+            grid.Handlers["get_ZArray"] = a => new Array3Don3DDouble(z);
+            grid.Handlers["get_Active"] = a => null;
+            var values = new GALMETRA.Tests.ModuleFakes.ServiceFake<GALMETRA.V3D.Interface.ICFValue>();
+            values.Handlers["get_Item"] = a => (double)a[0] == 0 && (double)a[1] == 0 && (double)a[2] == 0 ? 0.0 : 10.0;
+            var slice = new GridSlice(grid.Object, values.Object, new Point3D(0, 0, 0), "");
+
+            slice.CurrentValue = 5;
+
+            Assert.Equal(24, (int)typeof(GridSlice).GetField("m_nvertices", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(slice));
+        }
+
         // A scene's 3D view: "Save As Image..." of its menu opens the dialog laid out, each control
         // inside the dialog or its panel and clear of the others, and captioned.
         [Fact]
