@@ -347,9 +347,14 @@ namespace GALMETRA.V3D.Graphics3D
                 gl.Rotated(180.0 * theta / Math.PI, 0.0, 1.0, 0.0);
                 double[] model = new double[16];
                 gl.GetDoublev(gl.GL_MODELVIEW_MATRIX, model);
+                // The translate and rotations above are only recorded into the list, so the matrix
+                // read here is the viewer's; the rotated Z axis is the segment direction through it.
+                double zx = (model[0] * vx + model[4] * vy + model[8] * vz) / vLen;
+                double zy = (model[1] * vx + model[5] * vy + model[9] * vz) / vLen;
+                double zz = (model[2] * vx + model[6] * vy + model[10] * vz) / vLen;
                 // Length of the transformed Z axis column, which includes the viewer's scaling of
                 // Z.
-                double normLen = Math.Sqrt(model[8] * model[8] + model[9] * model[9] + model[10] * model[10]);
+                double normLen = Math.Sqrt(zx * zx + zy * zy + zz * zz);
                 // Blends between no correction for a vertical segment (vz/vLen = 1 gives 1) and
                 // 1/normLen for a horizontal one; e.g. vz/vLen 0 and normLen 2 gives 0.5.
                 double normZ = vz / vLen + (1d - vz / vLen) / normLen;
