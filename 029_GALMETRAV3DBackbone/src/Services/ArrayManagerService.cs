@@ -253,6 +253,8 @@ namespace GALMETRA.V3D.Backbone.Services
 
         private ArrayManagerService()
         {
+            m_handlers.Add(Event_Type.ObjectDeleted, ObjectDeleted);
+            m_handlers.Add(Event_Type.ArraysRemoved, ArraysRemoved);
         }
 
         static ArrayManagerService()

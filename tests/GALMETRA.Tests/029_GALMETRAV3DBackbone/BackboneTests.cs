@@ -167,5 +167,18 @@ namespace GALMETRA.Tests.Backbone
 
             Assert.False(service.ReadOnly);
         }
+
+        [Fact]
+        public void ArrayManager_TakesTheObjectDeletedEvent_AndRemovesTheObjectsArrays()
+        {
+            Guid owner = Guid.NewGuid();
+            ArrayManagerService.Instance.AddArray(owner, Guid.NewGuid(), new double[1, 1, 1]);
+            var deleted = new BusEvent { Type = Event_Type.ObjectDeleted };
+            deleted.SetAttribute(Event_Attr_List.ObjectId, owner);
+
+            ArrayManagerService.Instance.Command(deleted);
+
+            Assert.Empty(ArrayManagerService.Instance.GetArrays(owner));
+        }
     }
 }
