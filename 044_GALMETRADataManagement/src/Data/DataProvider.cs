@@ -5789,7 +5789,7 @@ WHERE
         {
             try
             {
-                Sql = string.Format("UPDATE {0} SET {1} = {2} WHERE 0 = 1", field.Table, field, value);
+                Sql = string.Format("UPDATE {0} SET [{1}] = {2} WHERE 0 = 1", field.Table, field.Name, value);
                 ExecuteNonQuery();
                 ex = null;
                 return true;

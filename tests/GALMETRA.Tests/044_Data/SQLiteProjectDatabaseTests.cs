@@ -237,6 +237,16 @@ namespace GALMETRA.Tests.Data
             provider.Disconnect();
         }
 
+        [Fact]
+        public void ANumberIsAValidValueForANumberField()
+        {
+            DataProvider provider = CreateDatabase(StationTemplate());
+            Field depth = provider.Template.GetTableByName("Station").GetFieldByName("Depth");
+
+            Assert.True(provider.IsValidFieldValue(depth, "5", out Exception ex), ex?.Message);
+            provider.Disconnect();
+        }
+
         private class Answer : GALMETRA.DataManagement.IAcknowledger
         {
             private readonly AcknowledgeResult m_result;
