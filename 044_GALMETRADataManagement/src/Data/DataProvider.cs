@@ -5789,7 +5789,8 @@ WHERE
         {
             try
             {
-                Sql = string.Format("UPDATE {0} SET [{1}] = {2} WHERE 0 = 1", field.Table, field.Name, value);
+                Sql = string.Format("UPDATE {0} SET [{1}] = @Value WHERE 0 = 1", field.Table, field.Name);
+                AddParameter("@Value", value);
                 ExecuteNonQuery();
                 ex = null;
                 return true;

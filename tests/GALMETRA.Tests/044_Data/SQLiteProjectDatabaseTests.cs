@@ -247,6 +247,16 @@ namespace GALMETRA.Tests.Data
             provider.Disconnect();
         }
 
+        [Fact]
+        public void APlainTextDefaultIsAValidValueForATextField()
+        {
+            DataProvider provider = CreateDatabase(StationTemplate());
+            Field name = provider.Template.GetTableByName("Station").GetFieldByName("Name");
+
+            Assert.True(provider.IsValidFieldValue(name, "Unknown", out Exception ex), ex?.Message);
+            provider.Disconnect();
+        }
+
         private class Answer : GALMETRA.DataManagement.IAcknowledger
         {
             private readonly AcknowledgeResult m_result;
