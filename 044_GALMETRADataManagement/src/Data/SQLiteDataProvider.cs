@@ -914,25 +914,42 @@ namespace GALMETRA.DataManagement.Data
 
             string tempTableName = table.Name + "_drop";
             string insertIntoQuery = "INSERT INTO [" + table.Name + "] (" + columnNames + ") SELECT " + columnNamesWithRename + " FROM " + tempTableName;
-            Sql = BuildRenameTableQuery(table, tempTableName);
-            ExecuteNonQuery();
-            // Dropped fields are removed from the model only after the column lists were built, so
-            // the CREATE statement no longer contains them.
-            if (action == FieldAction.Drop)
+            try
             {
-                foreach (Field field in fieldsToChange)
+                // Foreign keys are switched off and the legacy rename is used so that tables
+                // referencing this one keep their keys on its name, not on the "_drop" copy, and
+                // dropping the copy touches none of their rows; the finally block turns both back.
+                // The connection option is used because the foreign_keys pragma does nothing inside
+                // a transaction.
+                m_connection.SetConfigurationOption(SQLiteConfigDbOpsEnum.SQLITE_DBCONFIG_ENABLE_FKEY, false);
+                Sql = "PRAGMA legacy_alter_table = on";
+                ExecuteNonQuery();
+                Sql = BuildRenameTableQuery(table, tempTableName);
+                ExecuteNonQuery();
+                // Dropped fields are removed from the model only after the column lists were built, so
+                // the CREATE statement no longer contains them.
+                if (action == FieldAction.Drop)
                 {
-                    table.RemoveField(field);
+                    foreach (Field field in fieldsToChange)
+                    {
+                        table.RemoveField(field);
+                    }
                 }
+                Sql = BuildAddTableQuery(table);
+                ExecuteNonQuery();
+
+                Sql = insertIntoQuery;
+                ExecuteNonQuery();
+
+                Sql = "DROP TABLE [" + tempTableName + "]";
+                ExecuteNonQuery();
             }
-            Sql = BuildAddTableQuery(table);
-            ExecuteNonQuery();
-
-            Sql = insertIntoQuery;
-            ExecuteNonQuery();
-
-            Sql = "DROP TABLE [" + tempTableName + "]";
-            ExecuteNonQuery();
+            finally
+            {
+                Sql = "PRAGMA legacy_alter_table = off";
+                ExecuteNonQuery();
+                m_connection.SetConfigurationOption(SQLiteConfigDbOpsEnum.SQLITE_DBCONFIG_ENABLE_FKEY, true);
+            }
             // Structural changes here record the last modified time, and a reload is only done
             // when asked for.
             AutoUpdateLastModified();

@@ -257,6 +257,39 @@ namespace GALMETRA.Tests.Data
             provider.Disconnect();
         }
 
+        [Fact]
+        public void DeletingAFieldOfAReferencedTableKeepsTheReferencingRowsAndKey()
+        {
+            DataProvider provider = CreateDatabase(StationTemplate());
+            AddStations(provider);
+            Table sample = provider.Template.GetTableByName("Sample");
+            provider.ExecuteNonQuery(Query.Insert(new[] { sample.GetFieldByName("Station_Id") }, new object[] { 1 }));
+
+            provider.DeleteField(provider.Template.GetTableByName("Station").GetFieldByName("Depth"), true);
+
+            Assert.Equal(1, provider.ExecuteDataTable(Query.SelectAllFrom(provider.Template.GetTableByName("Sample"))).Rows.Count);
+            Assert.Equal("Station", provider.Template.GetTableByName("Sample").ForeignKeys.Single().ReferencedTable.Name);
+            provider.Disconnect();
+        }
+
+        [Fact]
+        public void DeletingAFieldOfAReferencedTableInATransactionKeepsTheReferencingRowsAndKey()
+        {
+            DataProvider provider = CreateDatabase(StationTemplate());
+            AddStations(provider);
+            Table sample = provider.Template.GetTableByName("Sample");
+            provider.ExecuteNonQuery(Query.Insert(new[] { sample.GetFieldByName("Station_Id") }, new object[] { 1 }));
+
+            provider.BeginTransaction();
+            provider.DeleteField(provider.Template.GetTableByName("Station").GetFieldByName("Depth"), false);
+            provider.CommitTransaction();
+            provider.ReloadTemplate();
+
+            Assert.Equal(1, provider.ExecuteDataTable(Query.SelectAllFrom(provider.Template.GetTableByName("Sample"))).Rows.Count);
+            Assert.Equal("Station", provider.Template.GetTableByName("Sample").ForeignKeys.Single().ReferencedTable.Name);
+            provider.Disconnect();
+        }
+
         private class Answer : GALMETRA.DataManagement.IAcknowledger
         {
             private readonly AcknowledgeResult m_result;
