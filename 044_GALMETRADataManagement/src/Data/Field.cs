@@ -694,7 +694,7 @@ namespace GALMETRA.DataManagement.Data
             }
             set
             {
-                if (m_displayField != null && m_displayField.Table == this.Table)
+                if (value != null && value.Table == this.Table)
                     m_displayField = value;
                 else
                     m_displayField = null;

@@ -53,6 +53,17 @@ namespace GALMETRA.Tests.Data
         }
 
         [Fact]
+        public void AFieldOfTheSameTableCanBeSetAsDisplayField()
+        {
+            Table station = SQLiteProjectDatabaseTests.StationTemplate().GetTableByName("Station");
+            Field name = station.GetFieldByName("Name");
+
+            station.GetFieldByName("Id").DisplayField = name;
+
+            Assert.Same(name, station.GetFieldByName("Id").DisplayField);
+        }
+
+        [Fact]
         public void TemplateFileRoundTripsStructureAndData()
         {
             string folder = Path.Combine(Path.GetTempPath(), "GalmetraTemplate" + Guid.NewGuid().ToString("N"));
