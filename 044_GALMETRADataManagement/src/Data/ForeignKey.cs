@@ -95,14 +95,16 @@ namespace GALMETRA.DataManagement.Data
             set { m_cascadeOnUpdate = value; }
         }
 
+        [DataMember]
+        private string m_foreignKeyName;
         /// <summary>
         /// Foreign key constraint name
         /// </summary>
         [IgnoreDataMember]
         public string ForeignKeyName
         {
-            get;
-            set;
+            get { return m_foreignKeyName; }
+            set { m_foreignKeyName = value; }
         }
 
         /// <summary>

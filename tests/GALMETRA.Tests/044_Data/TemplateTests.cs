@@ -64,6 +64,17 @@ namespace GALMETRA.Tests.Data
         }
 
         [Fact]
+        public void AForeignKeysNameIsKeptBySerialization()
+        {
+            Template template = SQLiteProjectDatabaseTests.StationTemplate();
+            template.GetTableByName("Sample").ForeignKeys.Single().ForeignKeyName = "FK_Sample_Station";
+
+            ITemplate read = Template.DeserializeTemplate(template.SerializeTemplate());
+
+            Assert.Equal("FK_Sample_Station", read.GetTableByName("Sample").ForeignKeys.Single().ForeignKeyName);
+        }
+
+        [Fact]
         public void TemplateFileRoundTripsStructureAndData()
         {
             string folder = Path.Combine(Path.GetTempPath(), "GalmetraTemplate" + Guid.NewGuid().ToString("N"));
