@@ -526,7 +526,14 @@ namespace GALMETRA.DataManagement.Data
                     {
                         field.Nullable = false;
                     }
-                    field.DefaultValue = infoRow[4].ToString();
+                    // A text default comes back as the quoted literal that BuildAddTableQuery wrote;
+                    // the model holds it unquoted, as entered.
+                    string defaultValue = infoRow[4].ToString();
+                    if (defaultValue.Length > 1 && defaultValue.StartsWith("'") && defaultValue.EndsWith("'"))
+                    {
+                        defaultValue = defaultValue.Substring(1, defaultValue.Length - 2).Replace("''", "'");
+                    }
+                    field.DefaultValue = defaultValue;
                     if (Convert.ToInt32(infoRow[5]) > 0)
                     {
                         primaryKeys.Add(field);
@@ -772,7 +779,7 @@ namespace GALMETRA.DataManagement.Data
                             addTableQuery.Append(" DEFAULT ").Append(intVal);
                             break;
                         default:
-                            addTableQuery.Append(" DEFAULT '").Append(field.DefaultValue).Append("'");
+                            addTableQuery.Append(" DEFAULT '").Append(field.DefaultValue.Replace("'", "''")).Append("'");
                             break;
                     }
                 }

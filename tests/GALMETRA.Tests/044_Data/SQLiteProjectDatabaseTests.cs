@@ -290,6 +290,21 @@ namespace GALMETRA.Tests.Data
             provider.Disconnect();
         }
 
+        [Fact]
+        public void ATextDefaultReadsBackAsEnteredAndSurvivesARebuild()
+        {
+            Template template = StationTemplate();
+            template.GetTableByName("Station").AddNewField("Owner", DataType.String).DefaultValue = "O'Brien";
+            CreateDatabase(template).Disconnect();
+            DataProvider provider = DataManager.GetDataProvider(m_path, DataProviderType.SQLite, false);
+            provider.Connect();
+
+            provider.DeleteField(provider.Template.GetTableByName("Station").GetFieldByName("Depth"), true);
+
+            Assert.Equal("O'Brien", provider.Template.GetTableByName("Station").GetFieldByName("Owner").DefaultValue);
+            provider.Disconnect();
+        }
+
         private class Answer : GALMETRA.DataManagement.IAcknowledger
         {
             private readonly AcknowledgeResult m_result;
