@@ -81,6 +81,28 @@ namespace GALMETRA.Tests.CrossSectionViewer
             }
         }
             [Fact]
+        public void ALegacySectionWhoseFileIsMissingKeepsItsNameWhenItsRenameFails()
+        {
+            using (var project = new CrossSectionProject("XSectionRenameMissing"))
+            {
+                project.ReopenAsClassic();
+                // A section of an older project whose <name>.vcp is not in its folder.
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(CoreServices.Project.CurrentProject.ProjectFolderPath, "XSection"));
+                Table sections = KnownTables.CrossSection;
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { sections["Name"], sections["Path"], sections["Project"] }, "L-L'", @"$(cur_prj)\XSection", CoreServices.Project.CurrentProject.Id));
+                ICrossSection section = ModuleServices.CrossSections.GetCrossSections().Single();
+
+                // Renamed from its node: the file cannot be moved, so the row keeps its name.
+                var controller = CrossSectionProject.Controller;
+                controller.RebuildTreeNode();
+                controller.ProjectTreeItemSelected(section);
+                project.Dialogs.Type("M-M'");
+                MapProject.Click(controller.GetProjectTreeItemContextMenu(section), "_renameToolStripMenuItem");
+                Assert.Equal("L-L'", ModuleServices.CrossSections.GetCrossSections().Single().Name);
+            }
+        }
+
+        [Fact]
         public void TheViewerBuildsColumnsInterpretsSavesReopensAndExportsASection()
         {
             using (var project = new CrossSectionProject("XSectionViewer"))

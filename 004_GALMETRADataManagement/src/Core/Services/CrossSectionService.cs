@@ -222,9 +222,6 @@ namespace GALMETRA.DataManagement.Core.Services
 
             Table table = this.Template.GetTableByName("XSection");
 
-            Query query = Query.Update(table["Name"], newName).Where(Condition.Equal(table["id"], crossSectionFile.Id));
-            this.ExecuteNonQuery(query);
-
             if (crossSectionFile is ICrossSectionFile)
             {
                 string crossSectionsDirectory = BaseServices.Projects.CurrentProject.ProjectFolderPath;
@@ -232,10 +229,13 @@ namespace GALMETRA.DataManagement.Core.Services
                 // Path may contain the $(cur_prj) placeholder, which is replaced by the current
                 // project folder. The file is named after the section plus .vcp.
                 string csPath = (crossSectionFile as ICrossSectionFile).Path.Replace("$(cur_prj)", crossSectionsDirectory);
-                // The database row is renamed before the file move. If the move throws, the row
-                // already has the new name.
+                // The file is moved before the database row is renamed. If the move throws, the
+                // row keeps the old name.
                 File.Move(System.IO.Path.Combine(csPath, crossSectionFile.Name) + ".vcp", System.IO.Path.Combine(csPath, newName) + ".vcp");
             }
+
+            Query query = Query.Update(table["Name"], newName).Where(Condition.Equal(table["id"], crossSectionFile.Id));
+            this.ExecuteNonQuery(query);
 
             if (this.CrossSectionsModified != null)
             {
