@@ -157,6 +157,14 @@ namespace GALMETRA.DataManagement.SampleModule
         {
             try
             {
+                // Unsaved edits (the save prompt was cancelled) keep the current standard: a pick
+                // goes back to it and the grid keeps the edits.
+                if (toolStripComboBoxStandard.SelectedItem is ComboBoxItem<IWaterQualityStandard> && m_presenter.HasChanges(dataManagementGridParameters.UltraGrid))
+                {
+                    toolStripComboBoxStandard.SelectedIndex = m_presenter.Standards.IndexOf(m_presenter.CurrentStandard);
+                    return;
+                }
+
                 problemsPanel.ClearProblems();
                 problemsPanel.Visible = false;
 
@@ -470,8 +478,7 @@ namespace GALMETRA.DataManagement.SampleModule
             try
             {
                 // Prompts before the list opens, so changes are settled before another standard
-                // can be picked; the result is ignored, so even after Cancel the user can still
-                // pick a standard.
+                // can be picked; after Cancel a pick goes back to the current standard.
                 AskUserToCommitChangesIfAny();
             }
             catch (Exception ex)

@@ -137,6 +137,48 @@ namespace GALMETRA.Tests.SampleModule
         }
     
         [Fact]
+        public void AStandardPickedAfterCancellingTheSavePromptKeepsTheUnsavedLimits()
+        {
+            using (var project = Open("StandardCancel"))
+            {
+                // Two standards with an Na limit each.
+                foreach (string name in new[] { "Drinking", "Irrigation" })
+                {
+                    IWaterQualityStandard standard = ChemistryServices.Samples.AddWaterQualityStandard(name);
+                    DataTable limits = ChemistryServices.Samples.GetStandardParameters(standard);
+                    DataRow limit = limits.NewRow();
+                    limit["Standard_Id"] = standard.Id;
+                    limit["Parameter_Id"] = KnownParameters.Na.Id;
+                    limit["StandardUpperLimit"] = limit["EffectiveUpperLimit"] = 200.0;
+                    limits.Rows.Add(limit);
+                    ChemistryServices.Samples.UpdateWaterQualityStandard(standard, limits);
+                }
+                ChemistryProject.MenuItem("Water Quality Standards").PerformClick();
+                WaterQualityStandardsView view = OpenView<WaterQualityStandardsView>();
+                ToolStripComboBox standards = ProductShell.Field<ToolStripComboBox>(view, "toolStripComboBoxStandard");
+                UltraGrid grid = ProductShell.Field<DataManagementGrid>(view, "dataManagementGridParameters").UltraGrid;
+                string shown = standards.Text;
+
+                // The limit is changed, the list opened, the save prompt cancelled (its Cancel
+                // button: Mono's No button also answers Cancel) and the other standard picked: the
+                // first stays, with the changed limit.
+                grid.Rows[0].Cells["StandardUpperLimit"].Value = 150.0;
+                project.Dialogs.Handle = (form, ticks) =>
+                {
+                    if (form.GetType().Name != "MessageBoxForm") return false;
+                    if (ticks == 2) form.Controls.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick();
+                    return true;
+                };
+                standards.ComboBox.DroppedDown = true;
+                standards.SelectedIndex = 1 - standards.SelectedIndex;
+                standards.ComboBox.DroppedDown = false;
+                Assert.True(project.Dialogs.All.Contains("Save the changes"), project.Dialogs.All);
+                Assert.Equal(shown, standards.Text);
+                Assert.Equal(150.0, Convert.ToDouble(grid.Rows[0].Cells["StandardUpperLimit"].Value));
+            }
+        }
+    
+        [Fact]
         public void TheWaterTypeOfAllSamplesListsTheMajorIonsAboveTheThreshold()
         {
             ChemistryProject.ExtendTemplate = template => template.GetTableByName("SYS_Sample").AddNewField("WaterType", DataType.String).Size = 50;
