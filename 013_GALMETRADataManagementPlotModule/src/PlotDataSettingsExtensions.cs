@@ -12,13 +12,14 @@ namespace GALMETRA.DataManagement.PlotModule
         {
             currentSettings.DataSource = settings.DataSource;
             currentSettings.SampleSetId = settings.SampleSetId;
-            // Every source pick goes with the copy: a cloned plot of a station group, a station
-            // or a symbol draws the same data.
+            // Every source pick goes with the copy: a cloned plot of a station group, a station,
+            // a symbol or injected data draws the same data (the injected table is shared).
             currentSettings.StationGroupId = settings.StationGroupId;
             currentSettings.StationId = settings.StationId;
             currentSettings.SampleId = settings.SampleId;
             currentSettings.SymbolId = settings.SymbolId;
             currentSettings.QueryId = settings.QueryId;
+            currentSettings.DirectInjectionData = settings.DirectInjectionData;
             currentSettings.GroupingSettings = settings.GroupingSettings.Clone();
 
             BindingList<PlotParameter> list = new BindingList<PlotParameter>();

@@ -31,6 +31,35 @@ namespace GALMETRA.Tests.PlotModule
         }
 
         [Fact]
+        public void AClonedPlotOfInjectedDataDrawsTheSameData()
+        {
+            using (var project = new PlotProject("PlotCloneInjected"))
+            {
+                PlotView view = PlotProject.NewCollection();
+                var plot = (Plot)view.AddPlot(PlotType.Scatter);
+                PickIons(plot);
+                // The table a map layer hands its plot: two samples of the target station, Ca and
+                // Mg in the columns the plot's parameters read.
+                var table = new System.Data.DataTable();
+                table.Columns.Add("Station", typeof(int));
+                table.Columns.Add("Ca", typeof(double));
+                table.Columns.Add("Mg", typeof(double));
+                table.Rows.Add(7, 40.0, 10.0);
+                table.Rows.Add(7, 60.0, 20.0);
+                plot.DataSettings.DataSource = PlotDataSource.DirectInjection;
+                plot.DataSettings.DirectInjectionData = new DataTablePlotSource { Data = table, TargetId = 7, Dirty = false };
+                plot.DataSettings.DirectInjectionData.ColumnParameters[1] = KnownParameters.Ca;
+                plot.DataSettings.DirectInjectionData.ColumnParameters[2] = KnownParameters.Mg;
+                PlotDataFiller.FillPlot(plot, view);
+                Assert.Equal(2, plot.Series.Sum(s => s.Points.Count));
+
+                ProductShell.Field<ToolStripButton>(view, "buttonClone").PerformClick();
+                Plot clone = ProductShell.Field<List<Plot>>(view, "Plots")[1];
+                Assert.Equal(2, clone.Series.Sum(s => s.Points.Count));
+            }
+        }
+
+        [Fact]
         public void NewPlotCollectionFromThePlotsMenuIsAPageGridSavedToTheProjectTreeAndRenamedAndDeletedThere()
         {
             using (var project = new PlotProject("PlotCollections"))
