@@ -1,12 +1,14 @@
+using System.Collections.Generic;
 using System.ComponentModel;
+using GALMETRA.DataManagement.Chemistry;
 
 namespace GALMETRA.DataManagement.PlotModule
 {
     public static class PlotDataSettingsExtensions
     {
         /// <summary>
-        /// Copies data settings; grouping and the parameter list are rebuilt so later edits to one
-        /// settings object do not reach the other.
+        /// Copies data settings; grouping, the parameter list and the label parameters are rebuilt
+        /// so later edits to one settings object do not reach the other.
         /// </summary>
         public static void CopyFrom(this IPlotDataSettings currentSettings, IPlotDataSettings settings)
         {
@@ -21,6 +23,7 @@ namespace GALMETRA.DataManagement.PlotModule
             currentSettings.QueryId = settings.QueryId;
             currentSettings.DirectInjectionData = settings.DirectInjectionData;
             currentSettings.GroupingSettings = settings.GroupingSettings.Clone();
+            currentSettings.LabelParameters = new List<IParameter>(settings.LabelParameters);
 
             BindingList<PlotParameter> list = new BindingList<PlotParameter>();
             foreach (PlotParameter cp in settings.Parameters)

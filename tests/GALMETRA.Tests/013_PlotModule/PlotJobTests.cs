@@ -187,6 +187,30 @@ namespace GALMETRA.Tests.PlotModule
         }
 
         [Fact]
+        public void ALabelParameterRemovedOnTheLabelsPageLeavesThePlot()
+        {
+            using (var project = new PlotProject("PlotLabelParameter"))
+            {
+                PlotView view = PlotProject.NewCollection();
+                Plot piper = project.AddSampleSetPlot(view, PlotType.Piper);
+                piper.DataSettings.LabelParameters.Add(KnownParameters.Ca);
+                // The Labels page lists Ca among its label parameters; it is removed there, then OK.
+                project.Dialogs.Answer("PlotSettingsForm", form => Post(form, () =>
+                {
+                    ProductShell.Field<TabControl>(form, "tabControl").SelectedTab = ProductShell.Field<TabPage>(form, "tabPageLabels");
+                    var labels = ProductShell.Field<DataManagement.PlotModule.Views.PlotSettings.AnnotationSettings>(form, "annotationSettings");
+                    TreeView tree = ProductShell.Field<TreeView>(labels, "treeViewParameters");
+                    tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == KnownParameters.Ca.Name);
+                    ProductShell.Field<ToolStripButton>(labels, "buttonRemoveParameter").PerformClick();
+                    DialogButton(form, "OK").PerformClick();
+                }));
+                ProductShell.Field<ToolStripButton>(view, "buttonSettings").PerformClick();
+                Assert.True(s_failures.Count == 0, string.Join("\n", s_failures));
+                Assert.Empty(piper.DataSettings.LabelParameters);
+            }
+        }
+
+        [Fact]
         public void ThePlotSettingsDataAndLinesPagesShowTheirToolStripsAboveTheirLists()
         {
             using (var project = new PlotProject("PlotSettingsLayout"))
