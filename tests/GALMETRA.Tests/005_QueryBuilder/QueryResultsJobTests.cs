@@ -77,9 +77,11 @@ namespace GALMETRA.Tests.QueryBuilder
                 project.Dialogs.File(template);
                 // The template form asks for a template while it is shown (none is installed here);
                 // OK follows once the template's sheet is listed. The export form fills the copy in
-                // the background; its button then closes it.
-                project.Dialogs.Answer("OpenOfficeTemplateForm", form => WhenReady(() => Field<ComboBox>(form, "comboBoxSheets").SelectedItem != null, Field<Button>(form, "buttonOK")));
-                project.Dialogs.Answer("ExportForm", form => WhenReady(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy, Field<Button>(form, "buttonCancel")));
+                // the background; its button then closes it. Each form is left to itself until then.
+                Action<Form> wait = null;
+                wait = form => project.Dialogs.Answer(form.GetType().Name, wait);
+                project.Dialogs.Answer("OpenOfficeTemplateForm", form => { WhenReady(() => Field<ComboBox>(form, "comboBoxSheets").SelectedItem != null, Field<Button>(form, "buttonOK")); wait(form); });
+                project.Dialogs.Answer("ExportForm", form => { WhenReady(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy, Field<Button>(form, "buttonCancel")); wait(form); });
                 string xlsx = SaveReportAs(project, "samples.xlsx");
                 Field<ToolStripItem>(view, "toolStripButtonPrintReady").PerformClick();
                 Assert.True(File.Exists(xlsx), string.Join(" | ", project.Dialogs.Seen));
