@@ -144,16 +144,6 @@ namespace GALMETRA.Tests.Backbone
             GC.KeepAlive(first);
         }
 
-        private class BusEvent : IEvent
-        {
-            private readonly Hashtable m_attributes = new Hashtable();
-            public object Sender { get; set; }
-            public Event_Type Type { get; set; }
-            public IDictionary AttributeList { get { return m_attributes; } }
-            public object GetAttribute(Event_Attr_List name) { return m_attributes[name]; }
-            public void SetAttribute(Event_Attr_List name, object value) { m_attributes[name] = value; }
-        }
-
         [Fact]
         public void DefaultService_TakesTheProjectClosedEvent_AndUsesUserSettingsAgain()
         {
@@ -163,7 +153,10 @@ namespace GALMETRA.Tests.Backbone
                 File.Copy(Path.Combine(Path.GetDirectoryName(typeof(DefaultService).Assembly.Location), "Settings.config"), installed);
             var service = new DefaultService();
 
-            service.Command(new BusEvent { Type = Event_Type.ProjectCloseEvent });
+            var closed = new GALMETRA.Tests.ModuleFakes.ServiceFake<IEvent>();
+            closed.Handlers["get_Type"] = a => Event_Type.ProjectCloseEvent;
+
+            service.Command(closed.Object);
 
             Assert.False(service.ReadOnly);
         }
@@ -173,10 +166,11 @@ namespace GALMETRA.Tests.Backbone
         {
             Guid owner = Guid.NewGuid();
             ArrayManagerService.Instance.AddArray(owner, Guid.NewGuid(), new double[1, 1, 1]);
-            var deleted = new BusEvent { Type = Event_Type.ObjectDeleted };
-            deleted.SetAttribute(Event_Attr_List.ObjectId, owner);
+            var deleted = new GALMETRA.Tests.ModuleFakes.ServiceFake<IEvent>();
+            deleted.Handlers["get_Type"] = a => Event_Type.ObjectDeleted;
+            deleted.Handlers["get_AttributeList"] = a => new Hashtable { { Event_Attr_List.ObjectId, owner } };
 
-            ArrayManagerService.Instance.Command(deleted);
+            ArrayManagerService.Instance.Command(deleted.Object);
 
             Assert.Empty(ArrayManagerService.Instance.GetArrays(owner));
         }
