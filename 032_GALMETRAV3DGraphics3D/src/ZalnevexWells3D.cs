@@ -352,7 +352,7 @@ namespace GALMETRA.V3D.Graphics3D
                 double zx = (model[0] * vx + model[4] * vy + model[8] * vz) / vLen;
                 double zy = (model[1] * vx + model[5] * vy + model[9] * vz) / vLen;
                 double zz = (model[2] * vx + model[6] * vy + model[10] * vz) / vLen;
-                // Length of the transformed Z axis column, which includes the viewer's scaling of
+                // Length of that transformed axis, which includes the viewer's scaling of
                 // Z.
                 double normLen = Math.Sqrt(zx * zx + zy * zy + zz * zz);
                 // Blends between no correction for a vertical segment (vz/vLen = 1 gives 1) and
