@@ -24,7 +24,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 			{
 			case TStorageFileMode.sfmReadOnly:
 
-				if (NetCDFWrapper.nc_create(m_path, CreateMode.NC_NOWRITE, out m_id) != 0)
+				if (NetCDFWrapper.nc__open(m_path, NetCDFWrapper.NC_NOWRITE, out m_id) != 0)
 				{
 					throw (new Exception("File does not exist"));
 				}
@@ -37,7 +37,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 
 			case TStorageFileMode.sfmWrite:
 
-				if (NetCDFWrapper.nc_create(m_path, CreateMode.NC_WRITE, out m_id) != 0)
+				if (NetCDFWrapper.nc__open(m_path, NetCDFWrapper.NC_WRITE, out m_id) != 0)
 				{
 					throw (new Exception("File does not exist"));
 				}
@@ -543,7 +543,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 			}
 			if (length > 0)
 			{
-				StringBuilder value = new StringBuilder();
+				StringBuilder value = new StringBuilder(Convert.ToInt32(length));
 				err_code = NetCDFWrapper.nc_get_att_text(m_id, -1/*NC_GLOBAL*/, "Catalog", value);
 				if (!CheckResult(err_code, ref err_code))
 				{
@@ -595,7 +595,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 			}
 			if (length > 0)
 			{
-				StringBuilder sb = new StringBuilder();
+				StringBuilder sb = new StringBuilder(Convert.ToInt32(length));
 				err_code = NetCDFWrapper.nc_get_att_text(m_id, -1/*NC_GLOBAL*/, name, sb);
 				if (!CheckResult(err_code, ref err_code))
 				{

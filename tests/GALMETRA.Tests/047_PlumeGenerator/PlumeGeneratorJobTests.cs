@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.Core;
 using GALMETRA.DataManagement.Core.Controls;
@@ -223,6 +224,40 @@ namespace GALMETRA.Tests.PlumeGenerator
                 tab.Close();
             }
             });
+        }
+
+        // A plume file written by the storage opens read-only (left as it was) and for writing,
+        // each time with the regions its catalog lists.
+        [Fact]
+        public void AStoredPlumeFileOpensReadOnlyWithItsRegions()
+        {
+            Assembly module = typeof(GALMETRA.DataManagement.PlumeGeneratorModule.PlumeSettings).Assembly;
+            Type storage = module.GetType("GALMETRA.DataManagement.PlumeGeneratorModule.TNUGStorage");
+            Type kind = module.GetType("GALMETRA.DataManagement.PlumeGeneratorModule.TStorageImplementation");
+            Type mode = module.GetType("GALMETRA.DataManagement.PlumeGeneratorModule.TStorageFileMode");
+            string nc = Path.Combine(Path.GetTempPath(), "wa-plume-" + Guid.NewGuid().ToString("N") + ".nc");
+            try
+            {
+                Func<string, object> at = m => storage.GetMethod("Create").Invoke(null, new[] { (object)nc, Enum.Parse(kind, "siNetCDF"), Enum.Parse(mode, m) });
+                object written = at("sfmReplace");
+                Assert.Equal(0, storage.GetMethod("AddRegion").Invoke(written, new object[] { "Site", new[] { 0.0, 10, 0, 10 }, new[] { 5.0, 5 }, new[] { 5.0, 5 }, false }));
+                storage.GetMethod("Release").Invoke(written, null);
+                byte[] before = File.ReadAllBytes(nc);
+
+                foreach (string m in new[] { "sfmReadOnly", "sfmWrite" })
+                {
+                    object read = at(m);
+                    object imp = storage.GetField("m_imp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(read);
+                    object catalog = imp.GetType().GetMethod("GetCatalog").Invoke(imp, null);
+                    Assert.True((bool)catalog.GetType().GetMethod("RegionExists").Invoke(catalog, new object[] { "Site" }), m);
+                    storage.GetMethod("Release").Invoke(read, null);
+                    Assert.True(m == "sfmWrite" || before.SequenceEqual(File.ReadAllBytes(nc)));
+                }
+            }
+            finally
+            {
+                File.Delete(nc);
+            }
         }
     }
 }
