@@ -269,15 +269,15 @@ namespace GALMETRA.DataManagement.SceneViewerModule
         /// <param name="scene">The scene file to open.</param>
         public void LoadSceneNodeToView(I3DSceneFile scene)
         {
+            // The user may refuse to close the current scene, for example over unsaved
+            // changes; in that case nothing is replaced and the change flag stays.
+            if (!View.CanCloseView())
+            {
+                return;
+            }
+
             try
             {
-                // The user may refuse to close the current scene, for example over unsaved
-                // changes; in that case nothing is replaced.
-                if (!View.CanCloseView())
-                {
-                    return;
-                }
-
                 m_currentSceneFile = scene;
 
                 // A scene file with no file name, or one whose file is gone, starts as an empty

@@ -160,6 +160,24 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
+        // A scene is not replaced while the user cancels the question over its unsaved changes,
+        // and those changes stay marked as unsaved.
+        [Fact]
+        public void ASceneKeptOverItsUnsavedChangesStaysMarkedChanged()
+        {
+            InNewScene("SceneKept", (script, project, tab, presenter) =>
+            {
+                string txt = Path.Combine(project.Folder, "bedrock.txt");
+                File.WriteAllText(txt, "ncols 3\nnrows 2\nxllcorner 100\nyllcorner 200\ncellsize 10\nNODATA_value -1\n7 8 9\n4 5 6\n");
+                string problems = AddFiles(script, tab, txt);
+                Assert.True(presenter._3DViewChanged, problems);
+                script.Press(DialogResult.Cancel);
+                presenter.LoadSceneNodeToView(presenter.CurrentSceneFile);
+                Assert.Single(presenter.CurrentScene.Surfaces);
+                Assert.True(presenter._3DViewChanged);
+            });
+        }
+
         /// <summary>
         /// Each well (x, y, elevation) a project station BH-1, BH-2, ... with the same lithology
         /// intervals (from, to, description) down it.
