@@ -88,9 +88,9 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         {
             get {
                  
-                if (VisualSettings == null) 
+                if (VisualSettings != null) 
                 { 
-                    SetVisualSettings(StringKey.CustomColor, m_customColor); 
+                    return (Color)GetVisualSettings(StringKey.CustomColor); 
                 }
                 return m_customColor; 
                 }
@@ -148,7 +148,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         public double CustomZValue
         {
             
-            get { if (VisualSettings == null) { return m_customZValue; } SetVisualSettings(StringKey.CustomZValue, m_customZValue); return (double)GetVisualSettings(StringKey.CustomZValue);
+            get { if (VisualSettings == null) { return m_customZValue; } return (double)GetVisualSettings(StringKey.CustomZValue);
             }
 
             // The field and every layer table receive the same value.

@@ -489,8 +489,8 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
-        // A drawing's layers get their style tables in the scene's view settings; its lines are
-        // read with the layer's Z.
+        // A drawing's layers get their style tables in the scene's view settings, which hold its
+        // colour and custom Z; its lines are read with the layer's Z.
         [Fact]
         public void ADrawingIsReadIntoTheSceneWithItsLayers()
         {
@@ -510,6 +510,14 @@ namespace GALMETRA.Tests.SceneViewer
                 Assert.Equal("Roads", layer[GALMETRA.V3D.Backbone.Utility.StringKey.Name]);
                 scene.Dxfs[0].UseCustomColor = true;
                 Assert.True((bool)layer[GALMETRA.V3D.Backbone.Utility.StringKey.UseCustomColor]);
+                // The custom colour and Z are read from the layer tables of the view's style.
+                foreach (string key in scene.Dxfs[0].VisualSettings.PropertyValues.Keys)
+                {
+                    ((GALMETRA.V3D.Backbone.PropertyTable)scene.Dxfs[0].VisualSettings[key])[GALMETRA.V3D.Backbone.Utility.StringKey.CustomColor] = System.Drawing.Color.Red;
+                    ((GALMETRA.V3D.Backbone.PropertyTable)scene.Dxfs[0].VisualSettings[key])[GALMETRA.V3D.Backbone.Utility.StringKey.CustomZValue] = 7.0;
+                }
+                Assert.Equal(System.Drawing.Color.Red, scene.Dxfs[0].CustomColor);
+                Assert.Equal(7.0, scene.Dxfs[0].CustomZValue);
             });
         }
     }
