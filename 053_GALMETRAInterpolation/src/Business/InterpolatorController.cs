@@ -507,8 +507,7 @@ namespace GALMETRA.Interpolation.Business
                     throw new InterpolationException(InterpolationException.InterpolationErrorCode.Load_Engine_Err, m_settings, null, null, e);
                 }
 
-                // Bilinear is the starting method, but it has no case here and ends in
-                // Interpol_Err.
+                // Bilinear is the starting method.
                 switch (m_InterpolationMethod)
                 {
                     case InterpolationMethods.kriging:
@@ -525,6 +524,10 @@ namespace GALMETRA.Interpolation.Business
                     case InterpolationMethods.naturalNeighbor:
                         interpolator.CreateInterpolator(IntFrm.TCIntType.TC_NATURALNEIGH, IntFrm.TCSettType.TC_SET_BLOCK);
                         this.ConfigureNaturalNeighbor(m_settings, interpolator, new NaturalNeighborInterpolatorConfigurer());
+                        break;
+                    case InterpolationMethods.bilinear:
+                        interpolator.CreateInterpolator(IntFrm.TCIntType.TC_BILINEAR, IntFrm.TCSettType.TC_SET_BLOCK);
+                        this.ConfigureBilinear(m_settings, interpolator, new BilinearInterpolatorConfigurer());
                         break;
                     default:
                         throw new InterpolationException(InterpolationException.InterpolationErrorCode.Interpol_Err, null, null, null);
