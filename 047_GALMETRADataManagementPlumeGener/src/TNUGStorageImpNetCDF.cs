@@ -344,7 +344,7 @@ namespace GALMETRA.DataManagement.PlumeGeneratorModule
 				}
 				if (xtype == NcType.NC_CHAR)
 				{
-					StringBuilder sb = new StringBuilder();
+					StringBuilder sb = new StringBuilder(Convert.ToInt32(len));
 					status = NetCDFWrapper.nc_get_att_text(m_id, var_id, builder.ToString(), sb);
 					if (!CheckResult(status, ref err_code))
 					{
