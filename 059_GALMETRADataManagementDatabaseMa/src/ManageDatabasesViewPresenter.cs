@@ -266,8 +266,11 @@ namespace GALMETRA.DataManagement.DatabaseManager
             m_operationSuccessful = false;
             try
             {
-                // Folders are deleted before the project row, so a failed database delete can
-                // leave the project without its folders.
+                // The projectID passed to RunWorkerAsync arrives boxed in e.Argument.
+                int projectID = Convert.ToInt32(e.Argument.ToString());
+                // The project row is deleted before any folder is touched, so an exception here
+                // leaves all folders in place.
+                CoreServices.Data.DeleteProject("Microsoft SQLServer", m_server, m_database, projectID, m_userName, m_password);
                 if (m_deleteProjectFolder)
                 {
                     foreach (string folder in m_foldersToDelete)
@@ -285,10 +288,6 @@ namespace GALMETRA.DataManagement.DatabaseManager
                         }
                     }
                 }
-
-                // The projectID passed to RunWorkerAsync arrives boxed in e.Argument.
-                int projectID = Convert.ToInt32(e.Argument.ToString());
-                CoreServices.Data.DeleteProject("Microsoft SQLServer", m_server, m_database, projectID, m_userName, m_password);
 
                 m_operationSuccessful = true;
             }

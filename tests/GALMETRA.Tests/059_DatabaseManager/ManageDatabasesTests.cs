@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GALMETRA.DataManagement.DatabaseManager;
@@ -13,7 +15,7 @@ namespace GALMETRA.Tests.DatabaseManager
         /// <summary>
         /// "Manage Databases" in a shell with the module: what look reads from the manager once it
         /// stands (the picker looks for SQL servers in the background; the view stays open until
-        /// that search is done).
+        /// that search is done; a look that returns null is asked again on the next tick).
         /// </summary>
         private static string Open(string name, Func<Form, string> look)
         {
@@ -26,7 +28,7 @@ namespace GALMETRA.Tests.DatabaseManager
                     var servers = ProductShell.Controls(form).Single(c => c.GetType().Name == "SQLServerConnectionView");
                     if (ticks < 3 || (bool)ProductShell.Field<object>(servers, "m_presenter").GetType().GetProperty("IsBusy").GetValue(ProductShell.Field<object>(servers, "m_presenter"))) return true;
                     seen = look(form);
-                    return false;
+                    return seen == null;
                 };
 
                 shell.Command("Manage Databases").PerformClick();
@@ -63,6 +65,30 @@ namespace GALMETRA.Tests.DatabaseManager
             });
 
             Assert.Equal("True True", seen);
+        }
+
+        // A project delete with its folder, on a server that cannot be reached: the project stays,
+        // and so does its folder.
+        [Fact]
+        public void AFailedProjectDeleteKeepsTheProjectFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "GALMETRA.Tests.Shell", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ManageDatabasesViewPresenter presenter = null;
+            string seen = Open("DatabaseManagerDeleteProject", form =>
+            {
+                if (presenter == null)
+                {
+                    ProductShell.Field<ToolStripComboBox>(form, "toolStripComboBox").SelectedIndex = 1;
+                    ((ManageDatabasesView)form).FoldersToDelete = new List<string> { folder };
+                    presenter = ProductShell.Field<ManageDatabasesViewPresenter>(form, "_presenter");
+                    presenter.DeleteProject(1);
+                    return null;
+                }
+                return presenter.IsBusy ? null : Directory.Exists(folder).ToString();
+            });
+
+            Assert.Equal("True", seen);
         }
     }
 }
