@@ -1240,6 +1240,9 @@ namespace GALMETRA.DataManagement.Data.Design
 				}
 			}
 			#endregion
+			object prevSelectedObject = null;
+			if (this.ultraTreeTemplate.SelectedNodes.Count > 0)
+				prevSelectedObject = this.ultraTreeTemplate.SelectedNodes[0].Tag;
 			this.ultraTreeTemplate.Nodes.Clear();
 			if (this.m_template is null)
 				return;
@@ -1247,9 +1250,6 @@ namespace GALMETRA.DataManagement.Data.Design
 			// AfterCheck raised during population is ignored, so subscribers see no visibility
 			// changes from a rebuild. It is set back to true at the end.
 			this.m_runAfterCheckHandler = false;
-			object prevSelectedObject = null;
-			if (this.ultraTreeTemplate.SelectedNodes.Count > 0)
-				prevSelectedObject = this.ultraTreeTemplate.SelectedNodes[0].Tag;
 
 			UltraTreeNode catNode = null;
 			UltraTreeNode tabNode = null;

@@ -45,5 +45,27 @@ namespace GALMETRA.Tests.DataDesign
                 Assert.Empty(tree.Nodes.Cast<UltraTreeNode>().Single(n => n.Text == "Wells").Nodes[0].Nodes);
             }
         }
+
+        // A rebuild (here showing the hidden nodes) selects again the node that was selected.
+        [Fact]
+        public void ARebuildKeepsTheSelectedNode()
+        {
+            Logger.SetLogger(new NonLogger());
+            var template = new Template();
+            Category wells = template.AddNewCategory("Wells");
+            Table station = template.AddNewTable("Station", "Stations", wells);
+            template.AddNewTable("Casing", "Casings", wells).Visible = false;
+
+            using (var view = new TemplateTreeView())
+            {
+                view.Template = template;
+                UltraTree tree = view.Controls.OfType<UltraTree>().Single();
+                tree.Nodes.Cast<UltraTreeNode>().Single(n => n.Tag == wells).Nodes.Cast<UltraTreeNode>().Single(n => n.Tag == station).Selected = true;
+
+                view.ShowInvisibleNodes = true;
+
+                Assert.Same(station, Assert.Single(tree.SelectedNodes.Cast<UltraTreeNode>()).Tag);
+            }
+        }
     }
 }
