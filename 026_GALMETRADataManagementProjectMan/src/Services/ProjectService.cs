@@ -524,7 +524,6 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 						if (!string.IsNullOrEmpty(projectFile.FullProjectPath))
 						{
 							OpenProjectFile(projectFile.FullProjectPath);
-							m_projectIsOpened = true;
 						}
 					}
 					catch (Exception exception)
@@ -586,7 +585,6 @@ namespace GALMETRA.DataManagement.ProjectManager.Services
 					if (!string.IsNullOrEmpty(projectFile.FullProjectPath))
 					{
 						OpenProjectFile(projectFile.FullProjectPath);
-						m_projectIsOpened = true;
 					}
 				}
 				catch (Exception exception)

@@ -175,5 +175,34 @@ namespace GALMETRA.Tests.ProjectManager
                 Assert.True(enabled == true, enabled + "\n" + shell.Seen);
             }
         }
+
+        // New Project whose database cannot be opened once made (here no longer a database when
+        // its install has finished): the project does not load, and the service says no project
+        // is open.
+        [Fact]
+        public void ANewProjectThatFailsToLoadLeavesNoProjectOpen()
+        {
+            using (var shell = new ProductShell(new AquaChemProduct()))
+            {
+                string folder = Path.Combine(shell.Folder, "Site");
+                System.Func<Form, int, bool> wizard = AquaChemProjectJobsTests.NewProjectWizard("Site", folder, new List<string>());
+                bool installed = false;
+                shell.Handle = (form, ticks) =>
+                {
+                    var install = ProductShell.Controls(form).OfType<LinkLabel>().Select(l => l.Tag).OfType<InstallingProjectView>().FirstOrDefault();
+                    if (install != null && !installed)
+                    {
+                        installed = true;
+                        install.ActionFinished += done => File.WriteAllText(Path.Combine(folder, "Site.aqcdb"), "not a database");
+                    }
+                    return wizard(form, ticks);
+                };
+
+                shell.Command("New Project").PerformClick();
+
+                Assert.True(File.Exists(Path.Combine(folder, "Site.aqcx")), shell.Seen);
+                Assert.False(CoreServices.Project.ProjectIsOpened, shell.Seen);
+            }
+        }
     }
 }
