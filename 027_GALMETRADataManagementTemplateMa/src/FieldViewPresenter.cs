@@ -369,6 +369,11 @@ namespace GALMETRA.DataManagement.TemplateManager
             {
                 return false;
             }
+            if (type == DataType.String && size > 0 && defaultValue.Length > size)
+            {
+                errorMessage = Resources.InvalidStringDefaultValue;
+                return false;
+            }
 
             // Validation in terms of field's relations with other fields
             Exception exception = null;

@@ -74,5 +74,39 @@ namespace GALMETRA.Tests.TemplateManager
                 GALMETRA.DataManagement.Core.GridSettings.UnhiddenFields = unhiddenFields;
             }
         }
+
+        // A default value one character longer than its text field's size is refused where it is
+        // entered.
+        [Fact]
+        public void ADefaultValueLongerThanTheFieldIsRefused()
+        {
+            var unhiddenFields = GALMETRA.DataManagement.Core.GridSettings.UnhiddenFields;
+            try
+            {
+                using (var shell = new ProductShell(new TestProduct("TemplateManagerDefault", new string[0], "SQLite")))
+                {
+                    CoreServices.Project.OpenProjectFile(shell.NewProject("Wells"));
+                    using (var view = new TemplateManagerView(BaseServices.TemplateService, BaseServices.TemplateService.GetTemplateSaveOptions()))
+                    {
+                        view.Show();
+                        Application.DoEvents();
+                        var field = BaseServices.TemplateService.Template.Tables.SelectMany(t => t.Fields.Cast<GALMETRA.DataManagement.Data.Field>())
+                            .First(f => f.DataType == GALMETRA.DataManagement.Data.DataType.String && f.Size > 0 && !f.Required);
+                        ProductShell.Field<GALMETRA.DataManagement.Data.Design.TemplateTreeView>(view, "templateTreeView").SelectField(field);
+                        var fieldView = ProductShell.Field<FieldView>(view, "m_fieldView");
+                        ProductShell.Field<TextBox>(fieldView, "textBoxDefaultValue").Text = new string('a', field.Size + 1);
+                        var entered = new System.ComponentModel.CancelEventArgs();
+                        typeof(FieldView).GetMethod("TextBoxDefaultValue_Validating", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(fieldView, new object[] { null, entered });
+
+                        Assert.True(entered.Cancel, field.Name + " " + field.Size + "\n" + shell.Seen);
+                        view.Close();
+                    }
+                }
+            }
+            finally
+            {
+                GALMETRA.DataManagement.Core.GridSettings.UnhiddenFields = unhiddenFields;
+            }
+        }
     }
 }
