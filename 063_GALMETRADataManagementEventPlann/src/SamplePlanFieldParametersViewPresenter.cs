@@ -222,9 +222,8 @@ namespace GALMETRA.DataManagement.EventPlanningModule
         }
 
         /// <summary>
-        /// Throws if the station has no group with this Id, or the group has none of these
-        /// parameters to match, because First() is used; a station that never got this group while
-        /// others did will fail here during an "all stations" removal.
+        /// A station without a group of this Id is left as it is, e.g. a station that never got
+        /// this group during an "all stations" removal, or a group already removed with its row.
         /// </summary>
         private void RemoveSelectedParameterOfStation(int stationIndex, int groupID, IParameter parameter)
         {
@@ -232,12 +231,12 @@ namespace GALMETRA.DataManagement.EventPlanningModule
             {
                 if (parameter != null)
                 {
-                    (EventPlan.Stations[stationIndex].ParameterGroups.Where(oo => oo.Id == groupID)).First().ParameterCollection.Remove(parameter);
+                    (EventPlan.Stations[stationIndex].ParameterGroups.Where(oo => oo.Id == groupID)).FirstOrDefault()?.ParameterCollection.Remove(parameter);
                 }
                 else
                 {
                     //We remove the group 
-                    EventPlan.Stations[stationIndex].ParameterGroups.Remove((EventPlan.Stations[stationIndex].ParameterGroups.Where(oo => oo.Id == groupID)).First());
+                    EventPlan.Stations[stationIndex].ParameterGroups.Remove((EventPlan.Stations[stationIndex].ParameterGroups.Where(oo => oo.Id == groupID)).FirstOrDefault());
                 }
             }
         }

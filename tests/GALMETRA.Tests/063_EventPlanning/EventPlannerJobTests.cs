@@ -197,6 +197,43 @@ namespace GALMETRA.Tests.EventPlanning
             }
         }
 
+        // A field parameter chosen for all stations, taken from the first station, then from all
+        // stations: no station keeps it.
+        [Fact]
+        public void AFieldParameterRemovedFromOneStationAndThenFromAllLeavesThePlan()
+        {
+            using (var script = new ModalScript())
+            using (var project = new ModuleProject("EventPlanFieldParametersRemove", Module))
+            {
+                project.Dialogs.Dispose();
+                ITemplate template = BaseServices.TemplateService.Template;
+                Table result = ProductShell.AddStationTable(template, "parameter_result", template.GetTableByName("station").Category, "Station");
+                Field chemical = result.AddNewField("chemical_name", DataType.String);
+                chemical.ListId = BaseServices.Lists.AddList("Field parameters", ListType.Generic);
+                BaseServices.TemplateService.AddTable(result);
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ViewListItem.List_Id, KnownFields.ViewListItem.Value, KnownFields.ViewListItem.Visible }, chemical.ListId.Value, "pH", true));
+                ModuleProject.ToolbarButton("Event Planner").PerformClick();
+                var view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
+                MakePlan(script, view, "Spring round", null, s =>
+                {
+                    var stations = ProductShell.Find<ComboBox>(s, "comboBoxStations");
+                    var chosen = ProductShell.Find<UltraGrid>(s, "ultraGridSelectedParameters");
+                    ProductShell.Find<UltraGrid>(s, "ultraGridParameters").Rows[0].Selected = true;
+                    Click(s, "buttonAddSelected");
+                    stations.SelectedIndex = 1;
+                    chosen.Selected.Rows.Add(chosen.Rows[0]);
+                    Click(s, "buttonRemoveSelected");
+                    stations.SelectedIndex = 0;
+                    chosen.Selected.Rows.Add(chosen.Rows[0]);
+                    Click(s, "buttonRemoveSelected");
+                    script.Press(DialogResult.Yes);
+                });
+
+                EventPlanModel plan = DataAccess.GetEventPlanCollection().Single();
+                Assert.All(plan.Stations, s => Assert.Empty(s.ParameterGroups ?? new List<GALMETRA.DataManagement.Chemistry.ParameterGroup>()));
+            }
+        }
+
         // A plan deleted in Manage Plans takes its schedules with it: the next plan, which gets the
         // freed id, starts without them.
         [Fact]
