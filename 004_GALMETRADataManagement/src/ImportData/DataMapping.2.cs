@@ -2270,10 +2270,9 @@ namespace GALMETRA.DataManagement.ImportData
 
       // For numeric columns, apply unit conversion if needed
       double numeric = 0;
-      // Numbers are parsed with the invariant culture. The type check in
-      // ValidateMappedTypesMismatch uses the source table locale instead, so a value such as "1,5"
-      // can pass the check and still be returned here as text.
-      if (!double.TryParse(fieldValue.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out numeric))
+      // Numbers are parsed with the current culture, the source table locale that the type check
+      // in ValidateMappedTypesMismatch uses, so a value such as "1,5" is read as the check read it.
+      if (!double.TryParse(fieldValue.ToString(), NumberStyles.Any, CultureInfo.CurrentCulture, out numeric))
       {
         return fieldValue;
       }

@@ -1859,9 +1859,10 @@ namespace GALMETRA.DataManagement.ImportData {
 			}
 
 			double value = 0;
-			// NumberStyles.Any with the invariant culture reads "," as a group separator, so "1,5"
-			// becomes 15 while "1.5" becomes 1.5.
-			if (!double.TryParse(fieldValue.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out value)) {
+			// Read in the current culture, the locale of the source table that
+			// ValidateMappedTypesMismatch checks numbers in, so "1,5" is 1.5 where "," is the
+			// decimal separator.
+			if (!double.TryParse(fieldValue.ToString(), NumberStyles.Any, CultureInfo.CurrentCulture, out value)) {
 				return fieldValue;
 			}
 			// -1 and 0 both mean the field has no unit, so the parsed number is stored

@@ -1,7 +1,11 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
 using GALMETRA.DataManagement.Core.Import;
 using GALMETRA.DataManagement.Core.Querying;
 using GALMETRA.DataManagement.Core.Statistics;
+using GALMETRA.DataManagement.Data;
+using GALMETRA.DataManagement.ImportData;
 using Xunit;
 
 namespace GALMETRA.Tests.CoreLibrary
@@ -56,6 +60,23 @@ namespace GALMETRA.Tests.CoreLibrary
             Assert.Contains("-= File 2 - b.csv =-", report);
             Assert.Contains("Result: MappingError", report);
             Assert.Equal("Mapping Error", FileImportResult.MappingError.GetDescription());
+        }
+
+        [Fact]
+        public void AnImportedNumberIsReadInTheCultureItIsCheckedIn()
+        {
+            // The mapping check reads "1,5" as 1.5 under a comma-decimal culture.
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Field value = new Template().AddNewTable("Values").AddNewField("Value", DataType.Double);
+                Assert.Equal(1.5, DataMapping.ConvertValue(value, "1,5", null, false));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }
