@@ -345,6 +345,40 @@ namespace GALMETRA.Tests.WellProfile
             }
         }
 
+        // Correlation data gives a station's soils the hydrogeology of the open project's own
+        // correlations: one another project of the database stored for the same soil adds no
+        // interval and no value of its own.
+        [Fact]
+        public void CorrelationDataTakesEachSoilsHydrogeologyFromTheProjectsOwnCorrelation()
+        {
+            using (var project = new CrossSectionProject("WellProfileCorrelationData", Module))
+            {
+                var soils = CoreServices.Soil.GetSoilListItems(CoreServices.Soil.GetActiveSoilListId()).Rows.Cast<System.Data.DataRow>();
+                object sand = soils.Single(r => (string)r["Value"] == "Sand")["Id"], clay = soils.Single(r => (string)r["Value"] == "Clay")["Id"];
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { GALMETRA.DataManagement.Core.Data.KnownFields.Project.Name }, "Other"));
+                int other = Convert.ToInt32(CoreServices.QueryExecuter.ExecuteScalar(Query.Select(Function.Max(GALMETRA.DataManagement.Core.Data.KnownFields.Project.Id))));
+                foreach (var (owner, hydrogeology) in new[] { (other, sand), (CoreServices.Project.CurrentProject.Id, clay) })
+                    CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { GALMETRA.DataManagement.Core.Data.KnownFields.GeologyCorrelation.ProjectId,
+                        GALMETRA.DataManagement.Core.Data.KnownFields.GeologyCorrelation.GeologyId, GALMETRA.DataManagement.Core.Data.KnownFields.GeologyCorrelation.HydrogeologyId },
+                        owner, sand, hydrogeology));
+                ITemplate template = BaseServices.TemplateService.Template;
+                Table hydro = ProductShell.AddStationTable(template, "Hydro", template.GetTableByName("station").Category, "Station");
+                hydro.AddNewField("from_", DataType.Double);
+                hydro.AddNewField("to_", DataType.Double);
+                hydro.AddNewField("unit_name", DataType.String).Size = 50;
+                BaseServices.TemplateService.AddTable(hydro);
+                var settings = WellProfileService.Instance.GetWellProfileSettings();
+                settings.HydrogeologyTable = "Hydro";
+                settings.HydrogeologyDescription = "unit_name";
+                WellProfileService.Instance.SaveWellProfileSettings(settings);
+
+                WellProfileService.Instance.CreateCorrelationData(project.Stations.Take(1).ToList(), true, false, false, false, System.Threading.CancellationToken.None);
+
+                Assert.Equal(new[] { "0-4 Clay", "4-10 " }, CoreServices.QueryExecuter.ExecuteDataTable(Query.SelectAllFrom(hydro)).Rows.Cast<System.Data.DataRow>()
+                    .Select(r => $"{r["from_"]}-{r["to_"]} {r["unit_name"]}").OrderBy(t => t));
+            }
+        }
+
         [Fact]
         public void TheSettingsPageShowsTheSavedTablesAndStoresTheChosenOnes()
         {

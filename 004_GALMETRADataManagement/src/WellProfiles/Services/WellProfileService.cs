@@ -674,8 +674,8 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
                 var alias2 = new TableAlias(KnownTables.ViewListItem);
 
                 // Lithology soil_type is matched to a list item by its value within the active
-                // soil list, then through the correlation to the hydrogeology and model item
-                // values. Soil types without a correlation give nulls.
+                // soil list, then through this project's correlation to the hydrogeology and model
+                // item values. Soil types without a correlation give nulls.
                 var query = Query.Select(
                     new Constant(station.Id).As("Station"),
                     KnownTables.Lithology["from_"],
@@ -684,7 +684,8 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
                     alias1[KnownFields.ViewListItem.Value].As("hydrogeology"),
                     alias2[KnownFields.ViewListItem.Value].As("model"))
                     .LeftJoin(KnownTables.Lithology, KnownTables.ViewListItem, Condition.Equal(KnownTables.Lithology["soil_type"], KnownFields.ViewListItem.Value))
-                    .LeftJoin(KnownTables.ViewListItem, KnownTables.GeologyCorrelation, Condition.Equal(KnownFields.ViewListItem.Id, KnownFields.GeologyCorrelation.GeologyId))
+                    .LeftJoin(KnownTables.ViewListItem, KnownTables.GeologyCorrelation, Condition.And(Condition.Equal(KnownFields.ViewListItem.Id, KnownFields.GeologyCorrelation.GeologyId),
+                        Condition.Equal(KnownFields.GeologyCorrelation.ProjectId, ProjectId)))
                     .LeftJoin(KnownTables.GeologyCorrelation, alias1[KnownFields.ViewListItem.Id].Table,
                         Condition.Equal(KnownFields.GeologyCorrelation.HydrogeologyId, alias1[KnownFields.ViewListItem.Id]))
                     .LeftJoin(KnownTables.GeologyCorrelation, alias2[KnownFields.ViewListItem.Id].Table,
