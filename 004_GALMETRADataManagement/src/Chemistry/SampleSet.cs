@@ -46,7 +46,7 @@ namespace GALMETRA.DataManagement.Chemistry
             // do we have anything at all to check
             get
             {
-                if (!IsDesigned)
+                if (!IsDesigned || Design == null)
                     return false;
                 // if the SQL is blank or we are flagged dynamic
                 return string.IsNullOrWhiteSpace(SQL) || Design.HasChanges || Design.IsDynamic;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
+using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Core.Import;
 using GALMETRA.DataManagement.Core.Querying;
 using GALMETRA.DataManagement.Core.Statistics;
@@ -77,6 +78,15 @@ namespace GALMETRA.Tests.CoreLibrary
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void ASampleSetOfConditionsAloneWithItsSqlIsNotStale()
+        {
+            var set = new SampleSet { SQL = "SELECT 1" };
+            set.AddCondition(new SampleSetCondition());
+
+            Assert.False(set.IsStale);
         }
     }
 }
