@@ -67,12 +67,13 @@ namespace GALMETRA.V3D.Backbone.Services
             {
                 //If the target node has child nodes, then need to add parameters as child element nodes
                 XmlNodeList list = target.SelectNodes("./*");
-                // A node with element children is treated as a list; all children are replaced by
-                // new elements named after the first child.
-                if (list.Count > 0)
+                // A node with element children, or given more than one value, is treated as a list;
+                // all children are replaced by new elements named after the first child (Type, as
+                // in the CanShow lists, when it has none).
+                if (list.Count > 0 || vals.Length > 1)
                 {
                     //name of child element
-                    string name = list[0].Name;
+                    string name = list.Count > 0 ? list[0].Name : "Type";
                     target.RemoveAll();
 
                     for (int i = 0; i < vals.Length; i++)
@@ -226,13 +227,16 @@ namespace GALMETRA.V3D.Backbone.Services
                 bool found = Array.Exists<string>(data, item => item == element);
                 if (!found)
                 {
+                    // An empty node reads as one empty value: it is an empty list.
+                    if (data.Length == 1 && data[0].Length == 0)
+                        data = new string[0];
                     int index = data.Length;
 
                     Array.Resize<string>(ref data, index + 1);
                     data[index] = element;
 
-                    // The append relies on the list branch of SetNodeValues; a leaf node with no
-                    // element children keeps only the first value.
+                    // A first value is written as the node's text; more values are written as a
+                    // list by SetNodeValues.
                     this[settingsPath] = data;
                     // Each successful append writes the file at once.
                     this.Save();

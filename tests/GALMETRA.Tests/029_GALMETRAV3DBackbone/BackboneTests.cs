@@ -174,5 +174,24 @@ namespace GALMETRA.Tests.Backbone
 
             Assert.Empty(ArrayManagerService.Instance.GetArrays(owner));
         }
+
+        [Fact]
+        public void DefaultService_AddsPluginTypesToAnEmptyCanShowList_AndSavesThem()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".config");
+            File.WriteAllText(path, "<Settings><Plugins><ViewerPlugins><Plugin PluginType=\"pt3DView\"><CanShow></CanShow></Plugin></ViewerPlugins></Plugins></Settings>");
+            try
+            {
+                var settings = new DefaultServiceState(null, path, false);
+                settings.UpdateViewCanShowSettings("ptWell");
+                settings.UpdateViewCanShowSettings("ptPoint");
+
+                Assert.Equal(new[] { "ptWell", "ptPoint" }, new DefaultServiceState(null, path, true)["Plugins/ViewerPlugins/Plugin[@PluginType='pt3DView']/CanShow"]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
