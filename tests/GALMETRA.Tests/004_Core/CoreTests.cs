@@ -4,6 +4,7 @@ using System.Threading;
 using GALMETRA.DataManagement.Chemistry;
 using GALMETRA.DataManagement.Core.Import;
 using GALMETRA.DataManagement.Core.Querying;
+using GALMETRA.DataManagement.Core.Reporting;
 using GALMETRA.DataManagement.Core.Statistics;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ImportData;
@@ -87,6 +88,12 @@ namespace GALMETRA.Tests.CoreLibrary
             set.AddCondition(new SampleSetCondition());
 
             Assert.False(set.IsStale);
+        }
+
+        [Fact]
+        public void TheTabloidLayoutIsOfTypeTabloid()
+        {
+            Assert.Equal(LayoutType.Tabloid, Layout.Tabloid.Type);
         }
     }
 }

@@ -177,7 +177,7 @@ namespace GALMETRA.DataManagement.Core.Reporting
                     Width = 11,
                     Height = 17,
                     Margins = 1f,
-                    Type = LayoutType.Legal,
+                    Type = LayoutType.Tabloid,
                     Name = Resources.LayoutNameTabloid,
                     Unit = LayoutUnit.inch
                 };

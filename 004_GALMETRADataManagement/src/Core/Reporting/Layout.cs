@@ -159,7 +159,7 @@ namespace GALMETRA.DataManagement.Core.Reporting
 					Width = 11,
 					Height = 17,
 					Margins = 1,
-					Type = LayoutType.Legal,
+					Type = LayoutType.Tabloid,
 					Name = Properties.Resources.LayoutNameTabloid,
 					Unit = LayoutUnit.inch
 				};
