@@ -72,7 +72,7 @@ namespace GALMETRA.DataManagement.Chemistry
         #region Dynamic Design Stuff
         public IStationGroup Clone()
         {
-            return new SampleSet() { Id = Id, Name = Name, FolderId = FolderId, SQL = SQL, Design = Design?.Clone() };
+            return new SampleSet() { Id = Id, Name = Name, FolderId = FolderId, SQL = SQL, Design = Design?.Clone(), RootCondition = (ConditionGroup)RootCondition.Clone() };
         }
 
         public ConditionGroup RootCondition { get; private set; } = new ConditionGroup();

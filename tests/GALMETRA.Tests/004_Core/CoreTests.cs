@@ -95,5 +95,14 @@ namespace GALMETRA.Tests.CoreLibrary
         {
             Assert.Equal(LayoutType.Tabloid, Layout.Tabloid.Type);
         }
+
+        [Fact]
+        public void ACopyOfASampleSetOfConditionsKeepsItsConditions()
+        {
+            var set = new SampleSet();
+            set.AddCondition(new SampleSetCondition());
+
+            Assert.True(set.Clone().IsDesigned);
+        }
     }
 }
