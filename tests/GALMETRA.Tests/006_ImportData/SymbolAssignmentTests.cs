@@ -104,5 +104,36 @@ namespace GALMETRA.Tests.ImportData
                 Assert.Equal(new[] { new DateTime(2024, 1, 2), new DateTime(2024, 3, 4) }, NewSymbols(dates).Rows.Cast<DataRow>().Select(r => DateTime.Parse(r["Value2"].ToString())));
             }
         }
+
+        /// <summary>
+        /// A value (or date) that falls in a gap wider than one range between a group's ranges
+        /// gets a new range that holds it.
+        /// </summary>
+        [Fact]
+        public void NewSymbolsHoldAValueInAWideGapBetweenRanges()
+        {
+            using (var project = new ImportProject())
+            {
+                ChemicalServices.Parameters.CreateNewMeasuredParameter("Ca", "Ca", null, null, null, null, null, null, null, null);
+                ChemicalServices.Symbols.ApplySymbolGroup(ChemicalServices.Symbols.CreateSymbolGroup("By calcium", ChemicalServices.Parameters.GetParameter("Ca"),
+                    new List<Tuple<string, string, string>> { Tuple.Create("Low", "0", "10"), Tuple.Create("High", "100", "110") }));
+                var values = new DataTable();
+                values.Columns.Add("Parameter_Id");
+                values.Columns.Add("Value", typeof(double));
+                values.Rows.Add("Ca", 50.0);
+
+                Assert.Equal(new[] { "Ca 50 - 60" }, NewSymbols(values).Rows.Cast<DataRow>().Select(r => r["Label"].ToString()));
+
+                ChemistryServices.Parameter.CreateRequiredSampleParameters(out _);
+                ChemicalServices.Symbols.ApplySymbolGroup(ChemicalServices.Symbols.CreateSymbolGroup("By date", ChemicalServices.Parameters.GetParameter("SampleDate", ParameterType.Sample),
+                    new List<Tuple<string, string, string>> { Tuple.Create("January", "2024-01-01", "2024-02-01"), Tuple.Create("December", "2024-12-01", "2025-01-01") }));
+                var dates = new DataTable();
+                dates.Columns.Add("SampleDate", typeof(DateTime));
+                dates.Rows.Add(new DateTime(2024, 6, 15));
+
+                DataRow range = NewSymbols(dates).Rows.Cast<DataRow>().Single();
+                Assert.InRange(new DateTime(2024, 6, 15), DateTime.Parse(range["Value1"].ToString()), DateTime.Parse(range["Value2"].ToString()));
+            }
+        }
     }
 }

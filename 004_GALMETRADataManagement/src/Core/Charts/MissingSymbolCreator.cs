@@ -156,7 +156,8 @@ namespace GALMETRA.DataManagement.Core.Charts
                     else
                     {
                         // A gap narrower than one interval is filled exactly; a wider gap gets a
-                        // one-interval range at its nearer end.
+                        // one-interval range at its lower end, or else stepped down from its upper
+                        // end to the one that holds the value.
                         if (subRangeMax - subRangeMin <= existingMaxInterval)
                         {
                             newMin = subRangeMin;
@@ -169,8 +170,12 @@ namespace GALMETRA.DataManagement.Core.Charts
                         }
                         else
                         {
-                            newMin = subRangeMax - existingMaxInterval;
                             newMax = subRangeMax;
+                            while (newMax - existingMaxInterval > value)
+                            {
+                                newMax -= existingMaxInterval;
+                            }
+                            newMin = newMax - existingMaxInterval;
                         }
                     }
                 }
@@ -320,8 +325,12 @@ namespace GALMETRA.DataManagement.Core.Charts
                         }
                         else
                         {
-                            newMin = subRangeMax - existingMaxInterval;
                             newMax = subRangeMax;
+                            while (newMax - existingMaxInterval > value)
+                            {
+                                newMax -= existingMaxInterval;
+                            }
+                            newMin = newMax - existingMaxInterval;
                         }
                     }
                 }
