@@ -516,9 +516,9 @@ namespace PrintReady.Util
                 var newSheetPart = workbookPart.AddPart<WorksheetPart>(clonedSheet);
 
                 int numTableDefParts = sheetToCopy.GetPartsOfType<TableDefinitionPart>().Count();
-                // The static counter starts at the source sheet's table count, so copied tables
-                // are numbered from there. Each call to CopySheet resets it.
-                tableId = numTableDefParts;
+                // The static counter starts at the highest table id in the workbook, so copied
+                // tables are numbered after every table already there. Each call to CopySheet resets it.
+                tableId = workbookPart.WorksheetParts.SelectMany(p => p.TableDefinitionParts).Select(t => (int)t.Table.Id.Value).DefaultIfEmpty(0).Max();
                 if (numTableDefParts != 0) FixupTableParts(newSheetPart, numTableDefParts);
 
                 // Removing the sheet views keeps the copy from also being a selected tab next to

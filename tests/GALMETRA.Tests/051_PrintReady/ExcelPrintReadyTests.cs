@@ -101,6 +101,49 @@ namespace GALMETRA.Tests.PrintReady
             Assert.Equal(new object[] { 1.5, 2.5 }, pivot.AsEnumerable().Select(r => r["Benzene"]));
         }
 
+        // A chart per station from a template whose data sheet holds a table: each copy of the
+        // sheet gets a table id and name of its own.
+        [Fact]
+        public void TablesCopiedWithTheSheetsOfEachGroupKeepDistinctIdsAndNames()
+        {
+            string path = WriteTemplate();
+            try
+            {
+                using (var document = SpreadsheetDocument.Open(path, true))
+                {
+                    var workbook = document.WorkbookPart;
+                    var table = workbook.WorksheetParts.First().AddNewPart<TableDefinitionPart>();
+                    table.Table = new Table(new TableColumns(new TableColumn { Id = 1, Name = "Station" }) { Count = 1 })
+                    { Id = 1, Name = "Table1", DisplayName = "Table1", Reference = "B3:B5" };
+                    var chart = workbook.AddNewPart<WorksheetPart>();
+                    chart.Worksheet = new Worksheet(new SheetData());
+                    workbook.Workbook.Sheets.AppendChild(new Sheet { Id = workbook.GetIdOfPart(chart), SheetId = 2, Name = "Time Series" });
+                }
+                var query = new DataTable("Wells");
+                query.Columns.Add("Sample Date", typeof(DateTime));
+                query.Columns.Add("Parameter", typeof(string));
+                query.Columns.Add("Value", typeof(double));
+                query.Columns.Add("Station", typeof(string));
+                query.Rows.Add(new DateTime(2020, 1, 1), "Benzene", 1.5, "MW-1");
+                query.Rows.Add(new DateTime(2020, 1, 1), "Benzene", 2.5, "MW-2");
+
+                SheetUtil.MakeSingleChartSheets(path, "Data", "Time Series", query, "Station", "Sample Date", "Parameter", "Value");
+
+                using (var document = SpreadsheetDocument.Open(path, false))
+                {
+                    Table[] tables = document.WorkbookPart.WorksheetParts.SelectMany(p => p.TableDefinitionParts).Select(t => t.Table).ToArray();
+                    // The template sheets are gone; a copy of the data sheet is left per station.
+                    Assert.Equal(2, tables.Length);
+                    Assert.Equal(2, tables.Select(t => t.Id.Value).Distinct().Count());
+                    Assert.Equal(2, tables.Select(t => t.Name.Value).Distinct().Count());
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         [Fact]
         public void SheetNamesLoseTheCharactersExcelForbids()
         {
