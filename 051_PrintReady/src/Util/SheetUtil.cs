@@ -69,7 +69,7 @@ namespace PrintReady.Util
                 chartSheet.DataRangeStart = 2;
                 // The last row index is zero-based and row 1 holds the headers, so 10 data rows
                 // give rows 2 through 11. Last() throws on an empty pivot.
-                chartSheet.DataRangeEnd = exportTable.Rows.IndexOf(exportTable.AsEnumerable().Last()) + 1;
+                chartSheet.DataRangeEnd = exportTable.Rows.IndexOf(exportTable.AsEnumerable().Last()) + 2;
                 sheets[1] = chartSheet;
             }
             else

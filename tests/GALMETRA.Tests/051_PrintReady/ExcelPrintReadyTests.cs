@@ -35,6 +35,67 @@ namespace GALMETRA.Tests.PrintReady
             return path;
         }
 
+        // A chart template: headers "Date" and "Benzene" over a table on sheet "Data", and on sheet
+        // "Chart" a line chart of the Benzene column.
+        private static string WriteChartTemplate()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
+            using (var document = SpreadsheetDocument.Create(path, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+            {
+                var workbook = document.AddWorkbookPart();
+                workbook.Workbook = new Workbook(new Sheets());
+                workbook.AddNewPart<SharedStringTablePart>().SharedStringTable = new SharedStringTable(
+                    new SharedStringItem(new Text("Date")), new SharedStringItem(new Text("Benzene")));
+                workbook.AddNewPart<WorkbookStylesPart>().Stylesheet = new Stylesheet(new CellFormats(new CellFormat()));
+                var data = workbook.AddNewPart<WorksheetPart>();
+                data.Worksheet = new Worksheet(new SheetData(new Row(Text("A1", 0), Text("B1", 1)) { RowIndex = 1 }));
+                data.AddNewPart<TableDefinitionPart>().Table = new Table(new TableColumns(new TableColumn { Id = 1, Name = "Date" }) { Count = 1 })
+                { Id = 1, Name = "Table1", DisplayName = "Table1", Reference = "A1:A2" };
+                var chart = workbook.AddNewPart<WorksheetPart>();
+                chart.Worksheet = new Worksheet(new SheetData());
+                var drawing = chart.AddNewPart<DrawingsPart>();
+                drawing.WorksheetDrawing = new DocumentFormat.OpenXml.Drawing.Spreadsheet.WorksheetDrawing();
+                using (var xml = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(
+                    "<c:chartSpace xmlns:c=\"http://schemas.openxmlformats.org/drawingml/2006/chart\"><c:chart><c:plotArea><c:lineChart>" +
+                    "<c:ser><c:idx val=\"0\"/><c:order val=\"0\"/><c:tx><c:strRef><c:f>'Data'!$B$1</c:f><c:strCache><c:pt idx=\"0\"><c:v>Benzene</c:v></c:pt></c:strCache></c:strRef></c:tx>" +
+                    "<c:val><c:numRef><c:f>'Data'!$B$2:$B$2</c:f></c:numRef></c:val></c:ser></c:lineChart></c:plotArea></c:chart></c:chartSpace>")))
+                    drawing.AddNewPart<ChartPart>().FeedData(xml);
+                workbook.Workbook.Sheets.Append(new Sheet { Id = workbook.GetIdOfPart(data), SheetId = 1, Name = "Data" },
+                    new Sheet { Id = workbook.GetIdOfPart(chart), SheetId = 2, Name = "Chart" });
+            }
+            return path;
+        }
+
+        // Benzene readings at MW-1 on three dates and at MW-2 on one.
+        private static DataTable Readings()
+        {
+            var query = new DataTable("Wells");
+            query.Columns.Add("Sample Date", typeof(DateTime));
+            query.Columns.Add("Parameter", typeof(string));
+            query.Columns.Add("Value", typeof(double));
+            query.Columns.Add("Station", typeof(string));
+            for (int day = 1; day <= 3; day++)
+                query.Rows.Add(new DateTime(2020, 1, day), "Benzene", day, "MW-1");
+            query.Rows.Add(new DateTime(2020, 1, 1), "Benzene", 9.0, "MW-2");
+            return query;
+        }
+
+        // The chart mapping dialog as the user answers it: the Date target picked for the date
+        // column (the Benzene series is matched by its name), then OK.
+        private static PrintReadySheet[] MakeSheets(string path, DataTable query, string groupBy)
+        {
+            using (new DialogAnswerer { Handle = (form, ticks) =>
+            {
+                if (form.GetType().Name != "ChartMappingForm") return false;
+                var grid = ProductShell.Field<Infragistics.Win.UltraWinGrid.UltraGrid>(form, "ultraGrid");
+                grid.ExitEditMode();
+                grid.Rows[0].Cells["Target"].Value = 0;
+                ProductShell.Field<System.Windows.Forms.Button>(form, "buttonOK").PerformClick();
+                return true;
+            } })
+                return SheetUtil.MakeSheets(path, "Data", "Chart", query, "Sample Date", "Parameter", "Value", groupBy, groupBy != null);
+        }
+
         private static string ValueOf(SpreadsheetDocument document, string reference)
         {
             Cell cell = document.WorkbookPart.WorksheetParts.First().Worksheet.Descendants<Cell>().Single(c => c.CellReference == reference);
@@ -136,6 +197,28 @@ namespace GALMETRA.Tests.PrintReady
                     Assert.Equal(2, tables.Length);
                     Assert.Equal(2, tables.Select(t => t.Id.Value).Distinct().Count());
                     Assert.Equal(2, tables.Select(t => t.Name.Value).Distinct().Count());
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        // Without a group column the chart runs over every row of the data sheet.
+        [Fact]
+        public void TheChartOfAnUngroupedPivotTakesItsLastRow()
+        {
+            string path = WriteChartTemplate();
+            try
+            {
+                // Three dates, so the data sheet holds rows 2 to 4 under its headers.
+                Assert.True(SheetUtil.AddSheets(path, MakeSheets(path, Readings(), null)));
+
+                using (var document = SpreadsheetDocument.Open(path, false))
+                {
+                    var chart = document.WorkbookPart.WorksheetParts.Single(p => p.DrawingsPart != null).DrawingsPart.ChartParts.Single().ChartSpace;
+                    Assert.Equal("'Data'!$B$2:$B$4", chart.Descendants<DocumentFormat.OpenXml.Drawing.Charts.Values>().Single().Descendants<DocumentFormat.OpenXml.Drawing.Charts.Formula>().Single().Text);
                 }
             }
             finally
