@@ -1090,10 +1090,10 @@ namespace PrintReady.Util
         private static void FixupTableParts(WorksheetPart worksheetPart, int numTableDefParts)
         {
             // Every table needs a unique ID and name.
-            // Add the count of existing tables, so this is a unique value.
-            var tableId = numTableDefParts;
-            // Ids start one past the count of tables on the source sheet, for example 3 and 4 for
-            // two tables.
+            // Start after the highest table id in the workbook, so this is a unique value.
+            var tableId = ((SpreadsheetDocument)worksheetPart.OpenXmlPackage).WorkbookPart.WorksheetParts.SelectMany(p => p.TableDefinitionParts).Max(t => (int)t.Table.Id.Value);
+            // Ids start one past the highest table id in the workbook, for example 3 and 4 for two
+            // tables when the highest is 2.
             foreach (var tableDefPart in worksheetPart.TableDefinitionParts)
             {
                 tableId = tableId + 1;

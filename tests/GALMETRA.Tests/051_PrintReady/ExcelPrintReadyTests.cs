@@ -227,6 +227,30 @@ namespace GALMETRA.Tests.PrintReady
             }
         }
 
+        // A data sheet and a chart sheet per station: the table of each data sheet copy gets an id
+        // and name of its own.
+        [Fact]
+        public void TablesOfTheDataSheetCopiedPerGroupKeepDistinctIdsAndNames()
+        {
+            string path = WriteChartTemplate();
+            try
+            {
+                Assert.Equal(4, MakeSheets(path, Readings(), "Station").Length);
+
+                using (var document = SpreadsheetDocument.Open(path, false))
+                {
+                    Table[] tables = document.WorkbookPart.WorksheetParts.SelectMany(p => p.TableDefinitionParts).Select(t => t.Table).ToArray();
+                    Assert.Equal(2, tables.Length);
+                    Assert.Equal(2, tables.Select(t => t.Id.Value).Distinct().Count());
+                    Assert.Equal(2, tables.Select(t => t.Name.Value).Distinct().Count());
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         [Fact]
         public void SheetNamesLoseTheCharactersExcelForbids()
         {
