@@ -71,9 +71,8 @@ namespace telnetia.aoc.business
 			get {return spacingWidth;}
 			set 
 			{
-				// This passes the current spacing and the new value to the same validator used for
-				// columns and rows.
-				if(TaoDesignController.Instance.ValidatePageSettings(spacingWidth,value))
+				// The spacing is taken while the page's columns and rows still hold its plots.
+				if(TaoDesignController.Instance.ValidatePageSettings(numberOfColumns,numberOfLines))
 					spacingWidth = value;
 				else
                 	throw new AquaChartingException("Business.PlotPageSettings.InvalidPlotPageSettings");
@@ -85,7 +84,7 @@ namespace telnetia.aoc.business
 			get{return spacingHeight;}
 			set 
 			{
-				if(TaoDesignController.Instance.ValidatePageSettings(spacingHeight,value))
+				if(TaoDesignController.Instance.ValidatePageSettings(numberOfColumns,numberOfLines))
 					spacingHeight = value;
 				else
 					throw new AquaChartingException("Business.PlotPageSettings.InvalidPlotPageSettings");

@@ -40,6 +40,21 @@ namespace GALMETRA.Tests.Aoc
 			Assert.Equal("business.taoDesignController.YValueNotSet", e.MessageCode);
 		}
 
+		// The page spacing of a three-plot page narrowed to one unit and widened to two again.
+		[Fact]
+		public void PageSpacingTakesOrdinaryValues()
+		{
+			TaoDesignController c = AocDesign.NewDesign();
+			AocDesign.AddMappedPlot(c, "Third", AocDesign.SrcSchema, settings => { }, "AyValue", "Conc");
+			PlotPageSettings page = c.GetPlotPageSettings();
+
+			page.SpacingWidth = 1;
+			page.SpacingWidth = 2;
+			page.SpacingHeight = 1;
+			page.SpacingHeight = 2;
+			Assert.Equal(new[] { 2, 2 }, new[] { page.SpacingWidth, page.SpacingHeight });
+		}
+
 		[Fact]
 		public void SecondPlotWithTheSameNameIsRefused()
 		{
