@@ -130,7 +130,7 @@ namespace PrintReady
         public string Value { get; set; }
     }
 
-    [GuidAttribute("C6659361-1625-4746-931C-36014B146679")]
+    [GuidAttribute("C873D8F2-F493-4F61-ABD3-354A37D58479")]
     public class PrintReadyWrapperImpl : PrintReadyWrapper
     {
         
