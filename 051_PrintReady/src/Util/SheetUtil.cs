@@ -1061,9 +1061,9 @@ namespace PrintReady.Util
                 if (calChainPart != null)
                 {
                     var cellsToDelete = calChainPart.CalculationChain.Descendants<CalculationCell>()
-                        .Where(c => (string)c.SheetId == Sheetid);
+                        .Where(c => (string)c.SheetId == Sheetid).ToList();
 
-                    // The query is lazy and is evaluated while cells are being removed.
+                    // The cells are listed before any is removed.
                     foreach (var cell in cellsToDelete)
                         cell.Remove();
 

@@ -251,6 +251,29 @@ namespace GALMETRA.Tests.PrintReady
             }
         }
 
+        // The template sheets deleted after their copies take their formula cells out of the
+        // calculation chain, which is then empty and dropped.
+        [Fact]
+        public void TheTemplateSheetsLeaveNoCellsInTheCalculationChain()
+        {
+            string path = WriteChartTemplate();
+            try
+            {
+                using (var document = SpreadsheetDocument.Open(path, true))
+                    document.WorkbookPart.AddNewPart<CalculationChainPart>().CalculationChain = new CalculationChain(
+                        new CalculationCell { CellReference = "A1", SheetId = 2 }, new CalculationCell { CellReference = "A2", SheetId = 2 });
+
+                MakeSheets(path, Readings(), "Station");
+
+                using (var document = SpreadsheetDocument.Open(path, false))
+                    Assert.Null(document.WorkbookPart.CalculationChainPart);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         [Fact]
         public void SheetNamesLoseTheCharactersExcelForbids()
         {
