@@ -1044,9 +1044,9 @@ namespace PrintReady.Util
                 // the case, these will appear as DefinedNames in the Workbook part.
                 if (definedNames != null)
                 {
-                    // Removing items while enumerating the defined names can end the loop early,
-                    // since the element is detached during the iteration.
-                    foreach (DefinedName dn in definedNames)
+                    // The defined names are listed before any is removed, since a removed element
+                    // is detached and would end the walk over its siblings.
+                    foreach (DefinedName dn in definedNames.ToList())
                     {
                         if (dn.Text.Contains(sheetToDelete + "!"))
                             dn.Remove();

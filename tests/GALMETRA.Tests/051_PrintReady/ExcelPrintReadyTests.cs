@@ -274,6 +274,29 @@ namespace GALMETRA.Tests.PrintReady
             }
         }
 
+        // The names defined on the template data sheet go with it once its copies are made.
+        [Fact]
+        public void TheTemplateSheetsLeaveNoDefinedNames()
+        {
+            string path = WriteChartTemplate();
+            try
+            {
+                using (var document = SpreadsheetDocument.Open(path, true))
+                    document.WorkbookPart.Workbook.Append(new DefinedNames(
+                        new DefinedName("Data!$A$1:$B$4") { Name = "_xlnm.Print_Area", LocalSheetId = 0 },
+                        new DefinedName("Data!$A$2:$A$4") { Name = "Dates" }));
+
+                MakeSheets(path, Readings(), "Station");
+
+                using (var document = SpreadsheetDocument.Open(path, false))
+                    Assert.Empty(document.WorkbookPart.Workbook.Descendants<DefinedName>());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         [Fact]
         public void SheetNamesLoseTheCharactersExcelForbids()
         {
