@@ -540,9 +540,9 @@ namespace PrintReady.Util
             if (row == null)
             {
                 row = new Row { RowIndex = rowIndex };
-                // New rows are appended without sorting, so a row lower than an existing later row
-                // ends up out of order in the sheet data.
-                wsData.Append(row);
+                // A new row goes before the first later row, or at the end, so the sheet data
+                // stays in row order.
+                wsData.InsertBefore(row, wsData.Elements<Row>().FirstOrDefault(r => r.RowIndex.Value > rowIndex));
             }
             return row;
         }

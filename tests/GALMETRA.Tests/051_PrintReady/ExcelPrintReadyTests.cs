@@ -297,6 +297,37 @@ namespace GALMETRA.Tests.PrintReady
             }
         }
 
+        // A single-chart template with a note under the marker row: the data rows written
+        // between them keep the sheet's rows in order.
+        [Fact]
+        public void SingleChartDataRowsGoBeforeTheTemplateRowsUnderThem()
+        {
+            string path = WriteTemplate();
+            try
+            {
+                using (var document = SpreadsheetDocument.Open(path, true))
+                {
+                    var workbook = document.WorkbookPart;
+                    workbook.WorksheetParts.First().Worksheet.GetFirstChild<SheetData>().Append(new Row(Text("A10", 0)) { RowIndex = 10 });
+                    var chart = workbook.AddNewPart<WorksheetPart>();
+                    chart.Worksheet = new Worksheet(new SheetData());
+                    workbook.Workbook.Sheets.AppendChild(new Sheet { Id = workbook.GetIdOfPart(chart), SheetId = 2, Name = "Time Series" });
+                }
+
+                SheetUtil.AddSingleChartSheets(path, SheetUtil.MakeSingleChartSheets(path, "Data", "Time Series", Readings(), null, "Sample Date", "Parameter", "Value"));
+
+                using (var document = SpreadsheetDocument.Open(path, false))
+                {
+                    uint[] rows = document.WorkbookPart.WorksheetParts.First().Worksheet.Descendants<Row>().Select(r => r.RowIndex.Value).ToArray();
+                    Assert.Equal(new uint[] { 1, 3, 4, 5, 6, 10 }, rows);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         [Fact]
         public void SheetNamesLoseTheCharactersExcelForbids()
         {
