@@ -47,8 +47,8 @@ namespace PrintReady.Util
 
                     foreach (DataColumn col in dataSheet.DataTable.Columns)
                     {
-                        // Only the unsigned and floating types listed in IsNumeric count as
-                        // numeric. Int32 and Int64 columns are written as shared strings.
+                        // Only the integer and floating types listed in IsNumeric count as
+                        // numeric. Other columns are written as shared strings.
                         numericColumns[dataSheet.DataTable.Columns.IndexOf(col)] = IsNumeric(col.DataType);
                         isDateColumn[dataSheet.DataTable.Columns.IndexOf(col)] = (col.DataType == typeof(DateTime));
                         string cr = GetColumnLetterFromNumber(dataSheet.DataTable.Columns.IndexOf(col) + startingColumn) + startingRow.ToString();
@@ -169,6 +169,10 @@ namespace PrintReady.Util
                 columnType == typeof(double) ||
                 columnType == typeof(decimal) ||
                 columnType == typeof(byte) ||
+                columnType == typeof(sbyte) ||
+                columnType == typeof(short) ||
+                columnType == typeof(int) ||
+                columnType == typeof(long) ||
                 columnType == typeof(ushort) ||
                 columnType == typeof(uint) ||
                 columnType == typeof(ulong))

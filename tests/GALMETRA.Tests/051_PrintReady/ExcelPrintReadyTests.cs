@@ -143,6 +143,32 @@ namespace GALMETRA.Tests.PrintReady
             }
         }
 
+        // Whole numbers of an integer column go into the sheet as numbers, as decimals do.
+        [Fact]
+        public void IntegerColumnsAreWrittenAsNumbers()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Samples", typeof(int));
+            table.Rows.Add(12);
+
+            string path = WriteTemplate();
+            try
+            {
+                ExcelUtil.ExportTableData(path, new DataSheet { SheetName = "Data", DataTable = table, BeginningRowPlaceholder = "#ROW_BEGINS#" });
+
+                using (var document = SpreadsheetDocument.Open(path, false))
+                {
+                    Cell cell = document.WorkbookPart.WorksheetParts.First().Worksheet.Descendants<Cell>().Single(c => c.CellReference == "B4");
+                    Assert.Equal(CellValues.Number, cell.DataType.Value);
+                    Assert.Equal("12", cell.CellValue.Text);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         // A query row with no parameter name adds no pivot column; the other readings still pivot.
         [Fact]
         public void SingleChartPivotSkipsRowsWithoutAParameterName()
