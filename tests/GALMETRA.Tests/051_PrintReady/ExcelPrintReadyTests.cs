@@ -206,15 +206,8 @@ namespace GALMETRA.Tests.PrintReady
                     chart.Worksheet = new Worksheet(new SheetData());
                     workbook.Workbook.Sheets.AppendChild(new Sheet { Id = workbook.GetIdOfPart(chart), SheetId = 2, Name = "Time Series" });
                 }
-                var query = new DataTable("Wells");
-                query.Columns.Add("Sample Date", typeof(DateTime));
-                query.Columns.Add("Parameter", typeof(string));
-                query.Columns.Add("Value", typeof(double));
-                query.Columns.Add("Station", typeof(string));
-                query.Rows.Add(new DateTime(2020, 1, 1), "Benzene", 1.5, "MW-1");
-                query.Rows.Add(new DateTime(2020, 1, 1), "Benzene", 2.5, "MW-2");
 
-                SheetUtil.MakeSingleChartSheets(path, "Data", "Time Series", query, "Station", "Sample Date", "Parameter", "Value");
+                SheetUtil.MakeSingleChartSheets(path, "Data", "Time Series", Readings(), "Station", "Sample Date", "Parameter", "Value");
 
                 using (var document = SpreadsheetDocument.Open(path, false))
                 {

@@ -44,6 +44,23 @@ namespace GALMETRA.Tests.EventPlanning
         }
 
         /// <summary>
+        /// The Event Planner tab of a project whose result table's chemical_name field lists the
+        /// field parameter "pH".
+        /// </summary>
+        private static SamplePlanningView FieldParameterPlanner(ModuleProject project)
+        {
+            project.Dialogs.Dispose();
+            ITemplate template = BaseServices.TemplateService.Template;
+            Table result = ProductShell.AddStationTable(template, "parameter_result", template.GetTableByName("station").Category, "Station");
+            Field chemical = result.AddNewField("chemical_name", DataType.String);
+            chemical.ListId = BaseServices.Lists.AddList("Field parameters", ListType.Generic);
+            BaseServices.TemplateService.AddTable(result);
+            CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ViewListItem.List_Id, KnownFields.ViewListItem.Value, KnownFields.ViewListItem.Visible }, chemical.ListId.Value, "pH", true));
+            ModuleProject.ToolbarButton("Event Planner").PerformClick();
+            return (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
+        }
+
+        /// <summary>
         /// The "New Event Plan" button of the calendar with its wizard driven: the plan's name, all
         /// stations (after Next without stations, which is refused), no parameters (the question is
         /// answered Yes), a checklist, and, when asked, one schedule whose calendar export question
@@ -148,15 +165,7 @@ namespace GALMETRA.Tests.EventPlanning
             using (var script = new ModalScript())
             using (var project = new ModuleProject("EventPlanFieldParameters", Module))
             {
-                project.Dialogs.Dispose();
-                ITemplate template = BaseServices.TemplateService.Template;
-                Table result = ProductShell.AddStationTable(template, "parameter_result", template.GetTableByName("station").Category, "Station");
-                Field chemical = result.AddNewField("chemical_name", DataType.String);
-                chemical.ListId = BaseServices.Lists.AddList("Field parameters", ListType.Generic);
-                BaseServices.TemplateService.AddTable(result);
-                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ViewListItem.List_Id, KnownFields.ViewListItem.Value, KnownFields.ViewListItem.Visible }, chemical.ListId.Value, "pH", true));
-                ModuleProject.ToolbarButton("Event Planner").PerformClick();
-                var view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
+                var view = FieldParameterPlanner(project);
                 MakePlan(script, view, "Spring round", null, s =>
                 {
                     ProductShell.Find<UltraGrid>(s, "ultraGridParameters").Rows[0].Selected = true;
@@ -176,15 +185,7 @@ namespace GALMETRA.Tests.EventPlanning
             using (var script = new ModalScript())
             using (var project = new ModuleProject("EventPlanFieldParametersBack", Module))
             {
-                project.Dialogs.Dispose();
-                ITemplate template = BaseServices.TemplateService.Template;
-                Table result = ProductShell.AddStationTable(template, "parameter_result", template.GetTableByName("station").Category, "Station");
-                Field chemical = result.AddNewField("chemical_name", DataType.String);
-                chemical.ListId = BaseServices.Lists.AddList("Field parameters", ListType.Generic);
-                BaseServices.TemplateService.AddTable(result);
-                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ViewListItem.List_Id, KnownFields.ViewListItem.Value, KnownFields.ViewListItem.Visible }, chemical.ListId.Value, "pH", true));
-                ModuleProject.ToolbarButton("Event Planner").PerformClick();
-                var view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
+                var view = FieldParameterPlanner(project);
                 MakePlan(script, view, "Spring round", null, s =>
                 {
                     ProductShell.Find<UltraGrid>(s, "ultraGridParameters").Rows[0].Selected = true;
@@ -205,15 +206,7 @@ namespace GALMETRA.Tests.EventPlanning
             using (var script = new ModalScript())
             using (var project = new ModuleProject("EventPlanFieldParametersRemove", Module))
             {
-                project.Dialogs.Dispose();
-                ITemplate template = BaseServices.TemplateService.Template;
-                Table result = ProductShell.AddStationTable(template, "parameter_result", template.GetTableByName("station").Category, "Station");
-                Field chemical = result.AddNewField("chemical_name", DataType.String);
-                chemical.ListId = BaseServices.Lists.AddList("Field parameters", ListType.Generic);
-                BaseServices.TemplateService.AddTable(result);
-                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { KnownFields.ViewListItem.List_Id, KnownFields.ViewListItem.Value, KnownFields.ViewListItem.Visible }, chemical.ListId.Value, "pH", true));
-                ModuleProject.ToolbarButton("Event Planner").PerformClick();
-                var view = (SamplePlanningView)ModuleProject.Tab("EventPlanner").Controls[0];
+                var view = FieldParameterPlanner(project);
                 MakePlan(script, view, "Spring round", null, s =>
                 {
                     var stations = ProductShell.Find<ComboBox>(s, "comboBoxStations");
