@@ -2141,9 +2141,7 @@ namespace Tools
 		DXF_BASE parse_line(StreamReader dxf, int coord_type)
 		{
 			bool done = false;
-			// Starts true, so the layer color is never applied and a line without code 62 keeps
-			// color 0.
-			bool wasColor = true;
+			bool wasColor = false;
 
 			DXF_LINE line = new DXF_LINE();
 			line.Coord_Type(coord_type);

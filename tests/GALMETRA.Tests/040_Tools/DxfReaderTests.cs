@@ -89,5 +89,13 @@ namespace GALMETRA.Tests.Tools
             var roadsLayer = observer.GetLayers().Single(l => l.LayerName == "Roads");
             Assert.All(observer.GetLayerEntities("Roads"), e => Assert.Same(roadsLayer.ZProvider, e.ZProvider));
         }
+
+        [Fact]
+        public void Read_ALineWithoutItsOwnColorTakesItsLayerColor()
+        {
+            DxfReaderObserver observer = ReadSample();
+
+            Assert.All(observer.GetLayerEntities("Roads").OfType<DxfReader.DXF_LINE>(), l => Assert.Equal(3, l.DxfColor));
+        }
     }
 }
