@@ -1635,9 +1635,7 @@ namespace Tools
 			bool done = false;
 			DXF_ARC arc = new DXF_ARC();
 			arc.Coord_Type(coord_type);
-			// Starts true, so the layer color is never looked up and an arc without code 62 keeps
-			// color 0.
-			bool wasColor = true;
+			bool wasColor = false;
 
 			while (!done) {
 				switch (tag_tok(get_tag(dxf))) {

@@ -97,5 +97,19 @@ namespace GALMETRA.Tests.Tools
 
             Assert.All(observer.GetLayerEntities("Roads").OfType<DxfReader.DXF_LINE>(), l => Assert.Equal(3, l.DxfColor));
         }
+
+        [Fact]
+        public void Read_AnArcWithoutItsOwnColorTakesItsLayerColor()
+        {
+            File.WriteAllText(m_path,
+                Pairs(0, "SECTION", 2, "TABLES", 0, "TABLE", 2, "LAYER", 70, 1) + Layer("Roads", 3) +
+                Pairs(0, "ENDTAB", 0, "ENDSEC", 0, "SECTION", 2, "ENTITIES") +
+                Pairs(0, "ARC", 8, "Roads", 10, 0.0, 20, 0.0, 30, 0.0, 40, 1.0, 50, 0.0, 51, 90.0) +
+                Pairs(0, "ENDSEC", 0, "EOF"));
+            var observer = new DxfReaderObserver();
+            new DxfReader(m_path).Run(observer);
+
+            Assert.Equal(3, observer.GetLayerEntities("Roads").Single().DxfColor);
+        }
     }
 }
