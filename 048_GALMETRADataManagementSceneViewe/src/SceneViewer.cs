@@ -337,8 +337,14 @@ namespace GALMETRA.DataManagement.SceneViewerModule
             // Drawing of the whole parent form is suspended while the presenter refreshes, so the
             // tree and the view do not repaint for every change. Resume must follow every suspend.
             DrawingControl.SuspendDrawing(ParentForm);
-            m_presenter.Refresh();
-            DrawingControl.ResumeDrawing(ParentForm);
+            try
+            {
+                m_presenter.Refresh();
+            }
+            finally
+            {
+                DrawingControl.ResumeDrawing(ParentForm);
+            }
         }
 
         public void UpdateObject(ISceneObject objectToUpdate)
