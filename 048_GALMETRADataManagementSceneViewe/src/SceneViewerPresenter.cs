@@ -371,9 +371,12 @@ namespace GALMETRA.DataManagement.SceneViewerModule
                 CurrentSceneFile.Id = current3DSceneFile.Id;
             }
 
-            // Save scene
+            // Save scene; the stored name follows the new file, while the open scene keeps its own.
+            string sceneName = CurrentScene.Settings.Name;
+            CurrentScene.Settings.Name = Path.GetFileNameWithoutExtension(saveFile);
             CurrentScene.Settings.GeneralSettings.Exaggeration = (int)GALMETRA.V3D.Graphics3D.View3D.GetByGuid(View.View3DId).VerticalExaggeration;
             CurrentScene.Save(saveFile);
+            CurrentScene.Settings.Name = sceneName;
             // Refersh the project tree
             RefreshProject();
             // Save layout settings

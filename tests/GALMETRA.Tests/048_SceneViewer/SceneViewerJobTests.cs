@@ -200,6 +200,40 @@ namespace GALMETRA.Tests.SceneViewer
             });
         }
 
+        // A scene saved as a copy, then changed and saved in the copy's tab, is saved into the
+        // copy's file; the original file keeps what it was saved with.
+        [Fact]
+        public void ACopyOfASceneIsSavedIntoItsOwnFile()
+        {
+            WithSceneManager(() =>
+            {
+                using (var script = new ModalScript())
+                using (var project = new ModuleProject("SceneJob", Dll))
+                {
+                    project.Dialogs.Dispose();
+                    WellProfileTables();
+                    ViewerSettingsBesideHost();
+                    string site = Path.Combine(project.Folder, "Scene", "Site.3scene");
+                    ModuleProject.ToolbarButton("3DView").PerformClick();
+                    Form tab = SceneTab("New Scene 1");
+                    OnlineSharingJobTests.Type(script, "Site");
+                    Button(tab, "toolStripButtonSave").PerformClick();
+                    OnlineSharingJobTests.Type(script, "Site copy");
+                    Button(tab, "toolStripButtonSaveAs").PerformClick();
+                    string saved = File.ReadAllText(site);
+
+                    Form copyTab = SceneTab("Site copy");
+                    ProductShell.Field<GALMETRA.V3D.Graphics3D.ToolStripNumeric>(ProductShell.Field<object>(View3D(copyTab), "m_controlToolBar"), "m_toolStripExaggeration").Value = 4;
+                    Button(copyTab, "toolStripButtonSave").PerformClick();
+
+                    Assert.Equal(saved, File.ReadAllText(site));
+                    Assert.Contains("<Exaggeration>4</Exaggeration>", File.ReadAllText(Path.Combine(project.Folder, "Scene", "Site copy.3scene")));
+                    copyTab.Close();
+                    tab.Close();
+                }
+            });
+        }
+
         // 3DView on a new project, whose well profile settings are not set yet, says so before it
         // opens the settings page.
         [Fact]
