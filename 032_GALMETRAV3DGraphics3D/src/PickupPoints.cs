@@ -354,12 +354,12 @@ namespace GALMETRA.V3D.Graphics3D
         /// <summary>
         /// Compiles one 32x32 bitmap per vertex, centred by the 16,16 origin and coloured by key;
         /// raster positions are in world coordinates shifted by WorldMinPoint like every other
-        /// projection here.
+        /// projection here. Returns the list id, which is new when 0 is passed.
         /// </summary>
-        public void MakeCompileList(uint clist, byte[] bitmapGL)
+        public uint MakeCompileList(uint clist, byte[] bitmapGL)
         {
             // The id passed in is reused after its contents are dropped; a new id is generated
-            // only for 0, and that id is not returned to the caller.
+            // only for 0.
             if (clist == 0) clist = OpenGL.gl.GenLists(1);
             else OpenGL.gl.DeleteLists(clist, 1);
             OpenGL.gl.NewList(clist, OpenGL.gl.GL_COMPILE);
@@ -378,6 +378,7 @@ namespace GALMETRA.V3D.Graphics3D
                 OpenGL.gl.Bitmap(32, 32, 16, 16, 0, 0, bitmapGL);
             }
             OpenGL.gl.EndList();
+            return clist;
         }
         
         /// <summary>

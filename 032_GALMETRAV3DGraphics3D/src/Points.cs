@@ -1014,7 +1014,7 @@ namespace GALMETRA.V3D.Graphics3D
 			m_pickup.SetWorldMinPoint(WorldMinPoint);
 			// The pick helper reuses the current display list and symbol bitmap, so ActivatePick
 			// must come after the settings have built them.
-			if (m_bitmapGL != null) m_pickup.MakeCompileList(m_compileList, m_bitmapGL);
+			if (m_bitmapGL != null) m_compileList = m_pickup.MakeCompileList(m_compileList, m_bitmapGL);
 			Updated = true;
 		}
 
