@@ -136,11 +136,10 @@ namespace GALMETRA.V3D.Settings
                     settings[StringKey.LabelInterval] = BasicClassXmlConverter.ConvertFrom<double>(StringKey.LabelInterval, document);
                     settings[StringKey.LabelOffset] = BasicClassXmlConverter.ConvertFrom<double>(StringKey.LabelOffset, document);
 
-                    // The font is stored by family name, so a new FontFamily is built from it. A
-                    // name not installed on the machine makes the FontFamily constructor throw,
-                    // which sends the whole page to the fallbacks.
+                    // The font is stored by family name and looked up among the installed
+                    // families; a name not installed on this machine gives the fallback font only.
                     string fontName = BasicClassXmlConverter.ConvertFrom<string>(StringKey.Font, document);
-                    settings[StringKey.Font] = new System.Drawing.FontFamily(fontName);
+                    settings[StringKey.Font] = Array.Find(FontFamily.Families, f => string.Equals(f.Name, fontName, StringComparison.OrdinalIgnoreCase)) ?? FontFamily.GenericSerif;
                     settings[StringKey.FontSize] = BasicClassXmlConverter.ConvertFrom<float>(StringKey.FontSize, document);
                     settings[StringKey.FontStyle] = BasicClassXmlConverter.ConvertFrom<System.Drawing.FontStyle>(StringKey.FontStyle, document);
                     settings[StringKey.FontColor] = BasicClassXmlConverter.ConvertFrom<System.Drawing.Color>(StringKey.FontColor, document);
