@@ -101,10 +101,9 @@ namespace GALMETRA.V3D.Settings
                    legendInfo[StringKey.Value] = BasicClassXmlConverter.ConvertFrom<string>(StringKey.Value, doc);
 
                    string fontfamilyName = BasicClassXmlConverter.ConvertFrom<string>(StringKey.Font, doc);
-                   // The font is stored by family name and recreated here; a name not installed on
-                   // the machine makes the FontFamily constructor throw, which also leads to the
-                   // fallbacks.
-                   legendInfo[StringKey.Font] = new FontFamily(fontfamilyName);
+                   // The font is stored by family name and looked up among the installed
+                   // families; a name not installed on this machine gives the fallback font only.
+                   legendInfo[StringKey.Font] = Array.Find(FontFamily.Families, f => string.Equals(f.Name, fontfamilyName, StringComparison.OrdinalIgnoreCase)) ?? FontFamily.GenericSerif;
                    legendInfo[StringKey.FontSize] = BasicClassXmlConverter.ConvertFrom<float>(StringKey.FontSize, doc);
                    legendInfo[StringKey.FontStyle] = BasicClassXmlConverter.ConvertFrom<FontStyle>(StringKey.FontStyle, doc);
                    legendInfo[StringKey.FontColor] = BasicClassXmlConverter.ConvertFrom<Color>(StringKey.FontColor, doc);
