@@ -76,16 +76,15 @@ namespace GALMETRA.V3D.Settings
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml((string)value);
 
-                // A missing or malformed element, or a font family that cannot be created, sends
-                // all remaining properties to the fallbacks below; fields read before the failure
-                // keep their loaded values.
+                // A missing or malformed element sends every property to the fallbacks below.
                 try
                 {
                     legendInfo[StringKey.ShowLabelOption] = BasicClassXmlConverter.ConvertFrom<bool>(StringKey.ShowLabelOption, doc);
                     legendInfo[StringKey.LabelField] = BasicClassXmlConverter.ConvertFrom<int>(StringKey.LabelField, doc);
 
                     string fontfamilyName = BasicClassXmlConverter.ConvertFrom<string>(StringKey.Font, doc);
-                    legendInfo[StringKey.Font] = new FontFamily(fontfamilyName);
+                    // A font not installed on this machine gives the fallback font only.
+                    legendInfo[StringKey.Font] = Array.Find(FontFamily.Families, f => string.Equals(f.Name, fontfamilyName, StringComparison.OrdinalIgnoreCase)) ?? FontFamily.GenericSerif;
                     legendInfo[StringKey.FontSize] = BasicClassXmlConverter.ConvertFrom<float>(StringKey.FontSize, doc);
                     legendInfo[StringKey.FontStyle] = BasicClassXmlConverter.ConvertFrom<FontStyle>(StringKey.FontStyle, doc);
                     legendInfo[StringKey.FontColor] = BasicClassXmlConverter.ConvertFrom<Color>(StringKey.FontColor, doc);
