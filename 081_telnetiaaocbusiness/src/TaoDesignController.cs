@@ -338,6 +338,7 @@ namespace telnetia.aoc.business
 										string sBase64 = ArraySerialization.TBase64Serializer.Object2DArrayToString( M );
 
 										aoSeriesData.AddAoVArray( new SchemaBase64Binary( sBase64 ) );
+										aPlotData.AddAoSeriesData( aoSeriesData );
 									}
 								}
 							}

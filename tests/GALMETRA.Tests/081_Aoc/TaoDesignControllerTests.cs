@@ -30,6 +30,26 @@ namespace GALMETRA.Tests.Aoc
 			Assert.Equal("Page", reopened.GetPlotPageSettings().Name);
 		}
 
+		// A page of two mapped plots with data exported: each plot's data carries its series data.
+		[Fact]
+		public void ExportedPageCarriesTheSeriesDataOfItsPlots()
+		{
+			TaoDesignController c = AocDesign.NewDesign();
+			// Each plot's data as the viewer fills it when it draws the plot.
+			foreach (TAoPlot plot in TaoViewController.Instance.Plots)
+			{
+				plot.PlotData = new TAoPlotData();
+				plot.SetData(AocDesign.Rows());
+			}
+			string exported = null;
+			c.OnExportPlotPageDesigner += (xml, doc) => exported = xml;
+			c.ExportPlotPageDocument();
+
+			var document = new System.Xml.XmlDocument();
+			document.LoadXml(exported);
+			Assert.NotEqual(0, document.SelectNodes("//AoPlotData/AoSeriesData/AoVArray").Count);
+		}
+
 		[Fact]
 		public void MandatoryFieldsReportAMissingYValue()
 		{

@@ -15,5 +15,12 @@ namespace Telnetia.Aoc.Storage
 		public AoPlotDataType(XmlDocument doc) : base(doc) {}
 		public AoPlotDataType(XmlNode node) : base(node) {}
 		public AoPlotDataType(Altova.Xml.Node node) : base(node) {}
+
+		#region AoSeriesData accessor methods
+		public void AddAoSeriesData(TAoSeriesData newValue)
+		{
+			AppendDomElement("", "AoSeriesData", newValue);
+		}
+		#endregion
 	}
 }
