@@ -533,8 +533,8 @@ namespace PrintReady.Util
                 Sheet newSheet = new Sheet();
                 newSheet.Name = clonedSheetName;
                 newSheet.Id = workbookPart.GetIdOfPart(newSheetPart);
-                // The new SheetId is the sheet count plus one.
-                newSheet.SheetId = (UInt32)(sheets.ChildElements.Count + 1);
+                // The new SheetId is one past the highest one, as a deleted sheet leaves a gap in the ids.
+                newSheet.SheetId = sheets.Elements<Sheet>().Max(s => s.SheetId.Value) + 1;
                 sheets.Append(newSheet);
 
                 workbookPart.Workbook.Save();

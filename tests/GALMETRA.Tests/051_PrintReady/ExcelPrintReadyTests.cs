@@ -347,6 +347,47 @@ namespace GALMETRA.Tests.PrintReady
             }
         }
 
+        // A blank sheet added to the workbook at path under the given name and sheet id.
+        private static void AddSheet(string path, string name, uint sheetId)
+        {
+            using (var document = SpreadsheetDocument.Open(path, true))
+            {
+                var workbook = document.WorkbookPart;
+                var sheet = workbook.AddNewPart<WorksheetPart>();
+                sheet.Worksheet = new Worksheet(new SheetData());
+                workbook.Workbook.Sheets.AppendChild(new Sheet { Id = workbook.GetIdOfPart(sheet), SheetId = sheetId, Name = name });
+            }
+        }
+
+        private static uint[] SheetIds(string path)
+        {
+            using (var document = SpreadsheetDocument.Open(path, false))
+                return document.WorkbookPart.Workbook.Sheets.Elements<Sheet>().Select(s => s.SheetId.Value).ToArray();
+        }
+
+        // A single-chart template whose sheet 3 was deleted, leaving a Notes sheet with id 4: the
+        // sheets copied per station take ids of their own.
+        [Fact]
+        public void SingleChartSheetsCopiedAfterAGapInTheSheetIdsKeepDistinctIds()
+        {
+            string path = WriteTemplate();
+            try
+            {
+                AddSheet(path, "Time Series", 2);
+                AddSheet(path, "Notes", 4);
+
+                SheetUtil.MakeSingleChartSheets(path, "Data", "Time Series", Readings(), "Station", "Sample Date", "Parameter", "Value");
+
+                uint[] ids = SheetIds(path);
+                Assert.Equal(5, ids.Length);
+                Assert.Equal(5, ids.Distinct().Count());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         [Fact]
         public void SheetNamesLoseTheCharactersExcelForbids()
         {
