@@ -107,10 +107,10 @@ namespace PrintReady.Util
                     if (useMultipleDataSheets)
                         allSheets = new Sheet[uniqueGroupNames.Count * 2];
 
-                    // Sheet ids continue after the sheets already in the workbook; for example,
-                    // with 2 existing sheets the first copy gets id 3 and each later copy gets the
-                    // next id in the loop.
-                    var sheetID = (uint)workbookPart.Workbook.Sheets.ChildElements.Count+1;
+                    // Sheet ids continue after the highest id in the workbook, as a deleted sheet
+                    // leaves a gap; for example, with ids 1 and 3 the first copy gets id 4 and
+                    // each later copy gets the next id in the loop.
+                    var sheetID = workbookPart.Workbook.Sheets.Elements<Sheet>().Max(s => s.SheetId.Value)+1;
                     //For each unique group by name 
                     for (var groupIndex = 0; groupIndex < uniqueGroupNames.Count; groupIndex++)
                     {

@@ -388,6 +388,27 @@ namespace GALMETRA.Tests.PrintReady
             }
         }
 
+        // The same for the chart template's data and chart sheets copied per station.
+        [Fact]
+        public void ChartSheetsCopiedAfterAGapInTheSheetIdsKeepDistinctIds()
+        {
+            string path = WriteChartTemplate();
+            try
+            {
+                AddSheet(path, "Notes", 4);
+
+                MakeSheets(path, Readings(), "Station");
+
+                uint[] ids = SheetIds(path);
+                Assert.Equal(5, ids.Length);
+                Assert.Equal(5, ids.Distinct().Count());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         [Fact]
         public void SheetNamesLoseTheCharactersExcelForbids()
         {
