@@ -166,8 +166,24 @@ namespace GALMETRA.Tests.QualityAC
             strategy.SetDataSet(data);
             strategy.Validate();
 
-            // 10, 12 and 14: mean 12, root of the summed squared deviations 2.83, so 23.6 %.
-            Assert.Equal(23.6m, (decimal)data.LabQualityDataTable.Select("SampleIDs = 'S1'")[0][TLabQualityDataSet.DUPLICATE_COV_COLUMN]);
+            // 10, 12 and 14: mean 12, sample standard deviation 2, so 16.7 %.
+            Assert.Equal(16.7m, (decimal)data.LabQualityDataTable.Select("SampleIDs = 'S1'")[0][TLabQualityDataSet.DUPLICATE_COV_COLUMN]);
+        }
+
+        // 10, 12 and 11: mean 11, sample standard deviation 1, so 9.1 %, under the minimum of 10 %.
+        [Fact]
+        public void CoefficientOfVariationUnderTheMinimumIsNoViolation()
+        {
+            NewFlagDocument();
+            TLabQualityDataSet data = Data(new object[] { "S0", "Lead", "DO", 10.0, 0.1 },
+                new object[] { "S1", "Lead", "DUP", 12.0, 0.1 }, new object[] { "S2", "Lead", "DUP", 11.0, 0.1 });
+            var strategy = new TLabQualityDuplicatesValidationStrategy("DO", "DUP");
+            strategy.SetDataSet(data);
+            strategy.Validate();
+
+            DataRow row = data.LabQualityDataTable.Select("SampleIDs = 'S1'")[0];
+            Assert.Equal(9.1m, (decimal)row[TLabQualityDataSet.DUPLICATE_COV_COLUMN]);
+            Assert.False((bool)row[TLabQualityDataSet.DUPLICATE_COV_VIOLATION_COLUMN]);
         }
 
         [Fact]

@@ -463,9 +463,9 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 					parameterMeanValue = CalculateMean(ref values, out wasMeanValid);
 					if (wasMeanValid)
 					{
-						// The spread used is the square root of the summed squared deviations. For
-						// [10, 12, 11], the mean is 11, the sum is 2, the root is 1.414, and the
-						// COV is 12.86.
+						// The spread used is the sample standard deviation. For [10, 12, 11], the
+						// mean is 11, the summed squared deviations are 2, divided by n-1 that is 1,
+						// the root is 1, and the COV is 9.09.
 						coefficientOfVariation = (CalculateStandardDeviation(ref values, parameterMeanValue) / parameterMeanValue) * 100;
 						parameterCoefficientOfVariations[parameter] = coefficientOfVariation;
 					}
@@ -540,7 +540,7 @@ namespace GALMETRA.DataManagement.QualityAC.Business.Validation
 				cumulativeVariance += Math.Pow((calculatedValue - mean), 2);
 			}
 			 
-			return (Math.Sqrt(cumulativeVariance));
+			return (Math.Sqrt(cumulativeVariance / (valueList.Count - 1)));
 		}
 
 
