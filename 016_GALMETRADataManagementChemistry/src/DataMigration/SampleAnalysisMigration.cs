@@ -129,9 +129,9 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                     #region unit conversion
                     if(SourceUnitField !=null)
                     {
-                        // The column is named after the unit field's own name, matching the alias
-                        // added in GetSourceFields.
-                        var sourceUnitName = row[SourceUnitField.Name].ToString();
+                        // The column carries the alias GetSourceFields gave the unit field: the
+                        // name of the destination it is mapped to, else its own name.
+                        var sourceUnitName = row[SourceDestinationMapping.Where(m => SourceUnitField.Equals(m.SourceField)).Select(m => m.DestinationField.Name).FirstOrDefault() ?? SourceUnitField.Name].ToString();
                         var sourceUnitItem = UnitMappingTable.Where(u=> u.SourceUnitName.Equals(sourceUnitName, StringComparison.CurrentCultureIgnoreCase))?.FirstOrDefault()?.SourceMappedUnit;
                         // Conversion runs only when both units are known, they differ, and they
                         // share a category; otherwise the value is imported as read.

@@ -297,5 +297,55 @@ namespace GALMETRA.Tests.Chemistry
                 Assert.False(ChemistryServices.Samples.IsMigrationCandidate());
             }
         }
+
+        [Fact]
+        public void AnalysisMigrationReadsTheUnitColumnUnderTheNameOfTheFieldItIsMappedTo()
+        {
+            ChemistryProject.ExtendTemplate = template =>
+            {
+                AddLegacyTables(template);
+                template.GetTableByName("SYS_SampleAnalysis").AddNewField("Unit", DataType.String).Size = 20;
+            };
+            ChemistryProject.WithoutSamples = true;
+            ChemistryProject project;
+            try
+            {
+                project = new ChemistryProject("MigrationUnit");
+            }
+            finally
+            {
+                ChemistryProject.ExtendTemplate = null;
+                ChemistryProject.WithoutSamples = false;
+            }
+
+            using (project)
+            {
+                int sampleId = ChemistryServices.Samples.AddSample(project.StationIds[0], "L1").Id;
+                Table oldResults = BaseServices.TemplateService.GetTableByName("parameter_result");
+                Field F(string name) => oldResults.GetFieldByName(name);
+                Field unit = KnownTables.SampleAnalysis["Unit"];
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { F("sample_id"), F("chemical_name"), F("result_value"), F("result_unit") }, "L1", "Ca", 45000.0, "ug/L"));
+                // The old unit column goes into the project's Unit field.
+                var migration = new SampleAnalysisMigration(F("result_unit"))
+                {
+                    SourceDestinationMapping = new List<MappingSourceDestination>
+                    {
+                        new MappingSourceDestination { SourceField = F("sample_id"), DestinationField = KnownFields.SampleAnalysis.SampleId },
+                        new MappingSourceDestination { SourceField = F("chemical_name"), DestinationField = KnownFields.SampleAnalysis.ParameterId },
+                        new MappingSourceDestination { SourceField = F("result_value"), DestinationField = KnownFields.SampleAnalysis.Value },
+                        new MappingSourceDestination { SourceField = F("result_unit"), DestinationField = unit },
+                    },
+                    ChemicalParameterMappingTable = new List<ChemicalParameterMapping> { new ChemicalParameterMapping { SourceChemicalName = "Ca", DestinationParameter = KnownParameters.GetParameter(ParameterNames.Ca) } },
+                    UnitMappingTable = new List<UnitMapping> { new UnitMapping { SourceUnitName = "ug/L", SourceMappedUnit = UnitManager.GetAllUnitItems().First(u => u.ShortName == "µg/L") } },
+                };
+
+                migration.Migrate();
+
+                DataTable analyses = CoreServices.QueryExecuter.ExecuteDataTable(
+                    Query.Select(KnownFields.SampleAnalysis.Value, unit).Where(Condition.Equal(KnownFields.SampleAnalysis.SampleId, sampleId)));
+                Assert.Equal(45.0, Convert.ToDouble(analyses.Rows.Cast<DataRow>().Single()[0]), 6);
+                Assert.Equal("ug/L", analyses.Rows[0][1]);
+            }
+        }
     }
 }
