@@ -73,9 +73,12 @@ namespace GALMETRA.Tests.DotSpatialProjection
                 File.WriteAllText(prj, projection.GetCoordinateSystem(26911).GetProjectionString());
 
                 ICoordinateSystem fromFile = projection.GetCoordinateSystemFromFile(prj);
+                // A project in lat/long (EPSG 4326) set to the UTM text: its tables now convert.
+                projection.SetCoordinateSystem(4326, 0);
                 projection.SetCoordinateSystem(fromFile.GetProjectionString(), 0);
 
                 Assert.Equal("NAD_1983_UTM_Zone_11N", projection.ProjectCoordinateSystem.Name);
+                Assert.True(projection.NeedCoordConversionForData());
                 Assert.True(projection.ConvertProjectCoordinateSystemToLatLong(600000.0, 4000000.0, out double lon, out double lat));
                 Assert.Equal(-115.8885220, lon, 6);
                 Assert.Null(projection.GetCoordinateSystemFromFile(prj + ".missing"));

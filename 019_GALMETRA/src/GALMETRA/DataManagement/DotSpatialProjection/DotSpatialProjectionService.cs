@@ -816,8 +816,8 @@ namespace GALMETRA.DataManagement.DotSpatialProjection
                 return;
             }
 
-            // The ESRI path gives the system id 0 and leaves m_projectProjectionSystemId as it
-            // was.
+            // The ESRI path gives the system id 0, so an earlier EPSG id no longer counts.
+            m_projectProjectionSystemId = 0;
             m_projectProjection = ProjectionInfo.FromEsriString(esriString);
 
             CoordinateType coordType = m_projectProjection.IsLatLon ? CoordinateType.Geographic : CoordinateType.Projected;
