@@ -660,6 +660,54 @@ namespace GALMETRA.Tests.MapManager
         }
 
         [Fact]
+        public void ARightPressWhileDraggingACalloutPutsItBack()
+        {
+            using (var project = new MapProject("MapCalloutMove"))
+            {
+                MapViewer viewer = MapProject.OpenViewer();
+                viewer.AddStationGroup(BaseServices.Stations.AllStationsGroup);
+                Map map = MapOf(viewer);
+                map.ZoomToMaxExtent();
+
+                // Name callouts at map positions of their own, which the move tool drags.
+                project.Dialogs.Answer("CalloutEditorForm", form =>
+                {
+                    var columns = ProductShell.Field<CheckedListBox>(form, "listBoxColumns");
+                    columns.SetItemChecked(columns.Items.IndexOf("Name"), true);
+                    ProductShell.Field<RadioButton>(ProductShell.Field<Control>(form, "calloutSettingsControl"), "radioButtonMap").Checked = true;
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                project.Dialogs.Answer("CalloutLayersForm", form =>
+                {
+                    Button add = ProductShell.Field<Button>(form, "buttonAddTable");
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        add.PerformClick();
+                        ((Button)form.AcceptButton).PerformClick();
+                    }));
+                });
+                MapProject.Press(viewer, "buttonCallout");
+                var table = ProductShell.Field<Dictionary<ILayer, StationGroupLayer>>(viewer, "m_stationLayerIndex").Values.Single().CalloutLayers.Single();
+                MapProject.Press(viewer, "buttonMoveElement");
+
+                // Over a callout, press, drag 40 px right and 30 px down, then press right.
+                var starts = table.Layer.DataSet.Features.Select(f => f.Geometry.Coordinate.Copy()).ToList();
+                Point at = map.ProjToPixel(starts[0]);
+                Action<string, MouseButtons, int> mouse = (name, button, dx) => typeof(Control)
+                    .GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(map, new object[] { new MouseEventArgs(button, 1, at.X + dx, at.Y + dx * 3 / 4, 0) });
+                mouse("OnMouseMove", MouseButtons.None, 0);
+                mouse("OnMouseDown", MouseButtons.Left, 0);
+                mouse("OnMouseMove", MouseButtons.Left, 40);
+                mouse("OnMouseDown", MouseButtons.Right, 40);
+
+                Assert.Equal(starts, table.Layer.DataSet.Features.Select(f => f.Geometry.Coordinate));
+                Assert.Empty(table.CalloutSettings.VisibleStations);
+                Assert.DoesNotContain(project.Dialogs.Seen, s => s.Contains("Exception") || s.Contains("Error"));
+            }
+        }
+
+        [Fact]
         public void PlotCalloutsOfAQueryLayerAreDrawnBesideEachStation()
         {
             // A project with the chemistry tables (and so the symbol groups the plot editor lists),

@@ -42,6 +42,8 @@ namespace DotSpatial.Plugins.ShapeEditor
         }
 
         private Coordinate _dragCoord;
+        private Coordinate _dragStart;
+        private Point2D _dragStartStation;
         private bool _dragging;
         private Dictionary<IFeatureLayer, CalloutLayer> _layers;
         private Point _mousePosition;
@@ -127,15 +129,24 @@ namespace DotSpatial.Plugins.ShapeEditor
             {
                 _mousePosition = e.Location;
 
-                // A right press while dragging only ends the drag. Nothing is stored or raised and
-                // the feature is shown again.
+                // A right press while dragging cancels the drag. The feature and its station
+                // position go back to where the drag started, nothing is raised and the feature is
+                // shown again.
                 if (_dragging)
                 {
                     if (e.Button == System.Windows.Forms.MouseButtons.Right)
                     {
                         // This was our dragged shape, so end the drag and release resources.
                         _dragging = false;
-                        if (_active?._activeFeature != null) (_active._layer as MapPointLayer)?.SetVisible(_active._activeFeature, true);
+                        if (_active?._activeFeature != null)
+                        {
+                            var stations = _layers[_active._layer].CalloutSettings.VisibleStations;
+                            var id = Convert.ToInt32(_active._activeFeature.DataRow["ID"]);
+                            if (_dragStartStation != null) stations[id] = _dragStartStation;
+                            else stations.Remove(id);
+                            UpdateDragCoordinate(_dragStart);
+                            (_active._layer as MapPointLayer)?.SetVisible(_active._activeFeature, true);
+                        }
                         Map.Invalidate();
                         Map.IsBusy = false;
                     }
@@ -151,6 +162,10 @@ namespace DotSpatial.Plugins.ShapeEditor
                         // UpdateDragCoordinate writes through it, so the feature geometry moves
                         // along with the mouse.
                         _dragCoord = _active._activeFeature.Geometry.Coordinates[0];
+                        // The start position and the station's stored position, for a cancel.
+                        _dragStart = _dragCoord.Copy();
+                        _layers[_active._layer].CalloutSettings.VisibleStations.TryGetValue(
+                            Convert.ToInt32(_active._activeFeature.DataRow["ID"]), out _dragStartStation);
                         (_active._layer as MapPointLayer)?.SetVisible(_active._activeFeature, false);
                         // When the highlight category is not a point category, a cyan copy of the
                         // symbolizer is built so OnMouseUp has a point category to assign.
