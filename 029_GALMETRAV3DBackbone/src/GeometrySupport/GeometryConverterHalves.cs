@@ -64,11 +64,15 @@ namespace GALMETRA.V3D.Backbone.GeometrySupport
     public partial class PolylineGeometryConverter
     {
         /// <summary>
-        /// The x, y and z arrays of all vertices.
+        /// The lines, each as its x, y and z arrays (the shape ConvertFrom takes); the sixth
+        /// column gives each vertex's line.
         /// </summary>
         private object ConvertToArray(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
-            return GeometryColumns.ToArray(value);
+            double[][] columns = GeometryColumns.ToArray(value);
+            int[] lines = (int[])((GeometryObject)value)[5];
+            return Enumerable.Range(0, lines.Length).GroupBy(i => lines[i])
+                .Select(line => columns.Select(c => line.Select(i => c[i]).ToArray()).ToArray()).ToArray();
         }
     }
 }

@@ -104,8 +104,7 @@ namespace GALMETRA.V3D.Backbone.GeometrySupport
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
-            // Checks for double[][], not the double[][][] that CanConvertTo advertises.
-            if(destinationType == typeof(double[][]))
+            if(destinationType == typeof(double[][][]))
                 return ConvertToArray(context, culture, value);
 
             return base.ConvertTo(context, culture, value, destinationType);

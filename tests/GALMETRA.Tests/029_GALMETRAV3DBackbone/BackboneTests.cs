@@ -193,5 +193,17 @@ namespace GALMETRA.Tests.Backbone
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void PolylineConverter_TurnsLinesBackIntoTheArraysTheyCameFrom()
+        {
+            var lines = new[] {
+                new[] { new double[] { 0, 1 }, new double[] { 2, 3 }, new double[] { 4, 5 } },
+                new[] { new double[] { 6, 7, 8 }, new double[] { 9, 10, 11 }, new double[] { 12, 13, 14 } } };
+            var converter = new GALMETRA.V3D.Backbone.GeometrySupport.PolylineGeometryConverter();
+
+            Assert.True(converter.CanConvertTo(typeof(double[][][])));
+            Assert.Equal(lines, converter.ConvertTo(converter.ConvertFrom(lines), typeof(double[][][])));
+        }
     }
 }
