@@ -42,6 +42,8 @@ namespace DotSpatial.Plugins.ShapeEditor
         private Dictionary<IFeatureLayer, CalloutLayer> _layers;
         private Point _mousePosition;
         private Point _dragStartLocation;
+        private Position2D _dragStartOffset;
+        private Point2D _dragStartStation;
 
 
         /// <summary>
@@ -120,9 +122,25 @@ namespace DotSpatial.Plugins.ShapeEditor
                 {
                     if (e.Button == System.Windows.Forms.MouseButtons.Right)
                     {
-                        // This was our dragged shape, so end the drag and release resources.
+                        // This was our dragged shape, so end the drag and release resources. The
+                        // offsets and the station's stored offset go back to where the drag started.
                         _dragging = false;
-                        if (_active?.Feature != null) (_active.Layer as MapPointLayer)?.SetVisible(_active.Feature, true);
+                        if (_active?.Feature != null)
+                        {
+                            foreach (var category in new[] { _active.SelectedCategory, _active.OldCategory })
+                            {
+                                if (category.Symbolizer is IPointSymbolizer sym && _dragStartOffset != null)
+                                {
+                                    sym.Symbols[0].Offset.X = _dragStartOffset.X;
+                                    sym.Symbols[0].Offset.Y = _dragStartOffset.Y;
+                                }
+                            }
+                            var stations = _layers[_active.Layer].CalloutSettings.VisibleStations;
+                            var id = Convert.ToInt32(_active.Feature.DataRow["ID"]);
+                            if (_dragStartStation != null) stations[id] = _dragStartStation;
+                            else stations.Remove(id);
+                            (_active.Layer as MapPointLayer)?.SetVisible(_active.Feature, true);
+                        }
                         Map.Invalidate();
                         Map.IsBusy = false;
                     }
@@ -139,6 +157,11 @@ namespace DotSpatial.Plugins.ShapeEditor
                         // Y points down. With offset (5,8) and a press at (100,100) the start
                         // becomes (95,108), and a move to (110,90) gives offset (15,18).
                         _dragStartLocation = new Point(e.Location.X-_active.Offset.X, e.Location.Y+_active.Offset.Y);
+                        // The offset and the station's stored offset, for a cancel.
+                        var start = (_active.OldCategory.Symbolizer as IPointSymbolizer)?.Symbols[0].Offset;
+                        _dragStartOffset = start == null ? null : new Position2D(start.X, start.Y);
+                        _layers[_active.Layer].CalloutSettings.VisibleStations.TryGetValue(
+                            Convert.ToInt32(_active.Feature.DataRow["ID"]), out _dragStartStation);
                         (_active.Layer as MapPointLayer)?.SetVisible(_active.Feature, false);
                         if (!(_active.SelectedCategory is IPointCategory))
                         {
