@@ -84,16 +84,23 @@ namespace GALMETRA.Tests.PrintReady
         // column (the Benzene series is matched by its name), then OK.
         private static PrintReadySheet[] MakeSheets(string path, DataTable query, string groupBy)
         {
-            using (new DialogAnswerer { Handle = (form, ticks) =>
+            var dialogs = new DialogAnswerer { Handle = (form, ticks) =>
             {
                 if (form.GetType().Name != "ChartMappingForm") return false;
+                // Answered: the dialog closes when its loop next looks at it.
+                if (form.DialogResult == System.Windows.Forms.DialogResult.OK) return true;
                 var grid = ProductShell.Field<Infragistics.Win.UltraWinGrid.UltraGrid>(form, "ultraGrid");
                 grid.ExitEditMode();
                 grid.Rows[0].Cells["Target"].Value = 0;
                 ProductShell.Field<System.Windows.Forms.Button>(form, "buttonOK").PerformClick();
                 return true;
-            } })
-                return SheetUtil.MakeSheets(path, "Data", "Chart", query, "Sample Date", "Parameter", "Value", groupBy, groupBy != null);
+            } };
+            using (dialogs)
+            {
+                PrintReadySheet[] sheets = SheetUtil.MakeSheets(path, "Data", "Chart", query, "Sample Date", "Parameter", "Value", groupBy, groupBy != null);
+                Assert.True(sheets != null, "The chart mapping dialog was not confirmed:\n" + dialogs.All);
+                return sheets;
+            }
         }
 
         private static string ValueOf(SpreadsheetDocument document, string reference)
