@@ -47,6 +47,15 @@ namespace GALMETRA.V3D.Backbone
         }
 
         /// <summary>
+        /// The installed font family of that name, compared without case; a name not installed
+        /// on this machine gives the generic serif family.
+        /// </summary>
+        public static System.Drawing.FontFamily InstalledFontFamily(string name)
+        {
+            return Array.Find(System.Drawing.FontFamily.Families, f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase)) ?? System.Drawing.FontFamily.GenericSerif;
+        }
+
+        /// <summary>
         /// Appends a new child of the root named by path. Here path is an element name, not an
         /// XPath, unlike ConvertFrom.
         /// </summary>

@@ -103,7 +103,7 @@ namespace GALMETRA.V3D.Settings
                    string fontfamilyName = BasicClassXmlConverter.ConvertFrom<string>(StringKey.Font, doc);
                    // The font is stored by family name and looked up among the installed
                    // families; a name not installed on this machine gives the fallback font only.
-                   legendInfo[StringKey.Font] = Array.Find(FontFamily.Families, f => string.Equals(f.Name, fontfamilyName, StringComparison.OrdinalIgnoreCase)) ?? FontFamily.GenericSerif;
+                   legendInfo[StringKey.Font] = BasicClassXmlConverter.InstalledFontFamily(fontfamilyName);
                    legendInfo[StringKey.FontSize] = BasicClassXmlConverter.ConvertFrom<float>(StringKey.FontSize, doc);
                    legendInfo[StringKey.FontStyle] = BasicClassXmlConverter.ConvertFrom<FontStyle>(StringKey.FontStyle, doc);
                    legendInfo[StringKey.FontColor] = BasicClassXmlConverter.ConvertFrom<Color>(StringKey.FontColor, doc);

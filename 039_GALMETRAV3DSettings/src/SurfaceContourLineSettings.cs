@@ -139,7 +139,7 @@ namespace GALMETRA.V3D.Settings
                     // The font is stored by family name and looked up among the installed
                     // families; a name not installed on this machine gives the fallback font only.
                     string fontName = BasicClassXmlConverter.ConvertFrom<string>(StringKey.Font, document);
-                    settings[StringKey.Font] = Array.Find(FontFamily.Families, f => string.Equals(f.Name, fontName, StringComparison.OrdinalIgnoreCase)) ?? FontFamily.GenericSerif;
+                    settings[StringKey.Font] = BasicClassXmlConverter.InstalledFontFamily(fontName);
                     settings[StringKey.FontSize] = BasicClassXmlConverter.ConvertFrom<float>(StringKey.FontSize, document);
                     settings[StringKey.FontStyle] = BasicClassXmlConverter.ConvertFrom<System.Drawing.FontStyle>(StringKey.FontStyle, document);
                     settings[StringKey.FontColor] = BasicClassXmlConverter.ConvertFrom<System.Drawing.Color>(StringKey.FontColor, document);
