@@ -82,6 +82,9 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
             var importDataTable = CoreServices.QueryExecuter.ExecuteDataTable(query);
             importDataTable.Columns.Add("Parameter_Id", typeof(int));
             var processedChemicalNames = new List<string>();
+            // The unit column carries the alias GetSourceFields gave the unit field: the name of
+            // the destination it is mapped to, else its own name.
+            string sourceUnitColumn = SourceUnitField == null ? null : SourceDestinationMapping.Where(m => SourceUnitField.Equals(m.SourceField)).Select(m => m.DestinationField.Name).FirstOrDefault() ?? SourceUnitField.Name;
             foreach (DataRow row in importDataTable.Rows)
             {
                 // The chemical-name column exists only because GetSourceFields aliased the
@@ -129,9 +132,7 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                     #region unit conversion
                     if(SourceUnitField !=null)
                     {
-                        // The column carries the alias GetSourceFields gave the unit field: the
-                        // name of the destination it is mapped to, else its own name.
-                        var sourceUnitName = row[SourceDestinationMapping.Where(m => SourceUnitField.Equals(m.SourceField)).Select(m => m.DestinationField.Name).FirstOrDefault() ?? SourceUnitField.Name].ToString();
+                        var sourceUnitName = row[sourceUnitColumn].ToString();
                         var sourceUnitItem = UnitMappingTable.Where(u=> u.SourceUnitName.Equals(sourceUnitName, StringComparison.CurrentCultureIgnoreCase))?.FirstOrDefault()?.SourceMappedUnit;
                         // Conversion runs only when both units are known, they differ, and they
                         // share a category; otherwise the value is imported as read.
