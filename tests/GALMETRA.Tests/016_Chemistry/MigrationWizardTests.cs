@@ -90,25 +90,33 @@ namespace GALMETRA.Tests.Chemistry
             public void DeleteDesign() { }
         }
 
-        private static DataTable Sql(string sql) => CoreServices.QueryExecuter.ExecuteDataTable(new RawSql { SQL = sql });
-
-        [Fact]
-        public void MigrationWizardMovesTheOldSampleTablesIntoTheChemistryTables()
+        // A project without samples whose template also holds the old sample tables, and what
+        // extend adds.
+        private static ChemistryProject LegacyProject(string name, Action<ITemplate> extend = null)
         {
-            ChemistryProject.ExtendTemplate = AddLegacyTables;
+            ChemistryProject.ExtendTemplate = template =>
+            {
+                AddLegacyTables(template);
+                extend?.Invoke(template);
+            };
             ChemistryProject.WithoutSamples = true;
-            ChemistryProject project;
             try
             {
-                project = new ChemistryProject("Migration");
+                return new ChemistryProject(name);
             }
             finally
             {
                 ChemistryProject.ExtendTemplate = null;
                 ChemistryProject.WithoutSamples = false;
             }
+        }
 
-            using (project)
+        private static DataTable Sql(string sql) => CoreServices.QueryExecuter.ExecuteDataTable(new RawSql { SQL = sql });
+
+        [Fact]
+        public void MigrationWizardMovesTheOldSampleTablesIntoTheChemistryTables()
+        {
+            using (var project = LegacyProject("Migration"))
             {
                 Table oldSamples = BaseServices.TemplateService.GetTableByName("parameter_sample");
                 Table oldResults = BaseServices.TemplateService.GetTableByName("parameter_result");
@@ -301,24 +309,7 @@ namespace GALMETRA.Tests.Chemistry
         [Fact]
         public void AnalysisMigrationReadsTheUnitColumnUnderTheNameOfTheFieldItIsMappedTo()
         {
-            ChemistryProject.ExtendTemplate = template =>
-            {
-                AddLegacyTables(template);
-                template.GetTableByName("SYS_SampleAnalysis").AddNewField("Unit", DataType.String).Size = 20;
-            };
-            ChemistryProject.WithoutSamples = true;
-            ChemistryProject project;
-            try
-            {
-                project = new ChemistryProject("MigrationUnit");
-            }
-            finally
-            {
-                ChemistryProject.ExtendTemplate = null;
-                ChemistryProject.WithoutSamples = false;
-            }
-
-            using (project)
+            using (var project = LegacyProject("MigrationUnit", template => template.GetTableByName("SYS_SampleAnalysis").AddNewField("Unit", DataType.String).Size = 20))
             {
                 int sampleId = ChemistryServices.Samples.AddSample(project.StationIds[0], "L1").Id;
                 Table oldResults = BaseServices.TemplateService.GetTableByName("parameter_result");
