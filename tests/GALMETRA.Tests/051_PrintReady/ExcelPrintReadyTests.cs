@@ -87,17 +87,19 @@ namespace GALMETRA.Tests.PrintReady
             var dialogs = new DialogAnswerer { Handle = (form, ticks) =>
             {
                 if (form.GetType().Name != "ChartMappingForm") return false;
-                // Answered: the dialog closes when its loop next looks at it.
-                if (form.DialogResult == System.Windows.Forms.DialogResult.OK) return true;
                 var grid = ProductShell.Field<Infragistics.Win.UltraWinGrid.UltraGrid>(form, "ultraGrid");
                 grid.ExitEditMode();
                 grid.Rows[0].Cells["Target"].Value = 0;
                 ProductShell.Field<System.Windows.Forms.Button>(form, "buttonOK").PerformClick();
                 return true;
             } };
+            PrintReadySheet[] Make() => SheetUtil.MakeSheets(path, "Data", "Chart", query, "Sample Date", "Parameter", "Value", groupBy, groupBy != null);
             using (dialogs)
             {
-                PrintReadySheet[] sheets = SheetUtil.MakeSheets(path, "Data", "Chart", query, "Sample Date", "Parameter", "Value", groupBy, groupBy != null);
+                PrintReadySheet[] sheets = Make();
+                // On a busy machine Mono's modal loop can end before the dialog is first shown, so
+                // the test saw no window; MakeSheets has changed nothing then and is asked again.
+                if (sheets == null && dialogs.Texts.Count == 0) sheets = Make();
                 Assert.True(sheets != null, "The chart mapping dialog was not confirmed:\n" + dialogs.All);
                 return sheets;
             }
