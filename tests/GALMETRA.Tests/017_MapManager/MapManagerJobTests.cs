@@ -641,22 +641,29 @@ namespace GALMETRA.Tests.MapManager
                     }
                     ((Button)form.AcceptButton).PerformClick();
                 });
-                project.Dialogs.Answer("CalloutLayersForm", form =>
-                {
-                    Button add = ProductShell.Field<Button>(form, "buttonAddTable");
-                    form.BeginInvoke(new MethodInvoker(() =>
-                    {
-                        add.PerformClick();
-                        ((Button)form.AcceptButton).PerformClick();
-                    }));
-                });
-                MapProject.Press(viewer, "buttonCallout");
+                PressCalloutAddingATable(project, viewer);
                 var stations = ProductShell.Field<Dictionary<ILayer, StationGroupLayer>>(viewer, "m_stationLayerIndex").Values.Single();
                 var table = (TableCalloutLayer)stations.CalloutLayers.Single();
                 Assert.Equal(new[] { "Elevation", "Name" }, table.VisibleColumns.OrderBy(c => c));
                 var callouts = ProductShell.Field<DotSpatial.Data.FeatureSet>(table, "m_callouts");
                 Assert.Equal(3, callouts.Features.Count);
             }
+        }
+
+        // The Callout button, whose layers dialog adds a table callout and is confirmed; the
+        // callout editor is answered by the test.
+        private static void PressCalloutAddingATable(MapProject project, MapViewer viewer)
+        {
+            project.Dialogs.Answer("CalloutLayersForm", form =>
+            {
+                Button add = ProductShell.Field<Button>(form, "buttonAddTable");
+                form.BeginInvoke(new MethodInvoker(() =>
+                {
+                    add.PerformClick();
+                    ((Button)form.AcceptButton).PerformClick();
+                }));
+            });
+            MapProject.Press(viewer, "buttonCallout");
         }
 
         [Fact]
@@ -677,16 +684,7 @@ namespace GALMETRA.Tests.MapManager
                     ProductShell.Field<RadioButton>(ProductShell.Field<Control>(form, "calloutSettingsControl"), "radioButtonMap").Checked = true;
                     ((Button)form.AcceptButton).PerformClick();
                 });
-                project.Dialogs.Answer("CalloutLayersForm", form =>
-                {
-                    Button add = ProductShell.Field<Button>(form, "buttonAddTable");
-                    form.BeginInvoke(new MethodInvoker(() =>
-                    {
-                        add.PerformClick();
-                        ((Button)form.AcceptButton).PerformClick();
-                    }));
-                });
-                MapProject.Press(viewer, "buttonCallout");
+                PressCalloutAddingATable(project, viewer);
                 var table = ProductShell.Field<Dictionary<ILayer, StationGroupLayer>>(viewer, "m_stationLayerIndex").Values.Single().CalloutLayers.Single();
                 MapProject.Press(viewer, "buttonMoveElement");
 
