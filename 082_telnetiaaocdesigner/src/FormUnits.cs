@@ -363,7 +363,7 @@ namespace telnetia.aoc.designer
 					StringMapping = Messages.get("designer.unit.UnitCategory") + " = " +
 						cboUnitCategory.Items[cboUnitCategory.SelectedIndex] + "; " +
 						Messages.get("designer.unit.Unit") + " = " +
-						cboUnits.Items[cboUnits.SelectedIndex];
+						cboUnits.SelectedItem;
 				}
 				else
 				{
@@ -373,7 +373,7 @@ namespace telnetia.aoc.designer
 				}
 
 				// An empty unit caption clears the mapping text.
-				if (cboUnits.Items[cboUnits.SelectedIndex].ToString().Equals(""))
+				if (Convert.ToString(cboUnits.SelectedItem).Equals(""))
 				{
 					StringMapping = "";
 				}
@@ -541,7 +541,7 @@ namespace telnetia.aoc.designer
 				System.Collections.IList units = controller.unitConverter.GetCategoryUnitsCaptions(category, true);
 				for (int i = 0; i < units.Count; i++)
 					cboUnits.Items.Add(units[i]);
-				if (cboUnits.Items.Count >= 0)
+				if (cboUnits.Items.Count > 0)
 					cboUnits.SelectedIndex = 0;
 			}
 			catch (AquaChartingException chartingException)
@@ -810,7 +810,7 @@ namespace telnetia.aoc.designer
 		{
 			try
 			{
-				if (cboUnits.Items.Count >= 0)
+				if (cboUnits.Items.Count > 0)
 				{
 					StringMapping = Messages.get("designer.unit.UnitCategory") + " = " + 
 						cboUnitCategory.Items[cboUnitCategory.SelectedIndex] + "; " +

@@ -41,6 +41,20 @@ namespace GALMETRA.Tests.Aoc
 			Assert.Equal("", UnitsDialogResult(f => ProductShell.Field<RadioButton>(f, "rdoNone").Checked = true));
 		}
 
+		// Under None, a unit category (Mass) and then the blank one, which has no units: no error,
+		// and OK closes the dialog with no source field.
+		[Fact]
+		public void TheUnitsDialogTakesTheBlankCategory()
+		{
+			Assert.Equal("", UnitsDialogResult(f =>
+			{
+				ProductShell.Field<RadioButton>(f, "rdoNone").Checked = true;
+				ComboBox categories = ProductShell.Field<ComboBox>(f, "cboUnitCategory");
+				categories.SelectedItem = "Mass";
+				categories.SelectedIndex = 0;
+			}));
+		}
+
 		// The connector list of a mapping holds a column the query no longer has: it is left
 		// unchecked instead of checking the first column.
 		[Fact]
