@@ -262,17 +262,18 @@ namespace GALMETRA.DataManagement.WellProfileModule.Views
             // export single station
             if (exportOptions.PrintSingleStation)
             {
-                // This overwrites X and Y on the caller's station object, so a second export with
-                // the same options would convert the coordinates again.
-                if (exportOptions.Station.X.HasValue && exportOptions.Station.Y.HasValue)
+                // X and Y are converted on a copy, so the caller's station keeps its own and a
+                // second export with the same options converts the same coordinates.
+                IStation station = ((Station)exportOptions.Station).Clone();
+                if (station.X.HasValue && station.Y.HasValue)
                 {
                     // convert longitude/latitude to current projection
-                    CoreServices.Projection.ConvertLatLongToProjectCoordinateSystem(exportOptions.Station.X.Value, exportOptions.Station.Y.Value, out double longitude, out double latitude
+                    CoreServices.Projection.ConvertLatLongToProjectCoordinateSystem(station.X.Value, station.Y.Value, out double longitude, out double latitude
                         , KnownFields.Station.X.GetDecimalPlaces(), KnownFields.Station.Y.GetDecimalPlaces());
-                    exportOptions.Station.X = longitude;
-                    exportOptions.Station.Y = latitude;
+                    station.X = longitude;
+                    station.Y = latitude;
                 }
-                stations.Add(exportOptions.Station);
+                stations.Add(station);
             }
             // export stations from a group
             else

@@ -460,6 +460,46 @@ namespace GALMETRA.Tests.WellProfile
                 }
             }
         }
+
+        // A station of a projected project (stored in latitude/longitude) printed to PowerPoint
+        // twice with the same options: the station keeps its coordinates and both presentations
+        // show the same slide.
+        [Fact]
+        public void AStationPrintedToPowerPointTwiceKeepsItsCoordinates()
+        {
+            using (var project = new CrossSectionProject("WellProfilePowerPointTwice", Module))
+            {
+                try
+                {
+                    project.InstallTemplates();
+                    WellProfileView view = OpenWithTemplate(project, 1);
+                    AddColumn<LithologyColumn>(project, view);
+                    MapProject.Place(project.Project.StationIds);
+                    IStation station = BaseServices.Stations.GetStationById(project.Project.StationIds[1], false);
+                    double? x = station.X, y = station.Y;
+
+                    var presenter = new ExportWellProfileViewPresenter(CoreServices.Export.PPTBHLPTemplatesFolderPath,
+                        new GALMETRA.DataManagement.WellProfileModule.Views.WellProfile.BHLPImageCreator(ProductShell.Field<BHLPPanel>(view, "bhlpPanel").Design, 150, 400));
+                    string template = presenter.GetTemplateFiles().First();
+                    var options = new GALMETRA.DataManagement.WellProfileModule.WellProfileExportOptions(System.IO.Path.Combine(project.Project.Folder, "profiles.pptx"), template, station) { ExportType = GALMETRA.DataManagement.WellProfileModule.ExportType.PowerPoint };
+                    var slides = new List<string>();
+                    for (int i = 0; i < 2; i++)
+                    {
+                        // The presentation is written before it is opened, which finds no program here.
+                        try { presenter.Export(options); } catch (Win32Exception) { }
+                        using (var presentation = DocumentFormat.OpenXml.Packaging.PresentationDocument.Open(options.OutputPath, false))
+                            slides.Add(presentation.PresentationPart.SlideParts.Single().Slide.InnerText);
+                    }
+                    Assert.Equal(x, station.X);
+                    Assert.Equal(y, station.Y);
+                    Assert.Equal(slides[0], slides[1]);
+                }
+                finally
+                {
+                    CoreServices.Projection.SetCoordinateSystem(-1, 0);
+                }
+            }
+        }
     }
 }
 
