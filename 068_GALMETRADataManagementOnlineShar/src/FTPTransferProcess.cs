@@ -290,15 +290,19 @@ namespace GALMETRA.DataManagement.OnlineSharing
 
             var destInfo = new PublishDestinationInfo();
             destInfo.CopyFrom(m_destInfo);
-            // Changed on a copy so that m_destInfo keeps the site used for the main transfer.
+            // Changed on a copy so that m_destInfo keeps the site and folder used for the main
+            // transfer. The log goes to the folder of the log site on the connected host, split
+            // off as the form splits the site for the published files: "srv/ZALNEVEXUploadInfo"
+            // gives "/ZALNEVEXUploadInfo".
             destInfo.FTPSite.FTPSite = m_uploadLogFolder;
+            string logSite = m_uploadLogFolder.Replace("ftp://", "");
+            destInfo.LinkFolder = logSite.Substring(logSite.IndexOf('/'));
 
-            var ftpUploader = new FTPUploader(destInfo, this);
+            var ftpUploader = m_ftpUploader = new FTPUploader(destInfo, this);
 
             var file = Path.GetFileName(m_uploadLogFile);
             var dir = Path.GetDirectoryName(m_uploadLogFile);
-            var destDirRight = "/web/content/" + "ZALNEVEXUploadInfo" + "/";
-            request.UploadFile(m_uploadLogFile, destDirRight);
+            ftpUploader.UploadFile(dir, file, request);
         }
 
         private bool NeedToUploadLogFile()
