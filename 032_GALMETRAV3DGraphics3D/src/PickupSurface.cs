@@ -161,10 +161,11 @@ namespace GALMETRA.V3D.Graphics3D
 			gl.GetDoublev(gl.GL_MODELVIEW_MATRIX, mvMatrix);
 			gl.GetDoublev(gl.GL_PROJECTION_MATRIX, projMatrix);
 			gl.GetIntegerv(gl.GL_VIEWPORT, viewport);
-			// Four slots cover both triangles and quads, the largest primitive sizes.
+			// Four slots cover both triangles and quads, the largest primitive sizes. The depths
+			// take one slot per vertex, so their mean holds only the primitive's own vertices.
 			double[] px = new double[4];
 			double[] py = new double[4];
-			double[] pz = new double[4];
+			double[] pz = new double[m_power];
 
 			// Projected depth runs 0 to 1 in window space, so starting at 1 means any visible
 			// primitive can win.
@@ -190,8 +191,6 @@ namespace GALMETRA.V3D.Graphics3D
 				}
 				if (Utilities.InsidePoly(x, y, pe))
 				{
-					// For triangles the mean also takes in the fourth slot, which still holds a
-					// value from an earlier quad or zero.
 					double z = Utilities.Mean(pz);
 					if (z < zMin)
 					{
