@@ -340,7 +340,7 @@ namespace GALMETRA.V3D.Graphics3D
             int texValue = -1;
 
             // Splits the point stream into runs wherever the part key or primary id changes; each
-            // run becomes one ring group.
+            // run becomes one ring group. Every point also widens the bounds GetMinMax reports.
             for (int i = 0; i < x.Length; i++)
             {
                 Guid primNow = primaries[i];
@@ -382,6 +382,13 @@ namespace GALMETRA.V3D.Graphics3D
                 first = false;
 
                 count++;
+
+                if (x[i] < minPoint.X) minPoint.X = x[i];
+                if (y[i] < minPoint.Y) minPoint.Y = y[i];
+                if (z[i] < minPoint.Z) minPoint.Z = z[i];
+                if (x[i] > maxPoint.X) maxPoint.X = x[i];
+                if (y[i] > maxPoint.Y) maxPoint.Y = y[i];
+                if (z[i] > maxPoint.Z) maxPoint.Z = z[i];
 
             }
 

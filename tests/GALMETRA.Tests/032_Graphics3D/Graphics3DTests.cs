@@ -216,6 +216,26 @@ namespace GALMETRA.Tests.Graphics3D
             var grid = new VGrid(new object(), new Array3Don3DDouble(x), new Array3Don3DDouble(y), new Array3Don3DDouble(z), new Array3Don3DBool(active), null, 10, "");
             Assert.Equal(5, grid.GetLevel(1, 15, 5), 6);
         }
+
+        // A textured cross-section polygon, the square 0..10 at elevation 5, widens the scene
+        // bounds to the square.
+        [Fact]
+        public void TexturedPolygonsGiveTheirBoundsToTheScene()
+        {
+            var geo = new GALMETRA.Tests.ModuleFakes.ServiceFake<GALMETRA.V3D.Interface.IGeometry>();
+            var id = Guid.NewGuid();
+            geo.Handlers["GetObject"] = a => (string)a[0] != "Polys" ? null : new object[] {
+                new double[] { 0, 10, 10, 0 }, new double[] { 0, 0, 10, 10 }, new double[] { 5, 5, 5, 5 },
+                new[] { id, id, id, id }, new[] { 256, 256, 256, 256 } };
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml("<Element><Sub Key=\"Polys\" /></Element>");
+            var polygons = new PolygonsWithTextures3D(geo.Object, doc.DocumentElement);
+
+            var pmin = new Point3D(1e35, 1e35, 1e35);
+            var pmax = new Point3D(-1e35, -1e35, -1e35);
+            polygons.GetMinMax(ref pmin, ref pmax);
+            Assert.Equal(new[] { 0.0, 0, 5, 10, 10, 5 }, new[] { pmin.X, pmin.Y, pmin.Z, pmax.X, pmax.Y, pmax.Z });
+        }
     }
 }
 
