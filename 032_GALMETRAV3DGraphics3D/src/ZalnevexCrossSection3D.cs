@@ -424,7 +424,10 @@ namespace GALMETRA.V3D.Graphics3D
 
         private bool GetVisibleItem(string path)
         {
-            // A missing settings entry counts as hidden.
+            // A missing settings entry counts as hidden; with no style settings stored at all
+            // (the fallback in UpdateSettings) every item is shown.
+            if (m_visualSettings == null)
+                return true;
             var x = (PropertyTable)m_visualSettings[path];
             if (x != null)
                 return (bool)x[StringKey.Visible];

@@ -236,6 +236,49 @@ namespace GALMETRA.Tests.Graphics3D
             polygons.GetMinMax(ref pmin, ref pmax);
             Assert.Equal(new[] { 0.0, 0, 5, 10, 10, 5 }, new[] { pmin.X, pmin.Y, pmin.Z, pmax.X, pmax.Y, pmax.Z });
         }
+
+        private sealed class Section : GALMETRA.V3D.Interface.IGeometry, GALMETRA.V3D.Interface.IIdentifiable, GALMETRA.V3D.Interface.IZalnevexInterpretation
+        {
+            public Guid Id { get; set; } = Guid.NewGuid();
+            public string Caption { get; set; }
+            public string Description { get; set; }
+            public string CurrentInterpretationType { get; set; } = "Geology";
+            public string GetSchema() { return null; }
+            public string GetSchemaFor2DView() { return null; }
+            public double[] GetDouble(string key) { return null; }
+            public int[] GetInteger(string key) { return null; }
+            public string[] GetString(string key) { return null; }
+            public IEnumerable<GALMETRA.V3D.Interface.IGeometry> GetGeometries(string key) { return null; }
+            public object[] GetObject(string key)
+            {
+                // One point of unit "Sand" on section "A-A'": x, y, z, id, key, ..., texture, colour,
+                // distance along the section, unit, section.
+                return key != "XS" ? null : new object[] { new double[] { 0 }, new double[] { 0 }, new double[] { 5 },
+                    new[] { Guid.Empty }, new[] { 1 }, null, null, null, null, null,
+                    new[] { "" }, new[] { "0" }, new double[] { 0 }, new[] { "Sand" }, new[] { "A-A'" } };
+            }
+        }
+
+        // A cross section shown in a 3D view before any style settings are stored for it: its
+        // settings update falls back to the default look and goes through.
+        [Fact]
+        public void CrossSectionWithoutStoredSettingsUpdatesItsSettings()
+        {
+            var view = new View3D();
+            try
+            {
+                var elem = new GALMETRA.V3D.Schemas.Geometry.TElement { Name = "XS", Type = "ZalnevexCrossSection" };
+                elem.SubCollection.Add(new GALMETRA.V3D.Schemas.Geometry.TSubElement { Key = "XS" });
+                var section = new ZalnevexCrossSection3D(new Section(), elem, view.Id);
+
+                Assert.Null(Record.Exception(() => section.UpdateSettings()));
+            }
+            finally
+            {
+                view.ClearView();
+                view.Dispose();
+            }
+        }
     }
 }
 
