@@ -81,6 +81,12 @@ namespace Tools
 					DXF_ARC x = (this.Copy() as DXF_ARC);
 					x.m_radius *= insert.m_scale_x;
 					DxfReader.ShiftScaleRotate(ref x.m_x, ref x.m_y, ref x.m_z, insert);
+					// The angles turn with every insert in the chain, as the centre does.
+					for (DXF_INSERT_BLOCK i = insert; i != null; i = i.m_parent_insert)
+					{
+						x.m_sangle += i.m_angle;
+						x.m_eangle += i.m_angle;
+					}
 					return x;
 				}
 			}

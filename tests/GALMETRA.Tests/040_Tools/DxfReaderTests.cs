@@ -82,6 +82,27 @@ namespace GALMETRA.Tests.Tools
         }
 
         [Fact]
+        public void Read_AnArcInARotatedBlockTurnsItsAnglesWithTheBlock()
+        {
+            File.WriteAllText(m_path,
+                Pairs(0, "SECTION", 2, "BLOCKS", 0, "BLOCK", 2, "Bow", 10, 0.0, 20, 0.0, 30, 0.0,
+                      0, "ARC", 8, "0", 10, 1.0, 20, 0.0, 30, 0.0, 40, 1.0, 50, 0.0, 51, 90.0,
+                      0, "ENDBLK", 0, "ENDSEC") +
+                Pairs(0, "SECTION", 2, "ENTITIES", 0, "INSERT", 2, "Bow", 10, 10.0, 20, 0.0, 30, 0.0, 41, 2.0, 42, 2.0, 50, 90.0) +
+                Pairs(0, "ENDSEC", 0, "EOF"));
+            var observer = new DxfReaderObserver();
+            new DxfReader(m_path).Run(observer);
+
+            // Turned 90 degrees about (10, 0), the centre (1, 0) lands at (10, 2) and the quarter
+            // from 0 to 90 degrees becomes the one from 90 to 180.
+            var arc = observer.GetLayerEntities("0").OfType<DxfReader.DXF_ARC>().Single();
+            Assert.Equal(10.0, arc.m_x, 6);
+            Assert.Equal(2.0, arc.m_y, 6);
+            Assert.Equal(90.0, arc.m_sangle, 6);
+            Assert.Equal(180.0, arc.m_eangle, 6);
+        }
+
+        [Fact]
         public void Read_GivesEachEntityTheHeightSourceOfItsOwnLayer()
         {
             DxfReaderObserver observer = ReadSample();
