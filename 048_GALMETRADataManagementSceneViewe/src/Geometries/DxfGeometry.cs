@@ -262,7 +262,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         /// </summary>
         private GALMETRA.V3D.Backbone.PropertyTable GetPropertyTableForLayer(GALMETRA.V3D.Settings.Settings4Viewer visualSettings, string layerName)
         {
-
+            // A view that holds no settings for the drawing has no layer tables.
+            if (visualSettings == null) { return null; }
             if(m_layerKeys.Count < 2)
             {
 
@@ -297,6 +298,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
 
             string layerName = element.LayerName;
             GALMETRA.V3D.Backbone.PropertyTable propertyOfSetting = GetPropertyTableForLayer(s4v, layerName);
+            // Without a layer table the provider keeps the Z it has.
+            if (propertyOfSetting == null) { return; }
 
             bool useCustomZ;
             double defaultZ;

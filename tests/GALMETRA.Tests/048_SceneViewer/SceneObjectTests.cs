@@ -520,5 +520,24 @@ namespace GALMETRA.Tests.SceneViewer
                 Assert.Equal(7.0, scene.Dxfs[0].CustomZValue);
             });
         }
+
+        // A drawing's lines asked for without a view, or for a view that holds no settings for
+        // it, are given as read.
+        [Fact]
+        public void ADrawingGivesItsLinesOutsideTheViewsThatHoldItsSettings()
+        {
+            InNewScene("SceneDxfNoView", (script, project, tab, presenter) =>
+            {
+                string dxf = Path.Combine(project.Folder, "road.dxf");
+                File.WriteAllText(dxf, string.Join("\n", "0", "SECTION", "2", "ENTITIES",
+                    "0", "LINE", "8", "Roads", "10", "10", "20", "20", "30", "0", "11", "110", "21", "70", "31", "0",
+                    "0", "ENDSEC", "0", "EOF", ""));
+                string problems = AddFiles(script, tab, dxf);
+                Assert.True(presenter.CurrentScene.Dxfs.Count == 1, problems);
+                var drawing = presenter.CurrentScene.Dxfs[0];
+                Assert.Equal(new[] { 10.0, 110 }, (double[])drawing.GetObject("Lines")[0]);
+                Assert.Equal(new[] { 10.0, 110 }, (double[])drawing.GetObject("Lines@" + Guid.NewGuid())[0]);
+            });
+        }
     }
 }
