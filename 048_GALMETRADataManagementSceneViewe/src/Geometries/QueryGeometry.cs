@@ -116,8 +116,7 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         {
             m_sourceQuery = queryRecord;
             Caption = queryRecord.Name;
-            // Runs while XColumn, YColumn and ZColumn are still unset, so the columns are only
-            // found if the table's Columns.Contains accepts them.
+            // Runs while XColumn, YColumn and ZColumn are still unset, so no points are read yet.
             RefreshGeometry();
         }
 
@@ -140,8 +139,9 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         {
             m_data.Clear();
             var data = BaseServices.Queries.ExecuteQuery(m_sourceQuery);
-            // If any coordinate column is missing, m_data stays empty and m_currentTime keeps its
-            // old value.
+            // If any coordinate column is unset or missing, m_data stays empty and m_currentTime
+            // keeps its old value.
+            if (XColumn == null || YColumn == null || ZColumn == null) return;
             if (!data.Columns.Contains(XColumn)) return;
             if (!data.Columns.Contains(YColumn)) return;
             if (!data.Columns.Contains(ZColumn)) return;

@@ -539,5 +539,17 @@ namespace GALMETRA.Tests.SceneViewer
                 Assert.Equal(new[] { 10.0, 110 }, (double[])drawing.GetObject("Lines@" + Guid.NewGuid())[0]);
             });
         }
+
+        // A query read for the scene before its X, Y and Z columns are chosen has no points yet.
+        [Fact]
+        public void AQueryIsReadBeforeItsColumnsAreChosen()
+        {
+            InNewScene("SceneQueryColumns", (script, project, tab, presenter) =>
+            {
+                var query = new GALMETRA.DataManagement.SceneViewerModule.Geometries.QueryGeometry(
+                    BaseServices.Queries.GetFilteredQueryFromProject(KnownTables.Station));
+                Assert.Empty(query.GetTimeStamps());
+            });
+        }
     }
 }
