@@ -126,10 +126,11 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         /// <param name="settings">a ShapeSceneSettings.</param>
         protected void SetSettings(ShapeSceneSettings settings)
         {
-            // Name, Visible and the point properties write to the settings tables, so this is only
-            // useful after LoadSettings has set m_pointProperties.
+            // Visible and the point properties write to the settings tables, so before LoadSettings
+            // has set m_pointProperties only the name is taken.
             Name = settings.Name;
             Visible = settings.Visible;
+            if (m_pointProperties == null) return;
             PointColor = settings.PointColor;
             PointSize = settings.PointSize;
             PointSymbol = settings.PointSymbol;
@@ -308,8 +309,8 @@ namespace GALMETRA.DataManagement.SceneViewerModule.Geometries
         public void LoadSettings(Guid viewId, ShapeSceneSettings settings)
         {
             // The tables are taken from the external settings for this view. When the view has
-            // none, the fields stay as they were and the property setters below need
-            // m_pointProperties to be set already.
+            // none, the fields stay as they were, and without tables SetSettings takes only the
+            // name.
             ObjectSettings objectSettings = ServiceManager.Services.SettingsService.Store.GetObject(Id);
             ExternalSettings es = objectSettings.GetExternalSettings(viewId);
             if (es != null)

@@ -551,5 +551,19 @@ namespace GALMETRA.Tests.SceneViewer
                 Assert.Empty(query.GetTimeStamps());
             });
         }
+
+        // A query whose settings are loaded for a view that holds none for it takes its name.
+        [Fact]
+        public void AQueryTakesItsNameForAViewHoldingNoSettingsForIt()
+        {
+            InNewScene("SceneQuery", (script, project, tab, presenter) =>
+            {
+                var query = new GALMETRA.DataManagement.SceneViewerModule.Geometries.QueryGeometry(
+                    BaseServices.Queries.GetFilteredQueryFromProject(KnownTables.Station));
+                var viewer = ProductShell.Find<GALMETRA.DataManagement.SceneViewerModule.SceneViewer>(tab);
+                query.LoadSettings(viewer.View3DId, new ShapeSceneSettings { Name = "Wells" });
+                Assert.Equal("Wells", query.Name);
+            });
+        }
     }
 }
