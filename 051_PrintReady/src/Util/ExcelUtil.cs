@@ -441,8 +441,8 @@ namespace PrintReady.Util
                 // Ordering is by length first and then by text, so "B2" comes before "AA2". If no
                 // later cell exists, newCell stays null and the new cell is appended at the end of
                 // the row.
-                if (String.Compare(aCell.CellReference.Value, address, true) > 0 &&
-                    aCell.CellReference.Value.Length >= address.Length)
+                if (aCell.CellReference.Value.Length > address.Length ||
+                    aCell.CellReference.Value.Length == address.Length && String.Compare(aCell.CellReference.Value, address, true) > 0)
                 {
                     newCell = aCell;
                     break;

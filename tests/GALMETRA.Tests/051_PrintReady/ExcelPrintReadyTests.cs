@@ -178,6 +178,34 @@ namespace GALMETRA.Tests.PrintReady
             }
         }
 
+        // A header written beside the marker of a row that holds a note in column AA goes before
+        // the note, so the row's cells stay in column order.
+        [Fact]
+        public void AHeaderGoesBeforeACellOfColumnAAInItsRow()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Station", typeof(string));
+            table.Columns.Add("Depth", typeof(double));
+
+            string path = WriteTemplate();
+            try
+            {
+                using (var document = SpreadsheetDocument.Open(path, true))
+                    document.WorkbookPart.WorksheetParts.First().Worksheet.Descendants<Row>().Single(r => r.RowIndex == 3).Append(Text("AA3", 0));
+                ExcelUtil.ExportTableData(path, new DataSheet { SheetName = "Data", DataTable = table, BeginningRowPlaceholder = "#ROW_BEGINS#" });
+
+                using (var document = SpreadsheetDocument.Open(path, false))
+                {
+                    Row row = document.WorkbookPart.WorksheetParts.First().Worksheet.Descendants<Row>().Single(r => r.RowIndex == 3);
+                    Assert.Equal(new[] { "B3", "C3", "AA3" }, row.Elements<Cell>().Select(c => c.CellReference.Value));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         // A query row with no parameter name adds no pivot column; the other readings still pivot.
         [Fact]
         public void SingleChartPivotSkipsRowsWithoutAParameterName()
