@@ -225,9 +225,11 @@ namespace GALMETRA.DataManagement.Core
                 //from current step the number of steps between current and target step.
                 for (; targetStepIndex > currentStepIndex; currentStepIndex++)
                 {
-                    // Going forward stops at the first step that fails validation or throws, and
+                    // Going forward stops at the first step that fails validation or throws, or
+                    // whose action has not moved the wizard on (still running or failed), and
                     // that step stays current.
-                    if (!GoToNextStep())
+                    WizardUserControl step = m_wizardController.CurrentControl;
+                    if (!GoToNextStep() || m_wizardController.CurrentControl == step)
                     {
                         return;
                     }
