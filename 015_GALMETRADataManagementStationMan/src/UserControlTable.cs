@@ -1101,14 +1101,15 @@ namespace GALMETRA.DataManagement.StationManager
                 Messaging.ShowErrorMessage(Resources.errMsgCannotAddRecordsToStationOnStationDataTab);
                 return;
             }
+            UltraGridRow row = null;
             try
             {
                 Dictionary<Field, object> defaults = BaseServices.TemplateService.GetDefaultValues(m_table);
-                UltraGridRow row = pageableGrid.UltraGrid.DisplayLayout.Bands[0].AddNew();
+                row = pageableGrid.UltraGrid.DisplayLayout.Bands[0].AddNew();
                 foreach (var f in defaults.Keys)
                 {
                     // Defaults are written into cells matched by field name. A field missing from
-                    // the grid throws and falls through to the empty-row path below.
+                    // the grid throws and falls through to the fallback below, which keeps the row.
                     row.Cells[f.Name].Value = defaults[f];
                 }
                
@@ -1124,9 +1125,9 @@ namespace GALMETRA.DataManagement.StationManager
             catch (Exception ex) // just in case there's an error
             {
                 Logger.LogException(ex, string.Format("Failed to get new row for table {0} and set default values. Creating empty row user to handle defaults.", m_table));
-                // The fallback adds a second AddNew, so the user still gets a row when the default
-                // values could not be applied.
-                UltraGridRow row = pageableGrid.UltraGrid.DisplayLayout.Bands[0].AddNew();
+                // The fallback keeps the row already added, or adds one, so the user still gets a
+                // single row when the default values could not be applied.
+                row = row ?? pageableGrid.UltraGrid.DisplayLayout.Bands[0].AddNew();
 
                 // we add stationId so that we can prompt the user in the case there's nothing to fill in
                 // if we don't do that, the row will be empty and the user will just be there dumb 

@@ -145,5 +145,23 @@ namespace GALMETRA.Tests.StationManager
                 Assert.True(stored.Rows.Count == 1 && Equals(stored.Rows[0]["Name"], "Central Lab"), table["ID"].Identity + " " + labs.SelectedTable["ID"].Identity + " " + (labs.SelectedTable == table) + " " + string.Join(" | ", project.Dialogs.Seen));
             }
         }
+
+        [Fact]
+        public void ANewRecordWithADefaultTheGridDoesNotShowIsAddedOnce()
+        {
+            using (var project = new ModuleProject("NonStationDataHiddenDefault"))
+            {
+                // The laboratory name has a default but is not exposed, so the grid has no column for it.
+                Field name = BaseServices.TemplateService.Template.GetTableByName("Laboratories")["Name"];
+                name.DefaultValue = "'Central Lab'";
+                name.Exposed = false;
+                ModuleProject.ToolbarButton("Non-Station Data").PerformClick();
+                var view = (NonStationDataView)ModuleProject.Tab("NonStationData").Controls[0];
+                UserControlTable labs = ProductShell.Field<TabControl>(view, "tabControlCategory").SelectedTab.Controls.OfType<UserControlTable>().Single();
+
+                ProductShell.Field<ToolStripItem>(view, "bindingNavigatorAddNewItem").PerformClick();
+                Assert.Equal(1, labs.UltraGrid.Rows.Count);
+            }
+        }
     }
 }
