@@ -37,9 +37,7 @@ namespace PrintReady.Util
                     if (headerCoord != null)
                     {
                         startingRow = GetRowNumber(headerCoord);
-                        // Only the first character of the marker address is read as the column
-                        // letter, so the marker is expected in columns A to Z.
-                        startingColumn = GetColumnNumberFromLetter(headerCoord[0].ToString());
+                        startingColumn = GetColumnNumber(headerCoord);
                     }
                     // See what column(s) are numeric
                     bool[] numericColumns = new bool[dataSheet.DataTable.Columns.Count];

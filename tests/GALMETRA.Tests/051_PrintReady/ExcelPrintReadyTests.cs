@@ -206,6 +206,30 @@ namespace GALMETRA.Tests.PrintReady
             }
         }
 
+        // A marker in column AB: the header and the data start in that column.
+        [Fact]
+        public void ATableStartsAtAMarkerPastColumnZ()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Station", typeof(string));
+            table.Rows.Add("MW-1");
+
+            string path = WriteTemplate();
+            try
+            {
+                using (var document = SpreadsheetDocument.Open(path, true))
+                    document.WorkbookPart.WorksheetParts.First().Worksheet.Descendants<Cell>().Single(c => c.CellReference == "B3").CellReference = "AB3";
+                ExcelUtil.ExportTableData(path, new DataSheet { SheetName = "Data", DataTable = table, BeginningRowPlaceholder = "#ROW_BEGINS#" });
+
+                using (var document = SpreadsheetDocument.Open(path, false))
+                    Assert.Equal(new[] { "Station", "MW-1" }, new[] { ValueOf(document, "AB3"), ValueOf(document, "AB4") });
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         // A query row with no parameter name adds no pivot column; the other readings still pivot.
         [Fact]
         public void SingleChartPivotSkipsRowsWithoutAParameterName()
