@@ -91,8 +91,8 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                 // Parameter_Id mapping to the source field name; it is removed again before
                 // insert.
                 var chemicalName = row[sourceFieldChemicalName].ToString();
-                // Rows whose chemical name has no mapping entry are left untouched, so their
-                // Parameter_Id stays null and Sample_Id keeps the raw sample name.
+                // Rows whose chemical name has no mapping entry have no parameter, and are deleted
+                // so that they are not imported.
                 var mapped = ChemicalParameterMappingTable.Where(o => o.SourceChemicalName.Equals(chemicalName, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
                 if (mapped != null)
                 {
@@ -145,10 +145,12 @@ namespace GALMETRA.DataManagement.Chemistry.DataMigration
                     }
                     #endregion unit conversion 
                 }
+                else
+                    row.Delete();
             }
 
-            // Changes are accepted so the edited values are the current row state before columns
-            // are dropped and the table is inserted.
+            // Changes are accepted so the edited values are the current row state, and the deleted
+            // rows gone, before columns are dropped and the table is inserted.
             importDataTable.AcceptChanges();
             //To delete the chemicalname from the columns, which was added temporarily to set in parameter column before Import
             importDataTable.Columns.Remove(sourceFieldChemicalName);

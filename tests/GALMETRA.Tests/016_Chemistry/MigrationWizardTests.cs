@@ -338,5 +338,34 @@ namespace GALMETRA.Tests.Chemistry
                 Assert.Equal("ug/L", analyses.Rows[0][1]);
             }
         }
+
+        [Fact]
+        public void AnalysisMigrationLeavesOutTheRowOfAChemicalWithoutAMapping()
+        {
+            using (var project = LegacyProject("MigrationUnmapped"))
+            {
+                int sampleId = ChemistryServices.Samples.AddSample(project.StationIds[0], "L1").Id;
+                Table oldResults = BaseServices.TemplateService.GetTableByName("parameter_result");
+                Field F(string name) => oldResults.GetFieldByName(name);
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { F("sample_id"), F("chemical_name"), F("result_value") }, "L1", "Ca", 80.0));
+                CoreServices.QueryExecuter.ExecuteNonQuery(Query.Insert(new[] { F("sample_id"), F("chemical_name"), F("result_value") }, "L1", "Xx", 5.0));
+                // Only Ca has an entry in the parameter mapping.
+                var migration = new SampleAnalysisMigration(null)
+                {
+                    SourceDestinationMapping = new List<MappingSourceDestination>
+                    {
+                        new MappingSourceDestination { SourceField = F("sample_id"), DestinationField = KnownFields.SampleAnalysis.SampleId },
+                        new MappingSourceDestination { SourceField = F("chemical_name"), DestinationField = KnownFields.SampleAnalysis.ParameterId },
+                        new MappingSourceDestination { SourceField = F("result_value"), DestinationField = KnownFields.SampleAnalysis.Value },
+                    },
+                    ChemicalParameterMappingTable = new List<ChemicalParameterMapping> { new ChemicalParameterMapping { SourceChemicalName = "Ca", DestinationParameter = KnownParameters.GetParameter(ParameterNames.Ca) } },
+                };
+
+                migration.Migrate();
+
+                DataTable analyses = CoreServices.QueryExecuter.ExecuteDataTable(Query.Select(KnownFields.SampleAnalysis.SampleId, KnownFields.SampleAnalysis.Value));
+                Assert.Equal(new[] { sampleId + " 80" }, analyses.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]));
+            }
+        }
     }
 }
