@@ -1,13 +1,19 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using System.Globalization;
 using System.Threading;
 using GALMETRA.DataManagement.Chemistry;
+using GALMETRA.DataManagement.Chemistry.Services;
+using GALMETRA.DataManagement.Core.Services;
 using GALMETRA.DataManagement.Core.Import;
 using GALMETRA.DataManagement.Core.Querying;
 using GALMETRA.DataManagement.Core.Reporting;
 using GALMETRA.DataManagement.Core.Statistics;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.ImportData;
+using GALMETRA.Tests.ImportData;
 using Xunit;
 
 namespace GALMETRA.Tests.CoreLibrary
@@ -103,6 +109,26 @@ namespace GALMETRA.Tests.CoreLibrary
             set.AddCondition(new SampleSetCondition());
 
             Assert.True(set.Clone().IsDesigned);
+        }
+
+        /// <summary>
+        /// Imported samples of which one has no sampling date: the group on the sampling date gets
+        /// a symbol for the dated sample, as a group on a number skips an empty value.
+        /// </summary>
+        [Fact]
+        public void NewDateSymbolsSkipASampleWithoutADate()
+        {
+            using (new ImportProject())
+            {
+                ChemistryServices.Parameter.CreateRequiredSampleParameters(out _);
+                ChemicalServices.Symbols.ApplySymbolGroup(ChemicalServices.Symbols.CreateSymbolGroup("By date", ChemicalServices.Parameters.GetParameter("SampleDate", ParameterType.Sample), new List<Tuple<string, string, string>>()));
+                var dates = new DataTable();
+                dates.Columns.Add("SampleDate", typeof(DateTime));
+                dates.Rows.Add(DBNull.Value);
+                dates.Rows.Add(new DateTime(2024, 1, 2));
+
+                Assert.Equal(new[] { new DateTime(2024, 1, 2) }, ChemicalServices.Symbols.GetNewSymbols(dates).Rows.Cast<DataRow>().Select(r => DateTime.Parse(r["Value1"].ToString())));
+            }
         }
     }
 }

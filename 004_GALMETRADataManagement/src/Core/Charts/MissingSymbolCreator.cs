@@ -94,6 +94,8 @@ namespace GALMETRA.DataManagement.Core.Charts
 
             foreach (DataRow row in sourceData.Rows)
             {
+                if (row[symbolGroup.Parameter.Name] == DBNull.Value)
+                    continue;
                 long value = Convert.ToDateTime(row[symbolGroup.Parameter.Name]).Ticks;
 
                 // Find the interval that we need to use for the given date and time.
@@ -212,7 +214,7 @@ namespace GALMETRA.DataManagement.Core.Charts
         }
 
         /// <summary>
-        /// Same range-filling rule as for dates, but for numbers, skipping empty values.
+        /// Same range-filling rule as for dates, but for numbers; empty values are skipped as well.
         /// </summary>
         public static DataTable GetMissingNumericSymbols(
             SymbolGroup symbolGroup, DataTable sourceData,
