@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using GALMETRA.Common;
@@ -11,6 +12,7 @@ using GALMETRA.DataManagement.Core.Modeling;
 using GALMETRA.DataManagement.Core.WellProfiles;
 using GALMETRA.DataManagement.Data;
 using GALMETRA.DataManagement.WellProfiles;
+using GALMETRA.DataManagement.WellProfiles.Services;
 using Xunit;
 
 namespace GALMETRA.Tests.CoreModeling
@@ -219,6 +221,30 @@ namespace GALMETRA.Tests.CoreModeling
 
             Assert.Equal(0.0, column.Top);
             Assert.Equal(20.0, column.Bottom);
+        }
+
+        // An interval column on a saved query of the lithology: with images hidden its soil names
+        // (a field of no list) keep their column, and with images shown from a field the query
+        // does not select it still gets its intervals.
+        [Fact]
+        public void AnIntervalColumnFromAQueryRenamesNoColumnItHasNoImageFor()
+        {
+            using (var project = new GALMETRA.Tests.CrossSectionViewer.CrossSectionProject("IntervalQueryImages"))
+            {
+                GALMETRA.DataManagement.Core.QueryItem item = GALMETRA.DataManagement.Core.QueryRecordSource.Instance.CreateNewQueryItem("Lithology intervals", null);
+                item.Design.DisplayFields.Clear();
+                foreach (string field in new[] { "from_", "to_", "soil_type" })
+                    item.Design.AddDisplayField("Lithology", field);
+                item.QueryRecord.SQL = item.Design.RebuildXML(GALMETRA.DataManagement.Core.Services.CoreServices.QueryExecuter);
+                item.Save();
+                var column = new IntervalColumn(new Depth(), new NoData()) { DataSourceType = SourceType.Query, DataSource = "Lithology intervals", TopEntity = "from_", BottomEntity = "to_", TextEntity = "soil_type", ImageEntity = "soil_type", ImageIsVisible = false };
+
+                Assert.Contains(WellProfileService.Instance.GetIntervalColumnData(column, project.Project.StationIds[0]).Columns.Cast<DataColumn>(), c => c.ColumnName == "soil_type");
+
+                column.ImageEntity = "rock";
+                column.ImageIsVisible = true;
+                Assert.Equal(2, WellProfileService.Instance.GetIntervalColumnData(column, project.Project.StationIds[0]).Rows.Count);
+            }
         }
     }
 }

@@ -1016,10 +1016,9 @@ namespace GALMETRA.DataManagement.WellProfiles.Services
                 template.Design.AddWhereClauses(conditions);
 
                 result = _queryRecordService.ExecuteQuery(template);
-                // && binds tighter than ||, so the renaming runs either when the image is visible
-                // with an image field named but no list field for it, or when a list field has no list
-                // style.
-                if (column.ImageIsVisible && listField == null && !string.IsNullOrWhiteSpace(column.ImageEntity) || listField != null && listField.ListStyle == ListStyle.None)
+                // The renaming runs when the image is visible and its column is in the result, but
+                // no list field gives it an image.
+                if (column.ImageIsVisible && !string.IsNullOrWhiteSpace(column.ImageEntity) && result.Columns.Contains(column.ImageEntity) && (listField == null || listField.ListStyle == ListStyle.None))
                 {
                     //something is wrong with the image entity
                     //needs to be a list to work. 
