@@ -1186,6 +1186,12 @@ namespace GALMETRA.DataManagement.Data
                 retVal = MergeResult.Changes;
             }
 
+            // DataType is merged before Identity and DefaultValue, which are checked against the new
+            // type; the type change wipes the default. Reversing the order could reject a valid
+            // identity or default, or lose the default.
+            if (this.DataType != item.DataType)
+                this.DataType = item.DataType;
+
             if (this.Identity != item.Identity)
             {
                 this.Identity = item.Identity;
@@ -1203,12 +1209,6 @@ namespace GALMETRA.DataManagement.Data
                     retVal = MergeResult.Changes;
                 }
             }
-
-            // DataType is merged before DefaultValue. The type change wipes the default, and the
-            // incoming default is then validated against the new type. Reversing the order could
-            // reject a valid default or lose it.
-            if (this.DataType != item.DataType)
-                this.DataType = item.DataType;
 
             // Size only grows during a merge and a size of 0 is left alone. Example: 50 merged
             // with 100 becomes 100, 100 merged with 50 stays 100, and 0 merged with 100 stays 0.

@@ -35,6 +35,21 @@ namespace GALMETRA.Tests.Data
         }
 
         [Fact]
+        public void MergeTakesAnIncomingIntegerIdentityOnAFieldThatWasText()
+        {
+            Template existing = SQLiteProjectDatabaseTests.StationTemplate();
+            Template incoming = SQLiteProjectDatabaseTests.StationTemplate();
+            existing.AddNewTable("Site", "Sites").AddNewField("Id", DataType.String);
+            incoming.AddNewTable("Site", "Sites").AddNewField("Id", DataType.Integer).Identity = true;
+
+            existing.Merge(incoming);
+
+            Field id = existing.GetTableByName("Site").GetFieldByName("Id");
+            Assert.Equal(DataType.Integer, id.DataType);
+            Assert.True(id.Identity);
+        }
+
+        [Fact]
         public void MergeMovesAForeignKeyToAnIncomingPrimaryKeyOnAnotherFieldOfTheSameSize()
         {
             Template existing = SQLiteProjectDatabaseTests.StationTemplate();
