@@ -641,6 +641,10 @@ namespace GALMETRA.DataManagement.Data
                 return DataType.String;
 
             }
+            else if (typeNameLowerCase.StartsWith("tinyint"))
+            {
+                return DataType.Byte;
+            }
             else if (typeNameLowerCase.StartsWith("smallint"))
             {
                 return DataType.SmallInteger;

@@ -305,6 +305,19 @@ namespace GALMETRA.Tests.Data
             provider.Disconnect();
         }
 
+        [Fact]
+        public void AByteFieldReadsBackAsByte()
+        {
+            Template template = StationTemplate();
+            template.GetTableByName("Station").AddNewField("Flag", DataType.Byte);
+            CreateDatabase(template).Disconnect();
+            DataProvider provider = DataManager.GetDataProvider(m_path, DataProviderType.SQLite, false);
+            provider.Connect();
+
+            Assert.Equal(DataType.Byte, provider.Template.GetTableByName("Station").GetFieldByName("Flag").DataType);
+            provider.Disconnect();
+        }
+
         private class Answer : GALMETRA.DataManagement.IAcknowledger
         {
             private readonly AcknowledgeResult m_result;
