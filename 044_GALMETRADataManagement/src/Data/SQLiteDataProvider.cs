@@ -883,6 +883,7 @@ namespace GALMETRA.DataManagement.Data
         public override void ModifyFieldDataType(Field field, DataType newDataType, int size)
         {
             field.DataType = newDataType;
+            field.Size = size;
             RebuildTable(field.Table, new List<Field>() { field }, FieldAction.ChangeType, false);
         }
 

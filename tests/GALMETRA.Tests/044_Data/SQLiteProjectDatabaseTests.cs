@@ -318,6 +318,20 @@ namespace GALMETRA.Tests.Data
             provider.Disconnect();
         }
 
+        [Fact]
+        public void ATextFieldsNewLengthIsStored()
+        {
+            Template template = StationTemplate();
+            template.GetTableByName("Station").AddNewField("Owner", DataType.String).Size = 20;
+            DataProvider provider = CreateDatabase(template);
+
+            provider.ModifyFieldDataType(provider.Template.GetTableByName("Station").GetFieldByName("Owner"), DataType.String, 100);
+            provider.ReloadTemplate();
+
+            Assert.Equal(100, provider.Template.GetTableByName("Station").GetFieldByName("Owner").Size);
+            provider.Disconnect();
+        }
+
         private class Answer : GALMETRA.DataManagement.IAcknowledger
         {
             private readonly AcknowledgeResult m_result;
