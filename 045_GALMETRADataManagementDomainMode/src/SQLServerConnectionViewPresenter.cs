@@ -231,10 +231,10 @@ namespace GALMETRA.DataManagement.DomainModel
         }
 
         /// <summary>
-        /// Keeps only the columns captioned ID, Name and Path. The columns are collected first
-        /// because removing them while enumerating Columns throws.
+        /// Returns the projects table with only the columns captioned ID, Name and Path. The columns
+        /// are collected first because removing them while enumerating Columns throws.
         /// </summary>
-        public void GetProjects()
+        public DataTable GetProjects()
         {
             DataTable projects = ((IProjectDatabaseChecker)CoreServices.Data).GetProjects("Microsoft SQLServer", View.DataSource, View.Database, View.UserName, View.Database);
             List<DataColumn> removeColumns = new List<DataColumn>();
@@ -248,6 +248,7 @@ namespace GALMETRA.DataManagement.DomainModel
             {
                 projects.Columns.Remove(col);
             }
+            return projects;
         }
 
 
