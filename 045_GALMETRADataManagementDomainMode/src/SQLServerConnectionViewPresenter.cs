@@ -236,7 +236,7 @@ namespace GALMETRA.DataManagement.DomainModel
         /// </summary>
         public DataTable GetProjects()
         {
-            DataTable projects = ((IProjectDatabaseChecker)CoreServices.Data).GetProjects("Microsoft SQLServer", View.DataSource, View.Database, View.UserName, View.Database);
+            DataTable projects = ((IProjectDatabaseChecker)CoreServices.Data).GetProjects("Microsoft SQLServer", View.DataSource, View.Database, View.UserName, View.Password);
             List<DataColumn> removeColumns = new List<DataColumn>();
             foreach (DataColumn col in projects.Columns)
             {
