@@ -232,11 +232,14 @@ namespace GALMETRA.DataManagement.DomainModel
 
         /// <summary>
         /// Returns the projects table with only the columns captioned ID, Name and Path. The columns
-        /// are collected first because removing them while enumerating Columns throws.
+        /// are collected first because removing them while enumerating Columns throws. A server or
+        /// database that cannot be read gives null, as the data service does.
         /// </summary>
         public DataTable GetProjects()
         {
             DataTable projects = ((IProjectDatabaseChecker)CoreServices.Data).GetProjects("Microsoft SQLServer", View.DataSource, View.Database, View.UserName, View.Password);
+            if (projects == null)
+                return null;
             List<DataColumn> removeColumns = new List<DataColumn>();
             foreach (DataColumn col in projects.Columns)
             {
