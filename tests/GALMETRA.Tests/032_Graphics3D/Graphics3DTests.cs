@@ -327,6 +327,8 @@ namespace GALMETRA.Tests.Graphics3D
             var selected = new List<ShapeIdentifier>();
             pick.ModifySelectedList(selected);
             Assert.Equal(9, Assert.Single(selected).Key);
+            // The depth is the mean of the near triangle's three vertices, each at window depth 0.25.
+            Assert.Equal(0.25, depth, 6);
 
             // Mouse y runs top-down: (5, 10) is near the top-left corner, on key 5's triangle.
             Assert.True(pick.Touch(5, 10, 1, out depth, SelectManipulator.PickupMode.Normal));
@@ -359,26 +361,6 @@ namespace GALMETRA.Tests.Graphics3D
             var selected = new List<ShapeIdentifier>();
             pick.ModifySelectedList(selected);
             Assert.Empty(selected);
-        }
-
-        // A triangle at z = -0.5 under the mouse lies at window depth 0.25 at each of its three
-        // vertices, and that is the depth the pick gives back.
-        [Fact]
-        public void TouchGivesTheDepthOfTheTriangleUnderTheMouse()
-        {
-            gl.Viewport(0, 0, 100, 100);
-            gl.MatrixMode(gl.PROJECTION);
-            gl.LoadIdentity();
-            gl.MatrixMode(gl.MODELVIEW);
-            gl.LoadIdentity();
-
-            var pick = new PickupSurface();
-            pick.SetWorldMinPoint(new Point3D(0, 0, 0));
-            pick.Update(new Facets(new object[] { new double[] { -1, 1, 0 }, new double[] { -1, -1, 1 }, new double[] { -0.5, -0.5, -0.5 }, new[] { 9, 9, 9 } }), 3, 0, "Facets", "Normals");
-
-            double depth;
-            Assert.True(pick.Touch(50, 50, 1, out depth, SelectManipulator.PickupMode.Normal));
-            Assert.Equal(0.25, depth, 6);
         }
     }
 }

@@ -506,6 +506,10 @@ namespace GALMETRA.Tests.SceneViewer
                 Assert.True(scene.Dxfs.Count == 1, problems);
                 Assert.Equal(2, scene.Dxfs[0].LayersCount);
                 Assert.Equal(new[] { 2.0, 110, 5, 70, 0, 0 }, Extent(tab));
+                // Asked for without a view, or for a view that holds no settings for it, the lines
+                // are given as read.
+                Assert.Equal((double[])scene.Dxfs[0].GetObject("Lines")[0], (double[])scene.Dxfs[0].GetObject("Lines@" + Guid.NewGuid())[0]);
+                Assert.Contains(110.0, (double[])scene.Dxfs[0].GetObject("Lines")[0]);
                 var layer = (GALMETRA.V3D.Backbone.PropertyTable)scene.Dxfs[0].VisualSettings["/Style/Layer/Roads"];
                 Assert.Equal("Roads", layer[GALMETRA.V3D.Backbone.Utility.StringKey.Name]);
                 scene.Dxfs[0].UseCustomColor = true;
@@ -518,25 +522,6 @@ namespace GALMETRA.Tests.SceneViewer
                 }
                 Assert.Equal(System.Drawing.Color.Red, scene.Dxfs[0].CustomColor);
                 Assert.Equal(7.0, scene.Dxfs[0].CustomZValue);
-            });
-        }
-
-        // A drawing's lines asked for without a view, or for a view that holds no settings for
-        // it, are given as read.
-        [Fact]
-        public void ADrawingGivesItsLinesOutsideTheViewsThatHoldItsSettings()
-        {
-            InNewScene("SceneDxfNoView", (script, project, tab, presenter) =>
-            {
-                string dxf = Path.Combine(project.Folder, "road.dxf");
-                File.WriteAllText(dxf, string.Join("\n", "0", "SECTION", "2", "ENTITIES",
-                    "0", "LINE", "8", "Roads", "10", "10", "20", "20", "30", "0", "11", "110", "21", "70", "31", "0",
-                    "0", "ENDSEC", "0", "EOF", ""));
-                string problems = AddFiles(script, tab, dxf);
-                Assert.True(presenter.CurrentScene.Dxfs.Count == 1, problems);
-                var drawing = presenter.CurrentScene.Dxfs[0];
-                Assert.Equal(new[] { 10.0, 110 }, (double[])drawing.GetObject("Lines")[0]);
-                Assert.Equal(new[] { 10.0, 110 }, (double[])drawing.GetObject("Lines@" + Guid.NewGuid())[0]);
             });
         }
 
